@@ -1,0 +1,42 @@
+namespace HotMsg
+{
+    /// <summary>
+    /// Client request to finish training research in a building. Only field 1 (tag 8, varint) is
+    /// sent.
+    /// </summary>
+    public class CSCompleteTrainResearch : MessageBase
+    {
+        public override int MessageID
+        {
+            get
+            {
+                return 5031;
+            }
+        }
+        public int buildingId { get; set; }
+        public override void Encode(Google.Protobuf.CodedOutputStream writer)
+        {
+            writer.WriteTag(8);
+            writer.WriteInt32(buildingId);
+        }
+
+        public override void Decode(Google.Protobuf.CodedInputStream reader)
+        {
+            // Reset so that a message without tag 8 decodes as building 0.
+            buildingId = 0;
+            uint num;
+            while((num = reader.ReadTag()) != 0)
+            {
+                if(num == 8)
+                {
+                    buildingId = reader.ReadInt32();
+                }
+                else
+                {
+                    // Any other tag is skipped.
+                    reader.SkipLastField();
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,51 @@
+namespace HotMsg
+{
+    /// <summary>
+    /// Client request to start research of craftSn in building buildingId. Tags 8 and 16 are fields
+    /// 1 and 2 as varints.
+    /// </summary>
+    public class CSCraftResearchItem : MessageBase
+    {
+        public override int MessageID
+        {
+            get
+            {
+                return 5018;
+            }
+        }
+        public int buildingId { get; set; }
+        public int craftSn { get; set; }
+        public override void Encode(Google.Protobuf.CodedOutputStream writer)
+        {
+            // Both fields are always written, including zeros.
+            writer.WriteTag(8);
+            writer.WriteInt32(buildingId);
+            writer.WriteTag(16);
+            writer.WriteInt32(craftSn);
+        }
+
+        public override void Decode(Google.Protobuf.CodedInputStream reader)
+        {
+            // Reset so that absent fields decode as 0 instead of keeping earlier values.
+            buildingId = 0;
+            craftSn = 0;
+            uint num;
+            while((num = reader.ReadTag()) != 0)
+            {
+                switch (num)
+                {
+                    case 8:
+                        buildingId = reader.ReadInt32();
+                        break;
+                    case 16:
+                        craftSn = reader.ReadInt32();
+                        break;
+                    default:
+                        // Unknown tags are skipped for forward compatibility.
+                        reader.SkipLastField();
+                        break;
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,35 @@
+using Google.Protobuf;
+using GF_Logic;
+using UnityEngine;
+namespace HotMsg
+{
+    /// <summary>
+    /// Request with id 6227 that has no fields, so its encoded body is empty.
+    /// </summary>
+    public class CSGetInfiniteTowerRankInfo : MessageBase
+    {
+
+        public override int MessageID
+        {
+            get
+            {
+                return  6227;
+            }
+        }
+
+        public override void Encode(CodedOutputStream writer)
+            {
+    }
+
+        public override void Decode(CodedInputStream reader)
+        {
+            uint num;
+            while ((num = reader.ReadTag()) != 0)
+            {
+                // Any field that is present is skipped without being read.
+                reader.SkipLastField();
+            }
+        }
+
+    }
+}

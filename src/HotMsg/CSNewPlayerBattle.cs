@@ -1,0 +1,35 @@
+using ExitGames.Client.Photon;
+using ExitGames.Client.Photon.LoadBalancing;
+using Google.Protobuf;
+using Photon.LoadBalancing.GameServer;
+using System;
+using UnityEngine;
+using PureNet;
+namespace HotMsg {
+    // MessageID: 5501
+    [Serializable]
+    public class CSNewPlayerBattle : MessageBase {
+
+        /// <summary>
+        /// Client request to start the tutorial battle. It carries no fields.
+        /// </summary>
+        public override int MessageID { get { return 5501; } }
+
+        /// <summary>
+        /// Nothing is written, so the body is empty.
+        /// </summary>
+        public override void Encode(CodedOutputStream writer) {}
+
+        /// <summary>
+        /// Any incoming fields are skipped.
+        /// </summary>
+        public override void Decode(CodedInputStream reader) {
+            uint num;
+            while ((num = reader.ReadTag()) != 0) {
+                switch(num) {
+                    default: reader.SkipLastField(); break;
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,51 @@
+namespace HotMsg
+{
+    /// <summary>
+    /// Client request to start research of trainSn in a training building. Tags 8 and 16 are fields
+    /// 1 and 2 as varints.
+    /// </summary>
+    public class CSTrainResearchItem : MessageBase
+    {
+        public override int MessageID
+        {
+            get
+            {
+                return 5030;
+            }
+        }
+        public int buildingId { get; set; }
+        public int trainSn { get; set; }
+        public override void Encode(Google.Protobuf.CodedOutputStream writer)
+        {
+            // Both fields are always written, including zeros.
+            writer.WriteTag(8);
+            writer.WriteInt32(buildingId);
+            writer.WriteTag(16);
+            writer.WriteInt32(trainSn);
+        }
+
+        public override void Decode(Google.Protobuf.CodedInputStream reader)
+        {
+            // Reset so that absent fields decode as 0 instead of keeping earlier values.
+            buildingId = 0;
+            trainSn = 0;
+            uint num;
+            while((num = reader.ReadTag()) != 0)
+            {
+                switch (num)
+                {
+                    case 8:
+                        buildingId = reader.ReadInt32();
+                        break;
+                    case 16:
+                        trainSn = reader.ReadInt32();
+                        break;
+                    default:
+                        // Unknown tags are skipped for forward compatibility.
+                        reader.SkipLastField();
+                        break;
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,132 @@
+namespace HotMsg
+{	
+	/// <summary>
+	/// Three floats as fixed 32-bit fields: tags 13, 21 and 29 are fields 1 to 3, each with wire
+	/// type 5.
+	/// </summary>
+	public class DVector3: MessageBase
+	{	
+		
+		private bool has__pbn__x;
+		private float __pbn__x;
+		public float x
+		{
+			get{return __pbn__x;}
+			set{has__pbn__x = true;__pbn__x = value;}
+		}
+		
+		public bool xSpecified
+		{
+			get{return has__pbn__x;}
+		}
+		
+		public void Resetx()
+		{
+			has__pbn__x = false;
+		}
+
+		private bool has__pbn__y;
+		private float __pbn__y;
+		public float y
+		{
+			get{return __pbn__y;}
+			set{has__pbn__y = true;__pbn__y = value;}
+		}
+		
+		public bool ySpecified
+		{
+			get{return has__pbn__y;}
+		}
+		
+		public void Resety()
+		{
+			has__pbn__y = false;
+		}
+
+		private bool has__pbn__z;
+		private float __pbn__z;
+		public float z
+		{
+			get{return __pbn__z;}
+			set{has__pbn__z = true;__pbn__z = value;}
+		}
+		
+		public bool zSpecified
+		{
+			get{return has__pbn__z;}
+		}
+		
+		public void Resetz()
+		{
+			has__pbn__z = false;
+		}
+
+		
+		/// <summary>
+		/// A zero component is left out, so decoding a zero vector sends no bytes and leaves every
+		/// Specified flag false.
+		/// </summary>
+		public override void Encode(Google.Protobuf.CodedOutputStream writer)
+		{
+		if (x != 0)
+		{
+		writer.WriteTag(13);
+		writer.WriteFloat(this.x);
+
+		}
+		if (y != 0)
+		{
+		writer.WriteTag(21);
+		writer.WriteFloat(this.y);
+
+		}
+		if (z != 0)
+		{
+		writer.WriteTag(29);
+		writer.WriteFloat(this.z);
+
+		}
+		}
+		
+		
+		 
+		 
+		/// <summary>
+		/// Does not reset components, so on a reused instance a missing component keeps its old
+		/// value and flag; call the Reset methods or create a new instance before reading.
+		/// </summary>
+		public override void Decode(Google.Protobuf.CodedInputStream reader)
+		{
+			uint __ptag__;
+			while((__ptag__ = reader.ReadTag()) != 0)
+			{
+				switch(__ptag__)
+				{
+					case 13:
+					{
+						x = reader.ReadFloat();
+						break;
+					}
+					
+					case 21:
+					{
+						y = reader.ReadFloat();
+						break;
+					}
+					
+					case 29:
+					{
+						z = reader.ReadFloat();
+						break;
+					}
+					
+					default:
+						reader.SkipLastField();
+						break;
+				}
+			}
+			
+		}
+	}
+
+}

@@ -1,0 +1,43 @@
+namespace HotMsg
+{
+  public class SCBuildingInfoStart : MessageBase
+  {
+    public override int MessageID
+    {
+      get
+      {
+        return 5001;
+      }
+    }
+
+    public long humanId { get; set; }
+
+    /// <summary>
+    /// humanId is always written as an int64 varint, even when it is zero.
+    /// </summary>
+    public override void Encode(global::Google.Protobuf.CodedOutputStream writer)
+    {
+      writer.WriteTag(8);
+      writer.WriteInt64(this.humanId);
+    }
+
+    /// <summary>
+    /// Reset so a missing field reads as 0 on a reused instance.
+    /// </summary>
+    public override void Decode(global::Google.Protobuf.CodedInputStream reader)
+    {
+      this.humanId = 0L;
+      uint num;
+
+      while ((num = reader.ReadTag()) != 0u)
+        if (num == 8u)
+        {
+          this.humanId = reader.ReadInt64();
+        }
+        else
+        {
+          reader.SkipLastField();
+        }
+    }
+  }
+}

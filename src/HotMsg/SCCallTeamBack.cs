@@ -1,0 +1,90 @@
+using Google.Protobuf;
+
+namespace HotMsg
+{
+	/// <summary>
+	/// Reply to the recall request. result is always present, and errorCode only when nonzero.
+	/// </summary>
+	public class SCCallTeamBack : MessageBase
+	{
+		public override int MessageID
+		{
+			get
+			{
+				return 6031;
+			}
+		}
+
+		public bool result
+		{
+			get;
+			set;
+		}
+
+		public int errorCode
+		{
+			get
+			{
+				return this.__pbn__errorCode;
+			}
+			set
+			{
+				this.has__pbn__errorCode = true;
+				this.__pbn__errorCode = value;
+			}
+		}
+
+		public bool errorCodeSpecified
+		{
+			get
+			{
+				return this.has__pbn__errorCode;
+			}
+		}
+
+		public void ReseterrorCode()
+		{
+			this.has__pbn__errorCode = false;
+		}
+
+		private bool has__pbn__errorCode;
+
+		private int __pbn__errorCode;
+
+		public override void Encode(CodedOutputStream writer)
+		{
+			writer.WriteTag(8);
+			writer.WriteBool(this.result);
+			if (this.errorCode != 0)
+			{
+				writer.WriteTag(16);
+				writer.WriteInt32(this.errorCode);
+			}
+		}
+
+		public override void Decode(CodedInputStream reader)
+		{
+			// errorCode is not reset here. Read errorCodeSpecified only on a new instance.
+			this.result = false;
+			uint num;
+			while ((num = reader.ReadTag()) != 0U)
+			{
+				if (num != 8U)
+				{
+					if (num != 16U)
+					{
+						reader.SkipLastField();
+					}
+					else
+					{
+						this.errorCode = reader.ReadInt32();
+					}
+				}
+				else
+				{
+					this.result = reader.ReadBool();
+				}
+			}
+		}
+	}
+}

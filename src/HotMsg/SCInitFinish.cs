@@ -1,0 +1,39 @@
+using Google.Protobuf;
+namespace HotMsg 
+{
+	/// <summary>
+	/// Server notice with no fields; message ID 1111.
+	/// </summary>
+	public class SCInitFinish:MessageBase
+	{
+		
+		public override int MessageID
+		{
+		  get{return 1111;}
+		}
+		
+		/// <summary>
+		/// No fields, so the body is empty.
+		/// </summary>
+		public override void Encode(CodedOutputStream writer)
+		{
+		  
+		}
+		
+		public override void Decode(CodedInputStream reader)
+		{
+		  uint pbn__Tag;
+		  while((pbn__Tag = reader.ReadTag()) != 0)
+		  {
+		    switch(pbn__Tag)
+		    {
+		      default:
+		      {
+		        reader.SkipLastField();
+		        break;;
+		      }
+		    }
+		  }
+		}
+	}
+}

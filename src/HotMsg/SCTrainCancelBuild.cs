@@ -1,0 +1,51 @@
+namespace HotMsg
+{
+    /// <summary>
+    /// Server notice that the training build of trainSn was cancelled in a building. Tags 8 and 16
+    /// are fields 1 and 2 as varints.
+    /// </summary>
+    public class SCTrainCancelBuild : MessageBase
+    {
+        public override int MessageID
+        {
+            get
+            {
+                return 5040;
+            }
+        }
+        public int buildingId { get; set; }
+        public int trainSn { get; set; }
+        public override void Encode(Google.Protobuf.CodedOutputStream writer)
+        {
+            // Both fields are always written, including zeros.
+            writer.WriteTag(8);
+            writer.WriteInt32(buildingId);
+            writer.WriteTag(16);
+            writer.WriteInt32(trainSn);
+        }
+
+        public override void Decode(Google.Protobuf.CodedInputStream reader)
+        {
+            // Reset so that a missing field decodes as 0.
+            buildingId = 0;
+            trainSn = 0;
+            uint num;
+            while((num = reader.ReadTag()) != 0)
+            {
+                switch (num)
+                {
+                    case 8:
+                        buildingId = reader.ReadInt32();
+                        break;
+                    case 16:
+                        trainSn = reader.ReadInt32();
+                        break;
+                    default:
+                        // Unknown tags are skipped.
+                        reader.SkipLastField();
+                        break;
+                }
+            }
+        }
+    }
+}

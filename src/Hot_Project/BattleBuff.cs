@@ -1,0 +1,1066 @@
+using System;
+using Hot_Project.BattleLogic;
+using Hot_Project.Hot_Proj;
+using Hot_Project.transfigurate;
+using UnityEngine;
+
+namespace Hot_Project
+{
+	/// <summary>
+	/// Client-side view of one status effect on a fighter: round countdown, stack count and hit
+	/// counters, plus the icon and localized tooltip built from its ConfImpact row.
+	/// </summary>
+	public class BattleBuff
+	{
+		/// <summary>
+		/// Level is 1-based: every per-level lookup below reads conf.num or conf.rate at level - 1,
+		/// so level 0 would index out of range.
+		/// </summary>
+		public BattleBuff(int unitId, ConfImpact conf, int level, BattleHuman _startHuman = null, BattleHuman _targetHuman = null, int skillId = 0)
+		{
+			this.UnitId = unitId;
+			this.conf = conf;
+			// The countdown starts at the configured duration; isExpired turns true once it
+			// reaches zero or below.
+			this.remainRound = conf.buffTime;
+			this.level = level;
+			this.attackedNum = 0;
+			this.attackNum = 0;
+			this.leftCountNum = 0;
+			this.StartHuman = _startHuman;
+			this.TargetHuman = _targetHuman;
+			this._IsEnemy = false;
+			// Enemy side follows the caster, not the target; with no caster the buff counts as
+			// friendly.
+			if (this.StartHuman != null && this.StartHuman.IsEnemy)
+			{
+				this._IsEnemy = true;
+			}
+			// A fresh buff holds one stack; tooltip formulas that scale per extra stack use
+			// AddNumber - 1, so a single stack adds nothing.
+			this._addNumber = 1;
+			// Must run after level, conf and TargetHuman are set, since it reads all three.
+			this.InitAddValue();
+			this.RunRound = 0;
+			this._skillId = skillId;
+			// Only a period above 1 turns on the resist cycle; otherwise MaxResistSkillRound stays
+			// 0 and GetResistSkillRound returns -1.
+			if (conf.buffPer > 1)
+			{
+				this.MaxResistSkillRound = conf.buffPer;
+			}
+		}
+
+		/// <summary>
+		/// Rounds left in the current resist cycle, counting down from the full period. Example:
+		/// period 3 and RunRound 4 gives 3 - 4 % 3 = 2. Returns -1 when no cycle is configured.
+		/// </summary>
+		public int GetResistSkillRound()
+		{
+			if (this.MaxResistSkillRound > 0)
+			{
+				return this.MaxResistSkillRound - this.RunRound % this.MaxResistSkillRound;
+			}
+			return -1;
+		}
+		/// <summary>
+		/// Type 70 only: the flat amount is negated, and a percentage of the target's last hurt
+		/// damage is added on top. Example: num 50, rate 20, last hurt 300 gives -50 + 60 = 10.
+		/// </summary>
+		private void InitAddValue()
+		{
+			if (this.conf.type == 70 && this.TargetHuman != null)
+			{
+				int num = -this.conf.num[this.getLevel() - 1];
+				if (this.conf.rate[this.getLevel() - 1] > 0)
+				{
+					num += (int)((float)this.conf.rate[this.getLevel() - 1] * (float)this.TargetHuman.LastHurtDamage / 100f);
+				}
+				// Accumulates onto any existing value instead of replacing it.
+				this._addValue += num;
+			}
+		}
+
+		public int AddNumber
+		{
+			get
+			{
+				return this._addNumber;
+			}
+			set
+			{
+				this._addNumber = value;
+			}
+		}
+
+		public int AddValue
+		{
+			get
+			{
+				return this._addValue;
+			}
+			set
+			{
+				this._addValue = value;
+			}
+		}
+
+		public bool IsProtectFromClear
+		{
+			get
+			{
+				return this.isProtectFromClear;
+			}
+			set
+			{
+				this.isProtectFromClear = value;
+			}
+		}
+
+		public bool IsEnemy
+		{
+			get
+			{
+				return this._IsEnemy;
+			}
+		}
+
+		public int GetStartAtk()
+		{
+			if (this.StartHuman != null)
+			{
+				return this.StartHuman.getAtk();
+			}
+			return 0;
+		}
+
+		public int GetSkillId()
+		{
+			return this._skillId;
+		}
+
+		/// <summary>
+		/// Only buffAdd modes 2, 5 and 7 count hits taken, and the count is capped at conf.data2;
+		/// at the cap further hits are ignored.
+		/// </summary>
+		public void AddAttackedNum()
+		{
+			int buffAdd = this.conf.buffAdd;
+			int data = this.conf.data2;
+			if (buffAdd != 2 && buffAdd != 5 && buffAdd != 7)
+			{
+				return;
+			}
+			if (this.attackedNum < data)
+			{
+				this.attackedNum++;
+			}
+		}
+
+		/// <summary>
+		/// Clamps negative counts, which can come in through SyncWithLogic, to zero.
+		/// </summary>
+		public int GetAttackedNum()
+		{
+			if (this.attackedNum < 0)
+			{
+				return 0;
+			}
+			return this.attackedNum;
+		}
+
+		/// <summary>
+		/// Attacks are counted only in buffAdd mode 1, and there is no cap.
+		/// </summary>
+		public void AddAttackNum()
+		{
+			if (this.conf.buffAdd == 1)
+			{
+				this.attackNum++;
+			}
+		}
+
+		public int GetAttackNum()
+		{
+			return this.attackNum;
+		}
+
+		public int GetLeftCountNum()
+		{
+			if (this.leftCountNum < 0)
+			{
+				return 0;
+			}
+			return this.leftCountNum;
+		}
+
+		public int getType()
+		{
+			return this.conf.type;
+		}
+
+		public int getBuffGroup()
+		{
+			return this.conf.buffGroup;
+		}
+
+		/// <summary>
+		/// Most types use buffIcon. Type 269 shows the icon of its random skill when one is set.
+		/// Types 303, 412, 507 and 558 pick a variant from counters or the target.
+		/// </summary>
+		public string getIcon()
+		{
+			if (this.getType() != 269)
+			{
+				if (this.getType() == 303)
+				{
+					// Alternates icons by the parity of hits taken: even shows buffIcon2, odd
+					// shows buffIcon3.
+					if (this.GetAttackedNum() % 2 == 0)
+					{
+						return this.conf.buffIcon2;
+					}
+					return this.conf.buffIcon3;
+				}
+				else
+				{
+					if (this.getType() == 412)
+					{
+						// Requires TargetHuman; dragon-family targets take precedence over the
+						// relation check.
+						if (GameConstants.DRAGON_FAMILY_LIST.Contains(this.TargetHuman.GetConfSn))
+						{
+							return this.conf.buffIcon3;
+						}
+						if (this.TargetHuman.relation == this.conf.data1)
+						{
+							return this.conf.buffIcon;
+						}
+						return this.conf.buffIcon2;
+					}
+					else
+					{
+						if (this.getType() == 507)
+						{
+							if (this.GetLeftCountNum() != 0)
+							{
+								return this.conf.buffIcon3;
+							}
+							return this.conf.buffIcon2;
+						}
+						else if (this.getType() == 558)
+						{
+							int num = this.GetLeftCountNum();
+							if (num == 1)
+							{
+								return this.conf.buffIcon;
+							}
+							if (num == 2)
+							{
+								return this.conf.buffIcon2;
+							}
+							// Count 3 shows buffIcon3; any count other than 1, 2 or 3 falls back
+							// to buffIcon.
+							if (num != 3)
+							{
+								return this.conf.buffIcon;
+							}
+							return this.conf.buffIcon3;
+						}
+					}
+				}
+			}
+			else if (this.randomSkill != null)
+			{
+				return this.randomSkill.icon;
+			}
+			return this.conf.buffIcon;
+		}
+
+		public void reduceRound(int num = 1)
+		{
+		}
+
+		public bool isExpired()
+		{
+			return this.remainRound <= 0;
+		}
+
+		public int GetRound()
+		{
+			return this.remainRound;
+		}
+
+		public void SetRound(int value)
+		{
+			this.remainRound = value;
+		}
+
+		public void AddRound(int value)
+		{
+		}
+
+		public ConfImpact getConf()
+		{
+			return this.conf;
+		}
+
+		public int getLevel()
+		{
+			return this.level;
+		}
+
+		/// <summary>
+		/// Restores the full configured duration and ignores how many rounds had already run.
+		/// </summary>
+		public void ResetRound()
+		{
+			this.remainRound = this.conf.buffTime;
+		}
+
+		public void TryToResetRound(ResetBuffRoundConditionType type)
+		{
+		}
+
+		/// <summary>
+		/// Builds the tooltip text. Each type has its own formula, and the first matching branch
+		/// wins, so put specific type checks before the shared last-hurt fallback at the end. Most
+		/// branches print absolute values, so the text carries no sign.
+		/// </summary>
+		public string GetDesc(BattleHuman target)
+		{
+			if (this.conf.type == 8)
+			{
+				// Base rate plus data1 for every counted attack or hit taken. Example: rate 10,
+				// data1 2, and 3 events gives 16.
+				int num = Math.Abs(this.conf.rate[this.getLevel() - 1] + (this.attackNum + this.attackedNum) * this.conf.data1);
+				if (this.conf.data6 == 3)
+				{
+					num = Math.Abs(this.conf.rate[this.getLevel() - 1] + (this.attackNum + this.attackedNum) * this.conf.data1 + this.conf.data5 * this.GetLeftCountNum());
+				}
+				return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
+				{
+					num
+				});
+			}
+			if (this.conf.type == 12)
+			{
+				int num2 = Math.Abs(this.conf.rate[this.getLevel() - 1] + (this.attackNum + this.attackedNum) * this.conf.data1);
+				return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
+				{
+					num2
+				});
+			}
+			if (this.conf.type == 46)
+			{
+				int num3 = Math.Abs(this.conf.num[this.getLevel() - 1]);
+				// The per-stack bonus is capped at |data2|. Example: data1 5, 4 stacks, data2 12
+				// gives min(15, 12) = 12.
+				int num4 = Math.Abs(this.conf.data1 * (this.AddNumber - 1));
+				int num5 = Math.Abs(this.conf.data2);
+				if (num4 > num5)
+				{
+					num4 = num5;
+				}
+				num3 += num4;
+				return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
+				{
+					num3
+				});
+			}
+			if (this.conf.type == 70)
+			{
+				return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
+				{
+					Mathf.Abs(this.AddValue)
+				});
+			}
+			if (this.conf.type == 110)
+			{
+				int value = this.conf.num[this.getLevel() - 1];
+				int num6 = this.conf.data1 * (this.AddNumber - 1) + this.conf.rate[this.getLevel() - 1];
+				if (num6 > this.conf.data2)
+				{
+					num6 = this.conf.data2;
+				}
+				// The percentage is in per-mille of the caster's attack. Example: atk 2000 and 150
+				// gives 300.
+				int value2 = (int)((float)(this.GetStartAtk() * num6) * 0.001f);
+				value += value2;
+				return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
+				{
+					value
+				});
+			}
+			if (this.conf.type == 169)
+			{
+				int value3 = this.conf.num[this.getLevel() - 1];
+				int num7 = this.AddNumber - 1;
+				// Extra stacks, not the per-mille result, are capped at data2 before scaling by
+				// rate.
+				if (num7 > this.conf.data2)
+				{
+					num7 = this.conf.data2;
+				}
+				int num8 = num7 * this.conf.rate[this.getLevel() - 1];
+				int value4 = (int)((float)(this.GetStartAtk() * num8) * 0.001f);
+				value3 += value4;
+				return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
+				{
+					value3
+				});
+			}
+			if (this.conf.type == 170)
+			{
+				int num9 = this.AddNumber - 1;
+				if (num9 > this.conf.data2)
+				{
+					num9 = this.conf.data2;
+				}
+				int num10 = num9 * this.conf.rate[this.getLevel() - 1];
+				return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
+				{
+					num10
+				});
+			}
+			if (this.conf.type == 138)
+			{
+				int value5 = this.conf.num[this.getLevel() - 1];
+				int num11 = this.AddNumber * this.conf.rate[this.getLevel() - 1];
+				value5 += num11;
+				return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
+				{
+					value5
+				});
+			}
+			if (this.conf.type == 173)
+			{
+				int num12 = Mathf.Max(this.AddNumber - 1, 0);
+				int num13 = this.conf.rate[this.getLevel() - 1] + num12 * this.conf.data1;
+				return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
+				{
+					num13
+				});
+			}
+			if (this.conf.type == 117)
+			{
+				int num14 = this.conf.rate[this.level] * this.TargetHuman.GetConfStar;
+				return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
+				{
+					num14
+				});
+			}
+			if (this.conf.type == 181)
+			{
+				int num15 = this.conf.rate[this.getLevel() - 1];
+				int num16 = this.matchItemCount * this.conf.data2;
+				int total = num15 + num16;
+				// Clamped symmetrically to plus or minus data3 depending on sign, and then shown
+				// as a magnitude.
+				if (total > 0)
+				{
+					if (total > this.conf.data3)
+					{
+						total = this.conf.data3;
+					}
+				}
+				else if (total < -this.conf.data3)
+				{
+					total = -this.conf.data3;
+				}
+				return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
+				{
+					Mathf.Abs(total)
+				});
+			}
+			if (this.conf.type == 202)
+			{
+				int rate = this.conf.rate[this.getLevel() - 1];
+				int num17 = this.matchItemCount * this.conf.data2;
+				if (num17 > this.conf.data3)
+				{
+					num17 = this.conf.data3;
+				}
+				int num18 = rate + num17;
+				return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
+				{
+					Mathf.Abs(num18)
+				});
+			}
+			if (this.conf.type == 182)
+			{
+				// Reads the rate of another impact row, chosen by data1, at this buff's level, as
+				// per-mille of the caster's attack.
+				int num19 = (int)((float)ConfImpact.Get(this.conf.data1).rate[this.getLevel() - 1] * (float)this.GetStartAtk() / 1000f);
+				return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
+				{
+					num19
+				});
+			}
+			// A converted value from the logic snapshot takes precedence over the formula that
+			// follows for type 4.
+			if (this.conf.type == 4 && this.ConvertedData != null)
+			{
+				return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
+				{
+					this.ConvertedData.RecoverValue
+				});
+			}
+			if (this.conf.type == 4 && this.conf.data1 == 1)
+			{
+				int num20 = 0;
+				int num21 = 0;
+				// TryGetValue leaves 0 when the level index is missing, so a short config row does
+				// not throw here.
+				Utils.TryGetValue<int>(this.conf.num, this.level - 1, out num20);
+				Utils.TryGetValue<int>(this.conf.rate, this.level - 1, out num21);
+				// Computed in long so that max HP times a percentage does not overflow int.
+				long num22 = (long)num20 + target.getMaxHp() * (long)num21 / 100L;
+				num22 += (long)this.GetAttackedNum();
+				return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
+				{
+					num22
+				});
+			}
+			// Types in this set scale rate by the caster's attack in per-mille, or in percent for
+			// type 2. Then a percent or per-mille elemental bonus is applied, whichever is
+			// positive first.
+			if (BattleLogicUtils.IMPACT_EXTRA_LASTHURT_PLUS.Contains(this.conf.type))
+			{
+				float num23 = 1f;
+				if (this.conf.type == 2)
+				{
+					num23 = (float)this.GetStartAtk() / 100f;
+				}
+				else if (this.conf.type == 80 || BattleLogicUtils.IMPACT_EXTRA_LASTHURT_PLUS.Contains(this.conf.type))
+				{
+					num23 = (float)this.GetStartAtk() / 1000f;
+				}
+				int i = -this.conf.num[this.level - 1] + (int)((float)this.conf.rate[this.level - 1] * num23);
+				int elementExtraLastHurt = HotBattleUtils.GetElementExtraLastHurt(this.conf, target.getRelation());
+				if (elementExtraLastHurt > 0)
+				{
+					i = i * (100 + elementExtraLastHurt) / 100;
+				}
+				else
+				{
+					elementExtraLastHurt = HotBattleUtils.GetElementExtraLastHurtPlus(this.conf, target.getRelation());
+					if (elementExtraLastHurt > 0)
+					{
+						i = i * (1000 + elementExtraLastHurt) / 1000;
+					}
+				}
+				// Non-stacking buffs ignore AddNumber and the counters.
+				if (this.conf.buffAdd == 0)
+				{
+					int num24 = this.conf.num[0];
+					return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
+					{
+						Mathf.Abs(i)
+					});
+				}
+				i *= this.AddNumber;
+				// When a flat num is configured, the text shows num plus the counter bonus, not
+				// the attack-scaled value i.
+				if (this.conf.num[0] != 0)
+				{
+					if (this.conf.type == 2 && this.conf.buffAdd == 5 && this.conf.data3 == 1)
+					{
+						return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
+						{
+							Mathf.Abs(-this.conf.num[this.level - 1] + (this.attackNum + this.attackedNum) * this.conf.data1)
+						});
+					}
+					return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
+					{
+						Mathf.Abs(this.conf.num[this.level - 1] + (this.attackNum + this.attackedNum) * this.conf.data1)
+					});
+				}
+				else
+				{
+					return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
+					{
+						Mathf.Abs(i)
+					});
+				}
+			}
+			else
+			{
+				if (this.conf.type == 257)
+				{
+					int num25 = 0;
+					int num26 = 0;
+					Utils.TryGetValue<int>(this.conf.rate, this.level - 1, out num25);
+					Utils.TryGetValue<int>(this.conf.num, this.level - 1, out num26);
+					int num27 = num26 * this.matchItemCount;
+					int num28 = num25 + num27;
+					return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
+					{
+						Mathf.Abs(num28)
+					});
+				}
+				if (this.conf.type == 269)
+				{
+					if (this.randomSkill != null)
+					{
+						return LanguageManager.Instance.GetLanguageText(this.randomSkill.des, Array.Empty<object>());
+					}
+					// Type 269 depends on randomSkill being present in the snapshot; without it
+					// the tooltip is empty.
+					HotLog.Error("出错了,269类型的buff上没有对应的随机技能缓存", Array.Empty<object>());
+					return string.Empty;
+				}
+				else
+				{
+					if (this.conf.type == 25 || this.conf.type == 433)
+					{
+						int i = this.conf.num[this.level - 1] + this.conf.data1 * this.attackedNum + this.conf.rate[this.level - 1] + this.conf.data2 * this.attackedNum;
+						i *= this.AddNumber;
+						return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
+						{
+							Mathf.Abs(i)
+						});
+					}
+					if (this.conf.type == 285 || this.conf.type == 286)
+					{
+						int num29 = -this.conf.num[this.level - 1] + this.conf.rate[this.level - 1];
+						if (this.attackedNum > 0)
+						{
+							int num30 = this.attackedNum * this.conf.data1;
+							// Once the accumulated magnitude would pass |data2|, the value snaps
+							// to data2 itself, sign included.
+							if (Math.Abs(num30 + num29) > Math.Abs(this.conf.data2))
+							{
+								num29 = this.conf.data2;
+							}
+							else
+							{
+								num29 += num30;
+							}
+						}
+						return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
+						{
+							Mathf.Abs(num29)
+						});
+					}
+					if (this.conf.type == 80 && this.conf.buffAdd == 0 && (this.conf.data3 == 1 || this.conf.data3 == 2))
+					{
+						int num31 = this.conf.num[this.level - 1];
+						if (this.conf.rate[this.level - 1] > 0)
+						{
+							num31 += (int)((float)this.conf.rate[this.level - 1] * (float)this.GetStartAtk() / 1000f);
+						}
+						if (this.attackedNum > 0)
+						{
+							int num32 = 0;
+							// Counted hits are capped at data5; data4, when positive, scales the
+							// extra amount as a percentage.
+							if (this.attackedNum > this.conf.data5)
+							{
+								num32 = num31 * this.conf.data5;
+							}
+							else
+							{
+								num32 = num31 * this.attackedNum;
+							}
+							if (this.conf.data4 > 0)
+							{
+								num32 = (int)((float)num32 * (float)this.conf.data4 / 100f);
+							}
+							num31 += num32;
+						}
+						return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
+						{
+							Mathf.Abs(num31)
+						});
+					}
+					if (this.conf.type == 317)
+					{
+						int num33 = Mathf.Abs(this.conf.num[this.level - 1]);
+						return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
+						{
+							num33
+						});
+					}
+					if (this.conf.type == 330)
+					{
+						int i = 1;
+						int num34 = 1;
+						num34 = Mathf.Abs((int)((float)this.conf.rate[this.level - 1] * (float)i + (float)((this.attackNum + this.attackedNum) * this.conf.data1)));
+						num34 *= this.AddNumber;
+						return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
+						{
+							num34
+						});
+					}
+					if (this.conf.type == 313 && this.conf.data1 == 3)
+					{
+						int num35 = 1;
+						num35 = Mathf.Abs((this.attackNum + this.attackedNum) * this.conf.data3);
+						return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
+						{
+							num35
+						});
+					}
+					if (this.conf.type == 363)
+					{
+						int num36 = this.attackNum + this.attackedNum;
+						return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
+						{
+							num36
+						});
+					}
+					if (this.conf.type == 412)
+					{
+						string buffTip = this.conf.buffTip;
+						if (GameConstants.DRAGON_FAMILY_LIST.Contains(this.TargetHuman.GetConfSn))
+						{
+							buffTip = this.conf.buffTip3;
+						}
+						else if (this.TargetHuman.relation == this.conf.data1)
+						{
+							buffTip = this.conf.buffTip;
+						}
+						else
+						{
+							buffTip = this.conf.buffTip2;
+						}
+						return LanguageManager.Instance.GetLanguageText(buffTip, Array.Empty<object>());
+					}
+					if (this.conf.type == 471)
+					{
+						return LanguageManager.Instance.GetLanguageText(this.conf.buffTip2, new object[]
+						{
+							this.attackedNum
+						});
+					}
+					if (this.conf.type == 494)
+					{
+						return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
+						{
+							this.leftCountNum,
+							this.conf.data1
+						});
+					}
+					if (this.conf.type == 499)
+					{
+						return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
+						{
+							this.conf.num[this.level - 1],
+							this.conf.data1
+						});
+					}
+					if (this.conf.type == 501)
+					{
+						return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
+						{
+							this.attackNum
+						});
+					}
+					if (this.conf.type == 510)
+					{
+						int value = (int)((float)(HotBattleUtils.getAtk(this.TargetHuman, false, true, null) * this.conf.rate[this.level - 1]) / 100f);
+						return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
+						{
+							Mathf.Abs(value)
+						});
+					}
+					// For type 518, data2 chooses between combo-count text (1) and capped
+					// extra-rate text (2); any other data2 yields an empty string.
+					if (this.conf.type == 518)
+					{
+						if (this.conf.data2 == 1)
+						{
+							if (this.conf.data1 == 1)
+							{
+								if (target.IsEnemy)
+								{
+									return LanguageManager.Instance.GetLanguageText("impact_158_monster_combo_value_tip", new object[]
+									{
+										this.GetLeftCountNum(),
+										this.conf.data4
+									});
+								}
+								return LanguageManager.Instance.GetLanguageText("impact_158_combo_value_tip", new object[]
+								{
+									this.GetLeftCountNum(),
+									this.conf.data4
+								});
+							}
+							else if (this.conf.data1 == 2)
+							{
+								if (target.IsEnemy)
+								{
+									return LanguageManager.Instance.GetLanguageText("impact_158_monster_combo_value_tip", new object[]
+									{
+										this.GetLeftCountNum(),
+										this.conf.data4
+									});
+								}
+								return LanguageManager.Instance.GetLanguageText("impact_158_add_combo_value_tip", new object[]
+								{
+									this.GetLeftCountNum(),
+									this.conf.data4
+								});
+							}
+						}
+						else if (this.conf.data2 == 2)
+						{
+							ConfImpact conf = this.conf;
+							int data = conf.data4;
+							int data2 = conf.data5;
+							int value2 = data * this.GetLeftCountNum();
+							if (value2 > data2)
+							{
+								value2 = data2;
+							}
+							return LanguageManager.Instance.GetLanguageText("impact_158_extra_rate_value_tip", new object[]
+							{
+								value2
+							});
+						}
+						return string.Empty;
+					}
+					if (this.conf.type == 523)
+					{
+						return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
+						{
+							this.GetLeftCountNum(),
+							this.conf.data1
+						});
+					}
+					if (this.conf.type == 533)
+					{
+						return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
+						{
+							this.GetLeftCountNum(),
+							this.conf.data1
+						});
+					}
+					if (this.conf.type == 544)
+					{
+						int num38 = (int)((float)(this.conf.rate[this.level - 1] * this.TargetHuman.getMaxHp()) / 100f);
+						int num39 = this.conf.num[this.level - 1];
+						int arg = num38 + num39;
+						return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
+						{
+							arg
+						});
+					}
+					if (this.conf.type == 558)
+					{
+						string buffTip2 = this.conf.buffTip;
+						if (this.leftCountNum == 1)
+						{
+							buffTip2 = this.conf.buffTip;
+						}
+						else if (this.leftCountNum == 2)
+						{
+							buffTip2 = this.conf.buffTip2;
+						}
+						else if (this.leftCountNum == 3)
+						{
+							buffTip2 = this.conf.buffTip3;
+						}
+						else
+						{
+							buffTip2 = this.conf.buffTip;
+						}
+						return LanguageManager.Instance.GetLanguageText(buffTip2, new object[]
+						{
+							this.GetLeftCountNum()
+						});
+					}
+					// Generic fallback. It shares the attack-scaling and elemental rules of the
+					// branch above, with extra per-type additions for 436, 439 and 80.
+					float num40 = 1f;
+					if (this.conf.type == 2)
+					{
+						num40 = (float)this.GetStartAtk() / 100f;
+					}
+					else if (this.conf.type == 80 || BattleLogicUtils.IMPACT_EXTRA_LASTHURT_PLUS.Contains(this.conf.type))
+					{
+						num40 = (float)this.GetStartAtk() / 1000f;
+					}
+					else if (this.conf.type == 334)
+					{
+						num40 = (float)this.GetStartAtk() / 1000f;
+					}
+					else if (this.conf.type == 343)
+					{
+						num40 = (float)this.GetStartAtk() / 1000f;
+					}
+					else if (this.conf.type == 360)
+					{
+						num40 = (float)this.GetStartAtk() / 1000f;
+					}
+					else if (this.conf.type == 365)
+					{
+						num40 = (float)this.GetStartAtk() / 1000f;
+					}
+					else if (BattleLogicUtils.THOUSAND_LASTHURT_LIST.Contains(this.conf.type))
+					{
+						num40 = (float)this.GetStartAtk() / 1000f;
+					}
+					int i2 = -this.conf.num[this.level - 1] + (int)((float)this.conf.rate[this.level - 1] * num40);
+					if (this.conf.type == 436)
+					{
+						i2 += Impact436_RedDot.getInstance().GetExtraDotDamageDesc(target, this.conf);
+					}
+					if (this.conf.type == 439)
+					{
+						i2 += this.conf.data1 * this.RunRound;
+					}
+					int elementExtraLastHurt2 = HotBattleUtils.GetElementExtraLastHurt(this.conf, target.getRelation());
+					if (elementExtraLastHurt2 > 0)
+					{
+						i2 = i2 * (100 + elementExtraLastHurt2) / 100;
+					}
+					else
+					{
+						elementExtraLastHurt2 = HotBattleUtils.GetElementExtraLastHurtPlus(this.conf, target.getRelation());
+						if (elementExtraLastHurt2 > 0)
+						{
+							i2 = i2 * (1000 + elementExtraLastHurt2) / 1000;
+						}
+					}
+					i2 *= this.AddNumber;
+					// Percent boost of leftCountNum times data1, capped at data2. Example: 3 times
+					// 10, capped at 20, multiplies by 1.2.
+					if (this.conf.type == 80 && this.conf.data6 == 2)
+					{
+						int num41 = Math.Min(this.conf.data2, this.GetLeftCountNum() * this.conf.data1);
+						i2 = (int)((float)(i2 * (100 + num41)) / 100f);
+					}
+					if (this.conf.buffAdd == 0)
+					{
+						int num42 = this.conf.num[0];
+						return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
+						{
+							Mathf.Abs(i2)
+						});
+					}
+					int num43 = 1;
+					if (this.conf.num[0] != 0)
+					{
+						if (this.conf.type == 2 && this.conf.buffAdd == 5 && this.conf.data3 == 1)
+						{
+							num43 = Mathf.Abs(-this.conf.num[this.level - 1] + (this.attackNum + this.attackedNum) * this.conf.data1);
+							num43 *= this.AddNumber;
+							return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
+							{
+								num43
+							});
+						}
+						num43 = Mathf.Abs(this.conf.num[this.level - 1] + (this.attackNum + this.attackedNum) * this.conf.data1);
+						num43 *= this.AddNumber;
+						return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
+						{
+							num43
+						});
+					}
+					else
+					{
+						num43 = Mathf.Abs((int)((float)this.conf.rate[this.level - 1] * num40 + (float)((this.attackNum + this.attackedNum) * this.conf.data1)));
+						num43 *= this.AddNumber;
+						return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
+						{
+							num43
+						});
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// Builds the buff entirely from a logic snapshot; the constructor's conf-derived
+		/// initialization is not run.
+		/// </summary>
+		public BattleBuff(BattleBuffSnapshot snapshot)
+		{
+			this.UnitId = snapshot.id;
+			this.SyncWithLogic(snapshot);
+		}
+
+		/// <summary>
+		/// Overwrites every field from the snapshot, so local changes made since the last sync are
+		/// lost. Fighters are resolved through BattleManager.
+		/// </summary>
+		public void SyncWithLogic(BattleBuffSnapshot snapshot)
+		{
+			this.conf = snapshot.conf;
+			this.remainRound = snapshot.remainRound;
+			this.level = snapshot.level;
+			this.attackedNum = snapshot.attackedNum;
+			this.attackNum = snapshot.attackNum;
+			this.leftCountNum = snapshot.leftCountNum;
+			this.StartHuman = HotSingleton<BattleManager>.Instance.GetBattleHuman(snapshot.startHumanSnap);
+			this.TargetHuman = HotSingleton<BattleManager>.Instance.GetBattleHuman(snapshot.targetHumanSnap);
+			this._IsEnemy = snapshot.isEnemy;
+			this._addNumber = snapshot.addNumber;
+			this.RunRound = snapshot.runRound;
+			this._skillId = snapshot.skillId;
+			this.MaxResistSkillRound = snapshot.maxResistSkillRound;
+			this.AddValue = snapshot.addValue;
+			this.matchItemCount = snapshot.matchItemCount;
+			this.randomSkill = snapshot.randomSkill;
+			this.IsProtectFromClear = snapshot.isProtectFromClear;
+			// Clears ConvertedData when the snapshot has none, so a stale value does not keep
+			// overriding the type-4 tooltip.
+			if (snapshot.convertedData != null)
+			{
+				this.ConvertedData = new BattleBuff.ConvertData
+				{
+					RecoverValue = snapshot.convertedData.recoverValue
+				};
+				return;
+			}
+			this.ConvertedData = null;
+		}
+
+		public ConfSkill randomSkill;
+
+		public int UnitId;
+
+		private ConfImpact conf;
+
+		private int remainRound;
+
+		private int level;
+
+		private int attackNum;
+
+		private int attackedNum;
+
+		private int leftCountNum;
+
+		public BattleHuman StartHuman;
+
+		public BattleHuman TargetHuman;
+
+		private bool _IsEnemy;
+
+		private int _addNumber;
+
+		private int _addValue;
+
+		public int RunRound;
+
+		private int _skillId;
+
+		private bool isProtectFromClear;
+
+		public int matchItemCount;
+
+		public int MaxResistSkillRound;
+
+		public int BuffResistSkill;
+
+		public BattleBuff.ConvertData ConvertedData;
+
+		public class ConvertData
+		{
+			public int RecoverValue { get; set; }
+		}
+	}
+}

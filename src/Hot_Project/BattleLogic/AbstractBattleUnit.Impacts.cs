@@ -1,0 +1,1322 @@
+using System;
+using System.Collections.Generic;
+
+namespace Hot_Project.BattleLogic
+{
+	public abstract partial class AbstractBattleUnit
+	{
+		/// <summary>
+		/// 添加buff的逻辑
+		/// </summary>
+		public BattleUnitAddBuffAnimParam AddBuffLogic(BattleBuff b)
+		{
+			BattleUnitAddBuffAnimParam addBuffAnimParam = new BattleUnitAddBuffAnimParam();
+			if (Loggers.battleLogger.isDebugEnabled())
+			{
+				Loggers.battleLogger.debug("添加buff; buff:{0}, level:{1}, startAtk:{2}, attackNum:{3}, attackedNum:{4}, target:{5}",
+						b.getConf().sn, b.getLevel(), b.getStartAtk(), b.getAttackNum(), b.getAttackedNum(), this);
+			}
+			if (model.pushLog)
+			{
+				model.detailLogs.Add(
+					new BattleServerDetailLog(6, new int[]{this.isMonster() ? 1 : 2, this.getConfId(), (int) this.getPosition(),
+						b.getConf().sn, b.getLevel(), b.getStartAtk(), b.getAttackedNum()})
+				);
+			}
+			bool isExplosion = false;
+			int data5 = 0;
+			// Must run before any removal below, since it empties the per-counter buff lists and
+			// refills them from resist buffs.
+			this.ClearBuffLayerChgDic();
+			ConfImpact conf = b.getConf();
+			// Debuff recording runs before the replacement loop so the tracker sees the buff as it
+			// arrives.
+			if (this.IsRecordDebuff)
+			{
+				this.CheckRecordDebuff(b, conf);
+			}
+			if (b.isDebuff())
+			{
+				object obj = Impact536_RealHurtWhenGetDebuff.getInstance().Execute(this, this.model);
+				if (obj != null)
+				{
+					addBuffAnimParam.sametimeShow.Add(obj);
+				}
+			}
+			if (conf.buffGroup != 0)
+			{
+				for (int i = 0; i < this.buffs.Count; i++)
+				{
+					BattleBuff battleBuff = this.buffs[i];
+					if (battleBuff.getConf().buffGroup == conf.buffGroup)
+					{
+						if (battleBuff.getConf().sn == conf.sn)
+						{
+							// Stacking rule by buffAdd: 3 and 8 sum AddNumber, 4 sums addValue, 6
+							// sums AddNumber only while the old count is below data1 and otherwise
+							// pins it at data1, and 9 keeps the old round count and, with data6
+							// equal to 1, the old hit count.
+							if (conf.buffAdd == 3)
+							{
+								b.AddNumber += battleBuff.AddNumber;
+							}
+							else if (conf.buffAdd == 4)
+							{
+								b.addValue += battleBuff.addValue;
+							}
+							else if (conf.buffAdd == 6)
+							{
+								// Example for buffAdd 6 with data1 of 5: an old AddNumber of 3
+								// gives the new buff 3 plus its own; an old AddNumber of 5 or more
+								// sets it to exactly 5.
+								if (battleBuff.AddNumber < conf.data1)
+								{
+									b.AddNumber += battleBuff.AddNumber;
+								}
+								else
+								{
+									b.AddNumber = conf.data1;
+								}
+							}
+							else if (conf.buffAdd == 8)
+							{
+								b.AddNumber += battleBuff.AddNumber;
+							}
+							else if (conf.buffAdd == 9)
+							{
+								b.runRound = battleBuff.runRound;
+								if (conf.data6 == 1)
+								{
+									b.attackedNum = battleBuff.attackedNum;
+								}
+							}
+							else if (conf.type == ImpactType._328_ImpactDisableSkillAnger)
+							{
+								b.attackedNum = battleBuff.attackedNum;
+								if (conf.data2 == 1)
+								{
+									b.attackNum = battleBuff.attackNum;
+								}
+							}
+							else if (conf.type == 313 && battleBuff.conf.data1 == 3)
+							{
+								b.attackedNum = battleBuff.attackedNum;
+							}
+							else if (conf.type == 363)
+							{
+								b.attackedNum = battleBuff.attackedNum;
+							}
+							else if (conf.type == 370)
+							{
+								// Replacing a type 370 buff first removes this unit from every
+								// friend of the caster, so the add in case 370 below does not
+								// leave the caster's side holding a stale entry.
+								if (battleBuff.startHuman != null)
+								{
+									List<AbstractBattleUnit> friends = battleBuff.startHuman.getFriends();
+									for (int j = 0; j < friends.Count; j++)
+									{
+										friends[j].removeHitIncubusTarget(this);
+									}
+								}
+							}
+							else if (conf.type == 485)
+							{
+								b.attackedNum = battleBuff.attackedNum;
+							}
+							else if (conf.type == 533)
+							{
+								b.leftCountNum = battleBuff.leftCountNum;
+							}
+							else if (conf.type == 543)
+							{
+								b.leftCountNum = battleBuff.leftCountNum;
+							}
+						}
+						// Explosion data is read from the replaced buff, not the new one, because
+						// the new buff's own config only decides what happens on arrival; the
+						// later case 8 and case 12 branches deal real hurt of data5 when the old
+						// buff had data6 equal to 1.
+						if (conf.type == 8 || conf.type == 12)
+						{
+							isExplosion = (battleBuff.conf.data6 == 1);
+							data5 = battleBuff.conf.data5;
+						}
+						// The incoming buff replaces every buff of its group, so the stacking
+						// branches above must copy counters from the old buff before it is dropped
+						// here; removing an entry without stepping i back means the element
+						// shifted into slot i is not examined in this pass.
+						this.buffs.RemoveAt(i);
+						this.BattleBuffsDicRemove(battleBuff);
+						if (this.buffsDic.ContainsKey(battleBuff.getConf().sn))
+						{
+							this.buffsDic.Remove(battleBuff.getConf().sn);
+						}
+						if (battleBuff.getConf().buffType == 1 && this.buffsType1List.Contains(battleBuff))
+						{
+							this.buffsType1List.Remove(battleBuff);
+						}
+						// A replaced type 182 buff with data2 equal to 1 fires its per-buff skill
+						// from the original caster at this unit; with hits remaining the extra
+						// attack enum is 0, otherwise the buff type is passed.
+						if (battleBuff.getType() == conf.type && conf.type == ImpactType._182_DoSkillTTScheherazade && battleBuff.getConf().data2 == 1)
+						{
+							ConfSkill confSkill = ConfSkill.Get(battleBuff.getConf().buffPerSkillID);
+							if (confSkill != null)
+							{
+								AbstractBattleUnit startHuman = battleBuff.startHuman;
+								if (startHuman != null)
+								{
+									// Sides are chosen from this unit's camp so the skill's friend
+									// and enemy lists match the unit being hit.
+									int attackAddEnum = (battleBuff.attackedNum > 0) ? 0 : battleBuff.getType();
+									BattleSkill battleSkill = new BattleSkill(this.model, confSkill, this, battleBuff.getLevel(), false, BattleLogicUtils.getImpact177DamageLevel(battleBuff), attackAddEnum);
+									if (this.isMonster())
+									{
+										battleSkill.SetTarget(startHuman, this.model.getEnemies(), this.model.getAllHeros(), this.isMonster());
+									}
+									else
+									{
+										battleSkill.SetTarget(startHuman, this.model.getAllHeros(), this.model.getEnemies(), this.isMonster());
+									}
+									battleSkill.DoEffect(this);
+									if (battleSkill.doEffectParam != null)
+									{
+										addBuffAnimParam.sametimeShow.Add(battleSkill.doEffectParam);
+									}
+									object obj4 = Impact447_ProphecyTriggerAddPower.getInstance().Execute(this.model);
+									if (obj4 != null)
+									{
+										addBuffAnimParam.sametimeShow.Add(obj4);
+									}
+								}
+							}
+						}
+						if (Loggers.battleLogger.isDebugEnabled())
+						{
+							Loggers.battleLogger.debug("重复添加，移除buff; buff:{0}, level:{1}, startAtk:{2}, attackNum:{3}, attackedNum:{4}, target:{5}",
+								battleBuff.getConf().sn, battleBuff.getLevel(), battleBuff.getStartAtk(), battleBuff.getAttackNum(), battleBuff.getAttackedNum(), this);
+						}
+						if (this.model.pushLog)
+						{
+							this.model.detailLogs.Add(
+								new BattleServerDetailLog(7, new int[]{this.isMonster() ? 1 : 2, this.getConfId(), (int) this.getPosition(),
+									battleBuff.getConf().sn, battleBuff.getLevel(), battleBuff.getStartAtk(), battleBuff.getAttackedNum()})
+							);
+						}
+					}
+				}
+				// The layer change lists were rebuilt from resist buffs only at the start; buffs
+				// of other groups are registered here, and the new buff is registered just before
+				// it is added.
+				for (int k = 0; k < this.buffs.Count; k++)
+				{
+					BattleBuff buff = this.buffs[k];
+					if (buff.getConf().buffGroup != conf.buffGroup)
+					{
+						this.CheckBuff4BuffLayerChgDic(buff);
+					}
+				}
+			}
+			if (b.isDot())
+			{
+				// The dot resist fires at most once per round: passedRound is stamped with the
+				// current round before it grants power.
+				if (this.AddDotResist != null && this.AddDotResist.canTakeEffectThisRound(this.model))
+				{
+					this.AddDotResist.passedRound = this.model.roundTimes;
+					// Power granted is data1 percent of max power, truncated; for example data1 of
+					// 20 with max power 150 gives 30.
+					int addvalue = (int)((float)this.AddDotResist.getConf().data1 * (float)this.getMaxPower() / 100f);
+					object obj2 = ImpactSetPower.getInstance().Execute(this, addvalue, this.model, this.AddDotResist.getConf());
+					if (obj2 != null)
+					{
+						addBuffAnimParam.sametimeShow.Add(obj2);
+					}
+				}
+				object obj3 = Impact440_DotAddPower.getInstance().Execute(this, this.model);
+				if (obj3 != null)
+				{
+					addBuffAnimParam.sametimeShow.Add(obj3);
+				}
+			}
+			switch (b.getType())
+			{
+				case 4:
+				{
+					if (b.conf.data1 == 1)
+					{
+						// Hit count equals the number of grid items of type data2, capped at
+						// data4, times data3; for example 7 items with a cap of 5 and data3 of 2
+						// gives 10.
+						int matchItemCountByType = BattleLogicUtils.getMatchItemCountByType(this.model, b.conf.data2);
+						if (matchItemCountByType > b.conf.data4)
+						{
+							matchItemCountByType = b.conf.data4;
+						}
+						b.attackedNum = matchItemCountByType * b.conf.data3;
+					}
+					break;
+				}
+				case 7:
+				{
+					// A negative rate at the buff level marks it as a reduction, which lets the
+					// shelter resist react; level is 1-based, so level 0 would index out of range.
+					if (b.conf.rate[b.getLevel() - 1] < 0)
+					{
+						object obj5 = Impact380_ShelterSelfResist.getInstance().Execute(this, this.model, ShelterResistType.AtkEffect);
+						if (obj5 != null)
+						{
+							addBuffAnimParam.sametimeShow.Add(obj5);
+						}
+					}
+					break;
+				}
+				case 8:
+				{
+					if (b.conf.rate[b.getLevel() - 1] < 0)
+					{
+						object obj6 = Impact380_ShelterSelfResist.getInstance().Execute(this, this.model, ShelterResistType.DefEffect);
+						if (obj6 != null)
+						{
+							addBuffAnimParam.sametimeShow.Add(obj6);
+						}
+					}
+					if (isExplosion)
+					{
+						object obj7 = ImpactRealHurt.getInstance().Execute(this, b.getConf(), data5, true, HurtSource.HurtSkill, "");
+						if (obj7 != null)
+						{
+							addBuffAnimParam.sametimeShow.Add(obj7);
+						}
+					}
+					bool flag = conf.data6 == 2;
+					if (flag)
+					{
+						b.leftCountNum = conf.data5;
+					}
+					break;
+				}
+				case 12:
+				{
+					if (isExplosion)
+					{
+						object obj8 = ImpactRealHurt.getInstance().Execute(this, b.getConf(), data5, true, HurtSource.HurtSkill, "");
+						if (obj8 != null)
+						{
+							addBuffAnimParam.sametimeShow.Add(obj8);
+						}
+					}
+					HeroBreakThroughManager.ScheherazadeBreakTask(this.model, this, b);
+					break;
+				}
+				case 17:
+				{
+					this.Silence = true;
+					break;
+				}
+				case 70:
+				{
+					if (this.isMonster())
+					{
+						this.talent_70_comboNum = this.model.getGridsModel().comboNum;
+					}
+					break;
+				}
+				case 82:
+				{
+					if (b.conf.data6 == 1)
+					{
+						if (this.getRelation() == b.conf.data2)
+						{
+							b.IsProtectFromClear = true;
+						}
+					}
+					else if (b.conf.data6 == 2)
+					{
+						b.leftCountNum = b.conf.data5;
+					}
+					break;
+				}
+				// With no max power the unit has no energy bar, so the buff is returned without
+				// being stored or counted.
+				case 127:
+				{
+					// The power speed trigger fires only when the new cap is lower than the
+					// current one.
+					if (this.getMaxPower() > 0)
+					{
+						if (b.getConf().data1 < this.getMaxPower())
+						{
+							object obj9 = Impact486_TriggerSkillWhenFriendImprovePowerSpeedLevel.getInstance().Execute(this, this.model);
+							if (obj9 != null)
+							{
+								addBuffAnimParam.sametimeShow.Add(obj9);
+							}
+						}
+						// This sets the cap without re-splitting stored power, unlike case 316
+						// which redistributes through RefreshPowerByMax.
+						this.maxPower = b.getConf().data1;
+						break;
+					}
+					addBuffAnimParam.Target = BattleUnitSnapshot.Allocate(this);
+					addBuffAnimParam.BattleBuffSnapshot = BattleBuffSnapshot.Allocate(b);
+					return addBuffAnimParam;
+				}
+				case 269:
+				{
+					List<object> list = Impact269_TriggerRandomSkill.getInstance().TriggerSpecialSkill(this, b.getConf(), this.model);
+					if (list != null)
+					{
+						foreach (object obj10 in list)
+						{
+							if (obj10 != null)
+							{
+								addBuffAnimParam.sametimeShow.Add(obj10);
+							}
+						}
+					}
+					b.randomSkill = Impact269_TriggerRandomSkill.getInstance().GetRandomSkill(this.model, b.getConf());
+					break;
+				}
+				case 310:
+				case 311:
+				{
+					this.Sleep = true;
+					break;
+				}
+				case 316:
+				{
+					if (this.getMaxPower() > 0)
+					{
+						if (b.getConf().data1 < this.getMaxPower())
+						{
+							object obj11 = Impact486_TriggerSkillWhenFriendImprovePowerSpeedLevel.getInstance().Execute(this, this.model);
+							if (obj11 != null)
+							{
+								addBuffAnimParam.sametimeShow.Add(obj11);
+							}
+						}
+						this.RefreshPowerByMax(b.getConf().data1);
+						break;
+					}
+					addBuffAnimParam.Target = BattleUnitSnapshot.Allocate(this);
+					addBuffAnimParam.BattleBuffSnapshot = BattleBuffSnapshot.Allocate(b);
+					return addBuffAnimParam;
+				}
+				case 319:
+				{
+					this.IsCloneCommonAtk = true;
+					if (this.isMonster())
+					{
+						List<AbstractBattleUnit> friends2 = this.getFriends();
+						for (int l = 0; l < friends2.Count; l++)
+						{
+							friends2[l].IsCloneCommonAtk = true;
+						}
+					}
+					break;
+				}
+				case 351:
+				{
+					this.Dizziness = true;
+					this.clearPower();
+					break;
+				}
+				case 354:
+				{
+					this.IsRecordDebuff = true;
+					if (this.Impact354AnimParam != null)
+					{
+						addBuffAnimParam.sametimeShow.Add(this.Impact354AnimParam);
+					}
+					break;
+				}
+				case 363:
+				{
+					object obj12 = Impact363_RecordHurt.getInstance().Execute(this, this.model, b);
+					if (obj12 != null)
+					{
+						addBuffAnimParam.sametimeShow.Add(obj12);
+					}
+					break;
+				}
+				case 369:
+				{
+					if (b.startHuman != null)
+					{
+						b.startHuman.addHitNightmareTarget(this);
+					}
+					break;
+				}
+				case 370:
+				{
+					if (b.startHuman != null)
+					{
+						List<AbstractBattleUnit> friends3 = b.startHuman.getFriends();
+						for (int m = 0; m < friends3.Count; m++)
+						{
+							friends3[m].addHitIncubusTarget(this);
+						}
+					}
+					break;
+				}
+				case 445:
+				{
+					this.Draftness = true;
+					object value = Impact445_DaftnessBuff.getInstance().ExecuteResetRound(this);
+					if (value != null)
+					{
+						addBuffAnimParam.sametimeShow.Add(value);
+					}
+					break;
+				}
+				case 458:
+				{
+					b.leftCountNum = b.conf.data2;
+					break;
+				}
+				case 459:
+				{
+					b.leftCountNum = b.conf.data1;
+					break;
+				}
+				case 471:
+				{
+					if (b.startHuman != null)
+					{
+						// The caster's own dragon is not counted; the level index is clamped into
+						// the rate array so an out-of-range level uses the last or first entry.
+						int num = Math.Max(0, this.model.GetDragonCount(b.startHuman.isMonster()) - 1);
+						int num2 = Math.Max(Math.Min(conf.rate.Length, b.getLevel()) - 1, 0);
+						// Example: rate of 10, data2 of 3, two extra dragons, cap data3 of 1 gives
+						// 10 plus 3 equals 13 hits.
+						int num3 = conf.rate[num2] + conf.data2 * Math.Min(num, conf.data3);
+						b.attackedNum = num3;
+						b.leftCountNum = conf.data1;
+					}
+					break;
+				}
+				case 475:
+				{
+					int maxPower;
+					if (this.getMaxPower() > 0 && this.TryGetImpact475TargetMaxPower(b.getConf(), out maxPower))
+					{
+						if (maxPower < this.getMaxPower())
+						{
+							object obj13 = Impact486_TriggerSkillWhenFriendImprovePowerSpeedLevel.getInstance().Execute(this, this.model);
+							if (obj13 != null)
+							{
+								addBuffAnimParam.sametimeShow.Add(obj13);
+							}
+						}
+						this.RefreshPowerByMax(maxPower);
+						break;
+					}
+					addBuffAnimParam.Target = BattleUnitSnapshot.Allocate(this);
+					addBuffAnimParam.BattleBuffSnapshot = BattleBuffSnapshot.Allocate(b);
+					return addBuffAnimParam;
+				}
+				// A false result from the lookup means the target cap is not lower, so like the
+				// zero-power case the buff is returned unstored.
+				case 484:
+				{
+					int maxPower2;
+					if (this.getMaxPower() > 0 && this.TryGetImpact484TargetMaxPower(b.getConf(), out maxPower2))
+					{
+						if (maxPower2 < this.getMaxPower())
+						{
+							object obj14 = Impact486_TriggerSkillWhenFriendImprovePowerSpeedLevel.getInstance().Execute(this, this.model);
+							if (obj14 != null)
+							{
+								addBuffAnimParam.sametimeShow.Add(obj14);
+							}
+						}
+						this.RefreshPowerByMax(maxPower2);
+						break;
+					}
+					addBuffAnimParam.Target = BattleUnitSnapshot.Allocate(this);
+					addBuffAnimParam.BattleBuffSnapshot = BattleBuffSnapshot.Allocate(b);
+					return addBuffAnimParam;
+				}
+				case 490:
+				{
+					b.leftCountNum = conf.data1;
+					break;
+				}
+				case 494:
+				{
+					this.Lure = true;
+					break;
+				}
+			}
+			// Register, then add to the list, the type index and the sn index; the sn map is
+			// overwritten, keeping only the newest buff per sn.
+			this.CheckBuff4BuffLayerChgDic(b);
+			this.buffs.Add(b);
+			this.BattleBuffsDicAdd(b);
+			this.buffsDic[b.getConf().sn] = b;
+			if (b.getConf().buffType == 1 && !this.buffsType1List.Contains(b))
+			{
+				this.buffsType1List.Add(b);
+			}
+			if (conf.buffType == 1)
+			{
+				object obj15 = Impact430_InfiniteSpecialAttack.getInstance().Execute(this, this.model, InfiniteSubType.EFFECT_FOUR);
+				if (obj15 != null)
+				{
+					addBuffAnimParam.sametimeShow.Add(obj15);
+				}
+				object obj16 = Impact431_InfiniteSpecialEnergy.getInstance().Execute(this, this.model, InfiniteSubType.EFFECT_FOUR);
+				if (obj16 != null)
+				{
+					addBuffAnimParam.sametimeShow.Add(obj16);
+				}
+				object obj17 = Impact432_InfiniteSpecialHp.getInstance().Execute(this, this.model, InfiniteSubType.EFFECT_FOUR);
+				if (obj17 != null)
+				{
+					addBuffAnimParam.sametimeShow.Add(obj17);
+				}
+			}
+			if (conf.buffType == 2 || conf.buffType2 == 2)
+			{
+				ConfImpact confImpact;
+				AnimParam4ShowSkillEffect item;
+				if (Impact230.getInstance().Execute(this, this.model, b, out confImpact, out item))
+				{
+					// Debuff duration change from the 230 resist is floored at one round so the
+					// debuff is never added already expired.
+					b.remainRound += confImpact.data2;
+					if (b.remainRound <= 0)
+					{
+						b.remainRound = 1;
+					}
+					addBuffAnimParam.sametimeShow.Add(item);
+				}
+				ConfImpact confImpact2;
+				AnimParam4ShowSkillEffect item2;
+				if (Impact231.getInstance().Execute(this, this.model, out confImpact2, out item2))
+				{
+					// The 231 resist caps debuff duration at its data1.
+					if (b.remainRound > confImpact2.data1)
+					{
+						b.remainRound = confImpact2.data1;
+					}
+					addBuffAnimParam.sametimeShow.Add(item2);
+				}
+			}
+			else if (conf.buffType == 1 || conf.buffType2 == 1)
+			{
+				this.RewardFamilyMacroMechanismCheck(RewardFamilyTriggerType.AddBuffCount, -1);
+				if (this.Impact320AnimParam != null)
+				{
+					addBuffAnimParam.sametimeShow.Add(this.Impact320AnimParam);
+				}
+			}
+			if (b.getType() == 118)
+			{
+				this.setGhostSkill();
+			}
+			else if (b.getType() == 12 || b.getType() == 202 || b.getType() == 330)
+			{
+				if (b.getConf().impactType == 2)
+				{
+					object obj18 = Impact191.getInstance().Execute(this);
+					BattleUnitAddBuffAnimParam battleUnitAddBuffAnimParam = obj18 as BattleUnitAddBuffAnimParam;
+					if (battleUnitAddBuffAnimParam != null)
+					{
+						addBuffAnimParam.AddBuffAnimParam.Add(battleUnitAddBuffAnimParam);
+					}
+					else
+					{
+						ImpactRecoverAnimParam item3 = obj18 as ImpactRecoverAnimParam;
+						if (item3 != null)
+						{
+							addBuffAnimParam.sametimeShow.Add(item3);
+						}
+					}
+				}
+			}
+			if (BattleLogicUtils.isHurtBuff(b))
+			{
+				object obj19 = Impact249_AddDebuff4Dot.getInstance().Execute(this, this.model, b);
+				BattleUnitAddBuffAnimParam battleUnitAddBuffAnimParam2 = obj19 as BattleUnitAddBuffAnimParam;
+				if (battleUnitAddBuffAnimParam2 != null)
+				{
+					addBuffAnimParam.AddBuffAnimParam.Add(battleUnitAddBuffAnimParam2);
+				}
+			}
+			object obj20 = Impact481_TransBuffAndRecover.getInstance().Execute_TransOneBuff(this, this.model, b);
+			if (obj20 != null)
+			{
+				addBuffAnimParam.sametimeShow.Add(obj20);
+			}
+			if (b.getType() == 533)
+			{
+				// Each arrival counts one stack; once stacks reach data1 the unit takes data2
+				// percent of max hp, capped at data3, and the buff is cleared. Example: max hp
+				// 2000, data2 of 10, data3 of 150 deals 150.
+				b.leftCountNum++;
+				if (b.leftCountNum >= b.conf.data1)
+				{
+					int num4 = (int)((float)this.getMaxHp() * (float)b.conf.data2 / 100f);
+					int num5 = b.conf.data3;
+					if (num4 > num5)
+					{
+						num4 = num5;
+					}
+					object obj21 = ImpactRealHurt.getInstance().Execute(this, b.conf, num4, true, HurtSource.HurtSkill, "");
+					// Cleared after the hurt is computed, so the hurt still reads this buff's
+					// config.
+					this.clearBuffWithImpactSnSafety(b.conf.sn);
+					if (obj21 != null)
+					{
+						addBuffAnimParam.sametimeShow.Add(obj21);
+					}
+					AnimParam4Buffs animParam4Buffs = new AnimParam4Buffs();
+					animParam4Buffs.Allocate(this, true, false);
+					addBuffAnimParam.sametimeShow.Add(animParam4Buffs);
+				}
+			}
+			// Counting runs last so resist adjustments to rounds act on the buff already stored.
+			this.IncBuffCount(b);
+			addBuffAnimParam.Target = BattleUnitSnapshot.Allocate(this);
+			addBuffAnimParam.BattleBuffSnapshot = BattleBuffSnapshot.Allocate(b);
+			return addBuffAnimParam;
+		}
+		/// <summary>
+		/// Rebuild starting point: lists are emptied, not removed, so keys stay in the dictionary.
+		/// </summary>
+		public void ClearBuffLayerChgDic()
+		{
+			foreach (KeyValuePair<BuffAtkAddEnum, List<BattleBuff>> keyValuePair in this.buffLayerChgDic)
+			{
+				keyValuePair.Value.Clear();
+			}
+			for (int i = 0; i < this.buffsResist.Count; i++)
+			{
+				this.CheckBuff4BuffLayerChgDic(this.buffsResist[i]);
+			}
+		}
+		/// <summary>
+		/// Only the first debuffs of distinct types are recorded, up to data1 of the 354 buff; a
+		/// repeated type keeps its first entry.
+		/// </summary>
+		public void CheckRecordDebuff(BattleBuff b, ConfImpact conf)
+		{
+			this.Impact354AnimParam = null;
+			if (this.IsRecordDebuff)
+			{
+				BattleBuff buffWithType = this.getBuffWithType(354, 0, false);
+				if (buffWithType != null)
+				{
+					if (conf.type == 354)
+					{
+						object obj = Impact354_RecordDebuff.getInstance().Execute(buffWithType.startHuman, this, this.model, buffWithType);
+						if (obj != null)
+						{
+							Impact354AnimParam impact354AnimParam = obj as Impact354AnimParam;
+							if (impact354AnimParam != null)
+							{
+								this.Impact354AnimParam = impact354AnimParam;
+								return;
+							}
+						}
+					}
+					else if (conf.buffType == 2 || conf.buffType2 == 2)
+					{
+						if (buffWithType.debuffRecordDic.Count < buffWithType.conf.data1 && !buffWithType.debuffRecordDic.ContainsKey(conf.type))
+						{
+							buffWithType.debuffRecordDic.Add(conf.type, b);
+						}
+					}
+				}
+			}
+		}
+		public void BuffLayerChgDicRemove(BattleBuff buff)
+		{
+			foreach (KeyValuePair<BuffAtkAddEnum, List<BattleBuff>> keyValuePair in this.buffLayerChgDic)
+			{
+				keyValuePair.Value.Remove(buff);
+			}
+		}
+		public void BuffLayerChgDicAdd(BuffAtkAddEnum key, BattleBuff buff)
+		{
+			List<BattleBuff> list;
+			if (this.buffLayerChgDic.TryGetValue(key, out list))
+			{
+				list.Add(buff);
+				return;
+			}
+			this.buffLayerChgDic.Add(key, new List<BattleBuff>
+			{
+				buff
+			});
+		}
+		/// <summary>
+		/// Maps a buff's stacking mode to the counter list it belongs to; modes 5, 14, and 9 with
+		/// data6 of 1 all track rounds, and other modes are not registered.
+		/// </summary>
+		private void CheckBuff4BuffLayerChgDic(BattleBuff buff)
+		{
+			if (buff.getConf().buffAdd == 1)
+			{
+				this.BuffLayerChgDicAdd(BuffAtkAddEnum.AttackNum, buff);
+				return;
+			}
+			if (buff.getConf().buffAdd == 2)
+			{
+				this.BuffLayerChgDicAdd(BuffAtkAddEnum.AttachedNum, buff);
+				return;
+			}
+			if (buff.getConf().buffAdd == 5)
+			{
+				this.BuffLayerChgDicAdd(BuffAtkAddEnum.Round, buff);
+				return;
+			}
+			if (buff.getConf().buffAdd == 9 && buff.getConf().data6 == 1)
+			{
+				this.BuffLayerChgDicAdd(BuffAtkAddEnum.Round, buff);
+				return;
+			}
+			if (buff.getConf().buffAdd == 10)
+			{
+				this.BuffLayerChgDicAdd(BuffAtkAddEnum.CellAtkSpecial, buff);
+				return;
+			}
+			if (buff.getConf().buffAdd == 11)
+			{
+				this.BuffLayerChgDicAdd(BuffAtkAddEnum.CellAtkNormal, buff);
+				return;
+			}
+			if (buff.getConf().buffAdd == 12)
+			{
+				this.BuffLayerChgDicAdd(BuffAtkAddEnum.CellAtkAll, buff);
+				return;
+			}
+			if (buff.getConf().buffAdd == 13)
+			{
+				this.BuffLayerChgDicAdd(BuffAtkAddEnum.CellVanishOrCommonAtk, buff);
+				return;
+			}
+			if (buff.getConf().buffAdd == 14)
+			{
+				this.BuffLayerChgDicAdd(BuffAtkAddEnum.Round, buff);
+			}
+		}
+		/// <summary>
+		/// Stored energy is spread over up to three bars of maxPower each; with manaStack of 1 only
+		/// the first bar is used. Example: total 250 with max 100 gives 100, 100, 50.
+		/// </summary>
+		public void SetMaxPower(int value)
+		{
+			this.maxPower = value;
+			this.Power = 0;
+			this.power2 = 0;
+			this.power3 = 0;
+			int num = this.GetTotalPower();
+			if (this.manaStack == 1)
+			{
+				this.Power = Math.Min(num, this.maxPower);
+				return;
+			}
+			if (num > this.maxPower)
+			{
+				this.Power = this.maxPower;
+				num -= this.maxPower;
+			}
+			else
+			{
+				this.Power = num;
+				return;
+			}
+			if (num > this.maxPower)
+			{
+				this.power2 = this.maxPower;
+				num -= this.maxPower;
+			}
+			else
+			{
+				this.power2 = num;
+				return;
+			}
+			// Energy beyond three full bars is dropped.
+			if (num > this.maxPower)
+			{
+				this.power3 = this.maxPower;
+				num -= this.maxPower;
+				return;
+			}
+			this.power3 = num;
+		}
+		/// <summary>
+		/// Picks the lowest cap among active cap-setting buffs other than the one of the given
+		/// type, falling back to the configured max when none applies.
+		/// </summary>
+		public object RefreshPowerByImpactType(ImpactType impactType)
+		{
+			List<int> power_MAX_BUFF_LIST = GameConstants.POWER_MAX_BUFF_LIST;
+			int num = -1;
+			for (int i = 0; i < power_MAX_BUFF_LIST.Count; i++)
+			{
+				int num2 = power_MAX_BUFF_LIST[i];
+				if ((ushort)impactType != num2)
+				{
+					List<BattleBuff> buffWithType = this.getBuffWithType(num2);
+					if (buffWithType != null && buffWithType.Count != 0)
+					{
+						ConfImpact confImpact = buffWithType[0].getConf();
+						int num3 = -1;
+						ImpactType type = confImpact.type;
+						switch (type)
+						{
+							case 296:
+								{
+									num3 = confImpact.data3;
+									break;
+								}
+							case 316:
+							case 127:
+								{
+									num3 = confImpact.data1;
+									break;
+								}
+							case 475:
+								{
+									int num4;
+									if (this.TryGetImpact475TargetMaxPower(confImpact, out num4))
+									{
+										num3 = num4;
+									}
+									break;
+								}
+							case 484:
+								{
+									int num5;
+									if (this.TryGetImpact484TargetMaxPower(confImpact, out num5))
+									{
+										num3 = num5;
+									}
+									break;
+								}
+							// 485 yields no cap here; its cap is applied below from
+							// Impact485AttackedNum.
+							case 485:
+								{
+									break;
+								}
+						}
+						// A lookup that fails leaves num3 at -1, which is then taken as the new
+						// lowest and later treated as no cap.
+						if (num < 0 || num3 < num)
+						{
+							num = num3;
+						}
+					}
+				}
+			}
+			if (num > 0)
+			{
+				this.RefreshPowerByMax(num);
+			}
+			else
+			{
+				this.resetMaxPowerConf();
+				num = this.getMaxPower();
+				if (num > 0)
+				{
+					this.RefreshPowerByMax(num);
+				}
+			}
+			if (this.Impact485AttackedNum > 0)
+			{
+				int num6;
+				if (this.TryGetImpact485TargetMaxPower(this.Impact485AttackedNum, out num6))
+				{
+					int num7 = num6;
+					if (num < 0 || num7 < num)
+					{
+						num = num7;
+					}
+					this.RefreshPowerByMax(num);
+				}
+			}
+			if (num > 0)
+			{
+				return new AnimParam4RefreshMaxPower
+				{
+					target = BattleUnitSnapshot.Allocate(this),
+					targetPower = num
+				};
+			}
+			return null;
+		}
+		/// <summary>
+		/// Returns the index of the current max power in the speed table, or the last index when it
+		/// is not listed, and -1 when the table is empty.
+		/// </summary>
+		public int GetCurrentPowerSpeedLevel()
+		{
+			if (GameConstants.powerAddSpeed == null || GameConstants.powerAddSpeed.Count == 0)
+			{
+				return -1;
+			}
+			int result = GameConstants.powerAddSpeed.Count - 1;
+			for (int i = 0; i < GameConstants.powerAddSpeed.Count; i++)
+			{
+				if (GameConstants.powerAddSpeed[i] == this.getMaxPower())
+				{
+					result = i;
+					break;
+				}
+			}
+			return result;
+		}
+		public bool TryGetImpact475TargetMaxPower(ConfImpact impact475Conf, out int targetMaxPower)
+		{
+			targetMaxPower = -1;
+			int num = this.GetCurrentPowerSpeedLevel();
+			if (num < 0)
+			{
+				return false;
+			}
+			// Moves data1 steps down the table, not below index 0, and floors the result at data2;
+			// only a cap below the current one counts.
+			int num2 = num - impact475Conf.data1;
+			if (num2 < 0)
+			{
+				num2 = 0;
+			}
+			int num3;
+			if (GameConstants.powerAddSpeed == null || !Utils.TryGetValue<int>(GameConstants.powerAddSpeed, num2, out num3))
+			{
+				return false;
+			}
+			if (num3 < impact475Conf.data2)
+			{
+				num3 = impact475Conf.data2;
+			}
+			if (num3 >= this.maxPower)
+			{
+				return false;
+			}
+			targetMaxPower = num3;
+			return true;
+		}
+		public bool TryGetImpact484TargetMaxPower(ConfImpact impact484Conf, out int targetMaxPower)
+		{
+			targetMaxPower = -1;
+			if (GameConstants.powerAddSpeed == null)
+			{
+				return false;
+			}
+			int num = this.GetCurrentPowerSpeedLevel();
+			if (num < 0)
+			{
+				return false;
+			}
+			int num2;
+			// A positive data3 picks a 1-based table entry directly; otherwise the level moves by
+			// data1 times data2; the index is clamped into the table.
+			if (impact484Conf.data3 > 0)
+			{
+				num2 = impact484Conf.data3 - 1;
+			}
+			else
+			{
+				num2 = num + impact484Conf.data1 * impact484Conf.data2;
+			}
+			if (num2 < 0)
+			{
+				num2 = 0;
+			}
+			else if (num2 >= GameConstants.powerAddSpeed.Count)
+			{
+				num2 = GameConstants.powerAddSpeed.Count - 1;
+			}
+			int num3;
+			if (!Utils.TryGetValue<int>(GameConstants.powerAddSpeed, num2, out num3))
+			{
+				return false;
+			}
+			targetMaxPower = num3;
+			return true;
+		}
+		public bool TryGetImpact485TargetMaxPower(int attackedNum, out int targetMaxPower)
+		{
+			targetMaxPower = -1;
+			if (GameConstants.powerAddSpeed == null)
+			{
+				return false;
+			}
+			int num = this.GetCurrentPowerSpeedLevel();
+			if (num < 0)
+			{
+				return false;
+			}
+			int num2 = num - attackedNum;
+			// Index is clamped to at least 1, so the first table entry is never chosen.
+			if (num2 < 1)
+			{
+				num2 = 1;
+			}
+			else if (num2 >= GameConstants.powerAddSpeed.Count)
+			{
+				num2 = GameConstants.powerAddSpeed.Count - 1;
+			}
+			int num3;
+			if (!Utils.TryGetValue<int>(GameConstants.powerAddSpeed, num2, out num3))
+			{
+				return false;
+			}
+			targetMaxPower = num3;
+			return true;
+		}
+		/// <summary>
+		/// Unlike SetMaxPower this keeps current energy when it fits; with manaStack of 1 energy
+		/// above the cap is cut to the cap and lower energy is left as is.
+		/// </summary>
+		public void RefreshPowerByMax(int maxpower)
+		{
+			this.maxPower = maxpower;
+			int num = this.GetTotalPower();
+			if (this.manaStack == 1)
+			{
+				if (num > this.maxPower)
+				{
+					this.Power = this.maxPower;
+					return;
+				}
+			}
+			else
+			{
+				if (num > this.maxPower)
+				{
+					this.Power = this.maxPower;
+					num -= this.maxPower;
+				}
+				else
+				{
+					this.Power = num;
+					this.power2 = 0;
+					this.power3 = 0;
+					return;
+				}
+				if (num > this.maxPower)
+				{
+					this.power2 = this.maxPower;
+					num -= this.maxPower;
+				}
+				else
+				{
+					this.power2 = num;
+					this.power3 = 0;
+					return;
+				}
+				if (num > this.maxPower)
+				{
+					this.power3 = this.maxPower;
+					num -= this.maxPower;
+					return;
+				}
+				this.power3 = num;
+			}
+		}
+		private void BattleBuffsDicAdd(BattleBuff b)
+		{
+			List<BattleBuff> list;
+			if (!this.battleBuffsDic.TryGetValue(b.getType(), out list))
+			{
+				list = new List<BattleBuff>();
+				this.battleBuffsDic.Add(b.getType(), list);
+			}
+			list.Add(b);
+		}
+		protected void BattleBuffsDicRemove(BattleBuff b)
+		{
+			List<BattleBuff> list;
+			if (this.battleBuffsDic.TryGetValue(b.getType(), out list))
+			{
+				list.Remove(b);
+				// Empty type lists are dropped so a type lookup can treat a missing key as no
+				// buff.
+				if (list.Count <= 0)
+				{
+					this.battleBuffsDic.Remove(b.getType());
+				}
+			}
+		}
+		public void AddResistBuff(BattleBuff buff)
+		{
+			this.MBattleUnitAddResistBuffAnimParam = null;
+			if (buff != null)
+			{
+				this.MBattleUnitAddResistBuffAnimParam = new BattleUnitAddResistBuffAnimParam();
+				// Only one resist per impact type is kept; i is stepped back after each removal so
+				// no entry is skipped.
+				for (int i = 0; i < this.buffsResist.Count; i++)
+				{
+					BattleBuff battleBuff = this.buffsResist[i];
+					if (battleBuff != null && battleBuff.getConf().type == buff.getConf().type)
+					{
+						this.buffsResist.RemoveAt(i);
+						i--;
+					}
+				}
+				if (buff.conf.type == ImpactType._372_IgnoreWeak)
+				{
+					this.SuperElementResist = buff;
+				}
+				this.buffsResist.Add(buff);
+				this.MBattleUnitAddResistBuffAnimParam.target = BattleUnitSnapshot.Allocate(this);
+				this.MBattleUnitAddResistBuffAnimParam.target.SetResistBuff(this);
+			}
+		}
+		private void IncBuffCount(BattleBuff battleBuff)
+		{
+			this.IncBuffCountEffect = null;
+			if (battleBuff.getConf().buffType == 1)
+			{
+				this.CurrentBuffIncCount++;
+				BattleBuff resistBuff = this.GetResistBuff(ImpactType._204_IncreaseEffectAfterGetBuff);
+				// The bonus applies only to the first data1 buffs or debuffs counted by
+				// CurrentBuffIncCount or CurrentDebuffIncCount.
+				if (resistBuff != null && this.CurrentBuffIncCount <= resistBuff.getConf().data1)
+				{
+					battleBuff.AddRound(resistBuff.getConf().data2);
+					ConfImpact conf = resistBuff.getConf();
+					if (conf.hitEffect.Length != 0)
+					{
+						this.IncBuffCountEffect = new AnimParam4ShowSkillEffect
+						{
+							start = BattleUnitSnapshot.Allocate(this),
+							target = BattleUnitSnapshot.Allocate(this),
+							effectId = conf.hitEffect[0],
+							delayTime = conf.delayEffect2
+						};
+						return;
+					}
+				}
+			}
+			else if (battleBuff.getConf().buffType == 2)
+			{
+				this.CurrentDebuffIncCount++;
+				BattleBuff resistBuff2 = this.GetResistBuff(ImpactType._206_SubEffectAfterGetDebuff);
+				if (resistBuff2 != null && this.CurrentDebuffIncCount <= resistBuff2.getConf().data1)
+				{
+					battleBuff.reduceRound(this.model, resistBuff2.getConf().data2);
+					ConfImpact conf2 = resistBuff2.getConf();
+					if (conf2.hitEffect.Length != 0)
+					{
+						this.IncBuffCountEffect = new AnimParam4ShowSkillEffect
+						{
+							start = BattleUnitSnapshot.Allocate(this),
+							target = BattleUnitSnapshot.Allocate(this),
+							effectId = conf2.hitEffect[0],
+							delayTime = conf2.delayEffect2
+						};
+					}
+				}
+				this.TryToResetBuffRound(ResetBuffRoundConditionType.BeDebuff);
+			}
+		}
+		private int TryToResetBuffRound(ResetBuffRoundConditionType type)
+		{
+			int num = 0;
+			for (int i = 0; i < this.buffs.Count; i++)
+			{
+				if (this.buffs[i].TryToResetRound(type))
+				{
+					num++;
+				}
+			}
+			return num;
+		}
+		public void SetGuardianEnergyResistToFriend(BattleBuff resist)
+		{
+			List<AbstractBattleUnit> friends = this.getFriends();
+			for (int i = 0; i < friends.Count; i++)
+			{
+				AbstractBattleUnit abstractBattleUnit = friends[i];
+				// Friends that already have a guardian resist keep it; others get their own new
+				// buff from the same config.
+				if (abstractBattleUnit != null && abstractBattleUnit.GuardianEnergyResist == null)
+				{
+					abstractBattleUnit.GuardianEnergyResist = new BattleBuff(resist.getConf(), resist.level, resist.startHuman, resist.targetHuman);
+				}
+			}
+		}
+		private void SetSpellResist()
+		{
+			if (this.model == null)
+			{
+				return;
+			}
+			if (this.isMonster())
+			{
+				if (this.model.spellResistEnemyList == null)
+				{
+					this.model.spellResistEnemyList = new List<AbstractBattleUnit>();
+				}
+				if (!this.model.spellResistEnemyList.Contains(this))
+				{
+					this.model.spellResistEnemyList.Add(this);
+					return;
+				}
+			}
+			else
+			{
+				if (this.model.spellResistHeroList == null)
+				{
+					this.model.spellResistHeroList = new List<AbstractBattleUnit>();
+				}
+				if (!this.model.spellResistHeroList.Contains(this))
+				{
+					this.model.spellResistHeroList.Add(this);
+				}
+			}
+		}
+		private void SetReviveResist()
+		{
+			if (this.model == null)
+			{
+				return;
+			}
+			if (this.model.reviveResistHumanList == null)
+			{
+				this.model.reviveResistHumanList = new List<AbstractBattleUnit>();
+			}
+			if (!this.model.reviveResistHumanList.Contains(this))
+			{
+				this.model.reviveResistHumanList.Add(this);
+			}
+		}
+		/// <summary>
+		/// Any of the listed blocking buff types present makes these checks false.
+		/// </summary>
+		public bool isCanRecoverHp()
+		{
+			return this.getBuffWithType(125, 0, false) == null && this.getBuffWithType(531, 0, false) == null;
+		}
+		public bool isCanSkillBuffDebuff()
+		{
+			return this.getBuffWithType(129, 0, false) == null;
+		}
+		public bool isCanClearBuff()
+		{
+			return this.getBuffWithType(137, 0, false) == null;
+		}
+		public bool isCanClearDeBuff()
+		{
+			return this.getBuffWithType(389, 0, false) == null;
+		}
+		public bool isCanSkillBuff()
+		{
+			return this.getBuffWithType(139, 0, false) == null;
+		}
+		public bool isCanSummonMinion()
+		{
+			return this.getBuffWithType(145, 0, false) == null;
+		}
+	}
+}

@@ -1,0 +1,110 @@
+using System.Collections;
+using System.Collections.Generic;
+using Framework.Core.View;
+
+namespace Hot_Project.BattleLogic
+{
+    /// <summary>
+    /// Strengthens gems of one colour. Heroes get +data2, monsters -data3.
+    /// </summary>
+    public class Impact222_Enhance_Match_Item_New : ImpactFuncInterface
+    {
+        private static Impact222_Enhance_Match_Item_New instance;
+
+        public object Execute(AbstractBattleUnit t, ConfImpact confImpact, BattleLogicModel model)
+        {
+            if (!BattleLogicUtils.isSuccess(model, confImpact.successRate, model.rand,
+                    BattleRandomType.RANDOM_ENHANCE_ITEM, confImpact.sn))
+            {
+                return null;
+            }
+
+            bool flag = t.isMonster();
+            int num = 0;
+            if (flag)
+            {
+                num = -confImpact.data3;
+            }
+            else
+            {
+                num = confImpact.data2;
+            }
+
+            int num2;
+            int num3;
+            // data6 = 1 takes the most common colour with strength type 2. data6 = 2 takes colour
+            // data1 with type 3. Anything else takes colour data1 with type 2.
+            if (confImpact.data6 == 1)
+            {
+                num2 = model.GetLargestCellColor();
+                num3 = 2;
+            }
+            else if (confImpact.data6 == 2)
+            {
+                num2 = confImpact.data1;
+                num3 = 3;
+            } else {
+                num2 = confImpact.data1;
+                num3 = 2;
+            }
+            List<BattleGridItem> list = BattleLogicUtils.enhanceMatchItemByType(model, num2, num, num3);
+            Impact222AnimParam impact222AnimParam = new Impact222AnimParam
+            {
+                cellType = num2,
+                effectDelay = confImpact.data4
+            };
+            for (int i = 0; i < list.Count; i++)
+            {
+                BattleGridItem battleGridItem = list[i];
+                impact222AnimParam.matchItemUnidList.Add(battleGridItem.unitId);
+            }
+
+            impact222AnimParam.addData.Clear();
+            impact222AnimParam.addData.enhanceType = num3;
+            impact222AnimParam.addData.enhanceAtk = num;
+            return impact222AnimParam;
+        }
+
+        public static Impact222_Enhance_Match_Item_New getInstance()
+        {
+            if (instance == null)
+            {
+                instance = new Impact222_Enhance_Match_Item_New();
+            }
+
+            return instance;
+        }
+    }
+
+    public class Impact222AnimParam : BaseBattleImpactAnimParam
+    {
+        public int cellType;
+
+        public int effectDelay;
+
+        public List<int> matchItemUnidList = new List<int>();
+
+        public BattleGridItemAddData addData = new BattleGridItemAddData();
+
+        public override IEnumerator ExecuteAnim()
+        {
+            for (int i = 0; i < matchItemUnidList.Count; i++)
+            {
+                int num = matchItemUnidList[i];
+                MatchItem item = HotSingleton<SysModel>.Instance.getItem(num);
+                // Gems that changed colour before the animation runs are left alone.
+                if (item == null || item._Type != cellType)
+                {
+                    continue;
+                }
+
+                item.SetEnhanceAtk(addData.enhanceAtk, effectDelay, addData.enhanceType);
+                item.SetEnhancePowerAdd(addData.manaAdd4Hero, effectDelay);
+                item.SetEnhanceBuffAddLayer(new List<int>(addData.buffSnList4Hero),
+                    new List<int>(addData.buffSnlist4Monster), effectDelay);
+            }
+
+            yield return null;
+        }
+    }
+}

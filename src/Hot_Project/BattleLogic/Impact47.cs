@@ -1,0 +1,141 @@
+using System.Collections.Generic;
+
+namespace Hot_Project.BattleLogic
+{
+    /// <summary>
+    /// Diverts a share of incoming healing from the healed unit to the caster of its first type 47
+    /// buff.
+    /// </summary>
+    public class Impact47 : ImpactFuncInterface
+    {
+        private static Impact47 instance;
+
+        /// <summary>
+        /// addHp is the heal before diversion. realRecover is what the healed unit actually
+        /// receives, and it equals addHp when nothing is diverted.
+        /// </summary>
+        public object Execute(AbstractBattleUnit t, int addHp, BattleBuff impact292buff, BattleLogicModel model, out int realRecover)
+        {
+            Impact47AnimParam mBattleImpact47AnimParam = new Impact47AnimParam();
+            bool flag = impact292buff != null ? true : false;
+            int num = addHp;
+            int num2 = num;
+            int realCut = 0;
+            realRecover = 0;
+            // Zero or negative heals are never diverted.
+            if (num > 0)
+            {
+                List<BattleBuff> buffs = t.getBuffs();
+                int i = 0;
+                for (int count = buffs.Count; i < count; i++)
+                {
+                    BattleBuff battleBuff = buffs[i];
+                    // Only the first type 47 buff is handled. Both paths below break out of the
+                    // loop.
+                    if (battleBuff.getType() == 47)
+                    {
+                        AbstractBattleUnit startHuman = battleBuff.getStartHuman();
+                        // If the caster is dead, the heal is not reduced and realCut stays 0.
+                        if (startHuman != null && !startHuman.isDead() && startHuman.Hp > 0)
+                        {
+                            // rate is a percentage indexed by level minus 1. A heal of 1000 at
+                            // rate 30 diverts 300, leaving the target 700.
+                            realCut = (int)((float)num * (float)(int)battleBuff.getConf().rate[battleBuff.getLevel() - 1] * 0.01f);
+                            // num2 is fixed before the caster's own modifiers, so heal bans or
+                            // absorption on the caster never give healing back to the target.
+                            num2 = num - realCut;
+                            realCut = BattleLogicUtils.modifyCureByBanCureBuff(realCut, startHuman);
+                            realCut = startHuman.EnemyMinionAbsorbCure(realCut);
+                            BattleBuff treatBacklashDebuff = startHuman.getTreatBacklashDebuff();
+                            bool flag2 = treatBacklashDebuff != null ? true : false;
+                            // A type 292 buff on the target turns the diverted heal into damage to
+                            // the caster at data1 percent. This takes priority over treat
+                            // backlash.
+                            if (flag)
+                            {
+                                float num3 = (float)realCut * (float)impact292buff.getConf().data1 / 100f;
+                                HurtParam hurtParam = new HurtParam();
+                                hurtParam.damage = (int)num3;
+                                hurtParam.isSpecialSkill = true;
+                                HurtParam param = hurtParam;
+                                startHuman.Hurt(param);
+                                mBattleImpact47AnimParam.IsCureToDamage = flag;
+                                mBattleImpact47AnimParam.realDamage = param.realDamage;
+                                mBattleImpact47AnimParam.animDamage = param.playAnimDamage;
+                                mBattleImpact47AnimParam.confImpact292 = impact292buff.getConf();
+                                mBattleImpact47AnimParam.BattleUnitHurtAnimParam = startHuman.MBattleUnitHurtAnimParam;
+                            }
+                            else if (flag2)
+                            {
+                                // Treat backlash does flat damage of data1, whatever the size of
+                                // the diverted heal.
+                                int data = treatBacklashDebuff.getConf().data1;
+                                HurtParam hurtParam2 = new HurtParam();
+                                hurtParam2.damage = data;
+                                hurtParam2.isSpecialSkill = true;
+                                HurtParam param2 = hurtParam2;
+                                startHuman.Hurt(param2);
+                                mBattleImpact47AnimParam.isTreatBacklash = flag2;
+                                mBattleImpact47AnimParam.realDamage = param2.realDamage;
+                                mBattleImpact47AnimParam.animDamage = param2.playAnimDamage;
+                                mBattleImpact47AnimParam.confImpact352 = treatBacklashDebuff.getConf();
+                                mBattleImpact47AnimParam.BattleUnitHurtAnimParam = startHuman.MBattleUnitHurtAnimParam;
+                            }
+                            else
+                            {
+                                startHuman.recoverNoMovie(realCut, RecoverType.RecoverSkill);
+                            }
+                            // Healing or damage to the caster can trigger the special demon minion
+                            // death skill, so its minion list is refreshed.
+                            if (startHuman.TriggerSpecialDemonMinionDeadSkill())
+                            {
+                                startHuman.RefreshMinionList();
+                                mBattleImpact47AnimParam.specialDemonMinionDeadAnimParam = startHuman.specialDemonMinionDeadAnimParam;
+                                mBattleImpact47AnimParam.MEnemyMinionAbsorbCureAnimParam = startHuman.MEnemyMinionAbsorbCureAnimParam;
+                                mBattleImpact47AnimParam.RefreshMinionListAnimParam = startHuman.RefreshMinionListAnimParam;
+                            }
+                            // Checked on every live-caster path, whether or not a demon minion
+                            // died.
+                            object obj = Impact554_AddPowerWhenDemonMinionGone.getInstance().Execute(startHuman, model);
+                            if (obj != null)
+                            {
+                                if (mBattleImpact47AnimParam.SameTimeShow == null)
+                                {
+                                    mBattleImpact47AnimParam.SameTimeShow = new AnimParam4SameTimeShow();
+                                }
+                                mBattleImpact47AnimParam.SameTimeShow.Add(obj);
+                            }
+                            // On the live-caster path, StartHuman and BuffGet are never set, so
+                            // the animation gets no snapshot.
+                            break;
+                        }
+                        // Only a caster that is missing or dead reaches here, and realCut is 0 on
+                        // this path.
+                        mBattleImpact47AnimParam.StartHuman = BattleUnitSnapshot.Allocate(startHuman);
+                        mBattleImpact47AnimParam.BuffGet = realCut;
+                        AbstractBattleUnit obj2 = startHuman;
+                        if (obj2 != null)
+                        {
+                            AbstractBattleUnit abstractBattleUnit = obj2;
+                            mBattleImpact47AnimParam.NoMovieAnimParam = abstractBattleUnit.MBattleUnitRecoverNoMovieAnimParam;
+                        }
+                        break;
+                    }
+                }
+            }
+            // RealAddHpResult and realRecover always hold the same value.
+            mBattleImpact47AnimParam.RealAddHpResult = num2;
+            realRecover = num2;
+            return mBattleImpact47AnimParam;
+        }
+
+        public static Impact47 getInstance()
+        {
+            if (instance == null)
+            {
+                instance = new Impact47();
+            }
+            return instance;
+        }
+    }
+}

@@ -1,0 +1,18 @@
+namespace Hot_Project.BattleLogic
+{
+	using System.Collections;
+	using Framework.Core.View.UIManager;
+
+	/// <summary>
+	/// Plays the converted damage and waits until it finishes.
+	/// </summary>
+	public class ImpactOverFlowConvertAnimParam : AnimParamBase
+	{
+		public override IEnumerator ExecuteAnim()
+		{
+			yield return sameTimeShow.ExecuteAnim();
+		}
+		
+		public AnimParam4SameTimeShow sameTimeShow = new AnimParam4SameTimeShow();
+	}
+}

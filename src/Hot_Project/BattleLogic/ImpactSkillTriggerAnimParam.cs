@@ -1,0 +1,23 @@
+namespace Hot_Project.BattleLogic
+{
+	using System.Collections;
+	using Framework.Core.View;
+	using Framework.Core.View.UIManager;
+
+	/// <summary>
+	/// Starts the triggered skill's animation without waiting for it.
+	/// </summary>
+	public class ImpactSkillTriggerAnimParam : BaseBattleImpactAnimParam
+	{
+		public AnimParam4SameTimeShow SameTimeShow;
+
+		public override IEnumerator ExecuteAnim()
+		{
+			if (SameTimeShow != null)
+			{
+				HotSingleton<BattleManager>.Instance.battleInfo.battleScene.StartCoroutine(SameTimeShow.ExecuteAnim());
+			}
+			yield break;
+		}
+	}
+}

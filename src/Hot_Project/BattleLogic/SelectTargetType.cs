@@ -1,0 +1,96 @@
+namespace Hot_Project.BattleLogic
+{
+	/// <summary>
+	/// Values start at 1 and then count up implicitly, so inserting or reordering a member
+	/// renumbers every later member that has no explicit value.
+	/// </summary>
+	public enum SelectTargetType : short
+	{
+		SELECT_TARGET_ONE = 1,
+		SELECT_ENEMY_NEAR_HALF,
+		SELECT_ENEMY_ALL,
+		SELECT_MINE_ONE,
+		SELECT_MINE_NEAR,
+		SELECT_MINE_ALL,
+		SELECT_ENEMY_NEAR_ONE,
+		SELECT_HP_HIGH,
+		SELECT_HP_LOW,
+		SELECT_POW_HIGH,
+		SELECT_POW_LOW,
+		SELECT_RED,
+		SELECT_GREEN,
+		SELECT_BLUE,
+		SELECT_PURPLE,
+		SELECT_GOLD,
+		MATCH3,
+		RANDOM_HIT,
+		SELECT_ENEMY_ONENew,
+		RANDOM_HIT_ADDBUFF,
+		RANDOM_HIT_HAVE_MINION,
+		TWO_SIDE_HIT,
+		STUNED_HIT,
+		ALL_FRIEND,
+		HAVE_BUFF_GROUP139,
+		RANDOM_OTHER_TARGET,
+		LESS_50P_HP,
+		RANDOM_SELECT_FIVE,
+		RANDOM_SELECT_Three,
+		RANDOM_ALIVE_FRIEND,
+		MAX_ATK_FRIEND,
+		RANDOM_ALIVE_ENEMY,
+		SELECT_ONE_FRIEND,
+		SELECT_MINION_GODFATHER,
+		SELECT_ENEMIES_HAVE_MINION,
+		RANDOM_SELECT_N,
+		SELECT_DRAGON_Target,
+		RANDOM_SELECT_Two,
+		SELECT_DEF_HIGHEST,
+		SELECT_POWADD_FAST,
+		SELECT_PowerPercent_HIGHEST,
+		SELECT_ENEMY_ALL_Half,
+		SELECT_HpPercent_lowest,
+		Select_AtkMax,
+		IgnoreTaunt,
+		/// <summary>
+		/// Explicit value that breaks the sequence; the next member resets the implicit numbering.
+		/// </summary>
+		RANDOM_SELECT_N_ByImpact = 273,
+		/// <summary>
+		/// Reset to 46, so the members after it continue 47, 48 and so on; any member added before
+		/// this line must stay below 46 or it will collide.
+		/// </summary>
+		RANDOM_SELECT_Four = 46,
+		RANDOM_HIT_ByMineAddbuff,
+		RANDOM_HIT_BySpecifiedEffect,
+		RANDOM_HIT_ByTargetHpValue,
+		SELECT_HP_LOW_NEW,
+		SELECT_ENEMY_NEAR_NO_SELECT,
+		SELECT_ENEMY_ALL_NO_SELECT,
+		SELECT_FRIEND_RANDOM_TWO,
+		SELECT_ENEMY_ALL_HALF_BLUE,
+		SELECT_WITHOUT_PURPLE,
+		SELECT_SINGLE_TARGET,
+		RANDOM_HIT_ByClearBuffCount,
+		SELECT_SINGLE_NOFOCUS_TARGET,
+		SELECT_RELATION_COUNT_TARGET,
+		SELECT_CENTER_SINGLE_TARGET,
+		SELECT_ALL_TARGET_EXCEPT_CENTER,
+		SELECT_EXCLUDE_BLUE,
+		RANDOM_SELECT_X_ACCORDING_COLOR,
+		NEAR_HIT_BySpecifiedEffect,
+		SELECT_ENEMY_ALL_HALF_PURPLE,
+		SELECT_MINION_GODFATHER_IGNORE_TAUNT,
+		SELECT_BLUE_INTERACT_TAUNT,
+		SELECT_EXCLUDE_BLUE_INTERACT_TAUNT,
+		RANDOM_HIT_ByTargetDemonMinion,
+		SELECT_ENEMY_NEAR_NO_SELECT_DISABLE,
+		ALL_FRIEND_FAST,
+		SELECT_ENEMY_NEAR_DISABLE,
+		RANDOM_SELECT_N_ByDEAD,
+		SELECT_SINGLE_NOFOCUS_TARGET_NEW,
+		HAVE_BUFF_GROUP526,
+		RANDOM_HIT_ByTargetDebuff,
+		RANDOM_HIT_ByFriendAtk,
+		SELECT_SPECIAL_GEMS_Target
+	}
+}

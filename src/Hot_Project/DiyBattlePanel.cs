@@ -1,0 +1,368 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Framework.Util;
+using HotMsg;
+using LitJson;
+using TMPro;
+using UnityEngine;
+
+namespace Hot_Project
+{
+    /// <summary>
+    /// Custom battle panel: the tester picks a battle type, an example setup for that type is
+    /// loaded from StreamingAssets if one exists, and the assembled BattleInitInfo is passed to the
+    /// replay window.
+    /// </summary>
+    public class DiyBattlePanel
+    {
+        private GameObject _gameObject;
+        public GameButton CloseDiyInitInfoButton;
+        public GameButton StartDiyBattleButton;
+
+        private DiyEnemyStartInfoPanel _diyEnemyStartInfoPanel;
+        private DiyHeroDataBattlePanel _enemyDiyHeroDataBattlePanel;
+        private DiyBossInfoPanel _diyBossInfoPanel;
+        private TMP_Dropdown _battleTypeDropdown;
+        private DiyBaseDataBattlePanel _diyBaseDataBattlePanel;
+        private DiyHeroDataBattlePanel _myselfDiyHeroDataBattlePanel;
+        private Window_BattleReplay _windowBattleReplay;
+
+
+        private readonly List<int> _battleTypeList;
+        private int _battleType;
+
+        private Dictionary<int, BattleLogic.BattleInitInfo> _defaultBattleInitInfoDic;
+
+        public DiyBattlePanel(GameObject gameObject, Window_BattleReplay windowBattleReplay)
+        {
+            _gameObject = gameObject;
+            _windowBattleReplay = windowBattleReplay;
+            _battleTypeList = new List<int>();
+            CloseDiyInitInfoButton = GameObjectUtil.FindChildComponent<GameButton>(_gameObject, "GameButton_CloseDiy");
+            StartDiyBattleButton =
+                GameObjectUtil.FindChildComponent<GameButton>(_gameObject, "GameButton_StartDiy");
+            _battleTypeDropdown = GameObjectUtil.FindChildComponent<TMP_Dropdown>(_gameObject, "BattleTypeDropdown");
+
+            _enemyDiyHeroDataBattlePanel =
+                new DiyHeroDataBattlePanel(GameObjectUtil.FindChild(_gameObject, "DiyHeroDataBattlePanel_Enemy"));
+            _myselfDiyHeroDataBattlePanel =
+                new DiyHeroDataBattlePanel(GameObjectUtil.FindChild(_gameObject, "DiyHeroDataBattlePanel_Myself"));
+            _diyBaseDataBattlePanel =
+                new DiyBaseDataBattlePanel(GameObjectUtil.FindChild(_gameObject, "DiyBaseDataBattlePanel"));
+            _diyEnemyStartInfoPanel =
+                new DiyEnemyStartInfoPanel(GameObjectUtil.FindChild(_gameObject, "DiyEnemyStartInfoPanel"));
+            _diyBossInfoPanel = new DiyBossInfoPanel(GameObjectUtil.FindChild(_gameObject, "DiyBossInfoPanel"));
+
+            StartDiyBattleButton.onEnableClick.AddListener(OnStartDiyBattleButtonClick);
+            CloseDiyInitInfoButton.onEnableClick.AddListener(Close);
+        }
+
+        /// <summary>
+        /// Must run once only. It appends to _battleTypeList, so a second call duplicates the
+        /// dropdown entries and shifts the index mapping.
+        /// </summary>
+        public void Init()
+        {
+            foreach (var item in Enum.GetValues(typeof(BattleLogic.BattleType)))
+            {
+                // The dropdown index maps to battle types through this list, in the order the enum
+                // values are listed; the labels show the numeric values.
+                _battleTypeList.Add((int) item);
+            }
+
+            List<TMP_Dropdown.OptionData> options = new List<TMP_Dropdown.OptionData>();
+
+            for (int i = 0; i < _battleTypeList.Count; i++)
+            {
+                TMP_Dropdown.OptionData option = new TMP_Dropdown.OptionData(_battleTypeList[i].ToString());
+                options.Add(option);
+            }
+
+            _battleTypeDropdown.options = options;
+            UGUIHelper.SetTMPDropdownAction(_battleTypeDropdown, BattleTypeDropdownChange);
+            _defaultBattleInitInfoDic = new Dictionary<int, BattleLogic.BattleInitInfo>();
+            string filePath = Application.streamingAssetsPath + "/BattleInitExample";
+            if (Directory.Exists(filePath))
+            {
+                DirectoryInfo directoryInfo = new DirectoryInfo(filePath);
+                // All subdirectories are searched, but files are then loaded from the top folder
+                // by name only, so an example in a subfolder is looked up at the wrong path and
+                // LoadInitInfo returns null.
+                var fileInfo = directoryInfo.GetFiles("*", SearchOption.AllDirectories);
+                foreach (var file in fileInfo)
+                {
+                    var fileName = file.Name;
+                    if (fileName.EndsWith(".data"))
+                    {
+                        var param = LoadInitInfo(filePath + "/" + fileName);
+                        // Only these file names are mapped. Other .data files are still read and
+                        // parsed, then dropped, and a null from LoadInitInfo is stored as is.
+                        switch (fileName)
+                        {
+                            case "Example_pve.data":
+                                _defaultBattleInitInfoDic[(int) HotMsg.BattleType.BT_PVE] = param;
+                                break;
+                            case "Example_pvp.data":
+                                _defaultBattleInitInfoDic[(int) HotMsg.BattleType.BT_ARENA_DEFEND] = param;
+                                break;
+                            case "Example_titan.data":
+                                _defaultBattleInitInfoDic[(int) HotMsg.BattleType.BT_ALLIANCE_BOSS] = param;
+                                break;
+                            case "Example_activitystage.data":
+                                _defaultBattleInitInfoDic[(int) HotMsg.BattleType.BT_ACTIVITY_STAGE] = param;
+                                break;
+                            case "Example_month.data":
+                                _defaultBattleInitInfoDic[(int) HotMsg.BattleType.BT_MONTH_CARD] = param;
+                                break;
+                            case "Example_alliancewar.data":
+                                _defaultBattleInitInfoDic[(int) HotMsg.BattleType.BT_ALLIANCEWAR] = param;
+                                break;
+                            case "Example_minewar.data":
+                                _defaultBattleInitInfoDic[(int) HotMsg.BattleType.BT_MINE_WAR] = param;
+                                break;
+                            case "Example_babeltower.data":
+                                _defaultBattleInitInfoDic[(int) HotMsg.BattleType.BT_BABEL_TOWER] = param;
+                                break;
+                            case "Example_beginnerquest.data":
+                                _defaultBattleInitInfoDic[(int) HotMsg.BattleType.BT_BEGINNER_QUEST] = param;
+                                break;
+                            case "Example_worldboss.data":
+                                _defaultBattleInitInfoDic[(int) HotMsg.BattleType.BT_WORLD_BOSS] = param;
+                                break;
+                            case "Example_newpve.data":
+                                _defaultBattleInitInfoDic[(int) HotMsg.BattleType.BT_NEW_PVE] = param;
+                                break;
+                            case "Example_tournament.data":
+                                _defaultBattleInitInfoDic[(int) HotMsg.BattleType.BT_TOURNAMENT] = param;
+                                break;
+                            case "Example_balance.data":
+                                _defaultBattleInitInfoDic[(int) HotMsg.BattleType.BT_BATTLE_BALANCE] = param;
+                                break;
+                        }
+                    }
+                }
+            }
+            else
+            {
+                LogUtil.LogWarning("<color=red>" + "no find BattleInitExample dic !" + "</color>");
+            }
+
+            // Selecting the arena type sets the initial view, but if the option is already at that
+            // index the change callback may not fire, leaving _battleType at 0.
+            _battleTypeDropdown.value = _battleTypeList.IndexOf((int) HotMsg.BattleType.BT_ARENA_DEFEND);
+        }
+
+
+        /// <summary>
+        /// Hides every enemy editor, then shows the one for the current type. Types not listed
+        /// throw, so every value in BattleType needs a case here.
+        /// </summary>
+        private void RefreshView()
+        {
+            _enemyDiyHeroDataBattlePanel._gameObject.SetActive(false);
+            _diyEnemyStartInfoPanel._gameObject.SetActive(false);
+            _diyBossInfoPanel._gameObject.SetActive(false);
+            switch (_battleType)
+            {
+                case (int) HotMsg.BattleType.BT_PVE:
+                    _diyEnemyStartInfoPanel._gameObject.SetActive(true);
+                    _diyEnemyStartInfoPanel.Init();
+                    break;
+                case (int) HotMsg.BattleType.BT_ARENA_DEFEND:
+                    _enemyDiyHeroDataBattlePanel._gameObject.SetActive(true);
+                    break;
+                case (int) HotMsg.BattleType.BT_ALLIANCE_BOSS:
+                    _diyBossInfoPanel._gameObject.SetActive(true);
+                    break;
+                case (int) HotMsg.BattleType.BT_ACTIVITY_STAGE:
+                    _diyEnemyStartInfoPanel._gameObject.SetActive(true);
+                    _diyEnemyStartInfoPanel.Init();
+                    break;
+                case (int) HotMsg.BattleType.BT_MONTH_CARD:
+                    _diyEnemyStartInfoPanel._gameObject.SetActive(true);
+                    _diyEnemyStartInfoPanel.Init();
+                    break;
+                case (int) HotMsg.BattleType.BT_BABEL_TOWER:
+                    _diyEnemyStartInfoPanel._gameObject.SetActive(true);
+                    _diyEnemyStartInfoPanel.Init();
+                    break;
+                case (int) HotMsg.BattleType.BT_WORLD_BOSS:
+                    _diyEnemyStartInfoPanel._gameObject.SetActive(true);
+                    _diyEnemyStartInfoPanel.Init();
+                    break;
+                case (int) HotMsg.BattleType.BT_SKY_TOURNAMENT:
+                    _diyEnemyStartInfoPanel._gameObject.SetActive(true);
+                    _diyEnemyStartInfoPanel.Init();
+                    break;
+                case (int) HotMsg.BattleType.BT_ALLIANCEWAR:
+                    break;
+                case (int) HotMsg.BattleType.BT_MINE_WAR:
+                    break;
+                case (int) HotMsg.BattleType.BT_BEGINNER_QUEST:
+                    break;
+                case (int) HotMsg.BattleType.BT_TOURNAMENT:
+                    break;
+                case (int) HotMsg.BattleType.BT_NEW_PVE:
+                    break;
+                case (int) HotMsg.BattleType.BT_BATTLE_BALANCE:
+                    break;
+                default:
+                    throw new ArgumentOutOfRangeException();
+            }
+
+            // Example data is only applied when a file for this type was loaded; otherwise the
+            // fields keep what they showed before.
+            if (_defaultBattleInitInfoDic.TryGetValue(_battleType, out BattleLogic.BattleInitInfo battleInitInfo))
+            {
+                switch (_battleType)
+                {
+                    case (int) HotMsg.BattleType.BT_PVE:
+                        _diyEnemyStartInfoPanel.SetBattleBaseInfo(battleInitInfo.enemyStartInfo);
+                        break;
+                    case (int) HotMsg.BattleType.BT_ARENA_DEFEND:
+                        _enemyDiyHeroDataBattlePanel.SetBattleEnemyInitInfo(battleInitInfo.enemyStartInfo);
+                        break;
+                    case (int) HotMsg.BattleType.BT_ALLIANCE_BOSS:
+                        _diyBossInfoPanel.SetBattleInitMonsterInfo(battleInitInfo.enemyStartInfo
+                            .alliacneBossInfo);
+                        break;
+                    case (int) HotMsg.BattleType.BT_ACTIVITY_STAGE:
+                        _diyEnemyStartInfoPanel.SetBattleBaseInfo(battleInitInfo.enemyStartInfo);
+                        break;
+                    case (int) HotMsg.BattleType.BT_MONTH_CARD:
+                        _diyEnemyStartInfoPanel.SetBattleBaseInfo(battleInitInfo.enemyStartInfo);
+                        break;
+                    case (int) HotMsg.BattleType.BT_BABEL_TOWER:
+                        _diyEnemyStartInfoPanel.SetBattleBaseInfo(battleInitInfo.enemyStartInfo);
+                        break;
+                    case (int) HotMsg.BattleType.BT_WORLD_BOSS:
+                        _diyEnemyStartInfoPanel.SetBattleBaseInfo(battleInitInfo.enemyStartInfo);
+                        break;
+                    case (int) HotMsg.BattleType.BT_SKY_TOURNAMENT:
+                        _diyEnemyStartInfoPanel.SetBattleBaseInfo(battleInitInfo.enemyStartInfo);
+                        break;
+                    case (int) HotMsg.BattleType.BT_ALLIANCEWAR:
+                        break;
+                    case (int) HotMsg.BattleType.BT_MINE_WAR:
+                        break;
+                    case (int) HotMsg.BattleType.BT_BEGINNER_QUEST:
+                        break;
+                    case (int) HotMsg.BattleType.BT_TOURNAMENT:
+                        break;
+                }
+
+                // Base info is filled after the enemy panels, and it also fills the nested item
+                // panel.
+                _myselfDiyHeroDataBattlePanel.SetBattleHeroInitInfo(battleInitInfo.battleHeros);
+                _diyBaseDataBattlePanel.SetBattleBaseInfo(battleInitInfo);
+            }
+        }
+
+        private BattleLogic.BattleInitInfo LoadInitInfo(string filePath)
+        {
+            if (!File.Exists(filePath))
+            {
+                return null;
+            }
+
+            var str = File.ReadAllText(filePath);
+            return JsonMapper.ToObject<BattleLogic.BattleInitInfo>(str);
+        }
+
+        private void Close()
+        {
+            _gameObject.gameObject.SetActive(false);
+            _enemyDiyHeroDataBattlePanel.OnClose();
+            _myselfDiyHeroDataBattlePanel.OnClose();
+        }
+
+        /// <summary>
+        /// Only the listed types build a setup. Any other type passes null to the replay window,
+        /// which must handle it.
+        /// </summary>
+        private void OnStartDiyBattleButtonClick()
+        {
+            BattleLogic.BattleInitInfo battleInitInfo;
+            switch (_battleType)
+            {
+                case (int) HotMsg.BattleType.BT_PVE:
+                case (int) HotMsg.BattleType.BT_ARENA_DEFEND:
+                case (int) HotMsg.BattleType.BT_ALLIANCE_BOSS:
+                case (int) HotMsg.BattleType.BT_ACTIVITY_STAGE:
+                case (int) HotMsg.BattleType.BT_MONTH_CARD:
+                case (int) HotMsg.BattleType.BT_BABEL_TOWER:
+                case (int) HotMsg.BattleType.BT_WORLD_BOSS:
+                case (int) HotMsg.BattleType.HOT_TEST_SPECIAL_ELEMENTS:
+                case (int) HotMsg.BattleType.HOT_TEST_SPECIAL_ELEMENTS_PVE:
+                case (int) HotMsg.BattleType.BT_SKY_TOURNAMENT:
+                    // The two test special-element types reach GetBattleInfo, which leaves their
+                    // enemy setup unset.
+                    battleInitInfo = GetBattleInfo();
+                    break;
+                default:
+                    battleInitInfo = null;
+                    LogUtil.LogWarning($"<color=red>暂时不支持的战斗类型:{_battleType}</color>");
+                    break;
+            }
+
+            _windowBattleReplay.OnStartDiyBattleButtonClick(battleInitInfo);
+        }
+
+        private void BattleTypeDropdownChange(int value)
+        {
+            var battleType = _battleTypeList[value];
+            _battleType = battleType;
+            RefreshView();
+        }
+
+        private BattleLogic.BattleInitInfo GetBattleInfo()
+        {
+            // The battle type is set last, after the base panel fills the rest of the object.
+            BattleLogic.BattleInitInfo battleInitInfo = new BattleLogic.BattleInitInfo();
+            battleInitInfo.battleHeros = _myselfDiyHeroDataBattlePanel.GetBattleHeroInitInfo();
+            switch (_battleType)
+            {
+                case (int) HotMsg.BattleType.BT_PVE:
+                    battleInitInfo.enemyStartInfo = _diyEnemyStartInfoPanel.GetBattleBaseInfo();
+                    break;
+                case (int) HotMsg.BattleType.BT_ARENA_DEFEND:
+                    battleInitInfo.enemyStartInfo = _enemyDiyHeroDataBattlePanel.GetBattleEnemyInitInfo();
+                    break;
+                case (int) HotMsg.BattleType.BT_ALLIANCE_BOSS:
+                    battleInitInfo.enemyStartInfo = new BattleLogic.BattleEnemyInitInfo
+                    {
+                        alliacneBossInfo = _diyBossInfoPanel.GetBattleInitMonsterInfo()
+                    };
+                    break;
+                case (int) HotMsg.BattleType.BT_ACTIVITY_STAGE:
+                    battleInitInfo.enemyStartInfo = _diyEnemyStartInfoPanel.GetBattleBaseInfo();
+                    break;
+                case (int) HotMsg.BattleType.BT_MONTH_CARD:
+                    battleInitInfo.enemyStartInfo = _diyEnemyStartInfoPanel.GetBattleBaseInfo();
+                    break;
+                case (int) HotMsg.BattleType.BT_BABEL_TOWER:
+                    battleInitInfo.enemyStartInfo = _diyEnemyStartInfoPanel.GetBattleBaseInfo();
+                    break;
+                case (int) HotMsg.BattleType.BT_WORLD_BOSS:
+                    battleInitInfo.enemyStartInfo = _diyEnemyStartInfoPanel.GetBattleBaseInfo();
+                    break;
+                case (int) HotMsg.BattleType.BT_SKY_TOURNAMENT:
+                    battleInitInfo.enemyStartInfo = _diyEnemyStartInfoPanel.GetBattleBaseInfo();
+                    break;
+                case (int) HotMsg.BattleType.BT_ALLIANCEWAR:
+                    break;
+                case (int) HotMsg.BattleType.BT_MINE_WAR:
+                    break;
+                case (int) HotMsg.BattleType.BT_BEGINNER_QUEST:
+                    break;
+                case (int) HotMsg.BattleType.BT_TOURNAMENT:
+                    break;
+            }
+
+            _diyBaseDataBattlePanel.GetBattleBaseInfo(battleInitInfo);
+            battleInitInfo.battleType = _battleType;
+            return battleInitInfo;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Hot_Project
+{
+    public static class ReloadManager
+    {
+        public static void ClearData()
+        {
+        }
+    }
+}
