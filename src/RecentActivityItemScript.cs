@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using TMPro;
 using System.Collections;
 using System.Collections.Generic;
-using Framework.Core;
 
 /// <summary>
 /// View wrapper for one reward-record row of the list. It is bound to a MonoSkin through bindData

@@ -1,7 +1,5 @@
 using System;
 using DG.Tweening;
-using Framework.Core.View;
-using Framework.Manager;
 using msg;
 using TMPro;
 using UnityEngine;

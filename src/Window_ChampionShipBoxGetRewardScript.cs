@@ -1,13 +1,10 @@
 using System;
 using System.Collections.Generic;
-using Framework.Core.View;
-using Framework.Manager;
 using msg;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using Assets.Script.Game.Common;
 
 /// <summary>
 /// Popup listing championship rewards from a box or the overall ranking; it hands the drop list to

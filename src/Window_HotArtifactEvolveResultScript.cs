@@ -1,11 +1,5 @@
-using Framework.Core.Asset;
-using Framework.EventSystem;
-using Framework.Manager;
-using Framework.UI;
 using Hot_Project;
-using ProtoTable;
 using System;
-using UGUI;
 using UnityEngine;
 using UnityEngine.UI;
 

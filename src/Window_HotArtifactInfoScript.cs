@@ -1,6 +1,3 @@
-using Assets.Script.Game.Common.Manager;
-using Framework.Core.View;
-using Framework.Manager;
 using Hot_Project;
 using msg;
 using SuperScrollView;
@@ -9,8 +6,6 @@ using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using UGUI;
-using Framework.EventCenter;
 
 public class Window_HotArtifactInfoScript : UIWindow
 {

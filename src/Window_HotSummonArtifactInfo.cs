@@ -1,24 +1,11 @@
 using System.Collections.Generic;
-using Framework.Core.View;
-using SDKDynamic;
-using Framework.Manager;
-using Msg;
 using TMPro;
 using Hot_Project;
-using Manager;
-using Framework.Core;
 using msg;
 using SuperScrollView;
-using NetMsg.Share;
-using Utils.ConfigDynamic;
-using Assets.Script.Game.Common.Manager;
-using GameData;
-using GameAnalyze;
-using msg.CF;
 using Utils;
 using UnityEngine;
 using UnityEngine.UI;
-using Framework.Common.Language;
 
 public class Window_HotSummonArtifactInfo : UIWindow
 {

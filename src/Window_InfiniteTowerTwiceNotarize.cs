@@ -1,6 +1,3 @@
-using Framework.Core.Event;
-using Framework.Core.View;
-using Hot_UI;
 using System;
 using TMPro;
 using UnityEngine;

@@ -1,12 +1,8 @@
-using Framework.Core;
-using Framework.Core.View;
-using Framework.Manager;
 using SuperScrollView;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using Assets.Script.Game.Common.Manager;
 
 /// <summary>
 /// Window listing recent reward records. It requests the records on open and rebuilds the list when

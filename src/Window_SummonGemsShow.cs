@@ -1,13 +1,8 @@
 using System.Collections.Generic;
-using Framework.Core.View;
-using Framework.Manager;
-using Framework.Util;
 using Hot_Project;
 using HotMsg;
 using UnityEngine;
 using UnityEngine.UI;
-using BattleFramework;
-using Framework.Core.Res;
 using TMPro;
 using Spine.Unity;
 

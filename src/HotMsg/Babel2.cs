@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using enum_define;
-using template;
 
 namespace HotMsg
 {

@@ -1,8 +1,4 @@
-using HotProto;
-using FairyGUI;
 using DG.Tweening;
-using HotLogic;
-using LogUtil;
 
 ///MSGID: 5049
 ///TAG:0

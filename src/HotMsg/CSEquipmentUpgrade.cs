@@ -1,11 +1,7 @@
-using ExitGames.Client.Photon;
-using ExitGames.Client.Photon.LoadBalancing;
 using Google.Protobuf;
-using Photon.LoadBalancing.GameServer;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using PureNet;
 namespace HotMsg {
     // MessageID: 5405
     [Serializable]

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Google.Protobuf;
 using Google.Protobuf.Collections;
-using Net;
 
 namespace HotMsg
 {

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using Snake.SDK;
 using Google.Protobuf;
-using DataTable;
 
 namespace HotMsg
 {

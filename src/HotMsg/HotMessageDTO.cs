@@ -1,8 +1,5 @@
 using System.Collections.Generic;
 using Google.Protobuf;
-using HotConfig;
-using HotData;
-using HotDataManager;
 using UnityEngine;
 
 namespace HotMsg

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 
-using Game.Foundation.Network;
-using Game;
 
 namespace HotMsg
 {

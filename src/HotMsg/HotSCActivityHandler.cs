@@ -1,7 +1,5 @@
 using Utils;
 using UnityEngine;
-using TableConfig;
-using DataCenter;
 using Hot_Project;
 using LitJson;
 

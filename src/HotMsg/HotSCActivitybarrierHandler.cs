@@ -1,8 +1,6 @@
 using System;
 using Utils;
 using UnityEngine;
-using TableConfig;
-using DataCenter;
 using Hot_Project;
 using LitJson;
 

@@ -1,6 +1,3 @@
-using Framework.Config;
-using Framework.Core.View;
-using Framework.Manager;
 using Hot_Project;
 using msg;
 using System;

@@ -1,8 +1,5 @@
-using Assets.Scripts.GameLogic;
 using Hot_Project;
 using Hot_Project.BattleLogic;
-using Protocol;
-using SDEventCore;
 using Utils;
 
 namespace HotMsg

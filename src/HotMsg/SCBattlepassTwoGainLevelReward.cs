@@ -1,5 +1,4 @@
 using Google.Protobuf;
-using GF_Logic;
 using UnityEngine;
 namespace HotMsg
 {

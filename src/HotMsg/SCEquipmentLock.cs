@@ -1,10 +1,6 @@
-using ExitGames.Client.Photon;
-using ExitGames.Client.Photon.LoadBalancing;
 using Google.Protobuf;
-using Photon.LoadBalancing.GameServer;
 using System;
 using UnityEngine;
-using PureNet;
 namespace HotMsg {
     // MessageID: 5408
     [Serializable]

@@ -1,5 +1,4 @@
 using Google.Protobuf;
-using GF_Logic;
 using System.Collections.Generic;
 using UnityEngine;
 namespace HotMsg

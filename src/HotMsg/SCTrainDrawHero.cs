@@ -1,9 +1,5 @@
 using System.Collections.Generic;
-using HotProto;
-using FairyGUI;
 using DG.Tweening;
-using HotLogic;
-using LogUtil;
 
 ///MSGID: 5045
 ///TAG:0

@@ -1,4 +1,3 @@
-using Config;
 using System.Collections.Generic;
 namespace Hot_Project
 {

@@ -1,5 +1,3 @@
-using Config;
-using Framework.Core;
 using System.Collections.Generic;
 using UnityEngine;
 namespace Hot_Project

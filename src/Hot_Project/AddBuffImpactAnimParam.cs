@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Framework.Manager;
 using Hot_Project.BattleLogic;
 
 namespace Hot_Project;

@@ -1,4 +1,3 @@
-using Assets.Script.Game.Common.Manager;
 using DG.Tweening;
 using HotMsg;
 using TMPro;

@@ -1,9 +1,6 @@
-using Framework;
-using Framework.Manager;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Framework.Core.View;
 using Hot_Project.BattleLogic;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using Framework.Manager;
 using HotMsg;
 using TMPro;
 using UnityEngine;

@@ -2,10 +2,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Framework.Core;
 using UnityEngine.UI;
 using TMPro;
-using Assets.Script.Game.Common.Manager;
 
 namespace Hot_Project
 {

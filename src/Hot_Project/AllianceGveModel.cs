@@ -2,17 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using Framework.Core.Module;
-using Framework.Manager;
 using msg;
 using UnityEngine;
 using Hot_Project;
 using HotMsg;
-using Framework.Core.Bundle.Loader;
-using Framework.Core.View;
-using Assets.Script.Game;
-using Assets.Script.Game.Common.Manager;
-using Framework;
 
 namespace Hot_Project
 {

@@ -1,13 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Assets.Script.Game.Common.Manager;
 using DG.Tweening;
-using Framework.Core.Component;
-using Framework.Core.Manager;
-using Framework.Core.View;
-using Game;
-using Game.Common.View;
 using HotMsg;
 using TMPro;
 using UnityEngine;

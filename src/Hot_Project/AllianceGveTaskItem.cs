@@ -1,19 +1,10 @@
 using System;
 using System.Collections.Generic;
-using Assets.Script.Common;
-using Assets.Script.Game.Common.Manager;
 using DG.Tweening;
-using Framework.Core.Component;
-using Framework.Core.Manager;
-using Framework.Core.View;
-using Game;
-using Game.Common.Model;
-using Game.Common.View;
 using HotMsg;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using WindowID = Game.WindowID;
 
 namespace Hot_Project
 {

@@ -1,7 +1,4 @@
-using Framework.Asset;
-using Framework.Manager;
 using HotMsg;
-using SoyEngine;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,22 +1,11 @@
 using UnityEngine;
-using Framework.Manager;
-using Framework;
-using Lib.Core;
-using TableConfig;
-using Framework.Core;
-using Framework.UI;
 using TMPro;
 using msg;
-using Classes;
-using Functions;
 using Utils;
 using HotMsg;
-using HotMsgID;
-using Window;
 using Spine.Unity;
 using DG.Tweening;
 using UnityEngine.Events;
-using Assets.Script.Game.Common.Manager;
 using UnityEngine.UI;
 
 namespace Hot_Project

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Framework;
-using Framework.Manager;
 
 namespace Hot_Project
 {

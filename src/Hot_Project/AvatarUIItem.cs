@@ -1,5 +1,3 @@
-using Assets.Script.Game.Common.Manager;
-using Framework.Core.View;
 using Hot_Project;
 using System;
 using UnityEngine;

@@ -1,11 +1,7 @@
-using Framework.Manager;
-using Framework.Core.View;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using Assets.Script.Game.Common.Tool;
 using TMPro;
-using Assets.Script.Game.Common.Manager;
 
 namespace Hot_Project
 {

@@ -1,11 +1,6 @@
-using Framework.Core.View;
-using Packet;
 using UnityEngine;
 using TMPro;
-using Assets.Script.Common.UI;
-using Assets.Script.UI.Tip;
 using UnityEngine.UI;
-using Assets.Script.Common;
 using System.Collections;
 using DG.Tweening;
 using System.Collections.Generic;

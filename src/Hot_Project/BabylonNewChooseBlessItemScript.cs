@@ -1,4 +1,3 @@
-using Framework.Manager;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

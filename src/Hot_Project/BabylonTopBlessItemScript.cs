@@ -1,12 +1,5 @@
-using Framework;
-using Framework.Core;
-using Framework.psec;
-using Framework.Pt;
-using Framework.UI;
-using Hot_Extend;
 using HotMsg;
 using System;
-using Framework.Extension;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

@@ -1,17 +1,10 @@
-using Framework;
-using Framework.psec;
-using Framework.Pt;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Framework.Extension;
 using UnityEngine;
 using UnityEngine.UI;
 using HotMsg;
 using TMPro;
-using Framework.Manager;
-using Framework.Core;
-using Assets.Script.Game.Common.Manager;
 
 namespace Hot_Project
 {

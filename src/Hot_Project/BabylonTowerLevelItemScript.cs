@@ -1,11 +1,8 @@
 using System;
 using System.Collections;
-using Framework.Core;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
-using Assets.Script.Game.Common.Manager;
-using Framework.Manager;
 
 namespace Hot_Project
 {

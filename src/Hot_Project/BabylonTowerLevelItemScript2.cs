@@ -1,8 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using Assets.Script.Game.Common.Manager;
-using Framework.Core;
-using Framework.Manager;
 using HotMsg;
 using TMPro;
 using UnityEngine;

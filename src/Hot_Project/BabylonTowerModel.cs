@@ -1,13 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Framework.Core.Message;
-using Framework.Manager;
 using Hot_Project;
-using com.tencent.pangu.mademoiselle.avgmessage;
 using UnityEngine;
-using Framework.ExcelAsset;
-using Template;
 
 namespace Hot_Project
 {

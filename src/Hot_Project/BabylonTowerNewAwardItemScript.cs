@@ -1,11 +1,6 @@
-using Framework.Core;
-using Framework.Manager;
-using Framework.Plugin.AT;
 using HotMsg;
 using System.Collections;
 using System.Collections.Generic;
-using Assets.Script.Common;
-using Assets.Script.Game.Common.Manager;
 using UnityEngine;
 using UnityEngine.UI;
 

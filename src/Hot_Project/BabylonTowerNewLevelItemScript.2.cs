@@ -1,5 +1,4 @@
 using System;
-using Framework.Manager;
 using UnityEngine;
 
 namespace Hot_Project

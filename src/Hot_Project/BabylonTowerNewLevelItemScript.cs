@@ -2,16 +2,9 @@ using DG.Tweening;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Assets.Script.Game.Common.Manager;
-using Framework.Manager;
-using Framework.Core;
-using Framework.Data;
-using TableConfig;
-using Assets.Script.Game.Common.View;
 using System;
 using UnityEngine.UI;
 using System.Linq;
-using Framework.Core.Common.JsonFx;
 
 namespace Hot_Project
 {

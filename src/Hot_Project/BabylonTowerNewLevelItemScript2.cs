@@ -1,15 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using DarkTonic.MasterAudio;
 using DG.Tweening;
-using ExitGames.Client.Photon;
-using Framework.Core;
-using Framework.Core.Base;
-using Framework.Core.View;
-using Framework.Manager;
-using Framework.MMonoSkin;
-using HeavenCircus.Scripts;
 using HotMsg;
 using TMPro;
 using UnityEngine;
@@ -18,7 +10,6 @@ using UnityEngine.EventSystems;
 using UnityEngine.Experimental.PlayerLoop;
 using UnityEngine.UI;
 using UnityEngine.UI.Extensions;
-using Assets.Script.Game.Common.Manager;
 
 namespace Hot_Project {
     /// <summary>

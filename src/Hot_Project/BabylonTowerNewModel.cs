@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Framework.Core.Message;
-using Framework.Manager;
 using Hot_Project;
-using com.tencent.pangu.mademoiselle.avgmessage;
 using UnityEngine;
 
 namespace Hot_Project

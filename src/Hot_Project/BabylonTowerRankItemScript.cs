@@ -1,5 +1,3 @@
-using Framework.Core;
-using Framework.Manager;
 using HotMsg;
 using TMPro;
 using UnityEngine;

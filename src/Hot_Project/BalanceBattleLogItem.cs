@@ -1,5 +1,3 @@
-using Assets.Script.Game.Common;
-using Framework.Manager;
 using HotMsg;
 using TMPro;
 using UnityEngine;

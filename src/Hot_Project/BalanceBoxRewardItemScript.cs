@@ -4,11 +4,6 @@ using System.Text;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using Framework.Core.View;
-using Framework.Manager;
-using AssetPipeline;
-using Assets.Script.Game.Common;
-using Assets.Script.Game.Common.Manager;
 
 namespace Hot_Project
 {

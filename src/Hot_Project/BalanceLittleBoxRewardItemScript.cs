@@ -1,25 +1,10 @@
 using System;
-using Framework.Manager;
-using Framework.Util;
-using Framework.Core;
-using Framework.Core.EventSystems;
 using UnityEngine;
 using System.Collections.Generic;
 using DG.Tweening;
-using Framework;
 using TMPro;
-using Framework.WidgetAction;
-using Assets.Script.Common;
-using UGUIDynamicScrollView;
 using SuperScrollView;
 using UnityEngine.UI;
-using Assets.Script.Game;
-using Assets.Script.AppRoot;
-using Assets.Script.Game.Core.Battle;
-using Assets.Script;
-using Assets.Script.Game.Battle.BattleResult;
-using Assets.Script.Game.Common.Manager;
-using HotClass;
 
 namespace Hot_Project
 {

@@ -1,19 +1,8 @@
-using Assets.Script.AppRoot;
-using Assets.Script.Common;
-using Assets.Script.Game;
-using Framework.Logic.UI;
-using Framework.Manager;
-using Framework.Util;
-using KPfree;
 using SuperScrollView;
-using Framework.Core.View;
-using Framework.Core;
 using DG.Tweening;
-using Framework;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using HotClass;
 
 namespace Hot_Project
 {

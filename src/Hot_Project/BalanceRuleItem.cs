@@ -2,10 +2,7 @@ using UnityEngine;
 using System;
 using UnityEngine.UI;
 using TMPro;
-using Framework.WidgetAction;
 using UnityEngine.Playables;
-using Framework.Manager;
-using HotClass;
 
 namespace Hot_Project
 {

@@ -1,5 +1,3 @@
-using Framework;
-using Framework.Util;
 using Hot_Project.BattleLogic;
 using HotMsg;
 using System;

@@ -1,7 +1,5 @@
 using System;
 using Hot_Project.BattleLogic;
-using Hot_Project.Hot_Proj;
-using Hot_Project.transfigurate;
 using UnityEngine;
 
 namespace Hot_Project

@@ -1,16 +1,10 @@
 using BattleLogic;
-using BattleModel;
 using System;
 using System.Runtime.CompilerServices;
 using System.Collections.Generic;
-using Framework.Manager;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using BattleLogicService;
-using Hot_Project.Game.Common;
-using Script.Hot_Project.Game.TalentPage;
-using BattleLogicService.Buffs;
 using Hot_Project.BattleLogic;
 using Hot_Project.Script.Hot_Project.Game.Common.Util;
 

@@ -1,12 +1,4 @@
 using DG.Tweening;
-using Framework.Core.Facade;
-using Framework.Core.Logger;
-using Framework.Core.ModuleDispatcher;
-using Framework.Core.Pool;
-using Framework.Core.View;
-using Framework.Manager;
-using Framework.Util;
-using HotConf;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using Framework.Util;
 using System;
 using System.Collections;
 using System.Collections.Generic;

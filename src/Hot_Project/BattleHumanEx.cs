@@ -1,5 +1,3 @@
-using Framework.Core;
-using Framework.Util;
 using UnityEngine;
 namespace Hot_Project
 {

@@ -1,15 +1,10 @@
 using System;
 using System.Collections;
-using Framework.Core.EventHelpper;
-using Framework.Manager;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using Framework.Core.View;
 using Hot_Project.BattleLogic;
-using Assets.Script.Game.Guide;
-using Assets.Script.Game.Common.Manager;
 
 namespace Hot_Project
 {

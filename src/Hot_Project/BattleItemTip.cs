@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using TMPro;
 using System.Collections.Generic;
 using Hot_Project.BattleLogic;
-using Framework.Core.View;
 using DG.Tweening;
 
 namespace Hot_Project

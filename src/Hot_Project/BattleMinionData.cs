@@ -1,8 +1,4 @@
 using System.Collections.Generic;
-using Framework.Core;
-using Framework.Core.View;
-using Framework.Sound;
-using Framework.Util;
 using Spine.Unity;
 using UnityEngine;
 using Hot_Project.BattleLogic;

@@ -2,13 +2,9 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using msg;
-using Framework.Core.View;
-using Framework.Manager;
 using DG.Tweening;
 using System.Collections;
 using Object = UnityEngine.Object;
-using Framework.Core;
-using Table;
 using Hot_Project.BattleLogic;
 
 namespace Hot_Project

@@ -1,11 +1,9 @@
 using System.Collections.Generic;
 using System.Linq;
-using Assets.Script.Game.Common;
 using Hot_Project.BattleLogic;
 using Hot_Project.Script.Hot_Project.Game.Common.Util;
 using HotMsg;
 using msg;
-using UIFrame;
 using UnityEngine;
 using Random = UnityEngine.Random;
 

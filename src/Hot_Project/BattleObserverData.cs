@@ -1,5 +1,3 @@
-using Framework.Core;
-using Framework.Util;
 using System;
 using Hot_Project.BattleLogic;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using System;
-using Framework.Manager;
 using TMPro;
 using UnityEngine;
 

@@ -1,7 +1,4 @@
 using System;
-using Assets.Script.Common;
-using DragonU3DSDK.Asset_API;
-using Facebook.Unity;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

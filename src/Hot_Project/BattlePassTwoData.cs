@@ -1,5 +1,3 @@
-using Framework.Framework.Core.Event;
-using Framework.Manager;
 using System.Collections.Generic;
 using System;
 

@@ -2,35 +2,8 @@ using System;
 using UnityEngine;
 using TMPro;
 using DG.Tweening;
-using Assets.Script.Base.UI;
-using Assets.Script.Base.Utility;
-using Assets.Src.FastMvc;
-using Assets.Src.Lib.ExtenstionMethodManager;
-using Assets.Src.Lib.Log;
-using Assets.Script.Base.UI.Common;
-using Assets.Script.Game.Common.Const;
 using DG.Tweening;
-using Assets.Src.Base.UI;
-using Assets.Src.Base.LocationAnimation;
-using Assets.Src.LocationAnimation;
-using Assets.Script.Base.UI;
-using Assets.Src.FastMvc;
-using Assets.Src.Lib.StateMachine;
-using Assets.Script.Base.UI.Common;
-using Assets.Src.Base.UI;
-using Assets.Src.Base;
-using Assets.Script.Base.Utility;
-using Assets.Script.Game.Common.Util;
-using Assets.Script.Base.UI;
-using Game.Assets.Script.Game.Common.Controller;
-using Assets.Script.Game.Common.Manager;
-using Assets.Script.Base.UI;
-using Game.Assets.Script.Base.Utility;
 using DG.Tweening;
-using Assets.Script.Batch;
-using Assets.Script.Batch.Base;
-using Assets.Script.Game.Common.Util;
-using Assets.Script.Game.Common.Logic;
 
 namespace Hot_Project {
     /// <summary>

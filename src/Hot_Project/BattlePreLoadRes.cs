@@ -3,13 +3,9 @@ namespace Hot_Project
     using System;
     using System.Collections.Generic;
     using UnityEngine;
-    using BattleFramework;
     using System.Collections;
-    using Game;
     using System.Linq;
     using Hot_Project.BattleLogic;
-    using Assets.Script.Game.Common;
-    using Framework.Manager;
 
     /// <summary>
     /// Singleton that gathers the asset names a battle needs, downloads them through one

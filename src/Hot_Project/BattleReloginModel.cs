@@ -1,4 +1,3 @@
-using Framework.Manager;
 using System;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 using System;
-using Framework.Core.EventHelpper;
 using TMPro;
 using UnityEngine;
 

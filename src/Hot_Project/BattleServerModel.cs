@@ -2,16 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.IO;
-using Framework.Manager;
-using Game.BackendCommunication;
-using Game.BackendCommunication.Game;
-using Assets.Script.Common;
 using HotMsg;
 using LitJson;
 using Hot_Project.BattleLogic;
-using Assets.Script.Game.Common.Manager;
 using UnityEngine;
-using Framework.Core.View;
 using Random = UnityEngine.Random;
 using Coroutine = UnityEngine.Coroutine;
 

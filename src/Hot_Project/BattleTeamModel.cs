@@ -1,4 +1,3 @@
-using Framework;
 using msg;
 using System;
 using System.Collections.Generic;

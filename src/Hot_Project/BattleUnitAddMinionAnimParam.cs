@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Hot_Project.BattleLogic;
-using Framework.Core.View;
 
 namespace Hot_Project
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Framework.Core.View;
 using Hot_Project.BattleLogic;
 
 namespace Hot_Project

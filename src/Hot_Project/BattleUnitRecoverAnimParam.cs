@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Hot_Project.BattleLogic;
-using Framework.Core.View;
 using UnityEngine;
 
 namespace Hot_Project

@@ -1,5 +1,3 @@
-using Framework.Core;
-using Framework.EventSystem;
 using msg;
 using System.Collections;
 using System.Collections.Generic;

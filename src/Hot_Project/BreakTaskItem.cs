@@ -1,4 +1,3 @@
-using Framework.Core.EventHelpper;
 using Hot_Project.BattleLogic;
 using TMPro;
 using UnityEngine;

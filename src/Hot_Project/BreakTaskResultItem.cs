@@ -1,5 +1,3 @@
-using Assets.Script.Game.Common.Manager;
-using GameData;
 using Hot_Project.BattleLogic;
 using System;
 using System.Collections.Generic;

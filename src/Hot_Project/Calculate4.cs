@@ -3,20 +3,9 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using DragonU3DSDK;
-using DragonU3DSDK.Asset;
-using DragonU3DSDK.Network.API.Protocol;
-using DragonU3DSDK.Storage;
-using Framework.Manager;
 using Hot_Project.BattleLogic;
-using Sunny;
-using Table;
-using Logger = DragonU3DSDK.Logger;
 using System.Text;
 using DG.Tweening;
-using Framework.Core.View.Logic;
-using ILRuntime.Runtime;
-using ScrollView;
 using Object = UnityEngine.Object;
 
 namespace Hot_Project

@@ -1,12 +1,8 @@
 using System.Collections.Generic;
-using Framework.Manager;
-using Framework.Core.View;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using Assets.Script.Game.Common.Tool;
 using TMPro;
-using Assets.Script.Game.Common.Datas;
 
 namespace Hot_Project
 {

@@ -1,10 +1,5 @@
 using System;
-using Assets.Script.Game.Common;
-using Assets.Script.Game.Common.Manager;
 using DG.Tweening;
-using Framework.Core.View;
-using Framework.Data;
-using Framework.Manager;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Events;

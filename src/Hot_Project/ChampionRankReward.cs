@@ -1,8 +1,3 @@
-using Assets.Script.Common;
-using Assets.Script.Game.Common.Manager;
-using Assets.Script.LocalData;
-using Framework;
-using Framework.Core;
 using msg;
 using System;
 using System.Collections.Generic;

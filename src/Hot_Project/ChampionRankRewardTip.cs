@@ -1,8 +1,5 @@
 using System.Collections.Generic;
-using Assets.Script.Game.Common;
-using Assets.Script.Game.Common.Manager;
 using DG.Tweening;
-using Framework.Manager;
 using msg;
 using TMPro;
 using UnityEngine;

@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using Assets.Script.Game.Common;
-using Framework.Manager;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Events;

@@ -1,6 +1,4 @@
-using Assets.Script.Game.Common.Manager;
 using DG.Tweening;
-using Framework.Manager;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

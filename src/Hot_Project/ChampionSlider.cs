@@ -1,5 +1,4 @@
 using DG.Tweening;
-using Framework.Manager;
 using SuperScrollView;
 using System;
 using System.Collections.Generic;

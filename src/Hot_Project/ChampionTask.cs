@@ -1,4 +1,3 @@
-using KKSG;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

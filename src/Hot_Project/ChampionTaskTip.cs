@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using Assets.Script.Game.Common;
 using DG.Tweening;
-using Framework.Manager;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,10 +1,7 @@
 using System.Collections.Generic;
 using System;
-using Framework;
 
-using Framework.Data;
 
-using Framework.Manager;
 using msg;
 using UnityEngine;
 using HotMsg;

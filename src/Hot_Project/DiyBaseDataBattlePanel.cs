@@ -1,5 +1,4 @@
 using System.Globalization;
-using Framework.Util;
 using HotMsg;
 using TMPro;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using Framework.Util;
 using HotMsg;
 using LitJson;
 using TMPro;

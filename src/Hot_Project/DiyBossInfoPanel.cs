@@ -1,10 +1,8 @@
-using Framework.Util;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
 using UnityEngine.Events;
 using Hot_Project.BattleLogic;
-using Assets.Script.Game.Common.Manager;
 
 namespace Hot_Project
 {

@@ -1,4 +1,3 @@
-using Framework.Util;
 using UnityEngine;
 using TMPro;
 using UnityEngine.Events;

@@ -1,12 +1,10 @@
 using System.Collections.Generic;
-using Framework.Util;
 using Hot_Project.BattleLogic;
 using HotMsg;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
 using UnityEngine.Events;
-using Assets.Script.Game.Common.Manager;
 
 namespace Hot_Project
 {

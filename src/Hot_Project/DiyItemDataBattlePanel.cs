@@ -1,4 +1,3 @@
-using Framework.Util;
 using Hot_Project.BattleLogic;
 using UnityEngine;
 using TMPro;

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using Framework.Manager;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

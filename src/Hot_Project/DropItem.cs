@@ -1,5 +1,4 @@
 using DG.Tweening;
-using Framework.Util;
 using System;
 using UnityEngine;
 namespace Hot_Project

@@ -1,19 +1,10 @@
 using System;
-using Framework.Manager;
-using Hot_Lang;
 using Google.Protobuf;
 using Spine.Unity;
-using Framework;
-using Framework.Core;
 using UnityEngine;
 using UnityEngine.UI;
-using DarkTonic.MasterAudio;
-using TableTool;
 using DG.Tweening;
-using TEngine;
 using TMPro;
-using Assets.Script.Game.Battle.Scene;
-using Framework.Core.UI;
 
 namespace Hot_Project
 {

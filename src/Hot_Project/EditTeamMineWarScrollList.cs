@@ -3,23 +3,9 @@ using SuperScrollView;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using Framework.Manager;
-using Framework.Util;
-using Framework.Core.View;
-using Table;
-using JetBrains.Annotations;
-using RotaryHeart.Lib.SerializableDictionary;
 using Hot_Project;
 using TMPro;
 using DG.Tweening;
-using Hotfix_Project.Window;
-using Assets.Script;
-using Hotfix_Project;
-using Hotfix_Project.Message;
-using Assets.Script.Util;
-using Game.Util;
-using Assets.Script.Common;
-using Assets.Script.Game;
 
 namespace Hot_Project
 {

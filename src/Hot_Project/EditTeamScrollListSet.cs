@@ -1,6 +1,4 @@
 using DG.Tweening;
-using Framework.Manager;
-using Framework.Util;
 using SuperScrollView;
 using UnityEngine;
 using UnityEngine.EventSystems;

@@ -1,13 +1,6 @@
-using JetBrains.Annotations;
 using System;
 using UnityEngine;
-using Framework.Core.View;
 using UnityEngine.UI;
-using Game.Asset;
-using BW.Client;
-using Framework.Manager;
-using Assets.Script;
-using Assets.Script.Game.Common;
 using TMPro;
 using System.ComponentModel;
 

@@ -2,19 +2,8 @@ using SuperScrollView;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using Framework.Manager;
-using Framework.Util;
-using Framework.Core.View;
-using Table;
-using JetBrains.Annotations;
-using RotaryHeart.Lib.SerializableDictionary;
 using Hot_Project;
 using TMPro;
-using Hotfix_Project.Window;
-using Assets.Script;
-using Hotfix_Project;
-using Hotfix_Project.Message;
-using Game.Util;
 
 namespace Hot_Project
 {

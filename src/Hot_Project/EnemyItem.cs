@@ -1,16 +1,11 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Lite.Spine;
 using Spine;
 using Spine.Unity;
 using DG.Tweening;
-using Framework.Core.View;
-using Framework.Manager;
-using Framework.Util;
 using UnityEngine;
 using UnityEngine.UI;
-using BattleFramework;
 using Random = UnityEngine.Random;
 
 namespace Hot_Project

@@ -6,7 +6,6 @@ using UnityEngine.Events;
 using UnityEngine.UI;
 using UnityEngine.Serialization;
 using TMPro;
-using Framework.Manager;
 using System;
 namespace Hot_Project
 {

@@ -1,14 +1,6 @@
-using DlcGame;
 using System;
-using Assets.Script.Game.Common;
-using Framework.Manager;
 using UnityEngine;
 using UnityEngine.UI;
-using Assets.Script.Game;
-using Framework.Data;
-using Framework.DLC;
-using Framework.Core.View;
-using Framework.Event;
 using TMPro;
 
 namespace Hot_Project

@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Framework.Manager;
-using Framework.Util;
 using Hot_Project.BattleLogic;
 using UnityEngine;
 

@@ -1,7 +1,4 @@
 using System;
-using Assets.Script.Game.Common;
-using Assets.Script.Game.Common.Manager;
-using Framework.Core.View;
 using HotMsg;
 using UnityEngine;
 using UnityEngine.UI;

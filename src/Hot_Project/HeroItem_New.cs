@@ -1,24 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Assets.Script.Common;
-using Assets.Script.Game.Alliance;
-using Assets.Script.Game.Common.DataProxyInterface;
-using Assets.Script.Game.Common.Manager;
-using Assets.Script.Game.Common.Resources;
-using Assets.Script.Game.CommonResourcesData.Scripts;
-using Assets.Script.Game.CommonResourcesData.Scripts.InformationCardHandler;
-using Assets.Script.Game.Hero;
-using Assets.Script.Game.Table;
-using Assets.Script.Game.Trainer;
-using Framework.Manager;
 using HotMsg;
-using HotProtoCmd;
-using Net.Connect;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using Framework.Core.View;
 
 namespace Hot_Project
 {

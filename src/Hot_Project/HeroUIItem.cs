@@ -1,5 +1,3 @@
-using Framework.Core.View;
-using Framework.Manager;
 using Hot_Project;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,10 +1,8 @@
-using Framework.Manager;
 using Hot_Project.Script.Hot_Project.Game.Common.Util;
 using Hot_Project.BattleLogic;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Hot_Project.Handler.TotalPassHandler;
 
 namespace Hot_Project
 {

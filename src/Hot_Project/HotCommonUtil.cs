@@ -3,16 +3,10 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Text.RegularExpressions;
-using Framework.Manager;
-using Assets.Script.Common;
-using Assets.Script.Game.Common.Manager;
-using Framework.Core.View;
 using LitJson;
 using msg;
-using Assets.Script.Configs;
 using UnityEngine.UI;
 using SuperScrollView;
-using Framework.Core;
 
 namespace Hot_Project
 {

@@ -1,9 +1,3 @@
-using Assets.Script.Game.Common.Manager;
-using Foundation;
-using Framework.Lib.Network;
-using Framework.Logger;
-using Framework.Manager;
-using Functions.ResourcesEx;
 using HotMsg;
 using msg;
 using System;

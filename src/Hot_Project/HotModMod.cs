@@ -1,37 +1,19 @@
-using Framework;
-using Framework.Logic;
-using Framework.Logic.UI;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using Spine.Unity;
 using System;
-using GameDll;
-using Framework.Core.View;
 using DG.Tweening;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using DG.Tweening;
-using Framework.Core.Model;
-using Framework.Manager;
-using GameDll;
-using Framework.Core.Protocol;
 using UnityEngine;
-using GameTable;
-using Framework.Logic.UI;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using DG.Tweening;
-using Framework.Core.Model;
-using Framework.Manager;
-using GameDll;
-using Framework.Core.Protocol;
 using UnityEngine;
-using GameTable;
-using Framework.Logic.UI;
-using Framework.Logic;
 
 namespace Hot_Project
 {

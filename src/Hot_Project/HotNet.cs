@@ -1,8 +1,6 @@
 using System.IO;
-using Functions;
 using Google.Protobuf;
 using HotMsg;
-using QuanotoNS;
 
 namespace Hot_Project
 {

@@ -1,7 +1,3 @@
-using Framework.Core;
-using Framework.Manager;
-using Framework.Tools;
-using Functions;
 using HotMsg;
 using msg;
 using System;

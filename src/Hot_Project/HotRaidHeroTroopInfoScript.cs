@@ -1,9 +1,4 @@
 using System;
-using Assets.Script.Common;
-using Assets.Script.Game.Common;
-using Framework.Asset;
-using Assets.Script.Game.Common.Manager;
-using SoyEngine;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,5 +1,3 @@
-using Framework;
-using Framework.Manager;
 using TMPro;
 using UnityEngine;
 

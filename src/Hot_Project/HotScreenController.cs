@@ -1,7 +1,5 @@
-using Framework.Manager;
 using UnityEngine;
 using System;
-using Framework.Core.View;
 
 namespace Hot_Project
 {

@@ -1,8 +1,4 @@
 using System.Collections.Generic;
-using Assets.Script.Game.Common;
-using Assets.Script.Game.Common.Manager;
-using Framework.Asset;
-using Framework.Manager;
 using UnityEngine;
 
 namespace Hot_Project

@@ -1,13 +1,5 @@
-using Framework.Core.Model;
-using Framework.Core.Protocol;
-using Framework.Core.View;
-using Framework.Logic;
-using Framework.Logic.Model.Shop;
-using GameDll;
 using UnityEngine;
 using UnityEngine.UI;
-using GameTable;
-using Framework.Manager;
 
 namespace Hot_Project
 {

@@ -3,10 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
 using DG.Tweening;
-using Framework.Manager;
-using Engine.Utility;
-using Assets.Script.Game.Common.Manager;
-using StorySpace.Entity;
 
 namespace Hot_Project
 {

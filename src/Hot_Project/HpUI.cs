@@ -5,7 +5,6 @@ using System;
 using Hot_Project.BattleLogic;
 using DG.Tweening;
 using TMPro;
-using Framework.Manager;
 using Hot_Project;
 
 namespace Hot_Project

@@ -7,16 +7,13 @@
 // </auto-generated>
 //------------------------------------------------------------------------------
 using System;
-using DarkTonic.MasterAudio;
 using DG.Tweening;
 using Hot_Project;
 using Hot_Project.BattleLogic;
-using Led;
 using Spine.Unity;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using XLua;
 
 namespace Hot_Project
 {

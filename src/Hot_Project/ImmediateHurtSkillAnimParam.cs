@@ -1,9 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
-using DotA2;
-using Framework.Core.Log;
 using Hot_Project.BattleLogic;
-using Hot_Project.Cfg;
 using UnityEngine;
 
 namespace Hot_Project

@@ -1,5 +1,3 @@
-using Config;
-using Framework.Core;
 namespace Hot_Project
 {
     namespace BattleLogic

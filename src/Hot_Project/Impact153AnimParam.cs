@@ -1,5 +1,4 @@
 using System.Collections;
-using Framework.Manager;
 using Hot_Project.BattleLogic;
 using UnityEngine;
 

@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using Framework.Manager;
 using Hot_Project.BattleLogic;
 
 namespace Hot_Project;

@@ -1,7 +1,6 @@
 namespace Hot_Project
 {
     using DG.Tweening;
-    using Framework.Manager;
     using System.Collections;
     using System.Collections.Generic;
     using UnityEngine;

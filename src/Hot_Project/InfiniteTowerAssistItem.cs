@@ -1,6 +1,4 @@
 using UnityEngine;
-using Framework;
-using Framework.Manager;
 using UnityEngine.UI;
 using TMPro;
 using System.Collections.Generic;

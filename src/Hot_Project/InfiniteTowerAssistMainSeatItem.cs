@@ -1,11 +1,8 @@
 using UnityEngine;
-using Framework;
 using UnityEngine.UI;
 using TMPro;
-using Framework.Manager;
 using UnityEngine.Events;
 using System.Collections.Generic;
-using KKSG;
 
 namespace Hot_Project
 {

@@ -1,10 +1,7 @@
 using UnityEngine;
-using Framework;
 using UnityEngine.UI;
 using TMPro;
-using Framework.Manager;
 using UnityEngine.Events;
-using KKSG;
 
 namespace Hot_Project
 {

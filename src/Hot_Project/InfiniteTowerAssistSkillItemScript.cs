@@ -1,5 +1,3 @@
-using Assets.Script.Common;
-using Server;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;

@@ -1,8 +1,5 @@
 using System.Collections.Generic;
 using System.Collections;
-using Assets.Script.Common;
-using Framework.Core;
-using Server;
 using Spine.Unity;
 using UnityEngine;
 using UnityEngine.Events;

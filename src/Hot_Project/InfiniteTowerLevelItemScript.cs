@@ -1,11 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Assets.Script.Common;
-using Framework.ConfigModel;
-using Framework.Core;
-using Framework.Manager;
 using msg;
-using Server;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

@@ -3,11 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Framework.Core;
-using Assets.Script.Game.Common.Manager;
 using TMPro;
-using Framework.Manager;
-using Assets.Script.Game.Common;
 
 namespace Hot_Project
 {

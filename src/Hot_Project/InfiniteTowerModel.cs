@@ -1,11 +1,4 @@
-using BehaviorDesigner.Runtime.Tasks;
-using ClientDataModel;
-using Combat;
 using DG.Tweening;
-using Framework.Core.HotLogic;
-using Framework.Core.View;
-using Framework.Manager;
-using fox;
 using HotMsg;
 using msg;
 using System;

@@ -1,9 +1,7 @@
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using Framework.Manager;
 using UnityEngine.Events;
-using Assets.Script.Common;
 using UnityEngine.EventSystems;
 
 namespace Hot_Project

@@ -1,5 +1,3 @@
-using Framework.Core.View;
-using Framework.Util;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,18 +1,11 @@
 using UnityEngine;
-using Framework.Manager;
 using UnityEngine.UI;
 
-using LORLALIN.UnityMonoDll;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
 using System;
-using Framework.Core.View;
-using Framework.Manager;
-using LORLALIN.Manager;
-using Assets.Script.Game.Common.Manager;
-using Framework.Model;
 using Spine.Unity;
 using Spine;
 using DG.Tweening;

@@ -1,5 +1,3 @@
-using Framework.Manager;
-using Framework.Util;
 using UnityEngine;
 using UnityEngine.UI;
 

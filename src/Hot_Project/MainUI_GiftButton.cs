@@ -1,8 +1,5 @@
 using System;
 using DG.Tweening;
-using Framework;
-using Framework.Manager;
-using Framework.Util;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

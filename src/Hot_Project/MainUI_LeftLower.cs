@@ -2,11 +2,6 @@
 
 using System;
 using DG.Tweening;
-using Framework.Data;
-using Framework.Manager;
-using Framework.Plugin;
-using Framework.Plugin.AT;
-using Framework.Util;
 using UnityEngine;
 using UnityEngine.Events;
 

@@ -1,12 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using CustomData;
-using Framework;
-using Framework.Manager;
-using Framework.Util;
 using msg;
-using SGLib;
 using UnityEngine;
 using UnityEngine.UI;
 

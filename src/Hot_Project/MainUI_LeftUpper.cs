@@ -1,12 +1,8 @@
 using System.Collections.Generic;
 using DG.Tweening;
-using Framework.Manager;
 using UnityEngine;
 using TMPro;
-using Framework.Core.View;
-using Framework.Util;
 using UnityEngine.UI;
-using Assets.Script.Common;
 
 namespace Hot_Project
 {

@@ -1,28 +1,8 @@
-using Framework.Manager;
-using Framework.Util;
-using Framework.Utility;
 using msg;
-using Newtonsoft.Json;
 using System.Collections.Generic;
-using Config;
-using Framework.Core.Component;
-using Framework.Core.Network;
-using Framework.Core.View;
-using Framework.Manager.NotificationCenter;
-using Framework.Res;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using Assets.Script.Common;
-using Assets.Script.AssetAddress;
-using Assets.RawData.Code;
-using Assets.Script.Common.Common.Model;
-using Assets.Script.Common.Data;
-using Assets.Script.Common.Util;
-using Assets.Script.Game.Common;
-using Assets.Script.Game.Common.Down_Common.NetWork.Message;
-using Assets.Script.Game.Common.Manager;
-using Assets.Script.Game.Common.Window;
 
 namespace Hot_Project
 {

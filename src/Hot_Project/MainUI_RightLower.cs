@@ -1,11 +1,3 @@
-using BlackJack.ProjectL.Config;
-using Framework.Core.Component;
-using Framework.Core.View;
-using Framework.Manager;
-using Framework.Manager.NotificationCenter;
-using Framework.Res;
-using Framework.Util;
-using Hot_Dem_MessagePack;
 using LitJson;
 using msg;
 using SuperScrollView;

@@ -1,16 +1,11 @@
 namespace Hot_Project
 {
-	using SGLib;
 	using System;
 	using System.Collections;
 	using System.Collections.Generic;
-	using Framework.Const;
-	using Framework.Manager;
 	using UnityEngine;
 	using UnityEngine.UI;
 	using msg;
-	using Framework.Util;
-	using Framework.SDK;
 	using TMPro;
 
 	public class MainUI_RightLowerButtonList

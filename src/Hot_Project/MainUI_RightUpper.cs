@@ -2,17 +2,6 @@
 
 using System;
 using System.Collections.Generic;
-using Assets.Script.Common;
-using Framework.Core.View;
-using Framework.Dyn;
-using Framework.Manager;
-using Framework.Util;
-using Game;
-using Game.AnimTimeline;
-using Game.UI;
-using Game.UI.Other.MainUI;
-using Game.UI.Other.MainUI.GiftBag;
-using GameData;
 using msg;
 using ProtoBuf;
 using TMPro;

@@ -1,15 +1,6 @@
-using Assets;
-using Assets.Script.Game.Common.TopBar;
-using Framework.Core.View;
-using Framework.LogManager;
-using Framework.Manager;
-using Framework.Util;
-using Project.State;
-using RemoteResources;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using TipManager = Assets.Script.Game.Common.Manager.TipManager;
 
 namespace Hot_Project
 {

@@ -1,6 +1,3 @@
-using Assets.Script.Game.Common.Manager;
-using Framework.Manager;
-using Framework.Util;
 using System;
 using TMPro;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Framework.Util;
 using SuperScrollView;
 
 namespace Hot_Project

@@ -1,22 +1,12 @@
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
-using Assets.Script.Game.Common;
-using Framework.Core.View;
-using Framework.Manager;
-using Framework.Util;
-using Framework.Asset;
 namespace Hot_Project
 {
     using UnityEngine;
     using LitJson;
     using System;
     using System.Reflection;
-    using Core;
     using Hot_Project.BattleLogic;
-    using Util;
-    using Common;
-    using ConfigData;
-    using Assets.Script.Game.Common.Manager;
 
 
     /// <summary>

@@ -1,9 +1,4 @@
 using DG.Tweening;
-using Framework;
-using Framework.Manager;
-using Framework.MVC.UI;
-using Framework.UI;
-using Framework.Util;
 using System;
 using UnityEngine;
 using UnityEngine.UI;

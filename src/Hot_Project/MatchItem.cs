@@ -2,18 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
-using Framework.Manager;
-using Framework.Core.View;
-using BattleFramework;
 using Hot_Project;
-using Framework.Core;
-using Hot_Project.AssetsTask;
 using Hot_Project.BattleLogic;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
 using DG.Tweening;
-using Framework;
 namespace Hot_Project
 {
 	/// <summary>

@@ -1,6 +1,3 @@
-using DarkTonic.MasterAudio;
-using Framework.EventSystem;
-using Framework.Manager;
 using HotMsg;
 using UnityEngine.Assertions;
 using UnityEngine;

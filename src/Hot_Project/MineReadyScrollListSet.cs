@@ -1,6 +1,3 @@
-using Framework.Core.View;
-using Framework.Manager;
-using Framework.Util;
 using SuperScrollView;
 using System.Collections.Generic;
 using UnityEngine;

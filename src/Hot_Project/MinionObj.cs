@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Framework.Data;
-using Framework.Manager;
 using System;
 
 namespace Hot_Project

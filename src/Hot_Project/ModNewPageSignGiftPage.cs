@@ -1,4 +1,3 @@
-using Framework.Util;
 using msg;
 using TMPro;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using Framework.Util;
 using Hot_Project;
 using TMPro;
 using UnityEngine;

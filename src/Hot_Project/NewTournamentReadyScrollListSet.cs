@@ -1,7 +1,6 @@
 using SuperScrollView;
 using UnityEngine;
 using UnityEngine.UI;
-using Framework.Util;
 using Hot_Project;
 namespace Hot_Project
 {

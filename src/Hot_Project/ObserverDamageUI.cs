@@ -1,5 +1,4 @@
 using UnityEngine;
-using Framework.Manager;
 
 namespace Hot_Project
 {

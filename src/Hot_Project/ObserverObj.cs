@@ -1,15 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Assets.Script.Game.Battle.Item;
 using DG.Tweening;
-using Framework.Inject;
-using Framework.Manager;
-using Framework.UI.Manager;
-using Framework.Util;
-using Framework.Util.TryCatch;
-using I2.Loc;
-using Plugins.CatLib;
 using Spine;
 using Spine.Unity;
 using TMPro;

@@ -1,4 +1,3 @@
-using Framework.Util;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,6 +1,4 @@
 using DG.Tweening;
-using Framework.Client;
-using Framework.Manager;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,7 +8,6 @@ using UnityEngine.Events;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
 using TMPro;
-using Assets.Script.Game.Common.Manager;
 
 namespace Hot_Project
 {

@@ -1,10 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Sdk;
 using System.Linq;
-using Framework.Manager;
-using Framework.Logic.UI;
-using Protocols;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
-using Framework.Manager;
-using Assets.Script.Game.Common.Manager;
 
 namespace Hot_Project
 {

@@ -1,14 +1,10 @@
 using System;
 using System.Collections.Generic;
-using Framework.Core;
-using Framework.Manager;
 using HotMsg;
 using LitJson;
-using Message;
 using UnityEngine;
 using DG.Tweening;
 using UnityEngine.UI;
-using Framework.Core.View;
 
 namespace Hot_Project
 {

@@ -1,18 +1,9 @@
 using TMPro;
-using Framework.Logic;
-using Framework.State;
 using UnityEngine;
-using Framework.UI;
-using Framework.Manager;
 using UnityEngine.UI;
-using Game.UI;
 using Spine;
-using Assets.Script.Game.Common;
 using System;
-using Assets.Script.Game.UI.MessageBox;
-using static Game.UI.CountDown;
 using Event = UnityEngine.Event;
-using Assets.Script.Game.Common.Manager;
 
 namespace Hot_Project
 {

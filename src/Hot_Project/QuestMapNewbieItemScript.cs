@@ -1,14 +1,7 @@
 using TMPro;
-using Framework.Logic;
-using Framework.State;
 using UnityEngine;
-using Framework.UI;
-using Framework.Manager;
 using UnityEngine.UI;
-using Assets.Script.Game.Render;
-using Releases.Game.UI.MapMainPanel;
 using System;
-using Assets.Script.Game.Common;
 
 namespace Hot_Project
 {

@@ -1,10 +1,7 @@
 using DG.Tweening;
-using Framework.Core;
-using Framework.Manager;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using TableConfig;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,7 +1,4 @@
 using System;
-using Framework.Core.Channel;
-using Framework.Core.View;
-using Framework.Manager;
 using HotMsg;
 using TMPro;
 using UnityEngine;

@@ -1,7 +1,3 @@
-using Framework.Core;
-using Framework.Core.Channel;
-using Framework.Core.View;
-using Framework.Manager;
 using HotMsg;
 using System;
 using System.Collections;

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using Framework.Util;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

@@ -2,7 +2,6 @@ using UnityEngine;
 using SuperScrollView;
 using DG.Tweening;
 using UnityEngine.UI;
-using Framework.Util;
 using UnityEngine.EventSystems;
 namespace Hot_Project
 {

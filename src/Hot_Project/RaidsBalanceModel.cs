@@ -1,11 +1,8 @@
-using Framework.Manager;
 using HotMsg;
-using LuaInterface;
 using msg;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Framework.Core.View;
 using UnityEngine;
 using MessageBox = HotMsg.MessageBox;
 

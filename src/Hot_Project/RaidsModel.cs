@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Framework.Core.View;
-using Framework.Manager;
-using Hot_Project.LoopList;
 using HotMsg;
 using msg;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using System;
-using Framework;
 namespace Hot_Project
 {
     /// <summary>

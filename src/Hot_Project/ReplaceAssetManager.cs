@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Framework.Asset;
 
 namespace Hot_Project
 {

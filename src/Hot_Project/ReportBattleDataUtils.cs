@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using Framework;
-using Framework.Manager;
 using Google.Protobuf;
 using HotMsg;
 

@@ -1,4 +1,3 @@
-using Assets.Script.Game.Common.Manager;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,7 +1,5 @@
 namespace Hot_Project
 {
-    using Framework.Manager;
-    using Framework.Util;
     using TMPro;
     using UnityEngine;
     using UnityEngine.Events;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using SkillSystem;
 using DG.Tweening;
 using UnityEngine.EventSystems;
 using TMPro;

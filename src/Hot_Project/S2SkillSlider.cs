@@ -1,14 +1,10 @@
 using UnityEngine;
 using TMPro;
-using UI.Common;
 using DG.Tweening;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine.UI;
-using Framework.Core.View;
-using Framework.Manager;
 using System;
-using Framework.Manager.Resource;
 using Hot_Project.BattleLogic;
 using Hot_Project;
 

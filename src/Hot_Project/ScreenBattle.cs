@@ -1,13 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Assets.Script.Game.Common;
-using Framework.Core.View;
-using Framework.Manager;
-using Framework.Util;
 using DG.Tweening;
-using Framework.Common.Asset;
-using Framework.Common.Debug;
 using Hot_Project;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -16,12 +10,8 @@ using Random = UnityEngine.Random;
 using System.Text;
 using System.Xml.Schema;
 using Hot_Project.BattleLogic;
-using Assets.Script.Game.Common.Manager;
 using DG.Tweening;
 using TMPro;
-using Window_Defeat = Framework.DialogBox.Window_Defeat;
-using Window_Victory = Framework.DialogBox.Window_Victory;
-using Assets.Scripts.GameProject.Hot_Fix_Project.Assets.Script.Game.Core.Battle;
 
 namespace Hot_Project
 {

@@ -1,9 +1,4 @@
-using Assets.Script.Common;
-using Assets.Script.Game.Common.Manager;
 using DG.Tweening;
-using Framework.Core.Audio;
-using Framework.Core.View;
-using Framework.Manager;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

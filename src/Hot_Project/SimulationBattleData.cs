@@ -1,4 +1,3 @@
-using Framework;
 using Google.Protobuf;
 using HotMsg;
 using Hot_Project.BattleLogic;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Assets.Script.Game.Common;
 using msg;
 using UnityEngine;
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
 using Hot_Project.BattleLogic;
-using Framework.Core.View;
 using DG.Tweening;
 
 namespace Hot_Project

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Framework.Manager;
 using HotMsg;
 
 namespace Hot_Project

@@ -1,5 +1,3 @@
-using Framework.Core;
-using Framework.Manager;
 
 namespace Hot_Project
 {

@@ -1,7 +1,6 @@
 namespace Hot_Project
 {
     using System.Collections.Generic;
-    using Framework.Manager;
     using UnityEngine;
 
     /// <summary>

@@ -4,7 +4,6 @@ using TMPro;
 using System.Collections;
 using System.Collections.Generic;
 using Hot_Project.BattleLogic;
-using Framework.Core.View;
 using DG.Tweening;
 
 namespace Hot_Project

@@ -1,8 +1,3 @@
-using Framework.ConfigModel;
-using Framework.Core.Controller;
-using Framework.Core.Model.Entity.View;
-using Framework.Core.View;
-using Framework.Manager;
 using HotMsg;
 using SuperScrollView;
 using TMPro;

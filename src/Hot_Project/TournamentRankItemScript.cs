@@ -1,14 +1,9 @@
-using Framework.Core.Controller;
-using Framework.Core.Model.Entity.View;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using SuperScrollView;
 using HotMsg;
-using Framework.Core.Config;
-using Framework.ConfigModel;
 using TMPro;
 using UnityEngine.UI;
-using Framework.Util;
 
 namespace Hot_Project
 {

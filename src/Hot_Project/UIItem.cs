@@ -1,6 +1,4 @@
-using Assets.Script.Game.Common.Manager;
 using DG.Tweening;
-using Framework.Core.View;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

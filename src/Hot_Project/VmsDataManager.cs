@@ -1,4 +1,3 @@
-using Framework.Core;
 using System.Collections;
 using UnityEngine.Networking;
 using UnityEngine;
@@ -7,7 +6,6 @@ namespace Hot_Project
 {
     using System;
     using LitJson;
-    using Framework.Manager;
 
     public class VmsDataManager
     {

@@ -1,15 +1,7 @@
-using Framework.Core.View;
-using Framework.Manager;
-using Game.Common;
 using msg;
 using System;
 using System.Timers;
 using System.Collections.Generic;
-using Assets.Script.Game.Common.Manager;
-using Framework.Core.Log;
-using Framework.Core.ReplaceAsset;
-using Functions;
-using HotGame.GameLogic;
 using HotMsg;
 using TMPro;
 using UnityEngine;

@@ -1,17 +1,10 @@
-using Framework.Core.View;
-using Framework.Logic.UI;
-using Framework.Manager;
 using SuperScrollView;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
-using QpAI;
-using Assets.Script.Game.Common.Manager;
-using ScorpionNetLib;
 using System.Text.RegularExpressions;
-using Logic.Maps;
 
 namespace Hot_Project
 {

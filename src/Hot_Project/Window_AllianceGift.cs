@@ -1,14 +1,10 @@
 using System;
 using System.Collections.Generic;
 using DG.Tweening;
-using Framework.Core.View;
-using Framework.Manager;
-using Framework.Utility;
 using msg;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using Assets.Script.Game.Common.Manager;
 using UnityEngine.Events;
 using TMPro;
 

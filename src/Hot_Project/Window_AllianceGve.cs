@@ -3,16 +3,9 @@ using UnityEngine.UI;
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
-using Framework.Managers.AssetsManager;
-using Framework.Core.View;
-using Framework.Event;
-using UGUI;
 using TMPro;
 using HotMsg;
-using Framework.Manager;
 using SuperScrollView;
-using Assets.Script.Game.Common.Manager;
-using Colorful;
 
 namespace Hot_Project
 {

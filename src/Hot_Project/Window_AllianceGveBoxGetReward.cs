@@ -1,5 +1,3 @@
-using Framework.Core.View;
-using Framework.Manager;
 using System;
 using DG.Tweening;
 using TMPro;

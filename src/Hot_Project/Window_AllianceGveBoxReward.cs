@@ -1,8 +1,6 @@
 using System.Collections.Generic;
-using Framework.Manager;
 using SuperScrollView;
 using UnityEngine;
-using Framework.Core.View;
 using System;
 
 namespace Hot_Project

@@ -1,8 +1,6 @@
-using Framework.Manager;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Events;
-using Framework.Core.View;
 
 namespace Hot_Project
 {

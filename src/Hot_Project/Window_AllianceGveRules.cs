@@ -1,9 +1,6 @@
-using Framework.Core.View;
-using Framework.Manager;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using Assets.Script.Game.Common.Manager;
 
 namespace Hot_Project
 {

@@ -1,12 +1,9 @@
 using System;
 using System.Collections.Generic;
-using Framework.Core.View;
 using UnityEngine;
 using UnityEngine.UI;
-using Framework.Manager;
 using UnityEngine.Events;
 using TMPro;
-using Assets.Script.Game.Common.Manager;
 
 namespace Hot_Project
 {

@@ -1,14 +1,7 @@
 using System;
 using System.Collections.Generic;
-using DarkTonic.MasterAudio;
 using DG.Tweening;
-using Framework.Core.View;
-using Framework.Event;
-using Framework.Module;
-using Framework.UI;
 using msg;
-using Newtonsoft.Json;
-using Proto;
 using Spine.Unity;
 using SuperScrollView;
 using TMPro;

@@ -1,13 +1,10 @@
 using System;
 using System.Collections.Generic;
-using Framework.Manager;
-using Framework.Core.View;
 using SuperScrollView;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
 using msg;
-using Assets.Script.Game.Common.Manager;
 
 namespace Hot_Project
 {

@@ -1,7 +1,3 @@
-using Assets.Script.Game.Common;
-using Assets.Script.Game.Common.Manager;
-using Framework.Core.View;
-using Framework.Manager;
 using SuperScrollView;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,7 +1,4 @@
 using System.Collections.Generic;
-using Framework.Core.View;
-using Framework.Manager;
-using Framework.Util;
 using msg;
 using TMPro;
 using UnityEngine;

@@ -1,13 +1,7 @@
-using DataModel;
-using Framework.Core.View;
-using Framework.Manager;
-using TableConfig;
-using HotUpdate.Scripts.UI;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using HotMsg;
-using Hotfix;
 using UnityEngine.Events;
 
 namespace Hot_Project

@@ -1,13 +1,6 @@
-using Framework.Core.View;
-using Packet;
 using SuperScrollView;
 using UnityEngine;
-using Framework.Manager;
-using Framework.Graphic.View;
 using UnityEngine.UI;
-using Assets.Script.UI.Tip;
-using Assets.Script.Common.UI;
-using Assets.Script.Game.Gift_bag;
 using System.Collections.Generic;
 using msg;
 using Utils;

@@ -1,9 +1,4 @@
 using System.Collections.Generic;
-using DYUnityLib.Controls;
-using DYUnityLib.Tween;
-using Framework.Core.View;
-using Framework.Manager;
-using Framework.Util;
 using msg;
 using TMPro;
 using UnityEngine;

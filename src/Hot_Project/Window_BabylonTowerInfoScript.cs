@@ -2,13 +2,9 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Assets.Script.Game.Common.Manager;
-using Framework.Core.View;
-using Framework.Manager;
 using HotMsg;
 using SuperScrollView;
 using TMPro;
-using UGUI;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -2,16 +2,11 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Assets.Script.Game.Common.Manager;
 using DG.Tweening;
-using Framework.Core.Common;
-using Framework.Core.View;
-using Framework.Manager;
 using Hot_Project.BattleLogic;
 using HotMsg;
 using SuperScrollView;
 using TMPro;
-using UGUI;
 using UnityEngine;
 using UnityEngine.UI;
 

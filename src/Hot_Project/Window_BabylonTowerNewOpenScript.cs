@@ -1,15 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
-using HotUpdate.Scripts.UI;
-using Framework.Manager;
-using HotUpdate.Scripts.Config.ArrayConfig;
-using TableConfig;
-using Framework.Core.View;
 using TMPro;
-using HotUpdate.Scripts.Widget;
-using HotUpdate.Scripts.Data;
-using HUDConfig;
 namespace Hot_Project
 {
     /// <summary>

@@ -1,16 +1,8 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
-using HotUpdate.Scripts.UI;
-using Framework.Manager;
-using HotUpdate.Scripts.Config.ArrayConfig;
-using TableConfig;
-using Framework.Core.View;
 using HotMsg;
 using TMPro;
-using HotUpdate.Scripts.Widget;
-using HotUpdate.Scripts.Data;
-using Hotfix;
 namespace Hot_Project
 {
     /// <summary>

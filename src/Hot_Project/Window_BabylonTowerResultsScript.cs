@@ -1,8 +1,6 @@
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using Framework.Core.View;
-using Framework.Manager;
 using HotMsg;
 
 namespace Hot_Project

@@ -1,14 +1,9 @@
 namespace Hot_Project
 {
-    using Assets.Script.Game.Common.Manager;
-    using Framework.Core.View;
-    using Framework.Manager;
-    using Game.UI;
     using msg;
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using GameData;
     using TMPro;
     using UnityEngine;
     using UnityEngine.UI;

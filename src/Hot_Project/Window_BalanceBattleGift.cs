@@ -1,12 +1,8 @@
-using Framework.Core.View;
-using Framework.Manager;
-using Framework.Util;
 using HotMsg;
 using msg;
 using System;
 using System.Collections.Generic;
 using TMPro;
-using UIModule.List;
 using UnityEngine;
 using UnityEngine.UI;
 

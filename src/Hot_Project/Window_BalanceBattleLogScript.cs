@@ -1,19 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using Framework.Core.Controller;
-using Framework.Core.Model.Entity.View;
-using Framework.Core.View;
-using Framework.Manager;
-using Assets.Script.Game.Common.Manager;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using Framework.Core.Config;
 using SuperScrollView;
-using Framework.ConfigModel;
 using HotMsg;
-using Framework.Util;
 
 namespace Hot_Project
 {

@@ -1,11 +1,4 @@
 using DG.Tweening;
-using Framework.Core.Data.Const;
-using Framework.Core.Module;
-using Framework.Core.Other;
-using Framework.Core.Package;
-using Framework.Core.View;
-using Framework.Example.Const;
-using Framework.Manager;
 using Google.Protobuf;
 using LitJson;
 using System;

@@ -1,10 +1,4 @@
 using DG.Tweening;
-using Framework.Core.Data.Const;
-using Framework.Core.Package;
-using Framework.Core.Pool;
-using Framework.Core.View;
-using Framework.Example.Const;
-using Framework.Manager;
 using SuperScrollView;
 using TMPro;
 using UnityEngine;

@@ -1,6 +1,3 @@
-using Framework.Core.Package;
-using Framework.Core.View;
-using Framework.Manager;
 using SuperScrollView;
 using System.Collections.Generic;
 using UnityEngine;

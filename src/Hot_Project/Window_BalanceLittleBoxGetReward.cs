@@ -1,7 +1,4 @@
 using DG.Tweening;
-using Framework.Core.Config;
-using Framework.Core.View;
-using Framework.Manager;
 using msg;
 using System;
 using UnityEngine;

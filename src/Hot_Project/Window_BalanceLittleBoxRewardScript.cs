@@ -1,12 +1,7 @@
 using System;
 using System.Collections.Generic;
-using Assets.Script.Game.Common.Manager;
-using BestHTTP.JSON.LitJson;
 using DG.Tweening;
-using Framework.Core.View;
-using Framework.Manager;
 using SuperScrollView;
-using TableConfig;
 using UnityEngine;
 using Array = System.Array;
 

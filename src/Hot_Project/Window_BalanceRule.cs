@@ -1,13 +1,8 @@
-using Framework.Core.View;
 using UnityEngine.UI;
 using UnityEngine.Events;
 using UnityEngine;
-using Assets.Script.Game.Common.Manager;
-using Assets.Script.Game.Common.BestHTTP;
 using System.Text;
-using BestHTTP.JSON;
 using msg;
-using Framework.Manager;
 
 namespace Hot_Project
 {

@@ -1,11 +1,3 @@
-using Assets.Script.Game.Common.Manager;
-using DarkTonic.MasterAudio;
-using Framework;
-using Framework.Core.Model;
-using Framework.Core.View;
-using Framework.Manager;
-using Framework.UI.AniamtionEvent;
-using Framework.Util;
 using Google.Protobuf;
 using Hot_Project;
 using HotMsg;

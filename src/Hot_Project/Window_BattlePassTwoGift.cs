@@ -1,10 +1,6 @@
-using Framework.Core.View;
-using Framework.Manager;
-using Framework.Module.Resource;
 using HotMsg;
 using msg;
 using Spine.Unity;
-using Standart.Hash.Murmur;
 using System.Collections.Generic;
 using TMPro;
 using UnityEngine;

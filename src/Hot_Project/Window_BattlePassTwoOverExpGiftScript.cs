@@ -2,16 +2,10 @@ using msg;
 using DG.Tweening;
 using UnityEngine;
 using System.Collections.Generic;
-using Framework.Core.Net;
-using Framework.Core.View;
 using System;
 using Spine.Unity;
 using Spine;
 using UnityEngine.UI;
-using Module.Log;
-using Framework.Manager;
-using Framework.Core;
-using msg_battle;
 using UnityEngine.Events;
 using TMPro;
 

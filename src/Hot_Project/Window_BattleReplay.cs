@@ -1,8 +1,5 @@
-using Framework.Core.View;
-using Framework.Manager;
 using HotMsg;
 using Hot_Project.BattleLogic;
-using Hot_Project.Events;
 using System;
 using System.Collections.Generic;
 using System.IO;

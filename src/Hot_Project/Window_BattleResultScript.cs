@@ -5,18 +5,10 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
-using Framework.State;
 using Utils;
-using Framework.Manager;
-using Framework;
-using TableTool;
 using DG.Tweening;
-using Framework.Core.View;
 using Spine.Unity;
 using Spine;
-using LocalModels.Bean;
-using Assets.Script.GameLogic;
-using Assets.Script.Game.Common.Manager;
 using Hot_Project.BattleLogic;
 using msg;
 

@@ -1,12 +1,7 @@
 using System;
 using System.Collections.Generic;
-using Framework.Manager;
 using UnityEngine;
-using Framework.Core.View;
-using Framework.Core.Audio;
 using TMPro;
-using Assets.Script.Game.Common.Manager;
-using Framework.Core.Utility;
 using UnityEngine.UI;
 using System.Linq;
 using msg;

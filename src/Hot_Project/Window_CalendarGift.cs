@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using DG.Tweening;
-using Framework.Core.View;
-using Framework.Manager;
 using msg;
 using HotMsg;
 using TMPro;

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
-using Framework.Core.View;
 using UnityEngine;
 using TMPro;
 using UnityEngine.UI;
-using Framework.Manager;
 using DG.Tweening;
 using msg;
 using HotMsg;

@@ -2,10 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
-using Framework.Core.View;
-using Framework.Core.View2D;
-using Framework.Manager;
-using Hot_Module;
 using msg;
 
 namespace Hot_Project

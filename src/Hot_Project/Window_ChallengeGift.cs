@@ -1,10 +1,6 @@
 using System;
 using System.Collections.Generic;
 using DG.Tweening;
-using Framework.Components;
-using Framework.Core.View;
-using Framework.Manager;
-using Framework.Util;
 using msg;
 using TMPro;
 using UnityEngine;

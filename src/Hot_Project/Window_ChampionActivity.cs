@@ -1,6 +1,3 @@
-using Framework.Core.View;
-using Framework.Manager;
-using Assets.Script.Game.Common;
 using SuperScrollView;
 using System;
 using System.Collections.Generic;
@@ -8,9 +5,6 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using Assets.Script.Game.Common.Manager;
-using KKSG;
-using Game.Config;
 
 namespace Hot_Project
 {

@@ -1,16 +1,8 @@
-using Framework.ConfigTable;
-using Framework.Core.View;
-using Framework.Manager;
 using SuperScrollView;
 using System;
 using System.Collections.Generic;
-using Assets.Script.Game.Common.Const;
-using Assets.Script.Game.Common.Manager;
-using DataCollection;
-using Framework.Tools;
 using HotMsg;
 using TMPro;
-using UGUI;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,9 +1,4 @@
 using System.Collections.Generic;
-using Framework.Core.Asset;
-using Framework.Core.Event;
-using Framework.Core.View;
-using Framework.Core.View.Component;
-using Framework.Manager;
 using SuperScrollView;
 using UnityEngine;
 using Object = System.Object;

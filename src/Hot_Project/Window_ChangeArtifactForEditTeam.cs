@@ -1,8 +1,4 @@
-using Assets.Script.Game.Common.Manager;
 using DG.Tweening;
-using Framework.Core.View;
-using Framework.Logic.Enums;
-using Framework.Manager;
 using System;
 using System.Collections.Generic;
 using TMPro;

@@ -1,9 +1,5 @@
 using System;
 using UnityEngine;
-using Framework.Manager;
-using Framework.Core.Data;
-using Framework.Core.View;
-using GameData;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 

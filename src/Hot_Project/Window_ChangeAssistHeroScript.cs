@@ -1,13 +1,9 @@
 using System.Collections.Generic;
 using DG.Tweening;
-using Framework.Core.View;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
-using GameUtils;
-using GameData;
-using Framework.Core;
 
 namespace Hot_Project
 {

@@ -1,6 +1,3 @@
-using Assets.Script.Game.Common.Manager;
-using Framework.Core.View;
-using Framework.Manager;
 using System.Collections.Generic;
 using TMPro;
 using UnityEngine;

@@ -2,11 +2,6 @@ namespace Hot_Project
 {
     using System.Collections.Generic;
     using DG.Tweening;
-    using Framework.Core.View;
-    using Framework.Manager;
-    using Assets.Script.Game.Common.Manager;
-    using Assets.Script.Game.Manager;
-    using Framework.Logger;
     using TMPro;
     using UnityEngine;
     using UnityEngine.UI;

@@ -1,5 +1,3 @@
-using Assets.Script.Game.Common.Manager;
-using Framework.Core.View;
 using System.Collections.Generic;
 using System.Linq;
 using TMPro;

@@ -1,12 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Framework.Core.View;
-using Framework.Logger;
-using Framework.Manager;
 using DG.Tweening;
-using Assets.Script.Game.Common.Manager;
-using Hotfix_LT.UI;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

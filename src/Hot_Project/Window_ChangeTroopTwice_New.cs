@@ -2,8 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
-using Framework.Core.View;
-using Framework.Manager;
 
 namespace Hot_Project
 {

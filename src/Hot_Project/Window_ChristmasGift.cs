@@ -1,14 +1,7 @@
-using Assets.Script.Game.Common.Manager;
-using Framework.Core.ResourceManage;
-using Framework.Core.View;
-using Framework.Manager;
-using Framework.UI;
-using Functions;
 using HotMsg;
 using msg;
 using System.Collections.Generic;
 using TMPro;
-using TmpUtils;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

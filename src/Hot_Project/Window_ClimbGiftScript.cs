@@ -1,6 +1,3 @@
-using Framework.Core.View;
-using Framework.Manager;
-using pbaux;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Framework.Core.View;
-using Framework.Manager;
 using HotMsg;
 using TMPro;
 using UnityEngine;

@@ -1,7 +1,4 @@
 using System;
-using DarkTonic.MasterAudio;
-using Framework.Manager;
-using Framework.Core.View;
 using HotMsg;
 using msg;
 using TMPro;

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Framework.Manager;
-using Framework.Core.View;
 using HotMsg;
 using msg;
 using TMPro;

@@ -1,10 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using Framework.Core.View;
-using Framework.Core.Message;
-using Framework.Core.Helper;
-using Framework.Manager;
 using TMPro;
 using System.Collections.Generic;
 using HotMsg;

@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
-using Framework.Core.View;
-using Framework.Manager;
 using HotMsg;
 using Spine.Unity;
-using Assets.Script.Game.Common.Manager;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;

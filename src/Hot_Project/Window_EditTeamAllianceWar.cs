@@ -1,22 +1,11 @@
 using System;
 using System.Collections.Generic;
-using Framework.Core.View;
-using Assets.Script.Common;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
 using UnityEngine.Events;
-using Framework.Manager;
-using Assets.Script.Util;
-using Service;
-using Msg.ClientMessage;
-using Msg.ClientMessageDynamic;
-using Msg.ClientMessageMatch;
-using Msg.CustomMessage;
 using Google.Protobuf;
-using Assets.Script.Game.Common.Manager;
-using ConfigTable;
 using ProtoBuf;
 namespace Hot_Project
 {

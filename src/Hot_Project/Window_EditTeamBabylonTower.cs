@@ -1,20 +1,11 @@
 using System;
 using System.Collections.Generic;
-using Assets.Script.Game.Common.Manager;
-using Framework.Core.View;
-using Framework.Core.Config;
-using Framework.Manager;
-using GameUtils;
 using HotMsg;
-using LemonFramework;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using UnityEngine.Events;
-using HotProj;
-using DgBattle;
-using HotSdk;
 namespace Hot_Project
 {
     public class Window_EditTeamBabylonTower : UIWindow

@@ -3,10 +3,7 @@ using System.Collections.Generic;
 
 using UnityEngine;
 using UnityEngine.UI;
-using Framework.Core.View;
-using Hotfix_LT.UI;
 using TMPro;
-using Framework.Manager;
 
 namespace Hot_Project
 {

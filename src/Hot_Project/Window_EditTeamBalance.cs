@@ -1,21 +1,8 @@
 using System;
 using System.Collections.Generic;
-using Framework.Core.Toolkit;
-using Framework.Core.View;
-using Framework.Manager;
 using UnityEngine;
 using UnityEngine.UI;
-using Assets.Script.Game.Common.Manager;
-using ExcelConfig;
-using Framework.Core;
-using Assets.Scripts.GameData.Model;
-using Framework.Core.Event;
-using Framework.Core.Toolkit.ObjectPool;
-using Assets.Script.Game.UI.Items;
-using Assets.Script.Const;
-using GameData;
 using TMPro;
-using UI;
 
 namespace Hot_Project
 {

@@ -1,11 +1,4 @@
-using Assets.Script.Common;
-using Assets.Script.Game.Common.Manager;
 using DG.Tweening;
-using Framework.Core;
-using Framework.Core.View;
-using Framework.Manager;
-using Framework.UI;
-using GameData;
 using HotMsg;
 using System;
 using System.Collections.Generic;

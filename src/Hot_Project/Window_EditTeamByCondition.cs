@@ -1,16 +1,10 @@
 using System;
-using GameData;
-using Framework.Core.View;
 using UnityEngine;
 using UnityEngine.UI;
-using Framework.BinaryData;
 using System.Collections.Generic;
-using Framework.Manager;
-using DataCenter;
 using Hot_Project;
 using TMPro;
 using HotMsg;
-using Assets.Script.Game.Common.Manager;
 
 /// <summary>
 /// 编辑队伍

@@ -1,8 +1,3 @@
-using Assets.Script.Game.Common.Manager;
-using Framework.Core.Event;
-using Framework.Core.View;
-using Framework.Manager;
-using GameData;
 using HotMsg;
 using System;
 using System.Collections.Generic;

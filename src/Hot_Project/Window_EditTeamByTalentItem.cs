@@ -4,13 +4,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
-using Framework.Manager;
-using Framework.Core.View;
-using Framework.Core;
-using GameData;
 using HotMsg;
-using TableConfig;
-using Assets.Script.Game.Common.Manager;
 
 namespace Hot_Project
 {

@@ -1,20 +1,10 @@
 using System;
 using System.Collections.Generic;
-using Framework.Core.View;
 using UnityEngine;
 using DG.Tweening;
-using Framework.Manager;
 using UnityEngine.UI;
 using TMPro;
-using Framework.Notification;
-using Assets.Script.Common;
-using GameData;
-using Framework;
-using ConfigCodeBind;
 using HotMsg;
-using Framework.Data;
-using Assets.Script.Game.Common.Manager;
-using AppMsg;
 
 namespace Hot_Project
 {

@@ -1,13 +1,8 @@
 using System;
 using System.Collections.Generic;
-using Assets.Script.Game.Common.Manager;
-using Assets.Script.Game.Common.Utils;
 using DG.Tweening;
-using Framework.Core.View;
-using Framework.Manager;
 using msg;
 using SuperScrollView;
-using Table;
 using UnityEngine;
 using UnityEngine.UI;
 using Random = UnityEngine.Random;

@@ -1,17 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Assets.Script.Common;
-using Assets.Script.Common.CommonTable;
-using Assets.Script.ConfigScripts;
-using Assets.Script.Game.Common.Manager;
-using DataTable;
-using Framework.Core.View;
-using Framework.Manager;
-using GameData;
 using HotMsg;
-using HotSingleton;
-using MSGPacket;
-using TableConfig;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

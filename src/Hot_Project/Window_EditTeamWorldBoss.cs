@@ -1,18 +1,12 @@
 using System;
 using System.Collections.Generic;
-using Framework.Core.View;
-using Framework.Manager;
-using Functions;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using GameData;
 using UnityEngine.Events;
-using DataCenter;
 using Hot_Project;
 using UnityEngine.EventSystems;
 using msg;
-using Assets.Script.Game.Common.Manager;
 
 namespace Hot_Project
 {

@@ -1,10 +1,5 @@
-using Framework.Core.View;
-using Framework.Manager;
-using HotLibrary.Util;
 using UnityEngine;
 using UnityEngine.UI;
-using cfg;
-using HotLibrary.Modules;
 using HotMsg;
 using TMPro;
 

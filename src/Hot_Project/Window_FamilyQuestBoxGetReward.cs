@@ -1,8 +1,5 @@
 using System;
 using DG.Tweening;
-using Framework.Audio;
-using Framework.Core.View;
-using Framework.Manager;
 using msg;
 using TMPro;
 using UnityEngine;

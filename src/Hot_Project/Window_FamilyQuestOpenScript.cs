@@ -1,9 +1,6 @@
 using UnityEngine;
-using Framework.Core.View;
 using UnityEngine.UI;
 using TMPro;
-using Framework.Manager;//UI管理 
-using Framework.DataTable.Runtime;//数据表使用 
 
 namespace Hot_Project
 {

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
 using System.Linq;
-using Framework.Core.View;
-using Framework.Manager;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using TMPro;

@@ -1,14 +1,10 @@
 using DG.Tweening;
-using Framework.Manager;
 using HotMsg;
-using LocalModels.Bean;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using Hot_Project;
-using Framework.Core.View;
 using Spine.Unity;
-using Assets.Script.Game.Common.Manager;
 
 namespace Hot_Project
 {

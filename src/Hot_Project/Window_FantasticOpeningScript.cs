@@ -1,4 +1,3 @@
-using Framework.Manager;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,15 +1,6 @@
-using Coffee.UIEffects;
-using Framework.Core.Util;
-using Framework.Core.View;
-using Framework.Manager;
-using Framework.Util;
-using HotLibrary.Util;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using Assets.Script.Game.Common.Controller;
-using Assets.Script.Game.Common.Manager;
-using cfg;
 using Spine.Unity;
 
 namespace Hot_Project

@@ -2,15 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using msg;
-using Framework.Core.View;
-using Framework.Manager;
-using ConvertType;
-using Hotfix2CS;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using DG.Tweening;
 using TMPro;
-using xc;
 using UnityEngine;
 
 namespace Hot_Project

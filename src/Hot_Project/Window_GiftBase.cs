@@ -1,5 +1,3 @@
-using Framework.Core.View;
-using TableConfig;
 using UnityEngine;
 
 namespace Hot_Project

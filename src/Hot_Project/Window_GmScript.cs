@@ -1,10 +1,6 @@
 using System;
-using Assets.Script.Common;
-using Framework.Core.View;
-using Framework.Manager;
 using Hot_Project.BattleLogic;
 using HotMsg;
-using Logic.Core;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

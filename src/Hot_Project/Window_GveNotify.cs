@@ -1,4 +1,3 @@
-using Framework.Core.View;
 using TMPro;
 using UnityEngine;
 

@@ -1,9 +1,5 @@
-using Assets.Script.Game.Common.Manager;
 using DG.Tweening;
-using Framework.Core.View;
-using Framework.Manager;
 using HotMsg;
-using Hotfix;
 using SuperScrollView;
 using System;
 using System.Collections.Generic;

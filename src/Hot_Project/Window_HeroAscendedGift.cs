@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using DG.Tweening;
-using Framework.Core.View;
-using Funplus.Sdk;
-using Game.Unity;
 using msg;
 using TMPro;
 using UnityEngine;

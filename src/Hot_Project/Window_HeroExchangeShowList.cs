@@ -1,26 +1,7 @@
-using Framework.Core.View;
-using Framework.Manager;
 using UnityEngine;
 using TMPro;
-using Framework.Core.Common;
-using Assets.Script.Game.Common.Managers;
-using Assets.Script.Game.Common.UI.UINode2;
-using Framework;
-using Assets.Script.Game.Common.Manager;
-using Assets.Script.Game.Common.UnitComponent;
-using Assets.Script.Game.WillDevelop.ItemExchangeNew;
-using Assets.Script.Game.Common.GameNetWork.CSProto;
-using Assets.Script.Game.Common.GameNetWork.PBEntity;
-using Assets.Script.Game.Dungeon.System.Math;
-using net.proto;
-using static ConfigTable;
-using Sirenix.OdinInspector;
 using UnityEngine.UI;
 using UnityEngine.Events;
-using Framework.Plugin.AT;
-using LocalServer.Start;
-using Admin;
-using User;
 namespace Hot_Project
 {
     /// <summary>

@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using Framework.Core.View;
-using Framework.Manager;
 using msg;
 using SuperScrollView;
 using TMPro;

@@ -2,11 +2,8 @@ using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using Framework.Manager;
-using Framework.Core.View;
 using msg;
 using Google.Protobuf.Collections;
-using GameLogic;
 using SuperScrollView;
 namespace Hot_Project
 {

@@ -4,9 +4,6 @@ using System.Linq;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using Framework.Core.View;
-using Framework.Manager;
-using GameLogic;
 using msg;
 using SuperScrollView;
 

@@ -1,12 +1,8 @@
-using Framework.Core.View;
-using Framework.Manager;
-using Logic.Core;
 using msg;
 using System;
 using UnityEngine.UI;
 using TMPro;
 using UnityEngine;
-using Framework.Event;
 
 namespace Hot_Project
 {

@@ -3,11 +3,8 @@
   using UnityEngine;
   using UnityEngine.UI;
   using SuperScrollView;
-  using Framework.Core.View;
-  using Framework.Manager;
   using TMPro;
   using msg;
-  using Assets.Script.Game.Common.Manager;
 
   namespace Hot_Project
   {

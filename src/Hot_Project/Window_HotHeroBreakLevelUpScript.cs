@@ -4,17 +4,10 @@ namespace Hot_Project
     using System;
     using System.Collections.Generic;
     using UnityEngine.UI;
-    using Framework.Core.View;    
-    using Framework.Manager;    
-    using Assets.Script.Common;
-    using Assets.Script.Game.Common.View.Component;
-    using Assets.Script.Game.AssetItemManager;
-    using Assets.Script.Game.Common.Manager;
     using TMPro;
     using DG.Tweening;
     using LitJson;
     using msg;
-    using Assets.Script.Game.Common.View.Item;
 
     /// <summary>
     /// Full-screen window where the selected hero (param.HeroData) gains breakthrough experience by

@@ -1,11 +1,7 @@
-using Framework.Core.View;
-using Framework.Manager;
 using msg;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Framework.Core;
-using Assets.Script.Game.Common.Manager;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;

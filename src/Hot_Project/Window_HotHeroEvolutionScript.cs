@@ -2,11 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Assets.Scripts.Game.Manager;
 using DG.Tweening;
-using Framework.Audio;
-using Framework.Core.View;
-using Framework.Manager;
 using Hot_Project;
 using UnityEngine;
 using UnityEngine.UI;
@@ -15,23 +11,14 @@ using ProtoBuf;
 using Spine;
 using Spine.Unity;
 using System.Timers;
-using Assets.Script.Game.HotTurnTableSystem;
-using Assets.Scripts.Game.Common;
-using Assets.Scripts.Game.Common.Utils;
-using DCSpineForUnity;
 using TMPro;
-using Framework.Core.UI;
 using msg;
-using UnityToolset;
 using Utils;
 using Animator = UnityEngine.Animator;
 using Color = UnityEngine.Color;
 using Component = UnityEngine.Component;
 using Random = UnityEngine.Random;
 using Animation = UnityEngine.Animation;
-using Assets.Script.Game.Common.Manager;
-using Assets.Scripts.Game.AssetItemManager;
-using Stack = Framework.Stack;
 
 namespace Hot_Project
 {

@@ -1,18 +1,9 @@
-using Assets.Script.Game.Common.Manager;
-using Framework;
-using Framework.Core.Resource;
-using Framework.Core.View;
-using Framework.Manager;
 using msg;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Framework.Core.Window;
-using Thor;
-using UGUI;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UtilsModel = Assets.Script.Game.Common.Model.UtilsModel;
 using UnityEngine.UI;
 using TMPro;
 using UnityEngine.Events;

@@ -1,8 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Assets.Script.Game.Common.Manager;
-using Framework.Core.View;
-using Framework.Manager;
 using msg;
 using TMPro;
 using UnityEngine;

@@ -1,14 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Framework.Core.View;
-using Framework.Tools;
-using Assets.Script.Game.Common.Utils;
-using Framework.Manager;
-using GameData;
-using Assets.Script.Common.Utils;
-using Assets.Script.Game.Common.Manager;
-using Assets.Script.Game.Common.Model;
-using Assets.Script.Game.Manager;
 namespace Hot_Project;
 
 public class Window_HotHeroListScript : UIWindow

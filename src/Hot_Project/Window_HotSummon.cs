@@ -1,19 +1,12 @@
-using Framework.Manager;
-using Framework.Core.View;
 using UnityEngine;
 using UnityEngine.UI;
 using SuperScrollView;
 using System;
-using EchoNet.cscom;
-using Assets.Script.Game.Common.Manager;
 using System.Collections.Generic;
 using Spine.Unity;
 using Spine;
-using Assets.Script.Game.Common.Base;
-using Assets.Script.Game.Common.Controller;
 using DG.Tweening;
 using TMPro;
-using Assets.Scripts.Game.Rookie.GUINew.UICommon;
 
 namespace Hot_Project
 {

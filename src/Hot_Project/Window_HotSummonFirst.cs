@@ -1,8 +1,4 @@
 using System;
-using Framework.Core.Event;
-using Framework.Core.Event.Event;
-using Framework.Core.View;
-using Framework.Manager;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;

@@ -1,11 +1,6 @@
 using SuperScrollView;
 using System;
 using System.Collections.Generic;
-using Framework.Core.View;
-using Framework.GameSystem;
-using Framework.Log;
-using Framework.Manager;
-using Framework.Utility;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,7 +1,3 @@
-using Assets.Scripts.GameCore.Manager;
-using Framework.Core.View;
-using Framework.Manager;
-using Proto.BaseData;
 using SuperScrollView;
 using System;
 using System.Collections.Generic;

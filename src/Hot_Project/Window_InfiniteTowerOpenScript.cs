@@ -2,13 +2,8 @@ using UnityEngine;
 using UnityEngine.Serialization;
 using LitJson;
 
-using HedgehogTeam.EasyTouch;
 using TMPro;
 using UnityEngine.SceneManagement;
-using Framework.Manager;
-using Framework.Core.View;
-using Framework.Core;
-using Framework.Util;
 using UnityEngine.UI;
 using UnityEngine.Events;
 

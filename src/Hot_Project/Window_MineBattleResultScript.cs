@@ -1,10 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
-using Framework.Manager;
 using DG.Tweening;
-using Framework.Core.View;
-using Framework.Event;
-using Logic.Core;
 using msg;
 using TMPro;
 using UnityEngine;

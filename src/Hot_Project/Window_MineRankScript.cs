@@ -1,4 +1,3 @@
-using cpart;
 using msg;
 using SuperScrollView;
 using System;
@@ -6,9 +5,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.UI.Extensions;
-using UGUI;
 using UnityEngine.Events;
-using Framework.Manager;
 
 namespace Hot_Project
 {

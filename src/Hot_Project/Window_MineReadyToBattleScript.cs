@@ -1,13 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Assets.Script.Common;
-using Assets.Script.Game.Common;
-using Assets.Script.Game.Common.Manager;
-using Framework.Core.View;
-using Framework.Manager;
-using Hot;
 using SuperScrollView;
-using TabTimes;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;

@@ -1,4 +1,3 @@
-using Framework.Core.View;
 using LitJson;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -6,9 +5,6 @@ using UnityEngine.UI;
 using TMPro;
 using UnityEngine.UI.Timeline;
 using UnityEngine.Events;
-using Framework.Service;
-using Framework.Proto;
-using Framework.Manager;
 
 namespace Hot_Project
 {

@@ -1,12 +1,8 @@
-using Framework;
-using Framework.Core.View;
-using Framework.Manager;
 using HotMsg;
 using SuperScrollView;
 using System;
 using System.Collections.Generic;
 using TMPro;
-using UGUI;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

@@ -1,6 +1,3 @@
-using Framework.Core.View;
-using Framework.Manager;
-using Framework.ObjectPool;
 using UnityEngine;
 
 namespace Hot_Project

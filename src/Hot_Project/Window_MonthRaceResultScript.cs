@@ -1,12 +1,7 @@
-using Framework.Manager;
-using Framework.Core.View;
 
 using UnityEngine;
 using UnityEngine.UI;
-using Framework;
-using CustomLog;
 using DG.Tweening;
-using Logic.Core.DataManager;
 
 using TMPro;
 

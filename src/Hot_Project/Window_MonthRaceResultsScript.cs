@@ -6,8 +6,6 @@ using UnityEngine.Events;
 using UnityEngine.UI;
 using TMPro;
 using Spine.Unity;
-using Framework.Manager;
-using Framework.Core.View;
 
 namespace Hot_Project
 {

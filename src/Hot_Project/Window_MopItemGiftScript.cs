@@ -7,18 +7,7 @@ using UnityEngine.UI.Collection;
 using UnityEngine.Events;
 using DG.Tweening;
 using UnityEngine.Timeline;
-using Thinksquirrel.CShexProtoBuf;
 using LitJson;
-using Framework.Manager;
-using PlayFabBridgeAPI;
-using Framework.Core;
-using Framework.Core.View;
-using Framework;
-using Framework.Sound;
-using Framework.Tools;
-using Framework.GameExtend;
-using Framework.Net;
-using Framework.Res;
 using msg;
 
 namespace Hot_Project

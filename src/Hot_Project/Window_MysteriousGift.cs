@@ -1,14 +1,6 @@
 using System;
 using System.Collections.Generic;
 using DG.Tweening;
-using Framework;
-using Framework.Core;
-using Framework.Core.View;
-using Framework.Core.View.MVP;
-using Framework.GameExtend;
-using Framework.Manager;
-using Framework.Sound;
-using Framework.Tools;
 using UnityEngine;
 using TMPro;
 using msg;

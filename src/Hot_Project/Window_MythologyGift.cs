@@ -1,19 +1,10 @@
 using DG.Tweening;
-using Framework.Core.View;
-using Framework.Manager;
-using Framework.Manager.Message;
-using Framework.Manager.Redpoint;
-using Framework.Tools;
-using Framework.Util;
-using HotClient;
-using HotError;
 using msg;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Hot_Project;
 using TMPro;
-using Hot_UI;
 using Spine.Unity;
 
 namespace Hot_Project

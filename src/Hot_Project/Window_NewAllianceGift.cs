@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Assets.Script.Game.Common.Manager;
 using DG.Tweening;
-using Framework.Core.View;
-using Framework.Manager;
 using HotMsg;
 using TMPro;
 using UnityEngine;

@@ -1,10 +1,6 @@
 using System;
 using System.Collections.Generic;
 using DG.Tweening;
-using Framework.Core.View;
-using Framework.Manager;
-using Framework.Util;
-using HotFix_Project.Analytics;
 using msg;
 using UnityEngine;
 using UnityEngine.UI;

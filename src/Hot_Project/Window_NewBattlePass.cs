@@ -1,9 +1,5 @@
 using System.Collections.Generic;
-using Assets.Script.Game.Common.Manager;
-using Framework.Core.View;
-using Framework.Manager;
 using HotMsg;
-using Jump;
 using SuperScrollView;
 using TMPro;
 using UnityEngine;

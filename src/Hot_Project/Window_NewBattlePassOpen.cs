@@ -1,8 +1,4 @@
-using Assets.Script.Game.Common.Manager;
-using Framework.Core.View;
-using Framework.Manager;
 using HotMsg;
-using Jump;
 using SuperScrollView;
 using TMPro;
 using UnityEngine;

@@ -1,11 +1,8 @@
-using Assets.Script.Game.Common.Manager;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
-using Framework.Core.View;
-using Framework.Manager;
 using HotMsg;
 
 namespace Hot_Project

@@ -1,14 +1,10 @@
 namespace Hot_Project
 {
 	using UnityEngine;
-	using Framework.Core.View;
 	using System;
 	using System.Collections.Generic;
-	using Framework.Manager;
 	using TMPro;
 	using UnityEngine.UI;
-	using Framework.EventSystem;
-	using Framework.Util;
 
 	public class Window_NewMonthlyRaceGift : UIWindow
 	{

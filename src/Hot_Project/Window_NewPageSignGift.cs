@@ -1,7 +1,4 @@
 using DG.Tweening;
-using Framework.Core.View;
-using Framework.Manager;
-using Functions;
 using System;
 using System.Collections.Generic;
 using TMPro;

@@ -1,14 +1,4 @@
-using DYUnityLib;
-using Framework.Config;
-using Framework.Core.View;
-using Framework.Log;
-using Framework.Manager;
-using Framework.Net.WebSocket;
-using Assets.Script.Game.Common.Manager;
-using Assets.Script.Game.MainGame.Model;
-using Hot_ProtoPublic;
 using ProtoBuf;
-using Snapshot;
 using SuperScrollView;
 using System;
 using System.Collections.Generic;

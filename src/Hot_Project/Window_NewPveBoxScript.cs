@@ -1,12 +1,8 @@
-using Functions;
 using msg;
 using UnityEngine;
 using UnityEngine.UI;
 using Utils;
-using Framework.Manager;
 using TMPro;
-using Framework.Core.View;
-using Assets.Script.Game.Common.Manager;
 
 namespace Hot_Project
 {

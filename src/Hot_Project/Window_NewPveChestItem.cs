@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
-using Framework.Manager;
-using Assets.Script.Game.Common.Manager;
 using System.Collections.Generic;
 
 namespace Hot_Project

@@ -1,6 +1,3 @@
-using Assets.Script.Common;
-using Assets.Script.Game.Common.Manager;
-using Framework.Manager;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,8 +1,5 @@
 using System.Collections.Generic;
 using msg;
-using Framework.Core.View;
-using Assets.Script.Game.Common.Manager;
-using Framework.Manager;
 using SuperScrollView;
 using TMPro;
 using UnityEngine;

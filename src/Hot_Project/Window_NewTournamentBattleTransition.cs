@@ -1,13 +1,7 @@
 using System;
 using System.Collections.Generic;
-using Framework.Core.Net;
-using Framework.Core.View;
-using Framework.Manager;
 using UnityEngine;
-using Assets.Script.Game.Common.Manager;
-using Assets.Script.Game.Common;
 using TMPro;
-using DarkTonic.MasterAudio;
 
 namespace Hot_Project
 {

@@ -1,12 +1,5 @@
 using System.Collections.Generic;
-using Command;
 using DG.Tweening;
-using Framework.DataTable;
-using Framework.Logic.UIComponent;
-using Framework.Manager;
-using Framework.Tool;
-using Game;
-using Hot_Battle;
 using Hot_Project;
 using HotMsg;
 using TMPro;
@@ -14,14 +7,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using Assets.Script.Game.Common;
-using Assets.Script.Game.Common.Manager;
-using Assets.Script.Game.Common.Tool;
-using Framework.Core.Tool;
-using Framework.Core.View;
 using msg;
-using HotObj;
-using MsgID;
 namespace Hot_Project
 {
     public class Window_NewTournamentReadyToBattle : UIWindow

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DG.Tweening;
-using Framework.Core.View;
-using Framework.Manager;
 using msg;
 using TMPro;
 using UnityEngine;

@@ -1,14 +1,10 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Framework.Manager;
 using UnityEngine.UI;
-using Framework.Core.Data;
-using MobileProto;
 using TMPro;
 using UnityEngine.Events;
 using System;
-using Framework.Core.View;
 
 namespace Hot_Project
 {

@@ -1,16 +1,7 @@
 using System;
 using System.Collections.Generic;
-using Assets.Script.Common;
-using Assets.Script.Game.Common;
-using Assets.Script.Game.Common.Manager;
-using Coffee.UIExtensions;
-using Framework.Core.View;
-using Framework.Manager;
 using HotMsg;
-using Hotfix_Project.UI.Window;
 using msg;
-using Plugins.Tower.Defense.GameDatas;
-using Plugins.Tower.Defense.GameDatas.Generated;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,7 +1,4 @@
 using DG.Tweening;
-using Framework.Core.Fsm;
-using Framework.Core.View;
-using Framework.Manager;
 using SuperScrollView;
 using System.Collections.Generic;
 using System.Linq;

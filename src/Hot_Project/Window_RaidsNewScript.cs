@@ -1,26 +1,15 @@
 namespace Hot_Project
 {
-    using Framework.Core.View;
     using UnityEngine;
     using System;
     using System.Collections.Generic;
     using TMPro;
     using UnityEngine.UI;
-    using Framework.Module;
-    using LW_BountyMissionInfo;
-    using Framework.Manager;
-    using LW_GlobalRank;
     using HotMsg;
-    using Assets.Script.Game.Common.Manager;
-    using Assets.Script.Game.Common.Controller;
-    using Nirvana;
     using System.Linq;
-    using Assets.Script.Game.Common;
     using SuperScrollView;
-    using Framework.Util;
     using DG.Tweening;
     using System.Text;
-    using Assets.Script.Game.Common.Util;
 
     public class Window_RaidsNewScript : UIWindow
     {

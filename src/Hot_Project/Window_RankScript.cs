@@ -1,19 +1,12 @@
 using System;
 using System.Collections.Generic;
 using SuperScrollView;
-using Framework.Core.View;
-using Framework.Manager;
-using Config;
-using UGUI;
 using HotMsg;
-using Table;
 using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.Serialization;
 using UnityEngine.UI;
-using GameNetwork;
-using HotCmd;
 
 namespace Hot_Project
 {

@@ -1,17 +1,7 @@
 using msg;
-using Framework.Core.Util;
-using Framework.Core.View;
-using Framework.Manager;
-using Framework.Core.Audio;
-using Framework.Core.Asset;
-using Framework.Components.UI.Layout;
-using Framework.Core;
-using Framework.Core.Slot;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using Framework.Core.DataCollector.Models;
-using Framework.Core.DataCollector;
 using System.Collections.Generic;
 
 namespace Hot_Project

@@ -1,11 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Assets.Script.Game.Common.Manager;
 using msg;
-using Framework.Core.View;
-using Framework.Manager;
-using Framework.Utility;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

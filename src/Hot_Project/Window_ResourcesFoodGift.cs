@@ -2,11 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
 using msg;
-using Framework;
-using Framework.Manager;
-using Framework.Core.View;
-using Framework.Login.ShopVoucher;
-using Framework.SDK;
 
 namespace Hot_Project
 {

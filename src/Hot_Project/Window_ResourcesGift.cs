@@ -2,9 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
 using msg;
-using Framework;
-using Framework.Manager;
-using Framework.Core.View;
 
 namespace Hot_Project
 {

@@ -1,5 +1,3 @@
-using Framework.Core.View;
-using Framework.Manager;
 using msg;
 using TMPro;
 using UnityEngine;

@@ -1,10 +1,4 @@
 using System.Collections.Generic;
-using GameData;
-using Assets.Script.Common;
-using Framework.Core.View;
-using Framework.Manager;
-using Framework.Utility;
-using Hot_Project.UI;
 using msg;
 using TMPro;
 using UnityEngine;

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using DG.Tweening;
-using Framework.Core.View;
-using Framework.Manager;
 using msg;
 using TMPro;
 using UnityEngine;

@@ -1,8 +1,5 @@
 namespace Hot_Project
 {
-    using Framework.Core.View;
-    using Framework.Manager;
-    using Framework.Util;
     using HotMsg;
     using msg;
     using System;

@@ -1,11 +1,4 @@
 using DG.Tweening;
-using Framework;
-using Framework.Core.View;
-using Framework.EditorComponent;
-using Framework.EffectCache;
-using Framework.Manager;
-using Framework.Model;
-using Framework.Util;
 using msg;
 using System;
 using System.Collections.Generic;

@@ -1,13 +1,9 @@
 using System;
 using System.Collections.Generic;
-using Framework.Manager;
-using Framework.Util;
 using UnityEngine;
-using Framework.Core.View;
 using UnityEngine.UI;
 using TMPro;
 using UnityEngine.Events;
-using Hotfix_LT.Data;
 using msg;
 using HotMsg;
 

@@ -1,7 +1,3 @@
-using Framework.Core.Database;
-using Framework.Core.View;
-using Framework.Manager;
-using Framework.Util;
 using HotMsg;
 using msg;
 using System;

@@ -1,7 +1,3 @@
-using Framework.Core.View;
-using Framework.Hot;
-using Framework.Manager;
-using Framework.Util;
 using HotMsg;
 using System.Collections.Generic;
 using SuperScrollView;

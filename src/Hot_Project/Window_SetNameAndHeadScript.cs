@@ -1,10 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Framework.Core.View;
-using Framework.Manager;
-using GameData;
-using I2.Loc;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,6 +1,3 @@
-using Framework.Core.View;
-using Framework.Manager;
-using Hot_Lobby.MenuMgr;
 using HotMsg;
 using SuperScrollView;
 using TMPro;

@@ -1,10 +1,7 @@
-using Framework.Core.View;
 using TMPro;
 using UnityEngine;
-using Framework.Manager;
 using UnityEngine.UI;
 using LitJson;
-using Assets.Script.Game.Common.Manager;
 
 namespace Hot_Project
 {

@@ -1,8 +1,4 @@
 using System;
-using Framework.Core.Util;
-using Framework.Manager;
-using Framework.Util;
-using HotLibrary.Util;
 using LitJson;
 using Spine.Unity;
 using TMPro;

@@ -2,8 +2,6 @@ using System;
 using UnityEngine;
 using TMPro;
 using UnityEngine.UI;
-using Framework.Core.View;
-using Framework.Manager;
 
 
 namespace Hot_Project

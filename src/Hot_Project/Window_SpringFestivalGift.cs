@@ -1,8 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Framework.Manager;
-using Framework.Core.View;
-using Framework;
 using TMPro;
 using UnityEngine.UI;
 using UnityEngine;

@@ -2,19 +2,12 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
-using Framework.Core.Type;
-using Framework.Core.View;
 using TMPro;
 using SuperScrollView;
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
-using Framework.Manager;
-using Assets.Script.Common;
 using System.Linq;
-using Assets.Script.Game.Common.Manager;
 using msg;
-using Functions.Net;
-using GameData;
 using Utils;
 namespace Hot_Project
 {

@@ -1,21 +1,12 @@
 using DG.Tweening;
-using Framework.Core.Model;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Assets.Script.Game.Common.Manager;
-using Framework.Core.View;
-using Framework.Manager;
-using Coffee.UIExtensions;
-using Framework.Core.Facade;
-using Framework.Core.Value;
-using Luban.Util;
 using msg;
 using Spine.Unity;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using name.talvotro.table.game.excel;
 using Random = UnityEngine.Random;
 using SuperScrollView;
 

@@ -1,18 +1,12 @@
-using Framework.Core.View;
-using Framework.Manager;
 using System;
 using System.Collections.Generic;
 using TMPro;
 using SuperScrollView;
-using Framework.Core.Notification;
 using msg;
 using DG.Tweening;
-using Assets.Script.Game.Common.UI;
-using Assets.Script.Game.Common.Manager;
 using UnityEngine;
 using UnityEngine.UI;
 using Utils;
-using static Functions.Net;
 
 namespace Hot_Project
 {

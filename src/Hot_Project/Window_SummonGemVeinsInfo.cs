@@ -1,7 +1,4 @@
 using DG.Tweening;
-using Framework.AssetItem;
-using Framework.Core.View;
-using Framework.Manager;
 using SuperScrollView;
 using System;
 using System.Collections.Generic;

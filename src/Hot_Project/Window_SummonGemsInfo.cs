@@ -1,11 +1,7 @@
 using System;
 using System.Collections.Generic;
-using Framework.Core.View;
-using Framework.Manager;
-using Assets.Script.Game.Common.Tool;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using Assets.Script.Game.Common.Manager;
 using UnityEngine.UI;
 using TMPro;
 

@@ -3,17 +3,11 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
 using SuperScrollView;
-using Framework.Core.View;
-using Framework.Manager;
 using UnityEngine.UI;
-using Assets.Script.Common;
-using Assets.Script.Game.Common.Manager;
 using UnityEngine.Events;
 using Hot_Project;
-using Game;
 using TMPro;
 using UnityEngine.EventSystems;
-using Assets.Script.Game.Enum;
 
 namespace Hot_Project
 {

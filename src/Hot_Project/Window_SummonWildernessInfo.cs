@@ -1,18 +1,10 @@
 using System.Collections.Generic;
 using System.Linq;
-using Assets.Script.Game.Common;
-using Assets.Script.Game.Common.Extend;
-using Framework;
-using Framework.Core;
-using Framework.Core.View;
-using Framework.Manager;
 using msg;
 using SuperScrollView;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using Assets.Script.Game.Common.Manager;
-using Assets.Script.Game.Common.Driven.Mediator;
 
 namespace Hot_Project
 {

@@ -1,13 +1,10 @@
 namespace Hot_Project
 {
-    using Framework.Core.View;
-    using Framework.Manager;
     using HotMsg;
     using SuperScrollView;
     using System.Collections.Generic;
     using System.Text;
     using TMPro;
-    using UGUI;
     using UnityEngine;
     using UnityEngine.Events;
     using UnityEngine.UI;

@@ -1,7 +1,4 @@
 using DG.Tweening;
-using Framework.Core.Manager;
-using Framework.Core.View;
-using Framework.Manager;
 using HotMsg;
 using msg;
 using SuperScrollView;

@@ -1,9 +1,5 @@
 using System.Collections.Generic;
-using Framework.Core.View;
 using SuperScrollView;
-using cfg;
-using Framework.Core.Manager;
-using Framework.Manager;
 using TMPro;
 using UnityEngine;
 

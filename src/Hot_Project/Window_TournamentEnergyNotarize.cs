@@ -1,11 +1,6 @@
-using Framework.Core.View;
-using Framework.Manager;
-using Net_Core.Framework.C2SC;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using Window.Game.Operate;
-using Window.Tavern;
 
 namespace Hot_Project
 {

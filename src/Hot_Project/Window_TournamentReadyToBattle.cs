@@ -1,22 +1,12 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
-using Framework.Manager;
-using Assets.Framework.Utils;
-using Framework.Core.View;
-using Framework.Core;
 using System;
 using System.Collections.Generic;
 using TMPro;
-using Assets.Script.Common;
 using msg;
-using DataModel;
 using Google.Protobuf;
 using HotMsg = msg;
-using Assets.Script.Game.TransFormUI;
-using Assets.Script.Game.Common;
-using Framework.EventSystem;
-using Assets.Script.Game.Common.Manager;
 namespace Hot_Project
 {
 	public class Window_TournamentReadyToBattle : UIWindow

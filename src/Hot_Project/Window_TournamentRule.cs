@@ -1,5 +1,3 @@
-using Framework.Core.View;
-using Framework.Manager;
 using System.Text;
 using UnityEngine;
 using UnityEngine.Events;

@@ -2,8 +2,6 @@ using HotMsg;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
-using Framework.Manager;
-using Framework.Core.View;
 using UnityEngine.Events;
 
 namespace Hot_Project

@@ -6,8 +6,6 @@ namespace Hot_Project
 	using UnityEngine.UI;
 	using UnityEngine.Events;
 	using TMPro;
-	using Framework.Manager;
-	using Framework.Core.View;
 
 	/// <summary>
 	/// Pop-up for the Valholl gift. It uses the same flow as the talent gift window but has fixed

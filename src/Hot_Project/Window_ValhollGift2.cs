@@ -1,5 +1,3 @@
-using Framework.Core.View;
-using Framework.Manager;
 using HotMsg;
 using msg;
 using System.Collections.Generic;

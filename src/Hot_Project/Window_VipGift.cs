@@ -1,9 +1,6 @@
 using System.Collections.Generic;
-using Framework.Core.View;
-using Framework.Manager;
 using msg;
 using TMPro;
-using landmark;
 using SuperScrollView;
 using UnityEngine;
 

@@ -2,26 +2,12 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Framework.Core.View;
-using Framework;
-using Framework.Manager;
-using Renvoro.Arpg.Proto;
 using HotMsg;
-using Framework.Core;
-using Assets.Script.Game.Ballte;
-using Assets.Script.Game.MainCity.Equip;
-using Assets.Script.Game.Common.Manager;
 using SuperScrollView;
-using UGUI;
-using Attributes;
 using TMPro;
 using System.Linq;
 using System.Text;
-using Framework.Core.Resource;
 using Spine.Unity;
-using HotHeros;
-using FrameWork.ConfigScript.Mine;
-using Renvoro.Arpg.Csharp;
 
 namespace Hot_Project
 {

@@ -1,11 +1,6 @@
 namespace Hot_Project
 {
-    using Assets.Script.Game.Common.Manager;
     using DG.Tweening;
-    using Framework.Core;
-    using Framework.Core.View;
-    using Framework.Manager;
-    using Framework.Util;
     using msg;
     using System;
     using System.Collections.Generic;

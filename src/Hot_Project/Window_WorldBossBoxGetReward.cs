@@ -1,10 +1,6 @@
 namespace Hot_Project
 {
     using DG.Tweening;
-    using Framework.Core;
-    using Framework.Core.View;
-    using Framework.Manager;
-    using Framework.Util;
     using msg;
     using System;
     using System.Text;

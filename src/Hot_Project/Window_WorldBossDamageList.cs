@@ -1,11 +1,7 @@
 using System.Collections.Generic;
-using Framework.Core.View;
-using Framework.Manager;
 using HotMsg;
 using SuperScrollView;
-using UGUI;
 using UnityEngine.Events;
-using WindowID = Constants.WindowID;
 
 namespace Hot_Project
 {

@@ -1,8 +1,5 @@
-using Framework.Core.View;
-using Framework.Manager;
 using TMPro;
 using UnityEngine.Events;
-using WindowID = Constants.WindowID;
 
 namespace Hot_Project
 {

@@ -1,16 +1,11 @@
 using System.Collections.Generic;
 using System.Text;
 using DG.Tweening;
-using Framework.Core.View;
-using Framework.Manager;
-using Framework.Util;
 using HotMsg;
-using Msg;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using TMPro;
-using WindowID = Constants.WindowID;
 
 namespace Hot_Project
 {

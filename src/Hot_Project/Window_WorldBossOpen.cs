@@ -1,15 +1,9 @@
 using DG.Tweening;
 using System.Collections.Generic;
 using System.Text;
-using Client;
-using Framework.Context;
-using Framework.Core.View;
-using Framework.Manager;
-using Framework.Util;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using Assets.Script.Game.Common.Manager;
 
 namespace Hot_Project
 {

@@ -1,11 +1,8 @@
-using Framework.Core.View;
-using Framework.Manager;
 using System;
 using UnityEngine;
 using DG.Tweening;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using Game.BackendCommunication.Game;
 
 namespace Hot_Project
 {

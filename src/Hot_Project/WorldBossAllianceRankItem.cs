@@ -2,8 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System;
 using TMPro;
-using Framework.Utils;
-using Framework.Manager;
 
 namespace Hot_Project
 {

@@ -5,7 +5,6 @@ using System.Text;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
-using Assets.Script.Game.Common.Manager;
 namespace Hot_Project {
 	public class WorldBossBoxRewardItemScript {
 		public Image box;

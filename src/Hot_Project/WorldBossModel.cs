@@ -1,6 +1,4 @@
-using Framework.Manager;
 using HotMsg;
-using Assets.Script.Game.Common.Manager;
 using Hot_Project.BattleLogic;
 
 namespace Hot_Project

@@ -2,10 +2,6 @@ using System;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using Framework;
-using Framework.Manager;
-using Logic;
-using GameDataModel;
 using HotMsg;
 
 namespace Hot_Project

@@ -6,8 +6,6 @@ namespace Hot_Project
 	using UnityEngine.UI;
 	using UnityEngine.Events;
 	using TMPro;
-	using Framework.Manager;
-	using Framework.Core.View;
 
 	/// <summary>
 	/// Pop-up for the newcomer gift pack. The gift data is read in OnData, and the view is rebuilt

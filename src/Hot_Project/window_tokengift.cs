@@ -1,4 +1,3 @@
-using Framework.Manager;
 using msg;
 using TMPro;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using DG.Tweening;
-using Framework.Core.View;
 using UnityEngine;
 
 namespace Hot_Project.BattleLogic

@@ -1,4 +1,3 @@
-using Framework.ETCommon;
 
 namespace Hot_Project.BattleLogic
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Snapshot;
 
 namespace Hot_Project.BattleLogic
 {

@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Mosframe;
-using ILRuntime.CLR.Method;
-using Shared;
 
 namespace Hot_Project.BattleLogic
 {

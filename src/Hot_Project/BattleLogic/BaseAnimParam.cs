@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Text;
-using hobj;
 
 namespace Hot_Project.BattleLogic
 {

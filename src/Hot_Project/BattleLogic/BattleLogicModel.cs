@@ -1,12 +1,6 @@
 using System;
 using System.Collections.Generic;
-using HotFix.UI;
-using CorrectBattle.PvE8;
 
-using HotProBuf;
-using RuntimeClasses;
-using BattleMath;
-using HotFix_Project.Analytice;
 using UnityEngine;
 
 namespace Hot_Project.BattleLogic

@@ -1,11 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using Hot_Project.BattleAnim;
-using Hot_Project.BattleAnim.Epm;
-using MobaHeros;
-using MobaMessage;
-using Tsinghua;
 using UnityEngine;
 using Debug = UnityEngine.Debug;
 

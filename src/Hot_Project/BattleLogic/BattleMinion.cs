@@ -1,10 +1,5 @@
 using System.Collections.Generic;
 using Hot_Project;
-using Hot_Project.AnimParams;
-using Hot_Project.DataManager;
-using Hot_Project.LogGroup;
-using Hot_Project.Net.ErrorGroup;
-using HotLogGroup;
 
 namespace Hot_Project.BattleLogic
 {

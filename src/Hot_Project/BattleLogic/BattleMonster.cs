@@ -1,7 +1,6 @@
 namespace Hot_Project.BattleLogic {
 using System;
 using System.Collections.Generic;
-using HotfixDDZCommon;
 
 /// <summary>
 /// Enemy-side battle unit, built either from a monster config row or, through the seven-argument

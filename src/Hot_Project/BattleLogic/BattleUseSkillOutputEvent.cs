@@ -1,5 +1,3 @@
-using Framework.Core.Util;
-using Framework.Hotfix.LogicObject;
 
 namespace Hot_Project.BattleLogic
 {

@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Random = System.Random;
 using Hot_Project;
-using ZyGames.Framework.Common.Security;
-using ZyGames.Framework.Common.Log;
-using ZyGames.Framework.Common;
 
 namespace Hot_Project.BattleLogic
 {

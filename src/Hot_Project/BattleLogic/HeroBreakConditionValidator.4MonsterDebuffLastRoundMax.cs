@@ -1,5 +1,3 @@
-using Hot_Project.Framework;
-using Hot_Project.ConfigData;
 using Hot_Project.BattleLogic;
 using Hot_Project;
 

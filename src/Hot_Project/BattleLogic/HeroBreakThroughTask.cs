@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Hot_Project.Framework;
-using Hot_Project.ConfigData;
 using Hot_Project.BattleLogic;
 using Hot_Project;
 

@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using DG.Tweening;
-using Framework.Core;
-using Framework.Core.View;
 using UnityEngine;
 
 namespace Hot_Project.BattleLogic

@@ -1,5 +1,4 @@
 using System.Runtime.CompilerServices;
-using Hot_Project.Generator;
 
 namespace Hot_Project.BattleLogic
 {

@@ -1,7 +1,6 @@
 namespace Hot_Project.BattleLogic
 {
     using System;
-    using Framework.Core.View;
     using UnityEngine;
 
     public class Impact101 : ImpactFuncInterface

@@ -2,7 +2,6 @@ namespace Hot_Project.BattleLogic
 {
     using System;
     using System.Collections;
-    using Framework.Core.View;
     using UnityEngine;
 
     public class Impact103 : ImpactFuncInterface

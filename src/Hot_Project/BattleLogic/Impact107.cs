@@ -1,7 +1,6 @@
 namespace Hot_Project.BattleLogic
 {
     using System.Collections;
-    using Framework.Core.View;
 
     public class Impact107 : ImpactFuncInterface
     {

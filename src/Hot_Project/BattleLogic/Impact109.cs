@@ -1,7 +1,6 @@
 namespace Hot_Project.BattleLogic
 {
     using System.Collections;
-    using Framework.Core.View;
     using UnityEngine;
 
     public class Impact109 : ImpactFuncInterface

@@ -1,8 +1,6 @@
 using System.Collections;
-using Framework.Logic.AnimParams;
 using UnityEngine;
 using System.Collections.Generic;
-using Framework.Core.View;
 
 namespace Hot_Project.BattleLogic
 {

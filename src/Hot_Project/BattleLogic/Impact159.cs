@@ -1,4 +1,3 @@
-using Framework.Logic.AnimParams;
 
 namespace Hot_Project.BattleLogic
 {

@@ -1,4 +1,3 @@
-using Framework.Logic.AnimParams;
 using UnityEngine;
 
 namespace Hot_Project.BattleLogic

@@ -1,6 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using Framework.Logic.AnimParams;
 
 namespace Hot_Project.BattleLogic
 {

@@ -1,7 +1,5 @@
 using System;
-using Framework.Logic.AnimParams;
 using System.Collections.Generic;
-using Framework.Core.View;
 
 namespace Hot_Project.BattleLogic
 {

@@ -1,6 +1,4 @@
-using Framework.Logic.AnimParams;
 using System.Collections.Generic;
-using Framework.Core.View;
 
 
 namespace Hot_Project.BattleLogic

@@ -1,7 +1,5 @@
-using Framework.Logic.AnimParams;
 using UnityEngine;
 using System.Collections.Generic;
-using Framework.Core.View;
 
 namespace Hot_Project.BattleLogic
 {

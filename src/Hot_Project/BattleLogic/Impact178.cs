@@ -1,5 +1,4 @@
 using System;
-using Framework.Logic.AnimParams;
 
 namespace Hot_Project.BattleLogic
 {

@@ -1,7 +1,5 @@
-using Framework.Logic.AnimParams;
 using System.Collections;
 using System.Collections.Generic;
-using Framework.Core.View;
 
 namespace Hot_Project.BattleLogic
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Framework.Core.View;
 using Hot_Project.BattleLogic;
 
 namespace Hot_Project.BattleLogic

@@ -1,12 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Framework.Core.View;
-using Framework.Core.Utils;
 using UnityEngine;
-using Framework.DataTable;
-using Framework.Core;
-using Hot_Game;
 
 namespace Hot_Project.BattleLogic
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Hot_Project.Net;
 
 namespace Hot_Project.BattleLogic
 {

@@ -2,10 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Framework.Core.View;
-using Framework.Core.Utils;
-using Framework.DataTable;
-using Hot_Game;
 
 namespace Hot_Project.BattleLogic
 {

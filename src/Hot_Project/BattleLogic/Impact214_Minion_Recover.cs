@@ -1,8 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using Framework.Core.View;
-using Framework.Core.Utils;
-using Hot_Game;
 
 namespace Hot_Project.BattleLogic
 {

@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using Framework.Core.View;
 
 namespace Hot_Project.BattleLogic
 {

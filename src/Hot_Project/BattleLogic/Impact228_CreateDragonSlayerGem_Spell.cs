@@ -1,4 +1,3 @@
-using Framework.Core.View;
 
 namespace Hot_Project.BattleLogic
 {

@@ -1,13 +1,8 @@
 using System;
-using Framework.Corgi.Tools;
 using UnityEngine;
-using Framework.Corgi.UnityTools;
 using Hot_Project;
 using Hot_Project.BattleLogic;
-using EZReplay;
-using StaticData;
 using ProtoBuf;
-using Framework.Core.View;
 
 namespace Hot_Project.BattleLogic
 {

@@ -1,10 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Framework.Corgi.UnityTools;
 using Hot_Project;
 using Hot_Project.BattleLogic;
-using EZReplay;
-using StaticData;
 using ProtoBuf;
 
 namespace Hot_Project.BattleLogic

@@ -1,9 +1,7 @@
 using System;
-using StaticData;
 using Hot_Project;
 using Hot_Project.BattleLogic;
 using UnityEngine;
-using EZReplay;
 using ProtoBuf;
 namespace Hot_Project.BattleLogic
 {

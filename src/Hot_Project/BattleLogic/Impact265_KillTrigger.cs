@@ -1,8 +1,6 @@
 using UnityEngine;
-using Framework.Corgi.UnityTools;
 using Hot_Project;
 using Hot_Project.BattleLogic;
-using EZReplay;
 using ProtoBuf;
 
 namespace Hot_Project.BattleLogic

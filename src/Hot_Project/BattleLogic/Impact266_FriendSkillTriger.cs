@@ -1,12 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Framework.Corgi.UnityTools;
 using Hot_Project;
 using Hot_Project.BattleLogic;
-using EZReplay;
-using StaticData;
 using ProtoBuf;
-using FastBuf;
 
 namespace Hot_Project.BattleLogic
 {

@@ -1,9 +1,6 @@
 using UnityEngine;
-using Framework.Corgi.UnityTools;
 using Hot_Project;
 using Hot_Project.BattleLogic;
-using EZReplay;
-using StaticData;
 using ProtoBuf;
 
 namespace Hot_Project.BattleLogic

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using EZReplay;
 using ProtoBuf;
-using StaticData;
  
 namespace Hot_Project.BattleLogic
 {

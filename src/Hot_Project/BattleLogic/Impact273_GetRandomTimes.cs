@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using Hot_Project;
 using Hot_Project.BattleLogic;
-using EZReplay;
-using StaticData;
 
 
 namespace Hot_Project.BattleLogic

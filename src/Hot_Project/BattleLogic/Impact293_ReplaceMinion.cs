@@ -1,8 +1,6 @@
 using System;
-using Framework.Core.View;
 using System.Collections;
 using System.Collections.Generic;
-using Framework.Core;
 
 namespace Hot_Project.BattleLogic
 {

@@ -1,8 +1,6 @@
 namespace Hot_Project.BattleLogic
 {
 	using System.Collections.Generic;
-	using Framework.Core.View;
-	using Framework.Core.View.UIManager;
 	
 	/// <summary>
 	/// Deals a share of the damage as true damage to each living opponent that holds an active type

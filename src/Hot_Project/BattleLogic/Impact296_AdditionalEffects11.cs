@@ -1,4 +1,3 @@
-using Framework.Core.View;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using System.Collections;
-using Framework.Core;
-using Framework.Core.View;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,7 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using Framework.Core;
-using Framework.Core.View;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,6 +1,4 @@
 using System.Collections;
-using Framework.Core;
-using Framework.Core.View;
 using UnityEngine;
 using UnityEngine.UI;
 

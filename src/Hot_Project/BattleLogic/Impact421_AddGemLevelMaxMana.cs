@@ -1,5 +1,4 @@
 using System.Collections;
-using com.hot.utils;
 using UnityEngine;
 
 namespace Hot_Project.BattleLogic

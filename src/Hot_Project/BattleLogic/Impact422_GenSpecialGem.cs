@@ -1,7 +1,4 @@
 using System.Collections;
-using Framework.Core;
-using Hot_Project.Table;
-using Server;
 using UnityEngine;
 
 namespace Hot_Project.BattleLogic

@@ -1,6 +1,4 @@
 using System.Collections;
-using Framework.Core;
-using Hot_Project.Table;
 using UnityEngine;
 
 namespace Hot_Project.BattleLogic

@@ -1,7 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using Framework.Core;
-using Hot_Project.Table;
 
 namespace Hot_Project.BattleLogic
 {

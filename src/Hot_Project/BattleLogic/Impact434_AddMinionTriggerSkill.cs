@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using Framework.Core;
-using Hot_Project.Table;
 
 namespace Hot_Project.BattleLogic
 {

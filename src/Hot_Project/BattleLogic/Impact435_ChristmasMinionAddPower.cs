@@ -1,5 +1,3 @@
-using Framework.Core;
-using Hot_Project.Table;
 
 namespace Hot_Project.BattleLogic
 {

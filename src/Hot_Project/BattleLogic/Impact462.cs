@@ -1,4 +1,3 @@
-using Framework.Core.View;
 using UnityEngine;
 
 namespace Hot_Project.BattleLogic

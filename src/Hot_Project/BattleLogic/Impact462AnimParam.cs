@@ -2,7 +2,6 @@ using DG.Tweening;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Framework.Core.View;
 
 namespace Hot_Project.BattleLogic
 {

@@ -1,6 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using Framework.Core.View;
 
 namespace Hot_Project.BattleLogic
 {

@@ -1,5 +1,4 @@
 using System.Collections;
-using Framework.Core.View;
 using UnityEngine;
 using System.Collections.Generic;
 

@@ -1,7 +1,6 @@
 namespace Hot_Project.BattleLogic
 {
     using System.Collections.Generic;
-    using Framework.Core.View;
     using UnityEngine;
 
     public class Impact488_AddPowerResistance : ImpactFuncInterface

@@ -1,6 +1,4 @@
-using Foundation;
 using System.Collections.Generic;
-using Framework.Logic.StateMachines;
 using UnityEngine;
 
 namespace Hot_Project.BattleLogic

@@ -1,9 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
-using Hot_Project.Framework;
-using Hot_Project.ConfigData;
 using Hot_Project.BattleLogic;
-using Framework.Core.View;
 using ProtoBuf;
 using Hot_Project;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Framework.Core.View;
 using System.Collections;
 
 namespace Hot_Project.BattleLogic{

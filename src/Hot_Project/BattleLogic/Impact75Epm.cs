@@ -1,5 +1,4 @@
 using System.Collections;
-using tsv;
 using UnityEngine;
 
 namespace Hot_Project.BattleLogic

@@ -1,4 +1,3 @@
-using tsv;
 
 namespace Hot_Project.BattleLogic
 {

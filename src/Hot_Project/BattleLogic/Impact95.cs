@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using DG.Tweening;
-using Framework.Core.Common;
 
 namespace Hot_Project.BattleLogic
 {

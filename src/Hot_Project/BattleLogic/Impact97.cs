@@ -1,4 +1,3 @@
-using Hot_Project.Utils;
 using System;
 using System.Collections.Generic;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Collections;
 using DG.Tweening;
-using Framework.Core.View;
 using UnityEngine;
 
 namespace Hot_Project.BattleLogic

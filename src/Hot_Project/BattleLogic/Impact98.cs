@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Framework.Common.Debugger;
-using Hot_Project.Framework.TableRes.Conf;
 using System.Collections;
 using DG.Tweening;
-using Logic.Framework.NodeData;
 
 namespace Hot_Project.BattleLogic
 {

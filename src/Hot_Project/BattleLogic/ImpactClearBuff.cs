@@ -1,21 +1,8 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Common.CategoryConf;
-using Data;
 using DG.Tweening;
-using DragonU3DSDK;
-using DragonU3DSDK.Asset;
-using DragonU3DSDK.Network.API.GameServerProtocol;
-using DragonU3DSDK.Network.API.Protocol;
-using Framework;
-using Framework.Core.Constants;
-using Framework.Core.View;
-using MogoEngine;
-using MogoEngine.RPC;
-using Newtonsoft.Json.Linq;
 using UnityEngine;
-using Protocol = DragonU3DSDK.Network.API.Protocol.Protocol;
 
 namespace Hot_Project.BattleLogic
 {

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using DG.Tweening;
-using DragonJoust;
-using Framework.ETCommon;
 using UnityEngine;
 
 namespace Hot_Project.BattleLogic

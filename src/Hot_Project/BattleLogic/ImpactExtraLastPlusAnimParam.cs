@@ -1,7 +1,6 @@
 namespace Hot_Project.BattleLogic
 {
 	using System.Collections;
-	using Framework.Core.View.UIManager;
 
 	/// <summary>
 	/// Syncs the receiving ally's view and then plays the buff-add animation without waiting for

@@ -1,7 +1,5 @@
 namespace Hot_Project.BattleLogic
 {
-	using Framework.Core.View;
-	using Framework.Core.View.UIManager;
 
 	/// <summary>
 	/// Shared base for impact effects: talent start and end logging, and the resist test used

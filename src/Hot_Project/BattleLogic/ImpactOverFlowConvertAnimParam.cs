@@ -1,7 +1,6 @@
 namespace Hot_Project.BattleLogic
 {
 	using System.Collections;
-	using Framework.Core.View.UIManager;
 
 	/// <summary>
 	/// Plays the converted damage and waits until it finishes.

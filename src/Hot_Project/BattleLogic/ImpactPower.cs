@@ -2,8 +2,6 @@ namespace Hot_Project.BattleLogic
 {
 	using System.Collections.Generic;
 	using UnityEngine;
-	using Framework.Core.View;
-	using Framework.Core.View.UIManager;
 
 	/// <summary>
 	/// Adds or drains energy on a unit, and records minion energy drain against bosses.

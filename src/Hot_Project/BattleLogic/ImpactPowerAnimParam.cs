@@ -2,8 +2,6 @@ namespace Hot_Project.BattleLogic
 {
 	using System.Collections;
 	using UnityEngine;
-	using Framework.Core.View;
-	using Framework.Core.View.UIManager;
 
 	/// <summary>
 	/// Plays energy change visuals; V above 0 is a gain, and 0 or below is shown as a drain of |V|.

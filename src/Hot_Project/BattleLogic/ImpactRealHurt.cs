@@ -1,8 +1,6 @@
 namespace Hot_Project.BattleLogic
 {
 	using UnityEngine;
-	using Framework.Core.View;
-	using Framework.Core.View.UIManager;
 
 	/// <summary>
 	/// Applies damage through the unit's hurt routine and keeps what it reports for display.

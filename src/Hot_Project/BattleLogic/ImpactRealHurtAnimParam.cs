@@ -2,8 +2,6 @@ namespace Hot_Project.BattleLogic
 {
 	using System.Collections;
 	using UnityEngine;
-	using Framework.Core.View;
-	using Framework.Core.View.UIManager;
 
 	/// <summary>
 	/// Plays one damage hit and clears its data, so a second run does nothing.

@@ -1,8 +1,6 @@
 namespace Hot_Project.BattleLogic
 {
 	using UnityEngine;
-	using Framework.Core.View;
-	using Framework.Core.View.UIManager;
 
 	/// <summary>
 	/// Heals a unit; dead units heal only when the call is a revive.

@@ -2,8 +2,6 @@ namespace Hot_Project.BattleLogic
 {
 	using System.Collections;
 	using UnityEngine;
-	using Framework.Core.View;
-	using Framework.Core.View.UIManager;
 
 	/// <summary>
 	/// Plays the heal effect, then the heal number, then the unit's own heal animation.

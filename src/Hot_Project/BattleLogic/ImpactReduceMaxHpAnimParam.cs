@@ -1,5 +1,4 @@
 using System.Collections;
-using Framework.Core.View;
 
 namespace Hot_Project.BattleLogic
 {

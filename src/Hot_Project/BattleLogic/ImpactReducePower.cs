@@ -1,7 +1,5 @@
 namespace Hot_Project.BattleLogic
 {
-	using Framework.Core.View;
-	using Framework.Core.View.UIManager;
 
 	/// <summary>
 	/// Drains energy after the dodge, hit and resist checks; takes only values of 0 or less.

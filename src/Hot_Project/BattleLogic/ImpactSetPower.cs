@@ -1,8 +1,6 @@
 namespace Hot_Project.BattleLogic
 {
 	using UnityEngine;
-	using Framework.Core.View;
-	using Framework.Core.View.UIManager;
 
 	/// <summary>
 	/// Adds energy when the value is above 0, otherwise drains its absolute value.

@@ -2,8 +2,6 @@ namespace Hot_Project.BattleLogic
 {
 	using System.Collections;
 	using UnityEngine;
-	using Framework.Core.View;
-	using Framework.Core.View.UIManager;
 
 	/// <summary>
 	/// Shows a unit's energy change with an optional hit effect.

@@ -1,7 +1,5 @@
 namespace Hot_Project.BattleLogic
 {
-	using Framework.Core.View;
-	using Framework.Core.View.UIManager;
 
 	/// <summary>
 	/// Casts a configured skill right away on behalf of a living unit.

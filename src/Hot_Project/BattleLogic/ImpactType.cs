@@ -1,4 +1,3 @@
-using Tool;
 using UnityEngine;
 
 namespace Hot_Project.BattleLogic

@@ -1,7 +1,5 @@
 namespace Hot_Project.BattleLogic
 {
-	using Framework.Core.View;
-	using Framework.Core.View.UIManager;
 
 	/// <summary>
 	/// A vampire demon minion takes a fixed amount of HP from a target and heals itself by the same

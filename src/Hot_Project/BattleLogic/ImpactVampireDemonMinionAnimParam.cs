@@ -1,8 +1,6 @@
 namespace Hot_Project.BattleLogic
 {
 	using System.Collections;
-	using Framework.Core.View;
-	using Framework.Core.View.UIManager;
 
 	/// <summary>
 	/// Starts the drain hit and the minion HP refresh without waiting.

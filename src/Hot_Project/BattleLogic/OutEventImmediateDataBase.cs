@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Framework.Hotfix.LogicObject;
 namespace Hot_Project.BattleLogic
 {
     /// <summary>

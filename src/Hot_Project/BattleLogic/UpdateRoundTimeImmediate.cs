@@ -1,4 +1,3 @@
-using Framework.Hotfix.LogicObject;
 namespace Hot_Project.BattleLogic
 {
     /// <summary>

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Framework.Core.Util;
-using Framework.Hotfix.LogicObject;
 
 namespace Hot_Project.BattleLogic
 {

@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Framework.Core.Util;
-using Framework.Hotfix.LogicObject;
 using Hot_Project.BattleLogic;
 
 namespace Hot_Project.BattleLogic

@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using Framework.Core.Util;
-using Framework.Hotfix.LogicObject;
 
 namespace Hot_Project.BattleLogic
 {

@@ -1,4 +1,3 @@
-using CSProto;
 
 namespace Hot_Project.BattleLogic.BattleEvent.Output.Event.VanishEvent
 {
