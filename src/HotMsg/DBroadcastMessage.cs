@@ -15,11 +15,11 @@ namespace HotMsg
         public override void Encode(CodedOutputStream writer)
         {
             writer.WriteTag(8);
-            writer.WriteDouble(broadcastType);
+            writer.WriteUInt32(broadcastType);
             writer.WriteTag(18);
             // content is passed to WriteBytes as it is, with no null-to-empty substitution as is
             // done for strings.
-            writer.WriteBytes(content);
+            writer.WriteBytes(ByteString.CopyFrom(content));
             writer.WriteTag(26);
             // Targets are always written packed as field 3 (tag 26), including an empty block when
             // the list is empty.
@@ -51,7 +51,7 @@ namespace HotMsg
                         }
                     case 18:
                         {
-                            content = reader.ReadBytes();
+                            content = reader.ReadBytes().ToByteArray();
                             break;
                         }
                     // Tag 24 is field 3 unpacked. It is read alongside packed tag 26 into the same

@@ -253,7 +253,7 @@ namespace HotMsg
 			// enemySkillRate
 			if (enemySkillRate != default(double))
 			{
-				writer.WriteTag(11, WireFormat.WireType.Bit64);
+				writer.WriteTag(11, WireFormat.WireType.Fixed64);
 				writer.WriteDouble(enemySkillRate);
 			}
 			// ident
@@ -320,7 +320,7 @@ namespace HotMsg
 						hasFamily = reader.ReadBool();
 						break;
 					// enemySkillRate
-					case (11 << 3) | (int)WireFormat.WireType.Bit64:
+					case (11 << 3) | (int)WireFormat.WireType.Fixed64:
 						enemySkillRate = reader.ReadDouble();
 						break;
 					// ident
@@ -680,7 +680,7 @@ namespace HotMsg
 			// enemySkillRate
 			if (enemySkillRate != default(double))
 			{
-				writer.WriteTag(13, WireFormat.WireType.Bit64);
+				writer.WriteTag(13, WireFormat.WireType.Fixed64);
 				writer.WriteDouble(enemySkillRate);
 			}
 			// ident
@@ -751,7 +751,7 @@ namespace HotMsg
 						difficulty = reader.ReadInt32();
 						break;
 					// enemySkillRate
-					case (13 << 3) | (int)WireFormat.WireType.Bit64:
+					case (13 << 3) | (int)WireFormat.WireType.Fixed64:
 						enemySkillRate = reader.ReadDouble();
 						break;
 					// ident

@@ -38,7 +38,7 @@ switch (tag)
 case 10:
 {
                DAbTest o = null;
-                 reader.ReadMessage(new scg::Action<pb::CodedInputStream>((msgr) =>
+                 reader.ReadMessage(new global::System.Action<pb::CodedInputStream>((msgr) =>
             {
                 o = new DAbTest();
                 o.Decode(msgr);

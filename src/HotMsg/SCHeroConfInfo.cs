@@ -38,7 +38,7 @@ switch (tag)
 case 10:
 {
                DHeroConf o = null;
-                 reader.ReadMessage(new scg::Action<pb::CodedInputStream>((msgr) =>
+                 reader.ReadMessage(new global::System.Action<pb::CodedInputStream>((msgr) =>
             {
                 o = new DHeroConf();
                 o.Decode(msgr);

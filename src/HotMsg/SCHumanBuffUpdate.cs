@@ -59,7 +59,7 @@ switch (tag){
 case 10:
 {
                DHumanBuff o = null;
-                 reader.ReadMessage(new scg::Action<pb::CodedInputStream>((msgr) =>
+                 reader.ReadMessage(new global::System.Action<pb::CodedInputStream>((msgr) =>
             {
                 o = new DHumanBuff();
                 o.Decode(msgr);
@@ -70,7 +70,7 @@ case 10:
 case 18:
 {
                DHumanBuff o = null;
-                 reader.ReadMessage(new scg::Action<pb::CodedInputStream>((msgr) =>
+                 reader.ReadMessage(new global::System.Action<pb::CodedInputStream>((msgr) =>
             {
                 o = new DHumanBuff();
                 o.Decode(msgr);
