@@ -35,7 +35,7 @@ namespace HotMsg
             if (roomType != default(uint))
             {
                 writer.WriteTag(8);
-                writer.WriteDouble(roomType);
+                writer.WriteUInt32(roomType);
             }
         }
         /// <summary>

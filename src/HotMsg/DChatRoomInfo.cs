@@ -17,9 +17,9 @@ namespace HotMsg
             // A null roomId is written as an empty string. All three fields are always written.
             writer.WriteString((roomId == null) ? "" : roomId);
             writer.WriteTag(16);
-            writer.WriteDouble(roomType);
+            writer.WriteUInt32(roomType);
             writer.WriteTag(24);
-            writer.WriteDouble(roomSubType);
+            writer.WriteUInt32(roomSubType);
         }
         public override void Decode(CodedInputStream reader)
         {

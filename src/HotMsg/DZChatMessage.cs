@@ -288,9 +288,9 @@ namespace HotMsg {
       writer.WriteTag(10);
       writer.WriteString(this.roomId ?? "");
       writer.WriteTag(16);
-      writer.WriteDouble(this.roomType);
+      writer.WriteUInt32(this.roomType);
       writer.WriteTag(24);
-      writer.WriteDouble(this.roomSubType);
+      writer.WriteUInt32(this.roomSubType);
     }
 
     /// <summary>
@@ -423,7 +423,7 @@ namespace HotMsg {
       // A roomType of 0 is omitted, so 0 and unset are indistinguishable to the receiver.
       if (this.roomType != 0) {
         writer.WriteTag(8);
-        writer.WriteDouble(this.roomType);
+        writer.WriteUInt32(this.roomType);
       }
     }
 
@@ -496,7 +496,7 @@ namespace HotMsg {
       // dispatches on each tag.
       if (this.ret != 0) {
         writer.WriteTag(24);
-        writer.WriteDouble(this.ret);
+        writer.WriteUInt32(this.ret);
       }
     }
 

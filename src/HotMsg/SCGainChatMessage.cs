@@ -63,7 +63,7 @@ namespace HotMsg
             if (ret != default(uint))
             {
                 writer.WriteTag(24);
-                writer.WriteDouble(ret);
+                writer.WriteUInt32(ret);
             }
         }
         public override void Decode(CodedInputStream reader)
