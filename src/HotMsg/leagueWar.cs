@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Google.Protobuf;
 using System.Net.Sockets;
-using static HotMsg.MsgIDS;
+using static HotMsg.MsgDef;
 
 namespace HotMsg
 {

@@ -1,0 +1,22 @@
+namespace HotMsg
+{
+	/// <summary>
+	/// One chat message, nested in the chat room messages. The code reads none of its fields,
+	/// so Encode writes nothing.
+	/// </summary>
+	public class DChatMessageInfo : MessageBase
+	{
+		public override void Encode(Google.Protobuf.CodedOutputStream writer)
+		{
+		}
+
+		public override void Decode(Google.Protobuf.CodedInputStream reader)
+		{
+			// No field is read here; each one that arrives is skipped.
+			while (reader.ReadTag() != 0U)
+			{
+				reader.SkipLastField();
+			}
+		}
+	}
+}
