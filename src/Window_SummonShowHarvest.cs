@@ -2,8 +2,6 @@ using DG.Tweening;
 using msg;
 using Spine.Unity;
 using System.Collections.Generic;
-using DG.Tweening.Core;
-using DG.Tweening.Plugins.Options;
 using System;
 using TMPro;
 using UnityEngine;

@@ -6,7 +6,6 @@ using DG.Tweening;
 using Hot_Project;
 using UnityEngine;
 using UnityEngine.UI;
-using DG.Tweening.Core.Easing;
 using ProtoBuf;
 using Spine;
 using Spine.Unity;
