@@ -7,9 +7,7 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
-using UnityEngine.Experimental.PlayerLoop;
 using UnityEngine.UI;
-using UnityEngine.UI.Extensions;
 
 namespace Hot_Project {
     /// <summary>

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using UnityEngine.UI;
 using TMPro;
-using UnityEngine.Playables;
 
 namespace Hot_Project
 {

@@ -4,7 +4,6 @@
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using UnityEngine.Serialization;
 using TMPro;
 using System;
 namespace Hot_Project

@@ -1,5 +1,4 @@
 using HotMsg;
-using UnityEngine.Assertions;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

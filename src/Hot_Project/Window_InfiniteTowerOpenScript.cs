@@ -1,9 +1,7 @@
 using UnityEngine;
-using UnityEngine.Serialization;
 using LitJson;
 
 using TMPro;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using UnityEngine.Events;
 

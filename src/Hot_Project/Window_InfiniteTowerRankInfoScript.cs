@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Serialization;
 using LitJson;
 
 using TMPro;
-using UnityEngine.SceneManagement;
 using SuperScrollView;
 
 namespace Hot_Project

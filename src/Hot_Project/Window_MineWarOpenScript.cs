@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using TMPro;
-using UnityEngine.UI.Timeline;
 using UnityEngine.Events;
 
 namespace Hot_Project

@@ -3,10 +3,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
 using UnityEngine.EventSystems;
-using UnityEngine.UI.Collection;
 using UnityEngine.Events;
 using DG.Tweening;
-using UnityEngine.Timeline;
 using LitJson;
 using msg;
 

@@ -1,5 +1,4 @@
 using System;
-using UnityEngine.Animations;
 
 namespace Hot_Project.BattleLogic
 {
