@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using Google.Protobuf;
 using HotMsg;
+using Hot_Project.BattleLogic;
 
 namespace Hot_Project
 {
