@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public class MatchItemHotProxy : MonoBehaviour
+public partial class MatchItemHotProxy : MonoBehaviour
 {
     public int _type;
     public int Level;
@@ -17,7 +17,7 @@ public class MatchItemHotProxy : MonoBehaviour
     }
 }
 
-public class CommonAttackItemHotProxy : MonoBehaviour
+public partial class CommonAttackItemHotProxy : MonoBehaviour
 {
     public float Addspeed;
     public float speed;
@@ -29,7 +29,7 @@ public class CommonAttackItemHotProxy : MonoBehaviour
 }
 
 /// <summary>The board's cells by grid position, as the hot board saves them.</summary>
-public class SysModelHotProxy
+public partial class SysModelHotProxy
 {
     private readonly Dictionary<long, MatchItemHotProxy> cells = new Dictionary<long, MatchItemHotProxy>();
 
@@ -55,7 +55,7 @@ public class SysModelHotProxy
 }
 
 /// <summary>Finds the cell a drag ends on, and the cells around it.</summary>
-public class SupportHotProxy
+public partial class SupportHotProxy
 {
     public List<MatchItemHotProxy> NeiObjOld = new List<MatchItemHotProxy>();
 
