@@ -1,0 +1,92 @@
+// Stand-in for the main client's UI widgets: buttons, skins that name their parts, loop lists,
+// red dots, tweens and the shared item views. They keep what is set on them; nothing is drawn.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.Events;
+
+// A button that answers a click with onEnableClick while enabled, else with onUnEnableClick.
+public partial class GameButton : MonoBehaviour {
+    public UnityEvent onEnableClick = new UnityEvent();
+    public UnityEvent onUnEnableClick = new UnityEvent();
+    public bool IsPlayAnim = true;
+    public int MusicIndex;
+    bool buttonEnable = true;
+    readonly List<Action<object>> listeners = new List<Action<object>>();
+
+    public void SetButtonEnable(bool value) { buttonEnable = value; }
+    public bool IsButtonEnable() { return buttonEnable; }
+    public void SetMusicIndex(int index) { MusicIndex = index; }
+    public void AddListener(Action<object> call) { listeners.Add(call); }
+    public void ClearAllListener() { listeners.Clear(); onEnableClick.RemoveAllListeners(); onUnEnableClick.RemoveAllListeners(); }
+    public void Click() {
+        if (!buttonEnable) { onUnEnableClick.Invoke(); return; }
+        onEnableClick.Invoke();
+        foreach (var l in listeners.ToArray()) l(this);
+    }
+}
+
+// A prefab's root that names its parts; a part not found is looked up by path below the root.
+public partial class MonoSkin : MonoBehaviour {
+    public object bindData;
+    public Action OnDestoryEvent;
+    public Action OnUpdateEvent;
+    public Action<string> OnReceiveUnityMessageEvent;
+
+    public GameObject GetGameObject(string name) {
+        var t = transform.Find(name) ?? FindDeep(transform, name);
+        return t == null ? null : t.gameObject;
+    }
+    static Transform FindDeep(Transform root, string name) {
+        foreach (Transform c in root) {
+            if (c.name == name) return c;
+            var t = FindDeep(c, name);
+            if (t != null) return t;
+        }
+        return null;
+    }
+    public T GetComponentInMonoSkin<T>(string name) {
+        var go = GetGameObject(name);
+        return go == null ? default : go.GetComponent<T>();
+    }
+    public Component GetComponent(string name, Type type) {
+        var go = GetGameObject(name);
+        return go == null ? null : go.GetComponent(type);
+    }
+    public void Update() { OnUpdateEvent?.Invoke(); }
+    public void OnDestroy() { OnDestoryEvent?.Invoke(); }
+}
+
+// Shows a count, or just a dot, when its point has any.
+public partial class RedDot : MonoBehaviour {
+    public int Count;
+    public void RefreshPoint(int count) { Count = count; gameObject.SetActive(count > 0); }
+}
+
+// Size follower of a layout; the layout is not computed here.
+public partial class UILayoutResize : MonoBehaviour { }
+
+// A click-through mask over the screen.
+public partial class UIMask : MonoBehaviour { }
+
+// Tweens of the main client: playing one sets its end value at once.
+public partial class UTweener : MonoBehaviour {
+    public float duration, delay;
+    public Action onFinished;
+}
+public partial class UTweenAlpha : UTweener { public float from, to = 1; }
+public partial class UTweenPosition : UTweener { public Vector3 from, to; }
+public partial class UTweenScale : UTweener { public Vector3 from = Vector3.one, to = Vector3.one; }
+
+// Shared item views the windows fill.
+public partial class AvatarItem : MonoBehaviour { }
+public partial class AwardItemScript1 : MonoBehaviour { }
+public partial class BoxRewardScript : MonoBehaviour { }
+public partial class TroopPropertyRect : MonoBehaviour { }
+public partial class WindowDownloadTip : MonoBehaviour { }
+public partial class HeroDisplayHandlePool { }
+
+// A looping list that reuses a fixed number of item objects.
+public partial class ScrollViewLoop : MonoBehaviour {
+    public int MaxCount;
+}
