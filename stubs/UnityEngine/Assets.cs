@@ -136,6 +136,7 @@ namespace UnityEngine {
         // With no view to project to, world and screen points are the same.
         public Vector3 WorldToScreenPoint(Vector3 p) { return p; }
         public Vector3 ScreenToWorldPoint(Vector3 p) { return p; }
+        public Ray ScreenPointToRay(Vector3 p) { return new Ray(p, Vector3.forward); }
         public Vector3 WorldToViewportPoint(Vector3 p) { return new Vector3(p.x / Screen.width, p.y / Screen.height, p.z); }
     }
 
@@ -199,7 +200,48 @@ namespace UnityEngine {
         public void Update(float deltaTime) { }
     }
 
+    public partial class ParticleSystemRenderer : Renderer {
+        public float lengthScale { get; set; } = 2;
+        public float velocityScale { get; set; }
+    }
+
     public partial class ParticleSystem : Component {
+        public partial struct MinMaxCurve {
+            public float constant { get; set; }
+            public MinMaxCurve(float constant) { this.constant = constant; }
+            public static implicit operator MinMaxCurve(float constant) { return new MinMaxCurve(constant); }
+        }
+        // The module settings of one particle system; copies of the struct share them.
+        internal sealed class Settings {
+            public bool startSize3D, startRotation3D;
+            public MinMaxCurve startSize = 1, startSizeX = 1, startSizeY = 1, startSizeZ = 1, startSpeed = 5;
+            public MinMaxCurve startRotation, startRotationX, startRotationY, startRotationZ;
+            public readonly System.Collections.Generic.List<Component> colliders = new System.Collections.Generic.List<Component>();
+        }
+        internal Settings settings = new Settings();
+        public partial struct MainModule {
+            internal Settings s;
+            public bool startSize3D { get { return s.startSize3D; } set { s.startSize3D = value; } }
+            public bool startRotation3D { get { return s.startRotation3D; } set { s.startRotation3D = value; } }
+            public MinMaxCurve startSize { get { return s.startSize; } set { s.startSize = value; } }
+            public MinMaxCurve startSizeX { get { return s.startSizeX; } set { s.startSizeX = value; } }
+            public MinMaxCurve startSizeY { get { return s.startSizeY; } set { s.startSizeY = value; } }
+            public MinMaxCurve startSizeZ { get { return s.startSizeZ; } set { s.startSizeZ = value; } }
+            public MinMaxCurve startSpeed { get { return s.startSpeed; } set { s.startSpeed = value; } }
+            public MinMaxCurve startRotation { get { return s.startRotation; } set { s.startRotation = value; } }
+            public MinMaxCurve startRotationX { get { return s.startRotationX; } set { s.startRotationX = value; } }
+            public MinMaxCurve startRotationY { get { return s.startRotationY; } set { s.startRotationY = value; } }
+            public MinMaxCurve startRotationZ { get { return s.startRotationZ; } set { s.startRotationZ = value; } }
+        }
+        public partial struct TriggerModule {
+            internal Settings s;
+            public void SetCollider(int index, Component collider) {
+                while (s.colliders.Count <= index) s.colliders.Add(null);
+                s.colliders[index] = collider;
+            }
+        }
+        public MainModule main { get { return new MainModule { s = settings }; } }
+        public TriggerModule trigger { get { return new TriggerModule { s = settings }; } }
         public bool isPlaying { get; private set; }
         public bool isStopped { get { return !isPlaying; } }
         public void Play() { }

@@ -80,11 +80,16 @@ namespace UnityEngine {
     }
 
     public partial struct Resolution { public int width, height; }
+    public static partial class SleepTimeout {
+        public const int NeverSleep = -1;
+        public const int SystemSetting = -2;
+    }
 
     public static partial class Screen {
         public static int width { get; set; } = 1080;
         public static int height { get; set; } = 1920;
         public static float dpi { get; set; } = 160;
+        public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
         public static Rect safeArea { get { return new Rect(0, 0, width, height); } }
         public static Resolution currentResolution { get { return new Resolution { width = width, height = height }; } }
         public static void SetResolution(int w, int h, bool fullscreen) { width = w; height = h; }
