@@ -27,6 +27,7 @@ namespace HotMsg
             new HotSCAccountHandler(),
             new HotSCHeroHandler(),
             new HotSCSummonHandler(),
+            new HotSCGameFuncHandler(),
         };
 
         /// <summary>

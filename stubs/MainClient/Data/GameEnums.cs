@@ -1,0 +1,210 @@
+// Stand-in for the main client's game data enums, with the members the code names.
+
+public enum OpenHeroInfoType
+{
+    ActiveTourneyRaids = 0, AllianceRaids = 1, ArmonPut = 2, AssistList = 3, BabylonTowerPut = 4,
+    Balance = 5, BalanceReward = 6, BalanceTeam = 7, Battle = 8, BreakUpHero = 9,
+    ChoiceSummon6HeroInfo = 10, EncounterBoss = 11, EquipmentInfo = 12, FROM_BARRACKS_LEVEL_UP = 13,
+    FamilyMain = 14, FetterInfo = 15, FetterPreview = 16, FriendHelpTeam = 17, FromAngelPk = 18,
+    FromItemRewardPreview = 19, FromPreview = 20, FromView = 21, FromeBalance = 22, FromeTeam = 23,
+    FromeTournament = 24, FromeTournamentFight = 25, HERO_DETAIL = 26, HERO_EVOLUTION_PUSH = 27,
+    HERO_EVOLUTION_UNUSE = 28, HeroBreakInfoType = 29, HeroDepot = 30, HeroDepotLvUp = 31,
+    HeroDepotPresent = 32, HeroExchangeReward = 33, HeroInfosInfoType = 34,
+    HeroInfosTotalAffinity = 35, HeroLevelUpInfoType = 36, HeroList = 37, HeroPreview = 38,
+    Hero_Dismantle = 39, IdleView = 40, InfiniteTowerRank = 41, InfiniteTowerTeam = 42,
+    MedalSelfOppenent = 43, NewRaidEditTeam = 44, NewTournamentBeforeReadyToBattle = 45,
+    OHIT_Appoint = 46, OPENTYPE_SHOW_ALL = 47, OpenAssistChange = 48, OpenHeroEvolution = 49,
+    OpenHeroInfoType = 50, OpenHeroInheritance = 51, OpenHeroStarInfoType = 52,
+    OpenHeroUpInfoType = 53, OpenType_Summon = 54, OpenType_Summon600 = 55,
+    Open_HEROINFO_TYPE_NORMAL = 56, OtherPlayerHeroInfo = 57, Preview = 58,
+    PreviewTournamentReport = 59, PvpEnemyHeroInfo = 60, QuestHeroList = 61, ROLESTORE = 62,
+    RaidChallengePut = 63, RaidGodPut = 64, RankInfo = 65, ResurgenceBalance = 66,
+    RewardActivity = 67, SelfBalanceLoadTeam = 68, SkyLaddderBattleReport = 69,
+    SkyLaddderModifierInfo = 70, SkyLaddderPlayerTeam = 71, SummonAnniversary = 72,
+    SummonAnniversaryNoSuperChance = 73, SummonFeature500View = 74, SummonFeature600View = 75,
+    SummonGemVeinHeroInfo = 76, SummonGems = 77, SummonHeroInfo = 78, SummonHeroList = 79,
+    SummonInfoHeroList = 80, SummonResultLemuria = 81, SummonResultSwirl = 82,
+    SummonerWarInfoList = 83, SummonerWarPut = 84, SummonerWarYearInfoList = 85, TeamSelect = 86,
+    TemporaryHeroType = 87, TowerFloorEnemy = 88, TowerMapInfoList = 89, TowerWin = 90,
+    TroopInfo = 91, UnionMatchPut = 92, battle = 93, changeTeamHeroListInfo = 94,
+}
+
+public enum OpenHeroInfoFrom
+{
+    None = 0, BalanceReadyToBattle = 1, FromNone = 2, FromPlayerTeam = 3, FromPvpTeamInfo = 4,
+    FromSpecialTower = 5, NONE = 6, NewTournamentBeforeReadyToBattle = 7, OtherPlayer = 8,
+    OwnPlayer = 9, Tavern = 10, UI_Hot_Hero_Evolution = 11, Undefined = 12,
+    hero_edit_team_view = 13,
+}
+
+public enum GiftType
+{
+    ACCESSORY_GIFT = 1, ALLIANCE_CALENDAR_GIFT = 2, ALLIANCE_GIFT = 3, AUGMENT_HERO_GIFT = 4,
+    ActivityGiftPack1 = 5, AllianceBannerGift = 6, AllianceCalendarGift = 7, ArmorGift = 8,
+    ArmorMazeGift = 9, BASE_SHOW_GIFT = 10, BATTLE_PASS_GIFT = 11, BATTLE_PASS_GIFT_1207 = 12,
+    BATTLE_PASS_TWO_GIFT = 13, BIRTHDAY_GIFT = 14, BIRTHDAY_NEW_VERSION = 15, BossAscendGift = 16,
+    BossEvoqueGift = 17, BpHelp = 18, BpLite = 19, BpTwo = 20, BpTwoExpGift = 21,
+    CALENDAR_GIFT = 22, CARNIVAL_GIFT = 23, CHRISTMAS_GIFT = 24, CITY_ADVANCE_GIFT = 25,
+    CLIMB_GIFT = 26, CUSTOM_ACTIVITY_1 = 27, CaravanGift = 28, CardAscendGift = 29, CardEvoque = 30,
+    CardEvoqueGift = 31, CardSSRUpGiftBag = 32, CardUpGiftBag = 33, CardUpGradeGift = 34,
+    Card_DJ = 35, Card_HMD = 36, Card_NewPiggyBank = 37, CarnivalGiftBoxType = 38,
+    Certain_Hero_growth_pack = 39, ConstellationAstral = 40, ConstellationGift = 41,
+    ConstellationGiftS = 42, ConstellationResonance = 43, Cyl10UpGift = 44, DIAMOND_1_GIFT = 45,
+    DIAMOND_2_GIFT = 46, DIAMOND_3_GIFT = 47, DIAMOND_4_GIFT = 48, DIAMOND_5_GIFT = 49,
+    DiamondFirst = 50, DiamondFourth = 51, DiamondSecond = 52, DiamondThird = 53, DoubleSeal = 54,
+    ENERGY_GIFT = 55, EQUIP_UPGRADE_GIFT = 56, Elemental = 57, FANTASTIC_LEVEL_GIFT = 58,
+    FIRST_PAY_GIFT = 59, FantasticOpening = 60, FundGift = 61, GIFTTYPE_BATTLEPASS_TWO = 62,
+    GIFT_1204 = 63, GIFT_1206 = 64, GIFT_NEWCOMMER = 65, GIFT_NEW_SPECIAL = 66,
+    GIFT_TYPE_CHALLENGE = 67, GIFT_TYPE_SPECIAL_BALANCE_1 = 68, GIFT_VALHOLL = 69,
+    GROWTH_GIFT_1 = 70, GROWTH_GIFT_2 = 71, GROWTH_GIFT_3 = 72, GROWTH_GIFT_4 = 73,
+    GiftTypeResFoodMax = 74, GiftTypeResource = 75, Gift_1209 = 76, GrowthFund = 77,
+    GrowthPage = 78, HERO_ASCEND_GIFT = 79, HERO_COPY_TIPS = 80, HERO_GIFT_1 = 81,
+    HERO_TRAIN_GIFT = 82, HERO_ULTIMATE_TRAIN_GIFT = 83, HeroCatchup = 84, HeroChangeGiftBag = 85,
+    HeroTechup = 86, HeroUltimateTrain = 87, HeroUltimateTrainBag = 88, HeroUpGiftBag = 89,
+    InviteNewFriendGift = 90, LEVELUP_GIFT_1 = 91, LEVELUP_GIFT_2 = 92, LEVELUP_GIFT_3 = 93,
+    LEVELUP_GIFT_4 = 94, LEVEL_GIFT_1 = 95, LEVEL_GIFT_2 = 96, LevelGift = 97, MAGIC_BOOK_GIFT = 98,
+    MILITARY_RANK_GIFT = 99, MONTH_DIAMOND_GIFT = 100, MOP_1_YUAN_GIFT = 101, MOP_ITEM_GIFT = 102,
+    MYTH_BIG = 103, MYTH_SMALL = 104, MilitaryExp = 105, Month = 106, MythologyGift = 107,
+    NEWMONTHLYRACEGIFT = 108, NEWYEAR_GIFT = 109, NEW_ALLIANCE_GIFT = 110,
+    NEW_CUSTOM_ACTIVITY = 111, NewComerProduct = 112, NewDrawCardExtraGift = 113,
+    NewDrawCardGift = 114, NewGift = 115, NewMembershipSystem = 116, NewPageSignGift = 4601,
+    NewTrainGift = 117, OldForNewGift = 118, OneStepNewGift = 2401, OneYearGift = 119,
+    PageSignGift = 2501, PatchGift = 120, ProGiftBag = 121, REGRESSION = 122, RESOURCESIRON = 123,
+    RESOURCESORE = 124, RecruitGift = 125, RegressionGift = 5001, RollingGift = 3001,
+    RollingTileGift = 3501, S2ChallengeGift = 126, SELECT_GIFT = 127, SOULSTONE_GIFT = 128,
+    SPECIAL_COLLECTION_1 = 129, SPRING_FESTIVAL_GIFT = 130, SUMMER_LEVEL_GIFT_1 = 131,
+    SUMMER_LEVEL_GIFT_10 = 132, SUMMER_LEVEL_GIFT_11 = 133, SUMMER_LEVEL_GIFT_2 = 134,
+    SUMMER_LEVEL_GIFT_3 = 135, SUMMER_LEVEL_GIFT_4 = 136, SUMMER_LEVEL_GIFT_7 = 137,
+    SUMMER_LEVEL_GIFT_8 = 138, SUMMON5_CHALLENGE = 139, SUMMON_GIFT_TEN = 140,
+    SUMMON_GIFT_WEAPON = 141, SUMMON_RANDOM_GIFT = 142, SevenGearDownGift = 143,
+    SmallGiftMonth = 144, SpWarBpGift = 145, SpecialDaily2 = 146, SpecialMonth = 147, TAROT = 148,
+    TIME_LIMIT_2022yx_1 = 149, TIME_LIMIT_2022yx_2 = 150, TIME_LIMIT_2022yx_3 = 151,
+    TIME_LIMIT_2022yx_4 = 152, TIME_LIMIT_FOUR_GIFT = 153, TIME_LIMIT_ONE_GIFT = 154,
+    TIME_LIMIT_THREE_GIFT = 155, TIME_LIMIT_TWO_GIFT = 156, TalentGift = 157, TarotRecruit = 158,
+    ThreeSilkBag = 159, TouchGift = 160, UnlockMonopolyMapGift = 161, UpPageGift = 162,
+    VIP_GIFT = 163, VIRPLODE_NEWBIE_Day3 = 164, VipGift = 165, WarPassRollGift = 166,
+    YEAR_FESTIVAL_GIFT = 167, kAllianceBirthday = 168,
+}
+
+public enum TroopListSortType
+{
+    Element = 0, Rarity = 1,
+}
+
+public enum ArtifactSortType
+{
+    Element = 0, Name = 1, Power = 2,
+}
+
+public enum FromType
+{
+    FamilyQuest = 0, FromArenaPersonalReward = 1, FromNewBattlepass = 2, FromNewBattlepassEnd = 3,
+    FromQuestTierReward = 4, FromType_Shop = 5, InfiniteTowerRewards = 6, NEW_BATTLEPASS = 7,
+    NEW_BATTLEPASS_CLOSE = 8, PUZZLE_BACK = 9, PvpBox = 10, RogueActiveLevel = 11,
+    SystemGetType = 12,
+}
+
+public enum OpenTroopItemType
+{
+    FromShow = 0, OTIT_Artifact = 1, OTIT_Data = 2, OpenTeamTroop = 3, OpenType_Info = 4,
+    OpenType_None = 5, OpenType_Point = 6,
+}
+
+public enum AllianceType
+{
+    Both = 0, InviteOnly = 1, Open = 2,
+}
+
+public enum AllianceError
+{
+    BossCondNotMatch = 0, BossNotFind = 1, BossNotOpen = 2, BossTimeOut = 3, String_ID_20 = 4,
+    String_ID_21 = 5, String_ID_24 = 6, String_ID_25 = 7,
+}
+
+public enum AllianceWarStage
+{
+    WarStageFight = 0, WarStageFinish = 1, WarStageNone = 2, WarStagePrepare = 3,
+}
+
+public enum TeamType
+{
+    AllianceWarAtkTeam = 0, AllianceWarBattleStart = 1, AllianceWarOffense = 2,
+    AttackTeamWarFence = 3, BalanceAtkTeam = 4, BalanceDefTeam = 5, Battle_Normal1 = 6,
+    Battle_Normal4 = 7, Battle_Normal_MAX = 8, Battle_Relation1 = 9, Battle_Relation_MAX = 10,
+    Battle_Story1 = 11, DefenceTeamWarFence = 12, DragonForce = 13, InfiniteTowerBattleTeamS1 = 14,
+    MineEventTeamEnd = 15, MineEventTeamStart = 16, MythicTitanTeam = 17,
+    PVE_SPACE_TIME_RIFT_ATTACH = 18, QuestChampionAtkTeam = 19, QuestSignalBoundPVPFirst = 20,
+    RaidsBalanceTeamAtk = 21, RaidsBalanceTeamDef = 22, SuperElement_Battle = 23,
+    TournamentAtk2Team = 24, TournamentAtk3Team = 25, TournamentAtkTeam = 26,
+    TournamentDef2Team = 27, TournamentDef3Team = 28, TournamnetDefTeam = 29, TournamnetTeam = 30,
+    TournamnetTeam_2 = 31, WarCraftTeam = 32, WorldBossTeam = 33, World_Boss_Hero = 34,
+}
+
+public enum GeneralType
+{
+    Emblems = 0, NONE = 1, Utility = 2,
+}
+
+public enum ConsumeType
+{
+    produce = 0, research = 1,
+}
+
+public enum MaterialsType
+{
+    Ascension = 0, Crafting = 1,
+}
+
+public enum AdvanceType
+{
+    Artifact = 0, Troop = 1,
+}
+
+public enum ArtifactInfoType
+{
+    None = 0, AIT_EditTeam = 1, ArtifactInfo = 2, ArtifactMax = 3, ArtifactPreview = 4, Bag = 5,
+    BuildList = 6, IN_ArtifactReward = 7, MERGE = 8, Normal = 9, Star = 10, Team = 11,
+}
+
+public enum MineBattleType
+{
+    attackQuest = 0, finder = 1,
+}
+
+public enum MessageQueueType
+{
+    None = 0, ActivityEntry = 1, ActivityPetPigMonkeyPack = 2, Alliance = 3, AllianceTape = 4,
+    AncientMoreCardPack = 5, AnniversaryGift = 6, ArenaShow = 7, AskTalentInfo = 8,
+    BabylonTowerOpen = 9, BatMasterGiftPop = 10, BattleLevelPass = 11, BattlePassPopup = 12,
+    BattlePassTwoPopup = 13, CHAMPION_DAY_REWARD = 14, CHAMPION_NEW_ACT = 15,
+    CHAMPION_SLIDER_ADD_SCORE = 16, Christmas = 17, GIFT_1204 = 18, GIFT_1206 = 19,
+    GrowthFundPack = 20, HeroSkinGiftPack = 21, HeroTowerReadyPack = 22, HerosSelShowFoePopUp = 23,
+    HotBraveFoot = 24, HotClimbTowerCombatGiftPack = 25, HotClimbTowerInfiniteEnergyGiftPack = 26,
+    HotClimbTowerRebateGiftPack = 27, HotClimbTowerStepFragmentGiftPack = 28, HotCrystalGift = 29,
+    HotEquipDrawCoupon = 30, HotGiftPop = 31, HotHeroBreakoutContract = 32,
+    HotHeroCriticalContract = 33, HotHeroGrowthContract = 34, HotHeroMarry = 35,
+    HotHeroSkillContract = 36, HotHeroStrengthContract = 37, HotHeroUpdateContract = 38,
+    HotItemGift = 39, HotLogin = 40, HotLoveLetter = 41, HotMoneyGift = 42, HotPetAdmission = 43,
+    HotPetSkeletonChestMadness = 44, HotPetSkeletonHoldHimback = 45, HotPetSkeletonMonkeyKing = 46,
+    HotPromoteEquipItemGift = 47, HotPromoteItemGift = 48, HotPromoteRuneItemGift = 49,
+    HotPromoteSkillGift = 50, HotRegularMonthVipMonth = 51, HotRegularMonthVipSemiAnnual = 52,
+    HotUpdateNotifyWindow_MysteriousGift = 53, INVITEATION_NEWFRIENDUI = 54, InvadeShowPackage = 55,
+    Invite = 56, LimitSkinGiftPop = 57, MESSAGEQUEUE_NEW_2022_GIFT = 58,
+    MainMessageWorldBossReward = 59, MergeBuild = 60, MonthQuestRacePass = 61,
+    MonthQuestRaceStartPlot = 62, MonthRaceOpen = 63, MonthRaceRank = 64, MonthRaceReward = 65,
+    MysteryBookTypeChestAward = 66, MysteryBookTypeGift = 67, MysteryBookTypeMusic = 68,
+    MysteryBookTypePiggyBank = 69, NEW_BATTLE_PASS = 70, NEW_BATTLE_PASS_CLOSE = 71,
+    NEW_BATTLE_PASS_SYSTEM_NOTIFY = 72, NEW_SHOW_SPECIAL_GIFT = 73, NewHeroGiftPack = 74,
+    NewPetSkillGiftPack = 75, NewPromoteGiftPack = 76, OfferRewardPopUp = 77, POP_MAIL_OPENED = 78,
+    PetSkinGiftPack = 79, Puzzle_GIft = 80, S2ChallengeGift = 81, SCSendSettlementUI_BT = 82,
+    SCSendSettlementUI_NEW_BT = 83, SHOW_CHAMPION_TIP_WINDOW = 84, SPECIAL_SELL = 85,
+    Sell_Gift_Window = 86, TipOpenEntry = 87, Train_Reward = 88, UltimateHeroBreakPopup = 89,
+    UnlockSwordDemandPopUp = 90, VersionTips_ONE_SAY = 91, WEEK_CARD_BOX_TIP = 92,
+    WindowGiftBegin = 93, WndGift1202 = 94, kAllPassCoustomReward = 95, kJourneyResult = 96,
+    kSpecialPassCoustomReward = 97,
+}
+
+public enum HeroListSortType
+{
+    Name, Element, Power, Class, AssistSort, nameDown, elementDown, powerDown, classDown,
+}
