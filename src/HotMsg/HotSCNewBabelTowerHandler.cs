@@ -21,7 +21,7 @@ namespace HotMsg
             SCNewBabelTowerMainInfo msg = obj as SCNewBabelTowerMainInfo;
             if (null == msg)
             {
-                Hot_Project.BattleLogic.HotLog.Error("SCNewBabelTowerMainInfo 消息为空");
+                HotLog.Error("SCNewBabelTowerMainInfo 消息为空");
                 return;
             }
             // The callback and model method names differ, so renaming one side does not point to
@@ -34,7 +34,7 @@ namespace HotMsg
             SCNewBabelSelectBuff msg = obj as SCNewBabelSelectBuff;
             if (null == msg)
             {
-                Hot_Project.BattleLogic.HotLog.Error("SCNewBabelSelectBuff 消息为空");
+                HotLog.Error("SCNewBabelSelectBuff 消息为空");
                 return;
             }
             // Buff selection and tower buffs use separate protocol ids and model methods.
@@ -45,7 +45,7 @@ namespace HotMsg
             SCNewBabelRankInfo msg = obj as SCNewBabelRankInfo;
             if (null == msg)
             {
-                Hot_Project.BattleLogic.HotLog.Error("SCNewBabelRankInfo 消息为空");
+                HotLog.Error("SCNewBabelRankInfo 消息为空");
                 return;
             }
             // Ranking data and rank rewards arrive under different ids and go to SCBTRanking and
@@ -57,7 +57,7 @@ namespace HotMsg
             SCNewSendSettlementUI msg = obj as SCNewSendSettlementUI;
             if (null == msg)
             {
-                Hot_Project.BattleLogic.HotLog.Error("SCNewSendSettlementUI 消息为空");
+                HotLog.Error("SCNewSendSettlementUI 消息为空");
                 return;
             }
             // The settlement screen data goes to the model only when the cast succeeds.
@@ -68,7 +68,7 @@ namespace HotMsg
             SCNewRankReward msg = obj as SCNewRankReward;
             if (null == msg)
             {
-                Hot_Project.BattleLogic.HotLog.Error("SCNewRankReward 消息为空");
+                HotLog.Error("SCNewRankReward 消息为空");
                 return;
             }
             Hot_Project.HotSingleton<Hot_Project.BabylonTowerNewModel>.Instance.SCBTRankReward(msg);
@@ -78,7 +78,7 @@ namespace HotMsg
             SCNewBabelBattleStart msg = obj as SCNewBabelBattleStart;
             if (null == msg)
             {
-                Hot_Project.BattleLogic.HotLog.Error("SCNewBabelBattleStart 消息为空");
+                HotLog.Error("SCNewBabelBattleStart 消息为空");
                 return;
             }
             // Battle start for this mode has its own id and model method, apart from the endless
@@ -90,7 +90,7 @@ namespace HotMsg
             SCNewTowerBuff msg = obj as SCNewTowerBuff;
             if (null == msg)
             {
-                Hot_Project.BattleLogic.HotLog.Error("SCNewTowerBuff 消息为空");
+                HotLog.Error("SCNewTowerBuff 消息为空");
                 return;
             }
             Hot_Project.HotSingleton<Hot_Project.BabylonTowerNewModel>.Instance.SCTowerBuff(msg);

@@ -1,71 +1,315 @@
 // Stand-in for the main client's models and managers, reached through Singleton<T>.Instance
 // or X.Instance: plain state the code reads and sets.
+using System;
 using System.Collections.Generic;
 
 public partial class HeroModel : Singleton<HeroModel>
 {
+    public System.Action OnUpdate;
+    public bool IsAllDataFull, IsAssistantCardEnough, IsItemUseEnough, IsMainCardEnough;
+    public int Length, m_RemainOldHeroData;
+    public void Add(object p0, HeroData p1) { }
+    public void CSHeroGrowUp(object p0, List<msg.DHeroGrowUpItem> p1, List<msg.DHeroGrowUpItem> p2) { }
+    public void ClearHeroIDs() { }
+    public void ClearNewState() { }
+    public object GetAllKeys() { return default(object); }
+    public HeroData[] GetAllValues() { return new HeroData[0]; }
+    public HeroData GetDataByKey(int p0) { return default(HeroData); }
+    public string GetEffectName(object p0) { return ""; }
+    public void GetHeroEvolveInfo(int p0, object p1, object p2) { }
+    public bool IsAssistantCard(HeroData p0) { return false; }
+    public bool IsSameNameCard(HeroData p0) { return false; }
+    public bool IsSelectHero(object p0) { return false; }
+    public bool IsTrainerCard(HeroData p0) { return false; }
+    public void RefreshHeroIDInfo(int p0) { }
+    public void Remove(int p0) { }
+    public void RemoveHeroIDs(object p0) { }
+    public void UpdateData(object p0, HeroData p1) { }
 }
 
 public partial class PlayerModel : Singleton<PlayerModel>
 {
+    public System.Action OnTokenChange;
+    public bool ColorBlindnessSetting, IsLevelUp, IsPeopleMax, IsVip, facebookReward;
+    public double lastVideoAdverTime;
+    public int BTEnergy, BTNewEnergy, BossEnergy, BuyHeroBagAmount, Exp, FinishingTitanStrikes,
+        Food, Gem, HighestCombo, HighestTitanDamage, HighestTrophies, ImageId, LastLoginDate,
+        Last_BTEnergy_Time, Last_BTNewEnergy_Time, Last_BossEnergy_Time, Last_PveEnergy_Time,
+        Last_RaidEnergy_Time, Level, LongestRaidWinStreak, MaxExp, MaxHeroBagNum, Max_BossEnergy,
+        Max_Food, Max_Mineral, Max_PeopleNum, Max_PveEnergy, Max_RaidEnergy, MedalLevel, MedalNum,
+        Mineral, MostPowerfulHero, PveEnergy, RaidEnergy, RaidWins, StrongestTitansDefeated,
+        TableFood, TableIron, TitansDefeated, globalRank, inviteCode, mShortCodeTime,
+        rewardVideoDailyLimit, rewardVideoIntervalTime, rewardVideoNumDay;
+    public int[] Name;
+    public long ID, Ore, PeopleNum;
+    public string FBName, LanguageSetting, LocaleLanguage, mShortCode, mShortToken;
+    public int GetLackTokForGem(int p0, object p1) { return 0; }
+    public int GetTokForString(string p0) { return 0; }
+    public string GetTokText(string p0) { return ""; }
+    public bool IsUseVoucherPay(object p0) { return false; }
+    public void SetGlobalRank(int p0) { }
 }
 
 public partial class ItemModel : Singleton<ItemModel>
 {
+    public System.Action OnUpdate;
+    public void ClearNewState() { }
+    public bool ContainsKey(int p0) { return false; }
+    public msg.DHumanBuff GetAddItemRes() { return default(msg.DHumanBuff); }
+    public ItemData[] GetAllValues() { return new ItemData[0]; }
+    public ItemData GetDataByKey(int p0) { return default(ItemData); }
+    public string GetItemEndTime(object p0) { return ""; }
+    public List<ItemData> GetItemForTypeAndStar(int p0, int p1) { return new List<ItemData>(); }
+    public int GetNumByID(int p0) { return 0; }
+    public msg.DHumanBuff GetQuestSweepItem() { return default(msg.DHumanBuff); }
+    public bool IsItemBeyondEndTime(object p0) { return false; }
 }
 
 public partial class AllianceModel : Singleton<AllianceModel>
 {
+    public AllianceData MyAllianceData;
+    public AllianceInfo MyAllianceInfo, OtherAllianceInfo;
+    public AllianceMemberInfo MyAllianceMemberInfo;
+    public List<ConfAllianceFlag> AllianceIconBgList = new List<ConfAllianceFlag>();
+    public List<ConfAllianceFlag> AllianceIconList = new List<ConfAllianceFlag>();
+    public bool HasLeague, IsWarNoticeVersion;
+    public int AllianceDescMaxLength, AllianceDescMinLength, AllianceNameMaxLength,
+        AllianceNameMinLength, CurAtkWarMemberInfo, MedalLv, MyAllianceLeaderInfo,
+        RequiredMaxTrophies, RequiredMinTrophies, RequiredUnitTrophies, TitanBackScreenId,
+        WarBackScreenId, WarSkillId;
+    public msg.DMatchInfo MatchInfo;
+    public bool AllianceBossShowHarpoonHit() { return false; }
+    public void CSCanRequest(object p0) { }
+    public void CSCreateLeague(string p0, string p1, int p2, int p3, bool p4, int p5, int p6, List<int> p7) { }
+    public void CSGetLeagueInfo(long p0) { }
+    public void CSLeagueChangeRank(object p0, object p1, object p2, AllianceError p3) { }
+    public void CSLeagueDismiss(object p0, object p1) { }
+    public void CSLeagueKick(object p0, object p1) { }
+    public void CSLeagueLeave(object p0) { }
+    public void CSLeagueRequest(object p0, string p1) { }
+    public void CSLeagueSearch(string p0) { }
+    public int GetAllianceCreateCost() { return 0; }
+    public int GetOpenAllianceNeedLevel() { return 0; }
+    public bool IsOpenAlliance() { return false; }
+    public bool ShowAllianceWarTwiceNotarize() { return false; }
+    public void UpdateWarRedPoint() { }
+    public bool WarCloseTip() { return false; }
 }
 
 public partial class MineBattleModel : Singleton<MineBattleModel>
 {
+    public bool CastleReachLevel, IsMineWarCallBackSwitch, IsMineWarSwitch, IsUnlock;
+    public int curClickMineBattleLog, currentJoinBattleTeamId, mineActivity, mineBattleType,
+        mineListCurPage, newAddLog;
+    public msg.DMineInfo mCurClickMine;
+    public msg.DMineMatchInfo mMineMatchInfo;
+    public string matchReward;
+    public bool CheckMineWar1Accwiz() { return false; }
+    public bool CheckMineWar2Accwiz() { return false; }
+    public msg.DMineTeamInfo GetDMineTeamInfo(int p0) { return default(msg.DMineTeamInfo); }
+    public int GetEnergyByTeamId(int p0) { return 0; }
+    public bool IsMineWarClose() { return false; }
+    public void RequestMineInfo(object p0) { }
+    public void RequestMineInfo(object p0, bool p1, bool p2) { }
+    public void RequestMineInfo(object p0, bool p1, bool p2, bool p3) { }
 }
 
 public partial class ArtifactModel : Singleton<ArtifactModel>
 {
+    public bool HasArtifactFurnace, IsArtifactSwitch, IsOpen;
+    public void ClearNewState() { }
+    public List<ArtifactData> GetArtifactDatas() { return new List<ArtifactData>(); }
+    public List<ArtifactData> GetArtifactDatas(object p0) { return new List<ArtifactData>(); }
+    public string GetEffectName(object p0) { return ""; }
+    public List<ArtifactData> GetSameRelationArtifact(object p0) { return new List<ArtifactData>(); }
+    public bool IsArtifactClose() { return false; }
 }
 
 public partial class PlayerInfoModel : Singleton<PlayerInfoModel>
 {
+    public DateTime NewServerTime, ServerTime;
+    public int CurrentTimestamp;
+    public long CurrentTimestampMiSecond;
 }
 
 public partial class OtherPlayerInfoModel : Singleton<OtherPlayerInfoModel>
 {
+    public List<HeroData> teamHeros = new List<HeroData>();
+    public int avatarInfo, banner, bannerBack, globalRank, id, lastActiveTime, level, medal, rank,
+        teamPower;
+    public long joinTime, leagueId;
+    public object teamCost;
+    public string LeagueName, Name, imageId;
 }
 
 public partial class ApplicationModel : Singleton<ApplicationModel>
 {
+    public bool BEGINNER_GUIDE_SPECIAL_CONTROL, ChampionShipSwitch, ChapterMissionSwitch,
+        ColorBlindnessClose, FamilySwitch, GiftChainSwitch, HeroAscendedByItemSwitch,
+        HeroBreakThrough34Switch, HeroBreakThroughSwitch, HeroEvolutionSwitch,
+        HeroFrameEffectSwitch, HeroIheritanceOpen, HeroLevelUpByItemSwitch, HeroTalentByItemSwitch,
+        OpenNewbieQuest, PowerExemptionSwitch, S3_STAGE_CLOSE, S4_STAGE_Open,
+        S5_MAP_SPECIAL_CONTROL, ShopVoucherSwitch, SuperElementSummonSwitch, TournamentSwitch,
+        TroopStart5SummonSwitch, WorldBossSwitch, WorldEnterEffectSwitch, YearHeroSummonClose,
+        isAdAbTestSeeAd;
+    public List<string> GetAbTestParam(string p0) { return new List<string>(); }
+    public void GetMopubId(object p0) { }
+    public string GetSwitch(string p0) { return ""; }
+    public bool IsSwitchDataBack() { return false; }
+    public void SetSwitch(List<msg.DGameSwitch> p0) { }
 }
 
 public partial class DataCollectionManager : Singleton<DataCollectionManager>
 {
+    public void AttackEQuestDataCollection(object p0, int p1) { }
+    public void AttackMissionCollection(object p0, int p1) { }
+    public void AttackQuestCollection(int p0, int p1) { }
+    public void EQuestEnterBattleCollection(int p0, int p1) { }
+    public void EQuestFirstEnterBattleCollection(int p0, int p1) { }
+    public void EQuestFirstKillWaveCollection(int p0, int p1, int p2) { }
+    public void EQuestKillWaveCollection(int p0, int p1, int p2) { }
+    public void EnterBattleCollection(int p0, int p1) { }
+    public void EnterEQuestDataCollection(object p0, int p1) { }
+    public void EnterMissionCollection(object p0, int p1) { }
+    public void EnterPayDataCollection(int p0, object p1) { }
+    public void EnterPayDataCollection(int p0, string p1, string p2) { }
+    public void EnterQuestCollection(int p0, int p1) { }
+    public void FailedEQuestDataCollection(int p0, int p1, int p2, int p3, int p4) { }
+    public void FailedMissionDataCollection(object p0, int p1, object p2) { }
+    public void FailedQuestDataCollection(int p0, int p1, int p2) { }
+    public void FirstEnterBattleCollection(int p0) { }
+    public void FirstKillWaveCollection(object p0, int p1) { }
+    public void FirstQuestFirstKillWave(int p0, int p1, int p2) { }
+    public void KillWaveCollection(object p0, int p1, int p2) { }
+    public void LoadInviteCollection(int p0, object p1, object p2, string p3) { }
+    public void QuestEnterBattleCollection(int p0, int p1) { }
+    public void QuestFirstEnterBattleCollection(int p0, int p1) { }
+    public void QuestKillWaveCollection(int p0, int p1, int p2) { }
+    public void RaidDataCollection(int p0, object p1, object p2, object p3, object p4, object p5, object p6, object p7, object p8, int p9) { }
+    public void RechargeVipCollection(int p0, int p1) { }
+    public void SpecialSellBuyCollection(object p0) { }
+    public void SpecialSellShowCollection(int p0) { }
+    public void SpecialSellShowCollection(object p0, int p1) { }
+    public void SpecialSellShowCollection(int p0, int p1, int p2, int p3) { }
+    public void SpecialSellShowCollection(int p0, int p1, int p2, int p3, int p4) { }
+    public void SpecialSellShowCollection(int p0, int p1, int p2, int p3, int p4, int p5) { }
+    public void SummonClickDataCollection(int p0, int p1, string p2) { }
+    public void SummonClickDataCollection(int p0, int p1, string p2, int p3, int p4) { }
+    public void TaskDataCollection(int p0, string p1) { }
+    public void VictoryEQuestDataCollection(int p0, int p1, int p2, int p3, int p4) { }
+    public void VictoryMissionDataCollection(object p0, int p1, object p2) { }
+    public void VictoryQuestDataCollection(int p0, int p1, int p2) { }
+    public void WinEQuestDataCollection(int p0, int p1, int p2, int p3, int p4) { }
+    public void WinMissionDataCollection(object p0, int p1, int p2) { }
+    public void WinQuestDataCollection(int p0, int p1, int p2) { }
 }
 
 public partial class MessageQueueManager : Singleton<MessageQueueManager>
 {
+    public int messageDataDict;
+    public void AddMessage(int p0) { }
+    public void AddMessage(int p0, bool p1) { }
+    public void AddMessage(int p0, bool p1, object[] p2) { }
+    public void CheckMessageQueue(int p0) { }
+    public object GetMsgDataDict() { return default(object); }
+    public bool IsContainKey(int p0) { return false; }
+    public void RemoveMessage(int p0) { }
 }
 
 public partial class GuideManager : Singleton<GuideManager>
 {
+    public bool IsAccwiz, IsChapterMissionGuide, IsForceGuide, IsGuide, IsLocalGuideBattle;
+    public int Id;
+    public void Add(int p0, UnityEngine.RectTransform p1) { }
+    public void Add(int p0, UnityEngine.RectTransform p1, Action p2) { }
+    public bool Contains(int p0) { return false; }
+    public bool IsCanMove(int p0, int p1) { return false; }
+    public bool IsCompleteAccwiz(int p0) { return false; }
+    public bool IsMatchOperate() { return false; }
+    public bool IsNextMatchOperate() { return false; }
+    public void Next() { }
+    public void Remove(int p0) { }
+    public bool SetAccwiz(int p0) { return false; }
+    public bool SetAccwiz(int p0, Action p1) { return false; }
+    public void SetGuideId(int p0) { }
+    public void StoryResourceDownload(int p0) { }
 }
 
 public partial class JumpManager : Singleton<JumpManager>
 {
+    public bool ChangeToScreenIsWorldMap;
+    public int ChangeToScreen, WorldMapSeason;
+    public void EnterHomeScreen() { }
+    public void EnterHomeScreen(bool p0) { }
+    public void EnterHomeScreen(bool p0, bool p1) { }
+    public bool EnterMapS1Screen() { return false; }
+    public bool EnterMapS1Screen(bool p0) { return false; }
+    public bool EnterMapS1Screen(bool p0, int p1, bool p2, bool p3) { return false; }
+    public bool EnterMapS2Screen() { return false; }
+    public bool EnterMapS3Screen() { return false; }
+    public bool EnterMapS4Screen() { return false; }
+    public bool EnterMapS5Screen() { return false; }
+    public void EnterMapScreen() { }
+    public void EnterMapScreen(bool p0) { }
+    public void EnterMapScreen(bool p0, int p1, bool p2) { }
+    public void EnterQuestMineBattleScreen(bool p0, bool p1, int p2) { }
+    public void EnterQuestScreen() { }
+    public void EnterQuestScreen(bool p0) { }
+    public void EnterQuestScreen(bool p0, int p1) { }
+    public void EnterQuestScreen(bool p0, int p1, int p2, bool p3) { }
+    public void Jump(object p0, object[] p1) { }
+    public void Jump(object p0, int p1, bool p2) { }
+    public void Jump(object p0, int p1, int p2, bool p3) { }
+    public void JumpMapChapter(int p0) { }
+    public bool S2ResourceNeedDownLoad() { return false; }
+    public bool S3ResourceNeedDownLoad() { return false; }
+    public bool S4ResourceNeedDownLoad() { return false; }
+    public bool S5ResourceNeedDownLoad() { return false; }
 }
 
 public partial class SDKManager : Singleton<SDKManager>
 {
+    public bool IsDriftScreen;
+    public string GetFCMToken() { return ""; }
+    public string GetLanguage() { return ""; }
+    public void GetShortId(string p0) { }
+    public void Login() { }
+    public object SafeArea() { return default(object); }
+    public void SubmitData(object p0, string p1, string p2, string p3, string p4, string p5) { }
+    public void SwitchShortCode(object p0) { }
+    public void VerifyShortCode(string p0) { }
 }
 
 public partial class BattleLogModel : Singleton<BattleLogModel>
 {
+    public void OnSCBattleLogInit(msg.SCBattleLogInit p0) { }
+    public void OnSCBattleLogUpdate(msg.SCBattleLogUpdate p0) { }
+    public void OnSCGetBattleLog(msg.SCGetBattleLog p0) { }
 }
 
 public partial class PvpBoxModel : Singleton<PvpBoxModel>
 {
+    public int progress, status;
+    public long trigger;
+    public void SCPvpBattleBoxUpdate(msg.SCPvpBattleBoxUpdate p0) { }
 }
 
 public partial class WorldMapModel : Singleton<WorldMapModel>
 {
+    public LevelInfo CurLevelInfo;
+    public List<int> PassNomalLevelIds = new List<int>();
+    public bool IsMapSwitch;
+    public int CompleteS1LevelId, CompleteS2LevelId, CompleteS3LevelId, CompleteS4LevelId,
+        CompleteS5LevelId, CurChapterId, CurLevelId, CurWorldMapState;
+    public void CheckStoryResDownload() { }
+    public void GetChapterInfo(int p0) { }
+    public ChapterInfo GetCurChapterInfo(int chapter) { return null; }
+    public object GetLevelInfo(int p0) { return default(object); }
+    public List<int> GetPassHardLevels(object p0) { return new List<int>(); }
+    public List<int> GetPassLegendLevels(object p0) { return new List<int>(); }
+    public bool IsPassLevel(int p0) { return false; }
+    public void RefreshWorldMapPoint() { }
+    public void SCObtainChapterBoxReward(msg.SCObtainChapterBoxReward p0) { }
+    public void SCStageLevelInfoInit(msg.SCStageLevelInfoInit p0) { }
+    public void SetPassLevel(int p0) { }
 }

@@ -8,7 +8,7 @@ namespace msg
 {
     public enum GiftType
     {
-        HERO_GIFT = 101,
+        HERO_GIFT = 1, GIFT_NEWCOMMER = 2, GIFT_NEW_SPECIAL = 3, GIFT_VALHOLL = 4,
     }
 
     public enum OpenShopType
