@@ -125,27 +125,29 @@ public partial class SpecialSkillInfo : UnityEngine.MonoBehaviour
 
 public partial class ReqBaseData
 {
-public ReqBaseData() { }
+    public int IconType;
 
-public ReqBaseData(int type, int count, int iconType)
-{
-    this.type = type;
-    this.count = count;
-    this.iconType = iconType;
-}
+    public ReqBaseData() { }
 
-    public bool NeedNum;
-    public int HaveNum, ListID;
+    /// <summary>A requirement of count of the resource or item listId, shown with iconType.</summary>
+    public ReqBaseData(int listId, int count, int iconType)
+    {
+        ListID = listId;
+        NeedNum = count;
+        IconType = iconType;
+    }
+
+    public int HaveNum, ListID, NeedNum;
     public string IconName;
 }
 
 public partial class TalentModel
 {
-public enum StatType
-{
-    StatType_ATKAdd, StatType_ATKPer, StatType_CritAdd, StatType_DEFAdd, StatType_DEFPer,
-    StatType_HPAdd, StatType_HPPer, StatType_PowerAdd, StatType_Ranger_DamageAdd,
-}
+    public enum StatType
+    {
+        StatType_ATKAdd, StatType_ATKPer, StatType_CritAdd, StatType_DEFAdd, StatType_DEFPer,
+        StatType_HPAdd, StatType_HPPer, StatType_PowerAdd, StatType_Ranger_DamageAdd,
+    }
 
     public static int Instance;
     public bool TalentSwitch;
