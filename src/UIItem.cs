@@ -148,7 +148,7 @@ public class TroopUIItem : UIItem
         TroopData troopData = new TroopData();
         // The preview is built as a single troop whatever count was won.
         troopData.InitDataByListID(TroopId, 1);
-        WindowManager.ShowWindow((int)WindowNameDefine.Window_TroopInfoScript, new Window_TroopInfoScript.Param()
+        WindowManager.ShowWindow((int)WindowID.WindowID_TroopInfo, new Window_TroopInfoScript.Param()
         {
             TroopData = troopData,
             OpenTroopInfoType = OpenTroopInfoType.TroopPreview
@@ -240,7 +240,7 @@ public class HeroUIItem : UIItem
     {
         HeroData heroData = new HeroData();
         heroData.InitDataBySn(HeroId, 1, 1, 0, 1);
-        WindowManager.ShowWindow((int)WindowNameDefine.Window_HeroInfoScript, new Window_HeroInfoScript.Param()
+        WindowManager.ShowWindow((int)WindowID.WindowID_HeroInfo, new Window_HeroInfoScript.Param()
         {
             HeroData = heroData,
             OpenHeroInfoType = OpenHeroInfoType.HeroPreview
@@ -339,7 +339,7 @@ public class MatetialUIItem : UIItem
         // The tip opens 0.4 world units below the tile.
         pos.y = pos.y - 0.4f;
 
-       Assets.Script.Game.Common.Manager.TipManager.Instance.ShowItemTip(itemData, pos, 0, false, Assets.Script.Game.Common.Manager.PageTipType.PageTip_WithGladrTipsAndBtn);
+       TipManager.Instance.ShowItemTip(itemData, pos, 0, false, PageTipType.PageTip_WithGladrTipsAndBtn);
     }
 }
 
@@ -398,7 +398,7 @@ public class TokenUIItem : UIItem
         // here.
         ConfGameResource cfg = ConfGameResource.Get(TokenId);
         ConfUiHelp help = ConfUiHelp.Get(cfg.tipsId);
-        Assets.Script.Game.Common.Manager.TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText(help.title), LanguageManager.Instance.GetLanguageText(help.content), new Vector2(Go.transform.position.x + 0.2f, Go.transform.position.y + 0.9f));
+        TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText(help.title), LanguageManager.Instance.GetLanguageText(help.content), new Vector2(Go.transform.position.x + 0.2f, Go.transform.position.y + 0.9f));
     }
 
     /// <summary>
@@ -459,7 +459,7 @@ public class AvatarUIItem : UIItem
 
     void OnClickButtonBg(object obj)
     {
-        Assets.Script.Game.Common.Manager.TipManager.Instance.HeadItemTips(AvatarId,new Vector2(Go.transform.position.x, Go.transform.position.y + 0.4f));
+        TipManager.Instance.HeadItemTips(AvatarId,new Vector2(Go.transform.position.x, Go.transform.position.y + 0.4f));
     }
 }
 
@@ -544,7 +544,7 @@ public class ArtifactUIItem : UIItem
     {
         ArtifactData artifactData = new ArtifactData();
         artifactData.SetArtifactDataBySn(ArtifactId);
-        WindowManager.ShowWindow((int)WindowNameDefine.Window_ArtifactInfoScript, new Window_ArtifactInfoScript.Param()
+        WindowManager.ShowWindow((int)WindowID.WindowID_Window_ArtifactInfo, new Window_ArtifactInfoScript.Param()
         {
             ArtifactInfoType = ArtifactInfoType.ArtifactPreview,
             ArtifactData = artifactData,
@@ -635,20 +635,20 @@ public class RewardUIItem : UIWindow
         {
             ConfGameResource cfg = ConfGameResource.Get(AmountType);
             ConfUiHelp help = ConfUiHelp.Get(cfg.tipsId);
-            Assets.Script.Game.Common.Manager.TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText(help.title), LanguageManager.Instance.GetLanguageText(help.content), new Vector2(Go.transform.position.x+0.2f, Go.transform.position.y + 0.9f));
+            TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText(help.title), LanguageManager.Instance.GetLanguageText(help.content), new Vector2(Go.transform.position.x+0.2f, Go.transform.position.y + 0.9f));
         }
         else if (Type == 2)
         {
             ItemData itemData = new ItemData();
             // Item tips for this tile always show a count of one.
             itemData.InitDataBySn(AmountType, 1);
-            Assets.Script.Game.Common.Manager.TipManager.Instance.ShowItemTip(itemData, new Vector2(Go.transform.position.x, Go.transform.position.y - 0.1f), 0,false,Assets.Script.Game.Common.Manager.PageTipType.PageTip_WithGladrTips);
+            TipManager.Instance.ShowItemTip(itemData, new Vector2(Go.transform.position.x, Go.transform.position.y - 0.1f), 0,false,PageTipType.PageTip_WithGladrTips);
         }
         else if (Type == 3)
         {
             HeroData heroData = new HeroData();
             heroData.InitDataBySn(AmountType, 1, 1, 0, 1);
-            WindowManager.ShowWindow((int)WindowNameDefine.Window_HeroInfoScript, new Window_HeroInfoScript.Param()
+            WindowManager.ShowWindow((int)WindowID.WindowID_HeroInfo, new Window_HeroInfoScript.Param()
             {
                 HeroData = heroData,
                 OpenHeroInfoType = OpenHeroInfoType.HeroPreview
@@ -658,7 +658,7 @@ public class RewardUIItem : UIWindow
         {
             TroopData troopData = new TroopData();
             troopData.InitDataByListID(AmountType, 1);
-            WindowManager.ShowWindow((int)WindowNameDefine.Window_TroopInfoScript, new Window_TroopInfoScript.Param()
+            WindowManager.ShowWindow((int)WindowID.WindowID_TroopInfo, new Window_TroopInfoScript.Param()
             {
                 TroopData = troopData,
                 OpenTroopInfoType = OpenTroopInfoType.TroopPreview

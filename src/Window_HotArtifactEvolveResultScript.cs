@@ -3,7 +3,7 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 
-public class Window_HotArtifactEvolveResultScript : Framework.Core.View.UIWindow
+public class Window_HotArtifactEvolveResultScript : UIWindow
 {
     private Image Image_Icon;
     private GameObject Rect_EffectObj;
@@ -184,7 +184,7 @@ public class Window_HotArtifactEvolveResultScript : Framework.Core.View.UIWindow
         }
     }
 
-    private void LoadAssetCallback(Framework.Core.Asset.LoadAssetItem assetItem)
+    private void LoadAssetCallback(LoadAssetItem assetItem)
     {
         if (assetItem != null)
         {
@@ -213,7 +213,7 @@ public class Window_HotArtifactEvolveResultScript : Framework.Core.View.UIWindow
 
     private void HideWindow()
     {
-        Framework.Manager.WindowManager.HideWindow(3221);
+        WindowManager.HideWindow(3221);
     }
 
     private void OnOKClick()
@@ -226,19 +226,19 @@ public class Window_HotArtifactEvolveResultScript : Framework.Core.View.UIWindow
             // the evolve window 3220 opens for the next step.
             if (m_CurArtifactData.Rank >= m_CurArtifactData.SkillIds.Count)
             {
-                Framework.Manager.WindowManager.ShowWindow(3200, new Window_ArtifactInfoScript.Param()
+                WindowManager.ShowWindow(3200, new Window_ArtifactInfoScript.Param()
                 {
                     ArtifactInfoType = ArtifactInfoType.ArtifactMax,
                     ArtifactData = m_CurArtifactData,
                     IsShowLock = true
-                },null,-1,Framework.Core.View.AlignType.Center);
+                },null,-1,AlignType.Center);
             }
             else
             {
-                Framework.Manager.WindowManager.ShowWindow(3220, new Window_ArtifactEvolveScript.Param()
+                WindowManager.ShowWindow(3220, new Window_ArtifactEvolveScript.Param()
                 {
                     ArtifactData = m_CurArtifactData
-                }, null, -1, Framework.Core.View.AlignType.Center);
+                }, null, -1, AlignType.Center);
             }
         }
     }

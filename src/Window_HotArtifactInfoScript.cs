@@ -616,7 +616,7 @@ public class Window_HotArtifactInfoScript : UIWindow
             HideWindow();
             Window_ArtifactLevelUpScript.Param param = new Window_ArtifactLevelUpScript.Param();
             param.ArtifactData = m_ArtifactData;
-            Framework.Manager.WindowManager.ShowWindow(3210, param, null, -1, AlignType.BackgroundCenter);
+            WindowManager.ShowWindow(3210, param, null, -1, AlignType.Center);
         }
         else
         {
@@ -631,7 +631,7 @@ public class Window_HotArtifactInfoScript : UIWindow
             HideWindow();
             Window_ArtifactEvolveScript.Param param = new Window_ArtifactEvolveScript.Param();
             param.ArtifactData = m_ArtifactData;
-            Framework.Manager.WindowManager.ShowWindow(3220, param, null, -1, AlignType.BackgroundCenter);
+            WindowManager.ShowWindow(3220, param, null, -1, AlignType.Center);
         }
         else
         {

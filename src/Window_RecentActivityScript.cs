@@ -133,7 +133,7 @@ public class Window_RecentActivityScript : UIWindow
 
     private void HideWindow()
     {
-        WindowManager.HideWindow((int)WINDOW_ID.WINDOW_RECENTACTIVITY);
+        WindowManager.HideWindow((int)WindowID.WINDOW_RECENTACTIVITY);
     }
 
     private void OnCloseClick()

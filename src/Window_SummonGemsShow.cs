@@ -168,7 +168,7 @@ public class Window_SummonGemsShow : UIWindow
         isCanJumpEnd = false;
         ClickBtn.gameObject.SetActive(true);
         // The summon entry window is hidden while this full-screen show runs.
-        WindowManager.HideWindow(WindowID.WindowID_SummonGems);
+        WindowManager.HideWindow(HotWindowType.Window_SummonGemsInfo);
         curShowIndex = 0;
         if (EffectPos)
             EffectPos.SetAnchorPositionY(effectPosition_Y);

@@ -128,11 +128,11 @@ public class Window_SummonGemsShowList : UIWindow
         if(Singleton<GuideManager>.Instance.IsGuide)
         {
             Singleton<GuideManager>.Instance.Next();
-            Assets.Script.Game.Common.Manager.UIFaceManager.Show();
+            UIFaceManager.Show();
             return;
         }
         //第二次打开展示ui
-        Framework.Manager.WindowManager.ShowWindow(2120);
+        WindowManager.ShowWindow(2120);
     }
 
 

@@ -469,7 +469,7 @@ public class Window_SummonShowHarvest : UIWindow
                 string resName = AssetPathManager.GetAssetRelativePath(AssetType.Spine, confdata.card);
                 if (Singleton<RemoteResourcesManager>.Instance.NeedDownLoad(resName))
                 {
-                    Framework.Util.Log.Info("需要下载Spine.。。。。。。。。。。1 ：" + confdata.card);
+                    Log.Info("需要下载Spine.。。。。。。。。。。1 ：" + confdata.card);
                     // Records which load is pending so a late callback for a skipped card is
                     // ignored.
                     LoadSpineIndex = curShowIndex;
@@ -482,7 +482,7 @@ public class Window_SummonShowHarvest : UIWindow
                 }
                 else
                 {
-                    Framework.Util.Log.Info("不需要下载走正常流程Spine.。。。。。。。。。。1_1 : " + confdata.card);
+                    Log.Info("不需要下载走正常流程Spine.。。。。。。。。。。1_1 : " + confdata.card);
                     isCanJump = true;
                     isJump = false;
                     isCanJumpEnd = false;
@@ -500,7 +500,7 @@ public class Window_SummonShowHarvest : UIWindow
                 string resName = AssetPathManager.GetAssetRelativePath(AssetType.ArtifactIcon, confdata.icon);
                 if (Singleton<RemoteResourcesManager>.Instance.NeedDownLoad(resName))
                 {
-                    Framework.Util.Log.Info("需要下载Spine.。。。。。。。。。。1 ：" + confdata.icon);
+                    Log.Info("需要下载Spine.。。。。。。。。。。1 ：" + confdata.icon);
                     LoadSpineIndex = curShowIndex;
                     CurLoadSpineName = confdata.icon;
                     isCanJump = true;
@@ -511,7 +511,7 @@ public class Window_SummonShowHarvest : UIWindow
                 }
                 else
                 {
-                    Framework.Util.Log.Info("不需要下载走正常流程Spine.。。。。。。。。。。1_1 : " + confdata.icon);
+                    Log.Info("不需要下载走正常流程Spine.。。。。。。。。。。1_1 : " + confdata.icon);
                     isCanJump = true;
                     isJump = false;
                     isCanJumpEnd = false;
@@ -556,10 +556,10 @@ public class Window_SummonShowHarvest : UIWindow
                 m_needUnload = new RecordUnloadAssetsTable();
             }
             m_needUnload.AddUnloadAssetItem(assetItem.Obj);
-            Framework.Util.Log.Info("对应的本次加载已经返回Spine。。。。。。。2");
+            Log.Info("对应的本次加载已经返回Spine。。。。。。。2");
                 if (CurLoadSpineName== assetItem.FileName&& LoadSpineIndex== curShowIndex)
             {
-                Framework.Util.Log.Info("开始走正规流程 。。。。。。。3");
+                Log.Info("开始走正规流程 。。。。。。。3");
                 if (LoadSpineIndex <= 0)
                 {
                     var nowTime = Time.unscaledTime - oldTime;
@@ -1123,7 +1123,7 @@ public class Window_SummonShowHarvest : UIWindow
                 string resName = AssetPathManager.GetAssetRelativePath(AssetType.Spine, confdata.card);
                 if (Singleton<RemoteResourcesManager>.Instance.NeedDownLoad(resName))
                 {
-                    Framework.Util.Log.Info("需要下载Spine.。。。。。。。。。。1 ：" + confdata.card);
+                    Log.Info("需要下载Spine.。。。。。。。。。。1 ：" + confdata.card);
                     LoadSpineIndex = curAdditionShowIndex;
                     CurLoadSpineName = confdata.card;
                     isCanJump = true;
@@ -1134,7 +1134,7 @@ public class Window_SummonShowHarvest : UIWindow
                 }
                 else
                 {
-                    Framework.Util.Log.Info("不需要下载走正常流程Spine.。。。。。。。。。。1_1 : " + confdata.card);
+                    Log.Info("不需要下载走正常流程Spine.。。。。。。。。。。1_1 : " + confdata.card);
                     isCanJump = true;
                     isJump = false;
                     isCanJumpEnd = false;
@@ -1150,7 +1150,7 @@ public class Window_SummonShowHarvest : UIWindow
                 string resName = AssetPathManager.GetAssetRelativePath(AssetType.ArtifactIcon, confdata.icon);
                 if (Singleton<RemoteResourcesManager>.Instance.NeedDownLoad(resName))
                 {
-                    Framework.Util.Log.Info("需要下载Spine.。。。。。。。。。。1 ：" + confdata.icon);
+                    Log.Info("需要下载Spine.。。。。。。。。。。1 ：" + confdata.icon);
                     LoadSpineIndex = curAdditionShowIndex;
                     CurLoadSpineName = confdata.icon;
                     isCanJump = true;
@@ -1161,7 +1161,7 @@ public class Window_SummonShowHarvest : UIWindow
                 }
                 else
                 {
-                    Framework.Util.Log.Info("不需要下载走正常流程Spine.。。。。。。。。。1_1 : " + confdata.icon);
+                    Log.Info("不需要下载走正常流程Spine.。。。。。。。。。1_1 : " + confdata.icon);
                     isCanJump = true;
                     isJump = false;
                     isCanJumpEnd = false;
@@ -1208,12 +1208,12 @@ public class Window_SummonShowHarvest : UIWindow
                 m_needUnload = new RecordUnloadAssetsTable();
             }
             m_needUnload.AddUnloadAssetItem(assetItem.Obj);
-            Framework.Util.Log.Info("对应的本次加载已经返回Spine。。。。。。。2");
+            Log.Info("对应的本次加载已经返回Spine。。。。。。。2");
             // Same stale-callback guard as the main list, but matched against the extra-summon
             // index.
             if (CurLoadSpineName == assetItem.FileName && LoadSpineIndex == curAdditionShowIndex)
             {
-                Framework.Util.Log.Info("开始走正规流程 。。。。。。。3");
+                Log.Info("开始走正规流程 。。。。。。。3");
                 // Index 0 of the extra list also pads to firstTime measured from the load start,
                 // so a fast download still shows the charge for the full opening time.
                 if (LoadSpineIndex <= 0)

@@ -136,7 +136,7 @@ public class Window_SummonShowListHarvest : UIWindow
         if (Singleton<GuideManager>.Instance.IsGuide)
         {
             Singleton<GuideManager>.Instance.Next();
-            Assets.Script.Game.Common.Manager.UIFaceManager.Show();
+            UIFaceManager.Show();
         }
         else
         {

@@ -225,7 +225,7 @@ namespace HotMsg
                 // tournament and balance branches.
                 if (WindowManager.IsOpen((int)WindowID.WindowID_Pvp_BattleResult))
                 {
-                    NotificationManager.Instance.Notify(ConstantManager.ApplicationCMD_UPDATE_PVP_RESULT, param);
+                    NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_UPDATE_PVP_RESULT, param);
                 }
                 else
                 {
@@ -236,7 +236,7 @@ namespace HotMsg
             // Every branch below hides the battle screen, switches screens or opens result
             // windows. Once the player has left the battle screen, only the progress recorded
             // above and the fled PvP window remain.
-            if (ScreenManager.CurrentScreen != (int)ScreenID.BattleScreenID)
+            if (ScreenManager.CurrentScreen != (int)ScreenID.Battle)
                 return;
 
             if (msg.result)
@@ -308,7 +308,7 @@ namespace HotMsg
 
                     // The PvP branch hides the battle screen through ScreenManager with a false
                     // flag. The other branches only deactivate the view root.
-                    ScreenManager.HideScreen((int)ScreenID.BattleScreenID, false);
+                    ScreenManager.HideScreen((int)ScreenID.Battle, false);
 
                     Window_PvpBattleResultScript.Param param = new Window_PvpBattleResultScript.Param();
                     param.dDropInfo = msg.dropInfo;
@@ -322,7 +322,7 @@ namespace HotMsg
 
                     if (WindowManager.IsOpen((int)WindowID.WindowID_Pvp_BattleResult))
                     {
-                        NotificationManager.Instance.Notify(ConstantManager.ApplicationCMD_UPDATE_PVP_RESULT, param);
+                        NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_UPDATE_PVP_RESULT, param);
                     }
                     else
                     {
@@ -336,7 +336,7 @@ namespace HotMsg
                     // on MineBattleModel before the window opens.
                     Singleton<MineBattleModel>.Instance.mineBattleType = (int)msg.pvpBattleType;
 
-                    ScreenManager.HideScreen((int)ScreenID.BattleScreenID);
+                    ScreenManager.HideScreen((int)ScreenID.Battle);
 
                     Window_MineBattleResultScript.Param param = new Window_MineBattleResultScript.Param();
                     param.dDropInfo = msg.dropInfo;
@@ -367,11 +367,11 @@ namespace HotMsg
 
                     // The screen to return to comes from TitanBackScreenId. Any value other than
                     // the world map leads to the home screen.
-                    if (Singleton<AllianceModel>.Instance.TitanBackScreenId == (int)ScreenID.HomeScreenID)
+                    if (Singleton<AllianceModel>.Instance.TitanBackScreenId == (int)ScreenID.Home)
                     {
                         Singleton<JumpManager>.Instance.EnterHomeScreen(false, false);
                     }
-                    else if (Singleton<AllianceModel>.Instance.TitanBackScreenId == (int)ScreenID.WorldMapScreenID)
+                    else if (Singleton<AllianceModel>.Instance.TitanBackScreenId == (int)ScreenID.WorldMap)
                     {
                         Singleton<JumpManager>.Instance.EnterMapS1Screen(false);
                     }
@@ -391,7 +391,7 @@ namespace HotMsg
                         // return to.
                         screenParam.ScreenId = Singleton<AllianceModel>.Instance.WarBackScreenId;
                         screenParam.IsBattle = true;
-                        ScreenManager.ShowScreen((int)ScreenID.AllianceWarMapScreenID, screenParam);
+                        ScreenManager.ShowScreen((int)ScreenID.AllianceWarMap, screenParam);
                     }
                     else
                     {
@@ -427,7 +427,7 @@ namespace HotMsg
                                     Window_AnniversaryQuestInfoScript.Param param = new Window_AnniversaryQuestInfoScript.Param();
                                     param.QuestInfo = info;
                                     param.Difficulty = levelInfo.Difficult;
-                                    WindowManager.ShowWindow((int)WindowID.WindowID_Anniversary_QuestInfo, param);
+                                    WindowManager.ShowWindow((int)HotWindowType.Window_AnniversaryQuestInfo, param);
                                     return;
                                 }
                                 else
@@ -505,7 +505,7 @@ namespace HotMsg
                     {
                         // The IsFree flag is set from isFledBattle, so a fled battle still shows
                         // this window instead of jumping away.
-                        Framework.Manager.WindowManager.ShowWindow((int)WindowID.WindowID_FamilyQuestResult, new Window_FamilyQuestResultScript.Param
+                        WindowManager.ShowWindow((int)HotWindowType.Window_FamilyQuestResult, new Window_FamilyQuestResultScript.Param
                         {
                             QuestInfo = info,
                             LevelId = (int)msg.targetId,
@@ -536,7 +536,7 @@ namespace HotMsg
                         // The family dungeon result reuses the family quest result param type, but
                         // opens a different window id. OnSCResurrectBattle closes this window when
                         // a revive succeeds.
-                        Framework.Manager.WindowManager.ShowWindow((int)WindowID.WindowID_FamilyDungeonResult, new Window_FamilyQuestResultScript.Param
+                        WindowManager.ShowWindow((int)HotWindowType.Window_FamilyQuestResult, new Window_FamilyQuestResultScript.Param
                         {
                             QuestInfo = info,
                             LevelId = (int)msg.targetId,
@@ -610,7 +610,7 @@ namespace HotMsg
                     {
                         if (info.MainType == QuestMainType.BabylonTower || info.MainType == QuestMainType.BabylonTowerNew)
                         {
-                            WindowManager.ShowWindow((int)WindowID.WindowID_BabylonTower_Result, new Window_BabylonTowerResultScript.Param
+                            WindowManager.ShowWindow((int)WindowID.WindowID_BabylonTowerResultScript, new Window_BabylonTowerResultScript.Param
                             {
                                 QuestInfo = info,
                                 LevelId = (int)msg.targetId,
@@ -642,7 +642,7 @@ namespace HotMsg
                     {
                         if (info.MainType == QuestMainType.BabylonTower || info.MainType == QuestMainType.BabylonTowerNew)
                         {
-                            WindowManager.ShowWindow((int)WindowID.WindowID_NewBabylonTower_Result, new Window_BabylonTowerNewResultScript.Param
+                            WindowManager.ShowWindow((int)HotWindowType.Window_BabylonTowerNewResult, new Window_BabylonTowerNewResultScript.Param
                             {
                                 QuestInfo = info,
                                 LevelId = (int)msg.targetId,
@@ -736,18 +736,18 @@ namespace HotMsg
                                 FromBattleResultType = FromBattleResultType.Normal
                             };
 
-                            WindowManager.ShowWindow((int)WindowID.WindowID_NewTournamentBattleTransition, windowParam);
+                            WindowManager.ShowWindow((int)HotWindowType.WINDOW_NEWTOURNAMENTBATTLETRANSITION, windowParam);
                         }
                     }
                     else
                     {
-                        if (WindowManager.IsOpen((int)WindowID.WindowID_Tournament_BattleResult))
+                        if (WindowManager.IsOpen((int)HotWindowType.WINDOW_TOURNAMENTBATTLERESULT))
                         {
-                            NotificationManager.Instance.Notify(ConstantManager.ApplicationCMD_UPDATE_PVP_RESULT, param);
+                            NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_UPDATE_PVP_RESULT, param);
                         }
                         else
                         {
-                            WindowManager.ShowWindow((int)WindowID.WindowID_Tournament_BattleResult, param);
+                            WindowManager.ShowWindow((int)HotWindowType.WINDOW_TOURNAMENTBATTLERESULT, param);
                         }
                     }
                 }
@@ -770,13 +770,13 @@ namespace HotMsg
                     param.EnemyScore = msg.battleCount - msg.winCount;
                     param.SelfScore = msg.winCount;
 
-                    if (WindowManager.IsOpen((int)WindowID.WindowID_Balance_BattleResult))
+                    if (WindowManager.IsOpen((int)HotWindowType.WINDOW_BALANCEBATTLERESULT))
                     {
-                        NotificationManager.Instance.Notify(ConstantManager.ApplicationCMD_UPDATE_PVP_RESULT, param);
+                        NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_UPDATE_PVP_RESULT, param);
                     }
                     else
                     {
-                        WindowManager.ShowWindow((int)WindowID.WindowID_Balance_BattleResult, param);
+                        WindowManager.ShowWindow((int)HotWindowType.WINDOW_BALANCEBATTLERESULT, param);
                     }
                 }
 
@@ -806,9 +806,9 @@ namespace HotMsg
                     {
                         // If the transition window is already open and active, it is updated in
                         // place instead of being reopened.
-                        if (WindowManager.IsOpen((int)WindowID.WindowID_NewTournamentBattleTransition) && WindowManager.IsActive((int)WindowID.WindowID_NewTournamentBattleTransition))
+                        if (WindowManager.IsOpen((int)HotWindowType.WINDOW_NEWTOURNAMENTBATTLETRANSITION) && WindowManager.IsActive((int)HotWindowType.WINDOW_NEWTOURNAMENTBATTLETRANSITION))
                         {
-                            NotificationManager.Instance.Notify(ConstantManager.ApplicationCMD_UpdateViewNewTournamentBattleTransition, FromBattleResultType.EndBattleError);
+                            NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_UpdateViewNewTournamentBattleTransition, FromBattleResultType.EndBattleError);
                         }
                         else
                         {
@@ -818,7 +818,7 @@ namespace HotMsg
                                 TeamID = 0,
                                 FromBattleResultType = FromBattleResultType.EndBattleError
                             };
-                            WindowManager.ShowWindow((int)WindowID.WindowID_NewTournamentBattleTransition, windowParam);
+                            WindowManager.ShowWindow((int)HotWindowType.WINDOW_NEWTOURNAMENTBATTLETRANSITION, windowParam);
                         }
                         HotSingleton<RaidsModel>.Instance.CSRaidContestBattleInfo();
                     }
@@ -1107,7 +1107,7 @@ namespace HotMsg
                 Singleton<HeroBreakThroughModel>.Instance.ClearHeroBreakTaskData();
                 Singleton<EditTeamNewModel>.Instance.TempDefendTeamId = -1;
 
-                Framework.Manager.WindowManager.HideWindow((int)WindowID.WindowID_Battle_Option);
+                WindowManager.HideWindow((int)WindowID.WindowID_Battle_Option);
 
                 Window_BattleResultScript.Param param = new Window_BattleResultScript.Param();
                 param.Id = 0;
@@ -1148,12 +1148,12 @@ namespace HotMsg
             // The new battle token is applied first. Then the battle view is shown again and the
             // result windows are closed before the heroes are revived.
             HotSingleton<BattleServerModel>.Instance.OnSCResurrectBattle(msg.battleToken);
-            Framework.Manager.ScreenManager.GetScreen(Framework.Manager.ScreenManager.CurrentScreen).ViewRoot.gameObject.SetActive(true);
-            Framework.Manager.WindowManager.HideWindow((int)WindowID.WindowID_Battle_Result);
+            ScreenManager.GetScreen(ScreenManager.CurrentScreen).ViewRoot.gameObject.SetActive(true);
+            WindowManager.HideWindow((int)WindowID.WindowID_Battle_Result);
 
-            if (Framework.Manager.WindowManager.IsOpen((int)WindowID.WindowID_FamilyDungeonResult))
+            if (WindowManager.IsOpen((int)HotWindowType.Window_FamilyQuestResult))
             {
-                Framework.Manager.WindowManager.HideWindow((int)WindowID.WindowID_FamilyDungeonResult);
+                WindowManager.HideWindow((int)HotWindowType.Window_FamilyQuestResult);
             }
             HotSingleton<BattleManager>.Instance.ReviveAllHero();
         }
@@ -1200,7 +1200,7 @@ namespace HotMsg
                 Window_ChapterBoxGetRewardScript.Param param = new Window_ChapterBoxGetRewardScript.Param();
                 param.FromType = FromType.PvpBox;
                 param.DDropInfo = MsgUtil.ConvertToMain<msg.DDropInfo>(msg.dropInfo);
-                WindowManager.ShowWindow((int)WindowID.WindowID_Chapter_Box_GetReward, param);
+                WindowManager.ShowWindow((int)WindowID.Window_ChapterBoxGetRewardScript, param);
             }
         }
 

@@ -242,7 +242,7 @@ namespace Hot_Inject {
             // On success the edit-team UI is closed and the alliance war red point is refreshed.
             if (msg.result)
             {
-                Framework.Manager.NotificationManager.Instance.Notify("ApplicationCMD_EDITTEAM_CLOSE_UI");
+                NotificationManager.Instance.Notify("ApplicationCMD_EDITTEAM_CLOSE_UI");
                 Singleton<AllianceModel>.Instance.UpdateWarRedPoint();
             }
             else
@@ -250,7 +250,7 @@ namespace Hot_Inject {
                 ///502 联盟战预备阶段结束错误码
                 if(msg.errorCode == 502)
                 {
-                     Framework.Manager.WindowManager.ShowWindow((int)Framework.WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param
+                     WindowManager.ShowWindow((int)WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param
                             {
                                 TitleID = LanguageManager.Instance.GetLanguageText("tournament_readyPhase_end_title"),
                                 InfoID = LanguageManager.Instance.GetLanguageText("tournament_readyPhase_end_text"),
@@ -258,7 +258,7 @@ namespace Hot_Inject {
                                 OKID = "UI_Window_HeroLevelUpResult_04",
                                 OK = () =>
                                 {
-                                    Framework.Manager.NotificationManager.Instance.Notify("ApplicationCMD_EDITTEAM_CLOSE_UI");
+                                    NotificationManager.Instance.Notify("ApplicationCMD_EDITTEAM_CLOSE_UI");
                                     Singleton<AllianceModel>.Instance.UpdateWarRedPoint();
                                 },
                             });

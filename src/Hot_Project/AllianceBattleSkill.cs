@@ -245,7 +245,7 @@ namespace Hot_Project
 
                     // waveTime is in milliseconds, and each wave is started independently after
                     // its own delay.
-                    Framework.Util.TimeUtil.SetTimeOut(bulletImpact.waveTime[i] / 1000f, () =>
+                    TimeUtil.SetTimeOut(bulletImpact.waveTime[i] / 1000f, () =>
                     {
                         bullectWave.doFly();
                     });

@@ -107,8 +107,8 @@ namespace Hot_Project
                 LogUtil.LogError("mSCGevLeagueRankInfo is null");
             else if (mSCGevLeagueRankInfo.rankInfos == null)
                 LogUtil.LogError("mSCGevLeagueRankInfo.rankInfos is null");
-            NotificationManager.Instance.Notify(NotificationString.ApplicationCMD_UpdateRankData);
-            NotificationManager.Instance.Notify(NotificationString.ApplicationCMD_UpdateMyRankData);
+            NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_UpdateRankData);
+            NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_UpdateMyRankData);
         }
         //请求Gve联盟总排名
         public void CSGveGlobalRankInfo()
@@ -125,8 +125,8 @@ namespace Hot_Project
                 LogUtil.LogError("mSCGveGlobalRankInfo is null");
             else if (mSCGveGlobalRankInfo.rankInfos == null)
                 LogUtil.LogError("mSCGveGlobalRankInfo.rankInfos is null");
-            NotificationManager.Instance.Notify(NotificationString.ApplicationCMD_UpdateAlliacneRankData);
-            NotificationManager.Instance.Notify(NotificationString.ApplicationCMD_UpdateMyAlliacneRankData);
+            NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_UpdateAlliacneRankData);
+            NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_UpdateMyAlliacneRankData);
         }
         //请求领取Gve联盟总排名奖励
         public void CSGveGetReward()
@@ -168,13 +168,13 @@ namespace Hot_Project
                 {
                     // Each window is refreshed only when it is both open and active.
                     if (WindowManager.IsOpen(WindowID.WindowID_AllianceUpdateActivityItem) && WindowManager.IsActive(WindowID.WindowID_AllianceUpdateActivityItem))
-                        NotificationManager.Instance.Notify(NotificationString.ApplicationCMD_UpdateActivityItem);
+                        NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_UpdateActivityItem);
 
                     if (WindowManager.IsOpen(WindowID.WindowID_AllianceCreatedUpdateActivityItem) && WindowManager.IsActive(WindowID.WindowID_AllianceCreatedUpdateActivityItem))
-                        NotificationManager.Instance.Notify(NotificationString.ApplicationCMD_UpdateActivityItemByCreated);
+                        NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_UpdateActivityItemByCreated);
 
                     if (WindowManager.IsOpen(WindowID.WindowID_AllianceUpdateRules) && WindowManager.IsActive(WindowID.WindowID_AllianceUpdateRules))
-                        NotificationManager.Instance.Notify(NotificationString.ApplicationCMD_UpdateGveRulesView);
+                        NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_UpdateGveRulesView);
                 }
             }
             else
@@ -188,22 +188,22 @@ namespace Hot_Project
                     this.IsFirstStartActivity = true;
 
                     if (WindowManager.IsOpen(WindowID.WindowID_AllianceUpdateActivityItem) && WindowManager.IsActive(WindowID.WindowID_AllianceUpdateActivityItem))
-                        NotificationManager.Instance.Notify(NotificationString.ApplicationCMD_UpdateActivityItem);
+                        NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_UpdateActivityItem);
 
                     if (WindowManager.IsOpen(WindowID.WindowID_AllianceCreatedUpdateActivityItem) && WindowManager.IsActive(WindowID.WindowID_AllianceCreatedUpdateActivityItem))
-                        NotificationManager.Instance.Notify(NotificationString.ApplicationCMD_UpdateActivityItemByCreated);
+                        NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_UpdateActivityItemByCreated);
 
                     if (WindowManager.IsOpen(WindowID.WindowID_AllianceUpdateRules) && WindowManager.IsActive(WindowID.WindowID_AllianceUpdateRules))
-                        NotificationManager.Instance.Notify(NotificationString.ApplicationCMD_UpdateGveRulesView);
+                        NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_UpdateGveRulesView);
                 }
 
                 if ((this.mSCGveActivityInfo.gveStatus == 2) && (data.gveStatus == 3))
                 {
                     if (WindowManager.IsOpen(WindowID.WindowID_AllianceUpdateActivityItem) && WindowManager.IsActive(WindowID.WindowID_AllianceUpdateActivityItem))
-                        NotificationManager.Instance.Notify(NotificationString.ApplicationCMD_UpdateActivityItem);
+                        NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_UpdateActivityItem);
 
                     if (WindowManager.IsOpen(WindowID.WindowID_AllianceCreatedUpdateActivityItem) && WindowManager.IsActive(WindowID.WindowID_AllianceCreatedUpdateActivityItem))
-                        NotificationManager.Instance.Notify(NotificationString.ApplicationCMD_UpdateActivityItemByCreated);
+                        NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_UpdateActivityItemByCreated);
                 }
 
                 // Both the 3 to 4 and the 4 to 5 transitions refresh the main view and the
@@ -211,13 +211,13 @@ namespace Hot_Project
                 if ((this.mSCGveActivityInfo.gveStatus == 3) && (data.gveStatus == 4) || (this.mSCGveActivityInfo.gveStatus == 4) && (data.gveStatus == 5))
                 {
                      if(WindowManager.IsOpen(WindowID.WindowID_AllianceGveView)&& WindowManager.IsActive(WindowID.WindowID_AllianceGveView))
-                        NotificationManager.Instance.Notify(NotificationString.ApplicationCMD_RefreshAllianceGve);
+                        NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_RefreshAllianceGve);
 
                     if (WindowManager.IsOpen(WindowID.WindowID_AllianceUpdateActivityItem) && WindowManager.IsActive(WindowID.WindowID_AllianceUpdateActivityItem))
-                        NotificationManager.Instance.Notify(NotificationString.ApplicationCMD_UpdateActivityItem);
+                        NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_UpdateActivityItem);
 
                     if (WindowManager.IsOpen(WindowID.WindowID_AllianceCreatedUpdateActivityItem) && WindowManager.IsActive(WindowID.WindowID_AllianceCreatedUpdateActivityItem))
-                        NotificationManager.Instance.Notify(NotificationString.ApplicationCMD_UpdateActivityItemByCreated);
+                        NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_UpdateActivityItemByCreated);
                 }
 
                 // The new reply replaces the stored one only after the transition checks above
@@ -250,7 +250,7 @@ namespace Hot_Project
                 }
 
                 if (WindowManager.IsOpen(WindowID.WindowID_AllianceGveView) && WindowManager.IsActive(WindowID.WindowID_AllianceGveView))
-                    NotificationManager.Instance.Notify(NotificationString.ApplicationCMD_RefreshAllianceGve);
+                    NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_RefreshAllianceGve);
             }
         }
         //Gve活动信息更新时，刷新当前任务
@@ -266,7 +266,7 @@ namespace Hot_Project
                     {
                         _allianceGveInfo.mPlayerTask.taskCount = data.taskCount;
                         if (WindowManager.IsOpen(WindowID.WindowID_AllianceGveView) && WindowManager.IsActive(WindowID.WindowID_AllianceGveView))
-                            NotificationManager.Instance.Notify(NotificationString.ApplicationCMD_RefreshAllianceGveTaskView);
+                            NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_RefreshAllianceGveTaskView);
                     }
                 }
             }
@@ -280,12 +280,12 @@ namespace Hot_Project
                 // updated either way.
                 if (data.dropInfo != null && data.dropInfo.bonus.Count > 0)
                 {
-                    WindowManager.ShowWindow(WindowID.WindowID_AllianceGveBoxGetReward, new Window_AllianceGveBoxGetReward.Param
+                    WindowManager.ShowWindow(HotWindowType.Window_AllianceGveBoxGetReward, new Window_AllianceGveBoxGetReward.Param
                     {
                         FromAllianceGveType = FromAllianceGveType.ScoreBoxReward,
                         DDropInfo = HotMsg.MsgUtil.ConvertToMain<msg.DDropInfo>(data.dropInfo)
                     });
-                    NotificationManager.Instance.Notify(NotificationString.ApplicationCMD_RefreshAllianceGveBoxRewardData);
+                    NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_RefreshAllianceGveBoxRewardData);
                 }
 
                 // The sn is added only if it is absent, which keeps the list free of duplicates so
@@ -296,9 +296,9 @@ namespace Hot_Project
                 // Which view is told depends on status: 3 refreshes the score box, while 4 and 5
                 // refresh the end task data.
                 if (mSCGveActivityInfo.gveStatus == 3)
-                    NotificationManager.Instance.Notify(NotificationString.ApplicationCMD_SetPlayerScoreBox);
+                    NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_SetPlayerScoreBox);
                 else if (mSCGveActivityInfo.gveStatus == 4 || mSCGveActivityInfo.gveStatus == 5)
-                    NotificationManager.Instance.Notify(NotificationString.ApplicationCMD_UpdateEndTaskData);
+                    NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_UpdateEndTaskData);
 
                 UpdateGveRedPoint();
             }
@@ -316,7 +316,7 @@ namespace Hot_Project
                 this.IsReceivedStageReward = data.result;
                 if (data.dropInfo != null && data.dropInfo.bonus.Count > 0)
                 {
-                    WindowManager.ShowWindow(WindowID.WindowID_AllianceGveBoxGetReward, new Window_AllianceGveBoxGetReward.Param
+                    WindowManager.ShowWindow(HotWindowType.Window_AllianceGveBoxGetReward, new Window_AllianceGveBoxGetReward.Param
                     {
                         FromAllianceGveType = FromAllianceGveType.StageBoxReward,
                         DDropInfo = HotMsg.MsgUtil.ConvertToMain<msg.DDropInfo>(data.dropInfo)
@@ -324,7 +324,7 @@ namespace Hot_Project
                 }
 
                 UpdateGveRedPoint();
-                NotificationManager.Instance.Notify(NotificationString.ApplicationCMD_RefreshAllianceGveStageRewardView);
+                NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_RefreshAllianceGveStageRewardView);
             }
             else
             {
@@ -340,9 +340,9 @@ namespace Hot_Project
                 this.mSCLeagueRankReward = data;
                 // The pop-up shows if the alliance window is open or active. Otherwise one notice
                 // is queued, and a second is not added while one is pending.
-                if (WindowManager.IsOpen(WindowID.WindowID_AllianceWindow) || WindowManager.IsActive(WindowID.WindowID_AllianceWindow))
+                if (WindowManager.IsOpen(WindowID.WindowID_Alliance) || WindowManager.IsActive(WindowID.WindowID_Alliance))
                 {
-                    WindowManager.ShowWindow(WindowID.WindowID_AllianceGveBoxGetReward, new Window_AllianceGveBoxGetReward.Param
+                    WindowManager.ShowWindow(HotWindowType.Window_AllianceGveBoxGetReward, new Window_AllianceGveBoxGetReward.Param
                     {
                         FromAllianceGveType = FromAllianceGveType.AllianceRankReward,
                         DDropInfo = HotMsg.MsgUtil.ConvertToMain<msg.DDropInfo>(data.dropInfo)
@@ -374,7 +374,7 @@ namespace Hot_Project
                 _allianceGveInfo.AllianceScore = data.leagueScore;
                 UpdateGveStageRewardAchievedCount();
                 ClearPlayerTaskData();
-                NotificationManager.Instance.Notify(NotificationString.ApplicationCMD_RefreshAllianceGveAllianceScoreSlider);
+                NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_RefreshAllianceGveAllianceScoreSlider);
             }
             else
             {
@@ -388,7 +388,7 @@ namespace Hot_Project
             {
                 // The league task list is replaced by the server's list, not merged with it.
                 _allianceGveInfo.mGveLeagueTasks = data.leagueTasks;
-                NotificationManager.Instance.Notify(NotificationString.ApplicationCMD_RefreshAllianceGveTaskList, true);
+                NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_RefreshAllianceGveTaskList, true);
             }
             else
             {
@@ -409,7 +409,7 @@ namespace Hot_Project
             if (data != null)
             {
                 CurGveRankLevel = data.currentLevel;
-                NotificationManager.Instance.Notify(NotificationString.ApplicationCMD_UpdateAwardData);
+                NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_UpdateAwardData);
             }
             else
             {
@@ -428,7 +428,7 @@ namespace Hot_Project
                 // both must change together.
                 _allianceGveInfo.HumanEnergy = data.energy;
                 this.AllianceGveEnergy = data.energy;
-                NotificationManager.Instance.Notify(NotificationString.ApplicationCMD_UpdateMainView);
+                NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_UpdateMainView);
             }
             else
                 LogUtil.LogError("联盟Gve更新体力数据错误,data is null");
@@ -453,7 +453,7 @@ namespace Hot_Project
         public void ClearPlayerTaskData()
         {
             _allianceGveInfo.mPlayerTask = null;
-            NotificationManager.Instance.Notify(NotificationString.ApplicationCMD_RefreshAllianceGveTaskView);
+            NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_RefreshAllianceGveTaskView);
         }
         #endregion
         #region  
@@ -599,7 +599,7 @@ namespace Hot_Project
                 // In status 5, the stage reward view refreshes only when a stage gets its first
                 // choice. Changing an existing choice does not notify.
                 if (mSCGveActivityInfo.gveStatus == 5)
-                    NotificationManager.Instance.Notify(NotificationString.ApplicationCMD_RefreshAllianceGveStageRewardView);
+                    NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_RefreshAllianceGveStageRewardView);
             }
             else
             {
@@ -694,14 +694,14 @@ namespace Hot_Project
                 {
                     // In status 2, the entry dot stays on until the rules are marked read. This
                     // check comes before the error and no-alliance checks.
-                    Framework.Plugin.AG.RedDotManager.Instance.SetPoint(RedDotPointDefines.AllianceGve_Main_Entry, 1, 0);
+                    RedDotManager.Instance.SetPoint(RedDotPointDefines.AllianceGve_Main_Entry, 1, 0);
                 }
                 //玩家错误情况返回
                 else if (mSCGveActivityInfo.errorCode == 5 ||
                     mSCGveActivityInfo.errorCode == 6 || mSCGveActivityInfo.errorCode == 7 || mSCGveActivityInfo.errorCode == 8
                     || AllianceModel.Instance.MyAllianceInfo.Id == 0)
                 {
-                    Framework.Plugin.AG.RedDotManager.Instance.SetPoint(RedDotPointDefines.AllianceGve_Main_Entry, 0, 0);
+                    RedDotManager.Instance.SetPoint(RedDotPointDefines.AllianceGve_Main_Entry, 0, 0);
                 }
                 //GVE活动进行中状态
                 else if (mSCGveActivityInfo.gveStatus == 3)
@@ -712,16 +712,16 @@ namespace Hot_Project
                         //GVE体力有剩余             
                         if (mSCGveActivityInfo.humanEnergy > 0)
                         {
-                            Framework.Plugin.AG.RedDotManager.Instance.SetPoint(RedDotPointDefines.AllianceGve_Main_Entry, 1, 0);
+                            RedDotManager.Instance.SetPoint(RedDotPointDefines.AllianceGve_Main_Entry, 1, 0);
                         }
                         //GVE宝箱有剩余可领取数量
                         else if (GetGveCanGetBoxNum(_allianceGveInfo.HumanScore) > 0)
                         {
-                            Framework.Plugin.AG.RedDotManager.Instance.SetPoint(RedDotPointDefines.AllianceGve_Main_Entry, 1, 0);
+                            RedDotManager.Instance.SetPoint(RedDotPointDefines.AllianceGve_Main_Entry, 1, 0);
                         }
                         else
                         {
-                            Framework.Plugin.AG.RedDotManager.Instance.SetPoint(RedDotPointDefines.AllianceGve_Main_Entry, 0, 0);
+                            RedDotManager.Instance.SetPoint(RedDotPointDefines.AllianceGve_Main_Entry, 0, 0);
                         }
                     }
                     //已接取任务
@@ -733,16 +733,16 @@ namespace Hot_Project
                         //个人任务进度已完成
                         if (_allianceGveInfo.mPlayerTask.taskCount >= confGveTask.taskParam1)
                         {
-                            Framework.Plugin.AG.RedDotManager.Instance.SetPoint(RedDotPointDefines.AllianceGve_Main_Entry, 1, 0);
+                            RedDotManager.Instance.SetPoint(RedDotPointDefines.AllianceGve_Main_Entry, 1, 0);
                         }
                         //GVE宝箱有剩余可领取数量
                         else if (GetGveCanGetBoxNum(_allianceGveInfo.HumanScore) > 0)
                         {
-                            Framework.Plugin.AG.RedDotManager.Instance.SetPoint(RedDotPointDefines.AllianceGve_Main_Entry, 1, 0);
+                            RedDotManager.Instance.SetPoint(RedDotPointDefines.AllianceGve_Main_Entry, 1, 0);
                         }
                         else
                         {
-                            Framework.Plugin.AG.RedDotManager.Instance.SetPoint(RedDotPointDefines.AllianceGve_Main_Entry, 0, 0);
+                            RedDotManager.Instance.SetPoint(RedDotPointDefines.AllianceGve_Main_Entry, 0, 0);
                         }
                     }
                 }
@@ -752,14 +752,14 @@ namespace Hot_Project
                     //GVE宝箱有剩余可领取数量
                     if (GetGveCanGetBoxNum(_allianceGveInfo.HumanScore) > 0)
                     {
-                        Framework.Plugin.AG.RedDotManager.Instance.SetPoint(RedDotPointDefines.AllianceGve_Main_Entry, 1, 0);
+                        RedDotManager.Instance.SetPoint(RedDotPointDefines.AllianceGve_Main_Entry, 1, 0);
                     }
                     else
                     {
-                        Framework.Plugin.AG.RedDotManager.Instance.SetPoint(RedDotPointDefines.AllianceGve_Main_Entry, 0, 0);
+                        RedDotManager.Instance.SetPoint(RedDotPointDefines.AllianceGve_Main_Entry, 0, 0);
                     }
                     // The reward button dot is always off in status 4.
-                    Framework.Plugin.AG.RedDotManager.Instance.SetPoint(RedDotPointDefines.AllianceGve_Main_Entry_BtnReward, 0, 0);
+                    RedDotManager.Instance.SetPoint(RedDotPointDefines.AllianceGve_Main_Entry_BtnReward, 0, 0);
                 }
                 //GVE活动完成状态
                 else if (mSCGveActivityInfo.gveStatus == 5)
@@ -767,38 +767,38 @@ namespace Hot_Project
                     //联盟阶段有可领取的奖励
                     if (CurGveStageRewardAchievedCount > 0 && !IsReceivedStageReward)
                     {
-                        Framework.Plugin.AG.RedDotManager.Instance.SetPoint(RedDotPointDefines.AllianceGve_Main_Entry, 1, 0);
-                        Framework.Plugin.AG.RedDotManager.Instance.SetPoint(RedDotPointDefines.AllianceGve_Main_Entry_BtnReward, 1, 0);
+                        RedDotManager.Instance.SetPoint(RedDotPointDefines.AllianceGve_Main_Entry, 1, 0);
+                        RedDotManager.Instance.SetPoint(RedDotPointDefines.AllianceGve_Main_Entry_BtnReward, 1, 0);
                     }
                     //GVE宝箱有剩余可领取数量
                     else if (GetGveCanGetBoxNum(_allianceGveInfo.HumanScore) > 0)
                     {
-                        Framework.Plugin.AG.RedDotManager.Instance.SetPoint(RedDotPointDefines.AllianceGve_Main_Entry, 1, 0);
-                        Framework.Plugin.AG.RedDotManager.Instance.SetPoint(RedDotPointDefines.AllianceGve_Main_Entry_BtnReward, 0, 0);
+                        RedDotManager.Instance.SetPoint(RedDotPointDefines.AllianceGve_Main_Entry, 1, 0);
+                        RedDotManager.Instance.SetPoint(RedDotPointDefines.AllianceGve_Main_Entry_BtnReward, 0, 0);
                     }
                     else
                     {
-                        Framework.Plugin.AG.RedDotManager.Instance.SetPoint(RedDotPointDefines.AllianceGve_Main_Entry, 0, 0);
-                        Framework.Plugin.AG.RedDotManager.Instance.SetPoint(RedDotPointDefines.AllianceGve_Main_Entry_BtnReward, 0, 0);
+                        RedDotManager.Instance.SetPoint(RedDotPointDefines.AllianceGve_Main_Entry, 0, 0);
+                        RedDotManager.Instance.SetPoint(RedDotPointDefines.AllianceGve_Main_Entry_BtnReward, 0, 0);
                     }
                 }
                 else
                 {
-                    Framework.Plugin.AG.RedDotManager.Instance.SetPoint(RedDotPointDefines.AllianceGve_Main_Entry, 0, 0);
-                    Framework.Plugin.AG.RedDotManager.Instance.SetPoint(RedDotPointDefines.AllianceGve_Main_Entry_BtnReward, 0, 0);
+                    RedDotManager.Instance.SetPoint(RedDotPointDefines.AllianceGve_Main_Entry, 0, 0);
+                    RedDotManager.Instance.SetPoint(RedDotPointDefines.AllianceGve_Main_Entry_BtnReward, 0, 0);
                 }
             }
             else
             {
-                Framework.Plugin.AG.RedDotManager.Instance.SetPoint(RedDotPointDefines.AllianceGve_Main_Entry, 0, 0);
-                Framework.Plugin.AG.RedDotManager.Instance.SetPoint(RedDotPointDefines.AllianceGve_Main_Entry_BtnReward, 0, 0);
+                RedDotManager.Instance.SetPoint(RedDotPointDefines.AllianceGve_Main_Entry, 0, 0);
+                RedDotManager.Instance.SetPoint(RedDotPointDefines.AllianceGve_Main_Entry_BtnReward, 0, 0);
             }
             var confAlliance = ConfGameFunction.Get("alliance");
             int needLevel = confAlliance.needLevel;
             // Players below the alliance level never see the entry dot, whatever the branches
             // above set.
             if (PlayerModel.Instance.Level < needLevel)
-                Framework.Plugin.AG.RedDotManager.Instance.SetPoint(RedDotPointDefines.AllianceGve_Main_Entry, 0, 0);
+                RedDotManager.Instance.SetPoint(RedDotPointDefines.AllianceGve_Main_Entry, 0, 0);
         }
         /// <summary>
         /// 更新是否阅读Gve规则

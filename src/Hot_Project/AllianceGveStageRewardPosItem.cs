@@ -211,7 +211,7 @@ namespace Hot_Project
                     {
                         ArtifactData artifactData = new ArtifactData();
                         artifactData.SetArtifactDataBySn(m_ItemId);
-                        Framework.Manager.WindowManager.ShowWindow(WindowID.WindowID_ArtifactInfo, new Window_ArtifactInfoScript.Param { ArtifactInfoType = ArtifactInfoType.BuildList, ArtifactData = artifactData, IsShowLock = false }, null);
+                        WindowManager.ShowWindow(WindowID.WindowID_Window_ArtifactInfo, new Window_ArtifactInfoScript.Param { ArtifactInfoType = ArtifactInfoType.BuildList, ArtifactData = artifactData, IsShowLock = false }, null);
                     }
                         break;
                     case 101:

@@ -278,7 +278,7 @@ namespace Hot_Project
                 }
                 else if (HotSingleton<AllianceGveModel>.Instance._allianceGveInfo.HumanEnergy <= 0)
                 {
-                    Framework.Manager.WindowManager.ShowWindow(WindowID.WindowID_AllianceGveStamina);
+                    WindowManager.ShowWindow(WindowID.WindowID_AllianceGveStamina);
                 }   
             }
         }
@@ -293,16 +293,16 @@ namespace Hot_Project
             {
                 if (Singleton<AllianceModel>.Instance.MyAllianceData.AllianceSelfInfo.IsLeader() || Singleton<AllianceModel>.Instance.MyAllianceData.AllianceSelfInfo.IsCoLeader())
                 {
-                    Framework.Manager.WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param()
+                    WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param()
                     {
                         CancelAc = ()=>
                         {
-                            Framework.Manager.WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
+                            WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
                         },
                         NotarizeAc = ()=>
                         {
                             HotNet.Send(new CSGveDeleteLeagueTask{taskIndex = TaskIndex, taskSn = m_DGveActivityInfo.taskSn});
-                            Framework.Manager.WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
+                            WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
                         },
                         TitleID = LanguageManager.Instance.GetLanguageText("use_item_desc_error_title"),
                         InfoID = LanguageManager.Instance.GetLanguageText("alliance_activities_delete2"),

@@ -136,7 +136,7 @@ namespace Hot_Project
             mViewBtn.onEnableClick.RemoveAllListeners();
             mViewBtn.onEnableClick.AddListener(() =>
             {
-                WindowManager.ShowWindow(WindowID.WindowID_Window_AllianceInfo, new Window_AllianceInfoScript.Param()
+                WindowManager.ShowWindow(WindowID.WindowID_AllianceInfoScript, new Window_AllianceInfoScript.Param()
                 {
                     AllianceId = itemData.id,
                     AllianceInfoType = AllianceInfoType.None,

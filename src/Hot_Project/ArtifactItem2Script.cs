@@ -129,7 +129,7 @@ namespace Hot_Project
 		/// </summary>
 		public static ArtifactItem2Script GetArtifactItem2(GameObject parent)
 		{
-			GameObject resObj = ReplaceAssetManager.LoadPrefab(Assets.Script.Game.Common.ResourcePath.GetUIPrefabPath("Hot/Window_EditTeam/ArtifactItem2"));
+			GameObject resObj = ReplaceAssetManager.LoadPrefab(ResourcePath.GetUIPrefabPath("Hot/Window_EditTeam/ArtifactItem2"));
 			GameObject go = UGUIHelper.AddChild(parent, resObj, true);
 			return new ArtifactItem2Script(go);
 		}

@@ -92,7 +92,7 @@ namespace Hot_Project
         {
             if (null == prefab)
             {
-                prefab = ReplaceAssetManager.LoadPrefab(Assets.Script.Game.Common.ResourcePath.GetUIPrefabPath("Hot/Window_SummonGems/ItemForSummonGems"));
+                prefab = ReplaceAssetManager.LoadPrefab(ResourcePath.GetUIPrefabPath("Hot/Window_SummonGems/ItemForSummonGems"));
             }
             return GetByComponent(UGUIHelper.AddChild(parent, prefab, true));
         }

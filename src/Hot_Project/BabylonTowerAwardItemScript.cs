@@ -104,19 +104,19 @@ namespace Hot_Project
 				// "rank_002\n3", span "ranks_001\n4-10" with rankEnd printed first.
 				if (m_BTRewardInfo.rankBegin == 0)
 				{
-					tierText = string.Format("{0}\n{1} {2}", Framework.Core.LanguageManager.Instance.GetLanguageText("event_quest_rank_002"),
-						m_BTRewardInfo.rankEnd, Framework.Core.LanguageManager.Instance.GetLanguageText("event_quest_ranks_002"));
+					tierText = string.Format("{0}\n{1} {2}", LanguageManager.Instance.GetLanguageText("event_quest_rank_002"),
+						m_BTRewardInfo.rankEnd, LanguageManager.Instance.GetLanguageText("event_quest_ranks_002"));
 				}
 				else
 				{
 					if (m_BTRewardInfo.rankBegin == m_BTRewardInfo.rankEnd)
 					{
-						tierText = string.Format("{0}\n{1}", Framework.Core.LanguageManager.Instance.GetLanguageText("event_quest_rank_002"),
+						tierText = string.Format("{0}\n{1}", LanguageManager.Instance.GetLanguageText("event_quest_rank_002"),
 							  m_BTRewardInfo.rankEnd);
 					}
 					else
 					{
-						tierText = string.Format("{0}\n{1}-{2}", Framework.Core.LanguageManager.Instance.GetLanguageText("event_quest_ranks_001"),
+						tierText = string.Format("{0}\n{1}-{2}", LanguageManager.Instance.GetLanguageText("event_quest_ranks_001"),
 							  m_BTRewardInfo.rankEnd, m_BTRewardInfo.rankBegin);
 					}
 
@@ -322,8 +322,8 @@ namespace Hot_Project
 			 m_CurRank >= m_BTRewardInfo.rankEnd && m_CurRank <= m_BTRewardInfo.rankBegin)
 			{
 				LogUtil.LogFormat("#BT# 当前排名奖励提示");
-				string titleStr = Framework.Core.LanguageManager.Instance.GetLanguageText("event_quest_tier_reward_tips_title_001");
-				string textStr = Framework.Core.LanguageManager.Instance.GetLanguageText("event_quest_challenge_result_desc_002");
+				string titleStr = LanguageManager.Instance.GetLanguageText("event_quest_tier_reward_tips_title_001");
+				string textStr = LanguageManager.Instance.GetLanguageText("event_quest_challenge_result_desc_002");
 				// Tip is placed just left of and below the help button in world space.
 				TipManager.Instance.ShowCommonTip(titleStr, textStr, new Vector2(GameButton_Help.transform.position.x-0.5f, GameButton_Help.transform.position.y -0.8f), 0.5f);
 			}

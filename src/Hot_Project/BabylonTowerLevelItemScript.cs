@@ -160,7 +160,7 @@ namespace Hot_Project
 			GameButton_BlessBox.onEnableClick.AddListener(OnBlessBoxClick);
 			// The bless-box notification is global, so every live item receives it. Each item
 			// filters by its own floor id in OnUpdateBlessBox.
-			Framework.Manager.NotificationManager.Instance.Add("ApplicationCMD_UpdateBTBlessBox",OnUpdateBlessBox);
+			NotificationManager.Instance.Add("ApplicationCMD_UpdateBTBlessBox",OnUpdateBlessBox);
 		}
 
 		private void RemoveListener()
@@ -173,7 +173,7 @@ namespace Hot_Project
 			GameButton_BlessBox.onEnableClick.RemoveListener(OnBlessBoxClick);
 			// Must mirror AddListener exactly. A missed removal would keep a destroyed item
 			// reachable from the notification manager.
-			Framework.Manager.NotificationManager.Instance.Remove("ApplicationCMD_UpdateBTBlessBox",OnUpdateBlessBox);
+			NotificationManager.Instance.Remove("ApplicationCMD_UpdateBTBlessBox",OnUpdateBlessBox);
 		}
 
 		public void SetData(QuestInfo questInfo, QuestLevelInfo questLevelInfo, Action callback = null, int index = 0)
@@ -446,7 +446,7 @@ namespace Hot_Project
 			// instead.
 			if (m_QuestLevelState == QuestLevelState.Pass)
 			{
-				Framework.Manager.WindowManager.ShowWindow(5005,new Window_BabylonChooseBlessScript.Param()
+				WindowManager.ShowWindow(5005,new Window_BabylonChooseBlessScript.Param()
 				{
 					BlessList = m_QuestLevelInfo.ConfActiveInfo.choseBuff,
 					activitySN= m_QuestInfo.Id,

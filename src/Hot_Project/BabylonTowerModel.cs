@@ -244,11 +244,11 @@ namespace Hot_Project
                         OKID = "UI_Window_HeroLevelUpResult_04",
                         OK = () =>
                         {
-                            Framework.Manager.WindowManager.HideAllWindow();
+                            WindowManager.HideAllWindow();
                             NotificationManager.Instance.Notify("ApplicationCMD_JumpQuestInfoToQuestMap", null);
                         }
                     };
-                    Framework.Manager.WindowManager.ShowWindow(1114, param);
+                    WindowManager.ShowWindow(1114, param);
                 }
                 else if (btBattle.errorCode == (int) HotMsg.BabelError.OpenError) //error_code=4 活动未开启
                 {
@@ -261,11 +261,11 @@ namespace Hot_Project
                         OKID = "UI_Window_HeroLevelUpResult_04",
                         OK = () =>
                         {
-                            Framework.Manager.WindowManager.HideAllWindow();
+                            WindowManager.HideAllWindow();
                             NotificationManager.Instance.Notify("ApplicationCMD_JumpQuestInfoToQuestMap", null);
                         }
                     };
-                    Framework.Manager.WindowManager.ShowWindow(1114, param);
+                    WindowManager.ShowWindow(1114, param);
                 }
                 else
                 {

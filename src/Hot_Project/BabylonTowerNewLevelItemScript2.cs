@@ -20,7 +20,7 @@ namespace Hot_Project {
     public class BabylonTowerNewLevelItemScript2
     {
         #region MonoSkin UI Code===Frame:Framework=====
-        public Framework.MMonoSkin.MonoSkin monoSkin;
+        public MonoSkin monoSkin;
         public GameObject gameObject;
         public Transform transform;
         public GameButton GameButton_Item;
@@ -599,7 +599,7 @@ namespace Hot_Project {
 
 
         #region MonoSkin UI Code===Frame:Framework=====
-        public void SetMonoSkin(Framework.MMonoSkin.MonoSkin monoSkin)
+        public void SetMonoSkin(MonoSkin monoSkin)
         {
             // bindData lets GetByComponent return this same wrapper later instead of making a new
             // one.
@@ -662,7 +662,7 @@ namespace Hot_Project {
 
         public BabylonTowerNewLevelItemScript2(GameObject go)
         {
-            var refer = go.GetComponent<Framework.MMonoSkin.MonoSkin>();
+            var refer = go.GetComponent<MonoSkin>();
             // Without a MonoSkin the object stays unbound, all fields stay null, and the bool
             // operator returns false.
             if (refer != null)
@@ -671,7 +671,7 @@ namespace Hot_Project {
             }
         }
 
-        public BabylonTowerNewLevelItemScript2(Framework.MMonoSkin.MonoSkin monoSkin)
+        public BabylonTowerNewLevelItemScript2(MonoSkin monoSkin)
         {
             this.SetMonoSkin(monoSkin);
         }
@@ -685,7 +685,7 @@ namespace Hot_Project {
 
         public static BabylonTowerNewLevelItemScript2 GetByComponent(GameObject go)
         {
-            var refer = go.GetComponent<Framework.MMonoSkin.MonoSkin>();
+            var refer = go.GetComponent<MonoSkin>();
             if (refer != null && refer.bindData is BabylonTowerNewLevelItemScript2)
             {
                 return (refer.bindData) as BabylonTowerNewLevelItemScript2;

@@ -18,7 +18,7 @@ namespace Hot_Project {
     public class BabylonTowerNewRankItemScript
     {
         #region MonoSkin UI Code===Frame:Framework=====
-        public Framework.MMonoSkin.MonoSkin monoSkin;
+        public MonoSkin monoSkin;
         public GameObject gameObject;
         public Transform transform;
         public GameButton GameButton_Item;
@@ -214,7 +214,7 @@ namespace Hot_Project {
 
 
         #region MonoSkin UI Code===Frame:Framework=====
-        public void SetMonoSkin(Framework.MMonoSkin.MonoSkin monoSkin)
+        public void SetMonoSkin(MonoSkin monoSkin)
         {
             // bindData lets GetByComponent return this same wrapper for the object.
             monoSkin.bindData = this;
@@ -245,14 +245,14 @@ namespace Hot_Project {
 
         public BabylonTowerNewRankItemScript(GameObject go)
         {
-            var refer = go.GetComponent<Framework.MMonoSkin.MonoSkin>();
+            var refer = go.GetComponent<MonoSkin>();
             if (refer != null)
             {
                 this.SetMonoSkin(refer);
             }
         }
 
-        public BabylonTowerNewRankItemScript(Framework.MMonoSkin.MonoSkin monoSkin)
+        public BabylonTowerNewRankItemScript(MonoSkin monoSkin)
         {
             this.SetMonoSkin(monoSkin);
         }
@@ -266,7 +266,7 @@ namespace Hot_Project {
 
         public static BabylonTowerNewRankItemScript GetByComponent(GameObject go)
         {
-            var refer = go.GetComponent<Framework.MMonoSkin.MonoSkin>();
+            var refer = go.GetComponent<MonoSkin>();
             if (refer != null && refer.bindData is BabylonTowerNewRankItemScript)
             {
                 return (refer.bindData) as BabylonTowerNewRankItemScript;

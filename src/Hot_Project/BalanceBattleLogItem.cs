@@ -108,7 +108,7 @@ namespace Hot_Project
 		{
 			// targetId stays 0 until a non-null log is set, so a click before that opens the info
 			// window with id 0.
-			WindowManager.ShowWindow(WindowID.WindowID_RaidPlayerInfo, new Window_RaidPlayerInfo.Param
+			WindowManager.ShowWindow(WindowID.WindowID_Window_RaidPlayerInfo, new Window_RaidPlayerInfo.Param
 			{
 				targetId = targetId,
 				teamId = HotSingleton<RaidsBalanceModel>.Instance.BanDefTeamID,

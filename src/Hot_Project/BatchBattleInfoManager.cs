@@ -85,7 +85,7 @@ namespace Hot_Project
                 return;
             }
             _isBattle = false;
-            Framework.Manager.ScreenManager.HideScreen((int)ScreenIdDefine.ScreenId.ScreenBattle);
+            ScreenManager.HideScreen((int)ScreenIdDefine.ScreenId.ScreenBattle);
             var jumpManager = Singleton<JumpManager>.Instance;
             jumpManager.EnterHomeScreen(false);
 

@@ -598,8 +598,8 @@ namespace Hot_Project
 						if (this.AddbuffId == confImpact.sn)
 						{
 							this.AddbuffId = 0;
-							Framework.Manager.ShaderManager.SetEffect(buffImg.transform,
-								Framework.Manager.ShaderType.Stink_Phase);
+							ShaderManager.SetEffect(buffImg.transform,
+								ShaderType.Stink_Phase);
 							var colorNum = 1.0f;
 							var tweener = buffImg.DOColor(Color.white, 0.5f);
 							tweener.OnUpdate(new TweenCallback(() =>

@@ -440,7 +440,7 @@ namespace Hot_Project
         private void OnMaskClickTip()
         {
             // Tip shows the rounds still banned, placed 0.9 units above the mask button.
-            Assets.Script.Game.Common.Manager.TipManager.Instance.ShowCommonTip(string.Empty,
+            TipManager.Instance.ShowCommonTip(string.Empty,
             string.Format(LanguageManager.Instance.GetLanguageText("mythic_titan_battle_item_tips"), leftBanRound),
             new Vector2(GameButton_Mask.transform.position.x, GameButton_Mask.transform.position.y + 0.9f), 0.5f);
 

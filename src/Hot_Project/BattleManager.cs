@@ -699,7 +699,7 @@ namespace Hot_Project
 							Functions.Net.Send(new msg.CSResurrectBattle(), true);
 						},
 						NeedGemNum = tokenNum
-					}, null, -1, AlignType.Free);
+					}, null, -1, AlignType.Default);
 				},
 				ShopAc = delegate
 				{
@@ -712,9 +712,9 @@ namespace Hot_Project
 							// spend gems just bought.
 							WindowTokTwiceNotarize(tokenNum, callback);
 						}
-					}, null, -1, AlignType.Free);
+					}, null, -1, AlignType.Default);
 				}
-			}, null, -1, AlignType.Free);
+			}, null, -1, AlignType.Default);
 		}
 
 		private void BattleEndDataCollection(bool booll)

@@ -1710,7 +1710,7 @@ namespace Hot_Project
         {
             if (!ShowBattleLog)
                 return;
-            Framework.Core.LogUtil.LogInfo(string.Format("[battlelogic][render]<color=#00ffFF>{0}</color>", msg));
+            LogUtil.LogInfo(string.Format("[battlelogic][render]<color=#00ffFF>{0}</color>", msg));
         }
         public static void LogInfo(object param)
         {
@@ -1719,7 +1719,7 @@ namespace Hot_Project
             // Only null parameters are logged; anything else prints nothing.
             if (param == null)
             {
-                Framework.Core.LogUtil.LogInfo("param is null");
+                LogUtil.LogInfo("param is null");
                 return;
             }
         }

@@ -323,7 +323,7 @@ namespace Hot_Project
                 {
                     var languageText =
                         LanguageManager.Instance.GetLanguageText("video_lose_notice_desc_001");
-                    Assets.Script.Game.Common.Manager.TipManager.Instance.ShowErrorTip(
+                    TipManager.Instance.ShowErrorTip(
                         languageText);
                     return;
                 }
@@ -359,7 +359,7 @@ namespace Hot_Project
                 string title = LanguageManager.Instance.GetLanguageText("ui_battlepass_tip_points_title");
                 string desc = string.Format(LanguageManager.Instance.GetLanguageText("ui_battlepass_tip_task_desc"), m_BattlepassQuestInfo.RewardExpCount);
                 // The tip is placed one world unit above the help button.
-                Assets.Script.Game.Common.Manager.TipManager.Instance.ShowCommonTip(title, desc, new Vector2(GameButton_Help4.transform.position.x, GameButton_Help4.transform.position.y+1));
+                TipManager.Instance.ShowCommonTip(title, desc, new Vector2(GameButton_Help4.transform.position.x, GameButton_Help4.transform.position.y+1));
             }
         }
         #endregion

@@ -140,7 +140,7 @@ namespace Hot_Project
                         NotificationManager.Instance.Notify("ApplicationCMD_SCBattlepassTwoGainLevelReward", obj);
                     }
                 };
-                WindowManager.ShowWindow(WindowID.WindowID_ChapterBoxGetReward, param);
+                WindowManager.ShowWindow(WindowID.Window_ChapterBoxGetRewardScript, param);
             }
         }
         #endregion
@@ -156,12 +156,12 @@ namespace Hot_Project
                 && giftInfoList.Count == GetOverExpGiftGear(m_BattlePassTwoData.SpillExp)
                 && PlayerPrefs.GetInt(string.Format("BattlePassTwoIsFirstUnlockGift_{0}_{1}", PlayerModel.Instance.ID, GetOverExpGiftGear(m_BattlePassTwoData.SpillExp))) == 0)
             {
-                if (WindowManager.IsOpen(WindowID.WindowID_Dialog_BattlePassTwoOverExpGift)
-                || WindowManager.IsActive(WindowID.WindowID_Dialog_BattlePassTwoOverExpGift))
+                if (WindowManager.IsOpen(HotWindowType.Window_BattlePassTwoOverExpGiftScript)
+                || WindowManager.IsActive(HotWindowType.Window_BattlePassTwoOverExpGiftScript))
                 {
                     PlayerPrefs.SetInt(string.Format("BattlePassTwoIsFirstUnlockGift_{0}_{1}", PlayerModel.Instance.ID, GetOverExpGiftGear(m_BattlePassTwoData.SpillExp)), 1);
                     var param = default(Window_BattlePassTwoOverExpGiftScript.Param);
-                    WindowManager.ShowWindow(WindowID.WindowID_BattlePassTwo_OverExpGift, param);
+                    WindowManager.ShowWindow(HotWindowType.Window_BattlePassTwoOverExpGiftScript, param);
                 }
 
             }

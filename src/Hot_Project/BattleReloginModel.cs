@@ -58,10 +58,10 @@ namespace Hot_Project
                     // The only button kicks the player to force a reconnect, which loads the new
                     // version.
                     Singleton<NetConnectManager>.Instance.KickPlayer();
-                    WindowManager.HideWindow(WindowID.WindowID_Dialog_TwiceNotarize);
+                    WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
                 }
             };
-            WindowManager.ShowWindow(WindowID.WindowID_Dialog_TwiceNotarize, param);
+            WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, param);
         }
 
         public void BattleVerificationFailed()
@@ -78,10 +78,10 @@ namespace Hot_Project
                     OKID = "UI_Window_HeroLevelUpResult_04",
                     OK = () =>
                     {
-                      WindowManager.HideWindow(WindowID.WindowID_Dialog_TwiceNotarize);
+                      WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
                     }
                 };
-                WindowManager.ShowWindow(WindowID.WindowID_Dialog_TwiceNotarize, param);
+                WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, param);
             }
         }
         /// <summary>

@@ -637,7 +637,7 @@ namespace Hot_Project
                 UIFaceManager.Hide();
                 HotSingleton<BattleReplayManager>.Instance.Start(_resultWaves);
                 ScreenBattle.SetBattleInitInfo(_battleInitInfo);
-                Framework.Manager.ScreenManager.ShowScreen((int)ScreenType.Battle,
+                ScreenManager.ShowScreen((int)ScreenID.Battle,
                     ToolFuncs.HashMap(new object[]
                     {
 

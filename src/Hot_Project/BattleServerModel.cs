@@ -1328,12 +1328,12 @@ namespace Hot_Project
                     {
                         OK = () =>
                         {
-                            WindowManager.HideWindow((int)WindowID.WINDOW_ID_TWICENOTARIZE);
+                            WindowManager.HideWindow((int)WindowID.WindowID_TwiceNotarize);
                             NotificationManager.Instance.Notify("ApplicationCMD_PVP_RE_ROLL", null);
                         },
                         CloseAc = () =>
                         {
-                            WindowManager.HideWindow((int)WindowID.WINDOW_ID_TWICENOTARIZE);
+                            WindowManager.HideWindow((int)WindowID.WindowID_TwiceNotarize);
                             NotificationManager.Instance.Notify("ApplicationCMD_PVP_RE_ROLL");
                         },
                         TitleID = LanguageManager.Instance.GetLanguageText("raid_pleyer_error_title_001"),
@@ -1341,7 +1341,7 @@ namespace Hot_Project
                         OKID = LanguageManager.Instance.GetLanguageText("UI_Window_HeroLevelUpResult_04"),
                         OpenType = OpenTwiceNotarizeType.OpenTwiceOneButton
                     };
-                    WindowManager.ShowWindow((int)WindowID.WINDOW_ID_TWICENOTARIZE, one, null, -1, AlignType.ScreenCenter);
+                    WindowManager.ShowWindow((int)WindowID.WindowID_TwiceNotarize, one, null, -1, AlignType.Center);
                 }
                 return;
             }
@@ -1363,7 +1363,7 @@ namespace Hot_Project
                     YesID = LanguageManager.Instance.GetLanguageText("block_player_panel_btn_002"),
                     NoID = LanguageManager.Instance.GetLanguageText("block_player_panel_btn_001"),
                 };
-                WindowManager.ShowWindow((int)WindowID.WINDOW_ID_RED_TWICENOTARIZE, param, null, -1, AlignType.ScreenCenter);
+                WindowManager.ShowWindow((int)WindowID.WindowID_RedTwiceNotarize, param, null, -1, AlignType.Center);
                 return;
             }
 
@@ -1479,12 +1479,12 @@ namespace Hot_Project
                     {
                         OK = () =>
                         {
-                            WindowManager.HideWindow((int)WindowID.WINDOW_ID_TWICENOTARIZE);
+                            WindowManager.HideWindow((int)WindowID.WindowID_TwiceNotarize);
                             NotificationManager.Instance.Notify("ApplicationCMD_PVP_RE_ROLL", null);
                         },
                         CloseAc = () =>
                         {
-                            WindowManager.HideWindow((int)WindowID.WINDOW_ID_TWICENOTARIZE);
+                            WindowManager.HideWindow((int)WindowID.WindowID_TwiceNotarize);
                             NotificationManager.Instance.Notify("ApplicationCMD_PVP_RE_ROLL");
                         },
                         TitleID = LanguageManager.Instance.GetLanguageText("raid_pleyer_error_title_001"),
@@ -1492,7 +1492,7 @@ namespace Hot_Project
                         OKID = LanguageManager.Instance.GetLanguageText("UI_Window_HeroLevelUpResult_04"),
                         OpenType = OpenTwiceNotarizeType.OpenTwiceOneButton
                     };
-                    WindowManager.ShowWindow((int)WindowID.WINDOW_ID_TWICENOTARIZE, one, null, -1, AlignType.ScreenCenter);
+                    WindowManager.ShowWindow((int)WindowID.WindowID_TwiceNotarize, one, null, -1, AlignType.Center);
                 }
                 return;
             }
@@ -1584,12 +1584,12 @@ namespace Hot_Project
                     {
                         OK = () =>
                         {
-                            WindowManager.HideWindow((int)WindowID.WINDOW_ID_TWICENOTARIZE);
+                            WindowManager.HideWindow((int)WindowID.WindowID_TwiceNotarize);
                             NotificationManager.Instance.Notify("ApplicationCMD_PVP_RE_ROLL", null);
                         },
                         CloseAc = () =>
                         {
-                            WindowManager.HideWindow((int)WindowID.WINDOW_ID_TWICENOTARIZE);
+                            WindowManager.HideWindow((int)WindowID.WindowID_TwiceNotarize);
                             NotificationManager.Instance.Notify("ApplicationCMD_PVP_RE_ROLL");
                         },
                         TitleID = LanguageManager.Instance.GetLanguageText("raid_pleyer_error_title_001"),
@@ -1597,7 +1597,7 @@ namespace Hot_Project
                         OKID = LanguageManager.Instance.GetLanguageText("UI_Window_HeroLevelUpResult_04"),
                         OpenType = OpenTwiceNotarizeType.OpenTwiceOneButton
                     };
-                    WindowManager.ShowWindow((int)WindowID.WINDOW_ID_TWICENOTARIZE, one, null, -1, AlignType.ScreenCenter);
+                    WindowManager.ShowWindow((int)WindowID.WindowID_TwiceNotarize, one, null, -1, AlignType.Center);
                 }
 
                 return;
@@ -1720,12 +1720,12 @@ namespace Hot_Project
 
                     // If the result window is already open it is refreshed rather than opened a
                     // second time.
-                    if (WindowManager.IsOpen((int)WindowID.WINDOW_ID_TOURNAMENTBATTLERESULT))
+                    if (WindowManager.IsOpen((int)HotWindowType.WINDOW_TOURNAMENTBATTLERESULT))
                     {
                         NotificationManager.Instance.Notify("ApplicationCMD_UPDATE_PVP_RESULT", param);
                         return;
                     }
-                    WindowManager.ShowWindow((int)WindowID.WINDOW_ID_TOURNAMENTBATTLERESULT, param, null, -1, AlignType.ScreenCenter);
+                    WindowManager.ShowWindow((int)HotWindowType.WINDOW_TOURNAMENTBATTLERESULT, param, null, -1, AlignType.Center);
                 }
             }
             else

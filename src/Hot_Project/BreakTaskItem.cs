@@ -104,7 +104,7 @@ namespace Hot_Project
                             }
                         }
                         var str = LanguageManager.Instance.GetLanguageText(task.explain, formatParams);
-                        Assets.Script.Game.Common.Manager.TipManager.Instance.ShowSummonTip(
+                        TipManager.Instance.ShowSummonTip(
                             LanguageManager.Instance.GetLanguageText("hero_break_task_title"),
                             str,
                             "",
@@ -118,7 +118,7 @@ namespace Hot_Project
                 });
                 return;
             }
-            Assets.Script.Game.Common.Manager.TipManager.Instance.ShowSummonTip(
+            TipManager.Instance.ShowSummonTip(
                 LanguageManager.Instance.GetLanguageText("hero_break_task_title"),
                 LanguageManager.Instance.GetLanguageText(task.explain),
                 "", "", "", "",

@@ -379,7 +379,7 @@ namespace Hot_Project
                 case RootType.EQUIPMENT:
                     ArtifactData artifactData = new ArtifactData();
                     artifactData.SetArtifactDataBySn(m_ItemId, 0);
-                    WindowManager.ShowWindow((int) WindowID.WindowID_ArtifactInfo,
+                    WindowManager.ShowWindow((int) WindowID.WindowID_Window_ArtifactInfo,
                         new Window_ArtifactInfoScript.Param()
                         {
                             ArtifactInfoType = ArtifactInfoType.Normal, ArtifactData = artifactData, IsShowLock = false

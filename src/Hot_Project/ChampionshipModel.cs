@@ -352,11 +352,11 @@ namespace Hot_Project
                     {
                         if (score >= championShipData.ConfChampionShip.scoreLimit)
                         {
-                            WindowManager.ShowWindow(WinResConfig.WINDOW_CHAMPIONSHIPSCORELIMIT);
+                            WindowManager.ShowWindow(WindowID.WINDOW_CHAMPIONSHIPSCORELIMIT);
                         }
                         else
                         {
-                            WindowManager.ShowWindow(WinResConfig.WINDOW_CHAMPIONSHIPNEWSEASON);
+                            WindowManager.ShowWindow(WindowID.WINDOW_CHAMPIONSHIPNEWSEASON);
                         }
                     }
                 }
@@ -677,7 +677,7 @@ namespace Hot_Project
                     }
                     FromRewardType fromRewardType = FromRewardType.FromBoxReward;
                     NotificationManager.Instance.Notify("ApplicationCMD_ChampionShipRefreshRewardBox");
-                    WindowManager.ShowWindow(WinResConfig.WINDOW_CHAMPIONSHIPGETREWARD
+                    WindowManager.ShowWindow(HotWindowType.Window_ChampionShipBoxGetReward
                         , new Window_ChampionShipBoxGetRewardScript.Param()
                         {
                             FromRewardType = fromRewardType,

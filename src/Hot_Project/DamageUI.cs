@@ -173,7 +173,7 @@ namespace Hot_Project
             }
 
             BattleRoadAnim.Play(PlayMode.StopAll);//播放默认动画
-            Framework.Util.TimeUtil.SetTimeOut(delayTime, () =>
+            TimeUtil.SetTimeOut(delayTime, () =>
             {
                 // 结束时，控制回收到缓冲池 ， 挂载动画结束的调用关闭GameObject
                 // 回调

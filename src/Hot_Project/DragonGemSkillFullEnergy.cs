@@ -121,7 +121,7 @@ namespace Hot_Project
             }
             else
             {
-                Framework.Util.LogUtil.LogError("表Skill中没有对应的技能id:" + skillId);
+                LogUtil.LogError("表Skill中没有对应的技能id:" + skillId);
                 gameObject.SetActive(false);
             }
         }

@@ -120,7 +120,7 @@ namespace Hot_Project
 		
 		public static EditTeamArtifactItem GetEditTeamArtifactItem(GameObject parent)
 		{
-			GameObject resObj = ReplaceAssetManager.LoadPrefab(Assets.Script.Game.Common.ResourcePath.GetUIPrefabPath("Hot/Window_EditTeam/EditTeamArtifactItem"));
+			GameObject resObj = ReplaceAssetManager.LoadPrefab(ResourcePath.GetUIPrefabPath("Hot/Window_EditTeam/EditTeamArtifactItem"));
 			GameObject go = UGUIHelper.AddChild(parent, resObj, true);
 			return new EditTeamArtifactItem(go);
 		}
@@ -277,7 +277,7 @@ namespace Hot_Project
 					}
 					else
 					{
-						Assets.Script.Game.Common.Manager.TipManager.Instance.ShowErrorTip("Artifact_Unlock_txt");
+						TipManager.Instance.ShowErrorTip("Artifact_Unlock_txt");
 					}
 				}
 				else if (m_ArtifactState == ArtifactState.AS_ShowLock || 

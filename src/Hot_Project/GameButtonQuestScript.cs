@@ -36,7 +36,7 @@ namespace Hot_Project
 		
 		private void Start()
 		{
-			Framework.Manager.NotificationManager.Instance.Add("ApplicationCMD_CheckMainUIFunctionBtnOpen", CheckFunctionBtnOpen);
+			NotificationManager.Instance.Add("ApplicationCMD_CheckMainUIFunctionBtnOpen", CheckFunctionBtnOpen);
 		}
 		
 		/// <summary>
@@ -45,7 +45,7 @@ namespace Hot_Project
 		/// </summary>
 		private void OnDestroy()
 		{
-			Framework.Manager.NotificationManager.Instance.Remove("ApplicationCMD_CheckMainUIFunctionBtnOpen", CheckFunctionBtnOpen);
+			NotificationManager.Instance.Remove("ApplicationCMD_CheckMainUIFunctionBtnOpen", CheckFunctionBtnOpen);
 		}
 		
 		private void Update()

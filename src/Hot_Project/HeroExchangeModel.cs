@@ -82,7 +82,7 @@ namespace Hot_Project
 			SetPointProgressData(serverCurrentPointProgress);
 			SetSelectableHeroList(exchangedHeroSnList);
 
-			Framework.Manager.NotificationManager.Instance.Notify("ApplicationCMD_UPDATE_HERO_EXCHANGE_DATA");
+			NotificationManager.Instance.Notify("ApplicationCMD_UPDATE_HERO_EXCHANGE_DATA");
 		}
 
 		public void OnSCHeroExchangeUpdateData(HotMsg.SCExchangeHeroUpdate msg)
@@ -92,7 +92,7 @@ namespace Hot_Project
 			List<int> exchangedHeroSnList = msg.exchangedHeroSnList;
 			SetSelectableHeroList(exchangedHeroSnList);
 
-			Framework.Manager.NotificationManager.Instance.Notify("ApplicationCMD_UPDATE_HERO_EXCHANGE_DATA");
+			NotificationManager.Instance.Notify("ApplicationCMD_UPDATE_HERO_EXCHANGE_DATA");
 		}
 
 		public void OnSCGetExchangeHero(HotMsg.SCExchangeHeroData msg)
@@ -102,8 +102,8 @@ namespace Hot_Project
 			if (success)
 			{
 				int heroSn = msg.heroSn;
-				Framework.Manager.WindowManager.ShowWindow(21042, heroSn);
-				Framework.Manager.NotificationManager.Instance.Notify("ApplicationCMD_UPDATE_HERO_EXCHANGE_DATA");
+				WindowManager.ShowWindow(21042, heroSn);
+				NotificationManager.Instance.Notify("ApplicationCMD_UPDATE_HERO_EXCHANGE_DATA");
 				// The selection is cleared only when the server reports success, so a failed claim
 				// keeps the player's choice.
 				CurrentSelectHeroSn = -1;
@@ -249,7 +249,7 @@ namespace Hot_Project
 				currentPointProgress = heroExchangePointProgressServer;
 			}
 
-			Framework.Manager.NotificationManager.Instance.Notify("ApplicationCMD_UPDATE_HERO_EXCHANGE_DATA");
+			NotificationManager.Instance.Notify("ApplicationCMD_UPDATE_HERO_EXCHANGE_DATA");
 		}
 
 		/// <summary>

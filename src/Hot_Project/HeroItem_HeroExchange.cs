@@ -93,12 +93,12 @@ namespace Hot_Project
                 // The details show a template hero built from the config sn, not one the player
                 // owns.
                 heroData.InitDataBySn(confHero.sn, 1, 1, 0, 1);
-                Framework.Manager.WindowManager.ShowWindow(1204,
+                WindowManager.ShowWindow(1204,
                     new Window_HeroInfoScript.Param()
                     {
                         HeroData = heroData,
                         OpenHeroInfoType = OpenHeroInfoType.HeroExchangeReward
-                    }, null, -1, AlignType.CleanUIScreen);
+                    }, null, -1, AlignType.Screen);
             }
         }
 

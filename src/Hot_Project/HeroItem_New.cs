@@ -236,7 +236,7 @@ namespace Hot_Project
         {
             if (prefab == null)
             {
-                prefab = ReplaceAssetManager.LoadPrefab(Assets.Script.Game.Common.ResourcePath.GetUIPrefabPath("Hot/Window_EditTeam/HeroItem_New"));
+                prefab = ReplaceAssetManager.LoadPrefab(ResourcePath.GetUIPrefabPath("Hot/Window_EditTeam/HeroItem_New"));
             }
             var go = UGUIHelper.AddChild(parent, prefab, true) ;
             return GetByComponent(go);
@@ -1142,7 +1142,7 @@ namespace Hot_Project
                 return;
             if (HeroData != null)
             {
-                Framework.Manager.WindowManager.ShowWindow(WindowID.WINDOW_ID_HEROINFO, new Window_HeroInfoScript.Param()
+                WindowManager.ShowWindow(WindowID.WindowID_HeroInfo, new Window_HeroInfoScript.Param()
                 {
                     HeroData = HeroData,
                     OpenHeroInfoType = OpenHeroInfoType.Open_HEROINFO_TYPE_NORMAL,
@@ -1408,16 +1408,16 @@ namespace Hot_Project
         /// </summary>
         private void ShowEvolutionChoice() // 显示进化二次确认弹窗
         {
-            Framework.Manager.WindowManager.ShowWindow(WindowID.WINDOW_GUAZAI_BREAKUP_TWICENOTARIZE, new Window_TwiceNotarizeScript.Param()
+            WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param()
             {
                 NotarizeAc = () => 
                 {
-                    Framework.Manager.WindowManager.HideWindow(WindowID.WINDOW_GUAZAI_BREAKUP_TWICENOTARIZE);
+                    WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
                 },
                 CancelAc = () => 
                 {
                     EventHelper.Instance.Do(ClickAciton, HeroData);
-                    Framework.Manager.WindowManager.HideWindow(WindowID.WINDOW_GUAZAI_BREAKUP_TWICENOTARIZE);
+                    WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
                 },
                 TitleID = LanguageManager.Instance.GetLanguageText("UI_Artifact_Panel_Evolve_btn"),
                 InfoID = LanguageManager.Instance.GetLanguageText("UI_hero_evolve_tips_desc"),

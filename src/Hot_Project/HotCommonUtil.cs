@@ -877,7 +877,7 @@ namespace Hot_Project
             if (errorCode == 101 || errorCode == 102)
             {
                 // 挖完了（联盟被删除&矿里没东西）
-                WindowManager.ShowWindow((int)WindowID.Window_TwiceNotarizeID, new Window_TwiceNotarizeScript.Param()
+                WindowManager.ShowWindow((int)WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param()
                 {
                     TitleID = LanguageManager.Instance.GetLanguageText("UI_Windows_Minewar_entrance_title"),
                     InfoID = LanguageManager.Instance.GetLanguageText("UI_Windows_Minewar_msghint_mine_deleted"),
@@ -885,14 +885,14 @@ namespace Hot_Project
                     OKID = "UI_Window_HeroLevelUpResult_04",
                     OK = () =>
                     {
-                        WindowManager.HideWindow((int)WindowID.Window_TwiceNotarizeID);
+                        WindowManager.HideWindow((int)WindowID.WindowID_TwiceNotarize);
                         WindowManager.HideWindow((int)WindowID.Window_Minewar_Operate);
                         NotificationManager.Instance.Notify("ApplicationCMD_HIDE_MINE_OPERATE");
                         Singleton<MineBattleModel>.Instance.RequestMineInfo(Singleton<MineBattleModel>.Instance.mineListCurPage, false, true, false);
                     },
                     CloseAc = () =>
                     {
-                        WindowManager.HideWindow((int)WindowID.Window_TwiceNotarizeID);
+                        WindowManager.HideWindow((int)WindowID.WindowID_TwiceNotarize);
                         WindowManager.HideWindow((int)WindowID.Window_Minewar_Operate);
                         NotificationManager.Instance.Notify("ApplicationCMD_HIDE_MINE_OPERATE");
                         Singleton<MineBattleModel>.Instance.RequestMineInfo(Singleton<MineBattleModel>.Instance.mineListCurPage, false, true, false);
@@ -938,7 +938,7 @@ namespace Hot_Project
                 tip = LanguageManager.Instance.GetLanguageText("UI_Windows_Minewar_msghint_defender_changed");
             }
             // Any other unlisted code falls through to here and shows the dialog with empty text.
-            WindowManager.ShowWindow((int)WindowID.Window_TwiceNotarizeID, new Window_TwiceNotarizeScript.Param()
+            WindowManager.ShowWindow((int)WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param()
             {
                 TitleID = LanguageManager.Instance.GetLanguageText("UI_Windows_Minewar_entrance_title"),
                 InfoID = tip,
@@ -946,13 +946,13 @@ namespace Hot_Project
                 OKID = "UI_Window_HeroLevelUpResult_04",
                 OK = () =>
                 {
-                    WindowManager.HideWindow((int)WindowID.Window_TwiceNotarizeID);
+                    WindowManager.HideWindow((int)WindowID.WindowID_TwiceNotarize);
                     WindowManager.HideWindow((int)WindowID.Window_Minewar_Operate);
                     NotificationManager.Instance.Notify("ApplicationCMD_HIDE_MINE_OPERATE");
                 },
                 CloseAc = () =>
                 {
-                    WindowManager.HideWindow((int)WindowID.Window_TwiceNotarizeID);
+                    WindowManager.HideWindow((int)WindowID.WindowID_TwiceNotarize);
                     WindowManager.HideWindow((int)WindowID.Window_Minewar_Operate);
                     NotificationManager.Instance.Notify("ApplicationCMD_HIDE_MINE_OPERATE");
                 }

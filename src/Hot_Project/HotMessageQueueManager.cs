@@ -165,7 +165,7 @@ namespace Hot_Project
 
                 // A missing UI element is treated the same as an inactive one, so an offer never
                 // opens while this screen is absent.
-                Framework.Core.View.UIView uiview = UIFaceManager.GetUIElement(2);
+                UIView uiview = UIFaceManager.GetUIElement(2);
                 if (uiview != null)
                 {
                     if (!uiview.IsActive)

@@ -253,9 +253,9 @@ namespace Hot_Project
             }
             // puzzleReward is overwritten even when the update has no new piece.
             mSCValhallaBoonInfo.info.puzzleReward = data.puzzleReward;
-            NotificationManager.Instance.Notify(EventID.ApplicationCMD_PUZZLE_FULL_UPDATE);
+            NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_PUZZLE_FULL_UPDATE);
           
-            NotificationManager.Instance.Notify(EventID.ApplicationCMD_PUZZLE_DATA_UPDATE);
+            NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_PUZZLE_DATA_UPDATE);
         }
         /// <summary>
         /// 领取红利相关奖励
@@ -263,9 +263,9 @@ namespace Hot_Project
         public void OnSCValhallaPuzzleReward(SCValhallaPuzzleReward data)
         {
             mSCValhallaBoonInfo.info.puzzleReward = data.puzzleReward;
-            WindowManager.ShowWindow((int)WinSn.Window_ChapterBoxGetRewardScript, new Window_ChapterBoxGetRewardScript.Param { FromType = FromType.PUZZLE_BACK, DDropInfo = data.dropInfo });
-            NotificationManager.Instance.Notify(EventID.ApplicationCMD_PUZZLE_DATA_UPDATE);
-            NotificationManager.Instance.Notify(EventID.ApplicationCMD_PUZZLE_FULL_UPDATE);
+            WindowManager.ShowWindow((int)WindowID.Window_ChapterBoxGetRewardScript, new Window_ChapterBoxGetRewardScript.Param { FromType = FromType.PUZZLE_BACK, DDropInfo = data.dropInfo });
+            NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_PUZZLE_DATA_UPDATE);
+            NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_PUZZLE_FULL_UPDATE);
 
         }
 
@@ -326,7 +326,7 @@ namespace Hot_Project
                 PlayerPrefs.SetInt($"Puzzle_Gift_{PlayerModel.Instance.ID}", mSCValhallaBoonInfo.sn);
                 UnityUtil.SetTimeOut(0.5f, () =>
                 {
-                    WindowManager.ShowWindow((int)WinSn.Window_PUZZLE_FIRST);
+                    WindowManager.ShowWindow((int)WindowID.Window_PUZZLE_FIRST);
                 });
             }
         }

@@ -8,7 +8,7 @@ namespace Hot_Project
         /// <summary>
         /// Đăng ký screen
         /// </summary>
-        static void RegistScreen<T>(int screenId, string resourceId = null, AlignType align = AlignType.Full) where T : IScreen
+        static void RegistScreen<T>(int screenId, string resourceId = null, AlignType align = AlignType.Screen) where T : IScreen
         {
             Type type = typeof(T);
             // The resource path is passed twice and the type's full name goes along, so the
@@ -21,8 +21,8 @@ namespace Hot_Project
             HotLogUtil.Log("HotScreenController InitController");
             // Register both screens here before they are shown; an unregistered id cannot be
             // opened.
-            RegistScreen<ScreenBattle>((int)ScreenId.ScreenBattle, "Battle/Screen_Battle");
-            RegistScreen<Screen_QuestMapScript>((int)ScreenId.QuestMapScreen, "QuestMap/Screen_QuestMap");
+            RegistScreen<ScreenBattle>((int)ScreenID.Battle, "Battle/Screen_Battle");
+            RegistScreen<Screen_QuestMapScript>((int)ScreenID.QuestMap, "QuestMap/Screen_QuestMap");
         }
     }
 }

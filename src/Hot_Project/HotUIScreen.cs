@@ -7,7 +7,7 @@ namespace Hot_Project
     /// <summary>
     /// Base for full-screen hot windows. It lays out its root RectTransform every time it is shown.
     /// </summary>
-    internal class HotUIScreen : Framework.Core.View.UIWindow, Framework.Core.View.IScreen
+    internal class HotUIScreen : UIWindow, IScreen
     {
         protected override void OnInit()
         {

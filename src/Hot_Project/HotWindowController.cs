@@ -10,7 +10,7 @@ namespace Hot_Project
     {
         /// <summary>
         /// Fills in the registration arguments this module never varies. The alignment is always
-        /// AlignType.Middle, the resource id is passed twice, and the type's full name goes last.
+        /// AlignType.Center, the resource id is passed twice, and the type's full name goes last.
         /// </summary>
         private static void RegistWindow<T>(int windowId, string resourceId = null, int windowLevel = 1, 
             bool hasModal = true, bool modalAntoHide = false, bool manualCloseOnly = false) where T : IWindow
@@ -19,7 +19,7 @@ namespace Hot_Project
             // window class changes what is registered.
             var typeT = typeof (T);
             WindowManager.RegistWindow<T>(windowId, resourceId, resourceId, hasModal, modalAntoHide,
-                AlignType.Middle, manualCloseOnly, windowLevel, true, typeT.FullName);
+                AlignType.Center, manualCloseOnly, windowLevel, true, typeT.FullName);
         }
 
         /// <summary>
@@ -33,7 +33,7 @@ namespace Hot_Project
             // window with the same defaults.
             var typeT = typeof (T);
             WindowManager.RegistWindow<T>(windowId, resourceId, resourceId, hasModal, modalAntoHide,
-                AlignType.Middle, manualCloseOnly, windowLevel, true, typeT.FullName);
+                AlignType.Center, manualCloseOnly, windowLevel, true, typeT.FullName);
         }
 
         /// <summary>

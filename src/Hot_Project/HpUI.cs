@@ -735,7 +735,7 @@ namespace Hot_Project
             tick(true);
             isDead = true;
             heroPowerFullImageAnim.Stop();
-            Framework.Manager.ShaderManager.SetEffect(this.transform, ShaderType.ReadyboardGray);
+            ShaderManager.SetEffect(this.transform, ShaderType.ReadyboardGray);
 
             if (CenterText != null && CenterText.gameObject.activeSelf)
             {
@@ -749,7 +749,7 @@ namespace Hot_Project
         /// </summary>
         public void revive(float hp, float power)
         {
-            Framework.Manager.ShaderManager.SetEffect(this.transform, ShaderType.Normal);
+            ShaderManager.SetEffect(this.transform, ShaderType.Normal);
             ReviveHeroPowerMaterial();
             isDead = false;
             if (maxPower > 0)
@@ -815,7 +815,7 @@ namespace Hot_Project
         /// </summary>
         public void ReviveColor()
         {
-            Framework.Manager.ShaderManager.SetEffect(this.transform, ShaderType.Normal);
+            ShaderManager.SetEffect(this.transform, ShaderType.Normal);
             ReviveHeroPowerMaterial();
             isDead = false;
         }
@@ -929,7 +929,7 @@ namespace Hot_Project
                 // A full bar while silenced stays grey.
                 if (isSilence)
                 {
-                    Framework.Manager.ShaderManager.SetEffect(this.enemyPowerImage.transform, ShaderType.ReadyboardGray);
+                    ShaderManager.SetEffect(this.enemyPowerImage.transform, ShaderType.ReadyboardGray);
                 }
             }
             else
@@ -968,17 +968,17 @@ namespace Hot_Project
                 if (currentState.Equals("enemy"))
                 {
                     enemyPowerImageAlpha50.gameObject.SetActive(false);
-                    Framework.Manager.ShaderManager.SetEffect(enemyPowerImage.transform, ShaderType.ReadyboardGray);
-                    Framework.Manager.ShaderManager.SetEffect(enemyPowerImage2.transform, ShaderType.ReadyboardGray);
-                    Framework.Manager.ShaderManager.SetEffect(enemyPowerImage3.transform, ShaderType.ReadyboardGray);
+                    ShaderManager.SetEffect(enemyPowerImage.transform, ShaderType.ReadyboardGray);
+                    ShaderManager.SetEffect(enemyPowerImage2.transform, ShaderType.ReadyboardGray);
+                    ShaderManager.SetEffect(enemyPowerImage3.transform, ShaderType.ReadyboardGray);
 
                 }
                 else
                 {
                     heroPowerImageAlpha50.gameObject.SetActive(false);
-                    Framework.Manager.ShaderManager.SetEffect(heroPowerImage.transform, ShaderType.ReadyboardGray);
-                    Framework.Manager.ShaderManager.SetEffect(heroPowerImage2.transform, ShaderType.ReadyboardGray);
-                    Framework.Manager.ShaderManager.SetEffect(heroPowerImage3.transform, ShaderType.ReadyboardGray);
+                    ShaderManager.SetEffect(heroPowerImage.transform, ShaderType.ReadyboardGray);
+                    ShaderManager.SetEffect(heroPowerImage2.transform, ShaderType.ReadyboardGray);
+                    ShaderManager.SetEffect(heroPowerImage3.transform, ShaderType.ReadyboardGray);
                     GrayHeroPowerMaterial();
                 }
             }
@@ -987,16 +987,16 @@ namespace Hot_Project
                 if (currentState.Equals("enemy"))
                 {
                     enemyPowerImageAlpha50.gameObject.SetActive(true);
-                    Framework.Manager.ShaderManager.SetEffect(enemyPowerImage.transform, ShaderType.Normal);
-                    Framework.Manager.ShaderManager.SetEffect(enemyPowerImage2.transform, ShaderType.Normal);
-                    Framework.Manager.ShaderManager.SetEffect(enemyPowerImage3.transform, ShaderType.Normal);
+                    ShaderManager.SetEffect(enemyPowerImage.transform, ShaderType.Normal);
+                    ShaderManager.SetEffect(enemyPowerImage2.transform, ShaderType.Normal);
+                    ShaderManager.SetEffect(enemyPowerImage3.transform, ShaderType.Normal);
                 }
                 else
                 {
                     heroPowerImageAlpha50.gameObject.SetActive(true);
-                    Framework.Manager.ShaderManager.SetEffect(heroPowerImage.transform, ShaderType.Normal);
-                    Framework.Manager.ShaderManager.SetEffect(heroPowerImage2.transform, ShaderType.Normal);
-                    Framework.Manager.ShaderManager.SetEffect(heroPowerImage3.transform, ShaderType.Normal);
+                    ShaderManager.SetEffect(heroPowerImage.transform, ShaderType.Normal);
+                    ShaderManager.SetEffect(heroPowerImage2.transform, ShaderType.Normal);
+                    ShaderManager.SetEffect(heroPowerImage3.transform, ShaderType.Normal);
                     ResetHeroPowerMaterial();
                 }
                 // Leaving silence shows the full state again if energy had filled meanwhile.

@@ -68,7 +68,7 @@ public class Impact372TryCastGemSkillAnimParam : BaseBattleImpactAnimParam
     /// </summary>
     private void LightEffect(MatchItem matchItem, BattleHuman randomTarget)
     {
-        var screenBattle = (ScreenBattle)Framework.Manager.ScreenManager.GetScreen(UIDef.ScreenBattle);
+        var screenBattle = (ScreenBattle)ScreenManager.GetScreen(ScreenID.Battle);
         var p = PoolInstantiater.GetPoolObject($"effect_battle_lightline_{matchItem._Type}", matchItem.WorldPos);
         p.transform.SetParent(screenBattle.EffectGroup);
         float num4 = Vector2.Distance(matchItem.getSkillStartPoint(), randomTarget.getSkillEndPoint());

@@ -269,7 +269,7 @@ namespace Hot_Project
 			// button instead.
 			if(Singleton<ApplicationModel>.Instance.GetSwitch("infinite_tower_reward_close") != "0")
             {
-				Assets.Script.Game.Common.Manager.TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText("infinite_tower_title_txt"), LanguageManager.Instance.GetLanguageText("notice_system_update"), new Vector2(GameButton_Claim.transform.position.x + 0.2f, GameButton_Claim.transform.position.y - 0.2f));
+				TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText("infinite_tower_title_txt"), LanguageManager.Instance.GetLanguageText("notice_system_update"), new Vector2(GameButton_Claim.transform.position.x + 0.2f, GameButton_Claim.transform.position.y - 0.2f));
 				return;
 			}
 			HotSingleton<InfiniteTowerModel>.Instance.RequestObtainStageReward(m_Index);

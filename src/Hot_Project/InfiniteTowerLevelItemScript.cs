@@ -274,23 +274,23 @@ namespace Hot_Project
 		#region 标签点击
 		private void OnLabelClick()
 		{
-			Assets.Script.Game.Common.Manager.TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText("elemental_barrier_title_txt"),
+			TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText("elemental_barrier_title_txt"),
 				LanguageManager.Instance.GetLanguageText("elemental_barrier_desc_txt"), new Vector2(GameButton_Label.transform.position.x + 0.2f, GameButton_Label.transform.position.y - 0.8f));
 		}
 		
 		private void OnSkillClick()
 		{
-			Assets.Script.Game.Common.Manager.TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText("season2_special_stage_txt") + "\n",  HotSingleton<BabylonTowerNewModel>.Instance.GetSkillTip(m_QuestLevelInfo.ConfActiveInfo.battleSkill), new Vector2(GameButton_Skill.transform.position.x + 0.2f, GameButton_Skill.transform.position.y + 0.6f));
+			TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText("season2_special_stage_txt") + "\n",  HotSingleton<BabylonTowerNewModel>.Instance.GetSkillTip(m_QuestLevelInfo.ConfActiveInfo.battleSkill), new Vector2(GameButton_Skill.transform.position.x + 0.2f, GameButton_Skill.transform.position.y + 0.6f));
 		}
 		
 		private void OnSkill2Click()
 		{
-			Assets.Script.Game.Common.Manager.TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText("season2_special_stage_txt") + "\n",  HotSingleton<BabylonTowerNewModel>.Instance.GetSkillTip(m_QuestLevelInfo.ConfActiveInfo.battleSkill3), new Vector2(GameButton_Skill2.transform.position.x + 0.2f, GameButton_Skill2.transform.position.y + 0.6f));
+			TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText("season2_special_stage_txt") + "\n",  HotSingleton<BabylonTowerNewModel>.Instance.GetSkillTip(m_QuestLevelInfo.ConfActiveInfo.battleSkill3), new Vector2(GameButton_Skill2.transform.position.x + 0.2f, GameButton_Skill2.transform.position.y + 0.6f));
 		}
 		
 		private void OnSkill3Click()
 		{
-			Assets.Script.Game.Common.Manager.TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText("season2_special_stage_txt")  + "\n",  HotSingleton<BabylonTowerNewModel>.Instance.GetSkillTip(m_QuestLevelInfo.ConfActiveInfo.battleSkill4), new Vector2(GameButton_Skill3.transform.position.x + 0.2f, GameButton_Skill3.transform.position.y + 0.6f));
+			TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText("season2_special_stage_txt")  + "\n",  HotSingleton<BabylonTowerNewModel>.Instance.GetSkillTip(m_QuestLevelInfo.ConfActiveInfo.battleSkill4), new Vector2(GameButton_Skill3.transform.position.x + 0.2f, GameButton_Skill3.transform.position.y + 0.6f));
 		}
 
 		/// <summary>
@@ -326,7 +326,7 @@ namespace Hot_Project
 			}
 			else
 			{
-				Assets.Script.Game.Common.Manager.TipManager.Instance.ShowCommonTip( LanguageManager.Instance.GetLanguageText("infinite_tower_level_assist_title"), LanguageManager.Instance.GetLanguageText("infinite_tower_level_assist_desc"), new Vector2(GameButton_BlessBox.transform.position.x - 0.8f, GameButton_BlessBox.transform.position.y - 0.7f));
+				TipManager.Instance.ShowCommonTip( LanguageManager.Instance.GetLanguageText("infinite_tower_level_assist_title"), LanguageManager.Instance.GetLanguageText("infinite_tower_level_assist_desc"), new Vector2(GameButton_BlessBox.transform.position.x - 0.8f, GameButton_BlessBox.transform.position.y - 0.7f));
 			}
 
 			//新手对话

@@ -153,7 +153,7 @@ namespace Hot_Project
 
                     // The delay is read now, in milliseconds converted to seconds. bullectWave is
                     // declared inside the loop body, so each timer flies its own wave.
-                    Framework.Util.TimeUtil.SetTimeOut(
+                    TimeUtil.SetTimeOut(
                         confImpact.waveTime[index] / 1000f,
                         () =>
                         {

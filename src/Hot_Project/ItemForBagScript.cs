@@ -78,7 +78,7 @@ namespace Hot_Project
 
 		public static ItemForBagScript GetItemForBag(GameObject parent)
 		{
-			GameObject cellView =ReplaceAssetManager.LoadPrefab( Assets.Script.Game.Common.ResourcePath.GetUIPrefabPath("ItemForBag/ItemForBag"));
+			GameObject cellView =ReplaceAssetManager.LoadPrefab( ResourcePath.GetUIPrefabPath("ItemForBag/ItemForBag"));
 			return GetByComponent(UGUIHelper.AddChild(parent, cellView, true));
 		}
 
@@ -386,7 +386,7 @@ namespace Hot_Project
 			}
 			// The remaining time comes from the server timestamp, not the device clock. Both
 			// values are taken in the same units, and the difference is passed to ToTimeText4.
-			long endTime = Framework.Manager.TimeHelper.StringDataTimeToTimestamp(time);
+			long endTime = TimeHelper.StringDataTimeToTimestamp(time);
 			int _serverTime = PlayerInfoModel.Instance.CurrentTimestamp;
 			// The notification fires only when the countdown was visible and has now run out.
 			// TimeObj is then hidden, so the next checks skip the notify and it is sent once per
@@ -402,7 +402,7 @@ namespace Hot_Project
 				return;
 			}
 			TimeObj.SetActive(true);
-			Text_Time.text = (Framework.Manager.TimeHelper.ToTimeText4((int)(endTime - _serverTime)));
+			Text_Time.text = (TimeHelper.ToTimeText4((int)(endTime - _serverTime)));
 		}
 
 		private void OnUpdate()

@@ -223,7 +223,7 @@ namespace Hot_Project
             GameButton_Map.gameObject.SetActive(false);
             // The town button slides back only when the previous screen was 3. Coming from any
             // other screen it simply appears.
-            if (Framework.Manager.ScreenManager.PreviousScreen == 3)
+            if (ScreenManager.PreviousScreen == 3)
             {
                 uTweenPositionTown.PlayBackward();
             }

@@ -315,25 +315,25 @@ namespace Hot_Project
 
             // Each handler is removed before it is added, so calling Show repeatedly without Hide
             // leaves exactly one subscription per event.
-            NotificationManager.Instance.Remove(NotificationName.ApplicationCMD_MISSION_BOX_UPDATE, OnUpdateMissionBox);
-            NotificationManager.Instance.Remove(NotificationName.ApplicationCMD_SERVER_SWITCH_UPDATE, CheckUpdateVisible);
-            NotificationManager.Instance.Remove(NotificationName.ApplicationCMD_UPDATE_MAIN_UI_VIDEO, UpdateVideoBtn);
-            NotificationManager.Instance.Remove(NotificationName.ApplicationCMD_ADD_RES_UPDATE, OnUpdateAddResItem);
-            NotificationManager.Instance.Remove(NotificationName.ApplicationCMD_QUEST_SWEEP_UPDATE, OnUpdateQuestSweepItem);
-            NotificationManager.Instance.Remove(NotificationName.ApplicationCMD_GET_AD_REWARD_SUCCESS, OnGetAdRewardSuccess);
-            NotificationManager.Instance.Remove(NotificationName.ApplicationCMD_START_GET_REWARD_VIDEO, AdPlayFinish);
-            NotificationManager.Instance.Remove(NotificationName.ApplicationCMD_START_PLAY_REWARD_VIDEO, OnPlayRewardVideo);
-            NotificationManager.Instance.Remove(NotificationName.ApplicationCMD_MAIN_UI_BUTTON_GROUP_MOVE_LEFT, OnUpdateAdButtonPos);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_MISSION_BOX_UPDATE, OnUpdateMissionBox);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_SERVER_SWITCH_UPDATE, CheckUpdateVisible);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_UPDATE_MAIN_UI_VIDEO, UpdateVideoBtn);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_ADD_RES_UPDATE, OnUpdateAddResItem);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_QUEST_SWEEP_UPDATE, OnUpdateQuestSweepItem);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_GET_AD_REWARD_SUCCESS, OnGetAdRewardSuccess);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_START_GET_REWARD_VIDEO, AdPlayFinish);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_START_PLAY_REWARD_VIDEO, OnPlayRewardVideo);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_MAIN_UI_BUTTON_GROUP_MOVE_LEFT, OnUpdateAdButtonPos);
 
-            NotificationManager.Instance.Add(NotificationName.ApplicationCMD_MISSION_BOX_UPDATE, OnUpdateMissionBox);
-            NotificationManager.Instance.Add(NotificationName.ApplicationCMD_SERVER_SWITCH_UPDATE, CheckUpdateVisible);
-            NotificationManager.Instance.Add(NotificationName.ApplicationCMD_UPDATE_MAIN_UI_VIDEO, UpdateVideoBtn);
-            NotificationManager.Instance.Add(NotificationName.ApplicationCMD_ADD_RES_UPDATE, OnUpdateAddResItem);
-            NotificationManager.Instance.Add(NotificationName.ApplicationCMD_QUEST_SWEEP_UPDATE, OnUpdateQuestSweepItem);
-            NotificationManager.Instance.Add(NotificationName.ApplicationCMD_GET_AD_REWARD_SUCCESS, OnGetAdRewardSuccess);
-            NotificationManager.Instance.Add(NotificationName.ApplicationCMD_START_GET_REWARD_VIDEO, AdPlayFinish);
-            NotificationManager.Instance.Add(NotificationName.ApplicationCMD_START_PLAY_REWARD_VIDEO, OnPlayRewardVideo);
-            NotificationManager.Instance.Add(NotificationName.ApplicationCMD_MAIN_UI_BUTTON_GROUP_MOVE_LEFT, OnUpdateAdButtonPos);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_MISSION_BOX_UPDATE, OnUpdateMissionBox);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_SERVER_SWITCH_UPDATE, CheckUpdateVisible);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_UPDATE_MAIN_UI_VIDEO, UpdateVideoBtn);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_ADD_RES_UPDATE, OnUpdateAddResItem);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_QUEST_SWEEP_UPDATE, OnUpdateQuestSweepItem);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_GET_AD_REWARD_SUCCESS, OnGetAdRewardSuccess);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_START_GET_REWARD_VIDEO, AdPlayFinish);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_START_PLAY_REWARD_VIDEO, OnPlayRewardVideo);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_MAIN_UI_BUTTON_GROUP_MOVE_LEFT, OnUpdateAdButtonPos);
             
             // The value must be exactly three comma-separated integers: base, small, big. For
             // example, "20,5,10". Any other count keeps the current values. A non-numeric part
@@ -434,15 +434,15 @@ namespace Hot_Project
         public void Hide()
 		{
             topEnergy.Hide();
-			NotificationManager.Instance.Remove(NotificationName.ApplicationCMD_MISSION_BOX_UPDATE, OnUpdateMissionBox);
-			NotificationManager.Instance.Remove(NotificationName.ApplicationCMD_SERVER_SWITCH_UPDATE, CheckUpdateVisible);
-            NotificationManager.Instance.Remove(NotificationName.ApplicationCMD_UPDATE_MAIN_UI_VIDEO, UpdateVideoBtn);
-            NotificationManager.Instance.Remove(NotificationName.ApplicationCMD_ADD_RES_UPDATE, OnUpdateAddResItem);
-            NotificationManager.Instance.Remove(NotificationName.ApplicationCMD_QUEST_SWEEP_UPDATE, OnUpdateQuestSweepItem);
-            NotificationManager.Instance.Remove(NotificationName.ApplicationCMD_GET_AD_REWARD_SUCCESS, OnGetAdRewardSuccess);
-            NotificationManager.Instance.Remove(NotificationName.ApplicationCMD_START_GET_REWARD_VIDEO, AdPlayFinish);
-            NotificationManager.Instance.Remove(NotificationName.ApplicationCMD_START_PLAY_REWARD_VIDEO, OnPlayRewardVideo);
-            NotificationManager.Instance.Remove(NotificationName.ApplicationCMD_MAIN_UI_BUTTON_GROUP_MOVE_LEFT, OnUpdateAdButtonPos);
+			NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_MISSION_BOX_UPDATE, OnUpdateMissionBox);
+			NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_SERVER_SWITCH_UPDATE, CheckUpdateVisible);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_UPDATE_MAIN_UI_VIDEO, UpdateVideoBtn);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_ADD_RES_UPDATE, OnUpdateAddResItem);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_QUEST_SWEEP_UPDATE, OnUpdateQuestSweepItem);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_GET_AD_REWARD_SUCCESS, OnGetAdRewardSuccess);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_START_GET_REWARD_VIDEO, AdPlayFinish);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_START_PLAY_REWARD_VIDEO, OnPlayRewardVideo);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_MAIN_UI_BUTTON_GROUP_MOVE_LEFT, OnUpdateAdButtonPos);
         }
 
         /// <summary>
@@ -468,12 +468,12 @@ namespace Hot_Project
 
 		private void onHandleShowGm()
 		{
-			WindowManager.ShowWindow(UIConfig.Window_GmSystem);
+			WindowManager.ShowWindow(WindowID.Window_GmSystem);
 		}
 		
         void onHandleClickHead()
         {
-            WindowManager.ShowWindow(UIConfig.Window_PlayerDetail);
+            WindowManager.ShowWindow(WindowID.Window_PlayerDetail);
         }
         
         public void CheckFunctionBtnOpen()
@@ -483,7 +483,7 @@ namespace Hot_Project
             // EnterMineListShow sets it again.
             if (isEnterMineList)
             {
-                isEnterMineList = ScreenManager.IsOpen(ScreenType.ScreenType_Lobby) && HotSingleton<QuestMapModel>.Instance.CurQuestMapState == QuestMapState.QuestMineBattle;
+                isEnterMineList = ScreenManager.IsOpen(ScreenID.QuestMap) && HotSingleton<QuestMapModel>.Instance.CurQuestMapState == QuestMapState.QuestMineBattle;
             }
             topEnergy.CheckFunctionBtnOpen(isEnterMineList);
             if (isEnterMineList)
@@ -529,10 +529,10 @@ namespace Hot_Project
             // A switch value of "0" means the feature is open, despite the key name ending in
             // "close".
             var IsOpenFirstBabylonNotice = Singleton<ApplicationModel>.Instance.GetSwitch("babel_tower_close")=="0";
-            if (BtQuestInfo != null && ScreenManager.CurrentScreen == ScreenType.ScreenType_Lobby && IsOpenFirstBabylonNotice 
-	            && !WindowManager.IsOpen(UIConfig.Window_SmallMapActivityEnter)
-                && !WindowManager.IsOpen(UIConfig.Window_Preview)
-                && !WindowManager.IsOpen(UIConfig.Window_BattleWin))
+            if (BtQuestInfo != null && ScreenManager.CurrentScreen == ScreenID.QuestMap && IsOpenFirstBabylonNotice 
+	            && !WindowManager.IsOpen(WindowID.Window_SmallMapActivityEnter)
+                && !WindowManager.IsOpen(WindowID.Window_Preview)
+                && !WindowManager.IsOpen(WindowID.Window_BattleWin))
             {
                 var state = BtQuestInfo.CurBTState;
                 mBabylonTowerRect.gameObject.SetActive(true);
@@ -632,10 +632,10 @@ namespace Hot_Project
         {
             BtNewQuestInfo = HotSingleton<QuestMapModel>.Instance.CurBabylonTowerNewInfo;
             var IsOpenNewBabylonNotice = Singleton<ApplicationModel>.Instance.GetSwitch("new_babel_tower_close")=="0";
-            if (BtNewQuestInfo != null && ScreenManager.CurrentScreen == ScreenType.ScreenType_Lobby && IsOpenNewBabylonNotice 
-	            && !WindowManager.IsOpen(UIConfig.Window_SmallMapActivityEnter)
-                && !WindowManager.IsOpen(UIConfig.Window_Preview)
-                && !WindowManager.IsOpen(UIConfig.Window_BattleWin))
+            if (BtNewQuestInfo != null && ScreenManager.CurrentScreen == ScreenID.QuestMap && IsOpenNewBabylonNotice 
+	            && !WindowManager.IsOpen(WindowID.Window_SmallMapActivityEnter)
+                && !WindowManager.IsOpen(WindowID.Window_Preview)
+                && !WindowManager.IsOpen(WindowID.Window_BattleWin))
             {
                 var state = BtNewQuestInfo.CurBTState;
                 mBabylonTowerNewRect.gameObject.SetActive(true);
@@ -724,10 +724,10 @@ namespace Hot_Project
         /// </summary>
         public void CheckInfiniteTower()
         {
-            if (HotSingleton<InfiniteTowerModel>.Instance.IsOpen() && ScreenManager.CurrentScreen == ScreenType.ScreenType_Lobby
-	            && !WindowManager.IsOpen(UIConfig.Window_SmallMapActivityEnter)
-                && !WindowManager.IsOpen(UIConfig.Window_Preview)
-                && !WindowManager.IsOpen(UIConfig.Window_BattleWin))
+            if (HotSingleton<InfiniteTowerModel>.Instance.IsOpen() && ScreenManager.CurrentScreen == ScreenID.QuestMap
+	            && !WindowManager.IsOpen(WindowID.Window_SmallMapActivityEnter)
+                && !WindowManager.IsOpen(WindowID.Window_Preview)
+                && !WindowManager.IsOpen(WindowID.Window_BattleWin))
             {
                 mInfiniteTowerRect.SetActive(true);
                 mInfiniteTowerNormalRect.SetActive(!infiniteTowerVersionState);
@@ -756,7 +756,7 @@ namespace Hot_Project
 		/// </summary>
 		public void CheckWorldBoss()
 		{
-			if(ScreenManager.CurrentScreen == ScreenType.ScreenType_Lobby && HotSingleton<QuestMapModel >.Instance.CurWorldBossInfo != null)
+			if(ScreenManager.CurrentScreen == ScreenID.QuestMap && HotSingleton<QuestMapModel >.Instance.CurWorldBossInfo != null)
 			{
 				if (WorldBossQuestInfo == null)
 				{
@@ -781,13 +781,13 @@ namespace Hot_Project
 				}
 
 				if(WorldBossQuestInfo!=null
-				   && ScreenManager.CurrentScreen == ScreenType.ScreenType_Lobby
+				   && ScreenManager.CurrentScreen == ScreenID.QuestMap
 				   && Singleton<ApplicationModel>.Instance.WorldBossSwitch
-                   && !WindowManager.IsOpen(UIConfig.Window_WorldBossRank)
-                   && !WindowManager.IsOpen(UIConfig.Window_WorldBossTip)
-                   && !WindowManager.IsOpen(UIConfig.Window_SmallMapActivityEnter)
-                   && !WindowManager.IsOpen(UIConfig.Window_Preview)
-                   && !WindowManager.IsOpen(UIConfig.Window_BattleWin)
+                   && !WindowManager.IsOpen(WindowID.Window_WorldBossRank)
+                   && !WindowManager.IsOpen(WindowID.Window_WorldBossTip)
+                   && !WindowManager.IsOpen(WindowID.Window_SmallMapActivityEnter)
+                   && !WindowManager.IsOpen(WindowID.Window_Preview)
+                   && !WindowManager.IsOpen(WindowID.Window_BattleWin)
                    )
 				{
 					var state = WorldBossQuestInfo.CurWorldBossState;
@@ -910,7 +910,7 @@ namespace Hot_Project
 				return;
 			}
 
-			if (ScreenManager.CurrentScreen == ScreenType.ScreenType_Login)
+			if (ScreenManager.CurrentScreen == ScreenID.Login)
 			{
 				mUpdateRect.gameObject.SetActive(true);
 				mUpdateRectTransform.localPosition = new Vector2(233, -265);
@@ -931,7 +931,7 @@ namespace Hot_Project
             int rewardVideoEndTime = CommonUtil.GetRewardVideoEndTime();
             if (Singleton<ApplicationModel>.Instance.GetSwitch("reward_video_func_close") == "0" && switchValue == 1
                 && mAdManager.IsReady(Singleton<ApplicationModel>.Instance.GetMopubId(AdType.AdType_rw_video_reward)) && rewardVideoEndTime <= 0 
-                && ScreenManager.CurrentScreen == ScreenType.ScreenType_Login && Singleton<GiftModel>.Instance.MainUILeftGiftCount <= 3 && Singleton<ApplicationModel>.Instance.isAdAbTestSeeAd)
+                && ScreenManager.CurrentScreen == ScreenID.Login && Singleton<GiftModel>.Instance.MainUILeftGiftCount <= 3 && Singleton<ApplicationModel>.Instance.isAdAbTestSeeAd)
             {
                 if (!mVideoBtn.gameObject.activeInHierarchy)
                 {
@@ -973,7 +973,7 @@ namespace Hot_Project
 			string title = LanguageManager.Instance.GetLanguageText("notice_update_available_title");
 			string content = LanguageManager.Instance.GetLanguageText("notice_update_available_desc");
 			string btn = LanguageManager.Instance.GetLanguageText("mail_main_panel_btn_003");
-			Assets.Script.Game.Common.Manager.TipManager.Instance.Dialog(title, content, btn, () =>
+			TipManager.Instance.Dialog(title, content, btn, () =>
             {
                 Application.OpenURL(GlobalConstants.GameStoreUrl);
             }, true);
@@ -981,16 +981,16 @@ namespace Hot_Project
 
         private void ClickVideo()
         {
-            WindowManager.ShowWindow(UIConfig.Window_RewardVideoWindow);
+            WindowManager.ShowWindow(WindowID.Window_RewardVideoWindow);
         }
 
         private void UpdatePveAdVisible()
         {
-            if (ScreenManager.IsOpen(ScreenType.ScreenType_Lobby) || ScreenManager.IsOpen(ScreenType.ScreenType_MainCity) || ScreenManager.IsOpen(ScreenType.ScreenType_Battle) || ScreenManager.IsOpen(ScreenType.ScreenType_Home))
+            if (ScreenManager.IsOpen(ScreenID.QuestMap) || ScreenManager.IsOpen(ScreenID.Home) || ScreenManager.IsOpen(ScreenID.Battle) || ScreenManager.IsOpen(ScreenID.Home))
             {
                 if (mAdManager != null && mAdManager.IsReady(Singleton<ApplicationModel>.Instance.GetMopubId(AdType.AdType_rw_video_pve_speed_up)) && pveEnergyAndLevel
-                    && Singleton<ApplicationModel>.Instance.GetSwitch("pve_and_quest_ad_special_control") == "0" && !WindowManager.IsOpen(UIConfig.Window_SmallMapActivityEnter)
-                    && !WindowManager.IsOpen(UIConfig.Window_Preview) && Singleton<ApplicationModel>.Instance.isAdAbTestSeeAd)
+                    && Singleton<ApplicationModel>.Instance.GetSwitch("pve_and_quest_ad_special_control") == "0" && !WindowManager.IsOpen(WindowID.Window_SmallMapActivityEnter)
+                    && !WindowManager.IsOpen(WindowID.Window_Preview) && Singleton<ApplicationModel>.Instance.isAdAbTestSeeAd)
                 {
                     mPveAd.gameObject.SetActive(true);
                 }
@@ -1009,7 +1009,7 @@ namespace Hot_Project
         {
             if (mAdManager != null && !mAdManager.IsReady(Singleton<ApplicationModel>.Instance.GetMopubId(AdType.AdType_rw_video_pve_speed_up)))
             {
-                Assets.Script.Game.Common.Manager.TipManager.Instance.ShowErrorTip(LanguageManager.Instance.GetLanguageText("video_lose_notice_desc_001"));
+                TipManager.Instance.ShowErrorTip(LanguageManager.Instance.GetLanguageText("video_lose_notice_desc_001"));
             }
             else
             {
@@ -1038,7 +1038,7 @@ namespace Hot_Project
         {
             if ((int)value == (int)AdType.AdType_rw_video_pve_speed_up)
             {
-                WindowManager.HideWindow(UIConfig.Window_OutOfPveEnergy);
+                WindowManager.HideWindow(WindowID.WindowID_Window_OutOfPveEnergy);
             }
         }
 
@@ -1065,7 +1065,7 @@ namespace Hot_Project
                 }
                 else
                 {
-                    Assets.Script.Game.Common.Manager.TipManager.Instance.ShowErrorTip(LanguageManager.Instance.GetLanguageText("video_lose_notice_desc_001"));
+                    TipManager.Instance.ShowErrorTip(LanguageManager.Instance.GetLanguageText("video_lose_notice_desc_001"));
                     return;
                 }
             }
@@ -1141,7 +1141,7 @@ namespace Hot_Project
                 return;
             }
 			questInfo.PlayStartPlot(()=> {
-                WindowManager.ShowWindow(UIConfig.Window_BabylonTowerInfo);
+                WindowManager.ShowWindow(WindowID.WindowID_BabylonTowerScript);
             });
         }
 
@@ -1165,7 +1165,7 @@ namespace Hot_Project
                 return;
             }
 			questInfo.PlayStartPlot(()=> {
-                WindowManager.ShowWindow(UIConfig.Window_NewBabylonTowerInfo);
+                WindowManager.ShowWindow(WindowID.Window_NewBabylonTowerInfo);
             });
         }
 
@@ -1176,7 +1176,7 @@ namespace Hot_Project
 	            LogUtil.LogWarning("infinite tower is not open!");
                 return;
             }
-            WindowManager.ShowWindow(UIConfig.Window_InfiniteTowerInfo);
+            WindowManager.ShowWindow(HotWindowType.Window_InfiniteTowerInfo);
         }
         
         public void OnBabylonTowerNewNormalUnEnableClick()

@@ -259,21 +259,21 @@ namespace Hot_Project
 		{
 			this.IsExistGiftAsset = CommonUtil.IsExistGiftAsset();
 
-			NotificationManager.Instance.Add(Framework.Const.ApplicationCMD.ApplicationCMD_SDK_BIND_USER_SUCCESS, this.SetFaceBookShow);
-			NotificationManager.Instance.Add(Framework.Const.ApplicationCMD.ApplicationCMD_MAIN_UI_GIFT_UPDATE, this.UpdateGift);
+			NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_SDK_BIND_USER_SUCCESS, this.SetFaceBookShow);
+			NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_MAIN_UI_GIFT_UPDATE, this.UpdateGift);
 
 			RefreshChapterBtn();
 			RedDotManager.Instance.AddPoint(RedDotType.ChapterMission, _chapterMissionRedDot);
-			NotificationManager.Instance.Add(Framework.Const.ApplicationCMD.ApplicationCMD_OnChapterMissionSync, RefreshChapterBtn);
-			NotificationManager.Instance.Add(Framework.Const.ApplicationCMD.ApplicationCMD_SERVER_SWITCH_UPDATE, RefreshChapterBtn);
-			NotificationManager.Instance.Add(Framework.Const.ApplicationCMD.ApplicationCMD_SETTING_LANGUAGE_CHANGE, RefreshChapterBtn);
-			NotificationManager.Instance.Add(Framework.Const.ApplicationCMD.ApplicationCMD_SETTING_LANGUAGE_CHANGE, RefreshChapterBtn);
+			NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_OnChapterMissionSync, RefreshChapterBtn);
+			NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_SERVER_SWITCH_UPDATE, RefreshChapterBtn);
+			NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_SETTING_LANGUAGE_CHANGE, RefreshChapterBtn);
+			NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_SETTING_LANGUAGE_CHANGE, RefreshChapterBtn);
 
 			// The badge starts hidden, and RefreshBalanceBtn decides whether it is shown.
 			_BalanceRedDot.gameObject.SetActive(false);
 			RefreshBalanceBtn();
-			NotificationManager.Instance.Add(Framework.Const.ApplicationCMD.ApplicationCMD_SERVER_SWITCH_UPDATE, RefreshBalanceBtn);
-			NotificationManager.Instance.Add(Framework.Const.ApplicationCMD.ApplicationCMD_SETTING_LANGUAGE_CHANGE, RefreshBalanceBtn);
+			NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_SERVER_SWITCH_UPDATE, RefreshBalanceBtn);
+			NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_SETTING_LANGUAGE_CHANGE, RefreshBalanceBtn);
 
 			SetFaceBookShow();
 			this.UpdateGift();
@@ -286,22 +286,22 @@ namespace Hot_Project
 			// shown.
 			yield return new WaitForEndOfFrame();
 			this.anchor.Reset();
-			NotificationManager.Instance.Notify(Framework.Const.ApplicationCMD.ApplicationCMD_MAIN_UI_BUTTON_GROUP_MOVE_RIGHT, count >= 6);
+			NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_MAIN_UI_BUTTON_GROUP_MOVE_RIGHT, count >= 6);
 		}
 
 		public void Hide()
 		{
-			NotificationManager.Instance.Remove(Framework.Const.ApplicationCMD.ApplicationCMD_SDK_BIND_USER_SUCCESS, this.SetFaceBookShow);
-			NotificationManager.Instance.Remove(Framework.Const.ApplicationCMD.ApplicationCMD_MAIN_UI_GIFT_UPDATE, this.UpdateGift);
+			NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_SDK_BIND_USER_SUCCESS, this.SetFaceBookShow);
+			NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_MAIN_UI_GIFT_UPDATE, this.UpdateGift);
 			
-			NotificationManager.Instance.Remove(Framework.Const.ApplicationCMD.ApplicationCMD_OnChapterMissionSync, RefreshChapterBtn);
-			NotificationManager.Instance.Remove(Framework.Const.ApplicationCMD.ApplicationCMD_SERVER_SWITCH_UPDATE, RefreshChapterBtn);
+			NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_OnChapterMissionSync, RefreshChapterBtn);
+			NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_SERVER_SWITCH_UPDATE, RefreshChapterBtn);
 			RedDotManager.Instance.RemovePoint(RedDotType.ChapterMission, _chapterMissionRedDot);
-			NotificationManager.Instance.Remove(Framework.Const.ApplicationCMD.ApplicationCMD_SETTING_LANGUAGE_CHANGE, RefreshChapterBtn);
-			NotificationManager.Instance.Remove(Framework.Const.ApplicationCMD.ApplicationCMD_SETTING_LANGUAGE_CHANGE, RefreshChapterBtn);
+			NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_SETTING_LANGUAGE_CHANGE, RefreshChapterBtn);
+			NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_SETTING_LANGUAGE_CHANGE, RefreshChapterBtn);
 
-			NotificationManager.Instance.Remove(Framework.Const.ApplicationCMD.ApplicationCMD_SERVER_SWITCH_UPDATE, RefreshBalanceBtn);
-			NotificationManager.Instance.Remove(Framework.Const.ApplicationCMD.ApplicationCMD_SETTING_LANGUAGE_CHANGE, RefreshBalanceBtn);
+			NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_SERVER_SWITCH_UPDATE, RefreshBalanceBtn);
+			NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_SETTING_LANGUAGE_CHANGE, RefreshBalanceBtn);
 			RedDotManager.Instance.RemovePoint(RedDotType.BalanceIconMainUI, _BalanceRedDot);
 		}
 
@@ -324,7 +324,7 @@ namespace Hot_Project
 		{
 			if (string.IsNullOrEmpty(PlayerModel.Instance.FBName))
 			{
-				WindowManager.ShowWindow(WindowID.WindowID_Facebook, null);
+				WindowManager.ShowWindow(HotWindowType.Window_FaceBook, null);
 			}
 		}
 
@@ -753,7 +753,7 @@ namespace Hot_Project
 		{
 			var param = new Window_RaidsNewScript.Param();
 			param.RaidsViewType = RaidsViewType.VIEW_BALANCE;
-			WindowManager.ShowWindow(WindowID.WindowID_RaidsNew, param);
+			WindowManager.ShowWindow(WindowID.WindowID_Window_Raids, param);
 		}
 
 		public void Dispose()

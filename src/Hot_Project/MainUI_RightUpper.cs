@@ -178,8 +178,8 @@ namespace Hot_Project
             ResourceHarvestManager.Instance.SetMainUITarget(GameButton_Food.gameObject, GameButton_Mineral.gameObject, GameButton_Recruit.gameObject);
             ResourceHarvestManager.Instance.SetGemTarget(GameButton_Gem.gameObject);
             RedDotManager.Instance.AddPoint((int)ActionPoint.ActionPoint_501, SummonRedDot);
-            NotificationManager.Instance.Add(ApplicationCMD.UPDATE_SUMMON_DATA, OnUpdateSummonData);
-            NotificationManager.Instance.Add(ApplicationCMD.UPDATE_DAILY_REDDOT, this.OnUpdateDailyRedDot);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_UPDATE_SUMMON_DATA, OnUpdateSummonData);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_UPDATE_DAILY_REDDOT, this.OnUpdateDailyRedDot);
 
             
             
@@ -187,12 +187,12 @@ namespace Hot_Project
             // Each subscription here is removed before it is added, so building the panel again
             // leaves at most one registration of this handler, even if Add does not reject
             // duplicates.
-            NotificationManager.Instance.Remove(ApplicationCMD.UPDATE_SevenDayGift_REDDOT, this.OnUpdateSevenDayGiftRedDot);
-            NotificationManager.Instance.Add(ApplicationCMD.UPDATE_SevenDayGift_REDDOT, this.OnUpdateSevenDayGiftRedDot);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_UPDATE_SevenDayGift_REDDOT, this.OnUpdateSevenDayGiftRedDot);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_UPDATE_SevenDayGift_REDDOT, this.OnUpdateSevenDayGiftRedDot);
             
             // Removed first for the same reason as the seven-day gift subscription above.
-            NotificationManager.Instance.Remove(ApplicationCMD.UPDATE_ODINGIFT_REDDOT, this.OnUpdateOdinGiftRedDot);
-            NotificationManager.Instance.Add(ApplicationCMD.UPDATE_ODINGIFT_REDDOT, this.OnUpdateOdinGiftRedDot);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_UPDATE_ODINGIFT_REDDOT, this.OnUpdateOdinGiftRedDot);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_UPDATE_ODINGIFT_REDDOT, this.OnUpdateOdinGiftRedDot);
             // This event is registered under a plain string key, not an ApplicationCMD constant,
             // so any sender must use exactly this text.
             NotificationManager.Instance.Remove("ApplicationCMD_UPDATE_NEWBATTLEPASS_REDDOT", OnUpdateNewBattlePassStatus);
@@ -355,8 +355,8 @@ namespace Hot_Project
             UpdateSummonLightingEffect(isSummonFree);
             // Both handlers unsubscribe on their first call, so only the first summon-data update
             // is handled here. Later Show calls refresh the summon button themselves; see IsFirst.
-            NotificationManager.Instance.Remove(ApplicationCMD.UPDATE_SUMMON_DATA, OnUpdateSummonData);
-            NotificationManager.Instance.Remove(ApplicationCMD.UPDATE_DAILY_REDDOT, OnUpdateDailyRedDot);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_UPDATE_SUMMON_DATA, OnUpdateSummonData);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_UPDATE_DAILY_REDDOT, OnUpdateDailyRedDot);
             var summonList = SummonModel.Instance.SummonInfo.summons;
             // An empty summon list skips both the version check and the first-summon tip.
             if (summonList.Count > 0)
@@ -442,11 +442,11 @@ namespace Hot_Project
             IsExistGiftAsset = CommonUtil.IsExistGiftAsset();
             this.S3FunClose();
             this.harvestResAnimFinishCallback = harvestResAnimFinishCallback;
-            NotificationManager.Instance.Add(ApplicationCMD.HarvestResAnimCallback, HarvestResAnimCallback);
-            NotificationManager.Instance.Add(ApplicationCMD.S3_STAGE_CLOSE, S3FunClose);
-            NotificationManager.Instance.Add(ApplicationCMD.S4_STAGE_CLOSE, S4FunClose);
-            NotificationManager.Instance.Add(ApplicationCMD.S5_STAGE_CLOSE, S5FunClose);
-            NotificationManager.Instance.Add(ApplicationCMD.PUZZLE_DATA_UPDATE, UpdatePuzzleButton);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_HarvestResAnimCallback, HarvestResAnimCallback);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_S3_STAGE_CLOSE, S3FunClose);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_S4_STAGE_CLOSE, S4FunClose);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_S5_STAGE_CLOSE, S5FunClose);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_PUZZLE_DATA_UPDATE, UpdatePuzzleButton);
             
             // These local counts are a snapshot taken here. Harvest animation ticks add to them
             // until the next Show takes a fresh snapshot from PlayerModel.
@@ -532,11 +532,11 @@ namespace Hot_Project
             OnUpdateNewBattlePassStatus();
             Rect_EffectParent.SetActive(PowerExemptionModel.Instance.EffectCanShow());
 
-            NotificationManager.Instance.Add(ApplicationCMD.MAIN_UI_BUTTON_GROUP_MOVE_RIGHT, OnGiftButtonMoveRight);
-            NotificationManager.Instance.Add(ApplicationCMD.MAIN_UI_BUTTON_SUMMON_NEW_MARK, OnUpdateNewMark);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_MAIN_UI_BUTTON_GROUP_MOVE_RIGHT, OnGiftButtonMoveRight);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_MAIN_UI_BUTTON_SUMMON_NEW_MARK, OnUpdateNewMark);
             // Removed first so repeated Shows keep a single subscription.
-            NotificationManager.Instance.Remove(ApplicationCMD.PUZZLE_FULL_UPDATE, UpdateEffect);
-            NotificationManager.Instance.Add(ApplicationCMD.PUZZLE_FULL_UPDATE, UpdateEffect);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_PUZZLE_FULL_UPDATE, UpdateEffect);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_PUZZLE_FULL_UPDATE, UpdateEffect);
             OnUpdateNewMark();
         }
         
@@ -596,11 +596,11 @@ namespace Hot_Project
             this.gfxID_lighting = -1;
 
             // This removes the subscriptions that Show added.
-            NotificationManager.Instance.Remove(ApplicationCMD.HarvestResAnimCallback, HarvestResAnimCallback);
-            NotificationManager.Instance.Remove(ApplicationCMD.S3_STAGE_CLOSE, S3FunClose);
-            NotificationManager.Instance.Remove(ApplicationCMD.S4_STAGE_CLOSE, S4FunClose);
-            NotificationManager.Instance.Remove(ApplicationCMD.S5_STAGE_CLOSE, S5FunClose);
-            NotificationManager.Instance.Remove(ApplicationCMD.PUZZLE_DATA_UPDATE, UpdatePuzzleButton);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_HarvestResAnimCallback, HarvestResAnimCallback);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_S3_STAGE_CLOSE, S3FunClose);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_S4_STAGE_CLOSE, S4FunClose);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_S5_STAGE_CLOSE, S5FunClose);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_PUZZLE_DATA_UPDATE, UpdatePuzzleButton);
             
             Singleton<GuideManager>.Instance.Remove(100007);
             Singleton<GuideManager>.Instance.Remove(100035);
@@ -608,8 +608,8 @@ namespace Hot_Project
             Singleton<GuideManager>.Instance.Remove(160002);
             Singleton<GuideManager>.Instance.Remove(1051002);
             Singleton<GuideManager>.Instance.Remove(1210001);
-            NotificationManager.Instance.Remove(ApplicationCMD.MAIN_UI_BUTTON_GROUP_MOVE_RIGHT, OnGiftButtonMoveRight);
-            NotificationManager.Instance.Remove(ApplicationCMD.MAIN_UI_BUTTON_SUMMON_NEW_MARK, OnUpdateNewMark);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_MAIN_UI_BUTTON_GROUP_MOVE_RIGHT, OnGiftButtonMoveRight);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_MAIN_UI_BUTTON_SUMMON_NEW_MARK, OnUpdateNewMark);
 
             RedDotManager.Instance.RemovePoint((int) ActionPoint.ActionPoint_501, SummonRedDot);
         }
@@ -775,7 +775,7 @@ namespace Hot_Project
                 if (ApplicationModel.Instance.PowerExemptionSwitch != refreshStateRemain)
                 {
                     refreshStateRemain = ApplicationModel.Instance.PowerExemptionSwitch;
-                    NotificationManager.Instance.Notify(ApplicationCMD.PUZZLE_ACTIVITY_COMPLETE);
+                    NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_PUZZLE_ACTIVITY_COMPLETE);
                 }
 
                 this.GameButton_Puzzle.gameObject.SetActive(PowerExemptionModel.Instance.PuzzleButtonState());
@@ -787,7 +787,7 @@ namespace Hot_Project
                 // first hidden after EndTime has passed.
                 if (GameButton_Puzzle.gameObject.activeSelf)
                 {
-                    NotificationManager.Instance.Notify(ApplicationCMD.PUZZLE_ACTIVITY_COMPLETE);
+                    NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_PUZZLE_ACTIVITY_COMPLETE);
                     GameButton_Puzzle.gameObject.SetActive(false);
                     Text_Time.text = string.Empty;
                 }
@@ -915,7 +915,7 @@ namespace Hot_Project
             uTweenPositionGiftBag.ResetPosition(isFrom);
             // The season panel is also reset to its from position while the Quest screen is
             // current.
-            uTweenPositionSeason.ResetPosition(isFrom || (int) Framework.Manager.ScreenType.Quest == ScreenManager.CurrentScreen);
+            uTweenPositionSeason.ResetPosition(isFrom || (int) ScreenID.QuestMap == ScreenManager.CurrentScreen);
         }
         
         public void GoMap()
@@ -995,7 +995,7 @@ namespace Hot_Project
             // is in mine battle. Otherwise it is cleared here, and the resource buttons reappear.
             if (isEnterMineList)
             {
-                isEnterMineList = ScreenManager.IsOpen((int) Framework.Manager.ScreenType.Quest) &&
+                isEnterMineList = ScreenManager.IsOpen((int) ScreenID.QuestMap) &&
                                   HotSingleton<QuestMapModel>.Instance.CurQuestMapState == QuestMapState.QuestMineBattle;
             }
 
@@ -1009,7 +1009,7 @@ namespace Hot_Project
         private void onHandleGemTips()
         {
             // The tip is anchored below and to the left of the gem button, in world units.
-            Assets.Script.Game.Common.Manager.TipManager.Instance
+            TipManager.Instance
                 .ShowCommonTip(LanguageManager.Instance.GetLanguageText("ui_tips_title_Gems"),
                     LanguageManager.Instance.GetLanguageText("ui_tips_content_Gems"),
                     new Vector2(GameButton_Gem.transform.position.x - 0.7f,
@@ -1018,7 +1018,7 @@ namespace Hot_Project
 
         private void onHandleFoodTips()
         {
-            Assets.Script.Game.Common.Manager.TipManager.Instance
+            TipManager.Instance
                 .ShowCommonTip(LanguageManager.Instance.GetLanguageText("ui_tips_title_Food"), LanguageManager.Instance
                         .GetLanguageText("ui_tips_content_Food", NumHelper.ToNumberString((int)PlayerModel.Instance.Max_Food)),
                     new Vector2(GameButton_Food.transform.position.x,
@@ -1027,7 +1027,7 @@ namespace Hot_Project
 
         private void onHandleMineralTips()
         {
-            Assets.Script.Game.Common.Manager.TipManager.Instance
+            TipManager.Instance
                 .ShowCommonTip(LanguageManager.Instance.GetLanguageText("ui_tips_title_Iron"),
                     LanguageManager.Instance.GetLanguageText("ui_tips_content_Iron", NumHelper.ToNumberString((int)PlayerModel.Instance.Max_Mineral)),
                     new Vector2(GameButton_Mineral.transform.position.x,
@@ -1046,7 +1046,7 @@ namespace Hot_Project
 
         private void onHandleRecruitTips()
         {
-            Assets.Script.Game.Common.Manager.TipManager.Instance
+            TipManager.Instance
                 .ShowCommonTip(LanguageManager.Instance.GetLanguageText("ui_tips_title_Recruits"),
                     LanguageManager.Instance.GetLanguageText("ui_tips_content_Recruits", PlayerModel.Instance.Max_PeopleNum),
                     new Vector2(GameButton_Recruit.transform.position.x - 0.8f,

@@ -215,22 +215,22 @@ namespace Hot_Project
 
         void onHandlePveEnergyTips()
         {
-            Assets.Script.Game.Common.Manager.TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText("ui_tips_title_WorldEnergy"), LanguageManager.Instance.GetLanguageText("ui_tips_content_WorldEnergy"), new Vector2(GameButton_PveEnergy.transform.position.x, GameButton_PveEnergy.transform.position.y - 0.7f), 0.5f, false);
+            TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText("ui_tips_title_WorldEnergy"), LanguageManager.Instance.GetLanguageText("ui_tips_content_WorldEnergy"), new Vector2(GameButton_PveEnergy.transform.position.x, GameButton_PveEnergy.transform.position.y - 0.7f), 0.5f, false);
         }
 
         void onHandleRaidEnergyTips()
         {
-            Assets.Script.Game.Common.Manager.TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText("ui_tips_title_RaidEnergy"), LanguageManager.Instance.GetLanguageText("ui_tips_content_RaidEnergy"), new Vector2(GameButton_RaidEnergy.transform.position.x, GameButton_RaidEnergy.transform.position.y - 0.7f), 0.5f, false);
+            TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText("ui_tips_title_RaidEnergy"), LanguageManager.Instance.GetLanguageText("ui_tips_content_RaidEnergy"), new Vector2(GameButton_RaidEnergy.transform.position.x, GameButton_RaidEnergy.transform.position.y - 0.7f), 0.5f, false);
         }
 
         void onHandleBossEnergyTips()
         {
-            Assets.Script.Game.Common.Manager.TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText("ui_tips_title_TitanEnergy"), LanguageManager.Instance.GetLanguageText("ui_tips_content_TitanEnergy"), new Vector2(GameButton_BossEnergy.transform.position.x, GameButton_BossEnergy.transform.position.y - 0.7f), 0.5f, false);
+            TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText("ui_tips_title_TitanEnergy"), LanguageManager.Instance.GetLanguageText("ui_tips_content_TitanEnergy"), new Vector2(GameButton_BossEnergy.transform.position.x, GameButton_BossEnergy.transform.position.y - 0.7f), 0.5f, false);
         }
 
         void onHandleMineTokenTips()
         {
-            Assets.Script.Game.Common.Manager.TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText("ui_tips_title_Ores"), LanguageManager.Instance.GetLanguageText("ui_tips_content_tips_ore"), new Vector2(GameButton_MineToken.transform.position.x, GameButton_MineToken.transform.position.y - 0.7f), 0.5f, false);
+            TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText("ui_tips_title_Ores"), LanguageManager.Instance.GetLanguageText("ui_tips_content_tips_ore"), new Vector2(GameButton_MineToken.transform.position.x, GameButton_MineToken.transform.position.y - 0.7f), 0.5f, false);
         }
     }
 

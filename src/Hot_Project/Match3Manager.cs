@@ -214,7 +214,7 @@ namespace Hot_Project
         /// </summary>
         static void touchcBegin(GameObject obj)
         {
-            Framework.Util.Log.Info("Match3Manager.isAutoBattle ：" + isAutoBattle + "  SysModel.Instance.isMoving：" + SysModel.Instance.isMoving + "  Match3Manager.isLocked：" + isLocked);
+            Log.Info("Match3Manager.isAutoBattle ：" + isAutoBattle + "  SysModel.Instance.isMoving：" + SysModel.Instance.isMoving + "  Match3Manager.isLocked：" + isLocked);
             if (HotSingleton<BattleManager>.Instance.BattleTimeOut)
                 return;
             if (isAutoBattle)

@@ -840,7 +840,7 @@ namespace Hot_Project
             // The time is divided by the UI scale multiple, so the flight speed matches the scaled
             // screen. It is then capped at 2 s, which also bounds the infinite time produced by a
             // zero speed.
-            var timeOut = (time / Framework.Manager.LayerManager.Instance.UIAspectRatioInfo.RealMultiple);
+            var timeOut = (time / LayerManager.Instance.UIAspectRatioInfo.RealMultiple);
             if( timeOut > 2)
             {
                 timeOut = 2;
@@ -1369,7 +1369,7 @@ namespace Hot_Project
             };
 
             // Cleanup and the result notify happen 2 s after the Spine animation ends.
-            Framework.Util.TimeUtil.SetTimeOut(state.Animation.Duration + 2, () =>
+            TimeUtil.SetTimeOut(state.Animation.Duration + 2, () =>
             {
                 EventHelper.Instance.Do(BattleEndCallBack);
                 BattleEndCallBack = null;
@@ -1441,7 +1441,7 @@ namespace Hot_Project
 
             // Defeat ends 3 s before its animation finishes, unlike the 2 s after used for
             // victory.
-            Framework.Util.TimeUtil.SetTimeOut(state.Animation.Duration - 3, () =>
+            TimeUtil.SetTimeOut(state.Animation.Duration - 3, () =>
             {
                 EventHelper.Instance.Do(BattleEndCallBack);
                 BattleEndCallBack = null;

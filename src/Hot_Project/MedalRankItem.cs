@@ -200,7 +200,7 @@ namespace Hot_Project
                     }
                     else
                     {
-                        WindowManager.ShowWindow(WindowID.WindowID_RaidPlayerInfo, new Window_RaidPlayerInfo.Param
+                        WindowManager.ShowWindow(WindowID.WindowID_Window_RaidPlayerInfo, new Window_RaidPlayerInfo.Param
                         {
                             targetId = itemData.id,
                             teamId = HotSingleton<RaidsModel>.Instance.DefTeamID,
@@ -214,7 +214,7 @@ namespace Hot_Project
             {
                 gameButton.onEnableClick.AddListener(() =>
                 {
-                    WindowManager.ShowWindow(WindowID.WindowID_RaidPlayerInfo, new Window_RaidPlayerInfo.Param
+                    WindowManager.ShowWindow(WindowID.WindowID_Window_RaidPlayerInfo, new Window_RaidPlayerInfo.Param
                     {
                         targetId = itemData.id,
                         teamId = HotSingleton<RaidsBalanceModel>.Instance.BanDefTeamID,
@@ -230,7 +230,7 @@ namespace Hot_Project
                 // this row.
                 gameButton.onEnableClick.AddListener(() =>
                 {
-                    WindowManager.ShowWindow(WindowID.WindowID_RaidPlayerInfo, new Window_RaidPlayerInfo.Param
+                    WindowManager.ShowWindow(WindowID.WindowID_Window_RaidPlayerInfo, new Window_RaidPlayerInfo.Param
                     {
                         targetId = itemData.id,
                         isRobot = false,

@@ -109,7 +109,7 @@ namespace Hot_Project
         }
     }
 
-    public class Window_OneStepNewGift : Framework.Core.View.UIWindow
+    public class Window_OneStepNewGift : UIWindow
     {
         private GameButton GameButton_Close;
         private GameButton GameButton_GiftTip;
@@ -154,7 +154,7 @@ namespace Hot_Project
         protected override void OnInit()
         {
             base.OnInit();
-            this.Effect = new Framework.Core.View.ScaleBackEffect();
+            this.Effect = new ScaleBackEffect();
             Init();
         }
 
@@ -225,7 +225,7 @@ namespace Hot_Project
             GameButton_GiftTip.onEnableClick.AddListener(OnGiftTipClickClick);
             GameButton_Buy.onEnableClick.AddListener(OnOneButtonClick);
             GameButton_VoucherBuy.onEnableClick.AddListener(OnClickVoucherPay);
-            Framework.Manager.NotificationManager.Instance.Add("ApplicationCMD_MAIN_UI_GIFT_UPDATE", OnUpdateGift);
+            NotificationManager.Instance.Add("ApplicationCMD_MAIN_UI_GIFT_UPDATE", OnUpdateGift);
         }
 
         private void RemoveListener()
@@ -236,7 +236,7 @@ namespace Hot_Project
             GameButton_Close.onEnableClick.RemoveListener(OnCloseClick);
             GameButton_GiftTip.onEnableClick.RemoveListener(OnGiftTipClickClick);
             GameButton_Buy.onEnableClick.RemoveListener(OnOneButtonClick);
-            Framework.Manager.NotificationManager.Instance.Remove("ApplicationCMD_MAIN_UI_GIFT_UPDATE", OnUpdateGift);
+            NotificationManager.Instance.Remove("ApplicationCMD_MAIN_UI_GIFT_UPDATE", OnUpdateGift);
         }
 
         private void OpenData()
@@ -568,7 +568,7 @@ namespace Hot_Project
             }
             // Hides the window by its numeric id, which has to match the id this window is
             // registered under.
-            Framework.Manager.WindowManager.HideWindow(2545);
+            WindowManager.HideWindow(2545);
         }
         
         private void OnCloseClick()
@@ -584,7 +584,7 @@ namespace Hot_Project
              {
                  return;
              }
-             Assets.Script.Game.Common.Manager.TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText(m_ConfSell.itemDesc[0]), LanguageManager.Instance.GetLanguageText(m_ConfSell.itemDesc[1]), new Vector2(GameButton_GiftTip.transform.position.x, GameButton_GiftTip.transform.position.y - 0.7f));
+             TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText(m_ConfSell.itemDesc[0]), LanguageManager.Instance.GetLanguageText(m_ConfSell.itemDesc[1]), new Vector2(GameButton_GiftTip.transform.position.x, GameButton_GiftTip.transform.position.y - 0.7f));
         }
         
         private void OnOneButtonClick()
@@ -601,9 +601,9 @@ namespace Hot_Project
                     // Seconds left on the owned sweep item, from its millisecond expiry, shown in
                     // the warning text.
                     var endTime = (int)(qBuff.expireTime/1000) - Singleton<PlayerInfoModel>.Instance.CurrentTimestamp;
-                    Framework.Manager.WindowManager.ShowWindow(1114, new Window_TwiceNotarizeScript.Param
+                    WindowManager.ShowWindow(1114, new Window_TwiceNotarizeScript.Param
                     {
-                        NotarizeAc = () => { Framework.Manager.WindowManager.HideWindow(1114); }, 
+                        NotarizeAc = () => { WindowManager.HideWindow(1114); }, 
                         CancelAc = () =>
                         {
                             BuyCollection(m_ShopGemsItem, m_ConfSell);
@@ -669,14 +669,14 @@ namespace Hot_Project
                     {
                         var item = ConfItem.Get(qBuff.sn);
                         var endTime = (int)(qBuff.expireTime/1000) - Singleton<PlayerInfoModel>.Instance.CurrentTimestamp;
-                        Framework.Manager.WindowManager.ShowWindow(1114, new Window_TwiceNotarizeScript.Param
+                        WindowManager.ShowWindow(1114, new Window_TwiceNotarizeScript.Param
                         {
-                            NotarizeAc = () => { Framework.Manager.WindowManager.HideWindow(1114); }, 
+                            NotarizeAc = () => { WindowManager.HideWindow(1114); }, 
                             CancelAc = () =>
                             {
                                 // Voucher payment opens in its own window and passes this window's
                                 // id and data, so the flow can come back here afterwards.
-                                Framework.Manager.WindowManager.ShowWindow(2313, new Window_VoucherPayScript.Param
+                                WindowManager.ShowWindow(2313, new Window_VoucherPayScript.Param
                                 {
                                     ShopGemsItem = m_ShopGemsItem,
                                     NotEnoughTip = null,
@@ -693,7 +693,7 @@ namespace Hot_Project
                         return;
                     }
                 }
-                Framework.Manager.WindowManager.ShowWindow(2313, new Window_VoucherPayScript.Param
+                WindowManager.ShowWindow(2313, new Window_VoucherPayScript.Param
                 {
                     ShopGemsItem = m_ShopGemsItem,
                     NotEnoughTip = null,

@@ -225,16 +225,16 @@ namespace Hot_Project
                         ConfUiHelp tasktips1 = ConfUiHelp.Get(ConfGameResource.Get(m_ItemId).tipsId);
                         // The tip is placed 0.7 world units below the cell. The head tip in case 5
                         // uses the cell position unchanged.
-                        Assets.Script.Game.Common.Manager.TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText(tasktips1.title), LanguageManager.Instance.GetLanguageText(tasktips1.content), new Vector2(transform.position.x, transform.position.y - 0.7f), isClose: false);
+                        TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText(tasktips1.title), LanguageManager.Instance.GetLanguageText(tasktips1.content), new Vector2(transform.position.x, transform.position.y - 0.7f), isClose: false);
                         break;
                     case 2:
                         ItemData data = new ItemData();
                         data.InitDataBySn(m_ItemId, m_ItemNum);
-                        Assets.Script.Game.Common.Manager.TipManager.Instance.ShowItemTip(data, new Vector2(transform.position.x, transform.position.y - 0.7f), 0, isClose: false);
+                        TipManager.Instance.ShowItemTip(data, new Vector2(transform.position.x, transform.position.y - 0.7f), 0, isClose: false);
                         break;
                     case 5: //头像
                             //点击头像
-                        Assets.Script.Game.Common.Manager.TipManager.Instance.HeadItemTips(m_ItemId, new Vector2(transform.position.x, transform.position.y), 0);
+                        TipManager.Instance.HeadItemTips(m_ItemId, new Vector2(transform.position.x, transform.position.y), 0);
                         break;
                     case 6: //神器
                             //点击神器
@@ -248,7 +248,7 @@ namespace Hot_Project
                         });
                         break;
                     case 101:
-                        Assets.Script.Game.Common.Manager.TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText("ui_tips_title_Experience"), LanguageManager.Instance.GetLanguageText("ui_tips_content_Experience"), new Vector2(transform.position.x, transform.position.y - 0.7f), isClose: false);
+                        TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText("ui_tips_title_Experience"), LanguageManager.Instance.GetLanguageText("ui_tips_content_Experience"), new Vector2(transform.position.x, transform.position.y - 0.7f), isClose: false);
                         break;
                 }
             }

@@ -272,7 +272,7 @@ namespace Hot_Project
                 avatarInfo = info.avatarInfo;
 
                 // Listeners are notified only after every field and total has been set.
-                NotificationManager.Instance.Notify(EventID.ApplicationCMD_NewGetOtherPlayerInfo);
+                NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_NewGetOtherPlayerInfo);
             }
             else
             {

@@ -836,7 +836,7 @@ namespace Hot_Project
                     },
                     OnBeforeBattle = () =>
                     {
-                        ScreenManager.ShowScreen((int)GameScreen.Battle, new System.Collections.Hashtable()
+                        ScreenManager.ShowScreen((int)ScreenID.Battle, new System.Collections.Hashtable()
                         {
                             {"Data",levelSN},
                             {"battleType",(int)BattleType.Active},
@@ -874,7 +874,7 @@ namespace Hot_Project
                     },
                     OnBeforeBattle = () =>
                     {
-                        ScreenManager.ShowScreen((int)GameScreen.Battle, new System.Collections.Hashtable()
+                        ScreenManager.ShowScreen((int)ScreenID.Battle, new System.Collections.Hashtable()
                         {
                             {"Data",levelSN},
                             {"battleType",(int)BattleType.FamilyQuest},
@@ -922,7 +922,7 @@ namespace Hot_Project
                     },
                     OnBeforeBattle = () =>
                     {
-                        ScreenManager.ShowScreen((int)GameScreen.Battle, new System.Collections.Hashtable()
+                        ScreenManager.ShowScreen((int)ScreenID.Battle, new System.Collections.Hashtable()
                         {
                             {"Data",levelSN},
                             {"battleType",(int)BattleType.ActiveBabelLevel},
@@ -966,7 +966,7 @@ namespace Hot_Project
                     },
                     OnBeforeBattle = () =>
                     {
-                        ScreenManager.ShowScreen((int)GameScreen.Battle, new System.Collections.Hashtable()
+                        ScreenManager.ShowScreen((int)ScreenID.Battle, new System.Collections.Hashtable()
                         {
                             {"Data",levelSN},
                             {"battleType",(int)BattleType.ActiveBabelNewLevel},
@@ -1009,7 +1009,7 @@ namespace Hot_Project
                     },
                     OnBeforeBattle = () =>
                     {
-                        ScreenManager.ShowScreen((int)GameScreen.Battle, new System.Collections.Hashtable()
+                        ScreenManager.ShowScreen((int)ScreenID.Battle, new System.Collections.Hashtable()
                         {
                             {"Data",levelSN},
                             {"battleType",(int)BattleType.InfiniteTower},
@@ -1064,7 +1064,7 @@ namespace Hot_Project
                     },
                     OnBeforeBattle = () =>
                     {
-                        ScreenManager.ShowScreen((int)GameScreen.Battle, new System.Collections.Hashtable()
+                        ScreenManager.ShowScreen((int)ScreenID.Battle, new System.Collections.Hashtable()
                         {
                             {"Data",levelSN},
                             {"battleType",(int)BattleType.NewPVELevel},

@@ -356,7 +356,7 @@ namespace Hot_Project
 			// A negative time is clamped to 0. This covers the frames between the deadline passing
 			// and the next state refresh.
 			time = time <= 0 ? 0 : time;
-			Text_Time.text = Assets.Script.Common.TimeHelper.ToTimeText4(time);
+			Text_Time.text = TimeHelper.ToTimeText4(time);
 		}
 
 		public bool QuestVersionState(QuestInfo questInfo)

@@ -217,7 +217,7 @@ namespace Hot_Project
 				Text_Time.gameObject.SetActive(endTime > 0);
 				if (endTime > 0)
 				{
-					Text_Time.text = Assets.Script.Common.TimeHelper.ToTimeText4(endTime);
+					Text_Time.text = TimeHelper.ToTimeText4(endTime);
 				}
 				else
 				{

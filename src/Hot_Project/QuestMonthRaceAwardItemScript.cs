@@ -320,20 +320,20 @@ namespace Hot_Project {
         private void OnHelpClick() {
             if (m_MonthRewardInfo.RewardType == 2) {
                 LogUtil.LogFormat("#zero# 通关奖励提示");
-                Assets.Script.Game.Common.Manager.TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText("event_quest_tier_reward_tips_title_001"),
+                TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText("event_quest_tier_reward_tips_title_001"),
                     LanguageManager.Instance.GetLanguageText("event_quest_tier_reward_tips_desc_001"),
                     new Vector2(GameButton_Help.transform.position.x - 0.5f, GameButton_Help.transform.position.y - 0.8f));
             }
             else if (m_MonthRewardInfo.RewardType == 3) {
                 LogUtil.LogFormat("#zero# 完成特殊关卡奖励提示");
-                Assets.Script.Game.Common.Manager.TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText("event_quest_tier_reward_tips_title_002", m_MonthRewardInfo.SpecialStage),
+                TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText("event_quest_tier_reward_tips_title_002", m_MonthRewardInfo.SpecialStage),
                     LanguageManager.Instance.GetLanguageText("event_quest_tier_reward_tips_desc_002"),
                     new Vector2(GameButton_Help.transform.position.x - 0.5f, GameButton_Help.transform.position.y - 0.8f));
             }
             else if (m_CurRank >= m_MonthRewardInfo.RankMax && m_MonthRewardInfo.RankMin == 0
                 || m_CurRank >= m_MonthRewardInfo.RankMax && m_CurRank <= m_MonthRewardInfo.RankMin) {
                 LogUtil.LogFormat("#zero# 当前排名奖励提示");
-                Assets.Script.Game.Common.Manager.TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText("event_quest_tier_reward_tips_title_001"),
+                TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText("event_quest_tier_reward_tips_title_001"),
                     LanguageManager.Instance.GetLanguageText("event_quest_challenge_result_desc_002"),
                     new Vector2(GameButton_Help.transform.position.x - 0.5f, GameButton_Help.transform.position.y - 0.8f));
             }

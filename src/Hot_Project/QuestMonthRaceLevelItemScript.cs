@@ -286,31 +286,31 @@ namespace Hot_Project {
         }
 
         private void OnLabelClick() {
-            Assets.Script.Game.Common.Manager.TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText("elemental_barrier_title_txt"),
+            TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText("elemental_barrier_title_txt"),
                 LanguageManager.Instance.GetLanguageText("elemental_barrier_desc_txt"),
                     new Vector2(GameButton_Label.transform.position.x + 0.2f, GameButton_Label.transform.position.y - 0.8f));
         }
 
         private void OnSkill1Click() {
-            Assets.Script.Game.Common.Manager.TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText("season2_special_stage_txt") + "\n",
+            TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText("season2_special_stage_txt") + "\n",
                 HotSingleton<BabylonTowerModel>.Instance.GetSkillTip(m_QuestLevelInfo.ConfActiveInfo.battleSkill),
                 new Vector2(GameButton_Skill1.transform.position.x + 0.2f, GameButton_Skill1.transform.position.y + 0.6f));
         }
 
         private void OnSkill2Click() {
-            Assets.Script.Game.Common.Manager.TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText("season2_special_stage_txt") + "\n",
+            TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText("season2_special_stage_txt") + "\n",
                 HotSingleton<BabylonTowerModel>.Instance.GetSkillTip(m_QuestLevelInfo.ConfActiveInfo.battleSkill2),
                 new Vector2(GameButton_Skill2.transform.position.x + 0.2f, GameButton_Skill2.transform.position.y + 0.6f));
         }
 
         private void OnSkill3Click() {
-            Assets.Script.Game.Common.Manager.TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText("season2_special_stage_txt") + "\n",
+            TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText("season2_special_stage_txt") + "\n",
                 HotSingleton<BabylonTowerModel>.Instance.GetSkillTip(m_QuestLevelInfo.ConfActiveInfo.battleSkill3),
                 new Vector2(GameButton_Skill3.transform.position.x + 0.2f, GameButton_Skill3.transform.position.y + 0.6f));
         }
 
         private void OnConsumeItemClick() {
-            Assets.Script.Game.Common.Manager.TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText("ui_tips_title_WorldEnergy"),
+            TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText("ui_tips_title_WorldEnergy"),
                 LanguageManager.Instance.GetLanguageText("ui_tips_content_WorldEnergy"),
                     new Vector2(GameButton_ConsumeItem.transform.position.x + 0.2f, GameButton_ConsumeItem.transform.position.y + 0.6f));
         }

@@ -106,13 +106,13 @@ namespace Hot_Project{
             ScreenMoveCtl.isElementOperate = true;
             downTime = Time.realtimeSinceStartup;
             // A press anywhere on an element closes window 1501, except while a guide is running.
-            if (Framework.Manager.WindowManager.IsOpen(1501) && !Singleton<GuideManager>.Instance.IsGuide)
+            if (WindowManager.IsOpen(1501) && !Singleton<GuideManager>.Instance.IsGuide)
             {
-                Framework.Manager.WindowManager.HideWindow(1501);
+                WindowManager.HideWindow(1501);
             }
             if (IsDownEvent)
             {
-                Framework.Manager.NotificationManager.Instance.NotifyImmediate("ApplicationCMD_SCREEN_DOWN_EVENT");
+                NotificationManager.Instance.NotifyImmediate("ApplicationCMD_SCREEN_DOWN_EVENT");
             }
         }
 
@@ -171,7 +171,7 @@ namespace Hot_Project{
             // Moves under 2 pixels do not count as map movement.
             if (isDown && isDrag && Vector2.Distance(downPos,eventData.position) > 2)
             {
-                Framework.Manager.NotificationManager.Instance.NotifyImmediate("ApplicationCMD_HOME_SCREEN_MOVE");
+                NotificationManager.Instance.NotifyImmediate("ApplicationCMD_HOME_SCREEN_MOVE");
             }
         }
     }

@@ -353,9 +353,9 @@ namespace Hot_Project
                 mSCRaceBalanceGainRankReward = data;
                 // If the raids window is up, the reward dialog is shown at once. Otherwise the
                 // reward is queued as a client message to be shown later.
-                if (WindowManager.IsOpen((int)WindowID.WindowID_Raids_New) || WindowManager.IsActive((int)WindowID.WindowID_Raids_New))
+                if (WindowManager.IsOpen((int)WindowID.WindowID_Window_Raids) || WindowManager.IsActive((int)WindowID.WindowID_Window_Raids))
                 {
-                    WindowManager.ShowWindow(WindowID.WindowID_BalanceBoxGetReward, new Window_BalanceBoxGetReward.Param()
+                    WindowManager.ShowWindow(HotWindowType.WINDOW_BALANCEREWARD, new Window_BalanceBoxGetReward.Param()
                     {
                         Score = data.score,
                         RankRatio = data.rankRatio,
@@ -400,7 +400,7 @@ namespace Hot_Project
                 // still marked as claimed when the bonus is empty.
                 if (data.dropInfo != null && data.dropInfo.bonus.Count > 0)
                 {
-                    WindowManager.ShowWindow(WindowID.WindowID_BalanceLittleBoxGetReward, new Window_BalanceLittleBoxGetReward.Param()
+                    WindowManager.ShowWindow(HotWindowType.WINDOW_BALANCElITTLEBOXGETREWARD, new Window_BalanceLittleBoxGetReward.Param()
                     {
                         DDropInfo = MsgUtil.ConvertToMain<msg.DDropInfo>(data.dropInfo)
                     });

@@ -184,7 +184,7 @@ namespace Hot_Project
         /// </summary>
         public static RaidsHeroItemInfoScript GetHeroItem(GameObject parent, string prefabName, float scale = 1f)
         {
-            GameObject prefabGo = ReplaceAssetManager.LoadPrefab(Assets.Script.Game.Common.ResourcePath.GetUIPrefabPath(prefabName));
+            GameObject prefabGo = ReplaceAssetManager.LoadPrefab(ResourcePath.GetUIPrefabPath(prefabName));
             GameObject temGo = UGUIHelper.AddChild(parent, prefabGo, true);
             temGo.transform.localScale = Vector3.one * scale;
             return new RaidsHeroItemInfoScript(temGo.GetComponent<MonoSkin>());

@@ -169,7 +169,7 @@ namespace Hot_Project
 
             // Listeners are notified on both success and failure, so they must check result before
             // reading dMatchInfo.
-            NotificationManager.Instance.Notify(ApplicationCMD.PvpMatch);
+            NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_PvpMatch);
         }
         /// <summary>
         /// Computes an opponent's team power with the same rule as the arena match, and also fills
@@ -389,7 +389,7 @@ namespace Hot_Project
             }
 
             SetRedNodeState();
-            NotificationManager.Instance.Notify(ApplicationCMD.RAIDS_NEW_TOURNAMENT_UPDATE);
+            NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_RAIDS_NEW_TOURNAMENT_UPDATE);
         }
 
         /// <summary>
@@ -449,7 +449,7 @@ namespace Hot_Project
             }
 
             SetRedNodeState();
-            NotificationManager.Instance.Notify(ApplicationCMD.RAIDS_NEW_TOURNAMENT_UPDATE);
+            NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_RAIDS_NEW_TOURNAMENT_UPDATE);
         }
 
         /// <summary>
@@ -500,7 +500,7 @@ namespace Hot_Project
                 mSCRaidContestLogUpdate = data;
             }
 
-            NotificationManager.Instance.Notify(ApplicationCMD.RAIDS_NEW_TOURNAMENT_UPDATE);
+            NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_RAIDS_NEW_TOURNAMENT_UPDATE);
         }
 
         /// <summary>
@@ -566,7 +566,7 @@ namespace Hot_Project
             _teamHeroTournamentData.Add(null);
             _teamHeroTournamentData.Add(null);
             //匹配到对手
-            NotificationManager.Instance.Notify(ApplicationCMD.TournamentMatch);
+            NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_TournamentMatch);
         }
 
         /// <summary>
@@ -633,11 +633,11 @@ namespace Hot_Project
         {
             if (!HotSingleton<BattleManager>.Instance.IsInBattle)
             {
-                Framework.Core.LogUtil.LogError(string.Format("CSRaidContestBattle time out "));
+                LogUtil.LogError(string.Format("CSRaidContestBattle time out "));
                 isReSendRaidContestBattle = true;
                 // The result window is told about the start failure only when it is both open and
                 // active.
-                if (Framework.Manager.WindowManager.IsOpen((int) WindowID.WindowID_TournamentBattleResult) && Framework.Manager.WindowManager.IsActive((int) WindowID.WindowID_TournamentBattleResult))
+                if (WindowManager.IsOpen((int) HotWindowType.WINDOW_TOURNAMENTBATTLERESULT) && WindowManager.IsActive((int) HotWindowType.WINDOW_TOURNAMENTBATTLERESULT))
                 {
                     NotificationManager.Instance.Notify("ApplicationCMD_UpdateViewNewTournamentBattleTransition",FromBattleResultType.StartBattleError);    
                 }
@@ -654,7 +654,7 @@ namespace Hot_Project
             // sent to the gem shop prompt instead of the server.
             if (PlayerModel.Instance.Gem >=needNum)
             {
-                WindowManager.ShowWindow(WindowID.WindowID_Raids_New_TwiceTokenConfirm,new Window_TwiceTokenConfirmScript.Param(){
+                WindowManager.ShowWindow(WindowID.WindowID_TwiceTokenConfirm,new Window_TwiceTokenConfirmScript.Param(){
                     Action_Confirm=()=>
                     {
                         HotNet.Send(new CSRaidContestBuyFailure());
@@ -668,7 +668,7 @@ namespace Hot_Project
         void GemNotEnoughTip()
     {
         WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize,new Window_TwiceNotarizeScript.Param(){
-            OK=()=>{WindowManager.ShowWindow(WindowID.WindowID_ShopView,new Window_ShopScript.Param
+            OK=()=>{WindowManager.ShowWindow(WindowID.WindowID_Shop,new Window_ShopScript.Param
                 {
                     OpenShopType = OpenShopType.Gem, CloseCallBack = () =>
                     {
@@ -700,10 +700,10 @@ namespace Hot_Project
                 mSCRaidContestGainRankReward = data;
                 // Shows the reward window straight away when the tournament window is open or
                 // active; otherwise the reward is queued as a message to show later.
-                if (WindowManager.IsOpen((int) WindowID.WindowID_Raids_New) ||
-                    WindowManager.IsActive((int) WindowID.WindowID_Raids_New))
+                if (WindowManager.IsOpen((int) WindowID.WindowID_Window_Raids) ||
+                    WindowManager.IsActive((int) WindowID.WindowID_Window_Raids))
                 {
-                    WindowManager.ShowWindow(WindowID.WindowID_Raids_New_Box_Get_Reward,
+                    WindowManager.ShowWindow(HotWindowType.WINDOW_TOURNAMENTREWARD,
                         new Window_TournamentBoxGetReward.Param()
                         {
                             Score = data.score,

@@ -51,7 +51,7 @@ namespace Hot_Project
             if (GameConfigManager.Instance.IsFightingMsgLog)
             {
                 log = string.Format ("使用随机==========> {0}. randResult:{1}, range:[{2}, {3}], info: {4}", randomNum, result, 0, maxValue, randomType.builtStr(msgParam));
-                Framework.Util.Log.Error (log);
+                Log.Error (log);
             }
 
             // Reports every counted roll, even with logging off. The seed is cut to int here, so

@@ -183,7 +183,7 @@ namespace Hot_Project
         {
             if(m_ShopGemsItem != null)
             {
-                Framework.Manager.WindowManager.ShowWindow(2313, new Window_VoucherPayScript.Param()
+                WindowManager.ShowWindow(2313, new Window_VoucherPayScript.Param()
                 { 
                     ShopGemsItem = m_ShopGemsItem,
                     NotEnoughTip = null,

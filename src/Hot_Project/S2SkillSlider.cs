@@ -564,10 +564,10 @@ namespace Hot_Project
         /// </summary>
         private void OnShowSkillTipStart_Assist()
         {
-            WindowManager.ShowWindow(WindowID.WindowID_InfiniteTowerAssistInfo, new Window_InfiniteTowerAssistInfoScript.Param 
+            WindowManager.ShowWindow(HotWindowType.Window_InfiniteTowerAssistInfo, new Window_InfiniteTowerAssistInfoScript.Param 
             {
                 type = InfiniteTowerAssistInfoType.AllHeroes,
-            }, null, -1, Framework.Core.View.AlignType.LeftCenter);
+            }, null, -1, AlignType.Left);
         }
 
         /// <summary>

@@ -425,7 +425,7 @@ namespace Hot_Project
             autoBtn.onEnableClick.AddListener(OnClickAutoBtn);
             UIEventListener.Get(freeBtn.gameObject).onClick = OnClickFreeBtn;
             var InitHeroPrefab =
-                ReplaceAssetManager.LoadPrefab(Assets.Script.Game.Common.ResourcePath.GetUIPrefabPath("Battle/BattleHero"));
+                ReplaceAssetManager.LoadPrefab(ResourcePath.GetUIPrefabPath("Battle/BattleHero"));
             ReplaceAssetManager.AddUnloadPrefab(m_needUnload, InitHeroPrefab);
             // Five hero heads, built once per screen instance and destroyed in OnDispose.
             for (int i = 1; i < 6; i++)
@@ -662,12 +662,12 @@ namespace Hot_Project
             // sets no fled flag.
             if (IsReplay)
             {
-                Framework.Manager.WindowManager.ShowWindow(1210,
+                WindowManager.ShowWindow(1210,
                     new Window_TwiceNotarizeScript.Param()
                     {
                         NotarizeAc = () =>
                         {
-                            Framework.Manager.WindowManager.HideWindow(1210);
+                            WindowManager.HideWindow(1210);
                             HotSingleton<BattleManager>.Instance.finishBattle();
                             ScreenManager.HideScreen(2);
                             Singleton<JumpManager>.Instance.EnterHomeScreen();
@@ -713,13 +713,13 @@ namespace Hot_Project
             }
             if (battleType == (int) BattleType.ALLIANCEWAR)
             {
-                Framework.Manager.WindowManager.ShowWindow(1210,
+                WindowManager.ShowWindow(1210,
                     new Window_TwiceNotarizeScript.Param()
                     {
                         NotarizeAc = () =>
                         {
                             HotSingleton<BattleManager>.Instance.isFledBattle = true;
-                            Framework.Manager.WindowManager.HideWindow(1210);
+                            WindowManager.HideWindow(1210);
                             DelayCallEnd();
                         },
                         TitleID = LanguageManager.Instance.GetLanguageText("flee_titan_battle_panel_title_001"),
@@ -732,13 +732,13 @@ namespace Hot_Project
                 return;
             }
 
-            Framework.Manager.WindowManager.ShowWindow(1210,
+            WindowManager.ShowWindow(1210,
                 new Window_TwiceNotarizeScript.Param()
                 {
                     NotarizeAc = () =>
                     {
                         HotSingleton<BattleManager>.Instance.isFledBattle = true;
-                        Framework.Manager.WindowManager.HideWindow(1210);
+                        WindowManager.HideWindow(1210);
                         DelayCallEnd();
                     },
                     TitleID = LanguageManager.Instance.GetLanguageText("battle_exit_title"),
@@ -1859,13 +1859,13 @@ namespace Hot_Project
         {
             if (!m_IsTitanTimeOut)
             {
-                Framework.Manager.WindowManager.ShowWindow(1210,
+                WindowManager.ShowWindow(1210,
                     new Window_TwiceNotarizeScript.Param()
                     {
                         NotarizeAc = () =>
                         {
                             HotSingleton<BattleManager>.Instance.isFledBattle = true;
-                            Framework.Manager.WindowManager.HideWindow(1210);
+                            WindowManager.HideWindow(1210);
                             DelayCallEnd();
                             m_IsTitanTimeOut = true;
                         },
@@ -1882,13 +1882,13 @@ namespace Hot_Project
         {
             if (!m_IsTitanTimeOut)
             {
-                Framework.Manager.WindowManager.ShowWindow(1210,
+                WindowManager.ShowWindow(1210,
                     new Window_TwiceNotarizeScript.Param()
                     {
                         NotarizeAc = () =>
                         {
                             HotSingleton<BattleManager>.Instance.isFledBattle = true;
-                            Framework.Manager.WindowManager.HideWindow(1210);
+                            WindowManager.HideWindow(1210);
                             DelayCallEnd();
                             m_IsTitanTimeOut = true;
                         },

@@ -161,31 +161,31 @@ namespace Hot_Project {
         }
 
         private void AddListener() {
-            NotificationManager.Instance.Add(ApplicationCMD.SET_SCREEN_ACTIVE, OnScreenActive);
-            NotificationManager.Instance.Add(ApplicationCMD.JumpQuestInfoToQuestMap, OnEnterQuestInfoToQuestMap);
-            NotificationManager.Instance.Add(ApplicationCMD.JumpToQuestInfo, OnEnterQuestInfo);
-            NotificationManager.Instance.Add(ApplicationCMD.JumpToMineList, OnEnterMineList);
-            NotificationManager.Instance.Add(ApplicationCMD.JumpMineListToQuestMap, OnEnterMineListToQuestMap);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_SET_SCREEN_ACTIVE, OnScreenActive);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_JumpQuestInfoToQuestMap, OnEnterQuestInfoToQuestMap);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_JumpToQuestInfo, OnEnterQuestInfo);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_JumpToMineList, OnEnterMineList);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_JumpMineListToQuestMap, OnEnterMineListToQuestMap);
 
-            NotificationManager.Instance.Add(ApplicationCMD.QUEST_UPDATE, OnQuestUpdate);
-            NotificationManager.Instance.Add(ApplicationCMD.QUEST_ADD, OnQuestAdd);
-            NotificationManager.Instance.Add(ApplicationCMD.QUEST_DEL, OnQuestDel);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_QUEST_UPDATE, OnQuestUpdate);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_QUEST_ADD, OnQuestAdd);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_QUEST_DEL, OnQuestDel);
 
-            NotificationManager.Instance.Add(ApplicationCMD.OpenMineListEvent, OpenMineListEvent);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_OpenMineListEvent, OpenMineListEvent);
         }
 
         private void RemoveListener() {
-            NotificationManager.Instance.Remove(ApplicationCMD.SET_SCREEN_ACTIVE, OnScreenActive);
-            NotificationManager.Instance.Remove(ApplicationCMD.JumpQuestInfoToQuestMap, OnEnterQuestInfoToQuestMap);
-            NotificationManager.Instance.Remove(ApplicationCMD.JumpToQuestInfo, OnEnterQuestInfo);
-            NotificationManager.Instance.Remove(ApplicationCMD.JumpToMineList, OnEnterMineList);
-            NotificationManager.Instance.Remove(ApplicationCMD.JumpMineListToQuestMap, OnEnterMineListToQuestMap);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_SET_SCREEN_ACTIVE, OnScreenActive);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_JumpQuestInfoToQuestMap, OnEnterQuestInfoToQuestMap);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_JumpToQuestInfo, OnEnterQuestInfo);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_JumpToMineList, OnEnterMineList);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_JumpMineListToQuestMap, OnEnterMineListToQuestMap);
 
-            NotificationManager.Instance.Remove(ApplicationCMD.QUEST_UPDATE, OnQuestUpdate);
-            NotificationManager.Instance.Remove(ApplicationCMD.QUEST_ADD, OnQuestAdd);
-            NotificationManager.Instance.Remove(ApplicationCMD.QUEST_DEL, OnQuestDel);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_QUEST_UPDATE, OnQuestUpdate);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_QUEST_ADD, OnQuestAdd);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_QUEST_DEL, OnQuestDel);
 
-            NotificationManager.Instance.Remove(ApplicationCMD.OpenMineListEvent, OpenMineListEvent);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_OpenMineListEvent, OpenMineListEvent);
         }
 
         private void OpenData() {
@@ -299,7 +299,7 @@ namespace Hot_Project {
                                 // notice.
                                 if (questInfo.SubType == 52) {
                                     if (ApplicationModel.Instance.GetSwitch("quest_legend_exp_function_close") == "1") {
-                                        WindowManager.ShowWindow(Window.Window_TwiceNotarize, new Window_TwiceNotarizeScript.Param {
+                                        WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param {
                                             TitleID = LanguageManager.Instance.GetLanguageText("Function_close_title"),
                                             InfoID = LanguageManager.Instance.GetLanguageText("Function_close_text_tips"),
                                             OpenType = OpenTwiceNotarizeType.GlobalTipsNotOpen,
@@ -317,7 +317,7 @@ namespace Hot_Project {
                                         ClearData();
                                     });
                                 } else {
-                                    WindowManager.ShowWindow(Window.Window_TwiceNotarize, new Window_TwiceNotarizeScript.Param {
+                                    WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param {
                                         TitleID = LanguageManager.Instance.GetLanguageText("Function_close_title"),
                                         InfoID = LanguageManager.Instance.GetLanguageText("Function_close_text_tips"),
                                         OpenType = OpenTwiceNotarizeType.GlobalTipsNotOpen,
@@ -336,11 +336,11 @@ namespace Hot_Project {
                         itemScript.SetClick(() => {
                             if (ApplicationModel.Instance.GetSwitch("month_quest_close") == "0") {
                                 questInfo.PlayStartPlot(() => {
-                                    WindowManager.ShowWindow(Window.Window_Manager, questInfo);
+                                    WindowManager.ShowWindow(WindowID.Window_Manager, questInfo);
                                     ClearData();
                                 });
                             } else {
-                                WindowManager.ShowWindow(Window.Window_TwiceNotarize, new Window_TwiceNotarizeScript.Param {
+                                WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param {
                                     TitleID = LanguageManager.Instance.GetLanguageText("Function_close_title"),
                                     InfoID = LanguageManager.Instance.GetLanguageText("Function_close_text_tips"),
                                     OpenType = OpenTwiceNotarizeType.GlobalTipsNotOpen,
@@ -356,13 +356,13 @@ namespace Hot_Project {
                         itemScript.SetClick(() => {
                             if (ApplicationModel.Instance.GetSwitch("alliance_quest_close") == "0") {
                                 questInfo.PlayStartPlot(() => {
-                                    WindowManager.ShowWindow(Window.Window_Home_FamilyQuest, questInfo);
+                                    WindowManager.ShowWindow(WindowID.Window_Home_FamilyQuest, questInfo);
                                     ClearData();
                                 });
 
                                 
                             } else {
-                                WindowManager.ShowWindow(Window.Window_TwiceNotarize, new Window_TwiceNotarizeScript.Param {
+                                WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param {
                                     TitleID = LanguageManager.Instance.GetLanguageText("Function_close_title"),
                                     InfoID = LanguageManager.Instance.GetLanguageText("Function_close_text_tips"),
                                     OpenType = OpenTwiceNotarizeType.GlobalTipsNotOpen,
@@ -425,11 +425,11 @@ namespace Hot_Project {
                                     // window does not start from an index left over from a
                                     // previous visit.
                                     questInfo.tempIndex = -1;
-                                    WindowManager.ShowWindow(Window.Window_OnePieceQuestInfoScript, questInfo);
+                                    WindowManager.ShowWindow(WindowID.Window_OnePieceQuestInfoScript, questInfo);
                                     ClearData();
                                 });
                             } else {
-                                WindowManager.ShowWindow(Window.Window_TwiceNotarize, new Window_TwiceNotarizeScript.Param {
+                                WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param {
                                     TitleID = LanguageManager.Instance.GetLanguageText("Function_close_title"),
                                     InfoID = LanguageManager.Instance.GetLanguageText("Function_close_text_tips"),
                                     OpenType = OpenTwiceNotarizeType.GlobalTipsNotOpen,
@@ -451,7 +451,7 @@ namespace Hot_Project {
                                         ClearData();
                                     });
                                 } else {
-                                    WindowManager.ShowWindow(Window.Window_TwiceNotarize, new Window_TwiceNotarizeScript.Param {
+                                    WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param {
                                         TitleID = LanguageManager.Instance.GetLanguageText("Function_close_title"),
                                         InfoID = LanguageManager.Instance.GetLanguageText("Function_close_text_tips"),
                                         OpenType = OpenTwiceNotarizeType.GlobalTipsNotOpen,
@@ -475,7 +475,7 @@ namespace Hot_Project {
                                         ClearData();
                                     });
                                 } else {
-                                    WindowManager.ShowWindow(Window.Window_TwiceNotarize, new Window_TwiceNotarizeScript.Param {
+                                    WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param {
                                         TitleID = LanguageManager.Instance.GetLanguageText("Function_close_title"),
                                         InfoID = LanguageManager.Instance.GetLanguageText("Function_close_text_tips"),
                                         OpenType = OpenTwiceNotarizeType.GlobalTipsNotOpen,
@@ -498,7 +498,7 @@ namespace Hot_Project {
                                         TipManager.Instance.HideQuestMenuTips();
                                         questInfo.PlayStartPlot(() => {
                                             questInfo.tempIndex = -1;
-                                            WindowManager.ShowWindow(Window.Window_Become_Combat_Out, new Window_AnniversaryQuestInfoScript.Param() { QuestInfo = questInfo, Difficulty = 1 });
+                                            WindowManager.ShowWindow(HotWindowType.Window_AnniversaryQuestInfo, new Window_AnniversaryQuestInfoScript.Param() { QuestInfo = questInfo, Difficulty = 1 });
                                             ClearData();
                                         });
                                     },
@@ -506,13 +506,13 @@ namespace Hot_Project {
                                         TipManager.Instance.HideQuestMenuTips();
                                         questInfo.PlayStartPlot(() => {
                                             questInfo.tempIndex = -1;
-                                            WindowManager.ShowWindow(Window.Window_Become_Combat_Out, new Window_AnniversaryQuestInfoScript.Param() { QuestInfo = questInfo, Difficulty = 2 });
+                                            WindowManager.ShowWindow(HotWindowType.Window_AnniversaryQuestInfo, new Window_AnniversaryQuestInfoScript.Param() { QuestInfo = questInfo, Difficulty = 2 });
                                             ClearData();
                                         });
                                     },
                                     null, 2);
                                 } else {
-                                    WindowManager.ShowWindow(Window.Window_TwiceNotarize, new Window_TwiceNotarizeScript.Param {
+                                    WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param {
                                         TitleID = LanguageManager.Instance.GetLanguageText("Function_close_title"),
                                         InfoID = LanguageManager.Instance.GetLanguageText("Function_close_text_tips"),
                                         OpenType = OpenTwiceNotarizeType.GlobalTipsNotOpen,
@@ -587,7 +587,7 @@ namespace Hot_Project {
             SetChapterAlpha(1.0f, isEffect, 0.2f);
             SetScreenMove(true);
             SetQuestMapState(QuestMapState.QuestMap);
-            NotificationManager.Instance.Notify(ApplicationCMD.ShowQuestLevelInfo_HideMainUI, false, isEffect);
+            NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_ShowQuestLevelInfo_HideMainUI, false, isEffect);
         }
 
         private void EnterQuestInfo(int questId, int difficulty, bool isEffect = false) {
@@ -612,12 +612,12 @@ namespace Hot_Project {
             SetChapterAlpha(0.0f, isEffect, 0.2f);
             SetScreenMove(false);
             SetQuestMapState(QuestMapState.QuestLevel);
-            WindowManager.ShowWindow(Window.Window_QuestInfo, new Window_QuestInfoScript.Param {
+            WindowManager.ShowWindow(WindowID.Window_QuestInfo, new Window_QuestInfoScript.Param {
                 QuestInfo = questInfo,
                 Difficulty = difficulty,
                 IsEffect = isEffect
             });
-            NotificationManager.Instance.Notify(ApplicationCMD.ShowQuestLevelInfo_HideMainUI, true, isEffect);
+            NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_ShowQuestLevelInfo_HideMainUI, true, isEffect);
         }
 
         private void EnterQuestMapFromMineList(bool isEffect = false) {
@@ -631,7 +631,7 @@ namespace Hot_Project {
             SetChapterAlpha(1.0f, isEffect, 0.2f);
             SetScreenMove(true);
             SetQuestMapState(QuestMapState.QuestMap);
-            NotificationManager.Instance.Notify(ApplicationCMD.ShowMineList_HideMainUI, false, isEffect);
+            NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_ShowMineList_HideMainUI, false, isEffect);
         }
 
         private void EnterMineBattleList(int difficulty, bool isEffect = false, int pageId = 1) {
@@ -648,11 +648,11 @@ namespace Hot_Project {
             SetQuestMapState(QuestMapState.QuestMineBattle);
             // pageId 1 opens the reminder window; any other value goes straight to the mine list.
             if (pageId == 1) {
-                WindowManager.ShowWindow(Window.Window_MineWarReminder, new Window_MineWarReadyScript.Param { OpenMineWarReadyType = OpenMineWarReadyType.Task });
+                WindowManager.ShowWindow(WindowID.Window_MineWarReminder, new Window_MineWarReadyScript.Param { OpenMineWarReadyType = OpenMineWarReadyType.Task });
             } else {
-                WindowManager.ShowWindow(Window.Window_MineList, new Window_MineListScript.Param { IsEffect = false });
+                WindowManager.ShowWindow(WindowID.Window_MineList, new Window_MineListScript.Param { IsEffect = false });
             }
-            NotificationManager.Instance.Notify(ApplicationCMD.ShowMineList_HideMainUI, true, isEffect);
+            NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_ShowMineList_HideMainUI, true, isEffect);
         }
 
         private void OpenMineListEvent() {

@@ -122,7 +122,7 @@ namespace Hot_Project
             // normal speed.
             UnityEngine.Time.timeScale = 1;
             _isBattle = false;
-            Framework.Manager.ScreenManager.HideScreen(ScreenType.ST_BATTLE, false);
+            ScreenManager.HideScreen(ScreenID.Battle, false);
             Singleton<JumpManager>.Instance.EnterHomeScreen(false, true);
 
             // The run checks the end condition before posting. The final battle's playback is

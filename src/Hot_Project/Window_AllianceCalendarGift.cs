@@ -172,7 +172,7 @@ namespace Hot_Project
             GameButton_Tip2.onEnableClick.AddListener(OnClickTip2);
             GameButton_VoucherBuy.onEnableClick.AddListener(OnClickVoucherPay);
             // A gift update notification re-reads the activity data and redraws the whole window.
-            NotificationManager.Instance.Add(ApplicationCMD.MAIN_UI_GIFT_UPDATE, OnUpdateGift);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_MAIN_UI_GIFT_UPDATE, OnUpdateGift);
         }
 
         private void UpdateVoucherView()
@@ -511,7 +511,7 @@ namespace Hot_Project
             GameButton_Tip1.onEnableClick.RemoveListener(OnClickTip1);
             GameButton_Tip2.onEnableClick.RemoveListener(OnClickTip2);
             GameButton_VoucherBuy.onEnableClick.RemoveListener(OnClickVoucherPay);
-            NotificationManager.Instance.Remove(ApplicationCMD.MAIN_UI_GIFT_UPDATE, OnUpdateGift);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_MAIN_UI_GIFT_UPDATE, OnUpdateGift);
         }
 
         private void OnUpdate()
@@ -664,7 +664,7 @@ namespace Hot_Project
             if (m_ShopGemsItem != null)
             {
                 // Id is passed so the voucher window knows which window to return to.
-                WindowManager.ShowWindow(WindowID.Window_VoucherPay, new Window_VoucherPayScript.Param{ShopGemsItem = m_ShopGemsItem, NotEnoughTip = null, BackWindowType = Id});
+                WindowManager.ShowWindow(WindowID.WindowID_VoucherPay, new Window_VoucherPayScript.Param{ShopGemsItem = m_ShopGemsItem, NotEnoughTip = null, BackWindowType = Id});
             }
         }
 
@@ -710,7 +710,7 @@ namespace Hot_Project
                 // sn.
                 Singleton<DataCollectionManager>.Instance.SpecialSellShowCollection(m_ConfSell.sn, 0, 0, 1);
             }
-            WindowManager.HideWindow(WindowID.Window_AllianceCalendarGift);
+            WindowManager.HideWindow(HotWindowType.Window_AllianceCalendarGift);
         }
     }
 }

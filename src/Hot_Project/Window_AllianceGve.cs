@@ -700,7 +700,7 @@ namespace Hot_Project
                         if (HotSingleton<AllianceGveModel>.Instance.mSCGveActivityInfo.gveStatus == (int)GveStatus.GveAwardStage)
                         {
                             HotSingleton<AllianceGveModel>.Instance.IsAllianceGveEnd = true;
-                            WindowMemoryManager.HideWindow((int)WindowType.Window_AllianceGve);
+                            WindowMemoryManager.HideWindow((int)HotWindowType.Window_AllianceGve);
                             return;
                         }
                     }
@@ -709,7 +709,7 @@ namespace Hot_Project
             else
             {
                 HotSingleton<AllianceGveModel>.Instance.IsAllianceGveEnd = true;
-                WindowMemoryManager.HideWindow((int)WindowType.Window_AllianceGve);
+                WindowMemoryManager.HideWindow((int)HotWindowType.Window_AllianceGve);
             }
         }
 
@@ -1354,7 +1354,7 @@ namespace Hot_Project
                 GameButton_ViewAlliance.onEnableClick.RemoveAllListeners();
                 GameButton_ViewAlliance.onEnableClick.AddListener(() =>
                 {
-                    WindowManager.ShowWindow((int)WindowType.Window_AllianceInfoScript, new Window_AllianceInfoScript.Param()
+                    WindowManager.ShowWindow((int)WindowID.WindowID_AllianceInfoScript, new Window_AllianceInfoScript.Param()
                     {
                         AllianceId = m_MyAllianceRankInfo.leagueId,
                         AllianceInfoType = AllianceInfoType.None
@@ -1616,7 +1616,7 @@ namespace Hot_Project
             // row when it was built.
             var rankInfo = HotSingleton<AllianceGveModel>.Instance.mSCGevLeagueRankInfo.rankInfos[index];
             param.SetData(rank, rankInfo, materil, MaxEnergy, () => {
-                WindowManager.ShowWindow((int)WindowType.Window_RaidPlayerInfo,
+                WindowManager.ShowWindow((int)WindowID.WindowID_Window_RaidPlayerInfo,
                     new Window_RaidPlayerInfo.Param()
                     {
                         targetId = rankInfo.humanId,
@@ -1794,7 +1794,7 @@ namespace Hot_Project
 
         private void HideWindow()
         {
-            WindowMemoryManager.HideWindow((int)WindowType.Window_AllianceGve);
+            WindowMemoryManager.HideWindow((int)HotWindowType.Window_AllianceGve);
         }
 
         
@@ -1826,7 +1826,7 @@ namespace Hot_Project
         {
             // This goes through WindowMemoryManager with this window's data, so the event window
             // can be restored after the shop.
-            WindowMemoryManager.ShowWindow((int)WindowType.Window_AllianceGve, Data, (int)WindowType.Window_ShopScript, new Window_ShopScript.Param
+            WindowMemoryManager.ShowWindow((int)HotWindowType.Window_AllianceGve, Data, (int)WindowID.WindowID_Shop, new Window_ShopScript.Param
             {
                 OpenShopType = OpenShopType.OpenShop_Gem
             });
@@ -1885,7 +1885,7 @@ namespace Hot_Project
             {
                 // Opening through WindowMemoryManager records this window, so it can come back
                 // after the stage reward window closes.
-                WindowMemoryManager.ShowWindow((int)WindowType.Window_AllianceGve, Data, (int)WindowType.Window_AllianceGveStageReward, null);
+                WindowMemoryManager.ShowWindow((int)HotWindowType.Window_AllianceGve, Data, (int)WindowID.WindowID_AllianceGveStageReward, null);
             }
         }
 
@@ -1893,7 +1893,7 @@ namespace Hot_Project
         {
             if (Singleton<AllianceModel>.Instance.MyAllianceInfo.Id != 0 && HotSingleton<HotApplicationModel>.Instance.AllianceGveSwitch == true)
             {
-                WindowManager.ShowWindow((int)WindowType.Window_AllianceGveReward, null);
+                WindowManager.ShowWindow((int)WindowID.Window_AllianceGveReward, null);
             }
         }
 
@@ -1903,9 +1903,9 @@ namespace Hot_Project
             {
                 if(HotSingleton<HotApplicationModel>.Instance.AllianceGveSwitch == true)
                 {
-                    WindowManager.ShowWindow((int)WindowType.Window_TwiceNotarizeScript, new Window_TwiceNotarizeScript.Param
+                    WindowManager.ShowWindow((int)WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param
                     {
-                        CancelAc = () => { WindowManager.HideWindow((int)WindowType.Window_TwiceNotarizeScript); },
+                        CancelAc = () => { WindowManager.HideWindow((int)WindowID.WindowID_TwiceNotarize); },
                         NotarizeAc = () =>
                         {
                             // The task sn comes from the window's cached task, while the guard
@@ -1916,7 +1916,7 @@ namespace Hot_Project
                                 taskSn = m_PlayerTaskInfo.taskSn
                             };
                             HotNet.Send(cs, true);
-                            WindowManager.HideWindow((int)WindowType.Window_TwiceNotarizeScript);
+                            WindowManager.HideWindow((int)WindowID.WindowID_TwiceNotarize);
                         },
                         TitleID = LanguageManager.Instance.GetLanguageText("use_item_desc_error_title"),
                         InfoID = LanguageManager.Instance.GetLanguageText("alliance_activities_delete1"),
@@ -1959,7 +1959,7 @@ namespace Hot_Project
                 // the alliance Titans tab, summon, or the world map. Any other type does nothing.
                 if(confAllianceActivitiesTask.taskType == 1 || confAllianceActivitiesTask.taskType == 2|| confAllianceActivitiesTask.taskType == 3|| confAllianceActivitiesTask.taskType == 5|| confAllianceActivitiesTask.taskType == 7|| confAllianceActivitiesTask.taskType == 10|| confAllianceActivitiesTask.taskType == 11|| confAllianceActivitiesTask.taskType == 12)
                 {
-                    if(ScreenManager.CurrentScreen == (int)ScreenType.ST_HOME)
+                    if(ScreenManager.CurrentScreen == (int)ScreenID.Home)
                     {
                         WindowManager.HideAllWindow();
                     }
@@ -1971,13 +1971,13 @@ namespace Hot_Project
                 else if(confAllianceActivitiesTask.taskType == 4 || confAllianceActivitiesTask.taskType == 9)
                 {
                     WindowManager.HideAllWindow();
-                    WindowManager.ShowWindow((int)WindowType.Window_AllianceScript, new Window_AllianceScript.Param
+                    WindowManager.ShowWindow((int)WindowID.WindowID_Alliance, new Window_AllianceScript.Param
                     {
                         MenuType = Window_AllianceScript.MenuType.Titans
                     });
                 }else if(confAllianceActivitiesTask.taskType == 6)
                 {
-                    if(ScreenManager.CurrentScreen == (int)ScreenType.ST_HOME)
+                    if(ScreenManager.CurrentScreen == (int)ScreenID.Home)
                     {
                         WindowManager.HideAllWindow();
                     }
@@ -1987,7 +1987,7 @@ namespace Hot_Project
                     }
                     // The summon window opens after going home. If the player is already home,
                     // windows are hidden first so that summon is the only one on top.
-                    WindowManager.ShowWindow((int)WindowType.Window_Summon, new Window_Summon.Param
+                    WindowManager.ShowWindow((int)WindowID.WindowID_Summon, new Window_Summon.Param
                     {
                         IsHomeScreenEnter = true
                     });

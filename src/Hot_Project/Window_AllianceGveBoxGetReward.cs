@@ -104,7 +104,7 @@ namespace Hot_Project
                 // the window closes at once instead of showing an empty panel.
                 if (rewardScript == null || dropInfo == null) // 翻牌每次打开都会刷新一次数据，不用缓存上一次的数据
                 {
-                    WindowManager.HideWindow(WindowID.WindowID_AllianceGveBoxGetReward);
+                    WindowManager.HideWindow(HotWindowType.Window_AllianceGveBoxGetReward);
                     return;
                 }
                 // The reveal runs as a coroutine so the cards can show one after another across
@@ -113,7 +113,7 @@ namespace Hot_Project
             }
             else
             {
-                WindowManager.HideWindow(WindowID.WindowID_AllianceGveBoxGetReward);
+                WindowManager.HideWindow(HotWindowType.Window_AllianceGveBoxGetReward);
             }
             
             GameButton_Ok.SetMusicIndex(1);
@@ -121,12 +121,12 @@ namespace Hot_Project
 
         private void OnClickButtonClose(object obj)
         {
-            WindowManager.HideWindow(WindowID.WindowID_AllianceGveBoxGetReward);
+            WindowManager.HideWindow(HotWindowType.Window_AllianceGveBoxGetReward);
         }
 
         private void OnClickButtonOk(object obj)
         {
-            WindowManager.HideWindow(WindowID.WindowID_AllianceGveBoxGetReward);
+            WindowManager.HideWindow(HotWindowType.Window_AllianceGveBoxGetReward);
         }
 
         /// <summary>

@@ -141,7 +141,7 @@ namespace Hot_Project
 
         private void closeUI()
         {
-            WindowManager.HideWindow(WindowID.WindowID_AllianceGveBoxReward);
+            WindowManager.HideWindow(HotWindowType.Window_AllianceGveBoxReward);
         }
     }
 }

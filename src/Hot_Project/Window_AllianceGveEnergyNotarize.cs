@@ -91,18 +91,18 @@ namespace Hot_Project
             if (itemData != null)
 			{
                 // 选择已有代币补充活力
-                WindowManager.ShowWindow(WindowID.WindowID_AllianceAddVit, new Window_HotAddVitScript.Param
+                WindowManager.ShowWindow(HotWindowType.Window_HotAddVit, new Window_HotAddVitScript.Param
 				()
 				{
                     itemId = 4010,
 				});
 			}
-            WindowManager.HideWindow(WindowID.WindowID_AllianceGveEnergyNotarize);
+            WindowManager.HideWindow(HotWindowType.Window_AllianceGveEnergyNotarize);
 		}
 
 		private void onHandleClickClose()
 		{
-            WindowManager.HideWindow(WindowID.WindowID_AllianceGveEnergyNotarize);
+            WindowManager.HideWindow(HotWindowType.Window_AllianceGveEnergyNotarize);
 		}
 
 		#endregion

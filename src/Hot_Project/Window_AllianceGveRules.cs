@@ -139,7 +139,7 @@ namespace Hot_Project
             {
                 if (HotSingleton<AllianceGveModel>.Instance.mSCGveActivityInfo.gveStatus == 3)
                 {
-                    WindowMemoryManager.HideWindow(WindowID.WindowID_AllianceGveRules);
+                    WindowMemoryManager.HideWindow(HotWindowType.Window_AllianceGveRules);
                     return;
                 }
 
@@ -183,7 +183,7 @@ namespace Hot_Project
 
         private void HideWindow()
         {
-            WindowMemoryManager.HideWindow(WindowID.WindowID_AllianceGveRules);
+            WindowMemoryManager.HideWindow(HotWindowType.Window_AllianceGveRules);
         }
 
         #region  事件按钮
@@ -202,7 +202,7 @@ namespace Hot_Project
         {
             // Opens the shop's exchange page through the memory manager, which records this window
             // and its Data so it can be restored.
-            WindowMemoryManager.ShowWindow(WindowID.WindowID_AllianceGveRules, Data, WindowID.WindowID_Shop, new Window_ShopScript.Param()
+            WindowMemoryManager.ShowWindow(HotWindowType.Window_AllianceGveRules, Data, WindowID.WindowID_Shop, new Window_ShopScript.Param()
             {
                 OpenShopType = OpenShopType.POSITION_EXCHANGE,
             });

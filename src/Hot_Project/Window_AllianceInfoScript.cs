@@ -129,9 +129,9 @@ namespace Hot_Project
             GameButton_RequestJoin.onEnableClick.AddListener(OnRequestJoinClick);
             GameButton_Confirm.onEnableClick.AddListener(OnConfirmClick);
 
-            NotificationManager.Instance.Add(NotificationName.ApplicationCMD_GET_ALLIANCE_INFO, OnGetAllianceInfo);
-            NotificationManager.Instance.Add(NotificationName.ApplicationCMD_ALLIANCE_CAN_REQUEST, OnAllianceCanRequest);
-            NotificationManager.Instance.Add(NotificationName.ApplicationCMD_ALLIANCE_JOIN_COMPLETE, OnAllianceJoinComplete);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_GET_ALLIANCE_INFO, OnGetAllianceInfo);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_ALLIANCE_CAN_REQUEST, OnAllianceCanRequest);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_ALLIANCE_JOIN_COMPLETE, OnAllianceJoinComplete);
         }
 
         private void RemoveListener()
@@ -141,9 +141,9 @@ namespace Hot_Project
             GameButton_RequestJoin.onEnableClick.RemoveListener(OnRequestJoinClick);
             GameButton_Confirm.onEnableClick.RemoveListener(OnConfirmClick);
 
-            NotificationManager.Instance.Remove(NotificationName.ApplicationCMD_GET_ALLIANCE_INFO, OnGetAllianceInfo);
-            NotificationManager.Instance.Remove(NotificationName.ApplicationCMD_ALLIANCE_CAN_REQUEST, OnAllianceCanRequest);
-            NotificationManager.Instance.Remove(NotificationName.ApplicationCMD_ALLIANCE_JOIN_COMPLETE, OnAllianceJoinComplete);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_GET_ALLIANCE_INFO, OnGetAllianceInfo);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_ALLIANCE_CAN_REQUEST, OnAllianceCanRequest);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_ALLIANCE_JOIN_COMPLETE, OnAllianceJoinComplete);
         }
 
         #region 数据处理

@@ -329,14 +329,14 @@ namespace Hot_Project
         {
             RunTimer.Instance.OnUpdate += OnUpdate;
             CloseBtn.onEnableClick.AddListener(OnCloseClick);
-            Framework.Manager.NotificationManager.Instance.Add("ApplicationCMD_MAIN_UI_GIFT_UPDATE", OnUpdateGift);//刷新礼包数据的回调
+            NotificationManager.Instance.Add("ApplicationCMD_MAIN_UI_GIFT_UPDATE", OnUpdateGift);//刷新礼包数据的回调
         }
 
         private void RemoveListener()
         {
             RunTimer.Instance.OnUpdate -= OnUpdate;
             CloseBtn.onEnableClick.RemoveListener(OnCloseClick);
-            Framework.Manager.NotificationManager.Instance.Remove("ApplicationCMD_MAIN_UI_GIFT_UPDATE", OnUpdateGift);
+            NotificationManager.Instance.Remove("ApplicationCMD_MAIN_UI_GIFT_UPDATE", OnUpdateGift);
         }
 
         private void OnUpdate()
@@ -440,7 +440,7 @@ namespace Hot_Project
             {
                 Singleton<DataCollectionManager>.Instance.SpecialSellShowCollection(ConfSellList[0].sn, 0, 0, 1);
             }
-            Framework.Manager.WindowManager.HideWindow(7425);        
+            WindowManager.HideWindow(7425);        
         }
     }
 }

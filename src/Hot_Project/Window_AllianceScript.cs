@@ -927,7 +927,7 @@ namespace Hot_Project
         }
         private void OnLeaderboardButtonClick()
         {
-            WindowMemoryManager.ShowWindow((int)WindowID.WindowID_Alliance, Data, (int)WindowID.WindowID_Rank, new Window_RankScriptParam()
+            WindowMemoryManager.ShowWindow((int)WindowID.WindowID_Alliance, Data, (int)WindowID.WindowID_Window_Rank, new Window_RankScriptParam()
             {
                 rankType = (int)RankType.RankType_Guild,
             });

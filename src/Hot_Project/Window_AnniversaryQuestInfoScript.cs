@@ -427,7 +427,7 @@ namespace Hot_Project
 
 		private void HideWindow()
 		{
-			WindowManager.HideWindow((int)WindowID.WindowID_AnniversaryQuestInfo);
+			WindowManager.HideWindow((int)HotWindowType.Window_AnniversaryQuestInfo);
 			NotificationManager.Instance.Notify("ApplicationCMD_HIDE_QUEST_INFO");
 		}
 

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 namespace Hot_Project
 {
 
-    public class Window_BabylonChooseBlessScript : Framework.Core.View.UIWindow
+    public class Window_BabylonChooseBlessScript : UIWindow
     {
         GameButton GameButton_Close;
         GameButton GameButton_Help;
@@ -26,7 +26,7 @@ namespace Hot_Project
         {
             base.OnInit();
 
-            Effect = new Framework.Core.View.ScaleBackEffect();
+            Effect = new ScaleBackEffect();
 
             InitUIWidget();
             InitUIWidgetEvent();
@@ -164,12 +164,12 @@ namespace Hot_Project
             // help text is shown just under the help button, 0.7 units lower.
             if (HotSingleton<BabylonTowerModel>.Instance.curBuffList.Count > 0)
             {
-                Assets.Script.Game.Common.Manager.TipManager.Instance.ShowBTBlessTip(LanguageManager.Instance.GetLanguageText("choose_blessing_tips_titel"),
+                TipManager.Instance.ShowBTBlessTip(LanguageManager.Instance.GetLanguageText("choose_blessing_tips_titel"),
                     new Vector2(0f, GameButton_Help.transform.position.y), 0.5f);
             }
             else 
             {
-                Assets.Script.Game.Common.Manager.TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText("your_blessings_tips_title"), 
+                TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText("your_blessings_tips_title"), 
                     LanguageManager.Instance.GetLanguageText("your_blessings_tips_desc"), new Vector2(GameButton_Help.transform.position.x, GameButton_Help.transform.position.y - 0.7f), 0.5f, false);
             }
             
@@ -203,7 +203,7 @@ namespace Hot_Project
 
         private void closeUI()
         {
-            Framework.Manager.WindowManager.HideWindow(5005);
+            WindowManager.HideWindow(5005);
         }
 
         #endregion

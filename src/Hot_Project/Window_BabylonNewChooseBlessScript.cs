@@ -188,7 +188,7 @@ namespace Hot_Project
 
         private void closeUI()
         {
-            WindowManager.HideWindow(WindowID.WindowID_BabylonNewChooseBless);
+            WindowManager.HideWindow(HotWindowType.Window_BabylonNewChooseBless);
         }
 #endregion
     }

@@ -301,13 +301,13 @@ namespace Hot_Project
             GameButton_MenuItem2.onEnableClick.AddListener(OnMenuItemClick2);
             GameButton_MenuItem3.onEnableClick.AddListener(OnMenuItemClick3);
             GameButton_MenuItem4.onEnableClick.AddListener(OnMenuItemClick4);
-            NotificationManager.Instance.Add(ApplicationMsgId.ApplicationCMD_REFRESH_TOKEN, InitTokenUI);
-            NotificationManager.Instance.Add(ApplicationMsgId.ApplicationCMD_UpdateMyBTRank, OnUpdateMyBTRank);
-            NotificationManager.Instance.Add(ApplicationMsgId.ApplicationCMD_UpdateBTRank, OnUpdateBTRank);
-            NotificationManager.Instance.Add(ApplicationMsgId.ApplicationCMD_UpdateBTBlessList, OnUpdateBtBlessList);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_REFRESH_TOKEN, InitTokenUI);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_UpdateMyBTRank, OnUpdateMyBTRank);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_UpdateBTRank, OnUpdateBTRank);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_UpdateBTBlessList, OnUpdateBtBlessList);
             // The main UI is told to pause its updates while this full-screen window is open;
             // RemoveListener sends true to resume them.
-            NotificationManager.Instance.Notify(ApplicationMsgId.ApplicationCMD_NotifyMainUIUpdateEvent, false);
+            NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_NotifyMainUIUpdateEvent, false);
         }
 
         private void RemoveListener()
@@ -322,11 +322,11 @@ namespace Hot_Project
             GameButton_MenuItem2.onEnableClick.RemoveListener(OnMenuItemClick2);
             GameButton_MenuItem3.onEnableClick.RemoveListener(OnMenuItemClick3);
             GameButton_MenuItem4.onEnableClick.RemoveListener(OnMenuItemClick4);
-            NotificationManager.Instance.Remove(ApplicationMsgId.ApplicationCMD_REFRESH_TOKEN, InitTokenUI);
-            NotificationManager.Instance.Remove(ApplicationMsgId.ApplicationCMD_UpdateMyBTRank, OnUpdateMyBTRank);
-            NotificationManager.Instance.Remove(ApplicationMsgId.ApplicationCMD_UpdateBTRank, OnUpdateBTRank);
-            NotificationManager.Instance.Remove(ApplicationMsgId.ApplicationCMD_UpdateBTBlessList, OnUpdateBtBlessList);
-            NotificationManager.Instance.Notify(ApplicationMsgId.ApplicationCMD_NotifyMainUIUpdateEvent, true);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_REFRESH_TOKEN, InitTokenUI);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_UpdateMyBTRank, OnUpdateMyBTRank);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_UpdateBTRank, OnUpdateBTRank);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_UpdateBTBlessList, OnUpdateBtBlessList);
+            NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_NotifyMainUIUpdateEvent, true);
         }
 
         #region Opendata after updateData backData 
@@ -1088,7 +1088,7 @@ namespace Hot_Project
         }
         private void OnGemAddClick()
         {
-            WindowMemoryManager.ShowWindow(WindowID.WindowID_BabylonInfo, Data, WindowID.WindowID_ShopWindow, new Window_ShopScript.Param()
+            WindowMemoryManager.ShowWindow(WindowID.WindowID_BabylonInfo, Data, WindowID.WindowID_Shop, new Window_ShopScript.Param()
             {
                 OpenShopType = OpenShopType.OpenShopType_Gem
             });

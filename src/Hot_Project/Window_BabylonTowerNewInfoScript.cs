@@ -161,7 +161,7 @@ namespace Hot_Project
             StartCoroutine(SetBlessItems());
             
             StartCoroutine(ResetTimeWidth());
-            NotificationManager.Instance.Notify(ClientNotifyCommand.ApplicationCMD_NotifyMainUIUpdateEvent, false);
+            NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_NotifyMainUIUpdateEvent, false);
         }
 
         IEnumerator ResetTimeWidth()
@@ -323,10 +323,10 @@ namespace Hot_Project
             GameButton_MenuItem3.onEnableClick.AddListener(this.OnMenuItemClick3);
             GameButton_MenuItem4.onEnableClick.AddListener(this.OnMenuItemClick4);
 
-            NotificationManager.Instance.Add(ClientNotifyCommand.ApplicationCMD_REFRESH_TOKEN, InitTokenUI);
-            NotificationManager.Instance.Add(ClientNotifyCommand.ApplicationCMD_UpdateMyBTRank, OnUpdateMyBTRank);
-            NotificationManager.Instance.Add(ClientNotifyCommand.ApplicationCMD_UpdateNewBTRank, OnUpdateBTRank);
-            NotificationManager.Instance.Add(ClientNotifyCommand.ApplicationCMD_UpdateNewBTBlessList, OnUpdateBtBlessList);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_REFRESH_TOKEN, InitTokenUI);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_UpdateMyBTRank, OnUpdateMyBTRank);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_UpdateNewBTRank, OnUpdateBTRank);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_UpdateNewBTBlessList, OnUpdateBtBlessList);
         }
 
         private void RemoveListener()
@@ -342,10 +342,10 @@ namespace Hot_Project
             GameButton_MenuItem3.onEnableClick.RemoveListener(this.OnMenuItemClick3);
             GameButton_MenuItem4.onEnableClick.RemoveListener(this.OnMenuItemClick4);
 
-            NotificationManager.Instance.Remove(ClientNotifyCommand.ApplicationCMD_REFRESH_TOKEN, InitTokenUI);
-            NotificationManager.Instance.Remove(ClientNotifyCommand.ApplicationCMD_UpdateMyBTRank, OnUpdateMyBTRank);
-            NotificationManager.Instance.Remove(ClientNotifyCommand.ApplicationCMD_UpdateNewBTRank, OnUpdateBTRank);
-            NotificationManager.Instance.Remove(ClientNotifyCommand.ApplicationCMD_UpdateNewBTBlessList, OnUpdateBtBlessList);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_REFRESH_TOKEN, InitTokenUI);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_UpdateMyBTRank, OnUpdateMyBTRank);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_UpdateNewBTRank, OnUpdateBTRank);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_UpdateNewBTBlessList, OnUpdateBtBlessList);
         }
 
         private void OpenData()
@@ -912,7 +912,7 @@ namespace Hot_Project
             rankScriptItem.SetData(m_QuestInfo, rankInfo, mat, () =>
             {
                 HotLog.Info("#BT# OnRankItemByIndex : {0}", index);
-                WindowManager.ShowWindow(WindowID.WindowIDRaidPlayerInfo, new Window_RaidPlayerInfo.Param
+                WindowManager.ShowWindow(WindowID.WindowID_Window_RaidPlayerInfo, new Window_RaidPlayerInfo.Param
                 {
                     targetId = (uint)rankInfo.id,
                     isRobot = false,
@@ -1056,7 +1056,7 @@ namespace Hot_Project
         #region click event
         private void OnCloseClick()
         {
-            NotificationManager.Instance.Notify(ClientNotifyCommand.ApplicationCMD_NotifyMainUIUpdateEvent, true);
+            NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_NotifyMainUIUpdateEvent, true);
 
             HideWindow();
         }
@@ -1064,7 +1064,7 @@ namespace Hot_Project
         public override void OnBack()
         {
             base.OnBack();
-            NotificationManager.Instance.Notify(ClientNotifyCommand.ApplicationCMD_NotifyMainUIUpdateEvent, true);
+            NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_NotifyMainUIUpdateEvent, true);
         }
 
         private void OnPveEnergyClick()
@@ -1079,7 +1079,7 @@ namespace Hot_Project
 
         private void OnGemAddClick()
         {
-            WindowMemoryManager.ShowWindow(WindowID_Quest.WINDOW_BABYLONTOWERNEWINFO, Data, WindowID.WindowIDShop, new Window_ShopScript.Param { OpenShopType = OpenShopType.OpenShopType_Recharge });
+            WindowMemoryManager.ShowWindow(WindowID_Quest.WINDOW_BABYLONTOWERNEWINFO, Data, WindowID.WindowID_Shop, new Window_ShopScript.Param { OpenShopType = OpenShopType.OpenShopType_Recharge });
         }
         private void OnBlessListClick()
         {

@@ -17,8 +17,8 @@ namespace Hot_Project
         /// Splits the balance log into attack and defense lists and shows each in its own tab.
         /// </summary>
         GameButton GameButton_Close;
-        UGUI.UIMask uiMaskAttack;
-        UGUI.UIMask uiMaskDefence;
+        UIMask uiMaskAttack;
+        UIMask uiMaskDefence;
 
         GameButton GameButton_OK;
         GameButton GameButton_Tip;
@@ -99,7 +99,7 @@ namespace Hot_Project
             // window.
             uiMaskAttack.ClearRange();
             uiMaskDefence.ClearRange();
-            NotificationManager.Instance.Notify(GameEventCMD_Application.ApplicationCMD_BalanceBattleLog);
+            NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_BalanceBattleLog);
             base.Dispose();
         }
 
@@ -114,8 +114,8 @@ namespace Hot_Project
             this.defToggle = FindChildComponent<Toggle>("Image_Bg/Toggle_Group/Viewport/Content/Toggle_Def");
             this.emptyObj = FindChild("Image_Bg/LogEmpty");
             this.Text_Desc = FindChildComponent<TMPro.TextMeshProUGUI>("Image_Bg/text_Desc");
-            this.uiMaskAttack = FindChildComponent<UGUI.UIMask>("Viewport", attckLoopListView.gameObject);
-            this.uiMaskDefence = FindChildComponent<UGUI.UIMask>("Viewport", defLoopListView.gameObject);
+            this.uiMaskAttack = FindChildComponent<UIMask>("Viewport", attckLoopListView.gameObject);
+            this.uiMaskDefence = FindChildComponent<UIMask>("Viewport", defLoopListView.gameObject);
         }
 
 

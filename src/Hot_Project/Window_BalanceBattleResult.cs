@@ -86,7 +86,7 @@ namespace Hot_Project {
         /// Loads the four icon atlases before the window opens and registers them in m_needUnload,
         /// so they are released together with the window.
         /// </summary>
-        public override void PreInit(Transform parent, object data, AlignType align = AlignType.Auto, Action<IWindow> onOpen = null, Action<IWindow> onClose = null) {
+        public override void PreInit(Transform parent, object data, AlignType align = AlignType.Default, Action<IWindow> onOpen = null, Action<IWindow> onClose = null) {
             base.PreInit(parent, data, align, onOpen, onClose);
             ReplaceAssetManager.LoadSpriteDictionary(IconType.WorldIcon);
             ReplaceAssetManager.LoadSpriteDictionary(IconType.BattleIcon);

@@ -234,7 +234,7 @@ namespace Hot_Project
 
         private void closeUI()
         {
-            WindowManager.HideWindow((int)WindowID.WindowID_BalanceLittleBoxReward);
+            WindowManager.HideWindow((int)HotWindowType.Window_BalanceLittleBoxReward);
         }
     }
 }

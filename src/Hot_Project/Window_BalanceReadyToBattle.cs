@@ -203,11 +203,11 @@ namespace Hot_Project
             scrollSet.OnOpen(currentSelectTeamId);
             // Every listener added here is removed in OnClose. The two lists must stay paired, or
             // callbacks fire on a hidden window.
-            NotificationManager.Instance.Add(EventId.ApplicationCMD_BalanceMatch, new NotificationManager.MsgCallback(PvpMatchResult));
-            NotificationManager.Instance.Add(EventId.ApplicationCMD_BeforePvpBattleUt, new NotificationManager.MsgCallbackForVoid(loadjAssetBeforeBattle));
-            NotificationManager.Instance.Add(EventId.ApplicationCMD_PVP_RE_ROLL, new NotificationManager.MsgCallbackForVoid(StartPvpMatch));
-            NotificationManager.Instance.Add(EventId.ApplicationCMD_REFRESH_TOKEN, new NotificationManager.MsgCallbackForVoid(OnUpdatePvpEnergy));
-            NotificationManager.Instance.Add(EventId.ApplicationCMD_PvpMatchSameAlliance, new NotificationManager.MsgCallbackForVoid(this.ResetClickTime));
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_BalanceMatch, new NotificationManager.MsgCallback(PvpMatchResult));
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_BeforePvpBattleUt, new NotificationManager.MsgCallbackForVoid(loadjAssetBeforeBattle));
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_PVP_RE_ROLL, new NotificationManager.MsgCallbackForVoid(StartPvpMatch));
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_REFRESH_TOKEN, new NotificationManager.MsgCallbackForVoid(OnUpdatePvpEnergy));
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_PvpMatchSameAlliance, new NotificationManager.MsgCallbackForVoid(this.ResetClickTime));
             this.UpdateEnergy();
         }
 
@@ -215,11 +215,11 @@ namespace Hot_Project
         {
             base.OnClose();
             downloadTip.StopCheck();
-            NotificationManager.Instance.Remove(EventId.ApplicationCMD_BalanceMatch, PvpMatchResult);
-            NotificationManager.Instance.Remove(EventId.ApplicationCMD_BeforePvpBattleUt, loadjAssetBeforeBattle);
-            NotificationManager.Instance.Remove(EventId.ApplicationCMD_PVP_RE_ROLL, StartPvpMatch);
-            NotificationManager.Instance.Remove(EventId.ApplicationCMD_REFRESH_TOKEN, OnUpdatePvpEnergy);
-            NotificationManager.Instance.Remove(EventId.ApplicationCMD_PvpMatchSameAlliance, this.ResetClickTime);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_BalanceMatch, PvpMatchResult);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_BeforePvpBattleUt, loadjAssetBeforeBattle);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_PVP_RE_ROLL, StartPvpMatch);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_REFRESH_TOKEN, OnUpdatePvpEnergy);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_PvpMatchSameAlliance, this.ResetClickTime);
             // Stops the 11 s request chain so no match request is sent after the window closes.
             StopCallPvpMatchCoroutine();
             stopUtRotation();
@@ -586,12 +586,12 @@ namespace Hot_Project
             }
             else if (HotSingleton<RaidsModel>.Instance.pvpBattleType == PvpBattleType.BattleLog)
             {
-                WindowManager.ShowWindow(WindowID.WindowID_TournamentReadyToBattle);
+                WindowManager.ShowWindow(HotWindowType.WINDOW_TOURNAMENTREADYTOBATTLE);
             }
 
             // The previous window is shown first, then this one is hidden, by battle type. Other
             // types only hide this window.
-            WindowManager.HideWindow(WindowID.WindowID_Balance_ReadyToBattle);
+            WindowManager.HideWindow(HotWindowType.WINDOW_BALANCEREADYTOBATTLE);
             if (warnObj != null)
             {
                 warnObj.SetActive(false);
@@ -633,7 +633,7 @@ namespace Hot_Project
                 // Gems needed for the missing food only, not the full cost.
                 int needGemNum = (int)PlayerModel.Instance.GetLackTokForGem((long)(repairResourceCount - PlayerModel.Instance.GetTokForString("Food")), PlayerModel.Instance.TableFood);
 
-                WindowManager.ShowWindow(WindowID.WindowID_TwiceTokenConfirmForConstrust, new Window_TwiceTokenConfirmForConstrustScript.Param
+                WindowManager.ShowWindow(WindowID.UIWindow_TwiceTokenConfirmForConstru, new Window_TwiceTokenConfirmForConstrustScript.Param
                 {
                     Callback = (List<msg.DItemUse> useitems) =>
                     {
@@ -727,7 +727,7 @@ namespace Hot_Project
             }
 
             //同步数据和请求战役匹配
-            ScreenManager.HideScreen(ScreenID.ScreenID_Ready);
+            ScreenManager.HideScreen(ScreenID.Battle);
             if (WindowManager.IsActive(WindowID.WindowID_DownloadTip))
             {
                 WindowManager.HideWindow(WindowID.WindowID_DownloadTip);
@@ -837,7 +837,7 @@ namespace Hot_Project
                 {
                     UIFaceManager.Hide();
                     WindowManager.HideAllWindow();
-                    ScreenManager.ShowScreen(ScreenID.Screen_Battle,
+                    ScreenManager.ShowScreen(ScreenID.Battle,
                         ToolFuncs.HashMap("Data", levelId, "battleType", (int)Clan_Battle_Type.PVP_BALANCE));
                 });
             }
@@ -859,7 +859,7 @@ namespace Hot_Project
 
         private void onPlayerInfoClick()
         {
-            WindowManager.ShowWindow(WindowID.Window_RaidPlayerInfo, new Window_RaidPlayerInfo.Param
+            WindowManager.ShowWindow(WindowID.WindowID_Window_RaidPlayerInfo, new Window_RaidPlayerInfo.Param
             {
                 targetId = HotSingleton<RaidsBalanceModel>.Instance.mSCRaceBalanceMatchResult.opponentInfo.id,
                 teamId = HotSingleton<RaidsBalanceModel>.Instance.BanDefTeamID,

@@ -135,7 +135,7 @@ namespace Hot_Project
 
         private void OnCloseUI()
         {
-            WindowManager.HideWindow(WindowID.WindowID_BalanceRule);
+            WindowManager.HideWindow(HotWindowType.WINDOW_BALANCERULE);
         }
 
         private string GetGlobalRules()

@@ -490,7 +490,7 @@ namespace Hot_Project
                 Singleton<DataCollectionManager>.Instance.SpecialSellShowCollection(m_ConfSell2.sn, 0, 0, 1, 0, 0);
             }
 
-            WindowManager.HideWindow(WindowID.WindowID_BattlePassTwoGift);
+            WindowManager.HideWindow(HotWindowType.Window_BattlePassTwoGift);
         }
 
         private void OnCloseClick()
@@ -504,7 +504,7 @@ namespace Hot_Project
             string desc = LanguageManager.Instance.GetLanguageText("battlepasstwo_des_09");
 
             // The tip is anchored 0.5 world units below the help button.
-            Assets.Script.Game.Common.Manager.TipManager.Instance.ShowCommonTip(
+            TipManager.Instance.ShowCommonTip(
                 title, 
                 desc, 
                 new Vector2(GameButton_Help.transform.position.x, 

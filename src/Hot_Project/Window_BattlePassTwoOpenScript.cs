@@ -114,7 +114,7 @@ namespace Hot_Project
 
         private void HideWindow()
         {
-            WindowManager.HideWindow(WindowID.WindowID_BattlePassTwoOpen);
+            WindowManager.HideWindow(HotWindowType.Window_BattlePassTwoOpen);
         }
 
         private void OnCloseClick()

@@ -129,7 +129,7 @@ namespace Hot_Project
         {
             base.OnInit();
             // The scale-back open effect is assigned before Init runs, right after the base setup.
-            this.Effect = new Framework.Core.View.ScaleBackEffect();
+            this.Effect = new ScaleBackEffect();
             this.Init();
         }
 
@@ -880,7 +880,7 @@ namespace Hot_Project
                 Singleton<DataCollectionManager>.Instance.SpecialSellShowCollection(m_ConfSell1.sn, 0, 0, 1, 0, 0);
             }
 
-            WindowManager.HideWindow((int)WindowType.Window_BattlePassTwoOver_Exp_Gift);
+            WindowManager.HideWindow((int)HotWindowType.Window_BattlePassTwoOverExpGiftScript);
         }
 
         #endregion
@@ -977,7 +977,7 @@ namespace Hot_Project
         {
             if (ShopGemsItem != null)
             {
-                WindowManager.ShowWindow((int)WindowType.Window_VoucherPay, new Window_VoucherPayScript.Param
+                WindowManager.ShowWindow((int)WindowID.WindowID_VoucherPay, new Window_VoucherPayScript.Param
                 {
                     ShopGemsItem = ShopGemsItem,
                     NotEnoughTip = null,

@@ -1347,7 +1347,7 @@ namespace Hot_Project
                 int chapterId = currLevelInfo.ChapterId;
                 ChapterInfo chapterInfo = Singleton<WorldMapModel>.Instance.GetChapterInfo(chapterId);
                 // If the map screen is already open, only this window is closed.
-                if (Framework.Manager.ScreenManager.IsOpen((int)EScreenMsgType.eScreenConfigType_MapScreen))
+                if (ScreenManager.IsOpen((int)ScreenID.WorldMap))
                 {
                     WindowManager.HideWindow(1116);
                 }

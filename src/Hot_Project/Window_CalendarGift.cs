@@ -484,7 +484,7 @@ namespace Hot_Project
 
         private void CloseUI()
         {
-            WindowMemoryManager.HideWindow((int)WindowMemoryManager.Ids.Window_ChristmasGift);
+            WindowMemoryManager.HideWindow((int)WindowID.WINDOW_CHRISTMASGIFT);
         }
 
         private void PayEvent()
@@ -539,22 +539,22 @@ namespace Hot_Project
             if (item != null)
             {
                 // The voucher window returns to this window through BackWindowType.
-                WindowManager.ShowWindow((int)WindowMemoryManager.Ids.Window_VoucherPay,new Window_VoucherPayScript.Param(){ ShopGemsItem = item , NotEnoughTip = null,BackWindowType = Id});
+                WindowManager.ShowWindow((int)WindowID.WindowID_VoucherPay,new Window_VoucherPayScript.Param(){ ShopGemsItem = item , NotEnoughTip = null,BackWindowType = Id});
             }
         }
 
         private void GemNotEnoughTip()
         {
-            WindowManager.ShowWindow((int)WindowMemoryManager.Ids.Window_TwiceNotarize,new Window_TwiceNotarizeScript.Param()
+            WindowManager.ShowWindow((int)WindowID.WindowID_TwiceNotarize,new Window_TwiceNotarizeScript.Param()
             {
                 OK = () =>
                 {
                     // Confirming opens the shop on the gems page; closing that shop then opens the
                     // hero main window.
-                    WindowManager.ShowWindow((int)WindowMemoryManager.Ids.Window_Shop, new Window_ShopScript.Param() { OpenShopType = OpenShopType.SummonRedDiamond,
+                    WindowManager.ShowWindow((int)WindowID.WindowID_Shop, new Window_ShopScript.Param() { OpenShopType = OpenShopType.SummonRedDiamond,
                         CloseCallBack = () =>
                         {
-                            WindowManager.ShowWindow((int)WindowMemoryManager.Ids.Window_HeroMain, null);
+                            WindowManager.ShowWindow((int)WindowID.Window_HeroMain, null);
                         }});
                 },
                 TitleID = LanguageManager.Instance.GetLanguageText("UI_Window_TwiceNotarize_12"),

@@ -775,7 +775,7 @@ namespace Hot_Project
 
         private void CloseUI()
         {
-            WindowMemoryManager.HideWindow((int)UiType.CALENDAR_NEW_GIFT);
+            WindowMemoryManager.HideWindow((int)WindowID.CALENDAR_NEW_GIFT);
         }                
 
         /// <summary>
@@ -877,7 +877,7 @@ namespace Hot_Project
             ShopGemsItem shopGemsItem = Singleton<ShopModel>.Instance.GetShopGemsItem(confSell.sn);
             if (shopGemsItem != null)
             {
-                WindowManager.ShowWindow((int)UiType.VOUCHERPAY, new Window_VoucherPayScript.Param
+                WindowManager.ShowWindow((int)WindowID.WindowID_VoucherPay, new Window_VoucherPayScript.Param
                 {
                     ShopGemsItem = shopGemsItem,
                     NotEnoughTip = null,
@@ -891,7 +891,7 @@ namespace Hot_Project
             ShopGemsItem shopGemsItem = Singleton<ShopModel>.Instance.GetShopGemsItem(_confSellBottom.sn);
             if (shopGemsItem != null)
             {
-                WindowManager.ShowWindow((int)UiType.VOUCHERPAY, new Window_VoucherPayScript.Param
+                WindowManager.ShowWindow((int)WindowID.WindowID_VoucherPay, new Window_VoucherPayScript.Param
                 {
                     ShopGemsItem = shopGemsItem,
                     NotEnoughTip = null,
@@ -905,14 +905,14 @@ namespace Hot_Project
             Window_TwiceNotarizeScript.Param param = new Window_TwiceNotarizeScript.Param();
             param.OK = delegate()
             {
-                WindowManager.ShowWindow((int)UiType.SHOP, new Window_ShopScript.Param
+                WindowManager.ShowWindow((int)WindowID.WindowID_Shop, new Window_ShopScript.Param
                 {
                     OpenShopType = OpenShopType.Gem,
                     CloseCallBack = delegate
                     {
                         // After the gem shop closes, the calendar window opens instead of this
                         // pop-up.
-                        WindowManager.ShowWindow((int)UiType.CALENDAR);
+                        WindowManager.ShowWindow((int)WindowID.CALENDAR);
                     }
                 });
             };
@@ -920,7 +920,7 @@ namespace Hot_Project
             param.InfoID = LanguageManager.Instance.GetLanguageText("UI_Window_TwiceNotarize_13");
             param.OpenType = OpenTwiceNotarizeType.RechargeGem;
             param.OKID = "insufficient_gems_panel_btn_001";
-            WindowManager.ShowWindow((int)UiType.TWIERENOTARIZE, param);
+            WindowManager.ShowWindow((int)WindowID.WindowID_TwiceNotarize, param);
         }
 
         /// <summary>

@@ -360,12 +360,12 @@ namespace Hot_Project
             {
                 // Voucher purchase is handed to the voucher tip window, which gets this window's
                 // Id to return to.
-                WindowManager.ShowWindow(WindowID.WindowID_VoucherPayTip, new Window_VoucherPayScript.Param()
+                WindowManager.ShowWindow(WindowID.WindowID_VoucherPay, new Window_VoucherPayScript.Param()
                 {
                     ShopGemsItem = m_ShopGemsItem,
                     NotEnoughTip = null,
                     BackWindowType = this.Id
-                }, null, -1, AlignType.Mask);
+                }, null, -1, AlignType.UIMask);
             }
         }
     }

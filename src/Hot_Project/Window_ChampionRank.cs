@@ -565,7 +565,7 @@ namespace Hot_Project
             }
             else
             {
-                WindowManager.ShowWindow((int) UIWindowID.Window_ChampionTask, null);
+                WindowManager.ShowWindow((int) WindowID.Window_ChampionTask, null);
             }
         }
 
@@ -752,7 +752,7 @@ namespace Hot_Project
 
         private void HideWindow()
         {
-            WindowManager.HideWindow((int) UIWindowID.Window_ChampionRank);
+            WindowManager.HideWindow((int) WindowID.Window_ChampionRank);
         }
 
         private bool isShow;

@@ -115,7 +115,7 @@ namespace Hot_Project
 
         private void closeUI()
         {
-            WindowManager.HideWindow(WindowID.WindowID_ChampionShipLittleBoxReward);
+            WindowManager.HideWindow(HotWindowType.Window_ChampionShipLittleBoxReward);
         }
     }
 }

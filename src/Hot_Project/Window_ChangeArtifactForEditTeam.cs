@@ -509,7 +509,7 @@ namespace Hot_Project
         }
         void onClickHero(int position)
         {
-            WindowManager.ShowWindow(WindowID.WindowID_ChangeHeroForEditNewTeam, new Window_ChangeHeroForEditTeam_New.Param()
+            WindowManager.ShowWindow(WindowID.WindowID_ChangeHeroForEditTeam, new Window_ChangeHeroForEditTeam_New.Param()
             {
                 TeamID = this.param.TeamID,
                 specialAttackSn = param.specialAttackSn,

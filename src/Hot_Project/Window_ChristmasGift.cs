@@ -559,7 +559,7 @@ namespace Hot_Project
 
         private void CloseUI()
         {
-            WindowMemoryManager.HideWindow((int)WindowConfigType.WINDOW_CHRISTMASGIFT);
+            WindowMemoryManager.HideWindow((int)WindowID.WINDOW_CHRISTMASGIFT);
         }
 
         /// <summary>
@@ -622,7 +622,7 @@ namespace Hot_Project
                     NotEnoughTip = null,
                     BackWindowType = Id,
                 };
-                WindowManager.ShowWindow((int)WindowConfigType.WINDOW_VOUCHERPAY, shopParam, null, -1, AlignType.NULL);
+                WindowManager.ShowWindow((int)WindowID.WindowID_VoucherPay, shopParam, null, -1, AlignType.Default);
             }
         }
 
@@ -632,16 +632,16 @@ namespace Hot_Project
         /// </summary>
         private void GemNotEnoughTip()
         {
-            WindowManager.ShowWindow((int)WindowConfigType.WINDOW_TWICENOTARIZE, new Window_TwiceNotarizeScript.Param
+            WindowManager.ShowWindow((int)WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param
             {
                 OK = () =>
                 {
-                    WindowManager.ShowWindow((int)WindowConfigType.WINDOW_SHOP, new Window_ShopScript.Param
+                    WindowManager.ShowWindow((int)WindowID.WindowID_Shop, new Window_ShopScript.Param
                     {
                         OpenShopType = OpenShopType.OSP_GEMS,
                         CloseCallBack = () =>
                         {
-                            WindowManager.ShowWindow((int)WindowConfigType.WINDOW_CHRISTMASGIFT);
+                            WindowManager.ShowWindow((int)WindowID.WINDOW_CHRISTMASGIFT);
                         },
                     });
                 },

@@ -9,7 +9,7 @@ using UnityEngine.UI;
 
 namespace Hot_Project
 {
-    public class Window_Diamond4Gift : Framework.Core.View.UIWindow
+    public class Window_Diamond4Gift : UIWindow
     {
         public struct Param
         {
@@ -64,7 +64,7 @@ namespace Hot_Project
         {
             base.OnInit();
             rewardList = new List<RewardData>();
-            base.Effect = new Framework.Core.View.ScaleBackEffect();
+            base.Effect = new ScaleBackEffect();
             InitUIWidget();
             GameButton_Close.onEnableClick.AddListener(CloseUI);
             GameButton_Buy.onEnableClick.AddListener(PayEvent);
@@ -324,7 +324,7 @@ namespace Hot_Project
             {
                 // The voucher window receives this window's id and data so it can reopen this
                 // pop-up afterward.
-                Framework.Manager.WindowManager.ShowWindow(2313, new Window_VoucherPayScript.Param
+                WindowManager.ShowWindow(2313, new Window_VoucherPayScript.Param
                 {
                     ShopGemsItem = shopGemsItem,
                     NotEnoughTip = null,

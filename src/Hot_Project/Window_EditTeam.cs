@@ -735,7 +735,7 @@ namespace Hot_Project
                     EditTeamWindow = Id,
                     Data = _windowEditTeamParam
                 },
-                null, -1, AlignType.FullScreen);
+                null, -1, AlignType.Screen);
             if (Singleton<GuideManager>.Instance.IsGuide)
                 Singleton<GuideManager>.Instance.Next();
         }
@@ -743,7 +743,7 @@ namespace Hot_Project
         public void OnClickTeamTroop(int position)
         {
             _windowEditTeamParam.teamId = currentTeamId;
-            WindowManager.ShowWindow((int)WindowID.WindowID_ChangeTroopForEditTeam,
+            WindowManager.ShowWindow((int)WindowID.WindowID_ChangeTroopForEditTeam_New,
                 new Window_ChangeTroopForEditTeam_New.Param()
                 {
                     TeamID = currentTeamId,
@@ -751,7 +751,7 @@ namespace Hot_Project
                     EditTeamWindow = Id,
 	                Data = _windowEditTeamParam
                 },
-                null, -1, AlignType.FullScreen);
+                null, -1, AlignType.Screen);
             if (Singleton<GuideManager>.Instance.IsGuide)
                 Singleton<GuideManager>.Instance.Next();
         }
@@ -767,7 +767,7 @@ namespace Hot_Project
                     EditTeamWindow = Id,
                     Data = _windowEditTeamParam
                 },
-                null, -1, AlignType.FullScreen);
+                null, -1, AlignType.Screen);
         }
         
         private void onClickItem()
@@ -788,7 +788,7 @@ namespace Hot_Project
             // window then closes when the save response notification arrives, not right away.
             if (Singleton<EditTeamNewModel>.Instance.IsEditTeam() || tempDefTeamId != Singleton<EditTeamNewModel>.Instance.DefendTeamId)
             {
-                Framework.Manager.NotificationManager.Instance.Add(
+                NotificationManager.Instance.Add(
                     "ApplicationCMD_EDITTEAM_CLOSE_UI",
                     CloseWindow
                    );
@@ -804,7 +804,7 @@ namespace Hot_Project
         {
             if (Singleton<EditTeamNewModel>.Instance.IsEditTeam() || tempDefTeamId != Singleton<EditTeamNewModel>.Instance.DefendTeamId)
             {
-                WindowManager.ShowWindow((int) WindowID.WindowID_ScTwiceNotarize, new Window_TwiceNotarizeScript.Param()
+                WindowManager.ShowWindow((int) WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param()
                 {
                     CancelAc = () =>
                     {
@@ -816,7 +816,7 @@ namespace Hot_Project
                     NotarizeAc = () =>
                     {
                         if (CheckDefendTeamIsEmpty()) return;
-                        Framework.Manager.NotificationManager.Instance.Add(
+                        NotificationManager.Instance.Add(
                             "ApplicationCMD_EDITTEAM_CLOSE_UI",
                             CloseWindow
                         );
@@ -837,7 +837,7 @@ namespace Hot_Project
 
         void CloseWindow()
         {
-            WindowManager.HideWindow((int)WindowID.WindowID_ScTwiceNotarize);
+            WindowManager.HideWindow((int)WindowID.WindowID_TwiceNotarize);
             WindowMemoryManager.HideWindow((int)WindowID.WindowID_EditTeam);
             // Edit data is deleted after the window is hidden, so any unsaved changes are dropped
             // on every close path.
@@ -867,15 +867,15 @@ namespace Hot_Project
                                 giftSn = int.TryParse(ConfConstants.Get("AUSPICIOUS_DRAGON_CELEBRATION_GIFT_ID").value,out int numInTxt) ? numInTxt : 0; 
                                 if (giftSn != 0)
                                 {
-                                    Framework.Manager.WindowManager.ShowWindow(
-                                        (int)WindowID.WindowID_OneStepNewGift,
+                                    WindowManager.ShowWindow(
+                                        (int)HotWindowType.Window_OneStepNewGift,
                                         new Window_OneStepNewGift.Param()
                                         {
                                             giftSn = giftSn,
                                         },
                                         null,
                                         -1, 
-                                        AlignType.FullScreen);
+                                        AlignType.Screen);
                                 }
                                 else
                                 {
@@ -914,7 +914,7 @@ namespace Hot_Project
                         NotarizeAc = buyHeroBagNum,
                         IsGoHeroList = isMax,
                         ShopAc = backAc,
-                    }, null, -1, AlignType.FullScreen);
+                    }, null, -1, AlignType.Screen);
                 return;
             }
 
@@ -928,7 +928,7 @@ namespace Hot_Project
                 {
                     MissonID = _windowEditTeamParam.CombatLevelsID,
                     Obj = _windowEditTeamParam,
-                }, null, -1, AlignType.FullScreen);
+                }, null, -1, AlignType.Screen);
         }
 
         private void onHandleClickDefTeam()
@@ -991,20 +991,20 @@ namespace Hot_Project
                             });
                         }
                     }
-                }, null, -1, AlignType.FullScreen);
+                }, null, -1, AlignType.Screen);
                 return;
             }
 
             // needToken comes from SetWindowInfo and already includes any exemption discount.
             if (this._windowEditTeamParam.OpenEditTeamType != OpenEditTeamType.FromAllianceTitan && PlayerModel.Instance.PveEnergy < needToken)
             {
-                WindowManager.ShowWindow((int) WindowID.WindowID_OutOfPveEnergyScript,
+                WindowManager.ShowWindow((int) WindowID.WindowID_Window_OutOfPveEnergy,
                     new Window_OutOfPveEnergyScript.Param()
                     {
                         energyType = EnergyType.PVE,
                         goBackWindow = Id,
                         Data = Data,
-                    }, null, -1, AlignType.FullScreen);
+                    }, null, -1, AlignType.Screen);
                 return;
             }
 
@@ -1012,13 +1012,13 @@ namespace Hot_Project
             // defence team check in OnFight.
             if (currentTeamData.TeamHeroIsEmpty())
             {
-                WindowManager.ShowWindow((int) WindowID.WindowID_ScTwiceNotarize, new Window_TwiceNotarizeScript.Param()
+                WindowManager.ShowWindow((int) WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param()
                 {
                     TitleID = LanguageManager.Instance.GetLanguageText("team_empty_panel_title_001"),
                     InfoID = LanguageManager.Instance.GetLanguageText("team_empty_panel_desc_001"),
                     OKID = LanguageManager.Instance.GetLanguageText("UI_Window_HeroLevelUpResult_04"),
                     OpenType = OpenTwiceNotarizeType.OP_OK
-                }, null, -1, AlignType.FullScreen);
+                }, null, -1, AlignType.Screen);
                 return;
             }
 
@@ -1044,7 +1044,7 @@ namespace Hot_Project
                         NotarizeAc = buyHeroBagNum,
                         IsGoHeroList = isMax,
                         ShopAc = backAc,
-                    }, null, -1, AlignType.FullScreen);
+                    }, null, -1, AlignType.Screen);
                 return;
             }
 
@@ -1064,7 +1064,7 @@ namespace Hot_Project
 
         void backAc()
         {
-            WindowManager.ShowWindow((int)WindowID.WindowID_ShopScript,
+            WindowManager.ShowWindow((int)WindowID.WindowID_Shop,
                 new Window_ShopScript.Param()
                 {
                     OpenShopType = OpenShopType.MYSTERYSHOP,
@@ -1110,7 +1110,7 @@ namespace Hot_Project
             Singleton<EditTeamNewModel>.Instance.FillItem(currentTeamId, int.MaxValue);
             Singleton<EditTeamNewModel>.Instance.CSSaveTeam(true, tempDefTeamId);
             // Any battle screen that is still open is hidden before the new battle request.
-            ScreenManager.HideScreen((int)ScreenID.ScreenID_Battle);
+            ScreenManager.HideScreen((int)ScreenID.Battle);
             if (WindowManager.IsActive((int)WindowID.WindowID_ScTokTwiceNotarize))
             {
                 WindowManager.HideWindow((int)WindowID.WindowID_ScTokTwiceNotarize);
@@ -1200,15 +1200,15 @@ namespace Hot_Project
             {
                 // Any open confirm dialog is hidden first, so this warning replaces it instead of
                 // stacking on top of it.
-                WindowManager.HideWindow((int) WindowID.WindowID_ScTwiceNotarize);
-                WindowManager.ShowWindow((int) WindowID.WindowID_ScTwiceNotarize, new Window_TwiceNotarizeScript.Param()
+                WindowManager.HideWindow((int) WindowID.WindowID_TwiceNotarize);
+                WindowManager.ShowWindow((int) WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param()
                 {
                     OK = null,
                     TitleID = LanguageManager.Instance.GetLanguageText("team_empty_panel_title_001"),
                     InfoID = LanguageManager.Instance.GetLanguageText("team_empty_panel_desc_002"),
                     OKID = LanguageManager.Instance.GetLanguageText("UI_Window_HeroLevelUpResult_04"),
                     OpenType = OpenTwiceNotarizeType.OP_OK
-                }, null, -1, AlignType.FullScreen);
+                }, null, -1, AlignType.Screen);
                 return true;
             }
             else
@@ -1355,7 +1355,7 @@ namespace Hot_Project
             UnityUtil.SetFrameOut(2, () =>
             {
                 UIFaceManager.Hide();
-                ScreenManager.ShowScreen((int)ScreenID.ScreenID_Battle,
+                ScreenManager.ShowScreen((int)ScreenID.Battle,
                     ToolFuncs.HashMap("Data", HotSingleton<BattleServerModel>.Instance.dStageLevelBattle.levelId, "battleType", (int)BattleType.PVE_MAIN_LEVEL));
                 if (Singleton<GuideManager>.Instance.IsGuide)
                 {                    
@@ -1386,7 +1386,7 @@ namespace Hot_Project
             UnityUtil.SetFrameOut(2, () =>
             {
                 UIFaceManager.Hide();
-                ScreenManager.ShowScreen((int)ScreenID.ScreenID_Battle, ToolFuncs.HashMap("Data", HotSingleton<BattleServerModel>.Instance.TitanLevelId,
+                ScreenManager.ShowScreen((int)ScreenID.Battle, ToolFuncs.HashMap("Data", HotSingleton<BattleServerModel>.Instance.TitanLevelId,
                     "battleType", (int) BattleType.TITAN_BOSS));
             });
         }
@@ -1437,7 +1437,7 @@ namespace Hot_Project
                 UIFaceManager.Hide();
                 // Beginner and normal quests use different battle types but share the cached level
                 // id.
-                ScreenManager.ShowScreen((int)ScreenID.ScreenID_Battle,
+                ScreenManager.ShowScreen((int)ScreenID.Battle,
                     ToolFuncs.HashMap("Data", m_QuestBattleLevelId, 
                         "battleType", (int)BattleType.PVE_NEWBIE_QUEST));
             });
@@ -1455,7 +1455,7 @@ namespace Hot_Project
             UnityUtil.SetFrameOut(2, () =>
             {
                 UIFaceManager.Hide();
-                ScreenManager.ShowScreen((int)ScreenID.ScreenID_Battle,
+                ScreenManager.ShowScreen((int)ScreenID.Battle,
                     ToolFuncs.HashMap("Data", m_QuestBattleLevelId, 
                         "battleType", (int)BattleType.PVE_QUEST));
             });

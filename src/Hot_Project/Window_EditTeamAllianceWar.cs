@@ -182,8 +182,8 @@ namespace Hot_Project
             base.OnOpen();
             // Each listener added here is removed in OnClose; the close-UI listener is added only
             // when a save is sent and is also removed there.
-            NotificationManager.Instance.Add(Hot_KeyCode.ApplicationCMD_REFRESH_TOKEN, RefreshTokenInfo);
-            NotificationManager.Instance.Add(Hot_KeyCode.ApplicationCMD_BATTLE_READY, OnBattleReady);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_REFRESH_TOKEN, RefreshTokenInfo);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_BATTLE_READY, OnBattleReady);
             NotificationManager.Instance.Add("ApplicationCMD_AllianceWarUpdate", OnAllianceWarUpdate);
             // Resets the loading state from any earlier attack so the fight button shows its cost
             // and the input blocker is off.
@@ -289,9 +289,9 @@ namespace Hot_Project
         {
             base.OnClose();
             downloadTip.StopCheck();
-            NotificationManager.Instance.Remove(Hot_KeyCode.ApplicationCMD_BATTLE_READY, OnBattleReady);
-            NotificationManager.Instance.Remove(Hot_KeyCode.ApplicationCMD_REFRESH_TOKEN, RefreshTokenInfo);
-            NotificationManager.Instance.Remove(Hot_KeyCode.ApplicationCMD_EDITTEAM_CLOSE_UI, CloseWindow);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_BATTLE_READY, OnBattleReady);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_REFRESH_TOKEN, RefreshTokenInfo);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_EDITTEAM_CLOSE_UI, CloseWindow);
             NotificationManager.Instance.Remove("ApplicationCMD_AllianceWarUpdate", OnAllianceWarUpdate);
         }
         void OnAllianceWarUpdate(object value)
@@ -314,17 +314,17 @@ namespace Hot_Project
 
         private void OnClickHero(int position)
         {
-            WindowManager.ShowWindow((int)Window_ID.Window_EditTeam_ChangeHeroAllianceWar, new Window_ChangeHeroForEditTeam_New.Param() { TeamID = _allianceWarParam.teamId, OperatePosition = position, EditTeamWindow = Id, Data = _allianceWarParam });
+            WindowManager.ShowWindow((int)WindowID.WindowID_ChangeHeroForEditTeam, new Window_ChangeHeroForEditTeam_New.Param() { TeamID = _allianceWarParam.teamId, OperatePosition = position, EditTeamWindow = Id, Data = _allianceWarParam });
         }
 
         private void OnClickTeamTroop(int position)
         {
-            WindowManager.ShowWindow((int)Window_ID.Window_EditTeam_ChangeTroopAllianceWar, new Window_ChangeTroopForEditTeam_New.Param() { TeamID = _allianceWarParam.teamId, OperatePosition = position, EditTeamWindow = Id , Data = _allianceWarParam });
+            WindowManager.ShowWindow((int)WindowID.WindowID_ChangeTroopForEditTeam_New, new Window_ChangeTroopForEditTeam_New.Param() { TeamID = _allianceWarParam.teamId, OperatePosition = position, EditTeamWindow = Id , Data = _allianceWarParam });
         }
 
         private void OnClickTeamArtifact(int position)
         {
-            WindowManager.ShowWindow((int)Window_ID.Window_EditTeam_ChangeArtifactAllianceWar, new Window_ChangeArtifactForEditTeam.Param() { TeamID = _allianceWarParam.teamId, OperatePosition = position, EditTeamWindow = Id , Data = _allianceWarParam});
+            WindowManager.ShowWindow((int)WindowID.WindowID_ChangeArtifactForEditTeam, new Window_ChangeArtifactForEditTeam.Param() { TeamID = _allianceWarParam.teamId, OperatePosition = position, EditTeamWindow = Id , Data = _allianceWarParam});
         }
 
         private void OnClickClose()
@@ -333,7 +333,7 @@ namespace Hot_Project
             // window closes only when the save-close notice arrives.
             if (currentTeamType == TeamType.DefenceTeamWarFence && Singleton<EditTeamNewModel>.Instance.IsEditTeam())
             {
-                WindowManager.ShowWindow(WindowScriptInfos.WindowID_TwiceNotarizeScript, new Window_TwiceNotarizeScript.Param
+                WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param
                 {
                     CancelAc = CloseWindow,
                     NotarizeAc = () =>
@@ -342,7 +342,7 @@ namespace Hot_Project
                         // and a warning is shown instead.
                         if (!CheckDefendTeamIsFull())
                             return;
-                        NotificationManager.Instance.Add(Hot_KeyCode.ApplicationCMD_EDITTEAM_CLOSE_UI, CloseWindow);
+                        NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_EDITTEAM_CLOSE_UI, CloseWindow);
                         Singleton<EditTeamNewModel>.Instance.CSSaveTeam(false);
                     },
                     TitleID = LanguageManager.Instance.GetLanguageText("UI_Window_TwiceNotarize_06"),
@@ -360,8 +360,8 @@ namespace Hot_Project
         {
             // Closes any open confirmation too, since this is also reached from that dialog's
             // buttons.
-            WindowManager.HideWindow((int)Window_ID.Window_TwiceNotarizeScript);
-            WindowMemoryManager.HideWindow((int)Window_ID.Window_Pvp);
+            WindowManager.HideWindow((int)WindowID.WindowID_TwiceNotarize);
+            WindowMemoryManager.HideWindow((int)WindowID.Window_Pvp);
             Singleton<EditTeamNewModel>.Instance.DeleteEditTeamData();
             EventHelper.Instance.Do(_allianceWarParam.OnCloseWindow);
         }
@@ -385,7 +385,7 @@ namespace Hot_Project
                 // With no unsaved edits there is nothing to send, so the window just closes.
                 if (Singleton<EditTeamNewModel>.Instance.IsEditTeam())
                 {
-                    NotificationManager.Instance.Add(Hot_KeyCode.ApplicationCMD_EDITTEAM_CLOSE_UI, CloseWindow);
+                    NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_EDITTEAM_CLOSE_UI, CloseWindow);
                     Singleton<EditTeamNewModel>.Instance.CSSaveTeam(false);
                     return;
                 }
@@ -410,8 +410,8 @@ namespace Hot_Project
             {
                 // Hides any open confirmation first so this warning takes its place instead of
                 // stacking on it.
-                WindowManager.HideWindow((int)Window_ID.Window_TwiceNotarizeScript);
-                WindowManager.ShowWindow(WindowScriptInfos.WindowID_TwiceNotarizeScript, new Window_TwiceNotarizeScript.Param
+                WindowManager.HideWindow((int)WindowID.WindowID_TwiceNotarize);
+                WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param
                 {
                     OK = null,
                     TitleID = LanguageManager.Instance.GetLanguageText("alliance_war_team_not_allowed_title"),
@@ -444,20 +444,20 @@ namespace Hot_Project
 
             if (allianceWarStage != AllianceWarStage.WarStageFight)
             {
-                Assets.Script.Game.Common.Manager.TipManager.Instance.ShowErrorTip("alliance_war_finish_tips", 0, true);
+                TipManager.Instance.ShowErrorTip("alliance_war_finish_tips", 0, true);
                 return;
             }
             // Uses 1 directly rather than NeedToken; the two must be changed together.
             if (HaveTokenNum < 1)
             {
-                Assets.Script.Game.Common.Manager.TipManager.Instance.ShowErrorTip("alliance_war_attack_error_002", 0, true);
+                TipManager.Instance.ShowErrorTip("alliance_war_attack_error_002", 0, true);
                 return;
             }
             // Checked here as well as through the disabled button, since the team may have been
             // emptied after SetViewState ran.
             if (currentTeamData.TeamHeroIsEmpty())
             {
-                WindowManager.ShowWindow(WindowScriptInfos.WindowID_TwiceNotarizeScript, new Window_TwiceNotarizeScript.Param
+                WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param
                 {
                     TitleID = LanguageManager.Instance.GetLanguageText("team_empty_panel_title_001"),
                     InfoID = LanguageManager.Instance.GetLanguageText("team_empty_panel_desc_001"),
@@ -482,12 +482,12 @@ namespace Hot_Project
                             // same tip.
                             if (other.IsDeath || other.Status == 3)
                             {
-                                Assets.Script.Game.Common.Manager.TipManager.Instance.ShowErrorTip("alliance_war_attack_error_005", 0, true);
+                                TipManager.Instance.ShowErrorTip("alliance_war_attack_error_005", 0, true);
                                 return;
                             }
                             if (other.Status == 1)
                             {
-                                Assets.Script.Game.Common.Manager.TipManager.Instance.ShowErrorTip("alliance_war_attack_error_001", 0, true);
+                                TipManager.Instance.ShowErrorTip("alliance_war_attack_error_001", 0, true);
                                 return;
                             }
                             // Status 2 blocks only when the target's TargetId names a member of
@@ -500,7 +500,7 @@ namespace Hot_Project
                                 {
                                     if (!myinfo.IsMySelf())
                                     {
-                                        Assets.Script.Game.Common.Manager.TipManager.Instance.ShowErrorTip("alliance_war_attack_error_001", 0, true);
+                                        TipManager.Instance.ShowErrorTip("alliance_war_attack_error_001", 0, true);
                                         return;
                                     }
                                 }
@@ -509,13 +509,13 @@ namespace Hot_Project
                     }
                     else
                     {
-                        Assets.Script.Game.Common.Manager.TipManager.Instance.ShowErrorTip("alliance_war_finish_tips", 0, true);
+                        TipManager.Instance.ShowErrorTip("alliance_war_finish_tips", 0, true);
                         return;
                     }
                 }
                 else
                 {
-                    Assets.Script.Game.Common.Manager.TipManager.Instance.ShowErrorTip("alliance_war_finish_tips", 0, true);
+                    TipManager.Instance.ShowErrorTip("alliance_war_finish_tips", 0, true);
                     return;
                 }
             }
@@ -525,9 +525,9 @@ namespace Hot_Project
         void OnFight()
         {
             ScreenManager.HideScreen((int)Screen_ID.ScreenBattle);
-            if (WindowManager.IsActive(WindowScriptInfos.WindowID_Worldmap))
+            if (WindowManager.IsActive(WindowID.WindowID_WorldMap))
             {
-                WindowManager.HideWindow(WindowScriptInfos.WindowID_Worldmap);
+                WindowManager.HideWindow(WindowID.WindowID_WorldMap);
             }
             // The time is set after sending, so a callback that throws leaves the 15-second lock
             // off.

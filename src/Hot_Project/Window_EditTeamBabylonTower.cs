@@ -218,7 +218,7 @@ namespace Hot_Project
                     {
                         GameObject_Item1.SetActive(true);
                         Text_ItemText1.text = LanguageManager.Instance.GetLanguageText(confClass.description);
-                        Image_Item1.sprite = ReplaceAssetManager.LoadSprite(DGCore.IconType.special_attack, confClass.icon);
+                        Image_Item1.sprite = ReplaceAssetManager.LoadSprite(IconType.special_attack, confClass.icon);
                     }
                     else
                     {
@@ -229,7 +229,7 @@ namespace Hot_Project
                     {
                         GameObject_Item2.SetActive(true);
                         Text_ItemText2.text = LanguageManager.Instance.GetLanguageText(temp .description);
-                        Image_Item2.sprite = ReplaceAssetManager.LoadSprite(DGCore.IconType.special_attack, temp.icon);
+                        Image_Item2.sprite = ReplaceAssetManager.LoadSprite(IconType.special_attack, temp.icon);
                     }
                     else
                     {
@@ -243,7 +243,7 @@ namespace Hot_Project
                     {
                         GameObject_Item1.SetActive(true);
                         Text_ItemText1.text = LanguageManager.Instance.GetLanguageText(confClass.description);
-                        Image_Item1.sprite = ReplaceAssetManager.LoadSprite(DGCore.IconType.special_attack, confClass.icon);
+                        Image_Item1.sprite = ReplaceAssetManager.LoadSprite(IconType.special_attack, confClass.icon);
                     }
                     else
                     {

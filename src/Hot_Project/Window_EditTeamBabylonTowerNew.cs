@@ -578,16 +578,16 @@ namespace Hot_Project
 
         void onHandleTeamPower()
         {
-            Assets.Script.Game.Common.Manager.TipManager.Instance.ShowBigCommonTip("ui_tips_title_TeamPower", "ui_tips_content_TeamPower", new Vector2(-213f, 729f));
+            TipManager.Instance.ShowBigCommonTip("ui_tips_title_TeamPower", "ui_tips_content_TeamPower", new Vector2(-213f, 729f));
         }
         void onHandleTeamCost()
         {
-            Assets.Script.Game.Common.Manager.TipManager.Instance.ShowBigCommonTip("ui_tips_title_TeamCost", "ui_tips_content_TeamCost", new Vector2(216f, 729f));
+            TipManager.Instance.ShowBigCommonTip("ui_tips_title_TeamCost", "ui_tips_content_TeamCost", new Vector2(216f, 729f));
         }
 
         void onHandleClickToken()
         {
-            Assets.Script.Game.Common.Manager.TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText("item_name_4009"),
+            TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText("item_name_4009"),
                  LanguageManager.Instance.GetLanguageText("new_tower_energy_tips_desc"),
                  new Vector2(Rect_Tok.transform.position.x, Rect_Tok.transform.position.y - 0.7f), 0.5f, false);
         }
@@ -595,7 +595,7 @@ namespace Hot_Project
        
         void onHandleClickDesc()
         {
-            Assets.Script.Game.Common.Manager.TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText("special_team_desc_003"),
+            TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText("special_team_desc_003"),
                 LanguageManager.Instance.GetLanguageText("special_team_class_elements_txt"),
                 new Vector2(GameButton_Desc.transform.position.x, GameButton_Desc.transform.position.y + 1.5f), 0.5f, false);
         }
@@ -609,7 +609,7 @@ namespace Hot_Project
             }
             else
             {
-                Assets.Script.Game.Common.Manager.TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText("your_blessings_tips_title"),
+                TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText("your_blessings_tips_title"),
                                 LanguageManager.Instance.GetLanguageText("your_blessings_tips_desc"),
                                 new Vector2(GameButton_Bless.transform.position.x, GameButton_Bless.transform.position.y - 0.7f), 0.5f, false);
             }      
@@ -678,7 +678,7 @@ namespace Hot_Project
             GC.Collect();
             UnityUtil.SetFrameOut(2, () =>
             {
-                Assets.Script.Game.Common.Manager.UIFaceManager.Hide();
+                UIFaceManager.Hide();
                 _babylonTowerParam.OnBeforeBattle();
             });
         }

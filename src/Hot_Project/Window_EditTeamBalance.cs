@@ -894,7 +894,7 @@ namespace Hot_Project
             GC.Collect();
             UnityUtil.SetFrameOut(2, () =>
             {
-                Assets.Script.Game.Common.Manager.UIFaceManager.Hide();
+                UIFaceManager.Hide();
                 this._tournamentParam.OnBeforeBattle();
             });
         }

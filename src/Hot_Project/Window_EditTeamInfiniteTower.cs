@@ -432,7 +432,7 @@ namespace Hot_Project
 
         private void OnClickHero(int position)
         {
-            WindowManager.ShowWindow(WindowID.WindowID_ChangeHeroForEditTeam_New, new Window_ChangeHeroForEditTeam_New.Param { TeamID = _infiniteTowerParam.teamId, specialAttackSn = _infiniteTowerParam.specialAttackSn, OperatePosition = position, EditTeamWindow = this.Id, Data = this.Data });
+            WindowManager.ShowWindow(WindowID.WindowID_ChangeHeroForEditTeam, new Window_ChangeHeroForEditTeam_New.Param { TeamID = _infiniteTowerParam.teamId, specialAttackSn = _infiniteTowerParam.specialAttackSn, OperatePosition = position, EditTeamWindow = this.Id, Data = this.Data });
         }
 
         private void OnClickTeamTroop(int position)
@@ -455,7 +455,7 @@ namespace Hot_Project
         /// </summary>
         private void OnClickItem()
         {
-            WindowMemoryManager.ShowWindow(WindowID.WindowID_EditTeamInfiniteTower, _infiniteTowerParam, WindowID.WindowID_ChangeItemForEditTeam_New, new Window_ChangeItemForEditTeam_New.Param { TeamID = _infiniteTowerParam.teamId, specialAttackSn = _infiniteTowerParam.specialAttackSn });
+            WindowMemoryManager.ShowWindow(HotWindowType.Window_EditTeamInfiniteTower, _infiniteTowerParam, WindowID.WindowID_ChangeItemForEditTeam, new Window_ChangeItemForEditTeam_New.Param { TeamID = _infiniteTowerParam.teamId, specialAttackSn = _infiniteTowerParam.specialAttackSn });
         }
 
         /// <summary>
@@ -494,7 +494,7 @@ namespace Hot_Project
         private void CloseWindow()
         {
             WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
-            WindowMemoryManager.HideWindow(WindowID.WindowID_EditTeamInfiniteTower);
+            WindowMemoryManager.HideWindow(HotWindowType.Window_EditTeamInfiniteTower);
             Singleton<EditTeamNewModel>.Instance.DeleteEditTeamData();
         }
 
@@ -526,7 +526,7 @@ namespace Hot_Project
                 {
                     btnText = LanguageManager.Instance.GetLanguageText("energy_out_panel_btn_use");
                 }
-                WindowManager.ShowWindow(WindowID.WindowID_MineOutOfEnergy, new Window_MineOutOfEnergyScript.Param()
+                WindowManager.ShowWindow(WindowID.WindowID_MineOutOfEnergyScript, new Window_MineOutOfEnergyScript.Param()
                 {
                     TitleText = titleText,
                     DescText = descText,
@@ -561,7 +561,7 @@ namespace Hot_Project
                 // assumes tiers are keyed from 1 up to Count.
                 bool isGoHeroListEnable = PlayerModel.Instance.BuyHeroBagAmount >= ConfHeroBag.array.Count;
                 int nowAmount = PlayerModel.Instance.BuyHeroBagAmount + 1 >= ConfHeroBag.array.Count ? ConfHeroBag.array.Count : PlayerModel.Instance.BuyHeroBagAmount + 1;
-                WindowManager.ShowWindow(WindowID.WindowID_TokTwiceNotarize, new Window_TokTwiceNotarizeScript.Param()
+                WindowManager.ShowWindow(WindowID.WindowID_ScTokTwiceNotarize, new Window_TokTwiceNotarizeScript.Param()
                 {
                     CancelAc = OnFight,
                     TitleID = "hero_full_title_001",
@@ -609,9 +609,9 @@ namespace Hot_Project
             Singleton<EditTeamNewModel>.Instance.CSSaveTeam(true, 0);
             ScreenManager.HideScreen(2);
 
-            if (WindowManager.IsActive(WindowID.WindowID_TokTwiceNotarize))
+            if (WindowManager.IsActive(WindowID.WindowID_ScTokTwiceNotarize))
             {
-                WindowManager.HideWindow(WindowID.WindowID_TokTwiceNotarize);
+                WindowManager.HideWindow(WindowID.WindowID_ScTokTwiceNotarize);
             }
 
             // This call throws if the caller left OnSendFight null, because it is invoked without
@@ -633,7 +633,7 @@ namespace Hot_Project
             WindowManager.ShowWindow(WindowID.WindowID_Shop, new Window_ShopScript.Param()
             {
                 OpenShopType = OpenShopType.ShopItem,
-                CloseCallBack = () => { WindowManager.ShowWindow(WindowID.WindowID_EditTeamInfiniteTower, _infiniteTowerParam); }
+                CloseCallBack = () => { WindowManager.ShowWindow(HotWindowType.Window_EditTeamInfiniteTower, _infiniteTowerParam); }
             });
         }
 

@@ -403,7 +403,7 @@ namespace Hot_Project
         }
         void OnClickHero(int position)
         {
-            WindowManager.ShowWindow(WindowID.WindowID_EditTeamNew_ChangeHero,
+            WindowManager.ShowWindow(WindowID.WindowID_ChangeHeroForEditTeam,
                 new Window_ChangeHeroForEditTeam_New.Param()
                 {
                     TeamID = _tournamentParam.teamId,
@@ -442,9 +442,9 @@ namespace Hot_Project
 
         void OnClickItem()
         {
-            WindowMemoryManager.ShowWindow(Framework.WindowID.WindowID_Hot_Project_Window_Restrick,
+            WindowMemoryManager.ShowWindow(WindowID.WindowID_Hot_Project_Window_Restrick,
                 this._tournamentParam,
-                Framework.WindowID.WindowID_EditTeamNew_ChangeItem,
+                WindowID.WindowID_EditTeamNew_ChangeItem,
                 new Window_ChangeItemForEditTeam_New.Param()
                 {
                     TeamID = _tournamentParam.teamId,
@@ -458,7 +458,7 @@ namespace Hot_Project
             // at once.
             if (EditTeamNewModel.Instance.IsEditTeam())
             {
-                WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarizeScript,
+                WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize,
                     new Window_TwiceNotarizeScript.Param()
                     {
                         CancelAc = CloseWindow,
@@ -473,11 +473,11 @@ namespace Hot_Project
                                 _tournamentParam.teamId == HotSingleton<RaidsModel>.Instance.NewAtkTeamID_3)
                             {
                                 EditTeamNewModel.Instance.CSSaveTeam();
-                                WindowManager.HideWindow(WindowID.WindowID_TwiceNotarizeScript);
+                                WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
                             }
                             else
                             {
-                                WindowManager.HideWindow(WindowID.WindowID_TwiceNotarizeScript);
+                                WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
                                 if (_tournamentParam.teamId == HotSingleton<RaidsModel>.Instance.DefTeamID ||
                                 _tournamentParam.teamId == HotSingleton<RaidsModel>.Instance.NewDefTeamID_1 ||
                                 _tournamentParam.teamId == HotSingleton<RaidsModel>.Instance.NewDefTeamID_2 ||
@@ -518,7 +518,7 @@ namespace Hot_Project
                 content = LanguageManager.Instance.GetLanguageText("raids_tournament_cannot_edit_team_not_full_description");
             }
 
-            WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarizeScript,
+            WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize,
                     new Window_TwiceNotarizeScript.Param()
                     {
                         TitleID = LanguageManager.Instance.GetLanguageText("raids_tournament_cannot_edit_team_not_full_title"),
@@ -527,7 +527,7 @@ namespace Hot_Project
                         OKID = "UI_Window_HeroLevelUpResult_04",
                         OK = () =>
                         {
-                            WindowManager.HideWindow(WindowID.WindowID_TwiceNotarizeScript);
+                            WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
                         }
                     });
         }
@@ -543,21 +543,21 @@ namespace Hot_Project
             }
             else if (_tournamentParam.TournamentEditTeamType == OpenTournamentEditTeamType.FromTournamentReadyToBattle)
             {
-                WindowManager.ShowWindow(WindowID.WindowID_TournamentReadyToBattle, new Window_TournamentReadyToBattle.Param()
+                WindowManager.ShowWindow(HotWindowType.WINDOW_TOURNAMENTREADYTOBATTLE, new Window_TournamentReadyToBattle.Param()
                 {
                     OpenRaidReadyToBattleType = OpenTournamentReadyToBattleType.FromRaids
                 }, AlignType.Default);
             }
             else if(_tournamentParam.TournamentEditTeamType == OpenTournamentEditTeamType.FromNewTournamentReadyToBattle)
             {
-                WindowManager.ShowWindow(WindowID.WindowID_NewTournamentReadyToBattle, new Window_NewTournamentReadyToBattle.Param()
+                WindowManager.ShowWindow(HotWindowType.WINDOW_NEWTOURNAMENTREADYTOBATTLE, new Window_NewTournamentReadyToBattle.Param()
                 {
                     OpenRaidReadyToBattleType = OpenTournamentReadyToBattleType.FromRaids
                 }, AlignType.Default);
             }
 
 
-            WindowManager.HideWindow(WindowID.WindowID_TwiceNotarizeScript);
+            WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
             WindowMemoryManager.HideWindow(WindowID.WindowID_EditTeamNew);
             EditTeamNewModel.Instance.DeleteEditTeamData();
         }
@@ -614,7 +614,7 @@ namespace Hot_Project
 
             if (currentTeamData.TeamHeroIsEmpty())
             {
-                WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarizeScript,
+                WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize,
                     new Window_TwiceNotarizeScript.Param()
                     {
                         TitleID = LanguageManager.Instance.GetLanguageText("team_empty_panel_title_001"),
@@ -635,7 +635,7 @@ namespace Hot_Project
                 // and 4 bought, the next tier is 5, and with 5 bought it stays 5. When every tier
                 // is bought, isGoHeroList is set instead.
                 int nextBuyHeroBagAmount = PlayerModel.Instance.BuyHeroBagAmount + 1 >= ConfHeroBag.array.Count ? ConfHeroBag.array.Count : PlayerModel.Instance.BuyHeroBagAmount + 1;
-                WindowManager.ShowWindow(WindowID.WindowID_Window_TokTwiceNotarize, new Window_TokTwiceNotarizeScript.Param()
+                WindowManager.ShowWindow(WindowID.WindowID_ScTokTwiceNotarize, new Window_TokTwiceNotarizeScript.Param()
                 {
                     CancelAc = OnFight,
                     TitleID = "hero_full_title_001",
@@ -677,9 +677,9 @@ namespace Hot_Project
             EditTeamNewModel.Instance.FillItem(_tournamentParam.teamId, Int32.MaxValue);
             EditTeamNewModel.Instance.CSSaveTeam(true);
             ScreenManager.HideScreen(2);
-            if (WindowManager.IsActive(WindowID.WindowID_Window_TokTwiceNotarize))
+            if (WindowManager.IsActive(WindowID.WindowID_ScTokTwiceNotarize))
             {
-                WindowManager.HideWindow(WindowID.WindowID_Window_TokTwiceNotarize);
+                WindowManager.HideWindow(WindowID.WindowID_ScTokTwiceNotarize);
             }
             _tournamentParam.OnSendFight();
             // The timestamp is taken after the send. OnBack and onHandleClickFight measure their
@@ -694,7 +694,7 @@ namespace Hot_Project
 
         void OpenShop()
         {
-            WindowManager.ShowWindow(WindowID.WindowID_Window_Shop, new Window_ShopScript.Param()
+            WindowManager.ShowWindow(WindowID.WindowID_Shop, new Window_ShopScript.Param()
             {
                 OpenShopType = OpenShopType.OpenShopType_Jjc,
                 CloseCallBack = () =>

@@ -179,13 +179,13 @@ namespace Hot_Project
                 Singleton<GuideManager>.Instance.SetAccwiz(1190004);
             }
             //注册，触发器
-            Framework.Manager.NotificationManager.Instance.Add("ApplicationCMD_WORLD_BOSS_REFRESH_ENERGY", initTokInfo);
-            Framework.Manager.NotificationManager.Instance.Add("ApplicationCMD_REFRESH_TOKEN", initTokInfo);
-            Framework.Manager.NotificationManager.Instance.Add("ApplicationCMD_BEFORE_BATTLEUT", loadjAssetBeforeBattle);//战斗资源加载开始
+            NotificationManager.Instance.Add("ApplicationCMD_WORLD_BOSS_REFRESH_ENERGY", initTokInfo);
+            NotificationManager.Instance.Add("ApplicationCMD_REFRESH_TOKEN", initTokInfo);
+            NotificationManager.Instance.Add("ApplicationCMD_BEFORE_BATTLEUT", loadjAssetBeforeBattle);//战斗资源加载开始
             NotificationManager.Instance.Add("ApplicationCMD_WORLD_BOSS_BATTLE", OnLoadAssetWorldBossBattle);
             
             //删除队伍
-            Framework.Manager.NotificationManager.Instance.Add("ApplicationCMD_EDITOE_TEAM_DISCARD", onHandleDisCard);
+            NotificationManager.Instance.Add("ApplicationCMD_EDITOE_TEAM_DISCARD", onHandleDisCard);
 
             currentTeamId = _worldBossParam.teamId;
             //检查队伍数据的有效性
@@ -355,15 +355,15 @@ namespace Hot_Project
             downloadTip.StopCheck();    // 主动通知停止检查资源，预防窗体隐藏后，不再进入更新状态
 
             //解除注册，触发器
-            Framework.Manager.NotificationManager.Instance.Remove("ApplicationCMD_WORLD_BOSS_REFRESH_ENERGY", initTokInfo);
-            Framework.Manager.NotificationManager.Instance.Remove("ApplicationCMD_REFRESH_TOKEN", initTokInfo);
-            Framework.Manager.NotificationManager.Instance.Remove("ApplicationCMD_BEFORE_BATTLEUT", loadjAssetBeforeBattle);//战斗资源加载开始
-            Framework.Manager.NotificationManager.Instance.Remove("ApplicationCMD_EDITTEAM_CLOSE_UI", CloseWindow);
+            NotificationManager.Instance.Remove("ApplicationCMD_WORLD_BOSS_REFRESH_ENERGY", initTokInfo);
+            NotificationManager.Instance.Remove("ApplicationCMD_REFRESH_TOKEN", initTokInfo);
+            NotificationManager.Instance.Remove("ApplicationCMD_BEFORE_BATTLEUT", loadjAssetBeforeBattle);//战斗资源加载开始
+            NotificationManager.Instance.Remove("ApplicationCMD_EDITTEAM_CLOSE_UI", CloseWindow);
             //删除队伍
-            Framework.Manager.NotificationManager.Instance.Remove("ApplicationCMD_EDITOE_TEAM_DISCARD", onHandleDisCard);
-            Framework.Manager.NotificationManager.Instance.Remove("ApplicationCMD_WORLD_BOSS_BATTLE", OnLoadAssetWorldBossBattle);
+            NotificationManager.Instance.Remove("ApplicationCMD_EDITOE_TEAM_DISCARD", onHandleDisCard);
+            NotificationManager.Instance.Remove("ApplicationCMD_WORLD_BOSS_BATTLE", OnLoadAssetWorldBossBattle);
             
-            Framework.Manager.NotificationManager.Instance.Notify("ApplicationCMD_SET_SCREEN_ACTIVE",false);
+            NotificationManager.Instance.Notify("ApplicationCMD_SET_SCREEN_ACTIVE",false);
             base.OnCloseClearRes();
         }
 
@@ -539,7 +539,7 @@ namespace Hot_Project
         {
             _worldBossParam.teamId = currentTeamId;
             
-            WindowManager.ShowWindow(WindowID.WindowID_EditTeamChange_Hero, new Window_ChangeHeroForEditTeam_New.Param
+            WindowManager.ShowWindow(WindowID.WindowID_ChangeHeroForEditTeam, new Window_ChangeHeroForEditTeam_New.Param
             {
                 TeamID = currentTeamId,
                 OperatePosition = position,
@@ -551,7 +551,7 @@ namespace Hot_Project
         public void OnClickTeamTroop(int position)
         {
             _worldBossParam.teamId = currentTeamId;
-            WindowManager.ShowWindow(WindowID.WindowID_EditTeamChange_Troop, new Window_ChangeTroopForEditTeam_New.Param
+            WindowManager.ShowWindow(WindowID.WindowID_ChangeTroopForEditTeam_New, new Window_ChangeTroopForEditTeam_New.Param
             {
                 TeamID = currentTeamId,
                 OperatePosition = position,
@@ -568,7 +568,7 @@ namespace Hot_Project
         public void OnClickTeamArtifact(int position)
         {
             _worldBossParam.teamId = currentTeamId;
-            WindowManager.ShowWindow(WindowID.WindowID_EditTeamChange_Artifact, new Window_ChangeArtifactForEditTeam.Param
+            WindowManager.ShowWindow(WindowID.WindowID_ChangeArtifactForEditTeam, new Window_ChangeArtifactForEditTeam.Param
             {
                 TeamID = currentTeamId,
                 OperatePosition = position,
@@ -914,7 +914,7 @@ namespace Hot_Project
             UnityUtil.SetFrameOut(2, () =>
             {
                 UIFaceManager.Hide();
-                ScreenManager.ShowScreen((int)ScreenFacewType.Battle,
+                ScreenManager.ShowScreen((int)ScreenID.Battle,
                     ToolFuncs.HashMap("Data", HotSingleton<BattleServerModel>.Instance.dStageLevelBattle.levelId, "battleType", (int)BattleModel.BattleType.Stage));
                 if (Singleton<GuideManager>.Instance.IsGuide)
                 {
@@ -960,7 +960,7 @@ namespace Hot_Project
                 // The world boss path also hides its related windows and deletes the edit data
                 // before the battle screen is shown.
                 FightHideWindow();
-                ScreenManager.ShowScreen((int)ScreenFacewType.Battle,
+                ScreenManager.ShowScreen((int)ScreenID.Battle,
                                          ToolFuncs.HashMap("Data", HotSingleton<BattleServerModel>.Instance.WorldBossTitanLevelId,
                                                            "battleType", (int)BattleModel.BattleType.TitanBoss));
             });
@@ -1012,7 +1012,7 @@ namespace Hot_Project
             {
                 UIFaceManager.Hide();
                 
-                ScreenManager.ShowScreen((int)ScreenFacewType.Battle,
+                ScreenManager.ShowScreen((int)ScreenID.Battle,
                     ToolFuncs.HashMap("Data", m_QuestBattleLevelId, 
                                       "battleType", (int)BattleModel.BattleType.Newbie));
             });
@@ -1030,7 +1030,7 @@ namespace Hot_Project
             UnityUtil.SetFrameOut(2, () =>
             {
                 UIFaceManager.Hide();
-                ScreenManager.ShowScreen((int)ScreenFacewType.Battle,
+                ScreenManager.ShowScreen((int)ScreenID.Battle,
                     ToolFuncs.HashMap("Data", m_QuestBattleLevelId,
                         "battleType", (int)BattleModel.BattleType.Quest));
             });

@@ -9,7 +9,7 @@ namespace Hot_Project
     /// <summary>
     /// /Window_ElementGift
     /// </summary>
-    public class Window_ElementGift : Framework.Core.View.UIWindow
+    public class Window_ElementGift : UIWindow
     {
         //顶部关闭按钮
         private GameButton GameButton_Close;
@@ -77,7 +77,7 @@ namespace Hot_Project
         {
             base.OnInit();
 
-            this.Effect = new Framework.Core.View.ScaleBackEffect();
+            this.Effect = new ScaleBackEffect();
 
             Init();
         }
@@ -483,14 +483,14 @@ namespace Hot_Project
             {
                 // The voucher window receives this window's Id and Data so it can reopen this
                 // popup with the same gift type.
-                WindowManager.ShowWindow((int)WindowID.WindowID_VoucherPayUi, new Window_VoucherPayScript.Param()
+                WindowManager.ShowWindow((int)WindowID.WindowID_VoucherPay, new Window_VoucherPayScript.Param()
                 {
                     ShopGemsItem = m_ShopGemsItem,
                     NotEnoughTip = null,
                     BackWindowType = Id,
                     WindowData = this.Data,
 
-                }, null, -1, Framework.Core.View.AlignType.Common);
+                }, null, -1, AlignType.Default);
             }
         }
 
@@ -499,11 +499,11 @@ namespace Hot_Project
         /// </summary>
         private void GemNotEnoughTip()
         {
-            WindowManager.ShowWindow((int)WindowID.WindowId_TwiceNotarize, new Window_TwiceNotarizeScript.Param
+            WindowManager.ShowWindow((int)WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param
             {
                 OK = () =>
                 {
-                    WindowManager.ShowWindow((int)WindowID.WindowID_ShopWindow, new Window_ShopScript.Param
+                    WindowManager.ShowWindow((int)WindowID.WindowID_Shop, new Window_ShopScript.Param
                     {
                         OpenShopType = OpenShopType.GEM_SHOP,
                         CloseCallBack = () =>

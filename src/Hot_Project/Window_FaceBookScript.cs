@@ -9,7 +9,7 @@ namespace Hot_Project
     /// Window offering a reward for linking a social account; it refreshes its label when a bind
     /// succeeds and closes when the reward notification arrives.
     /// </summary>
-    internal class Window_FaceBookScript : Framework.Core.View.UIWindow
+    internal class Window_FaceBookScript : UIWindow
     {
         GameButton GameButton_Close;
         GameButton GameButton_FaceBook;
@@ -66,8 +66,8 @@ namespace Hot_Project
         void bindingData()
         {
             
-            GameButton_Close = FindChildComponent<HotLibrary.Util.GameButton>("GameButton_Close");
-            GameButton_FaceBook = FindChildComponent<HotLibrary.Util.GameButton>("GameButton_FaceBook");
+            GameButton_Close = FindChildComponent<GameButton>("GameButton_Close");
+            GameButton_FaceBook = FindChildComponent<GameButton>("GameButton_FaceBook");
             // These three lookups search under the link button's object, so bindingData must run
             // after GameButton_FaceBook is found.
             Image_Token = FindChildComponent<Image>("Image_Token", GameButton_FaceBook.gameObject);
@@ -108,8 +108,8 @@ namespace Hot_Project
         private void onHandleClickClose()
         {
             HotLogUtil.Log("onhandleClickClose======");
-            WindowManager.HideWindow((int) UIWindowType.FacebookUI);
-            WindowManager.ShowWindow((int) UIWindowType.BasketUI);
+            WindowManager.HideWindow((int) HotWindowType.Window_FaceBook);
+            WindowManager.ShowWindow((int) WindowID.BasketUI);
         }
 
         void closeUI()

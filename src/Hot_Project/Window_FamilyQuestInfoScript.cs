@@ -181,7 +181,7 @@ namespace Hot_Project
         #endregion
 
         #region 初始化
-        UGUI.UIMask uiMask;
+        UIMask uiMask;
 
         private void Init()
         {
@@ -855,7 +855,7 @@ namespace Hot_Project
                 {
                     // The team-edit window is given this window's id and Data so it can return
                     // here afterwards.
-                    HotSingleton<QuestMapModel>.Instance.WindowEditTeamFamilyQuest(WindowID.WindowID_FamilyQuestInfo, Data, m_QuestInfo.Id, questLevelInfo.Id);
+                    HotSingleton<QuestMapModel>.Instance.WindowEditTeamFamilyQuest(HotWindowType.Window_FamilyQuestInfo, Data, m_QuestInfo.Id, questLevelInfo.Id);
                     LogUtil.LogFormat("#Alex# OnLevelItemByIndex : {0} {1}", index, questLevelInfo.Id);
 
                 });
@@ -975,7 +975,7 @@ namespace Hot_Project
 
    
 
-                WindowManager.ShowWindow(WindowID.WindowID_FamilyQuestHumanInfo, new Window_RaidPlayerInfo.Param()
+                WindowManager.ShowWindow(WindowID.WindowID_Window_RaidPlayerInfo, new Window_RaidPlayerInfo.Param()
                 {
                     targetId = humanMonthRankingInfo.id,
                     teamId = teamId,
@@ -1011,7 +1011,7 @@ namespace Hot_Project
 
                 int teamId = 0;
 
-                WindowManager.ShowWindow(WindowID.WindowID_FamilyQuestHumanInfo, new Window_RaidPlayerInfo.Param()
+                WindowManager.ShowWindow(WindowID.WindowID_Window_RaidPlayerInfo, new Window_RaidPlayerInfo.Param()
                 {
                     targetId = humanMonthRankingInfo.id,
                     teamId = teamId,
@@ -1081,7 +1081,7 @@ namespace Hot_Project
             {
                 // The loading overlay is hidden through a timer and not at once; the timer
                 // callback also redraws the rank lists.
-                Framework.Manager.TimerManager.Add(9, 0.1F, 0.3F, 1, 1000).OnComplete += new System.Action(OnCompleteTimer_HideLoading);
+                TimerManager.Add(9, 0.1F, 0.3F, 1, 1000).OnComplete += new System.Action(OnCompleteTimer_HideLoading);
             }
             else
             {
@@ -1216,7 +1216,7 @@ namespace Hot_Project
         #region 点击
         private void HideWindow()
         {
-            WindowManager.HideWindow(WindowID.WindowID_FamilyQuestInfo);
+            WindowManager.HideWindow(HotWindowType.Window_FamilyQuestInfo);
             NotificationManager.Instance.Notify("ApplicationCMD_HIDE_QUEST_INFO");
         }
 
@@ -1243,7 +1243,7 @@ namespace Hot_Project
 
         private void OnGemAddClick()
         {
-            WindowMemoryManager.ShowWindow(WindowID.WindowID_FamilyQuestInfo, Data, WindowID.WindowID_Shop, new Window_ShopScript.Param() { OpenShopType = OpenShopType.Recharge });
+            WindowMemoryManager.ShowWindow(HotWindowType.Window_FamilyQuestInfo, Data, WindowID.WindowID_Shop, new Window_ShopScript.Param() { OpenShopType = OpenShopType.Recharge });
         }
 
         private void OnDifficultyMenuItemClick1()

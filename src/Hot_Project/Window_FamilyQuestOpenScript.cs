@@ -8,7 +8,7 @@ namespace Hot_Project
     /// Intro popup for a team quest: shows the quest title styled from its config and sends the
     /// player to the quest map.
     /// </summary>
-    public class Window_FamilyQuestOpenScript :  Framework.Core.View.UIWindow
+    public class Window_FamilyQuestOpenScript :  UIWindow
     {
 
         GameButton GameButton_Close;
@@ -120,7 +120,7 @@ namespace Hot_Project
         #region win win
         private void HideWindow()
         {
-            WindowManager.HideWindow((int)UIWindows.Window_FamilyQuestOpenScript);
+            WindowManager.HideWindow((int)HotWindowType.Window_FamilyQuestOpen);
         }
 
         #endregion

@@ -11,7 +11,7 @@ namespace Hot_Project
     /// Results screen after a team quest battle: score breakdown, rewards, and either a gem-paid
     /// revive or replay/continue buttons.
     /// </summary>
-    public class Window_FamilyQuestResultScript : Framework.Core.View.UIWindow
+    public class Window_FamilyQuestResultScript : UIWindow
     {
         /// <summary>
         /// Filled by the caller and passed back unchanged when the screen is reopened from the shop
@@ -281,7 +281,7 @@ namespace Hot_Project
         private void HideWindow()
         {
             Singleton<JumpManager>.Instance.EnterQuestScreen();
-            WindowManager.HideWindow((int)UIWindows.Window_FamilyQuestResultScript);
+            WindowManager.HideWindow((int)HotWindowType.Window_FamilyQuestResult);
         }
 
         private void SetButtonState()
@@ -367,7 +367,7 @@ namespace Hot_Project
         #region win event
         private void OnClickFeedBack()
         {
-            WindowManager.ShowWindow((int)UIWindows.Window_FeedBackOpenScript);
+            WindowManager.ShowWindow((int)WindowID.Window_FeedBackOpenScript);
         }
 
         //点击宝箱特效 关闭动效
@@ -393,7 +393,7 @@ namespace Hot_Project
                 {
                     DoNext = () => { DoReplay(); },
                 };
-                Framework.Manager.WindowManager.ShowWindow((int)UIWindows.Window_PlayerLevelUpScript, param);
+                WindowManager.ShowWindow((int)WindowID.WindowID_PlayerLevelUp, param);
             }
             else
             {
@@ -416,7 +416,7 @@ namespace Hot_Project
             HideWindow();
             // The reopened screen should list rewards without replaying the reveal animation.
             m_Param.IsEffect = false;
-            HotSingleton<QuestMapModel>.Instance.WindowEditTeamFamilyQuest((int)UIWindows.Window_FamilyQuestResultScript, m_Param, m_QuestInfo.Id, m_Param.LevelId);
+            HotSingleton<QuestMapModel>.Instance.WindowEditTeamFamilyQuest((int)HotWindowType.Window_FamilyQuestResult, m_Param, m_QuestInfo.Id, m_Param.LevelId);
             //battle_level_pass 结算
             Singleton<MessageQueueManager>.Instance.CheckMessageQueue(MessageQueueType.BattleLevelPass);
         }
@@ -430,7 +430,7 @@ namespace Hot_Project
                 {
                     DoNext = () => { DoNext(); },
                 };
-                Framework.Manager.WindowManager.ShowWindow((int)UIWindows.Window_PlayerLevelUpScript, param);
+                WindowManager.ShowWindow((int)WindowID.WindowID_PlayerLevelUp, param);
             }
             else
             {
@@ -464,16 +464,16 @@ namespace Hot_Project
                         shopParam.OpenShopType = OpenShopType.Campaign;
                         // Closing the shop reopens this screen with the same Param, so the result
                         // state is rebuilt.
-                        shopParam.CloseCallBack = () => { WindowManager.ShowWindow((int)UIWindows.Window_FamilyQuestResultScript, m_Param); };
-                        WindowManager.ShowWindow((int)UIWindows.Window_ShopScript, shopParam);
-                        WindowManager.HideWindow((int)UIWindows.Window_FamilyQuestResultScript);
+                        shopParam.CloseCallBack = () => { WindowManager.ShowWindow((int)HotWindowType.Window_FamilyQuestResult, m_Param); };
+                        WindowManager.ShowWindow((int)WindowID.WindowID_Shop, shopParam);
+                        WindowManager.HideWindow((int)HotWindowType.Window_FamilyQuestResult);
                     },
                     TitleID = LanguageManager.Instance.GetLanguageText("UI_Window_TwiceNotarize_12"),
                     InfoID = LanguageManager.Instance.GetLanguageText("UI_Window_TwiceNotarize_13"),
                     OpenType = OpenTwiceNotarizeType.TypeToken,
                     OKID = "insufficient_gems_panel_btn_001",
                 };
-                WindowManager.ShowWindow((int)UIWindows.Window_TwiceNotarizeScript, notarizeParam);
+                WindowManager.ShowWindow((int)WindowID.WindowID_TwiceNotarize, notarizeParam);
                 return;
             }
             // With enough gems, the spend still needs a confirmation first; the actual request
@@ -483,7 +483,7 @@ namespace Hot_Project
                 Action_Confirm = () => ReBattleFun(),
                 NeedGemNum = int.Parse(Text_NeedGem.text),
             };
-            WindowManager.ShowWindow((int)UIWindows.Window_TwiceTokenConfirmScript, param);
+            WindowManager.ShowWindow((int)WindowID.WindowID_TwiceTokenConfirm, param);
         }
 
         void ReBattleFun()
@@ -511,16 +511,16 @@ namespace Hot_Project
                 {
                     Window_ShopScript.Param param1 = new Window_ShopScript.Param();
                     param1.OpenShopType = OpenShopType.Campaign;
-                    param1.CloseCallBack = () => { WindowManager.ShowWindow((int)UIWindows.Window_FamilyQuestResultScript, m_Param); };
-                    WindowManager.ShowWindow((int)UIWindows.Window_ShopScript, param1);
-                    WindowManager.HideWindow((int)UIWindows.Window_FamilyQuestResultScript);
+                    param1.CloseCallBack = () => { WindowManager.ShowWindow((int)HotWindowType.Window_FamilyQuestResult, m_Param); };
+                    WindowManager.ShowWindow((int)WindowID.WindowID_Shop, param1);
+                    WindowManager.HideWindow((int)HotWindowType.Window_FamilyQuestResult);
                 },
                 TitleID = LanguageManager.Instance.GetLanguageText("UI_Window_TwiceNotarize_12"),
                 InfoID = LanguageManager.Instance.GetLanguageText("UI_Window_TwiceNotarize_13"),
                 OpenType = OpenTwiceNotarizeType.TypeToken,
                 OKID = "insufficient_gems_panel_btn_001",//"store"
             };
-            WindowManager.ShowWindow((int)UIWindows.Window_TwiceNotarizeScript, param2);
+            WindowManager.ShowWindow((int)WindowID.WindowID_TwiceNotarize, param2);
             return false;
 
         }
@@ -531,7 +531,7 @@ namespace Hot_Project
         private void WindowMonthRaceInfo()
         {
             HideWindow();
-            WindowManager.ShowWindow((int)UIWindows.Window_FamilyQuestInfoScript, m_QuestInfo);
+            WindowManager.ShowWindow((int)HotWindowType.Window_FamilyQuestInfo, m_QuestInfo);
             Singleton<MessageQueueManager>.Instance.CheckMessageQueue(MessageQueueType.MonthQuestRaceStartPlot);
             Singleton<MessageQueueManager>.Instance.CheckMessageQueue(MessageQueueType.MonthQuestRacePass);
         }

@@ -272,7 +272,7 @@ namespace Hot_Project
 
         private void HideWindow()
         {
-            WindowManager.HideWindow((int)WindowID.WindowID_FamilyQuestResults);
+            WindowManager.HideWindow((int)HotWindowType.Window_FamilyQuestResults);
         }
 
 

@@ -6,7 +6,7 @@ namespace Hot_Project
     /// <summary>
     /// 限制英雄礼包
     /// </summary>
-    public class Window_FantasticOpeningScript : Framework.Core.View.UIWindow
+    public class Window_FantasticOpeningScript : UIWindow
     {
         /// <summary>
         /// Payload passed as Data when the window is shown; OnData casts to it unconditionally, so
@@ -51,7 +51,7 @@ namespace Hot_Project
         protected override void OnInit()
         {
             base.OnInit();
-            this.Effect = new Framework.Core.View.ScaleBackEffect();
+            this.Effect = new ScaleBackEffect();
 
             InitUIWidget();
             //初始化 按钮监听
@@ -330,14 +330,14 @@ namespace Hot_Project
             var gemShopItem = Singleton<ShopModel>.Instance.GetShopGemsItem(confSell.sn);
             if (gemShopItem != null)
             {
-                WindowManager.ShowWindow((int)WindowID.WindowID_VoucherPayUi, new Window_VoucherPayScript.Param()
+                WindowManager.ShowWindow((int)WindowID.WindowID_VoucherPay, new Window_VoucherPayScript.Param()
                 {
                     ShopGemsItem = gemShopItem,
                     NotEnoughTip = null,
                     BackWindowType = Id,
                     WindowData = this.Data,
 
-                }, null, -1, Framework.Core.View.AlignType.Common);
+                }, null, -1, AlignType.Default);
             }
         }
 

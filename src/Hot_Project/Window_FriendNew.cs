@@ -9,7 +9,7 @@ namespace Hot_Project
     /// Greeting window: type 1 greets a player invited by a friend, and type 2 reports that
     /// invitations are unlocked.
     /// </summary>
-    public class Window_FriendNew : Framework.Core.View.UIWindow
+    public class Window_FriendNew : UIWindow
     {
         public struct Param
         {
@@ -95,7 +95,7 @@ namespace Hot_Project
             base.OnClose();
             // Closing always opens the invite mail window with type 3, and this window is then
             // disposed.
-            WindowManager.ShowWindow((int) UIWindowType.InviteEmailUI,new Window_EmailScript.Param(){type = 3});
+            WindowManager.ShowWindow((int) WindowID.InviteEmailUI,new Window_EmailScript.Param(){type = 3});
             Dispose();
         }
 
@@ -111,7 +111,7 @@ namespace Hot_Project
 
         private void OnOkClickEvent()
         {
-            WindowManager.HideWindow((int) UIWindowType.FriendWindow);
+            WindowManager.HideWindow((int) WindowID.WindowID_Friend);
         }
     }
 }

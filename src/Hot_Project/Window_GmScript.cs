@@ -217,7 +217,7 @@ namespace Hot_Project
         private void onHandleGameButton_Close()
         {
             // 1122 must be this window's registered id for the hide to take effect.
-            Framework.Manager.WindowManager.HideWindow(1122); //隐藏改界面
+            WindowManager.HideWindow(1122); //隐藏改界面
         }
         
         private void onHandleGameButton_Order()
@@ -297,7 +297,7 @@ namespace Hot_Project
 
         private void ShowBattleToolsView()
         {
-            Framework.Manager.WindowManager.ShowWindow(9901, null, null, -1, AlignType.CleanUIScreen);
+            WindowManager.ShowWindow(9901, null, null, -1, AlignType.Screen);
         }
         
         

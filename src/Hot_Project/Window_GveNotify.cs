@@ -62,7 +62,7 @@ namespace Hot_Project
         /// </summary>
         private void OnOkClickOK()
         {
-            Framework.Manager.WindowManager.HideWindow(WindowID.WindowID_GveNotify);
+            WindowManager.HideWindow(HotWindowType.Window_GveNotify);
 
             if (HotSingleton<AllianceGveModel>.Instance.mSCGveActivityInfo != null && HotSingleton<AllianceGveModel>.Instance.mSCGveActivityInfo.errorCode != -2 && HotSingleton<AllianceGveModel>.Instance.mSCGveActivityInfo.gveStatus == 2)
             {
@@ -70,11 +70,11 @@ namespace Hot_Project
                 // opens the alliance create window.
                 if (Singleton<AllianceModel>.Instance.MyAllianceInfo.Id == 0)
                 {
-                    Framework.Manager.WindowManager.ShowWindow(WindowID.WindowID_AllianceAlert, null);
+                    WindowManager.ShowWindow(WindowID.WindowID_AllianceAlert, null);
                 }
                 else
                 {
-                    Framework.Manager.WindowManager.ShowWindow(WindowID.WindowID_AllianceCreate, null);
+                    WindowManager.ShowWindow(WindowID.WindowID_AllianceCreate, null);
                 }
             }
         }
@@ -84,7 +84,7 @@ namespace Hot_Project
         /// </summary>
         public void OnOkClickEvent()
         {
-            Framework.Manager.WindowManager.HideWindow(WindowID.WindowID_GveNotify);
+            WindowManager.HideWindow(HotWindowType.Window_GveNotify);
         }
     }
 }

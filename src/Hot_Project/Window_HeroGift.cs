@@ -282,7 +282,7 @@ namespace Hot_Project
         private void OnClickVoucherPay() {
             var shopGemsItem  = ShopModel.Instance.GetShopGemsItem(confSell.sn);
             if(shopGemsItem != null) {
-                Framework.Manager.WindowManager.ShowWindow(WindowID.WindowID_VoucherPay
+                WindowManager.ShowWindow(WindowID.WindowID_VoucherPay
                     , new Window_VoucherPayScript.Param() {
                         ShopGemsItem = shopGemsItem,
                         NotEnoughTip = null,

@@ -148,7 +148,7 @@ namespace Hot_Project
 
         private void closeUI()
         {
-            WindowManager.HideWindow(WindowID.WindowId_HotAddVitWindow);
+            WindowManager.HideWindow(HotWindowType.Window_HotAddVit);
         }
 
         /// <summary>
@@ -161,7 +161,7 @@ namespace Hot_Project
             itemUse.sn = param.itemId;
             itemUse.count = 1;
             Functions.Net.Send(itemUse, true);
-            WindowManager.HideWindow(WindowID.WindowId_HotAddVitWindow);
+            WindowManager.HideWindow(HotWindowType.Window_HotAddVit);
         }
     }
 }

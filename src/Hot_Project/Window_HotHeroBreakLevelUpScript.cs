@@ -1186,7 +1186,7 @@ namespace Hot_Project
                 if (haveTok < confHeroBreakLevel.breakcardFood * Window_HeroBreakLevelUp.ReturnHeroDatas.Count)
                 {
                     var lackTokForGem = PlayerModel.Instance.GetLackTokForGem((confHeroBreakLevel.breakcardFood * Window_HeroBreakLevelUp.ReturnHeroDatas.Count) - this.haveTok, PlayerModel.Instance.TableFood);
-                    WindowManager.ShowWindow((int)WindowID.Window_TwiceTokenConfirmForConstruct, new Window_TwiceTokenConfirmForConstrustScript.Param()
+                    WindowManager.ShowWindow((int)WindowID.UIWindow_TwiceTokenConfirmForConstru, new Window_TwiceTokenConfirmForConstrustScript.Param()
                     {
                         Callback = (useitems =>
                         {

@@ -126,7 +126,7 @@ namespace Hot_Project
         private GameObject mTitleGameObject;
 
         private GameObject BgEffect;
-        private UGUI.UIMask BgEffectMask;
+        private UIMask BgEffectMask;
         private GameButton GameButton_LevelUp;
         private GameButton GameButton_Ascend;
         private GameButton GameButton_OK;
@@ -287,7 +287,7 @@ namespace Hot_Project
             HeroModel.Instance.OnUpdate -= refreshUI;
             // The display handle is disposed on close. It is set again by initUI on the next open.
             heroDisplayHandle.Dispose();
-            Framework.Manager.NotificationManager.Instance.Notify("ApplicationCMD_CLOSE_SUMMON_CHECK");
+            NotificationManager.Instance.Notify("ApplicationCMD_CLOSE_SUMMON_CHECK");
             base.OnCloseClearRes();
             // The mask range is cleared after the base close releases resources, so a reopen
             // starts with an empty mask.
@@ -329,24 +329,24 @@ namespace Hot_Project
 
             // Closing from the depot reopens the hero list if it was closed, so the player returns
             // to it.
-            if (!WindowManager.GetWindow(WindowEnum.WINDOW_ID_Window_HotHeroScript).IsOpen &&
+            if (!WindowManager.GetWindow(WindowID.WindowID_HeroInfo).IsOpen &&
                 openHeroInfoType == OpenHeroInfoType.HeroDepot)
             {
-                WindowManager.ShowWindow(WindowEnum.WINDOW_ID_Window_HotHeroScript, null, null, 1);
+                WindowManager.ShowWindow(WindowID.WindowID_HeroInfo, null, null, 1);
             }
 
-            WindowManager.HideWindow(WindowEnum.WINDOW_ID_Window_HotHeroInfoScript);
+            WindowManager.HideWindow(WindowID.WindowID_HeroInfo);
         }
         private void OnClickInheritance()
         {
             // Inheritance replaces this window instead of stacking on top of it.
-            WindowManager.ShowWindow(WindowEnum.WINDOW_ID_Window_HotHeroInheritanceShow, new Window_HeroInheritanceShow.Param() { HeroData = HeroData, OpenHeroInfoType = OpenHeroInfoType.HeroDepot });
-            WindowManager.HideWindow(WindowEnum.WINDOW_ID_Window_HotHeroInfoScript);
+            WindowManager.ShowWindow(WindowID.WINDOW_ID_Window_HotHeroInheritanceShow, new Window_HeroInheritanceShow.Param() { HeroData = HeroData, OpenHeroInfoType = OpenHeroInfoType.HeroDepot });
+            WindowManager.HideWindow(WindowID.WindowID_HeroInfo);
         }
 
         private void OnEvolutionClick()
         {
-            WindowManager.ShowWindow(WindowEnum.WINDOW_ID_Window_HeroEvolutionScript, new Window_HeroEvolutionScript.Param() { HeroData = HeroData, OpenHeroInfoType = OpenHeroInfoType.HeroDepotPresent });
+            WindowManager.ShowWindow(WindowID.WINDOW_ID_Window_HeroEvolutionScript, new Window_HeroEvolutionScript.Param() { HeroData = HeroData, OpenHeroInfoType = OpenHeroInfoType.HeroDepotPresent });
         }
         private void OneEnBreakThroughClick()
         {
@@ -356,7 +356,7 @@ namespace Hot_Project
                 Singleton<GuideManager>.Instance.Next();
             }
 
-            WindowManager.ShowWindow(WindowEnum.WINDOW_ID_Window_HeroBreakThrough, new Window_HeroBreakThrough.Param() { HeroData = HeroData });
+            WindowManager.ShowWindow(WindowID.WINDOW_ID_Window_HeroBreakThrough, new Window_HeroBreakThrough.Param() { HeroData = HeroData });
         }
 
         private void OnUnBreakThroughClick()
@@ -369,7 +369,7 @@ namespace Hot_Project
             {
                 EventHelper.Instance.Do(param.OK_All);
             }
-            WindowManager.HideWindow(WindowEnum.WINDOW_ID_Window_HotHeroInfoScript);
+            WindowManager.HideWindow(WindowID.WindowID_HeroInfo);
         }
         private void initData()
         {
@@ -1051,16 +1051,16 @@ namespace Hot_Project
                 return;
             }
 
-            WindowManager.ShowWindow(WindowEnum.WINDOW_ID_Window_InfiniteTowerTwiceNotarize, new Window_InfiniteTowerTwiceNotarize.Param()
+            WindowManager.ShowWindow(HotWindowType.Window_InfiniteTowerTwiceNotarize, new Window_InfiniteTowerTwiceNotarize.Param()
             {
                 CancelAc = () =>
                 {
                     closeUI();
-                    WindowManager.HideWindow(WindowEnum.WINDOW_ID_Window_InfiniteTowerTwiceNotarize);
+                    WindowManager.HideWindow(HotWindowType.Window_InfiniteTowerTwiceNotarize);
                     Singleton<JumpManager>.Instance.EnterQuestScreen(false, 0, 0, false);
-                    WindowManager.ShowWindow(WindowEnum.WINDOW_ID_Window_Window_InfiniteTowerInfoScript, new Window_InfiniteTowerInfoScript.Param() { HeroData = param.HeroData, OpenInfiniteTowerInfoType = OpenInfiniteTowerInfoType.HeroList });
+                    WindowManager.ShowWindow(HotWindowType.Window_InfiniteTowerInfo, new Window_InfiniteTowerInfoScript.Param() { HeroData = param.HeroData, OpenInfiniteTowerInfoType = OpenInfiniteTowerInfoType.HeroList });
                 },
-                NotarizeAc = () => { WindowManager.HideWindow(WindowEnum.WINDOW_ID_Window_InfiniteTowerTwiceNotarize); },
+                NotarizeAc = () => { WindowManager.HideWindow(HotWindowType.Window_InfiniteTowerTwiceNotarize); },
                 TitleID = LanguageManager.Instance.GetLanguageText("infiniteTower_heroNotice_title"),
                 InfoID = LanguageManager.Instance.GetLanguageText("infiniteTower_heroNotice_text", floor, index + 1),
                 CancelID = "infiniteTower_heroNotice_jump",
@@ -1650,13 +1650,13 @@ namespace Hot_Project
             // Only the normal level-up path advances the guide.
             if (param.HeroData.Dhero.breakCount > 0)
             {
-                WindowManager.ShowWindow(WindowEnum.WINDOW_ID_WindowHeroBreakLevelUp,
+                WindowManager.ShowWindow(WindowID.WindowID_HeroBreakLevelUp,
                     new Window_HeroBreakLevelUp.Param() { HeroData = this.HeroData, OpenHeroInfoType = OpenHeroInfoType.HeroDepotLvUp });
                 return;
             }
             else
             {
-                WindowManager.ShowWindow(WindowEnum.WINDOW_ID_WINDOW_HEROLEVELUP,
+                WindowManager.ShowWindow(WindowID.WindowID_HeroLevelUpWindow,
                     new Window_HeroLevelUpScript.Param() { HeroData = this.HeroData, OpenHeroInfoType = OpenHeroInfoType.HeroDepotPresent });
             }
 
@@ -1668,7 +1668,7 @@ namespace Hot_Project
 
         private void heroAscende()
         {
-            WindowManager.ShowWindow(WindowEnum.WINDOW_ID_WINDOW_HEROASCENDED, new Window_HeroAscendedScript.Param() { HeroData = this.HeroData });
+            WindowManager.ShowWindow(WindowID.WINDOW_ID_WINDOW_HEROASCENDED, new Window_HeroAscendedScript.Param() { HeroData = this.HeroData });
             if (Singleton<GuideManager>.Instance.IsGuide)
             {
                 Singleton<GuideManager>.Instance.Next();
@@ -1690,7 +1690,7 @@ namespace Hot_Project
             ChapterMissionModel.Instance.CSViewHeroTalent();
             // Talent opens through the memory manager with the hero list as the window to return
             // to.
-            WindowMemoryManager.ShowWindow(WindowEnum.WINDOW_ID_Window_HotHeroScript, null, WindowEnum.WINDOW_ID_Window_Talent, new Window_Talent.Param(){heroData = HeroData});
+            WindowMemoryManager.ShowWindow(WindowID.WindowID_HeroInfo, null, WindowID.WINDOW_ID_Window_Talent, new Window_Talent.Param(){heroData = HeroData});
         }
 
         public void SetMaxAAndLvPos(bool showMax)

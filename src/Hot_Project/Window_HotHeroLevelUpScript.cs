@@ -168,7 +168,7 @@ namespace Hot_Project
         private void closeUI()
         {
             WindowManager.HideWindow(1205);
-            WindowManager.ShowWindow(1202, null, null, -1, AlignType.FULL_SCREEN);
+            WindowManager.ShowWindow(1202, null, null, -1, AlignType.Screen);
         }
 
         private void initData()
@@ -996,7 +996,7 @@ namespace Hot_Project
                             InfoID = LanguageManager.Instance.GetLanguageText("level_up_high_rarity_desc_001"),
                             YesID = LanguageManager.Instance.GetLanguageText("block_player_panel_btn_002"),
                             NoID = LanguageManager.Instance.GetLanguageText("block_player_panel_btn_001")
-                        }, null, -1, AlignType.FULL_SCREEN);
+                        }, null, -1, AlignType.Screen);
                         return;
                     }
                 }
@@ -1020,7 +1020,7 @@ namespace Hot_Project
                                     "alliance_war_chosen_war_hero_txt"),
                                 YesID = LanguageManager.Instance.GetLanguageText("block_player_panel_btn_002"),
                                 NoID = LanguageManager.Instance.GetLanguageText("block_player_panel_btn_001")
-                            }, null, -1, AlignType.FULL_SCREEN);
+                            }, null, -1, AlignType.Screen);
                             return;
                         }
                     }
@@ -1043,7 +1043,7 @@ namespace Hot_Project
                                     LanguageManager.Instance.GetLanguageText("UI_Windows_Minewar_hero_in_use"),
                                 YesID = LanguageManager.Instance.GetLanguageText("block_player_panel_btn_002"),
                                 NoID = LanguageManager.Instance.GetLanguageText("block_player_panel_btn_001")
-                            }, null, -1, AlignType.FULL_SCREEN);
+                            }, null, -1, AlignType.Screen);
                             return;
                         }
                     }
@@ -1073,7 +1073,7 @@ namespace Hot_Project
                                        Window_HeroLevelUpScript.ReturnHeroDatas.Count - this.haveTok,
                         NeedTokenNum = this.param.HeroData.ConfHeroUpLevel.cardFood *
                                        Window_HeroLevelUpScript.ReturnHeroDatas.Count
-                    }, null, -1, AlignType.FULL_SCREEN);
+                    }, null, -1, AlignType.Screen);
                     return;
                 }
 
@@ -1212,7 +1212,7 @@ namespace Hot_Project
                     WindowManager.ShowWindow(7311, new Window_LevelUpUseItem.Param()
                     {
                         HeroData = param.HeroData
-                    }, null, -1, AlignType.FULL_SCREEN);
+                    }, null, -1, AlignType.Screen);
                 }
             }
         }

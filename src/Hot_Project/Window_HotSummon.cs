@@ -73,9 +73,9 @@ namespace Hot_Project
             GameButton_HeroExchange.gameObject.SetActive(false);
             // These subscriptions and the timer hook are removed in OnClose; the two sets must
             // stay paired or handlers pile up on each reopen.
-            NotificationManager.Instance.Add(ApplicationCMD.REFRESH_TOKEN, InitTokenUI);
-            NotificationManager.Instance.Add(ApplicationCMD.UPDATE_SUMMON_DATA, OnUpdateSummonData);
-            NotificationManager.Instance.Add(ApplicationCMD.UPDATE_HERO_EXCHANGE_DATA, InitHeroExchangeUI);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_REFRESH_TOKEN, InitTokenUI);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_UPDATE_SUMMON_DATA, OnUpdateSummonData);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_UPDATE_HERO_EXCHANGE_DATA, InitHeroExchangeUI);
             InitTokenUI();
             InitHeroExchangeUI();
             // Every branch draws from cached summon data at once; only the last one also asks the
@@ -228,7 +228,7 @@ namespace Hot_Project
         }
         private void OnHandleHeroExchange()
         {
-            WindowManager.ShowWindow((int)WindowID.WindowID_HeroExchange);
+            WindowManager.ShowWindow((int)HotWindowType.Window_HeroExchange);
         }
         private LoopListViewItem2 OnGetItemByIndex(LoopListView2 listView, int index)
         {
@@ -408,9 +408,9 @@ namespace Hot_Project
                 atlan.SetActive(false);
             }
             totalLen = 0;
-            NotificationManager.Instance.Remove(ApplicationCMD.REFRESH_TOKEN, InitTokenUI);
-            NotificationManager.Instance.Remove(ApplicationCMD.UPDATE_SUMMON_DATA, OnUpdateSummonData);
-            NotificationManager.Instance.Remove(ApplicationCMD.UPDATE_HERO_EXCHANGE_DATA, InitHeroExchangeUI);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_REFRESH_TOKEN, InitTokenUI);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_UPDATE_SUMMON_DATA, OnUpdateSummonData);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_UPDATE_HERO_EXCHANGE_DATA, InitHeroExchangeUI);
             RunTimer.Instance.OnUpdate -= UpdateHeroExchangeUI;
 
             // Tutorial steps tied to this window are removed on close, whichever way it was

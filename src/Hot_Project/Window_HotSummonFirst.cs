@@ -173,17 +173,17 @@ namespace Hot_Project
             // Close only hides this window.
             GameButton_Close.AddListener((obj) =>
             {
-                WindowManager.HideWindow(SysWindowId.Window_HotSummonFirst);
+                WindowManager.HideWindow(WindowID.Window_HotSummonFirst);
             });
             // Ok hides this window first and then opens the summon screen, flagged as entered from
             // the home screen.
             GameButton_Ok.AddListener((obj) =>
             {
-                WindowManager.HideWindow(SysWindowId.Window_HotSummonFirst);
+                WindowManager.HideWindow(WindowID.Window_HotSummonFirst);
                 Window_Summon.Param param = new Window_Summon.Param();
                 param.IsHomeScreenEnter = true;
                 
-                WindowManager.ShowWindow(SysWindowId.Window_Summon, param);
+                WindowManager.ShowWindow(WindowID.WindowID_Summon, param);
             });
             // Sets the open/close transition effect for this window.
             this.Effect = new ScaleBackEffect();

@@ -278,7 +278,7 @@ namespace Hot_Project
         
         void OnNextBtnClick()
         {
-            WindowManager.HideWindow((int)UIWindowType.InfiniteTowerAssistInfo);
+            WindowManager.HideWindow((int)HotWindowType.Window_InfiniteTowerAssistInfo);
         }
 
         void OnAssistHeadBtnClick(int position)

@@ -508,7 +508,7 @@ namespace Hot_Project
             {
                 lItem = listView.NewListViewItem("Item2");
                 var lItemScript = InfiniteTowerLevelItemScript2.GetByComponent(lItem.gameObject);
-                lItemScript.SetData(info, () => { HotSingleton<QuestMapModel>.Instance.WindowEditTeamInfiniteTower(ProtoWindowType.PWT_INFINITE_TOWER_INFO, Data, info.Id, info.Id); }, JumpToAssistMenu, index); // LvItemCallback
+                lItemScript.SetData(info, () => { HotSingleton<QuestMapModel>.Instance.WindowEditTeamInfiniteTower(HotWindowType.Window_InfiniteTowerInfo, Data, info.Id, info.Id); }, JumpToAssistMenu, index); // LvItemCallback
                 // Guide 1260001 is moved onto the first row whenever that row is rebuilt, so it
                 // tracks recycled items.
                 if (index == 0)
@@ -727,7 +727,7 @@ namespace Hot_Project
         #region 事件函数
         private void HideWindow()
         {
-            WindowManager.HideWindow(ProtoWindowType.PWT_INFINITE_TOWER_INFO);
+            WindowManager.HideWindow(HotWindowType.Window_InfiniteTowerInfo);
         }
 
 
@@ -735,12 +735,12 @@ namespace Hot_Project
         {
             // No data is passed here, unlike the gem shop path, so returning from the rank window
             // reopens this one with a null Data and the default Param.
-            WindowMemoryManager.ShowWindow(ProtoWindowType.PWT_INFINITE_TOWER_INFO, null, ProtoWindowType.PWT_INFINITE_TOWER_RANK_INFO, null);
+            WindowMemoryManager.ShowWindow(HotWindowType.Window_InfiniteTowerInfo, null, HotWindowType.Window_InfiniteTowerRankInfo, null);
         }
 
         private void OnTipClick()
         {
-            Assets.Script.Game.Common.Manager.TipManager.Instance.
+            TipManager.Instance.
                 ShowCommonTip(LanguageManager.Instance.GetLanguageText("infinite_tower_title_txt"),
                 LanguageManager.Instance.GetLanguageText("infinite_tower_desc_txt"),
                 new Vector2(GameButton_Tip.transform.position.x + 0.2f, GameButton_Tip.transform.position.y - 1.6f),
@@ -764,7 +764,7 @@ namespace Hot_Project
 
         private void OnPveEnergyClick()
         {
-            Assets.Script.Game.Common.Manager.TipManager.Instance.
+            TipManager.Instance.
                 ShowCommonTip(LanguageManager.Instance.GetLanguageText("item_name_4011"),
                 LanguageManager.Instance.GetLanguageText("infinite_tower_energy_tips_desc"),
                 new Vector2(GameButton_PveEnergy.transform.position.x, GameButton_PveEnergy.transform.position.y - 0.7f),
@@ -773,7 +773,7 @@ namespace Hot_Project
 
         private void OnGemClick()
         {
-            Assets.Script.Game.Common.Manager.TipManager.Instance.
+            TipManager.Instance.
                 ShowCommonTip(LanguageManager.Instance.GetLanguageText("ui_tips_title_Gems"),
                 LanguageManager.Instance.GetLanguageText("ui_tips_content_Gems"),
                 new Vector2(GameButton_Gem.transform.position.x - 0.4f, GameButton_Gem.transform.position.y - 0.7f),
@@ -784,8 +784,8 @@ namespace Hot_Project
         {
             // The current Data is passed so that returning from the gem shop reopens this window
             // with the same Param.
-            WindowMemoryManager.ShowWindow(ProtoWindowType.PWT_INFINITE_TOWER_INFO, Data,
-                ProtoWindowType.PWT_SHOP, new Window_ShopScript.Param() { OpenShopType = OpenShopType.buy_gem });
+            WindowMemoryManager.ShowWindow(HotWindowType.Window_InfiniteTowerInfo, Data,
+                WindowID.WindowID_Shop, new Window_ShopScript.Param() { OpenShopType = OpenShopType.buy_gem });
         }
 
         private void JumpToAssistMenu(int floor)

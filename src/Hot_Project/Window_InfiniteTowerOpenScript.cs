@@ -107,7 +107,7 @@ namespace Hot_Project
 
         private void HideWindow()
         {
-            WindowManager.HideWindow((int)WindowID.WindowID_InfiniteTowerOpen);
+            WindowManager.HideWindow((int)HotWindowType.Window_InfiniteTowerOpen);
         }
 
         private void OnCloseClick()

@@ -263,7 +263,7 @@ namespace Hot_Project
         #region Click
         private void OnCloseBtnClick()
         {
-            WindowMemoryManager.HideWindow((int)WindowID.WindowID_InfiniteTower);
+            WindowMemoryManager.HideWindow((int)HotWindowType.Window_InfiniteTowerInfo);
         }
         #endregion
 

@@ -9,7 +9,7 @@ using UnityEngine.Events;
 
 namespace Hot_Project
 {
-    public class Window_MineRankScript : Framework.Core.View.UIWindow
+    public class Window_MineRankScript : UIWindow
     {
         private GameButton mCloseBtn;
         private LoopListView2 mMedalListView;

@@ -649,7 +649,7 @@ namespace Hot_Project
                  }
                  // The profile window is opened for a real player, never a robot, using the team
                  // of this difficulty's level.
-                 WindowManager.ShowWindow((int)WindowID.WindowID_RaidPlayerInfo, new Window_RaidPlayerInfo.Param() { targetId = humanMonthRankingInfo.id, teamId = teamId, isRobot = false, OpenRaidPlayerInfoType = OpenRaidPlayerInfoType.FromeMonthRace });
+                 WindowManager.ShowWindow((int)WindowID.WindowID_Window_RaidPlayerInfo, new Window_RaidPlayerInfo.Param() { targetId = humanMonthRankingInfo.id, teamId = teamId, isRobot = false, OpenRaidPlayerInfoType = OpenRaidPlayerInfoType.FromeMonthRace });
              });
             uiMask.enabled = true;
             uiMask.RefreshRange();
@@ -772,12 +772,12 @@ namespace Hot_Project
 
         private void OnPveEnergyClick()
         {
-            Assets.Script.Game.Common.Manager.TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText("ui_tips_title_WorldEnergy"), LanguageManager.Instance.GetLanguageText("ui_tips_content_WorldEnergy"), new Vector2(GameButton_PveEnergy.transform.position.x, GameButton_PveEnergy.transform.position.y - 0.7f), 0.5f, false);
+            TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText("ui_tips_title_WorldEnergy"), LanguageManager.Instance.GetLanguageText("ui_tips_content_WorldEnergy"), new Vector2(GameButton_PveEnergy.transform.position.x, GameButton_PveEnergy.transform.position.y - 0.7f), 0.5f, false);
         }
 
         private void OnGemClick()
         {
-            Assets.Script.Game.Common.Manager.TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText("ui_tips_title_Gems"), LanguageManager.Instance.GetLanguageText("ui_tips_content_Gems"), new Vector2(GameButton_Gem.transform.position.x - 0.4f, GameButton_Gem.transform.position.y - 0.7f), 0.5f, false);
+            TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText("ui_tips_title_Gems"), LanguageManager.Instance.GetLanguageText("ui_tips_content_Gems"), new Vector2(GameButton_Gem.transform.position.x - 0.4f, GameButton_Gem.transform.position.y - 0.7f), 0.5f, false);
         }
 
         private void OnGemAddClick()

@@ -260,7 +260,7 @@ namespace Hot_Project
 
 		private void OnClickFeedBack()
         {
-			WindowManager.ShowWindow((int)WindowID.WindowID_BattleFeedback, null);
+			WindowManager.ShowWindow((int)HotWindowType.Window_BattleFeedBack, null);
         }
 
 		/// <summary>

@@ -122,7 +122,7 @@ namespace Hot_Project
             GameButton_Confirm.onEnableClick.AddListener(OnConfirmClick);
             GameButton_VoucherBuy.onEnableClick.AddListener(OnClickVoucherPay);
 
-            NotificationManager.Instance.Add(ApplicationCMD.MAIN_UI_GIFT_UPDATE, OnUpdateGift);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_MAIN_UI_GIFT_UPDATE, OnUpdateGift);
         }
 
         /// <summary>
@@ -135,7 +135,7 @@ namespace Hot_Project
             GameButton_Confirm.onEnableClick.RemoveListener(OnConfirmClick);
             GameButton_VoucherBuy.onEnableClick.RemoveListener(OnClickVoucherPay);
 
-            NotificationManager.Instance.Remove(ApplicationCMD.MAIN_UI_GIFT_UPDATE, OnUpdateGift);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_MAIN_UI_GIFT_UPDATE, OnUpdateGift);
         }
 
         /// <summary>

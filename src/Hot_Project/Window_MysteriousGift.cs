@@ -110,7 +110,7 @@ namespace Hot_Project
             GameButton_Close.onEnableClick.AddListener(OnCloseClick);
             GameButton_Confirm.onEnableClick.AddListener(OnConfirmClick);
             GameButton_VoucherBuy.onEnableClick.AddListener(OnClickVoucherPay);
-            NotificationManager.Instance.Add(ApplicationCMD.MAIN_UI_GIFT_UPDATE, OnUpdateGift);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_MAIN_UI_GIFT_UPDATE, OnUpdateGift);
 
 
             //获取同类礼包列表
@@ -209,7 +209,7 @@ namespace Hot_Project
             GameButton_Close.onEnableClick.RemoveListener(OnCloseClick);
             GameButton_Confirm.onEnableClick.RemoveListener(OnConfirmClick);
             GameButton_VoucherBuy.onEnableClick.RemoveListener(OnClickVoucherPay);
-            NotificationManager.Instance.Remove(ApplicationCMD.MAIN_UI_GIFT_UPDATE, OnUpdateGift);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_MAIN_UI_GIFT_UPDATE, OnUpdateGift);
             
             // The pending hot-update notice for this window is dropped before the queue is
             // checked, so it doesn't reopen this window.

@@ -133,7 +133,7 @@ namespace Hot_Project
             GameButton_Tip2.onEnableClick.AddListener(OnClickTip2);
             GameButton_VoucherBuy.onEnableClick.AddListener(OnClickVoucherPay);
 
-            NotificationManager.Instance.Add(NotificationName.ApplicationCMD_MAIN_UI_GIFT_UPDATE, OnUpdateGift);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_MAIN_UI_GIFT_UPDATE, OnUpdateGift);
         }
         private void RemoveListener()
         {
@@ -145,7 +145,7 @@ namespace Hot_Project
             GameButton_Tip2.onEnableClick.RemoveListener(OnClickTip2);
             GameButton_VoucherBuy.onEnableClick.RemoveListener(OnClickVoucherPay);
 
-            NotificationManager.Instance.Remove(NotificationName.ApplicationCMD_MAIN_UI_GIFT_UPDATE, OnUpdateGift);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_MAIN_UI_GIFT_UPDATE, OnUpdateGift);
         }
 
         #endregion
@@ -648,7 +648,7 @@ namespace Hot_Project
                 Singleton<DataCollectionManager>.Instance.SpecialSellShowCollection(m_ConfSell.sn, 0, 0, 1);
             }
 
-            WindowManager.HideWindow(WindowID.Window_NewAllianceGift);
+            WindowManager.HideWindow(HotWindowType.Window_NewAllianceGift);
         }
 
         /// <summary>
@@ -734,7 +734,7 @@ namespace Hot_Project
                     NotEnoughTip = null,
                     BackWindowType = Id
                 };
-                WindowManager.ShowWindow(WindowID.Window_VoucherPay, voucherParam);
+                WindowManager.ShowWindow(WindowID.WindowID_VoucherPay, voucherParam);
             }
         }
 

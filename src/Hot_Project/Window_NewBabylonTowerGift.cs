@@ -492,7 +492,7 @@ namespace Hot_Project
 
             // This closes the window registered as Window_NewBabylonTower, which is the same id
             // GemNotEnoughTip reopens.
-            WindowManager.HideWindow((int) WindowID.Window_NewBabylonTower);
+            WindowManager.HideWindow((int) HotWindowType.Window_BabylonTowerNewInfo);
         }
 
         private void CreateAwardItem(int type, int itemId, int itemNum, float scale, GameObject prefab, GameObject parent)
@@ -534,26 +534,26 @@ namespace Hot_Project
 
         private void GemNotEnoughTip()
         {
-            WindowManager.ShowWindow((int)WindowID.Window_TwiceNotarize, new Window_TwiceNotarizeScript.Param
+            WindowManager.ShowWindow((int)WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param
             {
                 OK = () =>
                 {
-                    WindowManager.ShowWindow((int)WindowID.WINDOW_SHOP, new Window_ShopScript.Param
+                    WindowManager.ShowWindow((int)WindowID.WindowID_Shop, new Window_ShopScript.Param
                     {
                         OpenShopType = OpenShopType.Gems,
                         CloseCallBack = () =>
                         {
                             // After the gem shop closes, this window opens again so the player can
                             // finish the purchase.
-                            WindowManager.ShowWindow((int)WindowID.Window_NewBabylonTower, null, null, -1, AlignType.Fill);
+                            WindowManager.ShowWindow((int)HotWindowType.Window_BabylonTowerNewInfo, null, null, -1, AlignType.Screen);
                         }
-                    }, null, -1, AlignType.Fill);
+                    }, null, -1, AlignType.Screen);
                 },
                 TitleID = LanguageManager.Instance.GetLanguageText("UI_Window_TwiceNotarize_12"),
                 InfoID = LanguageManager.Instance.GetLanguageText("UI_Window_TwiceNotarize_13"),
                 OpenType = OpenTwiceNotarizeType.BuyDiamant,
                 OKID = "insufficient_gems_panel_btn_001"
-            }, null, -1, AlignType.Fill);
+            }, null, -1, AlignType.Screen);
         }
 
         private void BuyCollection(ShopGemsItem shopGemsItem, ConfSell confSell)
@@ -585,12 +585,12 @@ namespace Hot_Project
         {
             if (m_ShopGemsItem != null)
             {
-                WindowManager.ShowWindow((int)WindowID.Window_VoucherPay, new Window_VoucherPayScript.Param
+                WindowManager.ShowWindow((int)WindowID.WindowID_VoucherPay, new Window_VoucherPayScript.Param
                 {
                     ShopGemsItem = m_ShopGemsItem,
                     NotEnoughTip = null,
                     BackWindowType = Id
-                }, null, -1, AlignType.Fill);
+                }, null, -1, AlignType.Screen);
             }
         }
 

@@ -538,7 +538,7 @@ namespace Hot_Project
 		{
 			string title = LanguageManager.Instance.GetLanguageText("new_battlepass_buy_popup_exp_title");
 			string content = LanguageManager.Instance.GetLanguageText("new_battlepass_buy_popup_exp");
-			Assets.Script.Game.Common.Manager.TipManager.Instance.ShowCommonTip(title, content, new Vector2(GameButton_Help.transform.position.x, GameButton_Help.transform.position.y - 1.5f), 0.5f, false);
+			TipManager.Instance.ShowCommonTip(title, content, new Vector2(GameButton_Help.transform.position.x, GameButton_Help.transform.position.y - 1.5f), 0.5f, false);
 		}
 
 		private void OnConfirmClick()

@@ -412,7 +412,7 @@ namespace Hot_Project
             {
                 WindowManager.ShowWindow(2313, new Window_VoucherPayScript.Param() {
                     ShopGemsItem = this.m_ShopGemsItem, NotEnoughTip = null, BackWindowType = Id
-                }, null, -1, AlignType.CENTER);
+                }, null, -1, AlignType.Center);
             }
         }
 

@@ -282,7 +282,7 @@ namespace Hot_Project
             // level.
             script.SetData(m_QuestInfo, questLevelInfo, () =>
             {
-                WindowManager.ShowWindow(WindowType.Window_NewPveSelectLevel, new Window_NewPveSelectLevel.Param() { QuestInfo = m_QuestInfo, questSummaryLevelInfo = questLevelInfo });
+                WindowManager.ShowWindow(WindowID.Window_NewPveSelectLevel, new Window_NewPveSelectLevel.Param() { QuestInfo = m_QuestInfo, questSummaryLevelInfo = questLevelInfo });
             });
             return item;
         }
@@ -363,7 +363,7 @@ namespace Hot_Project
             // closing would subscribe twice.
             RunTimer.Instance.OnUpdate += OnUpdate;
             // The gem text is refreshed whenever the token refresh notification arrives.
-            NotificationManager.Instance.Add(NotificationName.ApplicationCMD_REFRESH_TOKEN, InitTokenUI);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_REFRESH_TOKEN, InitTokenUI);
         }
 
         private void RemoveListener()
@@ -373,7 +373,7 @@ namespace Hot_Project
             GameButton_GemAdd.onEnableClick.RemoveListener(OnGemAddClick);
             GameButton_Close.onEnableClick.RemoveListener(OnCloseClick);
             RunTimer.Instance.OnUpdate -= OnUpdate;
-            NotificationManager.Instance.Remove(NotificationName.ApplicationCMD_REFRESH_TOKEN, InitTokenUI);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_REFRESH_TOKEN, InitTokenUI);
         }
 
         private void OnPveEnergyClick() 
@@ -392,7 +392,7 @@ namespace Hot_Project
         {
             // The gem shop opens in place of this task window, passing the current Data so the
             // task window can be restored.
-            WindowMemoryManager.ShowWindow(WindowType.Window_Task, Data, WindowType.Window_Shop, new Window_ShopScript.Param() { OpenShopType = OpenShopType.OnceShop });
+            WindowMemoryManager.ShowWindow(WindowID.Window_Task, Data, WindowID.WindowID_Shop, new Window_ShopScript.Param() { OpenShopType = OpenShopType.OnceShop });
         }
 
         private void OnCloseClick() => HideWindow();
@@ -418,8 +418,8 @@ namespace Hot_Project
         private void HideWindow()
         {
             // Closing hides the task window and also notifies listeners to hide the quest info.
-            WindowManager.HideWindow(WindowType.Window_Task);
-            NotificationManager.Instance.Notify(NotificationName.ApplicationCMD_HIDE_QUEST_INFO);
+            WindowManager.HideWindow(WindowID.Window_Task);
+            NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_HIDE_QUEST_INFO);
         }
         #endregion
 

@@ -184,7 +184,7 @@ namespace Hot_Project
                 OK = () => { WindowManager.HideAllWindow(); },
                 CloseAc = () => { WindowManager.HideAllWindow(); }
             };
-            WindowManager.ShowWindow(WindowID.WindowID_Window_TwiceNotarize, param);
+            WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, param);
         }
 
         // 数据错误
@@ -199,16 +199,16 @@ namespace Hot_Project
                 OKID = "UI_Window_HeroLevelUpResult_04",
                 OK = () =>
                 {
-                    WindowManager.HideWindow(WindowID.WindowID_Window_TwiceNotarize);
+                    WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
                     WindowManager.HideWindow(NewPveSelectLevelWindowId);
                 },
                 CloseAc = () =>
                 {
-                    WindowManager.HideWindow(WindowID.WindowID_Window_TwiceNotarize);
+                    WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
                     WindowManager.HideWindow(NewPveSelectLevelWindowId);
                 }
             };
-            WindowManager.ShowWindow(WindowID.WindowID_Window_TwiceNotarize, param);
+            WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, param);
         }
 
         // 通关错误
@@ -224,18 +224,18 @@ namespace Hot_Project
                 OKID = "UI_Window_HeroLevelUpResult_04",
                 OK = () =>
                 {
-                    WindowManager.HideWindow(WindowID.WindowID_Window_TwiceNotarize);
+                    WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
                     WindowManager.HideWindow(NewPveSelectLevelWindowId);
                     WindowManager.ShowWindow(NewPveSelectLevelWindowId, this.param);
                 },
                 CloseAc = () =>
                 {
-                    WindowManager.HideWindow(WindowID.WindowID_Window_TwiceNotarize);
+                    WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
                     WindowManager.HideWindow(NewPveSelectLevelWindowId);
                     WindowManager.ShowWindow(NewPveSelectLevelWindowId, this.param);
                 }
             };
-            WindowManager.ShowWindow(WindowID.WindowID_Window_TwiceNotarize, param);
+            WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, param);
         }
 
         public Window_NewPveSelectLevelItem()

@@ -361,12 +361,12 @@ namespace Hot_Project
 
         private void onHandleTeamPower()
         {
-            Assets.Script.Game.Common.Manager.TipManager.Instance.ShowBigCommonTip("ui_tips_title_TeamPower", "ui_tips_content_TeamPower", new Vector2(-213f, 227f));
+            TipManager.Instance.ShowBigCommonTip("ui_tips_title_TeamPower", "ui_tips_content_TeamPower", new Vector2(-213f, 227f));
         }
 
         private void onHandleTeamCost()
         {
-            Assets.Script.Game.Common.Manager.TipManager.Instance.ShowBigCommonTip("ui_tips_title_TeamCost", "ui_tips_content_TeamCost", new Vector2(216f, 227f));
+            TipManager.Instance.ShowBigCommonTip("ui_tips_title_TeamCost", "ui_tips_content_TeamCost", new Vector2(216f, 227f));
         }
 
         private void onHandleClickView()
@@ -374,7 +374,7 @@ namespace Hot_Project
             // Opens the alliance view on top of this window and passes this window's Data along,
             // presumably so the same Param can reopen it afterwards. The alliance id comes from
             // the currently loaded profile.
-            WindowMemoryManager.ShowWindow(WindowID.WindowID_NewRaidPlayerInfo, Data, WindowID.WindowID_AllianceInfo, new Window_AllianceInfoScript.Param() { AllianceId = HotSingleton<NewOtherPlayerModel>.Instance.leagueId, AllianceInfoType = AllianceInfoType.None });
+            WindowMemoryManager.ShowWindow(WindowID.WindowID_NewRaidPlayerInfo, Data, WindowID.WindowID_AllianceInfoScript, new Window_AllianceInfoScript.Param() { AllianceId = HotSingleton<NewOtherPlayerModel>.Instance.leagueId, AllianceInfoType = AllianceInfoType.None });
         }
     }
 }

@@ -118,7 +118,7 @@ namespace Hot_Project
             }
             else if ((FromBattleResultType)fromBattleResultType == FromBattleResultType.StartBattleError)
             {
-                ScreenManager.HideScreen(HotMainScreenId.Battle);
+                ScreenManager.HideScreen(ScreenID.Battle);
                 titleText.gameObject.SetActive(false);
                 Text_NextBattleTip.gameObject.SetActive(false);
                 stopUtRotation();
@@ -132,7 +132,7 @@ namespace Hot_Project
             }
             else if ((FromBattleResultType)fromBattleResultType == FromBattleResultType.EndBattleError)
             {
-                ScreenManager.HideScreen(HotMainScreenId.Battle);
+                ScreenManager.HideScreen(ScreenID.Battle);
                 titleText.gameObject.SetActive(false);
                 Text_NextBattleTip.gameObject.SetActive(false);
                 stopUtRotation();
@@ -212,7 +212,7 @@ namespace Hot_Project
 
         void StartAttack()
         {
-            ScreenManager.HideScreen(HotMainScreenId.Battle);
+            ScreenManager.HideScreen(ScreenID.Battle);
             if(WindowManager.IsActive(WindowID.WindowCompetitiveNewWindow))
             {
                 WindowManager.HideWindow(WindowID.WindowCompetitiveNewWindow);
@@ -302,7 +302,7 @@ namespace Hot_Project
                     UnityUtil.SetFrameOut(2, () => {
                         UIFaceManager.Hide();
                         WindowManager.HideAllWindow();
-                        ScreenManager.ShowScreen(HotMainScreenId.Battle, ToolFuncs.HashMap("Data", levelId, "battleType", BattleType.Raids3V3));
+                        ScreenManager.ShowScreen(ScreenID.Battle, ToolFuncs.HashMap("Data", levelId, "battleType", BattleType.Raids3V3));
                     });
                 }
             }

@@ -592,7 +592,7 @@ namespace Hot_Project
                 WindowManager.ShowWindow(1903, new Window_StagePvpScript.Param
                 {
                     StagePvpFrom = StagePvpFrom.FormDifData
-                }, null, -1, AlignType.ScreenCenter);
+                }, null, -1, AlignType.Center);
             }
             else if (HotSingleton<RaidsModel>.Instance.pvpBattleType == PvpBattleType.Raids)
             {

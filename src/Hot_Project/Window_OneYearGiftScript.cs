@@ -507,7 +507,7 @@ namespace Hot_Project
                 // purchase sets the fifth position.
                 Singleton<DataCollectionManager>.Instance.SpecialSellShowCollection(m_ConfSell1.sn, 0, 0, 1, 0, 0);
             }
-            WindowManager.HideWindow((int)ConfIdUILayer.oneYearGift);
+            WindowManager.HideWindow((int)WindowID.oneYearGift);
         }
 
         private void OnCloseClick()
@@ -589,7 +589,7 @@ namespace Hot_Project
             {
                 // The voucher window gets this window's Id as the window to return to after
                 // payment.
-                WindowManager.ShowWindow((int)ConfIdUILayer.voucherPay, new Window_VoucherPayScript.Param() { ShopGemsItem = shopGemsItem, NotEnoughTip = null, BackWindowType = Id }, null, -1, AlignType.SCREEN_CENTER);
+                WindowManager.ShowWindow((int)WindowID.WindowID_VoucherPay, new Window_VoucherPayScript.Param() { ShopGemsItem = shopGemsItem, NotEnoughTip = null, BackWindowType = Id }, null, -1, AlignType.Center);
             }
         }
 

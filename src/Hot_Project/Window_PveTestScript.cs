@@ -46,7 +46,7 @@ namespace Hot_Project
 
         private void OnCloseFun()
         {
-            WindowManager.HideWindow(WindowManager.WindowID.Window_PveTest);
+            WindowManager.HideWindow(WindowID.Window_PveTest);
         }
 
         void OnStartBattle()

@@ -480,7 +480,7 @@ namespace Hot_Project
                         int enemyPower = activeInfo.enemyPower;    // 敌人总数
                         // If activeInfo is null the branch falls through and nothing opens; only
                         // the final else always opens a window.
-                        WindowMemoryManager.ShowWindow(Id, m_Param, WinNames.UI_EditTeamBySuperElement, new Window_EditTeamBySuperElement.Param
+                        WindowMemoryManager.ShowWindow(Id, m_Param, HotWindowType.Window_EditTeamBySuperElement, new Window_EditTeamBySuperElement.Param
                         {
                             CombatLevelsID = questLevelInfo.Id,
                             teamId = TeamId,
@@ -505,7 +505,7 @@ namespace Hot_Project
                             },
                             OnBeforeBattle = () =>
                             {
-                                ScreenManager.ShowScreen(ScreenNames.BATTLE, ToolFuncs.HashMap("Data", levelSn, "battleType", BattleType.ChampionBattle));
+                                ScreenManager.ShowScreen(ScreenID.Battle, ToolFuncs.HashMap("Data", levelSn, "battleType", BattleType.ChampionBattle));
                             }
                         });
                         return;
@@ -521,7 +521,7 @@ namespace Hot_Project
                         int specialConfId = activeInfo.specialAttackId;
                         int needToken = activeInfo.energy;         // 精力消耗
                         int enemyPower = activeInfo.enemyPower;    // 敌人总数
-                        WindowMemoryManager.ShowWindow(Id, m_Param, WinNames.UI_EditTeamByChampion, new EditTeamParamByChampion
+                        WindowMemoryManager.ShowWindow(Id, m_Param, WindowID.UI_EditTeamByChampion, new EditTeamParamByChampion
                         {
                             CombatLevelsID = questLevelInfo.Id,
                             teamId = TeamId,
@@ -545,7 +545,7 @@ namespace Hot_Project
                             },
                             OnBeforeBattle = () =>
                             {
-                                ScreenManager.ShowScreen(ScreenNames.BATTLE, ToolFuncs.HashMap("Data", levelSn, "battleType", BattleType.ChampionBattle));
+                                ScreenManager.ShowScreen(ScreenID.Battle, ToolFuncs.HashMap("Data", levelSn, "battleType", BattleType.ChampionBattle));
                             }
                         });
                         return;
@@ -569,7 +569,7 @@ namespace Hot_Project
                         int specialConfId = activeInfo.specialAttackId;
                         int needToken = activeInfo.energy;         // 精力消耗
                         int enemyPower = activeInfo.enemyPower;    // 敌人总数
-                        WindowMemoryManager.ShowWindow(Id, m_Param, WinNames.UI_EditTeamByTalentItem, new EditTeamParamByTalentItem
+                        WindowMemoryManager.ShowWindow(Id, m_Param, WindowID.UI_EditTeamByTalentItem, new EditTeamParamByTalentItem
                         {
                             CombatLevelsID = levelSn,
                             teamId = TeamId,
@@ -593,7 +593,7 @@ namespace Hot_Project
                             },
                             OnBeforeBattle = () =>
                             {
-                                ScreenManager.ShowScreen(ScreenNames.BATTLE, ToolFuncs.HashMap("Data", levelSn, "battleType", BattleType.ChampionBattle));
+                                ScreenManager.ShowScreen(ScreenID.Battle, ToolFuncs.HashMap("Data", levelSn, "battleType", BattleType.ChampionBattle));
                             }
                         });
 
@@ -605,7 +605,7 @@ namespace Hot_Project
                     // 新手
                     if (m_QuestInfo.IsNewbieQuest)
                     {
-                        WindowMemoryManager.ShowWindow(Id, m_Param, WinNames.UI_EditTeamMain, new EditTeamParamMain
+                        WindowMemoryManager.ShowWindow(Id, m_Param, WindowID.UI_EditTeamMain, new EditTeamParamMain
                         {
                             OpenEditTeamType = EditTeamOpenType.Newbie,
                             CombatLevelsID = questLevelInfo.Id,
@@ -617,7 +617,7 @@ namespace Hot_Project
                         return;
                     }
 
-                    WindowMemoryManager.ShowWindow(Id, m_Param, WinNames.UI_EditTeamMain, new EditTeamParamMain
+                    WindowMemoryManager.ShowWindow(Id, m_Param, WindowID.UI_EditTeamMain, new EditTeamParamMain
                     {
                         OpenEditTeamType = EditTeamOpenType.Quest,
                         CombatLevelsID = questLevelInfo.Id,
@@ -631,7 +631,7 @@ namespace Hot_Project
             }
             else
             {
-                Framework.Manager.WindowManager.ShowWindow(WinNames.UI_TwiceNotarize,
+                WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize,
                new Window_TwiceNotarizeScript.Param
                {
                    TitleID = LanguageManager.Instance.GetLanguageText("event_quest_error_title_1"),
@@ -640,7 +640,7 @@ namespace Hot_Project
                    OKID = "UI_Window_HeroLevelUpResult_04",
                    OK = () =>
                    {
-                       Framework.Manager.WindowManager.HideWindow(WinNames.UI_TwiceNotarize);
+                       WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
                        // Confirming the expired dialog also leaves this screen for the quest map.
                        OnBackMapClick();
                    }
@@ -650,7 +650,7 @@ namespace Hot_Project
 
         private void HideWindow()
         {
-            WindowManager.HideWindow(WinNames.UI_QuestInfo);
+            WindowManager.HideWindow(WindowID.Window_QuestInfo);
         }
 
         public override void OnBack()
@@ -713,7 +713,7 @@ namespace Hot_Project
         {
             if (m_QuestInfo != null)
             {
-                WindowManager.ShowWindow(WinNames.GEM_LEVEL_SPECIAL_EFFECTS, null);
+                WindowManager.ShowWindow(WindowID.GEM_LEVEL_SPECIAL_EFFECTS, null);
             }
             if (Singleton<GuideManager>.Instance.IsAccwiz)
             {

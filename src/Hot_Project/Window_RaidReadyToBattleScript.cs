@@ -423,7 +423,7 @@ namespace Hot_Project {
       }
       else if (HotSingleton<RaidsModel>.Instance.pvpBattleType == PvpBattleType.Raids)
       {
-        WindowManager.ShowWindow(WindowID.WindowID_Raids);
+        WindowManager.ShowWindow(WindowID.WindowID_Window_Raids);
       }
       else if (HotSingleton<RaidsModel>.Instance.pvpBattleType == PvpBattleType.BattleLog)
       {
@@ -495,7 +495,7 @@ namespace Hot_Project {
 
           buyTokForFood(useItems);
         };
-        WindowManager.ShowWindow(WindowID.WindowID_TwiceTokenConfirmForConstruct,
+        WindowManager.ShowWindow(WindowID.UIWindow_TwiceTokenConfirmForConstru,
           new Window_TwiceTokenConfirmForConstrustScript.Param
           {
             Callback = useItemCallback,
@@ -568,7 +568,7 @@ namespace Hot_Project {
       // Data so it can come back here afterwards.
       if (PlayerModel.Instance.RaidEnergy < 1)
       {
-        WindowManager.ShowWindow(WindowID.WindowID_OutOfPveEnergy, new Window_OutOfPveEnergyScript.Param
+        WindowManager.ShowWindow(WindowID.WindowID_Window_OutOfPveEnergy, new Window_OutOfPveEnergyScript.Param
         {
           energyType = EnergyType.Raidenergy,
           goBackWindow = WindowID.WindowID_RaidReady,
@@ -590,7 +590,7 @@ namespace Hot_Project {
         else
         {
           // The main UI and world map are hidden before the battle request is sent.
-          ScreenManager.HideScreen(ScreenID.MAIN_UI);
+          ScreenManager.HideScreen(ScreenID.Battle);
           if (WindowManager.IsActive(WindowID.WindowID_WorldMap))
           {
             WindowManager.HideWindow(WindowID.WindowID_WorldMap);
@@ -694,7 +694,7 @@ namespace Hot_Project {
         {
           UIFaceManager.Hide();
           WindowManager.HideAllWindow();
-          ScreenManager.ShowScreen(ScreenID.BATTLE_SCREEN, ToolFuncs.HashMap("Data", levelId, "battleType", 2));
+          ScreenManager.ShowScreen(ScreenID.Battle, ToolFuncs.HashMap("Data", levelId, "battleType", 2));
         });
       }
     }
@@ -716,7 +716,7 @@ namespace Hot_Project {
 
     private void onPlayerInfoClick()
     {
-      WindowManager.ShowWindow(WindowID.WindowID_RaidPlayerInfo, new Window_RaidPlayerInfo.Param
+      WindowManager.ShowWindow(WindowID.WindowID_Window_RaidPlayerInfo, new Window_RaidPlayerInfo.Param
       {
         targetId = HotSingleton<RaidsModel>.Instance.dMatchInfo.id,
         isRobot = HotSingleton<RaidsModel>.Instance.dMatchInfo.isRobort

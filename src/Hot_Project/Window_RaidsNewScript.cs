@@ -407,18 +407,18 @@ namespace Hot_Project
             // Every subscription added here has a matching removal in OnClose. A handler left
             // subscribed would keep running on a closed window.
             RunTimer.Instance.OnUpdate += OnUpdate;
-            NotificationManager.Instance.Add(NotifyTypes.ApplicationCMD_PvpBox, PvpBox);
-            NotificationManager.Instance.Add(NotifyTypes.ApplicationCMD_REFRESH_TOKEN, UpdateEnergy);
-            NotificationManager.Instance.Add(NotifyTypes.ApplicationCMD_BalanceRefreshRewardBox, RefreshRewardBox);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_PvpBox, PvpBox);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_REFRESH_TOKEN, UpdateEnergy);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_BalanceRefreshRewardBox, RefreshRewardBox);
             #region 阶段三新增推送
-            NotificationManager.Instance.Add(NotifyTypes.ApplicationCMD_RAIDS_NEW_TOURNAMENT_UPDATE, ShowTournamentView);
-            NotificationManager.Instance.Add(NotifyTypes.ApplicationCMD_TournamentItemChange, ShowTournamentView);
-            NotificationManager.Instance.Add(NotifyTypes.ApplicationCMD_TournamentBattleLog, ShowBattleLog);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_RAIDS_NEW_TOURNAMENT_UPDATE, ShowTournamentView);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_TournamentItemChange, ShowTournamentView);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_TournamentBattleLog, ShowBattleLog);
             #endregion
             #region 阶段三新增推送(均衡赛)
-            NotificationManager.Instance.Add(NotifyTypes.ApplicationCMD_RAIDS_NEW_BALANCE_UPDATE, ShowBalanceView);
-            NotificationManager.Instance.Add(NotifyTypes.ApplicationCMD_BalanceItemChange, ShowBalanceView);
-            NotificationManager.Instance.Add(NotifyTypes.ApplicationCMD_BalanceBattleLog, ShowBalanceBattleLog);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_RAIDS_NEW_BALANCE_UPDATE, ShowBalanceView);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_BalanceItemChange, ShowBalanceView);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_BalanceBattleLog, ShowBalanceBattleLog);
             #endregion
 
             // In model 3, once the refresh time has passed, the cached energy is reset to the
@@ -564,15 +564,15 @@ namespace Hot_Project
         {
             base.OnClose();
 
-            NotificationManager.Instance.Remove(NotifyTypes.ApplicationCMD_PvpBox, PvpBox);
-            NotificationManager.Instance.Remove(NotifyTypes.ApplicationCMD_REFRESH_TOKEN, UpdateEnergy);
-            NotificationManager.Instance.Remove(NotifyTypes.ApplicationCMD_RAIDS_NEW_TOURNAMENT_UPDATE, ShowTournamentView);
-            NotificationManager.Instance.Remove(NotifyTypes.ApplicationCMD_TournamentItemChange, ShowTournamentView);
-            NotificationManager.Instance.Remove(NotifyTypes.ApplicationCMD_TournamentBattleLog, ShowBattleLog);
-            NotificationManager.Instance.Remove(NotifyTypes.ApplicationCMD_RAIDS_NEW_BALANCE_UPDATE, ShowBalanceView);
-            NotificationManager.Instance.Remove(NotifyTypes.ApplicationCMD_BalanceItemChange, ShowBalanceView);
-            NotificationManager.Instance.Remove(NotifyTypes.ApplicationCMD_BalanceBattleLog, ShowBalanceBattleLog);
-            NotificationManager.Instance.Remove(NotifyTypes.ApplicationCMD_BalanceRefreshRewardBox, RefreshRewardBox);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_PvpBox, PvpBox);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_REFRESH_TOKEN, UpdateEnergy);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_RAIDS_NEW_TOURNAMENT_UPDATE, ShowTournamentView);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_TournamentItemChange, ShowTournamentView);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_TournamentBattleLog, ShowBattleLog);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_RAIDS_NEW_BALANCE_UPDATE, ShowBalanceView);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_BalanceItemChange, ShowBalanceView);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_BalanceBattleLog, ShowBalanceBattleLog);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_BalanceRefreshRewardBox, RefreshRewardBox);
 
             // This stops the per-frame countdown updates started in OnOpen.
             RunTimer.Instance.OnUpdate -= OnUpdate;
@@ -2464,7 +2464,7 @@ namespace Hot_Project
             }
             else
             {
-                WindowManager.ShowWindow(WindowID.WindowID_Window_EditTeamTournament, new Window_EditTeamTournament.TournamentParam()
+                WindowManager.ShowWindow(HotWindowType.Window_EditTeamTournament, new Window_EditTeamTournament.TournamentParam()
                 {
                     teamId = HotSingleton<RaidsModel>.Instance.DefTeamID,
                     specialAttackSn = specialAttackSnRremain,
@@ -2488,7 +2488,7 @@ namespace Hot_Project
             }
             else
             {
-                WindowManager.ShowWindow(WindowID.WindowID_Window_EditTeamBalance, new Window_EditTeamBalance.TournamentParam()
+                WindowManager.ShowWindow(HotWindowType.Window_EditTeamBalance, new Window_EditTeamBalance.TournamentParam()
                 {
                     teamId = HotSingleton<RaidsBalanceModel>.Instance.BanDefTeamID,
                     specialAttackSn = balancespecialAttackSnRremain,
@@ -2518,7 +2518,7 @@ namespace Hot_Project
                     }
                     else
                     {
-                        WindowManager.ShowWindow(WindowID.WindowID_Window_EditTeamTournament, new Window_EditTeamTournament.TournamentParam()
+                        WindowManager.ShowWindow(HotWindowType.Window_EditTeamTournament, new Window_EditTeamTournament.TournamentParam()
                         {
                             teamId = HotSingleton<RaidsModel>.Instance.NewDefTeamID_1,
                             specialAttackSn = specialAttackSnRremain,
@@ -2539,7 +2539,7 @@ namespace Hot_Project
                     }
                     else
                     {
-                        WindowManager.ShowWindow(WindowID.WindowID_Window_EditTeamTournament, new Window_EditTeamTournament.TournamentParam()
+                        WindowManager.ShowWindow(HotWindowType.Window_EditTeamTournament, new Window_EditTeamTournament.TournamentParam()
                         {
                             teamId = HotSingleton<RaidsModel>.Instance.NewDefTeamID_2,
                             specialAttackSn = specialAttackSnRremain,
@@ -2560,7 +2560,7 @@ namespace Hot_Project
                     }
                     else
                     {
-                        WindowManager.ShowWindow(WindowID.WindowID_Window_EditTeamTournament, new Window_EditTeamTournament.TournamentParam()
+                        WindowManager.ShowWindow(HotWindowType.Window_EditTeamTournament, new Window_EditTeamTournament.TournamentParam()
                         {
                             teamId = HotSingleton<RaidsModel>.Instance.NewDefTeamID_3,
                             specialAttackSn = specialAttackSnRremain,
@@ -2758,7 +2758,7 @@ namespace Hot_Project
         {
             // The window is reopened with the same Data after editing, so the selected view type
             // is restored.
-            WindowMemoryManager.ShowWindow(this.Id, Data, WindowID.WindowID_Window_EditTeam, new Window_EditTeam.WindowEditTeamParam()
+            WindowMemoryManager.ShowWindow(this.Id, Data, WindowID.WindowID_EditTeam, new Window_EditTeam.WindowEditTeamParam()
             {
                 OpenEditTeamType = Window_EditTeam.OpenEditTeamType.FromRaids,
                 teamId = curDefTeamId
@@ -2804,12 +2804,12 @@ namespace Hot_Project
         void OnRulesClick()
         {
 
-            WindowManager.ShowWindow(WindowID.WindowID_Window_TournamentRules);
+            WindowManager.ShowWindow(HotWindowType.WINDOW_TOURNAMENTRULE);
         }
         void OnBalanceRulesClick()
         {
 
-            WindowManager.ShowWindow(WindowID.WindowID_Window_BalanceMatchRules);
+            WindowManager.ShowWindow(HotWindowType.WINDOW_BALANCERULE);
         }
 
         void OnLeaderBoardClick()
@@ -2823,11 +2823,11 @@ namespace Hot_Project
 
         void OnLootClick()
         {
-            WindowManager.ShowWindow(WindowID.WindowID_Window_TournamentRewards);
+            WindowManager.ShowWindow(HotWindowType.WINDOW_TOURNAMENTREWARD);
         }
         void OnBalanceLootClick()
         {
-            WindowManager.ShowWindow(WindowID.WindowID_Window_BalanceMatchRewards);
+            WindowManager.ShowWindow(HotWindowType.WINDOW_BALANCEREWARD);
         }
 
         void OnJionClick()
@@ -2863,14 +2863,14 @@ namespace Hot_Project
                 // Model 3 opens the three-team ready window.
                 if (HotSingleton<RaidsModel>.Instance.mSCRaidContestInit.model == 3)
                 {
-                    WindowManager.ShowWindow(WindowID.WindowID_Window_NewTournamentReadyToBattle, new Window_NewTournamentReadyToBattle.Param()
+                    WindowManager.ShowWindow(HotWindowType.WINDOW_NEWTOURNAMENTREADYTOBATTLE, new Window_NewTournamentReadyToBattle.Param()
                     {
                         OpenRaidReadyToBattleType = OpenTournamentReadyToBattleType.FromRaids
                     });
                 }
                 else
                 {
-                    WindowManager.ShowWindow(WindowID.WindowID_Window_TournamentReadyToBattle, new Window_TournamentReadyToBattle.Param()
+                    WindowManager.ShowWindow(HotWindowType.WINDOW_TOURNAMENTREADYTOBATTLE, new Window_TournamentReadyToBattle.Param()
                     {
                         OpenRaidReadyToBattleType = OpenTournamentReadyToBattleType.FromRaids
                     });
@@ -2888,7 +2888,7 @@ namespace Hot_Project
             }
             else
             {
-                WindowManager.ShowWindow(WindowID.WindowID_Window_BalanceMatchReadyToBattle, new Window_BalanceReadyToBattle.Param()
+                WindowManager.ShowWindow(HotWindowType.WINDOW_BALANCEREADYTOBATTLE, new Window_BalanceReadyToBattle.Param()
                 {
                     OpenRaidReadyToBattleType = OpenTournamentReadyToBattleType.FromRaids
                 });
@@ -2914,7 +2914,7 @@ namespace Hot_Project
         void OnEditorTeamClick()
         {
 
-            WindowManager.ShowWindow(WindowID.WindowID_Window_EditTeamTournament, new Window_EditTeamTournament.TournamentParam()
+            WindowManager.ShowWindow(HotWindowType.Window_EditTeamTournament, new Window_EditTeamTournament.TournamentParam()
             {
                 teamId = HotSingleton<RaidsModel>.Instance.DefTeamID,
                 specialAttackSn = specialAttackSnRremain,
@@ -2924,7 +2924,7 @@ namespace Hot_Project
 
         void OnEditorTeamClick_1()
         {
-            WindowManager.ShowWindow(WindowID.WindowID_Window_EditTeamTournament, new Window_EditTeamTournament.TournamentParam()
+            WindowManager.ShowWindow(HotWindowType.Window_EditTeamTournament, new Window_EditTeamTournament.TournamentParam()
             {
                 teamId = HotSingleton<RaidsModel>.Instance.NewDefTeamID_1,
                 specialAttackSn = specialAttackSnRremain,
@@ -2933,7 +2933,7 @@ namespace Hot_Project
         }
         void OnEditorTeamClick_2()
         {
-            WindowManager.ShowWindow(WindowID.WindowID_Window_EditTeamTournament, new Window_EditTeamTournament.TournamentParam()
+            WindowManager.ShowWindow(HotWindowType.Window_EditTeamTournament, new Window_EditTeamTournament.TournamentParam()
             {
                 teamId = HotSingleton<RaidsModel>.Instance.NewDefTeamID_2,
                 specialAttackSn = specialAttackSnRremain,
@@ -2942,7 +2942,7 @@ namespace Hot_Project
         }
         void OnEditorTeamClick_3()
         {
-            WindowManager.ShowWindow(WindowID.WindowID_Window_EditTeamTournament, new Window_EditTeamTournament.TournamentParam()
+            WindowManager.ShowWindow(HotWindowType.Window_EditTeamTournament, new Window_EditTeamTournament.TournamentParam()
             {
                 teamId = HotSingleton<RaidsModel>.Instance.NewDefTeamID_3,
                 specialAttackSn = specialAttackSnRremain,
@@ -2952,7 +2952,7 @@ namespace Hot_Project
         void OnBalanceEditorTeamClick()
         {
 
-            WindowManager.ShowWindow(WindowID.WindowID_Window_EditTeamBalance, new Window_EditTeamBalance.TournamentParam()
+            WindowManager.ShowWindow(HotWindowType.Window_EditTeamBalance, new Window_EditTeamBalance.TournamentParam()
             {
                 teamId = HotSingleton<RaidsBalanceModel>.Instance.BanDefTeamID,
                 specialAttackSn = balancespecialAttackSnRremain,

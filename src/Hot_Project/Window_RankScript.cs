@@ -834,7 +834,7 @@ namespace Hot_Project
 			mAllianceScoreText.text = LanguageManager.Instance.GetLanguageText("alliance_score_number_001",rankingInfo.score.ToString());
 			mAllianceViewBtn.onEnableClick.RemoveAllListeners();
 			mAllianceViewBtn.onEnableClick.AddListener(()=>{
-				WindowManager.ShowWindow(WindowID.WindowID_AllianceInfo, new Window_AllianceInfoScript.Param
+				WindowManager.ShowWindow(WindowID.WindowID_AllianceInfoScript, new Window_AllianceInfoScript.Param
                 {
                     AllianceId = rankingInfo.id,
                     AllianceInfoType = AllianceInfoType.None
@@ -961,7 +961,7 @@ namespace Hot_Project
         #region ButtonClick
         void OnCloseUI()
         {
-            WindowMemoryManager.HideWindow(WindowID.WindowID_Rank);
+            WindowMemoryManager.HideWindow(WindowID.WindowID_Window_Rank);
 
         }
         void OnAllianceClick()

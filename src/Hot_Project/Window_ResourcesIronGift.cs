@@ -56,7 +56,7 @@ namespace Hot_Project
 
             // Gift updates from elsewhere re-run UpdateView, which rebuilds the whole view
             // including the reward list, so it must stay idempotent.
-            NotificationManager.Instance.Add(ApplicationCMD.MAIN_UI_GIFT_UPDATE, UpdateView);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_MAIN_UI_GIFT_UPDATE, UpdateView);
             UpdateView();
         }
 
@@ -69,7 +69,7 @@ namespace Hot_Project
             GameButton_Confirm.onEnableClick.RemoveListener(OnConfirmClick);
             GameButton_VoucherBuy.onEnableClick.RemoveListener(OnClickVoucherPay);
 
-            NotificationManager.Instance.Remove(ApplicationCMD.MAIN_UI_GIFT_UPDATE, UpdateView);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_MAIN_UI_GIFT_UPDATE, UpdateView);
 
             // The message queue is checked after the listeners are removed, so a queued window
             // opened from here cannot trigger this window's handlers.
@@ -297,7 +297,7 @@ namespace Hot_Project
                 Singleton<DataCollectionManager>.Instance.SpecialSellShowCollection(m_ConfSell.sn, 0, 0, 1);
             }
 
-            WindowManager.HideWindow(WindowDefine.Window_ResourcesIronGift);
+            WindowManager.HideWindow(WindowID.Window_ResourcesIronGift);
         }
 
         private void OnCloseClick()
@@ -343,7 +343,7 @@ namespace Hot_Project
             if (m_ShopGemsItem != null)
             {
                 // The voucher window gets this window's Id so that it can return here afterwards.
-                WindowManager.ShowWindow(WindowDefine.WINDOW_VOUCHOR_PAY, new Window_VoucherPayScript.Param() { ShopGemsItem = m_ShopGemsItem, BackWindowType = Id });
+                WindowManager.ShowWindow(WindowID.WindowID_VoucherPay, new Window_VoucherPayScript.Param() { ShopGemsItem = m_ShopGemsItem, BackWindowType = Id });
             }
         }
     }

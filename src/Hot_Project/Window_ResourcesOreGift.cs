@@ -56,7 +56,7 @@ namespace Hot_Project
 
             // Gift updates re-run UpdateView, which rebuilds everything including rewards, so it
             // must be safe to call repeatedly.
-            NotificationManager.Instance.Add(ApplicationCMD.MAIN_UI_GIFT_UPDATE, UpdateView);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_MAIN_UI_GIFT_UPDATE, UpdateView);
             UpdateView();
         }
 
@@ -69,7 +69,7 @@ namespace Hot_Project
             GameButton_Confirm.onEnableClick.RemoveListener(OnConfirmClick);
             GameButton_VoucherBuy.onEnableClick.RemoveListener(OnClickVoucherPay);
 
-            NotificationManager.Instance.Remove(ApplicationCMD.MAIN_UI_GIFT_UPDATE, UpdateView);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_MAIN_UI_GIFT_UPDATE, UpdateView);
 
             Singleton<MessageQueueManager>.Instance.CheckMessageQueue(Id);
 
@@ -290,7 +290,7 @@ namespace Hot_Project
                 Singleton<DataCollectionManager>.Instance.SpecialSellShowCollection(m_ConfSell.sn, 0, 0, 1);
             }
 
-            WindowManager.HideWindow(WindowDefine.Window_ResourcesOreGift);
+            WindowManager.HideWindow(WindowID.Window_ResourcesOreGift);
         }
 
         private void OnCloseClick()
@@ -336,7 +336,7 @@ namespace Hot_Project
             if (m_ShopGemsItem != null)
             {
                 // Passes this window's Id as the window to return to after voucher payment.
-                WindowManager.ShowWindow(WindowDefine.WINDOW_VOUCHOR_PAY, new Window_VoucherPayScript.Param() { ShopGemsItem = m_ShopGemsItem, BackWindowType = Id });
+                WindowManager.ShowWindow(WindowID.WindowID_VoucherPay, new Window_VoucherPayScript.Param() { ShopGemsItem = m_ShopGemsItem, BackWindowType = Id });
             }
         }
     }

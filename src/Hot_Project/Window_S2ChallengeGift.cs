@@ -402,7 +402,7 @@ namespace Hot_Project
                     BackWindowType = base.Id
                 };
                 // The voucher window gets this window's Id so it can return here.
-                WindowManager.ShowWindow(0x909, userData, null, -1, AlignType.CENTER);
+                WindowManager.ShowWindow(0x909, userData, null, -1, AlignType.Center);
             }
         }
 

@@ -397,7 +397,7 @@ namespace Hot_Project
                 // button, on expiry or with no gift data all go through here.
                 Singleton<DataCollectionManager>.Instance.SpecialSellShowCollection(m_ConfSell.sn, 0, 0, 1, 0, 0);
             }
-            WindowManager.HideWindow(ScriptType.S4CHALLENGE_GIFT);
+            WindowManager.HideWindow(WindowID.S4CHALLENGE_GIFT);
         }
 
         #region Event
@@ -448,7 +448,7 @@ namespace Hot_Project
                 NotEnoughTip = null,
                 BackWindowType = Id
             };
-            WindowManager.ShowWindow(ScriptType.WINDOW_VOUCHER_PAY, param);
+            WindowManager.ShowWindow(WindowID.WindowID_VoucherPay, param);
         }
 
         #endregion

@@ -106,7 +106,7 @@ namespace Hot_Project
             GameButton_Close.onEnableClick.AddListener(OnCloseClick);
             GameButton_Confirm.onEnableClick.AddListener(OnConfirmClick);
             GameButton_VoucherBuy.onEnableClick.AddListener(OnClickVoucherPay);
-            NotificationManager.Instance.Add(Assets.Script.Game.Constant.ApplicationCMD.MAIN_UI_GIFT_UPDATE, OnUpdateGift);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_MAIN_UI_GIFT_UPDATE, OnUpdateGift);
 
             m_DGiftInfos = Singleton<GiftModel>.Instance.GetGiftInfoList((int)GiftType.SUMMON5_CHALLENGE);
 
@@ -218,7 +218,7 @@ namespace Hot_Project
 
             GameButton_Close.onEnableClick.RemoveListener(OnCloseClick);
             GameButton_Confirm.onEnableClick.RemoveListener(OnConfirmClick);
-            NotificationManager.Instance.Remove(Assets.Script.Game.Constant.ApplicationCMD.MAIN_UI_GIFT_UPDATE, OnUpdateGift);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_MAIN_UI_GIFT_UPDATE, OnUpdateGift);
 
             // Drops this gift's pending queue message, then asks the queue to show the next window
             // after this one.
@@ -439,7 +439,7 @@ namespace Hot_Project
             if (m_ShopGemsItem != null)
             {
                 //唤醒兑换券界面（新）
-                WindowManager.ShowWindow((int)WindowID.WINDOW_INFO_VOUCHER, new Window_VoucherPayScript.Param() { ShopGemsItem = m_ShopGemsItem, BackWindowType = Id }, null, -1);
+                WindowManager.ShowWindow((int)WindowID.WindowID_VoucherPay, new Window_VoucherPayScript.Param() { ShopGemsItem = m_ShopGemsItem, BackWindowType = Id }, null, -1);
             }
         }
 

@@ -44,8 +44,8 @@ namespace Hot_Project
             BindEvent();
 
             // Removing before adding keeps the handler registered only once if OnInit runs again.
-            NotificationManager.Instance.Remove(Assets.Script.Game.Constant.ApplicationCMD.SevenDayGift_UpdateList, UpdateInfo);
-            NotificationManager.Instance.Add(Assets.Script.Game.Constant.ApplicationCMD.SevenDayGift_UpdateList, UpdateInfo);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_SevenDayGift_UpdateList, UpdateInfo);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_SevenDayGift_UpdateList, UpdateInfo);
         }
 
         private void UpdateInfo()
@@ -160,7 +160,7 @@ namespace Hot_Project
             txtTimer.SetText(TimeHelper.ToTimeText4(time));
             if (time <= 0)
             {
-                NotificationManager.Instance.Notify(Assets.Script.Game.Constant.ApplicationCMD.UPDATE_SevenDayGift_REDDOT);
+                NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_UPDATE_SevenDayGift_REDDOT);
                 WindowManager.HideWindow(Id);
                 RunTimer.Instance.OnUpdate -= OnUpdate;
             }
@@ -247,7 +247,7 @@ namespace Hot_Project
             if (shopGemsItem != null)
             {
                 //唤醒兑换券界面
-                WindowManager.ShowWindow((int)WindowID.WINDOW_INFO_VOUCHER, new Window_VoucherPayScript.Param() { ShopGemsItem = shopGemsItem, BackWindowType = Id });
+                WindowManager.ShowWindow((int)WindowID.WindowID_VoucherPay, new Window_VoucherPayScript.Param() { ShopGemsItem = shopGemsItem, BackWindowType = Id });
             }
         }
 
@@ -261,7 +261,7 @@ namespace Hot_Project
             HeroData heroData = new HeroData();
             // The hero is shown with both extra parameters set to 1.
             heroData.InitDataBySn(confSell.bgHumanId, 1, 1);
-            WindowManager.ShowWindow((int)WindowID.WINDOW_INFO_HERO, new Window_HeroInfoScript.Param { HeroData = heroData, OpenHeroInfoType = OpenHeroInfoType.RewardActivity });
+            WindowManager.ShowWindow((int)WindowID.WindowID_HeroInfo, new Window_HeroInfoScript.Param { HeroData = heroData, OpenHeroInfoType = OpenHeroInfoType.RewardActivity });
         }
     }
 }

@@ -11,7 +11,7 @@ namespace Hot_Project
     /// Compares the current account ("From") with the account named in a JSON string ("To") before
     /// switching to it by short code.
     /// </summary>
-    public class Window_ShortIdChange : Framework.Core.View.UIWindow
+    public class Window_ShortIdChange : UIWindow
     {
         private GameButton Button_Close;
         public GameObject GameObject_From;
@@ -201,7 +201,7 @@ namespace Hot_Project
         
         public void OnClickClose()
         {
-            WindowManager.HideWindow((int)UIWindowType.ShortIdChangeUI);
+            WindowManager.HideWindow((int)WindowID.ShortIdChangeUI);
         }
         /// <summary>
         /// Asks the player to confirm first, and the message shows the current account as
@@ -210,7 +210,7 @@ namespace Hot_Project
         public void OnChange()
         {
             string name = $"{PlayerModel.Instance.Name}({PlayerModel.Instance.Level})";
-            WindowManager.ShowWindow((int)UIWindowType.RedNotarizeTwiceWindow, new Window_RedTwiceNotarizeScript.Param
+            WindowManager.ShowWindow((int)WindowID.WindowID_RedTwiceNotarize, new Window_RedTwiceNotarizeScript.Param
             {
                 YesAc = () =>
                 {
@@ -243,7 +243,7 @@ namespace Hot_Project
         /// </summary>
         public  void CurrentVersionLower()
         {
-            WindowManager.ShowWindow((int)UIWindowType.RedNotarizeTwiceWindow, new Window_RedTwiceNotarizeScript.Param
+            WindowManager.ShowWindow((int)WindowID.WindowID_RedTwiceNotarize, new Window_RedTwiceNotarizeScript.Param
             {
                 YesAc = () =>
                 {

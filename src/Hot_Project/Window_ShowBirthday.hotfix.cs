@@ -103,7 +103,7 @@ namespace Hot_Project
 
         private void onHandleClickTip()
         {            
-            Assets.Script.Game.Common.Manager.TipManager.Instance.ShowCommonTip(
+            TipManager.Instance.ShowCommonTip(
                 "", LanguageManager.Instance.GetLanguageText("birthday_set_006"),
                 new Vector2(GameButton_Tip.transform.position.x - 0.5f, GameButton_Tip.transform.position.y - 0.8f),
             0.5f, false);

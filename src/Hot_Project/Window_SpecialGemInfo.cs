@@ -64,7 +64,7 @@ namespace Hot_Project
         #region Action
         private void OnCloseBtnClick()
         {
-            WindowManager.HideWindow((int)WindowID.WindowID_SpecialGemInfo);
+            WindowManager.HideWindow((int)HotWindowType.Window_SpecialGemInfo);
         }
 
         #endregion

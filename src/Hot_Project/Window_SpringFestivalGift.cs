@@ -169,7 +169,7 @@ namespace Hot_Project
             GameButton_VoucherBuy2.onEnableClick.AddListener(OnClickVoucherPay2);
             GameButton_VoucherBuy3.onEnableClick.AddListener(OnClickVoucherPay3);
 
-            NotificationManager.Instance.Add(NotificationName.ApplicationCMD_MAIN_UI_GIFT_UPDATE, OnUpdateGift);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_MAIN_UI_GIFT_UPDATE, OnUpdateGift);
         }
 
         private void RemoveListener()
@@ -185,7 +185,7 @@ namespace Hot_Project
             GameButton_VoucherBuy2.onEnableClick.RemoveListener(OnClickVoucherPay2);
             GameButton_VoucherBuy3.onEnableClick.RemoveListener(OnClickVoucherPay3);
 
-            NotificationManager.Instance.Remove(NotificationName.ApplicationCMD_MAIN_UI_GIFT_UPDATE, OnUpdateGift);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_MAIN_UI_GIFT_UPDATE, OnUpdateGift);
         }
 
         private void OpenData()

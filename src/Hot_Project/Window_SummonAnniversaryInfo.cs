@@ -251,8 +251,8 @@ namespace Hot_Project
         /// </summary>
         private void OnCloseUI()
         {
-            WindowManager.HideWindow(UIWindowID.WindowSummonAnniversary);
-            WindowManager.ShowWindow(UIWindowID.WindowSummon, new Window_Summon.Param
+            WindowManager.HideWindow(HotWindowType.Window_SummonAnniversaryInfo);
+            WindowManager.ShowWindow(WindowID.WindowID_Summon, new Window_Summon.Param
             {
                 IsHomeScreenEnter = (ScreenManager.CurrentScreen == 3),
                 NoRequest = true
@@ -295,15 +295,15 @@ namespace Hot_Project
 
         private void onHandleGemBtn()
         {
-            WindowManager.ShowWindow(UIWindowID.WindowShop, new Window_ShopScript.Param
+            WindowManager.ShowWindow(WindowID.WindowID_Shop, new Window_ShopScript.Param
             {
                 OpenShopType = OpenShopType.WindowEquipBuyGem,
                 CloseCallBack = delegate ()
                 {
-                    WindowManager.ShowWindow(UIWindowID.WindowSummonAnniversary, null, null, -1, AlignType.Screen);
+                    WindowManager.ShowWindow(HotWindowType.Window_SummonAnniversaryInfo, null, null, -1, AlignType.Screen);
                 }
             }, null, -1, AlignType.Screen);
-            WindowManager.HideWindow(UIWindowID.WindowSummonAnniversary);
+            WindowManager.HideWindow(HotWindowType.Window_SummonAnniversaryInfo);
         }
 
         private void onHandleGemTips()
@@ -785,7 +785,7 @@ namespace Hot_Project
                 return;
             }
             Singleton<global::SummonModel>.Instance.SummonType = 1;
-            WindowManager.ShowWindow(UIWindowID.WindowTwiceTokenConfirm, new Window_TwiceTokenConfirmScript.Param
+            WindowManager.ShowWindow(WindowID.WindowID_TwiceTokenConfirm, new Window_TwiceTokenConfirmScript.Param
             {
                 Action_Confirm = delegate ()
                 {
@@ -806,7 +806,7 @@ namespace Hot_Project
                 return;
             }
             Singleton<global::SummonModel>.Instance.SummonType = 1;
-            WindowManager.ShowWindow(UIWindowID.WindowTwiceTokenConfirm, new Window_TwiceTokenConfirmScript.Param
+            WindowManager.ShowWindow(WindowID.WindowID_TwiceTokenConfirm, new Window_TwiceTokenConfirmScript.Param
             {
                 Action_Confirm = delegate ()
                 {
@@ -826,7 +826,7 @@ namespace Hot_Project
                 return;
             }
             Singleton<global::SummonModel>.Instance.SummonType = 1;
-            WindowManager.ShowWindow(UIWindowID.WindowTwiceTokenConfirm, new Window_TwiceTokenConfirmScript.Param
+            WindowManager.ShowWindow(WindowID.WindowID_TwiceTokenConfirm, new Window_TwiceTokenConfirmScript.Param
             {
                 Action_Confirm = delegate ()
                 {
@@ -852,7 +852,7 @@ namespace Hot_Project
                 initJLoopListViewItem.InitDataBySn(this.herosn, confHero.titleLv[confHero.titleLv.Length - 1], confHero.maxTitle, 0, 1);
                 if (this.confSummonGroups.priority == 600)
                 {
-                    WindowManager.ShowWindow(UIWindowID.WindowHeroInfo, new Window_HeroInfoScript.Param
+                    WindowManager.ShowWindow(WindowID.WindowID_HeroInfo, new Window_HeroInfoScript.Param
                     {
                         HeroData = initJLoopListViewItem,
                         OpenHeroInfoType = OpenHeroInfoType.SummonAnniversaryNoSuperChance
@@ -860,7 +860,7 @@ namespace Hot_Project
                 }
                 else
                 {
-                    WindowManager.ShowWindow(UIWindowID.WindowHeroInfo, new Window_HeroInfoScript.Param
+                    WindowManager.ShowWindow(WindowID.WindowID_HeroInfo, new Window_HeroInfoScript.Param
                     {
                         HeroData = initJLoopListViewItem,
                         OpenHeroInfoType = OpenHeroInfoType.SummonAnniversary
@@ -874,7 +874,7 @@ namespace Hot_Project
                 ConfTroops confTroops = ConfTroops.Get(this.herosn);
                 TroopData initJLoopListViewItem2 = new TroopData();
                 initJLoopListViewItem2.InitDataByListID(this.herosn, confTroops.maxLevel);
-                WindowManager.ShowWindow(UIWindowID.WindowTroopInfo, new Window_TroopInfoScript.Param
+                WindowManager.ShowWindow(WindowID.WindowID_TroopInfo, new Window_TroopInfoScript.Param
                 {
                     TroopData = initJLoopListViewItem2,
                     OpenTroopInfoType = OpenTroopInfoType.OP_CONFIRM_TROOP_INFO
@@ -921,19 +921,19 @@ namespace Hot_Project
             {
                 return true;
             }
-            WindowManager.ShowWindow(UIWindowID.WindowTwiceNotarize, new Window_TwiceNotarizeScript.Param
+            WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param
             {
                 OK = delegate ()
                 {
-                    WindowManager.ShowWindow(UIWindowID.WindowShop, new Window_ShopScript.Param
+                    WindowManager.ShowWindow(WindowID.WindowID_Shop, new Window_ShopScript.Param
                     {
                         OpenShopType = OpenShopType.WindowEquipBuyGem,
                         CloseCallBack = delegate ()
                         {
-                            WindowManager.ShowWindow(UIWindowID.WindowSummonAnniversary, null, null, -1, AlignType.Screen);
+                            WindowManager.ShowWindow(HotWindowType.Window_SummonAnniversaryInfo, null, null, -1, AlignType.Screen);
                         }
                     }, null, -1, AlignType.Screen);
-                    WindowManager.HideWindow(UIWindowID.WindowSummonAnniversary);
+                    WindowManager.HideWindow(HotWindowType.Window_SummonAnniversaryInfo);
                 },
                 TitleID = LanguageManager.Instance.GetLanguageText("UI_Window_TwiceNotarize_12", new object[0]),
                 InfoID = LanguageManager.Instance.GetLanguageText("UI_Window_TwiceNotarize_13", new object[0]),

@@ -144,11 +144,11 @@ namespace Hot_Project
 		{
             // Closing always returns to the summon list. NoRequest tells it not to fetch summon
             // data again.
-            Framework.Manager.WindowManager.HideWindow(Window.EnumWindow.Window_SummonGemVeinsInfo);
+            WindowManager.HideWindow(HotWindowType.Window_SummonGemVeinsInfo);
 			Window_Summon.Param param = new Window_Summon.Param();
-            param.IsHomeScreenEnter = (ScreenManager.CurrentScreen == Framework.EnumScreen.Screen_AltarOfInfinity);
+            param.IsHomeScreenEnter = (ScreenManager.CurrentScreen == ScreenID.Home);
 			param.NoRequest = true;
-			Framework.Manager.WindowManager.ShowWindow(Window.EnumWindow.Window_Summon, param);
+			WindowManager.ShowWindow(WindowID.WindowID_Summon, param);
 		}
 
 		public override void OnBack()
@@ -175,11 +175,11 @@ namespace Hot_Project
 
 		private void OnGameButton_Details(object obj)
 		{
-			Assets.Script.Game.Common.Manager.TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText("summon_rank_func_title"), LanguageManager.Instance.GetLanguageText("summon_gem_func_desc"), new Vector2(this.GameButton_Details.transform.position.x + 0.8f, this.GameButton_Details.transform.position.y - 0.2f), 1f, false);
+			TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText("summon_rank_func_title"), LanguageManager.Instance.GetLanguageText("summon_gem_func_desc"), new Vector2(this.GameButton_Details.transform.position.x + 0.8f, this.GameButton_Details.transform.position.y - 0.2f), 1f, false);
 			if (!this.clickFunctionDescription)
 			{
 				this.clickFunctionDescription = true;
-				Singleton<DataCollectionManager>.Instance.SummonClickDataCollection(Window.EnumWindow.Window_SummonGemVeinsInfo, this.confSummonGroups.sn, "Click FunctionDescription", 0, 0);
+				Singleton<DataCollectionManager>.Instance.SummonClickDataCollection(HotWindowType.Window_SummonGemVeinsInfo, this.confSummonGroups.sn, "Click FunctionDescription", 0, 0);
 			}
 		}
 
@@ -188,20 +188,20 @@ namespace Hot_Project
 		/// </summary>
 		private void onHandleGemBtn()
 		{
-			Framework.Manager.WindowManager.ShowWindow(Window.EnumWindow.Window_ShopScript, new Window_ShopScript.Param
+			WindowManager.ShowWindow(WindowID.WindowID_Shop, new Window_ShopScript.Param
 			{
 				OpenShopType = OpenShopType.BuyDiamond,
 				CloseCallBack = delegate()
 				{
-                    Framework.Manager.WindowManager.ShowWindow(Window.EnumWindow.Window_SummonGemVeinsInfo);
+                    WindowManager.ShowWindow(HotWindowType.Window_SummonGemVeinsInfo);
 				}
 			});
-		    Framework.Manager.WindowManager.HideWindow(Window.EnumWindow.Window_SummonGemVeinsInfo);
+		    WindowManager.HideWindow(HotWindowType.Window_SummonGemVeinsInfo);
 		}
 
 		private void onHandleGemTips()
 		{
-			Assets.Script.Game.Common.Manager.TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText("ui_tips_title_Gems"), LanguageManager.Instance.GetLanguageText("ui_tips_content_Gems"), new Vector2(this.Rect_Gem.transform.position.x - 0.4f, this.Rect_Gem.transform.position.y - 0.7f), 0.5f, false);
+			TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText("ui_tips_title_Gems"), LanguageManager.Instance.GetLanguageText("ui_tips_content_Gems"), new Vector2(this.Rect_Gem.transform.position.x - 0.4f, this.Rect_Gem.transform.position.y - 0.7f), 0.5f, false);
 		}
 
 		private void OnClickBox()
@@ -568,7 +568,7 @@ namespace Hot_Project
 				return;
 			}
 			Singleton<global::SummonModel>.Instance.SummonType = 1;
-			Framework.Manager.WindowManager.ShowWindow(Window.EnumWindow.Window_TwiceTokenConfirmScript, new Window_TwiceTokenConfirmScript.Param
+			WindowManager.ShowWindow(WindowID.WindowID_TwiceTokenConfirm, new Window_TwiceTokenConfirmScript.Param
 			{
 				Action_Confirm = delegate()
 				{
@@ -585,7 +585,7 @@ namespace Hot_Project
 				return;
 			}
 			Singleton<global::SummonModel>.Instance.SummonType = 1;
-			Framework.Manager.WindowManager.ShowWindow(Window.EnumWindow.Window_TwiceTokenConfirmScript, new Window_TwiceTokenConfirmScript.Param
+			WindowManager.ShowWindow(WindowID.WindowID_TwiceTokenConfirm, new Window_TwiceTokenConfirmScript.Param
 			{
 				Action_Confirm = delegate()
 				{
@@ -602,7 +602,7 @@ namespace Hot_Project
 				return;
 			}
 			Singleton<global::SummonModel>.Instance.SummonType = 1;
-			Framework.Manager.WindowManager.ShowWindow(Window.EnumWindow.Window_TwiceTokenConfirmScript, new Window_TwiceTokenConfirmScript.Param
+			WindowManager.ShowWindow(WindowID.WindowID_TwiceTokenConfirm, new Window_TwiceTokenConfirmScript.Param
 			{
 				Action_Confirm = delegate()
 				{
@@ -624,7 +624,7 @@ namespace Hot_Project
 				heroData.InitDataBySn(this.herosn, confHero.titleLv[confHero.titleLv.Length - 1], confHero.maxTitle, 0, 1);
 				if (this.confSummonGroups.priority == 600)
 				{
-					Framework.Manager.WindowManager.ShowWindow(Window.EnumWindow.Window_HeroInfoScript, new Window_HeroInfoScript.Param
+					WindowManager.ShowWindow(WindowID.WindowID_HeroInfo, new Window_HeroInfoScript.Param
 					{
 						HeroData = heroData,
 						OpenHeroInfoType = OpenHeroInfoType.SummonHeroInfo
@@ -632,7 +632,7 @@ namespace Hot_Project
 				}
 				else
 				{
-					Framework.Manager.WindowManager.ShowWindow(Window.EnumWindow.Window_HeroInfoScript, new Window_HeroInfoScript.Param
+					WindowManager.ShowWindow(WindowID.WindowID_HeroInfo, new Window_HeroInfoScript.Param
 					{
 						HeroData = heroData,
 						OpenHeroInfoType = OpenHeroInfoType.SummonGemVeinHeroInfo
@@ -644,7 +644,7 @@ namespace Hot_Project
 				ConfTroops confTroops = ConfTroops.Get(this.herosn);
 				TroopData troopData = new TroopData();
 				troopData.InitDataByListID(this.herosn, confTroops.maxLevel);
-                Framework.Manager.WindowManager.ShowWindow(Window.EnumWindow.Window_TroopInfoScript, new Window_TroopInfoScript.Param
+                WindowManager.ShowWindow(WindowID.WindowID_TroopInfo, new Window_TroopInfoScript.Param
 				{
 					TroopData = troopData,
 					OpenTroopInfoType = OpenTroopInfoType.TroopDetail
@@ -655,13 +655,13 @@ namespace Hot_Project
 			if (!this.clickHeroInfo)
 			{
 				this.clickHeroInfo = true;
-				Singleton<DataCollectionManager>.Instance.SummonClickDataCollection(Window.EnumWindow.Window_SummonGemVeinsInfo, this.confSummonGroups.sn, "Click HeroInfo", 0, this.herosn);
+				Singleton<DataCollectionManager>.Instance.SummonClickDataCollection(HotWindowType.Window_SummonGemVeinsInfo, this.confSummonGroups.sn, "Click HeroInfo", 0, this.herosn);
 			}
 		}
 
 		private void OnRect_BoxBtn(object obj)
 		{
-			Assets.Script.Game.Common.Manager.TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText("summon_reward_title_001"), string.Format(LanguageManager.Instance.GetLanguageText("summon_item_chest_tips_desc_006"), this.confSummonGroups.getGiftNum, this.serverData.leftGemBoxs), new Vector2(this.BoxIconImage.transform.position.x + 0.2f, this.BoxIconImage.transform.position.y + 0.2f), 0f, false);
+			TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText("summon_reward_title_001"), string.Format(LanguageManager.Instance.GetLanguageText("summon_item_chest_tips_desc_006"), this.confSummonGroups.getGiftNum, this.serverData.leftGemBoxs), new Vector2(this.BoxIconImage.transform.position.x + 0.2f, this.BoxIconImage.transform.position.y + 0.2f), 0f, false);
 		}
 
 		private void OnDropTipBtn(object obj)
@@ -670,16 +670,16 @@ namespace Hot_Project
 			// rate sections.
 			if (this.confSummonGroups.mutex == 1 || this.confSummonGroups.mutex == 2)
 			{
-				Assets.Script.Game.Common.Manager.TipManager.Instance.ShowSummonTip(LanguageManager.Instance.GetLanguageText(this.confSummonGroups.rateTipsTitle), string.Format(LanguageManager.Instance.GetLanguageText(this.confSummonGroups.rateTipsDesc), this.confSummonGroups.rateTipsValue), "", "", "", "", new Vector2(this.DropTipBtn.transform.position.x + 1.2f, this.DropTipBtn.transform.position.y - 0.2f), 1f);
+				TipManager.Instance.ShowSummonTip(LanguageManager.Instance.GetLanguageText(this.confSummonGroups.rateTipsTitle), string.Format(LanguageManager.Instance.GetLanguageText(this.confSummonGroups.rateTipsDesc), this.confSummonGroups.rateTipsValue), "", "", "", "", new Vector2(this.DropTipBtn.transform.position.x + 1.2f, this.DropTipBtn.transform.position.y - 0.2f), 1f);
 			}
 			else
 			{
-				Assets.Script.Game.Common.Manager.TipManager.Instance.ShowSummonTip(LanguageManager.Instance.GetLanguageText(this.confSummonGroups.rateTipsTitle), string.Format(LanguageManager.Instance.GetLanguageText(this.confSummonGroups.rateTipsDesc), this.confSummonGroups.rateTipsValue), LanguageManager.Instance.GetLanguageText(this.confSummonGroups.monthRateTitle), string.Format(LanguageManager.Instance.GetLanguageText(this.confSummonGroups.monthRateDesc), this.confSummonGroups.monthRateValue), LanguageManager.Instance.GetLanguageText(this.confSummonGroups.secretRateTitle), string.Format(LanguageManager.Instance.GetLanguageText(this.confSummonGroups.secretRateDesc), this.confSummonGroups.secretRateValue), new Vector2(this.DropTipBtn.transform.position.x + 1.2f, this.DropTipBtn.transform.position.y - 0.2f), 1f);
+				TipManager.Instance.ShowSummonTip(LanguageManager.Instance.GetLanguageText(this.confSummonGroups.rateTipsTitle), string.Format(LanguageManager.Instance.GetLanguageText(this.confSummonGroups.rateTipsDesc), this.confSummonGroups.rateTipsValue), LanguageManager.Instance.GetLanguageText(this.confSummonGroups.monthRateTitle), string.Format(LanguageManager.Instance.GetLanguageText(this.confSummonGroups.monthRateDesc), this.confSummonGroups.monthRateValue), LanguageManager.Instance.GetLanguageText(this.confSummonGroups.secretRateTitle), string.Format(LanguageManager.Instance.GetLanguageText(this.confSummonGroups.secretRateDesc), this.confSummonGroups.secretRateValue), new Vector2(this.DropTipBtn.transform.position.x + 1.2f, this.DropTipBtn.transform.position.y - 0.2f), 1f);
 			}
 			if (!this.clickDropTip)
 			{
 				this.clickDropTip = true;
-				Singleton<DataCollectionManager>.Instance.SummonClickDataCollection(Window.EnumWindow.Window_SummonGemVeinsInfo, this.confSummonGroups.sn, "Click DropTip", 0, 0);
+				Singleton<DataCollectionManager>.Instance.SummonClickDataCollection(HotWindowType.Window_SummonGemVeinsInfo, this.confSummonGroups.sn, "Click DropTip", 0, 0);
 			}
 		}
 
@@ -691,19 +691,19 @@ namespace Hot_Project
 		{
 			if (PlayerModel.Instance.Gem < costGem)
 			{
-                Framework.Manager.WindowManager.ShowWindow(Window.EnumWindow.Window_TwiceNotarizeScript, new Window_TwiceNotarizeScript.Param
+                WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param
 				{
 					OK = delegate()
 					{
-						Framework.Manager.WindowManager.ShowWindow(Window.EnumWindow.Window_ShopScript, new Window_ShopScript.Param
+						WindowManager.ShowWindow(WindowID.WindowID_Shop, new Window_ShopScript.Param
 						{
 							OpenShopType = OpenShopType.BuyDiamond,
 							CloseCallBack = delegate()
 							{
-                                Framework.Manager.WindowManager.ShowWindow(Window.EnumWindow.Window_SummonGemVeinsInfo);
+                                WindowManager.ShowWindow(HotWindowType.Window_SummonGemVeinsInfo);
 							}
 						});
-						Framework.Manager.WindowManager.HideWindow(Window.EnumWindow.Window_SummonGemVeinsInfo);
+						WindowManager.HideWindow(HotWindowType.Window_SummonGemVeinsInfo);
 					},
 					TitleID = LanguageManager.Instance.GetLanguageText("UI_Window_TwiceNotarize_12"),
 					InfoID = LanguageManager.Instance.GetLanguageText("UI_Window_TwiceNotarize_13"),
@@ -828,7 +828,7 @@ namespace Hot_Project
 						text += LanguageManager.Instance.GetLanguageText(confFamily.bonus2);
 					}
 				}
-				Assets.Script.Game.Common.Manager.TipManager.Instance.ShowFamilyTip(LanguageManager.Instance.GetLanguageText(confFamily.name), text, new Vector2(254f, -271f));
+				TipManager.Instance.ShowFamilyTip(LanguageManager.Instance.GetLanguageText(confFamily.name), text, new Vector2(254f, -271f));
 			}
 		}
 

@@ -254,7 +254,7 @@ namespace Hot_Project
         private void OnCloseUI()
         {
             WindowManager.HideWindow((int)WindowID.WindowId_Summon_Info);
-            WindowManager.ShowWindow((int)WindowID.WindowId_Summon, new Window_Summon.Param
+            WindowManager.ShowWindow((int)WindowID.WindowID_Summon, new Window_Summon.Param
             {
                 IsHomeScreenEnter = ScreenManager.CurrentScreen == 3,
                 NoRequest = true,
@@ -304,7 +304,7 @@ namespace Hot_Project
         {
             // The shop's close callback reopens this window, so the player comes back here after
             // buying gems.
-            WindowManager.ShowWindow((int)WindowID.WindowID_ShopScript, new Window_ShopScript.Param
+            WindowManager.ShowWindow((int)WindowID.WindowID_Shop, new Window_ShopScript.Param
             {
                 OpenShopType = OpenShopType.OpenShopType_Gem,
                 CloseCallBack = () =>
@@ -718,7 +718,7 @@ namespace Hot_Project
             Singleton<global::SummonModel>.Instance.SummonType = 1;
 
 
-            WindowManager.ShowWindow((int)WindowID.WindowId_TwiceTokenConfirm, new Window_TwiceTokenConfirmScript.Param
+            WindowManager.ShowWindow((int)WindowID.WindowID_TwiceTokenConfirm, new Window_TwiceTokenConfirmScript.Param
             {
                 Action_Confirm = () =>
                 {
@@ -736,7 +736,7 @@ namespace Hot_Project
             }
             Singleton<global::SummonModel>.Instance.SummonType = 1;
 
-            WindowManager.ShowWindow((int)WindowID.WindowId_TwiceTokenConfirm, new Window_TwiceTokenConfirmScript.Param
+            WindowManager.ShowWindow((int)WindowID.WindowID_TwiceTokenConfirm, new Window_TwiceTokenConfirmScript.Param
             {
                 Action_Confirm = () =>
                 {
@@ -754,7 +754,7 @@ namespace Hot_Project
             }
             Singleton<global::SummonModel>.Instance.SummonType = 1;
 
-            WindowManager.ShowWindow((int)WindowID.WindowId_TwiceTokenConfirm, new Window_TwiceTokenConfirmScript.Param
+            WindowManager.ShowWindow((int)WindowID.WindowID_TwiceTokenConfirm, new Window_TwiceTokenConfirmScript.Param
             {
                 Action_Confirm = () =>
                 {
@@ -779,7 +779,7 @@ namespace Hot_Project
                 tHeroData.InitDataBySn(herosn, conf.titleLv[conf.titleLv.Length - 1], conf.maxTitle, 0, 1);
                 if (confSummonGroups.priority == 600)
                 {
-                    WindowManager.ShowWindow((int)WindowID.WindowID_HeroInfoScript, new Window_HeroInfoScript.Param
+                    WindowManager.ShowWindow((int)WindowID.WindowID_HeroInfo, new Window_HeroInfoScript.Param
                     {
                         HeroData = tHeroData,
                         OpenHeroInfoType = OpenHeroInfoType.ChoiceSummon6HeroInfo,
@@ -787,7 +787,7 @@ namespace Hot_Project
                 }
                 else
                 {
-                    WindowManager.ShowWindow((int)WindowID.WindowID_HeroInfoScript, new Window_HeroInfoScript.Param
+                    WindowManager.ShowWindow((int)WindowID.WindowID_HeroInfo, new Window_HeroInfoScript.Param
                     {
                         HeroData = tHeroData,
                         OpenHeroInfoType = OpenHeroInfoType.SummonHeroInfo,
@@ -861,11 +861,11 @@ namespace Hot_Project
             {
                 return true;
             }
-            WindowManager.ShowWindow((int)WindowID.WindowId_TwiceNotarize, new Window_TwiceNotarizeScript.Param
+            WindowManager.ShowWindow((int)WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param
             {
                 OK = () =>
                 {
-                    WindowManager.ShowWindow((int)WindowID.WindowID_ShopScript, new Window_ShopScript.Param
+                    WindowManager.ShowWindow((int)WindowID.WindowID_Shop, new Window_ShopScript.Param
                     {
                         OpenShopType = OpenShopType.OpenShopType_Gem,
                         CloseCallBack = () =>

@@ -239,7 +239,7 @@ namespace Hot_Project
             WindowManager.HideWindow(WindowID.WindowID_WildernessInfo);
 
             Window_Summon.Param param = new Window_Summon.Param();
-            param.IsHomeScreenEnter = ScreenManager.CurrentScreen == ScreenID.HomeScreen;
+            param.IsHomeScreenEnter = ScreenManager.CurrentScreen == ScreenID.Home;
             param.NoRequest = true;
             WindowManager.ShowWindow(WindowID.WindowID_Summon, param);
         }

@@ -282,7 +282,7 @@ namespace Hot_Project
             if (battleLogType == LogType.ATTACK_TYPE)
             {
                 // 我的进攻
-                Assets.Script.Game.Common.Manager.TipManager.Instance.ShowBigCommonTip(
+                TipManager.Instance.ShowBigCommonTip(
                     LanguageManager.Instance.GetLanguageText("raids_tournament_history_attacks"),
                     LanguageManager.Instance.GetLanguageText("raids_tournament_history_description_attack"),
                     new Vector2(-213f, 512f));
@@ -327,7 +327,7 @@ namespace Hot_Project
                     }
                 }
 
-                Assets.Script.Game.Common.Manager.TipManager.Instance.ShowBigCommonTip(
+                TipManager.Instance.ShowBigCommonTip(
                     LanguageManager.Instance.GetLanguageText("raids_tournament_history_defenses"),
                     defTips.ToString(),
                     new Vector2(-213f, 164f));

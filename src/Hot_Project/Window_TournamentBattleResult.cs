@@ -251,7 +251,7 @@ namespace Hot_Project
             GameButton_FeedBack.onEnableClick.AddListener(OnClickFeedBack);
             // Registered once in OnInit; UpdateResultData ignores the notification while the
             // window is inactive.
-            Framework.Manager.NotificationManager.Instance.Add("ApplicationCMD_UPDATE_PVP_RESULT", UpdateResultData);
+            NotificationManager.Instance.Add("ApplicationCMD_UPDATE_PVP_RESULT", UpdateResultData);
         }
 
         private void UpdateResultData(object value)

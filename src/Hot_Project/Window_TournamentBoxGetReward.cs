@@ -160,12 +160,12 @@ namespace Hot_Project
         // 按钮事件
         void OnClickButtonClose(object obj)
         {
-            WindowManager.HideWindow(WindowID.WindowID_TournamentBoxGetReward);
+            WindowManager.HideWindow(HotWindowType.WINDOW_TOURNAMENTREWARD);
         }
 
         void OnClickButtonOk(object obj)
         {
-            WindowManager.HideWindow(WindowID.WindowID_TournamentBoxGetReward);
+            WindowManager.HideWindow(HotWindowType.WINDOW_TOURNAMENTREWARD);
         }
 
         void OnClickButtonEffectBg(object obj)

@@ -134,7 +134,7 @@ namespace Hot_Project
 
         void closeUI()
         {
-            WindowManager.HideWindow(WindowID.WindowID_TournamentBoxReward);
+            WindowManager.HideWindow(HotWindowType.Window_TournamentBoxReward);
         }
         #endregion
     }

@@ -456,17 +456,17 @@ namespace Hot_Project
 			// type only hides this window.
 			if(HotSingleton<RaidsModel>.Instance.pvpBattleType == PvpBattleType.PvpStage)
 			{
-				WindowManager.ShowWindow(WindowID.StagePvp, new Window_StagePvpScript.Param(){StagePvpFrom = StagePvpFrom.FromTournamentReady});
+				WindowManager.ShowWindow(WindowID.WindowID_StagePvp, new Window_StagePvpScript.Param(){StagePvpFrom = StagePvpFrom.FromTournamentReady});
 			}
 			else if(HotSingleton<RaidsModel>.Instance.pvpBattleType == PvpBattleType.Raids)
 			{
-				WindowManager.ShowWindow(WindowID.RaidsWindow);
+				WindowManager.ShowWindow(WindowID.WindowID_Window_Raids);
 			}
 			else if(HotSingleton<RaidsModel>.Instance.pvpBattleType == PvpBattleType.BattleLog)
 			{
 				WindowManager.ShowWindow(WindowID.RaidsLogWindow);
 			}
-			WindowManager.HideWindow(WindowID.TournamentReadyToBattle);
+			WindowManager.HideWindow(HotWindowType.WINDOW_TOURNAMENTREADYTOBATTLE);
 			if (warnObj != null) {
 				warnObj.SetActive(false);
 			}
@@ -512,7 +512,7 @@ namespace Hot_Project
 				// food is missing, and it is priced in gems for the confirm window.
 				int needGem = PlayerModel.Instance.GetLackTokForGem(needcount - PlayerModel.Instance.GetTokForString("Food"), PlayerModel.Instance.TableFood);
 
-                WindowManager.ShowWindow(WindowID.TwiceTokenConfirmForConstruct, new Window_TwiceTokenConfirmForConstrustScript.Param
+                WindowManager.ShowWindow(WindowID.UIWindow_TwiceTokenConfirmForConstru, new Window_TwiceTokenConfirmForConstrustScript.Param
                 {
                     Callback = useitems => {
 						List<HotMsg.DItemUse> list = new List<HotMsg.DItemUse>();
@@ -585,9 +585,9 @@ namespace Hot_Project
 				return;
 			}
 			ScreenManager.HideScreen(ScreenID.Battle);
-			if(WindowManager.IsActive(WindowID.RaidPlayerInfo))
+			if(WindowManager.IsActive(WindowID.WindowID_Window_RaidPlayerInfo))
 			{
-				WindowManager.HideWindow(WindowID.RaidPlayerInfo);
+				WindowManager.HideWindow(WindowID.WindowID_Window_RaidPlayerInfo);
 			}
 			HotSingleton<RaidsModel>.Instance.CSRaidContestBattle(HotSingleton<RaidsModel>.Instance.ATTTeamID, HotSingleton<RaidsModel>.Instance.mSCRaidContestMatchResult.opponentInfo.id);	
 			// The stamp is set after the request is sent. ResetClickTime and StartPvpMatch clear
@@ -705,7 +705,7 @@ namespace Hot_Project
 		
 		void onPlayerInfoClick()
 		{
-			WindowManager.ShowWindow(WindowID.RaidPlayerInfo,new Window_RaidPlayerInfo.Param(){targetId = HotSingleton<RaidsModel>.Instance.mSCRaidContestMatchResult.opponentInfo.id, teamId = HotSingleton<RaidsModel>.Instance.DefTeamID, OpenRaidPlayerInfoType = OpenRaidPlayerInfoType.FromeTournamentAttack,isRobot = HotSingleton<RaidsModel>.Instance.mSCRaidContestMatchResult.opponentInfo.isRobort});
+			WindowManager.ShowWindow(WindowID.WindowID_Window_RaidPlayerInfo,new Window_RaidPlayerInfo.Param(){targetId = HotSingleton<RaidsModel>.Instance.mSCRaidContestMatchResult.opponentInfo.id, teamId = HotSingleton<RaidsModel>.Instance.DefTeamID, OpenRaidPlayerInfoType = OpenRaidPlayerInfoType.FromeTournamentAttack,isRobot = HotSingleton<RaidsModel>.Instance.mSCRaidContestMatchResult.opponentInfo.isRobort});
 		}
 
 		void onCupTipClick()
@@ -719,7 +719,7 @@ namespace Hot_Project
 			// This marks the param as an edit-team return, which is not the raids-click case that
 			// starts matchmaking in OnData.
 			param.OpenRaidReadyToBattleType = OpenTournamentReadyToBattleType.FromEditTeam;
-			WindowManager.ShowWindow(WindowID.EditTeamTournament,new Window_EditTeamTournament.TournamentParam() 
+			WindowManager.ShowWindow(HotWindowType.Window_EditTeamTournament,new Window_EditTeamTournament.TournamentParam() 
 			{
 				teamId = currentSelectTeamId,
 				specialAttackSn = specialAttackSnRremain,
@@ -752,7 +752,7 @@ namespace Hot_Project
 			}
 			else
 			{
-				WindowManager.ShowWindow(WindowID.NoOpponent, new Window_TwiceNotarizeScript.Param(){
+				WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param(){
 					OK = ()=>{
 						// Retry from the dialog sends a new match request unless the fight came
 						// from the battle log.
@@ -761,10 +761,10 @@ namespace Hot_Project
 							SendPlayerProtectPvpMatch ();
 						}
 
-						WindowManager.HideWindow(WindowID.NoOpponent);
+						WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
 					},
 					CloseAc = ()=>{
-						WindowManager.HideWindow(WindowID.NoOpponent);
+						WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
 					},
 					TitleID = LanguageManager.Instance.GetLanguageText ("raid_no_opponents_title_001"),
 					InfoID = LanguageManager.Instance.GetLanguageText ("raid_no_opponents_desc_001"),

@@ -102,7 +102,7 @@ namespace Hot_Project
 			GameButton_Close.onEnableClick.AddListener(OnCloseClick);
 			GameButton_Confirm.onEnableClick.AddListener(OnConfirmClick);
 			GameButton_VoucherBuy.onEnableClick.AddListener(OnClickVoucherPay);
-			NotificationManager.Instance.Add(NotificationDefine.ApplicationCMD_MAIN_UI_GIFT_UPDATE, OnUpdateGift);
+			NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_MAIN_UI_GIFT_UPDATE, OnUpdateGift);
 		}
 
 		void RemoveListener()
@@ -112,7 +112,7 @@ namespace Hot_Project
 			GameButton_Close.onEnableClick.RemoveListener(OnCloseClick);
 			GameButton_Confirm.onEnableClick.RemoveListener(OnConfirmClick);
 			GameButton_VoucherBuy.onEnableClick.RemoveListener(OnClickVoucherPay);
-			NotificationManager.Instance.Remove(NotificationDefine.ApplicationCMD_MAIN_UI_GIFT_UPDATE, OnUpdateGift);
+			NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_MAIN_UI_GIFT_UPDATE, OnUpdateGift);
 		}
 
 		void OpenData()
@@ -276,7 +276,7 @@ namespace Hot_Project
 				// position.
 				DataCollectionManager.Instance.SpecialSellShowCollection(m_ConfSell.sn, 0, 0, 1);
 			}
-			WindowManager.HideWindow(WindowConfig.Window_ValhollGift);
+			WindowManager.HideWindow(WindowID.Window_ValhollGiftId);
 		}
 
 		void OnCloseClick()
@@ -323,7 +323,7 @@ namespace Hot_Project
 				param.NotEnoughTip = null;
 				// The voucher window returns to this window by its Id.
 				param.BackWindowType = Id;
-				WindowManager.ShowWindow(WindowConfig.Window_VoucherPay, param);
+				WindowManager.ShowWindow(WindowID.WindowID_VoucherPay, param);
 			}
 		}
 

@@ -358,7 +358,7 @@ namespace Hot_Project
             if (m_ConfSell != null)
                 Singleton<DataCollectionManager>.Instance.SpecialSellShowCollection(m_ConfSell.sn, 0, 0, 1, 0, 0);
 
-            WindowManager.HideWindow((int)WindowType.Window_ValhollGiftId);
+            WindowManager.HideWindow((int)WindowID.Window_ValhollGiftId);
         }
 
         private void OnCloseClick()
@@ -403,7 +403,7 @@ namespace Hot_Project
         {
             if (m_ShopGemsItem != null)
             {
-                WindowManager.ShowWindow((int)WindowType.ConfirmWindowId2, new Window_VoucherPayScript.Param()
+                WindowManager.ShowWindow((int)WindowID.WindowID_VoucherPay, new Window_VoucherPayScript.Param()
                 {
                     ShopGemsItem = m_ShopGemsItem,
                     NotEnoughTip = null,

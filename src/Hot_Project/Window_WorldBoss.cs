@@ -880,7 +880,7 @@ namespace Hot_Project
                 HotMsg.DWorldBossLeagueRankingInfo allianceMonthRankingInfo = listAllianceRankInfo[index];
                 script.SetData(m_QuestInfo, allianceMonthRankingInfo, (id) =>
                 {
-                    WindowManager.ShowWindow(WindowID.WindowID_QuestAllianceInfo, new Window_AllianceInfoScript.Param()
+                    WindowManager.ShowWindow(WindowID.WindowID_AllianceInfoScript, new Window_AllianceInfoScript.Param()
                     {
                         AllianceId = id,
                         AllianceInfoType = AllianceInfoType.None
@@ -900,7 +900,7 @@ namespace Hot_Project
                     if (humanMonthRankingInfo.id == PlayerModel.Instance.ID)
                     {
                         //自己的
-                        WindowManager.ShowWindow(WindowID.WindowID_roleProperty, new Window_RaidPlayerInfo.Param()
+                        WindowManager.ShowWindow(WindowID.WindowID_Window_RaidPlayerInfo, new Window_RaidPlayerInfo.Param()
                         {
                             targetId = humanMonthRankingInfo.id,
                             teamId = teamId,
@@ -909,7 +909,7 @@ namespace Hot_Project
                     }
                     else
                     {
-                        WindowManager.ShowWindow(WindowID.WindowID_roleProperty, new Window_RaidPlayerInfo.Param()
+                        WindowManager.ShowWindow(WindowID.WindowID_Window_RaidPlayerInfo, new Window_RaidPlayerInfo.Param()
                         {
                             targetId = humanMonthRankingInfo.id,
                             teamId = teamId,

@@ -88,12 +88,12 @@ namespace Hot_Project
                     itemId = 4007
                 });
             }
-            WindowManager.HideWindow((int)HotWindowID.Window_WorldBossEnergyNotarize);
+            WindowManager.HideWindow((int)WindowID.Window_WorldBossEnergyNotarize);
         }
 
         private void onHandleClickClose()
         {
-            WindowManager.HideWindow((int)HotWindowID.Window_WorldBossEnergyNotarize);
+            WindowManager.HideWindow((int)WindowID.Window_WorldBossEnergyNotarize);
         }
     }
 }

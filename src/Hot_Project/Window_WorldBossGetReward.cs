@@ -455,7 +455,7 @@ namespace Hot_Project
                 HotNet.Send(msg, true);
                 // This window is passed as the return target so closing the damage list comes back
                 // here with the same data.
-                WindowMemoryManager.ShowWindow((int)WindowID.WindowID_WorldBossReward, Data, (int)HotWindowID.Window_WorldBossDamageList);
+                WindowMemoryManager.ShowWindow((int)WindowID.WindowID_WorldBossReward, Data, (int)HotWindowType.Window_WorldBossDamageList);
             }
         }
 

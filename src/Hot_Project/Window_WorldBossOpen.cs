@@ -552,7 +552,7 @@ namespace Hot_Project
                 ItemData itemData = new ItemData();
                 itemData.InitDataBySn(ItemId, Num);
                 // The tip is anchored just below the tile, in world space.
-                Assets.Script.Game.Common.Manager.TipManager.Instance.ShowItemTip(itemData, new Vector2(Go.transform.position.x, Go.transform.position.y - 0.4f), 0, false, Assets.Script.Game.Common.Manager.PageTipType.PageTipType_2);
+                TipManager.Instance.ShowItemTip(itemData, new Vector2(Go.transform.position.x, Go.transform.position.y - 0.4f), 0, false, PageTipType.PageTipType_2);
             }
         }
 
@@ -594,7 +594,7 @@ namespace Hot_Project
             {
                 // Each token opens its own help entry through the resource's tipsId.
                 ConfUiHelp confUiHelp = ConfUiHelp.Get(ConfGameResource.Get(this.TokenId).tipsId);
-                Assets.Script.Game.Common.Manager.TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText(confUiHelp.title), LanguageManager.Instance.GetLanguageText(confUiHelp.content), new Vector2(Go.transform.position.x + 0.2f, Go.transform.position.y + 0.9f), 0.5f, isCenter: false);
+                TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText(confUiHelp.title), LanguageManager.Instance.GetLanguageText(confUiHelp.content), new Vector2(Go.transform.position.x + 0.2f, Go.transform.position.y + 0.9f), 0.5f, isCenter: false);
             }
         }
 
@@ -624,7 +624,7 @@ namespace Hot_Project
             tips2.Append(string.Format(LanguageManager.Instance.GetLanguageText(this.itemDataRemain.tipsDesc3), strUnLock.ToArray()));
 
             // The tip is placed 200 units below the tip button, horizontally centred.
-            Assets.Script.Game.Common.Manager.TipManager.Instance.ShowBigCommonTip(tips1.ToString(), tips2.ToString(),
+            TipManager.Instance.ShowBigCommonTip(tips1.ToString(), tips2.ToString(),
                     new UnityEngine.Vector2(0, this._gamebuttonTip.transform.position.y - 200));
 
         }

@@ -111,7 +111,7 @@ namespace Hot_Project
             maskGo.SetActive(ScreenManager.CurrentScreen == 3);
             if (!NewChatNetManager.Instance.IsConnected && !NewChatNetManager.Instance._connecting)
             {
-                NotificationManager.Instance.Notify(NotifyDefine.ApplicationCMD_START_CONNECT_CHAT_SERVER);
+                NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_START_CONNECT_CHAT_SERVER);
             }
             //图片直接从assetbundle中取，IOS替换弹窗按钮会有bug
             if (!GlobalConstants.HeroPhotoAddExist)
@@ -151,49 +151,49 @@ namespace Hot_Project
         }
         private void AddNotify()
         {
-            NotificationManager.Instance.Remove(NotifyDefine.ApplicationCMD_CheckMainUIFunctionBtnOpen, CheckFunctionBtnOpen);
-            NotificationManager.Instance.Remove(NotifyDefine.ApplicationCMD_ShowChapterLevelInfo_HideMainUI, ShowChapterLevelInfo_HideMainUI);
-            NotificationManager.Instance.Remove(NotifyDefine.ApplicationCMD_ShowQuestLevelInfo_HideMainUI, ShowQuestLevelInfo_HideMainUI);
-            NotificationManager.Instance.Remove(NotifyDefine.ApplicationCMD_ShowMineList_HideMainUI, ShowMineList_HideMainUI);
-            NotificationManager.Instance.Remove(NotifyDefine.ApplicationCMD_RelocateBuilding_SetMainUI, RelocateMainUITween);
-            NotificationManager.Instance.Remove(NotifyDefine.ApplicationCMD_REFRESH_TOKEN, refreshTokenUI);
-            NotificationManager.Instance.Remove(NotifyDefine.ApplicationCMD_RemoveRefreshTokenNotify, RemoveRefreshTokenNotify);
-            NotificationManager.Instance.Remove(NotifyDefine.ApplicationCMD_CHANGE_PLAYER_INFO, refreshTokenUI);
-            NotificationManager.Instance.Remove(NotifyDefine.ApplicationCMD_JUMP_QUEST_MASK, leftLower.GoQuests);
-            NotificationManager.Instance.Remove(NotifyDefine.ApplicationCMD_Reset_MainUI, ResetMainUIShow);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_CheckMainUIFunctionBtnOpen, CheckFunctionBtnOpen);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_ShowChapterLevelInfo_HideMainUI, ShowChapterLevelInfo_HideMainUI);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_ShowQuestLevelInfo_HideMainUI, ShowQuestLevelInfo_HideMainUI);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_ShowMineList_HideMainUI, ShowMineList_HideMainUI);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_RelocateBuilding_SetMainUI, RelocateMainUITween);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_REFRESH_TOKEN, refreshTokenUI);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_RemoveRefreshTokenNotify, RemoveRefreshTokenNotify);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_CHANGE_PLAYER_INFO, refreshTokenUI);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_JUMP_QUEST_MASK, leftLower.GoQuests);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_Reset_MainUI, ResetMainUIShow);
             RunTimer.Instance.OnUpdate -= OnUpdate;
-            NotificationManager.Instance.Remove(NotifyDefine.ApplicationCMD_CHAT_ROOM_ADD_MESSAGE, OnAddRoomMsgInfo);
-            NotificationManager.Instance.Remove(NotifyDefine.ApplicationCMD_CHAT_ROOM_GAIN_MESSAGE_LIST, OnAddRoomMsgInfo);
-            NotificationManager.Instance.Remove(NotifyDefine.ApplicationCMD_CHAT_UPDATE_MAIN_MSG, OnAddRoomMsgInfo);
-            NotificationManager.Instance.Remove(NotifyDefine.ApplicationCMD_ALLIANCE_LEAVE, OnPlayerLeaveAlliance);
-            NotificationManager.Instance.Remove(NotifyDefine.ApplicationCMD_ALLIANCE_JOIN_COMPLETE, OnPlayerJoinAlliance);
-            NotificationManager.Instance.Remove(NotifyDefine.ApplicationCMD_CHAT_ROOM_NOT_OPEN, OnChatNotOpen);
-            NotificationManager.Instance.Remove(NotifyDefine.ApplicationCMD_ALLIANCE_CREARED, OnPlayerJoinAlliance);
-            NotificationManager.Instance.Remove(NotifyDefine.ApplicationCMD_ALLIANCE_INIT, OnPlayerAllianceInit);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_CHAT_ROOM_ADD_MESSAGE, OnAddRoomMsgInfo);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_CHAT_ROOM_GAIN_MESSAGE_LIST, OnAddRoomMsgInfo);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_CHAT_UPDATE_MAIN_MSG, OnAddRoomMsgInfo);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_ALLIANCE_LEAVE, OnPlayerLeaveAlliance);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_ALLIANCE_JOIN_COMPLETE, OnPlayerJoinAlliance);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_CHAT_ROOM_NOT_OPEN, OnChatNotOpen);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_ALLIANCE_CREARED, OnPlayerJoinAlliance);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_ALLIANCE_INIT, OnPlayerAllianceInit);
 
-            NotificationManager.Instance.Add(NotifyDefine.ApplicationCMD_CHAT_ROOM_ADD_MESSAGE, OnAddRoomMsgInfo);
-            NotificationManager.Instance.Add(NotifyDefine.ApplicationCMD_CHAT_ROOM_GAIN_MESSAGE_LIST, OnAddRoomMsgInfo);
-            NotificationManager.Instance.Add(NotifyDefine.ApplicationCMD_CHAT_UPDATE_MAIN_MSG, OnAddRoomMsgInfo);
-            NotificationManager.Instance.Add(NotifyDefine.ApplicationCMD_ALLIANCE_LEAVE, OnPlayerLeaveAlliance);
-            NotificationManager.Instance.Add(NotifyDefine.ApplicationCMD_ALLIANCE_JOIN_COMPLETE, OnPlayerJoinAlliance);
-            NotificationManager.Instance.Add(NotifyDefine.ApplicationCMD_CHAT_ROOM_NOT_OPEN, OnChatNotOpen);
-            NotificationManager.Instance.Add(NotifyDefine.ApplicationCMD_ALLIANCE_CREARED, OnPlayerJoinAlliance);
-            NotificationManager.Instance.Add(NotifyDefine.ApplicationCMD_ALLIANCE_INIT, OnPlayerAllianceInit);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_CHAT_ROOM_ADD_MESSAGE, OnAddRoomMsgInfo);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_CHAT_ROOM_GAIN_MESSAGE_LIST, OnAddRoomMsgInfo);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_CHAT_UPDATE_MAIN_MSG, OnAddRoomMsgInfo);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_ALLIANCE_LEAVE, OnPlayerLeaveAlliance);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_ALLIANCE_JOIN_COMPLETE, OnPlayerJoinAlliance);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_CHAT_ROOM_NOT_OPEN, OnChatNotOpen);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_ALLIANCE_CREARED, OnPlayerJoinAlliance);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_ALLIANCE_INIT, OnPlayerAllianceInit);
 
-            NotificationManager.Instance.Add(NotifyDefine.ApplicationCMD_CheckMainUIFunctionBtnOpen, CheckFunctionBtnOpen);
-            NotificationManager.Instance.Add(NotifyDefine.ApplicationCMD_ShowChapterLevelInfo_HideMainUI, ShowChapterLevelInfo_HideMainUI);
-            NotificationManager.Instance.Add(NotifyDefine.ApplicationCMD_ShowQuestLevelInfo_HideMainUI, ShowQuestLevelInfo_HideMainUI);
-            NotificationManager.Instance.Add(NotifyDefine.ApplicationCMD_ShowMineList_HideMainUI, ShowMineList_HideMainUI);
-            NotificationManager.Instance.Add(NotifyDefine.ApplicationCMD_RelocateBuilding_SetMainUI, RelocateMainUITween);
-            NotificationManager.Instance.Add(NotifyDefine.ApplicationCMD_REFRESH_TOKEN, refreshTokenUI);
-            NotificationManager.Instance.Add(NotifyDefine.ApplicationCMD_RemoveRefreshTokenNotify, RemoveRefreshTokenNotify);
-            NotificationManager.Instance.Add(NotifyDefine.ApplicationCMD_CHANGE_PLAYER_INFO, refreshTokenUI);
-            NotificationManager.Instance.Add(NotifyDefine.ApplicationCMD_JUMP_QUEST_MASK, leftLower.GoQuests);
-            NotificationManager.Instance.Add(NotifyDefine.ApplicationCMD_Reset_MainUI, ResetMainUIShow);
-            NotificationManager.Instance.Remove(NotifyDefine.ApplicationCMD_NotifyMainUIUpdateEvent, NotifyMainUIUpdate);
-            NotificationManager.Instance.Add(NotifyDefine.ApplicationCMD_NotifyMainUIUpdateEvent, NotifyMainUIUpdate);
-            NotificationManager.Instance.Remove(NotifyDefine.ApplicationCMD_TaskJumpToMapEvent, TaskJumpToMap);
-            NotificationManager.Instance.Add(NotifyDefine.ApplicationCMD_TaskJumpToMapEvent, TaskJumpToMap);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_CheckMainUIFunctionBtnOpen, CheckFunctionBtnOpen);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_ShowChapterLevelInfo_HideMainUI, ShowChapterLevelInfo_HideMainUI);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_ShowQuestLevelInfo_HideMainUI, ShowQuestLevelInfo_HideMainUI);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_ShowMineList_HideMainUI, ShowMineList_HideMainUI);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_RelocateBuilding_SetMainUI, RelocateMainUITween);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_REFRESH_TOKEN, refreshTokenUI);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_RemoveRefreshTokenNotify, RemoveRefreshTokenNotify);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_CHANGE_PLAYER_INFO, refreshTokenUI);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_JUMP_QUEST_MASK, leftLower.GoQuests);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_Reset_MainUI, ResetMainUIShow);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_NotifyMainUIUpdateEvent, NotifyMainUIUpdate);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_NotifyMainUIUpdateEvent, NotifyMainUIUpdate);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_TaskJumpToMapEvent, TaskJumpToMap);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_TaskJumpToMapEvent, TaskJumpToMap);
             RunTimer.Instance.OnUpdate += OnUpdate;
 
 
@@ -283,19 +283,19 @@ namespace Hot_Project
             leftLower.Hide();
             rightLower.Hide();
             bottom.Hide();
-            NotificationManager.Instance.Remove(NotifyDefine.ApplicationCMD_CheckMainUIFunctionBtnOpen, CheckFunctionBtnOpen);
-            NotificationManager.Instance.Remove(NotifyDefine.ApplicationCMD_ShowChapterLevelInfo_HideMainUI, ShowChapterLevelInfo_HideMainUI);
-            NotificationManager.Instance.Remove(NotifyDefine.ApplicationCMD_ShowQuestLevelInfo_HideMainUI, ShowQuestLevelInfo_HideMainUI);
-            NotificationManager.Instance.Remove(NotifyDefine.ApplicationCMD_ShowMineList_HideMainUI, ShowMineList_HideMainUI);
-            NotificationManager.Instance.Remove(NotifyDefine.ApplicationCMD_RelocateBuilding_SetMainUI, RelocateMainUITween);
-            NotificationManager.Instance.Remove(NotifyDefine.ApplicationCMD_REFRESH_TOKEN, refreshTokenUI);
-            NotificationManager.Instance.Remove(NotifyDefine.ApplicationCMD_RemoveRefreshTokenNotify, RemoveRefreshTokenNotify);
-            NotificationManager.Instance.Remove(NotifyDefine.ApplicationCMD_CHANGE_PLAYER_INFO, refreshTokenUI);
-            NotificationManager.Instance.Remove(NotifyDefine.ApplicationCMD_JUMP_QUEST_MASK, leftLower.GoQuests);
-            NotificationManager.Instance.Remove(NotifyDefine.ApplicationCMD_Reset_MainUI, ResetMainUIShow);
-            NotificationManager.Instance.Remove(NotifyDefine.ApplicationCMD_ALLIANCE_INIT, OnPlayerAllianceInit);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_CheckMainUIFunctionBtnOpen, CheckFunctionBtnOpen);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_ShowChapterLevelInfo_HideMainUI, ShowChapterLevelInfo_HideMainUI);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_ShowQuestLevelInfo_HideMainUI, ShowQuestLevelInfo_HideMainUI);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_ShowMineList_HideMainUI, ShowMineList_HideMainUI);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_RelocateBuilding_SetMainUI, RelocateMainUITween);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_REFRESH_TOKEN, refreshTokenUI);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_RemoveRefreshTokenNotify, RemoveRefreshTokenNotify);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_CHANGE_PLAYER_INFO, refreshTokenUI);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_JUMP_QUEST_MASK, leftLower.GoQuests);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_Reset_MainUI, ResetMainUIShow);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_ALLIANCE_INIT, OnPlayerAllianceInit);
 
-            NotificationManager.Instance.Remove(NotifyDefine.ApplicationCMD_NotifyMainUIUpdateEvent, NotifyMainUIUpdate);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_NotifyMainUIUpdateEvent, NotifyMainUIUpdate);
             RunTimer.Instance.OnUpdate -= OnUpdate;
 
             base.Hide();
@@ -458,7 +458,7 @@ namespace Hot_Project
                     {
                         return;
                     }
-                    WindowManager.ShowWindow(WindowID.WindowID_Friend, new Window_Friend.Param() { type = 2 }, null, align: AlignType.Middle);
+                    WindowManager.ShowWindow(WindowID.WindowID_Friend, new Window_Friend.Param() { type = 2 }, null, align: AlignType.Center);
                     PlayerPrefs.SetInt("SHOW_INVITE_EVERYWEEK", HotCommonUtil.GetWeekOfYear());
                     rightLower.SetInviteAccwiz();
                 }
@@ -545,7 +545,7 @@ namespace Hot_Project
         private void RemoveRefreshTokenNotify()
         {
             removeRefreshTokenNotifyNum++;
-            NotificationManager.Instance.Remove(NotifyDefine.ApplicationCMD_REFRESH_TOKEN, refreshTokenUI);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_REFRESH_TOKEN, refreshTokenUI);
         }
         private void HarvestResAnimFinish()
         {
@@ -553,7 +553,7 @@ namespace Hot_Project
             if (removeRefreshTokenNotifyNum <= 0)
             {
                 refreshTokenUI();
-                NotificationManager.Instance.Add(NotifyDefine.ApplicationCMD_REFRESH_TOKEN, refreshTokenUI);
+                NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_REFRESH_TOKEN, refreshTokenUI);
             }
         }
 
@@ -605,7 +605,7 @@ namespace Hot_Project
             }
             else
             {
-                WindowManager.ShowWindow(WindowID.WindowID_Common_Notarize, new Window_TwiceNotarizeScript.Param() { TitleID = LanguageManager.Instance.GetLanguageText("Function_close_title"), InfoID = LanguageManager.Instance.GetLanguageText("Function_close_text_tips"), OpenType = OpenTwiceNotarizeType.BuyVipClose, OKID = "UI_Window_HeroLevelUpResult_04" });
+                WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param() { TitleID = LanguageManager.Instance.GetLanguageText("Function_close_title"), InfoID = LanguageManager.Instance.GetLanguageText("Function_close_text_tips"), OpenType = OpenTwiceNotarizeType.BuyVipClose, OKID = "UI_Window_HeroLevelUpResult_04" });
             }
         }
 

@@ -334,7 +334,7 @@ namespace Hot_Project {
 			public int randomTimes;
 			public List<int> listID = new List<int>();
 		}
-		public class TroopUIItem : Framework.Core.View.UIWindow{
+		public class TroopUIItem : UIWindow{
 			public GameObject Go;
 			private int TroopId;
 			private Image Image_Icon;
@@ -369,14 +369,14 @@ namespace Hot_Project {
 			void OnClickButtonBg(object obj){
 				TroopData data = new TroopData();
 				data.InitDataByListID(TroopId, 1);
-				Framework.Manager.WindowManager.ShowWindow(1112, new Window_TroopInfoScript.Param()
+				WindowManager.ShowWindow(1112, new Window_TroopInfoScript.Param()
 				{
 					TroopData = data,
 					OpenTroopInfoType = OpenTroopInfoType.Preview,
 				});
 			}
 		}
-		public class HeroUIItem : Framework.Core.View.UIWindow{
+		public class HeroUIItem : UIWindow{
 			public GameObject Go;
 			private int HeroId;
 			private Image Image_Head;
@@ -417,14 +417,14 @@ namespace Hot_Project {
 				HeroData heroData = new HeroData();
 				// A level 1 preview copy is built for the info window.
 				heroData.InitDataBySn(HeroId, 1, 1, 0, 1);
-				Framework.Manager.WindowManager.ShowWindow(1204, new Window_HeroInfoScript.Param()
+				WindowManager.ShowWindow(1204, new Window_HeroInfoScript.Param()
 				{
 					HeroData = heroData,
 					OpenHeroInfoType = OpenHeroInfoType.Preview,
 				});
 			}
 		}
-		public class MatetialUIItem : Framework.Core.View.UIWindow{
+		public class MatetialUIItem : UIWindow{
 			public GameObject Go;
 			private int ItemId;
 			private int Num;
@@ -465,7 +465,7 @@ namespace Hot_Project {
 				TipManager.Instance.ShowItemTip(itemData, new Vector2(Go.transform.position.x,Go.transform.position.y-0.4f));
 			}
 		}
-		public class TokenUIItem : Framework.Core.View.UIWindow{
+		public class TokenUIItem : UIWindow{
 			public GameObject Go;
 			private int TokenId;
 			private int Num;

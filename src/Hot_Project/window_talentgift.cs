@@ -66,7 +66,7 @@ namespace Hot_Project
 			GameButton_Close.onEnableClick.AddListener(OnCloseClick);
 			GameButton_Confirm.onEnableClick.AddListener(OnConfirmClick);
 			GameButton_VoucherBuy.onEnableClick.AddListener(OnClickVoucherPay);
-			NotificationManager.Instance.Add(NotificationDefine.ApplicationCMD_MAIN_UI_GIFT_UPDATE, UpdateView);
+			NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_MAIN_UI_GIFT_UPDATE, UpdateView);
 			UpdateView();
 		}
 
@@ -79,7 +79,7 @@ namespace Hot_Project
 			GameButton_Close.onEnableClick.RemoveListener(OnCloseClick);
 			GameButton_Confirm.onEnableClick.RemoveListener(OnConfirmClick);
 			GameButton_VoucherBuy.onEnableClick.RemoveListener(OnClickVoucherPay);
-			NotificationManager.Instance.Remove(NotificationDefine.ApplicationCMD_MAIN_UI_GIFT_UPDATE, UpdateView);
+			NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_MAIN_UI_GIFT_UPDATE, UpdateView);
 			// Lets the message queue show the next queued window after this one has closed.
 			MessageQueueManager.Instance.CheckMessageQueue(Id);
 
@@ -287,7 +287,7 @@ namespace Hot_Project
 				// position.
 				DataCollectionManager.Instance.SpecialSellShowCollection(m_ConfSell.sn, 0, 0, 1);
 			}
-			WindowManager.HideWindow(WindowConfig.Window_TalentGift);
+			WindowManager.HideWindow(WindowID.Window_TalentGift);
 		}
 
 		void OnCloseClick()
@@ -336,7 +336,7 @@ namespace Hot_Project
 				param.NotEnoughTip = null;
 				// The voucher window returns to this window by its Id.
 				param.BackWindowType = Id;
-				WindowManager.ShowWindow(WindowConfig.Window_VoucherPay, param);
+				WindowManager.ShowWindow(WindowID.WindowID_VoucherPay, param);
 			}
 		}
 	}

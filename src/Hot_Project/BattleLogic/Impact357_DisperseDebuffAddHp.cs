@@ -124,7 +124,7 @@ namespace Hot_Project.BattleLogic
                             int recoverV = param.BattleUnitRecoverAnimParam.RealRecover;
                             recover.GetUI().skillRecover(recoverV, param.confImpact.delayTime, null, param.confImpact.buffIcon, 0, "huixue_fnt", false);
                         }
-                        Framework.Core.View.UIView battleScene = HotSingleton<BattleManager>.Instance.battleInfo.battleScene;
+                        UIView battleScene = HotSingleton<BattleManager>.Instance.battleInfo.battleScene;
                         battleScene.StartCoroutine(param.BattleUnitRecoverAnimParam.ExecuteAnim());
                     }
                 }

@@ -87,7 +87,7 @@ namespace Hot_Project.BattleLogic
 
             if (hurtDataAnim != null && hurtDataAnim.BattleUnitHurtAnimParam != null)
             {
-                Framework.Core.View.UIView battleScene = HotSingleton<BattleManager>.Instance.battleInfo.battleScene;
+                UIView battleScene = HotSingleton<BattleManager>.Instance.battleInfo.battleScene;
                 battleScene.StartCoroutine(BattleHuman.BattleUnitHurtAnim(hurtDataAnim.BattleUnitHurtAnimParam, ConfImpact));
                 if (target != null)
                 {

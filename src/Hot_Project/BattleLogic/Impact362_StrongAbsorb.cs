@@ -299,7 +299,7 @@ namespace Hot_Project.BattleLogic
                     hurtTarget.SyncWithLogic(hurtDataAnim.hurtTarget);
                     if (hurtDataAnim.BattleUnitHurtAnimParam != null)
                     {
-                        Framework.Core.View.UIView battleScene1 = HotSingleton<BattleManager>.Instance.battleInfo.battleScene;
+                        UIView battleScene1 = HotSingleton<BattleManager>.Instance.battleInfo.battleScene;
                         battleScene1.StartCoroutine(BattleHuman.BattleUnitHurtAnim(hurtDataAnim.BattleUnitHurtAnimParam, confImpact));
                     }
 
@@ -325,14 +325,14 @@ namespace Hot_Project.BattleLogic
                         // like the heal number.
                         if (NoMovieAnimParam != null)
                         {
-                            Framework.Core.View.UIView battleSceneNoMovie = HotSingleton<BattleManager>.Instance.battleInfo.battleScene;
+                            UIView battleSceneNoMovie = HotSingleton<BattleManager>.Instance.battleInfo.battleScene;
                             battleSceneNoMovie.StartCoroutine(NoMovieAnimParam.ExecuteAnim());
                         }
                     }
 
                     if (recoverParam.BattleUnitRecoverAnimParam != null)
                     {
-                        Framework.Core.View.UIView battleScene2 = HotSingleton<BattleManager>.Instance.battleInfo.battleScene;
+                        UIView battleScene2 = HotSingleton<BattleManager>.Instance.battleInfo.battleScene;
                         battleScene2.StartCoroutine(recoverParam.BattleUnitRecoverAnimParam.ExecuteAnim());
                     }
                 }
@@ -353,25 +353,25 @@ namespace Hot_Project.BattleLogic
 
             if (MEnemyMinionAbsorbCureAnimParam != null)
             {
-                Framework.Core.View.UIView battleScene3 = HotSingleton<BattleManager>.Instance.battleInfo.battleScene;
+                UIView battleScene3 = HotSingleton<BattleManager>.Instance.battleInfo.battleScene;
                 battleScene3.StartCoroutine(MEnemyMinionAbsorbCureAnimParam.ExecuteAnim());
             }
 
             if (RefreshMinionListAnimParam != null)
             {
-                Framework.Core.View.UIView battleScene4 = HotSingleton<BattleManager>.Instance.battleInfo.battleScene;
+                UIView battleScene4 = HotSingleton<BattleManager>.Instance.battleInfo.battleScene;
                 battleScene4.StartCoroutine(RefreshMinionListAnimParam.ExecuteAnim());
             }
 
             if (specialDemonMinionDeadAnimParam != null)
             {
-                Framework.Core.View.UIView battleScene5 = HotSingleton<BattleManager>.Instance.battleInfo.battleScene;
+                UIView battleScene5 = HotSingleton<BattleManager>.Instance.battleInfo.battleScene;
                 battleScene5.StartCoroutine(specialDemonMinionDeadAnimParam.sameTimeShow.ExecuteAnim());
             }
 
             if (SameTimeShow != null)
             {
-                Framework.Core.View.UIView battleScene6 = HotSingleton<BattleManager>.Instance.battleInfo.battleScene;
+                UIView battleScene6 = HotSingleton<BattleManager>.Instance.battleInfo.battleScene;
                 battleScene6.StartCoroutine(SameTimeShow.ExecuteAnim());
             }
         }

@@ -88,7 +88,7 @@ namespace Hot_Project.BattleLogic
 
             if (hurtDataAnim != null && hurtDataAnim.BattleUnitHurtAnimParam != null)
             {
-                Framework.Core.View.UIView battleScene = HotSingleton<BattleManager>.Instance.battleInfo.battleScene;
+                UIView battleScene = HotSingleton<BattleManager>.Instance.battleInfo.battleScene;
                 battleScene.StartCoroutine(BattleHuman.BattleUnitHurtAnim(hurtDataAnim.BattleUnitHurtAnimParam, ConfImpact));
                 target.GetUI().skillHurt(ConfImpact, ConfImpact.hitNum, ConfImpact.hitTime, ConfImpact.delayTime, hurtDataAnim.damage, hurtDataAnim.playDamage, null, null, ConfImpact.buffIcon, "");
                 target.GetUI().RefreshHp();
@@ -109,7 +109,7 @@ namespace Hot_Project.BattleLogic
 
                 if (addPowerDataAnimParam.BattleUnitAddPowerAnimParam != null)
                 {
-                    Framework.Core.View.UIView battleScene2 = HotSingleton<BattleManager>.Instance.battleInfo.battleScene;
+                    UIView battleScene2 = HotSingleton<BattleManager>.Instance.battleInfo.battleScene;
                     battleScene2.StartCoroutine(addPowerDataAnimParam.BattleUnitAddPowerAnimParam.ExecuteAnim());
                 }
 

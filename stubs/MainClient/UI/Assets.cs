@@ -16,62 +16,55 @@ public partial class ItemBase { public UnityEngine.Object Obj; public string Nam
 public partial class RecordUnloadAssetsTable {
     public readonly List<string> Sprites = new List<string>();
     public readonly List<UnityEngine.Object> Objects = new List<UnityEngine.Object>();
-    public void AddUnloadSprite(string iconType) { if (!Sprites.Contains(iconType)) Sprites.Add(iconType); }
-    public void AddUnloadObject(UnityEngine.Object obj) { if (obj != null) Objects.Add(obj); }
+    public void AddUnloadSprite(string atlas) { if (!Sprites.Contains(atlas)) Sprites.Add(atlas); }
+    public void AddUnloadSprite(IconType iconType) { AddUnloadSprite(iconType.ToString()); }
+    public void AddUnloadAssetItem(UnityEngine.Object obj) { if (obj != null) Objects.Add(obj); }
+    public void AddUnloadPrefab(UnityEngine.Object obj) { AddUnloadAssetItem(obj); }
+    public void AddUnloadPoolGameObject(GameObject obj) { AddUnloadAssetItem(obj); }
     public void UnloadAll() { Sprites.Clear(); Objects.Clear(); }
 }
 
-public static partial class ReplaceAssetManager {
-    public static Sprite LoadSprite(string iconType, string name) { return Resources.Load<Sprite>(name); }
-    public static void LoadSpriteDictionary(string iconType) { }
-    public static GameObject LoadPrefab(string path) { return Resources.Load<GameObject>(path); }
-    public static GameObject LoadGameUiPrefab(string path) { return Resources.Load<GameObject>(path); }
-    public static void AsyncLoadPrefab(string path, Action<GameObject> callback) { callback?.Invoke(LoadPrefab(path)); }
-    public static void AsyncLoadAssetItem(string name, Action<LoadAssetItem> callback) {
-        var go = LoadPrefab(name);
-        callback?.Invoke(new LoadAssetItem { FileName = name, Obj = go, Item = new ItemBase { Obj = go, Name = name } });
-    }
-    public static void AddUnloadSprite(RecordUnloadAssetsTable table, string iconType) { table?.AddUnloadSprite(iconType); }
-    public static void AddUnloadPrefab(RecordUnloadAssetsTable table, UnityEngine.Object obj) { table?.AddUnloadObject(obj); }
-    public static void AddUnloadAssetItem(RecordUnloadAssetsTable table, UnityEngine.Object obj) { table?.AddUnloadObject(obj); }
-    public static void AddUnloadPoolGameObject(RecordUnloadAssetsTable table, GameObject obj) { table?.AddUnloadObject(obj); }
-    public static void UnloadAll(RecordUnloadAssetsTable table) { table?.UnloadAll(); }
-}
+// Calls made once a load ends; the stand-in loads at once and makes none.
+public enum AssetLoadedEvents { None }
+// A loaded atlas of sprites.
+public partial class ObjectDictionary { public readonly Dictionary<string, Sprite> Sprites = new Dictionary<string, Sprite>(); }
 
 // Loads named assets as blank placeholders and answers at once.
-public partial class AssetItemManagerBase {
+public partial class AssetItemManagerBase<T> {
     public GameObject GetAssetItem(string name) { return Resources.Load<GameObject>(name); }
-    public void LoadOneAssetItemAsync(string name, Action<LoadAssetItem> callback) {
+    public void LoadOneAssetItemAsync(string name, Action<LoadAssetItem> callback, AssetLoadedEvents events = default) {
         var go = GetAssetItem(name);
         callback?.Invoke(new LoadAssetItem { FileName = name, Obj = go, Item = new ItemBase { Obj = go, Name = name } });
     }
 }
-public partial class AssetItemManager_Spine : AssetItemManagerBase { public static readonly AssetItemManager_Spine Instance = new AssetItemManager_Spine(); }
-public partial class AssetItemManager_ArtifactSpine : AssetItemManagerBase { public static readonly AssetItemManager_ArtifactSpine Instance = new AssetItemManager_ArtifactSpine(); }
-public partial class AssetItemManager_ParticleForUI : AssetItemManagerBase { public static readonly AssetItemManager_ParticleForUI Instance = new AssetItemManager_ParticleForUI(); }
-public partial class AssetItemManager_GameUI : AssetItemManagerBase { public static readonly AssetItemManager_GameUI Instance = new AssetItemManager_GameUI(); }
-public partial class AssetItemManager_FirstLoad : AssetItemManagerBase {
+public partial class AssetItemManager_Spine : AssetItemManagerBase<GameObject> { public static readonly AssetItemManager_Spine Instance = new AssetItemManager_Spine(); }
+public partial class AssetItemManager_ArtifactSpine : AssetItemManagerBase<GameObject> { public static readonly AssetItemManager_ArtifactSpine Instance = new AssetItemManager_ArtifactSpine(); }
+public partial class AssetItemManager_ParticleForUI : AssetItemManagerBase<GameObject> { public static readonly AssetItemManager_ParticleForUI Instance = new AssetItemManager_ParticleForUI(); }
+public partial class AssetItemManager_GameUI : AssetItemManagerBase<GameObject> { public static readonly AssetItemManager_GameUI Instance = new AssetItemManager_GameUI(); }
+public partial class AssetItemManager_FirstLoad : AssetItemManagerBase<GameObject> {
     public static readonly AssetItemManager_FirstLoad Instance = new AssetItemManager_FirstLoad();
     public Material GrayMaterial = new Material((Shader)null);
 }
 
 // Icon atlases by name; a sprite asked for is made blank and kept in its atlas.
-public partial class AssetItemManager_IconObjectDictionary : AssetItemManagerBase {
+public partial class AssetItemManager_IconObjectDictionary : AssetItemManagerBase<ObjectDictionary> {
     public static readonly AssetItemManager_IconObjectDictionary Instance = new AssetItemManager_IconObjectDictionary();
-    readonly Dictionary<string, Dictionary<string, Sprite>> atlases = new Dictionary<string, Dictionary<string, Sprite>>();
-    public Dictionary<string, Sprite> GetIconSpriteDictionary(string iconType) {
-        if (!atlases.TryGetValue(iconType, out var d)) atlases[iconType] = d = new Dictionary<string, Sprite>();
+    readonly Dictionary<string, ObjectDictionary> atlases = new Dictionary<string, ObjectDictionary>();
+    public ObjectDictionary GetIconSpriteDictionary(string iconType) {
+        if (!atlases.TryGetValue(iconType, out var d)) atlases[iconType] = d = new ObjectDictionary();
         return d;
     }
-    public bool IsSpriteInDictionary(string iconType, string name) { return name != null && GetIconSpriteDictionary(iconType).ContainsKey(name); }
-    public Sprite GetIconSprite(string iconType, string name, Action<Sprite> callback = null) {
+    public ObjectDictionary GetIconSpriteDictionary(IconType iconType) { return GetIconSpriteDictionary(iconType.ToString()); }
+    public bool IsSpriteInDictionary(IconType iconType, string name) { return name != null && GetIconSpriteDictionary(iconType).Sprites.ContainsKey(name); }
+    public Sprite GetIconSprite(string iconType, string name, RecordUnloadAssetsTable unload = null) {
         if (name == null) return null;
-        var d = GetIconSpriteDictionary(iconType);
+        var d = GetIconSpriteDictionary(iconType).Sprites;
         if (!d.TryGetValue(name, out var s)) d[name] = s = Resources.Load<Sprite>(name);
-        callback?.Invoke(s);
+        unload?.AddUnloadSprite(iconType);
         return s;
     }
-    public void GetIconSpriteAsync(string iconType, string name, Action<Sprite> callback) { callback?.Invoke(GetIconSprite(iconType, name)); }
+    public Sprite GetIconSprite(IconType iconType, string name, RecordUnloadAssetsTable unload = null) { return GetIconSprite(iconType.ToString(), name, unload); }
+    public void GetIconSpriteAsync(IconType iconType, string name, Action<Sprite> callback) { callback?.Invoke(GetIconSprite(iconType, name)); }
 }
 
 // Pooled effect and spine objects: a pool hands out blank objects and takes them back.

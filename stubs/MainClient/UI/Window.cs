@@ -6,7 +6,14 @@ using System.Collections.Generic;
 using UnityEngine;
 
 public enum AlignType { Default, Center, Screen, Left, Right, Top, Max, UIMask }
-public enum UILayer { Bottom, Normal, Top, Tip }
+public enum UILayer { UI }
+
+// Where a window class says its prefab is and how it loads.
+[AttributeUsage(AttributeTargets.Class)]
+public class WindowAttribute : Attribute {
+    public UILayer Layer; public string location; public bool isAsync;
+    public WindowAttribute(UILayer layer) { Layer = layer; }
+}
 
 public interface IWindow { int Id { get; } object Data { get; } bool IsOpen { get; } }
 public interface IScreen { }
@@ -129,7 +136,7 @@ public partial class UIScreen : UIView, IScreen { }
 public partial class LayerManager : Singleton<LayerManager> {
     public GameObject UIRoot = new GameObject("UIRoot");
     public AspectRatioInfo UIAspectRatioInfo = new AspectRatioInfo();
-    public void AddToLayer(GameObject go, UILayer layer = UILayer.Normal) { go.transform.SetParent(UIRoot.transform, false); }
+    public void AddToLayer(GameObject go, UILayer layer = UILayer.UI) { go.transform.SetParent(UIRoot.transform, false); }
 
     public class AspectRatioInfo {
         public Vector2 StandardResolution = new Vector2(1080, 1920);
