@@ -64,15 +64,23 @@ public partial class RedDot : MonoBehaviour {
 }
 
 // Size follower of a layout; the layout is not computed here.
-public partial class UILayoutResize : MonoBehaviour { }
+public partial class UILayoutResize : MonoBehaviour { public void ForceRebuildLayout() { } }
 
 // A click-through mask over the screen.
-public partial class UIMask : MonoBehaviour { }
+public partial class UIMask : MonoBehaviour {
+    public bool HasRange;
+    public void RefreshRange() { HasRange = true; }
+    public void ClearRange() { HasRange = false; }
+}
 
 // Tweens of the main client: playing one sets its end value at once.
 public partial class UTweener : MonoBehaviour {
     public float duration, delay;
     public Action onFinished;
+    public bool m_reverse;
+    public void PlayForward() { m_reverse = false; onFinished?.Invoke(); }
+    public void PlayBackward() { m_reverse = true; onFinished?.Invoke(); }
+    public void ResetToBeginning() { }
 }
 public partial class UTweenAlpha : UTweener { public float from, to = 1; }
 public partial class UTweenPosition : UTweener { public Vector3 from, to; }
