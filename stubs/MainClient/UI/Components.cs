@@ -20,7 +20,6 @@ public partial class ArtifactEvolveSkillItem2Script : MonoBehaviour { }
 public partial class ArtifactFeatureCard : MonoBehaviour { }
 public partial class ArtifactItem1Script : MonoBehaviour { }
 public partial class ArtifactItemForBagScript : MonoBehaviour { }
-public partial class BagPage : MonoBehaviour { }
 public partial class CalendarGiftItem : MonoBehaviour { }
 public partial class ChristmasGiftItem : MonoBehaviour { }
 public partial class CommonAttackItemHotProxy : MonoBehaviour { }
@@ -65,5 +64,4 @@ public partial class TroopsItemForBagScript : MonoBehaviour { }
 public partial class UIImageSlider : MonoBehaviour { }
 public partial class ValidateInput : MonoBehaviour { }
 public partial class AdManager : MonoBehaviour { }
-public partial class TimerClock : MonoBehaviour { }
 public partial class TweenPosition : UTweener { }

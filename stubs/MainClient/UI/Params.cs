@@ -2,27 +2,27 @@
 using System;
 using System.Collections.Generic;
 
-public partial class Window_TwiceNotarizeScript : UIWindow { public partial class Param { public Action OK; public string TitleID; public string InfoID; public int OpenType; public string OKID; public Action CancelAc; public Action NotarizeAc; public string CancelID; public string NotarizeID; public Action CloseAc; } }
+public partial class Window_TwiceNotarizeScript : UIWindow { public partial class Param { public Action OK; public string TitleID; public string InfoID; public OpenTwiceNotarizeType OpenType; public string OKID; public Action CancelAc; public Action NotarizeAc; public string CancelID; public string NotarizeID; public Action CloseAc; } }
 public partial class Window_VoucherPayScript : UIWindow { public partial class Param { public ShopGemsItem ShopGemsItem; public int BackWindowType; public Action NotEnoughTip; public object WindowData; } }
-public partial class Window_ShopScript : UIWindow { public partial class Param { public int OpenShopType; public Action CloseCallBack; } }
+public partial class Window_ShopScript : UIWindow { public partial class Param { public OpenShopType OpenShopType; public Action CloseCallBack; } }
 public partial class Window_HeroInfoScript : UIWindow { public partial class Param { public HeroData HeroData; public OpenHeroInfoType OpenHeroInfoType; public int CurteamID; public Action OK; public Action OK_All; } }
 public partial class Window_RedTwiceNotarizeScript : UIWindow { public partial class Param { public Action YesAc; public string TitleID; public string InfoID; public string YesID; public string NoID; public Action NoAc; } }
 public partial class Window_TwiceTokenConfirmScript : UIWindow { public partial class Param { public Action Action_Confirm; public int NeedGemNum; public Action Action_Close; } }
 public partial class Window_Summon : UIWindow { public partial class Param { public bool IsHomeScreenEnter; public bool NoRequest; public Action CloseAc; } }
 public partial class Window_TwiceTokenConfirmForConstrustScript : UIWindow { public partial class Param { public Action<object> Callback; public Action ac2; public int ConfGameResourceSn; public int NeedGemNum; public int LackTokenNum; public int NeedTokenNum; } }
-public partial class Window_TroopInfoScript : UIWindow { public partial class Param { public TroopData TroopData; public int OpenTroopInfoType; public int CurteamID; } }
+public partial class Window_TroopInfoScript : UIWindow { public partial class Param { public TroopData TroopData; public OpenTroopInfoType OpenTroopInfoType; public int CurteamID; } }
 public partial class Window_ChapterBoxGetRewardScript : UIWindow { public partial class Param { public FromType FromType; public msg.DDropInfo DDropInfo; public string TitleText; public string SubTitleText; public Action Ok; public int reason; public int roundTime; public int roundTimeLimit; public string MissonID; public int BattleType; public int watchVideoReward; public int mineBattleType; public int mineBattleParam; public int canWatchVideo; public int QuestInfo; public int Difficulty; public int Id; public int ScoreNum; public int DifficultyScoreNum; public int DefeatsNum; public int EnemyScore; public int SelfScore; public bool IsSweepStageLevel; } }
 public partial class Window_ArtifactInfoScript : UIWindow { public partial class Param { public ArtifactInfoType ArtifactInfoType; public ArtifactData ArtifactData; public bool IsFromSummon; public bool IsShowLock; public int CurteamID; public Action OKClick; public Action OKAllClick; } }
 public partial class Window_TokTwiceNotarizeScript : UIWindow { public partial class Param { public Action CancelAc; public string TitleID; public string InfoID; public string CancelID; public string NotarizeID; public string TokenIcon; public int TokenNum; public Action NotarizeAc; public bool IsGoHeroList; public Action ShopAc; public Action CloseAc; } }
 public partial class Window_PlayerLevelUpScript : UIWindow { public partial class Param { public Action DoNext; } }
 public partial class Window_AddVitScript : UIWindow { public partial class Param { public int itemId; public int mineTeamId; } }
-public partial class Window_OutOfPveEnergyScript : UIWindow { public partial class Param { public int energyType; public int goBackWindow; public object Data; } }
+public partial class Window_OutOfPveEnergyScript : UIWindow { public partial class Param { public EnergyType energyType; public int goBackWindow; public object Data; } }
 public partial class Window_FunctionOpenTip : UIWindow { public partial class Param { public string TitleID; public string InfoID; public IconType IconType; public string Icon; public string BtnID; public Action action; } }
-public partial class Window_AllianceTwiceNotarizeScript : UIWindow { public partial class Param { public string TitleID; public string InfoID; public string OKID; public int OpenType; public string NotarizeID; public string CancelID; public Action NotarizeAc; public string BlueID; public Action BlueAc; } }
-public partial class Window_MineOutOfEnergyScript : UIWindow { public partial class Param { public string TitleText; public string DescText; public int Type; public string MiddleText; public int energyType; public Action OnMiddleClick; } }
-public partial class Window_HeroListScript : UIWindow { public partial class Param { public int clickHeroType; public ItemData ItemData; } }
+public partial class Window_AllianceTwiceNotarizeScript : UIWindow { public partial class Param { public string TitleID; public string InfoID; public string OKID; public OpenAllianceTwiceNotarizeType OpenType; public string NotarizeID; public string CancelID; public Action NotarizeAc; public string BlueID; public Action BlueAc; } }
+public partial class Window_MineOutOfEnergyScript : UIWindow { public partial class Param { public string TitleText; public string DescText; public int Type; public string MiddleText; public EnergyType energyType; public Action OnMiddleClick; } }
+public partial class Window_HeroListScript : UIWindow { public partial class Param { public OnClickHeroType clickHeroType; public ItemData ItemData; } }
 public partial class Window_ArtifactEvolveScript : UIWindow { public partial class Param { public ArtifactData ArtifactData; public ArtifactInfoType ArtifactInfoType; public bool IsShowLock; public Action OKClick; public Action OKAllClick; public bool IsFromSummon; public int CurteamID; } }
-public partial class Window_StagePvpScript : UIWindow { public partial class Param { public int StagePvpFrom; } }
+public partial class Window_StagePvpScript : UIWindow { public partial class Param { public StagePvpFrom StagePvpFrom; } }
 public partial class Window_HeroLevelUpScript : UIWindow { public partial class Param { public HeroData HeroData; public OpenHeroInfoType OpenHeroInfoType; } }
 public partial class Window_ArtifactEvolveResultScript : UIWindow { public partial class Param { public ArtifactData OldArtifactData; public ArtifactData CurArtifactData; public Dictionary<int, ArtifactData> ArtifactDataDict; } }
 public partial class Window_NewbieGift : UIWindow { public partial class Param { public int giftId; } }
@@ -31,7 +31,7 @@ public partial class Window_HeroBreakLevelUp : UIWindow { public partial class P
 public partial class Window_Diamond1Gift : UIWindow { public partial class Param { public int giftId; } }
 public partial class Window_TwiceNotarize2Script : UIWindow { public partial class Param { public Action NotarizeAc; public string TitleID; public string InfoID; public string CancelID; public string NotarizeID; public Action CancelAc; public bool IsCancelEnable; } }
 public partial class Window_Talent : UIWindow { public partial class Param { public HeroData heroData; } }
-public partial class Window_MineWarReadyScript : UIWindow { public partial class Param { public int OpenMineWarReadyType; } }
+public partial class Window_MineWarReadyScript : UIWindow { public partial class Param { public OpenMineWarReadyType OpenMineWarReadyType; } }
 public partial class Window_MilitaryExpGift : UIWindow { public partial class Param { public int giftId; } }
 public partial class Window_Friend : UIWindow { public partial class Param { public int type; } }
 public partial class Window_EmailScript : UIWindow { public partial class Param { public int type; } }

@@ -1,0 +1,90 @@
+// Stand-in for the main client's smaller UI helpers: child lookups, number texts, the face layer,
+// logging, frame timers, sprite setting and the object pool's registry.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static partial class GameObjectUtil {
+    public static GameObject FindChild(GameObject root, string path) {
+        var t = root == null ? null : root.transform.Find(path);
+        return t == null ? null : t.gameObject;
+    }
+    public static T FindChildComponent<T>(GameObject root, string path) {
+        var go = FindChild(root, path);
+        return go == null ? default : go.GetComponent<T>();
+    }
+}
+
+// Numbers as the windows show them: thousands as K, millions as M.
+public static partial class NumHelper {
+    public static string ToNumberString(long num) {
+        if (num >= 1000000) return (num / 1000000f).ToString("0.#", CultureInfo.InvariantCulture) + "M";
+        if (num >= 10000) return (num / 1000f).ToString("0.#", CultureInfo.InvariantCulture) + "K";
+        return num.ToString(CultureInfo.InvariantCulture);
+    }
+    public static string ToBoxNumberString(long num) { return ToNumberString(num); }
+    // A count kept in hundredths, shown with its fraction below the threshold and whole above it.
+    public static string ToTokenSummonNumberString(long num, long wholeFrom = long.MaxValue) {
+        return num >= wholeFrom ? ToNumberString(num / 100) : (num / 100f).ToString("0.##", CultureInfo.InvariantCulture);
+    }
+}
+
+// The main screen's face (top and bottom bars); hidden while a full window is up.
+public static partial class UIFaceManager {
+    public static bool Shown = true;
+    static readonly Dictionary<int, GameObject> elements = new Dictionary<int, GameObject>();
+    public static void Show() { Shown = true; }
+    public static void Hide() { Shown = false; }
+    public static GameObject GetUIElement(int id) {
+        if (!elements.TryGetValue(id, out var go)) elements[id] = go = new GameObject("UIFace" + id) { placeholder = true };
+        return go;
+    }
+}
+
+public static partial class Log {
+    public static void Info(params object[] message) { Debug.Log(string.Join(" ", message)); }
+    public static void Error(params object[] message) { Debug.LogError(string.Join(" ", message)); }
+}
+
+// A timer of the main client: fires OnUpdate with its progress each interval and OnComplete at the end.
+public partial class TimerClock {
+    public int Id;
+    public float Interval, Delay;
+    public int Repeat;
+    public event Action<float> OnUpdate;
+    public event Action OnComplete;
+    public bool Stopped;
+    public void Tick(float progress) { OnUpdate?.Invoke(progress); }
+    public void Complete() { Stopped = true; OnComplete?.Invoke(); }
+}
+public static partial class TimerManager {
+    public static readonly Dictionary<int, TimerClock> Timers = new Dictionary<int, TimerClock>();
+    public static TimerClock Add(int id, float interval, float delay, int repeat, int unit) {
+        var t = new TimerClock { Id = id, Interval = interval, Delay = delay, Repeat = repeat };
+        Timers[id] = t;
+        return t;
+    }
+    public static void Remove(int id) { if (Timers.TryGetValue(id, out var t)) { t.Stopped = true; Timers.Remove(id); } }
+}
+
+public static partial class ExtendUtils {
+    public static void SetSprite(Image image, IconType iconType, string name) {
+        if (image != null) image.sprite = AssetItemManager_IconObjectDictionary.Instance.GetIconSprite(iconType, name);
+    }
+    public static void SetAnchorPositionX(Transform t, float x) { var r = (RectTransform)t; r.anchoredPosition = new Vector2(x, r.anchoredPosition.y); }
+    public static void SetAnchorPositionY(Transform t, float y) { var r = (RectTransform)t; r.anchoredPosition = new Vector2(r.anchoredPosition.x, y); }
+}
+
+namespace BattleFramework {
+    // The battle's object pools by resource name, under one holder object.
+    public partial class PoolManager : MonoBehaviour {
+        static PoolManager single;
+        public static PoolManager instance { get { return SingleTon(); } }
+        public static PoolManager SingleTon() { return single != null ? single : (single = new GameObject("PoolManager").AddComponent<PoolManager>()); }
+        public readonly HashSet<string> Pools = new HashSet<string>();
+        public bool IsHasPool(string name) { return Pools.Contains(name); }
+        public void ClearOnePool(string name) { Pools.Remove(name); }
+    }
+}
