@@ -45,8 +45,6 @@ namespace DG.Tweening {
         public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tween { t.Run(action); return t; }
 
         public static Sequence Append(this Sequence s, Tween t) { return s; }
-        public static Sequence Join(this Sequence s, Tween t) { return s; }
-        public static Sequence Insert(this Sequence s, float atPosition, Tween t) { return s; }
         public static Sequence AppendInterval(this Sequence s, float interval) { return s; }
         public static Sequence AppendCallback(this Sequence s, TweenCallback callback) { s.Run(callback); return s; }
     }
