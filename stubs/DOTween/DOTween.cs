@@ -8,7 +8,7 @@ namespace DG.Tweening {
     public delegate void DOSetter<in T>(T value);
 
     public enum Ease { Linear, InQuad, OutQuad, OutSine, OutQuint, OutBack, InOutBack }
-    public enum LoopType { Restart, Yoyo }
+    public enum LoopType { Yoyo }
     public enum RotateMode { Fast }
     public enum PathType { CatmullRom }
     public enum PathMode { Full3D }

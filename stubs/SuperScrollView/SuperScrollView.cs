@@ -16,7 +16,6 @@ namespace SuperScrollView {
     }
 
     public partial class LoopListViewItem2 : MonoBehaviour {
-        public int ItemIndex { get; internal set; }
         public bool IsInitHandlerCalled { get; set; }
         // Without layout every shown item sits on the snap centre.
         public float DistanceWithViewPortSnapCenter { get { return 0; } }
@@ -94,7 +93,6 @@ namespace SuperScrollView {
             for (int i = first; shown.Count < ShownMax && (ItemTotalCount < 0 || i < ItemTotalCount); i++) {
                 var item = getItem(this, i);
                 if (item == null) break;
-                item.ItemIndex = i;
                 shown.Add(item);
             }
         }
