@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Spine;
 using System;
-using Event = UnityEngine.Event;
 
 namespace Hot_Project
 {

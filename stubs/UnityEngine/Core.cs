@@ -28,7 +28,6 @@ namespace UnityEngine {
         public override int GetHashCode() { return GetInstanceID(); }
 
         public static void Destroy(Object obj) { DestroyImmediate(obj); }
-        public static void Destroy(Object obj, float delay) { DestroyImmediate(obj); }
         public static void DestroyImmediate(Object obj) {
             if (IsNull(obj)) return;
             if (obj is GameObject go) go.DestroyTree();
@@ -36,28 +35,12 @@ namespace UnityEngine {
             else if (obj is Component c) { c.destroyed = true; c.gameObject?.components.Remove(c); }
             else obj.destroyed = true;
         }
-        public static void DontDestroyOnLoad(Object obj) { }
 
         // Copies: a GameObject (or a component's GameObject) with its whole tree and components;
         // references between members of the copied tree point at the copies.
         public static T Instantiate<T>(T original) where T : Object { return (T)CloneObject(original, null); }
         public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)CloneObject(original, parent); }
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)CloneObject(original, parent); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object {
-            var o = (T)CloneObject(original, null);
-            Transform t = o is GameObject g ? g.transform : (o as Component)?.transform;
-            if (t != null) { t.position = position; t.rotation = rotation; }
-            return o;
-        }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object {
-            var o = (T)CloneObject(original, parent);
-            Transform t = o is GameObject g ? g.transform : (o as Component)?.transform;
-            if (t != null) { t.position = position; t.rotation = rotation; }
-            return o;
-        }
-        public static Object Instantiate(Object original) { return CloneObject(original, null); }
-        public static Object Instantiate(Object original, Transform parent) { return CloneObject(original, parent); }
-        public static Object Instantiate(Object original, Transform parent, bool worldPositionStays) { return CloneObject(original, parent); }
 
         static Object CloneObject(Object original, Transform parent) {
             if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
@@ -90,12 +73,7 @@ namespace UnityEngine {
                 }
             }
         }
-
-        public static T FindObjectOfType<T>() where T : Object { return null; }
     }
-
-    public enum HideFlags { None = 0, HideAndDontSave = 61, DontSave = 52 }
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
     public partial class GameObject : Object {
         internal readonly List<Component> components = new List<Component>();
@@ -104,6 +82,9 @@ namespace UnityEngine {
         // Set on an object that stands for missing art (a prefab loaded by path): a lookup of a
         // child or component on it that finds nothing makes an empty one there.
         internal bool placeholder;
+        // Set on a loaded asset, which is not part of the scene.
+        internal bool asset;
+        static readonly List<WeakReference<GameObject>> all = new List<WeakReference<GameObject>>();
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) {
@@ -111,22 +92,17 @@ namespace UnityEngine {
             _transform = new RectTransform();
             _transform.Attach(this);
             components.Add(_transform);
-        }
-        public GameObject(string name, params Type[] components) : this(name) {
-            foreach (var t in components) AddComponent(t);
+            all.Add(new WeakReference<GameObject>(this));
         }
 
         public Transform transform { get { return _transform; } }
         public GameObject gameObject { get { return this; } }
         public int layer { get; set; }
-        public string tag { get; set; } = "Untagged";
         public bool activeSelf { get { return _active; } }
         public bool activeInHierarchy {
             get { for (Transform t = _transform; t != null; t = t.parent) if (!t.gameObject._active) return false; return true; }
         }
-        public bool isStatic { get; set; }
         public void SetActive(bool value) { _active = value; }
-        public bool CompareTag(string t) { return tag == t; }
 
         public Component AddComponent(Type type) {
             if (typeof(Transform).IsAssignableFrom(type)) return _transform;
@@ -143,43 +119,20 @@ namespace UnityEngine {
             return null;
         }
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
-        public Component GetComponent(string type) {
-            foreach (var c in components) if (c.GetType().Name == type) return c;
-            return null;
-        }
-        public bool TryGetComponent<T>(out T component) {
-            foreach (var c in components) if (c is T t) { component = t; return true; }
-            component = default(T); return false;
-        }
-        public T[] GetComponents<T>() {
-            var l = new List<T>();
-            foreach (var c in components) if (c is T t) l.Add(t);
-            return l.ToArray();
-        }
         public Component GetComponentInChildren(Type type, bool includeInactive = false) {
             foreach (var go in Walk(includeInactive)) foreach (var c in go.components) if (type.IsInstanceOfType(c)) return c;
             return placeholder ? GetComponent(type) : null;
         }
         public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T)); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) {
             var l = new List<T>();
             foreach (var go in Walk(includeInactive)) foreach (var c in go.components) if (c is T t) l.Add(t);
             return l.ToArray();
         }
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> result) {
-            result.Clear(); result.AddRange(GetComponentsInChildren<T>(includeInactive));
-        }
         public T GetComponentInParent<T>() {
             for (Transform t = _transform; t != null; t = t.parent)
                 foreach (var c in t.gameObject.components) if (c is T r) return r;
             return default(T);
-        }
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) {
-            var l = new List<T>();
-            for (Transform t = _transform; t != null; t = t.parent)
-                foreach (var c in t.gameObject.components) if (c is T r) l.Add(r);
-            return l.ToArray();
         }
 
         // This object and its descendants, depth first; inactive branches only when asked.
@@ -204,7 +157,7 @@ namespace UnityEngine {
         }
 
         internal GameObject CloneTree(Dictionary<object, object> map) {
-            var go = new GameObject(name) { _active = _active, layer = layer, tag = tag, placeholder = placeholder };
+            var go = new GameObject(name) { _active = _active, layer = layer, placeholder = placeholder };
             map[this] = go;
             map[_transform] = go._transform;
             go._transform.CopyValues(_transform);
@@ -222,9 +175,20 @@ namespace UnityEngine {
             return go;
         }
 
-        public static GameObject Find(string name) { return null; }
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { }
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { }
+        // The scene is every live object that is not a loaded asset. A name finds an active
+        // object of that name anywhere; a path ("Canvas/UIRoot/x") starts at a root object.
+        public static GameObject Find(string name) {
+            all.RemoveAll(w => !w.TryGetTarget(out var g) || g.destroyed);
+            var parts = name.Split(new[] { '/' }, 2);
+            foreach (var w in all.ToArray()) {
+                if (!w.TryGetTarget(out var g) || g.asset || !g.activeInHierarchy) continue;
+                if (parts.Length == 1) { if (g.name == name) return g; continue; }
+                if (g._transform.parent != null || g.name != parts[0]) continue;
+                var t = g._transform.Find(parts[1]);
+                if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+            }
+            return null;
+        }
     }
 
     public partial class Component : Object {
@@ -235,27 +199,17 @@ namespace UnityEngine {
         public GameObject gameObject { get { return _gameObject; } }
         public Transform transform { get { return _gameObject?.transform; } }
         public override string name { get { return _gameObject != null ? _gameObject.name : base.name; } set { if (_gameObject != null) _gameObject.name = value; else base.name = value; } }
-        public string tag { get { return _gameObject.tag; } set { _gameObject.tag = value; } }
-        public bool CompareTag(string t) { return _gameObject.CompareTag(t); }
 
         public Component GetComponent(Type type) { return _gameObject.GetComponent(type); }
         public T GetComponent<T>() { return _gameObject.GetComponent<T>(); }
-        public Component GetComponent(string type) { return _gameObject.GetComponent(type); }
-        public bool TryGetComponent<T>(out T component) { return _gameObject.TryGetComponent(out component); }
-        public T[] GetComponents<T>() { return _gameObject.GetComponents<T>(); }
         public Component GetComponentInChildren(Type type, bool includeInactive = false) { return _gameObject.GetComponentInChildren(type, includeInactive); }
         public T GetComponentInChildren<T>() { return _gameObject.GetComponentInChildren<T>(); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return _gameObject.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return _gameObject.GetComponentsInChildren<T>(includeInactive); }
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> result) { _gameObject.GetComponentsInChildren(includeInactive, result); }
         public T GetComponentInParent<T>() { return _gameObject.GetComponentInParent<T>(); }
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) { return _gameObject.GetComponentsInParent<T>(includeInactive); }
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { }
     }
 
     public partial class Behaviour : Component {
         public bool enabled { get; set; } = true;
-        public bool isActiveAndEnabled { get { return enabled && gameObject != null && gameObject.activeInHierarchy; } }
     }
 
     public partial class MonoBehaviour : Behaviour {
@@ -263,13 +217,7 @@ namespace UnityEngine {
         public void StopCoroutine(Coroutine routine) { routine?.Stop(); }
         public void StopCoroutine(IEnumerator routine) { Coroutine.StopRoutine(this, routine); }
         public void StopAllCoroutines() { Coroutine.StopAll(this); }
-        public void Invoke(string methodName, float time) { }
-        public void CancelInvoke() { }
-        public bool useGUILayout { get; set; }
-        public static void print(object message) { Debug.Log(message); }
     }
-
-    public enum Space { World = 0, Self = 1 }
 
     public partial class Transform : Component, IEnumerable {
         internal readonly List<Transform> children = new List<Transform>();
@@ -301,8 +249,6 @@ namespace UnityEngine {
         }
         public void SetAsFirstSibling() { SetSiblingIndex(0); }
         public void SetAsLastSibling() { if (_parent != null) SetSiblingIndex(_parent.children.Count); }
-        public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t._parent) if (t == p) return true; return false; }
-        public void DetachChildren() { foreach (var c in new List<Transform>(children)) c.SetParent(null); }
 
         // Path lookup ("a/b/c") among descendants; on a blank placeholder a missing step is made.
         public Transform Find(string path) {
@@ -320,7 +266,6 @@ namespace UnityEngine {
             }
             return t;
         }
-        public Transform FindChild(string path) { return Find(path); }
 
         public Vector3 localPosition { get { return _localPosition; } set { _localPosition = value; } }
         public Vector3 localScale { get { return _localScale; } set { _localScale = value; } }
@@ -337,9 +282,6 @@ namespace UnityEngine {
             set { _localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value; }
         }
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-        public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
 
         public Vector3 TransformPoint(Vector3 p) {
             var w = _localRotation * Vector3.Scale(_localScale, p) + _localPosition;
@@ -350,17 +292,7 @@ namespace UnityEngine {
             var l = Quaternion.Inverse(_localRotation) * (p - _localPosition);
             return new Vector3(Div(l.x, _localScale.x), Div(l.y, _localScale.y), Div(l.z, _localScale.z));
         }
-        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-        public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
         static float Div(float a, float b) { return b == 0 ? 0 : a / b; }
-
-        public void Translate(Vector3 d) { Translate(d, Space.Self); }
-        public void Translate(Vector3 d, Space space) { position += space == Space.World ? d : TransformDirection(d); }
-        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
-        public void Rotate(Vector3 euler) { _localRotation = _localRotation * Quaternion.Euler(euler); }
-        public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
-        public void LookAt(Vector3 worldPosition) { }
-        public void LookAt(Transform target) { }
 
         internal virtual void CopyValues(Transform src) {
             _localPosition = src._localPosition; _localScale = src._localScale; _localRotation = src._localRotation;
@@ -369,7 +301,6 @@ namespace UnityEngine {
 
     public partial class RectTransform : Transform {
         public enum Axis { Horizontal = 0, Vertical = 1 }
-        public enum Edge { Left = 0, Right = 1, Top = 2, Bottom = 3 }
 
         Vector2 _anchorMin = new Vector2(0.5f, 0.5f), _anchorMax = new Vector2(0.5f, 0.5f);
         Vector2 _sizeDelta = new Vector2(100, 100), _pivot = new Vector2(0.5f, 0.5f);
@@ -384,18 +315,18 @@ namespace UnityEngine {
         }
         public Vector3 anchoredPosition3D { get { return localPosition; } set { localPosition = value; } }
         public Vector2 offsetMin {
-            get { return anchoredPosition - Vector2.Scale(_sizeDelta, _pivot); }
-            set { var d = value - offsetMin; _sizeDelta -= d; anchoredPosition += Vector2.Scale(d, Vector2.one - _pivot); }
+            get { return anchoredPosition - _sizeDelta * _pivot; }
+            set { var d = value - offsetMin; _sizeDelta -= d; anchoredPosition += d * (Vector2.one - _pivot); }
         }
         public Vector2 offsetMax {
-            get { return anchoredPosition + Vector2.Scale(_sizeDelta, Vector2.one - _pivot); }
-            set { var d = value - offsetMax; _sizeDelta += d; anchoredPosition += Vector2.Scale(d, _pivot); }
+            get { return anchoredPosition + _sizeDelta * (Vector2.one - _pivot); }
+            set { var d = value - offsetMax; _sizeDelta += d; anchoredPosition += d * _pivot; }
         }
         // The size of the parent stretches the rect between its anchors.
         Vector2 ParentSize { get { return (parent as RectTransform)?.rect.size ?? Vector2.zero; } }
         public Rect rect {
             get {
-                var size = _sizeDelta + Vector2.Scale(_anchorMax - _anchorMin, ParentSize);
+                var size = _sizeDelta + (_anchorMax - _anchorMin) * ParentSize;
                 return new Rect(-_pivot.x * size.x, -_pivot.y * size.y, size.x, size.y);
             }
         }
@@ -404,28 +335,6 @@ namespace UnityEngine {
             s[(int)axis] = size - (_anchorMax[(int)axis] - _anchorMin[(int)axis]) * ParentSize[(int)axis];
             _sizeDelta = s;
         }
-        public void SetInsetAndSizeFromParentEdge(Edge edge, float inset, float size) {
-            int axis = edge == Edge.Left || edge == Edge.Right ? 0 : 1;
-            bool end = edge == Edge.Right || edge == Edge.Top;
-            var a = end ? 1f : 0f;
-            var mn = _anchorMin; mn[axis] = a; _anchorMin = mn;
-            var mx = _anchorMax; mx[axis] = a; _anchorMax = mx;
-            var s = _sizeDelta; s[axis] = size; _sizeDelta = s;
-            var p = anchoredPosition; p[axis] = end ? -inset - size * (1 - _pivot[axis]) : inset + size * _pivot[axis]; anchoredPosition = p;
-        }
-        public void GetWorldCorners(Vector3[] corners) {
-            var r = rect;
-            corners[0] = TransformPoint(new Vector3(r.xMin, r.yMin));
-            corners[1] = TransformPoint(new Vector3(r.xMin, r.yMax));
-            corners[2] = TransformPoint(new Vector3(r.xMax, r.yMax));
-            corners[3] = TransformPoint(new Vector3(r.xMax, r.yMin));
-        }
-        public void GetLocalCorners(Vector3[] corners) {
-            var r = rect;
-            corners[0] = new Vector3(r.xMin, r.yMin); corners[1] = new Vector3(r.xMin, r.yMax);
-            corners[2] = new Vector3(r.xMax, r.yMax); corners[3] = new Vector3(r.xMax, r.yMin);
-        }
-        public void ForceUpdateRectTransforms() { }
 
         internal override void CopyValues(Transform src) {
             base.CopyValues(src);

@@ -11,7 +11,7 @@ namespace UnityEngine {
 
     public partial struct Ray {
         public Vector3 origin, direction;
-        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
+        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction; }
     }
 
     public partial struct RaycastHit {
