@@ -37,7 +37,8 @@ namespace UnityEngine {
         }
 
         // Copies: a GameObject (or a component's GameObject) with its whole tree and components;
-        // references between members of the copied tree point at the copies.
+        // references between members of the copied tree point at the copies, lists of objects
+        // are the copy's own, and listeners added at run time are not copied.
         public static T Instantiate<T>(T original) where T : Object { return (T)CloneObject(original, null); }
         public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)CloneObject(original, parent); }
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)CloneObject(original, parent); }
@@ -65,10 +66,14 @@ namespace UnityEngine {
                     if (v == null) continue;
                     if (map.TryGetValue(v, out var m)) f.SetValue(c, m);
                     else if (v is Events.UnityEventBase e) f.SetValue(c, e.Copy());
-                    else if (v is ICloneable && v is Array a && typeof(Object).IsAssignableFrom(a.GetType().GetElementType())) {
+                    else if (v is Array a && typeof(Object).IsAssignableFrom(a.GetType().GetElementType())) {
                         var na = (Array)a.Clone();
                         for (int i = 0; i < na.Length; i++) { var x = na.GetValue(i); if (x != null && map.TryGetValue(x, out var mx)) na.SetValue(mx, i); }
                         f.SetValue(c, na);
+                    } else if (v is IList l && v.GetType().IsGenericType && typeof(Object).IsAssignableFrom(v.GetType().GetGenericArguments()[0])) {
+                        var nl = (IList)Activator.CreateInstance(v.GetType());
+                        foreach (var x in l) nl.Add(x != null && map.TryGetValue(x, out var mx) ? mx : x);
+                        f.SetValue(c, nl);
                     }
                 }
             }
@@ -85,6 +90,7 @@ namespace UnityEngine {
         // Set on a loaded asset, which is not part of the scene.
         internal bool asset;
         static readonly List<WeakReference<GameObject>> all = new List<WeakReference<GameObject>>();
+        static int pruneAt = 1024;
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) {
@@ -92,8 +98,10 @@ namespace UnityEngine {
             _transform = new RectTransform();
             _transform.Attach(this);
             components.Add(_transform);
+            if (all.Count >= pruneAt) { Prune(); pruneAt = Math.Max(1024, all.Count * 2); }
             all.Add(new WeakReference<GameObject>(this));
         }
+        static void Prune() { all.RemoveAll(w => !w.TryGetTarget(out var g) || g.destroyed); }
 
         public Transform transform { get { return _transform; } }
         public GameObject gameObject { get { return this; } }
@@ -178,7 +186,7 @@ namespace UnityEngine {
         // The scene is every live object that is not a loaded asset. A name finds an active
         // object of that name anywhere; a path ("Canvas/UIRoot/x") starts at a root object.
         public static GameObject Find(string name) {
-            all.RemoveAll(w => !w.TryGetTarget(out var g) || g.destroyed);
+            Prune();
             var parts = name.Split(new[] { '/' }, 2);
             foreach (var w in all.ToArray()) {
                 if (!w.TryGetTarget(out var g) || g.asset || !g.activeInHierarchy) continue;

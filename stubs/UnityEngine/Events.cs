@@ -13,10 +13,10 @@ namespace UnityEngine.Events {
         protected void Remove(Delegate d) { int i = calls.LastIndexOf(d); if (i >= 0) calls.RemoveAt(i); }
         protected Delegate[] Calls() { return calls.ToArray(); }
         public void RemoveAllListeners() { calls.Clear(); }
-        // A copied object gets its own list of listeners.
+        // The event of a copied object, without the listeners added at run time.
         internal UnityEventBase Copy() {
             var c = (UnityEventBase)MemberwiseClone();
-            c.calls = new List<Delegate>(calls);
+            c.calls = new List<Delegate>();
             return c;
         }
     }
