@@ -75,6 +75,7 @@ namespace UnityEngine {
         public bool Play(string animation) { return true; }
         public void Stop() { }
         public void Rewind() { }
+        public bool IsPlaying(string name) { return false; }
     }
 
     // Parameters set read back; states do not advance.
