@@ -14,19 +14,16 @@ namespace UnityEngine.Networking {
 
     public partial class UploadHandler : IDisposable {
         public byte[] data { get; protected set; }
-        public string contentType { get; set; }
         public void Dispose() { }
     }
     public partial class UploadHandlerRaw : UploadHandler {
         public UploadHandlerRaw(byte[] data) { this.data = data; }
     }
 
-    public partial class UnityWebRequestAsyncOperation : AsyncOperation {
-        public UnityWebRequest webRequest { get; internal set; }
-    }
+    public partial class UnityWebRequestAsyncOperation : AsyncOperation { }
 
     public partial class UnityWebRequest : IDisposable {
-        static readonly HttpClient client = new HttpClient();
+        static readonly HttpClient client = new HttpClient { Timeout = System.Threading.Timeout.InfiniteTimeSpan };
         public UnityWebRequest(string url, string method, DownloadHandler downloadHandler, UploadHandler uploadHandler) {
             this.url = url; this.method = method; this.downloadHandler = downloadHandler; this.uploadHandler = uploadHandler;
         }
@@ -42,16 +39,17 @@ namespace UnityEngine.Networking {
         public string error { get; private set; }
         public bool isNetworkError { get; private set; }
         public bool isHttpError { get { return responseCode >= 400; } }
-        public bool isDone { get; private set; }
+        volatile bool done;
+        public bool isDone { get { return done; } }
 
         public UnityWebRequestAsyncOperation SendWebRequest() {
-            var op = new UnityWebRequestAsyncOperation { webRequest = this };
+            var op = new UnityWebRequestAsyncOperation();
             Task.Run(async () => {
                 try {
                     var msg = new HttpRequestMessage(new HttpMethod(method), url);
                     if (uploadHandler != null) {
                         msg.Content = new ByteArrayContent(uploadHandler.data ?? new byte[0]);
-                        msg.Content.Headers.TryAddWithoutValidation("Content-Type", uploadHandler.contentType ?? "application/octet-stream");
+                        msg.Content.Headers.TryAddWithoutValidation("Content-Type", "application/octet-stream");
                     }
                     using var cts = timeout > 0 ? new System.Threading.CancellationTokenSource(TimeSpan.FromSeconds(timeout)) : new System.Threading.CancellationTokenSource();
                     using var resp = await client.SendAsync(msg, cts.Token);
@@ -63,12 +61,11 @@ namespace UnityEngine.Networking {
                     isNetworkError = true;
                     error = e is TaskCanceledException ? "Request timeout" : e.Message;
                 }
-                isDone = true;
+                done = true;
                 op.isDone = true;
             });
             return op;
         }
-        public void Abort() { }
         public void Dispose() { downloadHandler?.Dispose(); uploadHandler?.Dispose(); }
     }
 }

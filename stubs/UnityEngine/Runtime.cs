@@ -92,8 +92,10 @@ namespace UnityEngine {
         public WaitForSecondsRealtime(float time) { seconds = time; }
     }
 
+    // Done may be set from another thread (a web request completing).
     public partial class AsyncOperation : YieldInstruction {
-        public bool isDone { get; internal set; }
+        volatile bool done;
+        public bool isDone { get { return done; } internal set { done = value; } }
     }
 
     // A started coroutine: its owner and a stack of enumerators (a yielded IEnumerator runs
