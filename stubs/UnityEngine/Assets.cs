@@ -30,6 +30,7 @@ namespace UnityEngine {
     // Properties set on a material read back.
     public partial class Material : Object {
         readonly Dictionary<string, object> props = new Dictionary<string, object>();
+        Material() { }
         public Material(Shader shader) { this.shader = shader ?? new Shader(); }
         public Material(Material source) { shader = source.shader; props = new Dictionary<string, object>(source.props); }
         public Shader shader { get; set; } = new Shader();
