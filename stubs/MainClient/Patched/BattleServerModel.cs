@@ -1,0 +1,16 @@
+// Stand-in for the main client's battle server model; the hot assembly replaces its battle replies.
+using wxb;
+
+public partial class BattleServerModel : Singleton<BattleServerModel> {
+    public void SCStageLevelBattle(msg.SCStageLevelBattle msg) {
+        hotMgr.TryFix(typeof(BattleServerModel), nameof(SCStageLevelBattle), this, msg);
+    }
+
+    public void SCLeagueWarBattle(msg.SCLeagueWarBattle msg) {
+        hotMgr.TryFix(typeof(BattleServerModel), nameof(SCLeagueWarBattle), this, msg);
+    }
+
+    public void SendBattleDataLocal(string token) {
+        hotMgr.TryFix(typeof(BattleServerModel), nameof(SendBattleDataLocal), this, token);
+    }
+}
