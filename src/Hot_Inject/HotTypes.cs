@@ -25,7 +25,7 @@ namespace Hot_Inject {
 
         [ReplaceFunction]
         static void preLoadRes(int teamId, int levelId, System.Action<float, int> _onProgress, System.Action<int, int> downloadProgress, System.Action<bool> _onFinish, bool checkAsset = false) {
-            Hot_Project.BattlePreLoadRes.preLoadRes(teamId, levelId, _onProgress, downloadProgress, _onFinish, checkAsset);
+            Hot_Project.BattlePreLoadRes.preLoadRes(teamId, levelId, _onProgress, downloadProgress, _onFinish);
         }
 
         [ReplaceFunction]
