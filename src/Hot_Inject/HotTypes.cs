@@ -213,7 +213,7 @@ namespace Hot_Inject {
         [ReplaceFunction]
         public static void SetCurQuestMapState(QuestMapModel instance, QuestMapState questMapState) {
             // Reaches the hot model through its own Instance property rather than HotSingleton.
-            Hot_Project.QuestMapModel.Instance.SetCurQuestMapState(questMapState);
+            Hot_Project.QuestMapModel.Instance.SetCurQuestMapState((Hot_Project.QuestMapState)questMapState);
         }
         [ReplaceFunction]
         public static void SetMineWarQuestPoint(QuestMapModel instance) {

@@ -1,7 +1,15 @@
-// Stand-in for the main client's battle server model; the hot assembly replaces its battle replies.
+// Stand-in for the main client's battle server model: the ident of the latest battle request and
+// the battle guid counter; the hot assembly replaces its battle replies.
 using wxb;
 
 public partial class BattleServerModel : Singleton<BattleServerModel> {
+    public int ident;
+    int guid;
+
+    public int GetGuid() {
+        return ++guid;
+    }
+
     public void SCStageLevelBattle(msg.SCStageLevelBattle msg) {
         hotMgr.TryFix(typeof(BattleServerModel), nameof(SCStageLevelBattle), this, msg);
     }

@@ -1,6 +1,14 @@
 // Stand-in for the main client's quest map model; the hot assembly replaces its state and red dot.
 using wxb;
 
+/// <summary>Where the quest map screen is; the hot copy is Hot_Project.QuestMapState.</summary>
+public enum QuestMapState {
+    None = 0,
+    QuestMap = 1,
+    QuestLevel = 2,
+    QuestMineBattle = 3,
+}
+
 public partial class QuestMapModel : Singleton<QuestMapModel> {
     int redDot;
 

@@ -1,12 +1,74 @@
-// Stand-in for the main client's summon model; the hot assembly replaces its window reopen and free count.
+// Stand-in for the main client's summon model: the summon state the server sent and the results
+// of the last draw; the hot assembly replaces its window reopen and free count.
+using System.Collections.Generic;
 using wxb;
 
+/// <summary>Summon kinds, numbered as the hot copy HotSummonTypeEnum.</summary>
+public enum SummonTypeEnum {
+    ArtifactSummon = 6,
+}
+
 public partial class SummonModel : Singleton<SummonModel> {
+    public msg.SCSummonInfo SummonInfo;
+    public msg.DSummonInfo FreeDSummonInfo;
+    public msg.DSummonInfo TopSummonInfo;
+    public SummonTypeEnum CurSummonType;
+    public int SummonType;
+    public int YearMonthSn;
+    public List<int> HideHeroList = new List<int>();
+    public List<msg.DBonus> SummonResultList = new List<msg.DBonus>();
+    public List<msg.DBonus> SummonShowList = new List<msg.DBonus>();
+    public List<msg.DBonus> AdditionalSummonShowList = new List<msg.DBonus>();
+    public List<int> AdditionalSummonCntList = new List<int>();
+    public Dictionary<int, List<msg.DBonus>> SummonResultDropTroopDic = new Dictionary<int, List<msg.DBonus>>();
+    public Dictionary<int, List<int>> groupHeroes = new Dictionary<int, List<int>>();
+    public msg.SCSummonHero summonHero;
+
     public void ReopenCurrentSummonWindow(int? index = null) {
         hotMgr.TryFix(typeof(SummonModel), nameof(ReopenCurrentSummonWindow), this, index);
     }
 
     public int GetFreeSummonNum() {
         return hotMgr.Fix<int>(typeof(SummonModel), nameof(GetFreeSummonNum), this);
+    }
+
+    public bool IsHaveFreeSummon() {
+        return FreeDSummonInfo != null && FreeDSummonInfo.nextFreeSummonTime <= 0;
+    }
+
+    public int GetNewSummonCount() {
+        return 0;
+    }
+
+    public bool TryGetSummonFirstData(out ConfSummonGroups first) {
+        first = TopSummonInfo == null ? null : ConfSummonGroups.Get(TopSummonInfo.summonSn);
+        return first != null;
+    }
+
+    public void RequestSummonInfo() { }
+
+    public void SendSummon(int sn, int type, int count = 0) {
+        SummonType = type;
+    }
+
+    public void RefreshSummonBox(int dropId, int getGiftNum, int sign) { }
+
+    public void InitSCSummonHero(msg.SCSummonHero hero) {
+        summonHero = hero;
+    }
+
+    /// <summary>The hero shown at a page of a summon group's list, 0 past its end.</summary>
+    public int GetGroupHeroIndex(int pageIndex, int groupSn) {
+        return groupHeroes.TryGetValue(groupSn, out var list) && pageIndex < list.Count ? list[pageIndex] : 0;
+    }
+
+    public int GetGroupTroopIndex(int pageIndex, int troopGroupId) {
+        return GetGroupHeroIndex(pageIndex, troopGroupId);
+    }
+
+    public int GetGroupHeroAndTroopIndex(int pageIndex, int groupSn, int troopGroupId) {
+        groupHeroes.TryGetValue(groupSn, out var heroes);
+        int count = heroes == null ? 0 : heroes.Count;
+        return pageIndex < count ? heroes[pageIndex] : GetGroupTroopIndex(pageIndex - count, troopGroupId);
     }
 }
