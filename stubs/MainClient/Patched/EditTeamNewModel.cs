@@ -118,17 +118,21 @@ public partial class EditTeamNewModel : Singleton<EditTeamNewModel> {
         GetTeamData(teamId).TeamName = name;
     }
 
+    /// <summary>The heroes of slots 1 to 5, null where a slot is empty.</summary>
     public List<HeroData> GetTeamHeroList(int teamId) {
+        var slots = Slots(heroes, teamId);
         var list = new List<HeroData>();
-        foreach (var id in Slots(heroes, teamId).Values)
-            list.Add(HeroModel.Instance.GetDataByKey(id));
+        for (int position = 1; position <= 5; position++)
+            list.Add(slots.TryGetValue(position, out int id) && id > 0 ? HeroModel.Instance.GetDataByKey(id) : null);
         return list;
     }
 
+    /// <summary>The troops of slots 1 to 5, null where a slot is empty.</summary>
     public List<TroopData> GetTeamTroopList(int teamId) {
+        var slots = Slots(troops, teamId);
         var list = new List<TroopData>();
-        foreach (var id in Slots(troops, teamId).Values)
-            list.Add(TroopModel.Instance.GetDataByKey(id));
+        for (int position = 1; position <= 5; position++)
+            list.Add(slots.TryGetValue(position, out int id) && id > 0 ? System.Array.Find(TroopModel.Instance.GetAllValues(), troop => troop.ID == id) : null);
         return list;
     }
 
