@@ -29,4 +29,10 @@ public class XilTests {
         Assert.Equal(4, HotSingleton<Hot_Project.QuestMapModel>.Instance.questRedDot);
         Assert.Equal(4, Singleton<global::QuestMapModel>.Instance.questRedDot);
     }
+
+    [Fact]
+    public void MainClientQuestMapStateReachesTheHotModelAsTheSameState() {
+        Singleton<global::QuestMapModel>.Instance.SetCurQuestMapState(global::QuestMapState.QuestLevel);
+        Assert.Equal(Hot_Project.QuestMapState.QuestLevel, HotSingleton<Hot_Project.QuestMapModel>.Instance.CurQuestMapState);
+    }
 }

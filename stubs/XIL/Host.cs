@@ -8,24 +8,25 @@ using System.Reflection;
 
 namespace wxb {
     public static partial class hotMgr {
-        static readonly Dictionary<(Type, string), MethodInfo> fixes = new Dictionary<(Type, string), MethodInfo>();
+        static Dictionary<(Type, string), MethodInfo> fixes = new Dictionary<(Type, string), MethodInfo>();
 
         /// <summary>Builds the replacement table from the hot assembly; gives the number of members replaced.</summary>
         public static int ApplyFixes(Assembly hot) {
             const BindingFlags statics = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
             var app = hot.GetType("hot.hotApp", true);
             var names = (IEnumerable<string>)app.GetMethod("GetTypeNeedFixed", statics).Invoke(null, null);
-            fixes.Clear();
+            var table = new Dictionary<(Type, string), MethodInfo>();
             foreach (var name in names) {
                 var patch = hot.GetType(name, true);
                 foreach (ReplaceTypeAttribute target in patch.GetCustomAttributes(typeof(ReplaceTypeAttribute), false)) {
                     foreach (var method in patch.GetMethods(statics)) {
                         if (method.IsDefined(typeof(ReplaceFunctionAttribute), false))
-                            fixes[(target.type, method.Name)] = method;
+                            table[(target.type, method.Name)] = method;
                     }
                 }
             }
-            return fixes.Count;
+            fixes = table;
+            return table.Count;
         }
 
         /// <summary>Runs the replacement of a member if one is registered; an instance member passes its object first.</summary>
