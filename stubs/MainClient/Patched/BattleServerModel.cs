@@ -1,0 +1,24 @@
+// Stand-in for the main client's battle server model: the ident of the latest battle request and
+// the battle guid counter; the hot assembly replaces its battle replies.
+using wxb;
+
+public partial class BattleServerModel : Singleton<BattleServerModel> {
+    public int ident;
+    int guid;
+
+    public int GetGuid() {
+        return ++guid;
+    }
+
+    public void SCStageLevelBattle(msg.SCStageLevelBattle msg) {
+        hotMgr.TryFix(typeof(BattleServerModel), nameof(SCStageLevelBattle), this, msg);
+    }
+
+    public void SCLeagueWarBattle(msg.SCLeagueWarBattle msg) {
+        hotMgr.TryFix(typeof(BattleServerModel), nameof(SCLeagueWarBattle), this, msg);
+    }
+
+    public void SendBattleDataLocal(string token) {
+        hotMgr.TryFix(typeof(BattleServerModel), nameof(SendBattleDataLocal), this, token);
+    }
+}
