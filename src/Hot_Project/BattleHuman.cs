@@ -628,7 +628,7 @@ namespace Hot_Project
                 }
             }
 
-            if (b.getType() == (int)ImpactType.ImpactType_475 )
+            if (b.getType() == (int)BattleLogic.ImpactType.Impact475_InfluencePowerSpeedLevel )
             {
                 if (getMaxPower() > 0)
                 {
@@ -641,7 +641,7 @@ namespace Hot_Project
                 }
             }
 
-            if (b.getType() == (int)ImpactType.ImpactType_484)
+            if (b.getType() == (int)BattleLogic.ImpactType.Impact484_ChangePowerSpeedLevel)
             {
                 if (getMaxPower() > 0)
                 {
@@ -882,7 +882,7 @@ namespace Hot_Project
                 AddSiliceBuffUINum();
                 ShowSilenceUI(lure);
             }
-            else if (buff.getType() == (int)ImpactType.ImpactType_507 && (buff.GetLeftCountNum() != 0))
+            else if (buff.getType() == (int)BattleLogic.ImpactType.Impact507_MartyrBuff && (buff.GetLeftCountNum() != 0))
             {
                 AddSiliceBuffUINum();
                 ShowSilenceUI(lure);
@@ -929,7 +929,7 @@ namespace Hot_Project
             {
                 return true;
             }
-            else if (buff.getType() == (int)ImpactType.ImpactType_507 && (buff.GetLeftCountNum() != 0))
+            else if (buff.getType() == (int)BattleLogic.ImpactType.Impact507_MartyrBuff && (buff.GetLeftCountNum() != 0))
             {
                 return true;
             }
@@ -1040,7 +1040,7 @@ namespace Hot_Project
                 }
 
             }
-            else if (buff.getType() == (int)ImpactType.ImpactType_507 && (buff.GetLeftCountNum() != 0))
+            else if (buff.getType() == (int)BattleLogic.ImpactType.Impact507_MartyrBuff && (buff.GetLeftCountNum() != 0))
             {
                 RemoveSiliceBuffUINum();
                 if (!IsSiliceUI)
@@ -1095,7 +1095,7 @@ namespace Hot_Project
                 RemoveSiliceBuffUINum();
 
             }
-            else if (buff.getType() == (int)ImpactType.ImpactType_507 && (buff.GetLeftCountNum() != 0))
+            else if (buff.getType() == (int)BattleLogic.ImpactType.Impact507_MartyrBuff && (buff.GetLeftCountNum() != 0))
             {
                 RemoveSiliceBuffUINum();
             }
@@ -2164,7 +2164,7 @@ namespace Hot_Project
         #region 灵器Buff
         public virtual int getSkillLevel()
         {
-            var BattleBuffAddLevel = GetBuffWithType((int)ImpactType.ImpactType_166);
+            var BattleBuffAddLevel = GetBuffWithType((int)BattleLogic.ImpactType.CHANGE_SKILL_LEVEL);
             if (BattleBuffAddLevel != null)
             {
                 // Skill level is 1-based, so level 1 reads num[0]. The buff's bonus is added on
@@ -2259,7 +2259,7 @@ namespace Hot_Project
             for (int i = 0; i < buffs.Count; i++)
             {
                 var temp = buffs[i];
-                if (temp.getConf().type == (int)ImpactType.ImpactType_328)
+                if (temp.getConf().type == (int)BattleLogic.ImpactType.Impact328_EnhanceDragonSlayerBuff)
                 {
                     return temp.getConf().buffIcon2;
                 };
@@ -3102,7 +3102,7 @@ namespace Hot_Project
                 }
                 GetUI().buffHurt(playDamage, damage, null, conf.buffIcon, delayeshow);
             }
-            else if (conf.type == (int)ImpactType.ImpactType_80 || BattleLogic.BattleLogicUtils.THOUSAND_LASTHURT_LIST.Contains(conf.type))
+            else if (conf.type == (int)BattleLogic.ImpactType.LAST_HURT_PLUS || BattleLogic.BattleLogicUtils.THOUSAND_LASTHURT_LIST.Contains(conf.type))
             {
                 // In this branch the local names are swapped: playDamage holds param.v and damage
                 // holds param.playDamage. The call below passes damage first, so buffHurt still
@@ -3205,7 +3205,7 @@ namespace Hot_Project
                 }
                 GetUI().buffHurt(playDamage, damage, null, conf.buffIcon, delayeshow);
             }
-            else if (conf.type == (int)ImpactType.ImpactType_169)
+            else if (conf.type == (int)BattleLogic.ImpactType.LAST_HURT_LAYER)
             {
                 int playDamage = param.v;
                 int damage = param.playDamage;
@@ -3247,7 +3247,7 @@ namespace Hot_Project
                 }
                 GetUI().buffHurt(damage, playDamage, null, conf.buffIcon, delayeshow);
             }
-            else if ((int)ImpactType.ImpactType_59 == conf.type)
+            else if ((int)BattleLogic.ImpactType.DAMAGE_PERCENT_MAX == conf.type)
             {
                 int damage = param.v;
                 int playDamage = param.playDamage;
@@ -3263,7 +3263,7 @@ namespace Hot_Project
                 GetUI().RefreshHp();
                 HurtMovie(null);
             }
-            else if ((int)ImpactType.ImpactType_164 == conf.type)
+            else if ((int)BattleLogic.ImpactType.SUMMON_MINION_FOUR == conf.type)
             {
                 Hot_Project.BattleLogic.BattleUnitSnapshot battleUnitSnapshot = param.t;
                 SyncWithLogic(battleUnitSnapshot);
@@ -3296,7 +3296,7 @@ namespace Hot_Project
                     param.doSkillEffect.ExecuteAnim();
                 }
             }
-            else if ((int)ImpactType.ImpactType_317 == conf.type)
+            else if ((int)BattleLogic.ImpactType.Impact317_DotWithAdditionalEffect == conf.type)
             {
                 int damage = param.v;
                 int playDamage = param.playDamage;
@@ -3316,7 +3316,7 @@ namespace Hot_Project
                 GetUI().RefreshHp();
                 HurtMovie(null);
             }
-            else if ((int)ImpactType.ImpactType_330 == conf.type)
+            else if ((int)BattleLogic.ImpactType.Impact330_DotWithPowerPercent == conf.type)
             {
                 int damage = param.v;
                 int playDamage = param.playDamage;
@@ -3332,7 +3332,7 @@ namespace Hot_Project
                 GetUI().RefreshHp();
                 HurtMovie(null);
             }
-            else if ((int)ImpactType.ImpactType_334 == conf.type)
+            else if ((int)BattleLogic.ImpactType.Impact334_DotDiffusion == conf.type)
             {
                 int v = param.v;
                 int playDamage = param.playDamage;
@@ -3355,7 +3355,7 @@ namespace Hot_Project
                     });
                 }
             }
-            else if ((int)ImpactType.ImpactType_343 == conf.type)
+            else if ((int)BattleLogic.ImpactType.Impact343_SpecialDot == conf.type)
             {
                 int playDamage = param.v;
                 int damage = param.playDamage;
@@ -3379,7 +3379,7 @@ namespace Hot_Project
                     });
                 }
             }
-            else if ((int)ImpactType.ImpactType_355 == conf.type)
+            else if ((int)BattleLogic.ImpactType.Impact355_FireDragonDot == conf.type)
             {
                 int damage = param.v;
                 int playDamage = param.playDamage;
@@ -3395,7 +3395,7 @@ namespace Hot_Project
                 GetUI().RefreshHp();
                 HurtMovie(null);
             }
-            else if ((int)ImpactType.ImpactType_360 == conf.type)
+            else if ((int)BattleLogic.ImpactType.Impact360_DirectInjuryDot == conf.type)
             {
                 int damage = param.v;
                 int playDamage = param.playDamage;
@@ -3411,7 +3411,7 @@ namespace Hot_Project
                 GetUI().RefreshHp();
                 HurtMovie(null);
             }
-            else if ((int)ImpactType.ImpactType_362 == conf.type)
+            else if ((int)BattleLogic.ImpactType.Impact362_StrongAbsorb == conf.type)
             {
                 if (param.targetDef > 0)
                 {
@@ -3423,7 +3423,7 @@ namespace Hot_Project
                     yield return new WaitForSeconds(0.16f);
                 }
             }
-            else if ((int)ImpactType.ImpactType_365 == conf.type)
+            else if ((int)BattleLogic.ImpactType.Impact365_DotWithReduceDef == conf.type)
             {
 
                 int damage = param.v;
@@ -3446,7 +3446,7 @@ namespace Hot_Project
                 GetUI().RefreshHp();
                 HurtMovie(null);
             }
-            else if ((int)ImpactType.ImpactType_387 == conf.type)
+            else if ((int)BattleLogic.ImpactType.Impact387_DevourBuff == conf.type)
             {
                 int v = param.v;
                 int playDamage = param.playDamage;

@@ -863,7 +863,7 @@ namespace Hot_Project
 
         public static bool isBuffType(int impactType)
         {
-            return impactType != (int)ImpactType.attributeChange;
+            return impactType != 0;
         }
 
         public static int getAtk(BattleHuman h, bool isSpiecalSkill, bool inCanClearBuff = true, BattleHuman t = null)
@@ -1065,7 +1065,7 @@ namespace Hot_Project
                     }
 
                 }
-                else if (tmpBuff.getType() == (int)ImpactType.ADD_ATK_BY_DEF_ONLYONE)//416 自身的当前防御增加 攻击 
+                else if (tmpBuff.getType() == (int)ImpactType.Impact416)//416 自身的当前防御增加 攻击 
                 {
                     add2 += tmpConfImt.rate[tmpBuff.getLevel() - 1];
 
@@ -1308,7 +1308,7 @@ namespace Hot_Project
                     }
                 }
 
-                if (tmpBuff.getType() == (int)ImpactType.PER_ATT_DEF_DHP)//198 每受到一次攻击，防御力下降百分比，每个回合结束会恢复，
+                if (tmpBuff.getType() == (int)ImpactType.ARMOUR_PIERCING_198)//198 每受到一次攻击，防御力下降百分比，每个回合结束会恢复，
                 {
                     ConfImpact tmpConfImt = tmpBuff.getConf();
                     // Type 198 adds data1 only to add2 and not to the split totals. So under an
@@ -1352,7 +1352,7 @@ namespace Hot_Project
             }
             // Clearing here means a second getDef call in the same step no longer sees type 198.
             // Keep this after the loop.
-            h.ClearBuffWithType((int)ImpactType.PER_ATT_DEF_DHP);
+            h.ClearBuffWithType((int)ImpactType.ARMOUR_PIERCING_198);
 
             //战斗中添加防御上下百分比
             int def = (int)Math.Floor((add1 + h.getDef() * (add2 / 100.0f) * (p2 / 100.0f) * (add4 / 100.0f)));
@@ -1479,7 +1479,7 @@ namespace Hot_Project
                 return false;
             }
 
-            return h.GetBuffWithType((int)ImpactType.TauntAll) != null && !h.GetIsGhost_Skill_logic();
+            return h.GetBuffWithType((int)ImpactType.TAUNT_BUFF) != null && !h.GetIsGhost_Skill_logic();
         }
 
         /// <summary>

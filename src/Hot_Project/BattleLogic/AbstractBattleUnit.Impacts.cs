@@ -90,7 +90,7 @@ namespace Hot_Project.BattleLogic
 									b.attackedNum = battleBuff.attackedNum;
 								}
 							}
-							else if (conf.type == ImpactType._328_ImpactDisableSkillAnger)
+							else if (conf.type == ImpactType.Impact328_EnhanceDragonSlayerBuff)
 							{
 								b.attackedNum = battleBuff.attackedNum;
 								if (conf.data2 == 1)
@@ -159,7 +159,7 @@ namespace Hot_Project.BattleLogic
 						// A replaced type 182 buff with data2 equal to 1 fires its per-buff skill
 						// from the original caster at this unit; with hits remaining the extra
 						// attack enum is 0, otherwise the buff type is passed.
-						if (battleBuff.getType() == conf.type && conf.type == ImpactType._182_DoSkillTTScheherazade && battleBuff.getConf().data2 == 1)
+						if (battleBuff.getType() == conf.type && conf.type == ImpactType.BUFF_TRANSFER && battleBuff.getConf().data2 == 1)
 						{
 							ConfSkill confSkill = ConfSkill.Get(battleBuff.getConf().buffPerSkillID);
 							if (confSkill != null)
@@ -1163,7 +1163,7 @@ namespace Hot_Project.BattleLogic
 						i--;
 					}
 				}
-				if (buff.conf.type == ImpactType._372_IgnoreWeak)
+				if (buff.conf.type == ImpactType.Impact372_GenerateResonanceGem)
 				{
 					this.SuperElementResist = buff;
 				}
@@ -1178,7 +1178,7 @@ namespace Hot_Project.BattleLogic
 			if (battleBuff.getConf().buffType == 1)
 			{
 				this.CurrentBuffIncCount++;
-				BattleBuff resistBuff = this.GetResistBuff(ImpactType._204_IncreaseEffectAfterGetBuff);
+				BattleBuff resistBuff = this.GetResistBuff(ImpactType.Add_One_Round_On_Top_Three_Buff_204);
 				// The bonus applies only to the first data1 buffs or debuffs counted by
 				// CurrentBuffIncCount or CurrentDebuffIncCount.
 				if (resistBuff != null && this.CurrentBuffIncCount <= resistBuff.getConf().data1)
@@ -1201,7 +1201,7 @@ namespace Hot_Project.BattleLogic
 			else if (battleBuff.getConf().buffType == 2)
 			{
 				this.CurrentDebuffIncCount++;
-				BattleBuff resistBuff2 = this.GetResistBuff(ImpactType._206_SubEffectAfterGetDebuff);
+				BattleBuff resistBuff2 = this.GetResistBuff(ImpactType.Shorten_Top_Three_Debuff_206);
 				if (resistBuff2 != null && this.CurrentDebuffIncCount <= resistBuff2.getConf().data1)
 				{
 					battleBuff.reduceRound(this.model, resistBuff2.getConf().data2);

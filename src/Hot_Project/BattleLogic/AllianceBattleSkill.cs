@@ -279,7 +279,7 @@ namespace Hot_Project.BattleLogic
                 }
                 HotLog.Info("#伤害# 半伤判别后fact:{0},目标类型{1}", fact, targetEnemy);
                 int hurt;
-                if (confImpact.type == (int)ImpactType.Impact58)
+                if (confImpact.type == (int)ImpactType.DAMAGE_PERCENT)
                 {
                     // Impact58 damage is a rate of current Hp, with data1 as the lowest value.
                     // Example: if the rate gives 30 and data1 is 50, the damage is 50.
@@ -490,12 +490,12 @@ namespace Hot_Project.BattleLogic
                 var Impact55Param = ImpactAddBuff.getInstance().Execute(-1, -1, false, t, confImpact, level, null, Model, 0, skillFunType, selectedTarget4Hurt, oldSelectTargetList);
                 skillEffectEnemyParam.ImpactAddBuffAnimParam = Impact55Param as BaseBattleImpactAnimParam;
             }
-            else if (confImpact.type == (int)ImpactType.Impact50)
+            else if (confImpact.type == (int)ImpactType.ADD_ATTACK_ROUND)
             {
                 t.addAttackRound(confImpact.num[level - 1]);
                 skillimpactAnimParam.t = BattleUnitSnapshot.Allocate(t);
             }
-            else if (confImpact.type == (int)ImpactType.Impact51)
+            else if (confImpact.type == (int)ImpactType.RESET_MATCH)
             {
                 ManagerBase<CalculateManager>.inst().resetMatch3(Model, Model.getGridsModel());
                 skillimpactAnimParam.t = BattleUnitSnapshot.Allocate(t);
@@ -620,7 +620,7 @@ namespace Hot_Project.BattleLogic
                 var Impact55Param = ImpactAddBuff.getInstance().Execute(-1, -1, false, t, confImpact, level, null, Model, 0, skillFunType, selectedTarget4Hurt, oldSelectTargetList);
                 skillEffectFriendParam.sameTimeShow.Add(Impact55Param);
             }
-            else if (confImpact.type == (int)ImpactType.Impact51)
+            else if (confImpact.type == (int)ImpactType.RESET_MATCH)
             {
                 ManagerBase<CalculateManager>.inst().resetMatch3(Model, Model.getGridsModel());
                 skillimpactAnimParam.t = BattleUnitSnapshot.Allocate(t);

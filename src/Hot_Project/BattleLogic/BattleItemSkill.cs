@@ -132,7 +132,7 @@ namespace Hot_Project.BattleLogic
                     ConfImpact confImpact = ConfImpact.Get(impactEnemy);
                     // Use-card impacts are skipped in this path, so an entry with one of these
                     // types applies nothing to enemies.
-                    if (confImpact.type != (ushort)ImpactType.Impact69_UseCard && confImpact.type != (ushort)ImpactType.Impact273_UseCard)
+                    if (confImpact.type != (ushort)ImpactType.IMPACT_NO_EFFECT && confImpact.type != (ushort)ImpactType.Impact273_GetRandomTimes)
                     {
                         List<AbstractBattleUnit> selects = BattleLogicUtils.selectTargets(model, targets, selected, selectType, model.rand, confImpact, confSkill);
                         if (selects.Count != 0)
@@ -192,9 +192,9 @@ namespace Hot_Project.BattleLogic
                     int impactFriend = confSkill.impactFriend[i];
                     ConfImpact confImpact = ConfImpact.Get(impactFriend);
 
-                    if (confImpact != null && confImpact.type != (ushort)ImpactType.Impact69_UseCard && confImpact.type != (ushort)ImpactType.Impact273_UseCard)
+                    if (confImpact != null && confImpact.type != (ushort)ImpactType.IMPACT_NO_EFFECT && confImpact.type != (ushort)ImpactType.Impact273_GetRandomTimes)
                     {
-                        bool isRevive = confImpact.type == (ushort)ImpactType.Impact18_ReviveHp;
+                        bool isRevive = confImpact.type == (ushort)ImpactType.REVIVE;
                         // A revive impact picks from fallen allies, and every other impact picks
                         // from living ones. Both lists are filled by setTarget, so setTarget must
                         // be called before doEffect.
@@ -427,7 +427,7 @@ namespace Hot_Project.BattleLogic
                 }
 
                 // 扩散性伤害
-                BattleBuff buff = t.getBuffWithType((int)ImpactType.Impact473_Diffusion_Damage);
+                BattleBuff buff = t.getBuffWithType((int)ImpactType.Impact473_HurtDiffusion);
                 if (buff != null)
                 {
                     ConfImpact conf = buff.getConf();
@@ -508,7 +508,7 @@ namespace Hot_Project.BattleLogic
             }
             else
             {
-                if (confImpact.type == (int)ImpactType.Impact3_Recover)
+                if (confImpact.type == (int)ImpactType.RECOVER)
                 {
                     // The buff is built only to compute the heal amount through getCureMax. It is
                     // not attached to the unit.
@@ -523,7 +523,7 @@ namespace Hot_Project.BattleLogic
 
                     impactAnimParam.t = BattleUnitSnapshot.Allocate(t);
                 }
-                else if (confImpact.type == (int)ImpactType.Impact5_AddPower)
+                else if (confImpact.type == (int)ImpactType.POWER)
                 {
                     // Power is a flat amount plus a share of max power. For example, num 20, max
                     // power 100 and rate 10 gives 20 + 10 = 30. A result of 0 or below goes to
@@ -547,7 +547,7 @@ namespace Hot_Project.BattleLogic
 
                     impactAnimParam.t = BattleUnitSnapshot.Allocate(t);
                 }
-                else if (confImpact.type == (int)ImpactType.Impact16_ClearDebuff)
+                else if (confImpact.type == (int)ImpactType.CLEAR_BUFF)
                 {
                     t.clearBuff();
                     // The clear animation is taken off the unit and reset to null, so a later
@@ -559,7 +559,7 @@ namespace Hot_Project.BattleLogic
                     }
                     impactAnimParam.t = BattleUnitSnapshot.Allocate(t);
                 }
-                else if (confImpact.type == (int)ImpactType.Impact357_ClearDebuff)
+                else if (confImpact.type == (int)ImpactType.Impact357_DisperseDebuffAddHp)
                 {
                     t.clearBuff();
                     if (t.clearBuffEffectAnimParam != null)
@@ -569,7 +569,7 @@ namespace Hot_Project.BattleLogic
                     }
                     impactAnimParam.t = BattleUnitSnapshot.Allocate(t);
                 }
-                else if (confImpact.type == (int)ImpactType.Impact15_ClearBuff)
+                else if (confImpact.type == (int)ImpactType.CLEAR_DEBUFF)
                 {
                     t.clearDebuff();
                     if (t.clearBuffEffectAnimParam != null)
@@ -579,7 +579,7 @@ namespace Hot_Project.BattleLogic
                     }
                     impactAnimParam.t = BattleUnitSnapshot.Allocate(t);
                 }
-                else if (confImpact.type == (int)ImpactType.Impact18_ReviveHp)
+                else if (confImpact.type == (int)ImpactType.REVIVE)
                 {
                     bool canCanRevive = BattleLogicUtils.isCanRevive(t);
                     int newHp = 0;
@@ -605,13 +605,13 @@ namespace Hot_Project.BattleLogic
                     animParam.sameTimeShow.Add(objImpact);
                 }
                 // 增加回合技能
-                else if (confImpact.type == (int)ImpactType.Impact50_AddAttackRoundGroup)
+                else if (confImpact.type == (int)ImpactType.ADD_ATTACK_ROUND)
                 {
                     t.addAttackRound(confImpact.num[level - 1]);
                     impactAnimParam.t = BattleUnitSnapshot.Allocate(t);
                 }
                 // 随机棋牌2
-                else if (confImpact.type == (int)ImpactType.Impact51_RandomMatchItemColor)
+                else if (confImpact.type == (int)ImpactType.RESET_MATCH)
                 {
                     // Unlike the friend path, this branch does not record the reshuffle animation
                     // param.
@@ -705,7 +705,7 @@ namespace Hot_Project.BattleLogic
                 impactAnimParam.type = confImpact.type;
                 // Damage to friends applies the same half-damage rule, but it skips correction,
                 // sharing, spreading and the hurt animation.
-                if (confImpact.type == (int)ImpactType.Impact1_Hurt)
+                if (confImpact.type == (int)ImpactType.HURT)
                 {
                     float fact = 1f;
                     switch (targetFriend)
@@ -732,7 +732,7 @@ namespace Hot_Project.BattleLogic
                     };
                     t.Hurt(hurtParam);
                 }
-                else if (confImpact.type == (int)ImpactType.Impact3_Recover)
+                else if (confImpact.type == (int)ImpactType.RECOVER)
                 {
                     BattleBuff buff = new BattleBuff(confImpact, this.level);
                     int recoverValue = BattleLogicUtils.getCureMax(t, buff);
@@ -740,7 +740,7 @@ namespace Hot_Project.BattleLogic
                     animParam.MBattleUnitRecoverAnimParam = t.MBattleUnitRecoverAnimParam;
                     impactAnimParam.t = BattleUnitSnapshot.Allocate(t);
                 }
-                else if (confImpact.type == (int)ImpactType.Impact5_AddPower)
+                else if (confImpact.type == (int)ImpactType.POWER)
                 {
                     float power = confImpact.num[level - 1] + t.getMaxPower() * confImpact.rate[level - 1] / 100f;
                     if (power > 0)
@@ -757,7 +757,7 @@ namespace Hot_Project.BattleLogic
                     impactAnimParam.power = (int)power;
                     impactAnimParam.t = BattleUnitSnapshot.Allocate(t);
                 }
-                else if (confImpact.type == (int)ImpactType.Impact16_ClearDebuff)
+                else if (confImpact.type == (int)ImpactType.CLEAR_BUFF)
                 {
                     t.clearBuff();
                     if (t.clearBuffEffectAnimParam != null)
@@ -767,7 +767,7 @@ namespace Hot_Project.BattleLogic
                     }
                     impactAnimParam.t = BattleUnitSnapshot.Allocate(t);
                 }
-                else if (confImpact.type == (int)ImpactType.Impact357_ClearDebuff)
+                else if (confImpact.type == (int)ImpactType.Impact357_DisperseDebuffAddHp)
                 {
                     t.clearBuff();
                     if (t.clearBuffEffectAnimParam != null)
@@ -777,7 +777,7 @@ namespace Hot_Project.BattleLogic
                     }
                     impactAnimParam.t = BattleUnitSnapshot.Allocate(t);
                 }
-                else if (confImpact.type == (int)ImpactType.Impact15_ClearBuff)
+                else if (confImpact.type == (int)ImpactType.CLEAR_DEBUFF)
                 {
                     t.clearDebuff();
                     if (t.clearBuffEffectAnimParam != null)
@@ -787,7 +787,7 @@ namespace Hot_Project.BattleLogic
                     }
                     impactAnimParam.t = BattleUnitSnapshot.Allocate(t);
                 }
-                else if (confImpact.type == (int)ImpactType.Impact18_ReviveHp)
+                else if (confImpact.type == (int)ImpactType.REVIVE)
                 {
                     bool canCanRevive = BattleLogicUtils.isCanRevive(t);
                     if (canCanRevive)
@@ -810,14 +810,14 @@ namespace Hot_Project.BattleLogic
                     objImpact = ImpactAddBuff.getInstance().Execute(-1, -1, false, t, confImpact, level, null, model, 0, 0, null, null, -1, -1, -1);
                     animParam.sameTimeShow.Add(objImpact);
                 }
-                else if (confImpact.type == (int)ImpactType.Impact51_RandomMatchItemColor)
+                else if (confImpact.type == (int)ImpactType.RESET_MATCH)
                 {
                     CalculateManager.inst().resetMatch3(model, model.getGridsModel());
                     // The reshuffle result is read from the manager right after the call, before
                     // another reshuffle can replace it.
                     animParam.resetMatch3AnimParam = CalculateManager.inst().resetMatch3Param;
                 }
-                else if (confImpact.type == (int)ImpactType.Impact119_RandomMatchItemColor)
+                else if (confImpact.type == (int)ImpactType.RANDOM_MATCHITEM_COLOR)
                 {
                     CalculateManager.inst().RandomMatchItemColor(t.getRelation(), model, model.getGridsModel());
                     animParam.randomMatchItemColorAnimParam = CalculateManager.inst().randomMatchItemColorParam;

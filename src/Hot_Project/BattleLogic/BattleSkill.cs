@@ -1097,8 +1097,8 @@ public class BattleSkill
 
                 ConfImpact confImpact = ConfImpact.Get(impactant);
                 if (confImpact != null
-                    && confImpact.type != (ushort)ImpactType.REFRESH
-                    && confImpact.type != (ushort)ImpactType.Impact273_RefreshBuffColor) {
+                    && confImpact.type != (ushort)ImpactType.IMPACT_NO_EFFECT
+                    && confImpact.type != (ushort)ImpactType.Impact273_GetRandomTimes) {
                     // A growth mechanism may replace the impact.
                     var growthParam = Impact518_GrowthMechanism.getInstance().ExecuteMechanismType1(Mine, confImpact, out var isSwitch, out var switchConf);
                     if (isSwitch) {
@@ -1342,8 +1342,8 @@ public class BattleSkill
                     maxTargetTime = delayTime;
                 }
 
-                if (confImpact.type == (ushort)ImpactType.REFRESH
-                    || confImpact.type == (ushort)ImpactType.Impact273_RefreshBuffColor) {
+                if (confImpact.type == (ushort)ImpactType.IMPACT_NO_EFFECT
+                    || confImpact.type == (ushort)ImpactType.Impact273_GetRandomTimes) {
                     continue;
                 }
                 TaskImpactUseCount(confImpact.type);
@@ -1600,7 +1600,7 @@ public class BattleSkill
                                 dodged = BattleLogicUtils.isDodgedNew(Model, item, Mine, confSkill.sn);
                             }
 
-                            if (confImpact.type == (ushort)ImpactType.Impact480_DebuffimmuneIndependent) {
+                            if (confImpact.type == (ushort)ImpactType.Impact480_GuaranteedHit) {
                                 dodged = false;
                             }
 
@@ -1623,7 +1623,7 @@ public class BattleSkill
                         // Types 194, 241 and 480 always hit, whatever the cached roll says.
                         if (confImpact.type == 194
                             || confImpact.type == 241
-                            || confImpact.type == (ushort)ImpactType.Impact480_DebuffimmuneIndependent) {
+                            || confImpact.type == (ushort)ImpactType.Impact480_GuaranteedHit) {
                             isHit = true;
                         }
 
@@ -1910,7 +1910,7 @@ public class BattleSkill
         if (!commonAttack && GameConstants.IMPACT_HURT_LIST.Contains(confImpact.type)) {
             var anim77 = Impact77.getInstance().Execute(elementPCount, isProtect, t, confImpact, level,
                 Mine, Model, out var result77);
-            if (confImpact.type == (ushort)ImpactType.Impact480_DebuffimmuneIndependent) {
+            if (confImpact.type == (ushort)ImpactType.Impact480_GuaranteedHit) {
                 result77 = false;
             }
 
@@ -1985,7 +1985,7 @@ public class BattleSkill
         // that only happen after everything above passed.
         if (!commonAttack & isSuccess && GameConstants.IMPACT_HURT_LIST.Contains(confImpact.type)) {
             bool dodged = BattleLogicUtils.isDodgedNewNew(Model, t, Mine, confSkill.sn);
-            if (confImpact.type == (ushort)ImpactType.Impact480_DebuffimmuneIndependent) {
+            if (confImpact.type == (ushort)ImpactType.Impact480_GuaranteedHit) {
                 dodged = false;
             }
 
@@ -2083,7 +2083,7 @@ public class BattleSkill
 
         if (!commonAttack & isSuccess && GameConstants.IMPACT_HURT_LIST.Contains(confImpact.type)) {
             var anim77Epm = Impact77Epm.getInstance().Execute(elementPCount, isProtect, t, Model, out var anim77EpmResult);
-            if (confImpact.type == (ushort)ImpactType.Impact480_DebuffimmuneIndependent) {
+            if (confImpact.type == (ushort)ImpactType.Impact480_GuaranteedHit) {
                 anim77EpmResult = false;
             }
 
@@ -2107,7 +2107,7 @@ public class BattleSkill
         // Types 97 and 532 still need their end-of-sequence step on the last target when that
         // target resisted, because the step does not depend on the impact landing there.
         if (isSuccess == false) {
-            if (confImpact.type == (ushort)ImpactType.Impact97_EnemyLeftBuffDamage && isLastTarget) {
+            if (confImpact.type == (ushort)ImpactType.GET_TARGET_BUFFS && isLastTarget) {
                 var anim97 = Impact97.getInstance().LastExecute(Mine, elementReflectBuff, elementPCount,
                     isProtect, t,
                     confImpact, isLastTarget, Model
@@ -2567,7 +2567,7 @@ public class BattleSkill
             immediateHurtSkillAnimParam.sameTimeShow.Add(impact104Anim);
 
             int elementExtraDamage = 0;
-            if (confImpact.type == (int)ImpactType.Impact525_RecordDamageChaseAttack && t.getRelation() == confImpact.data1) {
+            if (confImpact.type == (int)ImpactType.Impact525_ChaseAttackByTargetHp && t.getRelation() == confImpact.data1) {
                 elementExtraDamage = 1;
             }
 
@@ -2805,7 +2805,7 @@ public class BattleSkill
             impact525RecordDamage = -1;
         }
 
-        if (!commonAttack && confImpact.type == (int)ImpactType.Impact423_AttackRecoverHp) {
+        if (!commonAttack && confImpact.type == (int)ImpactType.Impact423) {
             var buff423 = Impact17.getInstance().ExecuteExpend1(t, Model);
             if (buff423 != null) {
                 immediateHurtSkillAnimParam.sameTimeShow.Add(buff423);
@@ -3007,7 +3007,7 @@ public class BattleSkill
                             // example, 1000 damage at 30 percent gives 300 each. With 423 and
                             // data6 == 1 the neighbours take the full damage.
                             var diffusionHurt = (int)(playAnimDamage * currentRate / 100f);
-                            if (confImpact.type == (int)ImpactType.Impact423_AttackRecoverHp && diffusionDebuf.data6 == 1) {
+                            if (confImpact.type == (int)ImpactType.Impact423 && diffusionDebuf.data6 == 1) {
                                 diffusionHurt = playAnimDamage;
                             }
 
@@ -3267,19 +3267,19 @@ public class BattleSkill
 
             // Records a kill made by this explosion sequence. The flag is read and cleared on the
             // last hit below.
-            if (targetEnemy == SelectTargetType.RANDOM_HIT && (confImpact.type == (ushort)ImpactType.Impact48 && confImpact.data6 == 1)) {
+            if (targetEnemy == SelectTargetType.RANDOM_HIT && (confImpact.type == (ushort)ImpactType.ADD_ATTACK_PROP && confImpact.data6 == 1)) {
                 isKillAnyTargetByImpact48 = true;
             }
         }
 
-        if (targetEnemy == SelectTargetType.RANDOM_HIT && (confImpact.type == (ushort)ImpactType.Impact48 && confImpact.data6 == 1) && position == (totalHurtCount - 1)) {
+        if (targetEnemy == SelectTargetType.RANDOM_HIT && (confImpact.type == (ushort)ImpactType.ADD_ATTACK_PROP && confImpact.data6 == 1) && position == (totalHurtCount - 1)) {
             var anim = Impact48.getInstance().ExecuteExpend1(Mine, confImpact, Model, new object[] { totalHurtCount, isKillAnyTargetByImpact48 });
             immediateHurtSkillAnimParam.sameTimeShow.Add(anim as Impact48AnimParam);
             isKillAnyTargetByImpact48 = false;
         }
 
         // 66 系统攻击，随机复活其它角色
-        if (confImpact.type == (ushort)ImpactType.Impact66_ReviveWhenDie && confImpact.data6 == 1 && t.Hp <= 0 && !isTriggeredReviveByImapct66 && DeadFriends != null && DeadFriends.Count > 0) {
+        if (confImpact.type == (ushort)ImpactType.ADD_ATK_DEAD_FRIEND && confImpact.data6 == 1 && t.Hp <= 0 && !isTriggeredReviveByImapct66 && DeadFriends != null && DeadFriends.Count > 0) {
             isTriggeredReviveByImapct66 = true;
             var randomAlliance = Model.rand.nextInt(Model, DeadFriends.Count, BattleRandomType.SELECT_TARGET);
             var revUnit = DeadFriends[randomAlliance];
@@ -3392,7 +3392,7 @@ public class BattleSkill
         }
 
         // 记录525攻击的伤害
-        if (confImpact.type == (int)ImpactType.Impact525_RecordDamageChaseAttack) {
+        if (confImpact.type == (int)ImpactType.Impact525_ChaseAttackByTargetHp) {
             impact525RecordDamage = -1;
             var hpPercent525 = (int)(t.GetCurPerHp() * 100f);
             // Records the damage for a later 525 chase: half when t's HP percent is above data4
@@ -3431,7 +3431,7 @@ public class BattleSkill
 
         if (Mine != null) {
             // Type 48 adds to the hero damage total only when data4 is 0 or less.
-            if (confImpact.type != (int)ImpactType.Impact48 || (confImpact.type == (int)ImpactType.Impact48 && confImpact.data4 <= 0)) {
+            if (confImpact.type != (int)ImpactType.ADD_ATTACK_PROP || (confImpact.type == (int)ImpactType.ADD_ATTACK_PROP && confImpact.data4 <= 0)) {
                 BattleLogicUtils.RecordImpactTotalAmount4Hero(Model, Mine.getConfId(), confImpact.type, playAnimDamage);
             }
 
@@ -3622,7 +3622,7 @@ public class BattleSkill
                     }
                 }
                 else if (targetEnemy == SelectTargetType.RANDOM_HIT_HAVE_MINION) {
-                    if (confImpact.type == (ushort)ImpactType.Impact100 && position == (totalHurtCount - 1)) {
+                    if (confImpact.type == (ushort)ImpactType.HIT_RANDOM_HAVE_MINION && position == (totalHurtCount - 1)) {
                         doEffectParam.SkillExtroAddTime = confImpact.data1 * position + 1000;
                     }
                 }
@@ -3662,7 +3662,7 @@ public class BattleSkill
                 totalHurtCount);
             param.ImmediateHurtSkillAnimParam = ImmediateHurtSkillAnimParam;
 
-            if (confImpact.type == (ushort)ImpactType.Impact443_KillMinion && attackedTargetHasMinion) {
+            if (confImpact.type == (ushort)ImpactType.Impact443_AttackKillMinion && attackedTargetHasMinion) {
                 var anim443 = Impact443KillMinion.ExecuteRealDamage(Model, Mine, confImpact, t, t.IsAnyMinionDead);
                 param.sameTimeShowAfterHurt.Add(anim443);
             }
@@ -3836,14 +3836,14 @@ public class BattleSkill
                 isProtect, position, totalHurtCount);
         }
 
-        param.QueuePlay = confImpact.type == (ushort)ImpactType.Impact96 || (confImpact.type == (ushort)ImpactType.Impact291 || confImpact.type == (ushort)ImpactType.Impact309
-            || confImpact.type == (ushort)ImpactType.Impact482 || confImpact.type == (ushort)ImpactType.Impact541 || confImpact.Pursuit == (ushort)ImpactSpecialEffect.SPECIAL);
+        param.QueuePlay = confImpact.type == (ushort)ImpactType.HIT_RANDOM_ADDBUFF || (confImpact.type == (ushort)ImpactType.Impact291_HitRandomTargetByMineBuffCount || confImpact.type == (ushort)ImpactType.Impact309_HitRandomTargetByHpValue
+            || confImpact.type == (ushort)ImpactType.Impact482_HitRandomTargetByDemonMinion || confImpact.type == (ushort)ImpactType.Impact541_HitRandomTargetByDebuff || confImpact.Pursuit == (ushort)ImpactSpecialEffect.SPECIAL);
 
         if (isLastTarget) {
             // After the last target of a debuff clear, buff 270 with data3 == 1 gives power equal
             // to data1 per cleared debuff, capped at data2. For example, 3 × 20 = 60, capped to 50
             // when data2 = 50.
-            if (confImpact.type == (ushort)ImpactType.Impact15 || confImpact.type == (ushort)ImpactType.Impact74) {
+            if (confImpact.type == (ushort)ImpactType.CLEAR_DEBUFF || confImpact.type == (ushort)ImpactType.TALENTS_Resist_74) {
                 if (clearDebuffCount > 0) {
                     var buffs = Mine.GetAllBuffWithType(ImpactType.Impact270_ADD_DAMAGE_By_ClearDebuffCount);
                     if (buffs != null && buffs.Count > 0) {
@@ -3870,7 +3870,7 @@ public class BattleSkill
         EnemyAnimParamAssignment(param, paramObject, confImpact.type);
 
         // Boss出场混乱烙印验证
-        if (Model.getBattleType() == BattleType.PVE && confImpact.type == (ushort)ImpactType.Impact93 && t.isMonster()) {
+        if (Model.getBattleType() == BattleType.PVE && confImpact.type == (ushort)ImpactType.CONFUSION_BUFF && t.isMonster()) {
             List<int> TargetList = Model.task_BossConfusion.Keys.ToList();
             if (Model.task_BossConfusion.ContainsKey(Mine.heroId)) {
                 BossConfusion.Param param2 = Model.task_BossConfusion[Mine.heroId];
@@ -3911,7 +3911,7 @@ public class BattleSkill
                         // Type 43 is met only when a monster that has never cast a special skill
                         // ends with no power. When it fails, other heroes' matching entries are
                         // failed as well.
-                        if (dic.impactType == (int)ImpactType.Impact43) {
+                        if (dic.impactType == (int)ImpactType.LIMIT_POWER) {
                             if (t.SpecialSkillCastCount == 0) {
                                 if (t.getPower() > 0) {
                                     dic.IsSuccess = false;
@@ -3951,7 +3951,7 @@ public class BattleSkill
         paramChaseAttack4Buffs = null;
 
         switch (confImpact.type) {
-            case (int)ImpactType.Impact326_ChaseAttack: {
+            case (int)ImpactType.Impact326_ChaseAttackByMineHp: {
                 // 血高追击
                 if (SelectedTarget == null || SelectedTarget.Hp < Mine.Hp) {
                     break;
@@ -3964,7 +3964,7 @@ public class BattleSkill
                 };
                 break;
             }
-            case (int)ImpactType.Impact338_ChaseAttack: {
+            case (int)ImpactType.Impact338_ChaseAttackByRandom: {
                 // 连携追击
                 var b3131 = Mine.getBuffWithType(313);
                 BattleBuff buff313 = null;
@@ -4002,7 +4002,7 @@ public class BattleSkill
                 paramChaseAttack4Buffs.Allocate(Mine, true, false);
                 break;
             }
-            case (int)ImpactType.Impact345_ChaseAttack: {
+            case (int)ImpactType.Impact345_ChaseAttackByDeath: {
                 // 指定场位追击
                 if (SelectedTarget == null) {
                     break;
@@ -4024,7 +4024,7 @@ public class BattleSkill
                 };
                 break;
             }
-            case (int)ImpactType.Impact377_ChaseAttack: {
+            case (int)ImpactType.Impact377_ChaseAttackByTargetColor: {
                 // 根据阵营追击
                 if (SelectedTarget == null) {
                     break;
@@ -4046,7 +4046,7 @@ public class BattleSkill
                 };
                 break;
             }
-            case (int)ImpactType.Impact477_CastSkillWhenNextIsIndexPage: {
+            case (int)ImpactType.Impact477_ChaseAttackByTargetColor: {
                 if (SelectedTarget == null) {
                     break;
                 }
@@ -4063,7 +4063,7 @@ public class BattleSkill
                 };
                 break;
             }
-            case (int)ImpactType.Impact489_ChaseAttackWhenContainsBless: {
+            case (int)ImpactType.Impact489_ChaseAttackBySpecialGem: {
                 bool containsBless = false;
                 List<BattleBuff> list489 = Mine.getBuffs();
                 for (int i = 0; i < list489.Count; i++) {
@@ -4088,7 +4088,7 @@ public class BattleSkill
                 };
                 break;
             }
-            case (int)ImpactType.Impact496_ChaseAttackWhenTargetDebuff: {
+            case (int)ImpactType.Impact496_ChaseAttackByGoodBuff: {
                 bool result496 = false;
                 var list496 = SelectedTarget.getBuffs();
                 for (int i = 0; i < list496.Count; i++) {
@@ -4112,7 +4112,7 @@ public class BattleSkill
                 };
                 break;
             }
-            case (int)ImpactType.Impact500_ChaseAttackByGemCount: {
+            case (int)ImpactType.Impact500_ChaseAttackByDragonSlayerGemCount: {
                 int count = 0;
                 foreach (var grid in Model.getGridsModel().cellArr) {
                     if (grid.isDragonGem() && grid.getMiData().getFather().isMonster() == Mine.isMonster()) {
@@ -4132,7 +4132,7 @@ public class BattleSkill
                 };
                 break;
             }
-            case (int)ImpactType.Impact519_ChaseReleaseRandomChaseSkillById: {
+            case (int)ImpactType.Impact519_ChaseAttackByNoCondition: {
                 skillChaseAttackData = new SkillChaseAttackData() {
                     selectedTarget4Chase = SelectedTarget,
                     confImpact = confImpact,
@@ -4140,7 +4140,7 @@ public class BattleSkill
                 };
                 break;
             }
-            case (int)ImpactType.Impact525_RecordDamageChaseAttack: {
+            case (int)ImpactType.Impact525_ChaseAttackByTargetHp: {
                 if (impact525RecordDamage <= 0) {
                     break;
                 }
@@ -4152,7 +4152,7 @@ public class BattleSkill
                 };
                 break;
             }
-            case (int)ImpactType.Impact534_ChaseAttack: {
+            case (int)ImpactType.Impact534_ChaseAttackBySameTarget: {
                 skillChaseAttackData = new SkillChaseAttackData() {
                     selectedTarget4Chase = SelectedTarget,
                     confImpact = confImpact,
@@ -4160,7 +4160,7 @@ public class BattleSkill
                 };
                 break;
             }
-            case (int)ImpactType.Impact551_ReleasychaseSkillsByIndex: {
+            case (int)ImpactType.Impact551_ChaseAttackByFriendAtk: {
                 skillChaseAttackData = new SkillChaseAttackData() {
                     selectedTarget4Chase = SelectedTarget,
                     confImpact = confImpact,
@@ -4709,11 +4709,11 @@ public class BattleSkill
                 impactAnimParam.sameTimeShow.Add(paramTmp);
             }
         }
-        else if (confImpact.type == (ushort)ImpactType.Impact51) {
+        else if (confImpact.type == (ushort)ImpactType.RESET_MATCH) {
             ManagerBase<CalculateManager>.inst().resetMatch3(Model, Model.getGridsModel());
             param.resetMatch3AnimParam = ManagerBase<CalculateManager>.inst().resetMatch3Param;
         }
-        else if (confImpact.type == (ushort)ImpactType.Impact12 && confImpact.data6 == 2) {
+        else if (confImpact.type == (ushort)ImpactType.POWER_PERCENT && confImpact.data6 == 2) {
             var sametime = new AnimParam4SameTimeShow();
             var anim = ImpactAddBuff.getInstance().Execute(-1, -1, false, t, confImpact, level, Mine, Model,
                 confSkill.sn, 0, selectedTarget4Hurt, oldSelectTargetList);
@@ -4740,7 +4740,7 @@ public class BattleSkill
         }
 
         if (isLastTarget) {
-            if (confImpact.type == (ushort)ImpactType.Impact15 || confImpact.type == (ushort)ImpactType.Impact74) {
+            if (confImpact.type == (ushort)ImpactType.CLEAR_DEBUFF || confImpact.type == (ushort)ImpactType.TALENTS_Resist_74) {
                 if (clearDebuffCount > 0) {
                     var buffs = Mine.GetAllBuffWithType(ImpactType.Impact270_ADD_DAMAGE_By_ClearDebuffCount);
                     if (buffs != null && buffs.Count > 0) {
@@ -4774,170 +4774,170 @@ public class BattleSkill
         int position, int totalHurtCount) {
         object o = null;
         switch (confImpact.type) {
-            case (ushort)ImpactType.Impact52:
-            case (ushort)ImpactType.Impact150:
+            case (ushort)ImpactType.DAMAGE_RECEIVE:
+            case (ushort)ImpactType.DAMAGE_RECEIVE_NEW:
             {
                 o = Impact150.getInstance().Execute(Model, Mine, t, damageList, confImpact, reboundHurtRateList);
                 break;
             }
-            case (ushort)ImpactType.Impact5:
+            case (ushort)ImpactType.POWER:
             {
                 o = ImpactPower.getInstance().LogicFun(elementReflectBuff, elementPCount, isProtect, t, confImpact, levelParam, Model, Mine);
                 break;
             }
-            case (ushort)ImpactType.Impact16:
+            case (ushort)ImpactType.CLEAR_BUFF:
             {
                 o = ImpactClearBuff.getInstance().Execute(elementReflectBuff, elementPCount, isProtect, t, confImpact, Model, Mine, ref clearBuffCount, position == totalHurtCount - 1);
                 break;
             }
-            case (ushort)ImpactType.Impact15:
+            case (ushort)ImpactType.CLEAR_DEBUFF:
             {
                 o = ImpactClearDebuff.getInstance().Execute(elementReflectBuff, elementPCount, isProtect, t, confImpact, Model, Mine, ref clearDebuffCount);
                 break;
             }
-            case (ushort)ImpactType.Impact153:
+            case (ushort)ImpactType.CLEAR_MINION_SN:
             {
                 o = Impact153.getInstance().Execute(elementReflectBuff, elementPCount, isProtect, t, confImpact, levelParam, Model);
                 break;
             }
-            case (ushort)ImpactType.Impact178: // 清除目标敌人全体魔灵
+            case (ushort)ImpactType.CLEAR_ALL_MINION: // 清除目标敌人全体魔灵
             {
                 o = Impact178.getInstance().Execute(elementReflectBuff, elementPCount, isProtect, t, confImpact, ref clearMinionCount);
                 break;
             }
-            case (ushort)ImpactType.Impact171: {
+            case (ushort)ImpactType.ADD_BUFF_KILL: {
                 o = Impact171.getInstance().Execute(Model, Targets, Mine, t, oldFighterNum,
                     elementReflectBuff, elementPCount, isProtect, confImpact, levelParam, selectedTarget4Hurt, oldSelectTargetList);
                 break;
             }
-            case (ushort)ImpactType.Impact121:
+            case (ushort)ImpactType.CLEAR_ALL_DEBUFF:
             {
                 o = ImpactClearDebuffAll.getInstance().Execute(elementReflectBuff, elementPCount, isProtect, t, confImpact, Mine, Model);
                 break;
             }
-            case (ushort)ImpactType.Impact175:
+            case (ushort)ImpactType.CLEAR_All_GOOD_BUFF:
             {
                 o = ImpactClearBuffAll.getInstance().Execute(Model, elementReflectBuff, elementPCount, isProtect, t, confImpact, levelParam);
                 break;
             }
-            case (ushort)ImpactType.Impact122:
+            case (ushort)ImpactType.CLEAR_BUFF_WITH_GROUP:
             {
                 o = ImpactClearBuffGroup.getInstance().Execute(elementReflectBuff, elementPCount, isProtect, t, confImpact);
                 break;
             }
-            case (ushort)ImpactType.Impact179:
+            case (ushort)ImpactType.SECOND_BUFF_KILL:
             {
                 o = Impact179.getInstance()
                     .Execute(Model, elementReflectBuff, elementPCount, false, t, confImpact, levelParam, Mine, selectedTarget4Hurt, oldSelectTargetList);
                 break;
             }
-            case (ushort)ImpactType.Impact160:
+            case (ushort)ImpactType.CHANGE_MAX_HP:
             {
                 o = Impact160.getInstance().Execute(elementReflectBuff, elementPCount, isProtect, t, confImpact, levelParam, Model);
                 break;
             }
-            case (ushort)ImpactType.Impact186:
+            case (ushort)ImpactType.STEAL_MINION:
             {
                 o = Impact186.getInstance().Execute(elementReflectBuff, elementPCount, isProtect, t, confImpact, levelParam, Mine, Model);
                 break;
             }
-            case (ushort)ImpactType.Impact189:
+            case (ushort)ImpactType.ADD_MINION_ATK_RATE:
             {
                 o = Impact189.getInstance().Execute(Mine, t, confImpact, Model);
                 break;
             }
-            case (ushort)ImpactType.Impact192:
+            case (ushort)ImpactType.TRIGGER_ONE_DOT:
             {
                 o = Impact192.getInstance().Execute(confImpact, t, Model);
                 break;
             }
-            case (ushort)ImpactType.Impact195:
+            case (ushort)ImpactType.SUPER_MANA_COW:
             {
                 o = Impact195.getInstance().Execute(Mine, t, confImpact);
                 break;
             }
-            case (ushort)ImpactType.Impact194:
+            case (ushort)ImpactType.CONDITION_SELECT:
             {
                 o = Impact194.getInstance().Execute(this, Mine, t, confSkillParam, confImpact, Model);
                 break;
             }
-            case (ushort)ImpactType.Impact196:
+            case (ushort)ImpactType.ADD_HP_KILL_196:
             {
                 o = Impact196.getInstance().Execute(Mine, t, confImpact);
                 break;
             }
-            case (ushort)ImpactType.Impact197:
+            case (ushort)ImpactType.HURTER_MARK_197:
             {
                 o = Impact197.getInstance().Execute(elementReflectBuff, elementPCount, isProtect, Mine, t, confImpact, levelParam, confSkillParam, Model);
                 break;
             }
-            case (ushort)ImpactType.Impact199:
+            case (ushort)ImpactType.ADDDEBUFFROUND_199:
             {
                 o = Impact199.getInstance().excute(elementReflectBuff, elementPCount, isProtect, Mine, t, confImpact, levelParam, Model);
                 break;
             }
-            case (ushort)ImpactType.Impact207:
+            case (ushort)ImpactType.Add_Minion_To_Enemy_207:
             {
                 o = Impact207_AddMinionOnTarget.Execute(elementReflectBuff, elementPCount, isProtect, Mine, t, confImpact, Model);
                 break;
             }
-            case (ushort)ImpactType.Impact208: // 自身随机召唤怪物
+            case (ushort)ImpactType.Copy_Minion_To_Max_208: // 自身随机召唤怪物
             {
                 o = Impact208_CopyMinionToMax.getInstance().Execute(Mine, t, confImpact, levelParam, Model);
                 break;
             }
-            case (ushort)ImpactType.Impact211:
+            case (ushort)ImpactType.Swap_Position_With_The_Center_Gay_211:
             {
                 o = Impact98.getInstance().Execute(elementReflectBuff, elementPCount, isProtect, t, confImpact, Model, false);
                 break;
             }
-            case (ushort)ImpactType.Impact220:
+            case (ushort)ImpactType.Assigned_Colors_220:
             {
                 o = Impact220_Assigned_Colors.getInstance().Execute(Mine, t, confImpact, levelParam, Model);
                 break;
             }
-            case (ushort)ImpactType.Impact218:
+            case (ushort)ImpactType.Impact_218_Pumpkin_Bomb:
             {
                 o = Impact218_Pumpkin_Bomb.getInstance().Execute(Mine, t, confImpact, Model);
                 break;
             }
-            case (ushort)ImpactType.Impact219:
+            case (ushort)ImpactType.Change_Dot_To_Hot_219:
             {
                 // 将场上随机另种灵珠转为另一种灵珠
                 o = Impact219_Change_Dot_To_Hot.getInstance().Execute(Mine, t, confImpact, Model);
                 break;
             }
-            case (ushort)ImpactType.Impact228: {
+            case (ushort)ImpactType.Generate_N_Gem_228: {
                 o = Impact228_CreateDragonSlayerGem_Spell.getInstance().Execute(Mine, t, confImpact, levelParam, Model);
                 break;
             }
-            case (ushort)ImpactType.Impact226: {
+            case (ushort)ImpactType.Trigger_Gem_Damage_226: {
                 o = Impact226_Trigger_Gem_Damage.getInstance().Execute(Mine, t, confImpact, levelParam, Model);
                 break;
             }
-            case (ushort)ImpactType.Impact225: {
+            case (ushort)ImpactType.Gem_Cure_225: {
                 o = Impact225_Gem_Num_Cure.getInstance().Execute(Mine, t, confImpact, levelParam, Model);
                 break;
             }
-            case (ushort)ImpactType.Impact227:
+            case (ushort)ImpactType.Infect_Debuff_227:
             {
                 o = Impact227_Infect_Debuff.getInstance().Execute(Mine, t, confImpact, levelParam, Model, selectedTarget4Hurt, oldSelectTargetList);
                 break;
             }
-            case (ushort)ImpactType.Impact221: {
+            case (ushort)ImpactType.Rise_Max_HP_221: {
                 o = Impact221_Inc_CurMaxHP.getInstance().Execute(Mine, t, confImpact, levelParam, Model);
                 break;
             }
-            case (ushort)ImpactType.Impact49:
-            case (ushort)ImpactType.Impact72: {
+            case (ushort)ImpactType.SUMMON_MINION:
+            case (ushort)ImpactType.TALENTS_Companion_72: {
                 o = Impact49.getInstance().Execute(t, confImpact, level, Mine, false, Model);
                 break;
             }
-            case (ushort)ImpactType.Impact74: {
+            case (ushort)ImpactType.TALENTS_Resist_74: {
                 o = ImpactClearDebuff.getInstance().Execute(elementReflectBuff, elementPCount, false, t, confImpact, Model, Mine, ref clearDebuffCount);
                 break;
             }
-            case (ushort)ImpactType.Impact90:
+            case (ushort)ImpactType.CLEAR_BUFF_DEBUFF:
             {
                 // Type 90 adds t's buffs to the type 88 tally only when no element counter,
                 // protect or reflect applied.
@@ -4948,112 +4948,112 @@ public class BattleSkill
                 o = ImpactClearBuffDebuff.getInstance().Execute(elementReflectBuff, elementPCount, false, t, confImpact, Mine, Model);
                 break;
             }
-            case (ushort)ImpactType.Impact92:
+            case (ushort)ImpactType.ADD_POWER_KILL:
             {
                 o = Impact92.getInstance().Execute(Targets, oldMinionNum, confImpact, Mine, Model);
                 break;
             }
-            case (ushort)ImpactType.Impact113:
+            case (ushort)ImpactType.ADD_MINION:
             {
                 o = Impact113.getInstance().Execute(t, confImpact, level, Mine, false, Model);
                 break;
             }
-            case (ushort)ImpactType.Impact131:
+            case (ushort)ImpactType.SKILL_CONSUME_HP:
             {
                 o = Impact130.getInstance().Execute(elementReflectBuff, elementPCount, false, t, confImpact, level, Mine, Model);
                 break;
             }
-            case (ushort)ImpactType.Impact133:
+            case (ushort)ImpactType.KILL_UNIT_GET_MANA:
             {
                 o = Impact133.getInstance().Execute(Targets, killHumanNum, killMinionNum, t, confImpact, Model);
                 break;
             }
-            case (ushort)ImpactType.Impact135:
+            case (ushort)ImpactType.RECOVER_PRO:
             {
                 o = Impact135.getInstance().Execute(Model, Mine, t, confImpact, level, 0);
                 break;
             }
-            case (ushort)ImpactType.Impact148:
+            case (ushort)ImpactType.SUMMON_MINION_RATE:
             {
                 o = Impact148.getInstance().Execute(t, confImpact, level, Mine, false, Model);
                 break;
             }
-            case (ushort)ImpactType.Impact50:
+            case (ushort)ImpactType.ADD_ATTACK_ROUND:
             {
                 o = ImpactAddAttackRound.getInstance().Execute(elementPCount, isProtect, t, confImpact, level);
                 break;
             }
-            case (ushort)ImpactType.Impact97:
+            case (ushort)ImpactType.GET_TARGET_BUFFS:
             {
                 o = Impact97.getInstance().Execute(Mine, elementReflectBuff, elementPCount, isProtect, t, confImpact, position == totalHurtCount - 1, Model);
                 break;
             }
-            case (ushort)ImpactType.Impact100:
+            case (ushort)ImpactType.HIT_RANDOM_HAVE_MINION:
             {
                 o = Impact100.getInstance().Execute(elementReflectBuff, elementPCount, isProtect, t, confImpact, level);
                 break;
             }
-            case (ushort)ImpactType.Impact98:
+            case (ushort)ImpactType.RANDOM_ENEMY_POS:
             {
                 o = Impact98.getInstance().Execute(elementReflectBuff, elementPCount, isProtect, t, confImpact, Model, true);
                 break;
             }
-            case (ushort)ImpactType.Impact151:
+            case (ushort)ImpactType.CLEAR_RANDOM_BUFF:
             {
                 o = ImpactClearRandomBuff151.getInstance().Execute(elementReflectBuff, elementPCount, isProtect, t, confImpact, Model, Mine);
                 break;
             }
-            case (ushort)ImpactType.Impact158:
+            case (ushort)ImpactType.STEAL_RANDOM_BUFF:
             {
                 o = Impact158.getInstance().Execute(elementReflectBuff, elementPCount, isProtect, t, confImpact, Mine, Model);
                 break;
             }
-            case (ushort)ImpactType.Impact159:
+            case (ushort)ImpactType.CLEAR_RANDOM_MINION:
             {
                 o = Impact159.getInstance().Execute(elementReflectBuff, elementPCount, isProtect, t, confImpact, level, Model);
                 break;
             }
-            case (ushort)ImpactType.Impact167:
+            case (ushort)ImpactType.GIVE_ENEMY_DEBUFF:
             {
                 o = Impact167.getInstance().Execute(elementReflectBuff, elementPCount, isProtect, t, confImpact, position == totalHurtCount - 1, Model, out var temp);
                 break;
             }
-            case (ushort)ImpactType.Impact235: // 击杀目标改变能量上限
+            case (ushort)ImpactType.Impact_235_ChangePowerMax: // 击杀目标改变能量上限
             {
                 o = Impact235_ChangePowerMax.getInstance().Execute(Mine, t, confImpact, Model);
                 break;
             }
-            case (ushort)ImpactType.Impact236: // 钢铁强袭
+            case (ushort)ImpactType.Impact236_STEAL_MANA: // 钢铁强袭
             {
                 o = Impact236_STEAL_MANA.getInstance().Execute(Mine, t, confImpact, level, Model);
                 break;
             }
-            case (ushort)ImpactType.Impact238: // 触发B技能
+            case (ushort)ImpactType.Impact238_TriggleBuffSkill: // 触发B技能
             {
                 o = Impact238_TriggleBuffSkill.getInstance().Execute(t, confImpact, Model);
                 break;
             }
-            case (ushort)ImpactType.Impact241: {
+            case (ushort)ImpactType.Impact241_ConditionSelectSkillNew: {
                 o = Impact241_ConditionSelectSkillNew.getInstance().Execute(this, Mine, t, confSkillParam,
                     confImpact, Model);
                 break;
             }
-            case (ushort)ImpactType.Impact243:
+            case (ushort)ImpactType.Impact243_CellCure:
             {
                 o = Impact243_CellCure.getInstance().Execute(Mine, t, confImpact, levelParam, Model);
                 break;
             }
-            case (ushort)ImpactType.Impact255:
+            case (ushort)ImpactType.Impact255_RecoverAllMinAdd:
             {
                 o = Impact255_RecoverAllMinAdd.getInstance().Execute(t, confImpact, level, Model);
                 break;
             }
-            case (ushort)ImpactType.Impact261:
+            case (ushort)ImpactType.Impact261_GEM_COUNTTriggerSkill:
             {
                 o = Impact261_GEM_COUNTTriggerSkill.getInstance().Execute(Model, Mine, t, confImpact, SelectedTarget);
                 break;
             }
-            case (ushort)ImpactType.Impact264: {
+            case (ushort)ImpactType.Impact264_Steal_Atk: {
                 o = Impact264_Steal_Atk.getInstance().Execute(Model, Mine, t, confImpact, level);
                 break;
             }
@@ -5067,129 +5067,129 @@ public class BattleSkill
                 o = Impact278_AccumulateAddBuff.getInstance().Execute(Model, elementReflectBuff, elementPCount, isProtect, t, confImpact, level, Mine);
                 break;
             }
-            case (ushort)ImpactType.Impact279:
+            case (ushort)ImpactType.Impact279_CreateDreamCell:
             {
                 o = Impact279_CreateDreamCell.getInstance().Execute(Model, Mine, confImpact);
                 break;
             }
-            case (ushort)ImpactType.Impact281:
+            case (ushort)ImpactType.Impact281_AddRoundLimit:
             {
                 o = Impact281.getInstance().Execute(Mine, confImpact, Model);
                 break;
             }
-            case (ushort)ImpactType.Impact282:
+            case (ushort)ImpactType.Impact282_StrengthenMatchItemOnSkill:
             {
                 o = Impact282.getInstance().Execute(Mine, confImpact, Model);
                 break;
             }
-            case (ushort)ImpactType.Impact287: {
+            case (ushort)ImpactType.Impact287_GenerateBuffByCount: {
                 o = Impact287_GenerateBuffByCount.getInstance().Execute(Model, elementReflectBuff, elementPCount, isProtect, t,
                     confImpact, levelParam, Mine, selectedTarget4Hurt, oldSelectTargetList, this, position);
                 break;
             }
-            case (ushort)ImpactType.Impact293: {
+            case (ushort)ImpactType.Impact293_ReplaceMinion: {
                 o = Impact293_ReplaceMinion.getInstance().Execute(t, confImpact, level, Mine, Model, false);
                 break;
             }
-            case (ushort)ImpactType.Impact295: {
+            case (ushort)ImpactType.Impact295_MacroMechanism: {
                 o = Impact295_MacroMechanism.getInstance().Execute(Model, elementReflectBuff, elementPCount, isProtect, t, confImpact, levelParam, Mine, selectedTarget4Hurt, oldSelectTargetList);
                 break;
             }
-            case (ushort)ImpactType.Impact298: {
+            case (ushort)ImpactType.Impact298_TransferAllBuffAndDoEffect: {
                 o = Impact298_TransferAllBuffAndDoEffect.getInstance().Execute(Mine, elementReflectBuff, elementPCount, isProtect, t,
                     confImpact, position == totalHurtCount - 1, Model);
                 break;
             }
-            case (ushort)ImpactType.Impact304: {
+            case (ushort)ImpactType.Impact304_TriggerBySkillRotation: {
                 o = Impact304_TriggerBySkillRotation.getInstance().Execute(Mine, t, confImpact, level, Model);
                 break;
             }
-            case (ushort)ImpactType.Impact305: // 重置指定状态结束效果
+            case (ushort)ImpactType.Impact305_ResetBuffEffect: // 重置指定状态结束效果
             {
                 o = Impact305_ResetBuffEffect.getInstance().Execute(Mine, t, confImpact, Model, position == totalHurtCount - 1, ref isResetSuccessByImpact305);
                 break;
             }
-            case (ushort)ImpactType.Impact307: // 击杀目标触发技能
+            case (ushort)ImpactType.Impact307_BeheadingMechanism: // 击杀目标触发技能
             {
                 o = Impact307_BeheadingMechanism.getInstance().Execute(Mine, t, confImpact, Model);
                 break;
             }
-            case (ushort)ImpactType.Impact308: // 按火水灵血脉比例生成对应灵珠
+            case (ushort)ImpactType.Impact308_GreateDragonGemsByRuneRelation: // 按火水灵血脉比例生成对应灵珠
             {
                 o = Impact308_GreateDragonGemsByRuneRelation.getInstance().Execute(Mine, t, confImpact, levelParam, Model);
                 break;
             }
-            case (ushort)ImpactType.Impact315: {
+            case (ushort)ImpactType.Impact315_DiffusiondebufftoEnemy: {
                 o = Impact315_DiffusiondebufftoEnemy.getInstance().Execute(this, position, elementReflectBuff, elementPCount, false, t, confImpact, Mine, Model, selectedTarget4Hurt, oldSelectTargetList);
                 break;
             }
-            case (ushort)ImpactType.Impact323: // 对我方buff_type中X类buff，延长Y回合
+            case (ushort)ImpactType.Impact323_LengthenBUFF_TYPE_BUFFRemainRound: // 对我方buff_type中X类buff，延长Y回合
             {
                 o = Impact323_LengthenBUFF_TYPE_BUFFRemainRound.getInstance().Excute(confImpact, t);
                 break;
             }
-            case (ushort)ImpactType.Impact327:
+            case (ushort)ImpactType.Impact327_EnhanceDragonSlayer:
             {
                 o = Impact327_EnhanceDragonSlayer.getInstance().Execute(Mine, t, confImpact, Model);
                 break;
             }
-            case (ushort)ImpactType.Impact329:
+            case (ushort)ImpactType.Impact329_EnhanceDemonMinion:
             {
                 o = Impact329_EnhanceDemonMinion.getInstance().Execute(Mine, t, confImpact, Model);
                 break;
             }
-            case (ushort)ImpactType.Impact333:
+            case (ushort)ImpactType.Impact333_TransferDebuffAddDamage:
             {
                 o = Impact333_TransferDebuffAddDamage.getInstance().Execute(elementReflectBuff, elementPCount, isProtect, t, confImpact, position == totalHurtCount - 1, Model);
                 break;
             }
-            case (ushort)ImpactType.Impact341: {
+            case (ushort)ImpactType.Impact341_SummonMinion: {
                 o = Impact341_SummonMinion.getInstance().Execute(confImpact, level, Mine, Model);
                 break;
             }
-            case (ushort)ImpactType.Impact348:
+            case (ushort)ImpactType.Impact348_MinionSuckBlood:
             {
                 o = Impact348_MinionSuckBlood.getInstance().Execute(Mine, t, confImpact, Model, position == totalHurtCount - 1, ref killTargetCountByImpact348);
                 break;
             }
-            case (ushort)ImpactType.Impact357:
+            case (ushort)ImpactType.Impact357_DisperseDebuffAddHp:
             {
                 o = Impact357_DisperseDebuffAddHp.getInstance().Execute(elementReflectBuff, elementPCount, isProtect, t, confImpact, Mine, ref Impact357clearBuffCount);
                 break;
             }
-            case (ushort)ImpactType.Impact366: // 清除目标的桔灵，累积回血，回能
+            case (ushort)ImpactType.Impact366_ClearMinionRecoverHpAndPower: // 清除目标的桔灵，累积回血，回能
             {
                 o = Impact366_ClearMinionRecoverHpAndPower.getInstance().Execute(Mine, elementReflectBuff, elementPCount, isProtect, t, confImpact, Model);
                 break;
             }
-            case (ushort)ImpactType.Impact376:
+            case (ushort)ImpactType.Impact376_TriggerAllDotHurt:
             {
                 o = Impact376_TriggerAllDotHurt.getInstance().Execute(Mine, t, confImpact, Model);
                 break;
             }
-            case (ushort)ImpactType.Impact383: {
+            case (ushort)ImpactType.Impact383_TriggerHurtByBuffCount: {
                 o = Impact383_TriggerHurtByBuffCount.getInstance().Execute(Mine, t, confImpact, Model);
                 break;
             }
-            case (ushort)ImpactType.Impact386: {
+            case (ushort)ImpactType.Impact386_ReplaceMinionWithDamage: {
                 o = Impact386_ReplaceMinionWithDamage.getInstance().Execute(Mine, t, Model, confImpact, ref isTriggeredClearByImpact386);
                 break;
             }
-            case (ushort)ImpactType.Impact394:
+            case (ushort)ImpactType.Impact394_NewRecoverHp:
             {
                 o = Impact394_NewRecoverHp.getInstance().Execute(t, confImpact, level);
                 break;
             }
-            case (ushort)ImpactType.Impact399:
+            case (ushort)ImpactType.Impact399_TransferDemonMinion:
             {
                 o = Impact399_TransferDemonMinion.getInstance().Execute(Mine, t, Model, confImpact);
                 break;
             }
-            case (ushort)ImpactType.Impact404: {
+            case (ushort)ImpactType.Impact404_HurtWithDotCount: {
                 o = Impact404_HurtWithDotCount.getInstance().Execute(Mine, t, Model, confImpact);
                 break;
             }
-            case (ushort)ImpactType.Impact409: {
+            case (ushort)ImpactType.Impact409_ReduceEnergyRepeat: {
                 o = Impact409_ReduceEnergyRepeat.getInstance().Execute(Targets, Mine, t, confImpact, Model, level);
                 break;
             }
@@ -5201,7 +5201,7 @@ public class BattleSkill
                 o = ImpactCreateSpecialGem.getInstance().GenerateImpact418SpecialGem(Mine, t, confImpact, Model, false);
                 break;
             }
-            case (ushort)ImpactType.Impact421: {
+            case (ushort)ImpactType.Impact421_AddGemLevelMaxMana: {
                 o = Impact421_AddGemLevelMaxMana.getInstance().Execute(t, confImpact, Model);
                 break;
             }
@@ -5213,99 +5213,99 @@ public class BattleSkill
                 o = ImpactCreateSpecialGem.getInstance().GenerateLevelInitSpecialGem(Mine, t, confImpact, Model);
                 break;
             }
-            case (ushort)ImpactType.Impact444:
+            case (ushort)ImpactType.Impact444_TriggerSkillByColor:
             {
                 o = Impact444TriggerSkillByColor.Execute(Mine, SelectedTarget, Model, confImpact, levelParam);
                 break;
             }
-            case (ushort)ImpactType.Impact448: {
+            case (ushort)ImpactType.Impact448_EnhanceSpecialGem: {
                 o = Impact448_EnhanceSpecialGem.getInstance().Execute(Mine, Model, confImpact);
                 break;
             }
-            case (ushort)ImpactType.Impact451:
+            case (ushort)ImpactType.Impact451_AddDebuffRoundByCount:
             {
                 o = Impact451_AddDebuffRoundByCount.getInstance().Execute(Mine, t, Model, confImpact);
                 break;
             }
-            case (ushort)ImpactType.Impact453:
+            case (ushort)ImpactType.Impact453_AddDemonMinionAtkAndHp:
             {
                 o = Impact453_AddDemonMinionAtkAndHp.getInstance().Execute(t, confImpact, Model);
                 break;
             }
-            case (ushort)ImpactType.Impact462:
+            case (ushort)ImpactType.Impact462_ClearMinionAndReduceMaxHp:
             {
                 o = Impact462.getInstance().Execute(elementReflectBuff, elementPCount, isProtect, t, confImpact, ref clearMinionCount);
                 break;
             }
-            case (ushort)ImpactType.Impact472: {
+            case (ushort)ImpactType.Impact472_ChaseAttackByAtk: {
                 o = Impact472_ChaseAttackByAtk.getInstance().Execute(Mine, t, confImpact, Model, level);
                 break;
             }
-            case (ushort)ImpactType.Impact476: {
+            case (ushort)ImpactType.Impact476_TriggerSkillByPosition: {
                 o = Impact476_TriggerSkillByPosition.getInstance().Execute(Mine, t, confImpact, Model, level);
                 break;
             }
-            case (ushort)ImpactType.Impact479: {
+            case (ushort)ImpactType.Impact479_ProtectBuffFromClear: {
                 o = Impact479_ProtectBuffFromClear.getInstance().Execute(t, confImpact);
                 break;
             }
-            case (ushort)ImpactType.Impact481: {
+            case (ushort)ImpactType.Impact481_TransBuffAndRecover: {
                 o = Impact481_TransBuffAndRecover.getInstance().Execute_TransAllBuff(t, Mine, Model, confImpact);
                 break;
             }
-            case (ushort)ImpactType.Impact483: {
+            case (ushort)ImpactType.Impact483_TriggerSkillByTeamColorHero: {
                 o = Impact483_TriggerSkillByTeamColorHero.getInstance().Execute(t, Mine, Model, confImpact,
                     level);
                 break;
             }
-            case (ushort)ImpactType.Impact492:
+            case (ushort)ImpactType.Impact492_BeheadingMechanismNew:
             {
                 o = Impact492_BeheadingMechanismNew.getInstance().Execute(Mine, t, confImpact, Model);
                 break;
             }
-            case (ushort)ImpactType.Impact497: {
+            case (ushort)ImpactType.Impact497_AddBuffByTargetColor: {
                 o = Impact497_AddBuffByTargetColor.getInstance().Execute(Mine, t, Model, confImpact);
                 break;
             }
-            case (ushort)ImpactType.Impact503: {
+            case (ushort)ImpactType.Impact503_ChaseAttackByMinionCount: {
                 o = Impact503_ChaseAttackByMinionCount.getInstance().Execute(Mine, SelectedTarget, confImpact, Model,
                     level);
                 break;
             }
-            case (ushort)ImpactType.Impact506: {
+            case (ushort)ImpactType.Impact506_ClearRandomDebuff: {
                 o = Impact506_ClearRandomDebuff.getInstance().Execute(t, confImpact, Model);
                 break;
             }
-            case (ushort)ImpactType.Impact514:
+            case (ushort)ImpactType.Impact514_CopyOneDemonMinionToEnemy:
             {
                 o = Impact514_CopyOneDemonMinionToEnemy.getInstance().Execute(Mine, t, Model);
                 break;
             }
-            case (ushort)ImpactType.Impact527:
+            case (ushort)ImpactType.Impact527_BloodSuckingAndRecover:
             {
                 o = Impact527_BloodSuckingAndRecover.getInstance().Execute(Mine, t, Model, confImpact, level);
                 break;
             }
-            case (ushort)ImpactType.Impact532: {
+            case (ushort)ImpactType.Impact532_TransferDebuffWithSelectTarget: {
                 o = Impact532_TransferDebuffWithSelectTarget.getInstance().Execute(Mine, t, Model, confImpact, position == totalHurtCount - 1);
                 break;
             }
-            case (ushort)ImpactType.Impact538:
+            case (ushort)ImpactType.Impact538_ResetDotRound:
             {
                 o = Impact538_ResetDotRound.getInstance().Execute(t, Model);
                 break;
             }
-            case (ushort)ImpactType.Impact539: {
+            case (ushort)ImpactType.Impact539_AccumulateReducePower: {
                 o = Impact539_AccumulateReducePower.getInstance().Execute(Mine, t, Model, confImpact,
                     level);
                 break;
             }
-            case (ushort)ImpactType.Impact548:
+            case (ushort)ImpactType.Impact548_ReduceBaseDef:
             {
                 o = Impact548_ReduceBaseDef.getInstance().Execute(t, Model, confImpact, level);
                 break;
             }
-            case (ushort)ImpactType.Impact553:
+            case (ushort)ImpactType.Impact553_DestoryDemonMinonAndTriggerSkill:
             {
                 o = Impact553_DestoryDemonMinonAndTriggerSkill.getInstance().Execute(t, Mine, Model, confImpact);
                 break;

@@ -173,7 +173,7 @@ namespace Hot_Project.BattleLogic
             for (int index = 0; index < battleBuffs.Count; index++)
             {
                 var battleBuff = battleBuffs[index];
-                if (battleBuff.getConf().type == ImpactType.Impact200_CreateGem || battleBuff.getConf().type == 201)
+                if (battleBuff.getConf().type == ImpactType.CreateDragonSlayerGem_200 || battleBuff.getConf().type == 201)
                 {
                     resistBuff = battleBuff;
                     break;
@@ -189,7 +189,7 @@ namespace Hot_Project.BattleLogic
             }
             //生成rate为本体的直接幸运 + buff的直接幸运
             var rate = 0;
-            if (confImpact.type == ImpactType.Impact200_CreateGem)
+            if (confImpact.type == ImpactType.CreateDragonSlayerGem_200)
             {
                 // For type 200 only the caster's own real skill rolls; skills triggered on a
                 // hosted unit skip generation entirely.
@@ -212,7 +212,7 @@ namespace Hot_Project.BattleLogic
                 Loggers.battleLogger.debug("#Battle# without 224 rate : {0}",rate);
             }
             // Buff 224 adds its data1 flat to the rate, e.g. base 30 plus 20 gives 50.
-            var skill_224 = caster.getBuffWithType(ImpactType.Impact224_Force_Buzz);
+            var skill_224 = caster.getBuffWithType(ImpactType.Inc_Gem_Rate_224);
             if (skill_224 != null)
             {
                 rate = rate + skill_224.getConf().data1;
@@ -376,7 +376,7 @@ namespace Hot_Project.BattleLogic
             {
                 var caster = casters[index];
                 //赛珊瑚 逆转沉寂的阴影
-                var buff = caster.getBuffWithType(ImpactType.Impact335_ReverseSkill);
+                var buff = caster.getBuffWithType(ImpactType.Impact335_DragonSlayerSkillBuff);
                 if (buff != null)
                 {
                     for (int j = 0; j < targets.Count; j++)
@@ -489,10 +489,10 @@ namespace Hot_Project.BattleLogic
             var index = 0;
             switch (impactType)
             {
-                case ImpactType.Impact200_CreateGem:
+                case ImpactType.CreateDragonSlayerGem_200:
                 case 228:
-                case ImpactType.Impact308:
-                case ImpactType.Impact317:
+                case ImpactType.Impact308_GreateDragonGemsByRuneRelation:
+                case ImpactType.Impact317_DotWithAdditionalEffect:
                     {
                         ConfHero conf;
 

@@ -38,7 +38,7 @@ namespace Hot_Project.BattleLogic
             {
                 return null;
             }
-            BattleBuff impactBuff = caster.GetResistBuff(ImpactType.Impact213_Cure_OverFlow_Make_Damage);
+            BattleBuff impactBuff = caster.GetResistBuff(ImpactType.Cure_OverFlow_Make_Damage_213);
             if(impactBuff == null)
             {
                 return null;

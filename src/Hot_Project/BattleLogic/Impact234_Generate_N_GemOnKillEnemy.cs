@@ -26,7 +26,7 @@ namespace Hot_Project.BattleLogic
                 }
 
                 //从技能对应的impact列表中,找到第一个234对应的impact配置
-                if (confImpactGen4Enemy.type == (Int32)ImpactType.IMPACT_TYPE_GEN_N_GEM_ON_KILL_ENEMY)
+                if (confImpactGen4Enemy.type == (Int32)ImpactType.Impact_234_Generate_N_GemOnKillEnemy)
                 {
                     break;
                 }

@@ -62,7 +62,7 @@ namespace Hot_Project.BattleLogic
                 return null;
             }
 
-            if (confImpact.type != (Int32)ImpactType.IMPACT_TYPE_CHANGE_POWERMAX)
+            if (confImpact.type != (Int32)ImpactType.Impact_235_ChangePowerMax)
             {
                 return null;
             }

@@ -43,7 +43,7 @@ namespace Hot_Project.BattleLogic
                 return null;
             }
 
-            if (confImpact.type != (Int32)ImpactType.IMPACT_TYPE_STEAL_MANA)
+            if (confImpact.type != (Int32)ImpactType.Impact236_STEAL_MANA)
             {
                 return null;
             }

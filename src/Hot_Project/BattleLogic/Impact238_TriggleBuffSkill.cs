@@ -37,7 +37,7 @@ namespace Hot_Project.BattleLogic
                 return null;
             }
 
-            if (confImpact.type != (Int32)ImpactType.IMPACT_TYPE_TRIGGLE_BUFF_SKILL)
+            if (confImpact.type != (Int32)ImpactType.Impact238_TriggleBuffSkill)
             {
                 return null;
             }

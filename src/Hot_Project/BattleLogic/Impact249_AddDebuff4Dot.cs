@@ -45,7 +45,7 @@ namespace Hot_Project.BattleLogic
                 // only rolls if an earlier one fails.
                 for (int i = 0; i < skillBuffList.Count; i++)
                 {
-                    if (skillBuffList[i].getType() == (Int32)ImpactType.IMPACT_TYPE_ADD_DEBUFF_FOR_DOT)
+                    if (skillBuffList[i].getType() == (Int32)ImpactType.Impact249_AddDebuff4Dot)
                     {
                         resistBuff = skillBuffList[i];
 

@@ -21,7 +21,7 @@ namespace Hot_Project.BattleLogic
             {
                 return 0;
             }
-            BattleBuff buff = mine.GetResistBuff((int)ImpactType.Impact275_Accumulate);
+            BattleBuff buff = mine.GetResistBuff((int)ImpactType.Impact275);
             if (buff == null)
             {
                 return 0;
@@ -39,7 +39,7 @@ namespace Hot_Project.BattleLogic
             {
                 return false;
             }
-            BattleBuff buff = mine.GetResistBuff((int)ImpactType.Impact275_Accumulate);
+            BattleBuff buff = mine.GetResistBuff((int)ImpactType.Impact275);
             if (buff == null || buff.attackedNum == 0)
             {
                 return false;
