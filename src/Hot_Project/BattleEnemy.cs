@@ -1,4 +1,3 @@
-using BattleLogic;
 using System;
 using System.Runtime.CompilerServices;
 using System.Collections.Generic;
@@ -163,7 +162,7 @@ namespace Hot_Project
             {
                 this.hp = HotSingleton<BattleServerModel>.Instance.GetBossCurHp();
             }
-            if(HotSingleton<BattleManager>.Instance.currentBattleType == BattleType.WORLD_BOSS)
+            if(HotSingleton<BattleManager>.Instance.currentBattleType == BattleType.WORLDBOSS_BATTLE)
             {
                 this.hp = HotSingleton<BattleServerModel>.Instance.GetBossCurHp();
             }
@@ -280,13 +279,13 @@ namespace Hot_Project
             AddTalentsBonus(heroData);
             
             AddTroopBuff();
-            if (HotSingleton<BattleManager>.Instance.battleInfo.battleType == BattleType.ALLIANCE_CITY)
+            if (HotSingleton<BattleManager>.Instance.battleInfo.battleType == BattleType.ALLIANCE_BATTLE)
             {
                 AddAssistData(heroData);
             }
             // hp is reset to maxHp after all bonuses have raised maxHp. Union-boss battles skip
             // the reset and keep the hp already set.
-            if (HotSingleton<BattleManager>.Instance.currentBattleType != BattleType.UNION_BOSS)
+            if (HotSingleton<BattleManager>.Instance.currentBattleType != BattleType.ALLIANCE_TITAN)
             {
                 this.hp = maxHp;
             }
@@ -481,7 +480,7 @@ namespace Hot_Project
         /// </summary>
         private void HurtObserver(int realDamage, int damage, string damageText, string damageSkin)
         {
-            if (HotSingleton<BattleManager>.Instance.currentBattleType == BattleType.WORLD_BOSS && IsEnemy && !IsObserver)
+            if (HotSingleton<BattleManager>.Instance.currentBattleType == BattleType.WORLDBOSS_BATTLE && IsEnemy && !IsObserver)
             {
                 HotSingleton<BattleManager>.Instance.WorldBossTotalDamage += realDamage;
                 NotificationManager.Instance.Notify("ApplicationCMD_WORLD_BOSS_TOTAL_DAMAGE");

@@ -345,7 +345,7 @@ namespace Hot_Project
 
                 dBattleResult = new DBattleResult();
                 dBattleResult.enemySkillRate = HotSingleton<BattleManager>.Instance.EnemySkillRate;
-                dBattleResult.battleType = (int)BattleType.BT_STAGE_LEVEL;
+                dBattleResult.battleType = (int)BattleType.STAGE_LEVEL;
                 dBattleResult.token = obj.battleToken;
                 dBattleResult.levelId = obj.info.levelId;
                 dBattleResult.itemAmount = obj.info.itemAmount;
@@ -457,7 +457,7 @@ namespace Hot_Project
 
                 dBattleResult = new DBattleResult();
                 dBattleResult.enemySkillRate = HotSingleton<BattleManager>.Instance.EnemySkillRate;
-                dBattleResult.battleType = (int)BattleType.BT_QUEST;
+                dBattleResult.battleType = (int)BattleType.QUEST_ACTIVITY_LEVEL;
                 dBattleResult.token = stageLevelActivityBattle.battleToken;
                 dBattleResult.levelId = stageLevelActivityBattle.info.levelId;
                 dBattleResult.itemAmount = stageLevelActivityBattle.info.itemAmount;
@@ -559,7 +559,7 @@ namespace Hot_Project
 
                 dBattleResult = new DBattleResult();
 
-                dBattleResult.battleType = (int)BattleType.BT_BEGINNER_QUEST;
+                dBattleResult.battleType = (int)BattleType.NEWBIE_BATTLE;
                 dBattleResult.token = stageLevelActivityBattle.battleToken;
                 dBattleResult.levelId = stageLevelActivityBattle.info.levelId;
                 dBattleResult.itemAmount = stageLevelActivityBattle.info.itemAmount;
@@ -657,7 +657,7 @@ namespace Hot_Project
 
                 dBattleResult = new DBattleResult();
                 dBattleResult.enemySkillRate = HotSingleton<BattleManager>.Instance.EnemySkillRate;
-                dBattleResult.battleType = (int)BattleType.BT_MONTH_QUEST;
+                dBattleResult.battleType = (int)BattleType.QUEST_MONTH_RACE;
                 dBattleResult.token = obj.battleToken;
                 dBattleResult.levelId = obj.info.levelId;
                 dBattleResult.itemAmount = obj.info.itemAmount;
@@ -756,7 +756,7 @@ namespace Hot_Project
 
                 dBattleResult = new DBattleResult();
                 dBattleResult.enemySkillRate = HotSingleton<BattleManager>.Instance.EnemySkillRate;
-                dBattleResult.battleType = (int)BattleType.BT_ALLIANCE_QUEST;
+                dBattleResult.battleType = (int)BattleType.FAMILY_QUEST;
                 dBattleResult.token = obj.battleToken;
                 dBattleResult.levelId = obj.info.levelId;
                 dBattleResult.itemAmount = obj.info.itemAmount;
@@ -855,7 +855,7 @@ namespace Hot_Project
                 DropFoodAndIron = 0;
 
                 dBattleResult = new DBattleResult();
-                dBattleResult.battleType = (int)BattleType.BT_NEW_ACTIVE_PVE;
+                dBattleResult.battleType = (int)BattleType.NEW_PVE_BATTLE;
                 dBattleResult.token = obj.battleToken;
                 dBattleResult.levelId = obj.info.levelId;
                 dBattleResult.itemAmount = obj.info.itemAmount;
@@ -953,7 +953,7 @@ namespace Hot_Project
                 DropFoodAndIron = 0;
 
                 dBattleResult = new DBattleResult();
-                dBattleResult.battleType = (int)BattleType.BT_BABEL;
+                dBattleResult.battleType = (int)BattleType.QUEST_BABYLONTOWER;
                 dBattleResult.enemySkillRate = HotSingleton<BattleManager>.Instance.EnemySkillRate;
                 dBattleResult.token = obj.battleToken;
                 dBattleResult.levelId = obj.info.levelId;
@@ -1054,7 +1054,7 @@ namespace Hot_Project
                 DropFoodAndIron = 0;
 
                 dBattleResult = new DBattleResult();
-                dBattleResult.battleType = (int)BattleType.BT_NEW_BABYLON;
+                dBattleResult.battleType = (int)BattleType.QUEST_BABYLONTOWER_NEW;
                 dBattleResult.enemySkillRate = HotSingleton<BattleManager>.Instance.EnemySkillRate;
                 dBattleResult.token = obj.battleToken;
                 dBattleResult.levelId = obj.info.levelId;
@@ -1155,7 +1155,7 @@ namespace Hot_Project
                 DropFoodAndIron = 0;
 
                 dBattleResult = new DBattleResult();
-                dBattleResult.battleType = (int)BattleType.BT_INFINITE_TOWER;
+                dBattleResult.battleType = (int)BattleType.QUEST_INFINITE_TOWER;
                 dBattleResult.enemySkillRate = HotSingleton<BattleManager>.Instance.EnemySkillRate;
                 dBattleResult.token = obj.battleToken;
                 dBattleResult.levelId = obj.info.levelId;
@@ -1280,7 +1280,7 @@ namespace Hot_Project
                 // No rate is assigned in this method, so this records whatever rate is still on
                 // BattleManager.
                 dBattleResult.enemySkillRate = HotSingleton<BattleManager>.Instance.EnemySkillRate;
-                dBattleResult.battleType = (int)BattleType.BT_MINE_BATTLE;
+                dBattleResult.battleType = (int)BattleType.MINE_BATTLE;
                 dBattleResult.token = obj.battleToken;
                 dBattleResult.seed = obj.seed;
                 if (obj.battleLogPushSpecified)
@@ -1419,7 +1419,7 @@ namespace Hot_Project
 
             dBattleResult = new DBattleResult();
             dBattleResult.enemySkillRate = HotSingleton<BattleManager>.Instance.EnemySkillRate;
-            dBattleResult.battleType = (int)BattleType.BT_PVP_BATTLE;
+            dBattleResult.battleType = (int)BattleType.PVP;
             dBattleResult.token = obj.battleToken;
             dBattleResult.seed = obj.seed;
             if (obj.battleLogPushSpecified)
@@ -1526,7 +1526,7 @@ namespace Hot_Project
                 TournamentBattleTimes = data.battleCount;
                 TournamentBattleWinCount = data.winCount;
 
-                dBattleResult.battleType = (int)BattleType.BT_TOURNAMENT_BATTLE;
+                dBattleResult.battleType = (int)BattleType.TOURNAMENT_BATTLE;
                 dBattleResult.token = data.battleToken;
                 dBattleResult.seed = data.seed;
                 if (data.battleLogPushSpecified)
@@ -1634,7 +1634,7 @@ namespace Hot_Project
 
                 dBattleResult = new DBattleResult();
 
-                dBattleResult.battleType = (int)BattleType.BT_BALANCE_BATTLE;
+                dBattleResult.battleType = (int)BattleType.BALANCE_BATTLE;
 
                 dBattleResult.token = data.battleToken;
                 dBattleResult.seed = data.seed;
@@ -1709,7 +1709,7 @@ namespace Hot_Project
                     {
                         isWin = data.win,
                         targetId = (int)(HotSingleton<RaidsModel>.Instance.mSCRaidContestMatchResult.opponentInfo.id),
-                        battleType = (int)BattleType.BT_TOURNAMENT_BATTLE,
+                        battleType = (int)BattleType.TOURNAMENT_BATTLE,
                         IsShowEffect = true,
                         ScoreNum = data.heroScore,
                         DifficultyScoreNum = data.difficultyScore,
@@ -1762,7 +1762,7 @@ namespace Hot_Project
 
                 dBattleResult = new DBattleResult();
                 dBattleResult.enemySkillRate = HotSingleton<BattleManager>.Instance.EnemySkillRate;
-                dBattleResult.battleType = (int)BattleType.BT_LEAGUE_WAR;
+                dBattleResult.battleType = (int)BattleType.ALLIANCE_BATTLE;
                 dBattleResult.token = obj.battleToken;
                 dBattleResult.seed = obj.seed;
                 if (obj.battleLogPushSpecified)
@@ -1890,7 +1890,7 @@ namespace Hot_Project
 
                 dBattleResult = new DBattleResult();
                 dBattleResult.enemySkillRate = HotSingleton<BattleManager>.Instance.EnemySkillRate;
-                dBattleResult.battleType = (int)BattleType.BT_ALLIANCE_TITAN;
+                dBattleResult.battleType = (int)BattleType.ALLIANCE_TITAN;
                 dBattleResult.token = obj.battleToken;
                 dBattleResult.seed = obj.seed;
                 dBattleResult.bossTime = obj.bossTime;
@@ -2017,7 +2017,7 @@ namespace Hot_Project
                 #endregion
 
                 dBattleResult = new DBattleResult();
-                dBattleResult.battleType = (int)BattleType.BT_WORLD_BOSS;
+                dBattleResult.battleType = (int)BattleType.WORLDBOSS_BATTLE;
                 dBattleResult.token = obj.battleToken;
                 dBattleResult.seed = obj.seed;
 
@@ -2395,11 +2395,11 @@ namespace Hot_Project
             if (null != dBattleResult)
             {
                 // Only these modes send a total time. For other battle types the call is ignored.
-                if (dBattleResult.battleType == (int)BattleType.BT_MONTH_QUEST
-                    || dBattleResult.battleType == (int)BattleType.BT_BABEL
-                    || dBattleResult.battleType == (int)BattleType.BT_INFINITE_TOWER
-                    || dBattleResult.battleType == (int)BattleType.BT_NEW_BABYLON
-                    || dBattleResult.battleType == (int)BattleType.BT_ALLIANCE_QUEST
+                if (dBattleResult.battleType == (int)BattleType.QUEST_MONTH_RACE
+                    || dBattleResult.battleType == (int)BattleType.QUEST_BABYLONTOWER
+                    || dBattleResult.battleType == (int)BattleType.QUEST_INFINITE_TOWER
+                    || dBattleResult.battleType == (int)BattleType.QUEST_BABYLONTOWER_NEW
+                    || dBattleResult.battleType == (int)BattleType.FAMILY_QUEST
                     )
                 {
                     dBattleResult.totalUseTime = totalUseTime;
@@ -2411,7 +2411,7 @@ namespace Hot_Project
         {
             if (null != dBattleResult)
             {
-                if (dBattleResult.battleType == (int)BattleType.BT_ALLIANCE_TITAN)
+                if (dBattleResult.battleType == (int)BattleType.ALLIANCE_TITAN)
                 {
                     dBattleResult.bossEndHp = curHp;
                     // Damage is start minus end, cast to int. For example, 1000 - 350 = 650.
@@ -2424,7 +2424,7 @@ namespace Hot_Project
         {
             if (null != dBattleResult)
             {
-                if (dBattleResult.battleType == (int)BattleType.BT_WORLD_BOSS)
+                if (dBattleResult.battleType == (int)BattleType.WORLDBOSS_BATTLE)
                 {
                     dBattleResult.difficulty = HotSingleton<WorldBossModel>.Instance.mDifficultGrade;
                     dBattleResult.bossEndHp = curHp;
@@ -2438,9 +2438,9 @@ namespace Hot_Project
         {
             // Hero hp is copied only for month quests. League war only saves, and other types
             // return without changes.
-            if (null != dBattleResult && dBattleResult.battleType != (int)BattleType.BT_MONTH_QUEST)
+            if (null != dBattleResult && dBattleResult.battleType != (int)BattleType.QUEST_MONTH_RACE)
             {
-                if (dBattleResult.battleType == (int)BattleType.BT_LEAGUE_WAR)
+                if (dBattleResult.battleType == (int)BattleType.ALLIANCE_BATTLE)
                 {
                     BattleDataSwapString();
                 }
@@ -2483,7 +2483,7 @@ namespace Hot_Project
         {
             if (null != dBattleResult)
             {
-                if (dBattleResult.battleType == (int)BattleType.BT_WORLD_BOSS)
+                if (dBattleResult.battleType == (int)BattleType.WORLDBOSS_BATTLE)
                 {
                     dBattleResult.difficulty = HotSingleton<WorldBossModel>.Instance.mDifficultGrade;
                     dBattleResult.bossEndHp = dBattleResult.bossStartHp - damage;

@@ -193,7 +193,7 @@ namespace Hot_Project
             public void SetRoundLimitByLevelId(int levelId, int battleType)
             {
                 // A missing level config leaves the previous roundLimit in place.
-                if (battleType == (int)BattleType.PVE)
+                if (battleType == (int)BattleType.STAGE_LEVEL)
                 {
                     //本地关卡配置
                     ConfLevelInfo level_info = ConfLevelInfo.Get(levelId);
@@ -503,7 +503,7 @@ namespace Hot_Project
 
         public void Onclick()
         {
-            if (battleType == (int)BattleType.TOURNAMENT)
+            if (battleType == (int)BattleType.TOURNAMENT_BATTLE)
             {
                 if (HotSingleton<RaidsModel>.Instance.mSCRaidContestMatchResult != null)
                 {
@@ -520,7 +520,7 @@ namespace Hot_Project
                     }
                 }
             }
-            else if (battleType ==(int)BattleType.BALANCE)
+            else if (battleType ==(int)BattleType.BALANCE_BATTLE)
             {
                 if (HotSingleton<RaidsBalanceModel>.Instance.mSCRaceBalanceMatchResult != null)
                 {
@@ -537,7 +537,7 @@ namespace Hot_Project
                     }
                 }
             }
-            else if (battleType == (int)BattleType.ALLIANCEWAR)
+            else if (battleType == (int)BattleType.ALLIANCE_BATTLE)
             {
                 ConfAllianceWarSkill _AllianceWarSkill = ConfAllianceWarSkill.Get(battleInitInfo.allianceSkillId);
                 if (_AllianceWarSkill != null)
@@ -561,7 +561,7 @@ namespace Hot_Project
                     LogUtil.LogError("表AllianceWarSkill中没有对应的技能id:"+battleInitInfo.allianceSkillId.ToString());
                 }
             }
-            else if(battleType==(int)BattleType.MINEWAR)
+            else if(battleType==(int)BattleType.MINE_BATTLE)
             {
                 if (Singleton<MineBattleModel>.Instance.mineActivity != null)
                 {
@@ -681,7 +681,7 @@ namespace Hot_Project
                 return;
             }
 
-            if (battleType == (int)BattleType.ALLIANCETITAN)
+            if (battleType == (int)BattleType.ALLIANCE_TITAN)
             {
                 OnTitanFree();
                 return;
@@ -689,10 +689,10 @@ namespace Hot_Project
 
             // World boss windows 6001 and 6002 are closed before the flee dialog so they do not
             // cover it.
-            if (battleType == (int) BattleType.WORLDBOSS)
+            if (battleType == (int) BattleType.WORLDBOSS_BATTLE)
             {
                 //关掉世界boss信息界面
-                if (battleType == (int)BattleType.WORLDBOSS )
+                if (battleType == (int)BattleType.WORLDBOSS_BATTLE )
                 {
                     if (windowWorldBossObj != null && windowWorldBossObj.activeInHierarchy)
                     {
@@ -711,7 +711,7 @@ namespace Hot_Project
                 OnWorldBossFree();
                 return;
             }
-            if (battleType == (int) BattleType.ALLIANCEWAR)
+            if (battleType == (int) BattleType.ALLIANCE_BATTLE)
             {
                 Framework.Manager.WindowManager.ShowWindow(1210,
                     new Window_TwiceNotarizeScript.Param()
@@ -762,7 +762,7 @@ namespace Hot_Project
 
         private void OnClickAutoBtn()
         {
-            if (battleType == (int) BattleType.WORLDBOSS)
+            if (battleType == (int) BattleType.WORLDBOSS_BATTLE)
             {
                 //关掉世界boss信息界面
                 
@@ -817,11 +817,11 @@ namespace Hot_Project
         public void UpdateRound(string textContent, bool boss,System.Action callBack)
         {
             // PvP-style battles show no wave round banner.
-            if (battleType == (int)BattleType.MAINPLAYERSC
-                || battleType == (int)BattleType.ALLIANCEWAR
-                || battleType == (int)BattleType.MINEWAR
-                || battleType==(int)BattleType.TOURNAMENT
-                || battleType == (int)BattleType.BALANCE)
+            if (battleType == (int)BattleType.PVP
+                || battleType == (int)BattleType.ALLIANCE_BATTLE
+                || battleType == (int)BattleType.MINE_BATTLE
+                || battleType==(int)BattleType.TOURNAMENT_BATTLE
+                || battleType == (int)BattleType.BALANCE_BATTLE)
             {
                 return;
             }
@@ -955,7 +955,7 @@ namespace Hot_Project
 
             s2SkillSlider.S2_Special_Zhufu.SetActive(false);
             
-            if (battleType != (int) BattleType.WORLDBOSS)
+            if (battleType != (int) BattleType.WORLDBOSS_BATTLE)
             {
                 Rect_WorldBoss.SetActive(false);
             }
@@ -1000,7 +1000,7 @@ namespace Hot_Project
         {
             JumpEndSpine.SetActive(true);
             TitansVictoryAnim.gameObject.SetActive(false);
-            if (battleType == (int)BattleType.ALLIANCETITAN)
+            if (battleType == (int)BattleType.ALLIANCE_TITAN)
             {
                 // value 2 hides every end text and the skip spine. For titan and world boss, any
                 // other value shows the titan victory text.
@@ -1020,7 +1020,7 @@ namespace Hot_Project
                 return;
             }
             
-            if (battleType == (int)BattleType.WORLDBOSS)
+            if (battleType == (int)BattleType.WORLDBOSS_BATTLE)
             {
                 if ((int) value == 2)
                 {
@@ -1170,7 +1170,7 @@ namespace Hot_Project
 
         void onShowAllianceSkillName(object SkillName)
         {
-            if(HotSingleton<BattleManager>.Instance.currentBattleType!=(int)BattleType.ALLIANCEWAR)
+            if(HotSingleton<BattleManager>.Instance.currentBattleType!=(int)BattleType.ALLIANCE_BATTLE)
             {
                 return;
             }
@@ -1407,16 +1407,16 @@ namespace Hot_Project
             {
                 return;
             }
-            if (battleType != (int)BattleType.MAINPLAYERSC && 
-                battleType != (int)BattleType.MINEWAR &&
-                battleType != (int)BattleType.TOURNAMENT &&
-                battleType != (int)BattleType.BALANCE)
+            if (battleType != (int)BattleType.PVP && 
+                battleType != (int)BattleType.MINE_BATTLE &&
+                battleType != (int)BattleType.TOURNAMENT_BATTLE &&
+                battleType != (int)BattleType.BALANCE_BATTLE)
             {
                 return;
             }
             // In tournament mode 3 the countdown text shows for the whole battle. Every other
             // PvP-style battle waits until the remaining time drops to pvpBattleShowCDTime.
-            if (battleType == (int)BattleType.TOURNAMENT && HotSingleton<BattleServerModel>.Instance.TournamentModel == 3)
+            if (battleType == (int)BattleType.TOURNAMENT_BATTLE && HotSingleton<BattleServerModel>.Instance.TournamentModel == 3)
             {
                 int time = pvpEndTime - Singleton<PlayerInfoModel>.Instance.CurrentTimestamp;
                 if (time > 0)
@@ -1499,10 +1499,10 @@ namespace Hot_Project
             Match3Manager.isAutoBattle = false;
             AutoTxt.gameObject.SetActive(false);
             autoBtnAnim.GetComponent<Image>().material.SetFloat("_TimeScale", 0f);
-            if (battleType != (int)BattleType.MAINPLAYERSC 
-                && battleType != (int)BattleType.MINEWAR
-                && battleType != (int)BattleType.TOURNAMENT
-                && battleType != (int)BattleType.BALANCE)
+            if (battleType != (int)BattleType.PVP 
+                && battleType != (int)BattleType.MINE_BATTLE
+                && battleType != (int)BattleType.TOURNAMENT_BATTLE
+                && battleType != (int)BattleType.BALANCE_BATTLE)
             {
                 return;
             }
@@ -1608,12 +1608,12 @@ namespace Hot_Project
 
         private void OnMonthRaceUpdate()
         {
-            if (battleType != (int)BattleType.EVENTSEASON &&
-                battleType != (int)BattleType.EVENTQUEST2 &&
-                battleType != (int)BattleType.YEARMONTHRACE2 &&
-                battleType != (int)BattleType.EVENTQUEST3 &&
-                battleType != (int)BattleType.EVENTQUEST4 &&
-                battleType != (int)BattleType.BreakFindTreasure)
+            if (battleType != (int)BattleType.QUEST_BABYLONTOWER &&
+                battleType != (int)BattleType.QUEST_INFINITE_TOWER &&
+                battleType != (int)BattleType.QUEST_MONTH_RACE &&
+                battleType != (int)BattleType.QUEST_BABYLONTOWER_NEW &&
+                battleType != (int)BattleType.FAMILY_QUEST &&
+                battleType != (int)BattleType.NEW_PVE_BATTLE)
             {
                 return;
             }
@@ -1817,7 +1817,7 @@ namespace Hot_Project
             {
                 return;
             }
-            if (battleType != (int)BattleType.ALLIANCETITAN && battleType != (int)BattleType.WORLDBOSS)
+            if (battleType != (int)BattleType.ALLIANCE_TITAN && battleType != (int)BattleType.WORLDBOSS_BATTLE)
             {
                 return;
             }
@@ -1932,7 +1932,7 @@ namespace Hot_Project
         {
             // Only alliance titan battles are stopped here. World boss battles rely on their own
             // timeout flag being set in TitanFinishBattle or OnWorldBossFree.
-            if (battleType != (int) BattleType.ALLIANCETITAN)
+            if (battleType != (int) BattleType.ALLIANCE_TITAN)
             {
                 return;
             }
@@ -1962,7 +1962,7 @@ namespace Hot_Project
                 return;
             }
 
-            if (battleType != (int) BattleType.ALLIANCEWAR)
+            if (battleType != (int) BattleType.ALLIANCE_BATTLE)
             {
                 return;
             }
@@ -2111,14 +2111,14 @@ namespace Hot_Project
             // Only PVE levels get a round limit from ConfLevelInfo. Every other type resets it to
             // 0, which hides the round limit UI.
             BattleData.SetRoundLimitByLevelId(levelId, battleType);
-            switch ((BattleType)battleType)
+            switch (battleType)
             {
-                case BattleType.PVE:
+                case BattleType.STAGE_LEVEL:
                     BattleData.TeamId = HotSingleton<BattleServerModel>.Instance.curBattleTeamId;
                     break;
                 // Replay branches fill enemy fields with fixed placeholders because no match info
                 // exists while a replay runs.
-                case BattleType.MAINPLAYERSC:
+                case BattleType.PVP:
                     if (IsReplay)
                     {
                         BattleData.TeamId = HotSingleton<BattleServerModel>.Instance.curBattleTeamId;
@@ -2137,7 +2137,7 @@ namespace Hot_Project
                     }
 
                     break;
-                case BattleType.TOURNAMENT:
+                case BattleType.TOURNAMENT_BATTLE:
                     if (IsReplay)
                     {
                         BattleData.TeamId = HotSingleton<BattleServerModel>.Instance.curBattleTeamId;
@@ -2161,7 +2161,7 @@ namespace Hot_Project
                     }
                     BattleData.TournamentBattleSkillId = HotSingleton<BattleServerModel>.Instance.TournamentBattleSkillId;
                     break;
-                case BattleType.BALANCE:
+                case BattleType.BALANCE_BATTLE:
                     if (IsReplay)
                     {
                         BattleData.TeamId = HotSingleton<BattleServerModel>.Instance.curBattleTeamId;
@@ -2184,7 +2184,7 @@ namespace Hot_Project
                     }
                     BattleData.BalanceBattleSkillId = HotSingleton<BattleServerModel>.Instance.BalanceBattleSkillId;
                     break;
-                case BattleType.MINEWAR:
+                case BattleType.MINE_BATTLE:
                     if (IsReplay)
                     {
                         BattleData.TeamId = HotSingleton<BattleServerModel>.Instance.curBattleTeamId;
@@ -2211,7 +2211,7 @@ namespace Hot_Project
                     }
 
                     break;
-                case BattleType.ALLIANCETITAN:
+                case BattleType.ALLIANCE_TITAN:
                     if (IsReplay)
                     {
                         BattleData.TeamId = 0;
@@ -2224,7 +2224,7 @@ namespace Hot_Project
                     }
                     break;
 
-                case BattleType.WORLDBOSS:
+                case BattleType.WORLDBOSS_BATTLE:
                     if (IsReplay)
                     {
                         BattleData.TeamId = HotSingleton<BattleServerModel>.Instance.curBattleTeamId;
@@ -2240,19 +2240,19 @@ namespace Hot_Project
                         BattleData.TitanDiff = HotSingleton<WorldBossModel>.Instance.TitanDifficultie;
                     }
                     break;
-                case BattleType.EVENTSEASON:
-                case BattleType.EVENTQUEST:
-                case BattleType.EVENTQUEST2:
-                case BattleType.YEARMONTHRACE2:
-                case BattleType.EVENTQUEST3:
-                case BattleType.EVENTQUEST4:
-                case BattleType.BreakFindTreasure:
+                case BattleType.QUEST_BABYLONTOWER:
+                case BattleType.QUEST_ACTIVITY_LEVEL:
+                case BattleType.QUEST_INFINITE_TOWER:
+                case BattleType.QUEST_MONTH_RACE:
+                case BattleType.QUEST_BABYLONTOWER_NEW:
+                case BattleType.FAMILY_QUEST:
+                case BattleType.NEW_PVE_BATTLE:
                     BattleData.TeamId = HotSingleton<BattleServerModel>.Instance.curBattleTeamId;
                     break;
-                case BattleType.EXPEDITION:
+                case BattleType.NEWBIE_BATTLE:
                     BattleData.TeamId = HotSingleton<BattleServerModel>.Instance.curBattleTeamId;
                     break;
-                case BattleType.ALLIANCEWAR:
+                case BattleType.ALLIANCE_BATTLE:
                     if (IsReplay)
                     {
                         BattleData.EnemyName = "BattleReplay";
@@ -2322,7 +2322,7 @@ namespace Hot_Project
             
             switch ((BattleType) battleType)
             {
-                case BattleType.PVE:
+                case BattleType.STAGE_LEVEL:
                     killZone.anchoredPosition = new Vector2(killZone.anchoredPosition.x, -100);
                     // The kill-zone hint is hidden on the first three PVE levels.
                     kezhiObj.SetActive(BattleData.LevelId > 3);
@@ -2347,7 +2347,7 @@ namespace Hot_Project
                         s2Skill4FullEnergySlider.Init(levelInfo.battleSkill4EnergyFull);
                     }
                     break;
-                case BattleType.MAINPLAYERSC:
+                case BattleType.PVP:
                     ItemGroup.SetActive(false);
                     ItemBg.SetActive(false);
                     battleRound.gameObject.SetActive(false);
@@ -2389,7 +2389,7 @@ namespace Hot_Project
                     playerNameAnimation.Play("PVP_text_down");
                     enemyNameAnimation.Play("PVP_text_up");
                     break;
-                case BattleType.TOURNAMENT:
+                case BattleType.TOURNAMENT_BATTLE:
                     if (HotSingleton<BattleServerModel>.Instance.TournamentModel == (int) TournamentModel.TripleConsecutiveBattle)
                     {
                         Text_NewTournamentScore.gameObject.SetActive(true);
@@ -2491,7 +2491,7 @@ namespace Hot_Project
                         MineActiveObj.SetActive(false);
                     }
                     break;
-                case BattleType.BALANCE:
+                case BattleType.BALANCE_BATTLE:
                     killZone.anchoredPosition = new Vector2(killZone.anchoredPosition.x, -35);
                     pvpBattleTotalTime = int.Parse(ConfConstants.Get("INIT_PVP_BATTLE_TIME").value);
                     pvpBattleShowRoundTime =
@@ -2542,7 +2542,7 @@ namespace Hot_Project
                         MineActiveObj.SetActive(false);
                     }
                     break;
-                case BattleType.MINEWAR:
+                case BattleType.MINE_BATTLE:
                     killZone.anchoredPosition = new Vector2(killZone.anchoredPosition.x, -35);
                     pvpBattleTotalTime = int.Parse(ConfConstants.Get("MINEWAR_BATTLE_TIME").value);
                     pvpBattleShowRoundTime =
@@ -2616,13 +2616,13 @@ namespace Hot_Project
                         MineActiveObj.SetActive(false);
                     }
                     break;
-                case BattleType.ALLIANCETITAN:
+                case BattleType.ALLIANCE_TITAN:
                     OnTitanOpenData();
                     xBattleMap = ConfBattleMap.Get(BattleData.TitanBattleField);
                     HotSingleton<BattleManager>.Instance.AllianceTitanTotalDamage = 0;
                     NotificationManager.Instance.Add("ApplicationCMD_ALLIANCE_TITAN_TOTAL_DAMAGE", OnAllianceTitanDamage);
                     break;
-                case BattleType.WORLDBOSS:
+                case BattleType.WORLDBOSS_BATTLE:
                     OnWorldBossOpenData();
                     foreach (var VARIABLE in dicDifficulty)
                     {
@@ -2655,13 +2655,13 @@ namespace Hot_Project
                         WindowManager.HideWindow(6002);
                     }
                     break;
-                case BattleType.EVENTSEASON:
-                case BattleType.EVENTQUEST:
-                case BattleType.EVENTQUEST2:
-                case BattleType.YEARMONTHRACE2:
-                case BattleType.EVENTQUEST3:
-                case BattleType.EVENTQUEST4:
-                case BattleType.BreakFindTreasure:
+                case BattleType.QUEST_BABYLONTOWER:
+                case BattleType.QUEST_ACTIVITY_LEVEL:
+                case BattleType.QUEST_INFINITE_TOWER:
+                case BattleType.QUEST_MONTH_RACE:
+                case BattleType.QUEST_BABYLONTOWER_NEW:
+                case BattleType.FAMILY_QUEST:
+                case BattleType.NEW_PVE_BATTLE:
                     killZone.anchoredPosition = new Vector2(killZone.anchoredPosition.x, -100);
                     ConfActiveInfo activePveInfo = ConfActiveInfo.Get(LevelId);
                     if (activePveInfo != null)
@@ -2672,7 +2672,7 @@ namespace Hot_Project
                                         activePveInfo.activeMainType == (int) CfgActiveType.PvpChallenge;
                         xBattleMap = ConfBattleMap.Get(activePveInfo.battlefield);
                         OnMonthRaceOpenData();
-                        if (battleType == (int)BattleType.EVENTSEASON || battleType == (int)BattleType.EVENTQUEST3)
+                        if (battleType == (int)BattleType.QUEST_BABYLONTOWER || battleType == (int)BattleType.QUEST_BABYLONTOWER_NEW)
                         {
                             s2SkillSlider.InitStartSkillZhufu(battleType);
                             s2SkillSlider.InitStartSkill(activePveInfo.battleSkill, false);
@@ -2680,21 +2680,21 @@ namespace Hot_Project
                             s2SkillSlider.InitStartSkill3(activePveInfo.battleSkill4);
                             s2SkillSlider.Init(activePveInfo.battleSkill2, activePveInfo.manaMax, haveRoundLimitData);
                         }
-                        else if (battleType == (int)BattleType.EVENTQUEST2)
+                        else if (battleType == (int)BattleType.QUEST_INFINITE_TOWER)
                         {
                             s2SkillSlider.InitStartSkillAssist(battleType);
                             s2SkillSlider.InitStartSkill(activePveInfo.battleSkill, false);
                             s2SkillSlider.InitStartSkill2(activePveInfo.battleSkill3, false);
                             s2SkillSlider.Init(activePveInfo.battleSkill2, activePveInfo.manaMax, haveRoundLimitData);
                         }
-                        else if (battleType == (int)BattleType.EVENTQUEST4)
+                        else if (battleType == (int)BattleType.FAMILY_QUEST)
                         {
                             s2SkillSlider.InitStartSkill(activePveInfo.battleSkill, false);
                             s2SkillSlider.InitStartSkill2(activePveInfo.battleSkill3, false);
                             s2SkillSlider.InitStartSkill3(activePveInfo.battleSkill4);
                             s2SkillSlider.Init(activePveInfo.battleSkill2, activePveInfo.manaMax, haveRoundLimitData);
                         }
-                        else if (battleType == (int) BattleType.BreakFindTreasure)
+                        else if (battleType == (int) BattleType.NEW_PVE_BATTLE)
                         {
                             if (activePveInfo.activeMainType == (int) CfgActiveType.Adventure)
                             {
@@ -2712,7 +2712,7 @@ namespace Hot_Project
                                 }
                             }
                         }
-                        else if (battleType == (int) BattleType.YEARMONTHRACE2)
+                        else if (battleType == (int) BattleType.QUEST_MONTH_RACE)
                         {
                             s2SkillSlider.HideSkillZhufu();
                             if (activePveInfo.choseBuff != null)
@@ -2728,7 +2728,7 @@ namespace Hot_Project
                                 }
                             }
                         }
-                        else if (battleType == (int) BattleType.EVENTQUEST)
+                        else if (battleType == (int) BattleType.QUEST_ACTIVITY_LEVEL)
                         {
                             if (activePveInfo.activeMainType == (int) CfgActiveType.LevelCfgActive)
                             {
@@ -2764,7 +2764,7 @@ namespace Hot_Project
                         }
                     }
                     break;
-                case BattleType.EXPEDITION:
+                case BattleType.NEWBIE_BATTLE:
                     killZone.anchoredPosition = new Vector2(killZone.anchoredPosition.x, -100);
                     ConfActiveInfo activeExpeditionInfo = ConfActiveInfo.Get(LevelId);
                     if (activeExpeditionInfo != null)
@@ -2776,7 +2776,7 @@ namespace Hot_Project
                         s2SkillSlider.Init(activeExpeditionInfo.battleSkill2, activeExpeditionInfo.manaMax, haveRoundLimitData);
                     }
                     break;
-                case BattleType.ALLIANCEWAR:
+                case BattleType.ALLIANCE_BATTLE:
                     killZone.anchoredPosition = new Vector2(killZone.anchoredPosition.x, -35);
                     allianceBattleTotalTime = int.Parse(ConfConstants.Get("ALLIANCE_WAR_FIGHT_TIME").value);
                     allianceBattleCountDownTime = int.Parse(ConfConstants.Get("ALLIANCE_WAR_FIGHT_COUNT_DOWN").value);
@@ -2927,11 +2927,11 @@ namespace Hot_Project
                 heroHeadListLayout.enabled = false;
                 MatchTopPosY = matchBg.transform.position.y + 1.6f;
             });
-            if (battleType == (int)BattleType.PVE || battleType == (int) BattleType.EVENTSEASON ||
-                battleType == (int) BattleType.EVENTQUEST || battleType == (int) BattleType.EVENTQUEST2 ||
-                battleType == (int) BattleType.YEARMONTHRACE2 ||
-                battleType == (int) BattleType.EVENTQUEST3 || battleType == (int) BattleType.EVENTQUEST4 ||
-                battleType == (int) BattleType.BreakFindTreasure)
+            if (battleType == (int)BattleType.STAGE_LEVEL || battleType == (int) BattleType.QUEST_BABYLONTOWER ||
+                battleType == (int) BattleType.QUEST_ACTIVITY_LEVEL || battleType == (int) BattleType.QUEST_INFINITE_TOWER ||
+                battleType == (int) BattleType.QUEST_MONTH_RACE ||
+                battleType == (int) BattleType.QUEST_BABYLONTOWER_NEW || battleType == (int) BattleType.FAMILY_QUEST ||
+                battleType == (int) BattleType.NEW_PVE_BATTLE)
             {
                 Text_WaveAmount.transform.parent.gameObject.SetActive(true);
                 Text_WaveAmount.text = string.Format("{0}/{1}",
@@ -2981,11 +2981,11 @@ namespace Hot_Project
             NotificationManager.Instance.Remove("ApplicationCMD_BattleClearTap", BattleClearTap);
             // The damage listeners were added only for their own battle type, so they are removed
             // only for that type.
-            if (battleType == (int)BattleType.WORLDBOSS)
+            if (battleType == (int)BattleType.WORLDBOSS_BATTLE)
             {
                 NotificationManager.Instance.Remove("ApplicationCMD_WORLD_BOSS_TOTAL_DAMAGE", OnWorldBossDamage);
             }
-            if ((int)BattleType.ALLIANCETITAN == battleType)
+            if ((int)BattleType.ALLIANCE_TITAN == battleType)
             {
                 NotificationManager.Instance.Remove("ApplicationCMD_ALLIANCE_TITAN_TOTAL_DAMAGE", OnAllianceTitanDamage);
             }

@@ -379,7 +379,7 @@ public class BattleSkill
         Impact296_SpellBuff.getInstance().SkillTrigger();
 
         if (IsSpecialSkill) {
-            if (Model.getBattleType() == BattleType.PVE) {
+            if (Model.getBattleType() == BattleType.STAGE_LEVEL) {
                 oldHumen4Hurt = Model.getCurAliveEnemyCount();
             }
 
@@ -751,7 +751,7 @@ public class BattleSkill
             effectParam.sameShowParam.Add(list543);
         }
 
-        if (Model.getBattleType() == BattleType.PVE) {
+        if (Model.getBattleType() == BattleType.STAGE_LEVEL) {
             if (!commonAttack && IsSpecialSkill && !Mine.isMinion()) {
                 if (Model.task_AssignHeroReleaseSkill.ContainsKey(Mine.getConfId())) {
                     Model.task_AssignHeroReleaseSkill[Mine.getConfId()] += 1;
@@ -793,7 +793,7 @@ public class BattleSkill
     /// entry. A cast by a monster without confusion also fails every entry.
     /// </summary>
     private void IsConfusion() {
-        if (Mine.isMonster() && Model.getBattleType() == BattleType.PVE) {
+        if (Mine.isMonster() && Model.getBattleType() == BattleType.STAGE_LEVEL) {
             List<int> TargetList = Model.task_BossConfusion.Keys.ToList();
             if (Mine.IsConfusion()) {
                 bool isConfusion = false;
@@ -2696,7 +2696,7 @@ public class BattleSkill
                 }
             }
 
-            if (Model.getBattleType() == BattleType.PVE && !commonAttack && !Mine.isMinion()) {
+            if (Model.getBattleType() == BattleType.STAGE_LEVEL && !commonAttack && !Mine.isMinion()) {
                 List<AbstractBattleUnit> friends = Mine.getFriends();
                 for (int i = 0; i < friends.Count; i++) {
                     var friend = friends[i];
@@ -2893,7 +2893,7 @@ public class BattleSkill
             
             // When a PVE monster dies from reflect damage, the hero who applied buff 123 and every
             // matching hero get their task marked as done.
-            if (Model.getBattleType() == BattleType.PVE && !commonAttack && Mine.Hp <= 0 && Mine.isMonster()) {
+            if (Model.getBattleType() == BattleType.STAGE_LEVEL && !commonAttack && Mine.Hp <= 0 && Mine.isMonster()) {
                 var getBuff123 = t.getBuffWithType(123, 0, false);
                 var startHuman123 = getBuff123?.startHuman;
                 if (getBuff123 != null && startHuman123 != null && Model.task_recordImpactSuccess4HeroDic.TryGetValue(startHuman123.heroId, out var value123) && !value123.IsSuccess) {
@@ -3435,7 +3435,7 @@ public class BattleSkill
                 BattleLogicUtils.RecordImpactTotalAmount4Hero(Model, Mine.getConfId(), confImpact.type, playAnimDamage);
             }
 
-            if (Model.getBattleType() == BattleType.PVE) {
+            if (Model.getBattleType() == BattleType.STAGE_LEVEL) {
                 if (Mine.isMinion() && commonAttack && t.isMonster()) {
                     HeroBreakThroughManager.CyrusTheGreat(Model, playAnimDamage); // 居鲁士大帝：一个已上场的大帝对同一场战斗中出现的敌人造成总计4800伤害
                 }
@@ -3450,7 +3450,7 @@ public class BattleSkill
 
         // The combo task is met once two or more chained hits happen and fewer enemies are alive
         // than at the start of the skill.
-        if (Model.getBattleType() == BattleType.PVE && consecutiveHitCount >= 2 && Model.task_recordImpactSuccess4HeroDic.TryGetValue(Mine.heroId, out var heroDic)) {
+        if (Model.getBattleType() == BattleType.STAGE_LEVEL && consecutiveHitCount >= 2 && Model.task_recordImpactSuccess4HeroDic.TryGetValue(Mine.heroId, out var heroDic)) {
             var aliveEnemies = Model.getAliveEnemiesHuman();
             if (aliveEnemies != null && aliveEnemies.Count < Targets.Count && !heroDic.IsSuccess) {
                 if (heroDic.heroConfId == Mine.getConfId() || heroDic.heroConfId2 == Mine.getConfId()) {
@@ -3870,7 +3870,7 @@ public class BattleSkill
         EnemyAnimParamAssignment(param, paramObject, confImpact.type);
 
         // Boss出场混乱烙印验证
-        if (Model.getBattleType() == BattleType.PVE && confImpact.type == (ushort)ImpactType.CONFUSION_BUFF && t.isMonster()) {
+        if (Model.getBattleType() == BattleType.STAGE_LEVEL && confImpact.type == (ushort)ImpactType.CONFUSION_BUFF && t.isMonster()) {
             List<int> TargetList = Model.task_BossConfusion.Keys.ToList();
             if (Model.task_BossConfusion.ContainsKey(Mine.heroId)) {
                 BossConfusion.Param param2 = Model.task_BossConfusion[Mine.heroId];

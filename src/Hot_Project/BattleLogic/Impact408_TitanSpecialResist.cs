@@ -20,7 +20,7 @@ namespace Hot_Project.BattleLogic
                 return skillValue;
             }
             
-            if (model.getBattleType() != BattleType.Titan)
+            if (model.getBattleType() != BattleType.ALLIANCE_TITAN)
             {
                 return skillValue;
             }

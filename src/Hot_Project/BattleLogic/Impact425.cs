@@ -80,7 +80,7 @@ namespace Hot_Project.BattleLogic
 				// really removed is recorded, not the requested amount.
 				int reducePower = powerBefore - powerAfter;
 				HeroBreakThroughManager.CheckHeroBreakTaskCondition(model, t, mine, confImpact);
-				if (reducePower > 0 && model != null && model.getBattleType() == BattleType.MainLinePVPBattle && mine != null && mine.isMinion())
+				if (reducePower > 0 && model != null && model.getBattleType() == BattleType.PVP && mine != null && mine.isMinion())
 				{
 					var mt = mine as BattleMinion;
 					if (mt != null && mt.father != null && t.isMonster())
