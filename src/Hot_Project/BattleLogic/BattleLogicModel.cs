@@ -878,7 +878,7 @@ namespace Hot_Project.BattleLogic
                     // One hit roll is made per grid and enemy, using the summed hit of all living
                     // heroes of that colour. With no living hero the hit is never rolled and is
                     // treated as a hit.
-                    isHit = BattleLogicUtils.isHit(this, totalHit, aliveCount, rand, BattleRandomType.GRID_HIT, new object[] { grid.type, grid.orderX, grid.orderY, be.getConfId(), be.getIndex(), totalHit, aliveCount });
+                    isHit = BattleLogicUtils.isHit(this, totalHit, aliveCount, rand, BattleRandomType.IS_HIT_GRID, new object[] { grid.type, grid.orderX, grid.orderY, be.getConfId(), be.getIndex(), totalHit, aliveCount });
                 }
                 bool isDodged = false;
                 if (isHit)
@@ -991,7 +991,7 @@ namespace Hot_Project.BattleLogic
                         relationRate = strongRatio * 1f + (1f - strongRatio) * -0.5f;
                     }
                     int def = BattleLogicUtils.GetDef(be, false, impact76Value, heros);
-                    bool isCrit = BattleLogicUtils.isCrit<BattleHero>(this, heros, rand, BattleRandomType.GRID_HIT, be, new object[] { grid.type, grid.orderX, grid.orderY, be.getConfId(), be.getIndex(), totalHit, aliveCount });
+                    bool isCrit = BattleLogicUtils.isCrit<BattleHero>(this, heros, rand, BattleRandomType.IS_HIT_GRID, be, new object[] { grid.type, grid.orderX, grid.orderY, be.getConfId(), be.getIndex(), totalHit, aliveCount });
                     float equipElementDamage = BattleLogicUtils.getEquipmentElementDamage<BattleHero>(heros, be.getRelation());
                     // elementDamage is kept at 0 or below, so this term can lower the multiplier
                     // but never raise it. The value is per mille: -100 gives -0.1.

@@ -1410,7 +1410,7 @@ namespace Hot_Project.BattleLogic
 			if (battleBuff != null)
 			{
 				int chance = battleBuff.getConf().rate[battleBuff.getLevel() - 1];
-				return isHit(model, chance, model.rand, BattleRandomType.IS_DODGED, 0, 0, 0, h.getConfId(),
+				return isHit(model, chance, model.rand, BattleRandomType.IS_DODGE_SKILL_ENEMY, 0, 0, 0, h.getConfId(),
 					h.getPosition(), h.isMonster(), chance);
 			}
 			return false;
@@ -1538,7 +1538,7 @@ namespace Hot_Project.BattleLogic
 				{
 					chance = battleBuff.getConf().data1;
 				}
-				if (isHit(model, chance, model.rand, BattleRandomType.ISBEBOUND, h.getConfId()))
+				if (isHit(model, chance, model.rand, BattleRandomType.RANDOM_BEBOUND, h.getConfId()))
 				{
 					return battleBuff.getConf().rate[battleBuff.getLevel() - 1];
 				}
@@ -2780,7 +2780,7 @@ namespace Hot_Project.BattleLogic
 			if (battleBuff != null)
 			{
 				int chance = battleBuff.getConf().rate[battleBuff.getLevel() - 1];
-				return isHit(model, chance, model.rand, BattleRandomType.IS_DODGED, mine.getConfId(), mine.getPosition(), skillSn, h.getConfId(), h.getPosition(), h.isMonster(), chance);
+				return isHit(model, chance, model.rand, BattleRandomType.IS_DODGE_SKILL_ENEMY, mine.getConfId(), mine.getPosition(), skillSn, h.getConfId(), h.getPosition(), h.isMonster(), chance);
 			}
 			return false;
 		}
@@ -2795,13 +2795,13 @@ namespace Hot_Project.BattleLogic
 			if (battleBuff != null)
 			{
 				var chance = battleBuff.getConf().rate[battleBuff.getLevel() - 1];
-				return isHit(model, chance, model.rand, BattleRandomType.IS_DODGED, mine.getConfId(), mine.getPosition(), skillSn, h.getConfId(), h.getPosition(), h.isMonster(), chance);
+				return isHit(model, chance, model.rand, BattleRandomType.IS_DODGE_SKILL_ENEMY, mine.getConfId(), mine.getPosition(), skillSn, h.getConfId(), h.getPosition(), h.isMonster(), chance);
 			}
 
 			var battleBuff161 = h.GetResistBuff(ImpactType.DODGE_SKILL_DAMAGE);
 			if (battleBuff161 != null) {
 				var chance = battleBuff161.getConf().rate[battleBuff161.getLevel() - 1];
-				return isHit(model, chance, model.rand, BattleRandomType.IS_DODGED, mine.getConfId(), mine.getPosition(), skillSn, h.getConfId(), h.getPosition(), h.isMonster(), chance);
+				return isHit(model, chance, model.rand, BattleRandomType.IS_DODGE_SKILL_ENEMY, mine.getConfId(), mine.getPosition(), skillSn, h.getConfId(), h.getPosition(), h.isMonster(), chance);
 			}
 			return false;
 		}
@@ -2812,7 +2812,7 @@ namespace Hot_Project.BattleLogic
 			if (battleBuff != null)
 			{
 				int chance = battleBuff.getConf().rate[battleBuff.getLevel() - 1];
-				return isHit(model, chance, model.rand, BattleRandomType.IS_DODGED, mine.getConfId(), mine.getPosition(), skillSn, h.getConfId(), h.getPosition(), h.isMonster(), chance);
+				return isHit(model, chance, model.rand, BattleRandomType.IS_DODGE_SKILL_ENEMY, mine.getConfId(), mine.getPosition(), skillSn, h.getConfId(), h.getPosition(), h.isMonster(), chance);
 			}
 			return false;
 		}

@@ -216,7 +216,7 @@ public class BattleSkill
             if (badBuff != null) {
                 // The buff rate is indexed by level - 1, so buff level must be 1 or higher.
                 int rate = badBuff.getConf().rate[badBuff.getLevel() - 1];
-                if (BattleLogicUtils.isHit(Model, rate, Model.rand, BattleRandomType.SKILL_IS_HIT,
+                if (BattleLogicUtils.isHit(Model, rate, Model.rand, BattleRandomType.IS_SKILL_INVALID,
                         Mine.getConfId(), Mine.getPosition(), confSkill.sn, 0, 0, 0,
                         Mine.isMonster(), rate)) {
                     if (Model.pushLog) {
@@ -325,7 +325,7 @@ public class BattleSkill
         var hit = 100;
         // Draws one roll at 100 percent to set the default isHit. This keeps the random sequence
         // the same for a replay.
-        isHit = BattleLogicUtils.isHit(Model, hit, Model.rand, BattleRandomType.SIMPLE_WEAPON_2, Mine.getConfId(), Mine.getPosition(), confSkill.sn, 0, 0, 0, Mine.isMonster(), hit);
+        isHit = BattleLogicUtils.isHit(Model, hit, Model.rand, BattleRandomType.IS_HIT_SKILL_EFFECT_ENEMY, Mine.getConfId(), Mine.getPosition(), confSkill.sn, 0, 0, 0, Mine.isMonster(), hit);
 
         confImpact92 = BattleLogicUtils.getImpact92(confSkill);
         confImpact171 = BattleLogicUtils.getImpact171(confSkill);
@@ -1553,7 +1553,7 @@ public class BattleSkill
                             // attacker's normal hit rate.
                             if (confImpact.type == 114) // 吸血效果
                             {
-                                isHit = BattleLogicUtils.isHit(Model, confImpact.data1, Model.rand, BattleRandomType.SIMPLE_WEAPON_2,
+                                isHit = BattleLogicUtils.isHit(Model, confImpact.data1, Model.rand, BattleRandomType.IS_HIT_SKILL_EFFECT_ENEMY,
                                     Mine.getConfId(), Mine.getPosition(), confSkill.sn, 0, 0, 0, Mine.isMonster(), hit);
                             }
                             else {
@@ -1567,7 +1567,7 @@ public class BattleSkill
                                     hit = BattleLogicUtils.getSpecialSkillHit(Mine, item);
                                 }
 
-                                isHit = BattleLogicUtils.isHit(Model, hit, Model.rand, BattleRandomType.SIMPLE_WEAPON_2, Mine.getConfId(), Mine.getPosition(), confSkill.sn, 0, 0, 0,
+                                isHit = BattleLogicUtils.isHit(Model, hit, Model.rand, BattleRandomType.IS_HIT_SKILL_EFFECT_ENEMY, Mine.getConfId(), Mine.getPosition(), confSkill.sn, 0, 0, 0,
                                     Mine.isMonster(), hit);
 
                                 // Type 149 needs a second roll against data2 after the normal hit
@@ -1575,7 +1575,7 @@ public class BattleSkill
                                 if (isHit && confImpact.type == 149) // 队伍中有死疫回收角色时命中+x%
                                 {
                                     isHit = BattleLogicUtils.isHit(Model, confImpact.data2, Model.rand,
-                                        BattleRandomType.SIMPLE_WEAPON_2, Mine.getConfId(),
+                                        BattleRandomType.IS_HIT_SKILL_EFFECT_ENEMY, Mine.getConfId(),
                                         Mine.getPosition(), confSkill.sn, 0, 0, 0, Mine.isMonster(),
                                         confImpact.data2);
                                 }

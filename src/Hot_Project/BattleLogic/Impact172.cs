@@ -14,7 +14,7 @@ namespace Hot_Project.BattleLogic
         /// </summary>
         public  object Execute(AbstractBattleUnit t, ConfImpact confImpact, BattleLogicModel model)
         {
-            if (!BattleLogicUtils.isSuccess(model,confImpact.successRate, model.rand, BattleRandomType.RANDOM_ENHANCE_ITEM, confImpact.sn))
+            if (!BattleLogicUtils.isSuccess(model,confImpact.successRate, model.rand, BattleRandomType.RANDOM_Enhance_Item, confImpact.sn))
             {
                 return null;
             }

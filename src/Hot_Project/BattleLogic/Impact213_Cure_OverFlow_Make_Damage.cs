@@ -134,7 +134,7 @@ namespace Hot_Project.BattleLogic
             switch (targetType)
             {
                 case TargetType.random:
-                    var result = model.rand.nextInt(model, allTargets.Count, BattleRandomType.ImpactRndUnit, caster.isMonster() ? 1 : 2, caster.getConfId(), overflowValue);
+                    var result = model.rand.nextInt(model, allTargets.Count, BattleRandomType.RANDOM_One_Enemy, caster.isMonster() ? 1 : 2, caster.getConfId(), overflowValue);
                     target = allTargets[result];
                     break;
                 case TargetType.HpMin:

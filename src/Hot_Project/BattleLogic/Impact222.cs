@@ -13,7 +13,7 @@ namespace Hot_Project.BattleLogic
         public object Execute(AbstractBattleUnit t, ConfImpact confImpact, BattleLogicModel model)
         {
             if (!BattleLogicUtils.isSuccess(model, confImpact.successRate, model.rand,
-                    BattleRandomType.RANDOM_ENHANCE_ITEM, confImpact.sn))
+                    BattleRandomType.RANDOM_Enhance_Item, confImpact.sn))
             {
                 return null;
             }

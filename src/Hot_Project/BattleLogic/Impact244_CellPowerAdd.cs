@@ -20,7 +20,7 @@ namespace Hot_Project.BattleLogic
             {
                 // Uses the RANDOM_ENHANCE_ITEM stream, not the impact success stream the other
                 // impacts use.
-                isSuccess = BattleLogicUtils.isSuccess(model, confImpact.successRate, model.rand, BattleRandomType.RANDOM_ENHANCE_ITEM, confImpact.sn);
+                isSuccess = BattleLogicUtils.isSuccess(model, confImpact.successRate, model.rand, BattleRandomType.RANDOM_Enhance_Item, confImpact.sn);
             }
 
             if (!isSuccess)

@@ -22,7 +22,7 @@ namespace Hot_Project.BattleLogic
             // drawing from the random source.
             if (confImpact.successRate < 100)
             {
-                isSuccess = BattleLogicUtils.isSuccess(model, confImpact.successRate, model.rand, BattleRandomType.RANDOM_ENHANCE_ITEM, confImpact.sn);
+                isSuccess = BattleLogicUtils.isSuccess(model, confImpact.successRate, model.rand, BattleRandomType.RANDOM_Enhance_Item, confImpact.sn);
             }
             if (!isSuccess)
             {

@@ -39,7 +39,7 @@ namespace Hot_Project.BattleLogic
                     // Each roll takes one value from the shared battle random stream, so the
                     // number of friends holding 452 changes the later random results.
                     isSuccess = BattleLogicUtils.isHit(model, checkConfImpact.data1,
-						model.rand,BattleRandomType.RANDOM_ImpactFunc);
+						model.rand,BattleRandomType.ImpactRandomSuccess);
 					if (isSuccess)
 					{
 						var animParam = new AnimParam4Resist()
@@ -79,7 +79,7 @@ namespace Hot_Project.BattleLogic
                     var confImpact452 = hBuffs.conf;
                     if (confImpact452 == null)
                         continue;
-                    var isSuccess = BattleLogicUtils.isHit(model, confImpact452.data1, model.rand, BattleRandomType.RANDOM_ImpactFunc);
+                    var isSuccess = BattleLogicUtils.isHit(model, confImpact452.data1, model.rand, BattleRandomType.ImpactRandomSuccess);
 					if (isSuccess)
 					{
 						return true;
