@@ -11,24 +11,24 @@ namespace Hot_Project.BattleLogic
     {
         public abstract int GetCurValue(AbstractBattleUnit t, BattleLogicModel model);
 
-        public virtual bool Match(AbstractBattleUnit t, HeroBreakConditionBase.MatchRuleType matchType, int val, BattleLogicModel model)
+        public virtual bool Match(AbstractBattleUnit t, MatchRuleType matchType, int val, BattleLogicModel model)
         {
             switch (matchType)
             {
-                case HeroBreakConditionBase.MatchRuleType.Greater:
+                case MatchRuleType.Greater:
                     return GetCurValue(t, model) > val;
-                case HeroBreakConditionBase.MatchRuleType.Less:
+                case MatchRuleType.Less:
                     return GetCurValue(t, model) < val;
                 // The friend rules compare a 0/1 flag from GetMaxOnFriend/GetMinOnFriend with val,
                 // not a raw value, so val should be 1 to require the extreme.
-                case HeroBreakConditionBase.MatchRuleType.MaxOnFriend:
+                case MatchRuleType.MaxOnFriend:
                     return GetMaxOnFriend(t, model) == val;
-                case HeroBreakConditionBase.MatchRuleType.MinOnFriend:
+                case MatchRuleType.MinOnFriend:
                     return GetMinOnFriend(t, model) == val;
                 // RelationOnEnemy behaves exactly like Equal.
-                case HeroBreakConditionBase.MatchRuleType.RelationOnEnemy:
+                case MatchRuleType.RelationOnEnemy:
                     return GetCurValue(t, model) == val;
-                case HeroBreakConditionBase.MatchRuleType.Equal:
+                case MatchRuleType.Equal:
                     return GetCurValue(t, model) == val;
                 default:
                     HotLog.Error("没有添加的判别关系类型data2:{0}", matchType);
