@@ -486,7 +486,7 @@ namespace Hot_Project.BattleLogic
                 this.clearBuffEffectAnimParam = null;
             }
             List<BattleBuff> biao432List;
-            if (this.buffLayerChgDic.TryGetValue(BuffAtkAddEnum.atk_count_atkstate, out biao432List))
+            if (this.buffLayerChgDic.TryGetValue(BuffAtkAddEnum.Round, out biao432List))
             {
                 for (int i = 0; i < biao432List.Count; i++)
                 {

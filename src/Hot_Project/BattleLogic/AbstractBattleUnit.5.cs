@@ -239,7 +239,7 @@ namespace Hot_Project.BattleLogic
             }
 
             // 被攻击回合减少法力值
-            var poisonBuff = getBuffWithType((int)BuffType.BUFF_523_DEC_MANA_ROUND, 0);
+            var poisonBuff = getBuffWithType((int)ImpactType.Impact523_RecordHurtNew, 0);
             if (poisonBuff != null)
             {
                 // Once the stored damage passes data1 the buff is removed and the stored total is
@@ -313,7 +313,7 @@ namespace Hot_Project.BattleLogic
             }
 
             //被动技能，每被攻击一次，剩余被攻击次数加 1
-            var PassiveattackbuffList = getBuffWithType((int)BuffType.BUFF_80_EFFECT_COUNT_PLUS);
+            var PassiveattackbuffList = getBuffWithType((int)ImpactType.LAST_HURT_PLUS);
             if (PassiveattackbuffList != null && PassiveattackbuffList.Count > 0)
             {
                 for (int i = 0; i < PassiveattackbuffList.Count; i++)
@@ -344,7 +344,7 @@ namespace Hot_Project.BattleLogic
             // #305 每被攻击X次屏蔽Y个由魔卫兵继承的阳影魔物魔卫魔偶（或哥雷姆）
             if (shieldValue > 0)
             {
-                var confImpact494Buff = getBuffWithType((int) BuffType.BUFF_494_BLOCK_CALL_MONSTER,0);
+                var confImpact494Buff = getBuffWithType((int) ImpactType.Impact494_LureDebuff,0);
                 if (confImpact494Buff != null)
                 {
                     // This counter adds damage that got through shields; reaching data1 removes
@@ -439,7 +439,7 @@ namespace Hot_Project.BattleLogic
                 for (int i = 0; i < friend.Count; i++)
                 {
                     AbstractBattleUnit unit = friend[i];
-                    BattleBuff buff = unit.GetResistBuff((int)BuffType.BUFF_350_DEAD_CALL_REBIRTH);
+                    BattleBuff buff = unit.GetResistBuff((int)ImpactType.Impact350_MinionDeadReviveBuff);
                     // Each living friend's rebirth buff fires at most once per round; passedRound
                     // records the round it was used.
                     if (buff != null && buff.canTakeEffectThisRound(model))
@@ -451,10 +451,10 @@ namespace Hot_Project.BattleLogic
                 }
             }
 
-            var buff312 = getBuffWithType((int)BuffType.BUFF_312_FURY, 0);
+            var buff312 = getBuffWithType((int)ImpactType.Impact312_DamageToPower, 0);
             if (shieldValue > 0 && buff312 != null)
             {
-                BattleBuff impact292 = getBuffWithType((int)BuffType.DE_BUFF_44, 0);
+                BattleBuff impact292 = getBuffWithType((int)ImpactType.DAMAGE_POWER_FULL, 0);
                 // Without debuff 44 the fury buff fires on every hit; with it, only once per
                 // round, and passedRound is set only in that case.
                 if (impact292 == null || buff312.canTakeEffectThisRound(model))
@@ -480,9 +480,9 @@ namespace Hot_Project.BattleLogic
             }
             // Armour break is removed by the first hit that costs hp, unless it came from a minion
             // or a hypnotist.
-            if (shieldValue > 0 && !hurtParam.isMinionAttack && !hurtParam.isHypnotistAttack && getBuffWithType((int)BuffType.BUFF_310_ARMOUR_BREAK, 0) != null)
+            if (shieldValue > 0 && !hurtParam.isMinionAttack && !hurtParam.isHypnotistAttack && getBuffWithType((int)ImpactType.Impact310_Sleeping, 0) != null)
             {
-                clearBuffWithType((int)BuffType.BUFF_310_ARMOUR_BREAK);
+                clearBuffWithType((int)ImpactType.Impact310_Sleeping);
                 param.param4Buffs = new AnimParam4Buffs();
                 param.param4Buffs.Allocate(this,true);
             }
@@ -594,7 +594,7 @@ namespace Hot_Project.BattleLogic
             troopTalentSnapshot.TalentSuccess = TalentSuccess;
 
             // 和敌方随机defconf1个单位平分受到的伤害
-            var impact507ParamBuff = getBuffWithType((int)BuffType.BUFF_507_PER_HURT_LESSEN_BUT_OTHERS_HURT, 0);
+            var impact507ParamBuff = getBuffWithType((int)ImpactType.Impact507_MartyrBuff, 0);
             if (impact507ParamBuff != null)
             {
                 // The martyr state is entered while no revive happened and left when one did.
@@ -654,7 +654,7 @@ namespace Hot_Project.BattleLogic
 
                 if (hurtParam.isSpecialSkill)
                 {
-                    var spellBuffs = getBuffWithType((int)BuffType.BUFF_296_Spells);
+                    var spellBuffs = getBuffWithType((int)ImpactType.Impact296_SpellBuff);
                     if (spellBuffs != null && spellBuffs.Count > 0)
                     {
                         for (int i = 0; i < spellBuffs.Count; i++)

@@ -200,7 +200,7 @@ namespace Hot_Project.BattleLogic
         {
             isAddHurtBuffNum = false;
             List<BattleBuff> buffs;
-            if (buffLayerChgDic.TryGetValue(BuffAtkAddEnum.受到治疗, out buffs))
+            if (buffLayerChgDic.TryGetValue(BuffAtkAddEnum.AttachedNum, out buffs))
             {
                 for (int i = 0; i < buffs.Count; i++)
                 {
@@ -225,7 +225,7 @@ namespace Hot_Project.BattleLogic
         public void addAttkBuffNum()
         {
             List<BattleBuff> buffs;
-            if (buffLayerChgDic.TryGetValue(BuffAtkAddEnum.攻击次数, out buffs))
+            if (buffLayerChgDic.TryGetValue(BuffAtkAddEnum.AttackNum, out buffs))
             {
                 for (int i = 0; i < buffs.Count; i++)
                 {
@@ -249,7 +249,7 @@ namespace Hot_Project.BattleLogic
             // one count.
             if (impactSnList == null || impactSnList.Count <= 0) // 没有impactSnList的情况下,只处理CellType都是一样的情况
             {
-                if (buffLayerChgDic.TryGetValue(BuffAtkAddEnum.技能克制格子, out buffs))
+                if (buffLayerChgDic.TryGetValue(BuffAtkAddEnum.CellAtkNormal, out buffs))
                 {
                     for (int i = 0; i < buffs.Count; i++)
                     {
@@ -263,7 +263,7 @@ namespace Hot_Project.BattleLogic
                 List<int> remainingImpactSnList = new List<int>(); // impactSnList中拆分，未使用的格子impactSn
                 remainingImpactSnList.AddRange(impactSnList);
 
-                if (buffLayerChgDic.TryGetValue(BuffAtkAddEnum.技能克制格子组, out buffs))
+                if (buffLayerChgDic.TryGetValue(BuffAtkAddEnum.CellAtkSpecial, out buffs))
                 {
                     for (int i = 0; i < buffs.Count; i++)
                     {
@@ -290,7 +290,7 @@ namespace Hot_Project.BattleLogic
                     }
                     // A new buff is created only when its config stack type is the group type.
                     // Config entries that are missing or of the wrong type are logged and skipped.
-                    if (impactConfig.buffAdd != (int)BuffAtkAddEnum.技能克制格子组)
+                    if (impactConfig.buffAdd != (int)BuffAtkAddEnum.CellAtkSpecial)
                     {
                         HotLog.Error("配置错误:buff:{0}的叠加类型必须是10", tmpSn);
                         continue;
@@ -302,7 +302,7 @@ namespace Hot_Project.BattleLogic
                 }
             }
             // The attack-count buffs for cell counters are bumped in both branches.
-            if (buffLayerChgDic.TryGetValue(BuffAtkAddEnum.技能克制格子攻击, out buffs))
+            if (buffLayerChgDic.TryGetValue(BuffAtkAddEnum.CellAtkAll, out buffs))
             {
                 for (int i = 0; i < buffs.Count; i++)
                 {
@@ -331,7 +331,7 @@ namespace Hot_Project.BattleLogic
 
             List<BattleBuff> buffs;
 
-            if (buffLayerChgDic.TryGetValue(BuffAtkAddEnum.消失状态或不为原有属性, out buffs))
+            if (buffLayerChgDic.TryGetValue(BuffAtkAddEnum.CellVanishOrCommonAtk, out buffs))
             {
                 for (int i = 0; i < buffs.Count; i++)
                 {
@@ -438,7 +438,7 @@ namespace Hot_Project.BattleLogic
         {
             TriggerSkill4VanishOrAtkAnimParam = null;
             List<BattleBuff> buffs;
-            if (buffLayerChgDic.TryGetValue(BuffAtkAddEnum.消失状态或不为原有属性, out buffs))
+            if (buffLayerChgDic.TryGetValue(BuffAtkAddEnum.CellVanishOrCommonAtk, out buffs))
             {
                 for (int i = 0; i < buffs.Count; i++)
                 {

@@ -410,7 +410,7 @@ namespace Hot_Project.BattleLogic
         public void tryCastGemSkill(BattleLogicModel model)
         {
             // Default type matches only cells whose gem type is Default.
-            tryCastGemSkill(DragonSlayerGemType.Default, model);
+            tryCastGemSkill(DragonSlayerGemType.None, model);
         }
 
         /// <summary>

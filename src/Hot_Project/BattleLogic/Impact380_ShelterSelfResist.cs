@@ -41,10 +41,10 @@ namespace Hot_Project.BattleLogic
 
             switch (shelterResistType)
             {
-                case ShelterResistType.Live://抵挡伤害，生存
-                case ShelterResistType.Ability:
+                case ShelterResistType.AtkEffect://抵挡伤害，生存
+                case ShelterResistType.DefEffect:
                 {
-                    // Both Live and Ability heal a living unit that can recover by data1 percent
+                    // Both AtkEffect and DefEffect heal a living unit that can recover by data1 percent
                     // of max HP; 5000 max HP with data1 20 heals 1000.
                     if (target.Hp > 0 && target.isCanRecoverHp())
                     {
@@ -62,9 +62,9 @@ namespace Hot_Project.BattleLogic
                         animParam.recoverDataAnimParam = recoverDataAnimParam;
                     }
 
-                    // Only Live also grants power, data3 percent of max power; 200 max power with
+                    // Only AtkEffect also grants power, data3 percent of max power; 200 max power with
                     // data3 50 gives 100.
-                    if (shelterResistType == ShelterResistType.Live && target.getMaxPower() > 0 && confImpact.data3 > 0)
+                    if (shelterResistType == ShelterResistType.AtkEffect && target.getMaxPower() > 0 && confImpact.data3 > 0)
                     {
                         int power = (int) (confImpact.data3 * target.getMaxPower() / 100f);
 

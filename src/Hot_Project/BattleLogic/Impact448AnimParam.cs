@@ -33,9 +33,9 @@ namespace Hot_Project.BattleLogic
                 MatchItemData matchItemData = curItem.GetSpecialGemData();
                 if (matchItemData == null)
                     continue;
-                if (matchItemData.specialGemType == SpecialGemType.NotGem)
+                if (matchItemData.specialGemType == SpecialGemType.None)
                     continue;
-                if (matchItemData.specialGemOwnerType == SpecialGemOwnerType.NotGemOwner)
+                if (matchItemData.specialGemOwnerType == SpecialGemOwnerType.None)
                     continue;
                 curItem.SetEnhanceSpecialGem(true, effectDelay, buffIcon);
             }

@@ -45,10 +45,10 @@ namespace Hot_Project.BattleLogic
                 MatchItemData matchItemData = gridItem.getSpecialCellData();
                 if (matchItemData == null)
                     continue;
-                if (matchItemData.getSpecialGemType() == SpecialGemType.NotGem)
+                if (matchItemData.getSpecialGemType() == SpecialGemType.None)
                     continue;
                 //筛选方块的拥有者
-                SpecialGemOwnerType specialGemOwnerType = mine.isMonster() ? SpecialGemOwnerType.Monster : SpecialGemOwnerType.Player;
+                SpecialGemOwnerType specialGemOwnerType = mine.isMonster() ? SpecialGemOwnerType.Enemy : SpecialGemOwnerType.Friend;
                 SpecialGemOwnerType curGemOwnerType = matchItemData.getSpecialGemOwnerType();
                 if(curGemOwnerType == specialGemOwnerType)
                 {

@@ -44,7 +44,7 @@ namespace Hot_Project.BattleLogic
 			// 基本逻辑
 			switch (type)
 			{
-				case (int)Impact518_GrowthType.NormalCounter:
+				case (int)Impact518_GrowthType.MaxCombo:
 					if (mine.isMonster())
 					{
 						// Monsters always add one per call, whatever the value passed in.
@@ -52,15 +52,15 @@ namespace Hot_Project.BattleLogic
 					}
 					else
 					{
-						// For heroes NormalCounter keeps the highest value seen, while
-						// AccumulateCounter adds the values.
+						// For heroes MaxCombo keeps the highest value seen, while
+						// AddCombo adds the values.
 						if (value > resistBuff.leftCountNum)	// 合成联动时取一次最高结果
 						{
 							resistBuff.leftCountNum = value;
 						}
 					}
 					break;
-				case (int)Impact518_GrowthType.AccumulateCounter:
+				case (int)Impact518_GrowthType.AddCombo:
 					if (mine.isMonster())
 					{
 						resistBuff.leftCountNum += 1;

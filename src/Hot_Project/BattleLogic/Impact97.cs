@@ -63,7 +63,7 @@ namespace Hot_Project.BattleLogic
                 t.clearBuffAction(bb);
                 // Dragon-slayer transfer buffs need their enhancement removed separately, and its
                 // animation is played alongside.
-                if (bb.conf.type == BuffType.KillDragonBuffTransfer)
+                if (bb.conf.type == ImpactType.Impact328_EnhanceDragonSlayerBuff)
                 {
                     object result = Impact328_EnhanceDragonSlayerBuffTransfer.getInstance().ExecuteClearEnhanceDragonSlayerBuff(t, model, bb);
                     if (result != null)
@@ -95,7 +95,7 @@ namespace Hot_Project.BattleLogic
                         var bu = friendList[i];
                         if (bu.isCanSkillBuff())
                         {
-                            if (bbList[start].conf.type != BuffType.KillDragonBuffTransfer)//对杀龙技能的临时处理
+                            if (bbList[start].conf.type != ImpactType.Impact328_EnhanceDragonSlayerBuff)//对杀龙技能的临时处理
                             {
                                 bu.addBuff(bbList[start]);
                                 addbuffInfoAnim.Add(bu.MBattleUnitAddBuffAnimParam);
@@ -145,7 +145,7 @@ namespace Hot_Project.BattleLogic
                         {
                             if (bb.isCanSkillBuff())
                             {
-                                if (newbbList[start].conf.type != BuffType.KillDragonBuffTransfer)
+                                if (newbbList[start].conf.type != ImpactType.Impact328_EnhanceDragonSlayerBuff)
                                 {
                                     bb.addBuff(newbbList[start]);
                                     addbuffInfoAnim.Add(bb.MBattleUnitAddBuffAnimParam);
@@ -199,7 +199,7 @@ namespace Hot_Project.BattleLogic
                 impactEffectParam.IsImmune = true;
                 // Each ban-steal buff sets the target's power to rate[level-1] percent of max
                 // power. Example: max power 200, rate 30 gives 60.
-                var buffList = t.getBuffWithType(BuffType.BanBeStealBuff);
+                var buffList = t.getBuffWithType(ImpactType.Impact513_ResistTransferBuff);
                 for (int i = 0; i < buffList.Count; i++)
                 {
                     var bb = buffList[i];
