@@ -348,7 +348,7 @@ namespace Hot_Project.BattleLogic
             return queueShow;
         }
 
-        public void RewardFamilyMacroMechanismCheck(Rewards.RewardFamilyTriggerType rewardFamilyTriggerType, int specialValue = -1)
+        public void RewardFamilyMacroMechanismCheck(RewardFamilyTriggerType rewardFamilyTriggerType, int specialValue = -1)
         {
             Impact320AnimParam = null;
             object t320 = Impact320_RewardFamilyMacroMechanism.getInstance().Execute(this, model, rewardFamilyTriggerType, specialValue);
@@ -792,7 +792,7 @@ namespace Hot_Project.BattleLogic
                     AddMinionAnimParam.sameTimeShow.Add(lastMinion.impactDemonMinionDeadSameTimeAnimParam);
             }
             // Reports the non-demon minion count after trimming, so the check sees at most three.
-            RewardFamilyMacroMechanismCheck(Rewards.RewardFamilyTriggerType.MinionCount, getFriendMinionList().Count);
+            RewardFamilyMacroMechanismCheck(RewardFamilyTriggerType.MinionCount, getFriendMinionList().Count);
             if (Impact320AnimParam != null)
             {
                 AddMinionAnimParam.sameTimeShow.Add(Impact320AnimParam);

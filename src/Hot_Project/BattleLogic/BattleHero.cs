@@ -404,7 +404,7 @@ namespace Hot_Project.BattleLogic
                 }
 
 
-                List<BattleBuff> list_deadWithDamage = getBuffWithType(BattleLogicUtils.XX_IMPACT.IMPACT_262_DEADWITHDAMAGE);
+                List<BattleBuff> list_deadWithDamage = getBuffWithType((int)ImpactType.Impact262_Dot_Common);
                 if (list_deadWithDamage != null && list_deadWithDamage.Count > 0)
                 {
                     BattleBuff temp_deadWithDamage = null;
@@ -494,7 +494,7 @@ namespace Hot_Project.BattleLogic
                     animParam.sameTimeShow.Add(addPowerDuringDisruptionDeath);
                 }
 
-                BattleBuff temp_marytyrBuff = getBuffWithType(BattleLogicUtils.XX_IMPACT.IMPACT_507_MARTYRBUFF, 0, false);
+                BattleBuff temp_marytyrBuff = getBuffWithType((int)ImpactType.Impact507_MartyrBuff, 0, false);
                 if (temp_marytyrBuff != null)
                 {
                     var addPowerDuringMarytyrDeath = Impact507_MartyrBuff.getInstance().ExitMartyrState(this, model, temp_marytyrBuff);

@@ -159,7 +159,7 @@ namespace Hot_Project.BattleLogic
 			{
 				return 0;
 			}
-			BattleLogicModel battleLogicModel=Framework.Core.HotSingleton<BattleRenderBridge>.Instance.GetBattleLogicModel();
+			BattleLogicModel battleLogicModel=HotSingleton<BattleRenderBridge>.Instance.GetBattleLogicModel();
 			if(battleLogicModel==null)
 			{
 				return 0;
@@ -210,7 +210,7 @@ namespace Hot_Project.BattleLogic
 			{
 				if(hurtDataAnimParam!=null&&hurtDataAnimParam.BattleUnitHurtAnimParam!=null)
 				{
-					BattleHuman battleHuman=Framework.Core.HotSingleton<BattleManager>.Instance.battleInfo.GetBattleHuman(hurtDataAnimParam.hurtTarget);
+					BattleHuman battleHuman=HotSingleton<BattleManager>.Instance.battleInfo.GetBattleHuman(hurtDataAnimParam.hurtTarget);
 					if(battleHuman==null)
 					{
 						yield break;
@@ -218,14 +218,14 @@ namespace Hot_Project.BattleLogic
 					battleHuman.SyncWithLogic(hurtDataAnimParam.hurtTarget);
 					// Started as a separate coroutine, so the hit animation does not block the
 					// damage numbers and HP refresh below.
-					Framework.Core.HotSingleton<BattleManager>.Instance.battleInfo.battleScene.StartCoroutine(BattleHuman.BattleUnitHurtAnim(hurtDataAnimParam.BattleUnitHurtAnimParam,ConfImpact));
+					HotSingleton<BattleManager>.Instance.battleInfo.battleScene.StartCoroutine(BattleHuman.BattleUnitHurtAnim(hurtDataAnimParam.BattleUnitHurtAnimParam,ConfImpact));
 					battleHuman?.GetUI().skillHurt(ConfImpact,ConfImpact.hitNum,ConfImpact.hitTime,ConfImpact.delayTime,hurtDataAnimParam.damage,hurtDataAnimParam.playDamage,null,null,ConfImpact.buffIcon,"");
 					battleHuman?.GetUI().RefreshHp(0,false);
 					battleHuman?.HurtMovie(null,null,null,null);
 				}
 				if(SameTimeShow!=null)
 				{
-					Framework.Core.HotSingleton<BattleManager>.Instance.battleInfo.battleScene.StartCoroutine(SameTimeShow.ExecuteAnim());
+					HotSingleton<BattleManager>.Instance.battleInfo.battleScene.StartCoroutine(SameTimeShow.ExecuteAnim());
 				}
 				yield break;
 			}

@@ -100,7 +100,7 @@ namespace Hot_Project.BattleLogic
 			for(int hurtAnimParamIndex=0;hurtAnimParamIndex<hurtAnimParamList.Count;hurtAnimParamIndex++)
 			{
 				HurtDataAnimParam hurtDataAnimParam=hurtAnimParamList[hurtAnimParamIndex];
-				BattleHuman battleHuman=Framework.Core.HotSingleton<BattleManager>.Instance.battleInfo.GetBattleHuman(hurtDataAnimParam.hurtTarget);
+				BattleHuman battleHuman=HotSingleton<BattleManager>.Instance.battleInfo.GetBattleHuman(hurtDataAnimParam.hurtTarget);
 				if(battleHuman==null)
 				{
 					continue;
@@ -108,7 +108,7 @@ namespace Hot_Project.BattleLogic
 				battleHuman.SyncWithLogic(hurtDataAnimParam.hurtTarget);
 				if(hurtDataAnimParam.BattleUnitHurtAnimParam!=null)
 				{
-					Framework.Core.HotSingleton<BattleManager>.Instance.battleInfo.battleScene.StartCoroutine(BattleHuman.BattleUnitHurtAnim(hurtDataAnimParam.BattleUnitHurtAnimParam));
+					HotSingleton<BattleManager>.Instance.battleInfo.battleScene.StartCoroutine(BattleHuman.BattleUnitHurtAnim(hurtDataAnimParam.BattleUnitHurtAnimParam));
 				}
 				battleHuman.GetUI().buffHurt(hurtDataAnimParam.playDamage,hurtDataAnimParam.damage,null,hurtDataAnimParam.hurtIcon,0,true);
 				battleHuman?.GetUI().RefreshHp(0,false);

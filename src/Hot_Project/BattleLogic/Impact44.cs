@@ -109,7 +109,7 @@ namespace Hot_Project.BattleLogic
 	{
 		public List<Impact44AnimParam.Impact44BuffAnimParam> Impact44BuffAnimParamList;
 		public override IEnumerator ExecuteAnim(){
-			BattleHuman target=Framework.Core.HotSingleton<BattleManager>.Instance.battleInfo.GetBattleHuman(t);
+			BattleHuman target=HotSingleton<BattleManager>.Instance.battleInfo.GetBattleHuman(t);
 			if(target==null)
 			{
 				yield break;
@@ -135,7 +135,7 @@ namespace Hot_Project.BattleLogic
 				{
 					yield break;
 				}
-				Framework.Core.HotSingleton<BattleManager>.Instance.battleInfo.battleScene.StartCoroutine(sameTimeShow.ExecuteAnim());
+				HotSingleton<BattleManager>.Instance.battleInfo.battleScene.StartCoroutine(sameTimeShow.ExecuteAnim());
 				if(ReducePower>0)
 				{
 					target.reducePowerMovie((int)ReducePower);
@@ -150,7 +150,7 @@ namespace Hot_Project.BattleLogic
 				}
 				if(hurtDataAnim!=null&&hurtDataAnim.BattleUnitHurtAnimParam!=null)
 				{
-					Framework.Core.HotSingleton<BattleManager>.Instance.battleInfo.battleScene.StartCoroutine(BattleHuman.BattleUnitHurtAnim(hurtDataAnim.BattleUnitHurtAnimParam,ConfImpact));
+					HotSingleton<BattleManager>.Instance.battleInfo.battleScene.StartCoroutine(BattleHuman.BattleUnitHurtAnim(hurtDataAnim.BattleUnitHurtAnimParam,ConfImpact));
 					target?.GetUI().skillHurt(ConfImpact,ConfImpact.hitNum,ConfImpact.hitTime,ConfImpact.delayTime,hurtDataAnim.damage,hurtDataAnim.playDamage,null,null,ConfImpact.buffIcon,"");
 					target?.GetUI().RefreshHp(0,false);
 					target?.HurtMovie(null,null,null,null);

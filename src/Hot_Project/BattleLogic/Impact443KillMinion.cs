@@ -49,14 +49,14 @@ namespace Hot_Project.BattleLogic
 		{
 			if (hurtDataAnim != null)
 			{
-				BattleHuman target = Framework.Core.HotSingleton<BattleManager>.Instance.battleInfo.GetBattleHuman(hurtDataAnim.hurtTarget);
+				BattleHuman target = HotSingleton<BattleManager>.Instance.battleInfo.GetBattleHuman(hurtDataAnim.hurtTarget);
 				ConfImpact confImpact=hurtDataAnim.confImpact;
 				if (target != null)
 				{
 					target.SyncWithLogic(hurtDataAnim.hurtTarget);
 					if (hurtDataAnim.BattleUnitHurtAnimParam != null)
 					{
-						Framework.Core.HotSingleton<BattleManager>.Instance.battleInfo.battleScene.StartCoroutine(BattleHuman.BattleUnitHurtAnim(hurtDataAnim.BattleUnitHurtAnimParam,confImpact));
+						HotSingleton<BattleManager>.Instance.battleInfo.battleScene.StartCoroutine(BattleHuman.BattleUnitHurtAnim(hurtDataAnim.BattleUnitHurtAnimParam,confImpact));
 					}
 					// This effect shows buffIcon2, not buffIcon.
 					target.GetUI().skillHurt(confImpact,confImpact.hitNum,confImpact.hitTime,confImpact.delayTime,hurtDataAnim.damage,hurtDataAnim.playDamage,null,null,confImpact.buffIcon2,"");

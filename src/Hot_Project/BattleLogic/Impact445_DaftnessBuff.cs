@@ -168,14 +168,14 @@ namespace Hot_Project.BattleLogic
 				{
 					if(hurtDataAnimParam.BattleUnitHurtAnimParam!=null)
 					{
-						BattleHuman battleHuman=Framework.Core.HotSingleton<BattleManager>.Instance.battleInfo.GetBattleHuman(hurtDataAnimParam.hurtTarget);
+						BattleHuman battleHuman=HotSingleton<BattleManager>.Instance.battleInfo.GetBattleHuman(hurtDataAnimParam.hurtTarget);
 						ConfImpact hurtDataConfImpact=hurtDataAnimParam.confImpact;
 						if(battleHuman!=null)
 						{
 							battleHuman.SyncWithLogic(hurtDataAnimParam.hurtTarget);
 							if(hurtDataAnimParam.BattleUnitHurtAnimParam!=null)
 							{
-								Framework.Core.HotSingleton<BattleManager>.Instance.battleInfo.battleScene.StartCoroutine(BattleHuman.BattleUnitHurtAnim(hurtDataAnimParam.BattleUnitHurtAnimParam,hurtDataConfImpact));
+								HotSingleton<BattleManager>.Instance.battleInfo.battleScene.StartCoroutine(BattleHuman.BattleUnitHurtAnim(hurtDataAnimParam.BattleUnitHurtAnimParam,hurtDataConfImpact));
 							}
 							battleHuman?.GetUI().skillHurt(hurtDataConfImpact,hurtDataConfImpact.hitNum,hurtDataConfImpact.hitTime,hurtDataConfImpact.delayTime,hurtDataAnimParam.damage,hurtDataAnimParam.playDamage,null,null,hurtDataConfImpact.buffIcon,"");
 							battleHuman?.GetUI().RefreshHp(0,false);
@@ -186,7 +186,7 @@ namespace Hot_Project.BattleLogic
 			}
 			if(sameTimeShow!=null)
 			{
-				Framework.Core.HotSingleton<BattleManager>.Instance.battleInfo.battleScene.StartCoroutine(sameTimeShow.ExecuteAnim());
+				HotSingleton<BattleManager>.Instance.battleInfo.battleScene.StartCoroutine(sameTimeShow.ExecuteAnim());
 			}
 			yield return null;
 		}

@@ -43,7 +43,7 @@ namespace Hot_Project.BattleLogic
             {
                 mine.setGhost(mine.getGhost() + 1);
                 // Revives with exactly 1 HP, not a share of max HP.
-                mine.recoverNoMovie(1, BattleLogicModel.RecoverType.RecoverSkill);
+                mine.recoverNoMovie(1, RecoverType.RecoverSkill);
                 mine.setDead(false);
                 mine.SetDeadLogic(false);
                 // Ghost count is raised first so later deaths compare against the new total.

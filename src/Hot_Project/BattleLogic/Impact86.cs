@@ -49,7 +49,7 @@ namespace Hot_Project.BattleLogic
             // Restores rate[level-1] percent of max HP, truncated; 1000 max HP at 30 gives 300.
             int addHp =
                 (int) (mine.getMaxHp() * battleReviveBuff.getConf().rate[battleReviveBuff.getLevel() - 1] / 100f);
-            mine.recoverNoMovie(addHp, BattleLogicModel.RecoverType.RecoverSkill);
+            mine.recoverNoMovie(addHp, RecoverType.RecoverSkill);
             mine.setDead(false);
             mine.SetDeadLogic(false);
             mine.deadGhost();
