@@ -559,7 +559,7 @@ namespace Hot_Project.BattleLogic
 
             if (model.pushLog)
             {
-                model.detailLogs.Add(new BattleServerDetailLog((int)BattleLogicDefine.BattleServerDetailLogType.Hero_Dead_8, new int[] { 2, getConfId(), getPosition() }));
+                model.detailLogs.Add(new BattleServerDetailLog((int)BattleDetailLogType.DEAD, new int[] { 2, getConfId(), getPosition() }));
             }
         }
 

@@ -54,7 +54,7 @@ namespace Hot_Project.BattleLogic
                     }
                     if (model.pushLog)
                     {
-                        model.detailLogs.Add(new BattleServerDetailLog(BattleServerDetailEnum.MINION_DEATH, new int[] { minion.getConfId(), minion.Hp, minion.isMonster() ? 1 : 2, minion.getGodFather().getConfId(), minion.getGodFather().getPosition() }));
+                        model.detailLogs.Add(new BattleServerDetailLog(BattleDetailLogType.RemoveMinion, new int[] { minion.getConfId(), minion.Hp, minion.isMonster() ? 1 : 2, minion.getGodFather().getConfId(), minion.getGodFather().getPosition() }));
                     }
                 }
             }
@@ -76,7 +76,7 @@ namespace Hot_Project.BattleLogic
                 };
                 if (model.pushLog)
                 {
-                    model.detailLogs.Add(new BattleServerDetailLog(BattleServerDetailEnum.MINION_ADD, new int[] { confMinion.sn, minion.Hp, minion.isMonster() ? 1 : 2, minion.getGodFather().getConfId(), minion.getGodFather().getPosition() }));
+                    model.detailLogs.Add(new BattleServerDetailLog(BattleDetailLogType.AddMinion, new int[] { confMinion.sn, minion.Hp, minion.isMonster() ? 1 : 2, minion.getGodFather().getConfId(), minion.getGodFather().getPosition() }));
                 }
                 t.AddMinion(minion, null, false, isRecursion);
                 // addIndexs holds loop positions 0 to n - 1, not minion slot indices.

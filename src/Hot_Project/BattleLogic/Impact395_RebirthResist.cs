@@ -45,7 +45,7 @@ namespace Hot_Project.BattleLogic
             target.BattleUnitDead(false);
             if (model.pushLog)
             {
-                model.detailLogs.Add(new BattleServerDetailLog((int)DetailLogType.Revival
+                model.detailLogs.Add(new BattleServerDetailLog((int)BattleDetailLogType.HeroReviveBuff
                                                 , new int[] { target.getConfId()
                                     , target.getPosition()
                                     , target.isMonster() ? (int)UnitType.Demon : (int)UnitType.Hero }));

@@ -17,7 +17,7 @@ namespace Hot_Project.BattleLogic
 			}
 			if (model.pushLog)
 			{
-				model.detailLogs.Add(new BattleServerDetailLog(BattleServerLogType.TalentSkillStart, new int[]
+				model.detailLogs.Add(new BattleServerDetailLog(BattleDetailLogType.TALENT_SKILL_START, new int[]
 				{
 					u.getConfId(),
 					u.getPosition(),
@@ -36,7 +36,7 @@ namespace Hot_Project.BattleLogic
 			}
 			if (model.pushLog)
 			{
-				model.detailLogs.Add(new BattleServerDetailLog(BattleServerLogType.TalentSkillEnd, new int[]
+				model.detailLogs.Add(new BattleServerDetailLog(BattleDetailLogType.TALENT_SKILL_END, new int[]
 				{
 					u.getConfId(),
 					u.getPosition(),
