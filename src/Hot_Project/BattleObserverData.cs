@@ -248,6 +248,11 @@ namespace Hot_Project
             return UI.transform.position;
         }
 
+        public override Vector3 getSkillBottomPoint()
+        {
+            return UI.transform.position;
+        }
+
         public override void refreshBuffUI()
         { }
 
