@@ -886,7 +886,7 @@ namespace Hot_Project.BattleLogic
             }
             if (isMonster() && !isObserver())
             {
-                if (model.getBattleTypeEnum() == (int)BattleTypeEnum.worldboss)
+                if (model.getBattleTypeEnum() == (int)BattleTypeEnum.WorldBoss)
                 {
                     model.totalWorldBossDamage += damage;
                     if (Loggers.battleLogger.isDebugEnabled())
