@@ -120,7 +120,7 @@ namespace Hot_Project
             GameButton_Confirm.onEnableClick.AddListener(OnConfirmClick);
             GameButton_VoucherBuy.onEnableClick.AddListener(OnClickVoucherPay);
 
-            NotificationManager.Instance.Add(ApplicationCMD.MAIN_UI_GIFT_UPDATE, OnUpdateGift);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_MAIN_UI_GIFT_UPDATE, OnUpdateGift);
         }
 
         /// <summary>
@@ -133,7 +133,7 @@ namespace Hot_Project
             GameButton_Confirm.onEnableClick.RemoveListener(OnConfirmClick);
             GameButton_VoucherBuy.onEnableClick.RemoveListener(OnClickVoucherPay);
 
-            NotificationManager.Instance.Remove(ApplicationCMD.MAIN_UI_GIFT_UPDATE, OnUpdateGift);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_MAIN_UI_GIFT_UPDATE, OnUpdateGift);
         }
 
         /// <summary>
