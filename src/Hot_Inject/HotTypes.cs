@@ -25,7 +25,7 @@ namespace Hot_Inject {
 
         [ReplaceFunction]
         static void preLoadRes(int teamId, int levelId, System.Action<float, int> _onProgress, System.Action<int, int> downloadProgress, System.Action<bool> _onFinish, bool checkAsset = false) {
-            Hot_Project.BattlePreLoadRes.preLoadRes(teamId, levelId, _onProgress, downloadProgress, _onFinish, checkAsset);
+            Hot_Project.BattlePreLoadRes.preLoadRes(teamId, levelId, _onProgress, downloadProgress, _onFinish);
         }
 
         [ReplaceFunction]
@@ -213,7 +213,7 @@ namespace Hot_Inject {
         [ReplaceFunction]
         public static void SetCurQuestMapState(QuestMapModel instance, QuestMapState questMapState) {
             // Reaches the hot model through its own Instance property rather than HotSingleton.
-            Hot_Project.QuestMapModel.Instance.SetCurQuestMapState(questMapState);
+            Hot_Project.QuestMapModel.Instance.SetCurQuestMapState((Hot_Project.QuestMapState)questMapState);
         }
         [ReplaceFunction]
         public static void SetMineWarQuestPoint(QuestMapModel instance) {
