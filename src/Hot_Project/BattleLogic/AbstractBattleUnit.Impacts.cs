@@ -867,7 +867,7 @@ namespace Hot_Project.BattleLogic
 					{
 						ConfImpact confImpact = buffWithType[0].getConf();
 						int num3 = -1;
-						ImpactType type = confImpact.type;
+						int type = confImpact.type;
 						switch (type)
 						{
 							case 296:
@@ -1178,7 +1178,7 @@ namespace Hot_Project.BattleLogic
 			if (battleBuff.getConf().buffType == 1)
 			{
 				this.CurrentBuffIncCount++;
-				BattleBuff resistBuff = this.GetResistBuff(ImpactType.Add_One_Round_On_Top_Three_Buff_204);
+				BattleBuff resistBuff = this.GetResistBuff((int)ImpactType.Add_One_Round_On_Top_Three_Buff_204);
 				// The bonus applies only to the first data1 buffs or debuffs counted by
 				// CurrentBuffIncCount or CurrentDebuffIncCount.
 				if (resistBuff != null && this.CurrentBuffIncCount <= resistBuff.getConf().data1)
@@ -1201,7 +1201,7 @@ namespace Hot_Project.BattleLogic
 			else if (battleBuff.getConf().buffType == 2)
 			{
 				this.CurrentDebuffIncCount++;
-				BattleBuff resistBuff2 = this.GetResistBuff(ImpactType.Shorten_Top_Three_Debuff_206);
+				BattleBuff resistBuff2 = this.GetResistBuff((int)ImpactType.Shorten_Top_Three_Debuff_206);
 				if (resistBuff2 != null && this.CurrentDebuffIncCount <= resistBuff2.getConf().data1)
 				{
 					battleBuff.reduceRound(this.model, resistBuff2.getConf().data2);

@@ -466,7 +466,7 @@ namespace Hot_Project.BattleLogic
 			ConfSkill confSkill = ConfSkill.Get(this.getConf().buffPerSkillID);
 			if (confSkill != null)
 			{
-				if (this.getType() == ImpactType.BUFF_TRANSFER)
+				if (this.getType() == (int)ImpactType.BUFF_TRANSFER)
 				{
 					// Type 182 passes its own type into the skill only while it has not been hit.
 					// After a hit it passes 0.
@@ -489,7 +489,7 @@ namespace Hot_Project.BattleLogic
 						this.skillEffect.sameShowParam.Add(param);
 					}
 				}
-				else if (this.getType() == ImpactType.Impact274_DAMAGE_MODIFYAndDeadTriggerSkill)
+				else if (this.getType() == (int)ImpactType.Impact274_DAMAGE_MODIFYAndDeadTriggerSkill)
 				{
 					if (this.conf.data1 == 0)
 					{
@@ -878,7 +878,7 @@ namespace Hot_Project.BattleLogic
 		public void resetRound()
 		{
 			// Type 507 with one count left keeps its current rounds instead of refreshing.
-			if (this.getType() == ImpactType.Impact507_MartyrBuff && this.leftCountNum == 1)
+			if (this.getType() == (int)ImpactType.Impact507_MartyrBuff && this.leftCountNum == 1)
 			{
 				return;
 			}
@@ -920,7 +920,7 @@ namespace Hot_Project.BattleLogic
 		public int getBuffsNum()
 		{
 			int num = 0;
-			if (this.getType() == ImpactType.BUFFS_ADD_ATK)
+			if (this.getType() == (int)ImpactType.BUFFS_ADD_ATK)
 			{
 				List<BattleBuff> buffs = this.targetHuman.getBuffs();
 				for (int i = 0; i < buffs.Count; i++)

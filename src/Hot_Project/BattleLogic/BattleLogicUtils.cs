@@ -707,11 +707,11 @@ namespace Hot_Project.BattleLogic
 						negativeRate += conf.rate[buff.getLevel() - 1] + (buff.getAttackNum() + buff.getAttackedNum()) * buff.getConf().data2;
 					}
 				}
-				else if (!isSpiecalSkill && buff.getType() == ImpactType.SHITAILONG_ATK)
+				else if (!isSpiecalSkill && buff.getType() == (int)ImpactType.SHITAILONG_ATK)
 				{
 					critAtkBuff = buff;
 				}
-				else if (!isSpiecalSkill && buff.getType() == ImpactType.COMMON_ATTACK_ADD)
+				else if (!isSpiecalSkill && buff.getType() == (int)ImpactType.COMMON_ATTACK_ADD)
 				{
 					// With no target given, the HP-compare buff always counts. With a target,
 					// data2 1 needs the target's HP to be at or below the holder's, and data2 2
@@ -761,7 +761,7 @@ namespace Hot_Project.BattleLogic
 						negativeRate += conf.rate[buff.getLevel() - 1] + stackCount * buff.getConf().data1;
 					}
 				}
-				else if (buff.getType() == ImpactType.ADD_ATK_TARGET_LESS_HP)
+				else if (buff.getType() == (int)ImpactType.ADD_ATK_TARGET_LESS_HP)
 				{
 					ConfImpact conf = buff.getConf();
 					if (t != null)
@@ -794,7 +794,7 @@ namespace Hot_Project.BattleLogic
 						}
 					}
 				}
-				else if (buff.getType() == ImpactType.Impact285_ATK_BUFF)
+				else if (buff.getType() == (int)ImpactType.Impact285_ATK_BUFF)
 				{
 					ConfImpact conf = buff.getConf();
 					if (buff.getAttackedNum() > 0)
@@ -849,7 +849,7 @@ namespace Hot_Project.BattleLogic
 			for (int j = 0; j < resistBuffs.Count; j++)
 			{
 				BattleBuff resistBuff = resistBuffs[j];
-				if (resistBuff.getType() == ImpactType.Impact240_AddAtkByPercentHP)
+				if (resistBuff.getType() == (int)ImpactType.Impact240_AddAtkByPercentHP)
 				{
 					int hpPercent
 						= BattleLogicUtils.GetPropertyByType(h, BattleUnitPropertyType.HpPercent);
@@ -926,7 +926,7 @@ namespace Hot_Project.BattleLogic
 			// division by 10000. For example, Atk 1000, totalRate 130 and dotRate 90 with baseAdd
 			// 20 give 20 + 1000*130*90/10000 = 1190.
 			int atk = baseAdd + h.Atk * totalRate * dotRate / 10000;
-			var battleBuff463 = h.GetResistBuffWithType(ImpactType.Impact463_TroppTalentSkill1);
+			var battleBuff463 = h.GetResistBuffWithType((int)ImpactType.Impact463_TroppTalentSkill1);
 			if (battleBuff463 != null) {
 				var conf463 = battleBuff463.getConf();
 				if (conf463 != null) {
@@ -981,10 +981,10 @@ namespace Hot_Project.BattleLogic
 				for (int i = 0; i < atackerList.Count; i++)
 				{
 					BattleHero battleHero = atackerList[i];
-					BattleBuff battleBuff = battleHero.GetResistBuff(ImpactType.Impact250_ChkDotTotal);
+					BattleBuff battleBuff = battleHero.GetResistBuff((int)ImpactType.Impact250_ChkDotTotal);
 					if (battleBuff == null)
 					{
-						battleBuff = battleHero.getBuffWithType(ImpactType.Impact250_ChkDotTotal, 0, false);
+						battleBuff = battleHero.getBuffWithType((int)ImpactType.Impact250_ChkDotTotal, 0, false);
 					}
 					if (battleBuff != null)
 					{
@@ -1057,7 +1057,7 @@ namespace Hot_Project.BattleLogic
 					}
 				}
 
-				if (battleBuff.getType() == ImpactType.Impact515_BrightMemoryBuff)
+				if (battleBuff.getType() == (int)ImpactType.Impact515_BrightMemoryBuff)
 				{
 					if (battleBuff.getConf().buffGroup2 == 0 || (battleBuff.getConf().buffGroup2 & talentsPassType) != battleBuff.getConf().buffGroup2)
 					{
@@ -1076,7 +1076,7 @@ namespace Hot_Project.BattleLogic
 					}
 				}
 
-				if (battleBuff.getType() == ImpactType.EXTRA_LOW_DEF_BY_MATCH_ITEM_COUNT)
+				if (battleBuff.getType() == (int)ImpactType.EXTRA_LOW_DEF_BY_MATCH_ITEM_COUNT)
 				{
 					ConfImpact conf = battleBuff.getConf();
 					int baseRate = conf.rate[battleBuff.getLevel() - 1];
@@ -1129,7 +1129,7 @@ namespace Hot_Project.BattleLogic
 					tempRate += conf.data1;
 				}
 
-				if (battleBuff.getType() == ImpactType.Impact286_DEF_BUFF)
+				if (battleBuff.getType() == (int)ImpactType.Impact286_DEF_BUFF)
 				{
 					ConfImpact conf = battleBuff.getConf();
 					if (battleBuff.getAttackedNum() > 0)
@@ -1188,7 +1188,7 @@ namespace Hot_Project.BattleLogic
 			// attackedRate 100 with constAdd 50 give 50 + 1000*0.8*0.9 = 770. The result is
 			// floored.
 			int def = (int)System.Math.Floor((double)(constAdd + h.getDef() * (defRate / 100f) * (p2 / 100f) * (tempRate / 100f) * (dotRate / 100f) * (attackedRate / 100f)));
-			var resistBuff = h.GetResistBuff(ImpactType.Impact464_TroppTalentSkill2);
+			var resistBuff = h.GetResistBuff((int)ImpactType.Impact464_TroppTalentSkill2);
 			if (resistBuff != null) {
 				var resistConf = resistBuff.getConf();
 				float positiveValue = positiveRate;
@@ -1262,13 +1262,13 @@ namespace Hot_Project.BattleLogic
 			for (int i = 0; i < buffs.Count; i++)
 			{
 				BattleBuff battleBuff = buffs[i];
-				if (battleBuff.getType() == ImpactType.CRIT_BUFF)
+				if (battleBuff.getType() == (int)ImpactType.CRIT_BUFF)
 				{
 					ConfImpact conf = battleBuff.getConf();
 					crit += conf.rate[battleBuff.getLevel() - 1];
 				}
 
-				if (battleBuff.getType() == ImpactType.ADD_CRIT_RATE_LESS_HP)
+				if (battleBuff.getType() == (int)ImpactType.ADD_CRIT_RATE_LESS_HP)
 				{
 					// Impact190 adds crit only while the holder's HP is at or below the target's.
 					// With no target, the comparison is against 0.
@@ -1279,7 +1279,7 @@ namespace Hot_Project.BattleLogic
 					}
 				}
 			}
-			var battleBuff468 = h.GetResistBuff(ImpactType.Impact468_TroppTalentSkill6);
+			var battleBuff468 = h.GetResistBuff((int)ImpactType.Impact468_TroppTalentSkill6);
 			if (battleBuff468 != null)
 			{
 				var impact468 = battleBuff468.getConf();
@@ -1293,7 +1293,7 @@ namespace Hot_Project.BattleLogic
 
 		public static int getMatchFactBuff(AbstractBattleUnit t)
 		{
-			BattleBuff battleBuff = t.getBuffWithType(ImpactType.CHANGE_MATCH_ATK);
+			BattleBuff battleBuff = t.getBuffWithType((int)ImpactType.CHANGE_MATCH_ATK);
 			if (battleBuff != null)
 			{
 				return battleBuff.getConf().rate[battleBuff.getLevel() - 1];
@@ -1377,10 +1377,10 @@ namespace Hot_Project.BattleLogic
 			{
 				BattleBuff battleBuff = buffs[i];
 				ConfImpact conf = battleBuff.getConf();
-				if (battleBuff.getType() == ImpactType.HIT_BUFF)
+				if (battleBuff.getType() == (int)ImpactType.HIT_BUFF)
 				{
 					hit += conf.rate[battleBuff.getLevel() - 1];
-				}else if (battleBuff.getType() == ImpactType.ADD_HIT_TARGET_LESS_HP && t!=null && t.Hp > h.Hp)
+				}else if (battleBuff.getType() == (int)ImpactType.ADD_HIT_TARGET_LESS_HP && t!=null && t.Hp > h.Hp)
 				{
 					hit += conf.rate[battleBuff.getLevel() - 1];
 				}
@@ -1406,7 +1406,7 @@ namespace Hot_Project.BattleLogic
 		/// </summary>
 		public static bool isDodgedNewNormal(BattleLogicModel model, AbstractBattleUnit h)
 		{
-			BattleBuff battleBuff = h.getBuffWithType(ImpactType.DODGE_SKILL_NORMAL);
+			BattleBuff battleBuff = h.getBuffWithType((int)ImpactType.DODGE_SKILL_NORMAL);
 			if (battleBuff != null)
 			{
 				int chance = battleBuff.getConf().rate[battleBuff.getLevel() - 1];
@@ -1473,7 +1473,7 @@ namespace Hot_Project.BattleLogic
 			{
 				T t = hList[i];
 				critValue += t.getEquipmentCritDamageValue();
-				System.Collections.Generic.List<BattleBuff> list = t.getBuffWithType(ImpactType.Impact233_AddCritDamage);
+				System.Collections.Generic.List<BattleBuff> list = t.getBuffWithType((int)ImpactType.Impact233_AddCritDamage);
 				if (list != null)
 				{
 					for (int j = 0; j < list.Count; j++)
@@ -1515,7 +1515,7 @@ namespace Hot_Project.BattleLogic
 			for (int i = 0; i < buffs.Count; i++)
 			{
 				BattleBuff battleBuff = buffs[i];
-				if (battleBuff.getType() == ImpactType.REFLECT_RATE_BUFF)
+				if (battleBuff.getType() == (int)ImpactType.REFLECT_RATE_BUFF)
 				{
 					talentsPassType = System.Math.Max(talentsPassType, 0);
 					if (battleBuff.getConf().buffGroup2 == 0 || (battleBuff.getConf().buffGroup2 & talentsPassType) != battleBuff.getConf().buffGroup2)
@@ -1529,7 +1529,7 @@ namespace Hot_Project.BattleLogic
 
 		public static int isBeboundNew(BattleLogicModel model, AbstractBattleUnit h)
 		{
-			BattleBuff battleBuff = h.getBuffWithType(ImpactType.HURT_REBOUND_RATE);
+			BattleBuff battleBuff = h.getBuffWithType((int)ImpactType.HURT_REBOUND_RATE);
 			if (battleBuff != null)
 			{
 				// The chance grows with buff level as data1 × level.
@@ -1577,7 +1577,7 @@ namespace Hot_Project.BattleLogic
 			for (int i = 0; i < buffs.Count; i++)
 			{
 				BattleBuff battleBuff = buffs[i];
-				if (battleBuff.getType() == ImpactType.HURT_SHARE && (battleBuff.getConf().buffGroup2 == 0 || (battleBuff.getConf().buffGroup2 & talentsPassType) != battleBuff.getConf().buffGroup2))
+				if (battleBuff.getType() == (int)ImpactType.HURT_SHARE && (battleBuff.getConf().buffGroup2 == 0 || (battleBuff.getConf().buffGroup2 & talentsPassType) != battleBuff.getConf().buffGroup2))
 				{
 					return true;
 				}
@@ -1605,7 +1605,7 @@ namespace Hot_Project.BattleLogic
 					for (int j = 0; j < buffs.Count; j++)
 					{
 						BattleBuff battleBuff = buffs[j];
-						if (battleBuff.getType() == ImpactType.HURT_SHARE)
+						if (battleBuff.getType() == (int)ImpactType.HURT_SHARE)
 						{
 							list.Add(t);
 							break;
@@ -1659,7 +1659,7 @@ namespace Hot_Project.BattleLogic
 			for (int i = 0; i < buffs.Count; i++)
 			{
 				BattleBuff battleBuff = buffs[i];
-				if (battleBuff.getType() == ImpactType.POWER_PERCENT || battleBuff.getType() == ImpactType.TALENTS_Delay_79 || battleBuff.getType() == ImpactType.Impact330_DotWithPowerPercent)
+				if (battleBuff.getType() == (int)ImpactType.POWER_PERCENT || battleBuff.getType() == (int)ImpactType.TALENTS_Delay_79 || battleBuff.getType() == (int)ImpactType.Impact330_DotWithPowerPercent)
 				{
 					ConfImpact conf = battleBuff.getConf();
 					rate += conf.rate[battleBuff.getLevel() - 1] + (battleBuff.getAttackNum() + battleBuff.getAttackedNum()) * battleBuff.getConf().data1;
@@ -1667,7 +1667,7 @@ namespace Hot_Project.BattleLogic
 				}
 				// The order of checks inside the loop matters: boosting buffs met before a
 				// blocking one still add, but the block resets the rate to 0 and ends the loop.
-				if (battleBuff.getType() == ImpactType.LIMIT_POWER)
+				if (battleBuff.getType() == (int)ImpactType.LIMIT_POWER)
 				{
 					rate = 0;
 					break;
@@ -1681,7 +1681,7 @@ namespace Hot_Project.BattleLogic
 					break;
 				}
 
-				if (battleBuff.getType() == ImpactType.Impact351_DizzinessBuff)
+				if (battleBuff.getType() == (int)ImpactType.Impact351_DizzinessBuff)
 				{
 					rate = 0;
 					break;
@@ -1693,17 +1693,17 @@ namespace Hot_Project.BattleLogic
 					rate += conf.rate[battleBuff.getLevel() - 1] + System.Math.Min(battleBuff.matchItemCount * conf.data2, conf.data3);
 					continue;
 				}
-				if (battleBuff.getType() == ImpactType.Impact445_DaftnessBuff)
+				if (battleBuff.getType() == (int)ImpactType.Impact445_DaftnessBuff)
 				{
 					rate = 0;
 					break;
 				}
-				if (battleBuff.getType() == ImpactType.Impact494_LureDebuff)
+				if (battleBuff.getType() == (int)ImpactType.Impact494_LureDebuff)
 				{
 					rate = 0;
 					break;
 				}
-				if (battleBuff.getType() == ImpactType.Impact507_MartyrBuff && battleBuff.leftCountNum !=0)
+				if (battleBuff.getType() == (int)ImpactType.Impact507_MartyrBuff && battleBuff.leftCountNum !=0)
 				{
 					rate = 0;
 					break;
@@ -2555,7 +2555,7 @@ namespace Hot_Project.BattleLogic
 					for (int j = 0; j < buffs.Count; j++)
 					{
 						BattleBuff battleBuff = buffs[j];
-						if (battleBuff.getType() == ImpactType.HURT_SHARE)
+						if (battleBuff.getType() == (int)ImpactType.HURT_SHARE)
 						{
 							list.Add(unit);
 							break;
@@ -2776,7 +2776,7 @@ namespace Hot_Project.BattleLogic
 
 		public static bool isDodgedNew(BattleLogicModel model,AbstractBattleUnit h,AbstractBattleUnit mine, int skillSn)
 		{
-			BattleBuff battleBuff = h.getBuffWithType(ImpactType.DODGE_SKILL_NORMAL);
+			BattleBuff battleBuff = h.getBuffWithType((int)ImpactType.DODGE_SKILL_NORMAL);
 			if (battleBuff != null)
 			{
 				int chance = battleBuff.getConf().rate[battleBuff.getLevel() - 1];
@@ -2791,14 +2791,14 @@ namespace Hot_Project.BattleLogic
 		/// </summary>
 		public static bool isDodgedNewNew(BattleLogicModel model, AbstractBattleUnit h, AbstractBattleUnit mine, int skillSn)
 		{
-			var battleBuff = h.getBuffWithType(ImpactType.DODGE_SKILL_DAMAGE);
+			var battleBuff = h.getBuffWithType((int)ImpactType.DODGE_SKILL_DAMAGE);
 			if (battleBuff != null)
 			{
 				var chance = battleBuff.getConf().rate[battleBuff.getLevel() - 1];
 				return isHit(model, chance, model.rand, BattleRandomType.IS_DODGE_SKILL_ENEMY, mine.getConfId(), mine.getPosition(), skillSn, h.getConfId(), h.getPosition(), h.isMonster(), chance);
 			}
 
-			var battleBuff161 = h.GetResistBuff(ImpactType.DODGE_SKILL_DAMAGE);
+			var battleBuff161 = h.GetResistBuff((int)ImpactType.DODGE_SKILL_DAMAGE);
 			if (battleBuff161 != null) {
 				var chance = battleBuff161.getConf().rate[battleBuff161.getLevel() - 1];
 				return isHit(model, chance, model.rand, BattleRandomType.IS_DODGE_SKILL_ENEMY, mine.getConfId(), mine.getPosition(), skillSn, h.getConfId(), h.getPosition(), h.isMonster(), chance);
@@ -2819,7 +2819,7 @@ namespace Hot_Project.BattleLogic
 
 		public static BattleBuff getDodgeBuff(AbstractBattleUnit h)
 		{
-			return h.getBuffWithType(ImpactType.DODGE_BUFF);
+			return h.getBuffWithType((int)ImpactType.DODGE_BUFF);
 		}
 
 		public static BattleBuff hasReviveBuff(AbstractBattleUnit h)
@@ -2829,7 +2829,7 @@ namespace Hot_Project.BattleLogic
 			for (int i = 0; i < buffs.Count; i++)
 			{
 				BattleBuff battleBuff = buffs[i];
-				if (battleBuff.getType() == ImpactType.REVIVE_BUFF)
+				if (battleBuff.getType() == (int)ImpactType.REVIVE_BUFF)
 				{
 					result = battleBuff;
 					break;
@@ -2849,7 +2849,7 @@ namespace Hot_Project.BattleLogic
 			for (int i = 0; i < buffs.Count; i++)
 			{
 				BattleBuff battleBuff = buffs[i];
-				if (battleBuff.getType() == ImpactType.DE_DEFEND_BUFF)
+				if (battleBuff.getType() == (int)ImpactType.DE_DEFEND_BUFF)
 				{
 					battleBuff.resetRound();
 					break;
@@ -2901,7 +2901,7 @@ namespace Hot_Project.BattleLogic
 			for (int i = 0; i < buffs.Count; i++)
 			{
 				BattleBuff battleBuff = buffs[i];
-				if (battleBuff.getType() == ImpactType.REFLECT_BUFF_SKILL || battleBuff.getType() == ImpactType.REFLECT_BUFF_SKILL_NEW)
+				if (battleBuff.getType() == (int)ImpactType.REFLECT_BUFF_SKILL || battleBuff.getType() == (int)ImpactType.REFLECT_BUFF_SKILL_NEW)
 				{
 					if (elementType == battleBuff.getConf().data1)
 					{
@@ -2922,7 +2922,7 @@ namespace Hot_Project.BattleLogic
 			for (int i = 0; i < buffs.Count; i++)
 			{
 				BattleBuff battleBuff = buffs[i];
-				if (battleBuff.getType() == ImpactType.REFLECT_BUFF_SKILL_NEW && elementType == battleBuff.getConf().data1)
+				if (battleBuff.getType() == (int)ImpactType.REFLECT_BUFF_SKILL_NEW && elementType == battleBuff.getConf().data1)
 				{
 					return true;
 				}
@@ -3087,7 +3087,7 @@ namespace Hot_Project.BattleLogic
 			for (int i = 0; i < buffs.Count; i++)
 			{
 				BattleBuff battleBuff = buffs[i];
-				if (battleBuff.getType() == ImpactType.REVIVE_NO_EFFECT)
+				if (battleBuff.getType() == (int)ImpactType.REVIVE_NO_EFFECT)
 				{
 					return false;
 				}
@@ -3405,7 +3405,7 @@ namespace Hot_Project.BattleLogic
 
 		public static int getImpact177DamageLevel(BattleBuff buff)
 		{
-			if (buff.getType() != ImpactType.BUFF_ADD_ATK && buff.getType() != ImpactType.TAUNT_BUFF)
+			if (buff.getType() != (int)ImpactType.BUFF_ADD_ATK && buff.getType() != (int)ImpactType.TAUNT_BUFF)
 			{
 				return 0;
 			}
@@ -3500,7 +3500,7 @@ namespace Hot_Project.BattleLogic
 		/// <returns></returns>
 		public static bool IsHypnotist(AbstractBattleUnit mine)
 		{
-			BattleBuff battleBuff = mine.GetResistBuff(ImpactType.Impact313_EmptyBuff);
+			BattleBuff battleBuff = mine.GetResistBuff((int)ImpactType.Impact313_EmptyBuff);
 			return battleBuff != null && battleBuff.getConf().data1 == 1;
 		}
 
@@ -3515,7 +3515,7 @@ namespace Hot_Project.BattleLogic
 			var aliveHerosHuman = model.getAliveHerosHuman();
 			for (int i = 0; i < aliveHerosHuman.Count; i++)
 			{
-				var battleBuff = aliveHerosHuman[i].GetResistBuff(ImpactType.Impact313_EmptyBuff);
+				var battleBuff = aliveHerosHuman[i].GetResistBuff((int)ImpactType.Impact313_EmptyBuff);
 				if (battleBuff != null && battleBuff.getConf().data1 == 1)
 				{
 					model.isForceRefreshBuffs = true;
@@ -5656,7 +5656,7 @@ namespace Hot_Project.BattleLogic
 
         public static bool isResistDemonMinion(AbstractBattleUnit target)
         {
-            var resistBuffNo = target.GetResistBuff(ImpactType.Impact378_ResistDemonMinion);
+            var resistBuffNo = target.GetResistBuff((int)ImpactType.Impact378_ResistDemonMinion);
             return resistBuffNo != null;
         }
         
@@ -5673,12 +5673,12 @@ namespace Hot_Project.BattleLogic
             {
                 BattleBuff battleBuff = buffs[i];
                 ConfImpact confImpact = battleBuff.getConf();
-                if (battleBuff.getType() == ImpactType.HIT_BUFF || battleBuff.getType() == ImpactType.SKILL_MISS)
+                if (battleBuff.getType() == (int)ImpactType.HIT_BUFF || battleBuff.getType() == (int)ImpactType.SKILL_MISS)
                 {
                     hit += confImpact.rate[battleBuff.getLevel() - 1];
                     continue;
                 }
-                if (battleBuff.getType() == ImpactType.ADD_HIT_TARGET_LESS_HP && t != null && t.Hp > h.Hp)
+                if (battleBuff.getType() == (int)ImpactType.ADD_HIT_TARGET_LESS_HP && t != null && t.Hp > h.Hp)
                 {
                     hit += confImpact.rate[battleBuff.getLevel() - 1];
                 }
@@ -5701,7 +5701,7 @@ namespace Hot_Project.BattleLogic
             for (int i = 0; i < buffs.Count; i++)
             {
                 BattleBuff battleBuff = buffs[i];
-                if (battleBuff.getType() == ImpactType.SKILL_THORNS)
+                if (battleBuff.getType() == (int)ImpactType.SKILL_THORNS)
                 {
                     // data1 6 makes thorns react to any element.
                     if (elementType == battleBuff.getConf().data1 || battleBuff.getConf().data1 == 6)
@@ -5727,7 +5727,7 @@ namespace Hot_Project.BattleLogic
             for (int i = 0; i < buffs.Count; i++)
             {
                 BattleBuff battleBuff = buffs[i];
-                if (battleBuff.getType() == ImpactType.SKILL_THORNS)
+                if (battleBuff.getType() == (int)ImpactType.SKILL_THORNS)
                 {
                     talentsPassType = System.Math.Max(talentsPassType, 0);
                     if (battleBuff.getConf().buffGroup2 == 0 || (battleBuff.getConf().buffGroup2 & talentsPassType) != battleBuff.getConf().buffGroup2)
@@ -5810,7 +5810,7 @@ namespace Hot_Project.BattleLogic
 			for (int i = 0; i < buffs.Count; i++)
 			{
 				BattleBuff battleBuff = buffs[i];
-				if (battleBuff.getType() == ImpactType.CURE_PERCENT)
+				if (battleBuff.getType() == (int)ImpactType.CURE_PERCENT)
 				{
 					ConfImpact conf = battleBuff.getConf();
 					rate += conf.rate[battleBuff.getLevel() - 1];
@@ -5856,9 +5856,9 @@ namespace Hot_Project.BattleLogic
 				// 没有特殊的道具 叠加能量 id
 				if (battleBuff.getConf().sn != 100120)
 				{
-					if (battleBuff.getType() == ImpactType.POWER_PERCENT || 
-					    battleBuff.getType() == ImpactType.TALENTS_Delay_79 ||
-					    battleBuff.getType() == ImpactType.Impact330_DotWithPowerPercent)
+					if (battleBuff.getType() == (int)ImpactType.POWER_PERCENT || 
+					    battleBuff.getType() == (int)ImpactType.TALENTS_Delay_79 ||
+					    battleBuff.getType() == (int)ImpactType.Impact330_DotWithPowerPercent)
 					{
 						ConfImpact conf = battleBuff.getConf();
 						rate += conf.rate[battleBuff.getLevel() - 1] + (battleBuff.getAttackNum() + battleBuff.getAttackedNum()) * battleBuff.getConf().data1;
@@ -5875,7 +5875,7 @@ namespace Hot_Project.BattleLogic
 						var extral = conf.rate[battleBuff.getLevel() - 1] * ctl;
 						rate += extral;
 					}
-					else if (battleBuff.getType() == ImpactType.LIMIT_POWER)
+					else if (battleBuff.getType() == (int)ImpactType.LIMIT_POWER)
 					{
 						rate = 0;
 						break;
@@ -5886,7 +5886,7 @@ namespace Hot_Project.BattleLogic
 						rate = 0;
 						break;
 					}
-					else if (battleBuff.getType() == ImpactType.Impact351_DizzinessBuff)
+					else if (battleBuff.getType() == (int)ImpactType.Impact351_DizzinessBuff)
 					{
 						rate = 0;
 						break;
@@ -5896,17 +5896,17 @@ namespace Hot_Project.BattleLogic
 						ConfImpact conf = battleBuff.getConf();
 						rate += conf.rate[battleBuff.getLevel() - 1] + System.Math.Min(battleBuff.matchItemCount * conf.data2, conf.data3);
 					}
-					else if (battleBuff.getType() == ImpactType.Impact445_DaftnessBuff)
+					else if (battleBuff.getType() == (int)ImpactType.Impact445_DaftnessBuff)
 					{
 						rate = 0;
 						break;
 					}
-					else if (battleBuff.getType() == ImpactType.Impact494_LureDebuff)
+					else if (battleBuff.getType() == (int)ImpactType.Impact494_LureDebuff)
 					{
 						rate = 0;
 						break;
 					}
-					else if (battleBuff.getType() == ImpactType.Impact507_MartyrBuff && battleBuff.leftCountNum !=0)
+					else if (battleBuff.getType() == (int)ImpactType.Impact507_MartyrBuff && battleBuff.leftCountNum !=0)
 					{
 						rate = 0;
 						break;
@@ -5962,13 +5962,13 @@ namespace Hot_Project.BattleLogic
 			for (int i = 0; i < buffs.Count; i++)
 			{
 				BattleBuff battleBuff = buffs[i];
-				if (battleBuff.getType() == ImpactType.BUFF_TRANSFER && battleBuff.remainRound>0)
+				if (battleBuff.getType() == (int)ImpactType.BUFF_TRANSFER && battleBuff.remainRound>0)
 				{
 					battleBuff.attackedNum++;
 					list.Add(battleBuff);
 				}
 
-				if (battleBuff.getType() == ImpactType.Impact262_Dot_Common && battleBuff.getConf().data1 ==1 && battleBuff.remainRound>0)
+				if (battleBuff.getType() == (int)ImpactType.Impact262_Dot_Common && battleBuff.getConf().data1 ==1 && battleBuff.remainRound>0)
 				{
 					// Type 262 buffs with data1 1 are copied, so the original stays on the unit.
 					// Type 182 buffs are passed on directly and gain an attacked count.

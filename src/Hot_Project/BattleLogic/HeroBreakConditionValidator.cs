@@ -141,7 +141,7 @@ namespace Hot_Project.BattleLogic
             {
                 BattleBuff b = buffs[i];
                 ConfImpact ci = b.getConf();
-                if (b.getType() == ImpactType.BUFFS_ADD_ATK)
+                if (b.getType() == (int)ImpactType.BUFFS_ADD_ATK)
                 {
                     atkDebufBuff = b;
                 }
@@ -151,7 +151,7 @@ namespace Hot_Project.BattleLogic
                     uncleanDebuffCount++;
                 }
 
-                if (b.getType() == ImpactType.ATK_BUFF || b.getType() == ImpactType.DE_ATK_BUFF)
+                if (b.getType() == (int)ImpactType.ATK_BUFF || b.getType() == (int)ImpactType.DE_ATK_BUFF)
                 {
                     // Level is 1-based, so level 0 or a level past the array length throws. Stacks
                     // come from attack plus attacked counts times data1. Example: rate 10, 3
@@ -168,7 +168,7 @@ namespace Hot_Project.BattleLogic
                     }
 
                 }
-                else if (b.getType() == ImpactType.Impact316_InfluencePowerSpeed)
+                else if (b.getType() == (int)ImpactType.Impact316_InfluencePowerSpeed)
                 {
                     flatNum += ci.num[b.getLevel() - 1] + (b.getAttackNum() + b.getAttackedNum()) * b.getConf().data2;
                     persent += ci.rate[b.getLevel() - 1] + (b.getAttackNum() + b.getAttackedNum()) * b.getConf().data2;
@@ -181,19 +181,19 @@ namespace Hot_Project.BattleLogic
                         subPers += ci.rate[b.getLevel() - 1] + (b.getAttackNum() + b.getAttackedNum()) * b.getConf().data2;
                     }
                 }
-                else if (b.getType() == ImpactType.SHITAILONG_ATK)
+                else if (b.getType() == (int)ImpactType.SHITAILONG_ATK)
                 {
                     attackDisAddBuff = b;
                 }
-                else if (b.getType() == ImpactType.COMMON_ATTACK_ADD)
+                else if (b.getType() == (int)ImpactType.COMMON_ATTACK_ADD)
                 {
                     attackCloserDisAddBuff = b;
                 }
-                else if (b.getType() == ImpactType.ADD_BUFF_LAYER)
+                else if (b.getType() == (int)ImpactType.ADD_BUFF_LAYER)
                 {
                     persent += ci.rate[b.getLevel() - 1] * b.AddNumber;
                 }
-                else if (b.getType() == ImpactType.BUFF_ADD_ATK)
+                else if (b.getType() == (int)ImpactType.BUFF_ADD_ATK)
                 {
                     // The first stack is already covered by rate, so only extra stacks add data1.
                     // Note that addPers/subPers use rate*AddNumber instead.
@@ -209,7 +209,7 @@ namespace Hot_Project.BattleLogic
                         subPers += ci.rate[b.getLevel() - 1] * b.AddNumber;
                     }
                 }
-                else if (b.getType() == ImpactType.ADD_ATK_TARGET_LESS_HP)
+                else if (b.getType() == (int)ImpactType.ADD_ATK_TARGET_LESS_HP)
                 {
                     flatNum += ci.num[b.getLevel() - 1];
                     persent += ci.rate[b.getLevel() - 1];
@@ -223,7 +223,7 @@ namespace Hot_Project.BattleLogic
                         subPers += ci.rate[b.getLevel() - 1];
                     }
                 }
-                else if (b.getType() == ImpactType.Impact285_ATK_BUFF)
+                else if (b.getType() == (int)ImpactType.Impact285_ATK_BUFF)
                 {
                     if (b.getAttackedNum() > 0)
                     {
@@ -258,7 +258,7 @@ namespace Hot_Project.BattleLogic
                         }
                     }
                 }
-                else if (b.getType() == ImpactType.Impact416)
+                else if (b.getType() == (int)ImpactType.Impact416)
                 {
                     persent += ci.rate[b.getLevel() - 1];
                     if (ci.rate[b.getLevel() - 1] >= 0)
@@ -276,7 +276,7 @@ namespace Hot_Project.BattleLogic
             for (int i = 0; i < resistBuffs.Count; i++)
             {
                 BattleBuff b = resistBuffs[i];
-                if (b.getType() == ImpactType.Impact240_AddAtkByPercentHP)
+                if (b.getType() == (int)ImpactType.Impact240_AddAtkByPercentHP)
                 {
                     int mhp = BattleLogicUtils.GetPropertyByType(h, BattleUnitPropertyType.HpPercent);
                     // The bonus scales with HP percent. Example: data1 20 at 50% HP gives +10%.
@@ -334,7 +334,7 @@ namespace Hot_Project.BattleLogic
             }
             // Integer division truncates. Example: Atk 1000 at 125% plus flat 50 gives 1300.
             int result = flatNum + h.Atk * persent / 100;
-            BattleBuff uniqueBuff = h.GetResistBuffWithType(ImpactType.Impact463_TroppTalentSkill1);
+            BattleBuff uniqueBuff = h.GetResistBuffWithType((int)ImpactType.Impact463_TroppTalentSkill1);
             if (uniqueBuff != null)
             {
                 ConfImpact ci = uniqueBuff.getConf();
@@ -386,8 +386,8 @@ namespace Hot_Project.BattleLogic
             for (int i = 0; i < buffs.Count; i++)
             {
                 BattleBuff b = buffs[i];
-                if (b.getType() == ImpactType.DEF_BUFF || b.getType() == ImpactType.TALENTS_Protect_73
-                    || b.getType() == ImpactType.DE_DEFEND_BUFF || b.getType() == ImpactType.Impact429)
+                if (b.getType() == (int)ImpactType.DEF_BUFF || b.getType() == (int)ImpactType.TALENTS_Protect_73
+                    || b.getType() == (int)ImpactType.DE_DEFEND_BUFF || b.getType() == (int)ImpactType.Impact429)
                 {
                     ConfImpact ci = b.getConf();
                     flatNum += ci.num[b.getLevel() - 1] + (b.getAttackNum() + b.getAttackedNum()) * b.getConf().data1;
@@ -402,7 +402,7 @@ namespace Hot_Project.BattleLogic
                     }
 
                     // Type 8 with data6 == 3 adds data5 per remaining count.
-                    if (b.getType() == ImpactType.DEF_BUFF && b.getConf().data6 == 3)
+                    if (b.getType() == (int)ImpactType.DEF_BUFF && b.getConf().data6 == 3)
                     {
                         persent += ci.data5 * b.getLeftCountNum();
                         if (ci.data5 * b.getLeftCountNum() >= 0)
@@ -416,7 +416,7 @@ namespace Hot_Project.BattleLogic
                     }
                 }
 
-                if (b.getType() == ImpactType.Impact515_BrightMemoryBuff)
+                if (b.getType() == (int)ImpactType.Impact515_BrightMemoryBuff)
                 {
                     ConfImpact ci = b.getConf();
                     flatNum += ci.num[b.getLevel() - 1];
@@ -432,7 +432,7 @@ namespace Hot_Project.BattleLogic
                     }
                 }
 
-                if (b.getType() == ImpactType.EXTRA_LOW_DEF_BY_MATCH_ITEM_COUNT)
+                if (b.getType() == (int)ImpactType.EXTRA_LOW_DEF_BY_MATCH_ITEM_COUNT)
                 {
                     ConfImpact ci = b.getConf();
                     int value = ci.rate[b.getLevel() - 1];
@@ -468,12 +468,12 @@ namespace Hot_Project.BattleLogic
 
                 // Types 198 and 286 change only persent, so the type-464 recomputation below
                 // ignores them.
-                if (b.getType() == ImpactType.ARMOUR_PIERCING_198)
+                if (b.getType() == (int)ImpactType.ARMOUR_PIERCING_198)
                 {
                     ConfImpact ci = b.getConf();
                     persent += ci.data1;
                 }   
-                if (b.getType() == ImpactType.Impact286_DEF_BUFF)
+                if (b.getType() == (int)ImpactType.Impact286_DEF_BUFF)
                 {
                     ConfImpact ci = b.getConf();
                     if (b.getAttackedNum() > 0)
@@ -494,7 +494,7 @@ namespace Hot_Project.BattleLogic
             }
 
             result = (int)Math.Floor(flatNum + h.getDef() * (persent / 100f));
-            BattleBuff uniqueBuff = h.GetResistBuff(ImpactType.Impact464_TroppTalentSkill2);
+            BattleBuff uniqueBuff = h.GetResistBuff((int)ImpactType.Impact464_TroppTalentSkill2);
             if (uniqueBuff != null)
             {
                 ConfImpact ci = uniqueBuff.getConf();

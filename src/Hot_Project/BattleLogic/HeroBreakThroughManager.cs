@@ -145,7 +145,7 @@ namespace Hot_Project.BattleLogic
         /// </summary>
         public static void RecordTransferBuffKillCount(BattleLogicModel model, AbstractBattleUnit mine, AbstractBattleUnit target, int impactType)
         {
-            if ((impactType == ImpactType.BUFF_TRANSFER) && (model.getBattleType() == 1)
+            if ((impactType == (int)ImpactType.BUFF_TRANSFER) && (model.getBattleType() == 1)
                 && target.isMonster() && target.Hp <= 0)
             {
                 RecordTransferBuffKill.Param mparam = default(RecordTransferBuffKill.Param);

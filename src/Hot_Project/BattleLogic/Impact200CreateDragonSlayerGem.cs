@@ -212,7 +212,7 @@ namespace Hot_Project.BattleLogic
                 Loggers.battleLogger.debug("#Battle# without 224 rate : {0}",rate);
             }
             // Buff 224 adds its data1 flat to the rate, e.g. base 30 plus 20 gives 50.
-            var skill_224 = caster.getBuffWithType(ImpactType.Inc_Gem_Rate_224);
+            var skill_224 = caster.getBuffWithType((int)ImpactType.Inc_Gem_Rate_224);
             if (skill_224 != null)
             {
                 rate = rate + skill_224.getConf().data1;
@@ -376,7 +376,7 @@ namespace Hot_Project.BattleLogic
             {
                 var caster = casters[index];
                 //赛珊瑚 逆转沉寂的阴影
-                var buff = caster.getBuffWithType(ImpactType.Impact335_DragonSlayerSkillBuff);
+                var buff = caster.getBuffWithType((int)ImpactType.Impact335_DragonSlayerSkillBuff);
                 if (buff != null)
                 {
                     for (int j = 0; j < targets.Count; j++)
@@ -489,10 +489,10 @@ namespace Hot_Project.BattleLogic
             var index = 0;
             switch (impactType)
             {
-                case ImpactType.CreateDragonSlayerGem_200:
+                case (int)ImpactType.CreateDragonSlayerGem_200:
                 case 228:
-                case ImpactType.Impact308_GreateDragonGemsByRuneRelation:
-                case ImpactType.Impact317_DotWithAdditionalEffect:
+                case (int)ImpactType.Impact308_GreateDragonGemsByRuneRelation:
+                case (int)ImpactType.Impact317_DotWithAdditionalEffect:
                     {
                         ConfHero conf;
 

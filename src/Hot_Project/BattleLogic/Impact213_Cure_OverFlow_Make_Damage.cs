@@ -38,7 +38,7 @@ namespace Hot_Project.BattleLogic
             {
                 return null;
             }
-            BattleBuff impactBuff = caster.GetResistBuff(ImpactType.Cure_OverFlow_Make_Damage_213);
+            BattleBuff impactBuff = caster.GetResistBuff((int)ImpactType.Cure_OverFlow_Make_Damage_213);
             if(impactBuff == null)
             {
                 return null;

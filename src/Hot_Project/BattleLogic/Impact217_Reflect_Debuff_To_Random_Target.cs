@@ -19,7 +19,7 @@ namespace Hot_Project.BattleLogic
                 return null;
             }
             AbstractBattleUnit target = caster;
-            var reflectBuff = t.getBuffWithType(ImpactType.Reflect_Debuff_To_Random_Target_217);
+            var reflectBuff = t.getBuffWithType((int)ImpactType.Reflect_Debuff_To_Random_Target_217);
             if (reflectBuff != null)
             {
                 List<AbstractBattleUnit> aliveList;
@@ -51,7 +51,7 @@ namespace Hot_Project.BattleLogic
 
         public object applyReflect(AbstractBattleUnit battleHuman, AbstractBattleUnit mine)
         {
-            BattleBuff buff = battleHuman.getBuffWithType(ImpactType.Reflect_Debuff_To_Random_Target_217);
+            BattleBuff buff = battleHuman.getBuffWithType((int)ImpactType.Reflect_Debuff_To_Random_Target_217);
             if (buff != null)
             {
                 // Each reflect counts up; at data1 reflects the counter resets and the buff is
@@ -60,7 +60,7 @@ namespace Hot_Project.BattleLogic
                 if (buff.ReflectNum >= buff.getConf().data1)
                 {
                     buff.ReflectNum = 0;
-                    battleHuman.clearBuffWithType(ImpactType.Reflect_Debuff_To_Random_Target_217);
+                    battleHuman.clearBuffWithType((int)ImpactType.Reflect_Debuff_To_Random_Target_217);
                     var param = new AnimParam4Buffs();
                     param.Allocate(battleHuman, false);
                     return param;

@@ -19,13 +19,13 @@ namespace Hot_Project.BattleLogic
         {
             lastHurt = -1;
             if (!isSpecialSkill)return null;
-            BattleBuff b = t.getBuffWithType(ImpactType.Impact325_GetSkillDamageSubtractBlood, 0);
+            BattleBuff b = t.getBuffWithType((int)ImpactType.Impact325_GetSkillDamageSubtractBlood, 0);
             if (b == null)return null;
             ConfImpact data = b.getConf();
             lastHurt = data.data1;
             // Clearing after reading data1 makes the reduction apply once; a second special skill
             // finds no buff and returns null.
-            t.clearBuffWithType(ImpactType.Impact325_GetSkillDamageSubtractBlood);
+            t.clearBuffWithType((int)ImpactType.Impact325_GetSkillDamageSubtractBlood);
             return new AnimParam4Buffs(){target = BattleUnitPos.Allocate(t)};
         }
 

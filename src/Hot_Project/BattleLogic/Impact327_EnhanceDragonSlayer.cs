@@ -25,7 +25,7 @@ namespace Hot_Project.BattleLogic
                 return null;
             }
             // 检查施法者是否有强化屠龙被动
-            BattleBuff dragonBuff = mine.getBuffWithType(ImpactType.Impact328_EnhanceDragonSlayerBuff, 0);
+            BattleBuff dragonBuff = mine.getBuffWithType((int)ImpactType.Impact328_EnhanceDragonSlayerBuff, 0);
             if (dragonBuff == null)
             {
                 return null; // 没有屠龙被动
@@ -49,7 +49,7 @@ namespace Hot_Project.BattleLogic
                 return null;
             }
             // 检查施法者是否有强化屠龙被动
-            BattleBuff dragonBuff = mine.getBuffWithType(ImpactType.Impact328_EnhanceDragonSlayerBuff, 0);
+            BattleBuff dragonBuff = mine.getBuffWithType((int)ImpactType.Impact328_EnhanceDragonSlayerBuff, 0);
             if (dragonBuff == null)
             {
                 return null; // 没有屠龙被动
@@ -111,7 +111,7 @@ namespace Hot_Project.BattleLogic
                 return null;
             }
             // 检查施法者是否有强化屠龙被动
-            BattleBuff dragonBuff = mine.getBuffWithType(ImpactType.Impact328_EnhanceDragonSlayerBuff, 0);
+            BattleBuff dragonBuff = mine.getBuffWithType((int)ImpactType.Impact328_EnhanceDragonSlayerBuff, 0);
             if (dragonBuff == null)
             {
                 return null; // 没有屠龙被动
@@ -183,7 +183,7 @@ namespace Hot_Project.BattleLogic
                 AbstractBattleUnit ehanceUnit = gemGridList[i].getMiData().getEhanceDragonHuman();
                 // A gem whose enhancer has lost the buff, or that has no enhancer, is skipped,
                 // adding no animation.
-                BattleBuff dragonBuff = ehanceUnit?.getBuffWithType(ImpactType.Impact328_EnhanceDragonSlayerBuff, 0);
+                BattleBuff dragonBuff = ehanceUnit?.getBuffWithType((int)ImpactType.Impact328_EnhanceDragonSlayerBuff, 0);
                 if (dragonBuff != null)
                 {
                     ConfImpact confImpact = dragonBuff.conf;

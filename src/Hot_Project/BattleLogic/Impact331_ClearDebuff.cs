@@ -25,7 +25,7 @@ namespace Hot_Project.BattleLogic
             {
                 AbstractBattleUnit enemy = enemies[i];  
                 // 查找敌方英雄身上的扣减debuff技能
-                BattleBuff battleBuff = enemy.GetResistBuff(ImpactType.Impact331_ClearDebuff);   
+                BattleBuff battleBuff = enemy.GetResistBuff((int)ImpactType.Impact331_ClearDebuff);   
                 if (battleBuff != null)
                 {
                     object animParam187=Impact187.getInstance().Execute(battleBuff.conf, enemy);

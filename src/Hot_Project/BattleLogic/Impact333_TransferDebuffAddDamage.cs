@@ -36,7 +36,7 @@ namespace Hot_Project.BattleLogic
             for (int i = 0; i < hurtList.Count; i++)
             {
                 AbstractBattleUnit enemy=hurtList[i].Target;
-                BattleBuff battleBuff = enemy.getBuffWithType(ImpactType.Impact487_FireShield, 0);
+                BattleBuff battleBuff = enemy.getBuffWithType((int)ImpactType.Impact487_FireShield, 0);
                 // Targets holding the boom-execute-by-layer buff get no bonus damage, and their
                 // count is not added to the total.
                 if (battleBuff == null)

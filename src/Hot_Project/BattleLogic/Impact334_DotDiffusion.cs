@@ -30,8 +30,8 @@ namespace Hot_Project.BattleLogic
             for (int i = 0; i < count; i++)
             {
                 AbstractBattleUnit item = friends[i];//检测是否有不灭 永生的
-                List<BattleBuff> bbImmortal = item.getBuffWithType(ImpactType.LAST_HURT_PLUS);
-                List<BattleBuff> useEatBuff = item.getBuffWithType(ImpactType.Change_Dot_To_Hot_219);
+                List<BattleBuff> bbImmortal = item.getBuffWithType((int)ImpactType.LAST_HURT_PLUS);
+                List<BattleBuff> useEatBuff = item.getBuffWithType((int)ImpactType.Change_Dot_To_Hot_219);
                 // The comment here says "immortal". A friend with either buff is avoided so the
                 // DoT is not wasted.
                 if (bbImmortal == null && useEatBuff == null)
@@ -49,7 +49,7 @@ namespace Hot_Project.BattleLogic
             int indexFriend = model.rand.nextInt(model, count, BattleRandomType.SELECT_FRIENDS, -1, count, false);
             battleUnitSelect = notdebuffFriends[indexFriend];
             //判定两次不抵挡
-            if (battleUnitSelect != null && battleUnitSelect.getBuffWithType(ImpactType.Impact334_DotDiffusion) == null)
+            if (battleUnitSelect != null && battleUnitSelect.getBuffWithType((int)ImpactType.Impact334_DotDiffusion) == null)
             {
                 return ImpactAddBuff.getInstance().Execute(-1, -1, false, battleUnitSelect, confImpact1, skillLevel, mine, model, 0, 0);
             }

@@ -18,7 +18,7 @@ namespace Hot_Project.BattleLogic
                 return null;
             }
 
-            BattleBuff buff = mine.getBuffWithType(ImpactType.Impact337_EnchantBuff, 0);
+            BattleBuff buff = mine.getBuffWithType((int)ImpactType.Impact337_EnchantBuff, 0);
             if (buff == null)
             {
                 return null;
@@ -47,7 +47,7 @@ namespace Hot_Project.BattleLogic
             battleSkill.DoEffect(t);
             animParam.sameTimeShow.Add(battleSkill.doEffectParam);
 
-            BattleBuff buff2 = t.getBuffWithType(ImpactType.Impact337_EnchantBuff, 0);
+            BattleBuff buff2 = t.getBuffWithType((int)ImpactType.Impact337_EnchantBuff, 0);
             if (buff2 != null)
             {
                 buff2.setRound(buff.getRound());

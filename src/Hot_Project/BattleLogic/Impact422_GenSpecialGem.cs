@@ -23,7 +23,7 @@ namespace Hot_Project.BattleLogic
 				return null;
 			}
 
-			BattleBuff buff = cast.GetResistBuffWithType(ImpactType.Impact422_RandomGenSpecialGem);
+			BattleBuff buff = cast.GetResistBuffWithType((int)ImpactType.Impact422_RandomGenSpecialGem);
 			if (buff == null)
 			{
 				return null;
@@ -68,7 +68,7 @@ namespace Hot_Project.BattleLogic
 
 			// An Impact557 buff adds its level's rate on top. Level 1 with rate {10,...} turns 40
 			// into 50.
-			BattleBuff rateBuff = cast.getBuffWithType(ImpactType.Impact557_AddCreateSpecialGemRateBuff);
+			BattleBuff rateBuff = cast.getBuffWithType((int)ImpactType.Impact557_AddCreateSpecialGemRateBuff);
 			if (rateBuff != null)
 			{
 				rate += rateBuff.getConf().rate[rateBuff.getLevel() - 1];

@@ -35,7 +35,7 @@ namespace Hot_Project.BattleLogic
 			int cofi = 100;
 			if (mine != null)
 			{
-				BattleBuff impactCofiBuff = mine.GetResistBuffWithType(ImpactType.Impact419);
+				BattleBuff impactCofiBuff = mine.GetResistBuffWithType((int)ImpactType.Impact419);
 				if (impactCofiBuff != null && impactCofiBuff.getConf() != null)
 				{
 					ConfImpact confbuff = impactCofiBuff.getConf();

@@ -26,7 +26,7 @@ namespace Hot_Project.BattleLogic
 
 			Impact428AnimParam impact428AnimParam = new Impact428AnimParam();
 
-			BattleBuff buff = mine.GetResistBuff(ImpactType.Impact428);
+			BattleBuff buff = mine.GetResistBuff((int)ImpactType.Impact428);
 			if (buff != null)
 			{
 				ConfImpact conf = buff.getConf();

@@ -27,7 +27,7 @@ namespace Hot_Project.BattleLogic
 
 			Impact429AnimParam impact429AnimParam = new Impact429AnimParam();
 
-			List<BattleBuff> battleBuffs = target.getBuffWithType(ImpactType.Impact429);
+			List<BattleBuff> battleBuffs = target.getBuffWithType((int)ImpactType.Impact429);
 			if (battleBuffs != null && battleBuffs.Count > 0)
 			{
 				// 实际上只有一个buff

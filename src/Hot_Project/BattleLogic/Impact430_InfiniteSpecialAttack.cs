@@ -19,7 +19,7 @@ namespace Hot_Project.BattleLogic
 				return null;
 			}
 
-			List<BattleBuff> battleBuff = mine.getBuffWithType(ImpactType.Impact430_InfiniteSpecialAttack);
+			List<BattleBuff> battleBuff = mine.getBuffWithType((int)ImpactType.Impact430_InfiniteSpecialAttack);
 			if (battleBuff == null)
 			{
 				return null;

@@ -19,7 +19,7 @@ namespace Hot_Project.BattleLogic
 				return null;
 			}
 
-			List<BattleBuff> battleBuffList = mine.getBuffWithType(ImpactType.Impact431_InfiniteSpecialEnergy);
+			List<BattleBuff> battleBuffList = mine.getBuffWithType((int)ImpactType.Impact431_InfiniteSpecialEnergy);
 			if (battleBuffList == null)
 			{
 				return null;

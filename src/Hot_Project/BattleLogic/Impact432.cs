@@ -20,7 +20,7 @@ namespace Hot_Project.BattleLogic
 				return null;
 			}
 
-			List<BattleBuff> battleBuffList = mine.getBuffWithType(ImpactType.Impact432_InfiniteSpecialHp);
+			List<BattleBuff> battleBuffList = mine.getBuffWithType((int)ImpactType.Impact432_InfiniteSpecialHp);
 			if (battleBuffList == null)
 			{
 				return null;

@@ -26,8 +26,8 @@ namespace Hot_Project.BattleLogic
 				return null;
 			}
 
-			List<BattleBuff> buffs = mine.getBuffWithType(ImpactType.Impact434_AddMinionTriggerSkill);
-			BattleBuff buffResist = mine.GetResistBuff(ImpactType.Impact434_AddMinionTriggerSkill);
+			List<BattleBuff> buffs = mine.getBuffWithType((int)ImpactType.Impact434_AddMinionTriggerSkill);
+			BattleBuff buffResist = mine.GetResistBuff((int)ImpactType.Impact434_AddMinionTriggerSkill);
 			if (buffs == null)
 			{
 				buffs = new List<BattleBuff>();

@@ -29,7 +29,7 @@ namespace Hot_Project.BattleLogic
 			{
 				return null;
 			}
-			List<BattleBuff> battleBuffList=target.getBuffWithType(ImpactType.Impact436_RedDot);
+			List<BattleBuff> battleBuffList=target.getBuffWithType((int)ImpactType.Impact436_RedDot);
 			if(battleBuffList!=null&&battleBuffList.Count>0)
 			{
 				int realDamage=config.data2;
@@ -63,7 +63,7 @@ namespace Hot_Project.BattleLogic
 			{
 				return null;
 			}
-			List<BattleBuff> battleBuffList=target.getBuffWithType(ImpactType.Impact436_RedDot);
+			List<BattleBuff> battleBuffList=target.getBuffWithType((int)ImpactType.Impact436_RedDot);
 			if(battleBuffList==null||battleBuffList.Count<=0)
 			{
 				return null;

@@ -13,7 +13,7 @@ namespace Hot_Project.BattleLogic
 			{
 				return null;
 			}
-			BattleBuff battleBuff=mine.GetResistBuff(ImpactType.Impact437_SpellResistAddPower);
+			BattleBuff battleBuff=mine.GetResistBuff((int)ImpactType.Impact437_SpellResistAddPower);
 			if(battleBuff==null)
 			{
 				return null;

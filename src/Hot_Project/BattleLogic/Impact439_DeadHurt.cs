@@ -15,7 +15,7 @@ namespace Hot_Project.BattleLogic
 			{
 				return null;
 			}
-			List<BattleBuff> battleBuffList=mine.getBuffWithType(ImpactType.Impact439_GrowthDot);
+			List<BattleBuff> battleBuffList=mine.getBuffWithType((int)ImpactType.Impact439_GrowthDot);
 			if(battleBuffList==null||battleBuffList.Count==0)
 			{
 				return null;

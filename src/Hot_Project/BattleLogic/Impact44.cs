@@ -21,7 +21,7 @@ namespace Hot_Project.BattleLogic
 					BattleBuff battleBuff=buffList[i];
 					Impact44AnimParam.Impact44BuffAnimParam impact44BuffAnimParam = new Impact44AnimParam.Impact44BuffAnimParam();
 					impact44BuffAnimParam.ConfImpact=battleBuff.getConf();
-					if (battleBuff.getType() == ImpactType.DAMAGE_POWER_FULL) {
+					if (battleBuff.getType() == (int)ImpactType.DAMAGE_POWER_FULL) {
 						bool isDebuffResist=false;
 						// The resist check runs before the drain; a resisted debuff still takes
 						// the damage below.

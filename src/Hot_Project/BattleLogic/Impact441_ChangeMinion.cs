@@ -17,7 +17,7 @@ namespace Hot_Project.BattleLogic
 			{
 				return null;
 			}
-			List<BattleBuff> battleBuffList=target.getBuffWithType(ImpactType.Impact441_ChangeMinion);
+			List<BattleBuff> battleBuffList=target.getBuffWithType((int)ImpactType.Impact441_ChangeMinion);
 			if(battleBuffList==null||battleBuffList.Count==0)
 			{
 				return null;

@@ -22,7 +22,7 @@ namespace Hot_Project.BattleLogic
 			for(int i=0;i<abstractBattleUnits.Count;i++)
 			{
 				AbstractBattleUnit target=abstractBattleUnits[i];
-				BattleBuff battleBuff=target.GetResistBuff(ImpactType.Impact442_ReversalResist);
+				BattleBuff battleBuff=target.GetResistBuff((int)ImpactType.Impact442_ReversalResist);
 				if(battleBuff==null)
 				{
 					continue;

@@ -28,7 +28,7 @@ namespace Hot_Project.BattleLogic
 				{
 					continue;
 				}
-				BattleLogic.BattleBuff battleBuff=battleUnit.getBuffWithType(ImpactType.Impact445_DaftnessBuff,0,false);
+				BattleLogic.BattleBuff battleBuff=battleUnit.getBuffWithType((int)ImpactType.Impact445_DaftnessBuff,0,false);
 				if(battleBuff==null)
 				{
 					continue;
@@ -86,7 +86,7 @@ namespace Hot_Project.BattleLogic
 			{
 				return null;
 			}
-			BattleLogic.BattleBuff battleBuff=target.getBuffWithType(ImpactType.Impact445_DaftnessBuff,0,false);
+			BattleLogic.BattleBuff battleBuff=target.getBuffWithType((int)ImpactType.Impact445_DaftnessBuff,0,false);
 			if(battleBuff==null)
 			{
 				return null;

@@ -24,7 +24,7 @@ namespace Hot_Project.BattleLogic
             {
                 return null;
             }
-            BattleBuff b = target.getBuffWithType(ImpactType.Impact521_AddPowerWhenFriendGetHurt, 0, false);
+            BattleBuff b = target.getBuffWithType((int)ImpactType.Impact521_AddPowerWhenFriendGetHurt, 0, false);
             if (b == null)
             {
                 return null;
@@ -58,7 +58,7 @@ namespace Hot_Project.BattleLogic
                 var anim4Buffs = new AnimParam4Buffs();
                 anim4Buffs.Allocate(target, true);
                 animParam.SameTimeShow.Add(anim4Buffs);
-                var readyResultBuff = target.GetResistBuffWithType(ImpactType.Impact522_RecoverWhenTrigger521);
+                var readyResultBuff = target.GetResistBuffWithType((int)ImpactType.Impact522_RecoverWhenTrigger521);
                 if (readyResultBuff != null)
                 {
                     ConfSkill confskill = ConfSkill.Get(readyResultBuff.getConf().data1);

@@ -32,7 +32,7 @@ namespace Hot_Project.BattleLogic
             for (int i = 0, n = opponents.Count; i < n; i++)
             {
                 var op = opponents[i];
-                var resistBuff = op.GetResistBuffWithType(ImpactType.Impact529_TriggerSkillWhenEnemyRevive);
+                var resistBuff = op.GetResistBuffWithType((int)ImpactType.Impact529_TriggerSkillWhenEnemyRevive);
                 if (resistBuff == null)
                     continue;
 

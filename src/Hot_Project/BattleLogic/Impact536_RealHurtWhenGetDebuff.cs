@@ -22,7 +22,7 @@ namespace Hot_Project.BattleLogic
             if (model == null)
                 return null;
 
-            var buffs = target.getBuffWithType(ImpactType.Impact536_RealHurtWhenGetDebuff);
+            var buffs = target.getBuffWithType((int)ImpactType.Impact536_RealHurtWhenGetDebuff);
             
             if (buffs == null || buffs.Count <= 0)
                 return null;
@@ -62,7 +62,7 @@ namespace Hot_Project.BattleLogic
                         for (int j = 0; j < opponents.Count; j++)
                         {
                             var opponent = opponents[j];
-                            var buff2 = opponent.GetResistBuffWithType(ImpactType.Impact537_AddPowerWhenMaxRealHurt);
+                            var buff2 = opponent.GetResistBuffWithType((int)ImpactType.Impact537_AddPowerWhenMaxRealHurt);
                             // canTakeEffectThisRound with setPassedRound limits each opponent's
                             // buff to one energy gain per round.
                             if (buff2 != null && buff2.canTakeEffectThisRound(model))

@@ -34,7 +34,7 @@ namespace Hot_Project.BattleLogic
             for (int i = 0, n = heros.Count; i < n; i++)
             {
                 var hero = heros[i];
-                var tmpBuffs = hero.getBuffWithType(ImpactType.Impact543_TriggerSkillWhenGenerateSpecialGem);
+                var tmpBuffs = hero.getBuffWithType((int)ImpactType.Impact543_TriggerSkillWhenGenerateSpecialGem);
                 if (tmpBuffs == null || tmpBuffs.Count <= 0)
                     continue;
 
@@ -102,7 +102,7 @@ namespace Hot_Project.BattleLogic
             for (int i = 0, n = heros.Count; i < n; i++)
             {
                 var hero = heros[i];
-                var tmpBuffs = hero.getBuffWithType(ImpactType.Impact543_TriggerSkillWhenGenerateSpecialGem);
+                var tmpBuffs = hero.getBuffWithType((int)ImpactType.Impact543_TriggerSkillWhenGenerateSpecialGem);
                 if (tmpBuffs == null || tmpBuffs.Count <= 0)
                     continue;
 

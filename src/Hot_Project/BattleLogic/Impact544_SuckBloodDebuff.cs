@@ -22,7 +22,7 @@ namespace Hot_Project.BattleLogic
             if (confImpact == null)
                 return null;
 
-            if (buff == null || buff.getType() != ImpactType.Impact544_SuckBloodDebuff)
+            if (buff == null || buff.getType() != (int)ImpactType.Impact544_SuckBloodDebuff)
                 return null;
         
             if (model == null)
@@ -64,7 +64,7 @@ namespace Hot_Project.BattleLogic
             if (model == null)
                 return null;
 
-            var buffs = target.getBuffWithType(ImpactType.Impact544_SuckBloodDebuff);
+            var buffs = target.getBuffWithType((int)ImpactType.Impact544_SuckBloodDebuff);
             if (buffs == null || buffs.Count <= 0)
                 return null;
             

@@ -38,7 +38,7 @@ namespace Hot_Project.BattleLogic
                 if (friend == mine)
                     continue;
 
-                var resistBuff = friend.GetResistBuffWithType(ImpactType.Impact546_AddPowerWhenTriggleBuffSkill);
+                var resistBuff = friend.GetResistBuffWithType((int)ImpactType.Impact546_AddPowerWhenTriggleBuffSkill);
                 if (resistBuff == null)
                     continue;
 

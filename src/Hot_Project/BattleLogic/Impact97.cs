@@ -199,7 +199,7 @@ namespace Hot_Project.BattleLogic
                 impactEffectParam.IsImmune = true;
                 // Each ban-steal buff sets the target's power to rate[level-1] percent of max
                 // power. Example: max power 200, rate 30 gives 60.
-                var buffList = t.getBuffWithType(ImpactType.Impact513_ResistTransferBuff);
+                var buffList = t.getBuffWithType((int)ImpactType.Impact513_ResistTransferBuff);
                 for (int i = 0; i < buffList.Count; i++)
                 {
                     var bb = buffList[i];
