@@ -160,7 +160,7 @@ namespace Hot_Project.BattleLogic
             }
             //检查治疗溢出转吸收效果
             bool allow;
-            Impact362AnimParam anim362 = Impact362_StrongAbsorb.getInstance().Execute(this, model, getBuffWithType(362), StrongAbsorbType.AbsorbHp, realAddHp, out allow) as Impact362AnimParam;
+            Impact362AnimParam anim362 = Impact362_StrongAbsorb.getInstance().Execute(this, model, getBuffWithType(362, 0), StrongAbsorbType.AbsorbHp, realAddHp, out allow) as Impact362AnimParam;
             if (anim362 != null)
                 sameShow.Add(anim362);
             // When Impact362 does not absorb, any part of the heal above max Hp becomes shield.
@@ -388,14 +388,14 @@ namespace Hot_Project.BattleLogic
                     if (hitUnit.Hp > 0)
                     {
                         ConfImpact impactConf = null;
-                        BattleBuff nightmareBuff = hitUnit.getBuffWithType(369);
+                        BattleBuff nightmareBuff = hitUnit.getBuffWithType(369, 0);
                         if (nightmareBuff != null)
                         {
                             impactConf = nightmareBuff.conf;
                         }
                         else
                         {
-                            var incubusBuff = hitUnit.getBuffWithType(370);
+                            var incubusBuff = hitUnit.getBuffWithType(370, 0);
                             if (incubusBuff != null)
                             {
                                 impactConf = incubusBuff.conf;
@@ -479,7 +479,7 @@ namespace Hot_Project.BattleLogic
         public void CheckSpreadDebuff()
         {
             ImpactAddBuffAnimParams = null;
-            var spreadBuff = getBuffWithType(290);
+            var spreadBuff = getBuffWithType(290, 0);
             // Spreads only when buffGroup is nonzero and the level-based rate roll succeeds. rate
             // is indexed by level minus 1, so level must be at least 1. This unit is excluded from
             // the targets.

@@ -427,7 +427,7 @@ namespace Hot_Project.BattleLogic
                 }
 
                 // 扩散性伤害
-                BattleBuff buff = t.getBuffWithType((int)ImpactType.Impact473_HurtDiffusion);
+                BattleBuff buff = t.getBuffWithType((int)ImpactType.Impact473_HurtDiffusion, 0);
                 if (buff != null)
                 {
                     ConfImpact conf = buff.getConf();

@@ -154,7 +154,7 @@ namespace Hot_Project.BattleLogic
             // The static animation field is cleared on every call, so callers must read it before
             // the next call.
             MDodgeSkillHitCountableAnimParam = null;
-            var dodgeSkillHitCountable = t.getBuffWithType(223);
+            var dodgeSkillHitCountable = t.getBuffWithType(223, 0);
             if (dodgeSkillHitCountable != null)
             {
                 if (!dodgeSkillHitCountable.isExpired())
@@ -1293,7 +1293,7 @@ namespace Hot_Project.BattleLogic
 
 		public static int getMatchFactBuff(AbstractBattleUnit t)
 		{
-			BattleBuff battleBuff = t.getBuffWithType((int)ImpactType.CHANGE_MATCH_ATK);
+			BattleBuff battleBuff = t.getBuffWithType((int)ImpactType.CHANGE_MATCH_ATK, 0);
 			if (battleBuff != null)
 			{
 				return battleBuff.getConf().rate[battleBuff.getLevel() - 1];
@@ -1406,7 +1406,7 @@ namespace Hot_Project.BattleLogic
 		/// </summary>
 		public static bool isDodgedNewNormal(BattleLogicModel model, AbstractBattleUnit h)
 		{
-			BattleBuff battleBuff = h.getBuffWithType((int)ImpactType.DODGE_SKILL_NORMAL);
+			BattleBuff battleBuff = h.getBuffWithType((int)ImpactType.DODGE_SKILL_NORMAL, 0);
 			if (battleBuff != null)
 			{
 				int chance = battleBuff.getConf().rate[battleBuff.getLevel() - 1];
@@ -1529,7 +1529,7 @@ namespace Hot_Project.BattleLogic
 
 		public static int isBeboundNew(BattleLogicModel model, AbstractBattleUnit h)
 		{
-			BattleBuff battleBuff = h.getBuffWithType((int)ImpactType.HURT_REBOUND_RATE);
+			BattleBuff battleBuff = h.getBuffWithType((int)ImpactType.HURT_REBOUND_RATE, 0);
 			if (battleBuff != null)
 			{
 				// The chance grows with buff level as data1 × level.
@@ -2776,7 +2776,7 @@ namespace Hot_Project.BattleLogic
 
 		public static bool isDodgedNew(BattleLogicModel model,AbstractBattleUnit h,AbstractBattleUnit mine, int skillSn)
 		{
-			BattleBuff battleBuff = h.getBuffWithType((int)ImpactType.DODGE_SKILL_NORMAL);
+			BattleBuff battleBuff = h.getBuffWithType((int)ImpactType.DODGE_SKILL_NORMAL, 0);
 			if (battleBuff != null)
 			{
 				int chance = battleBuff.getConf().rate[battleBuff.getLevel() - 1];
@@ -2791,7 +2791,7 @@ namespace Hot_Project.BattleLogic
 		/// </summary>
 		public static bool isDodgedNewNew(BattleLogicModel model, AbstractBattleUnit h, AbstractBattleUnit mine, int skillSn)
 		{
-			var battleBuff = h.getBuffWithType((int)ImpactType.DODGE_SKILL_DAMAGE);
+			var battleBuff = h.getBuffWithType((int)ImpactType.DODGE_SKILL_DAMAGE, 0);
 			if (battleBuff != null)
 			{
 				var chance = battleBuff.getConf().rate[battleBuff.getLevel() - 1];
@@ -2819,7 +2819,7 @@ namespace Hot_Project.BattleLogic
 
 		public static BattleBuff getDodgeBuff(AbstractBattleUnit h)
 		{
-			return h.getBuffWithType((int)ImpactType.DODGE_BUFF);
+			return h.getBuffWithType((int)ImpactType.DODGE_BUFF, 0);
 		}
 
 		public static BattleBuff hasReviveBuff(AbstractBattleUnit h)
@@ -3188,7 +3188,7 @@ namespace Hot_Project.BattleLogic
 		public static int AddDamageByBuff(int currate, AbstractBattleUnit target, ConfImpact confImpact,
 			AbstractBattleUnit mine, bool IsSpecialSkill, int clearDebuffCount)
 		{
-			var buffWithType = target.getBuffWithType(193);
+			var buffWithType = target.getBuffWithType(193, 0);
 			if (buffWithType != null)
 			{
 				// The count excludes the 193 buff itself. For example, 4 buffs at data1 5 give 15.
@@ -3196,7 +3196,7 @@ namespace Hot_Project.BattleLogic
 				currate += buffWithType.getConf().data1 * count;
 			}
 
-			buffWithType = mine.getBuffWithType(258);
+			buffWithType = mine.getBuffWithType(258, 0);
 			if (buffWithType != null)
 			{
 				var count = mine.getBuffs().Count - 1;
@@ -3237,7 +3237,7 @@ namespace Hot_Project.BattleLogic
 			currate += impact257Rate;
 
 
-			buffWithType = target.getBuffWithType(180);
+			buffWithType = target.getBuffWithType(180, 0);
 			if (buffWithType != null)
 			{
 				var baseRate = buffWithType.getConf().rate[buffWithType.getLevel() - 1];
@@ -3255,7 +3255,7 @@ namespace Hot_Project.BattleLogic
 				currate += impact263Rate;
 			}
 
-			buffWithType = mine.getBuffWithType(398);
+			buffWithType = mine.getBuffWithType(398, 0);
 			if (buffWithType != null)
 			{
 				currate += buffWithType.getConf().rate[buffWithType.getLevel() - 1];
@@ -3303,7 +3303,7 @@ namespace Hot_Project.BattleLogic
 			var newCurRate = 100;
 			if (target.getBuffWithType(420) != null)
 			{
-				var targetBuff = target.getBuffWithType(420);
+				var targetBuff = target.getBuffWithType(420, 0);
 				if (confImpact != null && confImpact.type == 423)
 				{
 					if (targetBuff.getConf() != null)
@@ -3531,7 +3531,7 @@ namespace Hot_Project.BattleLogic
                 return;
             // Buff 229 grants power at most once per round. passedRound records the round in which
             // it fired.
-            var buff = t.getBuffWithType(229);
+            var buff = t.getBuffWithType(229, 0);
             if (buff != null && buff.canTakeEffectThisRound(logicModel))
             {
                 t.AddPower(buff.getConf().data1);

@@ -20,7 +20,7 @@ namespace Hot_Project.BattleLogic
             if (mine == null || mine.isDead() || mine.Hp <= 0)
                 return leftDamage;
 
-            BattleBuff battleBuff = mine.getBuffWithType(501);
+            BattleBuff battleBuff = mine.getBuffWithType(501, 0);
             if (battleBuff == null)
                 return leftDamage;
 

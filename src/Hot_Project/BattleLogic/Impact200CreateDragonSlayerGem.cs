@@ -92,7 +92,7 @@ namespace Hot_Project.BattleLogic
                     var oldDragonHuman = chooseStone.getMiData().getEhanceDragonHuman();
                     if (oldDragonHuman != null)
                     {
-                        var buff = oldDragonHuman.getBuffWithType(328);
+                        var buff = oldDragonHuman.getBuffWithType(328, 0);
                         if (buff != null)
                         {
                             // data2 0 clears the buff at once; data2 1 clears one counter per
@@ -212,7 +212,7 @@ namespace Hot_Project.BattleLogic
                 Loggers.battleLogger.debug("#Battle# without 224 rate : {0}",rate);
             }
             // Buff 224 adds its data1 flat to the rate, e.g. base 30 plus 20 gives 50.
-            var skill_224 = caster.getBuffWithType((int)ImpactType.Inc_Gem_Rate_224);
+            var skill_224 = caster.getBuffWithType((int)ImpactType.Inc_Gem_Rate_224, 0);
             if (skill_224 != null)
             {
                 rate = rate + skill_224.getConf().data1;
@@ -376,7 +376,7 @@ namespace Hot_Project.BattleLogic
             {
                 var caster = casters[index];
                 //赛珊瑚 逆转沉寂的阴影
-                var buff = caster.getBuffWithType((int)ImpactType.Impact335_DragonSlayerSkillBuff);
+                var buff = caster.getBuffWithType((int)ImpactType.Impact335_DragonSlayerSkillBuff, 0);
                 if (buff != null)
                 {
                     for (int j = 0; j < targets.Count; j++)

@@ -51,7 +51,7 @@ namespace Hot_Project.BattleLogic
 
         public object applyReflect(AbstractBattleUnit battleHuman, AbstractBattleUnit mine)
         {
-            BattleBuff buff = battleHuman.getBuffWithType((int)ImpactType.Reflect_Debuff_To_Random_Target_217);
+            BattleBuff buff = battleHuman.getBuffWithType((int)ImpactType.Reflect_Debuff_To_Random_Target_217, 0);
             if (buff != null)
             {
                 // Each reflect counts up; at data1 reflects the counter resets and the buff is

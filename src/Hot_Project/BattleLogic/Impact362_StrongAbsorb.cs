@@ -169,7 +169,7 @@ namespace Hot_Project.BattleLogic
             // reset, the last call's animation would be returned.
             MBattleUnitAddBuffAnimParam = null;
 
-            BattleBuff buff = target.getBuffWithType(362);
+            BattleBuff buff = target.getBuffWithType(362, 0);
             if (buff != null)
             {
                 AbstractBattleUnit startBattleUnit = buff.startHuman;

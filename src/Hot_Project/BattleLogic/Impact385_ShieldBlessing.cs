@@ -25,7 +25,7 @@ namespace Hot_Project.BattleLogic
             {
                 return null;
             }
-            BattleBuff buff = target.getBuffWithType(385);
+            BattleBuff buff = target.getBuffWithType(385, 0);
             if (buff == null)
             {
                 return null;

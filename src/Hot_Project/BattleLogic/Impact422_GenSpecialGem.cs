@@ -68,7 +68,7 @@ namespace Hot_Project.BattleLogic
 
 			// An Impact557 buff adds its level's rate on top. Level 1 with rate {10,...} turns 40
 			// into 50.
-			BattleBuff rateBuff = cast.getBuffWithType((int)ImpactType.Impact557_AddCreateSpecialGemRateBuff);
+			BattleBuff rateBuff = cast.getBuffWithType((int)ImpactType.Impact557_AddCreateSpecialGemRateBuff, 0);
 			if (rateBuff != null)
 			{
 				rate += rateBuff.getConf().rate[rateBuff.getLevel() - 1];

@@ -23,7 +23,7 @@ namespace Hot_Project.BattleLogic
 				return false;
 			}
 
-			BattleBuff battleBuff = mine.getBuffWithType((int)ImpactType.Impact427);
+			BattleBuff battleBuff = mine.getBuffWithType((int)ImpactType.Impact427, 0);
 			if (battleBuff != null)
 			{
 				ConfImpact conf = battleBuff.getConf();
