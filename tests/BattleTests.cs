@@ -1,0 +1,182 @@
+using System.Collections.Generic;
+using Hot_Project.BattleLogic;
+using Xunit;
+
+// The battle simulation run through its own classes: a BattleInitInfo of battle type 12 with one
+// hero against pve waves, match inputs found on the 7 x 5 board, and the output events it sends.
+public class BattleTests : System.IDisposable {
+    const int HeroConf = 9101, MonsterSn = 9201, ArraySn = 1;
+
+    readonly List<BattleOutputEvent> events = new List<BattleOutputEvent>();
+
+    static void PutRows(int heroHp, int heroAtk, int monsterAtk) {
+        ConfHero.Add(new ConfHero { sn = HeroConf, hp = heroHp, atk = heroAtk, defence = 100, relation = 1, manaPool = 100, manaStack = 1, star = 1, titleLv = new int[0], heroTaskid = new int[0] });
+        ConfMonster.Add(new ConfMonster { sn = MonsterSn, hp = 100, atk = monsterAtk, defence = 100, relation = 2, manaPool = 100, skillLv = 1, star = 1 });
+    }
+
+    static BattleInitInfo Info(params int[] waveMonsterHp) {
+        var rounds = new List<BattleInitRound>();
+        for (int i = 0; i < waveMonsterHp.Length; i++) {
+            var round = new BattleInitRound { wave = i + 1, array = ArraySn };
+            round.monsters.Add(new BattleInitMonster { sn = MonsterSn, hp = waveMonsterHp[i], roundRemain = 1 });
+            rounds.Add(round);
+        }
+        var info = new BattleInitInfo {
+            seed = 7, levelID = 1, battleType = 12,
+            battleHeros = new List<BattleHeroInitInfo> { new BattleHeroInitInfo { heroId = 1, confId = HeroConf, rank = 1, level = 1, positionId = 1, skillLevel = 1 } },
+            enemyStartInfo = new BattleEnemyInitInfo { pveRounds = rounds },
+        };
+        info.Init();
+        return info;
+    }
+
+    public void Dispose() {
+        BattleOutputEventDispacther.UnRegister(events.Add);
+    }
+
+    BattleLogicModel Start(BattleInitInfo info) {
+        BattleOutputEventDispacther.Register(events.Add);
+        BattleLogicManager.inst().Init();
+        var model = new BattleLogicModel();
+        model.Init(info);
+        return model;
+    }
+
+    // A swap of two neighbouring cells that lines up three or more of one type, the hero's colour first.
+    static BattleMoveMatchInputEvent FindMatch(BattleLogicModel model, int colour) {
+        var grids = model.getGridsModel();
+        BattleMoveMatchInputEvent any = null;
+        for (int x = 0; x < BattleGridsModel.XLEN; x++)
+            for (int y = 0; y < BattleGridsModel.YLEN; y++)
+                foreach (var (dx, dy) in new[] { (1, 0), (0, 1) }) {
+                    var a = grids.getItem(x, y);
+                    var b = grids.getItem(x + dx, y + dy);
+                    if (a == null || b == null || a.type == b.type) continue;
+                    int made = Lines(grids, b.orderX, b.orderY, a.type, a, b) ? a.type : Lines(grids, a.orderX, a.orderY, b.type, a, b) ? b.type : -1;
+                    if (made < 0) continue;
+                    var move = new BattleMoveMatchInputEvent(x, y, x + dx, y + dy, 0, model.waveAmount);
+                    if (made == colour) return move;
+                    any ??= move;
+                }
+        return any;
+    }
+
+    // Whether a cell of the given type put at (x, y), with a and b swapped, makes a line of three.
+    static bool Lines(BattleGridsModel grids, int x, int y, int type, BattleGridItem a, BattleGridItem b) {
+        int TypeAt(int i, int j) {
+            var c = grids.getItem(i, j);
+            if (c == null) return -1;
+            if (c == a) return b.type;
+            if (c == b) return a.type;
+            return c.type;
+        }
+        int Run(int dx, int dy) {
+            int n = 0;
+            for (int i = x + dx, j = y + dy; TypeAt(i, j) == type; i += dx, j += dy) n++;
+            return n;
+        }
+        return Run(1, 0) + Run(-1, 0) >= 2 || Run(0, 1) + Run(0, -1) >= 2;
+    }
+
+    BattleEndOutputEvent Play(BattleLogicModel model, int maxMoves) {
+        for (int i = 0; i < maxMoves && !model.isBattleFinish(); i++) {
+            var move = FindMatch(model, 1);
+            Assert.NotNull(move);
+            BattleLogicManager.inst().CheckInput(move, model);
+        }
+        BattleLogicManager.inst().CheckInput(new BattleEndInputEvent(0, model.waveAmount), model);
+        return Assert.IsType<BattleEndOutputEvent>(events.FindLast(e => e is BattleEndOutputEvent));
+    }
+
+    [Fact]
+    public void StrongHeroClearsTheOnlyWaveAndWins() {
+        PutRows(heroHp: 100000, heroAtk: 100000, monsterAtk: 1);
+        var model = Start(Info(10));
+        var end = Play(model, 30);
+        Assert.True(model.isBattleFinish());
+        Assert.True(end.IsWin);
+        Assert.All(model.enemies, m => Assert.True(m.Hp <= 0));
+    }
+
+    [Fact]
+    public void WeakHeroFacingAStrongMonsterLoses() {
+        PutRows(heroHp: 1, heroAtk: 1, monsterAtk: 100000);
+        var model = Start(Info(1000000));
+        var end = Play(model, 30);
+        Assert.False(end.IsWin);
+        Assert.True(model.getAllHeros().TrueForAll(h => h.Hp <= 0));
+    }
+
+    [Fact]
+    public void EndingBeforeTheBattleIsDecidedCountsAsALoss() {
+        PutRows(heroHp: 100000, heroAtk: 1, monsterAtk: 1);
+        var model = Start(Info(1000000));
+        BattleLogicManager.inst().CheckInput(new BattleEndInputEvent(0, model.waveAmount), model);
+        Assert.True(model.isBattleFinish());
+        Assert.False(Assert.IsType<BattleEndOutputEvent>(events.FindLast(e => e is BattleEndOutputEvent)).IsWin);
+    }
+
+    [Fact]
+    public void ClearingTheFirstWaveBringsTheSecond() {
+        PutRows(heroHp: 100000, heroAtk: 100000, monsterAtk: 1);
+        var model = Start(Info(10, 10));
+        Assert.Equal(1, model.getWave());
+        for (int i = 0; i < 30 && model.getWave() == 1; i++)
+            BattleLogicManager.inst().CheckInput(FindMatch(model, 1), model);
+        Assert.Equal(2, model.getWave());
+        Assert.False(model.isBattleFinish());
+        Assert.Single(model.enemies);
+        Assert.True(model.enemies[0].Hp > 0);
+    }
+
+    [Fact]
+    public void AMoveStampedWithAnotherWaveIsNotPlayed() {
+        PutRows(heroHp: 100000, heroAtk: 1, monsterAtk: 1);
+        var model = Start(Info(1000000));
+        var move = FindMatch(model, 1);
+        var stale = new BattleMoveMatchInputEvent(move.OperationItemIndexX, move.OperationItemIndexY, move.ExchangeItemIndexX, move.ExchangeItemIndexY, 0, model.waveAmount + 1);
+        BattleLogicManager.inst().CheckInput(stale, model);
+        Assert.Equal(0, model.roundTimesInput);
+        BattleLogicManager.inst().CheckInput(move, model);
+        Assert.Equal(1, model.roundTimesInput);
+    }
+
+    [Fact]
+    public void HeroStatsGrowWithLevelRankAndTitles() {
+        var conf = new ConfHero { hp = 1000, hpUpLv = 20, hpUpgrade = 100, atk = 300, atkUpLv = 5, atkUpgrade = 30, defence = 50, defUpLv = 2, defUpgrade = 10, titleLv = new[] { 1, 2 } };
+        Assert.Equal(1000 + 200 + 200 + 60, BattleLogicUtils.getBaseHp(conf, 3, 11, 0, 0));
+        Assert.Equal(300 + 50 + 60 + 15, BattleLogicUtils.getBaseAtk(conf, 3, 11, 0, 0));
+        Assert.Equal(50 + 20 + 20 + 6, BattleLogicUtils.getBaseDef(conf, 3, 11, 0, 0));
+    }
+
+    [Fact]
+    public void CommonHitDamageFollowsTheAtkToDefRatio() {
+        PutRows(heroHp: 100000, heroAtk: 1, monsterAtk: 1);
+        var model = Start(Info(1000000));
+        var hero = model.getAllHeros()[0];
+        var monster = model.enemies[0];
+        int even = BattleLogicUtils.countCommonHurt(model, hero, monster, 100, 100, 1f, 1, 0, 1, 1f, 0f, 0f, model.rand, BattleRandomType.IS_HIT_GRID);
+        int strong = BattleLogicUtils.countCommonHurt(model, hero, monster, 400, 100, 1f, 1, 0, 1, 1f, 0f, 0f, model.rand, BattleRandomType.IS_HIT_GRID);
+        Assert.InRange(even, 26, 32);
+        Assert.True(strong > 2 * even);
+    }
+
+    [Fact]
+    public void AnAttackRateBuffScalesCommonHitsAndFloorsAtOne() {
+        PutRows(heroHp: 100000, heroAtk: 1, monsterAtk: 1);
+        var model = Start(Info(1000000));
+        var hero = model.getAllHeros()[0];
+        Assert.Equal(50, BattleLogicUtils.getCommonAtk(hero, 50.0));
+        hero.addBuff(new BattleBuff(ConfImpact.Add(new ConfImpact { sn = 9301, type = 60, rate = new[] { 20 }, num = new[] { 0 } }), 1));
+        Assert.Equal(60, BattleLogicUtils.getCommonAtk(hero, 50.0));
+        hero.addBuff(new BattleBuff(ConfImpact.Add(new ConfImpact { sn = 9302, type = 60, rate = new[] { -200 }, num = new[] { 0 } }), 1));
+        Assert.Equal(1, BattleLogicUtils.getCommonAtk(hero, 50.0));
+    }
+
+    [Fact]
+    public void DamageReceivedIsFlatPlusPercent() {
+        var impact = new ConfImpact { num = new[] { 10, 0 }, rate = new[] { 20, 50 } };
+        Assert.Equal(110, BattleLogicUtils.getDamageRecive(500, impact, 1));
+        Assert.Equal(250, BattleLogicUtils.getDamageRecive(500, impact, 2));
+    }
+}
