@@ -1015,7 +1015,7 @@ namespace Hot_Project
                     break;
                 case 1090:
                     {
-                        HotMsg.SCChampionshipRankRewardData sCChampionshipRankReward = HotSingleton<ChampionshipModel>.Instance.sCChampionshipRankRewardData;
+                        HotMsg.SCChampionshipRankReward sCChampionshipRankReward = HotSingleton<ChampionshipModel>.Instance.sCChampionshipRankRewardData;
                         // The drop info comes from the hot-update message namespace and is
                         // converted to the main msg type that the reward window expects.
                         WindowManager.ShowWindow(2105, new Window_ChapterBoxGetRewardScript.Param() { FromType = FromType.FromArenaPersonalReward, DDropInfo = HotMsg.MsgUtil.ConvertToMain<msg.DDropInfo>(sCChampionshipRankReward.dropInfo) });
@@ -1023,7 +1023,7 @@ namespace Hot_Project
                     break;
                 case 1093:
                     {
-                        HotMsg.SCChampionshipRankRewardData sCChampionshipRankRewardGlobal = HotSingleton<ChampionshipModel>.Instance.sCChampionshipRankRewardData;
+                        HotMsg.SCChampionshipRankReward sCChampionshipRankRewardGlobal = HotSingleton<ChampionshipModel>.Instance.sCChampionshipRankRewardData;
                         WindowManager.ShowWindow(5823, new Window_ChampionShipBoxGetRewardScript.Param()
                         {
                             FromRewardType = FromRewardType.FromGlobalReward,

@@ -4,7 +4,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using MessageBox = HotMsg.MessageBox;
+using DMatchInfo = HotMsg.DMatchInfo;
+using DMatchHero = HotMsg.DMatchHero;
+using SCRaceBalanceInit = HotMsg.SCRaceBalanceInit;
+using DHero = msg.DHero;
 
 namespace Hot_Project
 {

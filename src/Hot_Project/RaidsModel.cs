@@ -4,6 +4,9 @@ using System.Linq;
 using HotMsg;
 using msg;
 using UnityEngine;
+using DMatchInfo = HotMsg.DMatchInfo;
+using DMatchHero = HotMsg.DMatchHero;
+using SCRaidContestInit = HotMsg.SCRaidContestInit;
 
 namespace Hot_Project
 {

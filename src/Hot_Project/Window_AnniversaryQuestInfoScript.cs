@@ -267,8 +267,8 @@ namespace Hot_Project
 				OnClickQuestItem(questLevelInfo);
 			});
 			script.SetSizeDelta(new Vector2(m_MinWidth, m_MinHeight));
-			script.SetPoint();
-			script.SetPivot();
+			script.SetPoint(1);
+			script.SetPivot(0.5f);
 			script.SetAutoAdjust(true);
 			return item;
 		}

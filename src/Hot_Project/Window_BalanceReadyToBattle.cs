@@ -773,7 +773,7 @@ namespace Hot_Project
             GameButton_BeforBattleBG.gameObject.SetActive(true);
             // Preloads battle assets for the attack team and the current opponent. Results come
             // back through startUtRotation, downloadProgress and handleOnLoadAssetFinished.
-            BattlePreLoadRes.preLoadRes4Pvp(HotSingleton<RaidsBalanceModel>.Instance.BanAtkTeamID, HotSingleton<RaidsBalanceModel>.Instance.mSCRaceBalanceMatchResult.opponentInfo, startUtRotation, downloadProgress, handleOnLoadAssetFinished);
+            BattlePreLoadRes.preLoadRes4Pvp(HotSingleton<RaidsBalanceModel>.Instance.BanAtkTeamID, HotSingleton<RaidsBalanceModel>.Instance.mSCRaceBalanceMatchResult.opponentInfo, startUtRotation, downloadProgress, handleOnLoadAssetFinished, false);
         }
 
         private void downloadProgress(int loadedCount, int sumCount)

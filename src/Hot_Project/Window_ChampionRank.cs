@@ -420,7 +420,7 @@ namespace Hot_Project
         private void OnClickReward(SliderReward data)
         {
             GameButton_RankTipClose.gameObject.SetActive(true);
-            championRankRewardTip.SetData(data);
+            championRankRewardTip.SetData(data, Vector2.zero);
         }
 
         private void OnClick_RewardTipClose()

@@ -873,7 +873,7 @@ namespace Hot_Project
 		{
 			ScBattleReturn = false;
 			GameButton_BeforBattleBG.gameObject.SetActive(value: true);
-			BattlePreLoadRes.preLoadRes4Mine(currentSelectTeamId, Singleton<MineBattleModel>.Instance.mMineMatchInfo, startUtRotation, downloadProgress, handleOnLoadAssetFinished);
+			BattlePreLoadRes.preLoadRes4Mine(currentSelectTeamId, Singleton<MineBattleModel>.Instance.mMineMatchInfo, startUtRotation, downloadProgress, handleOnLoadAssetFinished, false);
 		}
 
 		/// <summary>

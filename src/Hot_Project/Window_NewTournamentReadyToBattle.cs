@@ -760,7 +760,7 @@ namespace Hot_Project
         private void loadjAssetBeforeBattle()
         {
             GameButton_BeforBattleBG.gameObject.SetActive(value: true);
-            BattlePreLoadRes.preLoadRes4Pvp(HotSingleton<RaidsModel>.Instance.NewAtkTeamID_1, HotSingleton<RaidsModel>.Instance.mSCRaidContestMatchResult.opponentInfo, startUtRotation, downloadProgress, handleOnLoadAssetFinished);
+            BattlePreLoadRes.preLoadRes4Pvp(HotSingleton<RaidsModel>.Instance.NewAtkTeamID_1, HotSingleton<RaidsModel>.Instance.mSCRaidContestMatchResult.opponentInfo, startUtRotation, downloadProgress, handleOnLoadAssetFinished, false);
         }
 
         /// <summary>

@@ -633,7 +633,7 @@ namespace Hot_Project {
       GameButton_BeforBattleBG.gameObject.SetActive(true);
       // Preloads for LastPvpAttackTeamId, not currentSelectTeamId.
       BattlePreLoadRes.preLoadRes4Pvp(EditTeamNewModel.Instance.LastPvpAttackTeamId, HotSingleton<RaidsModel>.Instance.dMatchInfo, startUtRotation,
-        downloadProgress, handleOnLoadAssetFinished);
+        downloadProgress, handleOnLoadAssetFinished, false);
     }
 
     private void downloadProgress(int loadedCount, int sumCount)

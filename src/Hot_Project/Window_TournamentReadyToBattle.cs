@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using TMPro;
 using msg;
 using Google.Protobuf;
-using HotMsg = msg;
 namespace Hot_Project
 {
 	public class Window_TournamentReadyToBattle : UIWindow
@@ -405,7 +404,7 @@ namespace Hot_Project
 			foreach (HotMsg.DMatchHero data in teamInfo) 
 			{
 				HeroData heroData = new HeroData();
-				heroData.InitData(MsgUtil.ConvertToMain<msg.DHero>(data.hero), data.troopSn, data.troopLevel, data.troopGrade
+				heroData.InitData(HotMsg.MsgUtil.ConvertToMain<msg.DHero>(data.hero), data.troopSn, data.troopLevel, data.troopGrade
 				                               ,data.equipmentSn, data.equipmentLevel, data.equipmentRank);
 				// Server positions start at 1, so position 3 fills slot 2. A position outside 1 to
 				// 5 throws here.
@@ -417,7 +416,7 @@ namespace Hot_Project
 			// Always five items are built, matching the five slots above, including empty ones.
 			for (int i = 0; i < 5; i++)
 			{
-				RaidsHeroItemInfoScript.GetHeroItem(otherScrollViewLoop_HeroLoopList.content.gameObject).IniUI(otherHeroDatas[i],(OpenHeroInfoType)24,(OpenHeroInfoFrom)1,null,null,0,0);
+				RaidsHeroItemInfoScript.GetHeroItem(otherScrollViewLoop_HeroLoopList.content.gameObject, "Window_Raids/HeroItem").IniUI(otherHeroDatas[i],(OpenHeroInfoType)24,(OpenHeroInfoFrom)1,null,null,0,0);
 			}
 		}
 		
@@ -520,7 +519,7 @@ namespace Hot_Project
 						{
 							// Items chosen in the confirm window are turned into the hot message
 							// type before use.
-							list.Add(msg.MsgUtil.ConvertToHot<HotMsg.DItemUse>(useitems[i]));
+							list.Add(HotMsg.MsgUtil.ConvertToHot<HotMsg.DItemUse>(useitems[i]));
 						}
 						buyTokForFood(list);
 					},
@@ -623,7 +622,7 @@ namespace Hot_Project
 			GameButton_BeforBattleBG.gameObject.SetActive(true);
 			// Preload reports to three callbacks: startUtRotation when it starts, downloadProgress
 			// while it runs, and handleOnLoadAssetFinished when it ends.
-			BattlePreLoadRes.preLoadRes4Pvp(HotSingleton<RaidsModel>.Instance.ATTTeamID, HotSingleton<RaidsModel>.Instance.mSCRaidContestMatchResult.opponentInfo, startUtRotation, downloadProgress, handleOnLoadAssetFinished);
+			BattlePreLoadRes.preLoadRes4Pvp(HotSingleton<RaidsModel>.Instance.ATTTeamID, HotSingleton<RaidsModel>.Instance.mSCRaidContestMatchResult.opponentInfo, startUtRotation, downloadProgress, handleOnLoadAssetFinished, false);
 			
 		}
 
