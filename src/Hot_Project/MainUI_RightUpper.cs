@@ -199,7 +199,7 @@ namespace Hot_Project
             NotificationManager.Instance.Add("ApplicationCMD_UPDATE_NEWBATTLEPASS_REDDOT", OnUpdateNewBattlePassStatus);
             
             
-            SummonModel.Instance.RequestSummonInfo();
+            global::SummonModel.Instance.RequestSummonInfo();
             HotSingleton<SummonGemsModel>.Instance.SendCSGemSummonInit();
             
             // Works out the free-summon countdown left from locally saved data. GetSummonFreeTime2
@@ -338,7 +338,7 @@ namespace Hot_Project
         {
             bool isSummonFree = false;
             this.SummonEffect.SetActive(false);
-            int freeSummonNum = SummonModel.Instance.GetFreeSummonNum();
+            int freeSummonNum = global::SummonModel.Instance.GetFreeSummonNum();
             RedDotManager.Instance.SetPoint((int) ActionPoint.ActionPoint_501, freeSummonNum);
             if (freeSummonNum > 0)
             {
@@ -357,7 +357,7 @@ namespace Hot_Project
             // is handled here. Later Show calls refresh the summon button themselves; see IsFirst.
             NotificationManager.Instance.Remove(ApplicationCMD.UPDATE_SUMMON_DATA, OnUpdateSummonData);
             NotificationManager.Instance.Remove(ApplicationCMD.UPDATE_DAILY_REDDOT, OnUpdateDailyRedDot);
-            var summonList = SummonModel.Instance.SummonInfo.summons;
+            var summonList = global::SummonModel.Instance.SummonInfo.summons;
             // An empty summon list skips both the version check and the first-summon tip.
             if (summonList.Count > 0)
             {
@@ -389,7 +389,7 @@ namespace Hot_Project
 
             if (this.Rect_Summon_NewMark)
             {
-                this.Rect_Summon_NewMark.SetActive(SummonModel.Instance.GetNewSummonCount() > 0);
+                this.Rect_Summon_NewMark.SetActive(global::SummonModel.Instance.GetNewSummonCount() > 0);
             }
         }
 
@@ -405,7 +405,7 @@ namespace Hot_Project
             // queued below. This rate-limits the check to once per SUMMON_PUSH_TIME seconds.
             if (interval > timestamp)
             {
-                var summonList = SummonModel.Instance.SummonInfo.summons;
+                var summonList = global::SummonModel.Instance.SummonInfo.summons;
                 PlayerPrefs.SetInt(key, PlayerInfoModel.Instance.CurrentTimestamp);
                 // At least two entries are needed. Entry 1 is used only when it is the mutex 3,
                 // priority 400 group; otherwise entry 0 is used.
@@ -485,7 +485,7 @@ namespace Hot_Project
             if (IsFirst == false)
             {
                 this.Image_SummonTimeBgRed.transform.parent.gameObject.SetActive(true);
-                int freeSummonNum = SummonModel.Instance.GetFreeSummonNum();
+                int freeSummonNum = global::SummonModel.Instance.GetFreeSummonNum();
                 RedDotManager.Instance.SetPoint((int) ActionPoint.ActionPoint_501, freeSummonNum);
                 if (freeSummonNum > 0)
                 {
@@ -559,7 +559,7 @@ namespace Hot_Project
         {
             if (this.Rect_Summon_NewMark)
             {
-                this.Rect_Summon_NewMark.SetActive(SummonModel.Instance.GetNewSummonCount() > 0);
+                this.Rect_Summon_NewMark.SetActive(global::SummonModel.Instance.GetNewSummonCount() > 0);
             }
         }
 
@@ -623,14 +623,14 @@ namespace Hot_Project
                 oldTime = Time.unscaledTime;
                 //倒计时 
                 
-                if (SummonModel.Instance.FreeDSummonInfo != null)
+                if (global::SummonModel.Instance.FreeDSummonInfo != null)
                 {
                     // The server countdown, nextFreeSummonTime, is in milliseconds and is shown in
                     // seconds. While a free summon is available, the "free" text is shown instead.
-                    if (SummonModel.Instance.FreeDSummonInfo.nextFreeSummonTime > 0&&!SummonModel.Instance.IsHaveFreeSummon())
+                    if (global::SummonModel.Instance.FreeDSummonInfo.nextFreeSummonTime > 0&&!global::SummonModel.Instance.IsHaveFreeSummon())
                     {
                         this.Image_SummonTimeBgRed.gameObject.SetActive(false);
-                        this.Text_SummonCountDown.text = TimeHelper.ToTimeText4((int) (SummonModel.Instance.FreeDSummonInfo.nextFreeSummonTime / 1000));
+                        this.Text_SummonCountDown.text = TimeHelper.ToTimeText4((int) (global::SummonModel.Instance.FreeDSummonInfo.nextFreeSummonTime / 1000));
                     }
                     else if (!this.Image_SummonTimeBgRed.gameObject.activeSelf)
                     {

@@ -459,7 +459,7 @@ namespace Hot_Project {
                 OpenRaidReadyToBattleType = OpenRaidReadyToBattleType.FromPvpBattleResult
 
             });
-            WindowManager.HideWindow(1904);
+            WindowManager.HideWindow(5818);
         }
     }
 }

@@ -117,7 +117,7 @@ namespace Hot_Project
                 // when the window hides itself for lack of reward data.
                 if (rewardScript == null || dropInfo == null)
                 {
-                    WindowManager.HideWindow((int)WindowType.ONEKEY_BOX_REWARD_RESULT);
+                    WindowManager.HideWindow(10005);
                     return;
                 }
                 // The drop list is passed straight to the reward display as the window opens, not
@@ -127,7 +127,7 @@ namespace Hot_Project
             }
             else
             {
-                WindowManager.HideWindow((int)WindowType.FRO_BATTLE_RESULT);
+                WindowManager.HideWindow(10005);
             }
             // The confirm button's sound index is set here on each open, so it is applied even
             // when the window was hidden above because the data was not a Param.
@@ -141,12 +141,12 @@ namespace Hot_Project
 
         private void OnClickButtonClose(object obj)
         {
-            WindowManager.HideWindow((int)WindowType.ONEKEY_BOX_REWARD_RESULT);
+            WindowManager.HideWindow(10005);
         }
 
         private void OnClickButtonOk(object obj)
         {
-            WindowManager.HideWindow((int)WindowType.ONEKEY_BOX_REWARD_RESULT);
+            WindowManager.HideWindow(10005);
         }
 
         private void OnClickButtonEffectBg(object obj)

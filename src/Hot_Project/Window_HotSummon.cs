@@ -91,7 +91,7 @@ namespace Hot_Project
             else
             {
                 OnUpdateSummonData();
-                SummonModel.Instance.RequestSummonInfo();
+                global::SummonModel.Instance.RequestSummonInfo();
                 HotSingleton<SummonGemsModel>.Instance.SendCSGemSummonInit();
             }
             RunTimer.Instance.OnUpdate += UpdateHeroExchangeUI;
@@ -127,7 +127,7 @@ namespace Hot_Project
             _isYearHero = 0;
             if (ApplicationModel.Instance.YearHeroSummonClose)
             {
-                ConfYearHero con = ConfYearHero.Get(SummonModel.Instance.YearMonthSn);
+                ConfYearHero con = ConfYearHero.Get(global::SummonModel.Instance.YearMonthSn);
                 // Stays 0 when no config row exists for the current year-month, which keeps the
                 // year header card from being picked.
                 _isYearHero = con?.heroId ?? 0;
@@ -141,7 +141,7 @@ namespace Hot_Project
                 totalLen++;
             }
             ScrollView.gameObject.SetActive(true);
-            totalLen += SummonModel.Instance.SummonInfo.summons.Count;
+            totalLen += global::SummonModel.Instance.SummonInfo.summons.Count;
             // The list view is set up only once per window instance; later updates reuse it and
             // only reset the count when it changed, so shown items are refreshed in place.
             if (!isInit)
@@ -260,7 +260,7 @@ namespace Hot_Project
             
             // Guards against the gem-offer switch or the summon list changing after totalLen was
             // counted, which would otherwise index past the end of summons.
-            if (summonIndex >= SummonModel.Instance.SummonInfo.summons.Count)
+            if (summonIndex >= global::SummonModel.Instance.SummonInfo.summons.Count)
             {//出界了
                 return null;
             }
@@ -276,14 +276,14 @@ namespace Hot_Project
             }
             else if(firstSummonIndex >= 0 && index == firstSummonIndex)
             {
-                ConfSummonGroups conf = SummonModel.Instance.TopSummonInfo == null ? null : ConfSummonGroups.Get(SummonModel.Instance.TopSummonInfo.summonSn);
+                ConfSummonGroups conf = global::SummonModel.Instance.TopSummonInfo == null ? null : ConfSummonGroups.Get(global::SummonModel.Instance.TopSummonInfo.summonSn);
                 if (conf != null && conf.mutex == 5)
                 {
                     item = listView.NewListViewItem("ItemAtlan");
                     AtlanTitleCard itemScript = item.GetComponent<AtlanTitleCard>();
                     if (itemScript != null)
                     {
-                        itemScript.Init(SummonModel.Instance.SummonInfo.monthHeroSn, conf.sn, _isYearHero);
+                        itemScript.Init(global::SummonModel.Instance.SummonInfo.monthHeroSn, conf.sn, _isYearHero);
                     }
                     LogUtil.LogInfo("Window_summon============ItemAtlan");
 
@@ -294,7 +294,7 @@ namespace Hot_Project
                     YearCardObj itemScript = item.GetComponent<YearCardObj>();
                     if (itemScript != null)
                     {
-                        itemScript.Init(SummonModel.Instance.SummonInfo.monthHeroSn, _isYearHero);
+                        itemScript.Init(global::SummonModel.Instance.SummonInfo.monthHeroSn, _isYearHero);
                     }
                     LogUtil.LogInfo("Window_summon============ItemYear");
 
@@ -305,7 +305,7 @@ namespace Hot_Project
                     TavernTitleCard itemScript = item.GetComponent<TavernTitleCard>();
                     if (itemScript != null)
                     {
-                        itemScript.Init(SummonModel.Instance.SummonInfo.monthHeroSn, conf.sn, _isYearHero);
+                        itemScript.Init(global::SummonModel.Instance.SummonInfo.monthHeroSn, conf.sn, _isYearHero);
                     }
                     LogUtil.LogInfo("Window_summon============ItemTavern");
 
@@ -316,7 +316,7 @@ namespace Hot_Project
                     MonthCardObj itemScript = item.GetComponent<MonthCardObj>();
                     if (itemScript != null)
                     {
-                        itemScript.Init(SummonModel.Instance.SummonInfo.monthHeroSn);
+                        itemScript.Init(global::SummonModel.Instance.SummonInfo.monthHeroSn);
                     }
                     LogUtil.LogInfo("Window_summon============Item2");
 
@@ -326,7 +326,7 @@ namespace Hot_Project
             {
                 // An offer with no config row or a switched-off event returns null; the list view
                 // then stops there, so any offers after it in the list are not shown either.
-                ConfSummonGroups conf = ConfSummonGroups.Get(SummonModel.Instance.SummonInfo.summons[summonIndex].summonSn);
+                ConfSummonGroups conf = ConfSummonGroups.Get(global::SummonModel.Instance.SummonInfo.summons[summonIndex].summonSn);
                 if (conf == null)
                 {
                     return null;
@@ -386,7 +386,7 @@ namespace Hot_Project
                 {
                     // The second argument is the 1-based position within the summons list, not the
                     // list index.
-                    itemScript.Init(SummonModel.Instance.SummonInfo.summons[summonIndex],summonIndex+1);
+                    itemScript.Init(global::SummonModel.Instance.SummonInfo.summons[summonIndex],summonIndex+1);
                 }
             }
 
@@ -428,7 +428,7 @@ namespace Hot_Project
 
             // The red dot is refreshed with the free summon count left, so it stays correct after
             // summoning.
-            int count = SummonModel.Instance.GetFreeSummonNum();
+            int count = global::SummonModel.Instance.GetFreeSummonNum();
             Singleton<RedDotManager>.Instance.SetPoint(501, count, 0);
 
             if (param.CloseAc != null)

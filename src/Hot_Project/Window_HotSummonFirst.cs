@@ -201,7 +201,7 @@ namespace Hot_Project
             ConfSummonGroups summonGroups;
             // With no first-time summon data there is nothing to show, so the window hides itself
             // at once.
-            if (!SummonModel.Instance.TryGetSummonFirstData(out  summonGroups))
+            if (!global::SummonModel.Instance.TryGetSummonFirstData(out  summonGroups))
             {
                 this.Hide();           
                 return;

@@ -360,7 +360,7 @@ namespace Hot_Project
                 activitySN = questInfo.Id,
                 boxId = chestReward.sn,
             }, true);
-            WindowManager.HideWindow(1303);
+            WindowManager.HideWindow(7005);
         }
 
         /// <summary>

@@ -239,7 +239,7 @@ namespace Hot_Project
                 oldIndex = (int)Data;
             }
 
-            serverData = Singleton<SummonModel>.Instance.SummonInfo.summons[oldIndex];
+            serverData = Singleton<global::SummonModel>.Instance.SummonInfo.summons[oldIndex];
             confSummonGroups = ConfSummonGroups.Get(serverData.summonSn);
 
             if (!isInit)
@@ -268,14 +268,14 @@ namespace Hot_Project
                 (confSummonGroups.mutex == 3 && confSummonGroups.priority == 400))
             {
                 int dropCount = 100;
-                if (Singleton<SummonModel>.Instance.SummonResultDropTroopDic.ContainsKey(confSummonGroups.sn))
+                if (Singleton<global::SummonModel>.Instance.SummonResultDropTroopDic.ContainsKey(confSummonGroups.sn))
                 {
-                    dropCount = Singleton<SummonModel>.Instance.SummonResultDropTroopDic[confSummonGroups.sn].Count;
+                    dropCount = Singleton<global::SummonModel>.Instance.SummonResultDropTroopDic[confSummonGroups.sn].Count;
                 }
 
                 for (int i = centerIndex; i < centerIndex + dropCount; i++)
                 {
-                    if (Singleton<SummonModel>.Instance.GetGroupHeroIndex(i, confSummonGroups.sn) ==
+                    if (Singleton<global::SummonModel>.Instance.GetGroupHeroIndex(i, confSummonGroups.sn) ==
                         confSummonGroups.featureHeroId[0])
                     {
                         centerIndex = i;
@@ -480,8 +480,8 @@ namespace Hot_Project
             {
                 // SummonType is set before sending, so it is already in place when the result
                 // comes back.
-                Singleton<SummonModel>.Instance.SummonType = 2;
-                Singleton<SummonModel>.Instance.SendSummon(confSummonGroups.sn, 2, count);
+                Singleton<global::SummonModel>.Instance.SummonType = 2;
+                Singleton<global::SummonModel>.Instance.SendSummon(confSummonGroups.sn, 2, count);
             }
         }
 
@@ -608,7 +608,7 @@ namespace Hot_Project
 
         private int GetDataByIndex(int pageIndex)
         {
-            return Singleton<SummonModel>.Instance.GetGroupHeroIndex(pageIndex, confSummonGroups.sn);
+            return Singleton<global::SummonModel>.Instance.GetGroupHeroIndex(pageIndex, confSummonGroups.sn);
         }
 
         public string IconObjectDictionaryName;

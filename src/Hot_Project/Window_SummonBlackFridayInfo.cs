@@ -320,7 +320,7 @@ namespace Hot_Project
                 {
                     sign = confSummonGroups.sign
                 }, true);
-                Singleton<SummonModel>.Instance.RefreshSummonBox(confSummonGroups.dropId, confSummonGroups.getGiftNum, confSummonGroups.sign);
+                Singleton<global::SummonModel>.Instance.RefreshSummonBox(confSummonGroups.dropId, confSummonGroups.getGiftNum, confSummonGroups.sign);
 
                 // boxNum is decremented here before the badge and glow are redrawn, so they show
                 // the chests still left after this claim.
@@ -383,7 +383,7 @@ namespace Hot_Project
             {
                 oldIndex = (int)Data;
             }
-            serverData = Singleton<SummonModel>.Instance.SummonInfo.summons[oldIndex];
+            serverData = Singleton<global::SummonModel>.Instance.SummonInfo.summons[oldIndex];
             confSummonGroups = ConfSummonGroups.Get(serverData.summonSn);
             text_Title.text = LanguageManager.Instance.GetLanguageText(confSummonGroups.name);
             CanSummonCount = 0;
@@ -413,14 +413,14 @@ namespace Hot_Project
             // 100 is the search span used when the model holds no drop list for this group;
             // otherwise the span is the size of that list.
             int itemCount = 100;
-            if (Singleton<SummonModel>.Instance.SummonResultDropTroopDic.ContainsKey(confSummonGroups.sn))
+            if (Singleton<global::SummonModel>.Instance.SummonResultDropTroopDic.ContainsKey(confSummonGroups.sn))
             {
-                itemCount = Singleton<SummonModel>.Instance.SummonResultDropTroopDic[confSummonGroups.sn].Count;
+                itemCount = Singleton<global::SummonModel>.Instance.SummonResultDropTroopDic[confSummonGroups.sn].Count;
             }
 
             for (int i = defaultIndex; i < defaultIndex + itemCount; i++)
             {
-                if (Singleton<SummonModel>.Instance.GetGroupHeroIndex(i, confSummonGroups.sn) == confSummonGroups.featureHeroId[0])
+                if (Singleton<global::SummonModel>.Instance.GetGroupHeroIndex(i, confSummonGroups.sn) == confSummonGroups.featureHeroId[0])
                 {
                     defaultIndex = i;
                     break;
@@ -721,12 +721,12 @@ namespace Hot_Project
                 if (GuideOfflineManager.IsUseLocalData())
                 {
                     SCSummonHero _scSummonHero = GuideOfflineManager.GetSCSummonHero(Singleton<GuideManager>.Instance.Id);
-                    Singleton<SummonModel>.Instance.InitSCSummonHero(_scSummonHero);
+                    Singleton<global::SummonModel>.Instance.InitSCSummonHero(_scSummonHero);
                 }
                 else
                 {
-                    Singleton<SummonModel>.Instance.SummonType = 0;
-                    Singleton<SummonModel>.Instance.SendSummon(confSummonGroups.sn, 1, 0);
+                    Singleton<global::SummonModel>.Instance.SummonType = 0;
+                    Singleton<global::SummonModel>.Instance.SendSummon(confSummonGroups.sn, 1, 0);
                 }
                 return;
             }
@@ -735,8 +735,8 @@ namespace Hot_Project
             // when IsCanFreeSummon is set.
             if (IsCanFreeSummon)
             {
-                Singleton<SummonModel>.Instance.SummonType = 2;
-                Singleton<SummonModel>.Instance.SendSummon(confSummonGroups.sn, 2, CanSummonCount);
+                Singleton<global::SummonModel>.Instance.SummonType = 2;
+                Singleton<global::SummonModel>.Instance.SendSummon(confSummonGroups.sn, 2, CanSummonCount);
                 return;
             }
         }
@@ -745,8 +745,8 @@ namespace Hot_Project
         {
             if (IsCanFreeSummon)
             {
-                Singleton<SummonModel>.Instance.SummonType = 2;
-                Singleton<SummonModel>.Instance.SendSummon(confSummonGroups.sn, 2, CanSummonCount);
+                Singleton<global::SummonModel>.Instance.SummonType = 2;
+                Singleton<global::SummonModel>.Instance.SendSummon(confSummonGroups.sn, 2, CanSummonCount);
                 return;
             }
 
@@ -758,12 +758,12 @@ namespace Hot_Project
                 return;
             }
 
-            Singleton<SummonModel>.Instance.SummonType = 1;
+            Singleton<global::SummonModel>.Instance.SummonType = 1;
             WindowManager.ShowWindow(1118, new Window_TwiceTokenConfirmScript.Param()
             {
                 Action_Confirm = () =>
                 {
-                    Singleton<SummonModel>.Instance.SendSummon(confSummonGroups.sn, 3, 0);
+                    Singleton<global::SummonModel>.Instance.SendSummon(confSummonGroups.sn, 3, 0);
                 },
                 NeedGemNum = confSummonGroups.diamondCost
             });
@@ -776,12 +776,12 @@ namespace Hot_Project
                 return;
             }
 
-            Singleton<SummonModel>.Instance.SummonType = 1;
+            Singleton<global::SummonModel>.Instance.SummonType = 1;
             WindowManager.ShowWindow(1118, new Window_TwiceTokenConfirmScript.Param()
             {
                 Action_Confirm = () =>
                 {
-                    Singleton<SummonModel>.Instance.SendSummon(confSummonGroups.sn, 4, 0);
+                    Singleton<global::SummonModel>.Instance.SendSummon(confSummonGroups.sn, 4, 0);
                 },
                 NeedGemNum = confSummonGroups.diamond10Cost
             });
@@ -993,7 +993,7 @@ namespace Hot_Project
 
         int GetDataByIndex(int pageIndex)
         {
-            return Singleton<SummonModel>.Instance.GetGroupHeroIndex(pageIndex, confSummonGroups.sn);
+            return Singleton<global::SummonModel>.Instance.GetGroupHeroIndex(pageIndex, confSummonGroups.sn);
         }
 
         /// <summary>

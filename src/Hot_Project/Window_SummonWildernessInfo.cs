@@ -318,7 +318,7 @@ namespace Hot_Project
                 req.sign = confSummonGroups.sign;
                 Functions.Net.Send(req);
 
-                SummonModel.Instance.RefreshSummonBox(confSummonGroups.dropId, confSummonGroups.getGiftNum, confSummonGroups.sign);
+                global::SummonModel.Instance.RefreshSummonBox(confSummonGroups.dropId, confSummonGroups.getGiftNum, confSummonGroups.sign);
 
                 boxNum--;
 
@@ -378,7 +378,7 @@ namespace Hot_Project
             {
                 oldIndex = (int)Data;
             }
-            serverData = SummonModel.Instance.SummonInfo.summons[oldIndex];
+            serverData = global::SummonModel.Instance.SummonInfo.summons[oldIndex];
 
             confSummonGroups = ConfSummonGroups.Get(serverData.summonSn);
             text_Title.text = LanguageManager.Instance.GetLanguageText(confSummonGroups.name);
@@ -387,9 +387,9 @@ namespace Hot_Project
 
             // The hidden-hero list is filled from this banner only if it is empty, so one set
             // earlier by another banner is kept.
-            if (SummonModel.Instance.HideHeroList.Count == 0)
+            if (global::SummonModel.Instance.HideHeroList.Count == 0)
             {
-                SummonModel.Instance.HideHeroList = confSummonGroups.hideHeroId.ToList();
+                global::SummonModel.Instance.HideHeroList = confSummonGroups.hideHeroId.ToList();
             }
 
             IconObjectDictionaryName = "";
@@ -444,13 +444,13 @@ namespace Hot_Project
             {
 
                 int count = 100;
-                if(SummonModel.Instance.SummonResultDropTroopDic.ContainsKey(confSummonGroups.sn))
+                if(global::SummonModel.Instance.SummonResultDropTroopDic.ContainsKey(confSummonGroups.sn))
                 {
-                    count = SummonModel.Instance.SummonResultDropTroopDic[confSummonGroups.sn].Count;
+                    count = global::SummonModel.Instance.SummonResultDropTroopDic[confSummonGroups.sn].Count;
                 }
                 for (int i = index; i < index + count; i++)
                 {
-                    if (SummonModel.Instance.GetGroupHeroIndex(i, confSummonGroups.sn) == confSummonGroups.featureHeroId[0])
+                    if (global::SummonModel.Instance.GetGroupHeroIndex(i, confSummonGroups.sn) == confSummonGroups.featureHeroId[0])
                     {
                         index = i;
                         break;
@@ -691,19 +691,19 @@ namespace Hot_Project
         {
             if (IsCanFreeSummon)
             {
-                SummonModel.Instance.SummonType = 2;
-                SummonModel.Instance.SendSummon(confSummonGroups.sn, 2, CanSummonCount);
+                global::SummonModel.Instance.SummonType = 2;
+                global::SummonModel.Instance.SendSummon(confSummonGroups.sn, 2, CanSummonCount);
             }
             else
             {
                 if (!GemIsEnu(confSummonGroups.diamondCost))
                     return;
-                SummonModel.Instance.SummonType = 1;
+                global::SummonModel.Instance.SummonType = 1;
                 WindowManager.ShowWindow(WindowID.WindowID_TwiceTokenConfirm, new Window_TwiceTokenConfirmScript.Param
                 {
                     Action_Confirm = () =>
                     {
-                        SummonModel.Instance.SendSummon(confSummonGroups.sn, 3);
+                        global::SummonModel.Instance.SendSummon(confSummonGroups.sn, 3);
                     },
                     NeedGemNum = confSummonGroups.diamondCost
                 });
@@ -714,12 +714,12 @@ namespace Hot_Project
         {
             if (!GemIsEnu(confSummonGroups.diamond10Cost))
                 return;
-            SummonModel.Instance.SummonType = 1;
+            global::SummonModel.Instance.SummonType = 1;
             WindowManager.ShowWindow(WindowID.WindowID_TwiceTokenConfirm, new Window_TwiceTokenConfirmScript.Param
             {
                 Action_Confirm = () =>
                 {
-                    SummonModel.Instance.SendSummon(confSummonGroups.sn, 4);
+                    global::SummonModel.Instance.SendSummon(confSummonGroups.sn, 4);
                 },
                 NeedGemNum = confSummonGroups.diamond10Cost
             });
@@ -729,12 +729,12 @@ namespace Hot_Project
         {
             if (!GemIsEnu(confSummonGroups.diamond30Cost))
                 return;
-            SummonModel.Instance.SummonType = 1;
+            global::SummonModel.Instance.SummonType = 1;
             WindowManager.ShowWindow(WindowID.WindowID_TwiceTokenConfirm, new Window_TwiceTokenConfirmScript.Param
             {
                 Action_Confirm = () =>
                 {
-                    SummonModel.Instance.SendSummon(confSummonGroups.sn, 5);
+                    global::SummonModel.Instance.SendSummon(confSummonGroups.sn, 5);
                 },
                 NeedGemNum = confSummonGroups.diamond30Cost
             });
@@ -1015,13 +1015,13 @@ namespace Hot_Project
         {
             if (confSummonGroups.mutex == 1)
             {
-                return SummonModel.Instance.GetGroupHeroAndTroopIndex(pageIndex, confSummonGroups.sn, confSummonGroups.troopGroupId);
+                return global::SummonModel.Instance.GetGroupHeroAndTroopIndex(pageIndex, confSummonGroups.sn, confSummonGroups.troopGroupId);
             }
             else if (confSummonGroups.mutex == 2)
             {
-                return SummonModel.Instance.GetGroupTroopIndex(pageIndex, confSummonGroups.troopGroupId);
+                return global::SummonModel.Instance.GetGroupTroopIndex(pageIndex, confSummonGroups.troopGroupId);
             }
-            return SummonModel.Instance.GetGroupHeroIndex(pageIndex, confSummonGroups.sn);
+            return global::SummonModel.Instance.GetGroupHeroIndex(pageIndex, confSummonGroups.sn);
         }
 
         float oldTime = 0;

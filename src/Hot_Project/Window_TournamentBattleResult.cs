@@ -560,7 +560,7 @@ namespace Hot_Project
             {
                 OpenRaidReadyToBattleType = OpenRaidReadyToBattleType.FromPvpBattleResult
             });
-            WindowManager.HideWindow(1904);
+            WindowManager.HideWindow(5804);
         }
 
         private void OnClickFeedBack()
