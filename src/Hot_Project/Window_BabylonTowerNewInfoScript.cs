@@ -355,12 +355,12 @@ namespace Hot_Project
             // The last quest id that opened this window is stored in PlayerPrefs. When a new quest
             // id opens it, the tab is reset to the levels tab; when the same quest reopens, the
             // previous m_MenuIndex is kept.
-            int btNewId = PlayerPrefs.GetInt("Window_BabylonTowerInfoScript_OpenData", 0);
+            int btNewId = PlayerPrefs.GetInt("Window_BabylonTowerNewInfoScript_OpenData", 0);
             if (m_QuestInfo != null)
             {
                 if (btNewId != m_QuestInfo.Id)
                 {
-                    PlayerPrefs.SetInt("Window_BabylonTowerInfoScript_OpenData", m_QuestInfo.Id);
+                    PlayerPrefs.SetInt("Window_BabylonTowerNewInfoScript_OpenData", m_QuestInfo.Id);
                     m_MenuIndex = 1;
                 }
                 m_QuestLevelInfos = m_QuestInfo.GetBTQuestLevelInfoList();
