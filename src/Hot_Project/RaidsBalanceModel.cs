@@ -4,10 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using DMatchInfo = HotMsg.DMatchInfo;
-using DMatchHero = HotMsg.DMatchHero;
-using SCRaceBalanceInit = HotMsg.SCRaceBalanceInit;
-using DHero = msg.DHero;
 
 namespace Hot_Project
 {
@@ -19,8 +15,8 @@ namespace Hot_Project
 
         List<HeroData> _teamHeroBalanceData = new List<HeroData>();
         public List<int> _BalanceTakeBoxs = new List<int>();
-        public DMatchInfo dMatchInfo { get; private set; }
-        public SCRaceBalanceInit mSCRaceBalanceInit { get; private set; }
+        public HotMsg.DMatchInfo dMatchInfo { get; private set; }
+        public HotMsg.SCRaceBalanceInit mSCRaceBalanceInit { get; private set; }
         public SCRaceBalanceUpdate mSCRaceBalanceUpdate { get; private set; }
         public SCRaceBalanceLogUpdate mSCRaceBalanceLogUpdate { get; private set; }
         public SCRaceBalanceMatchResult mSCRaceBalanceMatchResult { get; private set; }
@@ -30,14 +26,14 @@ namespace Hot_Project
 
         #region 匹配
         #region 报名
-        public int GetBalanceMatchInfoTeamPower(DMatchInfo info)
+        public int GetBalanceMatchInfoTeamPower(HotMsg.DMatchInfo info)
         {
             int teamPower = 0;
-            foreach(DMatchHero data in info.heros)
+            foreach(HotMsg.DMatchHero data in info.heros)
             {
                 var heroData = new HeroData();
                 heroData.InitData(
-                    MsgUtil.ConvertToMain<DHero>(data.hero),
+                    MsgUtil.ConvertToMain<msg.DHero>(data.hero),
                     data.troopSn,
                     data.troopLevel,
                     data.troopGrade,
@@ -67,7 +63,7 @@ namespace Hot_Project
         }
 
 
-        public void SCRaceBalanceInit(SCRaceBalanceInit data)
+        public void SCRaceBalanceInit(HotMsg.SCRaceBalanceInit data)
         {
             // The first init message is stored whole and triggers a ranking request. Later ones
             // only overwrite sn and the fields flagged as Specified, so unset fields keep their

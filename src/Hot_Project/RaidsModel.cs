@@ -4,9 +4,6 @@ using System.Linq;
 using HotMsg;
 using msg;
 using UnityEngine;
-using DMatchInfo = HotMsg.DMatchInfo;
-using DMatchHero = HotMsg.DMatchHero;
-using SCRaidContestInit = HotMsg.SCRaidContestInit;
 
 namespace Hot_Project
 {
@@ -16,7 +13,7 @@ namespace Hot_Project
         private long lastPlayerId = 0;
         public bool result { get; private set; } = false;
         public int errorCode { get; private set; } = 0;
-        public DMatchInfo dMatchInfo { get; private set; }
+        public HotMsg.DMatchInfo dMatchInfo { get; private set; }
         public int DefTeamID { get; private set; } = 701;
         public int ATTTeamID { get; private set; } = 7001;
         public int NewDefTeamID_1 { get; private set; } = 1001;
@@ -73,7 +70,7 @@ namespace Hot_Project
 
                 // A new DMatchInfo is built on each successful match, so its hero list starts
                 // empty and heroes are never carried over from the previous opponent.
-                dMatchInfo = new DMatchInfo();
+                dMatchInfo = new HotMsg.DMatchInfo();
                 dMatchInfo.isRobort = obj.opponentInfo.isRobort;
                 dMatchInfo.id = obj.opponentInfo.id;
                 dMatchInfo.name = obj.opponentInfo.Name;
@@ -133,7 +130,7 @@ namespace Hot_Project
                 // heroes through the hero object.
                 foreach (var item in obj.opponentInfo.heros)
                 {
-                    var info = new DMatchHero();
+                    var info = new HotMsg.DMatchHero();
                     var hero = new HotMsg.DHero();
                     hero.id = item.hero.id;
                     hero.confId = item.hero.confId;
@@ -178,7 +175,7 @@ namespace Hot_Project
         /// Computes an opponent's team power with the same rule as the arena match, and also fills
         /// the tournament enemy slots as a side effect.
         /// </summary>
-        public int GetMatchInfoTeamPower(DMatchInfo info)
+        public int GetMatchInfoTeamPower(HotMsg.DMatchInfo info)
         {
             int GetTeamPower = 0;
             foreach (var item in info.heros)
@@ -204,7 +201,7 @@ namespace Hot_Project
         /// Splits an opponent's power across the three new-mode defence teams by teamId; heroes in
         /// any other team are ignored, so all three outputs are 0 for an empty hero list.
         /// </summary>
-        public void GetTournamentMatchInfoTeamPower(DMatchInfo info, out int power_1 ,out int power_2, out int power_3)
+        public void GetTournamentMatchInfoTeamPower(HotMsg.DMatchInfo info, out int power_1 ,out int power_2, out int power_3)
         {
             power_1 = 0;
             power_2 = 0;
@@ -252,7 +249,7 @@ namespace Hot_Project
 
         #region 突袭者锦标赛
 
-        public SCRaidContestInit mSCRaidContestInit { get; private set; }
+        public HotMsg.SCRaidContestInit mSCRaidContestInit { get; private set; }
         public SCRaidContestUpdate mSCRaidContestUpdate { get; private set; }
         public SCRaidContestLogUpdate mSCRaidContestLogUpdate { get; private set; }
         public SCRaidContestMatchResult mSCRaidContestMatchResult { get; private set; }
@@ -327,7 +324,7 @@ namespace Hot_Project
         /// <summary>
         /// 初始化数据
         /// </summary>
-        public void SCRaidContestInit(SCRaidContestInit data)
+        public void SCRaidContestInit(HotMsg.SCRaidContestInit data)
         {
             if (mSCRaidContestInit != null)
             {
