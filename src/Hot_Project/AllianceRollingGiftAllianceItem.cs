@@ -8,6 +8,8 @@ using Spine.Unity;
 using DG.Tweening;
 using UnityEngine.Events;
 using UnityEngine.UI;
+using CSBuyNoRechargeGift = msg.CSBuyNoRechargeGift;
+using DDropInfo = msg.DDropInfo;
 
 namespace Hot_Project
 {

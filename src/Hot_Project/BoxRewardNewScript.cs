@@ -5,6 +5,7 @@ using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 using HotMsg;
+using DDropInfo = msg.DDropInfo;
 namespace Hot_Project
 {
     /// <summary>

@@ -7,6 +7,8 @@ using UnityEngine;
 using HotMsg;
 using wxb;
 using System.Linq;
+using DBonus = msg.DBonus;
+using DDropInfo = msg.DDropInfo;
 namespace Hot_Project
 {
     //----------------------------- 锦标赛 ------------------------

@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using DGiftInfo = msg.DGiftInfo;
 
 namespace Hot_Project
 {

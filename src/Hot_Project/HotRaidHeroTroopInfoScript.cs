@@ -110,7 +110,7 @@ namespace Hot_Project
             ArtifactItem.transform.localScale = Vector3.one * 0.88f;
             // Set even when artifactData is null; AS_ShowEmpty is the state passed for drawing the
             // slot.
-            ArtifactItem.SetData(artifactData, ArtifactState.AS_ShowEmpty, IsCheckEquipRedPoint: CurteamID);
+            ArtifactItem.SetData(artifactData, ArtifactState.AS_ShowEmpty, CurteamID: CurteamID);
         }
         #endregion
 

@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using DRankingInfo = HotMsg.DRankingInfo;
 
 namespace Hot_Project
 {
@@ -212,7 +213,7 @@ namespace Hot_Project
 
             CSObtainStageReward req = new CSObtainStageReward();
             req.rewardId = rewardInfo.levelId;
-            HotNet.Send<CSObtainStageReward>(req);
+            HotNet.Send(req);
         }
 
         public void OnSCObtainStageReward(SCObtainStageReward data)
@@ -233,7 +234,7 @@ namespace Hot_Project
                 FromType = FromType.InfiniteTowerRewards,
                 TitleText = titleText,
                 SubTitleText = subTitle,
-                DDropInfo = MsgUtil.ConvertToMain(data.dropInfo),
+                DDropInfo = MsgUtil.ConvertToMain<msg.DDropInfo>(data.dropInfo),
                 Ok = delegate ()
                 {
                     NotificationManager.Instance.Notify("ApplicationCMD_InfiniteTowerRewardInfoUpdate");

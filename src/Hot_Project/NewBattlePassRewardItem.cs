@@ -7,6 +7,7 @@ using ProtoBuf.Meta;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
+using DDropInfo = msg.DDropInfo;
 namespace Hot_Project
 {
     /// <summary>

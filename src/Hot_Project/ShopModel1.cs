@@ -1,5 +1,6 @@
 using HotMsg;
 using msg;
+using DDropInfo = msg.DDropInfo;
 
 namespace Hot_Project
 {

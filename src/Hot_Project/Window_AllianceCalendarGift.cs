@@ -6,6 +6,9 @@ using HotMsg;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
+using CSBuyNoRechargeGift = msg.CSBuyNoRechargeGift;
+using DDailyGrid = msg.DDailyGrid;
+using DGiftInfo = msg.DGiftInfo;
 
 namespace Hot_Project
 {

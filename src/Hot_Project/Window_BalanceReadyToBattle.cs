@@ -7,6 +7,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
 using DG.Tweening;
+using DMatchHero = HotMsg.DMatchHero;
 #endregion
 
 

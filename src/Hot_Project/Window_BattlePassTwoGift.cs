@@ -7,6 +7,9 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.Events;
 using UnityEngine.UI;
+using DBonus = msg.DBonus;
+using DDropInfo = msg.DDropInfo;
+using DGiftInfo = msg.DGiftInfo;
 
 namespace Hot_Project
 {

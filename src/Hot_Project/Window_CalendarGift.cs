@@ -6,6 +6,10 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
+using CSBuyNoRechargeGift = msg.CSBuyNoRechargeGift;
+using DBonus = msg.DBonus;
+using DDailyGrid = msg.DDailyGrid;
+using DDropInfo = msg.DDropInfo;
 
 namespace Hot_Project
 {

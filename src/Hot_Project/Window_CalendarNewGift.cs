@@ -7,6 +7,9 @@ using msg;
 using HotMsg;
 using Hot_Project;
 using Spine.Unity;
+using DBonus = msg.DBonus;
+using DDailyGrid = msg.DDailyGrid;
+using DDropInfo = msg.DDropInfo;
 
 namespace Hot_Project
 {

@@ -6,6 +6,10 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Utils;
+using CSBuyNoRechargeGift = msg.CSBuyNoRechargeGift;
+using DBonus = msg.DBonus;
+using DDailyGrid = msg.DDailyGrid;
+using DDropInfo = msg.DDropInfo;
 
 namespace Hot_Project
 {

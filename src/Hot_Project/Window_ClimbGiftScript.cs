@@ -7,6 +7,9 @@ using msg;
 using HotMsg;
 using TMPro;
 using Spine.Unity;
+using DBonus = msg.DBonus;
+using DDropInfo = msg.DDropInfo;
+using DGiftInfo = msg.DGiftInfo;
 
 namespace Hot_Project
 {

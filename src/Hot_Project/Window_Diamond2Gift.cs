@@ -5,6 +5,8 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
+using DDropInfo = msg.DDropInfo;
+using DGiftInfo = msg.DGiftInfo;
 
 namespace Hot_Project
 {

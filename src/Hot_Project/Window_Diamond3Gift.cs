@@ -6,6 +6,9 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
+using DBonus = msg.DBonus;
+using DDropInfo = msg.DDropInfo;
+using DGiftInfo = msg.DGiftInfo;
 
 namespace Hot_Project
 {

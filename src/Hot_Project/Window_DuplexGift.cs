@@ -6,6 +6,9 @@ using System.Collections.Generic;
 using HotMsg;
 using msg;
 using UnityEngine.Events;
+using DBonus = msg.DBonus;
+using DDropInfo = msg.DDropInfo;
+using DGiftInfo = msg.DGiftInfo;
 
 namespace Hot_Project
 {

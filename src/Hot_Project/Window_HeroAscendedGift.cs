@@ -7,6 +7,9 @@ using UnityEngine;
 using UnityEngine.UI;
 using SuperScrollView;
 using HotMsg;
+using DBonus = msg.DBonus;
+using DDropInfo = msg.DDropInfo;
+using DGiftInfo = msg.DGiftInfo;
 
 namespace Hot_Project
 {

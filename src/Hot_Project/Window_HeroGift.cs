@@ -5,6 +5,9 @@ using TMPro;
 using HotMsg;
 using UnityEngine;
 using UnityEngine.UI;
+using DBonus = msg.DBonus;
+using DDropInfo = msg.DDropInfo;
+using DGiftInfo = msg.DGiftInfo;
 
 namespace Hot_Project
 {

@@ -6,6 +6,8 @@ using TMPro;
 using UnityEngine.Events;
 using msg;
 using HotMsg;
+using DDropInfo = msg.DDropInfo;
+using DGiftInfo = msg.DGiftInfo;
 
 namespace Hot_Project
 {

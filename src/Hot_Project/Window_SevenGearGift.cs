@@ -5,6 +5,10 @@ using UnityEngine.UI;
 using msg;
 using HotMsg;
 using TMPro;
+using CSBuyNoRechargeGift = msg.CSBuyNoRechargeGift;
+using DBonus = msg.DBonus;
+using DDropInfo = msg.DDropInfo;
+using DGiftInfo = msg.DGiftInfo;
 
 namespace Hot_Project
 {

@@ -6,6 +6,9 @@ using UnityEngine;
 using UnityEngine.Events;
 using msg;
 using HotMsg;
+using DBonus = msg.DBonus;
+using DDropInfo = msg.DDropInfo;
+using DGiftInfo = msg.DGiftInfo;
 
 namespace Hot_Project
 {

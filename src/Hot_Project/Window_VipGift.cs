@@ -188,7 +188,7 @@ namespace Hot_Project
                 if (Application.platform == RuntimePlatform.WindowsEditor ||
                     Application.platform == RuntimePlatform.OSXEditor)
                 {
-                    CSGmCmd gmCmd = new CSGmCmd
+                    HotMsg.CSGmCmd gmCmd = new HotMsg.CSGmCmd
                     {
                         operateType = 25
                     };
