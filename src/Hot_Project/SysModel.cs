@@ -511,16 +511,16 @@ namespace Hot_Project
             item2.SetEnhanceAtk(atk, 0, atkType);
 
             var atkAdd4Hero = item1.EnhancePowerAdd4Hero;
-            item1.SetEnhancePowerAdd(item2.EnhancePowerAdd4Hero);
-            item2.SetEnhancePowerAdd(atkAdd4Hero);
+            item1.SetEnhancePowerAdd(item2.EnhancePowerAdd4Hero, 0);
+            item2.SetEnhancePowerAdd(atkAdd4Hero, 0);
 
             var buffAddLayer4Hero = item1.buffAddLayer4Hero;
             var buffAddLayer4Monster = item1.buffAddLayer4Monster;
-            item1.SetEnhanceBuffAddLayer(item2.buffAddLayer4Hero, item2.buffAddLayer4Monster);
-            item2.SetEnhanceBuffAddLayer(buffAddLayer4Hero, buffAddLayer4Monster);
+            item1.SetEnhanceBuffAddLayer(item2.buffAddLayer4Hero, item2.buffAddLayer4Monster, 0);
+            item2.SetEnhanceBuffAddLayer(buffAddLayer4Hero, buffAddLayer4Monster, 0);
 
-            item1.RefreshEnhanceDragonSlayer();
-            item2.RefreshEnhanceDragonSlayer();
+            item1.RefreshEnhanceDragonSlayer(0);
+            item2.RefreshEnhanceDragonSlayer(0);
 
             var isEnhancedSpecialGem = item1.IsSpecialGemEnhanced;
             var specialGemBuffIcon = item1.EnhanceSpecialGemBuffIcon;
