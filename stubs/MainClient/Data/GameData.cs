@@ -5,14 +5,23 @@ using System.Collections.Generic;
 
 public partial class AllianceData
 {
+    public AllianceInfo AllianceInfo;
+    public int AllianceSelfInfo, AllianceTitanData, AllinaceWarData;
+    public object GetAllianceMemberInfos() { return default(object); }
+    public int GetMemberRequestCount() { return 0; }
 }
 
 public partial class LevelInfo
 {
+    public ConfLevelInfo ConfLevelInfo;
+    public int ChapterId, Index;
+    public int[] Id;
 }
 
 public partial class ChapterInfo
 {
+    public int CurLevelInfo, Index;
+    public bool IsLastLevel(object p0) { return false; }
 }
 
 public partial class HeroData
@@ -25,8 +34,9 @@ public partial class HeroData
     public List<int> AssistSkillList = new List<int>();
     public TroopData carryTroop;
     public bool IsHaveFamily, IsLock, IsNew;
-    public int AssistAtk, AssistDef, AssistHp, Attack, CurHp, Defence, Dhero, FightNum, HeroLevel,
-        HeroMaxEvolveLevel, Hp, ID, SuperElementMaxUseCount, TeamCost;
+    public int AssistAtk, AssistDef, AssistHp, Attack, ConfHeroEvolveNext, CurHp, Defence,
+        FightNum, HeroLevel, HeroMaxEvolveLevel, Hp, ID, SuperElementMaxUseCount, TeamCost;
+    public msg.DHero Dhero;
     public string Name;
     public void CreateBalanceHeroData(HeroData p0) { }
     public void InitAllianceWarData(object p0, int p1, int p2, int p3, int p4, int p5, int p6, int p7) { }
@@ -35,13 +45,16 @@ public partial class HeroData
     public void InitDataBySn(int p0, int p1) { }
     public void InitDataBySn(int p0, int p1, int p2) { }
     public void InitDataBySn(int p0, int p1, int p2, int p3, int p4) { }
+    public void InitTalentPro(object p0, object p1, ref int p2, ref int p3, ref int p4) { }
     public static void IsInTeam(HeroData p0) { }
-    public static object TeamSort(HeroData p0) { return default(object); }
+    public void PreviewEvolveProperty(object p0, out int p1, out int p2, out int p3) { p1 = default; p2 = default; p3 = default; }
+    public static int TeamSort(HeroData hero) { return 0; }
 }
 
 public partial class TroopData
 {
     public ConfTroops ConfTroops;
+    public bool IsNew;
     public int GradeLevel, ID, Level, Star, TeamPower;
     public void InitDataByListID(int p0) { }
     public void InitDataByListID(int p0, int p1) { }
@@ -88,7 +101,7 @@ public partial class ArtifactData
     public void SetArtifactDataBySn(int p0) { }
     public void SetArtifactDataBySn(int p0, int p1) { }
     public void SetArtifactDataBySn(int p0, object p1, object p2) { }
-    public static void TeamSort(ArtifactData p0) { }
+    public static int TeamSort(ArtifactData artifact) { return 0; }
 }
 
 public partial class ShopGemsItem

@@ -171,106 +171,37 @@ public enum MineBattleType
     attackQuest = 0, finder = 1,
 }
 
-public static class MessageQueueType
+public enum MessageQueueType
 {
-    public const int None = 0;
-    public const int ActivityEntry = 1;
-    public const int ActivityPetPigMonkeyPack = 2;
-    public const int Alliance = 3;
-    public const int AllianceTape = 4;
-    public const int AncientMoreCardPack = 5;
-    public const int AnniversaryGift = 6;
-    public const int ArenaShow = 7;
-    public const int AskTalentInfo = 8;
-    public const int BabylonTowerOpen = 9;
-    public const int BatMasterGiftPop = 10;
-    public const int BattleLevelPass = 11;
-    public const int BattlePassPopup = 12;
-    public const int BattlePassTwoPopup = 13;
-    public const int CHAMPION_DAY_REWARD = 14;
-    public const int CHAMPION_NEW_ACT = 15;
-    public const int CHAMPION_SLIDER_ADD_SCORE = 16;
-    public const int Christmas = 17;
-    public const int GIFT_1204 = 18;
-    public const int GIFT_1206 = 19;
-    public const int GrowthFundPack = 20;
-    public const int HeroSkinGiftPack = 21;
-    public const int HeroTowerReadyPack = 22;
-    public const int HerosSelShowFoePopUp = 23;
-    public const int HotBraveFoot = 24;
-    public const int HotClimbTowerCombatGiftPack = 25;
-    public const int HotClimbTowerInfiniteEnergyGiftPack = 26;
-    public const int HotClimbTowerRebateGiftPack = 27;
-    public const int HotClimbTowerStepFragmentGiftPack = 28;
-    public const int HotCrystalGift = 29;
-    public const int HotEquipDrawCoupon = 30;
-    public const int HotGiftPop = 31;
-    public const int HotHeroBreakoutContract = 32;
-    public const int HotHeroCriticalContract = 33;
-    public const int HotHeroGrowthContract = 34;
-    public const int HotHeroMarry = 35;
-    public const int HotHeroSkillContract = 36;
-    public const int HotHeroStrengthContract = 37;
-    public const int HotHeroUpdateContract = 38;
-    public const int HotItemGift = 39;
-    public const int HotLogin = 40;
-    public const int HotLoveLetter = 41;
-    public const int HotMoneyGift = 42;
-    public const int HotPetAdmission = 43;
-    public const int HotPetSkeletonChestMadness = 44;
-    public const int HotPetSkeletonHoldHimback = 45;
-    public const int HotPetSkeletonMonkeyKing = 46;
-    public const int HotPromoteEquipItemGift = 47;
-    public const int HotPromoteItemGift = 48;
-    public const int HotPromoteRuneItemGift = 49;
-    public const int HotPromoteSkillGift = 50;
-    public const int HotRegularMonthVipMonth = 51;
-    public const int HotRegularMonthVipSemiAnnual = 52;
-    public const int HotUpdateNotifyWindow_MysteriousGift = 53;
-    public const int INVITEATION_NEWFRIENDUI = 54;
-    public const int InvadeShowPackage = 55;
-    public const int Invite = 56;
-    public const int LimitSkinGiftPop = 57;
-    public const int MESSAGEQUEUE_NEW_2022_GIFT = 58;
-    public const int MainMessageWorldBossReward = 59;
-    public const int MergeBuild = 60;
-    public const int MonthQuestRacePass = 61;
-    public const int MonthQuestRaceStartPlot = 62;
-    public const int MonthRaceOpen = 63;
-    public const int MonthRaceRank = 64;
-    public const int MonthRaceReward = 65;
-    public const int MysteryBookTypeChestAward = 66;
-    public const int MysteryBookTypeGift = 67;
-    public const int MysteryBookTypeMusic = 68;
-    public const int MysteryBookTypePiggyBank = 69;
-    public const int NEW_BATTLE_PASS = 70;
-    public const int NEW_BATTLE_PASS_CLOSE = 71;
-    public const int NEW_BATTLE_PASS_SYSTEM_NOTIFY = 72;
-    public const int NEW_SHOW_SPECIAL_GIFT = 73;
-    public const int NewHeroGiftPack = 74;
-    public const int NewPetSkillGiftPack = 75;
-    public const int NewPromoteGiftPack = 76;
-    public const int OfferRewardPopUp = 77;
-    public const int POP_MAIL_OPENED = 78;
-    public const int PetSkinGiftPack = 79;
-    public const int Puzzle_GIft = 80;
-    public const int S2ChallengeGift = 81;
-    public const int SCSendSettlementUI_BT = 82;
-    public const int SCSendSettlementUI_NEW_BT = 83;
-    public const int SHOW_CHAMPION_TIP_WINDOW = 84;
-    public const int SPECIAL_SELL = 85;
-    public const int Sell_Gift_Window = 86;
-    public const int TipOpenEntry = 87;
-    public const int Train_Reward = 88;
-    public const int UltimateHeroBreakPopup = 89;
-    public const int UnlockSwordDemandPopUp = 90;
-    public const int VersionTips_ONE_SAY = 91;
-    public const int WEEK_CARD_BOX_TIP = 92;
-    public const int WindowGiftBegin = 93;
-    public const int WndGift1202 = 94;
-    public const int kAllPassCoustomReward = 95;
-    public const int kJourneyResult = 96;
-    public const int kSpecialPassCoustomReward = 97;
+    None = 0, ActivityEntry = 1, ActivityPetPigMonkeyPack = 2, Alliance = 3, AllianceTape = 4,
+    AncientMoreCardPack = 5, AnniversaryGift = 6, ArenaShow = 7, AskTalentInfo = 8,
+    BabylonTowerOpen = 9, BatMasterGiftPop = 10, BattleLevelPass = 11, BattlePassPopup = 12,
+    BattlePassTwoPopup = 13, CHAMPION_DAY_REWARD = 14, CHAMPION_NEW_ACT = 15,
+    CHAMPION_SLIDER_ADD_SCORE = 16, Christmas = 17, GIFT_1204 = 18, GIFT_1206 = 19,
+    GrowthFundPack = 20, HeroSkinGiftPack = 21, HeroTowerReadyPack = 22, HerosSelShowFoePopUp = 23,
+    HotBraveFoot = 24, HotClimbTowerCombatGiftPack = 25, HotClimbTowerInfiniteEnergyGiftPack = 26,
+    HotClimbTowerRebateGiftPack = 27, HotClimbTowerStepFragmentGiftPack = 28, HotCrystalGift = 29,
+    HotEquipDrawCoupon = 30, HotGiftPop = 31, HotHeroBreakoutContract = 32,
+    HotHeroCriticalContract = 33, HotHeroGrowthContract = 34, HotHeroMarry = 35,
+    HotHeroSkillContract = 36, HotHeroStrengthContract = 37, HotHeroUpdateContract = 38,
+    HotItemGift = 39, HotLogin = 40, HotLoveLetter = 41, HotMoneyGift = 42, HotPetAdmission = 43,
+    HotPetSkeletonChestMadness = 44, HotPetSkeletonHoldHimback = 45, HotPetSkeletonMonkeyKing = 46,
+    HotPromoteEquipItemGift = 47, HotPromoteItemGift = 48, HotPromoteRuneItemGift = 49,
+    HotPromoteSkillGift = 50, HotRegularMonthVipMonth = 51, HotRegularMonthVipSemiAnnual = 52,
+    HotUpdateNotifyWindow_MysteriousGift = 53, INVITEATION_NEWFRIENDUI = 54, InvadeShowPackage = 55,
+    Invite = 56, LimitSkinGiftPop = 57, MESSAGEQUEUE_NEW_2022_GIFT = 58,
+    MainMessageWorldBossReward = 59, MergeBuild = 60, MonthQuestRacePass = 61,
+    MonthQuestRaceStartPlot = 62, MonthRaceOpen = 63, MonthRaceRank = 64, MonthRaceReward = 65,
+    MysteryBookTypeChestAward = 66, MysteryBookTypeGift = 67, MysteryBookTypeMusic = 68,
+    MysteryBookTypePiggyBank = 69, NEW_BATTLE_PASS = 70, NEW_BATTLE_PASS_CLOSE = 71,
+    NEW_BATTLE_PASS_SYSTEM_NOTIFY = 72, NEW_SHOW_SPECIAL_GIFT = 73, NewHeroGiftPack = 74,
+    NewPetSkillGiftPack = 75, NewPromoteGiftPack = 76, OfferRewardPopUp = 77, POP_MAIL_OPENED = 78,
+    PetSkinGiftPack = 79, Puzzle_GIft = 80, S2ChallengeGift = 81, SCSendSettlementUI_BT = 82,
+    SCSendSettlementUI_NEW_BT = 83, SHOW_CHAMPION_TIP_WINDOW = 84, SPECIAL_SELL = 85,
+    Sell_Gift_Window = 86, TipOpenEntry = 87, Train_Reward = 88, UltimateHeroBreakPopup = 89,
+    UnlockSwordDemandPopUp = 90, VersionTips_ONE_SAY = 91, WEEK_CARD_BOX_TIP = 92,
+    WindowGiftBegin = 93, WndGift1202 = 94, kAllPassCoustomReward = 95, kJourneyResult = 96,
+    kSpecialPassCoustomReward = 97,
 }
 
 public enum HeroListSortType

@@ -5,16 +5,29 @@ using System.Collections.Generic;
 
 public partial class HeroModel : Singleton<HeroModel>
 {
+    private readonly Dictionary<int, HeroData> datas = new Dictionary<int, HeroData>();
+
+    public void Add(int id, HeroData data) { datas[id] = data; }
+    public void UpdateData(int id, HeroData data) { datas[id] = data; }
+    public void Remove(int id) { datas.Remove(id); }
+    public bool ContainsKey(int id) { return datas.ContainsKey(id); }
+
+    public HeroData GetDataByKey(int id)
+    {
+        HeroData data;
+        return datas.TryGetValue(id, out data) ? data : null;
+    }
+
+    public int[] GetAllKeys() { return new List<int>(datas.Keys).ToArray(); }
+    public HeroData[] GetAllValues() { return new List<HeroData>(datas.Values).ToArray(); }
+    public int Length { get { return datas.Count; } }
+
+    public HeroData m_RemainOldHeroData;
     public System.Action OnUpdate;
     public bool IsAllDataFull, IsAssistantCardEnough, IsItemUseEnough, IsMainCardEnough;
-    public int Length, m_RemainOldHeroData;
-    public void Add(object p0, HeroData p1) { }
     public void CSHeroGrowUp(object p0, List<msg.DHeroGrowUpItem> p1, List<msg.DHeroGrowUpItem> p2) { }
     public void ClearHeroIDs() { }
     public void ClearNewState() { }
-    public object GetAllKeys() { return default(object); }
-    public HeroData[] GetAllValues() { return new HeroData[0]; }
-    public HeroData GetDataByKey(int p0) { return default(HeroData); }
     public string GetEffectName(object p0) { return ""; }
     public void GetHeroEvolveInfo(int p0, object p1, object p2) { }
     public bool IsAssistantCard(HeroData p0) { return false; }
@@ -22,9 +35,40 @@ public partial class HeroModel : Singleton<HeroModel>
     public bool IsSelectHero(object p0) { return false; }
     public bool IsTrainerCard(HeroData p0) { return false; }
     public void RefreshHeroIDInfo(int p0) { }
-    public void Remove(int p0) { }
     public void RemoveHeroIDs(object p0) { }
-    public void UpdateData(object p0, HeroData p1) { }
+}
+
+public partial class TroopModel : Singleton<TroopModel>
+{
+    private readonly Dictionary<int, TroopData> datas = new Dictionary<int, TroopData>();
+
+    public void Add(int id, TroopData data) { datas[id] = data; }
+    public void UpdateData(int id, TroopData data) { datas[id] = data; }
+    public void Remove(int id) { datas.Remove(id); }
+    public bool ContainsKey(int id) { return datas.ContainsKey(id); }
+
+    public TroopData GetDataByKey(int id)
+    {
+        TroopData data;
+        return datas.TryGetValue(id, out data) ? data : null;
+    }
+
+    public int[] GetAllKeys() { return new List<int>(datas.Keys).ToArray(); }
+    public TroopData[] GetAllValues() { return new List<TroopData>(datas.Values).ToArray(); }
+    public int Length { get { return datas.Count; } }
+
+    public System.Action OnUpdate;
+
+    public bool HasTroopData(int id) { return datas.ContainsKey(id); }
+
+    public void ClearNewState() { }
+
+    /// <summary>The troops whose config has the given relation.</summary>
+    public List<TroopData> GetSameRelationTroops(int relation)
+    {
+        return new List<TroopData>(datas.Values).FindAll(troop => troop.ConfTroops != null && troop.ConfTroops.relation == relation);
+    }
+
 }
 
 public partial class PlayerModel : Singleton<PlayerModel>
@@ -52,15 +96,38 @@ public partial class PlayerModel : Singleton<PlayerModel>
 
 public partial class ItemModel : Singleton<ItemModel>
 {
+    private readonly Dictionary<int, ItemData> datas = new Dictionary<int, ItemData>();
+
+    public void Add(int id, ItemData data) { datas[id] = data; }
+    public void UpdateData(int id, ItemData data) { datas[id] = data; }
+    public void Remove(int id) { datas.Remove(id); }
+    public bool ContainsKey(int id) { return datas.ContainsKey(id); }
+
+    public ItemData GetDataByKey(int id)
+    {
+        ItemData data;
+        return datas.TryGetValue(id, out data) ? data : null;
+    }
+
+    public int[] GetAllKeys() { return new List<int>(datas.Keys).ToArray(); }
+    public ItemData[] GetAllValues() { return new List<ItemData>(datas.Values).ToArray(); }
+    public int Length { get { return datas.Count; } }
+
+    /// <summary>How many of the item sn the player holds.</summary>
+    public int GetNumByID(int sn)
+    {
+        int num = 0;
+        foreach (ItemData item in datas.Values)
+            if (item.ConfItem != null && item.ConfItem.sn == sn)
+                num += item.Num;
+        return num;
+    }
+
     public System.Action OnUpdate;
     public void ClearNewState() { }
-    public bool ContainsKey(int p0) { return false; }
     public msg.DHumanBuff GetAddItemRes() { return default(msg.DHumanBuff); }
-    public ItemData[] GetAllValues() { return new ItemData[0]; }
-    public ItemData GetDataByKey(int p0) { return default(ItemData); }
     public string GetItemEndTime(object p0) { return ""; }
     public List<ItemData> GetItemForTypeAndStar(int p0, int p1) { return new List<ItemData>(); }
-    public int GetNumByID(int p0) { return 0; }
     public msg.DHumanBuff GetQuestSweepItem() { return default(msg.DHumanBuff); }
     public bool IsItemBeyondEndTime(object p0) { return false; }
 }
@@ -206,14 +273,21 @@ public partial class DataCollectionManager : Singleton<DataCollectionManager>
 
 public partial class MessageQueueManager : Singleton<MessageQueueManager>
 {
-    public int messageDataDict;
-    public void AddMessage(int p0) { }
-    public void AddMessage(int p0, bool p1) { }
-    public void AddMessage(int p0, bool p1, object[] p2) { }
-    public void CheckMessageQueue(int p0) { }
-    public object GetMsgDataDict() { return default(object); }
-    public bool IsContainKey(int p0) { return false; }
-    public void RemoveMessage(int p0) { }
+    /// <summary>Queued messages by id, each with its arguments.</summary>
+    public Dictionary<int, object[]> messageDataDict = new Dictionary<int, object[]>();
+
+    public Dictionary<int, object[]> GetMsgDataDict() { return messageDataDict; }
+
+    public void AddMessage(int id, bool immediately = false, object[] args = null) { messageDataDict[id] = args; }
+    public void AddMessage(MessageQueueType type, bool immediately = false, object[] args = null) { AddMessage((int)type, immediately, args); }
+    public bool IsContainKey(int id) { return messageDataDict.ContainsKey(id); }
+    public void RemoveMessage(int id) { messageDataDict.Remove(id); }
+    public void RemoveMessage(MessageQueueType type) { RemoveMessage((int)type); }
+
+    /// <summary>Shows the next queued message; the queue is only kept here, so nothing shows.</summary>
+    public void CheckMessageQueue(int id) { }
+    public void CheckMessageQueue(MessageQueueType type) { }
+
 }
 
 public partial class GuideManager : Singleton<GuideManager>
@@ -302,9 +376,9 @@ public partial class WorldMapModel : Singleton<WorldMapModel>
     public int CompleteS1LevelId, CompleteS2LevelId, CompleteS3LevelId, CompleteS4LevelId,
         CompleteS5LevelId, CurChapterId, CurLevelId, CurWorldMapState;
     public void CheckStoryResDownload() { }
-    public void GetChapterInfo(int p0) { }
+    public ChapterInfo GetChapterInfo(int chapter) { return null; }
     public ChapterInfo GetCurChapterInfo(int chapter) { return null; }
-    public object GetLevelInfo(int p0) { return default(object); }
+    public LevelInfo GetLevelInfo(int levelId) { return null; }
     public List<int> GetPassHardLevels(object p0) { return new List<int>(); }
     public List<int> GetPassLegendLevels(object p0) { return new List<int>(); }
     public bool IsPassLevel(int p0) { return false; }

@@ -325,8 +325,8 @@ public partial class ConfHero : ConfTable<ConfHero>
     public int PosX, PosY, atk, atkBreak, atkSkill, atkUpLv, atkUpLvBreak, atkUpgrade, cardSize,
         casterMinion, defBreak, defUpLv, defUpLvBreak, defUpgrade, defence, exp, family, heroClass,
         heroInherited, hp, hpBreak, hpUpLv, hpUpLvBreak, hpUpgrade, manaPool, manaStack,
-        passiveSkill, realm, relation, resist, skillMaxLv, specialSkill, speed, star,
-        summonCardSize, summonPosX, summonPosY;
+        passiveSkill, passiveSkillMaxLv, realm, relation, resist, skillMaxLv, specialSkill, speed,
+        star, summonCardSize, summonPosX, summonPosY;
     public int[] heroTaskid, titleLv;
     public string card, heroTitle, icon, maxTitle, model, name, version;
 }
@@ -351,13 +351,13 @@ public partial class ConfHeroBreakOpen : ConfTable<ConfHeroBreakOpen>
 public partial class ConfHeroEvolve : ConfTable<ConfHeroEvolve>
 {
     public int buff1, buff2, buff3, buff4;
-    public string battleEffect, evolveBgImage, frameImage, raidHeadIconEffect;
+    public string battleEffect, evolveBgImage, frameImage, heroCardEffect, raidHeadIconEffect;
 }
 
 public partial class ConfHeroUpLevel : ConfTable<ConfHeroUpLevel>
 {
     public float colorAdd;
-    public int supplyExp, upgradeExp;
+    public int cardFood, supplyExp, upgradeExp;
 }
 
 public partial class ConfHeroUpgrade : ConfTable<ConfHeroUpgrade>
@@ -413,8 +413,10 @@ public partial class ConfLevelData : ConfTable<ConfLevelData>
 public partial class ConfLevelInfo : ConfTable<ConfLevelInfo>
 {
     public int Step_limit, attackMissionData, battleData, battleSkill, battleSkill2, battleSkill3,
-        battleSkill4EnergyFull, battlefield, chapter, energy, energyMax, energyPer,
-        enterMissionData, isFormal, manaCast, manaMax, superElement, winMissionData;
+        battleSkill4EnergyFull, battlefield, chapter, endDrama, energy, energyMax, energyPer,
+        enterBattleData, enterMissionData, failedMissionData, firstEnterBattleData,
+        firstKillWaveData, isFormal, killWaveData, manaCast, manaMax, superElement,
+        victoryMissionData, winMissionData;
     public int[] breakTaskHerosn, breakTasksn, element, elementBoard, heroTeam;
     public string name;
 }
@@ -602,4 +604,6 @@ public partial class ConfUiHelp : ConfTable<ConfUiHelp>
 
 public partial class ConfYearHero : ConfTable<ConfYearHero>
 {
+    public int heroId;
+    public string topDesc;
 }

@@ -649,6 +649,24 @@ namespace msg
     }
 
     [ProtoContract]
+    public class SCSummonHero : msg_base
+    {
+        [ProtoMember(1)] public List<DBonus> result { get; set; } = new List<DBonus>();
+        [ProtoMember(2)] public long freeSummonTime { get; set; }
+        [ProtoMember(3)] public bool specWeight { get; set; }
+        [ProtoMember(4)] public List<int> additionalSummonCnt { get; set; } = new List<int>();
+        [ProtoMember(5)] public List<DBonus> additionalSummonResult { get; set; } = new List<DBonus>();
+    }
+
+    [ProtoContract]
+    public class SCSummonInfo : msg_base
+    {
+        [ProtoMember(1)] public List<DSummonInfo> summons { get; set; } = new List<DSummonInfo>();
+        [ProtoMember(2)] public int monthHeroSn { get; set; }
+        [ProtoMember(3)] public int yearHeroSn { get; set; }
+    }
+
+    [ProtoContract]
     public class SCTeamUpdate : msg_base
     {
         [ProtoMember(1)] public List<DTeam> teams { get; set; } = new List<DTeam>();
