@@ -625,7 +625,7 @@ public class Window_SummonShowHarvest : UIWindow
             //回收当前spine
             if (heroBodyObj)
             {
-                heroBodyObj.transform.SetParent(BattleFramework.PoolManager.SingleTon().transform, false);
+                heroBodyObj.transform.SetParent(PoolManager.SingleTon().transform, false);
                 heroBodyObj.SetActive(true);
                 heroBodyObj = null;
             }
@@ -786,7 +786,7 @@ public class Window_SummonShowHarvest : UIWindow
                     }
                     else
                     {
-                        BattleFramework.PoolManager.instance.ClearOnePool(confdata.model);
+                        PoolManager.instance.ClearOnePool(confdata.model);
                         UnityEngine.Object.Destroy(heroBodyObj);
                         heroBodyObj = null;
 
@@ -801,7 +801,7 @@ public class Window_SummonShowHarvest : UIWindow
                 }
                 else
                 {
-                    BattleFramework.PoolManager.instance.ClearOnePool(confdata.model);
+                    PoolManager.instance.ClearOnePool(confdata.model);
                     UnityEngine.Object.Destroy(heroBodyObj);
                     heroBodyObj = null;
                     // Without a body object there is no colour-control animation to call back, so
@@ -1285,7 +1285,7 @@ public class Window_SummonShowHarvest : UIWindow
             //回收当前spine
             if (heroBodyObj)
             {
-                heroBodyObj.transform.SetParent(BattleFramework.PoolManager.SingleTon().transform, false);
+                heroBodyObj.transform.SetParent(PoolManager.SingleTon().transform, false);
                 heroBodyObj.SetActive(true);
                 heroBodyObj = null;
             }
@@ -1438,7 +1438,7 @@ public class Window_SummonShowHarvest : UIWindow
                     }
                     else
                     {
-                        BattleFramework.PoolManager.instance.ClearOnePool(confdata.model);
+                        PoolManager.instance.ClearOnePool(confdata.model);
                         UnityEngine.Object.Destroy(heroBodyObj);
                         heroBodyObj = null;
 
@@ -1450,7 +1450,7 @@ public class Window_SummonShowHarvest : UIWindow
                 }
                 else
                 {
-                    BattleFramework.PoolManager.instance.ClearOnePool(confdata.model);
+                    PoolManager.instance.ClearOnePool(confdata.model);
                     UnityEngine.Object.Destroy(heroBodyObj);
                     heroBodyObj = null;
                     UnityUtil.SetTimeOut(2.4f, () =>

@@ -1337,7 +1337,7 @@ namespace Hot_Project
             if (this.TauntMovie)
             {
                 PoolInstantiater.UnSpawn(true, this.TauntMovie, null, false);
-                this.TauntMovie.transform.SetParent(BattleFramework.PoolManager.SingleTon().transform);
+                this.TauntMovie.transform.SetParent(PoolManager.SingleTon().transform);
                 this.TauntMovie = null;
             }
         }

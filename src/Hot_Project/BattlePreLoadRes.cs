@@ -1387,7 +1387,7 @@ namespace Hot_Project
             if (!MinionPoolObj.Contains(item))
             {
                 MinionPoolObj.Add(item);
-                item.transform.SetParent(BattleFramework.PoolManager.SingleTon().transform,false);
+                item.transform.SetParent(PoolManager.SingleTon().transform,false);
             }
         }
         public static void DestroyDamageUIDic()
@@ -1692,11 +1692,11 @@ namespace Hot_Project
             for (int i = 0; i < shandianLine.Count; i++)
             {
                 string item = shandianLine[i];
-                BattleFramework.PoolManager.instance.ClearOnePool(item);
+                PoolManager.instance.ClearOnePool(item);
             }
             for (int i = 0; i < resNameArrPartical.Count; i++)
             {
-                BattleFramework.PoolManager.instance.ClearOnePool(resNameArrPartical[i]);
+                PoolManager.instance.ClearOnePool(resNameArrPartical[i]);
             }
             // The skill particle pools must be cleared before ClearRes at the end of this method,
             // because ClearRes empties SkillParticalDic and these names would then be lost.
@@ -1704,11 +1704,11 @@ namespace Hot_Project
             while (itor.MoveNext())
             {
                 var item = itor.Current;
-                BattleFramework.PoolManager.instance.ClearOnePool(item.Key);
+                PoolManager.instance.ClearOnePool(item.Key);
             }
             for (int i = 0; i < resNameArrSpine.Count; i++)
             {
-                BattleFramework.PoolManager.instance.ClearOnePool(resNameArrSpine[i]);
+                PoolManager.instance.ClearOnePool(resNameArrSpine[i]);
             }
             foreach (var item in DamageUIDic)
             {
@@ -1719,7 +1719,7 @@ namespace Hot_Project
                         // Pooled damage numbers and drops are moved under the pool root. This
                         // keeps them out of the battle UI hierarchy until delayUnloadSome destroys
                         // them.
-                        dmgUI.transform.SetParent(BattleFramework.PoolManager.instance.transform);
+                        dmgUI.transform.SetParent(PoolManager.instance.transform);
                     }
                 }
             }
@@ -1727,7 +1727,7 @@ namespace Hot_Project
             {
                 if (item && item.gameObject)
                 {
-                    item.transform.SetParent(BattleFramework.PoolManager.instance.transform);
+                    item.transform.SetParent(PoolManager.instance.transform);
                 }
             }
             foreach (var item in MinionPoolObj)

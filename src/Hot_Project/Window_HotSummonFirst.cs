@@ -861,7 +861,7 @@ namespace Hot_Project
             if (heroBodyObj)
             {
                 PoolInstantiater.UnSpawn(true, heroBodyObj);
-                heroBodyObj.transform.SetParent(BattleFramework.PoolManager.SingleTon().transform, false);
+                heroBodyObj.transform.SetParent(PoolManager.SingleTon().transform, false);
                 heroBodyObj.SetActive(true);
             }
             

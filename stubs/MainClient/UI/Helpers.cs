@@ -77,14 +77,12 @@ public static partial class ExtendUtils {
     public static void SetAnchorPositionY(Transform t, float y) { var r = (RectTransform)t; r.anchoredPosition = new Vector2(r.anchoredPosition.x, y); }
 }
 
-namespace BattleFramework {
-    // The battle's object pools by resource name, under one holder object.
-    public partial class PoolManager : MonoBehaviour {
-        static PoolManager single;
-        public static PoolManager instance { get { return SingleTon(); } }
-        public static PoolManager SingleTon() { return single != null ? single : (single = new GameObject("PoolManager").AddComponent<PoolManager>()); }
-        public readonly HashSet<string> Pools = new HashSet<string>();
-        public bool IsHasPool(string name) { return Pools.Contains(name); }
-        public void ClearOnePool(string name) { Pools.Remove(name); }
-    }
+// The battle's object pools by resource name, under one holder object.
+public partial class PoolManager : MonoBehaviour {
+    static PoolManager single;
+    public static PoolManager instance { get { return SingleTon(); } }
+    public static PoolManager SingleTon() { return single != null ? single : (single = new GameObject("PoolManager").AddComponent<PoolManager>()); }
+    public readonly HashSet<string> Pools = new HashSet<string>();
+    public bool IsHasPool(string name) { return Pools.Contains(name); }
+    public void ClearOnePool(string name) { Pools.Remove(name); }
 }

@@ -54,7 +54,7 @@ public partial class Window_HeroAscendedByItem : UIWindow { public partial class
 public partial class Window_GetVoucherScript : UIWindow { public partial class Param { public int VoucherCount; } }
 public partial class Window_ChangeNameScript : UIWindow { public partial class Param { public string Name; } }
 public partial class Window_BattlePassTwiceNotarizeScript : UIWindow { public partial class Param { public string TitleText; public string DecsText; public int Exp; public Action OnNotarize; } }
-public partial class Window_BattlePassScript : UIWindow { public partial class Param { public int MenuType; public bool IsMovePanel; } }
+public partial class Window_BattlePassScript : UIWindow { public partial class Param { public MenuType MenuType; public bool IsMovePanel; } }
 public partial class Window_BagUseItem3Script : UIWindow { public partial class Param { public int itemId; } }
 public partial class Window_ArtifactAnimationScript : UIWindow { public partial class Param { public ArtifactData ArtifactData; public List<ArtifactData> ArtifactDatas; public Action CallBack; } }
 public partial class Window_AllianceTwiceNotarize1Script : UIWindow { public partial class Param { public string TitleText; public string DescText; public int Type; public string MiddleText; public Action OnMiddleClick; } }
