@@ -117,7 +117,7 @@ public partial class SummonItemColorControl { public void PlayAnimation(Action o
 public partial class SummonAirtfactColorControl { public void PlayAnimation(Action onEnd) { onEnd?.Invoke(); } public void JumpAnim() { } }
 
 public partial class HeroDisplayHandle { public object Conf; public void SetData(object confHero) { Conf = confHero; } public void SetMaskEnable(bool on) { } public void SetSkeletonFreeze(bool on) { } public void Dispose() { Conf = null; } }
-public partial class HeroDisplayHandlePool { public object Conf; public void SetData(object confHero, Action onLoaded = null) { Conf = confHero; onLoaded?.Invoke(); } public void DestroySpine() { Conf = null; } }
+public partial class HeroDisplayHandlePool : MonoBehaviour { public Spine.Unity.SkeletonGraphic skeletonGraphic; public object Conf; public void SetData(object confHero, Action onLoaded = null) { Conf = confHero; onLoaded?.Invoke(); } public void DestroySpine() { Conf = null; } }
 
 // Result rows of battle windows.
 public partial class TokenForBattleResult {
@@ -170,3 +170,31 @@ public partial class Window_HeroBreakLevelUp {
     public static bool IsMax;
 }
 public partial class Window_MineWarReadyScript { public static int playerSelectTeamId; }
+
+// Panels of the main client's alliance windows, built on the window's root and driven by its life cycle.
+public partial class AlliancePanel {
+    public GameObject Root; public int WindowId; public object Data; public bool Open;
+    public AlliancePanel(GameObject root, int windowId) { Root = root; WindowId = windowId; }
+    public void OnInit() { }
+    public void OnData(object data) { Data = data; }
+    public void OnOpen() { Open = true; }
+    public void OnUpdateView() { }
+    public void OnClose() { Open = false; }
+}
+public partial class AllianceInfoScript : AlliancePanel { public AllianceInfoScript(GameObject root, int windowId) : base(root, windowId) { } }
+public partial class AllianceMemberListScript : AlliancePanel { public AllianceMemberListScript(GameObject root, int windowId) : base(root, windowId) { } }
+public partial class AllianceSearchScript : AlliancePanel { public AllianceSearchScript(GameObject root, int windowId) : base(root, windowId) { } }
+public partial class AllianceTitansScript : AlliancePanel { public AllianceTitansScript(GameObject root, int windowId) : base(root, windowId) { } }
+public partial class AllianceWarsScript : AlliancePanel { public object AllianceWarData; public AllianceWarsScript(GameObject root, int windowId) : base(root, windowId) { } }
+
+// The featured heroes of a summon window, built on its root.
+public partial class SummonFeatureHeroGroup { public GameObject Root; public object Conf; public SummonFeatureHeroGroup(GameObject root, object conf) { Root = root; Conf = conf; } }
+
+// The team-name editor of the team window.
+public partial class EditTeamChangeName {
+    public GameObject Root; public bool Open;
+    public EditTeamChangeName(GameObject root) { Root = root; }
+    public void OnOpen(Action<string> onChange, TMPro.TextMeshProUGUI text) { Open = true; }
+    public void OnClose() { Open = false; }
+}
+public partial class EditTeamAllianceWarEnemy { public long PlayerId; public void Open(long playerId) { PlayerId = playerId; } public void PlayTween(bool show) { } }

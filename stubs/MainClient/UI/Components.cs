@@ -8,12 +8,7 @@ public partial class AdaptiveCostButton1 : MonoBehaviour { }
 public partial class AlchemyLabCraftFirstItemScript : MonoBehaviour { }
 public partial class AlchemyLabCraftItemScript : MonoBehaviour { }
 public partial class AllianceCalendarGiftItem : MonoBehaviour { }
-public partial class AllianceInfoScript : MonoBehaviour { }
-public partial class AllianceMemberListScript : MonoBehaviour { }
-public partial class AllianceSearchScript : MonoBehaviour { }
 public partial class AllianceTitanBossItemButtonScript : MonoBehaviour { }
-public partial class AllianceTitansScript : MonoBehaviour { }
-public partial class AllianceWarsScript : MonoBehaviour { }
 public partial class AnniversaryGiftItem : MonoBehaviour { }
 public partial class ArtifactEvolveSkillItem1Script : MonoBehaviour { }
 public partial class ArtifactEvolveSkillItem2Script : MonoBehaviour { }
@@ -24,7 +19,6 @@ public partial class CalendarGiftItem : MonoBehaviour { }
 public partial class ChristmasGiftItem : MonoBehaviour { }
 public partial class CommonAttackItemHotProxy : MonoBehaviour { }
 public partial class EditTeamAllianceWarEnemy : MonoBehaviour { }
-public partial class EditTeamChangeName : MonoBehaviour { }
 public partial class GiftBagButton : MonoBehaviour { }
 public partial class HangoverScript : MonoBehaviour { }
 public partial class HeadItemScript : MonoBehaviour { }
@@ -49,7 +43,6 @@ public partial class SliderProgressScript : MonoBehaviour { }
 public partial class SpriteHolder : MonoBehaviour { }
 public partial class StopwatchItem : MonoBehaviour { }
 public partial class SummonAirtfactColorControl : MonoBehaviour { }
-public partial class SummonFeatureHeroGroup : MonoBehaviour { }
 public partial class SummonHeroColorControl : MonoBehaviour { }
 public partial class SummonHeroItemScript : MonoBehaviour { }
 public partial class SummonItemColorControl : MonoBehaviour { }

@@ -76,6 +76,9 @@ public partial class RedDotManager : Singleton<RedDotManager> {
         dot.RefreshPoint(GetPoint(id));
     }
     public void RemovePoint(int id, RedDot dot) { if (dots.TryGetValue(id, out var list)) list.Remove(dot); }
+    public int GetPoint(RedDotType type) { return GetPoint((int)type); }
+    public void AddPoint(RedDotType type, RedDot dot) { AddPoint((int)type, dot); }
+    public void RemovePoint(RedDotType type, RedDot dot) { RemovePoint((int)type, dot); }
 }
 
 // Sound plays nothing; the last sound and music asked for are kept.

@@ -92,7 +92,6 @@ public partial class AwardItemScript1 : MonoBehaviour { }
 public partial class BoxRewardScript : MonoBehaviour { }
 public partial class TroopPropertyRect : MonoBehaviour { }
 public partial class WindowDownloadTip : MonoBehaviour { }
-public partial class HeroDisplayHandlePool { }
 
 // A looping list that reuses a fixed number of item objects.
 public partial class ScrollViewLoop : MonoBehaviour {

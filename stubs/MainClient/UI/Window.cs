@@ -181,6 +181,7 @@ public static partial class WindowManager {
         w.Open(data);
         return w;
     }
+    public static IWindow ShowWindow(int id, object data, AlignType align) { return ShowWindow(id, data, null, -1, align); }
     public static IWindow ShowWindow<T>(object data = null) where T : UIWindow {
         foreach (var reg in Registered.Values) if (reg.Type == typeof(T)) return ShowWindow(reg.Id, data);
         return null;
