@@ -279,7 +279,6 @@ namespace UnityEngine {
         public Vector3 localScale { get { return _localScale; } set { _localScale = value; } }
         public Quaternion localRotation { get { return _localRotation; } set { _localRotation = value; } }
         public Vector3 localEulerAngles { get { return _localRotation.eulerAngles; } set { _localRotation = Quaternion.Euler(value); } }
-        public Vector3 lossyScale { get { var s = _localScale; return _parent == null ? s : Vector3.Scale(_parent.lossyScale, s); } }
 
         public Vector3 position {
             get { return _parent == null ? _localPosition : _parent.TransformPoint(_localPosition); }
