@@ -26,7 +26,7 @@ public partial class EditTeamNewModel : Singleton<EditTeamNewModel> {
 
     public void SCTeamUpdate(msg.SCTeamUpdate msg) { }
 
-    public void CSSaveTeam(bool closeUI = true) {
+    public void CSSaveTeam(bool isFight = false, int defendTeamId = 0) {
         editing = false;
     }
 

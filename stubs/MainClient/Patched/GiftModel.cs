@@ -35,6 +35,10 @@ public partial class GiftModel : Singleton<GiftModel> {
         return gift;
     }
 
+    public msg.DGiftInfo GetGift(GiftType giftType) {
+        return GetGiftByTypeValue((int)giftType);
+    }
+
     public msg.DDropInfo GetGiftDrop(int sn) {
         giftDropDict.TryGetValue(sn, out var drop);
         return drop;
