@@ -13,7 +13,7 @@ namespace Hot_Project
         private long lastPlayerId = 0;
         public bool result { get; private set; } = false;
         public int errorCode { get; private set; } = 0;
-        public DMatchInfo dMatchInfo { get; private set; }
+        public HotMsg.DMatchInfo dMatchInfo { get; private set; }
         public int DefTeamID { get; private set; } = 701;
         public int ATTTeamID { get; private set; } = 7001;
         public int NewDefTeamID_1 { get; private set; } = 1001;
@@ -70,7 +70,7 @@ namespace Hot_Project
 
                 // A new DMatchInfo is built on each successful match, so its hero list starts
                 // empty and heroes are never carried over from the previous opponent.
-                dMatchInfo = new DMatchInfo();
+                dMatchInfo = new HotMsg.DMatchInfo();
                 dMatchInfo.isRobort = obj.opponentInfo.isRobort;
                 dMatchInfo.id = obj.opponentInfo.id;
                 dMatchInfo.name = obj.opponentInfo.Name;
@@ -130,7 +130,7 @@ namespace Hot_Project
                 // heroes through the hero object.
                 foreach (var item in obj.opponentInfo.heros)
                 {
-                    var info = new DMatchHero();
+                    var info = new HotMsg.DMatchHero();
                     var hero = new HotMsg.DHero();
                     hero.id = item.hero.id;
                     hero.confId = item.hero.confId;
@@ -169,13 +169,13 @@ namespace Hot_Project
 
             // Listeners are notified on both success and failure, so they must check result before
             // reading dMatchInfo.
-            NotificationManager.Instance.Notify(ApplicationCMD.PvpMatch);
+            NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_PvpMatch);
         }
         /// <summary>
         /// Computes an opponent's team power with the same rule as the arena match, and also fills
         /// the tournament enemy slots as a side effect.
         /// </summary>
-        public int GetMatchInfoTeamPower(DMatchInfo info)
+        public int GetMatchInfoTeamPower(HotMsg.DMatchInfo info)
         {
             int GetTeamPower = 0;
             foreach (var item in info.heros)
@@ -201,7 +201,7 @@ namespace Hot_Project
         /// Splits an opponent's power across the three new-mode defence teams by teamId; heroes in
         /// any other team are ignored, so all three outputs are 0 for an empty hero list.
         /// </summary>
-        public void GetTournamentMatchInfoTeamPower(DMatchInfo info, out int power_1 ,out int power_2, out int power_3)
+        public void GetTournamentMatchInfoTeamPower(HotMsg.DMatchInfo info, out int power_1 ,out int power_2, out int power_3)
         {
             power_1 = 0;
             power_2 = 0;
@@ -249,7 +249,7 @@ namespace Hot_Project
 
         #region 突袭者锦标赛
 
-        public SCRaidContestInit mSCRaidContestInit { get; private set; }
+        public HotMsg.SCRaidContestInit mSCRaidContestInit { get; private set; }
         public SCRaidContestUpdate mSCRaidContestUpdate { get; private set; }
         public SCRaidContestLogUpdate mSCRaidContestLogUpdate { get; private set; }
         public SCRaidContestMatchResult mSCRaidContestMatchResult { get; private set; }
@@ -324,7 +324,7 @@ namespace Hot_Project
         /// <summary>
         /// 初始化数据
         /// </summary>
-        public void SCRaidContestInit(SCRaidContestInit data)
+        public void SCRaidContestInit(HotMsg.SCRaidContestInit data)
         {
             if (mSCRaidContestInit != null)
             {
@@ -389,7 +389,7 @@ namespace Hot_Project
             }
 
             SetRedNodeState();
-            NotificationManager.Instance.Notify(ApplicationCMD.RAIDS_NEW_TOURNAMENT_UPDATE);
+            NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_RAIDS_NEW_TOURNAMENT_UPDATE);
         }
 
         /// <summary>
@@ -449,7 +449,7 @@ namespace Hot_Project
             }
 
             SetRedNodeState();
-            NotificationManager.Instance.Notify(ApplicationCMD.RAIDS_NEW_TOURNAMENT_UPDATE);
+            NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_RAIDS_NEW_TOURNAMENT_UPDATE);
         }
 
         /// <summary>
@@ -500,7 +500,7 @@ namespace Hot_Project
                 mSCRaidContestLogUpdate = data;
             }
 
-            NotificationManager.Instance.Notify(ApplicationCMD.RAIDS_NEW_TOURNAMENT_UPDATE);
+            NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_RAIDS_NEW_TOURNAMENT_UPDATE);
         }
 
         /// <summary>
@@ -566,7 +566,7 @@ namespace Hot_Project
             _teamHeroTournamentData.Add(null);
             _teamHeroTournamentData.Add(null);
             //匹配到对手
-            NotificationManager.Instance.Notify(ApplicationCMD.TournamentMatch);
+            NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_TournamentMatch);
         }
 
         /// <summary>
@@ -633,11 +633,11 @@ namespace Hot_Project
         {
             if (!HotSingleton<BattleManager>.Instance.IsInBattle)
             {
-                Framework.Core.LogUtil.LogError(string.Format("CSRaidContestBattle time out "));
+                LogUtil.LogError(string.Format("CSRaidContestBattle time out "));
                 isReSendRaidContestBattle = true;
                 // The result window is told about the start failure only when it is both open and
                 // active.
-                if (Framework.Manager.WindowManager.IsOpen((int) WindowID.WindowID_TournamentBattleResult) && Framework.Manager.WindowManager.IsActive((int) WindowID.WindowID_TournamentBattleResult))
+                if (WindowManager.IsOpen((int) HotWindowType.WINDOW_TOURNAMENTBATTLERESULT) && WindowManager.IsActive((int) HotWindowType.WINDOW_TOURNAMENTBATTLERESULT))
                 {
                     NotificationManager.Instance.Notify("ApplicationCMD_UpdateViewNewTournamentBattleTransition",FromBattleResultType.StartBattleError);    
                 }
@@ -654,7 +654,7 @@ namespace Hot_Project
             // sent to the gem shop prompt instead of the server.
             if (PlayerModel.Instance.Gem >=needNum)
             {
-                WindowManager.ShowWindow(WindowID.WindowID_Raids_New_TwiceTokenConfirm,new Window_TwiceTokenConfirmScript.Param(){
+                WindowManager.ShowWindow(WindowID.WindowID_TwiceTokenConfirm,new Window_TwiceTokenConfirmScript.Param(){
                     Action_Confirm=()=>
                     {
                         HotNet.Send(new CSRaidContestBuyFailure());
@@ -668,7 +668,7 @@ namespace Hot_Project
         void GemNotEnoughTip()
     {
         WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize,new Window_TwiceNotarizeScript.Param(){
-            OK=()=>{WindowManager.ShowWindow(WindowID.WindowID_ShopView,new Window_ShopScript.Param
+            OK=()=>{WindowManager.ShowWindow(WindowID.WindowID_Shop,new Window_ShopScript.Param
                 {
                     OpenShopType = OpenShopType.Gem, CloseCallBack = () =>
                     {
@@ -700,10 +700,10 @@ namespace Hot_Project
                 mSCRaidContestGainRankReward = data;
                 // Shows the reward window straight away when the tournament window is open or
                 // active; otherwise the reward is queued as a message to show later.
-                if (WindowManager.IsOpen((int) WindowID.WindowID_Raids_New) ||
-                    WindowManager.IsActive((int) WindowID.WindowID_Raids_New))
+                if (WindowManager.IsOpen((int) WindowID.WindowID_Window_Raids) ||
+                    WindowManager.IsActive((int) WindowID.WindowID_Window_Raids))
                 {
-                    WindowManager.ShowWindow(WindowID.WindowID_Raids_New_Box_Get_Reward,
+                    WindowManager.ShowWindow(HotWindowType.WINDOW_TOURNAMENTREWARD,
                         new Window_TournamentBoxGetReward.Param()
                         {
                             Score = data.score,

@@ -6,6 +6,8 @@ using TMPro;
 using UnityEngine.Events;
 using msg;
 using HotMsg;
+using DDropInfo = msg.DDropInfo;
+using DGiftInfo = msg.DGiftInfo;
 
 namespace Hot_Project
 {
@@ -397,7 +399,7 @@ namespace Hot_Project
                 // button, on expiry or with no gift data all go through here.
                 Singleton<DataCollectionManager>.Instance.SpecialSellShowCollection(m_ConfSell.sn, 0, 0, 1, 0, 0);
             }
-            WindowManager.HideWindow(ScriptType.S4CHALLENGE_GIFT);
+            WindowManager.HideWindow(WindowID.S4CHALLENGE_GIFT);
         }
 
         #region Event
@@ -448,7 +450,7 @@ namespace Hot_Project
                 NotEnoughTip = null,
                 BackWindowType = Id
             };
-            WindowManager.ShowWindow(ScriptType.WINDOW_VOUCHER_PAY, param);
+            WindowManager.ShowWindow(WindowID.WindowID_VoucherPay, param);
         }
 
         #endregion

@@ -5,6 +5,10 @@ using UnityEngine.UI;
 using msg;
 using HotMsg;
 using TMPro;
+using CSBuyNoRechargeGift = msg.CSBuyNoRechargeGift;
+using DBonus = msg.DBonus;
+using DDropInfo = msg.DDropInfo;
+using DGiftInfo = msg.DGiftInfo;
 
 namespace Hot_Project
 {
@@ -220,7 +224,7 @@ namespace Hot_Project
             }
             // This closes the window registered as WINDOW_PLAYER_GIFT, not this.Id. The voucher
             // window uses the same id to return here.
-            WindowManager.HideWindow((int)EnumWindow.WINDOW_PLAYER_GIFT);
+            WindowManager.HideWindow((int)WindowID.WINDOW_PLAYER_GIFT);
         }
 
         private void OnCloseClick()
@@ -789,11 +793,11 @@ namespace Hot_Project
             {
                 // The voucher window is given this window's id and its original Data as the way
                 // back, so on return this window reopens with the same Param.
-                WindowManager.ShowWindow((int)EnumWindow.WINDOW_VOUCHER_PAY, new Window_VoucherPayScript.Param
+                WindowManager.ShowWindow((int)WindowID.WindowID_VoucherPay, new Window_VoucherPayScript.Param
                 {
                     ShopGemsItem = this.m_ShopGemsItem,
                     NotEnoughTip = null,
-                    BackWindowType = (int)EnumWindow.WINDOW_PLAYER_GIFT,
+                    BackWindowType = (int)WindowID.WINDOW_PLAYER_GIFT,
                     WindowData = this.window.Data,
                 });
             }

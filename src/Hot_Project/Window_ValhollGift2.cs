@@ -4,6 +4,8 @@ using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
+using DDropInfo = msg.DDropInfo;
+using DGiftInfo = msg.DGiftInfo;
 
 /// <summary>
 /// 大红弹窗
@@ -358,7 +360,7 @@ namespace Hot_Project
             if (m_ConfSell != null)
                 Singleton<DataCollectionManager>.Instance.SpecialSellShowCollection(m_ConfSell.sn, 0, 0, 1, 0, 0);
 
-            WindowManager.HideWindow((int)WindowType.Window_ValhollGiftId);
+            WindowManager.HideWindow((int)WindowID.Window_ValhollGiftId);
         }
 
         private void OnCloseClick()
@@ -403,7 +405,7 @@ namespace Hot_Project
         {
             if (m_ShopGemsItem != null)
             {
-                WindowManager.ShowWindow((int)WindowType.ConfirmWindowId2, new Window_VoucherPayScript.Param()
+                WindowManager.ShowWindow((int)WindowID.WindowID_VoucherPay, new Window_VoucherPayScript.Param()
                 {
                     ShopGemsItem = m_ShopGemsItem,
                     NotEnoughTip = null,
