@@ -448,6 +448,8 @@ namespace Hot_Inject {
             list.Add(typeof(Hot_Inject.HotShopModel).FullName);
             list.Add(typeof(Hot_Inject.HotSummonModel).FullName);
             list.Add(typeof(Hot_Inject.HotReplaceGiftModel).FullName);
+            list.Add(typeof(Hot_Inject.HotGiftModel).FullName);
+            list.Add(typeof(Hot_Inject.HotBattleManager).FullName);
             list.Add(typeof(Hot_Inject.HotEditTeamNewModel).FullName);
             hotList = list;
         }
