@@ -20,7 +20,7 @@ namespace TMPro {
         public float alpha { get { return color.a; } set { var c = color; c.a = value; color = c; } }
         // No layout: the size asked for is a rough one from the length and lines of the text.
         public float preferredWidth { get { return (text ?? "").Length * fontSize * 0.5f; } }
-        public float preferredHeight { get { return ((text ?? "").Split('\n').Length) * fontSize; } }
+        public float preferredHeight { get { return (text ?? "").Split('\n').Length * fontSize; } }
         public Material fontSharedMaterial {
             get { return _fontMaterial ?? (_fontMaterial = new Material((Shader)null)); }
             set { _fontMaterial = value; }
