@@ -73,14 +73,14 @@ namespace Hot_Project
             }
             if (Singleton<ApplicationModel>.Instance.TournamentSwitch)
             {
-                RaidsRedDot.SetData(RedDotType.RaidsTournamentMainUI);
-                Singleton<RedDotManager>.Instance.AddPoint(RedDotType.RaidsTournamentMainUI, RaidsRedDot);
+                RaidsRedDot.SetData(HotRedDotType.RaidsTournamentMainUI);
+                Singleton<RedDotManager>.Instance.AddPoint(HotRedDotType.RaidsTournamentMainUI, RaidsRedDot);
             }
 
             if (HotSingleton<HotApplicationModel>.Instance.BalanceSwitch)
             {
-                RaidsBalanceRedDot.SetData(RedDotType.RaidsBalanceMainUI);
-                Singleton<RedDotManager>.Instance.AddPoint(RedDotType.RaidsBalanceMainUI, RaidsBalanceRedDot);
+                RaidsBalanceRedDot.SetData(HotRedDotType.RaidsBalanceMainUI);
+                Singleton<RedDotManager>.Instance.AddPoint(HotRedDotType.RaidsBalanceMainUI, RaidsBalanceRedDot);
             }
             
             // Removing before adding means that building this object again does not leave the
@@ -151,8 +151,8 @@ namespace Hot_Project
             Singleton<GuideManager>.Instance.Remove(1120001);
             Singleton<GuideManager>.Instance.Remove(2000011);
             Singleton<GuideManager>.Instance.Remove(2000001);
-            Singleton<RedDotManager>.Instance.RemovePoint(RedDotType.RaidsTournament, RaidsRedDot);
-            Singleton<RedDotManager>.Instance.RemovePoint(RedDotType.RaidsBalance, RaidsBalanceRedDot);
+            Singleton<RedDotManager>.Instance.RemovePoint(HotRedDotType.RaidsTournament, RaidsRedDot);
+            Singleton<RedDotManager>.Instance.RemovePoint(HotRedDotType.RaidsBalance, RaidsBalanceRedDot);
         }
 
         public void PlayTween(bool show)

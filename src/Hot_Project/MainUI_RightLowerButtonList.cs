@@ -250,8 +250,8 @@ namespace Hot_Project
 			// construction time. Hide still removes the badge unconditionally.
 			if (HotApplicationModel.Instance.BalanceSwitch)
 			{
-				_BalanceRedDot.SetData(RedDotType.BalanceIconMainUI);
-				RedDotManager.Instance.AddPoint(RedDotType.BalanceIconMainUI, _BalanceRedDot);
+				_BalanceRedDot.SetData(HotRedDotType.BalanceIconMainUI);
+				RedDotManager.Instance.AddPoint(HotRedDotType.BalanceIconMainUI, _BalanceRedDot);
 			}
 		}
 
@@ -263,7 +263,7 @@ namespace Hot_Project
 			NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_MAIN_UI_GIFT_UPDATE, this.UpdateGift);
 
 			RefreshChapterBtn();
-			RedDotManager.Instance.AddPoint(RedDotType.ChapterMission, _chapterMissionRedDot);
+			RedDotManager.Instance.AddPoint(HotRedDotType.ChapterMission, _chapterMissionRedDot);
 			NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_OnChapterMissionSync, RefreshChapterBtn);
 			NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_SERVER_SWITCH_UPDATE, RefreshChapterBtn);
 			NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_SETTING_LANGUAGE_CHANGE, RefreshChapterBtn);
@@ -296,13 +296,13 @@ namespace Hot_Project
 			
 			NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_OnChapterMissionSync, RefreshChapterBtn);
 			NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_SERVER_SWITCH_UPDATE, RefreshChapterBtn);
-			RedDotManager.Instance.RemovePoint(RedDotType.ChapterMission, _chapterMissionRedDot);
+			RedDotManager.Instance.RemovePoint(HotRedDotType.ChapterMission, _chapterMissionRedDot);
 			NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_SETTING_LANGUAGE_CHANGE, RefreshChapterBtn);
 			NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_SETTING_LANGUAGE_CHANGE, RefreshChapterBtn);
 
 			NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_SERVER_SWITCH_UPDATE, RefreshBalanceBtn);
 			NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_SETTING_LANGUAGE_CHANGE, RefreshBalanceBtn);
-			RedDotManager.Instance.RemovePoint(RedDotType.BalanceIconMainUI, _BalanceRedDot);
+			RedDotManager.Instance.RemovePoint(HotRedDotType.BalanceIconMainUI, _BalanceRedDot);
 		}
 
 		private void SetFaceBookShow()

@@ -317,8 +317,8 @@ namespace Hot_Project
         /// </summary>
         public void SetRedNode(int value)
         {
-            RedDotManager.Instance.SetPoint(RedDotType.RaidsTournament, value);
-            RedDotManager.Instance.SetPoint(RedDotType.RaidsTournamentMainUI, value);
+            RedDotManager.Instance.SetPoint(HotRedDotType.RaidsTournament, value);
+            RedDotManager.Instance.SetPoint(HotRedDotType.RaidsTournamentMainUI, value);
         }
 
         /// <summary>

@@ -1054,8 +1054,8 @@ namespace Hot_Project
 
             // The red dots are registered with the manager so they update while the window is
             // alive.
-            RedDot_Tournament.SetData(RedDotType.RaidsTournament);
-            Singleton<RedDotManager>.Instance.AddPoint(RedDotType.RaidsTournament, RedDot_Tournament);
+            RedDot_Tournament.SetData(HotRedDotType.RaidsTournament);
+            Singleton<RedDotManager>.Instance.AddPoint(HotRedDotType.RaidsTournament, RedDot_Tournament);
             #region 阶段三
             RedDot_Balance.SetData(HotRedDotType.RaidsBalance);
             Singleton<RedDotManager>.Instance.AddPoint(HotRedDotType.RaidsBalance, RedDot_Balance);

@@ -800,7 +800,7 @@ namespace Hot_Project
                 ConfTroops tTroop = ConfTroops.Get(herosn);
                 TroopData troopData = new TroopData();
                 troopData.InitDataByListID(herosn, tTroop.maxLevel);
-                WindowID tId = WindowID.WindowId_HarvestTroopInfo;
+                int tId = WindowID.WindowId_HarvestTroopInfo;
                 WindowManager.ShowWindow((int)tId, new Window_TroopInfoScript.Param
                 {
                     TroopData = troopData,

@@ -25,7 +25,7 @@ public partial class RecordUnloadAssetsTable {
 }
 
 // Calls made once a load ends; the stand-in loads at once and makes none.
-public enum AssetLoadedEvents { None }
+public enum AssetLoadedEvents { None, Nothing, OnlyInvokeNotification }
 // A loaded atlas of sprites.
 public partial class ObjectDictionary { public readonly Dictionary<string, Sprite> Sprites = new Dictionary<string, Sprite>(); }
 
@@ -65,6 +65,7 @@ public partial class AssetItemManager_IconObjectDictionary : AssetItemManagerBas
     }
     public Sprite GetIconSprite(IconType iconType, string name, RecordUnloadAssetsTable unload = null) { return GetIconSprite(iconType.ToString(), name, unload); }
     public void GetIconSpriteAsync(IconType iconType, string name, Action<Sprite> callback) { callback?.Invoke(GetIconSprite(iconType, name)); }
+    public void GetIconSpriteAsync(UnityEngine.UI.Image image, string atlas, string name) { if (image != null) image.sprite = GetIconSprite(atlas, name); }
 }
 
 // Pooled effect and spine objects: a pool hands out blank objects and takes them back.

@@ -42,7 +42,7 @@ public static partial class CommonUtil {
     public static void SetHeroIcon(Image image, string icon) { SetIcon(image, IconType.HeroIcon, icon); }
     public static void SetHeroSkillIcon(Image image, string icon) { SetIcon(image, IconType.SkillIcon, icon); }
     public static void SetHeroBreakThroughIcon(Image image, string icon) { SetIcon(image, IconType.icon_break, icon); }
-    public static void SetAllianceIcon(Image image, int banner) { SetIcon(image, IconType.AllianceFlag, "AllianceFlag_" + banner); }
+    public static IconType SetAllianceIcon(Image image, int banner) { SetIcon(image, IconType.AllianceFlag, "AllianceFlag_" + banner); return IconType.AllianceFlag; }
     public static void SetAllianceIconBg(Image image, int background) { SetIcon(image, IconType.AllianceIconBg, "AllianceIconBg_" + background); }
     public static void SetPlayerMedalImg(Image image, int medalLevel) { SetIcon(image, IconType.LeagueRank, "Medal_" + medalLevel); }
     public static void SetPlayerBg(Image image, int avatarInfo) { SetIcon(image, IconType.PlayerAvatar, "PlayerBg_" + avatarInfo); }

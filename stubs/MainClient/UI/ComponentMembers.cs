@@ -69,7 +69,7 @@ public partial class ScrollViewLoop {
 public partial class UTweener { public void Play() { PlayForward(); } public void Reset() { ResetToBeginning(); } }
 public partial class UTweenPosition { public void ResetPosition(bool isFrom) { transform.localPosition = isFrom ? from : to; } }
 
-public partial class RedDot { public int Point; public void SetData(RedDotType type) { Point = (int)type; RefreshPoint(RedDotManager.Instance.GetPoint(Point)); } }
+public partial class RedDot { public int Point; public void SetData(int point) { Point = point; RefreshPoint(RedDotManager.Instance.GetPoint(point)); } }
 public partial class RunTimer { public Coroutine StartCoroutine(IEnumerator routine) { return UtilCoroutineRunner.Instance.StartCoroutine(routine); } }
 public partial class UIView { public bool IsActive { get { return IsOpen && ViewRoot != null && ViewRoot.activeSelf; } } }
 public partial class UIWindow {
@@ -86,7 +86,11 @@ public partial class AdManager {
 
 public partial class MedalNumAutoSize { public void ReSize() { } }
 public partial class PlayerEnergyScript { public void Init() { } public void UpdateEnergy() { } }
+public enum StopwatchUseType { COROUTINE_LEFT }
+// Measures how long a piece of work has run, to spread it over frames.
 public partial class StopwatchItem {
+    public StopwatchUseType UseType;
+    public StopwatchItem(StopwatchUseType useType) { UseType = useType; }
     public float Seconds = 1f;
     float start;
     public void ResetAndStart() { start = Time.time; }
@@ -198,3 +202,55 @@ public partial class EditTeamChangeName {
     public void OnClose() { Open = false; }
 }
 public partial class EditTeamAllianceWarEnemy { public long PlayerId; public void Open(long playerId) { PlayerId = playerId; } public void PlayTween(bool show) { } }
+
+public partial class LevelEnemyItemScript { public object Conf; public bool Boss; public Action OnClick; public void SetData(object confMonster, bool boss, Action onClick = null) { Conf = confMonster; Boss = boss; OnClick = onClick; } }
+public partial class TournamentRuleItem { public string Content; public void SetData(string content, Action refresh = null) { Content = content; } }
+public partial class SummonHeroItemScript {
+    public object Data; public int Count; public bool Extra;
+    public void SetData(object conf) { Data = conf; gameObject.SetActive(true); }
+    public void SetTroopData(object conf) { SetData(conf); }
+    public void SetArtifactData(object conf) { SetData(conf); }
+    public void SetItemData(object confItem, int count, bool isDrop = false) { SetData(confItem); Count = count; }
+    public void SetExtraSummonText(bool extra) { Extra = extra; }
+    public void Hide() { gameObject.SetActive(false); }
+}
+public partial class TroopsItemForBagScript {
+    public TroopData Data; public int ID;
+    public static TroopsItemForBagScript GetTroopsItemForBag(GameObject parent) { return ItemViews.Make<TroopsItemForBagScript>(parent.transform); }
+    public void InitUI(TroopData data) { Data = data; }
+}
+public partial class ArtifactItemForBagScript {
+    public ArtifactData Data; public Action OnClick;
+    public static ArtifactItemForBagScript GetArtifactItemForBag(GameObject parent) { return ItemViews.Make<ArtifactItemForBagScript>(parent.transform); }
+    public void SetData(ArtifactData data, Action onClick = null) { Data = data; OnClick = onClick; }
+}
+public partial class ArtifactItem1Script { public ArtifactData Data; public void SetData(ArtifactData data) { Data = data; } }
+public partial class TrainGiftPropItem { public int Type; public long Amount; public void Init() { } public void SetData(int type, long amount) { Type = type; Amount = amount; } }
+public partial class TrainGiftHeroItem { public int Type; public long Amount; public void Init() { } public void SetData(int type, long amount) { Type = type; Amount = amount; } }
+public partial class LemuriaFeatureCard { public int HeroId; public void Init(int heroId) { HeroId = heroId; } }
+public partial class ArtifactFeatureCard { public int HeroId; public void Init(int heroId) { HeroId = heroId; } }
+public partial class AllianceTitanBossItemButtonScript { public float Alpha = 1; public void OpenData() { } public void CrossFadeAlpha(float alpha, bool play = false, float duration = 0.2f) { Alpha = alpha; } }
+public partial class AdaptiveCostButton1 { public void Init() { } }
+public partial class AnniversaryGiftItem { public int Day, Sn, Status; public object Pos; public bool Picked; public void SetData(int day, object pos, int sn, int status, bool picked) { Day = day; Pos = pos; Sn = sn; Status = status; Picked = picked; } }
+public partial class AlchemyLabCraftFirstItemScript { public void IniteData() { } }
+public partial class AlchemyLabCraftItemScript { public object Formula; public void IniteData(object formula, object building, int buildingLevel, bool isLock, params object[] rest) { Formula = formula; } }
+public partial class ItemBoxScript {
+    public object Data; public int Need; public ShowTextType TextType;
+    public static ItemBoxScript GetItem(GameObject parent) { return ItemViews.Make<ItemBoxScript>(parent.transform); }
+    public void Init(object data, ShowTextType textType) { Data = data; TextType = textType; }
+    public void RefreshData(int need, ShowTextType textType) { Need = need; TextType = textType; }
+}
+public partial class HeroBreakUpItem {
+    public object Conf; public int Num;
+    public static HeroBreakUpItem GetItem(GameObject parent) { return ItemViews.Make<HeroBreakUpItem>(parent.transform); }
+    public void SetData(object conf) { Conf = conf; }
+    public void ChangeItemNum(int delta) { Num += delta; }
+    public void ShowInfo() { }
+}
+public partial class HangoverScript { public int Relation; public void InitData(int relation) { Relation = relation; } }
+public partial class TournamentBoxRewardItemScript { public object Data; public int Index; public bool randomState; public void SetItemData(object data, int index) { Data = data; Index = index; } public void RefreshDropsInfo() { } }
+public partial class SliderProgressScript { public void PlayNewAnim(params object[] args) { } }
+public partial class CommonAttackItemHotProxy {
+    public float speed, matchTopPosY, Addspeed; public bool hasTarget, Locked; public Vector3 endPos;
+    public Action OnArrived;
+}

@@ -41,7 +41,6 @@ public partial class ScreenMoveCtl : MonoBehaviour { }
 public partial class SliderProgress : MonoBehaviour { }
 public partial class SliderProgressScript : MonoBehaviour { }
 public partial class SpriteHolder : MonoBehaviour { }
-public partial class StopwatchItem : MonoBehaviour { }
 public partial class SummonAirtfactColorControl : MonoBehaviour { }
 public partial class SummonHeroColorControl : MonoBehaviour { }
 public partial class SummonHeroItemScript : MonoBehaviour { }

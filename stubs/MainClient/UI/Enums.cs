@@ -67,8 +67,7 @@ public enum AssetType {
 }
 // Red-dot points by feature.
 public enum RedDotType {
-    BATTLE_PASS_SIGN_UP, BalanceIconMainUI, ChapterMission, RaidsBalance, RaidsBalanceMainUI, RaidsTournament,
-    RaidsTournamentMainUI, SetNewMainUI
+    BATTLE_PASS_SIGN_UP, SetNewMainUI
 }
 // Red-dot points of actions.
 public enum ActionPoint {

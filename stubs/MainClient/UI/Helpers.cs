@@ -34,12 +34,12 @@ public static partial class NumHelper {
 // The main screen's face (top and bottom bars); hidden while a full window is up.
 public static partial class UIFaceManager {
     public static bool Shown = true;
-    static readonly Dictionary<int, GameObject> elements = new Dictionary<int, GameObject>();
+    static readonly Dictionary<int, UIView> elements = new Dictionary<int, UIView>();
     public static void Show() { Shown = true; }
     public static void Hide() { Shown = false; }
-    public static GameObject GetUIElement(int id) {
-        if (!elements.TryGetValue(id, out var go)) elements[id] = go = new GameObject("UIFace" + id) { placeholder = true };
-        return go;
+    public static UIView GetUIElement(int id) {
+        if (!elements.TryGetValue(id, out var view)) { elements[id] = view = new UIView(); view.Build(id, "UIFace" + id); }
+        return view;
     }
 }
 
