@@ -781,7 +781,7 @@ namespace Hot_Project
                     var itemScript = BabylonTowerNewLevelItemScript2.GetByComponent(item.gameObject);
                     itemScript.SetData(m_QuestInfo, questLevelInfo, () =>
                     {
-                        HotSingleton<QuestMapModel>.Instance.WindowEditTeamBabylonTowerNew(WindowID_Quest.WINDOW_BABYLONTOWERNEWINFO, Data, m_QuestInfo.Id, questLevelInfo.Id);
+                        HotSingleton<QuestMapModel>.Instance.WindowEditTeamBabylonTowerNew(HotWindowType.Window_BabylonTowerNewInfo, Data, m_QuestInfo.Id, questLevelInfo.Id);
                     }, index);
                     // When the first level is unlocked, the enter-window guide case is removed and
                     // the guide is attached to that item.
@@ -1050,7 +1050,7 @@ namespace Hot_Project
 
         private void HideWindow()
         {
-            WindowManager.HideWindow(WindowID_Quest.WINDOW_BABYLONTOWERNEWINFO);
+            WindowManager.HideWindow(HotWindowType.Window_BabylonTowerNewInfo);
         }
 
         #region click event
@@ -1079,7 +1079,7 @@ namespace Hot_Project
 
         private void OnGemAddClick()
         {
-            WindowMemoryManager.ShowWindow(WindowID_Quest.WINDOW_BABYLONTOWERNEWINFO, Data, WindowID.WindowID_Shop, new Window_ShopScript.Param { OpenShopType = OpenShopType.OpenShopType_Recharge });
+            WindowMemoryManager.ShowWindow(HotWindowType.Window_BabylonTowerNewInfo, Data, WindowID.WindowID_Shop, new Window_ShopScript.Param { OpenShopType = OpenShopType.OpenShopType_Recharge });
         }
         private void OnBlessListClick()
         {

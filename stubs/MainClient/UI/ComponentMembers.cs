@@ -254,3 +254,36 @@ public partial class CommonAttackItemHotProxy {
     public float speed, matchTopPosY, Addspeed; public bool hasTarget, Locked; public Vector3 endPos;
     public Action OnArrived;
 }
+
+// Pointer events on an object: Get adds the listener once; the host's input calls Click, Down, Up.
+public partial class UIEventListener : MonoBehaviour {
+    public delegate void VoidDelegate(GameObject go);
+    public delegate void ParamDelegate(GameObject go, object parameter);
+    public VoidDelegate onClick, onDown, onUp;
+    public ParamDelegate onClickWithParam;
+    public object parameter;
+    public static UIEventListener Get(GameObject go) { return UnityUtil.TouchComponent<UIEventListener>(go); }
+    public static UIEventListener Get(GameObject go, object parameter) { var l = Get(go); l.parameter = parameter; return l; }
+    public void Click() { onClick?.Invoke(gameObject); onClickWithParam?.Invoke(gameObject, parameter); }
+}
+
+// The object kept across scenes that runs the client's long coroutines.
+public partial class GameObject_DonotDestroyOnLoadScript : MonoBehaviour {
+    static GameObject_DonotDestroyOnLoadScript instance;
+    public static GameObject_DonotDestroyOnLoadScript Instance {
+        get { return instance != null ? instance : (instance = new GameObject("DonotDestroyOnLoad").AddComponent<GameObject_DonotDestroyOnLoadScript>()); }
+    }
+}
+
+public partial class AwardItemScript : MonoBehaviour { public enum ShowType { NORMAL, BG } }
+
+// Asset paths by kind, and loads by kind that give blank placeholders.
+public static partial class AssetPathManager { public static string GetAssetRelativePath(AssetType type, string name) { return type + "/" + name; } }
+public partial class AssetManager : Singleton<AssetManager> {
+    public T GetAssetItem<T>(AssetType type, string name) where T : UnityEngine.Object { return Resources.Load<T>(AssetPathManager.GetAssetRelativePath(type, name)); }
+}
+
+// Open data of the screens, read by key.
+public partial class Screen_AllianceWarMap : UIScreen { public partial class Param : Hashtable { } }
+// Base of the windows' open parameters.
+public partial class UnitySetParamBase { }

@@ -204,7 +204,7 @@ public static partial class ScreenManager {
     public static void RegistScreen<T>(int id, string resourceId, string resourcePath, AlignType align, bool isHot, string typeName) {
         registered[id] = new Registration { ResourcePath = resourcePath, Align = align, Type = typeof(T), TypeName = typeName };
     }
-    public static UIView ShowScreen(int id, Hashtable data = null) {
+    public static UIView ShowScreen(int id, object data = null) {
         if (!screens.TryGetValue(id, out var s)) {
             if (!registered.TryGetValue(id, out var reg)) return null;
             s = (UIView)Activator.CreateInstance(reg.Type);
@@ -229,16 +229,19 @@ public static partial class ScreenManager {
     public static bool IsActive(int id) { return IsOpen(id); }
 }
 
-// Opens and closes windows while keeping a record of what was open.
+// Goes from one window to another and back: hiding the second through here shows the first again
+// with the data it had.
 public static partial class WindowMemoryManager {
-    public static readonly List<int> Ids = new List<int>();
-    public static IWindow ShowWindow(int id, object data = null, Action<IWindow> onOpen = null, int layer = -1,
-        AlignType align = AlignType.Default) {
-        Ids.Remove(id);
-        Ids.Add(id);
-        return WindowManager.ShowWindow(id, data, onOpen, layer, align);
+    static readonly Dictionary<int, KeyValuePair<int, object>> back = new Dictionary<int, KeyValuePair<int, object>>();
+    public static IWindow ShowWindow(int fromId, object fromData, int toId, object toData = null) {
+        back[toId] = new KeyValuePair<int, object>(fromId, fromData);
+        WindowManager.HideWindow(fromId);
+        return WindowManager.ShowWindow(toId, toData);
     }
-    public static void HideWindow(int id) { Ids.Remove(id); WindowManager.HideWindow(id); }
+    public static void HideWindow(int id) {
+        WindowManager.HideWindow(id);
+        if (back.TryGetValue(id, out var from)) { back.Remove(id); WindowManager.ShowWindow(from.Key, from.Value); }
+    }
 }
 
 // Canvases of full-screen panels, kept for the navigation order.
