@@ -259,12 +259,16 @@ public partial class CommonAttackItemHotProxy {
 public partial class UIEventListener : MonoBehaviour {
     public delegate void VoidDelegate(GameObject go);
     public delegate void ParamDelegate(GameObject go, object parameter);
+    public delegate void EventDelegate(GameObject go, UnityEngine.EventSystems.PointerEventData eventData);
     public VoidDelegate onClick, onDown, onUp;
     public ParamDelegate onClickWithParam;
+    public EventDelegate onDownEvent, onUpEvent, onDrag;
+    public Action onBeginDrag;
     public object parameter;
     public static UIEventListener Get(GameObject go) { return UnityUtil.TouchComponent<UIEventListener>(go); }
     public static UIEventListener Get(GameObject go, object parameter) { var l = Get(go); l.parameter = parameter; return l; }
     public void Click() { onClick?.Invoke(gameObject); onClickWithParam?.Invoke(gameObject, parameter); }
+    public void OnPointerClick(UnityEngine.EventSystems.PointerEventData eventData) { Click(); }
 }
 
 // The object kept across scenes that runs the client's long coroutines.
@@ -287,3 +291,39 @@ public partial class AssetManager : Singleton<AssetManager> {
 public partial class Screen_AllianceWarMap : UIScreen { public partial class Param : Hashtable { } }
 // Base of the windows' open parameters.
 public partial class UnitySetParamBase { }
+
+// Keeps a window's bottom clear of a drifting screen edge; the screen here has none.
+public partial class DriftScreenBottomHelper : MonoBehaviour { public void UpdateDrift() { } }
+public partial class DriftScreenRevertHelper : MonoBehaviour { public void UpdateDrift() { } }
+public partial class EffectObject : MonoBehaviour { public int SortingLayer; public void setParticleSystemSortingLayerByActor2(int layer) { SortingLayer = layer; } }
+public partial class AllianceIconItemScript : MonoBehaviour { public Sprite Icon; public void SetImageSprite(Sprite icon) { Icon = icon; } public void SetLocalScale(float scale) { transform.localScale = new Vector3(scale, scale, 1); } }
+
+// Summon cards of the summon windows' lists: a content root and an effect, scaled and tinted as the list moves.
+public partial class SummonListCard : MonoBehaviour {
+    public GameObject mContentRootObj, EffectObj;
+    public float Color = 1;
+    public int HeroId, GroupSn;
+    void Awake() {
+        mContentRootObj = new GameObject("ContentRoot"); mContentRootObj.transform.SetParent(transform, false);
+        EffectObj = new GameObject("Effect"); EffectObj.transform.SetParent(transform, false);
+    }
+    public void UpdateColor(float value) { Color = value; }
+}
+public partial class SummonCardItem : SummonListCard { public int SortingOrder; public void Init(int heroId, int groupSn, bool flag = false) { HeroId = heroId; GroupSn = groupSn; } public void UpdateCanvas(int order) { SortingOrder = order; } }
+public partial class SummonTroopItem : SummonListCard { public void Init(int heroId, int groupSn) { HeroId = heroId; GroupSn = groupSn; } }
+public partial class SummonArtifactItem : SummonListCard { public void Init(int heroId) { HeroId = heroId; } }
+
+public partial class ItemForEditTeam_New : MonoBehaviour {
+    public int Index; public object Data; public Action OnClick;
+    public static ItemForEditTeam_New GetItemForEdit(GameObject parent) { return ItemViews.Make<ItemForEditTeam_New>(parent.transform); }
+    public void InitUI(int index, object data, Action onClick) { Index = index; Data = data; OnClick = onClick; }
+}
+public partial class AtlanTitleCard : MonoBehaviour { public int HeroId, Sn; public bool Year; public void Init(int heroId, int sn, bool year) { HeroId = heroId; Sn = sn; Year = year; } }
+public partial class TavernTitleCard : MonoBehaviour { public int HeroId, Sn; public bool Year; public void Init(int heroId, int sn, bool year) { HeroId = heroId; Sn = sn; Year = year; } }
+public partial class YearCardObj : MonoBehaviour { public int HeroId; public bool Year; public void Init(int heroId, bool year) { HeroId = heroId; Year = year; } }
+public partial class MonthCardObj : MonoBehaviour { public int HeroId; public void Init(int heroId) { HeroId = heroId; } }
+public partial class SummonListItem : MonoBehaviour { public object Data; public int Index; public void Init(object data, int index) { Data = data; Index = index; } }
+public partial class ChatListItemMain : MonoBehaviour { public object Data; public int Index; public void SetItemData(object data, int index) { Data = data; Index = index; } }
+public partial class RaidBoxRewardItem : MonoBehaviour { public object Data; public int Index; public void SetItemData(object data, int index) { Data = data; Index = index; } }
+public partial class SevenDayGiftItem : MonoBehaviour { public object Data; public int Index; public void SetData(object data, int index) { Data = data; Index = index; } }
+public partial class MineBattleReadyBonusItemScript : MonoBehaviour { public object Data; public void SetData(object data) { Data = data; } }
