@@ -37,7 +37,7 @@ public class DataTests {
         try {
             var init = new SCRaidContestInit { sn = 42, raidContest = new DRaidContest { score = 900 } };
             Assert.Equal(1, MsgHandler.Dispatch(3301, init));
-            Assert.Same(init, HotSingleton<RaidsModel>.Instance.mSCRaidContestInit);
+            Assert.Same(init, HotSingleton<Hot_Project.RaidsModel>.Instance.mSCRaidContestInit);
         } finally {
             HotMessageManger.Dispose();
         }

@@ -6,6 +6,9 @@ using LitJson;
 
 namespace HotMsg
 {
+    using BabylonTowerModel = Hot_Project.BabylonTowerModel;
+    using BattleServerModel = Hot_Project.BattleServerModel;
+    using QuestMapModel = Hot_Project.QuestMapModel;
     /// <summary>
     /// Routes the stage, monthly ranking, tower, world boss and alliance quest messages by numeric
     /// id to the matching model singletons. Every id added to Register needs the same id and method

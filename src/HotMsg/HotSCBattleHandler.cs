@@ -6,6 +6,10 @@ using Utils;
 
 namespace HotMsg
 {
+    using BabylonTowerModel = Hot_Project.BabylonTowerModel;
+    using BattleServerModel = Hot_Project.BattleServerModel;
+    using QuestMapModel = Hot_Project.QuestMapModel;
+    using RaidsModel = Hot_Project.RaidsModel;
     public class HotSCBattleHandler : IMessageHandler
     {
         /// <summary>

@@ -3,6 +3,7 @@ using Utils;
 
 namespace HotMsg
 {
+    using QuestMapModel = Hot_Project.QuestMapModel;
     /// <summary>
     /// Only the beginner quest update code 6112 is bound; the other methods here are never reached
     /// through MsgHandler.

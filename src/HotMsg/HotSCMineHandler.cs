@@ -2,6 +2,7 @@ using Hot_Project;
 using ProtoBuf;
 namespace HotMsg
 {
+    using BattleServerModel = Hot_Project.BattleServerModel;
     /// <summary>
     /// Only id 6010 is registered. The other methods in this class are not subscribed, so the
     /// dispatcher never calls them.

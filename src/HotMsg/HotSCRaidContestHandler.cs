@@ -2,6 +2,8 @@ using Hot_Project;
 using ProtoBuf;
 namespace HotMsg
 {
+    using RaidsBalanceModel = Hot_Project.RaidsBalanceModel;
+    using RaidsModel = Hot_Project.RaidsModel;
     /// <summary>
     /// Handles two contest families through one registration. Ids 3301 to 3312 plus 3332, 3351 and
     /// 3353 go to RaidsModel. Ids 3333 to 3349 go to RaidsBalanceModel.

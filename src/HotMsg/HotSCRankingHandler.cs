@@ -2,6 +2,7 @@ using Hot_Project;
 using ProtoBuf;
 namespace HotMsg
 {
+    using RankModel = Hot_Project.RankModel;
     /// <summary>
     /// Handles a single ranking message, id 1902, and forwards it to RankModel.
     /// </summary>

@@ -20,7 +20,8 @@ public partial class LevelInfo
 
 public partial class ChapterInfo
 {
-    public int CurLevelInfo, Index;
+    public LevelInfo CurLevelInfo;
+    public int Index;
     public bool IsLastLevel(object p0) { return false; }
 }
 

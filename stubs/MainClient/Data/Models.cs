@@ -278,8 +278,8 @@ public partial class MessageQueueManager : Singleton<MessageQueueManager>
 
     public Dictionary<int, object[]> GetMsgDataDict() { return messageDataDict; }
 
-    public void AddMessage(int id, bool immediately = false, object[] args = null) { messageDataDict[id] = args; }
-    public void AddMessage(MessageQueueType type, bool immediately = false, object[] args = null) { AddMessage((int)type, immediately, args); }
+    public void AddMessage(int id, bool immediately = false, params object[] args) { messageDataDict[id] = args; }
+    public void AddMessage(MessageQueueType type, bool immediately = false, params object[] args) { AddMessage((int)type, immediately, args); }
     public bool IsContainKey(int id) { return messageDataDict.ContainsKey(id); }
     public void RemoveMessage(int id) { messageDataDict.Remove(id); }
     public void RemoveMessage(MessageQueueType type) { RemoveMessage((int)type); }

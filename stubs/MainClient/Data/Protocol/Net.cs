@@ -13,6 +13,11 @@ public static class Net
         if (Sender != null)
             Sender(id, bytes, wait);
     }
+
+    public static void Send(msg_base msg, bool wait = true)
+    {
+        Functions.Net.Send(msg, wait);
+    }
 }
 
 namespace Functions
