@@ -7,6 +7,7 @@ using Utils;
 namespace HotMsg
 {
     using BabylonTowerModel = Hot_Project.BabylonTowerModel;
+    using BattleType = Hot_Project.BattleLogic.BattleType;
     using BattleServerModel = Hot_Project.BattleServerModel;
     using QuestMapModel = Hot_Project.QuestMapModel;
     using RaidsModel = Hot_Project.RaidsModel;
@@ -212,7 +213,7 @@ namespace HotMsg
                 EventHelper.Instance.Do(HotSingleton<BattleServerModel>.Instance.SendBattleDetailLogReport);
             }
             //pvp派对赛逃跑，无需展示战斗面板,直接弹结算面板看奖励
-            if (msg.battleType == (int)BattleType.BT_Pvp && HotSingleton<BattleManager>.Instance.isFledBattle)
+            if (msg.battleType == (int)BattleType.PVP && HotSingleton<BattleManager>.Instance.isFledBattle)
             {
                 Window_PvpBattleResultScript.Param param = new Window_PvpBattleResultScript.Param();
                 param.dDropInfo = msg.dropInfo;
@@ -253,7 +254,7 @@ namespace HotMsg
                     HotSingleton<BattleServerModel>.Instance.SCBattleResult(msg);
                 }
                 //这里才是战斗面板
-                else if (msg.battleType == (int)BattleType.BT_Stage)
+                else if (msg.battleType == (int)BattleType.STAGE_LEVEL)
                 {
                     //如果是战斗中切回来的则不显示
                     if (HotSingleton<BattleManager>.Instance.isFledBattle)
@@ -303,9 +304,9 @@ namespace HotMsg
                     if (Singleton<GuideManager>.Instance.IsGuide)
                         Singleton<GuideManager>.Instance.Next();
                 }
-                else if (msg.battleType == (int)BattleType.BT_Pvp)
+                else if (msg.battleType == (int)BattleType.PVP)
                 {
-                    if (msg.win && msg.pvpBattleType == (int)PvpBattleType.PvpBattleType_Arena)
+                    if (msg.win && msg.pvpBattleType == (int)PvpBattleType.PvpStage)
                     {
                         Singleton<WorldMapModel>.Instance.CheckStoryResDownload();
                     }
@@ -334,7 +335,7 @@ namespace HotMsg
                     }
 
                 }
-                else if (msg.battleType == (int)BattleType.BT_MineTeam)
+                else if (msg.battleType == (int)BattleType.MINE_BATTLE)
                 {
                     // The mine battle type travels in the shared pvpBattleType field and is stored
                     // on MineBattleModel before the window opens.
@@ -358,7 +359,7 @@ namespace HotMsg
 
                     WindowManager.ShowWindow((int)WindowID.WindowID_Mine_BattleResult, param);
                 }
-                else if (msg.battleType == (int)BattleType.BT_BossStage)
+                else if (msg.battleType == (int)BattleType.ALLIANCE_TITAN)
                 {
                     // The titan hunt result is stored and announced only when the player did not
                     // flee and still belongs to a league. The screen to return to is chosen either
@@ -384,7 +385,7 @@ namespace HotMsg
                         Singleton<JumpManager>.Instance.EnterHomeScreen(false, false);
                     }
                 }
-                else if (msg.battleType == (int)BattleType.BT_UnionWar)
+                else if (msg.battleType == (int)BattleType.ALLIANCE_BATTLE)
                 {
                     // The alliance war map is reopened only while the player still has a league.
                     // Otherwise the player is sent to the home screen.
@@ -402,7 +403,7 @@ namespace HotMsg
                         Singleton<JumpManager>.Instance.EnterHomeScreen(false, true);
                     }
                 }
-                else if (msg.battleType == (int)BattleType.BT_ActiveLevel)
+                else if (msg.battleType == (int)BattleType.QUEST_ACTIVITY_LEVEL)
                 {
                     int ActivitySn = msg.activitySn;
                     int missonId = (int)msg.targetId;
@@ -464,7 +465,7 @@ namespace HotMsg
                         Singleton<JumpManager>.Instance.EnterHomeScreen(false, true);
                     }
                 }
-                else if (msg.battleType == (int)BattleType.BT_Noviate)
+                else if (msg.battleType == (int)BattleType.NEWBIE_BATTLE)
                 {
                     // Newbie battles take the quest id from QuestMapModel.NewbieQuestId, not from
                     // the message. targetId is the newbie battle level.
@@ -472,7 +473,7 @@ namespace HotMsg
                     int newbieBattleLevelId = (int)msg.targetId;
 
                     QuestInfo info = HotSingleton<QuestMapModel>.Instance.GetQuestInfo(missonId);
-                    // Newbie battles accept fewer quest main types than BT_ActiveLevel. Any other
+                    // Newbie battles accept fewer quest main types than QUEST_ACTIVITY_LEVEL. Any other
                     // type goes to the home screen.
                     if (info != null && (info.MainType == QuestMainType.ActiveLevel || info.MainType == QuestMainType.Season))
                     {
@@ -500,7 +501,7 @@ namespace HotMsg
                         Singleton<JumpManager>.Instance.EnterHomeScreen(false, true);
                     }
                 }
-                else if (msg.battleType == (int)BattleType.BT_ActiveLevel1)
+                else if (msg.battleType == (int)BattleType.QUEST_MONTH_RACE)
                 {
                     int ActivitySn = msg.activitySn;
 
@@ -530,7 +531,7 @@ namespace HotMsg
                         Singleton<JumpManager>.Instance.EnterHomeScreen(false, true);
                     }
                 }
-                else if (msg.battleType == (int)BattleType.BT_ActiveLevel2)
+                else if (msg.battleType == (int)BattleType.FAMILY_QUEST)
                 {
                     int ActivitySn = msg.activitySn;
 
@@ -561,7 +562,7 @@ namespace HotMsg
                         Singleton<JumpManager>.Instance.EnterHomeScreen(false, true);
                     }
                 }
-                else if (msg.battleType == (int)BattleType.BT_ActiveLevel3)
+                else if (msg.battleType == (int)BattleType.NEW_PVE_BATTLE)
                 {
                     int ActivitySn = msg.activitySn;
                     int missonId = (int)msg.targetId;
@@ -603,12 +604,12 @@ namespace HotMsg
                         Singleton<JumpManager>.Instance.EnterHomeScreen(false, true);
                     }
                 }
-                else if (msg.battleType == (int)BattleType.BT_ActiveLevel4)
+                else if (msg.battleType == (int)BattleType.QUEST_BABYLONTOWER)
                 {
                     int ActivitySn = msg.activitySn;
 
                     QuestInfo info = HotSingleton<QuestMapModel>.Instance.GetQuestInfo(ActivitySn);
-                    // Both BT_ActiveLevel4 and BT_BabylonTowerNew accept either Babylon tower main
+                    // Both QUEST_BABYLONTOWER and QUEST_BABYLONTOWER_NEW accept either Babylon tower main
                     // type. They differ only in the result window they open.
                     if (info != null)
                     {
@@ -637,7 +638,7 @@ namespace HotMsg
                         Singleton<JumpManager>.Instance.EnterHomeScreen(false, true);
                     }
                 }
-                else if (msg.battleType == (int)BattleType.BT_BabylonTowerNew)
+                else if (msg.battleType == (int)BattleType.QUEST_BABYLONTOWER_NEW)
                 {
                     int ActivitySn = msg.activitySn;
 
@@ -669,13 +670,13 @@ namespace HotMsg
                         Singleton<JumpManager>.Instance.EnterHomeScreen(false, true);
                     }
                 }
-                else if (msg.battleType == (int)BattleType.BT_InfiniteTower)
+                else if (msg.battleType == (int)BattleType.QUEST_INFINITE_TOWER)
                 {
                     int missonId = (int)msg.targetId;
 
                     // The result window opens only if the tower model knows this level. Otherwise
                     // the player goes to the home screen.
-                    InfiniteTowerLevelInfo infiniteTowerInfo = HotSingleton<InfiniteTowerModel>.Instance.GetLevelInfo(missonId);
+                    QuestLevelInfo infiniteTowerInfo = HotSingleton<InfiniteTowerModel>.Instance.GetLevelInfo(missonId);
                     if (infiniteTowerInfo != null)
                     {
                         Window_BattleResultScript.Param param = new Window_BattleResultScript.Param();
@@ -694,7 +695,7 @@ namespace HotMsg
                         Singleton<JumpManager>.Instance.EnterHomeScreen(false, true);
                     }
                 }
-                else if (msg.battleType == (int)BattleType.BT_Tournament)
+                else if (msg.battleType == (int)BattleType.TOURNAMENT_BATTLE)
                 {
                     Window_TournamentBattleResult.Param param = new Window_TournamentBattleResult.Param();
                     param.dDropInfo = msg.dropInfo;
@@ -717,7 +718,7 @@ namespace HotMsg
                     // When the server reports another tournament round, the transition window
                     // opens instead of the result window. Round 1 leads to team 2 and round 2
                     // leads to team 3.
-                    if (msg.battleType == (int)BattleType.BT_Tournament && msg.nextBattle)
+                    if (msg.battleType == (int)BattleType.TOURNAMENT_BATTLE && msg.nextBattle)
                     {
                         int nextTeamId = 0;
                         switch (msg.battleCount)
@@ -755,7 +756,7 @@ namespace HotMsg
                         }
                     }
                 }
-                else if (msg.battleType == (int)BattleType.BT_BalanceBattle)
+                else if (msg.battleType == (int)BattleType.BALANCE_BATTLE)
                 {
                     Window_BalanceBattleResult.Param param = new Window_BalanceBattleResult.Param();
                     param.dDropInfo = msg.dropInfo;
@@ -804,7 +805,7 @@ namespace HotMsg
                     // A failed battle in contest model 3 stays in the tournament flow. The
                     // transition window is shown in its error state, and the contest battle info
                     // is requested again.
-                    if (msg.battleType == (int)BattleType.BT_Tournament &&
+                    if (msg.battleType == (int)BattleType.TOURNAMENT_BATTLE &&
                         HotSingleton<RaidsModel>.Instance.mSCRaidContestInit != null &&
                         HotSingleton<RaidsModel>.Instance.mSCRaidContestInit.model == 3)
                     {
@@ -845,7 +846,7 @@ namespace HotMsg
             if (battleResult != null && battleResult.result)
             {
                 int battleType = battleResult.battleType;
-                if (battleType == (int)BattleType.BT_Stage)
+                if (battleType == (int)BattleType.STAGE_LEVEL)
                 {
                     if (battleResult.win)
                     {
@@ -874,11 +875,11 @@ namespace HotMsg
                         Singleton<WorldMapModel>.Instance.SetPassLevel(levelId);
                     }
                 }
-                else if (battleType == (int)BattleType.BT_Pvp)
+                else if (battleType == (int)BattleType.PVP)
                 {
                     // For arena PvP, pvpBattleParam carries the level id, which is recorded as
                     // passed just like a stage level.
-                    if (battleResult.win && battleResult.pvpBattleType == (int)PvpBattleType.PvpBattleType_Arena)
+                    if (battleResult.win && battleResult.pvpBattleType == (int)PvpBattleType.PvpStage)
                     {
                         int levelId = (int)battleResult.pvpBattleParam;
                         ConfLevelInfo levelInfo = ConfLevelInfo.Get(levelId);
@@ -889,7 +890,7 @@ namespace HotMsg
                         Singleton<WorldMapModel>.Instance.SetPassLevel(levelId);
                     }
                 }
-                else if (battleType == (int)BattleType.BT_ActiveLevel)
+                else if (battleType == (int)BattleType.QUEST_ACTIVITY_LEVEL)
                 {
                     if (battleResult.win)
                     {
@@ -905,7 +906,7 @@ namespace HotMsg
                         HotSingleton<QuestMapModel>.Instance.SetQuestInfo(ActivitySn, missonId);
                     }
                 }
-                else if (battleType == (int)BattleType.BT_ActiveLevel1)
+                else if (battleType == (int)BattleType.QUEST_MONTH_RACE)
                 {
                     int ActivitySn = battleResult.activitySn;
                     int missonId = (int)battleResult.targetId;
@@ -942,7 +943,7 @@ namespace HotMsg
                         HotSingleton<QuestMapModel>.Instance.SetQuestInfo(ActivitySn, missonId);
                     }
                 }
-                else if (battleType == (int)BattleType.BT_ActiveLevel2)
+                else if (battleType == (int)BattleType.FAMILY_QUEST)
                 {
                     int ActivitySn = battleResult.activitySn;
                     int missonId = (int)battleResult.targetId;
@@ -973,7 +974,7 @@ namespace HotMsg
                         HotSingleton<QuestMapModel>.Instance.SetQuestInfo(ActivitySn, missonId);
                     }
                 }
-                else if (battleType == (int)BattleType.BT_ActiveLevel3)
+                else if (battleType == (int)BattleType.NEW_PVE_BATTLE)
                 {
                     int ActivitySn = battleResult.activitySn;
                     int missonId = (int)battleResult.targetId;
@@ -1003,7 +1004,7 @@ namespace HotMsg
                         HotSingleton<QuestMapModel>.Instance.SetQuestInfo(ActivitySn, missonId);
                     }
                 }
-                else if (battleType == (int)BattleType.BT_ActiveLevel4)
+                else if (battleType == (int)BattleType.QUEST_BABYLONTOWER)
                 {
                     int ActivitySn = battleResult.activitySn;
                     int missonId = (int)battleResult.targetId;
@@ -1036,7 +1037,7 @@ namespace HotMsg
                         HotSingleton<QuestMapModel>.Instance.SetQuestInfo(ActivitySn, missonId);
                     }
                 }
-                else if (battleType == (int)BattleType.BT_BabylonTowerNew)
+                else if (battleType == (int)BattleType.QUEST_BABYLONTOWER_NEW)
                 {
                     int ActivitySn = battleResult.activitySn;
                     int missonId = (int)battleResult.targetId;
@@ -1065,7 +1066,7 @@ namespace HotMsg
                         HotSingleton<QuestMapModel>.Instance.SetQuestInfo(ActivitySn, missonId);
                     }
                 }
-                else if (battleType == (int)BattleType.BT_InfiniteTower)
+                else if (battleType == (int)BattleType.QUEST_INFINITE_TOWER)
                 {
                     int ActivitySn = battleResult.activitySn;
                     int missonId = (int)battleResult.targetId;
@@ -1089,7 +1090,7 @@ namespace HotMsg
                         HotSingleton<QuestMapModel>.Instance.SetQuestInfo(ActivitySn, missonId);
                     }
                 }
-                else if (battleType == (int)BattleType.BT_Noviate)
+                else if (battleType == (int)BattleType.NEWBIE_BATTLE)
                 {
                     if (battleResult.win)
                     {
@@ -1117,7 +1118,7 @@ namespace HotMsg
                 param.Id = 0;
                 param.DDropInfo = MsgUtil.ConvertToMain<msg.DDropInfo>(msg.dropInfo);
                 param.IsWin = msg.result;
-                param.BattleType = (int)BattleType.BT_Stage;
+                param.BattleType = (int)BattleType.STAGE_LEVEL;
                 // A sweep is shown as a stage win with IsSweepStageLevel set, using the level id
                 // from the message.
                 param.MissonID = msg.levelId;
@@ -1265,7 +1266,7 @@ namespace HotMsg
                 }
 
                 // MonthRace sweeps and other activity sweeps fill the result window the same way,
-                // as a BT_ActiveLevel sweep of levelSN under activitySN.
+                // as a QUEST_ACTIVITY_LEVEL sweep of levelSN under activitySN.
                 if (info.activeMainType == (int)QuestMainType.MonthRace)
                 {
                     Singleton<HeroBreakThroughModel>.Instance.ClearHeroBreakTaskData();
@@ -1277,7 +1278,7 @@ namespace HotMsg
                     param.Id = msg.activitySN;
                     param.DDropInfo = MsgUtil.ConvertToMain<msg.DDropInfo>(msg.dropInfo);
                     param.IsWin = msg.result;
-                    param.BattleType = (int)BattleType.BT_ActiveLevel;
+                    param.BattleType = (int)BattleType.QUEST_ACTIVITY_LEVEL;
                     param.MissonID = msg.levelSN;
                     param.IsShowEffect = true;
                     param.IsSweepStageLevel = true;
@@ -1294,7 +1295,7 @@ namespace HotMsg
                     param.Id = msg.activitySN;
                     param.DDropInfo = MsgUtil.ConvertToMain<msg.DDropInfo>(msg.dropInfo);
                     param.IsWin = msg.result;
-                    param.BattleType = (int)BattleType.BT_ActiveLevel;
+                    param.BattleType = (int)BattleType.QUEST_ACTIVITY_LEVEL;
                     param.MissonID = msg.levelSN;
                     param.IsShowEffect = true;
                     param.IsSweepStageLevel = true;

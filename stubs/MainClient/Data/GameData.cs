@@ -6,9 +6,20 @@ using System.Collections.Generic;
 public partial class AllianceData
 {
     public AllianceInfo AllianceInfo;
-    public int AllianceSelfInfo, AllianceTitanData, AllinaceWarData;
+    public AllianceTitanData AllianceTitanData;
+    public int AllianceSelfInfo, AllinaceWarData;
     public object GetAllianceMemberInfos() { return default(object); }
     public int GetMemberRequestCount() { return 0; }
+}
+
+public partial class AllianceTitanData
+{
+    /// <summary>The last titan hunt result.</summary>
+    public msg.SCBattleResult BattleResult;
+
+    public void SetAllianceTitanBattleResult(msg.SCBattleResult result) { BattleResult = result; }
+
+    public void GetAllianceTitanInfo(int p0) { }
 }
 
 public partial class LevelInfo

@@ -225,3 +225,22 @@ public enum ConfDiamondType
 {
     DIAMOND_BOUND = 1, FOOD = 2, IRON = 3, EXP = 4, COUNTRYSIDER = 5,
 }
+
+/// <summary>Result codes the server puts in a message's errorCode.</summary>
+public enum ErrorCode
+{
+    OK = 0, ERR_UNKNOW = 1, ERR_NO_FOOD = 2, ERR_BATTLE_FAILED = 3,
+}
+
+/// <summary>Where JumpManager.Jump goes.</summary>
+public enum eJumpType
+{
+    Battle, Build, Building, EliteChapter, JumpToMap, OpenWindow, Quest, WindowID_BackPack, gameFunction,
+}
+
+/// <summary>Names of the events SDKManager reports.</summary>
+public static class SDKConstants
+{
+    public const string EVENT_PAY = "pay";
+    public const string EVENT_COMPLETE_SEASON = "complete_season";
+}

@@ -3,6 +3,23 @@
 using System;
 using System.Collections.Generic;
 
+public partial class AllianceNotificationModel : Singleton<AllianceNotificationModel>
+{
+    public void ShowAllianceTitanHuntResult(int p0) { }
+    public void ShowAllianceTwiceNotarize(int p0) { }
+    public void ShowAllianceTwiceNotarizeOneOK(string p0, string p1, string p2) { }
+    public void ShowAllianceTwiceNotarizeOneTwoButton(string p0, string p1, string p2, string p3, System.Action p4) { }
+    public void ShowAllianceWindow(object p0) { }
+    public void ShowErrorTip(AllianceError p0) { }
+}
+
+public partial class HeroBreakThroughModel : Singleton<HeroBreakThroughModel>
+{
+    public List<int> mHeroBreakTaskInfos = new List<int>();
+    public void ClearHeroBreakTaskData() { }
+    public bool IsHeroBreak34Open() { return false; }
+}
+
 public partial class HeroModel : Singleton<HeroModel>
 {
     private readonly Dictionary<int, HeroData> datas = new Dictionary<int, HeroData>();
@@ -349,7 +366,7 @@ public partial class SDKManager : Singleton<SDKManager>
     public void GetShortId(string p0) { }
     public void Login() { }
     public object SafeArea() { return default(object); }
-    public void SubmitData(object p0, string p1, string p2, string p3, string p4, string p5) { }
+    public void SubmitData(string eventName, string price, string currency, string extra, string transId, string other) { }
     public void SwitchShortCode(object p0) { }
     public void VerifyShortCode(string p0) { }
 }
