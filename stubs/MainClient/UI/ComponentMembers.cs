@@ -250,10 +250,6 @@ public partial class HeroBreakUpItem {
 public partial class HangoverScript { public int Relation; public void InitData(int relation) { Relation = relation; } }
 public partial class TournamentBoxRewardItemScript { public object Data; public int Index; public bool randomState; public void SetItemData(object data, int index) { Data = data; Index = index; } public void RefreshDropsInfo() { } }
 public partial class SliderProgressScript { public void PlayNewAnim(params object[] args) { } }
-public partial class CommonAttackItemHotProxy {
-    public float speed, matchTopPosY, Addspeed; public bool hasTarget, Locked; public Vector3 endPos;
-    public Action OnArrived;
-}
 
 // Pointer events on an object: Get adds the listener once; the host's input calls Click, Down, Up.
 public partial class UIEventListener : MonoBehaviour {

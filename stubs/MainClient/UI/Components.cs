@@ -17,7 +17,6 @@ public partial class ArtifactItem1Script : MonoBehaviour { }
 public partial class ArtifactItemForBagScript : MonoBehaviour { }
 public partial class CalendarGiftItem : MonoBehaviour { }
 public partial class ChristmasGiftItem : MonoBehaviour { }
-public partial class CommonAttackItemHotProxy : MonoBehaviour { }
 public partial class EditTeamAllianceWarEnemy : MonoBehaviour { }
 public partial class GiftBagButton : MonoBehaviour { }
 public partial class HangoverScript : MonoBehaviour { }
@@ -31,7 +30,6 @@ public partial class ItemForDefeatBattleResultScript : MonoBehaviour { }
 public partial class ItemForMineBattleResultScript : MonoBehaviour { }
 public partial class LemuriaFeatureCard : MonoBehaviour { }
 public partial class LevelEnemyItemScript : MonoBehaviour { }
-public partial class MatchItemHotProxy : MonoBehaviour { }
 public partial class MedalNumAutoSize : MonoBehaviour { }
 public partial class PageView : MonoBehaviour { }
 public partial class PlayerEnergyScript : MonoBehaviour { }
