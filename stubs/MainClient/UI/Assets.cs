@@ -66,6 +66,8 @@ public partial class AssetItemManager_IconObjectDictionary : AssetItemManagerBas
     public Sprite GetIconSprite(IconType iconType, string name, RecordUnloadAssetsTable unload = null) { return GetIconSprite(iconType.ToString(), name, unload); }
     public void GetIconSpriteAsync(IconType iconType, string name, Action<Sprite> callback) { callback?.Invoke(GetIconSprite(iconType, name)); }
     public void GetIconSpriteAsync(UnityEngine.UI.Image image, string atlas, string name) { if (image != null) image.sprite = GetIconSprite(atlas, name); }
+    public void GetIconSpriteAsync(UnityEngine.UI.Image image, IconType iconType, string name) { GetIconSpriteAsync(image, iconType.ToString(), name); }
+    public Sprite GetIconSprite(AssetType type, string name) { return GetIconSprite(type.ToString(), name); }
 }
 
 // Pooled effect and spine objects: a pool hands out blank objects and takes them back.

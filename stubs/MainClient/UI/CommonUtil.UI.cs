@@ -22,6 +22,11 @@ public static partial class CommonUtil {
     public static void ClearRedPoint(int id) { RedDotManager.Instance.SetPoint(id, 0); }
     public static bool IsExistGiftAsset() { return true; }
     public static bool IsExistHeroBreakThroughAsset() { return true; }
+    public static bool IsExistHeroIconAsset() { return true; }
+    public static bool IsExistHeroPhotoAsset() { return true; }
+    public static void ShowMineErrorTip(int errorCode) { TipManager.Instance.ShowErrorTip("mine_error_" + errorCode); }
+    // Evolve rows are keyed by relation, star and grade as one number.
+    public static ConfHeroEvolve GetConfHeroEvolve(int relation, int star, int grade) { return ConfHeroEvolve.Get(relation * 10000 + star * 100 + grade); }
     public static string SentiWordsCheck(string text) { return text; }
     public static string GetPlayerIcon(int icon) { return "PlayerIcon_" + icon; }
     public static string SetGlobalRankFormat(int rank) { return rank > 0 ? rank.ToString() : "-"; }

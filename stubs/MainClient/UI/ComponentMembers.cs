@@ -103,7 +103,21 @@ public partial class PageView {
     public void SetIndexByOpen(int index) { Index = index; OnPageChanged?.Invoke(index); }
 }
 public partial class SpriteHolder { public Sprite[] sprites = new Sprite[4]; }
-public partial class ScreenMoveCtl { public bool isClickElement, isElementOperate; }
+// Drags and scales a map root within its bounds; set flags tell it an element took the touch.
+public partial class ScreenMoveCtl {
+    public class MoveParam { public float springbackMoveMinSpeed; }
+    public static bool isClickElement, isElementOperate;
+    public GameObject Root; public Vector2 ScaleRange, XRange, YRange; public float Speed;
+    public Vector2 Point; public MoveParam moveParam = new MoveParam();
+    public bool IsScale, IsCanMove = true, Open;
+    public float CurrentScale = 1;
+    public ScreenMoveCtl(GameObject root, Vector2 scaleRange, Vector2 xRange, Vector2 yRange, float speed) { Root = root; ScaleRange = scaleRange; XRange = xRange; YRange = yRange; Speed = speed; }
+    public void SetScale(float scale) { CurrentScale = Mathf.Clamp(scale, ScaleRange.x, ScaleRange.y); }
+    public void UpdatePosition(bool animate, bool clamp) { }
+    public void OnOpen() { Open = true; }
+    public void OnClose() { Open = false; }
+    public void Dispose() { Root = null; }
+}
 public partial class ValidateInput {
     public int LimitLength;
     public Action<int, int> OnCharactersLeft;
@@ -121,7 +135,7 @@ public partial class SummonItemColorControl { public void PlayAnimation(Action o
 public partial class SummonAirtfactColorControl { public void PlayAnimation(Action onEnd) { onEnd?.Invoke(); } public void JumpAnim() { } }
 
 public partial class HeroDisplayHandle { public object Conf; public void SetData(object confHero) { Conf = confHero; } public void SetMaskEnable(bool on) { } public void SetSkeletonFreeze(bool on) { } public void Dispose() { Conf = null; } }
-public partial class HeroDisplayHandlePool : MonoBehaviour { public Spine.Unity.SkeletonGraphic skeletonGraphic; public object Conf; public void SetData(object confHero, Action onLoaded = null) { Conf = confHero; onLoaded?.Invoke(); } public void DestroySpine() { Conf = null; } }
+public partial class HeroDisplayHandlePool : MonoBehaviour { public Spine.Unity.SkeletonGraphic skeletonGraphic; public object Conf; public void SetData(object confHero, Action onLoaded = null) { Conf = confHero; onLoaded?.Invoke(); } public void DestroySpine() { Conf = null; } public void ResetParentPos(Vector2 pos) { } }
 
 // Result rows of battle windows.
 public partial class TokenForBattleResult {
@@ -284,7 +298,7 @@ public partial class AssetManager : Singleton<AssetManager> {
 }
 
 // Open data of the screens, read by key.
-public partial class Screen_AllianceWarMap : UIScreen { public partial class Param : Hashtable { } }
+public partial class Screen_AllianceWarMap : UIScreen { public partial class Param : Hashtable { public int ScreenId; public bool IsBattle; } }
 // Base of the windows' open parameters.
 public partial class UnitySetParamBase { }
 
@@ -323,3 +337,27 @@ public partial class ChatListItemMain : MonoBehaviour { public object Data; publ
 public partial class RaidBoxRewardItem : MonoBehaviour { public object Data; public int Index; public void SetItemData(object data, int index) { Data = data; Index = index; } }
 public partial class SevenDayGiftItem : MonoBehaviour { public object Data; public int Index; public void SetData(object data, int index) { Data = data; Index = index; } }
 public partial class MineBattleReadyBonusItemScript : MonoBehaviour { public object Data; public void SetData(object data) { Data = data; } }
+
+// Skill rows of the artifact evolve views.
+public partial class ArtifactEvolveSkillItem1Script : MonoBehaviour { public TMPro.TextMeshProUGUI Text_Desc, Text_Index; public UnityEngine.UI.Image Image_Bg; public RectTransform Rect_Item; }
+public partial class ArtifactEvolveSkillItem2Script : MonoBehaviour {
+    public TMPro.TextMeshProUGUI Text_Desc, Text_Index; public UnityEngine.UI.Image Image_Bg, Image_Selected, Image_Effect; public GameObject Rect_Effect, Rect_Level;
+}
+public partial class PvpPlayerInfoAutoSize : MonoBehaviour { public int ImageId, MedalLevel; public object AvatarInfo; public string Name; public void SetContent(int imageId, object avatarInfo, int medalLevel, string name) { ImageId = imageId; AvatarInfo = avatarInfo; MedalLevel = medalLevel; Name = name; } }
+public partial class GiftBagButton : MonoBehaviour { public void Init() { } }
+// Day cells of the calendar gift windows.
+public partial class CalendarGiftItem : MonoBehaviour {
+    public int Id, Num, Sn, Status; public bool Double;
+    public static CalendarGiftItem GetItem(GameObject parent) { return ItemViews.Make<CalendarGiftItem>(parent.transform); }
+    public void SetData(int id, int num, int sn, int status, bool isDouble) { Id = id; Num = num; Sn = sn; Status = status; Double = isDouble; }
+}
+public partial class AllianceCalendarGiftItem : MonoBehaviour {
+    public object Conf, Pos; public int Num, Sn, Status; public bool More;
+    public static AllianceCalendarGiftItem GetItem(GameObject parent) { return ItemViews.Make<AllianceCalendarGiftItem>(parent.transform); }
+    public void SetData(object conf, int num, object pos, int sn, int status, bool more) { Conf = conf; Num = num; Pos = pos; Sn = sn; Status = status; More = more; }
+}
+public partial class ChristmasGiftItem : MonoBehaviour {
+    public int Day, Status; public object Pos; public bool Vip, More;
+    public static ChristmasGiftItem GetItem(GameObject parent) { return ItemViews.Make<ChristmasGiftItem>(parent.transform); }
+    public void SetData(int day, object pos, int status, bool vip, bool more) { Day = day; Pos = pos; Status = status; Vip = vip; More = more; }
+}

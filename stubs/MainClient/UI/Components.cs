@@ -7,18 +7,12 @@ using UnityEngine;
 public partial class AdaptiveCostButton1 : MonoBehaviour { }
 public partial class AlchemyLabCraftFirstItemScript : MonoBehaviour { }
 public partial class AlchemyLabCraftItemScript : MonoBehaviour { }
-public partial class AllianceCalendarGiftItem : MonoBehaviour { }
 public partial class AllianceTitanBossItemButtonScript : MonoBehaviour { }
 public partial class AnniversaryGiftItem : MonoBehaviour { }
-public partial class ArtifactEvolveSkillItem1Script : MonoBehaviour { }
-public partial class ArtifactEvolveSkillItem2Script : MonoBehaviour { }
 public partial class ArtifactFeatureCard : MonoBehaviour { }
 public partial class ArtifactItem1Script : MonoBehaviour { }
 public partial class ArtifactItemForBagScript : MonoBehaviour { }
-public partial class CalendarGiftItem : MonoBehaviour { }
-public partial class ChristmasGiftItem : MonoBehaviour { }
 public partial class EditTeamAllianceWarEnemy : MonoBehaviour { }
-public partial class GiftBagButton : MonoBehaviour { }
 public partial class HangoverScript : MonoBehaviour { }
 public partial class HeadItemScript : MonoBehaviour { }
 public partial class HeroBreakUpItem : MonoBehaviour { }
@@ -34,7 +28,6 @@ public partial class MedalNumAutoSize : MonoBehaviour { }
 public partial class PageView : MonoBehaviour { }
 public partial class PlayerEnergyScript : MonoBehaviour { }
 public partial class PvpBattleLogItemScript : MonoBehaviour { }
-public partial class PvpPlayerInfoAutoSize : MonoBehaviour { }
 public partial class ScreenMoveCtl : MonoBehaviour { }
 public partial class SliderProgress : MonoBehaviour { }
 public partial class SliderProgressScript : MonoBehaviour { }

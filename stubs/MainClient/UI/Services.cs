@@ -77,6 +77,7 @@ public partial class RedDotManager : Singleton<RedDotManager> {
     }
     public void RemovePoint(int id, RedDot dot) { if (dots.TryGetValue(id, out var list)) list.Remove(dot); }
     public int GetPoint(RedDotType type) { return GetPoint((int)type); }
+    public void SetPoint(RedDotType type, int count, int extra = 0) { SetPoint((int)type, count, extra); }
     public void AddPoint(RedDotType type, RedDot dot) { AddPoint((int)type, dot); }
     public void RemovePoint(RedDotType type, RedDot dot) { RemovePoint((int)type, dot); }
 }
@@ -108,4 +109,4 @@ public static partial class LogUtil {
 }
 
 // Shader looks a UI part can take; nothing is drawn here.
-public enum ShaderType { Bright, BrokenMask, Common, Culling_Turn, Default, DisableState, Flash, FriendGray, GRAY, GRAY_SCALE, Gray, GrayScaleEffect, GrayShader, GrayWhite, Grayscale, GreyAndBright, LOCK, NONE, NORMAL, None, Normal, Null, ReadOnly, ReadOnlyReadOnly, ReadyboardGray, SPINE_GRAY, ShadderBlackish, Stink_Phase, UIGray, UIGrayScaleAlpha, UI_Gray, White, simple, vein }
+public enum ShaderType { 改变颜色, Bright, BrokenMask, Common, Culling_Turn, Default, DisableState, Flash, FriendGray, GRAY, GRAY_SCALE, Gray, GrayScaleEffect, GrayShader, GrayWhite, Grayscale, GreyAndBright, LOCK, NONE, NORMAL, None, Normal, Null, ReadOnly, ReadOnlyReadOnly, ReadyboardGray, SPINE_GRAY, ShadderBlackish, Stink_Phase, UIGray, UIGrayScaleAlpha, UI_Gray, White, simple, vein }

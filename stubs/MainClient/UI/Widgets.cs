@@ -78,11 +78,14 @@ public partial class UTweener : MonoBehaviour {
     public float duration, delay;
     public Action onFinished;
     public bool m_reverse;
+    public float m_duration;
+    public Transform m_transform;
+    void Awake() { m_transform = transform; }
     public void PlayForward() { m_reverse = false; onFinished?.Invoke(); }
     public void PlayBackward() { m_reverse = true; onFinished?.Invoke(); }
     public void ResetToBeginning() { }
 }
-public partial class UTweenAlpha : UTweener { public float from, to = 1; }
+public partial class UTweenAlpha : UTweener { public float from, to = 1; public UnityEngine.UI.Graphic[] m_graphics; }
 public partial class UTweenPosition : UTweener { public Vector3 from, to; }
 public partial class UTweenScale : UTweener { public Vector3 from = Vector3.one, to = Vector3.one; }
 

@@ -142,7 +142,8 @@ public partial class LayerManager : Singleton<LayerManager> {
         public Vector2 StandardResolution = new Vector2(1080, 1920);
         public Vector2 NowResolution = new Vector2(1080, 1920);
         public float NowAspectRatioValue { get { return NowResolution.x / NowResolution.y; } }
-        public float RealMultiple = 1f;
+        public float StandardAspectRatioValue { get { return StandardResolution.x / StandardResolution.y; } }
+        public float RealMultiple = 1f, EnlargeMultiple = 1f;
         public bool IsEnlargeWidth;
     }
 }
@@ -224,6 +225,10 @@ public static partial class ScreenManager {
         if (CurrentScreen == id) CurrentScreen = PreviousScreen;
     }
     public static void DisposeWindow(int id) { HideScreen(id, true); }
+    public static string GetS2MapResourcePath() { return "WorldMap/S2Map"; }
+    public static string GetS3MapResourcePath() { return "WorldMap/S3Map"; }
+    public static string GetS4MapResourcePath() { return "WorldMap/S4Map"; }
+    public static string GetS5MapResourcePath() { return "WorldMap/S5Map"; }
     public static UIView GetScreen(int id) { return screens.TryGetValue(id, out var s) ? s : null; }
     public static bool IsOpen(int id) { return screens.TryGetValue(id, out var s) && s.IsOpen; }
     public static bool IsActive(int id) { return IsOpen(id); }
