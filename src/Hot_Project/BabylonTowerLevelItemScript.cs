@@ -276,7 +276,7 @@ namespace Hot_Project
 			// Runs every time SetData is called, so each refresh queues another coroutine on the
 			// engine host rather than on this item. The delay lets the state's rect activation
 			// take effect before the gray effect is applied to it.
-			Framework.Core.AppEngine.Instance.StartCoroutine(SetEffect());
+			AppEngine.Instance.StartCoroutine(SetEffect());
 		}
 
 		/// <summary>

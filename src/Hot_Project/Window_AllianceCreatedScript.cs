@@ -859,13 +859,13 @@ namespace Hot_Project
 
         private void OnMenuJoinClick()
         {
-            SoundManager.Instance.PlaySound(SoundKey.UI_commonCommon);
+            SoundManager.Instance.PlaySound((int)ConstSound.UI_commonCommon);
             SetMenuState(MenuType.Join);
         }
 
         private void OnMenuCreateClick()
         {
-            SoundManager.Instance.PlaySound(SoundKey.UI_commonCommon);
+            SoundManager.Instance.PlaySound((int)ConstSound.UI_commonCommon);
             SetMenuState(MenuType.Create);
         }
 

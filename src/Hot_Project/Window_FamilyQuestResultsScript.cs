@@ -70,7 +70,7 @@ namespace Hot_Project
         protected override void OnOpen()
         {
             base.OnOpen();
-            SoundManager.Instance.PlaySound((int)ConstantData.GameSoundEventId.UI_WIN_OPEN);
+            SoundManager.Instance.PlaySound((int)ConstSound.UI_WIN_OPEN);
             AddListener();
             UpdateView();
         }

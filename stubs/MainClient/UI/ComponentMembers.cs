@@ -72,7 +72,7 @@ public partial class UTweenPosition { public void ResetPosition(bool isFrom) { t
 public partial class RedDot { public int Point; public void SetData(int point) { Point = point; RefreshPoint(RedDotManager.Instance.GetPoint(point)); } }
 public partial class RunTimer { public Coroutine StartCoroutine(IEnumerator routine) { return UtilCoroutineRunner.Instance.StartCoroutine(routine); } }
 public partial class UIView { public bool IsActive { get { return IsOpen && ViewRoot != null && ViewRoot.activeSelf; } } }
-public partial class UIWindow {
+public partial class UIView {
     // A click on the object calls the action; here a GameButton on it carries the click.
     public void AddMouseClick(GameObject go, UnityAction action) { UnityUtil.TouchComponent<GameButton>(go).onEnableClick.AddListener(action); }
 }

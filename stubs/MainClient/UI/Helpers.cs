@@ -86,3 +86,36 @@ public partial class PoolManager : MonoBehaviour {
     public bool IsHasPool(string name) { return Pools.Contains(name); }
     public void ClearOnePool(string name) { Pools.Remove(name); }
 }
+
+public static partial class TimeUtil { public static Coroutine SetTimeOut(float seconds, Action action) { return UnityUtil.SetTimeOut(seconds, action); } }
+
+// Screen open data as key/value pairs: "Data", 1, "battleType", 2 ...
+public static partial class ToolFuncs {
+    public static System.Collections.Hashtable HashMap(params object[] pairs) {
+        var h = new System.Collections.Hashtable();
+        for (int i = 0; i + 1 < pairs.Length; i += 2) h[pairs[i]] = pairs[i + 1];
+        return h;
+    }
+}
+
+// The client's long-lived coroutine runners.
+public partial class AppEngine : MonoBehaviour {
+    static AppEngine instance;
+    public static AppEngine Instance { get { return instance != null ? instance : (instance = new GameObject("AppEngine").AddComponent<AppEngine>()); } }
+}
+public partial class CoroutineUtil : MonoBehaviour {
+    static CoroutineUtil inst;
+    public static CoroutineUtil Inst { get { return inst != null ? inst : (inst = new GameObject("CoroutineUtil").AddComponent<CoroutineUtil>()); } }
+}
+
+// The black fade between screens; it opens and closes at once here.
+public enum TransitionsState { Close, ENTER, Open, EXIT }
+public partial class BlackTransitionsManager : Singleton<BlackTransitionsManager> {
+    public TransitionsState State = TransitionsState.Close;
+    public void HideBlack(Action onHidden = null) { State = TransitionsState.Close; onHidden?.Invoke(); }
+}
+
+// Red-dot nodes of the map and the state a dot shows.
+public enum RedDotNode { QUESTMAPMINE, MAINLAND }
+public enum RedDotDataState { Unvisited, Small }
+public enum SortingLayerEnum { UI }

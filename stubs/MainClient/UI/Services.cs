@@ -99,8 +99,9 @@ public partial class GameConfigManager : Singleton<GameConfigManager> {
     public bool IsFightingMsg, IsFightingMsgLog, TestPattern, FightPveTest;
 }
 
+public enum LogLevel { None, Log }
 public static partial class LogUtil {
-    public static int allowedLevel;
+    public static LogLevel allowedLevel = LogLevel.Log;
     public static void LogInfo(object message) { Debug.Log(message); }
     public static void LogFormat(string format, params object[] args) { Debug.Log(string.Format(format, args)); }
     public static void LogWarning(object message) { Debug.LogWarning(message); }
@@ -110,3 +111,6 @@ public static partial class LogUtil {
 
 // Shader looks a UI part can take; nothing is drawn here.
 public enum ShaderType { 改变颜色, Bright, BrokenMask, Common, Culling_Turn, Default, DisableState, Flash, FriendGray, GRAY, GRAY_SCALE, Gray, GrayScaleEffect, GrayShader, GrayWhite, Grayscale, GreyAndBright, LOCK, NONE, NORMAL, None, Normal, Null, ReadOnly, ReadOnlyReadOnly, ReadyboardGray, SPINE_GRAY, ShadderBlackish, Stink_Phase, UIGray, UIGrayScaleAlpha, UI_Gray, White, simple, vein }
+
+// Sound ids the windows play.
+public enum ConstSound { POP_COMMON, UI_WIN_OPEN, UI_commonCommon }

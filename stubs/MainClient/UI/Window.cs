@@ -30,6 +30,7 @@ public partial class UIView {
     public GameObject ViewRoot { get; set; }
     public string ResourcePath { get; set; }
     public bool IsOpen { get; protected set; }
+    public RecordUnloadAssetsTable m_needUnload = new RecordUnloadAssetsTable();
     bool inited;
     ViewCoroutineRunner runner;
 
@@ -107,7 +108,6 @@ public partial class UIView {
 
 public partial class UIWindow : UIView, IWindow {
     public ScaleBackEffect Effect { get; set; }
-    public RecordUnloadAssetsTable m_needUnload = new RecordUnloadAssetsTable();
     public AlignType Align { get; set; }
     Action<IWindow> onOpen, onClose;
 
