@@ -80,9 +80,9 @@ public static partial class PoolInstantiater {
         go.SetActive(true);
         return go;
     }
-    public static GameObject GetPoolObject(string name, Vector3 position, bool active = true, bool autoRecycle = false,
+    public static GameObject GetPoolObject(string name, Vector3 position = default, bool active = true, bool autoRecycle = false,
         float scale = 1, bool isUI = false, int sortOrder = 0) { return Get(name, position); }
-    public static GameObject GetPoolSpineObject(string name, Vector3 position, bool active = true, int sortOrder = 0, float scale = 1) {
+    public static GameObject GetPoolSpineObject(string name, Vector3 position = default, bool active = true, int sortOrder = 0, float scale = 1) {
         return Get(name, position);
     }
     public static void UnSpawn(GameObject go) {

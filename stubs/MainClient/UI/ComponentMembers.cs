@@ -58,8 +58,10 @@ public partial class ScrollViewLoop {
     public bool LoopState;
     public Action<int, GameObject> OnUpdateItem;
     void Awake() { var go = new GameObject("Content"); go.transform.SetParent(transform, false); content = (RectTransform)go.transform; }
-    public void InitScrollView(int count, bool resetPosition = true, bool keepIndex = false) {
-        MaxCount = count;
+    // Without a count the list keeps the count it has.
+    public void InitScrollView(int count = -1, bool resetPosition = true, bool keepIndex = false) {
+        if (count >= 0) MaxCount = count;
+        count = MaxCount;
         if (OnUpdateItem == null || content == null) return;
         for (int i = 0; i < content.childCount && i < count; i++) OnUpdateItem(i, content.GetChild(i).gameObject);
     }
@@ -124,7 +126,7 @@ public partial class ValidateInput {
     public void SetLimitLength(int length) { LimitLength = length; }
 }
 public partial class UIImageSlider { public float Value; public void SetData(float value) { Value = value; } }
-public partial class SliderProgress { public bool Playing; public void Play(List<int> max, List<int> start, List<int> end, int index) { Playing = false; } public void Stop() { Playing = false; } }
+public partial class SliderProgress { public bool Playing; public void Play(List<int> max, List<int> start, List<int> end, int index = 0) { Playing = false; } public void Stop() { Playing = false; } }
 public partial class SliderProgressScript { public void Init() { } public void StopAnim() { } }
 public partial class TroopPropertyRect { public object Conf; public void Init(object confTroops) { Conf = confTroops; } }
 

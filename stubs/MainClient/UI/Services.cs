@@ -79,6 +79,8 @@ public partial class RedDotManager : Singleton<RedDotManager> {
     public int GetPoint(RedDotType type) { return GetPoint((int)type); }
     public void SetPoint(RedDotType type, int count, int extra = 0) { SetPoint((int)type, count, extra); }
     public void AddPoint(RedDotType type, RedDot dot) { AddPoint((int)type, dot); }
+    public void AddPoint<T>(int id, T dot) where T : RedDot { AddPoint(id, (RedDot)dot); }
+    public void RemovePoint<T>(int id, T dot) where T : RedDot { RemovePoint(id, (RedDot)dot); }
     public void RemovePoint(RedDotType type, RedDot dot) { RemovePoint((int)type, dot); }
 }
 
@@ -92,7 +94,7 @@ public partial class SoundManager : Singleton<SoundManager> {
 }
 
 public static partial class ShaderManager {
-    public static void SetEffect(Transform target, ShaderType type, bool includeChildren = true) { }
+    public static void SetEffect(Transform target, ShaderType type = ShaderType.Normal, bool includeChildren = true) { }
 }
 
 public partial class GameConfigManager : Singleton<GameConfigManager> {

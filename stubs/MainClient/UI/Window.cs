@@ -81,10 +81,10 @@ public partial class UIView {
         var t = root == null ? null : root.transform.Find(path);
         return t == null ? null : t.gameObject;
     }
-    public T FindChildComponent<T>(string path) where T : Component { return FindChildComponent<T>(path, ViewRoot); }
-    public T FindChildComponent<T>(string path, GameObject root) where T : Component {
+    public T FindChildComponent<T>(string path) { return FindChildComponent<T>(path, ViewRoot); }
+    public T FindChildComponent<T>(string path, GameObject root) {
         var go = FindChild(path, root);
-        return go == null ? null : go.GetComponent<T>();
+        return go == null ? default : go.GetComponent<T>();
     }
     public T FindComponent<T>() where T : Component { return ViewRoot.GetComponent<T>(); }
 
@@ -189,6 +189,7 @@ public static partial class WindowManager {
     }
     public static void HideWindow(int id) { if (windows.TryGetValue(id, out var w)) w.Close(); }
     public static void HideWindow(IWindow window) { if (window != null) HideWindow(window.Id); }
+    public static void HideWindow<T>() where T : UIWindow { foreach (var w in new List<UIWindow>(windows.Values)) if (w is T) w.Close(); }
     public static void HideAllWindow() { foreach (var w in new List<UIWindow>(windows.Values)) w.Close(); }
     public static IWindow GetWindow(int id) { return windows.TryGetValue(id, out var w) ? w : null; }
     public static bool IsOpen(int id) { return windows.TryGetValue(id, out var w) && w.IsOpen; }
@@ -249,9 +250,10 @@ public static partial class WindowMemoryManager {
     }
 }
 
-// Canvases of full-screen panels, kept for the navigation order.
+// The order of panels put over the screen; the last one added is the top one.
 public static partial class WindowNavigator {
-    public static readonly List<Canvas> CommonPanels = new List<Canvas>();
-    public static void AddCanvas(Canvas canvas) { CommonPanels.Add(canvas); }
-    public static void RemoveCanvas(Canvas canvas) { CommonPanels.Remove(canvas); }
+    public enum CommonPanels { WindowEnergy_Notarize_Panel = 1 }
+    public static readonly List<int> Panels = new List<int>();
+    public static void AddCanvas(int panel) { Panels.Add(panel); }
+    public static void RemoveCanvas() { if (Panels.Count > 0) Panels.RemoveAt(Panels.Count - 1); }
 }
