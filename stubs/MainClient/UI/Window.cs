@@ -125,8 +125,6 @@ public partial class UIWindow : UIView, IWindow {
     }
     protected override void OnOpen() { onOpen?.Invoke(this); }
     protected override void OnClose() { onClose?.Invoke(this); }
-    public override void Hide() { WindowManager.HideWindow(Id); }
-    internal void Close() { base.Hide(); }
     public void OnCloseClearRes() { m_needUnload.UnloadAll(); }
 }
 
@@ -187,10 +185,10 @@ public static partial class WindowManager {
         foreach (var reg in Registered.Values) if (reg.Type == typeof(T)) return ShowWindow(reg.Id, data);
         return null;
     }
-    public static void HideWindow(int id) { if (windows.TryGetValue(id, out var w)) w.Close(); }
+    public static void HideWindow(int id) { if (windows.TryGetValue(id, out var w)) w.Hide(); }
     public static void HideWindow(IWindow window) { if (window != null) HideWindow(window.Id); }
-    public static void HideWindow<T>() where T : UIWindow { foreach (var w in new List<UIWindow>(windows.Values)) if (w is T) w.Close(); }
-    public static void HideAllWindow() { foreach (var w in new List<UIWindow>(windows.Values)) w.Close(); }
+    public static void HideWindow<T>() where T : UIWindow { foreach (var w in new List<UIWindow>(windows.Values)) if (w is T) w.Hide(); }
+    public static void HideAllWindow() { foreach (var w in new List<UIWindow>(windows.Values)) w.Hide(); }
     public static IWindow GetWindow(int id) { return windows.TryGetValue(id, out var w) ? w : null; }
     public static bool IsOpen(int id) { return windows.TryGetValue(id, out var w) && w.IsOpen; }
     public static bool IsActive(int id) { return IsOpen(id); }
