@@ -176,7 +176,7 @@ namespace Hot_Project
         {
             if (isOn)
             {
-                SoundManager.Instance.PlaySound(SOUND_ID.SOUND_ID_2002);
+                SoundManager.Instance.PlaySound(ConstSound.SOUND_ID_2002);
                 // Reverse lookup of the toggle's index; if it is not found, SelectOptionType keeps
                 // its previous value.
                 for (int i = 0; i < toggleDic.Count; i++)

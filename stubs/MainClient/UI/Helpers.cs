@@ -61,7 +61,7 @@ public partial class TimerClock {
 }
 public static partial class TimerManager {
     public static readonly Dictionary<int, TimerClock> Timers = new Dictionary<int, TimerClock>();
-    public static TimerClock Add(int id, float interval, float delay, int repeat, int unit) {
+    public static TimerClock Add(int id, float interval, float delay, int repeat, int unit = 1000) {
         var t = new TimerClock { Id = id, Interval = interval, Delay = delay, Repeat = repeat };
         Timers[id] = t;
         return t;
@@ -119,3 +119,7 @@ public partial class BlackTransitionsManager : Singleton<BlackTransitionsManager
 public enum RedDotNode { QUESTMAPMINE, MAINLAND }
 public enum RedDotDataState { Unvisited, Small }
 public enum SortingLayerEnum { UI }
+// Timer ids of the windows' loading timers (a free value).
+public static partial class WindowTimerType { public const int balanceLoading = 17; }
+public partial class Window_SetNameScript : UIWindow { public static int SelctSn; }
+public partial class RedDotModel { public static class RedPointType { public const int HeroList = 1201; } }

@@ -114,5 +114,5 @@ public static partial class LogUtil {
 // Shader looks a UI part can take; nothing is drawn here.
 public enum ShaderType { 改变颜色, Bright, BrokenMask, Common, Culling_Turn, Default, DisableState, Flash, FriendGray, GRAY, GRAY_SCALE, Gray, GrayScaleEffect, GrayShader, GrayWhite, Grayscale, GreyAndBright, LOCK, NONE, NORMAL, None, Normal, Null, ReadOnly, ReadOnlyReadOnly, ReadyboardGray, SPINE_GRAY, ShadderBlackish, Stink_Phase, UIGray, UIGrayScaleAlpha, UI_Gray, White, simple, vein }
 
-// Sound ids the windows play.
-public enum ConstSound { POP_COMMON, UI_WIN_OPEN, UI_commonCommon }
+// Sound ids the windows play by name (2002 as its name says; the others are free values).
+public static partial class ConstSound { public const int POP_COMMON = 2001, UI_WIN_OPEN = 2004, UI_commonCommon = 2005, SOUND_ID_2002 = 2002; }
