@@ -28,7 +28,6 @@ public partial class MedalNumAutoSize : MonoBehaviour { }
 public partial class PageView : MonoBehaviour { }
 public partial class PlayerEnergyScript : MonoBehaviour { }
 public partial class PvpBattleLogItemScript : MonoBehaviour { }
-public partial class ScreenMoveCtl : MonoBehaviour { }
 public partial class SliderProgress : MonoBehaviour { }
 public partial class SliderProgressScript : MonoBehaviour { }
 public partial class SpriteHolder : MonoBehaviour { }

@@ -1,4 +1,4 @@
-// Stand-in for the main client's services: singletons, notifications, language texts, tips,
+// Stand-in for the main client's services: singletons, notifications, language texts,
 // the frame timer, red dots, sound, shaders, logging and the game settings.
 using System;
 using System.Collections.Generic;
