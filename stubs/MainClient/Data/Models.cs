@@ -3,6 +3,16 @@
 using System;
 using System.Collections.Generic;
 
+public partial class RedDotModel : Singleton<RedDotModel>
+{
+    /// <summary>Red dot ids.</summary>
+    public static class RedPointType
+    {
+        public const int HeroList = 1;
+    }
+
+}
+
 public partial class AllianceNotificationModel : Singleton<AllianceNotificationModel>
 {
     public void ShowAllianceTitanHuntResult(int p0) { }
@@ -298,6 +308,7 @@ public partial class MessageQueueManager : Singleton<MessageQueueManager>
     public void AddMessage(int id, bool immediately = false, params object[] args) { messageDataDict[id] = args; }
     public void AddMessage(MessageQueueType type, bool immediately = false, params object[] args) { AddMessage((int)type, immediately, args); }
     public bool IsContainKey(int id) { return messageDataDict.ContainsKey(id); }
+    public bool IsContainKey(MessageQueueType type) { return IsContainKey((int)type); }
     public void RemoveMessage(int id) { messageDataDict.Remove(id); }
     public void RemoveMessage(MessageQueueType type) { RemoveMessage((int)type); }
 
@@ -351,7 +362,7 @@ public partial class JumpManager : Singleton<JumpManager>
     public void Jump(object p0, object[] p1) { }
     public void Jump(object p0, int p1, bool p2) { }
     public void Jump(object p0, int p1, int p2, bool p3) { }
-    public void JumpMapChapter(int p0) { }
+    public void JumpMapChapter(params object[] args) { }
     public bool S2ResourceNeedDownLoad() { return false; }
     public bool S3ResourceNeedDownLoad() { return false; }
     public bool S4ResourceNeedDownLoad() { return false; }
@@ -403,4 +414,13 @@ public partial class WorldMapModel : Singleton<WorldMapModel>
     public void SCObtainChapterBoxReward(msg.SCObtainChapterBoxReward p0) { }
     public void SCStageLevelInfoInit(msg.SCStageLevelInfoInit p0) { }
     public void SetPassLevel(int p0) { }
+}
+
+namespace Hot_Project
+{
+    /// <summary>How RedDotManager.SetPoint changes a red dot count.</summary>
+    public enum REDDOTOPT
+    {
+        SET = 0, ADD = 1, SUB = 2,
+    }
 }
