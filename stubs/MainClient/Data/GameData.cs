@@ -6,8 +6,9 @@ using System.Collections.Generic;
 public partial class AllianceData
 {
     public AllianceInfo AllianceInfo;
+    public AllianceMemberInfo AllianceSelfInfo;
     public AllianceTitanData AllianceTitanData;
-    public int AllianceSelfInfo, AllinaceWarData;
+    public int AllinaceWarData;
     public object GetAllianceMemberInfos() { return default(object); }
     public int GetMemberRequestCount() { return 0; }
 }
@@ -25,15 +26,14 @@ public partial class AllianceTitanData
 public partial class LevelInfo
 {
     public ConfLevelInfo ConfLevelInfo;
-    public int ChapterId, Index;
-    public int[] Id;
+    public int ChapterId, Id, Index;
 }
 
 public partial class ChapterInfo
 {
     public LevelInfo CurLevelInfo;
     public int Index;
-    public bool IsLastLevel(object p0) { return false; }
+    public bool IsLastLevel(int p0) { return false; }
 }
 
 public partial class HeroData
@@ -41,13 +41,13 @@ public partial class HeroData
     public ArtifactData carryArtifact;
     public ConfClass ConfClass;
     public ConfHero ConfHero;
-    public ConfHeroEvolve ConfHeroEvolve;
+    public ConfHeroEvolve ConfHeroEvolve, ConfHeroEvolveNext;
     public ConfHeroUpLevel ConfHeroUpLevel;
     public List<int> AssistSkillList = new List<int>();
     public TroopData carryTroop;
     public bool IsHaveFamily, IsLock, IsNew;
-    public int AssistAtk, AssistDef, AssistHp, Attack, ConfHeroEvolveNext, CurHp, Defence,
-        FightNum, HeroLevel, HeroMaxEvolveLevel, Hp, ID, SuperElementMaxUseCount, TeamCost;
+    public int AssistAtk, AssistDef, AssistHp, Attack, CurHp, Defence, FightNum, HeroLevel,
+        HeroMaxEvolveLevel, Hp, ID, SuperElementMaxUseCount, TeamCost;
     public msg.DHero Dhero;
     public string Name;
     public void CreateBalanceHeroData(HeroData p0) { }
@@ -57,9 +57,9 @@ public partial class HeroData
     public void InitDataBySn(int p0, int p1) { }
     public void InitDataBySn(int p0, int p1, int p2) { }
     public void InitDataBySn(int p0, int p1, int p2, int p3, int p4) { }
-    public void InitTalentPro(object p0, object p1, ref int p2, ref int p3, ref int p4) { }
+    public void InitTalentPro(int p0, List<int> p1, ref int p2, ref int p3, ref int p4) { }
     public static void IsInTeam(HeroData p0) { }
-    public void PreviewEvolveProperty(object p0, out int p1, out int p2, out int p3) { p1 = default; p2 = default; p3 = default; }
+    public void PreviewEvolveProperty(int p0, out int p1, out int p2, out int p3) { p1 = default; p2 = default; p3 = default; }
     public static int TeamSort(HeroData hero) { return 0; }
 }
 
@@ -75,8 +75,9 @@ public partial class TroopData
 
 public partial class TeamData
 {
+    public Dictionary<int, int> heroDict = new Dictionary<int, int>();
     public List<int> itemList = new List<int>();
-    public int artifactDict, heroDict, teamId;
+    public int artifactDict, teamId;
     public int[] troopDict;
     public string TeamName;
     public void Clear() { }
@@ -112,22 +113,21 @@ public partial class ArtifactData
     public void SetArtifactData(ArtifactData p0) { }
     public void SetArtifactDataBySn(int p0) { }
     public void SetArtifactDataBySn(int p0, int p1) { }
-    public void SetArtifactDataBySn(int p0, object p1, object p2) { }
+    public void SetArtifactDataBySn(int p0, int p1, int p2) { }
     public static int TeamSort(ArtifactData artifact) { return 0; }
 }
 
 public partial class ShopGemsItem
 {
-    public int coinNumber, currenctCode, productId, sellType, sn, type;
-    public string name, priceId, showPrice, uiPrice, voucherPrice;
+    public int coinNumber, productId, sellType, sn, type;
+    public string currenctCode, name, priceId, showPrice, uiPrice, voucherPrice;
 }
 
 public partial class AllianceInfo
 {
-    public AllianceType Type;
     public bool IsCanAppointCoLeader;
-    public int CurMemberNum, GveLevel, IconBgId, IconId, Id, MaxMemberNum, RequiredTrophies;
-    public object Name;
+    public int CurMemberNum, GveLevel, IconBgId, IconId, Id, MaxMemberNum, RequiredTrophies, Type;
+    public string Name;
 }
 
 public partial class AllianceMemberInfo
@@ -150,7 +150,7 @@ public partial class SpecialSkillInfo : UnityEngine.MonoBehaviour
 
 public partial class ReqBaseData
 {
-    public int IconType;
+    public int IconType, ListID, NeedNum;
 
     public ReqBaseData() { }
 
@@ -162,7 +162,7 @@ public partial class ReqBaseData
         IconType = iconType;
     }
 
-    public int HaveNum, ListID, NeedNum;
+    public int HaveNum;
     public string IconName;
 }
 
@@ -174,7 +174,6 @@ public partial class TalentModel
         StatType_HPAdd, StatType_HPPer, StatType_PowerAdd, StatType_Ranger_DamageAdd,
     }
 
-    public static int Instance;
     public bool TalentSwitch;
     public bool CheckTalentAccwiz() { return false; }
     public Dictionary<TalentModel.StatType, int> GetTalentAddition(List<int> p0, ref int p1, ref int p2) { return new Dictionary<TalentModel.StatType, int>(); }

@@ -52,17 +52,17 @@ public partial class HeroModel : Singleton<HeroModel>
     public HeroData m_RemainOldHeroData;
     public System.Action OnUpdate;
     public bool IsAllDataFull, IsAssistantCardEnough, IsItemUseEnough, IsMainCardEnough;
-    public void CSHeroGrowUp(object p0, List<msg.DHeroGrowUpItem> p1, List<msg.DHeroGrowUpItem> p2) { }
+    public void CSHeroGrowUp(int p0, List<msg.DHeroGrowUpItem> p1, List<msg.DHeroGrowUpItem> p2) { }
     public void ClearHeroIDs() { }
     public void ClearNewState() { }
-    public string GetEffectName(object p0) { return ""; }
-    public void GetHeroEvolveInfo(int p0, object p1, object p2) { }
+    public string GetEffectName(int p0) { return ""; }
+    public void GetHeroEvolveInfo(int p0, int p1, int p2) { }
     public bool IsAssistantCard(HeroData p0) { return false; }
     public bool IsSameNameCard(HeroData p0) { return false; }
-    public bool IsSelectHero(object p0) { return false; }
+    public bool IsSelectHero(int p0) { return false; }
     public bool IsTrainerCard(HeroData p0) { return false; }
     public void RefreshHeroIDInfo(int p0) { }
-    public void RemoveHeroIDs(object p0) { }
+    public void RemoveHeroIDs(int p0) { }
 }
 
 public partial class TroopModel : Singleton<TroopModel>
@@ -111,13 +111,12 @@ public partial class PlayerModel : Singleton<PlayerModel>
         Mineral, MostPowerfulHero, PveEnergy, RaidEnergy, RaidWins, StrongestTitansDefeated,
         TableFood, TableIron, TitansDefeated, globalRank, inviteCode, mShortCodeTime,
         rewardVideoDailyLimit, rewardVideoIntervalTime, rewardVideoNumDay;
-    public int[] Name;
     public long ID, Ore, PeopleNum;
-    public string FBName, LanguageSetting, LocaleLanguage, mShortCode, mShortToken;
-    public int GetLackTokForGem(int p0, object p1) { return 0; }
-    public int GetTokForString(string p0) { return 0; }
+    public string FBName, LanguageSetting, LocaleLanguage, Name, mShortCode, mShortToken;
+    public int GetLackTokForGem(int p0, int p1) { return 0; }
+    public int GetTokForString(int p0) { return 0; }
     public string GetTokText(string p0) { return ""; }
-    public bool IsUseVoucherPay(object p0) { return false; }
+    public bool IsUseVoucherPay(string p0) { return false; }
     public void SetGlobalRank(int p0) { }
 }
 
@@ -153,10 +152,10 @@ public partial class ItemModel : Singleton<ItemModel>
     public System.Action OnUpdate;
     public void ClearNewState() { }
     public msg.DHumanBuff GetAddItemRes() { return default(msg.DHumanBuff); }
-    public string GetItemEndTime(object p0) { return ""; }
+    public string GetItemEndTime(int p0) { return ""; }
     public List<ItemData> GetItemForTypeAndStar(int p0, int p1) { return new List<ItemData>(); }
     public msg.DHumanBuff GetQuestSweepItem() { return default(msg.DHumanBuff); }
-    public bool IsItemBeyondEndTime(object p0) { return false; }
+    public bool IsItemBeyondEndTime(int p0) { return false; }
 }
 
 public partial class AllianceModel : Singleton<AllianceModel>
@@ -173,14 +172,14 @@ public partial class AllianceModel : Singleton<AllianceModel>
         WarBackScreenId, WarSkillId;
     public msg.DMatchInfo MatchInfo;
     public bool AllianceBossShowHarpoonHit() { return false; }
-    public void CSCanRequest(object p0) { }
+    public void CSCanRequest(int p0) { }
     public void CSCreateLeague(string p0, string p1, int p2, int p3, bool p4, int p5, int p6, List<int> p7) { }
     public void CSGetLeagueInfo(long p0) { }
-    public void CSLeagueChangeRank(object p0, object p1, object p2, AllianceError p3) { }
-    public void CSLeagueDismiss(object p0, object p1) { }
-    public void CSLeagueKick(object p0, object p1) { }
-    public void CSLeagueLeave(object p0) { }
-    public void CSLeagueRequest(object p0, string p1) { }
+    public void CSLeagueChangeRank(int p0, int p1, long p2, AllianceError p3) { }
+    public void CSLeagueDismiss(long p0, int p1) { }
+    public void CSLeagueKick(int p0, long p1) { }
+    public void CSLeagueLeave(int p0) { }
+    public void CSLeagueRequest(int p0, string p1) { }
     public void CSLeagueSearch(string p0) { }
     public int GetAllianceCreateCost() { return 0; }
     public int GetOpenAllianceNeedLevel() { return 0; }
@@ -193,8 +192,9 @@ public partial class AllianceModel : Singleton<AllianceModel>
 public partial class MineBattleModel : Singleton<MineBattleModel>
 {
     public bool CastleReachLevel, IsMineWarCallBackSwitch, IsMineWarSwitch, IsUnlock;
-    public int curClickMineBattleLog, currentJoinBattleTeamId, mineActivity, mineBattleType,
-        mineListCurPage, newAddLog;
+    public int curClickMineBattleLog, currentJoinBattleTeamId, mineBattleType, mineListCurPage,
+        newAddLog;
+    public msg.DMineActivity mineActivity;
     public msg.DMineInfo mCurClickMine;
     public msg.DMineMatchInfo mMineMatchInfo;
     public string matchReward;
@@ -203,9 +203,9 @@ public partial class MineBattleModel : Singleton<MineBattleModel>
     public msg.DMineTeamInfo GetDMineTeamInfo(int p0) { return default(msg.DMineTeamInfo); }
     public int GetEnergyByTeamId(int p0) { return 0; }
     public bool IsMineWarClose() { return false; }
-    public void RequestMineInfo(object p0) { }
-    public void RequestMineInfo(object p0, bool p1, bool p2) { }
-    public void RequestMineInfo(object p0, bool p1, bool p2, bool p3) { }
+    public void RequestMineInfo(int p0) { }
+    public void RequestMineInfo(int p0, bool p1, bool p2) { }
+    public void RequestMineInfo(int p0, bool p1, bool p2, bool p3) { }
 }
 
 public partial class ArtifactModel : Singleton<ArtifactModel>
@@ -213,9 +213,9 @@ public partial class ArtifactModel : Singleton<ArtifactModel>
     public bool HasArtifactFurnace, IsArtifactSwitch, IsOpen;
     public void ClearNewState() { }
     public List<ArtifactData> GetArtifactDatas() { return new List<ArtifactData>(); }
-    public List<ArtifactData> GetArtifactDatas(object p0) { return new List<ArtifactData>(); }
-    public string GetEffectName(object p0) { return ""; }
-    public List<ArtifactData> GetSameRelationArtifact(object p0) { return new List<ArtifactData>(); }
+    public List<ArtifactData> GetArtifactDatas(int p0) { return new List<ArtifactData>(); }
+    public string GetEffectName(int p0) { return ""; }
+    public List<ArtifactData> GetSameRelationArtifact(int p0) { return new List<ArtifactData>(); }
     public bool IsArtifactClose() { return false; }
 }
 
@@ -229,9 +229,9 @@ public partial class PlayerInfoModel : Singleton<PlayerInfoModel>
 public partial class OtherPlayerInfoModel : Singleton<OtherPlayerInfoModel>
 {
     public List<HeroData> teamHeros = new List<HeroData>();
-    public int avatarInfo, banner, bannerBack, globalRank, id, lastActiveTime, level, medal, rank,
-        teamPower;
-    public long joinTime, leagueId;
+    public int avatarInfo, banner, bannerBack, globalRank, lastActiveTime, leagueId, level, medal,
+        rank, teamPower;
+    public long id, joinTime;
     public object teamCost;
     public string LeagueName, Name, imageId;
 }
@@ -247,7 +247,7 @@ public partial class ApplicationModel : Singleton<ApplicationModel>
         TroopStart5SummonSwitch, WorldBossSwitch, WorldEnterEffectSwitch, YearHeroSummonClose,
         isAdAbTestSeeAd;
     public List<string> GetAbTestParam(string p0) { return new List<string>(); }
-    public void GetMopubId(object p0) { }
+    public void GetMopubId(AdType p0) { }
     public string GetSwitch(string p0) { return ""; }
     public bool IsSwitchDataBack() { return false; }
     public void SetSwitch(List<msg.DGameSwitch> p0) { }
@@ -255,35 +255,35 @@ public partial class ApplicationModel : Singleton<ApplicationModel>
 
 public partial class DataCollectionManager : Singleton<DataCollectionManager>
 {
-    public void AttackEQuestDataCollection(object p0, int p1) { }
-    public void AttackMissionCollection(object p0, int p1) { }
+    public void AttackEQuestDataCollection(int p0, int p1) { }
+    public void AttackMissionCollection(int p0, int p1) { }
     public void AttackQuestCollection(int p0, int p1) { }
     public void EQuestEnterBattleCollection(int p0, int p1) { }
     public void EQuestFirstEnterBattleCollection(int p0, int p1) { }
     public void EQuestFirstKillWaveCollection(int p0, int p1, int p2) { }
     public void EQuestKillWaveCollection(int p0, int p1, int p2) { }
     public void EnterBattleCollection(int p0, int p1) { }
-    public void EnterEQuestDataCollection(object p0, int p1) { }
-    public void EnterMissionCollection(object p0, int p1) { }
-    public void EnterPayDataCollection(int p0, object p1) { }
-    public void EnterPayDataCollection(int p0, string p1, string p2) { }
+    public void EnterEQuestDataCollection(int p0, int p1) { }
+    public void EnterMissionCollection(int p0, int p1) { }
+    public void EnterPayDataCollection(int p0, int p1) { }
+    public void EnterPayDataCollection(int p0, int p1, string p2) { }
     public void EnterQuestCollection(int p0, int p1) { }
     public void FailedEQuestDataCollection(int p0, int p1, int p2, int p3, int p4) { }
-    public void FailedMissionDataCollection(object p0, int p1, object p2) { }
+    public void FailedMissionDataCollection(int p0, int p1, int p2) { }
     public void FailedQuestDataCollection(int p0, int p1, int p2) { }
     public void FirstEnterBattleCollection(int p0) { }
-    public void FirstKillWaveCollection(object p0, int p1) { }
+    public void FirstKillWaveCollection(int p0, int p1) { }
     public void FirstQuestFirstKillWave(int p0, int p1, int p2) { }
-    public void KillWaveCollection(object p0, int p1, int p2) { }
-    public void LoadInviteCollection(int p0, object p1, object p2, string p3) { }
+    public void KillWaveCollection(int p0, int p1, int p2) { }
+    public void LoadInviteCollection(int p0, int p1, string p2, string p3) { }
     public void QuestEnterBattleCollection(int p0, int p1) { }
     public void QuestFirstEnterBattleCollection(int p0, int p1) { }
     public void QuestKillWaveCollection(int p0, int p1, int p2) { }
-    public void RaidDataCollection(int p0, object p1, object p2, object p3, object p4, object p5, object p6, object p7, object p8, int p9) { }
+    public void RaidDataCollection(int p0, int p1, int p2, object p3, object p4, int p5, int p6, object p7, object p8, int p9) { }
     public void RechargeVipCollection(int p0, int p1) { }
-    public void SpecialSellBuyCollection(object p0) { }
+    public void SpecialSellBuyCollection(int p0) { }
     public void SpecialSellShowCollection(int p0) { }
-    public void SpecialSellShowCollection(object p0, int p1) { }
+    public void SpecialSellShowCollection(int p0, int p1) { }
     public void SpecialSellShowCollection(int p0, int p1, int p2, int p3) { }
     public void SpecialSellShowCollection(int p0, int p1, int p2, int p3, int p4) { }
     public void SpecialSellShowCollection(int p0, int p1, int p2, int p3, int p4, int p5) { }
@@ -291,10 +291,10 @@ public partial class DataCollectionManager : Singleton<DataCollectionManager>
     public void SummonClickDataCollection(int p0, int p1, string p2, int p3, int p4) { }
     public void TaskDataCollection(int p0, string p1) { }
     public void VictoryEQuestDataCollection(int p0, int p1, int p2, int p3, int p4) { }
-    public void VictoryMissionDataCollection(object p0, int p1, object p2) { }
+    public void VictoryMissionDataCollection(int p0, int p1, int p2) { }
     public void VictoryQuestDataCollection(int p0, int p1, int p2) { }
     public void WinEQuestDataCollection(int p0, int p1, int p2, int p3, int p4) { }
-    public void WinMissionDataCollection(object p0, int p1, int p2) { }
+    public void WinMissionDataCollection(int p0, int p1, int p2) { }
     public void WinQuestDataCollection(int p0, int p1, int p2) { }
 }
 
@@ -359,9 +359,9 @@ public partial class JumpManager : Singleton<JumpManager>
     public void EnterQuestScreen(bool p0) { }
     public void EnterQuestScreen(bool p0, int p1) { }
     public void EnterQuestScreen(bool p0, int p1, int p2, bool p3) { }
-    public void Jump(object p0, object[] p1) { }
-    public void Jump(object p0, int p1, bool p2) { }
-    public void Jump(object p0, int p1, int p2, bool p3) { }
+    public void Jump(eJumpType p0, object[] p1) { }
+    public void Jump(eJumpType p0, int p1, bool p2) { }
+    public void Jump(eJumpType p0, int p1, int p2, bool p3) { }
     public void JumpMapChapter(params object[] args) { }
     public bool S2ResourceNeedDownLoad() { return false; }
     public bool S3ResourceNeedDownLoad() { return false; }
@@ -376,9 +376,9 @@ public partial class SDKManager : Singleton<SDKManager>
     public string GetLanguage() { return ""; }
     public void GetShortId(string p0) { }
     public void Login() { }
-    public object SafeArea() { return default(object); }
+    public string SafeArea() { return ""; }
     public void SubmitData(string eventName, string price, string currency, string extra, string transId, string other) { }
-    public void SwitchShortCode(object p0) { }
+    public void SwitchShortCode(string p0) { }
     public void VerifyShortCode(string p0) { }
 }
 

@@ -5,18 +5,17 @@ using System.Collections.Generic;
 
 public partial class ConfActiveCoordinate : ConfTable<ConfActiveCoordinate>
 {
-    public int posX, posY;
+    public float posX, posY;
 }
 
 public partial class ConfActiveInfo : ConfTable<ConfActiveInfo>
 {
-    public bool needLevel;
     public int activeMainType, activeType, assistID, attackQuestData, battleData, battleSkill,
         battleSkill2, battleSkill3, battleSkill4, battlefield, difficult, enemyPower, energy,
         enterBattleData, enterQuestData, failedQuestData, firstEnterBattleData, firstKillWaveData,
-        killWaveData, levelConvertPiece, levelSameColorPiece, manaCast, manaMax, nextSn, rewardID,
-        score, showID, showNumber, showType, specialAttackId, stage, stageSE, teamId, unlock,
-        victoryQuestData, winQuestData;
+        killWaveData, levelConvertPiece, levelSameColorPiece, manaCast, manaMax, needLevel, nextSn,
+        rewardID, score, showID, showNumber, showType, specialAttackId, stage, stageSE, teamId,
+        unlock, victoryQuestData, winQuestData;
     public int[] bossList, choseBuff, enemyList;
     public object counterElement;
     public string basicIcon, extraIcon, name, unlockTime;
@@ -174,8 +173,7 @@ public partial class ConfBattlepassNewQuest : ConfTable<ConfBattlepassNewQuest>
 
 public partial class ConfBreakThroughCondition : ConfTable<ConfBreakThroughCondition>
 {
-    public int data1, data2, data4, data5, data6, type;
-    public int[] data3;
+    public int data1, data2, data3, data4, data5, data6, type;
     public string conditionTask;
 }
 
@@ -300,8 +298,8 @@ public partial class ConfGameFunction : ConfTable<ConfGameFunction, string>
 
 public partial class ConfGameResource : ConfTable<ConfGameResource>
 {
-    public int resType, tipsId;
-    public string name, resIcon;
+    public int tipsId;
+    public string name, resIcon, resType;
 }
 
 public partial class ConfGiftBag : ConfTable<ConfGiftBag>
@@ -321,14 +319,14 @@ public partial class ConfHeadPhotoEffect : ConfTable<ConfHeadPhotoEffect>
 
 public partial class ConfHero : ConfTable<ConfHero>
 {
-    public float size;
-    public int PosX, PosY, atk, atkBreak, atkSkill, atkUpLv, atkUpLvBreak, atkUpgrade, cardSize,
-        casterMinion, defBreak, defUpLv, defUpLvBreak, defUpgrade, defence, exp, family, heroClass,
-        heroInherited, hp, hpBreak, hpUpLv, hpUpLvBreak, hpUpgrade, manaPool, manaStack,
-        passiveSkill, passiveSkillMaxLv, realm, relation, resist, skillMaxLv, specialSkill, speed,
-        star, summonCardSize, summonPosX, summonPosY;
+    public float PosX, PosY, cardSize, size, summonCardSize, summonPosX, summonPosY;
+    public int atk, atkBreak, atkSkill, atkUpLv, atkUpLvBreak, atkUpgrade, casterMinion, defBreak,
+        defUpLv, defUpLvBreak, defUpgrade, defence, exp, family, heroClass, heroInherited, hp,
+        hpBreak, hpUpLv, hpUpLvBreak, hpUpgrade, manaPool, manaStack, maxTitle, passiveSkill,
+        passiveSkillMaxLv, realm, relation, resist, skillMaxLv, specialSkill, speed, star;
     public int[] heroTaskid, titleLv;
-    public string card, heroTitle, icon, maxTitle, model, name, version;
+    public string card, heroTitle, icon, model, name, version;
+    public string Name() { return ""; }
 }
 
 public partial class ConfHeroBag : ConfTable<ConfHeroBag>
@@ -367,7 +365,7 @@ public partial class ConfHeroUpgrade : ConfTable<ConfHeroUpgrade>
 
 public partial class ConfHuman : ConfTable<ConfHuman>
 {
-    public int teamCost;
+    public object teamCost;
 }
 
 public partial class ConfHumanAttribute : ConfTable<ConfHumanAttribute>
@@ -378,13 +376,13 @@ public partial class ConfHumanAttribute : ConfTable<ConfHumanAttribute>
 public partial class ConfImpact : ConfTable<ConfImpact>
 {
     public float[] waveTime;
-    public int Praytype, Pursuit, buffAdd, buffGroup, buffGroupOrder, buffPer, buffPerSkill,
-        buffTime, buffType, buffType2, bulletGap, data1, data4, data5, data6, delayEffect,
-        delayEffect2, delayTime, hide, hideGroup, hitNum, impactType, note, resistGroup,
-        successRate, waveNum;
-    public int[] buffGroup2, buffPerSkillID, buffTimeResetCondition, bulletID, cutTime, data2,
-        data3, hitEffect, hitTime, impactDes, num, rate, talentRate, type;
-    public string buffIcon, buffIcon2, buffIcon3, buffTip, buffTip2, buffTip3;
+    public int Praytype, Pursuit, buffAdd, buffGroup, buffGroup2, buffGroupOrder, buffPer,
+        buffPerSkill, buffPerSkillID, buffTime, buffType, buffType2, bulletGap, data1, data2,
+        data3, data4, data5, data6, delayEffect, delayEffect2, delayTime, hide, hideGroup, hitNum,
+        impactType, note, resistGroup, successRate, type, waveNum;
+    public int[] buffTimeResetCondition, bulletID, cutTime, hitEffect, hitTime, num, rate,
+        talentRate;
+    public string buffIcon, buffIcon2, buffIcon3, buffTip, buffTip2, buffTip3, impactDes;
 }
 
 public partial class ConfItem : ConfTable<ConfItem>
@@ -444,6 +442,7 @@ public partial class ConfMonster : ConfTable<ConfMonster>
         realm, relation, resistSkill, size, skillLv, specialSkill, star, talentLv, talentSkill,
         weekPiont;
     public string icon, model, name;
+    public string Name() { return ""; }
 }
 
 public partial class ConfMonthHero : ConfTable<ConfMonthHero>
@@ -490,9 +489,12 @@ public partial class ConfRelation : ConfTable<ConfRelation>
 
 public partial class ConfSell : ConfTable<ConfSell>
 {
-    public static int SellStatus;
-    public UnityEngine.Color dalyRewardTitleColor2, dalySRewardTitleColor2, descColor2, nameColor3,
-        nameColor5;
+    public enum SellStatus
+    {
+        STATUS_FREE, STATUS_RECHARGE, STATUS_VOUCHERPAY,
+    }
+
+    public UnityEngine.Color dalyRewardTitleColor2, dalySRewardTitleColor2;
     public float onlySize, rewardSpacingX, rewardSpacingY;
     public float[] dalyDecorateImageX, dalyDecorateImageY;
     public int bgHumanId, discount, dropId, dynamicPosition, group, layout, limitNum, limitType,
@@ -504,19 +506,21 @@ public partial class ConfSell : ConfTable<ConfSell>
         bgImageFrame2, bgImageFrameColor2, dalyAddImageColor, dalyAreaBgColor, dalyBgColor,
         dalyEffectName, dalyExImage, dalyNormalImage, dalyOpenImage, dalyRewardTitle,
         dalyRewardTitleColor1, dalySRewardTitle, dalySRewardTitleColor1, desc, descColor,
-        discountDesc, mainIcon, mainIconDesc, name, nameBgImageColor, nameColor1, nameColor2,
-        nameColor4, rewardTitleBg, rewardTitleColor, ribbonDesc, stockColor, value2, value3;
+        descColor2, discountDesc, mainIcon, mainIconDesc, name, nameBgImageColor, nameColor1,
+        nameColor2, nameColor3, nameColor4, nameColor5, rewardTitleBg, rewardTitleColor,
+        ribbonDesc, stockColor, value2, value3;
     public string[] dalyDecorateImage, itemDesc, itemDesc2, itemImage;
 }
 
 public partial class ConfSkill : ConfTable<ConfSkill>
 {
-    public int bulletTime, cardJump, gatherEffect, gatherEffectCard, screenEffect2, screenEffect3,
-        screenEffectPos, screenTime, screenTimeLast, skillEffect, skillFailure, skillType;
+    public int bulletTime, cardJump, gatherEffect, gatherEffectCard, screenEffect, screenEffect2,
+        screenEffect3, screenEffectPos, screenTime, screenTimeLast, skillEffect, skillFailure,
+        skillType;
     public int[] impactEnemy, impactEnemy2, impactEnemy3, impactFriend, impactFriend2,
         impactFriend3, targetEnemy, targetEnemy2, targetEnemy3, targetFriend, targetFriend2,
         targetFriend3;
-    public string des, icon, name, screenEffect;
+    public string des, icon, name;
     public string[] skillDes;
 }
 
@@ -539,15 +543,13 @@ public partial class ConfSummonGemsGoods : ConfTable<ConfSummonGemsGoods>
 
 public partial class ConfSummonGroups : ConfTable<ConfSummonGroups>
 {
-    public List<int> recommendBg = new List<int>();
-    public List<int> recommendFrame = new List<int>();
     public int diamond10Cost, diamond30Cost, diamondCost, dropId, featureHeroNum, getGiftNum,
         hideHeroId, mutex, priority, recommendHero, sign, tokenCnt, tokenSn, troopGroupId;
     public int[] featureHeroId, otherFeatureHeroId;
     public object monthRateValue, rateTipsValue, secretRateValue;
     public string atlantisTitleBg, bgImage, cardBg, monthRateDesc, monthRateTitle, name,
-        rateTipsDesc, rateTipsTitle, recommendDesc, recommendDescCaption, recommendTitle,
-        resultLanguage, secretRateDesc, secretRateTitle, tip;
+        rateTipsDesc, rateTipsTitle, recommendBg, recommendDesc, recommendDescCaption,
+        recommendFrame, recommendTitle, resultLanguage, secretRateDesc, secretRateTitle, tip;
 }
 
 public partial class ConfTalent : ConfTable<ConfTalent>

@@ -675,6 +675,14 @@ namespace msg
     }
 
     [ProtoContract]
+    public class DMineActivity : msg_base
+    {
+        [ProtoMember(1)] public int activeId { get; set; }
+        [ProtoMember(2)] public long status { get; set; }
+        [ProtoMember(3)] public long triggerTime { get; set; }
+    }
+
+    [ProtoContract]
     public class DDailyGiftInfo : msg_base
     {
         [ProtoMember(1)] public int sn { get; set; }
