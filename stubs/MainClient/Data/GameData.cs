@@ -8,9 +8,21 @@ public partial class AllianceData
     public AllianceInfo AllianceInfo;
     public AllianceMemberInfo AllianceSelfInfo;
     public AllianceTitanData AllianceTitanData;
-    public int AllinaceWarData;
+    public AllianceWarData AllinaceWarData;
     public object GetAllianceMemberInfos() { return default(object); }
     public int GetMemberRequestCount() { return 0; }
+}
+
+public partial class AllianceWarData
+{
+    public AllianceWarInfo AllianceWarInfo;
+}
+
+public partial class AllianceWarInfo
+{
+    public AllianceWarStage WarStage;
+    public bool IsEndTime;
+    public int CurEnergy, EnemyWarButtleInfo, MyWarButtleInfo;
 }
 
 public partial class AllianceTitanData
@@ -135,6 +147,8 @@ public partial class AllianceMemberInfo
     public int AvatarInfo, Level, Type;
     public long JoinTime;
     public string IconId, Name;
+    public bool IsCoLeader() { return false; }
+    public bool IsLeader() { return false; }
 }
 
 public partial class RewardData
@@ -164,18 +178,4 @@ public partial class ReqBaseData
 
     public int HaveNum;
     public string IconName;
-}
-
-public partial class TalentModel
-{
-    public enum StatType
-    {
-        StatType_ATKAdd, StatType_ATKPer, StatType_CritAdd, StatType_DEFAdd, StatType_DEFPer,
-        StatType_HPAdd, StatType_HPPer, StatType_PowerAdd, StatType_Ranger_DamageAdd,
-    }
-
-    public bool TalentSwitch;
-    public bool CheckTalentAccwiz() { return false; }
-    public Dictionary<TalentModel.StatType, int> GetTalentAddition(List<int> p0, ref int p1, ref int p2) { return new Dictionary<TalentModel.StatType, int>(); }
-    public bool TalentLockTip() { return false; }
 }

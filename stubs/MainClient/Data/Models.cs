@@ -13,6 +13,23 @@ public partial class RedDotModel : Singleton<RedDotModel>
 
 }
 
+public partial class TalentModel : Singleton<TalentModel>
+{
+    public enum StatType
+    {
+        StatType_ATKAdd, StatType_ATKPer, StatType_CritAdd, StatType_DEFAdd, StatType_DEFPer,
+        StatType_HPAdd, StatType_HPPer, StatType_PowerAdd, StatType_Ranger_DamageAdd,
+    }
+
+    public bool TalentSwitch;
+    public bool CheckTalentAccwiz() { return false; }
+    public object GetCollegeBuildingLevel() { return default(object); }
+    public Dictionary<TalentModel.StatType, int> GetTalentAddition(List<int> p0, ref int p1, ref int p2) { return new Dictionary<TalentModel.StatType, int>(); }
+    public bool IsOpenTalentTab(int p0, OpenHeroInfoType p1) { return false; }
+    public bool TalentCloseTip() { return false; }
+    public bool TalentLockTip() { return false; }
+}
+
 public partial class AllianceNotificationModel : Singleton<AllianceNotificationModel>
 {
     public void ShowAllianceTitanHuntResult(int p0) { }
@@ -25,7 +42,7 @@ public partial class AllianceNotificationModel : Singleton<AllianceNotificationM
 
 public partial class HeroBreakThroughModel : Singleton<HeroBreakThroughModel>
 {
-    public List<int> mHeroBreakTaskInfos = new List<int>();
+    public List<msg.DHeroBreakTaskInfo> mHeroBreakTaskInfos = new List<msg.DHeroBreakTaskInfo>();
     public void ClearHeroBreakTaskData() { }
     public bool IsHeroBreak34Open() { return false; }
 }
@@ -114,7 +131,7 @@ public partial class PlayerModel : Singleton<PlayerModel>
     public long ID, Ore, PeopleNum;
     public string FBName, LanguageSetting, LocaleLanguage, Name, mShortCode, mShortToken;
     public int GetLackTokForGem(int p0, int p1) { return 0; }
-    public int GetTokForString(int p0) { return 0; }
+    public int GetTokForString(string p0) { return 0; }
     public string GetTokText(string p0) { return ""; }
     public bool IsUseVoucherPay(string p0) { return false; }
     public void SetGlobalRank(int p0) { }
@@ -175,9 +192,9 @@ public partial class AllianceModel : Singleton<AllianceModel>
     public void CSCanRequest(int p0) { }
     public void CSCreateLeague(string p0, string p1, int p2, int p3, bool p4, int p5, int p6, List<int> p7) { }
     public void CSGetLeagueInfo(long p0) { }
-    public void CSLeagueChangeRank(int p0, int p1, long p2, AllianceError p3) { }
-    public void CSLeagueDismiss(long p0, int p1) { }
-    public void CSLeagueKick(int p0, long p1) { }
+    public void CSLeagueChangeRank(int p0, int p1, int p2, AllianceError p3) { }
+    public void CSLeagueDismiss(int p0, int p1) { }
+    public void CSLeagueKick(int p0, int p1) { }
     public void CSLeagueLeave(int p0) { }
     public void CSLeagueRequest(int p0, string p1) { }
     public void CSLeagueSearch(string p0) { }

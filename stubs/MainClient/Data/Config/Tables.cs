@@ -348,7 +348,8 @@ public partial class ConfHeroBreakOpen : ConfTable<ConfHeroBreakOpen>
 
 public partial class ConfHeroEvolve : ConfTable<ConfHeroEvolve>
 {
-    public int buff1, buff2, buff3, buff4;
+    public int buff1, buff2, buff3, buff4, costItem, costItemNum, mainHeroNum, otherHeroNum,
+        resourceCost, resourceType, specialItem, specialItemNum;
     public string battleEffect, evolveBgImage, frameImage, heroCardEffect, raidHeadIconEffect;
 }
 
@@ -452,9 +453,8 @@ public partial class ConfMonthHero : ConfTable<ConfMonthHero>
 
 public partial class ConfMonthShow : ConfTable<ConfMonthShow>
 {
-    public UnityEngine.Color nameColor3;
     public int storyEnd, storyStart;
-    public string backColor, icon, iconBg, name, nameColor1, nameColor2;
+    public string backColor, icon, iconBg, name, nameColor1, nameColor2, nameColor3;
 }
 
 public partial class ConfRaidRank : ConfTable<ConfRaidRank>
@@ -494,29 +494,28 @@ public partial class ConfSell : ConfTable<ConfSell>
         STATUS_FREE, STATUS_RECHARGE, STATUS_VOUCHERPAY,
     }
 
-    public UnityEngine.Color dalyRewardTitleColor2, dalySRewardTitleColor2;
-    public float onlySize, rewardSpacingX, rewardSpacingY;
+    public float bgHumanPosX, bgHumanPosY, bgHumanScaleX, bgHumanScaleY, onlySize, rewardSpacingX,
+        rewardSpacingY;
     public float[] dalyDecorateImageX, dalyDecorateImageY;
     public int bgHumanId, discount, dropId, dynamicPosition, group, layout, limitNum, limitType,
         mainIconSizeX, mainIconSizeY, onlyExtension, onlyLine, position, priority, pushTime,
-        rewardLayout, subtype, subtype2, type, value1;
+        rewardLayout, subtype, subtype2, type;
     public int[] dalyDecorateImageScale;
-    public string bgEffect, bgEffectColor, bgEffectColor2, bgHumanAnimation, bgHumanPosX,
-        bgHumanPosY, bgHumanScaleX, bgHumanScaleY, bgImage, bgImageColor, bgImageFrame,
-        bgImageFrame2, bgImageFrameColor2, dalyAddImageColor, dalyAreaBgColor, dalyBgColor,
-        dalyEffectName, dalyExImage, dalyNormalImage, dalyOpenImage, dalyRewardTitle,
-        dalyRewardTitleColor1, dalySRewardTitle, dalySRewardTitleColor1, desc, descColor,
-        descColor2, discountDesc, mainIcon, mainIconDesc, name, nameBgImageColor, nameColor1,
-        nameColor2, nameColor3, nameColor4, nameColor5, rewardTitleBg, rewardTitleColor,
-        ribbonDesc, stockColor, value2, value3;
+    public string bgEffect, bgEffectColor, bgEffectColor2, bgHumanAnimation, bgImage, bgImageColor,
+        bgImageFrame, bgImageFrame2, bgImageFrameColor2, dalyAddImageColor, dalyAreaBgColor,
+        dalyBgColor, dalyEffectName, dalyExImage, dalyNormalImage, dalyOpenImage, dalyRewardTitle,
+        dalyRewardTitleColor1, dalyRewardTitleColor2, dalySRewardTitle, dalySRewardTitleColor1,
+        dalySRewardTitleColor2, desc, descColor, descColor2, discountDesc, mainIcon, mainIconDesc,
+        name, nameBgImageColor, nameColor1, nameColor2, nameColor3, nameColor4, nameColor5,
+        rewardTitleBg, rewardTitleColor, ribbonDesc, stockColor, value1, value2, value3;
     public string[] dalyDecorateImage, itemDesc, itemDesc2, itemImage;
 }
 
 public partial class ConfSkill : ConfTable<ConfSkill>
 {
+    public float screenEffectPos;
     public int bulletTime, cardJump, gatherEffect, gatherEffectCard, screenEffect, screenEffect2,
-        screenEffect3, screenEffectPos, screenTime, screenTimeLast, skillEffect, skillFailure,
-        skillType;
+        screenEffect3, screenTime, screenTimeLast, skillEffect, skillFailure, skillType;
     public int[] impactEnemy, impactEnemy2, impactEnemy3, impactFriend, impactFriend2,
         impactFriend3, targetEnemy, targetEnemy2, targetEnemy3, targetFriend, targetFriend2,
         targetFriend3;

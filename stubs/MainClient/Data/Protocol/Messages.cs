@@ -683,6 +683,14 @@ namespace msg
     }
 
     [ProtoContract]
+    public class DHeroBreakTaskInfo : msg_base
+    {
+        [ProtoMember(1)] public int heroId { get; set; }
+        [ProtoMember(2)] public int taskId { get; set; }
+        [ProtoMember(3)] public bool complete { get; set; }
+    }
+
+    [ProtoContract]
     public class DDailyGiftInfo : msg_base
     {
         [ProtoMember(1)] public int sn { get; set; }
