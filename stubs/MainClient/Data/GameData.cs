@@ -131,8 +131,8 @@ public partial class ArtifactData
 
 public partial class ShopGemsItem
 {
-    public int coinNumber, productId, sellType, sn, type;
-    public string currenctCode, name, priceId, showPrice, uiPrice, voucherPrice;
+    public int coinNumber, sellType, sn, type;
+    public string currenctCode, name, priceId, productId, showPrice, uiPrice, voucherPrice;
 }
 
 public partial class AllianceInfo

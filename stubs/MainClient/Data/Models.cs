@@ -73,7 +73,7 @@ public partial class HeroModel : Singleton<HeroModel>
     public void ClearHeroIDs() { }
     public void ClearNewState() { }
     public string GetEffectName(int p0) { return ""; }
-    public void GetHeroEvolveInfo(int p0, int p1, int p2) { }
+    public ConfHeroEvolve GetHeroEvolveInfo(int type, int relation, int grade) { return null; }
     public bool IsAssistantCard(HeroData p0) { return false; }
     public bool IsSameNameCard(HeroData p0) { return false; }
     public bool IsSelectHero(int p0) { return false; }
@@ -192,9 +192,9 @@ public partial class AllianceModel : Singleton<AllianceModel>
     public void CSCanRequest(int p0) { }
     public void CSCreateLeague(string p0, string p1, int p2, int p3, bool p4, int p5, int p6, List<int> p7) { }
     public void CSGetLeagueInfo(long p0) { }
-    public void CSLeagueChangeRank(int p0, int p1, int p2, AllianceError p3) { }
-    public void CSLeagueDismiss(int p0, int p1) { }
-    public void CSLeagueKick(int p0, int p1) { }
+    public void CSLeagueChangeRank(long p0, int p1, int p2, AllianceError p3) { }
+    public void CSLeagueDismiss(int p0, long p1) { }
+    public void CSLeagueKick(long p0, int p1) { }
     public void CSLeagueLeave(int p0) { }
     public void CSLeagueRequest(int p0, string p1) { }
     public void CSLeagueSearch(string p0) { }
@@ -209,9 +209,9 @@ public partial class AllianceModel : Singleton<AllianceModel>
 public partial class MineBattleModel : Singleton<MineBattleModel>
 {
     public bool CastleReachLevel, IsMineWarCallBackSwitch, IsMineWarSwitch, IsUnlock;
-    public int curClickMineBattleLog, currentJoinBattleTeamId, mineBattleType, mineListCurPage,
-        newAddLog;
+    public int currentJoinBattleTeamId, mineBattleType, mineListCurPage, newAddLog;
     public msg.DMineActivity mineActivity;
+    public msg.DMineBattleLog curClickMineBattleLog;
     public msg.DMineInfo mCurClickMine;
     public msg.DMineMatchInfo mMineMatchInfo;
     public string matchReward;
@@ -246,9 +246,9 @@ public partial class PlayerInfoModel : Singleton<PlayerInfoModel>
 public partial class OtherPlayerInfoModel : Singleton<OtherPlayerInfoModel>
 {
     public List<HeroData> teamHeros = new List<HeroData>();
-    public int avatarInfo, banner, bannerBack, globalRank, lastActiveTime, leagueId, level, medal,
-        rank, teamPower;
-    public long id, joinTime;
+    public int avatarInfo, banner, bannerBack, globalRank, id, lastActiveTime, leagueId, level,
+        medal, rank, teamPower;
+    public long joinTime;
     public object teamCost;
     public string LeagueName, Name, imageId;
 }
@@ -282,8 +282,7 @@ public partial class DataCollectionManager : Singleton<DataCollectionManager>
     public void EnterBattleCollection(int p0, int p1) { }
     public void EnterEQuestDataCollection(int p0, int p1) { }
     public void EnterMissionCollection(int p0, int p1) { }
-    public void EnterPayDataCollection(int p0, int p1) { }
-    public void EnterPayDataCollection(int p0, int p1, string p2) { }
+    public void EnterPayDataCollection(long type, string productId, string extra = "") { }
     public void EnterQuestCollection(int p0, int p1) { }
     public void FailedEQuestDataCollection(int p0, int p1, int p2, int p3, int p4) { }
     public void FailedMissionDataCollection(int p0, int p1, int p2) { }

@@ -81,8 +81,12 @@ public partial class ConfAllianceLanguage : ConfTable<ConfAllianceLanguage>
     public string flag, language;
 }
 
-public partial class ConfAllianceNotice : ConfTable<ConfAllianceNotice>
+public partial class ConfAllianceNotice : ConfTable<ConfAllianceNotice, string>
 {
+    public string sn;
+
+    protected override string Key { get { return sn; } }
+
     public string notice;
 }
 
@@ -398,8 +402,12 @@ public partial class ConfItemDrop : ConfTable<ConfItemDrop>
     public int[] itemID, rateNum;
 }
 
-public partial class ConfLanguageMapping : ConfTable<ConfLanguageMapping>
+public partial class ConfLanguageMapping : ConfTable<ConfLanguageMapping, string>
 {
+    public string sn;
+
+    protected override string Key { get { return sn; } }
+
     public string serverId;
 }
 
@@ -420,8 +428,12 @@ public partial class ConfLevelInfo : ConfTable<ConfLevelInfo>
     public string name;
 }
 
-public partial class ConfMail : ConfTable<ConfMail>
+public partial class ConfMail : ConfTable<ConfMail, string>
 {
+    public string sn;
+
+    protected override string Key { get { return sn; } }
+
     public int[] dropID, dropNumber, dropType;
 }
 

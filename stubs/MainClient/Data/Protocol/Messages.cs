@@ -691,6 +691,26 @@ namespace msg
     }
 
     [ProtoContract]
+    public class DMineBattleLog : msg_base
+    {
+        [ProtoMember(1)] public int id { get; set; }
+        [ProtoMember(2)] public int type { get; set; }
+        [ProtoMember(3)] public bool isAttacker { get; set; }
+        [ProtoMember(4)] public bool isWin { get; set; }
+        [ProtoMember(5)] public long targetId { get; set; }
+        [ProtoMember(6)] public string targetName { get; set; }
+        [ProtoMember(7)] public int imageId { get; set; }
+        [ProtoMember(8)] public int targetMedal { get; set; }
+        [ProtoMember(9)] public long avatarInfo { get; set; }
+        [ProtoMember(10)] public long createTime { get; set; }
+        [ProtoMember(11)] public int revengeAmount { get; set; }
+        [ProtoMember(12)] public bool isRobot { get; set; }
+        [ProtoMember(13)] public int attackTeamId { get; set; }
+        [ProtoMember(14)] public int mineSn { get; set; }
+        [ProtoMember(15)] public List<DBonus> bonus { get; set; } = new List<DBonus>();
+    }
+
+    [ProtoContract]
     public class DDailyGiftInfo : msg_base
     {
         [ProtoMember(1)] public int sn { get; set; }
