@@ -9,7 +9,7 @@ public partial class AllianceData
     public AllianceMemberInfo AllianceSelfInfo;
     public AllianceTitanData AllianceTitanData;
     public AllianceWarData AllinaceWarData;
-    public object GetAllianceMemberInfos() { return default(object); }
+    public List<AllianceMemberInfo> GetAllianceMemberInfos() { return new List<AllianceMemberInfo>(); }
     public int GetMemberRequestCount() { return 0; }
 }
 
@@ -137,8 +137,9 @@ public partial class ShopGemsItem
 
 public partial class AllianceInfo
 {
+    public AllianceType Type;
     public bool IsCanAppointCoLeader;
-    public int CurMemberNum, GveLevel, IconBgId, IconId, Id, MaxMemberNum, RequiredTrophies, Type;
+    public int CurMemberNum, GveLevel, IconBgId, IconId, Id, MaxMemberNum, RequiredTrophies;
     public string Name;
 }
 

@@ -33,7 +33,7 @@ public partial class TalentModel : Singleton<TalentModel>
 public partial class AllianceNotificationModel : Singleton<AllianceNotificationModel>
 {
     public void ShowAllianceTitanHuntResult(int p0) { }
-    public void ShowAllianceTwiceNotarize(int p0) { }
+    public void ShowAllianceTwiceNotarize(object arg) { }
     public void ShowAllianceTwiceNotarizeOneOK(string p0, string p1, string p2) { }
     public void ShowAllianceTwiceNotarizeOneTwoButton(string p0, string p1, string p2, string p3, System.Action p4) { }
     public void ShowAllianceWindow(object p0) { }
@@ -192,9 +192,9 @@ public partial class AllianceModel : Singleton<AllianceModel>
     public void CSCanRequest(int p0) { }
     public void CSCreateLeague(string p0, string p1, int p2, int p3, bool p4, int p5, int p6, List<int> p7) { }
     public void CSGetLeagueInfo(long p0) { }
-    public void CSLeagueChangeRank(long p0, int p1, int p2, AllianceError p3) { }
-    public void CSLeagueDismiss(int p0, long p1) { }
-    public void CSLeagueKick(long p0, int p1) { }
+    public void CSLeagueChangeRank(int p0, int p1, int p2, AllianceError p3) { }
+    public void CSLeagueDismiss(int p0, int p1) { }
+    public void CSLeagueKick(int p0, int p1) { }
     public void CSLeagueLeave(int p0) { }
     public void CSLeagueRequest(int p0, string p1) { }
     public void CSLeagueSearch(string p0) { }
@@ -246,9 +246,9 @@ public partial class PlayerInfoModel : Singleton<PlayerInfoModel>
 public partial class OtherPlayerInfoModel : Singleton<OtherPlayerInfoModel>
 {
     public List<HeroData> teamHeros = new List<HeroData>();
-    public int avatarInfo, banner, bannerBack, globalRank, id, lastActiveTime, leagueId, level,
-        medal, rank, teamPower;
-    public long joinTime;
+    public int avatarInfo, banner, bannerBack, globalRank, lastActiveTime, leagueId, level, medal,
+        rank, teamPower;
+    public long id, joinTime;
     public object teamCost;
     public string LeagueName, Name, imageId;
 }
