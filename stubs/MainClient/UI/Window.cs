@@ -30,6 +30,7 @@ public partial class UIView {
     public GameObject ViewRoot { get; set; }
     public string ResourcePath { get; set; }
     public bool IsOpen { get; protected set; }
+    public RecordUnloadAssetsTable m_needUnload = new RecordUnloadAssetsTable();
     bool inited;
     ViewCoroutineRunner runner;
 
@@ -80,10 +81,10 @@ public partial class UIView {
         var t = root == null ? null : root.transform.Find(path);
         return t == null ? null : t.gameObject;
     }
-    public T FindChildComponent<T>(string path) where T : Component { return FindChildComponent<T>(path, ViewRoot); }
-    public T FindChildComponent<T>(string path, GameObject root) where T : Component {
+    public T FindChildComponent<T>(string path) { return FindChildComponent<T>(path, ViewRoot); }
+    public T FindChildComponent<T>(string path, GameObject root) {
         var go = FindChild(path, root);
-        return go == null ? null : go.GetComponent<T>();
+        return go == null ? default : go.GetComponent<T>();
     }
     public T FindComponent<T>() where T : Component { return ViewRoot.GetComponent<T>(); }
 
@@ -107,7 +108,6 @@ public partial class UIView {
 
 public partial class UIWindow : UIView, IWindow {
     public ScaleBackEffect Effect { get; set; }
-    public RecordUnloadAssetsTable m_needUnload = new RecordUnloadAssetsTable();
     public AlignType Align { get; set; }
     Action<IWindow> onOpen, onClose;
 
@@ -142,7 +142,8 @@ public partial class LayerManager : Singleton<LayerManager> {
         public Vector2 StandardResolution = new Vector2(1080, 1920);
         public Vector2 NowResolution = new Vector2(1080, 1920);
         public float NowAspectRatioValue { get { return NowResolution.x / NowResolution.y; } }
-        public float RealMultiple = 1f;
+        public float StandardAspectRatioValue { get { return StandardResolution.x / StandardResolution.y; } }
+        public float RealMultiple = 1f, EnlargeMultiple = 1f;
         public bool IsEnlargeWidth;
     }
 }
@@ -181,12 +182,14 @@ public static partial class WindowManager {
         w.Open(data);
         return w;
     }
+    public static IWindow ShowWindow(int id, object data, AlignType align) { return ShowWindow(id, data, null, -1, align); }
     public static IWindow ShowWindow<T>(object data = null) where T : UIWindow {
         foreach (var reg in Registered.Values) if (reg.Type == typeof(T)) return ShowWindow(reg.Id, data);
         return null;
     }
     public static void HideWindow(int id) { if (windows.TryGetValue(id, out var w)) w.Close(); }
     public static void HideWindow(IWindow window) { if (window != null) HideWindow(window.Id); }
+    public static void HideWindow<T>() where T : UIWindow { foreach (var w in new List<UIWindow>(windows.Values)) if (w is T) w.Close(); }
     public static void HideAllWindow() { foreach (var w in new List<UIWindow>(windows.Values)) w.Close(); }
     public static IWindow GetWindow(int id) { return windows.TryGetValue(id, out var w) ? w : null; }
     public static bool IsOpen(int id) { return windows.TryGetValue(id, out var w) && w.IsOpen; }
@@ -203,7 +206,7 @@ public static partial class ScreenManager {
     public static void RegistScreen<T>(int id, string resourceId, string resourcePath, AlignType align, bool isHot, string typeName) {
         registered[id] = new Registration { ResourcePath = resourcePath, Align = align, Type = typeof(T), TypeName = typeName };
     }
-    public static UIView ShowScreen(int id, Hashtable data = null) {
+    public static UIView ShowScreen(int id, object data = null) {
         if (!screens.TryGetValue(id, out var s)) {
             if (!registered.TryGetValue(id, out var reg)) return null;
             s = (UIView)Activator.CreateInstance(reg.Type);
@@ -223,26 +226,34 @@ public static partial class ScreenManager {
         if (CurrentScreen == id) CurrentScreen = PreviousScreen;
     }
     public static void DisposeWindow(int id) { HideScreen(id, true); }
+    public static string GetS2MapResourcePath() { return "WorldMap/S2Map"; }
+    public static string GetS3MapResourcePath() { return "WorldMap/S3Map"; }
+    public static string GetS4MapResourcePath() { return "WorldMap/S4Map"; }
+    public static string GetS5MapResourcePath() { return "WorldMap/S5Map"; }
     public static UIView GetScreen(int id) { return screens.TryGetValue(id, out var s) ? s : null; }
     public static bool IsOpen(int id) { return screens.TryGetValue(id, out var s) && s.IsOpen; }
     public static bool IsActive(int id) { return IsOpen(id); }
 }
 
-// Opens and closes windows while keeping a record of what was open.
+// Goes from one window to another and back: hiding the second through here shows the first again
+// with the data it had.
 public static partial class WindowMemoryManager {
-    public static readonly List<int> Ids = new List<int>();
-    public static IWindow ShowWindow(int id, object data = null, Action<IWindow> onOpen = null, int layer = -1,
-        AlignType align = AlignType.Default) {
-        Ids.Remove(id);
-        Ids.Add(id);
-        return WindowManager.ShowWindow(id, data, onOpen, layer, align);
+    static readonly Dictionary<int, KeyValuePair<int, object>> back = new Dictionary<int, KeyValuePair<int, object>>();
+    public static IWindow ShowWindow(int fromId, object fromData, int toId, object toData = null) {
+        back[toId] = new KeyValuePair<int, object>(fromId, fromData);
+        WindowManager.HideWindow(fromId);
+        return WindowManager.ShowWindow(toId, toData);
     }
-    public static void HideWindow(int id) { Ids.Remove(id); WindowManager.HideWindow(id); }
+    public static void HideWindow(int id) {
+        WindowManager.HideWindow(id);
+        if (back.TryGetValue(id, out var from)) { back.Remove(id); WindowManager.ShowWindow(from.Key, from.Value); }
+    }
 }
 
-// Canvases of full-screen panels, kept for the navigation order.
+// The order of panels put over the screen; the last one added is the top one.
 public static partial class WindowNavigator {
-    public static readonly List<Canvas> CommonPanels = new List<Canvas>();
-    public static void AddCanvas(Canvas canvas) { CommonPanels.Add(canvas); }
-    public static void RemoveCanvas(Canvas canvas) { CommonPanels.Remove(canvas); }
+    public enum CommonPanels { WindowEnergy_Notarize_Panel = 1 }
+    public static readonly List<int> Panels = new List<int>();
+    public static void AddCanvas(int panel) { Panels.Add(panel); }
+    public static void RemoveCanvas() { if (Panels.Count > 0) Panels.RemoveAt(Panels.Count - 1); }
 }
