@@ -179,7 +179,7 @@ namespace Hot_Project
                     if (BattleUnitHurtAnimParam != null)
                         target?.GetUI().skillHurt(confImpact292, confImpact292.hitNum, confImpact292.hitTime, confImpact292.delayTime, animDamage, realDamage, null, null, confImpact292.buffIcon);
                     target?.GetUI().RefreshHp();
-                    target?.HurtMovie();
+                    target?.HurtMovie(null);
                 }
                 else if (isTreatBacklash)
                 {
@@ -190,7 +190,7 @@ namespace Hot_Project
                     if (BattleUnitHurtAnimParam != null)
                         target?.GetUI().skillHurt(confImpact352, confImpact352.hitNum, confImpact352.hitTime, confImpact352.delayTime, animDamage, realDamage, null, null, confImpact352.buffIcon);
                     target?.GetUI().RefreshHp();
-                    target?.HurtMovie();
+                    target?.HurtMovie(null);
                 }
                 else
                 {

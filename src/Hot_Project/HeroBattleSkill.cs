@@ -212,7 +212,7 @@ namespace Hot_Project {
 
                     battleHuman?.GetUI().RefreshHp();
                     
-                    battleHuman?.HurtMovie();
+                    battleHuman?.HurtMovie(null);
                 }
             }
             // Returns without waiting. Everything above either completes at once or is handed to

@@ -34,7 +34,7 @@ public class Impact130AnimParam : BaseBattleImpactAnimParam
         // param and the config.
         HotSingleton<BattleManager>.Instance.battleInfo.battleScene.StartCoroutine(BattleHuman.BattleUnitHurtAnim(MBattleUnitHurtAnimParam, confImpact));
         controller?.GetUI().skillHurt(confImpact, confImpact.hitNum, confImpact.hitTime, confImpact.delayTime, Damage, PlayDamage);
-        controller?.HurtMovie();
+        controller?.HurtMovie(null);
         yield break;
     }
 }

@@ -92,7 +92,7 @@ public class ImpactClearBuffAnimParam : AnimParamBase
                 // hurtHuman is known not to be null at this point, so the ?. has no effect.
                 hurtHuman?.GetUI().skillHurt(impactCfg, impactCfg.hitNum, impactCfg.hitTime, impactCfg.delayTime, para.damage, para.playDamage, null, null, impactCfg.buffIcon);
                 hurtHuman?.GetUI().RefreshHp(0, false);
-                hurtHuman?.HurtMovie();
+                hurtHuman?.HurtMovie(null);
             }
         }
 

@@ -219,7 +219,7 @@ namespace Hot_Project.BattleLogic
 					}
 					else
 					{
-						battleSkill.SetTarget(buff.startHuman, model.getEnemies(), model.getAllHeros());
+						battleSkill.SetTarget(buff.startHuman, model.getEnemies(), model.getAllHeros(), false);
 					}
 					battleSkill.DoEffect(this);
 					if (clearBuffEffectAnimParam == null)
@@ -241,9 +241,9 @@ namespace Hot_Project.BattleLogic
 					}
 					else
 					{
-						battleSkill.SetTarget(this, model.getEnemies(), model.getAllHeros());
+						battleSkill.SetTarget(this, model.getEnemies(), model.getAllHeros(), false);
 					}
-					battleSkill.DoEffect();
+					battleSkill.DoEffect(null);
 					if (clearBuffEffectAnimParam == null)
 					{
 						clearBuffEffectAnimParam = new ClearBuffEffectAnimParam();
@@ -510,9 +510,9 @@ namespace Hot_Project.BattleLogic
 						}
 						else
 						{
-							battleSkill.SetTarget(this, model.getEnemies(), model.getAllHeros());
+							battleSkill.SetTarget(this, model.getEnemies(), model.getAllHeros(), false);
 						}
-						battleSkill.DoEffect();
+						battleSkill.DoEffect(null);
 						if (battleSkill.doEffectParam != null)
 						{
 							if (clearBuffEffectAnimParam == null)

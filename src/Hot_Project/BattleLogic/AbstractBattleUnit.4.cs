@@ -408,9 +408,9 @@ namespace Hot_Project.BattleLogic
                                     }
                                     else
                                     {
-                                        skill.SetTarget<BattleMonster, BattleHero>(battleBuff.targetHuman, model.getEnemies(), this.model.getAllHeros());
+                                        skill.SetTarget<BattleMonster, BattleHero>(battleBuff.targetHuman, model.getEnemies(), this.model.getAllHeros(), false);
                                     }
-                                    skill.DoEffect();
+                                    skill.DoEffect(null);
                                     if (skill.doEffectParam != null)
                                     {
                                         countBuffAnimParam.sameTimeShow.Add(skill.doEffectParam);
@@ -596,7 +596,7 @@ namespace Hot_Project.BattleLogic
                 }
                 else
                 {
-                    skill.DoEffect();
+                    skill.DoEffect(null);
                 }
                 skillEffect = skill.doEffectParam;
             }

@@ -19,7 +19,7 @@ namespace Hot_Project.BattleLogic
         /// skillType is kept as skillFunType and is later handed to ImpactAddBuff for buff impacts.
         /// It defaults to 0 when the caller passes nothing.
         /// </summary>
-        public AllianceBattleSkill(BattleLogicModel model, ConfSkill confSkill, AbstractBattleUnit mine, int level, int skillType = 0) : base(model, confSkill, mine, level)
+        public AllianceBattleSkill(BattleLogicModel model, ConfSkill confSkill, AbstractBattleUnit mine, int level, int skillType = 0) : base(model, confSkill, mine, level, false)
         {
             skillFunType = skillType;
         }
@@ -328,7 +328,7 @@ namespace Hot_Project.BattleLogic
                     var diffusionImpact = diffusionBuff.getConf();
                     if (diffusionImpact != null)
                     {
-                        var nearTargets = t.getNearTarget();
+                        var nearTargets = t.getNearTarget(false);
                         if (nearTargets != null && nearTargets.Count > 0)
                         {
                             for (int i = 0; i < nearTargets.Count; i++)

@@ -479,14 +479,14 @@ namespace Hot_Project.BattleLogic
 								{
 									setDead(dead: true);
 									HotLog.Info("#傀儡# 傀儡宿主持有Impact461Buff 傀儡死亡触发技能,技能id:{0}", num);
-									BattleSkill battleSkill = new BattleSkill(model, confSkill, godFather);
+									BattleSkill battleSkill = new BattleSkill(model, confSkill, godFather, 1, false);
 									if (godFather.isMonster())
 									{
-										battleSkill.SetTarget(godFather, model.getAllHeros(), model.getEnemies(), monster: true);
+										battleSkill.SetTarget(godFather, model.getAllHeros(), model.getEnemies(), isEnemy: true);
 									}
 									else
 									{
-										battleSkill.SetTarget(godFather, model.getEnemies(), model.getAllHeros(), monster: false);
+										battleSkill.SetTarget(godFather, model.getEnemies(), model.getAllHeros(), isEnemy: false);
 									}
 									battleSkill.DoEffect(godFather);
 									newObj.MinionDeadSkill.Add(battleSkill.doEffectParam);
@@ -501,14 +501,14 @@ namespace Hot_Project.BattleLogic
 							{
 								setDead(dead: true);
 								int skillId = config.data1;
-								BattleSkill battleSkill2 = new BattleSkill(model, ConfSkill.Get(skillId), godFather);
+								BattleSkill battleSkill2 = new BattleSkill(model, ConfSkill.Get(skillId), godFather, 1, false);
 								if (godFather.isMonster())
 								{
-									battleSkill2.SetTarget(godFather, model.getAllHeros(), model.getEnemies(), monster: true);
+									battleSkill2.SetTarget(godFather, model.getAllHeros(), model.getEnemies(), isEnemy: true);
 								}
 								else
 								{
-									battleSkill2.SetTarget(godFather, model.getEnemies(), model.getAllHeros(), monster: false);
+									battleSkill2.SetTarget(godFather, model.getEnemies(), model.getAllHeros(), isEnemy: false);
 								}
 								battleSkill2.DoEffect(godFather);
 								newObj.MinionDeadSkill.Add(battleSkill2.doEffectParam);
@@ -786,14 +786,14 @@ namespace Hot_Project.BattleLogic
 			demonEnhanceSkillEffect = null;
 			if (IsDemon && DemonMinionEnhanceData != null)
 			{
-				BattleSkill battleSkill = new BattleSkill(model, ConfSkill.Get(DemonMinionEnhanceData.data1), father);
+				BattleSkill battleSkill = new BattleSkill(model, ConfSkill.Get(DemonMinionEnhanceData.data1), father, 1, false);
 				if (father.isMonster())
 				{
-					battleSkill.SetTarget(father, model.getAllHeros(), model.getEnemies(), monster: true);
+					battleSkill.SetTarget(father, model.getAllHeros(), model.getEnemies(), isEnemy: true);
 				}
 				else
 				{
-					battleSkill.SetTarget(father, model.getEnemies(), model.getAllHeros(), monster: false);
+					battleSkill.SetTarget(father, model.getEnemies(), model.getAllHeros(), isEnemy: false);
 				}
 				battleSkill.DoEffect(godFather);
 				demonEnhanceSkillEffect = battleSkill.doEffectParam;

@@ -2996,7 +2996,7 @@ public class BattleSkill
         if (impact473 != null) {
             var diffusionDebuf = impact473.getConf();
             if (diffusionDebuf != null) {
-                var aroundUnits = t.getNearTarget();
+                var aroundUnits = t.getNearTarget(false);
                 if (aroundUnits != null && aroundUnits.Count > 0) {
                     var isMinionAttack = Mine.isMinion();
                     for (int n = 0; n < aroundUnits.Count; n++) {
@@ -3247,7 +3247,7 @@ public class BattleSkill
         // for each one with the same impact and position.
         if (impact259 != null && t == SelectedTarget) {
             if (t.Hp <= 0) {
-                var aroundTargets = t.getNearTarget();
+                var aroundTargets = t.getNearTarget(false);
                 for (int i = 0; i < aroundTargets.Count; i++) {
                     nearTarget = aroundTargets[i];
                     if (nearTarget != t) {
@@ -3351,7 +3351,7 @@ public class BattleSkill
                                     immediateHurtSkillAnimParam.sameTimeShow.Add(anim2);
                                 }
 
-                                var aroundUnits = t.getNearTarget();
+                                var aroundUnits = t.getNearTarget(false);
                                 if (aroundUnits != null && aroundUnits.Count > 0) {
                                     for (int j = 0; j < aroundUnits.Count; j++) {
                                         var item = aroundUnits[j];

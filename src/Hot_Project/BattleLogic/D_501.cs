@@ -150,7 +150,7 @@ namespace Hot_Project.BattleLogic
             if (target != null)
             {
                 target.GetUI().skillHurt(ConfImpact, ConfImpact.hitNum, ConfImpact.hitTime, ConfImpact.delayTime, RecordDamage, RecordDamage, null, null, ConfImpact.buffIcon, DamageUI.missSkin);
-                target.HurtMovie();
+                target.HurtMovie(null);
             }
 
             if (SameTimeShow != null)
@@ -192,7 +192,7 @@ namespace Hot_Project.BattleLogic
                     DamageUI.missSkin
                 );
                 battleHuman.GetUI().RefreshHp(0,false);
-                battleHuman.HurtMovie();
+                battleHuman.HurtMovie(null);
             }
 
             this.HurtDataAnimParam = null;

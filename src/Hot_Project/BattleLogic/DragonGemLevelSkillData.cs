@@ -139,8 +139,8 @@ namespace Hot_Project.BattleLogic {
             if (confSkill != null) {
                 var skill = new AllianceBattleSkill(model, confSkill, null, level, 0);
                 // Targets all enemies and all heroes with no explicit caster target.
-                skill.setTarget(null, model.getEnemies(), model.getAllHeros());
-                skill.doEffect();
+                skill.setTarget(null, model.getEnemies(), model.getAllHeros(), false);
+                skill.doEffect(null);
                 doEffectParam = skill.doEffectParam;
             }
             else {

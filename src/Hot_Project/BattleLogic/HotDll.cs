@@ -516,7 +516,7 @@ namespace Hot_Project.BattleLogic
                         t.SyncWithLogic(param.hurtTarget);
                         t.GetUI().showDamageUI(param.damage, param.playDamage, null, ConfImpact.buffIcon);
                         t.GetUI().RefreshHp(0, false);
-                        t.HurtMovie();
+                        t.HurtMovie(null);
                     }
                 }
             }
@@ -718,7 +718,7 @@ namespace Hot_Project.BattleLogic
                             hurtDataAnim.damage, hurtDataAnim.playDamage,
                             icon: confImpact300.buffIcon);
                     t.GetUI().RefreshHp();
-                    t.HurtMovie();
+                    t.HurtMovie(null);
                 }
             }
 
@@ -770,7 +770,7 @@ namespace Hot_Project.BattleLogic
                 return null;
             }
 
-            BattleSkill skill = new BattleSkill(model, skillConf, mine, level);
+            BattleSkill skill = new BattleSkill(model, skillConf, mine, level, false);
             if (mine.isMonster())
             {
                 skill.SetTarget<BattleHero, BattleMonster>(mine, model.getAllHeros(), model.getEnemies(),
@@ -782,7 +782,7 @@ namespace Hot_Project.BattleLogic
                     mine.isMonster());
             }
 
-            skill.DoEffect();
+            skill.DoEffect(null);
             // skillEffect is a field on the shared singleton. It is set back to null before
             // returning, so no animation data stays held between calls.
             skillEffect = skill.doEffectParam;

@@ -388,7 +388,7 @@ namespace Hot_Project.BattleLogic
                         // enemies are the caster's opponents.
                         if (caster.isMonster())
                         {
-                            additionSkill.SetTarget(caster, model.getAllHeros(),model.getEnemies());
+                            additionSkill.SetTarget(caster, model.getAllHeros(),model.getEnemies(), true);
                         }
                         else
                         {

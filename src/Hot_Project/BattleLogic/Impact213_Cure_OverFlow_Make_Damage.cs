@@ -186,7 +186,7 @@ namespace Hot_Project.BattleLogic
                 human.SyncWithLogic(t);
 
                 human.GetUI().showDamageUI(PlayAnimDamage,RealDamage,null, ConfImpact.buffIcon, false, "");
-                human.HurtMovie();
+                human.HurtMovie(null);
             }
             else if (ConfImpact.data2 == 1)
             {

@@ -179,12 +179,12 @@ namespace Hot_Project.BattleLogic
             }
             else
             {
-                battleSkill.SetTarget(father, model.getEnemies(), model.getAllHeros());
+                battleSkill.SetTarget(father, model.getEnemies(), model.getAllHeros(), false);
             }
 
             // The effect is applied to the logic right here. The payload only carries what the
             // view needs to replay it.
-            battleSkill.DoEffect();
+            battleSkill.DoEffect(null);
             impact218CastSkillAnimParam.doEffectAnimParam = battleSkill.doEffectParam;
             impact218CastSkillAnimParam.fater = BattleUnitPos.Allocate(father);
             impact218CastSkillAnimParam.skillID = num;

@@ -170,7 +170,7 @@ namespace Hot_Project.BattleLogic
                 ConfSkill skillConf = ConfSkill.Get(newSkillId);
                 // The chosen skill uses the caster's own skill level.
                 Int32 effectLevel = caster.getSkillLevel();
-                BattleSkill battleSkill = new BattleSkill(model, skillConf, caster, effectLevel);
+                BattleSkill battleSkill = new BattleSkill(model, skillConf, caster, effectLevel, false);
 
                 // Monsters take heroes as enemies and enemies as friends; heroes take the reverse.
                 if (caster.isMonster())

@@ -81,7 +81,7 @@ namespace Hot_Project.BattleLogic
             }
             else
             {
-                battleSkill.DoEffect();
+                battleSkill.DoEffect(null);
             }
             skillEffect = battleSkill.doEffectParam;
         }

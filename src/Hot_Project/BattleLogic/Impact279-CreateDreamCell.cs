@@ -106,7 +106,7 @@ namespace Hot_Project.BattleLogic
             }
             else
             {
-                pumpkinSkill.SetTarget(caster, model.getEnemies() as List<BattleMonster>, model.getAllHeros() as List<BattleHero>);
+                pumpkinSkill.SetTarget(caster, model.getEnemies() as List<BattleMonster>, model.getAllHeros() as List<BattleHero>, false);
             }
             pumpkinSkill.DoEffect(null);
 

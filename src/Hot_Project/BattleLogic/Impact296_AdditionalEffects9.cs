@@ -85,7 +85,7 @@ namespace Hot_Project.BattleLogic
                     continue;
                 }
 
-                BattleSkill battleSkill = new BattleSkill(model, spellConf, item, item.getSkillLevel());
+                BattleSkill battleSkill = new BattleSkill(model, spellConf, item, item.getSkillLevel(), false);
                 if (item.isMonster())
                 {
                     battleSkill.SetTarget(item, model.getAllHeros() as List<BattleHero>, model.getEnemies() as List<BattleMonster>, item.isMonster());

@@ -580,7 +580,7 @@ namespace Hot_Project.BattleLogic
 
                     target.GetUI().buffHurt(hurtDataAnimParamt.playDamage, hurtDataAnimParamt.damage, null, hurtDataAnimParamt.confImpact.buffIcon);
                     target.GetUI().RefreshHp(0, false);
-                    target.HurtMovie();
+                    target.HurtMovie(null);
                 }
             }
 

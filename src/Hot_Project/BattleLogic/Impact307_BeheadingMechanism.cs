@@ -338,7 +338,7 @@ namespace Hot_Project.BattleLogic {
 			// it returns null and spreads nothing.
 			if (elementPCount <= -1 & (isProtect == false & elementReflectBuff <= -1)) {
 							var buffAll = target.getBuffs();
-							var attackToFriendList = target.getNearTarget();
+							var attackToFriendList = target.getNearTarget(false);
 							Impact315AnimParam a = new Impact315AnimParam {
 								ImpactAddBuffAnimParams = new List<BaseBattleImpactAnimParam>()
 							};
@@ -534,7 +534,7 @@ namespace Hot_Project.BattleLogic {
 					hurtDataAnimParam.damage, hurtDataAnimParam.playDamage, null ,null, this.ConfImpact.buffIcon);
 
 				target?.GetUI().RefreshHp(0, false);
-				target?.HurtMovie();
+				target?.HurtMovie(null);
 			}
 		}
 	}
@@ -723,7 +723,7 @@ namespace Hot_Project.BattleLogic {
 							hurtDataAnimParam.damage, hurtDataAnimParam.playDamage, null ,null, this.ConfImpact.buffIcon);
 
 						hurtTarget.GetUI().RefreshHp(0, false);
-						hurtTarget.HurtMovie();
+						hurtTarget.HurtMovie(null);
 					}
 				}
 			}

@@ -187,7 +187,7 @@ namespace Hot_Project.BattleLogic
                 if (dragonBuff != null)
                 {
                     ConfImpact confImpact = dragonBuff.conf;
-                    BattleSkill battleSkill = new BattleSkill(model, ConfSkill.Get(confImpact.data1), ehanceUnit, dragonBuff.level);
+                    BattleSkill battleSkill = new BattleSkill(model, ConfSkill.Get(confImpact.data1), ehanceUnit, dragonBuff.level, false);
                     // Monsters aim at the heroes and heroes at the enemies; the monster call
                     // passes an extra true flag.
                     if (ehanceUnit.isMonster())
@@ -196,7 +196,7 @@ namespace Hot_Project.BattleLogic
                     }
                     else
                     {
-                        battleSkill.SetTarget<BattleMonster, BattleHero>(ehanceUnit, model.getEnemies(), model.getAllHeros());
+                        battleSkill.SetTarget<BattleMonster, BattleHero>(ehanceUnit, model.getEnemies(), model.getAllHeros(), false);
                     }
                     battleSkill.DoEffect(t);
                     animParam.Add(battleSkill.doEffectParam);

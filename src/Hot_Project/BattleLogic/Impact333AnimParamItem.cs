@@ -28,7 +28,7 @@ namespace Hot_Project.BattleLogic
                 if (battleHuman != null)
                     battleHuman.GetUI().skillHurt(ConfImpact, ConfImpact.hitNum, ConfImpact.hitTime, ConfImpact.delayTime, hurtDataAnimParam.damage, hurtDataAnimParam.playDamage, null, null, ConfImpact.buffIcon, "");
                 if (battleHuman != null) battleHuman.GetUI().RefreshHp();
-                battleHuman?.HurtMovie();
+                battleHuman?.HurtMovie(null);
             }
         }
     }

@@ -34,14 +34,14 @@ namespace Hot_Project.BattleLogic
             // The skill is cast as the original buff starter, not as mine, so targeting follows
             // the starter's side.
             AbstractBattleUnit skillMine = buff.startHuman;
-            BattleSkill battleSkill = new BattleSkill(model, ConfSkill.Get(buff.conf.data2), skillMine, buff.level);
+            BattleSkill battleSkill = new BattleSkill(model, ConfSkill.Get(buff.conf.data2), skillMine, buff.level, false);
             if (skillMine.isMonster())
             {
                 battleSkill.SetTarget<BattleHero, BattleMonster>(skillMine, model.getAllHeros(), model.getEnemies(), true);
             }
             else
             {
-                battleSkill.SetTarget<BattleMonster, BattleHero>(skillMine, model.getEnemies(), model.getAllHeros());
+                battleSkill.SetTarget<BattleMonster, BattleHero>(skillMine, model.getEnemies(), model.getAllHeros(), false);
             }
 
             battleSkill.DoEffect(t);

@@ -37,7 +37,7 @@ namespace Hot_Project.BattleLogic
                         confImpact.delayTime, hurtDataParam.damage, hurtDataParam.playDamage, null,
                         null, confImpact.buffIcon);
                     hurtTarget.GetUI().RefreshHp();
-                    hurtTarget.HurtMovie();
+                    hurtTarget.HurtMovie(null);
                 }
             }
 

@@ -38,7 +38,7 @@ namespace Hot_Project.BattleLogic
                             null, ConfImpact.buffIcon);
                     if (battleHuman != null) battleHuman.GetUI().RefreshHp();
 
-                    battleHuman?.HurtMovie();
+                    battleHuman?.HurtMovie(null);
                 }
             }
         }

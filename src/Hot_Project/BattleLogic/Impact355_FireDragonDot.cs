@@ -102,7 +102,7 @@ namespace Hot_Project.BattleLogic
                 {
                     target.GetUI().RefreshHp(0, false);
                 }
-                target?.HurtMovie();
+                target?.HurtMovie(null);
             }
         }
     }

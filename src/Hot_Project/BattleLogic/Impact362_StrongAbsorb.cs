@@ -305,7 +305,7 @@ namespace Hot_Project.BattleLogic
 
                     hurtTarget.GetUI().skillHurt(confImpact, confImpact.hitNum, confImpact.hitTime, confImpact.delayTime, hurtDataAnim.damage, hurtDataAnim.playDamage, null, null, confImpact.buffIcon, "");
                     hurtTarget.GetUI().RefreshHp();
-                    hurtTarget.HurtMovie();
+                    hurtTarget.HurtMovie(null);
                 }
             }
 

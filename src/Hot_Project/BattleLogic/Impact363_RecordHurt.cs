@@ -92,7 +92,7 @@ namespace Hot_Project.BattleLogic
                 battleScene.StartCoroutine(BattleHuman.BattleUnitHurtAnim(hurtDataAnim.BattleUnitHurtAnimParam, ConfImpact));
                 target.GetUI().skillHurt(ConfImpact, ConfImpact.hitNum, ConfImpact.hitTime, ConfImpact.delayTime, hurtDataAnim.damage, hurtDataAnim.playDamage, null, null, ConfImpact.buffIcon, "");
                 target.GetUI().RefreshHp();
-                target.HurtMovie();
+                target.HurtMovie(null);
             }
 
             // The power effect is drawn on the damaged target, while the white flash goes to the

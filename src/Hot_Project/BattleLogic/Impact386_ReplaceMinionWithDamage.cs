@@ -152,7 +152,7 @@ namespace Hot_Project.BattleLogic
                     }
                     target.GetUI().skillHurt(confImpact, confImpact.hitNum, confImpact.hitTime, confImpact.delayTime, hurtItem.damage, hurtItem.playDamage, null, null, confImpact.buffIcon);
                     target.GetUI().RefreshHp(0);
-                    target.HurtMovie();
+                    target.HurtMovie(null);
                 }
             }
             if (this.clearMinionListAnimParam != null)

@@ -41,7 +41,7 @@ namespace Hot_Project.BattleLogic
             {
                 // The skill uses the buff's level and the source's side, so its damage scales from
                 // the source unit.
-                BattleSkill skill = new BattleSkill(model, confSkill, addBuffPlayer, buff.level);
+                BattleSkill skill = new BattleSkill(model, confSkill, addBuffPlayer, buff.level, false);
                 if (addBuffPlayer.isMonster())
                 {
                     skill.SetTarget<BattleHero, BattleMonster>(addBuffPlayer, model.getAllHeros(), model.getEnemies(), addBuffPlayer.isMonster());

@@ -31,7 +31,7 @@ namespace Hot_Project.BattleLogic
             ConfImpact confImpact = buff.getConf();
             Impact403AnimParam anim = new Impact403AnimParam();
             int skillId = confImpact.data1;
-            BattleSkill skill = new BattleSkill(model, ConfSkill.Get(skillId), mine, buff.getLevel());
+            BattleSkill skill = new BattleSkill(model, ConfSkill.Get(skillId), mine, buff.getLevel(), false);
             if (mine.isMonster())
             {
                 skill.SetTarget<BattleHero, BattleMonster>(mine, model.getAllHeros(), model.getEnemies(), true);
@@ -43,7 +43,7 @@ namespace Hot_Project.BattleLogic
             // The new skill's chase counter is raised before DoEffect, so anything it triggers
             // sees a count above zero and stops here.
             skill.impact403ChaseCount++;
-            skill.DoEffect();
+            skill.DoEffect(null);
             anim.doEffectParam = skill.doEffectParam;
             // data2 is passed as the skill's playback delay.
             anim.skillDelayTime = confImpact.data2;

@@ -30,7 +30,7 @@ namespace Hot_Project.BattleLogic
             
             var skillSn = confImpact.data1;
             var skillLevel = mine.getSkillLevel();
-            var skillObj = new BattleSkill(model, ConfSkill.Get(skillSn), mine, skillLevel);
+            var skillObj = new BattleSkill(model, ConfSkill.Get(skillSn), mine, skillLevel, false);
             if (mine.isMonster())
             {
                 // Monsters aim at heroes and heroes at enemies; the last flag marks the monster

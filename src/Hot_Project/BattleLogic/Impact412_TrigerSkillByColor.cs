@@ -59,7 +59,7 @@ namespace Hot_Project.BattleLogic
                 anim.ClearBuffAnimParam = new AnimParam4Buffs();
                 anim.ClearBuffAnimParam.Allocate(mine, false);
                 var skillLevel = mine.getSkillLevel();
-                var skillBj = new BattleSkill(model, skill, mine, skillLevel);
+                var skillBj = new BattleSkill(model, skill, mine, skillLevel, false);
                 if (mine.isMonster())
                 {
                     skillBj.SetTarget(mine, model.getAllHeros(), model.getEnemies(), true);

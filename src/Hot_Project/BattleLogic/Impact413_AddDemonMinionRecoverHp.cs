@@ -34,7 +34,7 @@ namespace Hot_Project.BattleLogic
             }
 
             var skillLevel = target.getSkillLevel();
-            var skillBj = new BattleSkill(model, skill, target, skillLevel);
+            var skillBj = new BattleSkill(model, skill, target, skillLevel, false);
             if (target.isMonster())
             {
                 skillBj.SetTarget(target, model.getAllHeros(), model.getEnemies(), true);

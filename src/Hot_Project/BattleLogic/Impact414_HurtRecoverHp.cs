@@ -28,7 +28,7 @@ namespace Hot_Project.BattleLogic
                         return null;
                     }
                     var skillLevel = mine.getSkillLevel();
-                    var skillBj = new BattleSkill(model, skill, mine, skillLevel);
+                    var skillBj = new BattleSkill(model, skill, mine, skillLevel, false);
                     if (mine.isMonster())
                     {
                         skillBj.SetTarget(mine, model.getAllHeros(), model.getEnemies(), true);

@@ -40,7 +40,7 @@ namespace Hot_Project.BattleLogic
             targetList2.Add(target);
             if (isEnemy)
             {
-                var nearTargetList = target.getNearTarget();
+                var nearTargetList = target.getNearTarget(false);
                 if (nearTargetList != null)
                 {
                     targetList2.AddRange(nearTargetList);
@@ -64,7 +64,7 @@ namespace Hot_Project.BattleLogic
                     {
                         continue;
                     }
-                    var skillBj = new BattleSkill(model, skill1, mine, level);
+                    var skillBj = new BattleSkill(model, skill1, mine, level, false);
                     if (mine.isMonster())
                     {
                         skillBj.SetTarget(mine, model.getAllHeros(), model.getEnemies(), true);
@@ -94,7 +94,7 @@ namespace Hot_Project.BattleLogic
                 var skill2 = ConfSkill.Get(skillSn2);
                 if (skill2 != null)
                 {
-                    var skillBj = new BattleSkill(model, skill2, mine, level);
+                    var skillBj = new BattleSkill(model, skill2, mine, level, false);
                     if (mine.isMonster())
                     {
                         skillBj.SetTarget(mine, model.getAllHeros(), model.getEnemies(), true);
@@ -111,7 +111,7 @@ namespace Hot_Project.BattleLogic
                 var skill3 = ConfSkill.Get(skillSn3);
                 if (skill3 != null)
                 {
-                    var skillBj = new BattleSkill(model, skill3, mine, level);
+                    var skillBj = new BattleSkill(model, skill3, mine, level, false);
                     if (mine.isMonster())
                     {
                         skillBj.SetTarget(mine, model.getAllHeros(), model.getEnemies(), true);

@@ -71,7 +71,7 @@ namespace Hot_Project.BattleLogic
 					LogUtil.LogErrorFormat("Impact427AnimParam  ExecuteAnim icon {0}", hurtData.confImpact.buffIcon);
 					human.GetUI().showDamageUI(hurtData.playDamage, hurtData.damage, null, hurtData.confImpact.buffIcon);
 					human.GetUI().RefreshHp();
-					human.HurtMovie();
+					human.HurtMovie(null);
 				}
 			}
 

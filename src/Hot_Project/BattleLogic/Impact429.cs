@@ -56,7 +56,7 @@ namespace Hot_Project.BattleLogic
 						ConfSkill ConfSkill = Table.ConfSkill.Get(conf.data1);
 						if (ConfSkill != null)
 						{
-							BattleSkill battleSkill = new BattleSkill(model, ConfSkill, target);
+							BattleSkill battleSkill = new BattleSkill(model, ConfSkill, target, 1, false);
 							// Monsters aim at heroes and heroes aim at enemies. The last argument
 							// tells SetTarget which side the caster is on.
 							if (target.isMonster())

@@ -80,8 +80,8 @@ namespace Hot_Project.BattleLogic
 							Table.ConfSkill confSkill = Table.ConfSkill.Get(skillSn);
 							if (confSkill != null)
 							{
-								BattleSkill battleSkill = new BattleSkill(model, confSkill, mine);
-								battleSkill.SetTarget(mine, model.getEnemies(), model.getAllHeros());
+								BattleSkill battleSkill = new BattleSkill(model, confSkill, mine, 1, false);
+								battleSkill.SetTarget(mine, model.getEnemies(), model.getAllHeros(), false);
 								battleSkill.DoEffect(null);
 								if (animParam == null)
 								{

@@ -36,7 +36,7 @@ namespace Hot_Project.BattleLogic
 			{
 				return null;
 			}
-			BattleSkill skill = new BattleSkill(model, confSkill, target, buff.getLevel());
+			BattleSkill skill = new BattleSkill(model, confSkill, target, buff.getLevel(), false);
 
 			// Monsters aim at heroes and others aim at enemies, matching the flag passed to
 			// SetTarget.

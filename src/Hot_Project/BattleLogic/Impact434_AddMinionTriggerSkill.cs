@@ -68,7 +68,7 @@ namespace Hot_Project.BattleLogic
 				ConfSkill confSkill = ConfSkill.Get(skillSn);
 				if (confSkill != null)
 				{
-					BattleSkill skill = new BattleSkill(model, confSkill, mine, buff.getLevel());
+					BattleSkill skill = new BattleSkill(model, confSkill, mine, buff.getLevel(), false);
 					if (mine.isMonster())
 					{
 						skill.SetTarget(mine, model.getAllHeros(), model.getEnemies(), mine.isMonster());

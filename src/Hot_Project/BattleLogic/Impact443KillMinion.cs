@@ -61,7 +61,7 @@ namespace Hot_Project.BattleLogic
 					// This effect shows buffIcon2, not buffIcon.
 					target.GetUI().skillHurt(confImpact,confImpact.hitNum,confImpact.hitTime,confImpact.delayTime,hurtDataAnim.damage,hurtDataAnim.playDamage,null,null,confImpact.buffIcon2,"");
 					target.GetUI().RefreshHp(0,false);
-					target.HurtMovie();
+					target.HurtMovie(null);
 				}
 			}
 			yield break;

@@ -51,7 +51,7 @@ namespace Hot_Project.BattleLogic
             {
                 battleSkill.SetTarget(target, model.getEnemies(), model.getAllHeros(), false);
             }
-            battleSkill.DoEffect();
+            battleSkill.DoEffect(null);
             if (battleSkill.doEffectParam != null)
             {
                 animParam.SameTimeShow.Add(battleSkill.doEffectParam);

@@ -76,7 +76,7 @@ namespace Hot_Project.BattleLogic
                             skill.SetTarget(target, model.getEnemies(), model.getAllHeros(), target.isMonster());
                         }
 
-                        skill.DoEffect();
+                        skill.DoEffect(null);
                         if (skill.doEffectParam != null)
                         {
                             animParam.SameTimeShow.Add(skill.doEffectParam);

@@ -45,7 +45,7 @@ namespace Hot_Project.BattleLogic
                 if (confSkill == null)
                     continue;
                 
-                var skill = new BattleSkill(model, confSkill, op, op.getSkillLevel());
+                var skill = new BattleSkill(model, confSkill, op, op.getSkillLevel(), false);
                 // Monsters target the hero side and the enemy side is their own; heroes are the
                 // reverse. Swapping these would aim the skill at the wrong team.
                 if (op.isMonster())
@@ -58,7 +58,7 @@ namespace Hot_Project.BattleLogic
                 }
                 // The skill takes effect immediately, once for each reacting opponent, in list
                 // order.
-                skill.DoEffect();
+                skill.DoEffect(null);
                 if (skill.doEffectParam != null)
                     animParam.SameTimeShow.Add(skill.doEffectParam);
             }

@@ -61,7 +61,7 @@ namespace Hot_Project.BattleLogic
 
                     for (int k = 0; k < triggerTimes; k++)
                     {
-                        var skill = new BattleSkill(model, confSkill, hero, hero.getSkillLevel());
+                        var skill = new BattleSkill(model, confSkill, hero, hero.getSkillLevel(), false);
                         if (hero.isMonster())
                         {
                             skill.SetTarget(hero, model.getAllHeros(), model.getEnemies(), hero.isMonster());
@@ -70,7 +70,7 @@ namespace Hot_Project.BattleLogic
                         {
                             skill.SetTarget(hero, model.getEnemies(), model.getAllHeros(), hero.isMonster());
                         }
-                        skill.DoEffect();
+                        skill.DoEffect(null);
                         if (skill.doEffectParam != null)
                             delayTimeShow.Add(skill.doEffectParam);
                     }

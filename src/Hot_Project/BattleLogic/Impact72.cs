@@ -40,7 +40,7 @@ namespace Hot_Project.BattleLogic
             {
                 // This skill runs at the talent's level. Passing null to DoEffect lets the skill's
                 // own targeting choose who it hits.
-                BattleSkill talentBattleSkill = new BattleSkill(model, confSkill, mine, mine.getTalentsSkillLv());
+                BattleSkill talentBattleSkill = new BattleSkill(model, confSkill, mine, mine.getTalentsSkillLv(), false);
                 if (mine.isMonster())
                 {
                     talentBattleSkill.SetTarget(mine, model.getAllHeros(), model.getEnemies(), mine.isMonster());

@@ -41,7 +41,7 @@ namespace Hot_Project.BattleLogic
                     {
                         // Without a level argument the skill uses the BattleSkill constructor's
                         // default level.
-                        BattleSkill battleSkill1 = new BattleSkill(model, ConfSkill.Get(skillId), mine);
+                        BattleSkill battleSkill1 = new BattleSkill(model, ConfSkill.Get(skillId), mine, 1, false);
                         if (mine.isMonster())
                         {
                             battleSkill1.SetTarget(mine, model.getAllHeros(), model.getEnemies(), mine.isMonster());

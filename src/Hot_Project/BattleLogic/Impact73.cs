@@ -27,7 +27,7 @@ namespace Hot_Project.BattleLogic
             // null, so nothing plays.
             Impact73AnimParam anim = new Impact73AnimParam();
             ConfSkill confSkill = ConfSkill.Get(mine.getTalentsSkillId());
-            BattleSkill talentBattleSkill = new BattleSkill(model, confSkill, mine, mine.getTalentsSkillLv());
+            BattleSkill talentBattleSkill = new BattleSkill(model, confSkill, mine, mine.getTalentsSkillLv(), false);
             if (mine.isMonster())
             {
                 talentBattleSkill.SetTarget(mine, model.getAllHeros(), model.getEnemies(), mine.isMonster());

@@ -33,7 +33,7 @@ namespace Hot_Project.BattleLogic
             if (!(elementPCount > -1 || isProtect) && equipmentImpact != null && equipmentImpact.type == 73)
             {
                 ConfSkill confSkill = ConfSkill.Get(mine.getEquipmentSkillTalentId());
-                BattleSkill equipmentBattleSkill = new BattleSkill(model, confSkill, mine);
+                BattleSkill equipmentBattleSkill = new BattleSkill(model, confSkill, mine, 1, false);
                 if (mine.isMonster())
                 {
                     equipmentBattleSkill.SetTarget(mine, model.getAllHeros(), model.getEnemies(), mine.isMonster());

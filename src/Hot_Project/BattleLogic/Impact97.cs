@@ -464,7 +464,7 @@ namespace Hot_Project.BattleLogic
             {
                 battleSkill.SetTarget<BattleMonster, BattleHero>(mine, model.getEnemies(), model.getAllHeros(), mine.isMonster());
             }
-            battleSkill.DoEffect();
+            battleSkill.DoEffect(null);
             skillEffect = battleSkill.doEffectParam;
         }
 

@@ -754,7 +754,7 @@ namespace Hot_Project.BattleLogic
                         hurtTarget.GetUI().skillHurt(confImpact, confImpact.hitNum, confImpact.hitTime, confImpact.delayTime, hurtAnimParam.damage, hurtAnimParam.playDamage, null, null, confImpact.buffIcon, "");
                         hurtTarget.GetUI().RefreshHp(0, false);
 
-                        hurtTarget.HurtMovie();
+                        hurtTarget.HurtMovie(null);
                     }
                 }
             }

@@ -481,7 +481,7 @@ namespace Hot_Project.BattleLogic
                 return null;
             }
 
-            var skill = new BattleSkill(model, skillConf, target, target.getSkillLevel());
+            var skill = new BattleSkill(model, skillConf, target, target.getSkillLevel(), false);
             // The enemy and ally lists are swapped for monsters, so "enemies" are always relative
             // to the target.
             if (target.isMonster())

@@ -36,7 +36,7 @@ namespace Hot_Project.BattleLogic
                     continue;
                 }
 
-                var nearTargets = t.getNearTarget();
+                var nearTargets = t.getNearTarget(false);
                 if (nearTargets == null)
                 {
                     continue;

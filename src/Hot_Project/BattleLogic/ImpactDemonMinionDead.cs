@@ -93,7 +93,7 @@ namespace Hot_Project.BattleLogic
                 return null;
             }
 
-            List<AbstractBattleUnit> nearTarget = target.getNearTarget();
+            List<AbstractBattleUnit> nearTarget = target.getNearTarget(false);
             if (nearTarget == null || nearTarget.Count == 0)
             {
                 return null;
@@ -386,7 +386,7 @@ namespace Hot_Project.BattleLogic
             };
             // The target plus its neighbours are collected before the early return; the list is
             // unused if nothing expired.
-            var nearTarget = target.getNearTarget();
+            var nearTarget = target.getNearTarget(false);
             if (nearTarget != null && nearTarget.Count > 0)
             {
                 list.AddRange(nearTarget);
@@ -567,7 +567,7 @@ namespace Hot_Project.BattleLogic
 
                     battleHuman.GetUI().buffHurt(item.playDamage, item.damage, null, item.hurtIcon);
                     battleHuman.GetUI().RefreshHp();
-                    battleHuman.HurtMovie();
+                    battleHuman.HurtMovie(null);
                 }
             }
         }
@@ -604,7 +604,7 @@ namespace Hot_Project.BattleLogic
                 battleHuman.GetUI().buffHurt(hurtByMinionAnimParam.playDamage, hurtByMinionAnimParam.damage, null,
                     hurtByMinionAnimParam.hurtIcon);
                 battleHuman.GetUI().RefreshHp();
-                battleHuman.HurtMovie();
+                battleHuman.HurtMovie(null);
             }
         }
     }
@@ -655,7 +655,7 @@ namespace Hot_Project.BattleLogic
                 battleHuman.GetUI().buffHurt(hurtByMinionAnimParam.playDamage, hurtByMinionAnimParam.damage, null,
                     hurtByMinionAnimParam.hurtIcon);
                 battleHuman.GetUI().RefreshHp();
-                battleHuman.HurtMovie();
+                battleHuman.HurtMovie(null);
             }
         }
     }
@@ -712,7 +712,7 @@ namespace Hot_Project.BattleLogic
 
                         battleHuman.GetUI().buffHurt(item.playDamage, item.damage, null, item.hurtIcon);
                         battleHuman.GetUI().RefreshHp();
-                        battleHuman.HurtMovie();
+                        battleHuman.HurtMovie(null);
                     }
                 }
             }

@@ -137,7 +137,7 @@ namespace Hot_Project.BattleLogic
 					case actionType.HurtMovie:
 
 						battleHuman.SyncWithLogic(target);
-						battleHuman.HurtMovie();
+						battleHuman.HurtMovie(null);
 						battleHuman.GetUI().RefreshHp(0);
 
 						break;
