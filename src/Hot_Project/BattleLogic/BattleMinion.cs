@@ -273,8 +273,8 @@ namespace Hot_Project.BattleLogic
 			def = 0;
 			// The titan adjustment runs on the values already scaled. maxHp is set only
 			// afterwards, so the minion starts at full health.
-			Hp = Impact408_TitanSpecialResist.getInstance().Execute(TitanSpecialResistType.MinionUpSkillDown, model, isSelfTitanCheck: true, Hp);
-			atk = Impact408_TitanSpecialResist.getInstance().Execute(TitanSpecialResistType.MinionUpSkillDown, model, isSelfTitanCheck: true, atk, null, 1);
+			Hp = Impact408_TitanSpecialResist.getInstance().Execute(TitanSpecialResistType.MinionUpSkillDown, model, isUp: true, Hp);
+			atk = Impact408_TitanSpecialResist.getInstance().Execute(TitanSpecialResistType.MinionUpSkillDown, model, isUp: true, atk, null, 1);
 			maxHp = Hp;
 			critAdd = godFather.getCritAdd();
 			Power = 0;

@@ -4286,7 +4286,7 @@ public class BattleSkill
                 playAnimDamage = BattleLogicUtils.countCommonSkillHurt(Model, Mine, t,
                     BattleLogicUtils.getAtk(Mine, false, true, t),
                     BattleLogicUtils.getDef(t, false, -1, Mine), fact,
-                    BattleLogicUtils.getElementDef(t, Mine.getRelation()),
+                    BattleLogicUtils.getElementDef(t, Mine.getRelation(), -1),
                     Model.getPvpExtraDamage(),
                     Mine.getEquipmentAttackDamageValue(),
                     t.getEquipmentAttackDamageValue(), Model.rand,
@@ -4397,7 +4397,7 @@ public class BattleSkill
                     BattleLogicUtils.getDef(t, true, -1, Mine),
                     confImpact.num[level - 1],
                     impactData + powerPercent, fact,
-                    BattleLogicUtils.getElementDef(t, Mine.getRelation()),
+                    BattleLogicUtils.getElementDef(t, Mine.getRelation(), -1),
                     elementExtraDamagePercent +
                     BattleLogicUtils.getElementExtraDamage(confImpact.type,
                         t.getRelation()),

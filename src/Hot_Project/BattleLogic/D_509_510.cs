@@ -33,10 +33,10 @@ namespace Hot_Project.BattleLogic
                 return null;
 
             // Either dodge check counts as a dodge.
-            bool isDodge = BattleLogicUtils.isDodged(model, target, mine);
+            bool isDodge = BattleLogicUtils.isDodged(model, target, mine, 0);
             if (!isDodge)
             {
-                isDodge = BattleLogicUtils.isDodgedNew(model, target, mine);
+                isDodge = BattleLogicUtils.isDodgedNew(model, target, mine, 0);
             }
 
             //效果是否成功

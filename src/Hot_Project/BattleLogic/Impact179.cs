@@ -120,7 +120,7 @@ namespace Hot_Project.BattleLogic
 
                 if (ifChange)
                 {
-                    HeroBreakThroughManager.RecordImpactValidTimes4Hero(model, heroId, 179, attacker.heroId);
+                    HeroBreakThroughManager.RecordImpactValidTimes4Hero(model, heroId, 179, attacker.heroId, 1);
                 }
             }
 

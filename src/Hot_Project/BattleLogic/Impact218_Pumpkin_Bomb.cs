@@ -31,7 +31,7 @@ namespace Hot_Project.BattleLogic
                 yield break;
             }
 
-            heroBattleSkill.InitData(HotSingleton<BattleManager>.Instance.battleInfo, ConfSkill.Get(skillID), battleHuman, skillLevel);
+            heroBattleSkill.InitData(HotSingleton<BattleManager>.Instance.battleInfo, ConfSkill.Get(skillID), battleHuman, skillLevel, null, false);
             // Started as its own coroutine, so this method ends at once and does not wait for the
             // skill animation.
             MatchEffectManager.screenBattle.StartCoroutine(heroBattleSkill.DoEffectAnim(doEffectAnimParam));

@@ -43,7 +43,7 @@ namespace Hot_Project.BattleLogic
                 }
 
                 int damageDotLike = BattleLogicUtils.getDamageDotLike(battleBuff2.getTargetHuman(),
-                    battleBuff2.getStartHuman(), battleBuff2.getConf(), battleBuff2.getLevel());
+                    battleBuff2.getStartHuman(), battleBuff2.getConf(), battleBuff2.getLevel(), BattleLogicUtils.getImpact177DamageLevel(battleBuff2));
                 // Strictly greater: on a tie the earlier buff in the list is kept, and a buff
                 // worth 0 or less is never chosen.
                 if (damageDotLike > num)

@@ -45,9 +45,9 @@ namespace Hot_Project.BattleLogic
             {
                 if (friendList[i] != mine)
                 {
-                    int mineAtk=BattleLogicUtils.getAtk(mine,checkTalent:true,checkImpact:true);
+                    int mineAtk=BattleLogicUtils.getAtk(mine,true,true);
                     // An ally with equal attack also blocks the effect, so a tie gives no power.
-                    if (BattleLogicUtils.getAtk(friendList[i],checkTalent:true,checkImpact:true) >= mineAtk)
+                    if (BattleLogicUtils.getAtk(friendList[i],true,true) >= mineAtk)
                     {
                         isMineAttackMax = false;
                         break;

@@ -38,7 +38,7 @@ namespace Hot_Project.BattleLogic
                     // Only counted when a model is supplied, and only for the first matching buff.
                     if (model != null)
                         BattleLogicUtils.RecordImpactTotalAmount4Hero(model, buff.startHuman.getConfId(),
-                            buff.getType());
+                            buff.getType(), 1);
                     break;
                 }
             }

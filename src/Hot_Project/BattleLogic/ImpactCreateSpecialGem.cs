@@ -637,7 +637,7 @@ namespace Hot_Project.BattleLogic
                         //特殊宝石全都触发完了
                         matchItem.ChangeBackNormal();
                         //移除增强
-                        matchItem.SetEnhanceSpecialGem(false);
+                        matchItem.SetEnhanceSpecialGem(false, 0f, string.Empty);
                     }
                 }
             }
