@@ -461,7 +461,7 @@ namespace Hot_Project.BattleLogic
                                 }
                                 countBuffAnimParam.BuffEffectParamList.Add(buffEffectParam);
                             }
-                            else if (battleBuff.getConf().type == (int)BuffTypeEnum.IMPACT_214)
+                            else if (battleBuff.getConf().type == (int)ImpactType.Impact_214_Minion_Recover)
                             {
                                 object impact_214 = Impact214_Minion_Recover.getInstance().Execute(battleBuff.targetHuman, battleBuff.getConf(), battleBuff.level, battleBuff.targetHuman, false, model);
                                 countBuffAnimParam.sameTimeShow.Add(impact_214);
@@ -563,7 +563,7 @@ namespace Hot_Project.BattleLogic
             }
             // IMPACT_182 casts from the buff's caster's side. All other buffs cast from this
             // unit's side.
-            if (buff.getType() == (int)BuffTypeEnum.IMPACT_182)
+            if (buff.getType() == (int)ImpactType.BUFF_TRANSFER)
             {
                 BattleSkill skill = new BattleSkill(model, ConfSkill.Get(buff.getConf().buffPerSkillID), this, buff.getLevel(), false, BattleLogicUtils.getImpact177DamageLevel(buff));
                 if (isMonster())

@@ -414,7 +414,7 @@ namespace Hot_Project.BattleLogic
 		//得到所有的转化治疗伤害的debuff
 		public BattleBuff getAllCureToDamageDebuff()
 		{
-			BattleBuff tBuffType1 = getBuffWithType(BattleLogicEnum.BUFF_292, 0);
+			BattleBuff tBuffType1 = getBuffWithType((int)ImpactType.Impact292_AllCureToDamage, 0);
 			if (tBuffType1 != null)
 			{
 				return tBuffType1;
@@ -431,7 +431,7 @@ namespace Hot_Project.BattleLogic
 		/// <returns></returns>
 		public BattleBuff getTreatBacklashDebuff()
 		{
-			BattleBuff tBuffType1 = getBuffWithType(BattleLogicEnum.BUFF_352, 0);
+			BattleBuff tBuffType1 = getBuffWithType((int)ImpactType.Impact352_TreatBacklashBuff, 0);
 			if (tBuffType1 != null)
 			{
 				return tBuffType1;
@@ -446,7 +446,7 @@ namespace Hot_Project.BattleLogic
 		//判断我方受到的治疗效果是否会转换为伤害
 		public bool getIsExistImpact350Buff()
 		{
-			BattleBuff debuffType2 = GetResistBuffWithType(BattleLogicEnum.BUFF_350);
+			BattleBuff debuffType2 = GetResistBuffWithType((int)ImpactType.Impact350_MinionDeadReviveBuff);
 			if (debuffType2 != null)
 			{
 				return true;
@@ -586,7 +586,7 @@ namespace Hot_Project.BattleLogic
 			for (int tmp1 = 0; tmp1 < resistBuffs.Count; tmp1++)
 			{
 				BattleBuff buffI = resistBuffs[tmp1];
-				if ((buffI.getType() == BattleLogicEnum.BUFF_87) && (resistGroup != 0))
+				if ((buffI.getType() == (int)ImpactType.PROTECT_BUFF) && (resistGroup != 0))
 				{
 					// Every bit of resistGroup must be present in data1. For example, resistGroup
 					// 6 matches data1 7 but not data1 4.
@@ -612,7 +612,7 @@ namespace Hot_Project.BattleLogic
 			int power;
 			//计算是否有增加能量的buff
 			Impact105AnimParam impact105AnimParam =
-				Impact105.getInstance().Execute(this, this.getBuffWithType(BattleLogicEnum.BUFF_105, 0), powerValue,
+				Impact105.getInstance().Execute(this, this.getBuffWithType((int)ImpactType.STEAL_MANA, 0), powerValue,
 					this.model,
 					out power) as Impact105AnimParam;
 			if (impact105AnimParam != null)
@@ -622,7 +622,7 @@ namespace Hot_Project.BattleLogic
 			bool isExchange;
 			//每次增加能量前先判断是否有指定的BUFF来增加动量
 			Impact362AnimParam impact362AnimParam = Impact362_StrongAbsorb.getInstance().Execute(this, model,
-					this.getBuffWithType(BattleLogicEnum.BUFF_362, 0), StrongAbsorbType.AbsorbMana, power, out isExchange) as
+					this.getBuffWithType((int)ImpactType.Impact362_StrongAbsorb, 0), StrongAbsorbType.AbsorbMana, power, out isExchange) as
 				Impact362AnimParam;
 			if (impact362AnimParam != null)
 			{
@@ -874,7 +874,7 @@ namespace Hot_Project.BattleLogic
 					}
 				}
 			}
-			BattleBuff tBuff3Type1 = getBuffWithType(BattleLogicEnum.BUFF_290, 0);
+			BattleBuff tBuff3Type1 = getBuffWithType((int)ImpactType.Impact290_TriggerSkill_Debuff, 0);
 			if (tBuff3Type1 != null)
 			{
 				int impactValue4Type1 = tBuff3Type1.getConf().data1;
@@ -897,7 +897,7 @@ namespace Hot_Project.BattleLogic
 							{
 								AbstractBattleUnit abstractBattleUnitI = enemies[tmp1];
 								//发现淬魔爆发那么进行判定
-								BattleBuff debuffType2 = abstractBattleUnitI.GetResistBuffWithType(BattleLogicEnum.BUFF_454);
+								BattleBuff debuffType2 = abstractBattleUnitI.GetResistBuffWithType((int)ImpactType.Impact454_TriggerSkillDieFromBloodPlague);
 								if (debuffType2 != null)
 								{
 									ConfImpact confImpact = debuffType2.getConf();

@@ -416,9 +416,9 @@ namespace Hot_Project.BattleLogic
                 if (confImpact.rate != null && level >= 1 && confImpact.rate.Length >= level && t != null)
                 {
                     int oldValue = confImpact.rate[level - 1];
-                    if (this.Mine != null && this.Mine.getBuffWithType((int)BattleBuffEnum.BASE_TYPE_42, 0) != null)
+                    if (this.Mine != null && this.Mine.getBuffWithType((int)ImpactType.NORMAL_ATTACK_RECEIVE, 0) != null)
                     {
-                        BattleBuff buff = this.Mine.getBuffWithType((int)BattleBuffEnum.BASE_TYPE_42, 0);
+                        BattleBuff buff = this.Mine.getBuffWithType((int)ImpactType.NORMAL_ATTACK_RECEIVE, 0);
                         if (buff.getConf() != null)
                         {
                             var subBuffConfImpact = buff.getConf();

@@ -18,7 +18,7 @@ namespace Hot_Project.BattleLogic
                 return false;
             }
 
-            BattleBuff buff = t.GetResistBuffWithType((int)EnumImpact.IMPACT_109);
+            BattleBuff buff = t.GetResistBuffWithType((int)ImpactType.RESIST_MINION_EFFECT);
             if (buff == null)
             {
                 return false;

@@ -68,7 +68,7 @@ namespace Hot_Project.BattleLogic
                 // Clears by buff type, so every buff of that type on t goes, not only the one
                 // picked.
                 t.clearBuffWithType(tempBuff.getConf().type);
-                if (tempBuff.conf.type == BATTLE_BUFF_TYPE.ENHANCE_DRAGON_SLAYER) //现在只有逐龙强化会立即生效
+                if (tempBuff.conf.type == (int)ImpactType.Impact328_EnhanceDragonSlayerBuff) //现在只有逐龙强化会立即生效
                 {
                     // The dragon-slayer enhancement has an immediate effect that must be undone on
                     // t before the buff is handed over.
@@ -114,7 +114,7 @@ namespace Hot_Project.BattleLogic
                     for (int i = 0; i < copyBuffs.Count; i++)
                     {
                         BattleBuff tempBuff = (BattleBuff)copyBuffs[i];
-                        if (tempBuff.conf.type != BATTLE_BUFF_TYPE.ENHANCE_DRAGON_SLAYER)
+                        if (tempBuff.conf.type != (int)ImpactType.Impact328_EnhanceDragonSlayerBuff)
                         {
                             pickMonster.addBuff(tempBuff);
                             targetImpact158AnimParam.addBuff.Add(pickMonster.MBattleUnitAddBuffAnimParam);

@@ -89,7 +89,7 @@ namespace Hot_Project.BattleLogic
                 MatchEffectManager.showSKillEffectNew(battleHuman, this.ConfImpact.data1, this.ConfImpact.delayEffect2);
                 ShowWhiteColor(this.ConfImpact, battleHuman);
                 battleHuman.refreshBuffUI();
-                if (battleHuman.GetBuffWithType(BATTLE_BUFF_TYPE.TAUNT) != null)
+                if (battleHuman.GetBuffWithType((int)ImpactType.TAUNT_BUFF) != null)
                 {
                     battleHuman.ShowTauntAnim();
                 }

@@ -119,7 +119,7 @@ namespace Hot_Project.BattleLogic
                 truelyClearBuff.Add(buff);
 
                 // 给对方附加此Buff
-                if (buff.conf.type != (int)(BuffEffectType.ENHANCE_DRAGON_SLAYER))
+                if (buff.conf.type != (int)ImpactType.Impact328_EnhanceDragonSlayerBuff)
                 {
                     receiver.addBuff(buff);
                     
@@ -159,7 +159,7 @@ namespace Hot_Project.BattleLogic
                 BattleBuff buff = truelyClearBuff[i];
 
                 target.clearBuffAction(buff);
-                if (buff.conf.type == (int)(BuffEffectType.ENHANCE_DRAGON_SLAYER))
+                if (buff.conf.type == (int)ImpactType.Impact328_EnhanceDragonSlayerBuff)
                 {
                     object impact328AnimParam = Impact328_EnhanceDragonSlayerBuffTransfer.getInstance().ExecuteClearEnhanceDragonSlayerBuff(target, model, buff);
                     if (impact328AnimParam != null)
@@ -255,7 +255,7 @@ namespace Hot_Project.BattleLogic
 
             truelyClearBuff.Add(buffUnit);
 
-            if (buffUnit.conf.type != (int)(BuffEffectType.ENHANCE_DRAGON_SLAYER))
+            if (buffUnit.conf.type != (int)ImpactType.Impact328_EnhanceDragonSlayerBuff)
             {
                 receiver.addBuff(buffUnit);
 

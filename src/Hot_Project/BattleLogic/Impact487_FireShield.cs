@@ -18,7 +18,7 @@ namespace Hot_Project.BattleLogic
             if (mine  == null || mine.Hp <= 0 || mine.isDead()) return null;
             if (model == null) return null;
 
-            BattleBuff buff487 = mine.getBuffWithType((int)BuffEffectType.FIRE_SHIELD, 0, false);
+            BattleBuff buff487 = mine.getBuffWithType((int)ImpactType.Impact487_FireShield, 0, false);
             if (buff487 == null) return null;
 
             ConfImpact conf487 = buff487.getConf();

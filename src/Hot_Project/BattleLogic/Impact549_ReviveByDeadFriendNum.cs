@@ -122,7 +122,7 @@ namespace Hot_Project.BattleLogic{
                     animParam.SameTimeShow.Add(reviveParam);
                 }
 
-                BattleBuff martyrBuff=reviveTarget.getBuffWithType(BattleConst.IMPACT_TYPE_507,0,false);
+                BattleBuff martyrBuff=reviveTarget.getBuffWithType((int)ImpactType.Impact507_MartyrBuff,0,false);
                 if (martyrBuff != null)
                 {
                     object removeMartyrStateParam=Impact507_MartyrBuff.getInstance().ExitMartyrState(reviveTarget,model,martyrBuff);

@@ -25,7 +25,7 @@ namespace Hot_Project.BattleLogic
             {
                 return null;
             }
-            List<BattleBuff> summonBuffList=target.getBuffWithType(BattleConst.IMPACT_TYPE_550);
+            List<BattleBuff> summonBuffList=target.getBuffWithType((int)ImpactType.Impact550_SkillPunishDebuff);
             if (summonBuffList == null || summonBuffList.Count <= 0)
             {
                 return null;
@@ -74,7 +74,7 @@ namespace Hot_Project.BattleLogic
             {
                 return null;
             }
-            if (impact550Conf == null || impact550Conf.type != BattleConst.IMPACT_TYPE_550)
+            if (impact550Conf == null || impact550Conf.type != (int)ImpactType.Impact550_SkillPunishDebuff)
             {
                 return null;
             }

@@ -20,7 +20,7 @@ namespace Hot_Project.BattleLogic
             {
                 return null;
             }
-            BattleBuff checkBuff=mine.GetResistBuffWithType(BattleConst.IMPACT_TYPE_552);
+            BattleBuff checkBuff=mine.GetResistBuffWithType((int)ImpactType.Impact552_AddPowerWhenSkillByAtk);
             if (checkBuff == null)
             {
                 return null;

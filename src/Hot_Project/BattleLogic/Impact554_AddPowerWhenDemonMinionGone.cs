@@ -54,7 +54,7 @@ namespace Hot_Project.BattleLogic
                 AbstractBattleUnit friend=friendList[i];
                 if (friend != null && friend.Hp > 0 && !friend.isDead())
                 {
-                    BattleBuff checkBuff=friend.GetResistBuff(BattleConst.IMPACT_TYPE_554);
+                    BattleBuff checkBuff=friend.GetResistBuff((int)ImpactType.Impact554_AddPowerWhenDemonMinionGone);
                     // Each buff fires at most once per round for each target, and it is marked as
                     // used before power is granted.
                     if (checkBuff != null && checkBuff.canTakeEffectThisRoundByTarget(model,target))

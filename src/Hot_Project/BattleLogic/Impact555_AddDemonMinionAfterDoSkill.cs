@@ -29,7 +29,7 @@ namespace Hot_Project.BattleLogic
             };
 
             // check buff
-            List<BattleBuff> checkBuffList=target.getBuffWithType(BattleConst.IMPACT_TYPE_555);
+            List<BattleBuff> checkBuffList=target.getBuffWithType((int)ImpactType.Impact555_AddDemonMinionAfterDoSkill);
             if (checkBuffList == null || checkBuffList.Count <= 0)
             {
                 return null;

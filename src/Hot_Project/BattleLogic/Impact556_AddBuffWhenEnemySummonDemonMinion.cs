@@ -39,7 +39,7 @@ namespace Hot_Project.BattleLogic
                 AbstractBattleUnit enemy=enemyList[i];
                 if (enemy != null && enemy.Hp > 0 && !enemy.isDead())
                 {
-                    BattleBuff checkBuff=enemy.GetResistBuffWithType(BattleConst.IMPACT_TYPE_556);
+                    BattleBuff checkBuff=enemy.GetResistBuffWithType((int)ImpactType.Impact556_AddBuffWhenEnemySummonDemonMinion);
                     if (checkBuff != null)
                     {
                         ConfImpact checkConf=checkBuff.getConf();

@@ -29,7 +29,7 @@ namespace Hot_Project.BattleLogic{
                 return null;
             }
 
-            BattleBuff buff=target.getBuffWithType(BattleConst.IMPACT_TYPE_558,0,false);
+            BattleBuff buff=target.getBuffWithType((int)ImpactType.Impact558_CursedCoinBuff,0,false);
             if (buff == null)
             {
                 return null; // its buff is cleared, no need to execute
@@ -107,7 +107,7 @@ namespace Hot_Project.BattleLogic{
             {
                 return;
             }
-            if (battleBuff.getType() != BattleConst.IMPACT_TYPE_558)
+            if (battleBuff.getType() != (int)ImpactType.Impact558_CursedCoinBuff)
             {
                 return;
             }

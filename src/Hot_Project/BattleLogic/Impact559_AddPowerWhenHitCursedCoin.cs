@@ -22,7 +22,7 @@ namespace Hot_Project.BattleLogic
                 return null;
             }
 
-            BattleBuff buff=mine.getBuffWithType(BattleConst.IMPACT_TYPE_559,0,false);
+            BattleBuff buff=mine.getBuffWithType((int)ImpactType.Impact559_AddPowerWhenHitCursedCoin,0,false);
             if (buff == null)
             {
                 return null;
@@ -102,12 +102,12 @@ namespace Hot_Project.BattleLogic
             {
                 return;
             }
-            BattleBuff buff558=target.getBuffWithType(BattleConst.IMPACT_TYPE_558,0,false);
+            BattleBuff buff558=target.getBuffWithType((int)ImpactType.Impact558_CursedCoinBuff,0,false);
             if (buff558 == null)
             {
                 return;
             }
-            BattleBuff buff=mine.getBuffWithType(BattleConst.IMPACT_TYPE_559,0,false);
+            BattleBuff buff=mine.getBuffWithType((int)ImpactType.Impact559_AddPowerWhenHitCursedCoin,0,false);
             if (buff == null)
             {
                 return;

@@ -21,7 +21,7 @@ namespace Hot_Project.BattleLogic{
             {
                 return 0;
             }
-            BattleBuff checkBuff=mine.GetResistBuffWithType(BattleConst.IMPACT_TYPE_560);
+            BattleBuff checkBuff=mine.GetResistBuffWithType((int)ImpactType.Impact560_ImproveCursedCoinRate);
             if (checkBuff == null)
             {
                 return 0;
