@@ -86,7 +86,7 @@ namespace Hot_Project.BattleLogic
         private void MinionBuffEffect()
         {
             //计算副将
-            this.minionBuffEffectParam = new global::BattleMinionBuffEffectAnimParam();
+            this.minionBuffEffectParam = new BattleMinionBuffEffectAnimParam();
             BattleMinionBuffEffectAnimParam battleMinionBuffEffectAnimParam = this.minionBuffEffectParam;
             if (this.minionList == null || this.minionList.Count == 0)
             {
@@ -172,7 +172,7 @@ namespace Hot_Project.BattleLogic
         /// </summary>
         public void countBuffEffect_1(BattleBuff buff, bool isTriggerDot)
         {
-            this.CountBuffEffectParam = new global::BattleCountBuffEffectAnimParam();
+            this.CountBuffEffectParam = new BattleCountBuffEffectAnimParam();
             BattleCountBuffEffectAnimParam count_buff = this.CountBuffEffectParam;
             buffEffect(buff, isTriggerDot);
             if (count_buff.buffEffectAnimParams == null)
@@ -189,7 +189,7 @@ namespace Hot_Project.BattleLogic
         }
         public void countBuffEffect_1(BattleBuff buff)
         {
-            this.CountBuffEffectParam = new global::BattleCountBuffEffectAnimParam();
+            this.CountBuffEffectParam = new BattleCountBuffEffectAnimParam();
             BattleCountBuffEffectAnimParam count_buff = this.CountBuffEffectParam;
             buffEffect(buff);
             if (count_buff.buffEffectAnimParams == null)
@@ -208,7 +208,7 @@ namespace Hot_Project.BattleLogic
         /// </summary>
         public void countBuffEffect()
         {
-            this.CountBuffEffectParam = new global::BattleCountBuffEffectAnimParam();
+            this.CountBuffEffectParam = new BattleCountBuffEffectAnimParam();
             BattleCountBuffEffectAnimParam count_buff = this.CountBuffEffectParam;
             this.MinionBuffEffect();
             count_buff.battleMinionBuffEffectAnimParam = this.minionBuffEffectParam;
@@ -926,7 +926,7 @@ namespace Hot_Project.BattleLogic
             }
             // The hurt animation parameter is pushed as the current child queue, so anything
             // queued during minion damage and death nests under it until BackParent below.
-            var battleMinionDeadDisappearAnimParam = new global::MinionHurtAnimParam();
+            var battleMinionDeadDisappearAnimParam = new MinionHurtAnimParam();
             HotSingleton<AddAnimParamManager>.Instance.AddAnimParam(battleMinionDeadDisappearAnimParam, InFunPos.SetChild);
             // num is the damage still unabsorbed; whatever remains after the loop is returned for
             // the owner to take.
@@ -1003,7 +1003,7 @@ namespace Hot_Project.BattleLogic
             }
             // The current queue is read back before BackParent, which still refers to this minion
             // hurt parameter.
-            this.MinionHurtAnimParam = HotSingleton<AddAnimParamManager>.Instance.CurQueue as global::MinionHurtAnimParam;
+            this.MinionHurtAnimParam = HotSingleton<AddAnimParamManager>.Instance.CurQueue as MinionHurtAnimParam;
             HotSingleton<AddAnimParamManager>.Instance.AddAnimParam(null, InFunPos.BackParent);
             HotSingleton<AddAnimParamManager>.Instance.ClearOnBackRoot();
             return num;

@@ -607,7 +607,7 @@ public class BattleMonster : AbstractBattleUnit {
         for (int i = buffs.Count - 1; i >= 0; i--)
         {
             BattleBuff buff = buffs[i];
-            BattleConfBuff buffConf = buff.getConf();
+            ConfImpact buffConf = buff.getConf();
             // Buff types 3 and 4 survive death; type 105 is removed without running its clear
             // effect.
             if (buffConf.buffType != 3 && buffConf.buffType != 4)

@@ -51,7 +51,7 @@ namespace Hot_Project.BattleLogic
             // The minion is built before the demon resist check so IsDemon can be read; a resisted
             // minion is never added.
             BattleMinion battleMinion =
-                new BattleMinion(confMinion, t, t, model, 0, (SSProperty)null);
+                new BattleMinion(confMinion, t, t, model, 0, (ConfImpact)null);
             if (battleMinion.IsDemon && BattleLogicUtils.isResistDemonMinion(t))
             {
                 animParam.AnimParam4Resist = new AnimParam4Resist

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-using static Hot_Project.BattleLogic.BattleConfig;
 
 namespace Hot_Project.BattleLogic
 {
@@ -22,7 +21,7 @@ namespace Hot_Project.BattleLogic
 		{
 			#region 传入参数合法性判断
 			// 必须为龙机制任务类型
-			if (confImpact == null || confImpact.type != (int)Halo.IMPACT_DRAGON_GEM_QUEST)
+			if (confImpact == null || confImpact.type != (int)ImpactType.Impact520_DrangonGemQuest)
 			{
 				return null;
 			}

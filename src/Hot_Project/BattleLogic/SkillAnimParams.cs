@@ -165,7 +165,7 @@ namespace Hot_Project.BattleLogic
         /// </summary>
         public override IEnumerator ExecuteAnim()
         {
-            HeroBattleSkill HeroBattleSkill = Hot_Project.BattleLogic.HeroBattleSkill.GetOneHeroBattleSkill(this);
+            HeroBattleSkill HeroBattleSkill = Hot_Project.HeroBattleSkill.GetOneHeroBattleSkill(this);
             if (HeroBattleSkill != null)
             {
                 yield return HeroBattleSkill.DoEffectAnim(this);
