@@ -2320,7 +2320,7 @@ namespace Hot_Project
             
             breakTaskIconList.gameObject.SetActive(false);
             
-            switch ((BattleType) battleType)
+            switch (battleType)
             {
                 case BattleType.STAGE_LEVEL:
                     killZone.anchoredPosition = new Vector2(killZone.anchoredPosition.x, -100);
