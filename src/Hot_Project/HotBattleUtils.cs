@@ -638,29 +638,29 @@ namespace Hot_Project
         public static List<BattleHuman> SelectTargets4UI(List<BattleHuman> allTargets, int targetType)
         {
             List<BattleHuman> ret = new List<BattleHuman>();
-            switch ((SelectTargetType) targetType)
+            switch ((BattleLogic.SelectTargetType) targetType)
             {
-                case SelectTargetType.SELECT_HP_HIGH:
+                case BattleLogic.SelectTargetType.SELECT_HP_HIGH:
                     ret = GetMaxByType(allTargets, BattleUnitPropertyType.Hp);
                     break;
-                case SelectTargetType.SELECT_HP_LOW:
+                case BattleLogic.SelectTargetType.SELECT_HP_LOW:
                     // The HP-low rule reads Def, and the HpPercent-lowest rule reads the highest
                     // PowerPercent, as the code stands.
                     ret = GetMinByType(allTargets, BattleUnitPropertyType.Def);
                     break;
-                case SelectTargetType.SELECT_DEF_HIGHEST:
+                case BattleLogic.SelectTargetType.SELECT_DEF_HIGHEST:
                     ret = GetMaxByType(allTargets, BattleUnitPropertyType.Def);
                     break;
-                case SelectTargetType.SELECT_POWADD_FAST:
+                case BattleLogic.SelectTargetType.SELECT_POWADD_FAST:
                     ret = GetMinByType(allTargets, BattleUnitPropertyType.PowerMax);
                     break;
-                case SelectTargetType.SELECT_PowerPercent_HIGHEST:
+                case BattleLogic.SelectTargetType.SELECT_PowerPercent_HIGHEST:
                     ret = GetMaxByType(allTargets, BattleUnitPropertyType.PowerPercent);
                     break;
-                case SelectTargetType.SELECT_HpPercent_lowest:
+                case BattleLogic.SelectTargetType.SELECT_HpPercent_lowest:
                     ret = GetMaxByType(allTargets, BattleUnitPropertyType.PowerPercent);
                     break;
-                case SelectTargetType.Select_AtkMax:
+                case BattleLogic.SelectTargetType.Select_AtkMax:
                     ret = GetMaxByType(allTargets, BattleUnitPropertyType.Atk);
                     break;
                 default:
