@@ -312,7 +312,7 @@ namespace Hot_Project
 			// used on this path.
 			base.kill(null);
 
-			BattleLogic.HotLog.Info("杀死npc，表现执行");
+			HotLog.Info("杀死npc，表现执行");
 
 			//播放动画
 			this.hasPlayedDead = true;

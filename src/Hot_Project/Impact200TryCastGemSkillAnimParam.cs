@@ -27,13 +27,13 @@ namespace Hot_Project
                 MatchItem matchItem = HotSingleton<SysModel>.Instance.getItem(castGemSkillAnimParam.unitId);
                 if (matchItem == null)
                 {
-                    Hot_Project.BattleLogic.HotLog.Warn("#屠龙# <color=#45ff96>棋子id:{0}找不到</color>", castGemSkillAnimParam.unitId);
+                    HotLog.Warn("#屠龙# <color=#45ff96>棋子id:{0}找不到</color>", castGemSkillAnimParam.unitId);
                     matchItem = HotSingleton<SysModel>.Instance.getItem(castGemSkillAnimParam.PosX, castGemSkillAnimParam.PosY);
                 }
                 else if (!matchItem.IsDragonGem)
                 {
                     var err = $"#屠龙# 给出的id:{castGemSkillAnimParam.unitId}不是屠龙宝石的情况;试图使用位置({castGemSkillAnimParam.PosX},{castGemSkillAnimParam.PosY})的棋子释放闪电";
-                    Hot_Project.BattleLogic.HotLog.Info(err);
+                    HotLog.Info(err);
                     matchItem = HotSingleton<SysModel>.Instance.getItem(castGemSkillAnimParam.PosX, castGemSkillAnimParam.PosY);
                 }
                 // If any target cannot be resolved, the whole coroutine stops here, so later gems

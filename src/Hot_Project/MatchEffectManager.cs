@@ -276,7 +276,7 @@ namespace Hot_Project
             // continues without the effect.
             if (effObj == null)
             {
-                BattleLogic.HotLog.Error(string.Format("能量点预制体:effect_battle_energypoint没找到"));
+                HotLog.Error(string.Format("能量点预制体:effect_battle_energypoint没找到"));
                 if (completeCallBack != null)
                 {
                     completeCallBack();
@@ -290,7 +290,7 @@ namespace Hot_Project
             ParMove parMove = GameObjectUtil.FindChildComponent<ParMove>(effObj, "s" + relation);
             if (parMove == null)
             {
-                BattleLogic.HotLog.Error(string.Format("能量点对象上没有组件ParMove"));
+                HotLog.Error(string.Format("能量点对象上没有组件ParMove"));
                 if (completeCallBack != null)
                 {
                     completeCallBack();
@@ -329,7 +329,7 @@ namespace Hot_Project
             }
             else
             {
-                BattleLogic.HotLog.Error(string.Format("能量点预制体以及子物体上没有组件ParticleSystem"));
+                HotLog.Error(string.Format("能量点预制体以及子物体上没有组件ParticleSystem"));
             }
             parMove.Play();
         }
@@ -597,7 +597,7 @@ namespace Hot_Project
             GameObject effObj = PoolInstantiater.GetPoolObject(string.Format("effect_battle_overturn_{0}", type), UnityEngine.Vector3.zero, false, true);
             if (effObj == null)
             {
-                BattleLogic.HotLog.Error(string.Format("地块翻转找不到预制体effect_battle_overturn_{0}", type));
+                HotLog.Error(string.Format("地块翻转找不到预制体effect_battle_overturn_{0}", type));
                 // The same 0.52 s is returned even when the prefab is missing, so callers that
                 // wait on this duration keep their timing.
                 return 0.52f;
@@ -807,7 +807,7 @@ namespace Hot_Project
 
             if (screenBattle.EffectGroup == null)
             {
-                BattleLogic.HotLog.Error(string.Format("screenBattle.EffectGroup为空,不能设为父对象,{0},战斗中是2", ScreenManager.CurrentScreen));
+                HotLog.Error(string.Format("screenBattle.EffectGroup为空,不能设为父对象,{0},战斗中是2", ScreenManager.CurrentScreen));
                 EventHelper.Instance.Do(completeCallBack);
                 return;
             }
@@ -1010,7 +1010,7 @@ namespace Hot_Project
                 }
                 if (screenBattle.EffectGroup == null)
                 {
-                    BattleLogic.HotLog.Error(string.Format("screenBattle.EffectGroup为空,不能设为父对象,{0},战斗中是2", ScreenManager.CurrentScreen));
+                    HotLog.Error(string.Format("screenBattle.EffectGroup为空,不能设为父对象,{0},战斗中是2", ScreenManager.CurrentScreen));
                     EventHelper.Instance.Do(completeCallBack);
                     return;
                 }
@@ -1047,7 +1047,7 @@ namespace Hot_Project
                 }
                 if (screenBattle.EffectGroup == null)
                 {
-                    BattleLogic.HotLog.Error(string.Format("screenBattle.EffectGroup为空,不能设为父对象,{0},战斗中是2", ScreenManager.CurrentScreen));
+                    HotLog.Error(string.Format("screenBattle.EffectGroup为空,不能设为父对象,{0},战斗中是2", ScreenManager.CurrentScreen));
                     EventHelper.Instance.Do(completeCallBack);
                     return;
                 }
@@ -1104,7 +1104,7 @@ namespace Hot_Project
             }
             if (screenBattle.EffectGroup == null)
             {
-                BattleLogic.HotLog.Error(string.Format("screenBattle.EffectGroup为空,不能设为父对象,{0},战斗中是2", ScreenManager.CurrentScreen));
+                HotLog.Error(string.Format("screenBattle.EffectGroup为空,不能设为父对象,{0},战斗中是2", ScreenManager.CurrentScreen));
                 EventHelper.Instance.Do(completeCallBack);
                 return;
             }
@@ -1158,7 +1158,7 @@ namespace Hot_Project
             }
             if (screenBattle.EffectGroup == null)
             {
-                BattleLogic.HotLog.Error(string.Format("screenBattle.EffectGroup为空,不能设为父对象,{0},战斗中是2", ScreenManager.CurrentScreen));
+                HotLog.Error(string.Format("screenBattle.EffectGroup为空,不能设为父对象,{0},战斗中是2", ScreenManager.CurrentScreen));
                 EventHelper.Instance.Do(completeCallBack);
                 return;
             }

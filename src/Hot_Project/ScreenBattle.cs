@@ -668,7 +668,7 @@ namespace Hot_Project
                         NotarizeAc = () =>
                         {
                             WindowManager.HideWindow(1210);
-                            HotSingleton<BattleManager>.Instance.finishBattle();
+                            HotSingleton<BattleManager>.Instance.finishBattle(false);
                             ScreenManager.HideScreen(2);
                             Singleton<JumpManager>.Instance.EnterHomeScreen();
                         },
@@ -1449,7 +1449,7 @@ namespace Hot_Project
                 else if (!isPvpTimeOut)
                 {
                     LogUtil.LogInfo("PvpTournamentTimeOut-------------------");
-                    HotSingleton<BattleManager>.Instance.finishBattle();
+                    HotSingleton<BattleManager>.Instance.finishBattle(false);
                 }
             }
             else
@@ -1489,7 +1489,7 @@ namespace Hot_Project
                 else if (!isPvpTimeOut)
                 {
                     LogUtil.LogInfo("PvpTimeOut-------------------");
-                    HotSingleton<BattleManager>.Instance.finishBattle();
+                    HotSingleton<BattleManager>.Instance.finishBattle(false);
                 }
             }
         }
@@ -1849,7 +1849,7 @@ namespace Hot_Project
                 LogUtil.LogFormat("泰坦倒计时结束:{0}", time);
                 if (HotSingleton<BattleManager>.Instance.IsInBattle)
                 {
-                    HotSingleton<BattleManager>.Instance.finishBattle();
+                    HotSingleton<BattleManager>.Instance.finishBattle(false);
                 }
                 m_IsTitanTimeOut = true;
             }
@@ -1998,7 +1998,7 @@ namespace Hot_Project
                 if (!HotSingleton<BattleManager>.Instance.IsBattleEnd)
                 {
                     LogUtil.LogInfo("timesAlliance------------------------------------");
-                    HotSingleton<BattleManager>.Instance.finishBattle();
+                    HotSingleton<BattleManager>.Instance.finishBattle(false);
                 }
             }
         }
@@ -2909,7 +2909,7 @@ namespace Hot_Project
 
             RectTransform tmpEnemyStage = enemyStage.GetComponent<RectTransform>();
             HotSingleton<BattleManager>.Instance.Start(battleInitInfo, BattleData.TeamId, tmpEnemyStage,
-                heroHeadList.gameObject, this, BattleData.TotalBoxNum, BattleData.TotalMaterialNum);
+                heroHeadList.gameObject, this, BattleData.TotalBoxNum, BattleData.TotalMaterialNum, HotSingleton<BattleServerModel>.Instance.battleToken);
             Match3Manager.Init(match3Group.gameObject, BattleData.TeamId);
             // The board starts locked. onRefreshFinish unlocks it when wave 1 is ready.
             Match3Manager.isLocked = true;
