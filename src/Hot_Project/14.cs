@@ -113,7 +113,7 @@ namespace Hot_Project
                                     }
 
                                     // No target is passed here, unlike the data1 = 2 branch.
-                                    skill.DoEffect();
+                                    skill.DoEffect(null);
 
 
                                     isRecursion = false;

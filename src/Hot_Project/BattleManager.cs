@@ -360,7 +360,7 @@ namespace Hot_Project
 			// waits its turn.
 			ScheduleInput(delegate
 			{
-				HotSingleton<BattleRenderBridge>.Instance.AddInput(new BattleUseSkillInputEvent((float)HotSingleton<BattleServerModel>.Instance.GetCurBattleTime(), HotSingleton<BattleManager>.Instance.battleInfo.waveAmount)
+				HotSingleton<BattleRenderBridge>.Instance.AddInput(new BattleUseSkillInputEvent(HotSingleton<BattleServerModel>.Instance.GetCurBattleTime(), HotSingleton<BattleManager>.Instance.battleInfo.waveAmount)
 				{
 					heroPos = hero.GetPosition,
 					targetType = targetType,
@@ -434,7 +434,7 @@ namespace Hot_Project
 		private IEnumerator SyncHeroBreakTaskAnimImp(Action<object> syncCallBack)
 		{
 			BattleOutputEventConsumer outputEventConsumer = HotSingleton<BattleEventCenter>.Instance.GetConsumer(BattleOutputEventType.HeroBreakTask);
-			HotSingleton<BattleRenderBridge>.Instance.AddInput(new BattleHeroBreakTaskInputEvent((float)HotSingleton<BattleServerModel>.Instance.GetCurBattleTime(), HotSingleton<BattleManager>.Instance.battleInfo.waveAmount));
+			HotSingleton<BattleRenderBridge>.Instance.AddInput(new BattleHeroBreakTaskInputEvent(HotSingleton<BattleServerModel>.Instance.GetCurBattleTime(), HotSingleton<BattleManager>.Instance.battleInfo.waveAmount));
 			yield return outputEventConsumer.WaitItor("BattleHeroBreakTaskInputEvent");
 			BattleHeroBreakTaskOutputEvent battleHeroBreakTaskOutputEvent = outputEventConsumer.DequeueFirst() as BattleHeroBreakTaskOutputEvent;
 			if (battleHeroBreakTaskOutputEvent != null && battleHeroBreakTaskOutputEvent.param != null && syncCallBack != null)
@@ -542,7 +542,7 @@ namespace Hot_Project
 		private IEnumerator WaitForBattleEndOutputEvent(bool isWin, Action finishBattleCallBack)
 		{
 			BattleOutputEventConsumer outputEventConsumer = HotSingleton<BattleEventCenter>.Instance.GetConsumer(BattleOutputEventType.BattleEnd);
-			HotSingleton<BattleRenderBridge>.Instance.AddInput(new BattleEndInputEvent((float)HotSingleton<BattleServerModel>.Instance.GetCurBattleTime(), HotSingleton<BattleManager>.Instance.battleInfo.waveAmount));
+			HotSingleton<BattleRenderBridge>.Instance.AddInput(new BattleEndInputEvent(HotSingleton<BattleServerModel>.Instance.GetCurBattleTime(), HotSingleton<BattleManager>.Instance.battleInfo.waveAmount));
 			yield return outputEventConsumer.WaitItor("BattleEndInputEvent");
 			if (battleInfo != null)
 			{
@@ -871,7 +871,7 @@ namespace Hot_Project
 			skillComFlag = 0;
 			battleFinish = false;
 			bool isAllEnemyDead = HotSingleton<BattleManager>.Instance.battleInfo.IsAllEnemyDead();
-			HotSingleton<BattleRenderBridge>.Instance.AddInput(new BattleReviveAllHeroInputEvent((float)HotSingleton<BattleServerModel>.Instance.GetCurBattleTime(), HotSingleton<BattleManager>.Instance.battleInfo.waveAmount)
+			HotSingleton<BattleRenderBridge>.Instance.AddInput(new BattleReviveAllHeroInputEvent(HotSingleton<BattleServerModel>.Instance.GetCurBattleTime(), HotSingleton<BattleManager>.Instance.battleInfo.waveAmount)
 			{
 				isNewWave = (isAllEnemyDead ? 1 : 0)
 			});

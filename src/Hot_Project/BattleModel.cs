@@ -2394,7 +2394,7 @@ namespace Hot_Project
                         }
                         else if (e != null)
                         {
-                            MatchEffectManager.BossSkillJuqiEff(new Vector3(tans.position.x, tans.position.y, 10), (e).relation);
+                            MatchEffectManager.BossSkillJuqiEff(new Vector3(tans.position.x, tans.position.y, 10), (e).relation, null);
                         }
 
                         t.PlayTotemAnim(t._selectedTarget, param.battleSkillDoEffectAnimParam.randomSkillIndex);

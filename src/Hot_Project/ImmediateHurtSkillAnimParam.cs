@@ -292,7 +292,7 @@ namespace Hot_Project
                 // Only shown when damage was dealt and a heal amount was received.
                 if (Mine != null && damage > 0 && receiveBuffNum > 0)
                 {
-                    Mine.GetUI().ShowWhiteColor();
+                    Mine.GetUI().ShowWhiteColor(0);
                     Mine.GetUI().skillRecover(receiveBuffNum, 30.0f, null, "", 0.0f, "huixue_fnt");
                 }
 

@@ -53,7 +53,7 @@ public class Impact372TryCastGemSkillAnimParam : BaseBattleImpactAnimParam
             matchItem.PlayCastSkillAnim();
             LightEffect(matchItem, controller);
             //生成skill
-            ItemBattleSkill battleSkill = new ItemBattleSkill(HotSingleton<BattleManager>.Instance.battleInfo, confSkill, matchItem);
+            ItemBattleSkill battleSkill = new ItemBattleSkill(HotSingleton<BattleManager>.Instance.battleInfo, confSkill, matchItem, null);
             if (item.SkillDoEffectAnimParam != null)
             {
                 yield return battleSkill.DoEffectAnim(item.SkillDoEffectAnimParam);
