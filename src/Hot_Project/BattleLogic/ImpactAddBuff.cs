@@ -328,11 +328,11 @@ public class ImpactAddBuff : ImpactFuncInterface
 
             newBuff.leftCountNum = currentSummonMinionCount;
         }
-        else if (confImpact.type == (int) EnumImpactType.EnumImpactType_Sleep)
+        else if (confImpact.type == (int) ImpactType.Impact310_Sleeping)
         {
             //已经是睡眠 再加睡眠 替换为 埋下噩梦
-            BattleBuff pterror = t.getBuffWithType((int) EnumImpactType.EnumImpactType_Sleep);
-            BattleBuff pNightmare = t.getBuffWithType((int) EnumImpactType.EnumImpactType_Sleep_Nightmare);
+            BattleBuff pterror = t.getBuffWithType((int) ImpactType.Impact310_Sleeping);
+            BattleBuff pNightmare = t.getBuffWithType((int) ImpactType.Impact369_Nightmare);
             // An existing sleep or nightmare swaps this sleep for the impact named by data1. Only
             // an existing sleep is cleared, so an existing nightmare is kept.
             if (pterror != null || pNightmare != null)
@@ -340,7 +340,7 @@ public class ImpactAddBuff : ImpactFuncInterface
                 newBuff = new BattleBuff(ConfImpact.Get(confImpact.data1), level, mine, t, skillId, select, oldSelelctOld);
                 if (pterror != null)
                 {
-                    t.clearBuffWithType((int) EnumImpactType.EnumImpactType_Sleep);
+                    t.clearBuffWithType((int) ImpactType.Impact310_Sleeping);
                     _clearSleepBuffAnimParam = new AnimParam4Buffs();
                     _clearSleepBuffAnimParam.Allocate(t);
                 }
@@ -350,11 +350,11 @@ public class ImpactAddBuff : ImpactFuncInterface
                 newBuff = new BattleBuff(confImpact, level, mine, t, skillId, select, oldSelelctOld);
             }
         }
-        else if (confImpact.type == (int) EnumImpactType.EnumImpactType_Sleep_Nightmare)
+        else if (confImpact.type == (int) ImpactType.Impact369_Nightmare)
         {
             //已经是噩梦 再加噩梦 替换为 睡眠
-            BattleBuff pterror = t.getBuffWithType((int) EnumImpactType.EnumImpactType_Sleep_Nightmare);
-            BattleBuff pSleep = t.getBuffWithType((int) EnumImpactType.EnumImpactType_Sleep);
+            BattleBuff pterror = t.getBuffWithType((int) ImpactType.Impact369_Nightmare);
+            BattleBuff pSleep = t.getBuffWithType((int) ImpactType.Impact310_Sleeping);
             // This mirrors sleep: the impact named by data2 is used instead, and only an existing
             // nightmare is cleared.
             if (pterror != null || pSleep != null)
@@ -362,7 +362,7 @@ public class ImpactAddBuff : ImpactFuncInterface
                 newBuff = new BattleBuff(ConfImpact.Get(confImpact.data2), level, mine, t, skillId, select, oldSelelctOld);
                 if (pterror != null)
                 {
-                    t.clearBuffWithType((int) EnumImpactType.EnumImpactType_Sleep_Nightmare, true);
+                    t.clearBuffWithType((int) ImpactType.Impact369_Nightmare, true);
                     _clearNightmareBuffAnimParam = new AnimParam4Buffs();
                     _clearNightmareBuffAnimParam.Allocate(t);
                 }
@@ -382,7 +382,7 @@ public class ImpactAddBuff : ImpactFuncInterface
                 newBuff.IsProtectFromClear = true;
             }
         }
-        else if (confImpact.type == (int)EnumImpactType.EnumImpactType_cursedCoin)
+        else if (confImpact.type == (int)ImpactType.Impact558_CursedCoinBuff)
         {
             newBuff = new BattleBuff(confImpact, level, mine, t, skillId, select, oldSelelctOld);
             Impact558_CursedCoinBuff.getInstance().Init(t, newBuff, model);
@@ -432,10 +432,10 @@ public class ImpactAddBuff : ImpactFuncInterface
         // This is true only when the target already had a direct-injury dot and the new buff is
         // also one. It is read before addBuff, so the new buff is not counted.
         bool hasDirectInjuryDotBuff = false;
-        BattleBuff battleBuffImp360 = t.getBuffWithType((int) EnumImpactType.EnumImpactType_DirectInjuryDot, 0, false);
+        BattleBuff battleBuffImp360 = t.getBuffWithType((int) ImpactType.Impact360_DirectInjuryDot, 0, false);
         if (battleBuffImp360 != null)
         {
-            if (newBuff.getType() == (int) EnumImpactType.EnumImpactType_DirectInjuryDot)
+            if (newBuff.getType() == (int) ImpactType.Impact360_DirectInjuryDot)
             {
                 hasDirectInjuryDotBuff = true;
             }
