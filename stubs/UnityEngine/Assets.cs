@@ -30,6 +30,7 @@ namespace UnityEngine {
     // Properties set on a material read back.
     public partial class Material : Object {
         readonly Dictionary<string, object> props = new Dictionary<string, object>();
+        Material() { }
         public Material(Shader shader) { this.shader = shader ?? new Shader(); }
         public Material(Material source) { shader = source.shader; props = new Dictionary<string, object>(source.props); }
         public Shader shader { get; set; } = new Shader();
@@ -75,6 +76,7 @@ namespace UnityEngine {
         public bool Play(string animation) { return true; }
         public void Stop() { }
         public void Rewind() { }
+        public bool IsPlaying(string name) { return false; }
     }
 
     // Parameters set read back; states do not advance.
