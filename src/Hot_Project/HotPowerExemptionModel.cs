@@ -263,7 +263,7 @@ namespace Hot_Project
         public void OnSCValhallaPuzzleReward(SCValhallaPuzzleReward data)
         {
             mSCValhallaBoonInfo.info.puzzleReward = data.puzzleReward;
-            WindowManager.ShowWindow((int)WindowID.Window_ChapterBoxGetRewardScript, new Window_ChapterBoxGetRewardScript.Param { FromType = FromType.PUZZLE_BACK, DDropInfo = data.dropInfo });
+            WindowManager.ShowWindow((int)WindowID.Window_ChapterBoxGetRewardScript, new Window_ChapterBoxGetRewardScript.Param { FromType = FromType.PUZZLE_BACK, DDropInfo = MsgUtil.ConvertToMain<msg.DDropInfo>(data.dropInfo) });
             NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_PUZZLE_DATA_UPDATE);
             NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_PUZZLE_FULL_UPDATE);
 

@@ -97,7 +97,7 @@ namespace Hot_Project
                 TroopsItem = EditTeamTroopsItem.GetEditTeamTroopsItem(Transform_Troops, "Hot/Window_EditTeam/EditTeamTroopsItem");
                 // 0.88 matches the scale the hero item is created with.
                 TroopsItem.transform.localScale = Vector3.one * 0.88f;
-                TroopsItem.InitUI(troopData, OpenTroopItemType.FromShow, CheckRedPoint: CurteamID);
+                TroopsItem.InitUI(troopData, OpenTroopItemType.FromShow, CurteamID: CurteamID);
             }
         }
 

@@ -12,7 +12,7 @@ namespace Hot_Project
         public static void ReopenCurrentSummonWindow(int? index = null)
         {
             int windowID = WindowID.WindowIDSummonMain;
-            var type = Singleton<global::SummonModel>.Instance.CurSummonType;
+            var type = (HotSummonTypeEnum)Singleton<global::SummonModel>.Instance.CurSummonType;
             switch (type)
             {
                 case HotSummonTypeEnum.Atlan_Valhalla:

@@ -696,12 +696,12 @@ namespace Hot_Project
                         balanceHeroData = EditTeamNewModel.Instance.BalanceHeroData[_heroData.ID];
                     }
                 }
-                HeroItem_New.GetByComponent(item).IniUI(balanceHeroData, OpenHeroInfoType.changeTeamHeroListInfo, true, heroLimitStar, OnClickListHero, param.specialAttackSn, HeroUseType.NONE, null, teamType: param.TeamID);
+                HeroItem_New.GetByComponent(item).IniUI(balanceHeroData, OpenHeroInfoType.changeTeamHeroListInfo, true, heroLimitStar, OnClickListHero, param.specialAttackSn, HeroUseType.NONE, null, CurteamID: param.TeamID);
             }
             // 超属性副本
             else if (param.TeamID == 1701)
             {
-                HeroItem_New.GetByComponent(item).IniUI(_heroData, OpenHeroInfoType.changeTeamHeroListInfo, true, heroLimitStar, OnClickListHero, param.specialAttackSn, HeroUseType.NONE, null, teamType: param.TeamID, superElementLimitColor: param.SuperElementLimitColor);
+                HeroItem_New.GetByComponent(item).IniUI(_heroData, OpenHeroInfoType.changeTeamHeroListInfo, true, heroLimitStar, OnClickListHero, param.specialAttackSn, HeroUseType.NONE, null, CurteamID: param.TeamID, superElementLimitColor: param.SuperElementLimitColor);
             }
             else
             {

@@ -301,7 +301,7 @@ public class Window_HotHeroListScript : UIWindow
 			item.SetActive(value: true);
 		}
 		var byComponent = HeroItem_New.GetByComponent(item);
-		byComponent.IniUI(heroData, OpenHeroInfoType.HeroList, interactable: true, int.MaxValue, ClickHero);
+		byComponent.IniUI(heroData, OpenHeroInfoType.HeroList, showteam: true, int.MaxValue, ClickHero);
 	}
 	private void closeUI()
 	{
@@ -402,7 +402,7 @@ public class Window_HotHeroListScript : UIWindow
 			var heroItem_New = HeroItem_New.GetByComponent(scrollViewLoop_HeroLoopList.content.GetChild(i).gameObject);
 			if (heroItem_New.ID == data.ID)
 			{
-				heroItem_New.IniUI(data, OpenHeroInfoType.HeroList, interactable: true, int.MaxValue, ClickHero);
+				heroItem_New.IniUI(data, OpenHeroInfoType.HeroList, showteam: true, int.MaxValue, ClickHero);
 				break;
 			}
 		}

@@ -160,8 +160,8 @@ namespace Hot_Project
                 {
                     foreach (var willSn in willOpenSnList)
                     {
-                        ConfSell ConfSell = Singleton<GiftModel>.Instance.GetGift(willSn);
-                        if (ConfSell == null)
+                        DGiftInfo dGiftInfo = Singleton<GiftModel>.Instance.GetGift(willSn);
+                        if (dGiftInfo == null)
                         {
                             ConfSell wilConSell = ConfSell.Get(willSn);
                             if (wilConSell != null)
