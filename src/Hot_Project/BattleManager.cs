@@ -113,7 +113,7 @@ namespace Hot_Project
 
 		private ScreenBattle _battleScene;
 
-		private Assets.Script.Game.Module.Battle.BackgroundTasks _backgroundTasks = null;
+		private BackgroundTasks _backgroundTasks = null;
 
 		private void InitBackThread()
 		{

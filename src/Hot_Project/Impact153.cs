@@ -6,7 +6,7 @@ namespace Hot_Project
         {
             static Impact153 instance;
             public object Execute(int elementReflectBuff, int elementPCount, bool isProtect, AbstractBattleUnit t,
-                Config.ConfImpact confImpact, int level, BattleLogicModel model)
+                ConfImpact confImpact, int level, BattleLogicModel model)
             {
                 // Minions with ID data1 are cleared only when there is no reflect, no
                 // element-protection count and no protection. A snapshot is returned either way.
