@@ -168,7 +168,7 @@ namespace Hot_Project
     /// </summary>
     public class GetBattleDataString
     {
-        public BattleLogic.BattleInitInfo initInfo;
+        public BattleInitInfo initInfo;
         public string battleResult;
         public string detail;
         public string stack;
