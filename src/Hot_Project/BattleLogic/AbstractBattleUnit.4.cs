@@ -153,13 +153,13 @@ namespace Hot_Project.BattleLogic
             }
             // Both round demon minion impacts run every round once any minion exists, and either
             // may return null when nothing happens.
-            AnimParamBase animParamBase = ImpactDemonMinionDead.getInstance().ExecuteRoundDemonMinion(this);
+            AnimParamBase animParamBase = (AnimParamBase)ImpactDemonMinionDead.getInstance().ExecuteRoundDemonMinion(this);
             if (animParamBase != null)
             {
                 if (battleMinionBuffEffectAnimParam.sameTimeShow == null) battleMinionBuffEffectAnimParam.sameTimeShow = new AnimParam4SameTimeShow();
                 battleMinionBuffEffectAnimParam.sameTimeShow.Add(animParamBase);
             }
-            AnimParamBase animParamBaseType2 = ImpactDemonMinionDead.getInstance().ExecuteRoundDemonMinionType2(this);
+            AnimParamBase animParamBaseType2 = (AnimParamBase)ImpactDemonMinionDead.getInstance().ExecuteRoundDemonMinionType2(this);
             if (animParamBaseType2 != null)
             {
                 if (battleMinionBuffEffectAnimParam.sameTimeShow == null) battleMinionBuffEffectAnimParam.sameTimeShow = new AnimParam4SameTimeShow();

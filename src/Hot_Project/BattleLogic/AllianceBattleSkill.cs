@@ -298,7 +298,7 @@ namespace Hot_Project.BattleLogic
                 //共享buff
                 if (isSharebuff)
                 {
-                    var beHumanHasShareBuffs = BattleLogicUtils.getHumanHaveShareBuff(Targets);
+                    var beHumanHasShareBuffs = BattleLogicUtils.getHumanHaveShareBuff(Targets, -1);
                     if (beHumanHasShareBuffs.Count > 0)
                     {
                         // Damage is split evenly among all share-buff holders, using integer

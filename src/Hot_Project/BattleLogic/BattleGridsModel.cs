@@ -756,8 +756,8 @@ public class BattleGridsModel
 
         for (int i = 0; i < list.Count; i++)
         {
-            BattleGridItem item = list[i];
-            if (checkSaveArr.Contains(item))
+            BattleGridItem listItem = list[i];
+            if (checkSaveArr.Contains(listItem))
             {
                 return;
             }

@@ -391,7 +391,7 @@ namespace Hot_Project.BattleLogic
                 if (hit)
                 {
                     //  分担伤害
-                    List<AbstractBattleUnit> selects = BattleLogicUtils.getHumanHaveShareBuff(targets);
+                    List<AbstractBattleUnit> selects = BattleLogicUtils.getHumanHaveShareBuff(targets, -1);
                     if (selects.Count != 0)
                     {
                         // Integer division splits the damage evenly across every unit holding the

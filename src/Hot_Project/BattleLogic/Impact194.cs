@@ -17,7 +17,7 @@ namespace Hot_Project.BattleLogic
 			{
 				yield break;
 			}
-			target.SyncWithLogic(this.t, false, false, false);
+			target.SyncWithLogic(this.t);
 			target.refreshBuffUI();
 			if (this.BattleSkillDoEffectAnimParam != null)
 			{
@@ -38,7 +38,7 @@ namespace Hot_Project.BattleLogic
 							heroSkill.mine.skillAttackMovie(delegate
 							{
 								heroSkill.mine.skillAction = false;
-							}, null, null, null, false);
+							});
 						}
 						while (heroSkill.mine.skillAction)
 						{

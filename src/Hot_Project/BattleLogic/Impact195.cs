@@ -17,14 +17,14 @@ namespace Hot_Project.BattleLogic
 			{
 				yield break;
 			}
-			target.SyncWithLogic(this.t, false, false, false);
+			target.SyncWithLogic(this.t);
 			ConfImpact confImpact = this.ConfImpact;
 			BattleHuman cast = HotSingleton<BattleManager>.Instance.battleInfo.GetBattleHuman(this.castSnapShot);
 			if (cast == null)
 			{
 				yield break;
 			}
-			cast.SyncWithLogic(this.castSnapShot, false, false, false);
+			cast.SyncWithLogic(this.castSnapShot);
 			// delayEffect2 is in milliseconds and delays the power bar updates.
 			if (confImpact.delayEffect2 > 0)
 			{
@@ -51,15 +51,15 @@ namespace Hot_Project.BattleLogic
 			// 50, so the source gains 50 and the target 50.
 			int amount = Math.Max(Math.Min(buff.data1, maxPower), powerCurStackLevel);
 			int amount2 = Math.Min(Math.Max(0, maxPower - amount), maxPower);
-			src.AddPower(amount2, false);
+			src.AddPower(amount2);
 			// When source and target are the same unit, data1 is taken off the target's part.
 			if (src == target)
 			{
-				target.AddPower(powerCurStackLevel - buff.data1, false);
+				target.AddPower(powerCurStackLevel - buff.data1);
 			}
 			else
 			{
-				target.AddPower(powerCurStackLevel, false);
+				target.AddPower(powerCurStackLevel);
 			}
 			return new Impact195AnimParam
 			{

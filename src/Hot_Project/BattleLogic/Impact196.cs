@@ -18,13 +18,13 @@ namespace Hot_Project.BattleLogic
 			{
 				yield break;
 			}
-			target.SyncWithLogic(this.t, false, false, false);
+			target.SyncWithLogic(this.t);
 			BattleHuman cast = HotSingleton<BattleManager>.Instance.battleInfo.GetBattleHuman(this.castBattleUnitSnapshot);
 			if (cast == null)
 			{
 				yield break;
 			}
-			cast.SyncWithLogic(this.castBattleUnitSnapshot, false, false, false);
+			cast.SyncWithLogic(this.castBattleUnitSnapshot);
 			int num = this.MBattleUnitRecoverAnimParam.RealRecover;
 			// The recover animation runs on the battle scene, alongside this one rather than
 			// awaited.
@@ -59,7 +59,7 @@ namespace Hot_Project.BattleLogic
 				// The heal is data1 percent of max HP, computed in long to avoid overflow. For
 				// example, 12000 max HP with data1 25 heals 3000.
 				int amount = (int)((long)mine.getMaxHp() * (long)confImpact.data1 / 100L);
-				mine.Recover(amount, RecoverType.RecoverSkill, false);
+				mine.Recover(amount, RecoverType.RecoverSkill);
 				return new Impact196AnimParam
 				{
 					t = BattleUnitSnapshot.Allocate(target),

@@ -103,7 +103,7 @@ namespace Hot_Project.BattleLogic
 				if (confImpact != null)
 				{
 					BattleBuff buff = new BattleBuff(confImpact, 1);
-					actor.addBuff(buff, false);
+					actor.addBuff(buff);
 				}
 			}
 			return null;

@@ -33,9 +33,9 @@ namespace Hot_Project.BattleLogic
                 MatchItemData matchItemData = curItem.GetSpecialGemData();
                 if (matchItemData == null)
                     continue;
-                if (matchItemData.specialGemType == SpecialGemType.None)
+                if (matchItemData.getSpecialGemType() == SpecialGemType.None)
                     continue;
-                if (matchItemData.specialGemOwnerType == SpecialGemOwnerType.None)
+                if (matchItemData.getSpecialGemOwnerType() == SpecialGemOwnerType.None)
                     continue;
                 curItem.SetEnhanceSpecialGem(true, effectDelay, buffIcon);
             }

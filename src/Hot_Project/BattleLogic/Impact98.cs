@@ -126,7 +126,7 @@ namespace Hot_Project.BattleLogic
                                 if (AnimParam.SameTimeShowAnimParam == null)
                                     AnimParam.SameTimeShowAnimParam = new AnimParam4SameTimeShow();
                                 if (recover != null)
-                                    AnimParam.SameTimeShowAnimParam.Add<object>(recover);
+                                    AnimParam.SameTimeShowAnimParam.Add(recover);
                             }
                         }
 
@@ -153,7 +153,7 @@ namespace Hot_Project.BattleLogic
                             if (AnimParam.SameTimeShowAnimParam == null)
                                 AnimParam.SameTimeShowAnimParam = new AnimParam4SameTimeShow();
                             if (recover != null)
-                                AnimParam.SameTimeShowAnimParam.Add<object>(recover);
+                                AnimParam.SameTimeShowAnimParam.Add(recover);
                         }
                     }
                 }
@@ -250,7 +250,7 @@ namespace Hot_Project.BattleLogic
                                 impactParam.SameTimeShowAnimParam = new AnimParam4SameTimeShow();
                             if (setPower != null)
                             {
-                                impactParam.SameTimeShowAnimParam.Add<object>(setPower);
+                                impactParam.SameTimeShowAnimParam.Add(setPower);
                             }
                         }
                     }
