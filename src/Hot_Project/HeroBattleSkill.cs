@@ -548,7 +548,7 @@ namespace Hot_Project {
 
         public IEnumerator RunImpactsAnim(BattleSkillRunImpactsAnimParam param) {
             BattleModel.LogInfo("RunImpactsAnim");
-            bool hit = param.hit;
+            bool hit = param.hit != 0;
             if (param.Impact222AnimParamList != null) {
                 battleModel.battleScene.StartCoroutine(param.Impact222AnimParamList.ExecuteAnim());
             }

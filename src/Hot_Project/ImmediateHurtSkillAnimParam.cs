@@ -260,7 +260,7 @@ namespace Hot_Project
                     // reaches GetUI.
                     var battleUnit = battleHuman.GetUI();
                     battleUnit.showDamageUIWithDelayTime(DiffusionDamages[i], DiffusionPlayAnimDamages[i], null,
-                        diffusionBuff.buffIcon,delayStr:diffusionBuff.data2);
+                        diffusionBuff.buffIcon,delayTime:diffusionBuff.data2);
                     battleUnit.RefreshHp(0);
                     battleHuman.PlayImpact107Action();
                 }

@@ -566,7 +566,7 @@ namespace Hot_Project
                             .skillRecover(
                                 param.MBattleUnitRecoverAnimParam.RealRecover, 
                                 confImpact.delayTime,
-                                cutTime: time
+                                hitTime: time
                             );
                     }
                    
@@ -797,7 +797,7 @@ namespace Hot_Project
                             .skillRecover(
                                 param.MBattleUnitRecoverAnimParam.RealRecover,
                                 confImpact.delayTime,
-                                cutTime: time
+                                hitTime: time
                             );
                     }
 
