@@ -4096,8 +4096,8 @@ public class BattleSkill
                     if (buff != null) {
                         ConfImpact confBuff = buff.getConf();
                         if (confBuff != null) {
-                            if (confBuff.buffType == (int)ImpactBuffType.DEBUFF
-                                || confBuff.buffType2 == (int)ImpactBuffType.DEBUFF) {
+                            if (confBuff.buffType == (int)BuffType2.Debuff
+                                || confBuff.buffType2 == (int)BuffType2.Debuff) {
                                 result496 = true;
                                 break;
                             }

@@ -31,7 +31,7 @@ namespace Hot_Project.BattleLogic
                 BattleBuff buff = (BattleBuff)buffs[i];
                 ConfImpact buffConf = buff.getConf();
                 if (buffConf.buffType != 0 &&
-                    buffConf.buffType2 == BATTLE_BUFF_TYPE.BUFF2_DEBUFF &&
+                    buffConf.buffType2 == (int)BuffType2.Debuff &&
                     !buff.IsProtectFromClear)
                 {
                     validBuffs.Add(buff);
@@ -139,8 +139,8 @@ namespace Hot_Project.BattleLogic
                     for (int i = 0; i < copyBuffs.Count; i++)
                     {
                         BattleBuff tempBuff = (BattleBuff)copyBuffs[i];
-                        if (tempBuff.conf.buffType == BATTLE_BUFF_TYPE.BUFF ||
-                            tempBuff.conf.buffType2 == BATTLE_BUFF_TYPE.BUFF2_DEBUFF)
+                        if (tempBuff.conf.buffType == (int)BuffType2.Buff ||
+                            tempBuff.conf.buffType2 == (int)BuffType2.Debuff)
                         {
                             AnimParamBase banBuffDamageParam=Impact139_BanBuffDamage.getInstance().Execute(model,pickMonster) as AnimParamBase;
                             if (banBuffDamageParam != null)
@@ -191,7 +191,7 @@ namespace Hot_Project.BattleLogic
                 };
                 aImpact158AnimParam.param4Buffs.target = BattleUnitPos.Allocate(t);
                 aImpact158AnimParam.IsImmune = true;
-                List<BattleBuff> validattleBuffs = t.getBuffWithType(BATTLE_BUFF_TYPE.IMMUNE_ROB_BUFF); //过滤出自己的光环
+                List<BattleBuff> validattleBuffs = t.getBuffWithType((int)ImpactType.Impact513_ResistTransferBuff); //过滤出自己的光环
                 for (int i = 0; i < validattleBuffs.Count; i++)
                 {
                     BattleBuff tempBuff = validattleBuffs[i];

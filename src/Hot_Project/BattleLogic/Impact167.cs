@@ -45,7 +45,7 @@ namespace Hot_Project.BattleLogic
                 for (int m = 0; m < buffs.Count; m++)
                 {
                     BattleBuff buff = (BattleBuff)buffs[m];
-                    if (buff.getConf().buffType == BATTLE_BUFF_TYPE.DEBUFF && !buff.IsProtectFromClear)
+                    if (buff.getConf().buffType == (int)BuffType2.Debuff && !buff.IsProtectFromClear)
                     {
                         // data2 of 0 takes every clearable debuff; 1 takes only types listed in
                         // IMPACT167_LIST.
@@ -141,8 +141,8 @@ namespace Hot_Project.BattleLogic
                         {
                             // Units that cannot take skill buffs take ban-buff damage instead of
                             // the buff.
-                            if (buffList[index].conf.buffType == BATTLE_BUFF_TYPE.BUFF ||
-                                buffList[index].conf.buffType2 == BATTLE_BUFF_TYPE.BUFF2_DEBUFF)
+                            if (buffList[index].conf.buffType == (int)BuffType2.Buff ||
+                                buffList[index].conf.buffType2 == (int)BuffType2.Debuff)
                             {
                                 AnimParamBase banBuffDamageParam = Impact139_BanBuffDamage.getInstance().Execute(model, friend) as AnimParamBase;
                                 if (banBuffDamageParam != null)
@@ -205,8 +205,8 @@ namespace Hot_Project.BattleLogic
                                 // Reads the unshuffled list at the same index as the shuffled
                                 // buff, so the type checked can belong to a different buff or be a
                                 // padding null.
-                                if (buffList[index].conf.buffType == BATTLE_BUFF_TYPE.BUFF ||
-                                    buffList[index].conf.buffType2 == BATTLE_BUFF_TYPE.BUFF2_DEBUFF)
+                                if (buffList[index].conf.buffType == (int)BuffType2.Buff ||
+                                    buffList[index].conf.buffType2 == (int)BuffType2.Debuff)
                                 {
                                     AnimParamBase banBuffDamageParam = Impact139_BanBuffDamage.getInstance().Execute(model, friend) as AnimParamBase;
                                     if (banBuffDamageParam != null)
