@@ -12,6 +12,9 @@ public class BattleTests : System.IDisposable {
     static void PutRows(int heroHp, int heroAtk, int monsterAtk) {
         ConfHero.Add(new ConfHero { sn = HeroConf, hp = heroHp, atk = heroAtk, defence = 100, relation = 1, manaPool = 100, manaStack = 1, star = 1, titleLv = new int[0], heroTaskid = new int[0] });
         ConfMonster.Add(new ConfMonster { sn = MonsterSn, hp = 100, atk = monsterAtk, defence = 100, relation = 2, manaPool = 100, skillLv = 1, star = 1 });
+        for (int gem = 1; gem <= 5; gem++)
+            ConfRelation.Add(new ConfRelation { sn = gem, relationData = new float[5] });
+        ConfConstants.Add(new ConfConstants { sn = "REALM_LOW_HEALTH_TRIGGER", value = "30" });
     }
 
     static BattleInitInfo Info(params int[] waveMonsterHp) {
