@@ -74,9 +74,9 @@ namespace Hot_Project.BattleLogic
 
             switch (conf.data2)
             {
-                case (int)Impact518_CounterType.NormalCounter:
+                case (int)Impact518_MechanismType.EnhanceEffect:
                     break;
-                case (int)Impact518_CounterType.LimitedCounter:
+                case (int)Impact518_MechanismType.ImproveRate:
                     
                     // The cap is data5 / data4, truncated. Example: 10 / 3 gives 3 layers. A data4
                     // of 0 makes the float division infinite or NaN before the int cast.
@@ -161,7 +161,7 @@ namespace Hot_Project.BattleLogic
 
 			// 判断成长机制的执行模式是否为计数器（1）或 数值成长器（2）
 			int executeMode = conf.data2;
-			if (executeMode != (int)Impact518_ExecuteMode.Counter)
+			if (executeMode != (int)Impact518_MechanismType.EnhanceEffect)
 			{
 				return null;
 			}
@@ -235,7 +235,7 @@ namespace Hot_Project.BattleLogic
 
 			// 判断成长机制的执行模式是否为计数器（1）或 数值成长器（2）
 			int executeMode = conf.data2;
-			if (executeMode != (int)Impact518_ExecuteMode.GrowRate)
+			if (executeMode != (int)Impact518_MechanismType.ImproveRate)
 			{
 				return null;
 			}
