@@ -53,7 +53,7 @@ namespace Hot_Project.BattleLogic
 					// with data3 30 triggers.
 					if (target.Hp / (float)target.getMaxHp() * 100 <= conf.data3 && !hasMinion)
 					{
-						ConfSkill ConfSkill = Table.ConfSkill.Get(conf.data1);
+						ConfSkill ConfSkill = global::ConfSkill.Get(conf.data1);
 						if (ConfSkill != null)
 						{
 							BattleSkill battleSkill = new BattleSkill(model, ConfSkill, target, 1, false);

@@ -55,7 +55,7 @@ namespace Hot_Project.BattleLogic
 						if (confImpact.data1 == (int) infiniteSubType)
 						{
 							int skillSn = confImpact.data2;
-							Table.ConfSkill confSkill = Table.ConfSkill.Get(skillSn);
+							ConfSkill confSkill = ConfSkill.Get(skillSn);
 							if (confSkill != null)
 							{
 								BattleSkill battleSkill = new BattleSkill(model, confSkill, mine, 1, false);

@@ -60,7 +60,7 @@ namespace Hot_Project.BattleLogic
 							}
 
 							int skillSn = conf.data2;
-							Table.ConfSkill confSkill = Table.ConfSkill.Get(skillSn);
+							ConfSkill confSkill = ConfSkill.Get(skillSn);
 							if (confSkill != null)
 							{
 								BattleSkill battleSkill = new BattleSkill(model, confSkill, mine, 1, false);
