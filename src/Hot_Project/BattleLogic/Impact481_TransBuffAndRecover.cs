@@ -90,7 +90,7 @@ namespace Hot_Project.BattleLogic
                      continue;
 
                 // 只转移“增益”
-                if (buff.getConf().buffType != (int)BuffClassify.ADD_BUFF && buff.getConf().buffType2 != (int)BuffClassify.ADD_BUFF) continue;
+                if (buff.getConf().buffType != (int)BuffType2.Buff && buff.getConf().buffType2 != (int)BuffType2.Buff) continue;
 
                 if (buff.IsProtectFromClear) continue;
 
@@ -189,7 +189,7 @@ namespace Hot_Project.BattleLogic
             Impact481AnimParam anim = new Impact481AnimParam { sameTimeShow = new AnimParam4SameTimeShow() };
 
             // Without a steal buff on target there is no config to read, so nothing happens.
-            BattleBuff Impact481 = target.getBuffWithType((int)BuffClassify.STEAL_ADD_BUFF, 0, false);
+            BattleBuff Impact481 = target.getBuffWithType((int)ImpactType.Impact481_TransBuffAndRecover, 0, false);
             if (Impact481 == null) return null;
 
             ConfImpact impact481Conf = Impact481.getConf();
@@ -198,7 +198,7 @@ namespace Hot_Project.BattleLogic
             if (buffUnit == null || buffUnit.getConf() == null) return null;
             if (buffUnit.IsTransferByImpact481) return null;
             // 只转移“增益”
-            if (buffUnit.getConf().buffType != (int)BuffClassify.ADD_BUFF && buffUnit.getConf().buffType2 != (int)BuffClassify.ADD_BUFF) return null;
+            if (buffUnit.getConf().buffType != (int)BuffType2.Buff && buffUnit.getConf().buffType2 != (int)BuffType2.Buff) return null;
 
             if (buffUnit.IsProtectFromClear) return null;
 

@@ -19,7 +19,7 @@ namespace Hot_Project.BattleLogic
             if (mine == null || mine.Hp <= 0 || mine.isDead() || mine.getMaxPower() <= 0) return null;
             if (model == null) return null;
 
-            BattleBuff buff485 = mine.getBuffWithType((int)BuffClassify.IMPROVE_POWER_SPEED_LEVEL_AFTER_KILL, 0, false);
+            BattleBuff buff485 = mine.getBuffWithType((int)ImpactType.Impact485_ImprovePowerSpeedLevelAfterKill, 0, false);
             if (buff485 == null) return null;
 
             ConfImpact conf485 = buff485.getConf();

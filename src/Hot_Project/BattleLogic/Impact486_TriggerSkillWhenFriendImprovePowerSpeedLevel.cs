@@ -33,7 +33,7 @@ namespace Hot_Project.BattleLogic
                 if (friendUnit != null && friendUnit.Hp > 0 && !friendUnit.isDead())
                 {
                     // GetResistBuffWithType is used for the lookup, not getBuffWithType.
-                    BattleBuff buff486 = friendUnit.GetResistBuffWithType((int)BuffClassify.TRIGGER_SKILL_WHEN_FRIEND_IMPROVE_POWER_SPEED_LEVEL);
+                    BattleBuff buff486 = friendUnit.GetResistBuffWithType((int)ImpactType.Impact486_TriggerSkillWhenFriendImprovePowerSpeedLevel);
                     if (buff486 != null)
                     {
                         ConfImpact confImpact = buff486.getConf();

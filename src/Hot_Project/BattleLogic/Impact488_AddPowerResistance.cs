@@ -28,7 +28,7 @@ namespace Hot_Project.BattleLogic
                 BattleBuff buff = resistBuffs[i];
                 // A resistGroup of 0 never matches. Example: group 0b0110 matches data1 0b1110 but
                 // not 0b0100.
-                if (buff.getType() == (int)BuffClassify.SUSTAIN_TRIGGER_ADD_POWER &&
+                if (buff.getType() == (int)ImpactType.Impact488_AddPowerResistance &&
                     confImpact.resistGroup != 0 &&
                     (confImpact.resistGroup & buff.getConf().data1) == confImpact.resistGroup)
                 {
