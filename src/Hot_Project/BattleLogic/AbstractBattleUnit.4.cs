@@ -367,7 +367,7 @@ namespace Hot_Project.BattleLogic
                     {
                         battleBuff.reduceRound(this.model, this.isMonster(), true);
                         #region 法术buff
-                        if (type == (int)BuffTypeEnum.SPELLBUFF)
+                        if (type == (int)ImpactType.Impact296_SpellBuff)
                         {
                             object ispell = Impact296_SpellBuff.getInstance().TriggerSkillEveryTurn(this, battleBuff, model);
                             if (ispell != null)
