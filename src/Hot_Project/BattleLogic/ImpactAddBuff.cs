@@ -393,16 +393,16 @@ public class ImpactAddBuff : ImpactFuncInterface
         }
 
         //棋子计数的写法 可复用
-        if (newBuff.getType() == (int)EnumImpactType.EnumImpactType_AddDamageBySpecifiedItemNum
-            || newBuff.getType() == (int) EnumImpactType.EnumImpactType_AddDamageBySpecifiedItemNumMach
-            || newBuff.getType() == (int) EnumImpactType.EnumImpactType_AddPowerBySpecifiedItemNum )
+        if (newBuff.getType() == (int)ImpactType.EXTRA_DAMAGE_BY_MATCH_ITEM_COUNT
+            || newBuff.getType() == (int) ImpactType.EXTRA_LOW_DEF_BY_MATCH_ITEM_COUNT
+            || newBuff.getType() == (int) ImpactType.POWER_PERCENT_BY_CELL_COUNT_202 )
         {
             newBuff.matchItemCount = BattleLogicUtils.getMatchItemCountByType(model,
                 newBuff.getConf().data1);
             HotLog.Info($"#T# {newBuff.getType()}得到的{newBuff.getConf().data1}颜色棋子的数量{newBuff.matchItemCount}");
         }
         //屠龙宝石棋子计数
-        if (newBuff.getType() == (int)EnumImpactType.EnumImpactType_ExtraDamageByGemCount)
+        if (newBuff.getType() == (int)ImpactType.Impact257_EXTRA_DAMAGE_BY_GEM_COUNT)
         {
             newBuff.matchItemCount = Impact257_EXTRA_DAMAGE_BY_GEM_COUNT.getInstance().GetGemNum(model, mine,
                 newBuff.getConf());
