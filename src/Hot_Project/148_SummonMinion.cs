@@ -100,7 +100,7 @@ namespace Hot_Project
                 if (RefreshMinionListAnimParam != null)
                     HotSingleton<BattleManager>.Instance.battleInfo.battleScene.StartCoroutine(RefreshMinionListAnimParam.ExecuteAnim());
 
-                Framework.Core.EventHelper.Instance.Do(target.CheckMinionGroup);
+                EventHelper.Instance.Do(target.CheckMinionGroup);
                 if (ConfImpact.hitEffect.Length > 0)
                 {
                     if (ConfImpact.delayEffect2 > 0)
