@@ -331,8 +331,8 @@ public class ImpactAddBuff : ImpactFuncInterface
         else if (confImpact.type == (int) ImpactType.Impact310_Sleeping)
         {
             //已经是睡眠 再加睡眠 替换为 埋下噩梦
-            BattleBuff pterror = t.getBuffWithType((int) ImpactType.Impact310_Sleeping);
-            BattleBuff pNightmare = t.getBuffWithType((int) ImpactType.Impact369_Nightmare);
+            BattleBuff pterror = t.getBuffWithType((int) ImpactType.Impact310_Sleeping, 0);
+            BattleBuff pNightmare = t.getBuffWithType((int) ImpactType.Impact369_Nightmare, 0);
             // An existing sleep or nightmare swaps this sleep for the impact named by data1. Only
             // an existing sleep is cleared, so an existing nightmare is kept.
             if (pterror != null || pNightmare != null)
@@ -353,8 +353,8 @@ public class ImpactAddBuff : ImpactFuncInterface
         else if (confImpact.type == (int) ImpactType.Impact369_Nightmare)
         {
             //已经是噩梦 再加噩梦 替换为 睡眠
-            BattleBuff pterror = t.getBuffWithType((int) ImpactType.Impact369_Nightmare);
-            BattleBuff pSleep = t.getBuffWithType((int) ImpactType.Impact310_Sleeping);
+            BattleBuff pterror = t.getBuffWithType((int) ImpactType.Impact369_Nightmare, 0);
+            BattleBuff pSleep = t.getBuffWithType((int) ImpactType.Impact310_Sleeping, 0);
             // This mirrors sleep: the impact named by data2 is used instead, and only an existing
             // nightmare is cleared.
             if (pterror != null || pSleep != null)
