@@ -30,6 +30,7 @@ public partial class UIView {
     public GameObject ViewRoot { get; set; }
     public string ResourcePath { get; set; }
     public bool IsOpen { get; protected set; }
+    public RecordUnloadAssetsTable m_needUnload = new RecordUnloadAssetsTable();
     bool inited;
     ViewCoroutineRunner runner;
 
@@ -107,7 +108,6 @@ public partial class UIView {
 
 public partial class UIWindow : UIView, IWindow {
     public ScaleBackEffect Effect { get; set; }
-    public RecordUnloadAssetsTable m_needUnload = new RecordUnloadAssetsTable();
     public AlignType Align { get; set; }
     Action<IWindow> onOpen, onClose;
 
@@ -142,7 +142,8 @@ public partial class LayerManager : Singleton<LayerManager> {
         public Vector2 StandardResolution = new Vector2(1080, 1920);
         public Vector2 NowResolution = new Vector2(1080, 1920);
         public float NowAspectRatioValue { get { return NowResolution.x / NowResolution.y; } }
-        public float RealMultiple = 1f;
+        public float StandardAspectRatioValue { get { return StandardResolution.x / StandardResolution.y; } }
+        public float RealMultiple = 1f, EnlargeMultiple = 1f;
         public bool IsEnlargeWidth;
     }
 }
@@ -204,7 +205,7 @@ public static partial class ScreenManager {
     public static void RegistScreen<T>(int id, string resourceId, string resourcePath, AlignType align, bool isHot, string typeName) {
         registered[id] = new Registration { ResourcePath = resourcePath, Align = align, Type = typeof(T), TypeName = typeName };
     }
-    public static UIView ShowScreen(int id, Hashtable data = null) {
+    public static UIView ShowScreen(int id, object data = null) {
         if (!screens.TryGetValue(id, out var s)) {
             if (!registered.TryGetValue(id, out var reg)) return null;
             s = (UIView)Activator.CreateInstance(reg.Type);
@@ -224,21 +225,28 @@ public static partial class ScreenManager {
         if (CurrentScreen == id) CurrentScreen = PreviousScreen;
     }
     public static void DisposeWindow(int id) { HideScreen(id, true); }
+    public static string GetS2MapResourcePath() { return "WorldMap/S2Map"; }
+    public static string GetS3MapResourcePath() { return "WorldMap/S3Map"; }
+    public static string GetS4MapResourcePath() { return "WorldMap/S4Map"; }
+    public static string GetS5MapResourcePath() { return "WorldMap/S5Map"; }
     public static UIView GetScreen(int id) { return screens.TryGetValue(id, out var s) ? s : null; }
     public static bool IsOpen(int id) { return screens.TryGetValue(id, out var s) && s.IsOpen; }
     public static bool IsActive(int id) { return IsOpen(id); }
 }
 
-// Opens and closes windows while keeping a record of what was open.
+// Goes from one window to another and back: hiding the second through here shows the first again
+// with the data it had.
 public static partial class WindowMemoryManager {
-    public static readonly List<int> Ids = new List<int>();
-    public static IWindow ShowWindow(int id, object data = null, Action<IWindow> onOpen = null, int layer = -1,
-        AlignType align = AlignType.Default) {
-        Ids.Remove(id);
-        Ids.Add(id);
-        return WindowManager.ShowWindow(id, data, onOpen, layer, align);
+    static readonly Dictionary<int, KeyValuePair<int, object>> back = new Dictionary<int, KeyValuePair<int, object>>();
+    public static IWindow ShowWindow(int fromId, object fromData, int toId, object toData = null) {
+        back[toId] = new KeyValuePair<int, object>(fromId, fromData);
+        WindowManager.HideWindow(fromId);
+        return WindowManager.ShowWindow(toId, toData);
     }
-    public static void HideWindow(int id) { Ids.Remove(id); WindowManager.HideWindow(id); }
+    public static void HideWindow(int id) {
+        WindowManager.HideWindow(id);
+        if (back.TryGetValue(id, out var from)) { back.Remove(id); WindowManager.ShowWindow(from.Key, from.Value); }
+    }
 }
 
 // Canvases of full-screen panels, kept for the navigation order.
