@@ -19,7 +19,7 @@ namespace Hot_Project.BattleLogic
         /// skillType is kept as skillFunType and is later handed to ImpactAddBuff for buff impacts.
         /// It defaults to 0 when the caller passes nothing.
         /// </summary>
-        public AllianceBattleSkill(BattleLogicModel model, ConfSkill confSkill, AbstractBattleUnit mine, int level, int skillType = 0) : base(model, confSkill, mine, level)
+        public AllianceBattleSkill(BattleLogicModel model, ConfSkill confSkill, AbstractBattleUnit mine, int level, int skillType = 0) : base(model, confSkill, mine, level, false)
         {
             skillFunType = skillType;
         }
@@ -298,7 +298,7 @@ namespace Hot_Project.BattleLogic
                 //共享buff
                 if (isSharebuff)
                 {
-                    var beHumanHasShareBuffs = BattleLogicUtils.getHumanHaveShareBuff(Targets);
+                    var beHumanHasShareBuffs = BattleLogicUtils.getHumanHaveShareBuff(Targets, -1);
                     if (beHumanHasShareBuffs.Count > 0)
                     {
                         // Damage is split evenly among all share-buff holders, using integer
@@ -328,7 +328,7 @@ namespace Hot_Project.BattleLogic
                     var diffusionImpact = diffusionBuff.getConf();
                     if (diffusionImpact != null)
                     {
-                        var nearTargets = t.getNearTarget();
+                        var nearTargets = t.getNearTarget(false);
                         if (nearTargets != null && nearTargets.Count > 0)
                         {
                             for (int i = 0; i < nearTargets.Count; i++)
@@ -416,9 +416,9 @@ namespace Hot_Project.BattleLogic
                 if (confImpact.rate != null && level >= 1 && confImpact.rate.Length >= level && t != null)
                 {
                     int oldValue = confImpact.rate[level - 1];
-                    if (this.Mine != null && this.Mine.getBuffWithType((int)BattleBuffEnum.BASE_TYPE_42, 0) != null)
+                    if (this.Mine != null && this.Mine.getBuffWithType((int)ImpactType.NORMAL_ATTACK_RECEIVE, 0) != null)
                     {
-                        BattleBuff buff = this.Mine.getBuffWithType((int)BattleBuffEnum.BASE_TYPE_42, 0);
+                        BattleBuff buff = this.Mine.getBuffWithType((int)ImpactType.NORMAL_ATTACK_RECEIVE, 0);
                         if (buff.getConf() != null)
                         {
                             var subBuffConfImpact = buff.getConf();

@@ -31,7 +31,7 @@ namespace Hot_Project.BattleLogic
                 yield break;
             }
 
-            heroBattleSkill.InitData(HotSingleton<BattleManager>.Instance.battleInfo, ConfSkill.Get(skillID), battleHuman, skillLevel);
+            heroBattleSkill.InitData(HotSingleton<BattleManager>.Instance.battleInfo, ConfSkill.Get(skillID), battleHuman, skillLevel, null, false);
             // Started as its own coroutine, so this method ends at once and does not wait for the
             // skill animation.
             MatchEffectManager.screenBattle.StartCoroutine(heroBattleSkill.DoEffectAnim(doEffectAnimParam));
@@ -179,12 +179,12 @@ namespace Hot_Project.BattleLogic
             }
             else
             {
-                battleSkill.SetTarget(father, model.getEnemies(), model.getAllHeros());
+                battleSkill.SetTarget(father, model.getEnemies(), model.getAllHeros(), false);
             }
 
             // The effect is applied to the logic right here. The payload only carries what the
             // view needs to replay it.
-            battleSkill.DoEffect();
+            battleSkill.DoEffect(null);
             impact218CastSkillAnimParam.doEffectAnimParam = battleSkill.doEffectParam;
             impact218CastSkillAnimParam.fater = BattleUnitPos.Allocate(father);
             impact218CastSkillAnimParam.skillID = num;
