@@ -70,7 +70,7 @@ public partial class HeroData
     public void InitDataBySn(int p0, int p1, int p2) { }
     public void InitDataBySn(int p0, int p1, int p2, int p3, int p4) { }
     public void InitTalentPro(int p0, List<int> p1, ref int p2, ref int p3, ref int p4) { }
-    public static void IsInTeam(HeroData p0) { }
+    public static bool IsInTeam(HeroData hero) { return false; }
     public void PreviewEvolveProperty(int p0, out int p1, out int p2, out int p3) { p1 = default; p2 = default; p3 = default; }
     public static int TeamSort(HeroData hero) { return 0; }
 }
@@ -82,7 +82,7 @@ public partial class TroopData
     public int GradeLevel, ID, Level, Star, TeamPower;
     public void InitDataByListID(int p0) { }
     public void InitDataByListID(int p0, int p1) { }
-    public static void TeamSort(TroopData p0) { }
+    public static int TeamSort(TroopData troop) { return 0; }
 }
 
 public partial class TeamData

@@ -130,7 +130,7 @@ public partial class PlayerModel : Singleton<PlayerModel>
         rewardVideoDailyLimit, rewardVideoIntervalTime, rewardVideoNumDay;
     public long ID, Ore, PeopleNum;
     public string FBName, LanguageSetting, LocaleLanguage, Name, mShortCode, mShortToken;
-    public int GetLackTokForGem(int p0, int p1) { return 0; }
+    public int GetLackTokForGem(long lack, int table) { return 0; }
     public int GetTokForString(string p0) { return 0; }
     public string GetTokText(string p0) { return ""; }
     public bool IsUseVoucherPay(string p0) { return false; }
@@ -179,22 +179,21 @@ public partial class AllianceModel : Singleton<AllianceModel>
 {
     public AllianceData MyAllianceData;
     public AllianceInfo MyAllianceInfo, OtherAllianceInfo;
-    public AllianceMemberInfo MyAllianceMemberInfo;
+    public AllianceMemberInfo MyAllianceLeaderInfo, MyAllianceMemberInfo;
     public List<ConfAllianceFlag> AllianceIconBgList = new List<ConfAllianceFlag>();
     public List<ConfAllianceFlag> AllianceIconList = new List<ConfAllianceFlag>();
     public bool HasLeague, IsWarNoticeVersion;
     public int AllianceDescMaxLength, AllianceDescMinLength, AllianceNameMaxLength,
-        AllianceNameMinLength, CurAtkWarMemberInfo, MedalLv, MyAllianceLeaderInfo,
-        RequiredMaxTrophies, RequiredMinTrophies, RequiredUnitTrophies, TitanBackScreenId,
-        WarBackScreenId, WarSkillId;
+        AllianceNameMinLength, CurAtkWarMemberInfo, MedalLv, RequiredMaxTrophies,
+        RequiredMinTrophies, RequiredUnitTrophies, TitanBackScreenId, WarBackScreenId, WarSkillId;
     public msg.DMatchInfo MatchInfo;
     public bool AllianceBossShowHarpoonHit() { return false; }
     public void CSCanRequest(int p0) { }
     public void CSCreateLeague(string p0, string p1, int p2, int p3, bool p4, int p5, int p6, List<int> p7) { }
     public void CSGetLeagueInfo(long p0) { }
-    public void CSLeagueChangeRank(int p0, int p1, int p2, AllianceError p3) { }
-    public void CSLeagueDismiss(int p0, int p1) { }
-    public void CSLeagueKick(int p0, int p1) { }
+    public void CSLeagueChangeRank(long playerId, int rank, int leagueId, AllianceError error) { }
+    public void CSLeagueDismiss(int leagueId, long playerId) { }
+    public void CSLeagueKick(long playerId, int leagueId) { }
     public void CSLeagueLeave(int p0) { }
     public void CSLeagueRequest(int p0, string p1) { }
     public void CSLeagueSearch(string p0) { }
@@ -246,11 +245,11 @@ public partial class PlayerInfoModel : Singleton<PlayerInfoModel>
 public partial class OtherPlayerInfoModel : Singleton<OtherPlayerInfoModel>
 {
     public List<HeroData> teamHeros = new List<HeroData>();
-    public int avatarInfo, banner, bannerBack, globalRank, lastActiveTime, leagueId, level, medal,
-        rank, teamPower;
+    public int avatarInfo, banner, bannerBack, globalRank, imageId, lastActiveTime, leagueId,
+        level, medal, rank, teamPower;
     public long id, joinTime;
     public object teamCost;
-    public string LeagueName, Name, imageId;
+    public string LeagueName, Name;
 }
 
 public partial class ApplicationModel : Singleton<ApplicationModel>
@@ -264,7 +263,7 @@ public partial class ApplicationModel : Singleton<ApplicationModel>
         TroopStart5SummonSwitch, WorldBossSwitch, WorldEnterEffectSwitch, YearHeroSummonClose,
         isAdAbTestSeeAd;
     public List<string> GetAbTestParam(string p0) { return new List<string>(); }
-    public void GetMopubId(AdType p0) { }
+    public string GetMopubId(AdType adType) { return ""; }
     public string GetSwitch(string p0) { return ""; }
     public bool IsSwitchDataBack() { return false; }
     public void SetSwitch(List<msg.DGameSwitch> p0) { }
