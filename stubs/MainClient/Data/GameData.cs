@@ -87,10 +87,11 @@ public partial class TroopData
 
 public partial class TeamData
 {
+    public Dictionary<int, int> artifactDict = new Dictionary<int, int>();
     public Dictionary<int, int> heroDict = new Dictionary<int, int>();
+    public Dictionary<int, int> troopDict = new Dictionary<int, int>();
     public List<int> itemList = new List<int>();
-    public int artifactDict, teamId;
-    public int[] troopDict;
+    public int teamId;
     public string TeamName;
     public void Clear() { }
     public ArtifactData GetArtifactData(int p0) { return default(ArtifactData); }

@@ -246,9 +246,8 @@ public partial class OtherPlayerInfoModel : Singleton<OtherPlayerInfoModel>
 {
     public List<HeroData> teamHeros = new List<HeroData>();
     public int avatarInfo, banner, bannerBack, globalRank, imageId, lastActiveTime, leagueId,
-        level, medal, rank, teamPower;
+        level, medal, rank, teamCost, teamPower;
     public long id, joinTime;
-    public object teamCost;
     public string LeagueName, Name;
 }
 

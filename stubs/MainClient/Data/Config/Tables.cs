@@ -11,13 +11,12 @@ public partial class ConfActiveCoordinate : ConfTable<ConfActiveCoordinate>
 public partial class ConfActiveInfo : ConfTable<ConfActiveInfo>
 {
     public int activeMainType, activeType, assistID, attackQuestData, battleData, battleSkill,
-        battleSkill2, battleSkill3, battleSkill4, battlefield, difficult, enemyPower, energy,
-        enterBattleData, enterQuestData, failedQuestData, firstEnterBattleData, firstKillWaveData,
-        killWaveData, levelConvertPiece, levelSameColorPiece, manaCast, manaMax, needLevel, nextSn,
-        rewardID, score, showID, showNumber, showType, specialAttackId, stage, stageSE, teamId,
-        unlock, victoryQuestData, winQuestData;
+        battleSkill2, battleSkill3, battleSkill4, battlefield, counterElement, difficult,
+        enemyPower, energy, enterBattleData, enterQuestData, failedQuestData, firstEnterBattleData,
+        firstKillWaveData, killWaveData, levelConvertPiece, levelSameColorPiece, manaCast, manaMax,
+        needLevel, nextSn, rewardID, score, showID, showNumber, showType, specialAttackId, stage,
+        stageSE, teamId, unlock, victoryQuestData, winQuestData;
     public int[] bossList, choseBuff, enemyList;
-    public object counterElement;
     public string basicIcon, extraIcon, name, unlockTime;
 }
 
@@ -370,7 +369,7 @@ public partial class ConfHeroUpgrade : ConfTable<ConfHeroUpgrade>
 
 public partial class ConfHuman : ConfTable<ConfHuman>
 {
-    public object teamCost;
+    public int teamCost;
 }
 
 public partial class ConfHumanAttribute : ConfTable<ConfHumanAttribute>
@@ -445,7 +444,7 @@ public partial class ConfMineActiveShow : ConfTable<ConfMineActiveShow>
 
 public partial class ConfMineTemplate : ConfTable<ConfMineTemplate>
 {
-    public object level;
+    public int level;
     public string icon, name;
 }
 
@@ -555,12 +554,13 @@ public partial class ConfSummonGemsGoods : ConfTable<ConfSummonGemsGoods>
 public partial class ConfSummonGroups : ConfTable<ConfSummonGroups>
 {
     public int diamond10Cost, diamond30Cost, diamondCost, dropId, featureHeroNum, getGiftNum,
-        hideHeroId, mutex, priority, recommendHero, sign, tokenCnt, tokenSn, troopGroupId;
+        hideHeroId, monthRateValue, mutex, priority, recommendHero, secretRateValue, sign,
+        tokenCnt, tokenSn, troopGroupId;
     public int[] featureHeroId, otherFeatureHeroId;
-    public object monthRateValue, rateTipsValue, secretRateValue;
     public string atlantisTitleBg, bgImage, cardBg, monthRateDesc, monthRateTitle, name,
-        rateTipsDesc, rateTipsTitle, recommendBg, recommendDesc, recommendDescCaption,
-        recommendFrame, recommendTitle, resultLanguage, secretRateDesc, secretRateTitle, tip;
+        rateTipsDesc, rateTipsTitle, rateTipsValue, recommendBg, recommendDesc,
+        recommendDescCaption, recommendFrame, recommendTitle, resultLanguage, secretRateDesc,
+        secretRateTitle, tip;
 }
 
 public partial class ConfTalent : ConfTable<ConfTalent>
