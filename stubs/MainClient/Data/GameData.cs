@@ -32,7 +32,7 @@ public partial class AllianceTitanData
 
     public void SetAllianceTitanBattleResult(msg.SCBattleResult result) { BattleResult = result; }
 
-    public void GetAllianceTitanInfo(int p0) { }
+    public void GetAllianceTitanInfo(int value) { }
 }
 
 public partial class LevelInfo
@@ -45,11 +45,44 @@ public partial class ChapterInfo
 {
     public LevelInfo CurLevelInfo;
     public int Index;
-    public bool IsLastLevel(int p0) { return false; }
+    public bool IsLastLevel(int value) { return false; }
 }
 
 public partial class HeroData
 {
+    /// <summary>Fills the hero from the server's record.</summary>
+    public void InitData(msg.DHero hero)
+    {
+        Dhero = hero;
+        ID = hero.id;
+        HeroLevel = hero.level;
+        IsLock = hero.locked;
+        IsNew = hero.isNew;
+        ConfHero = ConfHero.Get(hero.confId);
+    }
+
+    public void InitData(msg.DHero hero, int atk, int def, int hp, int assistAtk, int assistDef, int assistHp)
+    {
+        InitData(hero);
+        Attack = atk;
+        Defence = def;
+        Hp = hp;
+        AssistAtk = assistAtk;
+        AssistDef = assistDef;
+        AssistHp = assistHp;
+    }
+
+    /// <summary>A hero made from its config row alone.</summary>
+    public void InitDataBySn(int sn, int level) { InitDataBySn(sn, level, 0, 0, 0); }
+    public void InitDataBySn(int sn, int level, int grade) { InitDataBySn(sn, level, grade, 0, 0); }
+
+    public void InitDataBySn(int sn, int level, int grade, int breakCount, int skillLevel)
+    {
+        ConfHero = ConfHero.Get(sn);
+        HeroLevel = level;
+        Dhero = new msg.DHero { confId = sn, level = level, grade = grade, breakCount = breakCount, skillLevel = skillLevel };
+    }
+
     public ArtifactData carryArtifact;
     public ConfClass ConfClass;
     public ConfHero ConfHero;
@@ -62,16 +95,11 @@ public partial class HeroData
         HeroMaxEvolveLevel, Hp, ID, SuperElementMaxUseCount, TeamCost;
     public msg.DHero Dhero;
     public string Name;
-    public void CreateBalanceHeroData(HeroData p0) { }
-    public void InitAllianceWarData(object p0, int p1, int p2, int p3, int p4, int p5, int p6, int p7) { }
-    public void InitData(msg.DHero p0) { }
-    public void InitData(msg.DHero p0, int p1, int p2, int p3, int p4, int p5, int p6) { }
-    public void InitDataBySn(int p0, int p1) { }
-    public void InitDataBySn(int p0, int p1, int p2) { }
-    public void InitDataBySn(int p0, int p1, int p2, int p3, int p4) { }
-    public void InitTalentPro(int p0, List<int> p1, ref int p2, ref int p3, ref int p4) { }
+    public void CreateBalanceHeroData(HeroData heroData) { }
+    public void InitAllianceWarData(object arg, int value1, int value2, int value3, int value4, int value5, int value6, int value7) { }
+    public void InitTalentPro(int value1, List<int> ints, ref int value2, ref int value3, ref int value4) { }
     public static bool IsInTeam(HeroData hero) { return false; }
-    public void PreviewEvolveProperty(int p0, out int p1, out int p2, out int p3) { p1 = default; p2 = default; p3 = default; }
+    public void PreviewEvolveProperty(int value1, out int value2, out int value3, out int value4) { value2 = default; value3 = default; value4 = default; }
     public static int TeamSort(HeroData hero) { return 0; }
 }
 
@@ -80,8 +108,8 @@ public partial class TroopData
     public ConfTroops ConfTroops;
     public bool IsNew;
     public int GradeLevel, ID, Level, Star, TeamPower;
-    public void InitDataByListID(int p0) { }
-    public void InitDataByListID(int p0, int p1) { }
+    public void InitDataByListID(int value) { }
+    public void InitDataByListID(int value1, int value2) { }
     public static int TeamSort(TroopData troop) { return 0; }
 }
 
@@ -94,24 +122,30 @@ public partial class TeamData
     public int teamId;
     public string TeamName;
     public void Clear() { }
-    public ArtifactData GetArtifactData(int p0) { return default(ArtifactData); }
-    public ArtifactData GetBalanceArtifactData(int p0) { return default(ArtifactData); }
-    public HeroData GetBalanceHeroData(int p0) { return default(HeroData); }
-    public void GetBalanceTeamCostAndPower(out int p0, out int p1) { p0 = default; p1 = default; }
-    public TroopData GetBalanceTroopData(int p0) { return default(TroopData); }
-    public HeroData GetHeroData(int p0) { return default(HeroData); }
-    public void GetTeamCostAndPower(out int p0, out int p1) { p0 = default; p1 = default; }
-    public TroopData GetTroopData(int p0) { return default(TroopData); }
+    public ArtifactData GetArtifactData(int value) { return null; }
+    public ArtifactData GetBalanceArtifactData(int value) { return null; }
+    public HeroData GetBalanceHeroData(int value) { return null; }
+    public void GetBalanceTeamCostAndPower(out int value1, out int value2) { value1 = default; value2 = default; }
+    public TroopData GetBalanceTroopData(int value) { return null; }
+    public HeroData GetHeroData(int value) { return null; }
+    public void GetTeamCostAndPower(out int value1, out int value2) { value1 = default; value2 = default; }
+    public TroopData GetTroopData(int value) { return null; }
     public bool TeamHeroIsEmpty() { return false; }
     public bool TeamHeroIsFull() { return false; }
 }
 
 public partial class ItemData
 {
+    /// <summary>An item of config sn held num times.</summary>
+    public void InitDataBySn(int sn, int num)
+    {
+        ConfItem = ConfItem.Get(sn);
+        Num = num;
+    }
+
     public ConfItem ConfItem;
     public bool IsNew;
     public int ID, NewAmount, Num;
-    public void InitDataBySn(int p0, int p1) { }
 }
 
 public partial class ArtifactData
@@ -123,10 +157,10 @@ public partial class ArtifactData
     public UnityEngine.Sprite IconSprite, ItemIconSprite, SmallIconSprite;
     public bool IsNew, Locked;
     public int Exp, Id, Level, Power, Rank, Sn;
-    public void SetArtifactData(ArtifactData p0) { }
-    public void SetArtifactDataBySn(int p0) { }
-    public void SetArtifactDataBySn(int p0, int p1) { }
-    public void SetArtifactDataBySn(int p0, int p1, int p2) { }
+    public void SetArtifactData(ArtifactData artifactData) { }
+    public void SetArtifactDataBySn(int value) { }
+    public void SetArtifactDataBySn(int value1, int value2) { }
+    public void SetArtifactDataBySn(int value1, int value2, int value3) { }
     public static int TeamSort(ArtifactData artifact) { return 0; }
 }
 
@@ -160,7 +194,7 @@ public partial class RewardData
 
 public partial class SpecialSkillInfo : UnityEngine.MonoBehaviour
 {
-    public void InitSpecialSkillInfo(int p0, HeroData p1, OpenHeroInfoType p2) { }
+    public void InitSpecialSkillInfo(int value, HeroData heroData, OpenHeroInfoType openHeroInfoType) { }
     public void ResetScrollRectPos() { }
 }
 

@@ -23,21 +23,21 @@ public partial class TalentModel : Singleton<TalentModel>
 
     public bool TalentSwitch;
     public bool CheckTalentAccwiz() { return false; }
-    public object GetCollegeBuildingLevel() { return default(object); }
-    public Dictionary<TalentModel.StatType, int> GetTalentAddition(List<int> p0, ref int p1, ref int p2) { return new Dictionary<TalentModel.StatType, int>(); }
-    public bool IsOpenTalentTab(int p0, OpenHeroInfoType p1) { return false; }
+    public object GetCollegeBuildingLevel() { return null; }
+    public Dictionary<TalentModel.StatType, int> GetTalentAddition(List<int> ints, ref int value1, ref int value2) { return new Dictionary<TalentModel.StatType, int>(); }
+    public bool IsOpenTalentTab(int value, OpenHeroInfoType openHeroInfoType) { return false; }
     public bool TalentCloseTip() { return false; }
     public bool TalentLockTip() { return false; }
 }
 
 public partial class AllianceNotificationModel : Singleton<AllianceNotificationModel>
 {
-    public void ShowAllianceTitanHuntResult(int p0) { }
+    public void ShowAllianceTitanHuntResult(int value) { }
     public void ShowAllianceTwiceNotarize(object arg) { }
-    public void ShowAllianceTwiceNotarizeOneOK(string p0, string p1, string p2) { }
-    public void ShowAllianceTwiceNotarizeOneTwoButton(string p0, string p1, string p2, string p3, System.Action p4) { }
-    public void ShowAllianceWindow(object p0) { }
-    public void ShowErrorTip(AllianceError p0) { }
+    public void ShowAllianceTwiceNotarizeOneOK(string text1, string text2, string text3) { }
+    public void ShowAllianceTwiceNotarizeOneTwoButton(string text1, string text2, string text3, string text4, System.Action callback) { }
+    public void ShowAllianceWindow(object arg) { }
+    public void ShowErrorTip(AllianceError allianceError) { }
 }
 
 public partial class HeroBreakThroughModel : Singleton<HeroBreakThroughModel>
@@ -69,17 +69,17 @@ public partial class HeroModel : Singleton<HeroModel>
     public HeroData m_RemainOldHeroData;
     public System.Action OnUpdate;
     public bool IsAllDataFull, IsAssistantCardEnough, IsItemUseEnough, IsMainCardEnough;
-    public void CSHeroGrowUp(int p0, List<msg.DHeroGrowUpItem> p1, List<msg.DHeroGrowUpItem> p2) { }
+    public void CSHeroGrowUp(int value, List<msg.DHeroGrowUpItem> dHeroGrowUpItems1, List<msg.DHeroGrowUpItem> dHeroGrowUpItems2) { }
     public void ClearHeroIDs() { }
     public void ClearNewState() { }
-    public string GetEffectName(int p0) { return ""; }
+    public string GetEffectName(int value) { return ""; }
     public ConfHeroEvolve GetHeroEvolveInfo(int type, int relation, int grade) { return null; }
-    public bool IsAssistantCard(HeroData p0) { return false; }
-    public bool IsSameNameCard(HeroData p0) { return false; }
-    public bool IsSelectHero(int p0) { return false; }
-    public bool IsTrainerCard(HeroData p0) { return false; }
-    public void RefreshHeroIDInfo(int p0) { }
-    public void RemoveHeroIDs(int p0) { }
+    public bool IsAssistantCard(HeroData heroData) { return false; }
+    public bool IsSameNameCard(HeroData heroData) { return false; }
+    public bool IsSelectHero(int value) { return false; }
+    public bool IsTrainerCard(HeroData heroData) { return false; }
+    public void RefreshHeroIDInfo(int value) { }
+    public void RemoveHeroIDs(int value) { }
 }
 
 public partial class TroopModel : Singleton<TroopModel>
@@ -131,10 +131,10 @@ public partial class PlayerModel : Singleton<PlayerModel>
     public long ID, Ore, PeopleNum;
     public string FBName, LanguageSetting, LocaleLanguage, Name, mShortCode, mShortToken;
     public int GetLackTokForGem(long lack, int table) { return 0; }
-    public int GetTokForString(string p0) { return 0; }
-    public string GetTokText(string p0) { return ""; }
-    public bool IsUseVoucherPay(string p0) { return false; }
-    public void SetGlobalRank(int p0) { }
+    public int GetTokForString(string text) { return 0; }
+    public string GetTokText(string text) { return ""; }
+    public bool IsUseVoucherPay(string text) { return false; }
+    public void SetGlobalRank(int value) { }
 }
 
 public partial class ItemModel : Singleton<ItemModel>
@@ -168,11 +168,11 @@ public partial class ItemModel : Singleton<ItemModel>
 
     public System.Action OnUpdate;
     public void ClearNewState() { }
-    public msg.DHumanBuff GetAddItemRes() { return default(msg.DHumanBuff); }
-    public string GetItemEndTime(int p0) { return ""; }
-    public List<ItemData> GetItemForTypeAndStar(int p0, int p1) { return new List<ItemData>(); }
-    public msg.DHumanBuff GetQuestSweepItem() { return default(msg.DHumanBuff); }
-    public bool IsItemBeyondEndTime(int p0) { return false; }
+    public msg.DHumanBuff GetAddItemRes() { return null; }
+    public string GetItemEndTime(int value) { return ""; }
+    public List<ItemData> GetItemForTypeAndStar(int value1, int value2) { return new List<ItemData>(); }
+    public msg.DHumanBuff GetQuestSweepItem() { return null; }
+    public bool IsItemBeyondEndTime(int value) { return false; }
 }
 
 public partial class AllianceModel : Singleton<AllianceModel>
@@ -188,15 +188,15 @@ public partial class AllianceModel : Singleton<AllianceModel>
         RequiredMinTrophies, RequiredUnitTrophies, TitanBackScreenId, WarBackScreenId, WarSkillId;
     public msg.DMatchInfo MatchInfo;
     public bool AllianceBossShowHarpoonHit() { return false; }
-    public void CSCanRequest(int p0) { }
-    public void CSCreateLeague(string p0, string p1, int p2, int p3, bool p4, int p5, int p6, List<int> p7) { }
-    public void CSGetLeagueInfo(long p0) { }
+    public void CSCanRequest(int value) { }
+    public void CSCreateLeague(string text1, string text2, int value1, int value2, bool flag, int value3, int value4, List<int> ints) { }
+    public void CSGetLeagueInfo(long value) { }
     public void CSLeagueChangeRank(long playerId, int rank, int leagueId, AllianceError error) { }
     public void CSLeagueDismiss(int leagueId, long playerId) { }
     public void CSLeagueKick(long playerId, int leagueId) { }
-    public void CSLeagueLeave(int p0) { }
-    public void CSLeagueRequest(int p0, string p1) { }
-    public void CSLeagueSearch(string p0) { }
+    public void CSLeagueLeave(int value) { }
+    public void CSLeagueRequest(int value, string text) { }
+    public void CSLeagueSearch(string text) { }
     public int GetAllianceCreateCost() { return 0; }
     public int GetOpenAllianceNeedLevel() { return 0; }
     public bool IsOpenAlliance() { return false; }
@@ -216,12 +216,12 @@ public partial class MineBattleModel : Singleton<MineBattleModel>
     public string matchReward;
     public bool CheckMineWar1Accwiz() { return false; }
     public bool CheckMineWar2Accwiz() { return false; }
-    public msg.DMineTeamInfo GetDMineTeamInfo(int p0) { return default(msg.DMineTeamInfo); }
-    public int GetEnergyByTeamId(int p0) { return 0; }
+    public msg.DMineTeamInfo GetDMineTeamInfo(int value) { return null; }
+    public int GetEnergyByTeamId(int value) { return 0; }
     public bool IsMineWarClose() { return false; }
-    public void RequestMineInfo(int p0) { }
-    public void RequestMineInfo(int p0, bool p1, bool p2) { }
-    public void RequestMineInfo(int p0, bool p1, bool p2, bool p3) { }
+    public void RequestMineInfo(int value) { }
+    public void RequestMineInfo(int value, bool flag1, bool flag2) { }
+    public void RequestMineInfo(int value, bool flag1, bool flag2, bool flag3) { }
 }
 
 public partial class ArtifactModel : Singleton<ArtifactModel>
@@ -229,9 +229,9 @@ public partial class ArtifactModel : Singleton<ArtifactModel>
     public bool HasArtifactFurnace, IsArtifactSwitch, IsOpen;
     public void ClearNewState() { }
     public List<ArtifactData> GetArtifactDatas() { return new List<ArtifactData>(); }
-    public List<ArtifactData> GetArtifactDatas(int p0) { return new List<ArtifactData>(); }
-    public string GetEffectName(int p0) { return ""; }
-    public List<ArtifactData> GetSameRelationArtifact(int p0) { return new List<ArtifactData>(); }
+    public List<ArtifactData> GetArtifactDatas(int value) { return new List<ArtifactData>(); }
+    public string GetEffectName(int value) { return ""; }
+    public List<ArtifactData> GetSameRelationArtifact(int value) { return new List<ArtifactData>(); }
     public bool IsArtifactClose() { return false; }
 }
 
@@ -261,55 +261,55 @@ public partial class ApplicationModel : Singleton<ApplicationModel>
         S5_MAP_SPECIAL_CONTROL, ShopVoucherSwitch, SuperElementSummonSwitch, TournamentSwitch,
         TroopStart5SummonSwitch, WorldBossSwitch, WorldEnterEffectSwitch, YearHeroSummonClose,
         isAdAbTestSeeAd;
-    public List<string> GetAbTestParam(string p0) { return new List<string>(); }
+    public List<string> GetAbTestParam(string text) { return new List<string>(); }
     public string GetMopubId(AdType adType) { return ""; }
-    public string GetSwitch(string p0) { return ""; }
+    public string GetSwitch(string text) { return ""; }
     public bool IsSwitchDataBack() { return false; }
-    public void SetSwitch(List<msg.DGameSwitch> p0) { }
+    public void SetSwitch(List<msg.DGameSwitch> dGameSwitchs) { }
 }
 
 public partial class DataCollectionManager : Singleton<DataCollectionManager>
 {
-    public void AttackEQuestDataCollection(int p0, int p1) { }
-    public void AttackMissionCollection(int p0, int p1) { }
-    public void AttackQuestCollection(int p0, int p1) { }
-    public void EQuestEnterBattleCollection(int p0, int p1) { }
-    public void EQuestFirstEnterBattleCollection(int p0, int p1) { }
-    public void EQuestFirstKillWaveCollection(int p0, int p1, int p2) { }
-    public void EQuestKillWaveCollection(int p0, int p1, int p2) { }
-    public void EnterBattleCollection(int p0, int p1) { }
-    public void EnterEQuestDataCollection(int p0, int p1) { }
-    public void EnterMissionCollection(int p0, int p1) { }
+    public void AttackEQuestDataCollection(int value1, int value2) { }
+    public void AttackMissionCollection(int value1, int value2) { }
+    public void AttackQuestCollection(int value1, int value2) { }
+    public void EQuestEnterBattleCollection(int value1, int value2) { }
+    public void EQuestFirstEnterBattleCollection(int value1, int value2) { }
+    public void EQuestFirstKillWaveCollection(int value1, int value2, int value3) { }
+    public void EQuestKillWaveCollection(int value1, int value2, int value3) { }
+    public void EnterBattleCollection(int value1, int value2) { }
+    public void EnterEQuestDataCollection(int value1, int value2) { }
+    public void EnterMissionCollection(int value1, int value2) { }
     public void EnterPayDataCollection(long type, string productId, string extra = "") { }
-    public void EnterQuestCollection(int p0, int p1) { }
-    public void FailedEQuestDataCollection(int p0, int p1, int p2, int p3, int p4) { }
-    public void FailedMissionDataCollection(int p0, int p1, int p2) { }
-    public void FailedQuestDataCollection(int p0, int p1, int p2) { }
-    public void FirstEnterBattleCollection(int p0) { }
-    public void FirstKillWaveCollection(int p0, int p1) { }
-    public void FirstQuestFirstKillWave(int p0, int p1, int p2) { }
-    public void KillWaveCollection(int p0, int p1, int p2) { }
-    public void LoadInviteCollection(int p0, int p1, string p2, string p3) { }
-    public void QuestEnterBattleCollection(int p0, int p1) { }
-    public void QuestFirstEnterBattleCollection(int p0, int p1) { }
-    public void QuestKillWaveCollection(int p0, int p1, int p2) { }
-    public void RaidDataCollection(int p0, int p1, int p2, object p3, object p4, int p5, int p6, object p7, object p8, int p9) { }
-    public void RechargeVipCollection(int p0, int p1) { }
-    public void SpecialSellBuyCollection(int p0) { }
-    public void SpecialSellShowCollection(int p0) { }
-    public void SpecialSellShowCollection(int p0, int p1) { }
-    public void SpecialSellShowCollection(int p0, int p1, int p2, int p3) { }
-    public void SpecialSellShowCollection(int p0, int p1, int p2, int p3, int p4) { }
-    public void SpecialSellShowCollection(int p0, int p1, int p2, int p3, int p4, int p5) { }
-    public void SummonClickDataCollection(int p0, int p1, string p2) { }
-    public void SummonClickDataCollection(int p0, int p1, string p2, int p3, int p4) { }
-    public void TaskDataCollection(int p0, string p1) { }
-    public void VictoryEQuestDataCollection(int p0, int p1, int p2, int p3, int p4) { }
-    public void VictoryMissionDataCollection(int p0, int p1, int p2) { }
-    public void VictoryQuestDataCollection(int p0, int p1, int p2) { }
-    public void WinEQuestDataCollection(int p0, int p1, int p2, int p3, int p4) { }
-    public void WinMissionDataCollection(int p0, int p1, int p2) { }
-    public void WinQuestDataCollection(int p0, int p1, int p2) { }
+    public void EnterQuestCollection(int value1, int value2) { }
+    public void FailedEQuestDataCollection(int value1, int value2, int value3, int value4, int value5) { }
+    public void FailedMissionDataCollection(int value1, int value2, int value3) { }
+    public void FailedQuestDataCollection(int value1, int value2, int value3) { }
+    public void FirstEnterBattleCollection(int value) { }
+    public void FirstKillWaveCollection(int value1, int value2) { }
+    public void FirstQuestFirstKillWave(int value1, int value2, int value3) { }
+    public void KillWaveCollection(int value1, int value2, int value3) { }
+    public void LoadInviteCollection(int value1, int value2, string text1, string text2) { }
+    public void QuestEnterBattleCollection(int value1, int value2) { }
+    public void QuestFirstEnterBattleCollection(int value1, int value2) { }
+    public void QuestKillWaveCollection(int value1, int value2, int value3) { }
+    public void RaidDataCollection(int value1, int value2, int value3, object arg1, object arg2, int value4, int value5, object arg3, object arg4, int value6) { }
+    public void RechargeVipCollection(int value1, int value2) { }
+    public void SpecialSellBuyCollection(int value) { }
+    public void SpecialSellShowCollection(int value) { }
+    public void SpecialSellShowCollection(int value1, int value2) { }
+    public void SpecialSellShowCollection(int value1, int value2, int value3, int value4) { }
+    public void SpecialSellShowCollection(int value1, int value2, int value3, int value4, int value5) { }
+    public void SpecialSellShowCollection(int value1, int value2, int value3, int value4, int value5, int value6) { }
+    public void SummonClickDataCollection(int value1, int value2, string text) { }
+    public void SummonClickDataCollection(int value1, int value2, string text, int value3, int value4) { }
+    public void TaskDataCollection(int value, string text) { }
+    public void VictoryEQuestDataCollection(int value1, int value2, int value3, int value4, int value5) { }
+    public void VictoryMissionDataCollection(int value1, int value2, int value3) { }
+    public void VictoryQuestDataCollection(int value1, int value2, int value3) { }
+    public void WinEQuestDataCollection(int value1, int value2, int value3, int value4, int value5) { }
+    public void WinMissionDataCollection(int value1, int value2, int value3) { }
+    public void WinQuestDataCollection(int value1, int value2, int value3) { }
 }
 
 public partial class MessageQueueManager : Singleton<MessageQueueManager>
@@ -336,19 +336,19 @@ public partial class GuideManager : Singleton<GuideManager>
 {
     public bool IsAccwiz, IsChapterMissionGuide, IsForceGuide, IsGuide, IsLocalGuideBattle;
     public int Id;
-    public void Add(int p0, UnityEngine.RectTransform p1) { }
-    public void Add(int p0, UnityEngine.RectTransform p1, Action p2) { }
-    public bool Contains(int p0) { return false; }
-    public bool IsCanMove(int p0, int p1) { return false; }
-    public bool IsCompleteAccwiz(int p0) { return false; }
+    public void Add(int value, UnityEngine.RectTransform rectTransform) { }
+    public void Add(int value, UnityEngine.RectTransform rectTransform, Action callback) { }
+    public bool Contains(int value) { return false; }
+    public bool IsCanMove(int value1, int value2) { return false; }
+    public bool IsCompleteAccwiz(int value) { return false; }
     public bool IsMatchOperate() { return false; }
     public bool IsNextMatchOperate() { return false; }
     public void Next() { }
-    public void Remove(int p0) { }
-    public bool SetAccwiz(int p0) { return false; }
-    public bool SetAccwiz(int p0, Action p1) { return false; }
-    public void SetGuideId(int p0) { }
-    public void StoryResourceDownload(int p0) { }
+    public void Remove(int value) { }
+    public bool SetAccwiz(int value) { return false; }
+    public bool SetAccwiz(int value, Action callback) { return false; }
+    public void SetGuideId(int value) { }
+    public void StoryResourceDownload(int value) { }
 }
 
 public partial class JumpManager : Singleton<JumpManager>
@@ -356,26 +356,26 @@ public partial class JumpManager : Singleton<JumpManager>
     public bool ChangeToScreenIsWorldMap;
     public int ChangeToScreen, WorldMapSeason;
     public void EnterHomeScreen() { }
-    public void EnterHomeScreen(bool p0) { }
-    public void EnterHomeScreen(bool p0, bool p1) { }
+    public void EnterHomeScreen(bool flag) { }
+    public void EnterHomeScreen(bool flag1, bool flag2) { }
     public bool EnterMapS1Screen() { return false; }
-    public bool EnterMapS1Screen(bool p0) { return false; }
-    public bool EnterMapS1Screen(bool p0, int p1, bool p2, bool p3) { return false; }
+    public bool EnterMapS1Screen(bool flag) { return false; }
+    public bool EnterMapS1Screen(bool flag1, int value, bool flag2, bool flag3) { return false; }
     public bool EnterMapS2Screen() { return false; }
     public bool EnterMapS3Screen() { return false; }
     public bool EnterMapS4Screen() { return false; }
     public bool EnterMapS5Screen() { return false; }
     public void EnterMapScreen() { }
-    public void EnterMapScreen(bool p0) { }
-    public void EnterMapScreen(bool p0, int p1, bool p2) { }
-    public void EnterQuestMineBattleScreen(bool p0, bool p1, int p2) { }
+    public void EnterMapScreen(bool flag) { }
+    public void EnterMapScreen(bool flag1, int value, bool flag2) { }
+    public void EnterQuestMineBattleScreen(bool flag1, bool flag2, int value) { }
     public void EnterQuestScreen() { }
-    public void EnterQuestScreen(bool p0) { }
-    public void EnterQuestScreen(bool p0, int p1) { }
-    public void EnterQuestScreen(bool p0, int p1, int p2, bool p3) { }
-    public void Jump(eJumpType p0, object[] p1) { }
-    public void Jump(eJumpType p0, int p1, bool p2) { }
-    public void Jump(eJumpType p0, int p1, int p2, bool p3) { }
+    public void EnterQuestScreen(bool flag) { }
+    public void EnterQuestScreen(bool flag, int value) { }
+    public void EnterQuestScreen(bool flag1, int value1, int value2, bool flag2) { }
+    public void Jump(eJumpType eJumpType, object[] objects) { }
+    public void Jump(eJumpType eJumpType, int value, bool flag) { }
+    public void Jump(eJumpType eJumpType, int value1, int value2, bool flag) { }
     public void JumpMapChapter(params object[] args) { }
     public bool S2ResourceNeedDownLoad() { return false; }
     public bool S3ResourceNeedDownLoad() { return false; }
@@ -388,26 +388,26 @@ public partial class SDKManager : Singleton<SDKManager>
     public bool IsDriftScreen;
     public string GetFCMToken() { return ""; }
     public string GetLanguage() { return ""; }
-    public void GetShortId(string p0) { }
+    public void GetShortId(string text) { }
     public void Login() { }
     public string SafeArea() { return ""; }
     public void SubmitData(string eventName, string price, string currency, string extra, string transId, string other) { }
-    public void SwitchShortCode(string p0) { }
-    public void VerifyShortCode(string p0) { }
+    public void SwitchShortCode(string text) { }
+    public void VerifyShortCode(string text) { }
 }
 
 public partial class BattleLogModel : Singleton<BattleLogModel>
 {
-    public void OnSCBattleLogInit(msg.SCBattleLogInit p0) { }
-    public void OnSCBattleLogUpdate(msg.SCBattleLogUpdate p0) { }
-    public void OnSCGetBattleLog(msg.SCGetBattleLog p0) { }
+    public void OnSCBattleLogInit(msg.SCBattleLogInit sCBattleLogInit) { }
+    public void OnSCBattleLogUpdate(msg.SCBattleLogUpdate sCBattleLogUpdate) { }
+    public void OnSCGetBattleLog(msg.SCGetBattleLog sCGetBattleLog) { }
 }
 
 public partial class PvpBoxModel : Singleton<PvpBoxModel>
 {
     public int progress, status;
     public long trigger;
-    public void SCPvpBattleBoxUpdate(msg.SCPvpBattleBoxUpdate p0) { }
+    public void SCPvpBattleBoxUpdate(msg.SCPvpBattleBoxUpdate sCPvpBattleBoxUpdate) { }
 }
 
 public partial class WorldMapModel : Singleton<WorldMapModel>
@@ -421,13 +421,13 @@ public partial class WorldMapModel : Singleton<WorldMapModel>
     public ChapterInfo GetChapterInfo(int chapter) { return null; }
     public ChapterInfo GetCurChapterInfo(int chapter) { return null; }
     public LevelInfo GetLevelInfo(int levelId) { return null; }
-    public List<int> GetPassHardLevels(object p0) { return new List<int>(); }
-    public List<int> GetPassLegendLevels(object p0) { return new List<int>(); }
-    public bool IsPassLevel(int p0) { return false; }
+    public List<int> GetPassHardLevels(object arg) { return new List<int>(); }
+    public List<int> GetPassLegendLevels(object arg) { return new List<int>(); }
+    public bool IsPassLevel(int value) { return false; }
     public void RefreshWorldMapPoint() { }
-    public void SCObtainChapterBoxReward(msg.SCObtainChapterBoxReward p0) { }
-    public void SCStageLevelInfoInit(msg.SCStageLevelInfoInit p0) { }
-    public void SetPassLevel(int p0) { }
+    public void SCObtainChapterBoxReward(msg.SCObtainChapterBoxReward sCObtainChapterBoxReward) { }
+    public void SCStageLevelInfoInit(msg.SCStageLevelInfoInit sCStageLevelInfoInit) { }
+    public void SetPassLevel(int value) { }
 }
 
 namespace Hot_Project
