@@ -180,9 +180,9 @@ public partial class AllianceInfo
 
 public partial class AllianceMemberInfo
 {
-    public int AvatarInfo, Level, Type;
-    public long JoinTime;
-    public string IconId, Name;
+    public int AvatarInfo, IconId, Level, Type;
+    public long Id, JoinTime;
+    public string Name;
     public bool IsCoLeader() { return false; }
     public bool IsLeader() { return false; }
 }

@@ -246,8 +246,8 @@ public partial class OtherPlayerInfoModel : Singleton<OtherPlayerInfoModel>
 {
     public List<HeroData> teamHeros = new List<HeroData>();
     public int avatarInfo, banner, bannerBack, globalRank, imageId, lastActiveTime, leagueId,
-        level, medal, rank, teamCost, teamPower;
-    public long id, joinTime;
+        level, rank, teamCost, teamPower;
+    public long id, joinTime, medal;
     public string LeagueName, Name;
 }
 
@@ -293,7 +293,7 @@ public partial class DataCollectionManager : Singleton<DataCollectionManager>
     public void QuestEnterBattleCollection(int value1, int value2) { }
     public void QuestFirstEnterBattleCollection(int value1, int value2) { }
     public void QuestKillWaveCollection(int value1, int value2, int value3) { }
-    public void RaidDataCollection(int value1, int value2, int value3, object arg1, object arg2, int value4, int value5, object arg3, object arg4, int value6) { }
+    public void RaidDataCollection(int value1, int value2, int value3, int value4, int value5, int value6, int value7, int value8, int value9, int value10) { }
     public void RechargeVipCollection(int value1, int value2) { }
     public void SpecialSellBuyCollection(int value) { }
     public void SpecialSellShowCollection(int value) { }
