@@ -90,7 +90,7 @@ namespace Hot_Project.BattleLogic
 									b.attackedNum = battleBuff.attackedNum;
 								}
 							}
-							else if (conf.type == ImpactType.Impact328_EnhanceDragonSlayerBuff)
+							else if (conf.type == (int)ImpactType.Impact328_EnhanceDragonSlayerBuff)
 							{
 								b.attackedNum = battleBuff.attackedNum;
 								if (conf.data2 == 1)
@@ -159,7 +159,7 @@ namespace Hot_Project.BattleLogic
 						// A replaced type 182 buff with data2 equal to 1 fires its per-buff skill
 						// from the original caster at this unit; with hits remaining the extra
 						// attack enum is 0, otherwise the buff type is passed.
-						if (battleBuff.getType() == conf.type && conf.type == ImpactType.BUFF_TRANSFER && battleBuff.getConf().data2 == 1)
+						if (battleBuff.getType() == conf.type && conf.type == (int)ImpactType.BUFF_TRANSFER && battleBuff.getConf().data2 == 1)
 						{
 							ConfSkill confSkill = ConfSkill.Get(battleBuff.getConf().buffPerSkillID);
 							if (confSkill != null)
@@ -1163,7 +1163,7 @@ namespace Hot_Project.BattleLogic
 						i--;
 					}
 				}
-				if (buff.conf.type == ImpactType.Impact372_GenerateResonanceGem)
+				if (buff.conf.type == (int)ImpactType.Impact372_GenerateResonanceGem)
 				{
 					this.SuperElementResist = buff;
 				}

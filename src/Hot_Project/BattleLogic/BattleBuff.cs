@@ -250,11 +250,11 @@ namespace Hot_Project.BattleLogic
 			{
 				result = Impact49.getInstance().Execute(targetHuman,conf,level,targetHuman,false,targetHuman.getModel());
 			}
-			else if (ImpactType.SUMMON_MINION_FOUR == this.conf.type)
+			else if ((int)ImpactType.SUMMON_MINION_FOUR == this.conf.type)
 			{
 				result = Impact148.getInstance().Execute(targetHuman,conf,level,targetHuman,false,targetHuman.getModel());
 			}
-			else if (ImpactType.Impact_214_Minion_Recover == this.conf.type)
+			else if ((int)ImpactType.Impact_214_Minion_Recover == this.conf.type)
 			{
 				result = Impact214_Minion_Recover.getInstance().Execute(targetHuman,conf,level,targetHuman,false,targetHuman.getModel());
 			}
@@ -280,7 +280,7 @@ namespace Hot_Project.BattleLogic
 			// True on every runRound that is a multiple of the period. Example: with period 3 this
 			// is rounds 3, 6 and 9. Type 271 can also expire early through its own check on the
 			// caster.
-			return (this.maxResistSkillRound > 0 && this.runRound > 0 && this.runRound % this.maxResistSkillRound == 0) || (this.conf.type == ImpactType.Impact271_ResistTriggerByBuff && Impact271_ResistTriggerByBuff.getInstance().IsExpired(startHuman.getModel(), startHuman, conf));
+			return (this.maxResistSkillRound > 0 && this.runRound > 0 && this.runRound % this.maxResistSkillRound == 0) || (this.conf.type == (int)ImpactType.Impact271_ResistTriggerByBuff && Impact271_ResistTriggerByBuff.getInstance().IsExpired(startHuman.getModel(), startHuman, conf));
 		}
 
 		/// <summary>
@@ -299,7 +299,7 @@ namespace Hot_Project.BattleLogic
 		/// </summary>
 		private void initAddValue()
 		{
-			if (this.conf.type == ImpactType.TALENTS_Wound_70 && targetHuman != null)
+			if (this.conf.type == (int)ImpactType.TALENTS_Wound_70 && targetHuman != null)
 			{
 				int num = -this.conf.num[this.getLevel() - 1];
 				if (this.conf.rate[this.getLevel() - 1] > 0)
@@ -365,7 +365,7 @@ namespace Hot_Project.BattleLogic
 			// The task counts an enemy once per qualifying round. That round must bring the
 			// reduction to at least Needattack within Needrounds. Param is written back because it
 			// is a value copied out of the dictionary.
-			if (model.getBattleType() == 1 && this.conf.type == ImpactType.ATK_BUFF && targetHuman != null && targetHuman.isMonster() && startHuman != null && model.task_ReduceEnemyAttact.ContainsKey(startHuman.heroId))
+			if (model.getBattleType() == 1 && this.conf.type == (int)ImpactType.ATK_BUFF && targetHuman != null && targetHuman.isMonster() && startHuman != null && model.task_ReduceEnemyAttact.ContainsKey(startHuman.heroId))
 			{
 				ReduceEnemyAttact.Param value = model.task_ReduceEnemyAttact[startHuman.heroId];
 				if (!value.IsSuccess)
@@ -592,7 +592,7 @@ namespace Hot_Project.BattleLogic
 			ConfImpact confImpact = this.getConf();
 			// Only type 283 with a skill set reacts after a skill is applied. A data1 between 1
 			// and 99 is a percent chance, and any other value always fires.
-			if (confImpact.buffPerSkillID <= 0 || confImpact.type != ImpactType.Impact283_OnSkillTrigger)
+			if (confImpact.buffPerSkillID <= 0 || confImpact.type != (int)ImpactType.Impact283_OnSkillTrigger)
 			{
 				return;
 			}
@@ -639,7 +639,7 @@ namespace Hot_Project.BattleLogic
 				return;
 			}
 			ConfImpact confImpact = this.getConf();
-			if (confImpact.data3 <= 0 || confImpact.type != ImpactType.Impact284_VanishOrAtkBuffAdd)
+			if (confImpact.data3 <= 0 || confImpact.type != (int)ImpactType.Impact284_VanishOrAtkBuffAdd)
 			{
 				return;
 			}

@@ -310,7 +310,7 @@ namespace Hot_Project.BattleLogic
                             dodgeBuff.getLevel(), t, true, Model);
                         checkTargetSkillEffectSuccessAnimParam.sameTimeShow.Add(param as BaseBattleImpactAnimParam);
                     }
-                    else if (dodgeConfImpact is { data1: 2, type: ImpactType.DODGE_BUFF })
+                    else if (dodgeConfImpact is { data1: 2, type: (int)ImpactType.DODGE_BUFF })
                     {
                         var param = new HurtParam
                         {
@@ -329,7 +329,7 @@ namespace Hot_Project.BattleLogic
                             BattleUnitHurtAnimParam = Mine.MBattleUnitHurtAnimParam
                         };
                     }
-                    else if (dodgeConfImpact is { data1: 3, type: ImpactType.DODGE_BUFF } && t.getMaxPower() > 0 && dodgeConfImpact.data2 > 0) {
+                    else if (dodgeConfImpact is { data1: 3, type: (int)ImpactType.DODGE_BUFF } && t.getMaxPower() > 0 && dodgeConfImpact.data2 > 0) {
                         // For example, data2 30 with max power 200 sets power to 60.
                         int param = (int) (dodgeConfImpact.data2 * t.getMaxPower() / 100f);
                         var param2 = ImpactSetPower.getInstance().Execute(t, param, Model, dodgeConfImpact);
@@ -529,7 +529,7 @@ namespace Hot_Project.BattleLogic
                             dodgeBuff.getConf(), dodgeBuff.getLevel(), t, true, model);
                         checkTargetSkillEffectSuccessAnimParam.sameTimeShow.Add(impactAnimParam as BaseBattleImpactAnimParam);
                     }
-                    else if (dodgeConfImpact is { data1: 2, type: ImpactType.DODGE_BUFF })
+                    else if (dodgeConfImpact is { data1: 2, type: (int)ImpactType.DODGE_BUFF })
                     {
                         var hurtParam = new HurtParam
                         {
@@ -548,7 +548,7 @@ namespace Hot_Project.BattleLogic
                             BattleUnitHurtAnimParam = mine.MBattleUnitHurtAnimParam
                         };
                     }
-                    else if (dodgeConfImpact is { data1: 3, type: ImpactType.DODGE_BUFF } && t.getMaxPower() > 0 && dodgeConfImpact.data2 > 0) {
+                    else if (dodgeConfImpact is { data1: 3, type: (int)ImpactType.DODGE_BUFF } && t.getMaxPower() > 0 && dodgeConfImpact.data2 > 0) {
                         int param = (int) (dodgeConfImpact.data2 * t.getMaxPower() / 100f);
                         var param2 = ImpactSetPower.getInstance().Execute(t, param, model, dodgeConfImpact);
                         if (param2 != null) 
@@ -2603,7 +2603,7 @@ namespace Hot_Project.BattleLogic
 
 		public static int getPowerPercent(AbstractBattleUnit t, ConfImpact impact)
 		{
-			if (impact.type != ImpactType.DAMAGE_POWER_PERCENT)
+			if (impact.type != (int)ImpactType.DAMAGE_POWER_PERCENT)
 			{
 				return 0;
 			}
@@ -2630,7 +2630,7 @@ namespace Hot_Project.BattleLogic
 
 		public static int getHpPercent2(AbstractBattleUnit t, ConfImpact impact)
 		{
-			if (impact.type != ImpactType.LOW_HP_HIGHT_DAMAGE)
+			if (impact.type != (int)ImpactType.LOW_HP_HIGHT_DAMAGE)
 			{
 				return 0;
 			}
@@ -2647,7 +2647,7 @@ namespace Hot_Project.BattleLogic
 		public static int getMinionPercent(AbstractBattleUnit t, ConfImpact impact)
 		{
 			int total = 0;
-			if (impact.type == ImpactType.MINION_ADD_ATK)
+			if (impact.type == (int)ImpactType.MINION_ADD_ATK)
 			{
 				System.Collections.Generic.List<BattleMinion> friendMinionList = t.getFriendMinionList();
 				for (int i = 0; i < friendMinionList.Count; i++)
@@ -2944,7 +2944,7 @@ namespace Hot_Project.BattleLogic
 				{
 					HotLog.Error("impact表中没有{0}", skill.impactFriend[i]);
 				}
-				else if (confImpact.type == ImpactType.ADD_POWER_KILL)
+				else if (confImpact.type == (int)ImpactType.ADD_POWER_KILL)
 				{
 					return confImpact;
 				}
@@ -2967,7 +2967,7 @@ namespace Hot_Project.BattleLogic
 				{
 					HotLog.Error("impact表没有配置sn:{0}", skill.impactEnemy[i]);
 				}
-				else if (confImpact.type == ImpactType.ADD_BUFF_KILL)
+				else if (confImpact.type == (int)ImpactType.ADD_BUFF_KILL)
 				{
 					return confImpact;
 				}
@@ -3145,7 +3145,7 @@ namespace Hot_Project.BattleLogic
 				{
 					HotLog.Error("impact表中没有{0}", impactEnemy[i]);
 				}
-				else if (confImpact.type == ImpactType.CLEAR_DEBUFF_DAMAGE)
+				else if (confImpact.type == (int)ImpactType.CLEAR_DEBUFF_DAMAGE)
 				{
 					return true;
 				}
@@ -3419,7 +3419,7 @@ namespace Hot_Project.BattleLogic
 			int damage = 0;
 			int rate = conf.rate[level - 1];
 			int layerRate = 0;
-			if (conf.type == ImpactType.SKILL_HURT_LAYER_ADD)
+			if (conf.type == (int)ImpactType.SKILL_HURT_LAYER_ADD)
 			{
 				layerRate = layer * conf.data1;
 			}
@@ -3490,7 +3490,7 @@ namespace Hot_Project.BattleLogic
 		/// <returns></returns>
 		public static bool IgnoreMinionShield(ConfImpact conf)
 		{
-			return conf.type == ImpactType.Ignore_Minion_Shield_216; //免疫小怪护盾;
+			return conf.type == (int)ImpactType.Ignore_Minion_Shield_216; //免疫小怪护盾;
 		}
 
 		/// <summary>
@@ -5527,7 +5527,7 @@ namespace Hot_Project.BattleLogic
                 {
                     HotLog.Error("impact表没有sn:{0}", impactFriend[i]);
                 }
-                else if (confImpact.type == ImpactType.DAMAGE_RECEIVE || confImpact.type == ImpactType.DAMAGE_RECEIVE_NEW)
+                else if (confImpact.type == (int)ImpactType.DAMAGE_RECEIVE || confImpact.type == (int)ImpactType.DAMAGE_RECEIVE_NEW)
                 {
                     return confImpact;
                 }
@@ -5545,7 +5545,7 @@ namespace Hot_Project.BattleLogic
                 {
                     HotLog.Error("impact表没有sn:{0}", impactEnemy[i]);
                 }
-                else if (confImpact.type == ImpactType.CLEAR_BUFF_HURT)
+                else if (confImpact.type == (int)ImpactType.CLEAR_BUFF_HURT)
                 {
                     return true;
                 }
@@ -5562,7 +5562,7 @@ namespace Hot_Project.BattleLogic
                 {
                     HotLog.Error("impact表没有sn:{0}", impactEnemy[i]);
                 }
-                else if (confImpact.type == ImpactType.KILL_UNIT_GET_MANA)
+                else if (confImpact.type == (int)ImpactType.KILL_UNIT_GET_MANA)
                 {
                     return true;
                 }
@@ -5754,7 +5754,7 @@ namespace Hot_Project.BattleLogic
 			int debuffRate = 0;
 			Utils.TryGetValue(confImpact.num, level - 1, out int baseValue);
 			Utils.TryGetValue(confImpact.rate, level - 1, out int rate);
-			if (confImpact.type == ImpactType.RECOVER && confImpact.data1 == 3)
+			if (confImpact.type == (int)ImpactType.RECOVER && confImpact.data1 == 3)
 			{
 				int allDeBuffCount = h.getAllDeBuffCount();
 				if (allDeBuffCount > confImpact.data3)
@@ -5768,14 +5768,14 @@ namespace Hot_Project.BattleLogic
 			// 350, before the recovery and ban modifiers.
 			long cure = (long) (baseValue + h.getMaxHp() * (rate + additionRate + debuffRate) / 100);
 
-			if (confImpact.type == ImpactType.LAST_RECOVER && confImpact.data1 == 1)
+			if (confImpact.type == (int)ImpactType.LAST_RECOVER && confImpact.data1 == 1)
 			{
 				cure += extraAddNum;
 			}
 
 			int recoverRate = FULL_PERCENT;
 			recoverRate += h.getReviceAdd();
-			if (confImpact.type == ImpactType.Impact424 && h != null)
+			if (confImpact.type == (int)ImpactType.Impact424 && h != null)
 			{
 				BattleBuff tempBuff = h.GetResistBuffWithType(419);
 				if (tempBuff != null)

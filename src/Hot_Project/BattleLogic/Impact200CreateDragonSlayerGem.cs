@@ -173,7 +173,7 @@ namespace Hot_Project.BattleLogic
             for (int index = 0; index < battleBuffs.Count; index++)
             {
                 var battleBuff = battleBuffs[index];
-                if (battleBuff.getConf().type == ImpactType.CreateDragonSlayerGem_200 || battleBuff.getConf().type == 201)
+                if (battleBuff.getConf().type == (int)ImpactType.CreateDragonSlayerGem_200 || battleBuff.getConf().type == 201)
                 {
                     resistBuff = battleBuff;
                     break;
@@ -189,7 +189,7 @@ namespace Hot_Project.BattleLogic
             }
             //生成rate为本体的直接幸运 + buff的直接幸运
             var rate = 0;
-            if (confImpact.type == ImpactType.CreateDragonSlayerGem_200)
+            if (confImpact.type == (int)ImpactType.CreateDragonSlayerGem_200)
             {
                 // For type 200 only the caster's own real skill rolls; skills triggered on a
                 // hosted unit skip generation entirely.

@@ -25,7 +25,7 @@ namespace Hot_Project.BattleLogic
             {
                 return null;
             }
-            if (buff == null || buff.conf == null || buff.conf.type != ImpactType.Impact328_EnhanceDragonSlayerBuff)
+            if (buff == null || buff.conf == null || buff.conf.type != (int)ImpactType.Impact328_EnhanceDragonSlayerBuff)
             {
                 return null;
             }
@@ -81,7 +81,7 @@ namespace Hot_Project.BattleLogic
             {
                 return null;
             }
-            if (buff == null || buff.conf == null || buff.conf.type != ImpactType.Impact328_EnhanceDragonSlayerBuff)
+            if (buff == null || buff.conf == null || buff.conf.type != (int)ImpactType.Impact328_EnhanceDragonSlayerBuff)
             {
                 return null;
             }

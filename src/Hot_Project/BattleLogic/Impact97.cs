@@ -63,7 +63,7 @@ namespace Hot_Project.BattleLogic
                 t.clearBuffAction(bb);
                 // Dragon-slayer transfer buffs need their enhancement removed separately, and its
                 // animation is played alongside.
-                if (bb.conf.type == ImpactType.Impact328_EnhanceDragonSlayerBuff)
+                if (bb.conf.type == (int)ImpactType.Impact328_EnhanceDragonSlayerBuff)
                 {
                     object result = Impact328_EnhanceDragonSlayerBuffTransfer.getInstance().ExecuteClearEnhanceDragonSlayerBuff(t, model, bb);
                     if (result != null)
@@ -95,7 +95,7 @@ namespace Hot_Project.BattleLogic
                         var bu = friendList[i];
                         if (bu.isCanSkillBuff())
                         {
-                            if (bbList[start].conf.type != ImpactType.Impact328_EnhanceDragonSlayerBuff)//对杀龙技能的临时处理
+                            if (bbList[start].conf.type != (int)ImpactType.Impact328_EnhanceDragonSlayerBuff)//对杀龙技能的临时处理
                             {
                                 bu.addBuff(bbList[start]);
                                 addbuffInfoAnim.Add(bu.MBattleUnitAddBuffAnimParam);
@@ -145,7 +145,7 @@ namespace Hot_Project.BattleLogic
                         {
                             if (bb.isCanSkillBuff())
                             {
-                                if (newbbList[start].conf.type != ImpactType.Impact328_EnhanceDragonSlayerBuff)
+                                if (newbbList[start].conf.type != (int)ImpactType.Impact328_EnhanceDragonSlayerBuff)
                                 {
                                     bb.addBuff(newbbList[start]);
                                     addbuffInfoAnim.Add(bb.MBattleUnitAddBuffAnimParam);
