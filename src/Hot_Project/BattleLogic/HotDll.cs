@@ -716,7 +716,7 @@ namespace Hot_Project.BattleLogic
                     t.GetUI()
                         .skillHurt(confImpact300, confImpact300.hitNum, confImpact300.hitTime, confImpact300.delayTime,
                             hurtDataAnim.damage, hurtDataAnim.playDamage,
-                            icon: confImpact300.buffIcon);
+                            damageIcon: confImpact300.buffIcon);
                     t.GetUI().RefreshHp();
                     t.HurtMovie(null);
                 }

@@ -30,12 +30,12 @@ namespace Hot_Project.BattleLogic
                 MatchItem curItem = HotSingleton<SysModel>.Instance.getItem(currentID);
                 if (curItem == null)
                     continue;
-                MatchItemData matchItemData = curItem.GetSpecialGemData();
+                Hot_Project.MatchItemData matchItemData = curItem.GetSpecialGemData();
                 if (matchItemData == null)
                     continue;
-                if (matchItemData.getSpecialGemType() == SpecialGemType.None)
+                if (matchItemData.specialGemType == SpecialGemType.None)
                     continue;
-                if (matchItemData.getSpecialGemOwnerType() == SpecialGemOwnerType.None)
+                if (matchItemData.specialGemOwnerType == SpecialGemOwnerType.None)
                     continue;
                 curItem.SetEnhanceSpecialGem(true, effectDelay, buffIcon);
             }
