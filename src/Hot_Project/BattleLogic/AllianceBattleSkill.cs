@@ -71,7 +71,7 @@ namespace Hot_Project.BattleLogic
             {
                 // Log fields in order: two -1 placeholders, side (1 when IsEnemy, else 2), skill
                 // sn and level.
-                var log = new BattleServerDetailLog(LogTypeEnum.COLLECT_ALLIANCE_SKILL, new[] { -1, -1, IsEnemy ? 1 : 2, confSkill.sn, this.level });
+                var log = new BattleServerDetailLog(BattleDetailLogType.NewSkillLog, new[] { -1, -1, IsEnemy ? 1 : 2, confSkill.sn, this.level });
                 Model.detailLogs.Add(log);
             }
 

@@ -76,7 +76,7 @@ namespace Hot_Project.BattleLogic
             // The log is written even when nothing was removed.
             if (model.pushLog)
             {
-                model.detailLogs.Add(new BattleServerDetailLog((int)BattleLogType.移除单位, new int[]
+                model.detailLogs.Add(new BattleServerDetailLog(BattleDetailLogType.RemoveMinion, new int[]
                 {
                     mine.getConfId(), mine.getPosition(), mine.isMonster() ? 1 : 2, impactSn, t.getConfId(), t.getPosition()
                 }));

@@ -44,7 +44,7 @@ namespace Hot_Project.BattleLogic
             mine.BattleUnitDead();
             if (model.pushLog)
             {
-                model.detailLogs.Add(new BattleServerDetailLog((int)BattleLogType.英雄单位复活, new int[] {mine.getConfId(), mine.getPosition(), mine.isMonster() ? 1 : 2}));
+                model.detailLogs.Add(new BattleServerDetailLog(BattleDetailLogType.HeroReviveBuff, new int[] {mine.getConfId(), mine.getPosition(), mine.isMonster() ? 1 : 2}));
             }
             // For example, 5000 max Hp with data1 30 gives 1500. This uses a float division that
             // truncates toward zero.
