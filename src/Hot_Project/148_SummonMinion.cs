@@ -45,7 +45,7 @@ namespace Hot_Project
                         }
                         // The minion is kept out of the scene here. Its entry animation is taken
                         // from AddMinionAnimParam right after each add.
-                        t.AddMinion(minion, addToScene: false);
+                        t.AddMinion(minion);
 
                         animParam.MinionAnimParamList.Add(t.AddMinionAnimParam);
                     }
