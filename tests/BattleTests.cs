@@ -5,7 +5,7 @@ using Xunit;
 // The battle simulation run through its own classes: a BattleInitInfo of battle type 12 with one
 // hero against pve waves, match inputs found on the 7 x 5 board, and the output events it sends.
 public class BattleTests : System.IDisposable {
-    const int HeroConf = 9101, MonsterSn = 9201, ArraySn = 1;
+    const int HeroConf = 9101, MonsterSn = 9201, ArraySn = 101;
 
     readonly List<BattleOutputEvent> events = new List<BattleOutputEvent>();
 
@@ -41,6 +41,9 @@ public class BattleTests : System.IDisposable {
     }
 
     BattleLogicModel Start(BattleInitInfo info) {
+        // The board and the monster line-up read the shipped hot tables (Array row 101, the blocks).
+        ConfigUtil.Folder = System.IO.Path.Combine(System.AppContext.BaseDirectory, "Config");
+        Hot_Project.HotConfFact.ReloadConfig();
         BattleOutputEventDispacther.Register(events.Add);
         BattleLogicManager.inst().Init();
         var model = new BattleLogicModel();
