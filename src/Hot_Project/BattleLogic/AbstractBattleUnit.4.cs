@@ -86,7 +86,7 @@ namespace Hot_Project.BattleLogic
         private void MinionBuffEffect()
         {
             //计算副将
-            this.minionBuffEffectParam = new global::BattleMinionBuffEffectAnimParam();
+            this.minionBuffEffectParam = new BattleMinionBuffEffectAnimParam();
             BattleMinionBuffEffectAnimParam battleMinionBuffEffectAnimParam = this.minionBuffEffectParam;
             if (this.minionList == null || this.minionList.Count == 0)
             {
@@ -153,13 +153,13 @@ namespace Hot_Project.BattleLogic
             }
             // Both round demon minion impacts run every round once any minion exists, and either
             // may return null when nothing happens.
-            AnimParamBase animParamBase = ImpactDemonMinionDead.getInstance().ExecuteRoundDemonMinion(this);
+            AnimParamBase animParamBase = (AnimParamBase)ImpactDemonMinionDead.getInstance().ExecuteRoundDemonMinion(this);
             if (animParamBase != null)
             {
                 if (battleMinionBuffEffectAnimParam.sameTimeShow == null) battleMinionBuffEffectAnimParam.sameTimeShow = new AnimParam4SameTimeShow();
                 battleMinionBuffEffectAnimParam.sameTimeShow.Add(animParamBase);
             }
-            AnimParamBase animParamBaseType2 = ImpactDemonMinionDead.getInstance().ExecuteRoundDemonMinionType2(this);
+            AnimParamBase animParamBaseType2 = (AnimParamBase)ImpactDemonMinionDead.getInstance().ExecuteRoundDemonMinionType2(this);
             if (animParamBaseType2 != null)
             {
                 if (battleMinionBuffEffectAnimParam.sameTimeShow == null) battleMinionBuffEffectAnimParam.sameTimeShow = new AnimParam4SameTimeShow();
@@ -172,7 +172,7 @@ namespace Hot_Project.BattleLogic
         /// </summary>
         public void countBuffEffect_1(BattleBuff buff, bool isTriggerDot)
         {
-            this.CountBuffEffectParam = new global::BattleCountBuffEffectAnimParam();
+            this.CountBuffEffectParam = new BattleCountBuffEffectAnimParam();
             BattleCountBuffEffectAnimParam count_buff = this.CountBuffEffectParam;
             buffEffect(buff, isTriggerDot);
             if (count_buff.buffEffectAnimParams == null)
@@ -189,7 +189,7 @@ namespace Hot_Project.BattleLogic
         }
         public void countBuffEffect_1(BattleBuff buff)
         {
-            this.CountBuffEffectParam = new global::BattleCountBuffEffectAnimParam();
+            this.CountBuffEffectParam = new BattleCountBuffEffectAnimParam();
             BattleCountBuffEffectAnimParam count_buff = this.CountBuffEffectParam;
             buffEffect(buff);
             if (count_buff.buffEffectAnimParams == null)
@@ -208,7 +208,7 @@ namespace Hot_Project.BattleLogic
         /// </summary>
         public void countBuffEffect()
         {
-            this.CountBuffEffectParam = new global::BattleCountBuffEffectAnimParam();
+            this.CountBuffEffectParam = new BattleCountBuffEffectAnimParam();
             BattleCountBuffEffectAnimParam count_buff = this.CountBuffEffectParam;
             this.MinionBuffEffect();
             count_buff.battleMinionBuffEffectAnimParam = this.minionBuffEffectParam;
@@ -367,7 +367,7 @@ namespace Hot_Project.BattleLogic
                     {
                         battleBuff.reduceRound(this.model, this.isMonster(), true);
                         #region 法术buff
-                        if (type == (int)BuffTypeEnum.SPELLBUFF)
+                        if (type == (int)ImpactType.Impact296_SpellBuff)
                         {
                             object ispell = Impact296_SpellBuff.getInstance().TriggerSkillEveryTurn(this, battleBuff, model);
                             if (ispell != null)
@@ -408,9 +408,9 @@ namespace Hot_Project.BattleLogic
                                     }
                                     else
                                     {
-                                        skill.SetTarget<BattleMonster, BattleHero>(battleBuff.targetHuman, model.getEnemies(), this.model.getAllHeros());
+                                        skill.SetTarget<BattleMonster, BattleHero>(battleBuff.targetHuman, model.getEnemies(), this.model.getAllHeros(), false);
                                     }
-                                    skill.DoEffect();
+                                    skill.DoEffect(null);
                                     if (skill.doEffectParam != null)
                                     {
                                         countBuffAnimParam.sameTimeShow.Add(skill.doEffectParam);
@@ -461,7 +461,7 @@ namespace Hot_Project.BattleLogic
                                 }
                                 countBuffAnimParam.BuffEffectParamList.Add(buffEffectParam);
                             }
-                            else if (battleBuff.getConf().type == (int)BuffTypeEnum.IMPACT_214)
+                            else if (battleBuff.getConf().type == (int)ImpactType.Impact_214_Minion_Recover)
                             {
                                 object impact_214 = Impact214_Minion_Recover.getInstance().Execute(battleBuff.targetHuman, battleBuff.getConf(), battleBuff.level, battleBuff.targetHuman, false, model);
                                 countBuffAnimParam.sameTimeShow.Add(impact_214);
@@ -563,7 +563,7 @@ namespace Hot_Project.BattleLogic
             }
             // IMPACT_182 casts from the buff's caster's side. All other buffs cast from this
             // unit's side.
-            if (buff.getType() == (int)BuffTypeEnum.IMPACT_182)
+            if (buff.getType() == (int)ImpactType.BUFF_TRANSFER)
             {
                 BattleSkill skill = new BattleSkill(model, ConfSkill.Get(buff.getConf().buffPerSkillID), this, buff.getLevel(), false, BattleLogicUtils.getImpact177DamageLevel(buff));
                 if (isMonster())
@@ -596,7 +596,7 @@ namespace Hot_Project.BattleLogic
                 }
                 else
                 {
-                    skill.DoEffect();
+                    skill.DoEffect(null);
                 }
                 skillEffect = skill.doEffectParam;
             }
@@ -926,7 +926,7 @@ namespace Hot_Project.BattleLogic
             }
             // The hurt animation parameter is pushed as the current child queue, so anything
             // queued during minion damage and death nests under it until BackParent below.
-            var battleMinionDeadDisappearAnimParam = new global::MinionHurtAnimParam();
+            var battleMinionDeadDisappearAnimParam = new MinionHurtAnimParam();
             HotSingleton<AddAnimParamManager>.Instance.AddAnimParam(battleMinionDeadDisappearAnimParam, InFunPos.SetChild);
             // num is the damage still unabsorbed; whatever remains after the loop is returned for
             // the owner to take.
@@ -1003,7 +1003,7 @@ namespace Hot_Project.BattleLogic
             }
             // The current queue is read back before BackParent, which still refers to this minion
             // hurt parameter.
-            this.MinionHurtAnimParam = HotSingleton<AddAnimParamManager>.Instance.CurQueue as global::MinionHurtAnimParam;
+            this.MinionHurtAnimParam = HotSingleton<AddAnimParamManager>.Instance.CurQueue as MinionHurtAnimParam;
             HotSingleton<AddAnimParamManager>.Instance.AddAnimParam(null, InFunPos.BackParent);
             HotSingleton<AddAnimParamManager>.Instance.ClearOnBackRoot();
             return num;
