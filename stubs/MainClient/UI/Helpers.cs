@@ -122,4 +122,3 @@ public enum SortingLayerEnum { UI }
 // Timer ids of the windows' loading timers (a free value).
 public static partial class WindowTimerType { public const int balanceLoading = 17; }
 public partial class Window_SetNameScript : UIWindow { public static int SelctSn; }
-public partial class RedDotModel { public static class RedPointType { public const int HeroList = 1201; } }
