@@ -2996,7 +2996,7 @@ public class BattleSkill
         if (impact473 != null) {
             var diffusionDebuf = impact473.getConf();
             if (diffusionDebuf != null) {
-                var aroundUnits = t.getNearTarget();
+                var aroundUnits = t.getNearTarget(false);
                 if (aroundUnits != null && aroundUnits.Count > 0) {
                     var isMinionAttack = Mine.isMinion();
                     for (int n = 0; n < aroundUnits.Count; n++) {
@@ -3247,7 +3247,7 @@ public class BattleSkill
         // for each one with the same impact and position.
         if (impact259 != null && t == SelectedTarget) {
             if (t.Hp <= 0) {
-                var aroundTargets = t.getNearTarget();
+                var aroundTargets = t.getNearTarget(false);
                 for (int i = 0; i < aroundTargets.Count; i++) {
                     nearTarget = aroundTargets[i];
                     if (nearTarget != t) {
@@ -3351,7 +3351,7 @@ public class BattleSkill
                                     immediateHurtSkillAnimParam.sameTimeShow.Add(anim2);
                                 }
 
-                                var aroundUnits = t.getNearTarget();
+                                var aroundUnits = t.getNearTarget(false);
                                 if (aroundUnits != null && aroundUnits.Count > 0) {
                                     for (int j = 0; j < aroundUnits.Count; j++) {
                                         var item = aroundUnits[j];
@@ -4096,8 +4096,8 @@ public class BattleSkill
                     if (buff != null) {
                         ConfImpact confBuff = buff.getConf();
                         if (confBuff != null) {
-                            if (confBuff.buffType == (int)ImpactBuffType.DEBUFF
-                                || confBuff.buffType2 == (int)ImpactBuffType.DEBUFF) {
+                            if (confBuff.buffType == (int)BuffType2.Debuff
+                                || confBuff.buffType2 == (int)BuffType2.Debuff) {
                                 result496 = true;
                                 break;
                             }
@@ -4286,7 +4286,7 @@ public class BattleSkill
                 playAnimDamage = BattleLogicUtils.countCommonSkillHurt(Model, Mine, t,
                     BattleLogicUtils.getAtk(Mine, false, true, t),
                     BattleLogicUtils.getDef(t, false, -1, Mine), fact,
-                    BattleLogicUtils.getElementDef(t, Mine.getRelation()),
+                    BattleLogicUtils.getElementDef(t, Mine.getRelation(), -1),
                     Model.getPvpExtraDamage(),
                     Mine.getEquipmentAttackDamageValue(),
                     t.getEquipmentAttackDamageValue(), Model.rand,
@@ -4397,7 +4397,7 @@ public class BattleSkill
                     BattleLogicUtils.getDef(t, true, -1, Mine),
                     confImpact.num[level - 1],
                     impactData + powerPercent, fact,
-                    BattleLogicUtils.getElementDef(t, Mine.getRelation()),
+                    BattleLogicUtils.getElementDef(t, Mine.getRelation(), -1),
                     elementExtraDamagePercent +
                     BattleLogicUtils.getElementExtraDamage(confImpact.type,
                         t.getRelation()),

@@ -34,12 +34,12 @@ public static partial class NumHelper {
 // The main screen's face (top and bottom bars); hidden while a full window is up.
 public static partial class UIFaceManager {
     public static bool Shown = true;
-    static readonly Dictionary<int, GameObject> elements = new Dictionary<int, GameObject>();
+    static readonly Dictionary<int, UIView> elements = new Dictionary<int, UIView>();
     public static void Show() { Shown = true; }
     public static void Hide() { Shown = false; }
-    public static GameObject GetUIElement(int id) {
-        if (!elements.TryGetValue(id, out var go)) elements[id] = go = new GameObject("UIFace" + id) { placeholder = true };
-        return go;
+    public static UIView GetUIElement(int id) {
+        if (!elements.TryGetValue(id, out var view)) { elements[id] = view = new UIView(); view.Build(id, "UIFace" + id); }
+        return view;
     }
 }
 
@@ -61,7 +61,7 @@ public partial class TimerClock {
 }
 public static partial class TimerManager {
     public static readonly Dictionary<int, TimerClock> Timers = new Dictionary<int, TimerClock>();
-    public static TimerClock Add(int id, float interval, float delay, int repeat, int unit) {
+    public static TimerClock Add(int id, float interval, float delay, int repeat, int unit = 1000) {
         var t = new TimerClock { Id = id, Interval = interval, Delay = delay, Repeat = repeat };
         Timers[id] = t;
         return t;
@@ -86,3 +86,39 @@ public partial class PoolManager : MonoBehaviour {
     public bool IsHasPool(string name) { return Pools.Contains(name); }
     public void ClearOnePool(string name) { Pools.Remove(name); }
 }
+
+public static partial class TimeUtil { public static Coroutine SetTimeOut(float seconds, Action action) { return UnityUtil.SetTimeOut(seconds, action); } }
+
+// Screen open data as key/value pairs: "Data", 1, "battleType", 2 ...
+public static partial class ToolFuncs {
+    public static System.Collections.Hashtable HashMap(params object[] pairs) {
+        var h = new System.Collections.Hashtable();
+        for (int i = 0; i + 1 < pairs.Length; i += 2) h[pairs[i]] = pairs[i + 1];
+        return h;
+    }
+}
+
+// The client's long-lived coroutine runners.
+public partial class AppEngine : MonoBehaviour {
+    static AppEngine instance;
+    public static AppEngine Instance { get { return instance != null ? instance : (instance = new GameObject("AppEngine").AddComponent<AppEngine>()); } }
+}
+public partial class CoroutineUtil : MonoBehaviour {
+    static CoroutineUtil inst;
+    public static CoroutineUtil Inst { get { return inst != null ? inst : (inst = new GameObject("CoroutineUtil").AddComponent<CoroutineUtil>()); } }
+}
+
+// The black fade between screens; it opens and closes at once here.
+public enum TransitionsState { Close, ENTER, Open, EXIT }
+public partial class BlackTransitionsManager : Singleton<BlackTransitionsManager> {
+    public TransitionsState State = TransitionsState.Close;
+    public void HideBlack(Action onHidden = null) { State = TransitionsState.Close; onHidden?.Invoke(); }
+}
+
+// Red-dot nodes of the map and the state a dot shows.
+public enum RedDotNode { QUESTMAPMINE, MAINLAND }
+public enum RedDotDataState { Unvisited, Small }
+public enum SortingLayerEnum { UI }
+// Timer ids of the windows' loading timers (a free value).
+public static partial class WindowTimerType { public const int balanceLoading = 17; }
+public partial class Window_SetNameScript : UIWindow { public static int SelctSn; }

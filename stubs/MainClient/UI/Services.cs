@@ -1,4 +1,4 @@
-// Stand-in for the main client's services: singletons, notifications, language texts, tips,
+// Stand-in for the main client's services: singletons, notifications, language texts,
 // the frame timer, red dots, sound, shaders, logging and the game settings.
 using System;
 using System.Collections.Generic;
@@ -77,7 +77,10 @@ public partial class RedDotManager : Singleton<RedDotManager> {
     }
     public void RemovePoint(int id, RedDot dot) { if (dots.TryGetValue(id, out var list)) list.Remove(dot); }
     public int GetPoint(RedDotType type) { return GetPoint((int)type); }
+    public void SetPoint(RedDotType type, int count, int extra = 0) { SetPoint((int)type, count, extra); }
     public void AddPoint(RedDotType type, RedDot dot) { AddPoint((int)type, dot); }
+    public void AddPoint<T>(int id, T dot) where T : RedDot { AddPoint(id, (RedDot)dot); }
+    public void RemovePoint<T>(int id, T dot) where T : RedDot { RemovePoint(id, (RedDot)dot); }
     public void RemovePoint(RedDotType type, RedDot dot) { RemovePoint((int)type, dot); }
 }
 
@@ -91,15 +94,16 @@ public partial class SoundManager : Singleton<SoundManager> {
 }
 
 public static partial class ShaderManager {
-    public static void SetEffect(Transform target, ShaderType type, bool includeChildren = true) { }
+    public static void SetEffect(Transform target, ShaderType type = ShaderType.Normal, bool includeChildren = true) { }
 }
 
 public partial class GameConfigManager : Singleton<GameConfigManager> {
     public bool IsFightingMsg, IsFightingMsgLog, TestPattern, FightPveTest;
 }
 
+public enum LogLevel { None, Log }
 public static partial class LogUtil {
-    public static int allowedLevel;
+    public static LogLevel allowedLevel = LogLevel.Log;
     public static void LogInfo(object message) { Debug.Log(message); }
     public static void LogFormat(string format, params object[] args) { Debug.Log(string.Format(format, args)); }
     public static void LogWarning(object message) { Debug.LogWarning(message); }
@@ -108,4 +112,7 @@ public static partial class LogUtil {
 }
 
 // Shader looks a UI part can take; nothing is drawn here.
-public enum ShaderType { Bright, BrokenMask, Common, Culling_Turn, Default, DisableState, Flash, FriendGray, GRAY, GRAY_SCALE, Gray, GrayScaleEffect, GrayShader, GrayWhite, Grayscale, GreyAndBright, LOCK, NONE, NORMAL, None, Normal, Null, ReadOnly, ReadOnlyReadOnly, ReadyboardGray, SPINE_GRAY, ShadderBlackish, Stink_Phase, UIGray, UIGrayScaleAlpha, UI_Gray, White, simple, vein }
+public enum ShaderType { 改变颜色, Bright, BrokenMask, Common, Culling_Turn, Default, DisableState, Flash, FriendGray, GRAY, GRAY_SCALE, Gray, GrayScaleEffect, GrayShader, GrayWhite, Grayscale, GreyAndBright, LOCK, NONE, NORMAL, None, Normal, Null, ReadOnly, ReadOnlyReadOnly, ReadyboardGray, SPINE_GRAY, ShadderBlackish, Stink_Phase, UIGray, UIGrayScaleAlpha, UI_Gray, White, simple, vein }
+
+// Sound ids the windows play by name (2002 as its name says; the others are free values).
+public static partial class ConstSound { public const int POP_COMMON = 2001, UI_WIN_OPEN = 2004, UI_commonCommon = 2005, SOUND_ID_2002 = 2002; }
