@@ -3,16 +3,6 @@
 using System;
 using System.Collections.Generic;
 
-public partial class RedDotModel : Singleton<RedDotModel>
-{
-    /// <summary>Red dot ids.</summary>
-    public static class RedPointType
-    {
-        public const int HeroList = 1;
-    }
-
-}
-
 public partial class TalentModel : Singleton<TalentModel>
 {
     public enum StatType
