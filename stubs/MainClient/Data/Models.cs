@@ -3,6 +3,27 @@
 using System;
 using System.Collections.Generic;
 
+/// <summary>A model that keeps the player's records of one kind by id.</summary>
+public abstract class DataModel<TModel, TData> : Singleton<TModel> where TModel : class, new() where TData : class
+{
+    protected readonly Dictionary<int, TData> datas = new Dictionary<int, TData>();
+
+    public void Add(int id, TData data) { datas[id] = data; }
+    public void UpdateData(int id, TData data) { datas[id] = data; }
+    public void Remove(int id) { datas.Remove(id); }
+    public bool ContainsKey(int id) { return datas.ContainsKey(id); }
+
+    public TData GetDataByKey(int id)
+    {
+        TData data;
+        return datas.TryGetValue(id, out data) ? data : null;
+    }
+
+    public int[] GetAllKeys() { return new List<int>(datas.Keys).ToArray(); }
+    public TData[] GetAllValues() { return new List<TData>(datas.Values).ToArray(); }
+    public int Length { get { return datas.Count; } }
+}
+
 public partial class TalentModel : Singleton<TalentModel>
 {
     public enum StatType
@@ -37,25 +58,8 @@ public partial class HeroBreakThroughModel : Singleton<HeroBreakThroughModel>
     public bool IsHeroBreak34Open() { return false; }
 }
 
-public partial class HeroModel : Singleton<HeroModel>
+public partial class HeroModel : DataModel<HeroModel, HeroData>
 {
-    private readonly Dictionary<int, HeroData> datas = new Dictionary<int, HeroData>();
-
-    public void Add(int id, HeroData data) { datas[id] = data; }
-    public void UpdateData(int id, HeroData data) { datas[id] = data; }
-    public void Remove(int id) { datas.Remove(id); }
-    public bool ContainsKey(int id) { return datas.ContainsKey(id); }
-
-    public HeroData GetDataByKey(int id)
-    {
-        HeroData data;
-        return datas.TryGetValue(id, out data) ? data : null;
-    }
-
-    public int[] GetAllKeys() { return new List<int>(datas.Keys).ToArray(); }
-    public HeroData[] GetAllValues() { return new List<HeroData>(datas.Values).ToArray(); }
-    public int Length { get { return datas.Count; } }
-
     public HeroData m_RemainOldHeroData;
     public System.Action OnUpdate;
     public bool IsAllDataFull, IsAssistantCardEnough, IsItemUseEnough, IsMainCardEnough;
@@ -72,25 +76,8 @@ public partial class HeroModel : Singleton<HeroModel>
     public void RemoveHeroIDs(int value) { }
 }
 
-public partial class TroopModel : Singleton<TroopModel>
+public partial class TroopModel : DataModel<TroopModel, TroopData>
 {
-    private readonly Dictionary<int, TroopData> datas = new Dictionary<int, TroopData>();
-
-    public void Add(int id, TroopData data) { datas[id] = data; }
-    public void UpdateData(int id, TroopData data) { datas[id] = data; }
-    public void Remove(int id) { datas.Remove(id); }
-    public bool ContainsKey(int id) { return datas.ContainsKey(id); }
-
-    public TroopData GetDataByKey(int id)
-    {
-        TroopData data;
-        return datas.TryGetValue(id, out data) ? data : null;
-    }
-
-    public int[] GetAllKeys() { return new List<int>(datas.Keys).ToArray(); }
-    public TroopData[] GetAllValues() { return new List<TroopData>(datas.Values).ToArray(); }
-    public int Length { get { return datas.Count; } }
-
     public System.Action OnUpdate;
 
     public bool HasTroopData(int id) { return datas.ContainsKey(id); }
@@ -127,25 +114,8 @@ public partial class PlayerModel : Singleton<PlayerModel>
     public void SetGlobalRank(int value) { }
 }
 
-public partial class ItemModel : Singleton<ItemModel>
+public partial class ItemModel : DataModel<ItemModel, ItemData>
 {
-    private readonly Dictionary<int, ItemData> datas = new Dictionary<int, ItemData>();
-
-    public void Add(int id, ItemData data) { datas[id] = data; }
-    public void UpdateData(int id, ItemData data) { datas[id] = data; }
-    public void Remove(int id) { datas.Remove(id); }
-    public bool ContainsKey(int id) { return datas.ContainsKey(id); }
-
-    public ItemData GetDataByKey(int id)
-    {
-        ItemData data;
-        return datas.TryGetValue(id, out data) ? data : null;
-    }
-
-    public int[] GetAllKeys() { return new List<int>(datas.Keys).ToArray(); }
-    public ItemData[] GetAllValues() { return new List<ItemData>(datas.Values).ToArray(); }
-    public int Length { get { return datas.Count; } }
-
     /// <summary>How many of the item sn the player holds.</summary>
     public int GetNumByID(int sn)
     {
