@@ -467,7 +467,7 @@ public class Window_SummonShowHarvest : UIWindow
                 string resName = AssetPathManager.GetAssetRelativePath(AssetType.Spine, confdata.card);
                 if (Singleton<RemoteResourcesManager>.Instance.NeedDownLoad(resName))
                 {
-                    Framework.Util.Log.Info("需要下载Spine.。。。。。。。。。。1 ：" + confdata.card);
+                    Log.Info("需要下载Spine.。。。。。。。。。。1 ：" + confdata.card);
                     // Records which load is pending so a late callback for a skipped card is
                     // ignored.
                     LoadSpineIndex = curShowIndex;
@@ -480,7 +480,7 @@ public class Window_SummonShowHarvest : UIWindow
                 }
                 else
                 {
-                    Framework.Util.Log.Info("不需要下载走正常流程Spine.。。。。。。。。。。1_1 : " + confdata.card);
+                    Log.Info("不需要下载走正常流程Spine.。。。。。。。。。。1_1 : " + confdata.card);
                     isCanJump = true;
                     isJump = false;
                     isCanJumpEnd = false;
@@ -498,7 +498,7 @@ public class Window_SummonShowHarvest : UIWindow
                 string resName = AssetPathManager.GetAssetRelativePath(AssetType.ArtifactIcon, confdata.icon);
                 if (Singleton<RemoteResourcesManager>.Instance.NeedDownLoad(resName))
                 {
-                    Framework.Util.Log.Info("需要下载Spine.。。。。。。。。。。1 ：" + confdata.icon);
+                    Log.Info("需要下载Spine.。。。。。。。。。。1 ：" + confdata.icon);
                     LoadSpineIndex = curShowIndex;
                     CurLoadSpineName = confdata.icon;
                     isCanJump = true;
@@ -509,7 +509,7 @@ public class Window_SummonShowHarvest : UIWindow
                 }
                 else
                 {
-                    Framework.Util.Log.Info("不需要下载走正常流程Spine.。。。。。。。。。。1_1 : " + confdata.icon);
+                    Log.Info("不需要下载走正常流程Spine.。。。。。。。。。。1_1 : " + confdata.icon);
                     isCanJump = true;
                     isJump = false;
                     isCanJumpEnd = false;
@@ -554,10 +554,10 @@ public class Window_SummonShowHarvest : UIWindow
                 m_needUnload = new RecordUnloadAssetsTable();
             }
             m_needUnload.AddUnloadAssetItem(assetItem.Obj);
-            Framework.Util.Log.Info("对应的本次加载已经返回Spine。。。。。。。2");
+            Log.Info("对应的本次加载已经返回Spine。。。。。。。2");
                 if (CurLoadSpineName== assetItem.FileName&& LoadSpineIndex== curShowIndex)
             {
-                Framework.Util.Log.Info("开始走正规流程 。。。。。。。3");
+                Log.Info("开始走正规流程 。。。。。。。3");
                 if (LoadSpineIndex <= 0)
                 {
                     var nowTime = Time.unscaledTime - oldTime;
@@ -625,7 +625,7 @@ public class Window_SummonShowHarvest : UIWindow
             //回收当前spine
             if (heroBodyObj)
             {
-                heroBodyObj.transform.SetParent(BattleFramework.PoolManager.SingleTon().transform, false);
+                heroBodyObj.transform.SetParent(PoolManager.SingleTon().transform, false);
                 heroBodyObj.SetActive(true);
                 heroBodyObj = null;
             }
@@ -786,7 +786,7 @@ public class Window_SummonShowHarvest : UIWindow
                     }
                     else
                     {
-                        BattleFramework.PoolManager.instance.ClearOnePool(confdata.model);
+                        PoolManager.instance.ClearOnePool(confdata.model);
                         UnityEngine.Object.Destroy(heroBodyObj);
                         heroBodyObj = null;
 
@@ -801,7 +801,7 @@ public class Window_SummonShowHarvest : UIWindow
                 }
                 else
                 {
-                    BattleFramework.PoolManager.instance.ClearOnePool(confdata.model);
+                    PoolManager.instance.ClearOnePool(confdata.model);
                     UnityEngine.Object.Destroy(heroBodyObj);
                     heroBodyObj = null;
                     // Without a body object there is no colour-control animation to call back, so
@@ -1121,7 +1121,7 @@ public class Window_SummonShowHarvest : UIWindow
                 string resName = AssetPathManager.GetAssetRelativePath(AssetType.Spine, confdata.card);
                 if (Singleton<RemoteResourcesManager>.Instance.NeedDownLoad(resName))
                 {
-                    Framework.Util.Log.Info("需要下载Spine.。。。。。。。。。。1 ：" + confdata.card);
+                    Log.Info("需要下载Spine.。。。。。。。。。。1 ：" + confdata.card);
                     LoadSpineIndex = curAdditionShowIndex;
                     CurLoadSpineName = confdata.card;
                     isCanJump = true;
@@ -1132,7 +1132,7 @@ public class Window_SummonShowHarvest : UIWindow
                 }
                 else
                 {
-                    Framework.Util.Log.Info("不需要下载走正常流程Spine.。。。。。。。。。。1_1 : " + confdata.card);
+                    Log.Info("不需要下载走正常流程Spine.。。。。。。。。。。1_1 : " + confdata.card);
                     isCanJump = true;
                     isJump = false;
                     isCanJumpEnd = false;
@@ -1148,7 +1148,7 @@ public class Window_SummonShowHarvest : UIWindow
                 string resName = AssetPathManager.GetAssetRelativePath(AssetType.ArtifactIcon, confdata.icon);
                 if (Singleton<RemoteResourcesManager>.Instance.NeedDownLoad(resName))
                 {
-                    Framework.Util.Log.Info("需要下载Spine.。。。。。。。。。。1 ：" + confdata.icon);
+                    Log.Info("需要下载Spine.。。。。。。。。。。1 ：" + confdata.icon);
                     LoadSpineIndex = curAdditionShowIndex;
                     CurLoadSpineName = confdata.icon;
                     isCanJump = true;
@@ -1159,7 +1159,7 @@ public class Window_SummonShowHarvest : UIWindow
                 }
                 else
                 {
-                    Framework.Util.Log.Info("不需要下载走正常流程Spine.。。。。。。。。。1_1 : " + confdata.icon);
+                    Log.Info("不需要下载走正常流程Spine.。。。。。。。。。1_1 : " + confdata.icon);
                     isCanJump = true;
                     isJump = false;
                     isCanJumpEnd = false;
@@ -1206,12 +1206,12 @@ public class Window_SummonShowHarvest : UIWindow
                 m_needUnload = new RecordUnloadAssetsTable();
             }
             m_needUnload.AddUnloadAssetItem(assetItem.Obj);
-            Framework.Util.Log.Info("对应的本次加载已经返回Spine。。。。。。。2");
+            Log.Info("对应的本次加载已经返回Spine。。。。。。。2");
             // Same stale-callback guard as the main list, but matched against the extra-summon
             // index.
             if (CurLoadSpineName == assetItem.FileName && LoadSpineIndex == curAdditionShowIndex)
             {
-                Framework.Util.Log.Info("开始走正规流程 。。。。。。。3");
+                Log.Info("开始走正规流程 。。。。。。。3");
                 // Index 0 of the extra list also pads to firstTime measured from the load start,
                 // so a fast download still shows the charge for the full opening time.
                 if (LoadSpineIndex <= 0)
@@ -1285,7 +1285,7 @@ public class Window_SummonShowHarvest : UIWindow
             //回收当前spine
             if (heroBodyObj)
             {
-                heroBodyObj.transform.SetParent(BattleFramework.PoolManager.SingleTon().transform, false);
+                heroBodyObj.transform.SetParent(PoolManager.SingleTon().transform, false);
                 heroBodyObj.SetActive(true);
                 heroBodyObj = null;
             }
@@ -1438,7 +1438,7 @@ public class Window_SummonShowHarvest : UIWindow
                     }
                     else
                     {
-                        BattleFramework.PoolManager.instance.ClearOnePool(confdata.model);
+                        PoolManager.instance.ClearOnePool(confdata.model);
                         UnityEngine.Object.Destroy(heroBodyObj);
                         heroBodyObj = null;
 
@@ -1450,7 +1450,7 @@ public class Window_SummonShowHarvest : UIWindow
                 }
                 else
                 {
-                    BattleFramework.PoolManager.instance.ClearOnePool(confdata.model);
+                    PoolManager.instance.ClearOnePool(confdata.model);
                     UnityEngine.Object.Destroy(heroBodyObj);
                     heroBodyObj = null;
                     UnityUtil.SetTimeOut(2.4f, () =>

@@ -6,6 +6,11 @@ using Utils;
 
 namespace HotMsg
 {
+    using BabylonTowerModel = Hot_Project.BabylonTowerModel;
+    using BattleType = Hot_Project.BattleLogic.BattleType;
+    using BattleServerModel = Hot_Project.BattleServerModel;
+    using QuestMapModel = Hot_Project.QuestMapModel;
+    using RaidsModel = Hot_Project.RaidsModel;
     public class HotSCBattleHandler : IMessageHandler
     {
         /// <summary>
@@ -208,7 +213,7 @@ namespace HotMsg
                 EventHelper.Instance.Do(HotSingleton<BattleServerModel>.Instance.SendBattleDetailLogReport);
             }
             //pvp派对赛逃跑，无需展示战斗面板,直接弹结算面板看奖励
-            if (msg.battleType == (int)BattleType.BT_Pvp && HotSingleton<BattleManager>.Instance.isFledBattle)
+            if (msg.battleType == (int)BattleType.PVP && HotSingleton<BattleManager>.Instance.isFledBattle)
             {
                 Window_PvpBattleResultScript.Param param = new Window_PvpBattleResultScript.Param();
                 param.dDropInfo = msg.dropInfo;
@@ -225,7 +230,7 @@ namespace HotMsg
                 // tournament and balance branches.
                 if (WindowManager.IsOpen((int)WindowID.WindowID_Pvp_BattleResult))
                 {
-                    NotificationManager.Instance.Notify(ConstantManager.ApplicationCMD_UPDATE_PVP_RESULT, param);
+                    NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_UPDATE_PVP_RESULT, param);
                 }
                 else
                 {
@@ -236,7 +241,7 @@ namespace HotMsg
             // Every branch below hides the battle screen, switches screens or opens result
             // windows. Once the player has left the battle screen, only the progress recorded
             // above and the fled PvP window remain.
-            if (ScreenManager.CurrentScreen != (int)ScreenID.BattleScreenID)
+            if (ScreenManager.CurrentScreen != (int)ScreenID.Battle)
                 return;
 
             if (msg.result)
@@ -249,7 +254,7 @@ namespace HotMsg
                     HotSingleton<BattleServerModel>.Instance.SCBattleResult(msg);
                 }
                 //这里才是战斗面板
-                else if (msg.battleType == (int)BattleType.BT_Stage)
+                else if (msg.battleType == (int)BattleType.STAGE_LEVEL)
                 {
                     //如果是战斗中切回来的则不显示
                     if (HotSingleton<BattleManager>.Instance.isFledBattle)
@@ -299,16 +304,16 @@ namespace HotMsg
                     if (Singleton<GuideManager>.Instance.IsGuide)
                         Singleton<GuideManager>.Instance.Next();
                 }
-                else if (msg.battleType == (int)BattleType.BT_Pvp)
+                else if (msg.battleType == (int)BattleType.PVP)
                 {
-                    if (msg.win && msg.pvpBattleType == (int)PvpBattleType.PvpBattleType_Arena)
+                    if (msg.win && msg.pvpBattleType == (int)PvpBattleType.PvpStage)
                     {
                         Singleton<WorldMapModel>.Instance.CheckStoryResDownload();
                     }
 
                     // The PvP branch hides the battle screen through ScreenManager with a false
                     // flag. The other branches only deactivate the view root.
-                    ScreenManager.HideScreen((int)ScreenID.BattleScreenID, false);
+                    ScreenManager.HideScreen((int)ScreenID.Battle, false);
 
                     Window_PvpBattleResultScript.Param param = new Window_PvpBattleResultScript.Param();
                     param.dDropInfo = msg.dropInfo;
@@ -322,7 +327,7 @@ namespace HotMsg
 
                     if (WindowManager.IsOpen((int)WindowID.WindowID_Pvp_BattleResult))
                     {
-                        NotificationManager.Instance.Notify(ConstantManager.ApplicationCMD_UPDATE_PVP_RESULT, param);
+                        NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_UPDATE_PVP_RESULT, param);
                     }
                     else
                     {
@@ -330,13 +335,13 @@ namespace HotMsg
                     }
 
                 }
-                else if (msg.battleType == (int)BattleType.BT_MineTeam)
+                else if (msg.battleType == (int)BattleType.MINE_BATTLE)
                 {
                     // The mine battle type travels in the shared pvpBattleType field and is stored
                     // on MineBattleModel before the window opens.
                     Singleton<MineBattleModel>.Instance.mineBattleType = (int)msg.pvpBattleType;
 
-                    ScreenManager.HideScreen((int)ScreenID.BattleScreenID);
+                    ScreenManager.HideScreen((int)ScreenID.Battle);
 
                     Window_MineBattleResultScript.Param param = new Window_MineBattleResultScript.Param();
                     param.dDropInfo = msg.dropInfo;
@@ -354,7 +359,7 @@ namespace HotMsg
 
                     WindowManager.ShowWindow((int)WindowID.WindowID_Mine_BattleResult, param);
                 }
-                else if (msg.battleType == (int)BattleType.BT_BossStage)
+                else if (msg.battleType == (int)BattleType.ALLIANCE_TITAN)
                 {
                     // The titan hunt result is stored and announced only when the player did not
                     // flee and still belongs to a league. The screen to return to is chosen either
@@ -367,11 +372,11 @@ namespace HotMsg
 
                     // The screen to return to comes from TitanBackScreenId. Any value other than
                     // the world map leads to the home screen.
-                    if (Singleton<AllianceModel>.Instance.TitanBackScreenId == (int)ScreenID.HomeScreenID)
+                    if (Singleton<AllianceModel>.Instance.TitanBackScreenId == (int)ScreenID.Home)
                     {
                         Singleton<JumpManager>.Instance.EnterHomeScreen(false, false);
                     }
-                    else if (Singleton<AllianceModel>.Instance.TitanBackScreenId == (int)ScreenID.WorldMapScreenID)
+                    else if (Singleton<AllianceModel>.Instance.TitanBackScreenId == (int)ScreenID.WorldMap)
                     {
                         Singleton<JumpManager>.Instance.EnterMapS1Screen(false);
                     }
@@ -380,7 +385,7 @@ namespace HotMsg
                         Singleton<JumpManager>.Instance.EnterHomeScreen(false, false);
                     }
                 }
-                else if (msg.battleType == (int)BattleType.BT_UnionWar)
+                else if (msg.battleType == (int)BattleType.ALLIANCE_BATTLE)
                 {
                     // The alliance war map is reopened only while the player still has a league.
                     // Otherwise the player is sent to the home screen.
@@ -391,14 +396,14 @@ namespace HotMsg
                         // return to.
                         screenParam.ScreenId = Singleton<AllianceModel>.Instance.WarBackScreenId;
                         screenParam.IsBattle = true;
-                        ScreenManager.ShowScreen((int)ScreenID.AllianceWarMapScreenID, screenParam);
+                        ScreenManager.ShowScreen((int)ScreenID.AllianceWarMap, screenParam);
                     }
                     else
                     {
                         Singleton<JumpManager>.Instance.EnterHomeScreen(false, true);
                     }
                 }
-                else if (msg.battleType == (int)BattleType.BT_ActiveLevel)
+                else if (msg.battleType == (int)BattleType.QUEST_ACTIVITY_LEVEL)
                 {
                     int ActivitySn = msg.activitySn;
                     int missonId = (int)msg.targetId;
@@ -427,7 +432,7 @@ namespace HotMsg
                                     Window_AnniversaryQuestInfoScript.Param param = new Window_AnniversaryQuestInfoScript.Param();
                                     param.QuestInfo = info;
                                     param.Difficulty = levelInfo.Difficult;
-                                    WindowManager.ShowWindow((int)WindowID.WindowID_Anniversary_QuestInfo, param);
+                                    WindowManager.ShowWindow((int)HotWindowType.Window_AnniversaryQuestInfo, param);
                                     return;
                                 }
                                 else
@@ -460,7 +465,7 @@ namespace HotMsg
                         Singleton<JumpManager>.Instance.EnterHomeScreen(false, true);
                     }
                 }
-                else if (msg.battleType == (int)BattleType.BT_Noviate)
+                else if (msg.battleType == (int)BattleType.NEWBIE_BATTLE)
                 {
                     // Newbie battles take the quest id from QuestMapModel.NewbieQuestId, not from
                     // the message. targetId is the newbie battle level.
@@ -468,7 +473,7 @@ namespace HotMsg
                     int newbieBattleLevelId = (int)msg.targetId;
 
                     QuestInfo info = HotSingleton<QuestMapModel>.Instance.GetQuestInfo(missonId);
-                    // Newbie battles accept fewer quest main types than BT_ActiveLevel. Any other
+                    // Newbie battles accept fewer quest main types than QUEST_ACTIVITY_LEVEL. Any other
                     // type goes to the home screen.
                     if (info != null && (info.MainType == QuestMainType.ActiveLevel || info.MainType == QuestMainType.Season))
                     {
@@ -496,7 +501,7 @@ namespace HotMsg
                         Singleton<JumpManager>.Instance.EnterHomeScreen(false, true);
                     }
                 }
-                else if (msg.battleType == (int)BattleType.BT_ActiveLevel1)
+                else if (msg.battleType == (int)BattleType.QUEST_MONTH_RACE)
                 {
                     int ActivitySn = msg.activitySn;
 
@@ -505,7 +510,7 @@ namespace HotMsg
                     {
                         // The IsFree flag is set from isFledBattle, so a fled battle still shows
                         // this window instead of jumping away.
-                        Framework.Manager.WindowManager.ShowWindow((int)WindowID.WindowID_FamilyQuestResult, new Window_FamilyQuestResultScript.Param
+                        WindowManager.ShowWindow((int)HotWindowType.Window_FamilyQuestResult, new Window_FamilyQuestResultScript.Param
                         {
                             QuestInfo = info,
                             LevelId = (int)msg.targetId,
@@ -526,7 +531,7 @@ namespace HotMsg
                         Singleton<JumpManager>.Instance.EnterHomeScreen(false, true);
                     }
                 }
-                else if (msg.battleType == (int)BattleType.BT_ActiveLevel2)
+                else if (msg.battleType == (int)BattleType.FAMILY_QUEST)
                 {
                     int ActivitySn = msg.activitySn;
 
@@ -536,7 +541,7 @@ namespace HotMsg
                         // The family dungeon result reuses the family quest result param type, but
                         // opens a different window id. OnSCResurrectBattle closes this window when
                         // a revive succeeds.
-                        Framework.Manager.WindowManager.ShowWindow((int)WindowID.WindowID_FamilyDungeonResult, new Window_FamilyQuestResultScript.Param
+                        WindowManager.ShowWindow((int)HotWindowType.Window_FamilyQuestResult, new Window_FamilyQuestResultScript.Param
                         {
                             QuestInfo = info,
                             LevelId = (int)msg.targetId,
@@ -557,7 +562,7 @@ namespace HotMsg
                         Singleton<JumpManager>.Instance.EnterHomeScreen(false, true);
                     }
                 }
-                else if (msg.battleType == (int)BattleType.BT_ActiveLevel3)
+                else if (msg.battleType == (int)BattleType.NEW_PVE_BATTLE)
                 {
                     int ActivitySn = msg.activitySn;
                     int missonId = (int)msg.targetId;
@@ -599,18 +604,18 @@ namespace HotMsg
                         Singleton<JumpManager>.Instance.EnterHomeScreen(false, true);
                     }
                 }
-                else if (msg.battleType == (int)BattleType.BT_ActiveLevel4)
+                else if (msg.battleType == (int)BattleType.QUEST_BABYLONTOWER)
                 {
                     int ActivitySn = msg.activitySn;
 
                     QuestInfo info = HotSingleton<QuestMapModel>.Instance.GetQuestInfo(ActivitySn);
-                    // Both BT_ActiveLevel4 and BT_BabylonTowerNew accept either Babylon tower main
+                    // Both QUEST_BABYLONTOWER and QUEST_BABYLONTOWER_NEW accept either Babylon tower main
                     // type. They differ only in the result window they open.
                     if (info != null)
                     {
                         if (info.MainType == QuestMainType.BabylonTower || info.MainType == QuestMainType.BabylonTowerNew)
                         {
-                            WindowManager.ShowWindow((int)WindowID.WindowID_BabylonTower_Result, new Window_BabylonTowerResultScript.Param
+                            WindowManager.ShowWindow((int)WindowID.WindowID_BabylonTowerResultScript, new Window_BabylonTowerResultScript.Param
                             {
                                 QuestInfo = info,
                                 LevelId = (int)msg.targetId,
@@ -633,7 +638,7 @@ namespace HotMsg
                         Singleton<JumpManager>.Instance.EnterHomeScreen(false, true);
                     }
                 }
-                else if (msg.battleType == (int)BattleType.BT_BabylonTowerNew)
+                else if (msg.battleType == (int)BattleType.QUEST_BABYLONTOWER_NEW)
                 {
                     int ActivitySn = msg.activitySn;
 
@@ -642,7 +647,7 @@ namespace HotMsg
                     {
                         if (info.MainType == QuestMainType.BabylonTower || info.MainType == QuestMainType.BabylonTowerNew)
                         {
-                            WindowManager.ShowWindow((int)WindowID.WindowID_NewBabylonTower_Result, new Window_BabylonTowerNewResultScript.Param
+                            WindowManager.ShowWindow((int)HotWindowType.Window_BabylonTowerNewResult, new Window_BabylonTowerNewResultScript.Param
                             {
                                 QuestInfo = info,
                                 LevelId = (int)msg.targetId,
@@ -665,13 +670,13 @@ namespace HotMsg
                         Singleton<JumpManager>.Instance.EnterHomeScreen(false, true);
                     }
                 }
-                else if (msg.battleType == (int)BattleType.BT_InfiniteTower)
+                else if (msg.battleType == (int)BattleType.QUEST_INFINITE_TOWER)
                 {
                     int missonId = (int)msg.targetId;
 
                     // The result window opens only if the tower model knows this level. Otherwise
                     // the player goes to the home screen.
-                    InfiniteTowerLevelInfo infiniteTowerInfo = HotSingleton<InfiniteTowerModel>.Instance.GetLevelInfo(missonId);
+                    QuestLevelInfo infiniteTowerInfo = HotSingleton<InfiniteTowerModel>.Instance.GetLevelInfo(missonId);
                     if (infiniteTowerInfo != null)
                     {
                         Window_BattleResultScript.Param param = new Window_BattleResultScript.Param();
@@ -690,7 +695,7 @@ namespace HotMsg
                         Singleton<JumpManager>.Instance.EnterHomeScreen(false, true);
                     }
                 }
-                else if (msg.battleType == (int)BattleType.BT_Tournament)
+                else if (msg.battleType == (int)BattleType.TOURNAMENT_BATTLE)
                 {
                     Window_TournamentBattleResult.Param param = new Window_TournamentBattleResult.Param();
                     param.dDropInfo = msg.dropInfo;
@@ -713,7 +718,7 @@ namespace HotMsg
                     // When the server reports another tournament round, the transition window
                     // opens instead of the result window. Round 1 leads to team 2 and round 2
                     // leads to team 3.
-                    if (msg.battleType == (int)BattleType.BT_Tournament && msg.nextBattle)
+                    if (msg.battleType == (int)BattleType.TOURNAMENT_BATTLE && msg.nextBattle)
                     {
                         int nextTeamId = 0;
                         switch (msg.battleCount)
@@ -736,22 +741,22 @@ namespace HotMsg
                                 FromBattleResultType = FromBattleResultType.Normal
                             };
 
-                            WindowManager.ShowWindow((int)WindowID.WindowID_NewTournamentBattleTransition, windowParam);
+                            WindowManager.ShowWindow((int)HotWindowType.WINDOW_NEWTOURNAMENTBATTLETRANSITION, windowParam);
                         }
                     }
                     else
                     {
-                        if (WindowManager.IsOpen((int)WindowID.WindowID_Tournament_BattleResult))
+                        if (WindowManager.IsOpen((int)HotWindowType.WINDOW_TOURNAMENTBATTLERESULT))
                         {
-                            NotificationManager.Instance.Notify(ConstantManager.ApplicationCMD_UPDATE_PVP_RESULT, param);
+                            NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_UPDATE_PVP_RESULT, param);
                         }
                         else
                         {
-                            WindowManager.ShowWindow((int)WindowID.WindowID_Tournament_BattleResult, param);
+                            WindowManager.ShowWindow((int)HotWindowType.WINDOW_TOURNAMENTBATTLERESULT, param);
                         }
                     }
                 }
-                else if (msg.battleType == (int)BattleType.BT_BalanceBattle)
+                else if (msg.battleType == (int)BattleType.BALANCE_BATTLE)
                 {
                     Window_BalanceBattleResult.Param param = new Window_BalanceBattleResult.Param();
                     param.dDropInfo = msg.dropInfo;
@@ -770,13 +775,13 @@ namespace HotMsg
                     param.EnemyScore = msg.battleCount - msg.winCount;
                     param.SelfScore = msg.winCount;
 
-                    if (WindowManager.IsOpen((int)WindowID.WindowID_Balance_BattleResult))
+                    if (WindowManager.IsOpen((int)HotWindowType.WINDOW_BALANCEBATTLERESULT))
                     {
-                        NotificationManager.Instance.Notify(ConstantManager.ApplicationCMD_UPDATE_PVP_RESULT, param);
+                        NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_UPDATE_PVP_RESULT, param);
                     }
                     else
                     {
-                        WindowManager.ShowWindow((int)WindowID.WindowID_Balance_BattleResult, param);
+                        WindowManager.ShowWindow((int)HotWindowType.WINDOW_BALANCEBATTLERESULT, param);
                     }
                 }
 
@@ -800,15 +805,15 @@ namespace HotMsg
                     // A failed battle in contest model 3 stays in the tournament flow. The
                     // transition window is shown in its error state, and the contest battle info
                     // is requested again.
-                    if (msg.battleType == (int)BattleType.BT_Tournament &&
+                    if (msg.battleType == (int)BattleType.TOURNAMENT_BATTLE &&
                         HotSingleton<RaidsModel>.Instance.mSCRaidContestInit != null &&
                         HotSingleton<RaidsModel>.Instance.mSCRaidContestInit.model == 3)
                     {
                         // If the transition window is already open and active, it is updated in
                         // place instead of being reopened.
-                        if (WindowManager.IsOpen((int)WindowID.WindowID_NewTournamentBattleTransition) && WindowManager.IsActive((int)WindowID.WindowID_NewTournamentBattleTransition))
+                        if (WindowManager.IsOpen((int)HotWindowType.WINDOW_NEWTOURNAMENTBATTLETRANSITION) && WindowManager.IsActive((int)HotWindowType.WINDOW_NEWTOURNAMENTBATTLETRANSITION))
                         {
-                            NotificationManager.Instance.Notify(ConstantManager.ApplicationCMD_UpdateViewNewTournamentBattleTransition, FromBattleResultType.EndBattleError);
+                            NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_UpdateViewNewTournamentBattleTransition, FromBattleResultType.EndBattleError);
                         }
                         else
                         {
@@ -818,7 +823,7 @@ namespace HotMsg
                                 TeamID = 0,
                                 FromBattleResultType = FromBattleResultType.EndBattleError
                             };
-                            WindowManager.ShowWindow((int)WindowID.WindowID_NewTournamentBattleTransition, windowParam);
+                            WindowManager.ShowWindow((int)HotWindowType.WINDOW_NEWTOURNAMENTBATTLETRANSITION, windowParam);
                         }
                         HotSingleton<RaidsModel>.Instance.CSRaidContestBattleInfo();
                     }
@@ -841,7 +846,7 @@ namespace HotMsg
             if (battleResult != null && battleResult.result)
             {
                 int battleType = battleResult.battleType;
-                if (battleType == (int)BattleType.BT_Stage)
+                if (battleType == (int)BattleType.STAGE_LEVEL)
                 {
                     if (battleResult.win)
                     {
@@ -870,11 +875,11 @@ namespace HotMsg
                         Singleton<WorldMapModel>.Instance.SetPassLevel(levelId);
                     }
                 }
-                else if (battleType == (int)BattleType.BT_Pvp)
+                else if (battleType == (int)BattleType.PVP)
                 {
                     // For arena PvP, pvpBattleParam carries the level id, which is recorded as
                     // passed just like a stage level.
-                    if (battleResult.win && battleResult.pvpBattleType == (int)PvpBattleType.PvpBattleType_Arena)
+                    if (battleResult.win && battleResult.pvpBattleType == (int)PvpBattleType.PvpStage)
                     {
                         int levelId = (int)battleResult.pvpBattleParam;
                         ConfLevelInfo levelInfo = ConfLevelInfo.Get(levelId);
@@ -885,7 +890,7 @@ namespace HotMsg
                         Singleton<WorldMapModel>.Instance.SetPassLevel(levelId);
                     }
                 }
-                else if (battleType == (int)BattleType.BT_ActiveLevel)
+                else if (battleType == (int)BattleType.QUEST_ACTIVITY_LEVEL)
                 {
                     if (battleResult.win)
                     {
@@ -901,7 +906,7 @@ namespace HotMsg
                         HotSingleton<QuestMapModel>.Instance.SetQuestInfo(ActivitySn, missonId);
                     }
                 }
-                else if (battleType == (int)BattleType.BT_ActiveLevel1)
+                else if (battleType == (int)BattleType.QUEST_MONTH_RACE)
                 {
                     int ActivitySn = battleResult.activitySn;
                     int missonId = (int)battleResult.targetId;
@@ -938,7 +943,7 @@ namespace HotMsg
                         HotSingleton<QuestMapModel>.Instance.SetQuestInfo(ActivitySn, missonId);
                     }
                 }
-                else if (battleType == (int)BattleType.BT_ActiveLevel2)
+                else if (battleType == (int)BattleType.FAMILY_QUEST)
                 {
                     int ActivitySn = battleResult.activitySn;
                     int missonId = (int)battleResult.targetId;
@@ -969,7 +974,7 @@ namespace HotMsg
                         HotSingleton<QuestMapModel>.Instance.SetQuestInfo(ActivitySn, missonId);
                     }
                 }
-                else if (battleType == (int)BattleType.BT_ActiveLevel3)
+                else if (battleType == (int)BattleType.NEW_PVE_BATTLE)
                 {
                     int ActivitySn = battleResult.activitySn;
                     int missonId = (int)battleResult.targetId;
@@ -999,7 +1004,7 @@ namespace HotMsg
                         HotSingleton<QuestMapModel>.Instance.SetQuestInfo(ActivitySn, missonId);
                     }
                 }
-                else if (battleType == (int)BattleType.BT_ActiveLevel4)
+                else if (battleType == (int)BattleType.QUEST_BABYLONTOWER)
                 {
                     int ActivitySn = battleResult.activitySn;
                     int missonId = (int)battleResult.targetId;
@@ -1032,7 +1037,7 @@ namespace HotMsg
                         HotSingleton<QuestMapModel>.Instance.SetQuestInfo(ActivitySn, missonId);
                     }
                 }
-                else if (battleType == (int)BattleType.BT_BabylonTowerNew)
+                else if (battleType == (int)BattleType.QUEST_BABYLONTOWER_NEW)
                 {
                     int ActivitySn = battleResult.activitySn;
                     int missonId = (int)battleResult.targetId;
@@ -1061,7 +1066,7 @@ namespace HotMsg
                         HotSingleton<QuestMapModel>.Instance.SetQuestInfo(ActivitySn, missonId);
                     }
                 }
-                else if (battleType == (int)BattleType.BT_InfiniteTower)
+                else if (battleType == (int)BattleType.QUEST_INFINITE_TOWER)
                 {
                     int ActivitySn = battleResult.activitySn;
                     int missonId = (int)battleResult.targetId;
@@ -1085,7 +1090,7 @@ namespace HotMsg
                         HotSingleton<QuestMapModel>.Instance.SetQuestInfo(ActivitySn, missonId);
                     }
                 }
-                else if (battleType == (int)BattleType.BT_Noviate)
+                else if (battleType == (int)BattleType.NEWBIE_BATTLE)
                 {
                     if (battleResult.win)
                     {
@@ -1107,13 +1112,13 @@ namespace HotMsg
                 Singleton<HeroBreakThroughModel>.Instance.ClearHeroBreakTaskData();
                 Singleton<EditTeamNewModel>.Instance.TempDefendTeamId = -1;
 
-                Framework.Manager.WindowManager.HideWindow((int)WindowID.WindowID_Battle_Option);
+                WindowManager.HideWindow((int)WindowID.WindowID_Battle_Option);
 
                 Window_BattleResultScript.Param param = new Window_BattleResultScript.Param();
                 param.Id = 0;
                 param.DDropInfo = MsgUtil.ConvertToMain<msg.DDropInfo>(msg.dropInfo);
                 param.IsWin = msg.result;
-                param.BattleType = (int)BattleType.BT_Stage;
+                param.BattleType = (int)BattleType.STAGE_LEVEL;
                 // A sweep is shown as a stage win with IsSweepStageLevel set, using the level id
                 // from the message.
                 param.MissonID = msg.levelId;
@@ -1148,12 +1153,12 @@ namespace HotMsg
             // The new battle token is applied first. Then the battle view is shown again and the
             // result windows are closed before the heroes are revived.
             HotSingleton<BattleServerModel>.Instance.OnSCResurrectBattle(msg.battleToken);
-            Framework.Manager.ScreenManager.GetScreen(Framework.Manager.ScreenManager.CurrentScreen).ViewRoot.gameObject.SetActive(true);
-            Framework.Manager.WindowManager.HideWindow((int)WindowID.WindowID_Battle_Result);
+            ScreenManager.GetScreen(ScreenManager.CurrentScreen).ViewRoot.gameObject.SetActive(true);
+            WindowManager.HideWindow((int)WindowID.WindowID_Battle_Result);
 
-            if (Framework.Manager.WindowManager.IsOpen((int)WindowID.WindowID_FamilyDungeonResult))
+            if (WindowManager.IsOpen((int)HotWindowType.Window_FamilyQuestResult))
             {
-                Framework.Manager.WindowManager.HideWindow((int)WindowID.WindowID_FamilyDungeonResult);
+                WindowManager.HideWindow((int)HotWindowType.Window_FamilyQuestResult);
             }
             HotSingleton<BattleManager>.Instance.ReviveAllHero();
         }
@@ -1200,7 +1205,7 @@ namespace HotMsg
                 Window_ChapterBoxGetRewardScript.Param param = new Window_ChapterBoxGetRewardScript.Param();
                 param.FromType = FromType.PvpBox;
                 param.DDropInfo = MsgUtil.ConvertToMain<msg.DDropInfo>(msg.dropInfo);
-                WindowManager.ShowWindow((int)WindowID.WindowID_Chapter_Box_GetReward, param);
+                WindowManager.ShowWindow((int)WindowID.Window_ChapterBoxGetRewardScript, param);
             }
         }
 
@@ -1261,7 +1266,7 @@ namespace HotMsg
                 }
 
                 // MonthRace sweeps and other activity sweeps fill the result window the same way,
-                // as a BT_ActiveLevel sweep of levelSN under activitySN.
+                // as a QUEST_ACTIVITY_LEVEL sweep of levelSN under activitySN.
                 if (info.activeMainType == (int)QuestMainType.MonthRace)
                 {
                     Singleton<HeroBreakThroughModel>.Instance.ClearHeroBreakTaskData();
@@ -1273,7 +1278,7 @@ namespace HotMsg
                     param.Id = msg.activitySN;
                     param.DDropInfo = MsgUtil.ConvertToMain<msg.DDropInfo>(msg.dropInfo);
                     param.IsWin = msg.result;
-                    param.BattleType = (int)BattleType.BT_ActiveLevel;
+                    param.BattleType = (int)BattleType.QUEST_ACTIVITY_LEVEL;
                     param.MissonID = msg.levelSN;
                     param.IsShowEffect = true;
                     param.IsSweepStageLevel = true;
@@ -1290,7 +1295,7 @@ namespace HotMsg
                     param.Id = msg.activitySN;
                     param.DDropInfo = MsgUtil.ConvertToMain<msg.DDropInfo>(msg.dropInfo);
                     param.IsWin = msg.result;
-                    param.BattleType = (int)BattleType.BT_ActiveLevel;
+                    param.BattleType = (int)BattleType.QUEST_ACTIVITY_LEVEL;
                     param.MissonID = msg.levelSN;
                     param.IsShowEffect = true;
                     param.IsSweepStageLevel = true;

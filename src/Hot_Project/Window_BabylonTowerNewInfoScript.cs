@@ -161,7 +161,7 @@ namespace Hot_Project
             StartCoroutine(SetBlessItems());
             
             StartCoroutine(ResetTimeWidth());
-            NotificationManager.Instance.Notify(ClientNotifyCommand.ApplicationCMD_NotifyMainUIUpdateEvent, false);
+            NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_NotifyMainUIUpdateEvent, false);
         }
 
         IEnumerator ResetTimeWidth()
@@ -323,10 +323,10 @@ namespace Hot_Project
             GameButton_MenuItem3.onEnableClick.AddListener(this.OnMenuItemClick3);
             GameButton_MenuItem4.onEnableClick.AddListener(this.OnMenuItemClick4);
 
-            NotificationManager.Instance.Add(ClientNotifyCommand.ApplicationCMD_REFRESH_TOKEN, InitTokenUI);
-            NotificationManager.Instance.Add(ClientNotifyCommand.ApplicationCMD_UpdateMyBTRank, OnUpdateMyBTRank);
-            NotificationManager.Instance.Add(ClientNotifyCommand.ApplicationCMD_UpdateNewBTRank, OnUpdateBTRank);
-            NotificationManager.Instance.Add(ClientNotifyCommand.ApplicationCMD_UpdateNewBTBlessList, OnUpdateBtBlessList);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_REFRESH_TOKEN, InitTokenUI);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_UpdateMyBTRank, OnUpdateMyBTRank);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_UpdateNewBTRank, OnUpdateBTRank);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_UpdateNewBTBlessList, OnUpdateBtBlessList);
         }
 
         private void RemoveListener()
@@ -342,10 +342,10 @@ namespace Hot_Project
             GameButton_MenuItem3.onEnableClick.RemoveListener(this.OnMenuItemClick3);
             GameButton_MenuItem4.onEnableClick.RemoveListener(this.OnMenuItemClick4);
 
-            NotificationManager.Instance.Remove(ClientNotifyCommand.ApplicationCMD_REFRESH_TOKEN, InitTokenUI);
-            NotificationManager.Instance.Remove(ClientNotifyCommand.ApplicationCMD_UpdateMyBTRank, OnUpdateMyBTRank);
-            NotificationManager.Instance.Remove(ClientNotifyCommand.ApplicationCMD_UpdateNewBTRank, OnUpdateBTRank);
-            NotificationManager.Instance.Remove(ClientNotifyCommand.ApplicationCMD_UpdateNewBTBlessList, OnUpdateBtBlessList);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_REFRESH_TOKEN, InitTokenUI);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_UpdateMyBTRank, OnUpdateMyBTRank);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_UpdateNewBTRank, OnUpdateBTRank);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_UpdateNewBTBlessList, OnUpdateBtBlessList);
         }
 
         private void OpenData()
@@ -355,12 +355,12 @@ namespace Hot_Project
             // The last quest id that opened this window is stored in PlayerPrefs. When a new quest
             // id opens it, the tab is reset to the levels tab; when the same quest reopens, the
             // previous m_MenuIndex is kept.
-            int btNewId = PlayerPrefs.GetInt("Window_BabylonTowerInfoScript_OpenData", 0);
+            int btNewId = PlayerPrefs.GetInt("Window_BabylonTowerNewInfoScript_OpenData", 0);
             if (m_QuestInfo != null)
             {
                 if (btNewId != m_QuestInfo.Id)
                 {
-                    PlayerPrefs.SetInt("Window_BabylonTowerInfoScript_OpenData", m_QuestInfo.Id);
+                    PlayerPrefs.SetInt("Window_BabylonTowerNewInfoScript_OpenData", m_QuestInfo.Id);
                     m_MenuIndex = 1;
                 }
                 m_QuestLevelInfos = m_QuestInfo.GetBTQuestLevelInfoList();
@@ -781,7 +781,7 @@ namespace Hot_Project
                     var itemScript = BabylonTowerNewLevelItemScript2.GetByComponent(item.gameObject);
                     itemScript.SetData(m_QuestInfo, questLevelInfo, () =>
                     {
-                        HotSingleton<QuestMapModel>.Instance.WindowEditTeamBabylonTowerNew(WindowID_Quest.WINDOW_BABYLONTOWERNEWINFO, Data, m_QuestInfo.Id, questLevelInfo.Id);
+                        HotSingleton<QuestMapModel>.Instance.WindowEditTeamBabylonTowerNew(HotWindowType.Window_BabylonTowerNewInfo, Data, m_QuestInfo.Id, questLevelInfo.Id);
                     }, index);
                     // When the first level is unlocked, the enter-window guide case is removed and
                     // the guide is attached to that item.
@@ -912,7 +912,7 @@ namespace Hot_Project
             rankScriptItem.SetData(m_QuestInfo, rankInfo, mat, () =>
             {
                 HotLog.Info("#BT# OnRankItemByIndex : {0}", index);
-                WindowManager.ShowWindow(WindowID.WindowIDRaidPlayerInfo, new Window_RaidPlayerInfo.Param
+                WindowManager.ShowWindow(WindowID.WindowID_Window_RaidPlayerInfo, new Window_RaidPlayerInfo.Param
                 {
                     targetId = (uint)rankInfo.id,
                     isRobot = false,
@@ -1050,13 +1050,13 @@ namespace Hot_Project
 
         private void HideWindow()
         {
-            WindowManager.HideWindow(WindowID_Quest.WINDOW_BABYLONTOWERNEWINFO);
+            WindowManager.HideWindow(HotWindowType.Window_BabylonTowerNewInfo);
         }
 
         #region click event
         private void OnCloseClick()
         {
-            NotificationManager.Instance.Notify(ClientNotifyCommand.ApplicationCMD_NotifyMainUIUpdateEvent, true);
+            NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_NotifyMainUIUpdateEvent, true);
 
             HideWindow();
         }
@@ -1064,7 +1064,7 @@ namespace Hot_Project
         public override void OnBack()
         {
             base.OnBack();
-            NotificationManager.Instance.Notify(ClientNotifyCommand.ApplicationCMD_NotifyMainUIUpdateEvent, true);
+            NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_NotifyMainUIUpdateEvent, true);
         }
 
         private void OnPveEnergyClick()
@@ -1079,7 +1079,7 @@ namespace Hot_Project
 
         private void OnGemAddClick()
         {
-            WindowMemoryManager.ShowWindow(WindowID_Quest.WINDOW_BABYLONTOWERNEWINFO, Data, WindowID.WindowIDShop, new Window_ShopScript.Param { OpenShopType = OpenShopType.OpenShopType_Recharge });
+            WindowMemoryManager.ShowWindow(HotWindowType.Window_BabylonTowerNewInfo, Data, WindowID.WindowID_Shop, new Window_ShopScript.Param { OpenShopType = OpenShopType.OpenShopType_Recharge });
         }
         private void OnBlessListClick()
         {

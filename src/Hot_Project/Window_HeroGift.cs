@@ -5,6 +5,9 @@ using TMPro;
 using HotMsg;
 using UnityEngine;
 using UnityEngine.UI;
+using DBonus = msg.DBonus;
+using DDropInfo = msg.DDropInfo;
+using DGiftInfo = msg.DGiftInfo;
 
 namespace Hot_Project
 {
@@ -282,7 +285,7 @@ namespace Hot_Project
         private void OnClickVoucherPay() {
             var shopGemsItem  = ShopModel.Instance.GetShopGemsItem(confSell.sn);
             if(shopGemsItem != null) {
-                Framework.Manager.WindowManager.ShowWindow(WindowID.WindowID_VoucherPay
+                WindowManager.ShowWindow(WindowID.WindowID_VoucherPay
                     , new Window_VoucherPayScript.Param() {
                         ShopGemsItem = shopGemsItem,
                         NotEnoughTip = null,

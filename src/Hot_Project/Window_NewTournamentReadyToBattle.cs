@@ -592,7 +592,7 @@ namespace Hot_Project
                 WindowManager.ShowWindow(1903, new Window_StagePvpScript.Param
                 {
                     StagePvpFrom = StagePvpFrom.FormDifData
-                }, null, -1, AlignType.ScreenCenter);
+                }, null, -1, AlignType.Center);
             }
             else if (HotSingleton<RaidsModel>.Instance.pvpBattleType == PvpBattleType.Raids)
             {
@@ -760,7 +760,7 @@ namespace Hot_Project
         private void loadjAssetBeforeBattle()
         {
             GameButton_BeforBattleBG.gameObject.SetActive(value: true);
-            BattlePreLoadRes.preLoadRes4Pvp(HotSingleton<RaidsModel>.Instance.NewAtkTeamID_1, HotSingleton<RaidsModel>.Instance.mSCRaidContestMatchResult.opponentInfo, startUtRotation, downloadProgress, handleOnLoadAssetFinished);
+            BattlePreLoadRes.preLoadRes4Pvp(HotSingleton<RaidsModel>.Instance.NewAtkTeamID_1, HotSingleton<RaidsModel>.Instance.mSCRaidContestMatchResult.opponentInfo, startUtRotation, downloadProgress, handleOnLoadAssetFinished, false);
         }
 
         /// <summary>

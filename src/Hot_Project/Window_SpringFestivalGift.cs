@@ -6,6 +6,9 @@ using UnityEngine;
 using UnityEngine.Events;
 using msg;
 using HotMsg;
+using DBonus = msg.DBonus;
+using DDropInfo = msg.DDropInfo;
+using DGiftInfo = msg.DGiftInfo;
 
 namespace Hot_Project
 {
@@ -169,7 +172,7 @@ namespace Hot_Project
             GameButton_VoucherBuy2.onEnableClick.AddListener(OnClickVoucherPay2);
             GameButton_VoucherBuy3.onEnableClick.AddListener(OnClickVoucherPay3);
 
-            NotificationManager.Instance.Add(NotificationName.ApplicationCMD_MAIN_UI_GIFT_UPDATE, OnUpdateGift);
+            NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_MAIN_UI_GIFT_UPDATE, OnUpdateGift);
         }
 
         private void RemoveListener()
@@ -185,7 +188,7 @@ namespace Hot_Project
             GameButton_VoucherBuy2.onEnableClick.RemoveListener(OnClickVoucherPay2);
             GameButton_VoucherBuy3.onEnableClick.RemoveListener(OnClickVoucherPay3);
 
-            NotificationManager.Instance.Remove(NotificationName.ApplicationCMD_MAIN_UI_GIFT_UPDATE, OnUpdateGift);
+            NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_MAIN_UI_GIFT_UPDATE, OnUpdateGift);
         }
 
         private void OpenData()
