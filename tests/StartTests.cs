@@ -68,6 +68,7 @@ public class StartTests {
             Assert.False(HotConfFact.IsReloadCompleted());
         } finally {
             ConfigUtil.Folder = Shipped;
+            HotConfFact.ReloadConfig();
             Directory.Delete(folder, true);
         }
     }
