@@ -7,6 +7,9 @@ using UnityEngine;
 using UnityEngine.UI;
 using SuperScrollView;
 using HotMsg;
+using DBonus = msg.DBonus;
+using DDropInfo = msg.DDropInfo;
+using DGiftInfo = msg.DGiftInfo;
 
 namespace Hot_Project
 {
@@ -338,7 +341,7 @@ namespace Hot_Project
         private void OnClickVoucherPay() {
             var shopGemsItem  = ShopModel.Instance.GetShopGemsItem(confSell.sn);
             if(shopGemsItem != null) {
-                Framework.Manager.WindowManager.ShowWindow(WindowID.WindowID_VoucherPay
+                WindowManager.ShowWindow(WindowID.WindowID_VoucherPay
                     , new Window_VoucherPayScript.Param() {
                         ShopGemsItem = shopGemsItem,
                         NotEnoughTip = null,

@@ -173,17 +173,17 @@ namespace Hot_Project
             // Close only hides this window.
             GameButton_Close.AddListener((obj) =>
             {
-                WindowManager.HideWindow(SysWindowId.Window_HotSummonFirst);
+                WindowManager.HideWindow(WindowID.Window_HotSummonFirst);
             });
             // Ok hides this window first and then opens the summon screen, flagged as entered from
             // the home screen.
             GameButton_Ok.AddListener((obj) =>
             {
-                WindowManager.HideWindow(SysWindowId.Window_HotSummonFirst);
+                WindowManager.HideWindow(WindowID.Window_HotSummonFirst);
                 Window_Summon.Param param = new Window_Summon.Param();
                 param.IsHomeScreenEnter = true;
                 
-                WindowManager.ShowWindow(SysWindowId.Window_Summon, param);
+                WindowManager.ShowWindow(WindowID.WindowID_Summon, param);
             });
             // Sets the open/close transition effect for this window.
             this.Effect = new ScaleBackEffect();
@@ -201,7 +201,7 @@ namespace Hot_Project
             ConfSummonGroups summonGroups;
             // With no first-time summon data there is nothing to show, so the window hides itself
             // at once.
-            if (!SummonModel.Instance.TryGetSummonFirstData(out  summonGroups))
+            if (!global::SummonModel.Instance.TryGetSummonFirstData(out  summonGroups))
             {
                 this.Hide();           
                 return;
@@ -861,7 +861,7 @@ namespace Hot_Project
             if (heroBodyObj)
             {
                 PoolInstantiater.UnSpawn(true, heroBodyObj);
-                heroBodyObj.transform.SetParent(BattleFramework.PoolManager.SingleTon().transform, false);
+                heroBodyObj.transform.SetParent(PoolManager.SingleTon().transform, false);
                 heroBodyObj.SetActive(true);
             }
             

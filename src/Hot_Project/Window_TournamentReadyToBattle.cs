@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using TMPro;
 using msg;
 using Google.Protobuf;
-using HotMsg = msg;
 namespace Hot_Project
 {
 	public class Window_TournamentReadyToBattle : UIWindow
@@ -405,7 +404,7 @@ namespace Hot_Project
 			foreach (HotMsg.DMatchHero data in teamInfo) 
 			{
 				HeroData heroData = new HeroData();
-				heroData.InitData(MsgUtil.ConvertToMain<msg.DHero>(data.hero), data.troopSn, data.troopLevel, data.troopGrade
+				heroData.InitData(HotMsg.MsgUtil.ConvertToMain<msg.DHero>(data.hero), data.troopSn, data.troopLevel, data.troopGrade
 				                               ,data.equipmentSn, data.equipmentLevel, data.equipmentRank);
 				// Server positions start at 1, so position 3 fills slot 2. A position outside 1 to
 				// 5 throws here.
@@ -417,7 +416,7 @@ namespace Hot_Project
 			// Always five items are built, matching the five slots above, including empty ones.
 			for (int i = 0; i < 5; i++)
 			{
-				RaidsHeroItemInfoScript.GetHeroItem(otherScrollViewLoop_HeroLoopList.content.gameObject).IniUI(otherHeroDatas[i],(OpenHeroInfoType)24,(OpenHeroInfoFrom)1,null,null,0,0);
+				RaidsHeroItemInfoScript.GetHeroItem(otherScrollViewLoop_HeroLoopList.content.gameObject, "Window_Raids/HeroItem").IniUI(otherHeroDatas[i],(OpenHeroInfoType)24,(OpenHeroInfoFrom)1,null,null,0,0);
 			}
 		}
 		
@@ -456,17 +455,17 @@ namespace Hot_Project
 			// type only hides this window.
 			if(HotSingleton<RaidsModel>.Instance.pvpBattleType == PvpBattleType.PvpStage)
 			{
-				WindowManager.ShowWindow(WindowID.StagePvp, new Window_StagePvpScript.Param(){StagePvpFrom = StagePvpFrom.FromTournamentReady});
+				WindowManager.ShowWindow(WindowID.WindowID_StagePvp, new Window_StagePvpScript.Param(){StagePvpFrom = StagePvpFrom.FromTournamentReady});
 			}
 			else if(HotSingleton<RaidsModel>.Instance.pvpBattleType == PvpBattleType.Raids)
 			{
-				WindowManager.ShowWindow(WindowID.RaidsWindow);
+				WindowManager.ShowWindow(WindowID.WindowID_Window_Raids);
 			}
 			else if(HotSingleton<RaidsModel>.Instance.pvpBattleType == PvpBattleType.BattleLog)
 			{
 				WindowManager.ShowWindow(WindowID.RaidsLogWindow);
 			}
-			WindowManager.HideWindow(WindowID.TournamentReadyToBattle);
+			WindowManager.HideWindow(HotWindowType.WINDOW_TOURNAMENTREADYTOBATTLE);
 			if (warnObj != null) {
 				warnObj.SetActive(false);
 			}
@@ -512,7 +511,7 @@ namespace Hot_Project
 				// food is missing, and it is priced in gems for the confirm window.
 				int needGem = PlayerModel.Instance.GetLackTokForGem(needcount - PlayerModel.Instance.GetTokForString("Food"), PlayerModel.Instance.TableFood);
 
-                WindowManager.ShowWindow(WindowID.TwiceTokenConfirmForConstruct, new Window_TwiceTokenConfirmForConstrustScript.Param
+                WindowManager.ShowWindow(WindowID.UIWindow_TwiceTokenConfirmForConstru, new Window_TwiceTokenConfirmForConstrustScript.Param
                 {
                     Callback = useitems => {
 						List<HotMsg.DItemUse> list = new List<HotMsg.DItemUse>();
@@ -520,7 +519,7 @@ namespace Hot_Project
 						{
 							// Items chosen in the confirm window are turned into the hot message
 							// type before use.
-							list.Add(msg.MsgUtil.ConvertToHot<HotMsg.DItemUse>(useitems[i]));
+							list.Add(HotMsg.MsgUtil.ConvertToHot<HotMsg.DItemUse>(useitems[i]));
 						}
 						buyTokForFood(list);
 					},
@@ -585,9 +584,9 @@ namespace Hot_Project
 				return;
 			}
 			ScreenManager.HideScreen(ScreenID.Battle);
-			if(WindowManager.IsActive(WindowID.RaidPlayerInfo))
+			if(WindowManager.IsActive(WindowID.WindowID_Window_RaidPlayerInfo))
 			{
-				WindowManager.HideWindow(WindowID.RaidPlayerInfo);
+				WindowManager.HideWindow(WindowID.WindowID_Window_RaidPlayerInfo);
 			}
 			HotSingleton<RaidsModel>.Instance.CSRaidContestBattle(HotSingleton<RaidsModel>.Instance.ATTTeamID, HotSingleton<RaidsModel>.Instance.mSCRaidContestMatchResult.opponentInfo.id);	
 			// The stamp is set after the request is sent. ResetClickTime and StartPvpMatch clear
@@ -623,7 +622,7 @@ namespace Hot_Project
 			GameButton_BeforBattleBG.gameObject.SetActive(true);
 			// Preload reports to three callbacks: startUtRotation when it starts, downloadProgress
 			// while it runs, and handleOnLoadAssetFinished when it ends.
-			BattlePreLoadRes.preLoadRes4Pvp(HotSingleton<RaidsModel>.Instance.ATTTeamID, HotSingleton<RaidsModel>.Instance.mSCRaidContestMatchResult.opponentInfo, startUtRotation, downloadProgress, handleOnLoadAssetFinished);
+			BattlePreLoadRes.preLoadRes4Pvp(HotSingleton<RaidsModel>.Instance.ATTTeamID, HotSingleton<RaidsModel>.Instance.mSCRaidContestMatchResult.opponentInfo, startUtRotation, downloadProgress, handleOnLoadAssetFinished, false);
 			
 		}
 
@@ -705,7 +704,7 @@ namespace Hot_Project
 		
 		void onPlayerInfoClick()
 		{
-			WindowManager.ShowWindow(WindowID.RaidPlayerInfo,new Window_RaidPlayerInfo.Param(){targetId = HotSingleton<RaidsModel>.Instance.mSCRaidContestMatchResult.opponentInfo.id, teamId = HotSingleton<RaidsModel>.Instance.DefTeamID, OpenRaidPlayerInfoType = OpenRaidPlayerInfoType.FromeTournamentAttack,isRobot = HotSingleton<RaidsModel>.Instance.mSCRaidContestMatchResult.opponentInfo.isRobort});
+			WindowManager.ShowWindow(WindowID.WindowID_Window_RaidPlayerInfo,new Window_RaidPlayerInfo.Param(){targetId = HotSingleton<RaidsModel>.Instance.mSCRaidContestMatchResult.opponentInfo.id, teamId = HotSingleton<RaidsModel>.Instance.DefTeamID, OpenRaidPlayerInfoType = OpenRaidPlayerInfoType.FromeTournamentAttack,isRobot = HotSingleton<RaidsModel>.Instance.mSCRaidContestMatchResult.opponentInfo.isRobort});
 		}
 
 		void onCupTipClick()
@@ -719,7 +718,7 @@ namespace Hot_Project
 			// This marks the param as an edit-team return, which is not the raids-click case that
 			// starts matchmaking in OnData.
 			param.OpenRaidReadyToBattleType = OpenTournamentReadyToBattleType.FromEditTeam;
-			WindowManager.ShowWindow(WindowID.EditTeamTournament,new Window_EditTeamTournament.TournamentParam() 
+			WindowManager.ShowWindow(HotWindowType.Window_EditTeamTournament,new Window_EditTeamTournament.TournamentParam() 
 			{
 				teamId = currentSelectTeamId,
 				specialAttackSn = specialAttackSnRremain,
@@ -752,7 +751,7 @@ namespace Hot_Project
 			}
 			else
 			{
-				WindowManager.ShowWindow(WindowID.NoOpponent, new Window_TwiceNotarizeScript.Param(){
+				WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param(){
 					OK = ()=>{
 						// Retry from the dialog sends a new match request unless the fight came
 						// from the battle log.
@@ -761,10 +760,10 @@ namespace Hot_Project
 							SendPlayerProtectPvpMatch ();
 						}
 
-						WindowManager.HideWindow(WindowID.NoOpponent);
+						WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
 					},
 					CloseAc = ()=>{
-						WindowManager.HideWindow(WindowID.NoOpponent);
+						WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
 					},
 					TitleID = LanguageManager.Instance.GetLanguageText ("raid_no_opponents_title_001"),
 					InfoID = LanguageManager.Instance.GetLanguageText ("raid_no_opponents_desc_001"),

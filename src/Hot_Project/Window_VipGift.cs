@@ -188,7 +188,7 @@ namespace Hot_Project
                 if (Application.platform == RuntimePlatform.WindowsEditor ||
                     Application.platform == RuntimePlatform.OSXEditor)
                 {
-                    CSGmCmd gmCmd = new CSGmCmd
+                    HotMsg.CSGmCmd gmCmd = new HotMsg.CSGmCmd
                     {
                         operateType = 25
                     };
@@ -211,7 +211,7 @@ namespace Hot_Project
         {
             if (_shopItem != null)
             {
-                WindowManager.ShowWindow((int)WindowType.ConfirmWindowId2, new Window_VoucherPayScript.Param()
+                WindowManager.ShowWindow((int)WindowID.WindowID_VoucherPay, new Window_VoucherPayScript.Param()
                 {
                     ShopGemsItem = _shopItem,
                     NotEnoughTip = null,
