@@ -31,7 +31,7 @@ namespace Hot_Project.BattleLogic
                 BattleBuff buff = (BattleBuff)buffs[i];
                 ConfImpact buffConf = buff.getConf();
                 if (buffConf.buffType != 0 &&
-                    buffConf.buffType2 == BATTLE_BUFF_TYPE.BUFF2_DEBUFF &&
+                    buffConf.buffType2 == (int)BuffType2.Debuff &&
                     !buff.IsProtectFromClear)
                 {
                     validBuffs.Add(buff);
@@ -68,7 +68,7 @@ namespace Hot_Project.BattleLogic
                 // Clears by buff type, so every buff of that type on t goes, not only the one
                 // picked.
                 t.clearBuffWithType(tempBuff.getConf().type);
-                if (tempBuff.conf.type == BATTLE_BUFF_TYPE.ENHANCE_DRAGON_SLAYER) //现在只有逐龙强化会立即生效
+                if (tempBuff.conf.type == (int)ImpactType.Impact328_EnhanceDragonSlayerBuff) //现在只有逐龙强化会立即生效
                 {
                     // The dragon-slayer enhancement has an immediate effect that must be undone on
                     // t before the buff is handed over.
@@ -114,7 +114,7 @@ namespace Hot_Project.BattleLogic
                     for (int i = 0; i < copyBuffs.Count; i++)
                     {
                         BattleBuff tempBuff = (BattleBuff)copyBuffs[i];
-                        if (tempBuff.conf.type != BATTLE_BUFF_TYPE.ENHANCE_DRAGON_SLAYER)
+                        if (tempBuff.conf.type != (int)ImpactType.Impact328_EnhanceDragonSlayerBuff)
                         {
                             pickMonster.addBuff(tempBuff);
                             targetImpact158AnimParam.addBuff.Add(pickMonster.MBattleUnitAddBuffAnimParam);
@@ -139,8 +139,8 @@ namespace Hot_Project.BattleLogic
                     for (int i = 0; i < copyBuffs.Count; i++)
                     {
                         BattleBuff tempBuff = (BattleBuff)copyBuffs[i];
-                        if (tempBuff.conf.buffType == BATTLE_BUFF_TYPE.BUFF ||
-                            tempBuff.conf.buffType2 == BATTLE_BUFF_TYPE.BUFF2_DEBUFF)
+                        if (tempBuff.conf.buffType == (int)BuffType2.Buff ||
+                            tempBuff.conf.buffType2 == (int)BuffType2.Debuff)
                         {
                             AnimParamBase banBuffDamageParam=Impact139_BanBuffDamage.getInstance().Execute(model,pickMonster) as AnimParamBase;
                             if (banBuffDamageParam != null)
@@ -191,7 +191,7 @@ namespace Hot_Project.BattleLogic
                 };
                 aImpact158AnimParam.param4Buffs.target = BattleUnitPos.Allocate(t);
                 aImpact158AnimParam.IsImmune = true;
-                List<BattleBuff> validattleBuffs = t.getBuffWithType(BATTLE_BUFF_TYPE.IMMUNE_ROB_BUFF); //过滤出自己的光环
+                List<BattleBuff> validattleBuffs = t.getBuffWithType((int)ImpactType.Impact513_ResistTransferBuff); //过滤出自己的光环
                 for (int i = 0; i < validattleBuffs.Count; i++)
                 {
                     BattleBuff tempBuff = validattleBuffs[i];

@@ -60,11 +60,11 @@ namespace Hot_Project.BattleLogic
 							}
 
 							int skillSn = conf.data2;
-							Table.ConfSkill confSkill = Table.ConfSkill.Get(skillSn);
+							ConfSkill confSkill = ConfSkill.Get(skillSn);
 							if (confSkill != null)
 							{
-								BattleSkill battleSkill = new BattleSkill(model, confSkill, mine);
-								battleSkill.SetTarget(mine, model.getEnemies(), model.getAllHeros());
+								BattleSkill battleSkill = new BattleSkill(model, confSkill, mine, 1, false);
+								battleSkill.SetTarget(mine, model.getEnemies(), model.getAllHeros(), false);
 								battleSkill.DoEffect(null);
 								battleSkillDoEffectAnimParam = battleSkill.doEffectParam;
 							}
