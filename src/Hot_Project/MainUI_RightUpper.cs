@@ -213,7 +213,7 @@ namespace Hot_Project
             freeTime -= oldAppTime;
             
             
-            GameButton_Puzzle.gameObject.SetActive(PowerExemptionModel.Instance.PuzzleButtonState());
+            GameButton_Puzzle.gameObject.SetActive(HotPowerExemptionModel.Instance.PuzzleButtonState());
 
             this.S4FunClose();
             this.S5FunClose();
@@ -530,7 +530,7 @@ namespace Hot_Project
             OnUpdateOdinGiftRedDot(null);
 
             OnUpdateNewBattlePassStatus();
-            Rect_EffectParent.SetActive(PowerExemptionModel.Instance.EffectCanShow());
+            Rect_EffectParent.SetActive(HotPowerExemptionModel.Instance.EffectCanShow());
 
             NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_MAIN_UI_BUTTON_GROUP_MOVE_RIGHT, OnGiftButtonMoveRight);
             NotificationManager.Instance.Add(ApplicationCMD.ApplicationCMD_MAIN_UI_BUTTON_SUMMON_NEW_MARK, OnUpdateNewMark);
@@ -542,7 +542,7 @@ namespace Hot_Project
         
         private void UpdateEffect()
         {
-            Rect_EffectParent.SetActive(PowerExemptionModel.Instance.EffectCanShow());
+            Rect_EffectParent.SetActive(HotPowerExemptionModel.Instance.EffectCanShow());
         }
 
         private void UpdatePuzzleButton()
@@ -550,8 +550,8 @@ namespace Hot_Project
             if (Singleton<ApplicationModel>.Instance.PowerExemptionSwitch)
             {
                 GameButton_Puzzle.gameObject.SetActive(true);
-                Rect_PuzzleFrame.SetActive(PowerExemptionModel.Instance.mSCValhallaBoonInfo != null
-                                           && PowerExemptionModel.Instance.mSCValhallaBoonInfo.info.puzzles.Count > 0);
+                Rect_PuzzleFrame.SetActive(HotPowerExemptionModel.Instance.mSCValhallaBoonInfo != null
+                                           && HotPowerExemptionModel.Instance.mSCValhallaBoonInfo.info.puzzles.Count > 0);
             }
         }
 
@@ -767,7 +767,7 @@ namespace Hot_Project
             }
 
             //获取当前时间
-            int restTime = PowerExemptionModel.Instance.EndTime - PlayerInfoModel.Instance.CurrentTimestamp;
+            int restTime = HotPowerExemptionModel.Instance.EndTime - PlayerInfoModel.Instance.CurrentTimestamp;
             if (restTime >= 0)
             {
                 // refreshStateRemain holds the last switch value seen. A completion notice goes
@@ -778,7 +778,7 @@ namespace Hot_Project
                     NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_PUZZLE_ACTIVITY_COMPLETE);
                 }
 
-                this.GameButton_Puzzle.gameObject.SetActive(PowerExemptionModel.Instance.PuzzleButtonState());
+                this.GameButton_Puzzle.gameObject.SetActive(HotPowerExemptionModel.Instance.PuzzleButtonState());
                 Text_Time.text = TimeHelper.ToTimeText4(restTime);
             }
             else

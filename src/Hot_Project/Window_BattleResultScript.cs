@@ -287,8 +287,8 @@ namespace Hot_Project
             ConfLevelInfo tmpLevelInfo = ConfLevelInfo.Get(param.MissonID);
             if (tmpLevelInfo != null)
             {
-                Rect_HotTip.SetActive(Singleton<PowerExemptionModel>.Instance.IsPowerExemptionActivity(tmpLevelInfo.isFormal));
-                if (Singleton<PowerExemptionModel>.Instance.IsPowerExemptionActivity(tmpLevelInfo.isFormal))
+                Rect_HotTip.SetActive(HotSingleton<HotPowerExemptionModel>.Instance.IsPowerExemptionActivity(tmpLevelInfo.isFormal));
+                if (HotSingleton<HotPowerExemptionModel>.Instance.IsPowerExemptionActivity(tmpLevelInfo.isFormal))
                 {
                     var confConst = ConfConstants.Get("VALHALLAGIFT_DROP");
                     if (confConst != null)

@@ -380,7 +380,7 @@ namespace Hot_Project
                         var confLevel = ConfLevelInfo.Get(_windowEditTeamParam.CombatLevelsID);
                         if (confLevel != null && this._windowEditTeamParam.OpenEditTeamType == OpenEditTeamType.FromBattleBefore)
                         {
-                            if (Singleton<PowerExemptionModel>.Instance.IsPowerExemptionActivity(confLevel.isFormal))
+                            if (HotSingleton<HotPowerExemptionModel>.Instance.IsPowerExemptionActivity(confLevel.isFormal))
                             {
                                 var confConst = ConfConstants.Get("VALHALLAGIFT_ENERGY");
                                 if (confConst != null)
@@ -407,7 +407,7 @@ namespace Hot_Project
                         
                         // During the power exemption activity, formal levels get the
                         // VALHALLAGIFT_ENERGY discount taken off their energy cost.
-                        if (Singleton<PowerExemptionModel>.Instance.IsPowerExemptionActivity(info.isFormal))
+                        if (HotSingleton<HotPowerExemptionModel>.Instance.IsPowerExemptionActivity(info.isFormal))
                         {
                             var confConst = ConfConstants.Get("VALHALLAGIFT_ENERGY");
                             if (confConst != null)
@@ -575,7 +575,7 @@ namespace Hot_Project
                     localTokenNeed = ConfLevelInfo.Get(_windowEditTeamParam.CombatLevelsID).energy;
                     
                     var confLevel = ConfLevelInfo.Get(_windowEditTeamParam.CombatLevelsID);
-                    if (confLevel != null && Singleton<PowerExemptionModel>.Instance.IsPowerExemptionActivity(confLevel.isFormal))
+                    if (confLevel != null && HotSingleton<HotPowerExemptionModel>.Instance.IsPowerExemptionActivity(confLevel.isFormal))
                     {
                         var confConst = ConfConstants.Get("VALHALLAGIFT_ENERGY");
                         if (confConst != null)
@@ -593,7 +593,7 @@ namespace Hot_Project
                 {
                     // The puzzle badge marks fights whose cost is reduced by the power exemption
                     // activity.
-                    Rect_PuzzleTip.SetActive(Singleton<PowerExemptionModel>.Instance.IsPowerExemptionActivity(confLevelInfo.isFormal));
+                    Rect_PuzzleTip.SetActive(HotSingleton<HotPowerExemptionModel>.Instance.IsPowerExemptionActivity(confLevelInfo.isFormal));
                 }
 
                 Text_NeedFightTok.text = $"{localTokenNeed}";

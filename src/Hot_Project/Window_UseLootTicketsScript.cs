@@ -94,7 +94,7 @@ namespace Hot_Project
                 // During the exemption event the per-run cost drops by a configured amount, e.g. 6
                 // energy minus 2 gives 4 per run; a value that fails to parse leaves hallaValue at
                 // 0 and the cost unchanged.
-                if (Singleton<PowerExemptionModel>.Instance.IsPowerExemptionActivity(levelInfo.isFormal))
+                if (HotSingleton<HotPowerExemptionModel>.Instance.IsPowerExemptionActivity(levelInfo.isFormal))
                 {
                     ConfConstants data = ConfConstants.Get("VALHALLAGIFT_ENERGY");
                     if(data != null)
