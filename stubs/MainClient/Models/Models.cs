@@ -41,22 +41,25 @@ public partial class PlayerAvatarModel : Singleton<PlayerAvatarModel>
 // Content newer than the client or icons missing from its resources.
 public partial class VersionCompatibilityModel : Singleton<VersionCompatibilityModel>
 {
-    public string ClientVersion = "0";
+    /// <summary>The client's dotted version; unset, no content counts as newer.</summary>
+    public string ClientVersion;
     public HashSet<string> MissingIcons = new HashSet<string>();
 
-    /// <summary>True when the client's version reaches the given dotted version.</summary>
+    /// <summary>True when the content needs a newer client than this one.</summary>
     public bool VersionCompare(string version)
     {
-        if (string.IsNullOrEmpty(version))
-            return true;
+        if (string.IsNullOrEmpty(version) || ClientVersion == null)
+            return false;
         string[] need = version.Split('.'), have = ClientVersion.Split('.');
         for (int i = 0; i < Math.Max(need.Length, have.Length); i++)
         {
-            int n = i < need.Length ? int.Parse(need[i]) : 0, h = i < have.Length ? int.Parse(have[i]) : 0;
+            int n = 0, h = 0;
+            if (i < need.Length) int.TryParse(need[i], out n);
+            if (i < have.Length) int.TryParse(have[i], out h);
             if (h != n)
-                return h > n;
+                return n > h;
         }
-        return true;
+        return false;
     }
 
     public bool NoHaveItemIconResources(string name) { return MissingIcons.Contains(name); }
