@@ -107,7 +107,7 @@ public partial class GuideOfflineManager : Singleton<GuideOfflineManager>
 {
     public static bool UseLocalData;
     public static Dictionary<int, SCSummonHero> SummonHeroes = new Dictionary<int, SCSummonHero>();
-    public static Dictionary<long, SCBuildingTimer> BuildingTimers = new Dictionary<long, SCBuildingTimer>();
+    public static Dictionary<KeyValuePair<int, int>, SCBuildingTimer> BuildingTimers = new Dictionary<KeyValuePair<int, int>, SCBuildingTimer>();
     public Dictionary<int, SCStageLevelBattle> StageLevelBattles = new Dictionary<int, SCStageLevelBattle>();
     public Dictionary<int, SCBattleResult> BattleResults = new Dictionary<int, SCBattleResult>();
 
@@ -121,12 +121,12 @@ public partial class GuideOfflineManager : Singleton<GuideOfflineManager>
 
     public static SCBuildingTimer GetSCBuildingTimer(int buildingId, int trainId)
     {
-        BuildingTimers.TryGetValue(((long)buildingId << 32) | (uint)trainId, out var msg);
+        BuildingTimers.TryGetValue(new KeyValuePair<int, int>(buildingId, trainId), out var msg);
         return msg;
     }
 
-    /// <summary>The stage battle of the level; the team id is not part of the key.</summary>
-    public SCStageLevelBattle GetSCStageLevelBattle(int teamId, int levelId)
+    /// <summary>The stage battle kept for the level.</summary>
+    public SCStageLevelBattle GetSCStageLevelBattle(int kind, int levelId)
     {
         StageLevelBattles.TryGetValue(levelId, out var msg);
         return msg;
