@@ -53,10 +53,10 @@ namespace Hot_Project.BattleLogic
 					// with data3 30 triggers.
 					if (target.Hp / (float)target.getMaxHp() * 100 <= conf.data3 && !hasMinion)
 					{
-						ConfSkill ConfSkill = Table.ConfSkill.Get(conf.data1);
+						ConfSkill ConfSkill = global::ConfSkill.Get(conf.data1);
 						if (ConfSkill != null)
 						{
-							BattleSkill battleSkill = new BattleSkill(model, ConfSkill, target);
+							BattleSkill battleSkill = new BattleSkill(model, ConfSkill, target, 1, false);
 							// Monsters aim at heroes and heroes aim at enemies. The last argument
 							// tells SetTarget which side the caster is on.
 							if (target.isMonster())
