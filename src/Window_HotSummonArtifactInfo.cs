@@ -678,12 +678,12 @@ public class Window_HotSummonArtifactInfo : UIWindow
       // Assumes StarObj has at least five children.
       for (int index = 0; index < 5; ++index)
         this.StarList[index].SetActive(index < confArtifacts.star);
-      // Stats are shown at maxLevel - 1, which is passed to the BattleUtils stat calls.
+      // Stats are shown at maxLevel - 1, which is passed to the BattleLogicUtils stat calls.
       int num = confArtifacts.maxLevel - 1;
       this.NameTxt.text = LanguageManager.Instance.GetLanguageText(confArtifacts.name);
-      this.AtkTxt.text = BattleUtils.GetArtifactBaseAtk(confArtifacts, num).ToString();
-      this.DefTxt.text = BattleUtils.GetArtifactBaseDef(confArtifacts, num).ToString();
-      this.HpTxt.text = BattleUtils.GetArtifactBaseHp(confArtifacts, num).ToString();
+      this.AtkTxt.text = Hot_Project.BattleLogic.BattleLogicUtils.getArtifactBaseAtk(confArtifacts, num).ToString();
+      this.DefTxt.text = Hot_Project.BattleLogic.BattleLogicUtils.getArtifactBaseDef(confArtifacts, num).ToString();
+      this.HpTxt.text = Hot_Project.BattleLogic.BattleLogicUtils.getArtifactBaseHp(confArtifacts, num).ToString();
       this.m_ConfArtifacts = confArtifacts;
       this.UpdateSkillData();
     }

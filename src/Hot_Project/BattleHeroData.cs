@@ -80,12 +80,12 @@ namespace Hot_Project
 		{
 			// Hp, attack and defence first take their base values from rank, level and break data.
 			// Gear, talents and troops are then added on top of these.
-			hp = BattleUtils.getBaseHp(confHero, heroData.getRank(), heroData.getLevel(), heroData.Dhero.breakCount,
+			hp = BattleLogic.BattleLogicUtils.getBaseHp(confHero, heroData.getRank(), heroData.getLevel(), heroData.Dhero.breakCount,
 				heroData.Dhero.breakHeroLevel);//初始血量
 			maxHp = hp;
-			atk = BattleUtils.getBaseAtk(confHero, heroData.getRank(), heroData.getLevel(), heroData.Dhero.breakCount,
+			atk = BattleLogic.BattleLogicUtils.getBaseAtk(confHero, heroData.getRank(), heroData.getLevel(), heroData.Dhero.breakCount,
 				heroData.Dhero.breakHeroLevel);//攻击力
-			def = BattleUtils.getBaseDef(confHero, heroData.getRank(), heroData.getLevel(), heroData.Dhero.breakCount,
+			def = BattleLogic.BattleLogicUtils.getBaseDef(confHero, heroData.getRank(), heroData.getLevel(), heroData.Dhero.breakCount,
 				heroData.Dhero.breakHeroLevel);//防御力
 			InitSkillLevel();
 

@@ -286,9 +286,9 @@ namespace Hot_Project
             Rank = rank;
             ConfArtifacts = ConfArtifacts.Get(sn);
             // The stat helpers take a zero-based level, so level 1 reads index 0.
-            _atk_equipment = BattleUtils.GetArtifactBaseAtk(ConfArtifacts, level - 1);
-            _defence_equipment = BattleUtils.GetArtifactBaseDef(ConfArtifacts, level - 1);
-            _hp_equipment = BattleUtils.GetArtifactBaseHp(ConfArtifacts, level - 1);
+            _atk_equipment = BattleLogic.BattleLogicUtils.getArtifactBaseAtk(ConfArtifacts, level - 1);
+            _defence_equipment = BattleLogic.BattleLogicUtils.getArtifactBaseDef(ConfArtifacts, level - 1);
+            _hp_equipment = BattleLogic.BattleLogicUtils.getArtifactBaseHp(ConfArtifacts, level - 1);
             // Walks skill slots from rank down to 1, so rank 3 reads skill3, skill2, skill1. A
             // slot id of 0 or less is skipped.
             for (int i = rank; i > 0; i--)
@@ -348,7 +348,7 @@ namespace Hot_Project
                         SkillTalent = ConfArtifactSkill.skillTalent;
                         // The talent's impact comes from the first impact of its skill config.
                         ConfSkill confskill = ConfSkill.Get(SkillTalent);
-                        SkillConfImpact = ConfImpact.Get(BattleUtils.GetFirstImpact(confskill));
+                        SkillConfImpact = ConfImpact.Get(BattleLogic.BattleLogicUtils.getFirstImpact(confskill));
                         SkillTalentEffect = ConfArtifactSkill.skillTalentEffect;
                     }
                     if (ConfArtifactSkill.additionalSkill != 0)

@@ -1040,9 +1040,9 @@ namespace Hot_Project
             }
  
 
-            int baseAtk = BattleUtils.getBaseAtk(param.HeroData.ConfHero, param.HeroData.Dhero.rank, param.HeroData.HeroLevel, param.HeroData.Dhero.breakCount,  addLevel + param.HeroData.Dhero.breakHeroLevel);
-            int baseDef = BattleUtils.getBaseDef(param.HeroData.ConfHero, param.HeroData.Dhero.rank, param.HeroData.HeroLevel, param.HeroData.Dhero.breakCount,  addLevel + param.HeroData.Dhero.breakHeroLevel);
-            int baseHp = BattleUtils.getBaseHp(param.HeroData.ConfHero, param.HeroData.Dhero.rank, param.HeroData.HeroLevel, param.HeroData.Dhero.breakCount,  addLevel + param.HeroData.Dhero.breakHeroLevel);
+            int baseAtk = BattleLogic.BattleLogicUtils.getBaseAtk(param.HeroData.ConfHero, param.HeroData.Dhero.rank, param.HeroData.HeroLevel, param.HeroData.Dhero.breakCount,  addLevel + param.HeroData.Dhero.breakHeroLevel);
+            int baseDef = BattleLogic.BattleLogicUtils.getBaseDef(param.HeroData.ConfHero, param.HeroData.Dhero.rank, param.HeroData.HeroLevel, param.HeroData.Dhero.breakCount,  addLevel + param.HeroData.Dhero.breakHeroLevel);
+            int baseHp = BattleLogic.BattleLogicUtils.getBaseHp(param.HeroData.ConfHero, param.HeroData.Dhero.rank, param.HeroData.HeroLevel, param.HeroData.Dhero.breakCount,  addLevel + param.HeroData.Dhero.breakHeroLevel);
             
             // Stats are computed for the predicted break level, then talents are applied to them.
             // The shown gains are these values minus the current stats.

@@ -905,13 +905,13 @@ namespace Hot_Project
 
             // Stats are recomputed at the previewed level and then adjusted by talents. The plus
             // values below are the difference from the hero's current stats.
-            int baseAtk = BattleUtils.getBaseAtk(this.param.HeroData.ConfHero, this.param.HeroData.Dhero.rank,
+            int baseAtk = BattleLogic.BattleLogicUtils.getBaseAtk(this.param.HeroData.ConfHero, this.param.HeroData.Dhero.rank,
                 addLevel + this.param.HeroData.HeroLevel, this.param.HeroData.Dhero.breakCount,
                 this.param.HeroData.Dhero.breakHeroLevel);
-            int baseDef = BattleUtils.getBaseDef(this.param.HeroData.ConfHero, this.param.HeroData.Dhero.rank,
+            int baseDef = BattleLogic.BattleLogicUtils.getBaseDef(this.param.HeroData.ConfHero, this.param.HeroData.Dhero.rank,
                 addLevel + this.param.HeroData.HeroLevel, this.param.HeroData.Dhero.breakCount,
                 this.param.HeroData.Dhero.breakHeroLevel);
-            int baseHp = BattleUtils.getBaseHp(this.param.HeroData.ConfHero, this.param.HeroData.Dhero.rank,
+            int baseHp = BattleLogic.BattleLogicUtils.getBaseHp(this.param.HeroData.ConfHero, this.param.HeroData.Dhero.rank,
                 addLevel + this.param.HeroData.HeroLevel, this.param.HeroData.Dhero.breakCount,
                 this.param.HeroData.Dhero.breakHeroLevel);
             this.param.HeroData.InitTalentPro(this.param.HeroData.Dhero.grade, this.param.HeroData.Dhero.talents,

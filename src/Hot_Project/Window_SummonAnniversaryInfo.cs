@@ -966,9 +966,9 @@ namespace Hot_Project
                 // copy.
                 int num = confHero.titleLv[confHero.titleLv.Length - 1];
                 this.NameTxt.text = LanguageManager.Instance.GetLanguageText(confHero.name, new object[0]);
-                this.AtkTxt.text = BattleUtils.getBaseAtk(confHero, confHero.maxTitle, num, 0, 0).ToString();
-                this.DefTxt.text = BattleUtils.getBaseDef(confHero, confHero.maxTitle, num, 0, 0).ToString();
-                this.HpTxt.text = BattleUtils.getBaseHp(confHero, confHero.maxTitle, num, 0, 0).ToString();
+                this.AtkTxt.text = BattleLogic.BattleLogicUtils.getBaseAtk(confHero, confHero.maxTitle, num, 0, 0).ToString();
+                this.DefTxt.text = BattleLogic.BattleLogicUtils.getBaseDef(confHero, confHero.maxTitle, num, 0, 0).ToString();
+                this.HpTxt.text = BattleLogic.BattleLogicUtils.getBaseHp(confHero, confHero.maxTitle, num, 0, 0).ToString();
                 // A family of 0 or less means the hero has none, so the family icon is hidden.
                 if (confHero.family <= 0)
                 {

@@ -563,9 +563,9 @@ namespace Hot_Project
 
                 int titleLv = confHero.titleLv[confHero.titleLv.Length - 1];
                 NameTxt.text = LanguageManager.Instance.GetLanguageText(confHero.name);
-                AtkTxt.text = BattleUtils.getBaseAtk(confHero, confHero.maxTitle, titleLv).ToString();
-                DefTxt.text = BattleUtils.getBaseDef(confHero, confHero.maxTitle, titleLv).ToString();
-                HpTxt.text = BattleUtils.getBaseHp(confHero, confHero.maxTitle, titleLv).ToString();
+                AtkTxt.text = BattleLogic.BattleLogicUtils.getBaseAtk(confHero, confHero.maxTitle, titleLv, 0, 0).ToString();
+                DefTxt.text = BattleLogic.BattleLogicUtils.getBaseDef(confHero, confHero.maxTitle, titleLv, 0, 0).ToString();
+                HpTxt.text = BattleLogic.BattleLogicUtils.getBaseHp(confHero, confHero.maxTitle, titleLv, 0, 0).ToString();
                 // A family value of 0 or less means no family, and the family icon area is hidden.
                 if (confHero.family > 0)
                 {

@@ -921,9 +921,9 @@ namespace Hot_Project
                 // The stats use the last title level, and fall back to 0 when the hero has none.
                 int titleLevel = conf.titleLv.Length > 0 ? conf.titleLv[Mathf.Max(0, conf.titleLv.Length - 1)] : 0;
                 NameTxt.text = LanguageManager.Instance.GetLanguageText(conf.name);
-                AtkTxt.text = BattleUtils.getBaseAtk(conf, conf.maxTitle, titleLevel).ToString();
-                DefTxt.text = BattleUtils.getBaseDef(conf, conf.maxTitle, titleLevel).ToString();
-                HpTxt.text = BattleUtils.getBaseHp(conf, conf.maxTitle, titleLevel).ToString();
+                AtkTxt.text = BattleLogic.BattleLogicUtils.getBaseAtk(conf, conf.maxTitle, titleLevel, 0, 0).ToString();
+                DefTxt.text = BattleLogic.BattleLogicUtils.getBaseDef(conf, conf.maxTitle, titleLevel, 0, 0).ToString();
+                HpTxt.text = BattleLogic.BattleLogicUtils.getBaseHp(conf, conf.maxTitle, titleLevel, 0, 0).ToString();
 
                 _confFamily = ConfFamily.Get(ConfHero.Get(herosn).family);
 

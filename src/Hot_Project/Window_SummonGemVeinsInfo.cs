@@ -735,9 +735,9 @@ namespace Hot_Project
 				// fully grown preview.
 				int num = confHero.titleLv[confHero.titleLv.Length - 1];
 				this.NameTxt.text = LanguageManager.Instance.GetLanguageText(confHero.name);
-				this.AtkTxt.text = BattleUtils.getBaseAtk(confHero, confHero.maxTitle, num, 0, 0).ToString();
-				this.DefTxt.text = BattleUtils.getBaseDef(confHero, confHero.maxTitle, num, 0, 0).ToString();
-				this.HpTxt.text = BattleUtils.getBaseHp(confHero, confHero.maxTitle, num, 0, 0).ToString();
+				this.AtkTxt.text = BattleLogic.BattleLogicUtils.getBaseAtk(confHero, confHero.maxTitle, num, 0, 0).ToString();
+				this.DefTxt.text = BattleLogic.BattleLogicUtils.getBaseDef(confHero, confHero.maxTitle, num, 0, 0).ToString();
+				this.HpTxt.text = BattleLogic.BattleLogicUtils.getBaseHp(confHero, confHero.maxTitle, num, 0, 0).ToString();
 				if (confHero.family > 0)
 				{
 					this.Family_Rect.SetActive(true);

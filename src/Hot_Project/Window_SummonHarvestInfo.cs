@@ -909,9 +909,9 @@ namespace Hot_Project
                 // info window is opened with.
                 int tTitle = conf.titleLv[conf.titleLv.Length - 1];
                 NameTxt.text = LanguageManager.Instance.GetLanguageText(conf.name);
-                AtkTxt.text = BattleUtils.getBaseAtk(conf, conf.maxTitle, tTitle).ToString();
-                DefTxt.text = BattleUtils.getBaseDef(conf, conf.maxTitle, tTitle).ToString();
-                HpTxt.text = BattleUtils.getBaseHp(conf, conf.maxTitle, tTitle).ToString();
+                AtkTxt.text = BattleLogic.BattleLogicUtils.getBaseAtk(conf, conf.maxTitle, tTitle, 0, 0).ToString();
+                DefTxt.text = BattleLogic.BattleLogicUtils.getBaseDef(conf, conf.maxTitle, tTitle, 0, 0).ToString();
+                HpTxt.text = BattleLogic.BattleLogicUtils.getBaseHp(conf, conf.maxTitle, tTitle, 0, 0).ToString();
 
                 if (conf.family > 0)
                 {
