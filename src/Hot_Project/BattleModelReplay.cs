@@ -309,12 +309,12 @@ namespace Hot_Project
                     {
                         ConfHero confHero = enemyHero.ConfHero;
                         // The stats are rebuilt from the hero's rank, level and break data through
-                        // BattleLogicUtils, not read from the recording.
-                        int hp = BattleLogicUtils.getBaseHp(confHero, enemyHero.Dhero.rank, enemyHero.HeroLevel,
+                        // BattleUtils, not read from the recording.
+                        int hp = BattleUtils.getBaseHp(confHero, enemyHero.Dhero.rank, enemyHero.HeroLevel,
                             enemyHero.Dhero.breakCount, enemyHero.Dhero.breakHeroLevel);
-                        int atk = BattleLogicUtils.getBaseAtk(confHero, enemyHero.Dhero.rank, enemyHero.HeroLevel,
+                        int atk = BattleUtils.getBaseAtk(confHero, enemyHero.Dhero.rank, enemyHero.HeroLevel,
                             enemyHero.Dhero.breakCount, enemyHero.Dhero.breakHeroLevel);
-                        int def = BattleLogicUtils.getBaseDef(confHero, enemyHero.Dhero.rank, enemyHero.HeroLevel,
+                        int def = BattleUtils.getBaseDef(confHero, enemyHero.Dhero.rank, enemyHero.HeroLevel,
                             enemyHero.Dhero.breakCount, enemyHero.Dhero.breakHeroLevel);
                         BattleEnemy e = new BattleEnemy(enemyIds[index], confHero.model, confHero.relation,
                             hp, atk, def, confHero.manaPool);
@@ -408,11 +408,11 @@ namespace Hot_Project
                     HotSingleton<BattleTask>.Instance.Schedule(() =>
                     {
                         ConfHero confHero = enemyHero.ConfHero;
-                        int hp = BattleLogicUtils.getBaseHp(confHero, enemyHero.Dhero.rank, enemyHero.HeroLevel,
+                        int hp = BattleUtils.getBaseHp(confHero, enemyHero.Dhero.rank, enemyHero.HeroLevel,
                             enemyHero.Dhero.breakCount, enemyHero.Dhero.breakHeroLevel);
-                        int atk = BattleLogicUtils.getBaseAtk(confHero, enemyHero.Dhero.rank, enemyHero.HeroLevel,
+                        int atk = BattleUtils.getBaseAtk(confHero, enemyHero.Dhero.rank, enemyHero.HeroLevel,
                             enemyHero.Dhero.breakCount, enemyHero.Dhero.breakHeroLevel);
-                        int def = BattleLogicUtils.getBaseDef(confHero, enemyHero.Dhero.rank, enemyHero.HeroLevel,
+                        int def = BattleUtils.getBaseDef(confHero, enemyHero.Dhero.rank, enemyHero.HeroLevel,
                             enemyHero.Dhero.breakCount, enemyHero.Dhero.breakHeroLevel);
                         BattleEnemy e = new BattleEnemy(enemyIds[index], confHero.model, confHero.relation,
                             hp, atk, def, confHero.manaPool);
@@ -581,11 +581,11 @@ namespace Hot_Project
                         // hp is the HP left now, while baseHp is the full value built from level
                         // data; both go to the enemy, so an injured hero starts below full.
                         int hp = enemyHero.CurHp;
-                        int baseHp = BattleLogicUtils.getBaseHp(confHero, enemyHero.Dhero.rank, enemyHero.HeroLevel,
+                        int baseHp = BattleUtils.getBaseHp(confHero, enemyHero.Dhero.rank, enemyHero.HeroLevel,
                             enemyHero.Dhero.breakCount, enemyHero.Dhero.breakHeroLevel);
-                        int atk = BattleLogicUtils.getBaseAtk(confHero, enemyHero.Dhero.rank, enemyHero.HeroLevel,
+                        int atk = BattleUtils.getBaseAtk(confHero, enemyHero.Dhero.rank, enemyHero.HeroLevel,
                             enemyHero.Dhero.breakCount, enemyHero.Dhero.breakHeroLevel);
-                        int def = BattleLogicUtils.getBaseDef(confHero, enemyHero.Dhero.rank, enemyHero.HeroLevel,
+                        int def = BattleUtils.getBaseDef(confHero, enemyHero.Dhero.rank, enemyHero.HeroLevel,
                             enemyHero.Dhero.breakCount, enemyHero.Dhero.breakHeroLevel);
                         BattleEnemy e = new BattleEnemy(enemyIds[index],  confHero.model, confHero.relation,
                             baseHp, atk, def, confHero.manaPool, hp);
@@ -680,11 +680,11 @@ namespace Hot_Project
                     HotSingleton<BattleTask>.Instance.Schedule(() =>
                     {
                         ConfHero confHero = enemyHero.ConfHero;
-                        int hp = BattleLogicUtils.getBaseHp(confHero, enemyHero.Dhero.rank, enemyHero.HeroLevel,
+                        int hp = BattleUtils.getBaseHp(confHero, enemyHero.Dhero.rank, enemyHero.HeroLevel,
                             enemyHero.Dhero.breakCount, enemyHero.Dhero.breakHeroLevel);
-                        int atk = BattleLogicUtils.getBaseAtk(confHero, enemyHero.Dhero.rank, enemyHero.HeroLevel,
+                        int atk = BattleUtils.getBaseAtk(confHero, enemyHero.Dhero.rank, enemyHero.HeroLevel,
                             enemyHero.Dhero.breakCount, enemyHero.Dhero.breakHeroLevel);
-                        int def = BattleLogicUtils.getBaseDef(confHero, enemyHero.Dhero.rank, enemyHero.HeroLevel,
+                        int def = BattleUtils.getBaseDef(confHero, enemyHero.Dhero.rank, enemyHero.HeroLevel,
                             enemyHero.Dhero.breakCount, enemyHero.Dhero.breakHeroLevel);
                         BattleEnemy e = new BattleEnemy(enemyIds[index], confHero.model, confHero.relation, 
                             hp, atk, def, confHero.manaPool);
