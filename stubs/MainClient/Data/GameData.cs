@@ -8,9 +8,21 @@ public partial class AllianceData
     public AllianceInfo AllianceInfo;
     public AllianceMemberInfo AllianceSelfInfo;
     public AllianceTitanData AllianceTitanData;
-    public int AllinaceWarData;
-    public object GetAllianceMemberInfos() { return default(object); }
+    public AllianceWarData AllinaceWarData;
+    public List<AllianceMemberInfo> GetAllianceMemberInfos() { return new List<AllianceMemberInfo>(); }
     public int GetMemberRequestCount() { return 0; }
+}
+
+public partial class AllianceWarData
+{
+    public AllianceWarInfo AllianceWarInfo;
+}
+
+public partial class AllianceWarInfo
+{
+    public AllianceWarStage WarStage;
+    public bool IsEndTime;
+    public int CurEnergy, EnemyWarButtleInfo, MyWarButtleInfo;
 }
 
 public partial class AllianceTitanData
@@ -119,14 +131,15 @@ public partial class ArtifactData
 
 public partial class ShopGemsItem
 {
-    public int coinNumber, productId, sellType, sn, type;
-    public string currenctCode, name, priceId, showPrice, uiPrice, voucherPrice;
+    public int coinNumber, sellType, sn, type;
+    public string currenctCode, name, priceId, productId, showPrice, uiPrice, voucherPrice;
 }
 
 public partial class AllianceInfo
 {
+    public AllianceType Type;
     public bool IsCanAppointCoLeader;
-    public int CurMemberNum, GveLevel, IconBgId, IconId, Id, MaxMemberNum, RequiredTrophies, Type;
+    public int CurMemberNum, GveLevel, IconBgId, IconId, Id, MaxMemberNum, RequiredTrophies;
     public string Name;
 }
 
@@ -135,6 +148,8 @@ public partial class AllianceMemberInfo
     public int AvatarInfo, Level, Type;
     public long JoinTime;
     public string IconId, Name;
+    public bool IsCoLeader() { return false; }
+    public bool IsLeader() { return false; }
 }
 
 public partial class RewardData
@@ -164,18 +179,4 @@ public partial class ReqBaseData
 
     public int HaveNum;
     public string IconName;
-}
-
-public partial class TalentModel
-{
-    public enum StatType
-    {
-        StatType_ATKAdd, StatType_ATKPer, StatType_CritAdd, StatType_DEFAdd, StatType_DEFPer,
-        StatType_HPAdd, StatType_HPPer, StatType_PowerAdd, StatType_Ranger_DamageAdd,
-    }
-
-    public bool TalentSwitch;
-    public bool CheckTalentAccwiz() { return false; }
-    public Dictionary<TalentModel.StatType, int> GetTalentAddition(List<int> p0, ref int p1, ref int p2) { return new Dictionary<TalentModel.StatType, int>(); }
-    public bool TalentLockTip() { return false; }
 }
