@@ -101,7 +101,7 @@ namespace Hot_Project
             // exp, then the first bonus entry. Resources map to type 1 with ids 1 to 4, and exp
             // maps to 101; these match the tip cases in OnSelectClick. bCnt never limits anything,
             // because max is int.MaxValue.
-            msg.DDropInfo dInfo = DropHelper.GetDropInfo(dropId);
+            msg.DDropInfo dInfo = HotGiftModel.GetDropInfoFromLocal(dropId);
             if (dInfo != null)
             {
                 int bCnt = 0;

@@ -510,8 +510,8 @@ namespace Hot_Project
 				int num21 = 0;
 				// TryGetValue leaves 0 when the level index is missing, so a short config row does
 				// not throw here.
-				Utils.TryGetValue<int>(this.conf.num, this.level - 1, out num20);
-				Utils.TryGetValue<int>(this.conf.rate, this.level - 1, out num21);
+				BattleLogic.Utils.TryGetValue<int>(this.conf.num, this.level - 1, out num20);
+				BattleLogic.Utils.TryGetValue<int>(this.conf.rate, this.level - 1, out num21);
 				// Computed in long so that max HP times a percentage does not overflow int.
 				long num22 = (long)num20 + target.getMaxHp() * (long)num21 / 100L;
 				num22 += (long)this.GetAttackedNum();
@@ -588,8 +588,8 @@ namespace Hot_Project
 				{
 					int num25 = 0;
 					int num26 = 0;
-					Utils.TryGetValue<int>(this.conf.rate, this.level - 1, out num25);
-					Utils.TryGetValue<int>(this.conf.num, this.level - 1, out num26);
+					BattleLogic.Utils.TryGetValue<int>(this.conf.rate, this.level - 1, out num25);
+					BattleLogic.Utils.TryGetValue<int>(this.conf.num, this.level - 1, out num26);
 					int num27 = num26 * this.matchItemCount;
 					int num28 = num25 + num27;
 					return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]

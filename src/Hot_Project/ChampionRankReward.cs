@@ -126,7 +126,7 @@ namespace Hot_Project
             List<HotMsg.DBonus> list = new List<HotMsg.DBonus>();
             // If there is no drop info for the group, the list comes back empty. The box then
             // shows with every reward slot hidden.
-            var info = DropHelper.GetDropInfo(dropGroupID);
+            var info = HotGiftModel.GetDropInfoFromLocal(dropGroupID);
             if (info != null)
             {
                 for (int i = 0; i < info.bonus.Count; i++)
@@ -291,7 +291,7 @@ namespace Hot_Project
         List<HotMsg.DBonus> GetBoxRewardBonus(int dropGroupID)
         {
             List<HotMsg.DBonus> list = new List<HotMsg.DBonus>();
-            var info = DropHelper.GetDropInfo(dropGroupID);
+            var info = HotGiftModel.GetDropInfoFromLocal(dropGroupID);
             if (info != null)
             {
                 for (int i = 0; i < info.bonus.Count; i++)

@@ -106,7 +106,7 @@ namespace Hot_Project
                 if (this.rank <= confItem.rankMax)
                 {
                     List<DBonus> dBonuses = new List<DBonus>();
-                    DDropInfo dDropInfo = DropHelper.GetDropInfo(confItem.dropID);
+                    DDropInfo dDropInfo = HotGiftModel.GetDropInfoFromLocal(confItem.dropID);
                     if (null != dDropInfo)
                     {
                         List<DBonus> bonuses = new List<DBonus>();

@@ -170,7 +170,7 @@ namespace Hot_Project
 				var rewardList = m_QuestInfo.GetFamilyQuestRewardInfos(2, m_QuestLevelInfo.Difficult);
 				if (rewardList.Count > 0)
 				{
-					var dropInfo = DropHelper.GetDropInfo(rewardList[0].DropId);
+					var dropInfo = HotGiftModel.GetDropInfoFromLocal(rewardList[0].DropId);
 					var titleText = LanguageManager.Instance.GetLanguageText("event_quest_tier_completed_txt");
 					var subTitleText = LanguageManager.Instance.GetLanguageText("event_quest_tier_completed_txt");
 					WindowManager.ShowWindow(10005, new Window_FamilyQuestBoxGetReward.Param()

@@ -142,7 +142,7 @@ namespace Hot_Project
         /// </summary>
         private void SetDropInfo(int dropId)
         {
-            DDropInfo dropInfo = DropHelper.GetDropInfo(dropId);
+            DDropInfo dropInfo = HotGiftModel.GetDropInfoFromLocal(dropId);
             if (dropInfo != null)
             {
                 var num = 0;

@@ -196,7 +196,7 @@ namespace Hot_Project {
                 QuestMapParam questMapParam = (QuestMapParam)Data;
 
                 param = new Param();
-                param.QuestMapState = questMapParam.QuestMapState;
+                param.QuestMapState = (QuestMapState)questMapParam.QuestMapState;
                 param.QuestId = questMapParam.QuestId;
                 param.LevelId = questMapParam.LevelId;
                 param.IsEffect = questMapParam.IsEffect;

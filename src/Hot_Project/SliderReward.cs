@@ -31,9 +31,9 @@ namespace Hot_Project
             {
                 // Null is returned both when the drop is unknown and when it has no bonuses, so
                 // callers must check for null.
-                if (DropHelper.GetDropInfo(dropId) != null && DropHelper.GetDropInfo(dropId).bonus.Count > 0)
+                if (HotGiftModel.GetDropInfoFromLocal(dropId) != null && HotGiftModel.GetDropInfoFromLocal(dropId).bonus.Count > 0)
                 {
-                    return DropHelper.GetDropInfo(dropId).bonus;
+                    return HotGiftModel.GetDropInfoFromLocal(dropId).bonus;
                 }
                 LogUtil.LogError(string.Format("結點積分掉落客戶端讀不到 是不是配錯了  dropid==={0}", dropId));
                 return null;

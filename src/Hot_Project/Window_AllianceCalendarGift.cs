@@ -269,7 +269,7 @@ namespace Hot_Project
                 }
                 Image_TopBg1.gameObject.SetActive(m_ConfSell.group == 1);
                 Image_TopBg2.gameObject.SetActive(m_ConfSell.group == 2);
-                var dropInfo = DropHelper.GetDropInfo(m_ConfSell.dropId);
+                var dropInfo = HotGiftModel.GetDropInfoFromLocal(m_ConfSell.dropId);
                 if (dropInfo != null)
                 {
                     listGifts.Clear();
@@ -521,7 +521,7 @@ namespace Hot_Project
         {
             // The countdown text is refreshed only on every Num_30-th frame rather than on every
             // frame.
-            if (Time.frameCount % GlobalConstant.Num_30 != 0)
+            if (Time.frameCount % GlobalConstants.Num_30 != 0)
             {
                 return;
             }

@@ -377,7 +377,7 @@ namespace Hot_Project
 			RewardDorpData rewardData = new RewardDorpData();
 			for (int i = 0; i < dropIdList.Count; i++)
 			{
-				msg.DDropInfo dropInfo = DropHelper.GetDropInfo(dropIdList[i]);
+				msg.DDropInfo dropInfo = HotGiftModel.GetDropInfoFromLocal(dropIdList[i]);
 				if (dropInfo != null)
 				{
 					// Fixed currencies use keys 1, 2, 3, 4 and 101, with type 1; bonus items use
