@@ -79,6 +79,8 @@ public partial class RedDotManager : Singleton<RedDotManager> {
     public int GetPoint(RedDotType type) { return GetPoint((int)type); }
     public void SetPoint(RedDotType type, int count, int extra = 0) { SetPoint((int)type, count, extra); }
     public void AddPoint(RedDotType type, RedDot dot) { AddPoint((int)type, dot); }
+    public void AddPoint<T>(int id, T dot) where T : RedDot { AddPoint(id, (RedDot)dot); }
+    public void RemovePoint<T>(int id, T dot) where T : RedDot { RemovePoint(id, (RedDot)dot); }
     public void RemovePoint(RedDotType type, RedDot dot) { RemovePoint((int)type, dot); }
 }
 
@@ -92,7 +94,7 @@ public partial class SoundManager : Singleton<SoundManager> {
 }
 
 public static partial class ShaderManager {
-    public static void SetEffect(Transform target, ShaderType type, bool includeChildren = true) { }
+    public static void SetEffect(Transform target, ShaderType type = ShaderType.Normal, bool includeChildren = true) { }
 }
 
 public partial class GameConfigManager : Singleton<GameConfigManager> {
@@ -112,5 +114,5 @@ public static partial class LogUtil {
 // Shader looks a UI part can take; nothing is drawn here.
 public enum ShaderType { 改变颜色, Bright, BrokenMask, Common, Culling_Turn, Default, DisableState, Flash, FriendGray, GRAY, GRAY_SCALE, Gray, GrayScaleEffect, GrayShader, GrayWhite, Grayscale, GreyAndBright, LOCK, NONE, NORMAL, None, Normal, Null, ReadOnly, ReadOnlyReadOnly, ReadyboardGray, SPINE_GRAY, ShadderBlackish, Stink_Phase, UIGray, UIGrayScaleAlpha, UI_Gray, White, simple, vein }
 
-// Sound ids the windows play.
-public enum ConstSound { POP_COMMON, UI_WIN_OPEN, UI_commonCommon }
+// Sound ids the windows play by name (2002 as its name says; the others are free values).
+public static partial class ConstSound { public const int POP_COMMON = 2001, UI_WIN_OPEN = 2004, UI_commonCommon = 2005, SOUND_ID_2002 = 2002; }
