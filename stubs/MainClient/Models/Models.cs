@@ -27,6 +27,13 @@ public partial class ActivityModel : Singleton<ActivityModel>
     public void OpenTarot() { tarotOpened = true; }
 }
 
+// The current battle pass season: times in milliseconds, experience not yet spent.
+public partial class BattlePassData
+{
+    public int Id, StoreExp;
+    public long StartTime, EndTime;
+}
+
 public partial class BattlePassModel : Singleton<BattlePassModel>
 {
     public BattlePassData BattlePassData;
