@@ -8,9 +8,21 @@ public partial class AllianceData
     public AllianceInfo AllianceInfo;
     public AllianceMemberInfo AllianceSelfInfo;
     public AllianceTitanData AllianceTitanData;
-    public int AllinaceWarData;
-    public object GetAllianceMemberInfos() { return default(object); }
+    public AllianceWarData AllinaceWarData;
+    public List<AllianceMemberInfo> GetAllianceMemberInfos() { return new List<AllianceMemberInfo>(); }
     public int GetMemberRequestCount() { return 0; }
+}
+
+public partial class AllianceWarData
+{
+    public AllianceWarInfo AllianceWarInfo;
+}
+
+public partial class AllianceWarInfo
+{
+    public AllianceWarStage WarStage;
+    public bool IsEndTime;
+    public int CurEnergy, EnemyWarButtleInfo, MyWarButtleInfo;
 }
 
 public partial class AllianceTitanData
@@ -58,7 +70,7 @@ public partial class HeroData
     public void InitDataBySn(int p0, int p1, int p2) { }
     public void InitDataBySn(int p0, int p1, int p2, int p3, int p4) { }
     public void InitTalentPro(int p0, List<int> p1, ref int p2, ref int p3, ref int p4) { }
-    public static void IsInTeam(HeroData p0) { }
+    public static bool IsInTeam(HeroData hero) { return false; }
     public void PreviewEvolveProperty(int p0, out int p1, out int p2, out int p3) { p1 = default; p2 = default; p3 = default; }
     public static int TeamSort(HeroData hero) { return 0; }
 }
@@ -70,7 +82,7 @@ public partial class TroopData
     public int GradeLevel, ID, Level, Star, TeamPower;
     public void InitDataByListID(int p0) { }
     public void InitDataByListID(int p0, int p1) { }
-    public static void TeamSort(TroopData p0) { }
+    public static int TeamSort(TroopData troop) { return 0; }
 }
 
 public partial class TeamData
@@ -119,14 +131,15 @@ public partial class ArtifactData
 
 public partial class ShopGemsItem
 {
-    public int coinNumber, productId, sellType, sn, type;
-    public string currenctCode, name, priceId, showPrice, uiPrice, voucherPrice;
+    public int coinNumber, sellType, sn, type;
+    public string currenctCode, name, priceId, productId, showPrice, uiPrice, voucherPrice;
 }
 
 public partial class AllianceInfo
 {
+    public AllianceType Type;
     public bool IsCanAppointCoLeader;
-    public int CurMemberNum, GveLevel, IconBgId, IconId, Id, MaxMemberNum, RequiredTrophies, Type;
+    public int CurMemberNum, GveLevel, IconBgId, IconId, Id, MaxMemberNum, RequiredTrophies;
     public string Name;
 }
 
@@ -135,6 +148,8 @@ public partial class AllianceMemberInfo
     public int AvatarInfo, Level, Type;
     public long JoinTime;
     public string IconId, Name;
+    public bool IsCoLeader() { return false; }
+    public bool IsLeader() { return false; }
 }
 
 public partial class RewardData
@@ -164,18 +179,4 @@ public partial class ReqBaseData
 
     public int HaveNum;
     public string IconName;
-}
-
-public partial class TalentModel
-{
-    public enum StatType
-    {
-        StatType_ATKAdd, StatType_ATKPer, StatType_CritAdd, StatType_DEFAdd, StatType_DEFPer,
-        StatType_HPAdd, StatType_HPPer, StatType_PowerAdd, StatType_Ranger_DamageAdd,
-    }
-
-    public bool TalentSwitch;
-    public bool CheckTalentAccwiz() { return false; }
-    public Dictionary<TalentModel.StatType, int> GetTalentAddition(List<int> p0, ref int p1, ref int p2) { return new Dictionary<TalentModel.StatType, int>(); }
-    public bool TalentLockTip() { return false; }
 }

@@ -13,10 +13,27 @@ public partial class RedDotModel : Singleton<RedDotModel>
 
 }
 
+public partial class TalentModel : Singleton<TalentModel>
+{
+    public enum StatType
+    {
+        StatType_ATKAdd, StatType_ATKPer, StatType_CritAdd, StatType_DEFAdd, StatType_DEFPer,
+        StatType_HPAdd, StatType_HPPer, StatType_PowerAdd, StatType_Ranger_DamageAdd,
+    }
+
+    public bool TalentSwitch;
+    public bool CheckTalentAccwiz() { return false; }
+    public object GetCollegeBuildingLevel() { return default(object); }
+    public Dictionary<TalentModel.StatType, int> GetTalentAddition(List<int> p0, ref int p1, ref int p2) { return new Dictionary<TalentModel.StatType, int>(); }
+    public bool IsOpenTalentTab(int p0, OpenHeroInfoType p1) { return false; }
+    public bool TalentCloseTip() { return false; }
+    public bool TalentLockTip() { return false; }
+}
+
 public partial class AllianceNotificationModel : Singleton<AllianceNotificationModel>
 {
     public void ShowAllianceTitanHuntResult(int p0) { }
-    public void ShowAllianceTwiceNotarize(int p0) { }
+    public void ShowAllianceTwiceNotarize(object arg) { }
     public void ShowAllianceTwiceNotarizeOneOK(string p0, string p1, string p2) { }
     public void ShowAllianceTwiceNotarizeOneTwoButton(string p0, string p1, string p2, string p3, System.Action p4) { }
     public void ShowAllianceWindow(object p0) { }
@@ -25,7 +42,7 @@ public partial class AllianceNotificationModel : Singleton<AllianceNotificationM
 
 public partial class HeroBreakThroughModel : Singleton<HeroBreakThroughModel>
 {
-    public List<int> mHeroBreakTaskInfos = new List<int>();
+    public List<msg.DHeroBreakTaskInfo> mHeroBreakTaskInfos = new List<msg.DHeroBreakTaskInfo>();
     public void ClearHeroBreakTaskData() { }
     public bool IsHeroBreak34Open() { return false; }
 }
@@ -56,7 +73,7 @@ public partial class HeroModel : Singleton<HeroModel>
     public void ClearHeroIDs() { }
     public void ClearNewState() { }
     public string GetEffectName(int p0) { return ""; }
-    public void GetHeroEvolveInfo(int p0, int p1, int p2) { }
+    public ConfHeroEvolve GetHeroEvolveInfo(int type, int relation, int grade) { return null; }
     public bool IsAssistantCard(HeroData p0) { return false; }
     public bool IsSameNameCard(HeroData p0) { return false; }
     public bool IsSelectHero(int p0) { return false; }
@@ -113,8 +130,8 @@ public partial class PlayerModel : Singleton<PlayerModel>
         rewardVideoDailyLimit, rewardVideoIntervalTime, rewardVideoNumDay;
     public long ID, Ore, PeopleNum;
     public string FBName, LanguageSetting, LocaleLanguage, Name, mShortCode, mShortToken;
-    public int GetLackTokForGem(int p0, int p1) { return 0; }
-    public int GetTokForString(int p0) { return 0; }
+    public int GetLackTokForGem(long lack, int table) { return 0; }
+    public int GetTokForString(string p0) { return 0; }
     public string GetTokText(string p0) { return ""; }
     public bool IsUseVoucherPay(string p0) { return false; }
     public void SetGlobalRank(int p0) { }
@@ -162,22 +179,21 @@ public partial class AllianceModel : Singleton<AllianceModel>
 {
     public AllianceData MyAllianceData;
     public AllianceInfo MyAllianceInfo, OtherAllianceInfo;
-    public AllianceMemberInfo MyAllianceMemberInfo;
+    public AllianceMemberInfo MyAllianceLeaderInfo, MyAllianceMemberInfo;
     public List<ConfAllianceFlag> AllianceIconBgList = new List<ConfAllianceFlag>();
     public List<ConfAllianceFlag> AllianceIconList = new List<ConfAllianceFlag>();
     public bool HasLeague, IsWarNoticeVersion;
     public int AllianceDescMaxLength, AllianceDescMinLength, AllianceNameMaxLength,
-        AllianceNameMinLength, CurAtkWarMemberInfo, MedalLv, MyAllianceLeaderInfo,
-        RequiredMaxTrophies, RequiredMinTrophies, RequiredUnitTrophies, TitanBackScreenId,
-        WarBackScreenId, WarSkillId;
+        AllianceNameMinLength, CurAtkWarMemberInfo, MedalLv, RequiredMaxTrophies,
+        RequiredMinTrophies, RequiredUnitTrophies, TitanBackScreenId, WarBackScreenId, WarSkillId;
     public msg.DMatchInfo MatchInfo;
     public bool AllianceBossShowHarpoonHit() { return false; }
     public void CSCanRequest(int p0) { }
     public void CSCreateLeague(string p0, string p1, int p2, int p3, bool p4, int p5, int p6, List<int> p7) { }
     public void CSGetLeagueInfo(long p0) { }
-    public void CSLeagueChangeRank(int p0, int p1, long p2, AllianceError p3) { }
-    public void CSLeagueDismiss(long p0, int p1) { }
-    public void CSLeagueKick(int p0, long p1) { }
+    public void CSLeagueChangeRank(long playerId, int rank, int leagueId, AllianceError error) { }
+    public void CSLeagueDismiss(int leagueId, long playerId) { }
+    public void CSLeagueKick(long playerId, int leagueId) { }
     public void CSLeagueLeave(int p0) { }
     public void CSLeagueRequest(int p0, string p1) { }
     public void CSLeagueSearch(string p0) { }
@@ -192,9 +208,9 @@ public partial class AllianceModel : Singleton<AllianceModel>
 public partial class MineBattleModel : Singleton<MineBattleModel>
 {
     public bool CastleReachLevel, IsMineWarCallBackSwitch, IsMineWarSwitch, IsUnlock;
-    public int curClickMineBattleLog, currentJoinBattleTeamId, mineBattleType, mineListCurPage,
-        newAddLog;
+    public int currentJoinBattleTeamId, mineBattleType, mineListCurPage, newAddLog;
     public msg.DMineActivity mineActivity;
+    public msg.DMineBattleLog curClickMineBattleLog;
     public msg.DMineInfo mCurClickMine;
     public msg.DMineMatchInfo mMineMatchInfo;
     public string matchReward;
@@ -229,11 +245,11 @@ public partial class PlayerInfoModel : Singleton<PlayerInfoModel>
 public partial class OtherPlayerInfoModel : Singleton<OtherPlayerInfoModel>
 {
     public List<HeroData> teamHeros = new List<HeroData>();
-    public int avatarInfo, banner, bannerBack, globalRank, lastActiveTime, leagueId, level, medal,
-        rank, teamPower;
+    public int avatarInfo, banner, bannerBack, globalRank, imageId, lastActiveTime, leagueId,
+        level, medal, rank, teamPower;
     public long id, joinTime;
     public object teamCost;
-    public string LeagueName, Name, imageId;
+    public string LeagueName, Name;
 }
 
 public partial class ApplicationModel : Singleton<ApplicationModel>
@@ -247,7 +263,7 @@ public partial class ApplicationModel : Singleton<ApplicationModel>
         TroopStart5SummonSwitch, WorldBossSwitch, WorldEnterEffectSwitch, YearHeroSummonClose,
         isAdAbTestSeeAd;
     public List<string> GetAbTestParam(string p0) { return new List<string>(); }
-    public void GetMopubId(AdType p0) { }
+    public string GetMopubId(AdType adType) { return ""; }
     public string GetSwitch(string p0) { return ""; }
     public bool IsSwitchDataBack() { return false; }
     public void SetSwitch(List<msg.DGameSwitch> p0) { }
@@ -265,8 +281,7 @@ public partial class DataCollectionManager : Singleton<DataCollectionManager>
     public void EnterBattleCollection(int p0, int p1) { }
     public void EnterEQuestDataCollection(int p0, int p1) { }
     public void EnterMissionCollection(int p0, int p1) { }
-    public void EnterPayDataCollection(int p0, int p1) { }
-    public void EnterPayDataCollection(int p0, int p1, string p2) { }
+    public void EnterPayDataCollection(long type, string productId, string extra = "") { }
     public void EnterQuestCollection(int p0, int p1) { }
     public void FailedEQuestDataCollection(int p0, int p1, int p2, int p3, int p4) { }
     public void FailedMissionDataCollection(int p0, int p1, int p2) { }
