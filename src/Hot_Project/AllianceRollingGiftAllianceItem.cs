@@ -166,7 +166,7 @@ namespace Hot_Project
                     // normal recharge order. Player builds skip it.
                     if (Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.OSXEditor)
                     {
-                        CSGmCmd msg = new CSGmCmd { operateType = (int)GmActionType.ActionType_GMBUY };
+                        CSGmCmd msg = new CSGmCmd { operateType = (int)GMOperateType.ActionType_GMBUY };
                         msg.@params.Add(shopGemsItem.sn.ToString());
                         HotNet.Send(msg);
                     }

@@ -146,7 +146,7 @@ namespace Hot_Project
                      // recharge order.
                      if (Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.OSXEditor)
                      {
-                         CSGmCmd msg = new CSGmCmd { operateType = (int)GmActionType.ActionType_GMBUY };
+                         CSGmCmd msg = new CSGmCmd { operateType = (int)GMOperateType.ActionType_GMBUY };
                          msg.@params.Add(shopGemsItem.sn.ToString());
                          HotNet.Send(msg);
                      }

@@ -105,7 +105,7 @@ namespace Hot_Project
 			HotBattleInfo curBInfo = HotSingleton<BattleManager>.Instance.battleInfo;
 			// Assist stats are added only in world boss battles. In every other battle type the
 			// assist values stay out of the stats.
-			if (curBInfo.battleType == ConstDefine.BATTLE_WORLD_BOSS)
+			if (curBInfo.battleType == BattleLogic.BattleType.WORLDBOSS_BATTLE)
 			{
 				AddAssistData(heroData); 
 			}

@@ -257,7 +257,7 @@ namespace Hot_Project
             UpdateEnemyFamily();
             UpdateEnemyRealm();
             if (battleType == (int) BattlePlayType.ENDLESS ||
-                battleType == (int) BattlePlayType.GLASSENDLESS || battleType == (int) BattlePlayType.WorldBoss)
+                battleType == (int) BattlePlayType.GLASSENDLESS || battleType == BattleLogic.BattleType.WORLDBOSS_BATTLE)
             {
                 UseS2StartSkill();
             }

@@ -258,7 +258,7 @@ namespace Hot_Project
             needLoadAssetsItemList.AddRange(needLoadAssetsItems);
             HotSingleton<BattlePreLoadRes>.Instance.ReadHeroResForReplay(initInfo);
             HotSingleton<BattlePreLoadRes>.Instance.ReadMonsterResForReplay(initInfo);
-            HotSingleton<BattlePreLoadRes>.Instance.ReadPvpEnemyResForReplay(initInfo, initInfo.battleType == (int)MSG_BATTLE_TYPE.MSG_BATTLE_PVP);
+            HotSingleton<BattlePreLoadRes>.Instance.ReadPvpEnemyResForReplay(initInfo, initInfo.battleType == BattleLogic.BattleType.PVP);
             needLoadAssetsItemList.AddRange(HotSingleton<BattlePreLoadRes>.Instance.Herotemps);
             NeedLoadAssetsItem spineEnemyNeedLoadAssetsItem = NeedLoadAssetsItem.GetOne();
             spineEnemyNeedLoadAssetsItem.AssetType = AssetType.Spine;

@@ -633,7 +633,7 @@ namespace Hot_Project
                 {
                     var gm = new HotMsg.CSGmCmd
                     {
-                        operateType = (int) EGmCmd.Recharge
+                        operateType = (int) GMOperateType.Recharge
                     };
                     gm.@params.Add(shopGemsItem.sn.ToString());
                     HotNet.Send(gm, false);

@@ -407,7 +407,7 @@ namespace Hot_Project
 				if (Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.OSXEditor)
 				{
 					var gmCmd = new CSGmCmd();
-					gmCmd.operateType = (int)GmCmdOptType.GmCmdOpt_Other;
+					gmCmd.operateType = (int)GMOperateType.GmCmdOpt_Other;
 					gmCmd.@params.Add(shopGemsItem.sn.ToString());
 					HotNet.Send(gmCmd);
 				}

@@ -839,7 +839,7 @@ namespace Hot_Project
                     UIFaceManager.Hide();
                     WindowManager.HideAllWindow();
                     ScreenManager.ShowScreen(ScreenID.Battle,
-                        ToolFuncs.HashMap("Data", levelId, "battleType", (int)Clan_Battle_Type.PVP_BALANCE));
+                        ToolFuncs.HashMap("Data", levelId, "battleType", BattleLogic.BattleType.BALANCE_BATTLE));
                 });
             }
         }

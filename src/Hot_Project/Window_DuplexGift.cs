@@ -524,7 +524,7 @@ namespace Hot_Project
                 if (Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.OSXEditor)
                 {
                     CSGmCmd csGmCmd = new CSGmCmd();
-                    csGmCmd.operateType = (int)GMType.GMTypeBuySellGift;
+                    csGmCmd.operateType = (int)GMOperateType.GMTypeBuySellGift;
                     csGmCmd.@params.Add(shopGemsItem.sn.ToString());
                     HotNet.Send(csGmCmd);
                 }

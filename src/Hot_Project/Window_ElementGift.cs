@@ -457,7 +457,7 @@ namespace Hot_Project
                     {
                         HotMsg.CSGmCmd cmd = new HotMsg.CSGmCmd
                         {
-                            operateType = (int)PlayerGMCmdEnum.SGM_SHOP_REFRESH
+                            operateType = (int)GMOperateType.SGM_SHOP_REFRESH
                         };
 
                         cmd.@params.Add(gemsItem.sn.ToString());

@@ -305,7 +305,7 @@ namespace Hot_Project
                 {
                     HotMsg.CSGmCmd cmd = new HotMsg.CSGmCmd
                     {
-                        operateType = (int)PlayerGMCmdEnum.SGM_SHOP_REFRESH
+                        operateType = (int)GMOperateType.SGM_SHOP_REFRESH
                     };
                     // 这里用于GM充值
                     cmd.@params.Add(gemsItem.sn.ToString());

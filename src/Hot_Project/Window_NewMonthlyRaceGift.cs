@@ -390,7 +390,7 @@ namespace Hot_Project
                 {
                     HotMsg.CSGmCmd sendmsg = new HotMsg.CSGmCmd()
                     {
-                        operateType = (int)HotMsg.OperateType.OperateType_Discount
+                        operateType = (int)GMOperateType.OperateType_Discount
                     };
 
                     sendmsg.@params.Add(shopGemsItem.sn.ToString());

@@ -1059,7 +1059,7 @@ namespace Hot_Project
                 {
                     HotMsg.CSGmCmd data = new HotMsg.CSGmCmd
                     {
-                        operateType = (int)GMType.GMWEB_BUY_SHOP_ITME,
+                        operateType = (int)GMOperateType.GMWEB_BUY_SHOP_ITME,
                     };
                     data.@params.Add(shopGemsItem.sn.ToString());
                     HotNet.Send(data, false);

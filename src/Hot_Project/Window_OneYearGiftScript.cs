@@ -550,7 +550,7 @@ namespace Hot_Project
                     if (UnityEngine.Application.platform == RuntimePlatform.WindowsEditor || UnityEngine.Application.platform == RuntimePlatform.WindowsPlayer)
                     {
                         HotMsg.CSGmCmd fcmd = new HotMsg.CSGmCmd();
-                        fcmd.operateType = (byte)EnumGM.addOneRechargeProduct;
+                        fcmd.operateType = (byte)GMOperateType.addOneRechargeProduct;
                         fcmd.@params.Add(shopGemsItem.sn.ToString());
 
                         HotNet.Send(fcmd);

@@ -421,7 +421,7 @@ namespace Hot_Project
                 if (Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.OSXEditor)
                 {
                     var gmCmd = new CSGmCmd();
-                    gmCmd.operateType = GmOperateType.BUY_DEBUG;
+                    gmCmd.operateType = GMOperateType.BUY_DEBUG;
                     gmCmd.@params.Add(shopGemsItem.sn.ToString());
                     HotNet.Send(gmCmd, false);
                 }

@@ -767,7 +767,7 @@ namespace Hot_Project
                     //额外请求GM
                     CSGmCmd msg = new CSGmCmd();
 
-                    msg.operateType = (int)EnumGMOPType.GM_OP_TYPE_LINEPAY;
+                    msg.operateType = (int)GMOperateType.GM_OP_TYPE_LINEPAY;
                     msg.@params.Add(shopGemsItem.sn.ToString());
 
                     HotNet.Send(msg);

@@ -310,7 +310,7 @@ namespace Hot_Project
 				if ((Application.platform == RuntimePlatform.Android && Debug.isDebugBuild) || Application.platform == RuntimePlatform.WindowsEditor)
 				{
 					HotMsg.CSGmCmd gm = new HotMsg.CSGmCmd();
-					gm.operateType = (int)GMCommandType.GM_GIFT_BUY;
+					gm.operateType = (int)GMOperateType.GM_GIFT_BUY;
 					gm.@params.Add(shopGemsItem.sn.ToString());
 					HotNet.Send(gm);
 				}

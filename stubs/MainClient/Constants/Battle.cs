@@ -1,0 +1,152 @@
+// Stand-in for the main client's battle constants and enums; members as the code names them.
+
+public enum CondCheckResultType
+{
+    AllianceNotIncludeMaster = 1,
+    NotEnoughLevel = 2,
+    NotInActivityTime = 3,
+}
+
+public enum BreakTaskType
+{
+    BreakTaskType_CyrusTask = 1,
+    BreakTaskType_DivinityReliesOnHeaven = 2,
+    BreakTaskType_ElementalDamageAssignHeroAtkPercent = 3,
+    BreakTaskType_EnemyDebuffRound = 4,
+    BreakTaskType_HeroDebuffRound = 5,
+    BreakTaskType_JimmyBreakTask = 6,
+    BreakTaskType_LossBlood = 7,
+    BreakTaskType_MinionRecoverHp = 8,
+    BreakTaskType_ParalyzeTotalCount = 9,
+    BreakTaskType_RecordBattleValueWithLimitCount = 10,
+    BreakTaskType_RecordImpactTotalAmount = 11,
+    BreakTaskType_RecordImpactValidTimes = 12,
+    BreakTaskType_RecoverHpOnce = 13,
+    BreakTaskType_ReduceEnemyAttact = 14,
+    BreakTaskType_ReleaseSkill = 15,
+    BreakTaskType_TheNominalHarm = 16,
+    BreakTaskType_TotalKillEnemyCount = 17,
+    BreakTaskType_UlupiTask = 18,
+    BreakTaskType_addAndTransDemonMinion = 19,
+    BreakTaskType_enemyRoundBuffCount = 20,
+    BreakTaskType_immediateHurtCount = 21,
+    BreakTaskType_immediateHurtCountWholeBattle = 22,
+    BreakTaskType_totalDamageDuringSpellBuff = 23,
+    BreakTaskType_LaneTash5217 = 5217,
+}
+
+public enum eBattleType
+{
+    PVE = 1,
+    Quest = 4,
+    Quest_WorldQuest = 9,
+    QuestSE = 12,
+    InfinityTower = 15,
+}
+
+public enum EnumImpactType
+{
+    EnumImpactType_BanBuff = 1,
+    EnumImpactType_ReduceDotBuffResist = 2,
+    EnumImpactType_ResistCutCurMaxHpWhenClearGoodBuff = 3,
+    EnumImpactType_ResistDebuff = 4,
+    EnumImpactType_Siezed = 5,
+    EnumImpactType_TransportSameBuff = 6,
+    ImpactType_Random_Make_Dcicition = 7,
+    ImpactType_Timing_Make_Decition = 8,
+}
+
+public enum CfgActiveType
+{
+    Adventure = 1,
+    BreakTreasure = 2,
+    LevelCfgActive = 3,
+    PvpChallenge = 4,
+    SpecialGemActive = 5,
+    wave = 6,
+}
+
+public enum BuffTypeEnum
+{
+    ACTION_DELAY = 1,
+    ATKSTATE = 2,
+    ATKSTATE_DAMAGE = 3,
+    RISEDAMAGEByCount = 4,
+    SHIELD_REGENERATION = 5,
+    SUBDAMAGESELF = 6,
+}
+
+public enum BattlePlayType
+{
+    ENDLESS = 17,
+    GLASSENDLESS = 18,
+}
+
+public enum BattleReportStatus
+{
+    DEBUFF_CLEAR = 1,
+    MINION_DEAD = 2,
+}
+
+public enum UnitType
+{
+    Demon = 1,
+    Hero = 2,
+}
+
+public enum SceneRetEnum
+{
+    SCENE_RET_SUCCESS = 1,
+}
+
+public enum EnumEffectType
+{
+    PARTICAL = 1,
+    Spine = 2,
+}
+
+public enum BattleModeType
+{
+    New = 1,
+}
+
+public static partial class BATTLE_BUFF_TYPE
+{
+    public const int FG = 1;
+    public const int IMMUNE_REAL_HP_DECREASE = 2;
+}
+
+public enum TeamPosType
+{
+    Ordinary = 1,
+}
+
+public static partial class PROTOCAL_CODE
+{
+    public const int CS_BATTLE_VALIDATE_RESULT = 1;
+}
+
+public static partial class LogTypeEnum
+{
+    public const int COLLECT_ALLIANCE_SKILL = 1;
+}
+
+public enum EnumImpactBuffClearType
+{
+    TriggerRandomSkillBasedOnCountByClear = 1,
+}
+
+public enum EnumImpactBanBuffType
+{
+    EnumImpactBanBuffType_Summon = 1,
+}
+
+public enum BuffEnum
+{
+    StealHealth = 1,
+}
+
+public enum BattleBuffEnum
+{
+    DIFFUSION = 1,
+}

@@ -1,0 +1,173 @@
+// Stand-in for the main client's shop, gift and payment type constants; members as the code names them.
+
+public static partial class FunctionConst
+{
+    public const int GIFT_ARTIFACT = 1;
+    public const int GIFT_ASCENSION = 2;
+    public const int GIFT_BABYLON_TOWER = 3;
+    public const int GIFT_CHALLENGE = 4;
+    public const int GIFT_DIAMOND_1 = 5;
+    public const int GIFT_DIAMOND_2 = 6;
+    public const int GIFT_DIAMOND_3 = 7;
+    public const int GIFT_DIAMOND_4 = 8;
+    public const int GIFT_DUPLEX = 9;
+    public const int GIFT_EXCHANGE_ARTIFACT = 10;
+    public const int GIFT_FIRST_PAY = 11;
+    public const int GIFT_FORCE_CARD_EXP = 12;
+    public const int GIFT_GEM = 13;
+    public const int GIFT_HOTNEWBIEPAY = 14;
+    public const int GIFT_MILITARY_PRECEPTS = 15;
+    public const int GIFT_MONTHLY_RACE = 16;
+    public const int GIFT_MYSTERIOUS = 17;
+    public const int GIFT_NEW_BABYLON_TOWER = 18;
+    public const int GIFT_ORACLE = 19;
+    public const int GIFT_PUB_CARD_POINT = 20;
+    public const int GIFT_REGRESSION = 21;
+    public const int GIFT_RESOURCE = 22;
+    public const int GIFT_RESOURCE_FOOD = 23;
+    public const int GIFT_RESOURCE_IRON = 24;
+    public const int GIFT_RESOURCE_ORE = 25;
+    public const int GIFT_S2_CHALLENGE = 26;
+    public const int GIFT_S3_CHALLENGE = 27;
+    public const int GIFT_SALE_RANDOM_CARD = 28;
+    public const int GIFT_TALENT = 29;
+    public const int GIFT_TAVERN_CHALLENGE = 30;
+    public const int GIFT_TRAIN_EQUIP = 31;
+    public const int GIFT_TRAIN_EXP = 32;
+    public const int GIFT_TRANS_CULTIVATION_4 = 33;
+    public const int GIFT_VALHALL_1 = 34;
+    public const int GIFT_VALHALL_2 = 35;
+    public const int GIFT_VIP = 36;
+}
+
+public static partial class SellType
+{
+    public const int ClaimFreeGift = 1;
+    public const int Gems = 2;
+    public const int Normal = 3;
+    public const int SELLTYPE_ALLIANCE_ROLLING = 4;
+    public const int SELLTYPE_COLOURFUL_CUBE = 5;
+    public const int SELLTYPE_INTEGRAL_REDPACKET = 6;
+    public const int SELLTYPE_LUCKY_TURNTABLE = 7;
+    public const int SELLTYPE_NEW_DIFFERENT_PACKS = 8;
+    public const int SELLTYPE_REGRESSION_GIFT = 9;
+    public const int SELLTYPE_SCAM_BOX = 10;
+    public const int SELLTYPE_STARTING_SQUAD = 11;
+    public const int SELL_TYPE_ROLLED = 12;
+    public const int SignGift = 13;
+    public const int TYPE_SUP_RECHARGE = 14;
+    public const int TokenPurchase = 15;
+    public const int UseExpireFreeGets = 16;
+    public const int SELLTYPE_2401 = 2401;
+    public const int TYPE_SUP_FREE_50101 = 50101;
+}
+
+public static partial class MessageSubType
+{
+    public const int MESSAGE_SHOW_1201 = 1201;
+    public const int MESSAGE_10100 = 10100;
+    public const int MESSAGE_10200 = 10200;
+    public const int MESSAGE_10300 = 10300;
+    public const int MESSAGE_10400 = 10400;
+    public const int MESSAGE_10600 = 10600;
+    public const int MESSAGE_10700 = 10700;
+    public const int MESSAGE_10800 = 10800;
+    public const int MESSAGE_10900 = 10900;
+}
+
+public static partial class ActivityType
+{
+    public const int AllianceCalendarGift = 1;
+    public const int CalendarGift = 2;
+    public const int CalendarGiftAnniversary = 3;
+    public const int TYPE_WEEKLY_GIFT = 4;
+    public const int XMASGIFT = 5;
+}
+
+public enum GIFT_DATA_TYPE
+{
+    GIFT_FIRST_PAY = 1,
+    GIFT_MONTH_CARD = 2,
+    GIFT_POWER_PACK = 3,
+    GIFT_WEEK_PACK = 4,
+    GiftBlackFriday = 5,
+}
+
+public static partial class ShopItemType
+{
+    public const int Activity_BF_Sale = 1;
+    public const int DaysofSpecialSale = 2;
+    public const int FakeDaysofSpecialSale = 3;
+    public const int ShopGift = 4;
+    public const int ShopGiftFB = 5;
+    public const int ShopVip = 6;
+}
+
+public enum PayType
+{
+    Diamond = 1,
+}
+
+public static partial class MessageTypeConst
+{
+    public const int OneGiftConfigIdWeight = 1;
+    public const int OneMesaageTypeWeigth = 2;
+    public const int OneTimeGiftSnWeight = 3;
+}
+
+public enum SellTypeEnum
+{
+    STCashPurchase = 1,
+    STResourceBuyCoins = 2,
+}
+
+public enum LimitTypeEnum
+{
+    LTBindId = 1,
+    LTCommonLimit = 2,
+}
+
+public enum EnShopGemsType
+{
+    GEMS_TYPE_PAY = 1,
+}
+
+public enum BuyType
+{
+    CollectionGift = 1,
+}
+
+public enum SpecialSellShowType
+{
+    Refresh = 1,
+}
+
+public enum SellNewType
+{
+    dailySignFreeGiftButton = 1,
+}
+
+public enum RechargeGiftType
+{
+    GemPackage = 1,
+}
+
+public enum PaymentType
+{
+    Paypal = 1,
+}
+
+public enum PayUserType
+{
+    PayUserHome_Special_Sell = 1,
+}
+
+public enum PayDataBuryingType
+{
+    Shop = 1,
+}
+
+public enum EnScrollOfferType
+{
+    LEVEL_SEVEN_GEAR_GIFT = 1,
+}
