@@ -141,12 +141,12 @@ public class Window_SummonGemsShow : UIWindow
         // branch is not checked.
         if (isCanJumpEnd && CurBonusdata != null)
         {
-            if (CurBonusdata.type == (int)BonusType.HERO)
+            if (CurBonusdata.type == (int)ItemType.ItemTypeHero)
             {
                 summonHeroColorControl.JumpAnim();
                 return;
             }
-            if (CurBonusdata.type == (int)BonusType.ITEM)
+            if (CurBonusdata.type == (int)ItemType.Item)
             {
                 summonItemColorControl.JumpAnim();
             }
@@ -243,7 +243,7 @@ public class Window_SummonGemsShow : UIWindow
             // Only the first reveal (index 0) waits the full intro time. Later reveals start after
             // SecondShowFirstTime (0.25s), because the intro effect has already played.
             CurBonusdata = bonusList[index];
-            if (CurBonusdata.type == (int)BonusType.HERO)
+            if (CurBonusdata.type == (int)ItemType.ItemTypeHero)
             {
                 ConfHero showhero = ConfHero.Get(CurBonusdata.amountType);
 
@@ -340,7 +340,7 @@ public class Window_SummonGemsShow : UIWindow
         if (curShowIndex < bonusList.Count)
         {
             CurBonusdata = bonusList[curShowIndex];
-            if (CurBonusdata.type == (int)BonusType.HERO)
+            if (CurBonusdata.type == (int)ItemType.ItemTypeHero)
             {
                 ConfHero showhero = ConfHero.Get(CurBonusdata.amountType);
                 // The hero's relation (1-based) becomes a 0-based index into ralutionList. Items
@@ -348,7 +348,7 @@ public class Window_SummonGemsShow : UIWindow
                 // list.
                 curRelution = showhero.relation - 1;
             }
-            else if (CurBonusdata.type == (int)BonusType.ITEM)
+            else if (CurBonusdata.type == (int)ItemType.Item)
             {
                 curRelution = 5;
             }
@@ -455,7 +455,7 @@ public class Window_SummonGemsShow : UIWindow
         if (curShowIndex < bonusList.Count)
         {
             CurBonusdata = bonusList[curShowIndex];
-            if (CurBonusdata.type == (int)BonusType.HERO)
+            if (CurBonusdata.type == (int)ItemType.ItemTypeHero)
             {
                 ConfHero showhero = ConfHero.Get(CurBonusdata.amountType);
                 // Heroes of 5 stars and above play a different reveal sound. Items always use the
@@ -483,7 +483,7 @@ public class Window_SummonGemsShow : UIWindow
         if (curShowIndex < bonusList.Count)
         {
             CurBonusdata = bonusList[curShowIndex];
-            if (CurBonusdata.type == (int)BonusType.HERO)
+            if (CurBonusdata.type == (int)ItemType.ItemTypeHero)
             {
                 Image_ItemIcon.gameObject.SetActive(false);
                 ConfHero showhero = ConfHero.Get(CurBonusdata.amountType);
@@ -556,7 +556,7 @@ public class Window_SummonGemsShow : UIWindow
                 UIAnimation.Rewind();
                 UIAnimation.Play(PlayMode.StopAll);
             }
-            else if (CurBonusdata.type == (int)BonusType.ITEM)
+            else if (CurBonusdata.type == (int)ItemType.Item)
             {
                 PosObj.gameObject.SetActive(false);
 

@@ -360,11 +360,11 @@ public class Window_SummonShowHarvest : UIWindow
         {
             if (CurBonusdata != null)
             {
-                if (CurBonusdata.type == (int)SummonResultType.Hero)//英雄
+                if (CurBonusdata.type == (int)ItemType.ItemTypeHero)//英雄
                 {
                     summonHeroColorControl.JumpAnim();
                 }
-                else if (CurBonusdata.type == (int)SummonResultType.Artifact)//神器
+                else if (CurBonusdata.type == (int)ItemType.ItemTypeArtifact)//神器
                 {
                     summonArtiColorControl.JumpAnim();
                 }
@@ -458,7 +458,7 @@ public class Window_SummonShowHarvest : UIWindow
         if (index < Singleton<SummonModel>.Instance.SummonShowList.Count)
         {
             CurBonusdata = Singleton<SummonModel>.Instance.SummonShowList[curShowIndex];
-            if (CurBonusdata.type == (int)SummonResultType.Hero)//英雄
+            if (CurBonusdata.type == (int)ItemType.ItemTypeHero)//英雄
             {
                 ConfHero confdata = ConfHero.Get(CurBonusdata.amountType);
                 //检测是否需要下载Spine
@@ -492,7 +492,7 @@ public class Window_SummonShowHarvest : UIWindow
                     });
                 }
             }
-            else if (CurBonusdata.type == (int)SummonResultType.Artifact)//神器
+            else if (CurBonusdata.type == (int)ItemType.ItemTypeArtifact)//神器
             {
                 ConfArtifacts confdata = ConfArtifacts.Get(CurBonusdata.amountType);
                 string resName = AssetPathManager.GetAssetRelativePath(AssetType.ArtifactIcon, confdata.icon);
@@ -603,7 +603,7 @@ public class Window_SummonShowHarvest : UIWindow
                 }
             }
             CurBonusdata = Singleton<SummonModel>.Instance.SummonShowList[curShowIndex];
-            if (CurBonusdata.type == (int)SummonResultType.Hero)//英雄
+            if (CurBonusdata.type == (int)ItemType.ItemTypeHero)//英雄
             {
                 ConfHero confdata = ConfHero.Get(CurBonusdata.amountType);
                 // relation is 1-based in config; minus one maps it into ralutionList, so relation
@@ -611,7 +611,7 @@ public class Window_SummonShowHarvest : UIWindow
                 curRelution = confdata.relation - 1;
 
             }
-            else if (CurBonusdata.type == (int)SummonResultType.Artifact)//神器
+            else if (CurBonusdata.type == (int)ItemType.ItemTypeArtifact)//神器
             {
                 ConfArtifacts confdata = ConfArtifacts.Get(CurBonusdata.amountType);
                 curRelution = confdata.relation - 1;
@@ -723,7 +723,7 @@ public class Window_SummonShowHarvest : UIWindow
         if (curShowIndex < Singleton<SummonModel>.Instance.SummonShowList.Count)
         {
             CurBonusdata = Singleton<SummonModel>.Instance.SummonShowList[curShowIndex];
-            if (CurBonusdata.type == (int)SummonResultType.Hero)//英雄
+            if (CurBonusdata.type == (int)ItemType.ItemTypeHero)//英雄
             {
                 ConfHero confdata = ConfHero.Get(CurBonusdata.amountType);
 
@@ -814,7 +814,7 @@ public class Window_SummonShowHarvest : UIWindow
                     UIAnimation.Rewind();
                 UIAnimation.Play(PlayMode.StopAll);
             }
-            else if (CurBonusdata.type == (int)SummonResultType.Troop)
+            else if (CurBonusdata.type == (int)ItemType.ItemTypeSoldier)
             {
                 summonArtiColorControl.transform.parent.gameObject.SetActive(false);
                 PosObj.gameObject.SetActive(false);
@@ -848,7 +848,7 @@ public class Window_SummonShowHarvest : UIWindow
                 UIAnimation.Rewind();
                 UIAnimation.Play(PlayMode.StopAll);
             }
-            else if (CurBonusdata.type == (int)SummonResultType.Artifact)//神器
+            else if (CurBonusdata.type == (int)ItemType.ItemTypeArtifact)//神器
             {
                 PosObj.gameObject.SetActive(false);
                 ItemTroop.gameObject.SetActive(false);
@@ -1112,7 +1112,7 @@ public class Window_SummonShowHarvest : UIWindow
             // Reads with curAdditionShowIndex rather than index; callers always pass that same
             // value.
             CurBonusdata = Singleton<SummonModel>.Instance.AdditionalSummonShowList[curAdditionShowIndex];
-            if (CurBonusdata.type == (int)SummonResultType.Hero)//英雄
+            if (CurBonusdata.type == (int)ItemType.ItemTypeHero)//英雄
             {
                 ConfHero confdata = ConfHero.Get(CurBonusdata.amountType);
                 //检测是否需要下载Spine
@@ -1142,7 +1142,7 @@ public class Window_SummonShowHarvest : UIWindow
                     });
                 }
             }
-            else if (CurBonusdata.type == (int)SummonResultType.Artifact)//神器
+            else if (CurBonusdata.type == (int)ItemType.ItemTypeArtifact)//神器
             {
                 ConfArtifacts confdata = ConfArtifacts.Get(CurBonusdata.amountType);
                 string resName = AssetPathManager.GetAssetRelativePath(AssetType.ArtifactIcon, confdata.icon);
@@ -1265,13 +1265,13 @@ public class Window_SummonShowHarvest : UIWindow
 					}
             }
             CurBonusdata = Singleton<SummonModel>.Instance.AdditionalSummonShowList[curAdditionShowIndex];
-            if (CurBonusdata.type == (int)SummonResultType.Hero)//英雄
+            if (CurBonusdata.type == (int)ItemType.ItemTypeHero)//英雄
             {
                 ConfHero confdata = ConfHero.Get(CurBonusdata.amountType);
                 curRelution = confdata.relation - 1;
 
             }
-            else if (CurBonusdata.type == (int)SummonResultType.Artifact)//神器
+            else if (CurBonusdata.type == (int)ItemType.ItemTypeArtifact)//神器
             {
                 ConfArtifacts confdata = ConfArtifacts.Get(CurBonusdata.amountType);
                 curRelution = confdata.relation - 1;
@@ -1378,7 +1378,7 @@ public class Window_SummonShowHarvest : UIWindow
         if (Singleton<SummonModel>.Instance.AdditionalSummonShowList != null && curAdditionShowIndex < Singleton<SummonModel>.Instance.AdditionalSummonShowList.Count)
         {
             CurBonusdata = Singleton<SummonModel>.Instance.AdditionalSummonShowList[curAdditionShowIndex];
-            if (CurBonusdata.type == (int)SummonResultType.Hero)//英雄
+            if (CurBonusdata.type == (int)ItemType.ItemTypeHero)//英雄
             {
                 ConfHero confdata = ConfHero.Get(CurBonusdata.amountType);
 
@@ -1461,7 +1461,7 @@ public class Window_SummonShowHarvest : UIWindow
                 UIAnimation.Rewind();
                 UIAnimation.Play(PlayMode.StopAll);
             }
-            else if (CurBonusdata.type == (int)SummonResultType.Troop)
+            else if (CurBonusdata.type == (int)ItemType.ItemTypeSoldier)
             {
                 summonArtiColorControl.transform.parent.gameObject.SetActive(false);
                 PosObj.gameObject.SetActive(false);
@@ -1495,7 +1495,7 @@ public class Window_SummonShowHarvest : UIWindow
                 UIAnimation.Rewind();
                 UIAnimation.Play(PlayMode.StopAll);
             }
-            else if (CurBonusdata.type == (int)SummonResultType.Artifact)//神器
+            else if (CurBonusdata.type == (int)ItemType.ItemTypeArtifact)//神器
             {
                 PosObj.gameObject.SetActive(false);
                 ItemTroop.gameObject.SetActive(false);
@@ -1677,7 +1677,7 @@ public class Window_SummonShowHarvest : UIWindow
 			if (Singleton<SummonModel>.Instance.AdditionalSummonShowList != null && curAdditionShowIndex < Singleton<SummonModel>.Instance.AdditionalSummonShowList.Count)
 			{
 				CurBonusdata = Singleton<SummonModel>.Instance.AdditionalSummonShowList[curAdditionShowIndex];
-				if (CurBonusdata.type == (int)SummonResultType.Hero)//英雄
+				if (CurBonusdata.type == (int)ItemType.ItemTypeHero)//英雄
 				{
 					ConfHero confdata = ConfHero.Get(CurBonusdata.amountType);
 					// Five-star heroes and artifacts get the distinct burst sound; troops always
@@ -1691,7 +1691,7 @@ public class Window_SummonShowHarvest : UIWindow
                         SoundManager.Instance.PlaySound(2023);
                     }
 				}
-				else if (CurBonusdata.type == (int)SummonResultType.Artifact)//神器
+				else if (CurBonusdata.type == (int)ItemType.ItemTypeArtifact)//神器
 				{
 					ConfArtifacts confdata = ConfArtifacts.Get(CurBonusdata.amountType);
 					if (confdata.star < 5)
@@ -1715,7 +1715,7 @@ public class Window_SummonShowHarvest : UIWindow
 			if (curShowIndex < Singleton<SummonModel>.Instance.SummonShowList.Count)
 			{
 				CurBonusdata = Singleton<SummonModel>.Instance.SummonShowList[curShowIndex];
-				if (CurBonusdata.type == (int)SummonResultType.Hero)//英雄
+				if (CurBonusdata.type == (int)ItemType.ItemTypeHero)//英雄
 				{
 					ConfHero confdata = ConfHero.Get(CurBonusdata.amountType);
 					if (confdata.star < 5)
@@ -1727,7 +1727,7 @@ public class Window_SummonShowHarvest : UIWindow
 						SoundManager.Instance.PlaySound(2023);
 					}
 				}
-				else if (CurBonusdata.type == (int)SummonResultType.Artifact)//神器
+				else if (CurBonusdata.type == (int)ItemType.ItemTypeArtifact)//神器
 				{
 					ConfArtifacts confdata = ConfArtifacts.Get(CurBonusdata.amountType);
 					if (confdata.star < 5)

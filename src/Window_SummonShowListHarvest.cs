@@ -96,12 +96,12 @@ public class Window_SummonShowListHarvest : UIWindow
         SummonHeroItemScript script = item.GetComponent<SummonHeroItemScript>();
         // Type decides which config table amountType indexes; any type other than Troop or
         // Artifact is read as a hero id.
-        if (Singleton<SummonModel>.Instance.SummonResultList[index].type == (int)ResourceTypeEnum.Troop)//城防
+        if (Singleton<SummonModel>.Instance.SummonResultList[index].type == (int)ItemType.ItemTypeSoldier)//城防
         {
             ConfTroops conf = ConfTroops.Get(Singleton<SummonModel>.Instance.SummonResultList[index].amountType);
             script.SetTroopData(conf);
         }
-        else if (Singleton<SummonModel>.Instance.SummonResultList[index].type == (int)ResourceTypeEnum.Artifact)//宝物
+        else if (Singleton<SummonModel>.Instance.SummonResultList[index].type == (int)ItemType.ItemTypeArtifact)//宝物
         {
             if (script != null)
             {

@@ -177,22 +177,22 @@ namespace Hot_Project
             {
                 if (dropInfo.diamond > 0)
                 {
-                    CreateAwardItem(itemNum, content, 1, (int)MaterielType.DIAMOND, dropInfo.diamond, scale);
+                    CreateAwardItem(itemNum, content, 1, (int)ResourceType.DIAMOND, dropInfo.diamond, scale);
                     itemNum++;
                 }
                 if (dropInfo.food > 0)
                 {
-                    CreateAwardItem(itemNum, content, 1, (int)MaterielType.FOOD, dropInfo.food, scale);
+                    CreateAwardItem(itemNum, content, 1, (int)ResourceType.FOOD, dropInfo.food, scale);
                     itemNum++;
                 }
                 if (dropInfo.iron > 0)
                 {
-                    CreateAwardItem(itemNum, content, 1, (int)MaterielType.IRON, dropInfo.iron, scale);
+                    CreateAwardItem(itemNum, content, 1, (int)ResourceType.IRON, dropInfo.iron, scale);
                     itemNum++;
                 }
                 if (dropInfo.farmer > 0)
                 {
-                    CreateAwardItem(itemNum, content, 1, (int)MaterielType.FARMER, dropInfo.farmer, scale);
+                    CreateAwardItem(itemNum, content, 1, (int)ResourceType.RECRUIT, dropInfo.farmer, scale);
                     itemNum++;
                 }
                 if (dropInfo.exp > 0)

@@ -211,7 +211,7 @@ namespace Hot_Project
                 yield return new WaitForSeconds(normalAni);
                 TokenUIItem m_copperCoin = new TokenUIItem();
                 m_copperCoin.Init(Rect_RewardsContent, TokenItem);
-                m_copperCoin.FillData((int)ConstantTokenType.ConstantTokenDiamond, dropInfo.diamond);
+                m_copperCoin.FillData((int)ResourceType.DIAMOND, dropInfo.diamond);
                 m_copperCoin.StartAnimation();
                 SoundManager.Instance.PlaySound((int)ConstSound.POP_COMMON);
 
@@ -222,7 +222,7 @@ namespace Hot_Project
                 yield return new WaitForSeconds(normalAni);
                 TokenUIItem m_food = new TokenUIItem();
                 m_food.Init(Rect_RewardsContent, TokenItem);
-                m_food.FillData((int)ConstantTokenType.ConstantTokenBread, dropInfo.food);
+                m_food.FillData((int)ResourceType.FOOD, dropInfo.food);
                 m_food.StartAnimation();
                 SoundManager.Instance.PlaySound((int)ConstSound.POP_COMMON);
 
@@ -234,7 +234,7 @@ namespace Hot_Project
                 yield return new WaitForSeconds(normalAni);
                 TokenUIItem m_wood = new TokenUIItem();
                 m_wood.Init(Rect_RewardsContent, TokenItem);
-                m_wood.FillData((int)ConstantTokenType.ConstantTokenSteel, dropInfo.iron);
+                m_wood.FillData((int)ResourceType.IRON, dropInfo.iron);
                 m_wood.StartAnimation();
                 SoundManager.Instance.PlaySound((int)ConstSound.POP_COMMON);
 
@@ -246,7 +246,7 @@ namespace Hot_Project
                 yield return new WaitForSeconds(normalAni);
                 TokenUIItem m_people = new TokenUIItem();
                 m_people.Init(Rect_RewardsContent, TokenItem);
-                m_people.FillData((int)ConstantTokenType.ConstantTokenPopulation, dropInfo.farmer);
+                m_people.FillData((int)ResourceType.RECRUIT, dropInfo.farmer);
                 m_people.StartAnimation();
                 SoundManager.Instance.PlaySound((int)ConstSound.POP_COMMON);
 
@@ -258,7 +258,7 @@ namespace Hot_Project
                 // Unlike the other resources, this one appears with no wait before it.
                 TokenUIItem m_resources = new TokenUIItem();
                 m_resources.Init(Rect_RewardsContent, TokenItem);
-                m_resources.FillData((int)ConstantTokenType.ConstantTokenPPanauFruit, dropInfo.mine);
+                m_resources.FillData((int)ResourceType.ORE, dropInfo.mine);
                 m_resources.StartAnimation();
                 SoundManager.Instance.PlaySound((int)ConstSound.POP_COMMON);
 
@@ -270,7 +270,7 @@ namespace Hot_Project
                 yield return new WaitForSeconds(normalAni);
                 TokenUIItem m_exp = new TokenUIItem();
                 m_exp.Init(Rect_RewardsContent, TokenItem);
-                m_exp.FillData((int)ConstantTokenType.ConstantTokenPlayerExp, dropInfo.exp);
+                m_exp.FillData((int)ResourceType.EXP, dropInfo.exp);
                 m_exp.StartAnimation();
                 SoundManager.Instance.PlaySound((int)ConstSound.POP_COMMON);
 
@@ -432,14 +432,14 @@ namespace Hot_Project
             {
                 TokenUIItem m_copperCoin = new TokenUIItem();
                 m_copperCoin.Init(Rect_RewardsContent, TokenItem);
-                m_copperCoin.FillData((int)ConstantTokenType.ConstantTokenDiamond, dropInfo.diamond, false);
+                m_copperCoin.FillData((int)ResourceType.DIAMOND, dropInfo.diamond, false);
                 m_copperCoin.StopAnimation();
             }
             if (dropInfo.food > 0)//粮食
             {
                 TokenUIItem m_food = new TokenUIItem();
                 m_food.Init(Rect_RewardsContent, TokenItem);
-                m_food.FillData((int)ConstantTokenType.ConstantTokenBread, dropInfo.food, false);
+                m_food.FillData((int)ResourceType.FOOD, dropInfo.food, false);
                 m_food.StopAnimation();
             }
 
@@ -447,7 +447,7 @@ namespace Hot_Project
             {
                 TokenUIItem m_wood = new TokenUIItem();
                 m_wood.Init(Rect_RewardsContent, TokenItem);
-                m_wood.FillData((int)ConstantTokenType.ConstantTokenSteel, dropInfo.iron, false);
+                m_wood.FillData((int)ResourceType.IRON, dropInfo.iron, false);
                 m_wood.StopAnimation();
             }
 
@@ -455,7 +455,7 @@ namespace Hot_Project
             {
                 TokenUIItem m_people = new TokenUIItem();
                 m_people.Init(Rect_RewardsContent, TokenItem);
-                m_people.FillData((int)ConstantTokenType.ConstantTokenPopulation, dropInfo.farmer, false);
+                m_people.FillData((int)ResourceType.RECRUIT, dropInfo.farmer, false);
                 m_people.StopAnimation();
             }
 
@@ -463,7 +463,7 @@ namespace Hot_Project
             {
                 TokenUIItem m_resources = new TokenUIItem();
                 m_resources.Init(Rect_RewardsContent, TokenItem);
-                m_resources.FillData((int)ConstantTokenType.ConstantTokenPPanauFruit, dropInfo.mine, false);
+                m_resources.FillData((int)ResourceType.ORE, dropInfo.mine, false);
                 m_resources.StopAnimation();
             }
 
@@ -471,7 +471,7 @@ namespace Hot_Project
             {
                 TokenUIItem m_exp = new TokenUIItem();
                 m_exp.Init(Rect_RewardsContent, TokenItem);
-                m_exp.FillData((int)ConstantTokenType.ConstantTokenPlayerExp, dropInfo.exp, false);
+                m_exp.FillData((int)ResourceType.EXP, dropInfo.exp, false);
                 m_exp.StopAnimation();
             }
 

@@ -117,7 +117,7 @@ namespace Hot_Project
                             var bonusItem = new DBonus()
                             {
                                 type = (int)RewardType.Resource,
-                                amountType = (int)ExchangeType.Diamond,
+                                amountType = (int)ResourceType.DIAMOND,
                                 amount = 10000,
                             };
                             bonuses.Add(bonusItem);
@@ -127,7 +127,7 @@ namespace Hot_Project
                             var bonusItem = new DBonus()
                             {
                                 type = (int)RewardType.Resource,
-                                amountType = (int)ExchangeType.Grain,
+                                amountType = (int)ResourceType.FOOD,
                                 amount = 10000,
                             };
                             bonuses.Add(bonusItem);
@@ -137,7 +137,7 @@ namespace Hot_Project
                             var bonusItem = new DBonus()
                             {
                                 type = (int)RewardType.Resource,
-                                amountType = (int)ExchangeType.Iron,
+                                amountType = (int)ResourceType.IRON,
                                 amount = 10000,
                             };
                             bonuses.Add(bonusItem);
@@ -147,7 +147,7 @@ namespace Hot_Project
                             var bonusItem = new DBonus()
                             {
                                 type = (int)RewardType.Resource,
-                                amountType = (int)ExchangeType.FarmerOrEnergy,
+                                amountType = (int)ResourceType.RECRUIT,
                                 amount = 10000,
                             };
                             bonuses.Add(bonusItem);
@@ -157,7 +157,7 @@ namespace Hot_Project
                             var bonusItem = new DBonus()
                             {
                                 type = (int)RewardType.Resource,
-                                amountType = (int)ExchangeType.HeroOrPlayerExp,
+                                amountType = (int)ResourceType.EXP,
                                 amount = 10000,
                             };
                             bonuses.Add(bonusItem);

@@ -363,7 +363,7 @@ namespace Hot_Project
                 }
                 else
                 {
-                    Singleton<MessageQueueManager>.Instance.AddMessage(MsgID.MSG_CLIENT_BALANCE_REWARD, true, data);
+                    Singleton<MessageQueueManager>.Instance.AddMessage(MessageQueueType.MSG_CLIENT_BALANCE_REWARD, true, data);
                 }
             }
         }

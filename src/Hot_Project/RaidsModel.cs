@@ -713,7 +713,7 @@ namespace Hot_Project
                 }
                 else
                 {
-                    Singleton<MessageQueueManager>.Instance.AddMessage((int) MessageID.RaidsTournamentGetReward, true, data);
+                    Singleton<MessageQueueManager>.Instance.AddMessage((int) MessageQueueType.RaidsTournamentGetReward, true, data);
                 }
             }
         }

@@ -287,7 +287,7 @@ public class RollingGiftItem
     {
         var gridLayoutRoot = UGUIHelper.AddChild(content, RewardItemPrefab, true);
         var awardItem = gridLayoutRoot.GetComponent<AwardItemScript1>();
-        if (type == (int)ItemDefine.ItemType_Hero)
+        if (type == (int)ItemType.ItemTypeHero)
         {
             awardItem.SetItemData(type, itemId, itemNum, scale, 10);
         }

@@ -241,7 +241,7 @@ namespace Hot_Project
                     if (dropData.diamond > 0)
                     {
                         var gift = new AllianceGift();
-                        gift.id = (int)AccountType.RES_GEM;
+                        gift.id = (int)ResourceType.DIAMOND;
                         gift.accountType = 1;
                         gift.account = dropData.diamond;
                         listAllianceGiftsUp.Add(gift);
@@ -249,7 +249,7 @@ namespace Hot_Project
                     if (dropData.food > 0)
                     {
                         var gift = new AllianceGift();
-                        gift.id = (int)AccountType.RES_FOOD;
+                        gift.id = (int)ResourceType.FOOD;
                         gift.accountType = 1;
                         gift.account = dropData.food;
                         listAllianceGiftsUp.Add(gift);
@@ -257,7 +257,7 @@ namespace Hot_Project
                     if (dropData.iron > 0)
                     {
                         var gift = new AllianceGift();
-                        gift.id = (int)AccountType.RES_IRON;
+                        gift.id = (int)ResourceType.IRON;
                         gift.accountType = 1;
                         gift.account = dropData.iron;
                         listAllianceGiftsUp.Add(gift);
@@ -265,7 +265,7 @@ namespace Hot_Project
                     if (dropData.farmer > 0)
                     {
                         var gift = new AllianceGift();
-                        gift.id = (int)AccountType.RES_FARMER;
+                        gift.id = (int)ResourceType.RECRUIT;
                         gift.accountType = 1;
                         gift.account = dropData.farmer;
                         listAllianceGiftsUp.Add(gift);
@@ -273,7 +273,7 @@ namespace Hot_Project
                     if (dropData.exp > 0)
                     {
                         var gift = new AllianceGift();
-                        gift.id = (int)AccountType.RES_EXP;
+                        gift.id = (int)ResourceType.EXP;
                         gift.account = dropData.exp;
                         gift.accountType = 1;
                         listAllianceGiftsUp.Add(gift);
@@ -311,15 +311,15 @@ namespace Hot_Project
                         }
                         else
                         {
-                            if (listAllianceGiftsUp[0].id == (int)AccountType.RES_GEM)
+                            if (listAllianceGiftsUp[0].id == (int)ResourceType.DIAMOND)
                                 img_TopIcon.SetSprite(IconType.Resource_Bg, "icon_resource_gem");
-                            else if (listAllianceGiftsUp[0].id == (int)AccountType.RES_FOOD)
+                            else if (listAllianceGiftsUp[0].id == (int)ResourceType.FOOD)
                                 img_TopIcon.SetSprite(IconType.Resource_Bg, "icon_resource_food");
-                            else if (listAllianceGiftsUp[0].id == (int)AccountType.RES_IRON)
+                            else if (listAllianceGiftsUp[0].id == (int)ResourceType.IRON)
                                 img_TopIcon.SetSprite(IconType.Resource_Bg, "icon_resource_iron");
-                            else if (listAllianceGiftsUp[0].id == (int)AccountType.RES_FARMER)
+                            else if (listAllianceGiftsUp[0].id == (int)ResourceType.RECRUIT)
                                 img_TopIcon.SetSprite(IconType.Resource_Bg, "icon_resource_human");
-                            else if (listAllianceGiftsUp[0].id == (int)AccountType.RES_EXP)
+                            else if (listAllianceGiftsUp[0].id == (int)ResourceType.EXP)
                                 img_TopIcon.SetSprite(IconType.Resource_Bg, "icon_resource_exp");
 
                             Text_TopAmount.text = "<color=#A1CAEC>x</color> " + NumHelper.ToNumberString(listAllianceGiftsUp[0].account);
@@ -413,15 +413,15 @@ namespace Hot_Project
                         }
                         else
                         {
-                            if (confMail.dropType[0] == (int)AccountType.RES_GEM)
+                            if (confMail.dropType[0] == (int)ResourceType.DIAMOND)
                                 img_Item2.SetSprite(IconType.Resource_Bg, "icon_resource_gem");
-                            if (confMail.dropType[0] == (int)AccountType.RES_FOOD)
+                            if (confMail.dropType[0] == (int)ResourceType.FOOD)
                                 img_Item2.SetSprite(IconType.Resource_Bg, "icon_resource_food");
-                            if (confMail.dropType[0] == (int)AccountType.RES_IRON)
+                            if (confMail.dropType[0] == (int)ResourceType.IRON)
                                 img_Item2.SetSprite(IconType.Resource_Bg, "icon_resource_iron");
-                            if (confMail.dropType[0] == (int)AccountType.RES_FARMER)
+                            if (confMail.dropType[0] == (int)ResourceType.RECRUIT)
                                 img_Item2.SetSprite(IconType.Resource_Bg, "icon_resource_human");
-                            if (confMail.dropType[0] == (int)AccountType.RES_EXP)
+                            if (confMail.dropType[0] == (int)ResourceType.EXP)
                                 img_Item2.SetSprite(IconType.Resource_Bg, "icon_resource_exp");
                         }
 

@@ -920,7 +920,7 @@ namespace Hot_Project
                 return;
             }
 
-            Singleton<NewChatModel>.Instance.roomType = ChatType.CHAT_TYPE_LEAGUE;
+            Singleton<NewChatModel>.Instance.roomType = ChatType.Alliance;
             // This window is remembered with its Data so that returning from chat restores the
             // same tab.
             WindowMemoryManager.ShowWindow((int)WindowID.WindowID_Alliance, Data, (int)WindowID.WindowID_Chat);

@@ -622,23 +622,23 @@ namespace Hot_Project
                 // follow in list order.
                 if(ddropInfo.diamond > 0)
                 {
-                    CreateAwardItem(content, (int)ItemType.ItemType_CURRENCY, (int)CurrencyType.CurrencyType_GEM, ddropInfo.diamond, scale);
+                    CreateAwardItem(content, (int)ItemType.ItemType_CURRENCY, (int)ResourceType.DIAMOND, ddropInfo.diamond, scale);
                 }
                 if (ddropInfo.food > 0)
                 {
-                    CreateAwardItem(content, (int)ItemType.ItemType_CURRENCY, (int)CurrencyType.CurrencyType_FOOD, ddropInfo.food, scale);
+                    CreateAwardItem(content, (int)ItemType.ItemType_CURRENCY, (int)ResourceType.FOOD, ddropInfo.food, scale);
                 }
                 if (ddropInfo.iron > 0)
                 {
-                    CreateAwardItem(content, (int)ItemType.ItemType_CURRENCY, (int)CurrencyType.CurrencyType_WOOD, ddropInfo.iron, scale);
+                    CreateAwardItem(content, (int)ItemType.ItemType_CURRENCY, (int)ResourceType.IRON, ddropInfo.iron, scale);
                 }
                 if (ddropInfo.farmer > 0)
                 {
-                    CreateAwardItem(content, (int)ItemType.ItemType_CURRENCY, (int)CurrencyType.CurrencyType_FARMER, ddropInfo.farmer, scale);
+                    CreateAwardItem(content, (int)ItemType.ItemType_CURRENCY, (int)ResourceType.RECRUIT, ddropInfo.farmer, scale);
                 }
                 if (ddropInfo.exp > 0)
                 {
-                    CreateAwardItem(content, (int)ItemType.ItemType_CURRENCY, (int)CurrencyType.CurrencyType_EXP, ddropInfo.exp, scale);
+                    CreateAwardItem(content, (int)ItemType.ItemType_CURRENCY, (int)ResourceType.EXP, ddropInfo.exp, scale);
                 }
                 for (int i = 0; i < ddropInfo.bonus.Count; i++)
                 {

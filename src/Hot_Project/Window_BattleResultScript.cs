@@ -774,16 +774,16 @@ namespace Hot_Project
             {
                 ReqBaseData reqBaseData;
 
-                reqBaseData = new ReqBaseData((int)eResourcceType.RES_TYPE_EXP,param.DDropInfo.exp,IconType.RES_ICON);
+                reqBaseData = new ReqBaseData((int)ResourceType.EXP,param.DDropInfo.exp,IconType.RES_ICON);
                 tokReqs.Add(reqBaseData);
 
-                reqBaseData = new ReqBaseData((int)eResourcceType.RES_TYPE_FOOD,param.DDropInfo.food,IconType.RES_ICON);
+                reqBaseData = new ReqBaseData((int)ResourceType.FOOD,param.DDropInfo.food,IconType.RES_ICON);
                 tokReqs.Add(reqBaseData);
 
-                reqBaseData = new ReqBaseData((int)eResourcceType.RES_TYPE_STONE,param.DDropInfo.iron,IconType.RES_ICON);
+                reqBaseData = new ReqBaseData((int)ResourceType.IRON,param.DDropInfo.iron,IconType.RES_ICON);
                 tokReqs.Add(reqBaseData);
 
-                reqBaseData = new ReqBaseData((int)eResourcceType.RES_TYPE_COIN,param.DDropInfo.farmer,IconType.RES_ICON);
+                reqBaseData = new ReqBaseData((int)ResourceType.RECRUIT,param.DDropInfo.farmer,IconType.RES_ICON);
                 tokReqs.Add(reqBaseData);
             }
             else
@@ -798,13 +798,13 @@ namespace Hot_Project
                 var f = (total * per);
                 var i = (total - f);
 
-                ReqBaseData reqBaseData = new ReqBaseData((int)eResourcceType.RES_TYPE_FOOD, (int)f,IconType.RES_ICON);
+                ReqBaseData reqBaseData = new ReqBaseData((int)ResourceType.FOOD, (int)f,IconType.RES_ICON);
                 tokReqs.Add(reqBaseData);
 
-                reqBaseData = new ReqBaseData((int)eResourcceType.RES_TYPE_STONE, (int)i, IconType.RES_ICON);
+                reqBaseData = new ReqBaseData((int)ResourceType.IRON, (int)i, IconType.RES_ICON);
                 tokReqs.Add(reqBaseData);
 
-                reqBaseData = new ReqBaseData((int)eResourcceType.RES_TYPE_COIN, HotSingleton<BattleServerModel>.Instance.DropRNum ,IconType.RES_ICON);
+                reqBaseData = new ReqBaseData((int)ResourceType.RECRUIT, HotSingleton<BattleServerModel>.Instance.DropRNum ,IconType.RES_ICON);
                 tokReqs.Add(reqBaseData);
 
                 if (HotSingleton<BattleServerModel>.Instance.dStageLevelBattle != null)
@@ -836,7 +836,7 @@ namespace Hot_Project
 
             if (param.DDropInfo.diamond > 0)
             {
-                DiamondReqBaseData = new ReqBaseData((int)eResourcceType.RES_TYPE_DIAMOND, param.DDropInfo.diamond, IconType.RES_ICON);
+                DiamondReqBaseData = new ReqBaseData((int)ResourceType.DIAMOND, param.DDropInfo.diamond, IconType.RES_ICON);
             }
             for (int i = 0; i < param.DDropInfo.bonus.Count; i++)
             {

@@ -325,22 +325,22 @@ namespace Hot_Project
 
                 if (dDropInfo.food > 0)
                 {
-                    CreateAwardItem((int)GiftVirtualType.Gold, (int)InternalVirtualType.Food, dDropInfo.food, scale, (int)AwardItemScript.ShowType.NORMAL);
+                    CreateAwardItem((int)GiftVirtualType.Gold, (int)ResourceType.FOOD, dDropInfo.food, scale, (int)AwardItemScript.ShowType.NORMAL);
                 }
 
                 if (dDropInfo.iron > 0)
                 {
-                    CreateAwardItem((int)GiftVirtualType.Gold, (int)InternalVirtualType.Iron, dDropInfo.iron, scale, (int)AwardItemScript.ShowType.NORMAL);
+                    CreateAwardItem((int)GiftVirtualType.Gold, (int)ResourceType.IRON, dDropInfo.iron, scale, (int)AwardItemScript.ShowType.NORMAL);
                 }
 
                 if (dDropInfo.farmer > 0)
                 {
-                    CreateAwardItem((int)GiftVirtualType.Gold, (int)InternalVirtualType.Farmer, dDropInfo.farmer, scale, (int)AwardItemScript.ShowType.NORMAL);
+                    CreateAwardItem((int)GiftVirtualType.Gold, (int)ResourceType.RECRUIT, dDropInfo.farmer, scale, (int)AwardItemScript.ShowType.NORMAL);
                 }
 
                 if (dDropInfo.exp > 0)
                 {
-                    CreateAwardItem((int)GiftVirtualType.Gold, (int)InternalVirtualType.Exp, dDropInfo.exp, scale, (int)AwardItemScript.ShowType.NORMAL);
+                    CreateAwardItem((int)GiftVirtualType.Gold, (int)ResourceType.EXP, dDropInfo.exp, scale, (int)AwardItemScript.ShowType.NORMAL);
                 }
 
                 for (int i = 0; i < dDropInfo.bonus.Count; i++)

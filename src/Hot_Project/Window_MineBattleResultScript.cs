@@ -260,35 +260,35 @@ namespace Hot_Project {
             {
                 if (param.dDropInfo.food > 0)
                 {
-                    ReqBaseData req = new ReqBaseData((int)ItemId.FOOD, param.dDropInfo.food, IconType.TokenIcon);
+                    ReqBaseData req = new ReqBaseData((int)ResourceType.FOOD, param.dDropInfo.food, IconType.TokenIcon);
                     tokReqs.Add(req);
                 }
                 if (param.dDropInfo.iron > 0)
                 {
-                    ReqBaseData req = new ReqBaseData((int)ItemId.IRON, param.dDropInfo.iron, IconType.TokenIcon);
+                    ReqBaseData req = new ReqBaseData((int)ResourceType.IRON, param.dDropInfo.iron, IconType.TokenIcon);
                     tokReqs.Add(req);
                 }
 
                 if (param.dDropInfo.diamond > 0)
                 {
-                    ReqBaseData req = new ReqBaseData((int)ItemId.DIAMOND, param.dDropInfo.diamond, IconType.TokenIcon);
+                    ReqBaseData req = new ReqBaseData((int)ResourceType.DIAMOND, param.dDropInfo.diamond, IconType.TokenIcon);
                     tokReqs.Add(req);
                 }
 
                 if (param.dDropInfo.mine > 0)
                 {
-                    ReqBaseData req = new ReqBaseData((int)ItemId.MINE, param.dDropInfo.mine, IconType.TokenIcon);
+                    ReqBaseData req = new ReqBaseData((int)ResourceType.ORE, param.dDropInfo.mine, IconType.TokenIcon);
                     tokReqs.Add(req);
                 }
                 if (param.dDropInfo.farmer > 0)
                 {
-                    ReqBaseData req = new ReqBaseData((int)ItemId.Farmer, param.dDropInfo.farmer, IconType.TokenIcon);
+                    ReqBaseData req = new ReqBaseData((int)ResourceType.RECRUIT, param.dDropInfo.farmer, IconType.TokenIcon);
                     tokReqs.Add(req);
                 }
 
                 if (param.dDropInfo.exp > 0)
                 {
-                    ReqBaseData req = new ReqBaseData((int)ItemId.PLAYEREXP, param.dDropInfo.exp, IconType.TokenIcon);
+                    ReqBaseData req = new ReqBaseData((int)ResourceType.EXP, param.dDropInfo.exp, IconType.TokenIcon);
                     tokReqs.Add(req);
                 }
                 for (int i = 0; i < param.dDropInfo.bonus.Count; i++)

@@ -742,7 +742,7 @@ namespace Hot_Project
             // When the viewer's alliance leader is of Leader type and the target is at rank 2, a
             // promotion swaps ranks 1 and 2. That case gets its own confirmation text and error
             // code.
-            if (Singleton<OtherPlayerInfoModel>.Instance.rank == 2 && Singleton<AllianceModel>.Instance.MyAllianceLeaderInfo.Type == AllianceMemberType.Leader)
+            if (Singleton<OtherPlayerInfoModel>.Instance.rank == 2 && Singleton<AllianceModel>.Instance.MyAllianceLeaderInfo.Type == AllianceMemberType.AllianceType_Chairman)
             {
                 type = AllianceError.String_ID_25;
                 WindowManager.ShowWindow(1810, new Window_AllianceTwiceNotarizeScript.Param

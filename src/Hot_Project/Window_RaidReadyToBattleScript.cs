@@ -499,7 +499,7 @@ namespace Hot_Project {
           new Window_TwiceTokenConfirmForConstrustScript.Param
           {
             Callback = useItemCallback,
-            ConfGameResourceSn = ConfGameResource.Get((int)ResourceType.Food).sn,
+            ConfGameResourceSn = ConfGameResource.Get((int)ResourceType.FOOD).sn,
             LackTokenNum = needToken - haveNum,
             NeedGemNum = needGem
           });

@@ -248,11 +248,11 @@ namespace Hot_Project
                 // Only food and iron have an icon; any other resource type shows the tip with an
                 // empty icon name.
                 string icon = "";
-                if (cmd.resType == (int)RESTYPE.RES_FOOD)
+                if (cmd.resType == (int)ResourceType.FOOD)
                 {
                     icon = "icon_resource_food";
                 }
-                else if (cmd.resType == (int)RESTYPE.RES_IRON)
+                else if (cmd.resType == (int)ResourceType.IRON)
                 {
                     icon = "icon_resource_iron";
                 }

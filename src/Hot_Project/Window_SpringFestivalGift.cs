@@ -442,23 +442,23 @@ namespace Hot_Project
             {
                 if (dropInfo.diamond > 0)
                 {
-                    CreateAwardItem(content, 1, (int)(ItemIdDefine.iGem), dropInfo.diamond, scale);
+                    CreateAwardItem(content, 1, (int)(ResourceType.DIAMOND), dropInfo.diamond, scale);
                 }
                 if (dropInfo.food > 0)
                 {
-                    CreateAwardItem(content, 1, (int)(ItemIdDefine.iFood), dropInfo.food, scale);
+                    CreateAwardItem(content, 1, (int)(ResourceType.FOOD), dropInfo.food, scale);
                 }
                 if (dropInfo.iron > 0)
                 {
-                    CreateAwardItem(content, 1, (int)(ItemIdDefine.iIron), dropInfo.iron, scale);
+                    CreateAwardItem(content, 1, (int)(ResourceType.IRON), dropInfo.iron, scale);
                 }
                 if (dropInfo.farmer > 0)
                 {
-                    CreateAwardItem(content, 1, (int)(ItemIdDefine.iFarmer), dropInfo.farmer, scale);
+                    CreateAwardItem(content, 1, (int)(ResourceType.RECRUIT), dropInfo.farmer, scale);
                 }
                 if (dropInfo.exp > 0)
                 {
-                    CreateAwardItem(content, 1, (int)(ItemIdDefine.iExp), dropInfo.exp, scale);
+                    CreateAwardItem(content, 1, (int)(ResourceType.EXP), dropInfo.exp, scale);
                 }
 
                 for (int i = 0; i < dropInfo.bonus.Count; i++)

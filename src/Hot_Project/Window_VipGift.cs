@@ -281,31 +281,31 @@ namespace Hot_Project
                 // 钻石
                 if (dDropInfo.diamond > 0)
                 {
-                    CreateAwardItem(1, (int)BonusType.Diamond, dDropInfo.diamond, itemScale);
+                    CreateAwardItem(1, (int)ResourceType.DIAMOND, dDropInfo.diamond, itemScale);
                 }
 
                 // 粮食
                 if (dDropInfo.food > 0)
                 {
-                    CreateAwardItem(1, (int)BonusType.Food, dDropInfo.food, itemScale);
+                    CreateAwardItem(1, (int)ResourceType.FOOD, dDropInfo.food, itemScale);
                 }
 
                 // 钢铁
                 if (dDropInfo.iron > 0)
                 {
-                    CreateAwardItem(1, (int)BonusType.Iron, dDropInfo.iron, itemScale);
+                    CreateAwardItem(1, (int)ResourceType.IRON, dDropInfo.iron, itemScale);
                 }
 
                 // 工人
                 if (dDropInfo.farmer > 0)
                 {
-                    CreateAwardItem(1, (int)BonusType.Farmer, dDropInfo.farmer, itemScale);
+                    CreateAwardItem(1, (int)ResourceType.RECRUIT, dDropInfo.farmer, itemScale);
                 }
 
                 // 经验
                 if (dDropInfo.exp > 0)
                 {
-                    CreateAwardItem(1, (int)BonusType.Exp, dDropInfo.exp, itemScale);
+                    CreateAwardItem(1, (int)ResourceType.EXP, dDropInfo.exp, itemScale);
                 }
 
                 for (int i = 0; i < dDropInfo.bonus.Count; i++)

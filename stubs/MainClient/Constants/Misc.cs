@@ -2,9 +2,9 @@
 
 public enum GveStatus
 {
-    GveAwardStage = 1,
-    GveSettlementPending = 2,
     InGveProcess = 3,
+    GveSettlementPending = 4,
+    GveAwardStage = 5,
 }
 
 public enum Season
@@ -59,8 +59,7 @@ public static partial class GuideType
 public enum ChatType
 {
     Alliance = 1,
-    CHAT_TYPE_LEAGUE = 2,
-    Monster = 3,
+    Monster = 2,
 }
 
 public enum eBuildingType
@@ -107,7 +106,6 @@ public static partial class AllianceMemberType
 {
     public const int AllianceType_Chairman = 1;
     public const int AllianceType_Common = 2;
-    public const int Leader = 3;
 }
 
 public enum eBuildingGrid
