@@ -350,8 +350,8 @@ namespace Hot_Project
                 }
                 else
                 {
-                    if (!Singleton<MessageQueueManager>.Instance.IsContainKey((int)ScreenNoticeEventType.AllianceGveNoticeWindow))
-                        Singleton<MessageQueueManager>.Instance.AddMessage((int)ScreenNoticeEventType.AllianceGveNoticeWindow, true, new object[] { data });
+                    if (!Singleton<MessageQueueManager>.Instance.IsContainKey((int)MessageQueueType.AllianceGveNoticeWindow))
+                        Singleton<MessageQueueManager>.Instance.AddMessage((int)MessageQueueType.AllianceGveNoticeWindow, true, new object[] { data });
                 }
             }
         }
@@ -442,9 +442,9 @@ namespace Hot_Project
             int needLevel = confAlliance.needLevel;
             // The notice is queued only in status 2, only when the player meets the alliance level
             // requirement, and only if the same notice is not already queued.
-            if (data != null && PlayerModel.Instance.Level >= needLevel && data.gveStatus == 2 && !Singleton<MessageQueueManager>.Instance.IsContainKey((int)ScreenNoticeEventType.AllianceGveNoticeMainWindow))
+            if (data != null && PlayerModel.Instance.Level >= needLevel && data.gveStatus == 2 && !Singleton<MessageQueueManager>.Instance.IsContainKey((int)MessageQueueType.AllianceGveNoticeMainWindow))
             {
-                Singleton<MessageQueueManager>.Instance.AddMessage((int)ScreenNoticeEventType.AllianceGveNoticeMainWindow, true);
+                Singleton<MessageQueueManager>.Instance.AddMessage((int)MessageQueueType.AllianceGveNoticeMainWindow, true);
             }
         }
         #endregion

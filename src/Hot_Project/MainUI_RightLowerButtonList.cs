@@ -54,11 +54,11 @@ namespace Hot_Project
 			var gift = new MainUI_GiftButton(GameObjectUtil.FindChild(mGameObject, "Rect_NewbieGift"), type);
 			this.giftButtonDict[type] = gift;
 
-			type = (int)GIFT_DATA_TYPE.GIFT_FIRST_PAY;
+			type = (int)FunctionConst.GIFT_FIRST_PAY;
 			gift = new MainUI_GiftButton( GameObjectUtil.FindChild(mGameObject, "Rect_FirstPay"), type);
 			this.giftButtonDict[type] = gift;
 
-			type = (int)GIFT_DATA_TYPE.GIFT_WEEK_PACK;
+			type = (int)FunctionConst.GIFT_WEEK_PACK;
 			gift = new MainUI_GiftButton(GameObjectUtil.FindChild(mGameObject, "Rect_FantasticOpening"), type);
 			this.giftButtonDict[type] = gift;
 
@@ -88,7 +88,7 @@ namespace Hot_Project
 			gift = new MainUI_GiftButton(GameObjectUtil.FindChild(mGameObject, "Rect_HeroAscendedGift"), type);
 			this.giftButtonDict[type] = gift;
 
-			type = (int)GIFT_DATA_TYPE.GIFT_POWER_PACK;
+			type = (int)FunctionConst.GIFT_POWER_PACK;
 			gift = new MainUI_GiftButton(GameObjectUtil.FindChild(mGameObject, "Rect_GiftPacks"), type);
 			this.giftButtonDict[type] = gift;
 
@@ -108,7 +108,7 @@ namespace Hot_Project
 			gift = new MainUI_GiftButton(GameObjectUtil.FindChild(mGameObject, "Rect_ElementGift"), type);
 			this.giftButtonDict[type] = gift;
 
-			type = (int)GIFT_DATA_TYPE.GIFT_MONTH_CARD;
+			type = (int)FunctionConst.GIFT_MONTH_CARD;
 			gift = new MainUI_GiftButton(GameObjectUtil.FindChild(mGameObject, "Rect_MonthlyGift"), type);
 			this.giftButtonDict[type] = gift;
 
@@ -164,7 +164,7 @@ namespace Hot_Project
 			gift = new MainUI_GiftButton(GameObjectUtil.FindChild(mGameObject, "Rect_HeroUltimateTrainGift"), type);
 			this.giftButtonDict[type] = gift;
 
-			type = (int)GIFT_DATA_TYPE.GiftBlackFriday;
+			type = (int)FunctionConst.GiftBlackFriday;
 			gift = new MainUI_GiftButton(GameObjectUtil.FindChild(mGameObject, "Rect_BlackFridayGift"), type);
 			this.giftButtonDict[type] = gift;
 
@@ -395,7 +395,7 @@ namespace Hot_Project
 					{
 						// When RegressionGift is on, the newbie-pay gift is dropped from the
 						// strip.
-						if (type == Framework.Const.FunctionConst.GIFT_HOTNEWBIEPAY && HotSingleton<HotApplicationModel>.Instance.RegressionGift)
+						if (type == FunctionConst.GIFT_HOTNEWBIEPAY && HotSingleton<HotApplicationModel>.Instance.RegressionGift)
 							continue;
 						// Special gift types share one sell type, so a compound key keeps each
 						// subtype pair on its own button. Example: type 500, subtype 2, subtype2 7
@@ -417,7 +417,7 @@ namespace Hot_Project
 						else
 						{
 							//未设置固定按钮的礼包类型动态按钮
-							giftButtonDict = MainUI_Utils.DynamicCreateGiftButton(this.giftButtonDict, (int)GIFT_DATA_TYPE.GIFT_FIRST_PAY, mGameObject, "Rect_FirstPay", sell);
+							giftButtonDict = MainUI_Utils.DynamicCreateGiftButton(this.giftButtonDict, (int)FunctionConst.GIFT_FIRST_PAY, mGameObject, "Rect_FirstPay", sell);
 							if (this.giftButtonDict.TryGetValue(newType, out gift))
 							{
 								isBalanceBtnOpen++;
@@ -436,7 +436,7 @@ namespace Hot_Project
 							isBalanceBtnOpen++;
 							gift.SetActive(true);
 							//已首充时首充礼包时间给0
-							if (type == (int)GIFT_DATA_TYPE.GIFT_FIRST_PAY && GiftModel.Instance.alreadyFirstPay)
+							if (type == (int)FunctionConst.GIFT_FIRST_PAY && GiftModel.Instance.alreadyFirstPay)
 							{
 								gift.SetData(data, sell, 0);
 							}
@@ -449,12 +449,12 @@ namespace Hot_Project
 						else
 						{
 							//未设置固定按钮的礼包类型动态按钮
-							giftButtonDict = MainUI_Utils.DynamicCreateGiftButton(this.giftButtonDict, (int)GIFT_DATA_TYPE.GIFT_FIRST_PAY, mGameObject, "Rect_FirstPay", sell);
+							giftButtonDict = MainUI_Utils.DynamicCreateGiftButton(this.giftButtonDict, (int)FunctionConst.GIFT_FIRST_PAY, mGameObject, "Rect_FirstPay", sell);
 							if (this.giftButtonDict.TryGetValue(type, out gift))
 							{
 								isBalanceBtnOpen++;
 								gift.SetActive(true);
-								if (type == (int)GIFT_DATA_TYPE.GIFT_FIRST_PAY && GiftModel.Instance.alreadyFirstPay)
+								if (type == (int)FunctionConst.GIFT_FIRST_PAY && GiftModel.Instance.alreadyFirstPay)
 								{
 									gift.SetData(data, sell, 0);
 								}
@@ -477,7 +477,7 @@ namespace Hot_Project
 						continue;
 					int type = sell.type;
 					//已首充时仍显示首充礼包，时间给0
-					if (type == (int)GIFT_DATA_TYPE.GIFT_FIRST_PAY && GiftModel.Instance.alreadyFirstPay)
+					if (type == (int)FunctionConst.GIFT_FIRST_PAY && GiftModel.Instance.alreadyFirstPay)
 					{
 						if (Singleton<ApplicationModel>.Instance.GetSwitch("first_pay_gift_special_control") == "1")
 						{
@@ -502,7 +502,7 @@ namespace Hot_Project
 						else
 						{
 							//未设置固定按钮的礼包类型动态按钮
-							giftButtonDict = MainUI_Utils.DynamicCreateGiftButton(this.giftButtonDict, (int)GIFT_DATA_TYPE.GIFT_FIRST_PAY, mGameObject, "Rect_FirstPay", sell);
+							giftButtonDict = MainUI_Utils.DynamicCreateGiftButton(this.giftButtonDict, (int)FunctionConst.GIFT_FIRST_PAY, mGameObject, "Rect_FirstPay", sell);
 							if (this.giftButtonDict.TryGetValue(type, out gift))
 							{
 								isBalanceBtnOpen++;
@@ -631,7 +631,7 @@ namespace Hot_Project
 							if (this.giftButtonDict.TryGetValue(type, out gift))
 							{
 								//已首充时首充礼包时间给0
-								if (type == (int)GIFT_DATA_TYPE.GIFT_FIRST_PAY && GiftModel.Instance.alreadyFirstPay)
+								if (type == (int)FunctionConst.GIFT_FIRST_PAY && GiftModel.Instance.alreadyFirstPay)
 								{
 									gift.UpdateText(0);
 								}

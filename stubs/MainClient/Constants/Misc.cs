@@ -70,12 +70,6 @@ public enum eBuildingType
     Workshop = 4,
 }
 
-public enum ScreenNoticeEventType
-{
-    AllianceGveNoticeMainWindow = 1,
-    AllianceGveNoticeWindow = 2,
-}
-
 public enum eProfileTpye
 {
     HeadFrame = 1,

@@ -18,26 +18,30 @@ public static partial class FunctionConst
     public const int GIFT_HOTNEWBIEPAY = 14;
     public const int GIFT_MILITARY_PRECEPTS = 15;
     public const int GIFT_MONTHLY_RACE = 16;
-    public const int GIFT_MYSTERIOUS = 17;
-    public const int GIFT_NEW_BABYLON_TOWER = 18;
-    public const int GIFT_ORACLE = 19;
-    public const int GIFT_PUB_CARD_POINT = 20;
-    public const int GIFT_REGRESSION = 21;
-    public const int GIFT_RESOURCE = 22;
-    public const int GIFT_RESOURCE_FOOD = 23;
-    public const int GIFT_RESOURCE_IRON = 24;
-    public const int GIFT_RESOURCE_ORE = 25;
-    public const int GIFT_S2_CHALLENGE = 26;
-    public const int GIFT_S3_CHALLENGE = 27;
-    public const int GIFT_SALE_RANDOM_CARD = 28;
-    public const int GIFT_TALENT = 29;
-    public const int GIFT_TAVERN_CHALLENGE = 30;
-    public const int GIFT_TRAIN_EQUIP = 31;
-    public const int GIFT_TRAIN_EXP = 32;
-    public const int GIFT_TRANS_CULTIVATION_4 = 33;
-    public const int GIFT_VALHALL_1 = 34;
-    public const int GIFT_VALHALL_2 = 35;
-    public const int GIFT_VIP = 36;
+    public const int GIFT_MONTH_CARD = 17;
+    public const int GIFT_MYSTERIOUS = 18;
+    public const int GIFT_NEW_BABYLON_TOWER = 19;
+    public const int GIFT_ORACLE = 20;
+    public const int GIFT_POWER_PACK = 21;
+    public const int GIFT_PUB_CARD_POINT = 22;
+    public const int GIFT_REGRESSION = 23;
+    public const int GIFT_RESOURCE = 24;
+    public const int GIFT_RESOURCE_FOOD = 25;
+    public const int GIFT_RESOURCE_IRON = 26;
+    public const int GIFT_RESOURCE_ORE = 27;
+    public const int GIFT_S2_CHALLENGE = 28;
+    public const int GIFT_S3_CHALLENGE = 29;
+    public const int GIFT_SALE_RANDOM_CARD = 30;
+    public const int GIFT_TALENT = 31;
+    public const int GIFT_TAVERN_CHALLENGE = 32;
+    public const int GIFT_TRAIN_EQUIP = 33;
+    public const int GIFT_TRAIN_EXP = 34;
+    public const int GIFT_TRANS_CULTIVATION_4 = 35;
+    public const int GIFT_VALHALL_1 = 36;
+    public const int GIFT_VALHALL_2 = 37;
+    public const int GIFT_VIP = 38;
+    public const int GIFT_WEEK_PACK = 39;
+    public const int GiftBlackFriday = 40;
 }
 
 public static partial class SellType
@@ -84,15 +88,6 @@ public static partial class ActivityType
     public const int XMASGIFT = 5;
 }
 
-public enum GIFT_DATA_TYPE
-{
-    GIFT_FIRST_PAY = 1,
-    GIFT_MONTH_CARD = 2,
-    GIFT_POWER_PACK = 3,
-    GIFT_WEEK_PACK = 4,
-    GiftBlackFriday = 5,
-}
-
 public static partial class ShopItemType
 {
     public const int Activity_BF_Sale = 1;
@@ -110,9 +105,9 @@ public enum PayType
 
 public static partial class MessageTypeConst
 {
-    public const int OneGiftConfigIdWeight = 1;
-    public const int OneMesaageTypeWeigth = 2;
-    public const int OneTimeGiftSnWeight = 3;
+    public const int OneGiftConfigIdWeight = 100;
+    public const int OneMesaageTypeWeigth = 100000;
+    public const int OneTimeGiftSnWeight = 1000000;
 }
 
 public enum SellTypeEnum
