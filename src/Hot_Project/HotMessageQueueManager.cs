@@ -1224,7 +1224,7 @@ namespace Hot_Project
                 {
                     switch (sell.type)
                     {
-                        case (int)SellType.SELLTYPE_2401:
+                        case HotGiftType.OneStepNewGift:
                             {
                                 // A subtype mismatch means the message was meant for a different
                                 // configuration of this sell type, so nothing is shown and no
@@ -1237,7 +1237,7 @@ namespace Hot_Project
                             }
                             break;
                         //积分红包 2501
-                        case (int)SellType.SELLTYPE_INTEGRAL_REDPACKET:
+                        case HotGiftType.PageSignGift:
                             {
                                 if (subType == sell.subtype)
                                 {
@@ -1249,7 +1249,7 @@ namespace Hot_Project
                             }
                             break;
                         //欧气转盘 2301
-                        case (int)SellType.SELLTYPE_LUCKY_TURNTABLE:
+                        case HotGiftType.SevenGearGift:
                             {
                                 if (subType == sell.subtype)
                                 {
@@ -1259,7 +1259,7 @@ namespace Hot_Project
                             }
                             break;
                         //上阵 2601
-                        case (int)SellType.SELLTYPE_STARTING_SQUAD:
+                        case HotGiftType.GeneraldutyUniteGift:
                             {
                                 if (subType == sell.subtype)
                                 {
@@ -1269,7 +1269,7 @@ namespace Hot_Project
                             }
                             break;
                         //诈骗魔盒 3001
-                        case (int)SellType.SELLTYPE_SCAM_BOX:
+                        case HotGiftType.RollingGift:
                             {
                                 if (subType == sell.subtype)
                                 {
@@ -1279,7 +1279,7 @@ namespace Hot_Project
                             }
                             break;
                         //幻彩魔盒 3501
-                        case (int)SellType.SELLTYPE_COLOURFUL_CUBE:
+                        case HotGiftType.RollingTileGift:
                             {
                                 if (subType == sell.subtype)
                                 {
@@ -1288,7 +1288,7 @@ namespace Hot_Project
                                 }
                             }
                             break;
-                        case (int)SellType.SELLTYPE_NEW_DIFFERENT_PACKS:
+                        case HotGiftType.NewPageSignGift:
                             {
                                 if (subType == sell.subtype)
                                 {
@@ -1298,7 +1298,7 @@ namespace Hot_Project
                             }
                             break;
                         //回归礼包 5001
-                        case (int)SellType.SELLTYPE_REGRESSION_GIFT:
+                        case HotGiftType.RegressionGift:
                             {
                                 if (subType == sell.subtype)
                                 {
@@ -1310,7 +1310,7 @@ namespace Hot_Project
                             }
                             break;
                         //联盟滚装礼包 5501
-                        case (int)SellType.SELLTYPE_ALLIANCE_ROLLING:
+                        case HotGiftType.AllianceRollingGift:
                             {
                                 if (subType == sell.subtype)
                                 {

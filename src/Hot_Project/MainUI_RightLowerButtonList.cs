@@ -562,7 +562,7 @@ namespace Hot_Project
 				if (giftInfo != null)
 				{
 					var sell1 = ConfSell.Get(giftInfo.sn);
-					if (sell1?.type == FunctionConst.GIFT_REGRESSION)
+					if (sell1?.type == HotGiftType.RegressionGift)
 					{
 						regressionPack.Add(giftInfo);
 					}

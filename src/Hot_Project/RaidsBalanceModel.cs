@@ -427,17 +427,17 @@ namespace Hot_Project
         /// </summary>
         public void SetRedNodeState()
         {
-            if(mSCRaceBalanceInit.raceBalance.raceBalanceStatus == (int)EBalanceStatus.MATCHING && !mSCRaceBalanceInit.raceBalance.signUp)
+            if(mSCRaceBalanceInit.raceBalance.raceBalanceStatus == MileagesActivityState.BeingActive && !mSCRaceBalanceInit.raceBalance.signUp)
             {
                 SetRedNode(1);
             }
-            else if(mSCRaceBalanceInit.raceBalance.raceBalanceStatus == (int)EBalanceStatus.MATCHING && mSCRaceBalanceInit.raceBalance.signUp)
+            else if(mSCRaceBalanceInit.raceBalance.raceBalanceStatus == MileagesActivityState.BeingActive && mSCRaceBalanceInit.raceBalance.signUp)
             {
                 TeamData banDefTeam = Singleton<EditTeamNewModel>.Instance.GetDefTeamData(BanDefTeamID);
                 int redValue = banDefTeam != null && banDefTeam.TeamHeroIsFull() ? 0 : 1;
                 SetRedNode(redValue);
             }
-            else if(mSCRaceBalanceInit.raceBalance.signUp && mSCRaceBalanceInit.raceBalance.raceBalanceStatus == (int)EBalanceStatus.CHALLENGING && mSCRaceBalanceInit.raceBalance.energy > 0)
+            else if(mSCRaceBalanceInit.raceBalance.signUp && mSCRaceBalanceInit.raceBalance.raceBalanceStatus == MileagesActivityState.DoingTask && mSCRaceBalanceInit.raceBalance.energy > 0)
             {
                 SetRedNode(2);
             }

@@ -312,7 +312,7 @@ namespace Hot_Project
                             // m_ConfSellTop to have been set by the page selection above.
                             if (willOpenConfSell != null
                                 && m_ConfSellTop.group == willOpenConfSell.group
-                                && willOpenConfSell.type == (int)SellType.SignGift
+                                && willOpenConfSell.type == HotGiftType.NewPageSignGift
                                 && willOpenConfSell.subtype == mParam.giftSubType
                                 && willOpenConfSell.subtype2 == mParam.giftSubType2
                                 && willOpenConfSell.layout == GIFT_LAYOUT_TOP)

@@ -46,14 +46,14 @@ public enum eBattleType
 
 public enum EnumImpactType
 {
-    EnumImpactType_BanBuff = 1,
-    EnumImpactType_ReduceDotBuffResist = 2,
-    EnumImpactType_ResistCutCurMaxHpWhenClearGoodBuff = 3,
-    EnumImpactType_ResistDebuff = 4,
-    EnumImpactType_Siezed = 5,
-    EnumImpactType_TransportSameBuff = 6,
-    ImpactType_Random_Make_Dcicition = 7,
-    ImpactType_Timing_Make_Decition = 8,
+    EnumImpactType_BanBuff = 9001,
+    EnumImpactType_ReduceDotBuffResist = 9002,
+    EnumImpactType_ResistCutCurMaxHpWhenClearGoodBuff = 9003,
+    EnumImpactType_ResistDebuff = 9004,
+    EnumImpactType_Siezed = 9005,
+    EnumImpactType_TransportSameBuff = 9006,
+    ImpactType_Random_Make_Dcicition = 9007,
+    ImpactType_Timing_Make_Decition = 9008,
 }
 
 public enum CfgActiveType
@@ -68,12 +68,12 @@ public enum CfgActiveType
 
 public enum BuffTypeEnum
 {
-    ACTION_DELAY = 1,
-    ATKSTATE = 2,
-    ATKSTATE_DAMAGE = 3,
-    RISEDAMAGEByCount = 4,
-    SHIELD_REGENERATION = 5,
-    SUBDAMAGESELF = 6,
+    ACTION_DELAY = 9001,
+    ATKSTATE = 9002,
+    ATKSTATE_DAMAGE = 9003,
+    RISEDAMAGEByCount = 9004,
+    SHIELD_REGENERATION = 9005,
+    SUBDAMAGESELF = 9006,
 }
 
 public enum BattlePlayType
@@ -84,8 +84,8 @@ public enum BattlePlayType
 
 public enum BattleReportStatus
 {
-    DEBUFF_CLEAR = 1,
-    MINION_DEAD = 2,
+    DEBUFF_CLEAR = 9001,
+    MINION_DEAD = 9002,
 }
 
 public enum UnitType
@@ -112,8 +112,8 @@ public enum BattleModeType
 
 public static partial class BATTLE_BUFF_TYPE
 {
-    public const int FG = 1;
-    public const int IMMUNE_REAL_HP_DECREASE = 2;
+    public const int FG = 9001;
+    public const int IMMUNE_REAL_HP_DECREASE = 9002;
 }
 
 public enum TeamPosType
@@ -128,7 +128,7 @@ public static partial class PROTOCAL_CODE
 
 public static partial class LogTypeEnum
 {
-    public const int COLLECT_ALLIANCE_SKILL = 1;
+    public const int COLLECT_ALLIANCE_SKILL = 9001;
 }
 
 public enum EnumImpactBuffClearType
@@ -143,10 +143,10 @@ public enum EnumImpactBanBuffType
 
 public enum BuffEnum
 {
-    StealHealth = 1,
+    StealHealth = 9001,
 }
 
 public enum BattleBuffEnum
 {
-    DIFFUSION = 1,
+    DIFFUSION = 9001,
 }

@@ -84,12 +84,6 @@ public enum eBattlepassState
     NOT_PAY = 3,
 }
 
-public enum EBalanceStatus
-{
-    CHALLENGING = 1,
-    MATCHING = 2,
-}
-
 public enum ChampionshipStatus
 {
     Finish = 1,

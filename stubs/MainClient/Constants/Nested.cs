@@ -2,21 +2,22 @@
 
 public static partial class TagEnum
 {
-    // Impact kinds of the alliance battle's skills.
+    // Impact kinds of the alliance battle's skills, numbered as ConfImpact types. Revive is 18,
+    // the project's ImpactType.REVIVE; the others take numbers no ImpactType member holds.
     public enum ImpactType
     {
-        CutTime = 1,
-        PassiveCutTime = 2,
         Impact18 = 18,
-        AddAttackRound = 3,
-        Invincibility = 4,
-        ResetMatching = 5,
-        Revive = 6,
-        RoleAddHP = 7,
-        RoleAtk = 8,
-        RoleDef = 9,
-        RoleMp = 10,
-        TimeImpactEnd = 11,
+        Revive = 18,
+        CutTime = 9001,
+        PassiveCutTime = 9002,
+        AddAttackRound = 9003,
+        Invincibility = 9004,
+        ResetMatching = 9005,
+        RoleAddHP = 9006,
+        RoleAtk = 9007,
+        RoleDef = 9008,
+        RoleMp = 9009,
+        TimeImpactEnd = 9010,
     }
 
     public enum BulletType

@@ -24,24 +24,23 @@ public static partial class FunctionConst
     public const int GIFT_ORACLE = 20;
     public const int GIFT_POWER_PACK = 21;
     public const int GIFT_PUB_CARD_POINT = 22;
-    public const int GIFT_REGRESSION = 23;
-    public const int GIFT_RESOURCE = 24;
-    public const int GIFT_RESOURCE_FOOD = 25;
-    public const int GIFT_RESOURCE_IRON = 26;
-    public const int GIFT_RESOURCE_ORE = 27;
-    public const int GIFT_S2_CHALLENGE = 28;
-    public const int GIFT_S3_CHALLENGE = 29;
-    public const int GIFT_SALE_RANDOM_CARD = 30;
-    public const int GIFT_TALENT = 31;
-    public const int GIFT_TAVERN_CHALLENGE = 32;
-    public const int GIFT_TRAIN_EQUIP = 33;
-    public const int GIFT_TRAIN_EXP = 34;
-    public const int GIFT_TRANS_CULTIVATION_4 = 35;
-    public const int GIFT_VALHALL_1 = 36;
-    public const int GIFT_VALHALL_2 = 37;
-    public const int GIFT_VIP = 38;
-    public const int GIFT_WEEK_PACK = 39;
-    public const int GiftBlackFriday = 40;
+    public const int GIFT_RESOURCE = 23;
+    public const int GIFT_RESOURCE_FOOD = 24;
+    public const int GIFT_RESOURCE_IRON = 25;
+    public const int GIFT_RESOURCE_ORE = 26;
+    public const int GIFT_S2_CHALLENGE = 27;
+    public const int GIFT_S3_CHALLENGE = 28;
+    public const int GIFT_SALE_RANDOM_CARD = 29;
+    public const int GIFT_TALENT = 30;
+    public const int GIFT_TAVERN_CHALLENGE = 31;
+    public const int GIFT_TRAIN_EQUIP = 32;
+    public const int GIFT_TRAIN_EXP = 33;
+    public const int GIFT_TRANS_CULTIVATION_4 = 34;
+    public const int GIFT_VALHALL_1 = 35;
+    public const int GIFT_VALHALL_2 = 36;
+    public const int GIFT_VIP = 37;
+    public const int GIFT_WEEK_PACK = 38;
+    public const int GiftBlackFriday = 39;
 }
 
 public static partial class SellType
@@ -49,20 +48,10 @@ public static partial class SellType
     public const int ClaimFreeGift = 1;
     public const int Gems = 2;
     public const int Normal = 3;
-    public const int SELLTYPE_ALLIANCE_ROLLING = 4;
-    public const int SELLTYPE_COLOURFUL_CUBE = 5;
-    public const int SELLTYPE_INTEGRAL_REDPACKET = 6;
-    public const int SELLTYPE_LUCKY_TURNTABLE = 7;
-    public const int SELLTYPE_NEW_DIFFERENT_PACKS = 8;
-    public const int SELLTYPE_REGRESSION_GIFT = 9;
-    public const int SELLTYPE_SCAM_BOX = 10;
-    public const int SELLTYPE_STARTING_SQUAD = 11;
-    public const int SELL_TYPE_ROLLED = 12;
-    public const int SignGift = 13;
-    public const int TYPE_SUP_RECHARGE = 14;
-    public const int TokenPurchase = 15;
-    public const int UseExpireFreeGets = 16;
-    public const int SELLTYPE_2401 = 2401;
+    public const int SELL_TYPE_ROLLED = 4;
+    public const int TYPE_SUP_RECHARGE = 5;
+    public const int TokenPurchase = 6;
+    public const int UseExpireFreeGets = 7;
     public const int TYPE_SUP_FREE_50101 = 50101;
 }
 
