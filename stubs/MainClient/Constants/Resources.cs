@@ -1,0 +1,100 @@
+// Stand-in for the main client's item, resource and reward type enums; members as the code names them.
+
+public enum ItemType
+{
+    ItemType_CURRENCY = 1,
+    BalanceToken = 2,
+    Exp = 3,
+    Item = 4,
+    ItemTypeArtifact = 5,
+    ItemTypeAvatar = 6,
+    ItemTypeHero = 7,
+    ItemTypeMaterial = 8,
+    ItemTypeSoldier = 9,
+    material = 10,
+}
+
+public enum EnumAwardType
+{
+    ITEM_BONUS_TYPE_CURRENCE = 1,
+    ITEM_BONUS_TYPE_ITEM = 2,
+}
+
+public enum ItemId
+{
+    ACTIONPOINT = 1,
+    InfiniteEnergy = 2,
+}
+
+public enum FakeAwardItemType
+{
+    DIAMOND = 1,
+}
+
+public enum eHarvestType
+{
+    FOOD = 1,
+    GEM = 2,
+    HARVEST_TYPE_TOKEN_MINE = 3,
+    LABOUR = 4,
+    MINERAL = 5,
+}
+
+public enum ItemStarType
+{
+    StarType_3 = 3,
+    StarType_4 = 4,
+    StarType_5 = 5,
+}
+
+public enum HotBattlepassRewardTypeEnum
+{
+    GameResource = 1,
+    Head = 2,
+    Hero = 3,
+    Item = 4,
+    Troop = 5,
+}
+
+public enum GiftVirtualType
+{
+    Gold = 1,
+}
+
+public enum EnumItem
+{
+    PLAYEREXP = 1,
+}
+
+public enum CommonRewardType
+{
+    COMMON_REWARD_HEAD_FRAME = 1,
+    COMMON_REWARD_HERO = 2,
+    COMMON_REWARD_ITEM = 3,
+    COMMON_REWARD_TROOP = 4,
+}
+
+public enum ItemFromWhereType
+{
+    Other = 1,
+}
+
+public enum UseExchangeItemType
+{
+    RaidReflashToken = 1,
+}
+
+public enum ItemEffectStyleEnum
+{
+    Light = 1,
+}
+
+public enum ExchangeFuncType
+{
+    BARRACKS_HERO_BREAK = 1,
+}
+
+public enum EItemType
+{
+    TowerSweep = 1,
+}
