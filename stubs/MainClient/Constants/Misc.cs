@@ -172,11 +172,6 @@ public static partial class WorldMapState
     public const int WorldMap = 1;
 }
 
-public enum WindowTimerType
-{
-    balanceLoading = 1,
-}
-
 public static partial class TwiceNotarizeType
 {
     public const int TN_MIDDLE = 1;
