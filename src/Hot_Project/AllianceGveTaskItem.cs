@@ -308,7 +308,7 @@ namespace Hot_Project
                         InfoID = LanguageManager.Instance.GetLanguageText("alliance_activities_delete2"),
                         CancelID = "block_player_panel_btn_001",
                         NotarizeID = "block_player_panel_btn_002",
-                        OpenType = Game.OpenTwiceNotarizeType.AlliancActivityDeleteTask
+                        OpenType = OpenTwiceNotarizeType.AlliancActivityDeleteTask
                     });
                 }
             }

@@ -102,7 +102,7 @@ namespace Hot_Project
 
 			//添加兵团技能的加成
 			AddTroopBuff();
-			HotBattleInfo curBInfo = HotSingleton<BattleManager>.Instance.battleInfo;
+			BattleModel curBInfo = HotSingleton<BattleManager>.Instance.battleInfo;
 			// Assist stats are added only in world boss battles. In every other battle type the
 			// assist values stay out of the stats.
 			if (curBInfo.battleType == ConstDefine.BATTLE_WORLD_BOSS)

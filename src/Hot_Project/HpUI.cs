@@ -870,7 +870,7 @@ namespace Hot_Project
 
 
                 // The numeric hp label is shown for enemies only when the player setting is on.
-                if (Singleton<GameData.ClientData>.Instance.IsEnemyHpLabel == true)//储存在MyPrefs的字段
+                if (Singleton<ClientData>.Instance.IsEnemyHpLabel == true)//储存在MyPrefs的字段
                 {
                     CenterText.gameObject.SetActive(true);
                     CenterText.text = string.Format("{0}/{1}", hp, maxHp);

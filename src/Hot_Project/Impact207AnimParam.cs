@@ -46,7 +46,7 @@ namespace Hot_Project
             }
             if (RefreshMinionListAnimParam != null)
             {
-                BattleScene battleScene = HotSingleton<BattleManager>.Instance.battleInfo.battleScene;
+                ScreenBattle battleScene = HotSingleton<BattleManager>.Instance.battleInfo.battleScene;
                 battleScene.StartCoroutine(RefreshMinionListAnimParam.ExecuteAnim());
             }
             target.refreshBuffUI();

@@ -100,7 +100,7 @@ namespace Hot_Project
                 // endTime is in milliseconds and the player timestamp is in seconds. For example,
                 // 1700000000000 ms becomes 1700000000 s. A negative result leaves the last text
                 // shown.
-                int SurplusTime = (int)(m_CurTaskData.endTime * 0.001) - Singleton<Game.Module.PlayerInfoModel>.Instance.CurrentTimestamp;
+                int SurplusTime = (int)(m_CurTaskData.endTime * 0.001) - Singleton<PlayerInfoModel>.Instance.CurrentTimestamp;
                 if (SurplusTime >= 0)
                 {
                     Text_Time.text = TimeHelper.ToTimeText4(SurplusTime);

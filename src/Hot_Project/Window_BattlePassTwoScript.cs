@@ -1479,7 +1479,7 @@ namespace Hot_Project
             if (m_MenuType == MenuType.MT_Rewards)
             {
                 SCBattlepassTwoGainLevelReward data = value as SCBattlepassTwoGainLevelReward;
-                if (data != null && data.ret == (int)HotErrorCode.OK)
+                if (data != null && data.ret == (int)ErrorCode.OK)
                 {
                     m_ReceivedLevel = data.level;
 

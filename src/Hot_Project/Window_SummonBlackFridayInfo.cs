@@ -316,7 +316,7 @@ namespace Hot_Project
         {
             if (boxNum > 0)
             {
-                Send(new CSSummonOpenSignBox()
+                Functions.Net.Send(new CSSummonOpenSignBox()
                 {
                     sign = confSummonGroups.sign
                 }, true);

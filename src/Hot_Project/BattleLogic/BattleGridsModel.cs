@@ -89,7 +89,7 @@ public class BattleGridsModel
         if (logicModel.getBattleType() == (int)BattleType.QUEST_INFINITE_TOWER)
         {//爬塔初始化的色子概率与其它玩法不一样
             // One counter per colour; hero.relation is 1-based, so relation 1 goes to slot 0.
-            int[] colorCount = new int[(int)BattleHelper.ElementType.Max];
+            int[] colorCount = new int[(int)ElementType.Max];
             List<BattleHero> list = logicModel.getAllHeros();
             for (int i = 0, max = list.Count; i < max; i++)
             {
@@ -103,7 +103,7 @@ public class BattleGridsModel
         else if (logicModel.getBattleType() ==
                  (int)BattleType.ALLIANCE_BATTLE)
         {//控安盟战色子概率与其它玩法不一样
-            int[] colorCount = new int[(int)BattleHelper.ElementType.Max];
+            int[] colorCount = new int[(int)ElementType.Max];
             List<BattleHero> list = logicModel.getAllHeros();
             for (int i = 0, max = list.Count; i < max; i++)
             {

@@ -40,3 +40,10 @@ public static partial class DCEvent
 {
     public const int Summon_ClickSummonWildernessPipes = 1;
 }
+
+/// <summary>Level of a board cell as the dragon-gem quest reads it: a plain gem, or a dragon gem.</summary>
+public enum ItemLevel
+{
+    NORMAL = 1,
+    DRAGON_GEM = 4,
+}
