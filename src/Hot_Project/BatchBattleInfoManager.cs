@@ -85,7 +85,7 @@ namespace Hot_Project
                 return;
             }
             _isBattle = false;
-            ScreenManager.HideScreen(ScreenID.Battle);
+            ScreenManager.HideScreen((int)ScreenID.Battle);
             var jumpManager = Singleton<JumpManager>.Instance;
             jumpManager.EnterHomeScreen(false);
 

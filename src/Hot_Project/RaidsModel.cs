@@ -263,14 +263,14 @@ namespace Hot_Project
         public void SetRedNodeState()
         {
             //第一部分,报名界面
-            if (mSCRaidContestInit.raidContest.raidContestStatus == (int)ChampionshipStatus.Start &&
+            if (mSCRaidContestInit.raidContest.raidContestStatus == MileagesActivityState.BeingActive &&
                 mSCRaidContestInit.raidContest.signUp == false)
             {
                 int type = (int) RaidsRedNoteType.Register;
                 SetRedNode(type);
             }
             //第二部分,报名成功 匹配取消,匹配界面
-            else if (mSCRaidContestInit.raidContest.raidContestStatus == (int)ChampionshipStatus.Start &&
+            else if (mSCRaidContestInit.raidContest.raidContestStatus == MileagesActivityState.BeingActive &&
                 mSCRaidContestInit.raidContest.signUp == true)
             {
                 //新联盟战多页签亮红点逻辑
@@ -298,7 +298,7 @@ namespace Hot_Project
             }
             //第三部分,领奖界面
             else if (mSCRaidContestInit.raidContest.signUp &&
-                     mSCRaidContestInit.raidContest.raidContestStatus == (int)ChampionshipStatus.Finish &&
+                     mSCRaidContestInit.raidContest.raidContestStatus == MileagesActivityState.DoingTask &&
                      mSCRaidContestInit.raidContest.energy > 0)
             {
                 int type = (int) RaidsRedNoteType.Prize;

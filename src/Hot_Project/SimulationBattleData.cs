@@ -201,7 +201,7 @@ namespace Hot_Project
                             var byts = Convert.FromBase64String(info2);
                             // The response is decoded as CS_BATTLE_VALIDATE_RESULT. A parse of a
                             // different type yields null through the "as" cast and is logged.
-                            var msg = MsgParser.Parse(PROTOCAL_CODE.CS_BATTLE_VALIDATE_RESULT, new CodedInputStream(byts)) as SCBattleValidateResult;
+                            var msg = MsgParser.Parse(MsgDef.SCBattleValidateResult, new CodedInputStream(byts)) as SCBattleValidateResult;
                             if (msg != null)
                             {
                                 bool validateResult = msg.validateResult;

@@ -524,7 +524,7 @@ namespace Hot_Project
 
         void OnFight()
         {
-            ScreenManager.HideScreen(ScreenID.Battle);
+            ScreenManager.HideScreen((int)ScreenID.Battle);
             if (WindowManager.IsActive(WindowID.WindowID_WorldMap))
             {
                 WindowManager.HideWindow(WindowID.WindowID_WorldMap);

@@ -96,7 +96,7 @@ public enum UnitType
 
 public enum SceneRetEnum
 {
-    SCENE_RET_SUCCESS = 1,
+    SCENE_RET_SUCCESS = 0,
 }
 
 public enum EnumEffectType
@@ -107,7 +107,7 @@ public enum EnumEffectType
 
 public enum BattleModeType
 {
-    New = 1,
+    New = 3,
 }
 
 public static partial class BATTLE_BUFF_TYPE
@@ -119,11 +119,6 @@ public static partial class BATTLE_BUFF_TYPE
 public enum TeamPosType
 {
     Ordinary = 1,
-}
-
-public static partial class PROTOCAL_CODE
-{
-    public const int CS_BATTLE_VALIDATE_RESULT = 1;
 }
 
 public static partial class LogTypeEnum

@@ -26,11 +26,11 @@ public enum ALLIANCE_ERROR_CODE
 
 public enum RaidsRedNoteType
 {
-    Normal = 1,
-    Null = 2,
-    Prize = 3,
-    Register = 4,
-    TeamNull = 5,
+    Normal = 0,
+    Null = 0,
+    Register = 1,
+    TeamNull = 1,
+    Prize = 2,
 }
 
 public static partial class MineTwiceNotarizeType
@@ -82,12 +82,6 @@ public enum eBattlepassState
     BLUE_PAY = 1,
     GORLD_PAY = 2,
     NOT_PAY = 3,
-}
-
-public enum ChampionshipStatus
-{
-    Finish = 1,
-    Start = 2,
 }
 
 public static partial class AllianceMemberType
@@ -170,11 +164,6 @@ public enum ActivitySubType
 public static partial class WorldMapState
 {
     public const int WorldMap = 1;
-}
-
-public enum WindowTimerType
-{
-    balanceLoading = 1,
 }
 
 public static partial class TwiceNotarizeType
