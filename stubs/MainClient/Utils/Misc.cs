@@ -107,11 +107,6 @@ public static partial class SCBuildingHandler
     public static void SCBuildingTimerSucceed(Utils.msg_base timer) { lastTimer = timer; }
 }
 
-public partial class Window_SetNameScript
-{
-    public static int SelctSn;
-}
-
 public partial class Window_RankScriptParam
 {
     public int rankType;
