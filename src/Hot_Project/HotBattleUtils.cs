@@ -45,7 +45,7 @@ namespace Hot_Project
                     // A given target wins. Otherwise a random index is taken; an empty list would
                     // throw here.
                     BattleHuman tar = target != null ? target :
-                        allTargets[RandomBattle.GetRandomValue(allTargets.Count, BattleRandomType.SELECT_TARGET, targetType, allTargets.Count, true)];
+                        allTargets[RandomBattle.GetRandomValue(allTargets.Count, BattleRandomTypeInfo.SELECT_TARGET, targetType, allTargets.Count, true)];
                     ret.Add(tar);
                     break;
                 }
@@ -54,7 +54,7 @@ namespace Hot_Project
                 case (int)TargetType.NEXT_NEXT:
                 {
                     BattleHuman tar = target != null ? target :
-                        allTargets[RandomBattle.GetRandomValue(allTargets.Count, BattleRandomType.SELECT_TARGET, targetType, allTargets.Count, true)];
+                        allTargets[RandomBattle.GetRandomValue(allTargets.Count, BattleRandomTypeInfo.SELECT_TARGET, targetType, allTargets.Count, true)];
                     ret.Add(tar);
                     List<BattleHuman> list = tar.getNearTarget(false);
                     for (int i = 0; i < list.Count; i++)
@@ -200,7 +200,7 @@ namespace Hot_Project
                 case (int)TargetType.RANDOM_HIT_NUM:
                     {
                         BattleHuman tar = target != null ? target :
-                            allTargets[RandomBattle.GetRandomValue(allTargets.Count, BattleRandomType.SELECT_TARGET, targetType, allTargets.Count, true)];
+                            allTargets[RandomBattle.GetRandomValue(allTargets.Count, BattleRandomTypeInfo.SELECT_TARGET, targetType, allTargets.Count, true)];
                         ret.Add(tar);
                         //根据impact概率随机攻击num次数
                         RandomHitTarget(confImpact, allTargets, targetType);
@@ -214,7 +214,7 @@ namespace Hot_Project
                 case (int)TargetType.RANDOM_BUFF_NUM:
                     {
                         BattleHuman tar = target != null ? target :
-                            allTargets[RandomBattle.GetRandomValue(allTargets.Count, BattleRandomType.SELECT_TARGET, targetType, allTargets.Count, true)];
+                            allTargets[RandomBattle.GetRandomValue(allTargets.Count, BattleRandomTypeInfo.SELECT_TARGET, targetType, allTargets.Count, true)];
                         ret.Add(tar);
                         //根据impact概率随机攻击num次数
                         RandomHitBuffTarget(tar, confImpact, allTargets, targetType);
@@ -228,7 +228,7 @@ namespace Hot_Project
                 case (int)TargetType.RANDOM_Minion_NUM:
                     {
                         BattleHuman tar = target != null ? target :
-                            allTargets[RandomBattle.GetRandomValue(allTargets.Count, BattleRandomType.SELECT_TARGET, targetType, allTargets.Count, true)];
+                            allTargets[RandomBattle.GetRandomValue(allTargets.Count, BattleRandomTypeInfo.SELECT_TARGET, targetType, allTargets.Count, true)];
                         ret.Add(tar);
                         //根据impact概率随机攻击num次数
                         RandomHitMinionTarget(tar, confImpact, allTargets, targetType);
@@ -252,7 +252,7 @@ namespace Hot_Project
                 case (int)TargetType.RANDOM_HIT_Ment:
                 {
                     BattleHuman tar = target != null ? target :
-                        allTargets[RandomBattle.GetRandomValue(allTargets.Count, BattleRandomType.SELECT_TARGET, targetType, allTargets.Count, true)];
+                        allTargets[RandomBattle.GetRandomValue(allTargets.Count, BattleRandomTypeInfo.SELECT_TARGET, targetType, allTargets.Count, true)];
                     // Adds the target only when it is an enemy that is weakened; otherwise the
                     // list stays empty.
                     if (tar.IsEnemy && (tar as BattleEnemy).IsWeaked == true)
@@ -286,7 +286,7 @@ namespace Hot_Project
                         {
                             // The random kind passed here is the literal 28 rather than
                             // targetType. Picks may repeat.
-                            BattleHuman tar = allTargets[RandomBattle.GetRandomValue(allTargets.Count, BattleRandomType.SELECT_TARGET, 28, allTargets.Count, true)];
+                            BattleHuman tar = allTargets[RandomBattle.GetRandomValue(allTargets.Count, BattleRandomTypeInfo.SELECT_TARGET, 28, allTargets.Count, true)];
                             ret.Add(tar);
                         }
                     }
@@ -303,7 +303,7 @@ namespace Hot_Project
 
                         for (int i = 0; i < count; i++)
                         {
-                            BattleHuman tar = allTargets[RandomBattle.GetRandomValue(allTargets.Count, BattleRandomType.SELECT_TARGET, 29, allTargets.Count, true)];
+                            BattleHuman tar = allTargets[RandomBattle.GetRandomValue(allTargets.Count, BattleRandomTypeInfo.SELECT_TARGET, 29, allTargets.Count, true)];
                             ret.Add(tar);
                         }
                     }
@@ -315,7 +315,7 @@ namespace Hot_Project
                 }
                 case (int)TargetType.Random:
                 {
-                    var tar = allTargets[RandomBattle.GetRandomValue(allTargets.Count, BattleRandomType.SELECT_TARGET, (int)TargetType.Random, allTargets.Count, true)];
+                    var tar = allTargets[RandomBattle.GetRandomValue(allTargets.Count, BattleRandomTypeInfo.SELECT_TARGET, (int)TargetType.Random, allTargets.Count, true)];
                     ret.Add(tar);
                     break;
                 }
@@ -346,7 +346,7 @@ namespace Hot_Project
             // directly. With none, nothing is picked.
             if (allTargets.Count > 1)
             {
-                BattleHuman battleHuman = allTargets[RandomBattle.GetRandomValue(allTargets.Count, BattleRandomType.SELECT_TARGET, (int)TargetType.RANDOM_Other, allTargets.Count, true)];
+                BattleHuman battleHuman = allTargets[RandomBattle.GetRandomValue(allTargets.Count, BattleRandomTypeInfo.SELECT_TARGET, (int)TargetType.RANDOM_Other, allTargets.Count, true)];
                 targets.Add(battleHuman);
             }
             else if (allTargets.Count == 1)
@@ -447,7 +447,7 @@ namespace Hot_Project
 
             if (buffHumanList.Count == 0 && unbuffHumanList.Count > 0)
             {
-                var battleHuman = unbuffHumanList[RandomBattle.GetRandomValue(unbuffHumanList.Count, BattleRandomType.SELECT_TARGET, targetType, unbuffHumanList.Count, true)];
+                var battleHuman = unbuffHumanList[RandomBattle.GetRandomValue(unbuffHumanList.Count, BattleRandomTypeInfo.SELECT_TARGET, targetType, unbuffHumanList.Count, true)];
                 targets.Add(battleHuman);
             }
         }
@@ -469,9 +469,9 @@ namespace Hot_Project
         /// </summary>
         private static void RandomHit(ConfImpact confImpact, List<BattleHuman> allTargets, int targetType)
         {
-            if (isHit(confImpact.data1, 1, BattleRandomType.RANDOM_HIT, confImpact.sn))
+            if (isHit(confImpact.data1, 1, BattleRandomTypeInfo.RANDOM_HIT, confImpact.sn))
             {
-                BattleHuman battleHuman = allTargets[RandomBattle.GetRandomValue(allTargets.Count, BattleRandomType.SELECT_TARGET, targetType, allTargets.Count, true)];
+                BattleHuman battleHuman = allTargets[RandomBattle.GetRandomValue(allTargets.Count, BattleRandomTypeInfo.SELECT_TARGET, targetType, allTargets.Count, true)];
                 targets.Add(battleHuman);
                 RandomHitNum++;
                 if (RandomHitNum < confImpact.data2)
@@ -510,7 +510,7 @@ namespace Hot_Project
                 case (int)TargetType.NEXT:
                 {
                     // 随机的友方
-                    BattleHuman tar = allTargets[RandomBattle.GetRandomValue(allTargets.Count, BattleRandomType.SELECT_FRIENDS, targetType, allTargets.Count, true, onlyDead)];
+                    BattleHuman tar = allTargets[RandomBattle.GetRandomValue(allTargets.Count, BattleRandomTypeInfo.SELECT_FRIENDS, targetType, allTargets.Count, true, onlyDead)];
                     ret.Add(tar);
                 }
                 break;
@@ -518,7 +518,7 @@ namespace Hot_Project
                 case (int)TargetType.NEXT_NEXT:
                 {
                     // 自己随机跟自己一起的单位
-                    BattleHuman tar = allTargets[RandomBattle.GetRandomValue(allTargets.Count, BattleRandomType.SELECT_FRIENDS, targetType, allTargets.Count, true, onlyDead)];
+                    BattleHuman tar = allTargets[RandomBattle.GetRandomValue(allTargets.Count, BattleRandomTypeInfo.SELECT_FRIENDS, targetType, allTargets.Count, true, onlyDead)];
                     ret.Add(tar);
                     List<BattleHuman> list = tar.getNearTarget(false);
                     for (int i = 0; i < list.Count; i++)

@@ -68,7 +68,7 @@ namespace Hot_Project
         /// 30; a draw of 15 passes colour 1 (15-10=5), skips colour 2 (weight 0), and lands on
         /// colour 3 because 5&lt;10.
         /// </summary>
-        public static int getRandomNum(BattleRandomClass randomType, params object[] msgParam)
+        public static int getRandomNum(BattleLogic.BattleRandomClass randomType, params object[] msgParam)
         {
             if (totalProbability <= 0)
             {

@@ -100,7 +100,7 @@ namespace Hot_Project
                     else
                     {
                         cell.transform.SetParent(cellCan.transform);
-                        cell.refreshBit(BattleRandomType.INIT_JEWEL, k, j);
+                        cell.refreshBit(BattleLogic.BattleRandomTypeInfo.INIT_JEWEL, k, j);
                     }
                     cell.Level = 1;
                     cell.initBit(bitId, unitId);
@@ -139,7 +139,7 @@ namespace Hot_Project
         /// <summary>
         /// 返回该关卡的随机类型
         /// </summary>
-        public static int GetRoundType(int i, BattleRandomClass randomType, params object[] msgParam)
+        public static int GetRoundType(int i, BattleLogic.BattleRandomClass randomType, params object[] msgParam)
         {
             int retVal = 0;
             if (Singleton<GuideManager>.Instance.IsLocalGuideBattle)

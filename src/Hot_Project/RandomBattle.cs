@@ -44,7 +44,7 @@ namespace Hot_Project
         /// Counted draw in [0, maxValue) as logged. The counter goes up before the draw, so the
         /// first roll of a battle reports 1.
         /// </summary>
-        public static int GetRandomValue(int maxValue, BattleRandomClass randomType, params object[] msgParam)
+        public static int GetRandomValue(int maxValue, BattleLogic.BattleRandomClass randomType, params object[] msgParam)
         {
             randomNum++;
             int result = recordRandom.nextInt(maxValue);

@@ -25,7 +25,7 @@ namespace Hot_Project.Script.Hot_Project.Game.Common.Util {
             {
                 // The index comes from the battle random source, not UnityEngine.Random, so a
                 // shuffle follows the RandomBattle sequence.
-                var j = RandomBattle.GetRandomValue(i, BattleRandomType.RANDOMIZE, i - 1, arr.Count);
+                var j = RandomBattle.GetRandomValue(i, global::Hot_Project.BattleLogic.BattleRandomTypeInfo.RANDOMIZE, i - 1, arr.Count);
                 --i;
                 // No swap happens when the random index equals the current slot.
                 if (i != j)
