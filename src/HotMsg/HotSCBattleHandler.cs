@@ -8,6 +8,7 @@ namespace HotMsg
 {
     using BabylonTowerModel = Hot_Project.BabylonTowerModel;
     using BattleType = Hot_Project.BattleLogic.BattleType;
+    using BattleManager = Hot_Project.BattleManager;
     using BattleServerModel = Hot_Project.BattleServerModel;
     using QuestMapModel = Hot_Project.QuestMapModel;
     using RaidsModel = Hot_Project.RaidsModel;
