@@ -86,7 +86,7 @@ namespace Hot_Project
             {
                 dropInfo = ((Param)Data).DDropInfo;
                 // A source type outside these three leaves the title as it was last set.
-                if (((Param)Data).FromAllianceGveType == FromAllianceGveType.WorldBoxReward)
+                if (((Param)Data).FromAllianceGveType == FromAllianceGveType.ScoreBoxReward)
                 {
                     titleText.text = LanguageManager.Instance.GetLanguageText("alliance_activities_titile1");
                 }

@@ -162,7 +162,7 @@ namespace Hot_Project
                     m_Param = new Param() 
                     {
                         AllianceId = info.AllianceId,
-                        AllianceInfoType = info.AllianceInfoType,
+                        AllianceInfoType = (AllianceInfoType)info.AllianceInfoType,
                         Energy = info.Energy
                     };
                 }

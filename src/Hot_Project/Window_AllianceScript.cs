@@ -929,7 +929,7 @@ namespace Hot_Project
         {
             WindowMemoryManager.ShowWindow((int)WindowID.WindowID_Alliance, Data, (int)WindowID.WindowID_Window_Rank, new Window_RankScriptParam()
             {
-                rankType = (int)RankType.RankType_Guild,
+                rankType = (int)RankType.ALLIANCERANK,
             });
         }
         #endregion

@@ -146,7 +146,7 @@ namespace Hot_Project
         {
             // Sends the choice without checking it, so the buff id can be 0 when no row is
             // toggled.
-            Functions.Net.Send(new CSNewBabelSelectBuff() {buffId = GetCurSelectBless(), activitySN = activitySN, floorId = floorId }, false);
+            HotNet.Send(new HotMsg.CSNewBabelSelectBuff() {buffId = GetCurSelectBless(), activitySN = activitySN, floorId = floorId }, false);
             closeUI();
         }
 

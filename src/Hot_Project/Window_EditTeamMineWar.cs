@@ -417,7 +417,7 @@ namespace Hot_Project
                     {
                         // Sends the recall for the mine this team holds. The window is refreshed
                         // later by the call-team-success notification, which runs SetWindowInfo.
-                        Functions.Net.Send(new CSCallTeamBack() { mineId = mineTeamInfo.mineId },true);
+                        HotNet.Send(new HotMsg.CSCallTeamBack() { mineId = mineTeamInfo.mineId },true);
                         WindowManager.HideWindow(1114);
                         NotificationManager.Instance.Notify("ApplicationCMD_REFRESH_EDIT_TEAM");
                     },

@@ -715,7 +715,7 @@ namespace Hot_Project
 
         void buyHeroBagNum()
         {
-            Net.Send(new CSBuyHeroBag());
+            HotNet.Send(new HotMsg.CSBuyHeroBag());
         }
         
         void OnFight()
@@ -915,7 +915,7 @@ namespace Hot_Project
             {
                 UIFaceManager.Hide();
                 ScreenManager.ShowScreen((int)ScreenID.Battle,
-                    ToolFuncs.HashMap("Data", HotSingleton<BattleServerModel>.Instance.dStageLevelBattle.levelId, "battleType", (int)BattleModel.BattleType.Stage));
+                    ToolFuncs.HashMap("Data", HotSingleton<BattleServerModel>.Instance.dStageLevelBattle.levelId, "battleType", (int)BattleLogic.BattleType.STAGE_LEVEL));
                 if (Singleton<GuideManager>.Instance.IsGuide)
                 {
                     Singleton<GuideManager>.Instance.Next();
@@ -962,13 +962,13 @@ namespace Hot_Project
                 FightHideWindow();
                 ScreenManager.ShowScreen((int)ScreenID.Battle,
                                          ToolFuncs.HashMap("Data", HotSingleton<BattleServerModel>.Instance.WorldBossTitanLevelId,
-                                                           "battleType", (int)BattleModel.BattleType.TitanBoss));
+                                                           "battleType", (int)BattleLogic.BattleType.WORLDBOSS_BATTLE));
             });
         }
         
         private void OnQuestBattle(object value)
         {
-            DBattleResult args = value as DBattleResult;
+            HotMsg.DBattleResult args = value as HotMsg.DBattleResult;
             if (null != args)
             {
                 m_QuestBattleLevelId = args.levelId;
@@ -986,7 +986,7 @@ namespace Hot_Project
         /// </summary>
         private void OnNewbieQuestBattle(object value)
         {
-            DBattleResult args = value as DBattleResult;
+            HotMsg.DBattleResult args = value as HotMsg.DBattleResult;
             if (null != args)
             {
                 m_QuestBattleLevelId = args.levelId;
@@ -1014,7 +1014,7 @@ namespace Hot_Project
                 
                 ScreenManager.ShowScreen((int)ScreenID.Battle,
                     ToolFuncs.HashMap("Data", m_QuestBattleLevelId, 
-                                      "battleType", (int)BattleModel.BattleType.Newbie));
+                                      "battleType", (int)BattleLogic.BattleType.NEWBIE_BATTLE));
             });
         }
 
@@ -1032,7 +1032,7 @@ namespace Hot_Project
                 UIFaceManager.Hide();
                 ScreenManager.ShowScreen((int)ScreenID.Battle,
                     ToolFuncs.HashMap("Data", m_QuestBattleLevelId,
-                        "battleType", (int)BattleModel.BattleType.Quest));
+                        "battleType", (int)BattleLogic.BattleType.QUEST_ACTIVITY_LEVEL));
             });
         }
 

@@ -205,7 +205,7 @@ public partial class AllianceInfoScript : AlliancePanel { public AllianceInfoScr
 public partial class AllianceMemberListScript : AlliancePanel { public AllianceMemberListScript(GameObject root, int windowId) : base(root, windowId) { } }
 public partial class AllianceSearchScript : AlliancePanel { public AllianceSearchScript(GameObject root, int windowId) : base(root, windowId) { } }
 public partial class AllianceTitansScript : AlliancePanel { public AllianceTitansScript(GameObject root, int windowId) : base(root, windowId) { } }
-public partial class AllianceWarsScript : AlliancePanel { public object AllianceWarData; public AllianceWarsScript(GameObject root, int windowId) : base(root, windowId) { } }
+public partial class AllianceWarsScript : AlliancePanel { public AllianceWarData AllianceWarData; public AllianceWarsScript(GameObject root, int windowId) : base(root, windowId) { } }
 
 // The featured heroes of a summon window, built on its root.
 public partial class SummonFeatureHeroGroup { public GameObject Root; public object Conf; public SummonFeatureHeroGroup(GameObject root, object conf) { Root = root; Conf = conf; } }
