@@ -78,7 +78,7 @@ public partial class HeroModel : DataModel<HeroModel, HeroData>
 
 public partial class TroopModel : DataModel<TroopModel, TroopData>
 {
-    public System.Action OnUpdate;
+    public System.Action<TroopData> OnUpdate;
 
     public bool HasTroopData(int id) { return datas.ContainsKey(id); }
 
@@ -126,7 +126,7 @@ public partial class ItemModel : DataModel<ItemModel, ItemData>
         return num;
     }
 
-    public System.Action OnUpdate;
+    public System.Action<ItemData> OnUpdate;
     public void ClearNewState() { }
     public msg.DHumanBuff GetAddItemRes() { return null; }
     public string GetItemEndTime(int value) { return ""; }
