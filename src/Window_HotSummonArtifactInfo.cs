@@ -211,7 +211,7 @@ public class Window_HotSummonArtifactInfo : UIWindow
   {
     WindowManager.ShowWindow(2301, (object) new Window_ShopScript.Param()
     {
-      OpenShopType = OpenShopType.QuickShop,
+      OpenShopType = OpenShopType.Gem,
       CloseCallBack = (System.Action) (() => WindowManager.ShowWindow(2108))
     });
     WindowManager.HideWindow(2108);
@@ -634,7 +634,7 @@ public class Window_HotSummonArtifactInfo : UIWindow
   }
 
   /// <summary>
-  /// Returns true when gems cover the cost. Otherwise it offers the quick shop; that window reopens
+  /// Returns true when gems cover the cost. Otherwise it offers the gems shop; that window reopens
   /// this screen when it closes, and this screen is hidden.
   /// </summary>
   private bool GemIsEnu(int costGem)
@@ -647,7 +647,7 @@ public class Window_HotSummonArtifactInfo : UIWindow
       {
         WindowManager.ShowWindow(2301, (object) new Window_ShopScript.Param()
         {
-          OpenShopType = OpenShopType.QuickShop,
+          OpenShopType = OpenShopType.Gem,
           CloseCallBack = (System.Action) (() => WindowManager.ShowWindow(2108))
         });
         WindowManager.HideWindow(2108);

@@ -705,7 +705,7 @@ namespace Hot_Project
 				{
 					WindowManager.ShowWindow(2301, new Window_ShopScript.Param
 					{
-						OpenShopType = OpenShopType.TSCoin,
+						OpenShopType = OpenShopType.Gem,
 						CloseCallBack = delegate
 						{
 							// Returning from the shop reopens the revive prompt so the player can

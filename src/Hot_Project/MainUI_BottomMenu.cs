@@ -300,7 +300,7 @@ namespace Hot_Project {
 
 		private void onHandleClickShop() {	//商店
 			WindowManager.ShowWindow(2301, new Window_ShopScript.Param {
-				OpenShopType = msg.OpenShopType.Normal,
+				OpenShopType = OpenShopType.Normal,
 			});
 		}
 

@@ -1057,7 +1057,7 @@ namespace Hot_Project
         {
             WindowManager.ShowWindow(2301, new Window_ShopScript.Param
             {
-                OpenShopType = msg.OpenShopType.Gem
+                OpenShopType = OpenShopType.Gem
             });
             DataCollectionManager.Instance.EnterPayDataCollection(50000, "", "");
         }

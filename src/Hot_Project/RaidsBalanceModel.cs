@@ -328,7 +328,7 @@ namespace Hot_Project
                 OK = () =>
                 {
                     // Closing the diamond shop opens the general settings window.
-                    WindowManager.ShowWindow(WindowID.WindowID_Shop, new Window_ShopScript.Param { OpenShopType = OpenShopType.Shop_Diamond, CloseCallBack = () => { WindowManager.ShowWindow(WindowID.WindowID_GeneralSettings); } });
+                    WindowManager.ShowWindow(WindowID.WindowID_Shop, new Window_ShopScript.Param { OpenShopType = OpenShopType.Gem, CloseCallBack = () => { WindowManager.ShowWindow(WindowID.WindowID_GeneralSettings); } });
                 },
                 TitleID = LanguageManager.Instance.GetLanguageText("UI_Window_TwiceNotarize_12"),
                 InfoID = LanguageManager.Instance.GetLanguageText("UI_Window_TwiceNotarize_13"),

@@ -1828,7 +1828,7 @@ namespace Hot_Project
             // can be restored after the shop.
             WindowMemoryManager.ShowWindow((int)HotWindowType.Window_AllianceGve, Data, (int)WindowID.WindowID_Shop, new Window_ShopScript.Param
             {
-                OpenShopType = OpenShopType.OpenShop_Gem
+                OpenShopType = OpenShopType.Gem
             });
         }
         void OnPlayerRankClick()

@@ -200,11 +200,11 @@ namespace Hot_Project
 
         private void OnGemAddClick()
         {
-            // Opens the shop's exchange page through the memory manager, which records this window
+            // Opens the shop's gems page through the memory manager, which records this window
             // and its Data so it can be restored.
             WindowMemoryManager.ShowWindow(HotWindowType.Window_AllianceGveRules, Data, WindowID.WindowID_Shop, new Window_ShopScript.Param()
             {
-                OpenShopType = OpenShopType.POSITION_EXCHANGE,
+                OpenShopType = OpenShopType.Gem,
             });
         }
         #endregion

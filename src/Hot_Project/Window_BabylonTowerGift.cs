@@ -573,7 +573,7 @@ namespace Hot_Project
 
         private void GemNotEnoughTip()
         {
-            // On confirm, the player is sent to the hot-sale shop tab, and window 2514 opens when
+            // On confirm, the player is sent to the gems shop tab, and window 2514 opens when
             // that shop closes.
             WindowManager.ShowWindow(1114, new Window_TwiceNotarizeScript.Param()
             {
@@ -581,7 +581,7 @@ namespace Hot_Project
                 {
                     WindowManager.ShowWindow(2301, new Window_ShopScript.Param()
                     {
-                        OpenShopType = OpenShopType.HotSale,
+                        OpenShopType = OpenShopType.Gem,
                         CloseCallBack = delegate
                         {
                             WindowManager.ShowWindow(2514);

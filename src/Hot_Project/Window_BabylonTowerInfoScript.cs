@@ -1090,7 +1090,7 @@ namespace Hot_Project
         {
             WindowMemoryManager.ShowWindow(WindowID.WindowID_BabylonInfo, Data, WindowID.WindowID_Shop, new Window_ShopScript.Param()
             {
-                OpenShopType = OpenShopType.OpenShopType_Gem
+                OpenShopType = OpenShopType.Gem
             });
         }
 

@@ -1079,7 +1079,7 @@ namespace Hot_Project
 
         private void OnGemAddClick()
         {
-            WindowMemoryManager.ShowWindow(HotWindowType.Window_BabylonTowerNewInfo, Data, WindowID.WindowID_Shop, new Window_ShopScript.Param { OpenShopType = OpenShopType.OpenShopType_Recharge });
+            WindowMemoryManager.ShowWindow(HotWindowType.Window_BabylonTowerNewInfo, Data, WindowID.WindowID_Shop, new Window_ShopScript.Param { OpenShopType = OpenShopType.Gem });
         }
         private void OnBlessListClick()
         {

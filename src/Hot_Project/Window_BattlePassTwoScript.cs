@@ -1239,7 +1239,7 @@ namespace Hot_Project
                 {
                     OK = () =>
                     {
-                        WindowMemoryManager.ShowWindow(7413, new Window_BattlePassTwoScript.Param() { MenuType = MenuType.MT_Rewards, IsMovePanel = false }, 2301, new Window_ShopScript.Param() { OpenShopType = OpenShopType.OST_Gems });
+                        WindowMemoryManager.ShowWindow(7413, new Window_BattlePassTwoScript.Param() { MenuType = MenuType.MT_Rewards, IsMovePanel = false }, 2301, new Window_ShopScript.Param() { OpenShopType = OpenShopType.Gem });
                     },
                     TitleID = LanguageManager.Instance.GetLanguageText("UI_Window_TwiceNotarize_12"),
                     InfoID = LanguageManager.Instance.GetLanguageText("UI_Window_TwiceNotarize_13"),

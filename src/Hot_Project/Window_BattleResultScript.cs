@@ -1212,7 +1212,7 @@ namespace Hot_Project
                     {
                         WindowManager.ShowWindow(2301, new Window_ShopScript.Param()
                         {
-                            OpenShopType = OpenShopType.GemBuy,                  
+                            OpenShopType = OpenShopType.Gem,                  
                             CloseCallBack = () => WindowManager.ShowWindow(1116, this.param),
                         });
                         WindowManager.HideWindow(1116);
@@ -1262,7 +1262,7 @@ namespace Hot_Project
                     {                  
                         WindowManager.ShowWindow(2301, new Window_ShopScript.Param()
                         {
-                            OpenShopType = OpenShopType.GemBuy,                         
+                            OpenShopType = OpenShopType.Gem,                         
                             CloseCallBack = () => WindowManager.ShowWindow(1116, this.param),
                         });
                         WindowManager.HideWindow(1116);

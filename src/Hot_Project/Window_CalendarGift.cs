@@ -555,7 +555,7 @@ namespace Hot_Project
                 {
                     // Confirming opens the shop on the gems page; closing that shop then opens the
                     // hero main window.
-                    WindowManager.ShowWindow((int)WindowID.WindowID_Shop, new Window_ShopScript.Param() { OpenShopType = OpenShopType.SummonRedDiamond,
+                    WindowManager.ShowWindow((int)WindowID.WindowID_Shop, new Window_ShopScript.Param() { OpenShopType = OpenShopType.Gem,
                         CloseCallBack = () =>
                         {
                             WindowManager.ShowWindow((int)WindowID.Window_HeroMain, null);

@@ -221,15 +221,15 @@ namespace Hot_Project
 
             // The sort type is kept between opens, so the window reopens with the order the player
             // last chose, and power is the default.
-            if (heroListSortType == HeroListSortType.ByElement)
+            if (heroListSortType == HeroListSortType.Element)
             {
                 sortByElement();
             }
-            else if (heroListSortType == HeroListSortType.ByName)
+            else if (heroListSortType == HeroListSortType.Name)
             {
                 sortByName();
             }
-            else if (heroListSortType == HeroListSortType.ByClass)
+            else if (heroListSortType == HeroListSortType.Class)
             {
                 sortByClass();
             }
@@ -373,7 +373,7 @@ namespace Hot_Project
             gameButton_SortByElementOr.gameObject.SetActive(false);
             gameButton_SortByNameOr.gameObject.SetActive(false);
             gameButton_SortByClassOr.gameObject.SetActive(false);
-            if (heroListSortType == HeroListSortType.ByPower)
+            if (heroListSortType == HeroListSortType.Power)
             {
                 gameButton_SortByPowerOr.gameObject.SetActive(true);
                 gameButton_SortByElement.gameObject.SetActive(true);
@@ -381,7 +381,7 @@ namespace Hot_Project
                 gameButton_SortByClass.gameObject.SetActive(true);
                 return;
             }
-            if (heroListSortType == HeroListSortType.ByElement)
+            if (heroListSortType == HeroListSortType.Element)
             {
                 gameButton_SortByElementOr.gameObject.SetActive(true);
                 gameButton_SortByPower.gameObject.SetActive(true);
@@ -389,7 +389,7 @@ namespace Hot_Project
                 gameButton_SortByClass.gameObject.SetActive(true);
                 return;
             }
-            if (heroListSortType == HeroListSortType.ByName)
+            if (heroListSortType == HeroListSortType.Name)
             {
                 gameButton_SortByNameOr.gameObject.SetActive(true);
                 gameButton_SortByElement.gameObject.SetActive(true);
@@ -397,7 +397,7 @@ namespace Hot_Project
                 gameButton_SortByClass.gameObject.SetActive(true);
                 return;
             }
-            if (heroListSortType == HeroListSortType.ByClass)
+            if (heroListSortType == HeroListSortType.Class)
             {
                 gameButton_SortByClassOr.gameObject.SetActive(true);
                 gameButton_SortByElement.gameObject.SetActive(true);
@@ -423,7 +423,7 @@ namespace Hot_Project
             // say over order; both must be set in OnOpen before the first sort call.
             heroDatas = SortByInfiniteTower();
 
-            heroListSortType = HeroListSortType.ByElement;
+            heroListSortType = HeroListSortType.Element;
             SetHeroList();
             closeSort();
         }
@@ -432,7 +432,7 @@ namespace Hot_Project
             heroDatas = EditTeamSortHeroUtil.sortByName(heroDatas);
             heroDatas = SortByBabylonTower();
             heroDatas = SortByInfiniteTower();
-            heroListSortType = HeroListSortType.ByName;
+            heroListSortType = HeroListSortType.Name;
             SetHeroList();
             closeSort();
         }
@@ -441,7 +441,7 @@ namespace Hot_Project
             heroDatas = EditTeamSortHeroUtil.sortByClass(heroDatas);
             heroDatas = SortByBabylonTower();
             heroDatas = SortByInfiniteTower();
-            heroListSortType = HeroListSortType.ByClass;
+            heroListSortType = HeroListSortType.Class;
             SetHeroList();
             closeSort();
         }
@@ -450,7 +450,7 @@ namespace Hot_Project
             heroDatas = EditTeamSortHeroUtil.sortByPower(heroDatas);
             heroDatas = SortByBabylonTower();
             heroDatas = SortByInfiniteTower();
-            heroListSortType = HeroListSortType.ByPower;
+            heroListSortType = HeroListSortType.Power;
             SetHeroList();
             closeSort();
         }

@@ -642,7 +642,7 @@ namespace Hot_Project
                 {
                     WindowManager.ShowWindow((int)WindowID.WindowID_Shop, new Window_ShopScript.Param
                     {
-                        OpenShopType = OpenShopType.OSP_GEMS,
+                        OpenShopType = OpenShopType.Gem,
                         CloseCallBack = () =>
                         {
                             WindowManager.ShowWindow((int)WindowID.WINDOW_CHRISTMASGIFT);

@@ -1067,7 +1067,7 @@ namespace Hot_Project
             WindowManager.ShowWindow((int)WindowID.WindowID_Shop,
                 new Window_ShopScript.Param()
                 {
-                    OpenShopType = OpenShopType.MYSTERYSHOP,
+                    OpenShopType = OpenShopType.Gem,
                     CloseCallBack = () =>
                     {
                         // Closing the shop reopens this window with the same parameter so the team

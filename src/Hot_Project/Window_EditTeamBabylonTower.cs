@@ -610,7 +610,7 @@ namespace Hot_Project
         void OpenShop()
         {
             // When the shop closes, this screen is reopened with the current struct.
-            WindowManager.ShowWindow(2301, new Window_ShopScript.Param() { OpenShopType = OpenShopType.ShopTePin, CloseCallBack = () => {  WindowManager.ShowWindow(1225, _babylonTowerParam);} });
+            WindowManager.ShowWindow(2301, new Window_ShopScript.Param() { OpenShopType = OpenShopType.Gem, CloseCallBack = () => {  WindowManager.ShowWindow(1225, _babylonTowerParam);} });
         }
         #region 详情按钮回调
         private void onHandleTeamPower()

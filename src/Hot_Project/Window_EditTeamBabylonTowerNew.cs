@@ -567,7 +567,7 @@ namespace Hot_Project
         {
             WindowManager.ShowWindow(2301, new Window_ShopScript.Param()
             {
-                OpenShopType = OpenShopType.Treasrue,
+                OpenShopType = OpenShopType.Gem,
                 CloseCallBack = () =>
                 {
                     // Reopens this window with the same parameter after the shop closes.

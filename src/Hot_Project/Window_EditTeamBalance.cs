@@ -788,7 +788,7 @@ namespace Hot_Project
         {
             WindowManager.ShowWindow(2301, new Window_ShopScript.Param()
             {
-                OpenShopType = OpenShopType.TroopsAndHeroAndHeroBag,
+                OpenShopType = OpenShopType.Gem,
                 CloseCallBack = () =>
                     WindowManager.ShowWindow(1225, this._tournamentParam),
             });

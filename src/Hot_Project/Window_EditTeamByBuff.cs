@@ -682,7 +682,7 @@ namespace Hot_Project
         {
             WindowManager.ShowWindow(2301, new Window_ShopScript.Param()
             {
-                OpenShopType = OpenShopType.OpenHeroWeapon,
+                OpenShopType = OpenShopType.Gem,
                 CloseCallBack = () =>
                 {
                     // After the shop closes, this window is reopened with the same Param.

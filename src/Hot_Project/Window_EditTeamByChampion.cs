@@ -492,7 +492,7 @@ namespace Hot_Project
         {
             WindowManager.ShowWindow(2301, new Window_ShopScript.Param
             {
-                OpenShopType = OpenShopType.NormalTab,
+                OpenShopType = OpenShopType.Gem,
                 CloseCallBack = () =>
                 {
                     // Reopens this window with the struct when the shop closes, since the shop

@@ -543,7 +543,7 @@ namespace Hot_Project
         {
             WindowManager.ShowWindow(2301, new Window_ShopScript.Param()
             {
-                OpenShopType = OpenShopType.CountryShop,
+                OpenShopType = OpenShopType.Gem,
                 CloseCallBack = () => { WindowManager.ShowWindow(1220, _conditionParam); }
             });
         }

@@ -516,7 +516,7 @@ namespace Hot_Project
 		{
 			WindowManager.ShowWindow(2301, new Window_ShopScript.Param
 			{
-				OpenShopType = OpenShopType.Social,
+				OpenShopType = OpenShopType.Gem,
 				CloseCallBack = () =>
 				{
 					// Reopens this window with the same parameters when the shop closes.

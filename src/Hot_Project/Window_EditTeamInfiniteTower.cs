@@ -632,7 +632,7 @@ namespace Hot_Project
         {
             WindowManager.ShowWindow(WindowID.WindowID_Shop, new Window_ShopScript.Param()
             {
-                OpenShopType = OpenShopType.ShopItem,
+                OpenShopType = OpenShopType.Gem,
                 CloseCallBack = () => { WindowManager.ShowWindow(HotWindowType.Window_EditTeamInfiniteTower, _infiniteTowerParam); }
             });
         }

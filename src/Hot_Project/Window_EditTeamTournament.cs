@@ -696,7 +696,7 @@ namespace Hot_Project
         {
             WindowManager.ShowWindow(WindowID.WindowID_Shop, new Window_ShopScript.Param()
             {
-                OpenShopType = OpenShopType.OpenShopType_Jjc,
+                OpenShopType = OpenShopType.Gem,
                 CloseCallBack = () =>
                 {
                     // Closing the shop reopens the restriction window with the same tournament

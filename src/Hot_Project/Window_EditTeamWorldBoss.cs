@@ -705,7 +705,7 @@ namespace Hot_Project
         {
             WindowManager.ShowWindow(WindowID.WindowID_Shop, new Window_ShopScript.Param
             {
-                OpenShopType = OpenShopType.ActivityShop,
+                OpenShopType = OpenShopType.Gem,
                 CloseCallBack = () =>
                 {
                     WindowManager.ShowWindow(WindowID.WindowID_EditTeamWorldBoss, _worldBossParam);

@@ -505,7 +505,7 @@ namespace Hot_Project
                 {
                     WindowManager.ShowWindow((int)WindowID.WindowID_Shop, new Window_ShopScript.Param
                     {
-                        OpenShopType = OpenShopType.GEM_SHOP,
+                        OpenShopType = OpenShopType.Gem,
                         CloseCallBack = () =>
                         {
                             // After the gem shop closes, this popup is shown again so the player

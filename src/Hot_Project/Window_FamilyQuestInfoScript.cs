@@ -1243,7 +1243,7 @@ namespace Hot_Project
 
         private void OnGemAddClick()
         {
-            WindowMemoryManager.ShowWindow(HotWindowType.Window_FamilyQuestInfo, Data, WindowID.WindowID_Shop, new Window_ShopScript.Param() { OpenShopType = OpenShopType.Recharge });
+            WindowMemoryManager.ShowWindow(HotWindowType.Window_FamilyQuestInfo, Data, WindowID.WindowID_Shop, new Window_ShopScript.Param() { OpenShopType = OpenShopType.Gem });
         }
 
         private void OnDifficultyMenuItemClick1()

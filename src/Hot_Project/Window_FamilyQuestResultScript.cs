@@ -461,7 +461,7 @@ namespace Hot_Project
                     OK = () =>
                     {
                         Window_ShopScript.Param shopParam = new Window_ShopScript.Param();
-                        shopParam.OpenShopType = OpenShopType.Campaign;
+                        shopParam.OpenShopType = OpenShopType.Gem;
                         // Closing the shop reopens this screen with the same Param, so the result
                         // state is rebuilt.
                         shopParam.CloseCallBack = () => { WindowManager.ShowWindow((int)HotWindowType.Window_FamilyQuestResult, m_Param); };
@@ -510,7 +510,7 @@ namespace Hot_Project
                 OK = () =>
                 {
                     Window_ShopScript.Param param1 = new Window_ShopScript.Param();
-                    param1.OpenShopType = OpenShopType.Campaign;
+                    param1.OpenShopType = OpenShopType.Gem;
                     param1.CloseCallBack = () => { WindowManager.ShowWindow((int)HotWindowType.Window_FamilyQuestResult, m_Param); };
                     WindowManager.ShowWindow((int)WindowID.WindowID_Shop, param1);
                     WindowManager.HideWindow((int)HotWindowType.Window_FamilyQuestResult);

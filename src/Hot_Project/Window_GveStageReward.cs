@@ -473,7 +473,7 @@ namespace Hot_Project
             WindowMemoryManager.ShowWindow((int)WindowID.WindowID_AllianceGveStageReward, Data, (int)WindowID.WindowID_Shop,
                 new Window_ShopScript.Param()
                 {
-                    OpenShopType = OpenShopType.FromPveGem
+                    OpenShopType = OpenShopType.Gem
                 });
         }
         #endregion

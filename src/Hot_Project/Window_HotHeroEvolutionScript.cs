@@ -407,17 +407,17 @@ namespace Hot_Project
                 sortGuide();
                 return;
             }
-            if (heroListSortType == HeroListSortType.ElementFirst)
+            if (heroListSortType == HeroListSortType.Element)
             {
                 sortByElement();
                 return;
             }
-            if (heroListSortType == HeroListSortType.NameFirst)
+            if (heroListSortType == HeroListSortType.Name)
             {
                 sortByName();
                 return;
             }
-            if (heroListSortType == HeroListSortType.ClassFirst)
+            if (heroListSortType == HeroListSortType.Class)
             {
                 sortByClass();
                 return;
@@ -995,7 +995,7 @@ param.HeroData.ConfHeroEvolveNext.mainHeroNum
             otherList = EditTeamSortHeroUtil.sortByPowerWithoutGuide(otherList);
             heroList.AddRange(otherList);
             heroDatasNoMy = heroList;
-            heroListSortType = HeroListSortType.PowerFirst;
+            heroListSortType = HeroListSortType.Power;
             initHeroList();
         }
 
@@ -1034,7 +1034,7 @@ param.HeroData.ConfHeroEvolveNext.mainHeroNum
             otherList = EditTeamSortHeroUtil.sortByElement(otherList);
             heroList.AddRange(otherList);
             heroDatasNoMy = heroList;
-            heroListSortType = HeroListSortType.ElementFirst;
+            heroListSortType = HeroListSortType.Element;
             initHeroList();
         }
 
@@ -1073,7 +1073,7 @@ param.HeroData.ConfHeroEvolveNext.mainHeroNum
             otherList = EditTeamSortHeroUtil.sortByName(otherList);
             heroList.AddRange(otherList);
             heroDatasNoMy = heroList;
-            heroListSortType = HeroListSortType.NameFirst;
+            heroListSortType = HeroListSortType.Name;
             initHeroList();
         }
 
@@ -1123,7 +1123,7 @@ param.HeroData.ConfHeroEvolveNext.mainHeroNum
             heroList.AddRange(newList);
 
             heroDatasNoMy = heroList;
-            heroListSortType = HeroListSortType.ClassFirst;
+            heroListSortType = HeroListSortType.Class;
             initHeroList();
         }
 
@@ -1896,28 +1896,28 @@ param.HeroData.ConfHeroEvolveNext.mainHeroNum
             gameButton_SortByElementOr.gameObject.SetActive(false);
             gameButton_SortByNameOr.gameObject.SetActive(false);
             gameButton_SortByClassOr.gameObject.SetActive(false);
-            if (heroListSortType == HeroListSortType.PowerFirst)
+            if (heroListSortType == HeroListSortType.Power)
             {
                 gameButton_SortByPowerOr.gameObject.SetActive(true);
                 gameButton_SortByElement.gameObject.SetActive(true);
                 gameButton_SortByName.gameObject.SetActive(true);
                 gameButton_SortByClass.gameObject.SetActive(true);
             }
-            else if(heroListSortType == HeroListSortType.ElementFirst)
+            else if(heroListSortType == HeroListSortType.Element)
             {
                 gameButton_SortByElementOr.gameObject.SetActive(true);
                 gameButton_SortByPower.gameObject.SetActive(true);
                 gameButton_SortByName.gameObject.SetActive(true);
                 gameButton_SortByClass.gameObject.SetActive(true);
             }
-            else if (heroListSortType == HeroListSortType.NameFirst)
+            else if (heroListSortType == HeroListSortType.Name)
             {
                 gameButton_SortByNameOr.gameObject.SetActive(true);
                 gameButton_SortByElement.gameObject.SetActive(true);
                 gameButton_SortByPower.gameObject.SetActive(true);
                 gameButton_SortByClass.gameObject.SetActive(true);
             }
-            else if (heroListSortType == HeroListSortType.ClassFirst)
+            else if (heroListSortType == HeroListSortType.Class)
             {
                 gameButton_SortByClassOr.gameObject.SetActive(true);
                 gameButton_SortByElement.gameObject.SetActive(true);

@@ -289,15 +289,15 @@ namespace Hot_Project
             {
                 this.sortGuide();
             }
-            else if (this.heroListSortType == HeroListSortType.ELEMENT)
+            else if (this.heroListSortType == HeroListSortType.Element)
             {
                 this.sortByElement();
             }
-            else if (this.heroListSortType == HeroListSortType.NAME)
+            else if (this.heroListSortType == HeroListSortType.Name)
             {
                 this.sortByName();
             }
-            else if (this.heroListSortType == HeroListSortType.CLASS)
+            else if (this.heroListSortType == HeroListSortType.Class)
             {
                 this.sortByClass();
             }
@@ -475,7 +475,7 @@ namespace Hot_Project
             otherHeroes = EditTeamSortHeroUtil.sortByPowerWithoutGuide(otherHeroes);
             otherHeroes.AddRange(sortHeroDataList);
             this.heroDatasNoMy = otherHeroes;
-            this.heroListSortType = HeroListSortType.POWER;
+            this.heroListSortType = HeroListSortType.Power;
             this.initHeroList();
         }
 
@@ -487,7 +487,7 @@ namespace Hot_Project
             otherHeroes = EditTeamSortHeroUtil.sortByElement(otherHeroes);
             otherHeroes.AddRange(sortHeroDataList);
             this.heroDatasNoMy = otherHeroes;
-            this.heroListSortType = HeroListSortType.ELEMENT;
+            this.heroListSortType = HeroListSortType.Element;
             this.initHeroList();
         }
 
@@ -499,7 +499,7 @@ namespace Hot_Project
             otherHeroes = EditTeamSortHeroUtil.sortByName(otherHeroes);
             otherHeroes.AddRange(sortHeroDataList);
             this.heroDatasNoMy = otherHeroes;
-            this.heroListSortType = HeroListSortType.NAME;
+            this.heroListSortType = HeroListSortType.Name;
             this.initHeroList();
         }
 
@@ -519,7 +519,7 @@ namespace Hot_Project
             classHeroes.AddRange(noClassHeroes);
             classHeroes.AddRange(sortHeroDataList);
             this.heroDatasNoMy = classHeroes;
-            this.heroListSortType = HeroListSortType.CLASS;
+            this.heroListSortType = HeroListSortType.Class;
             this.initHeroList();
         }
 
@@ -1166,28 +1166,28 @@ namespace Hot_Project
             this.gameButton_SortByElementOr.gameObject.SetActive(false);
             this.gameButton_SortByNameOr.gameObject.SetActive(false);
             this.gameButton_SortByClassOr.gameObject.SetActive(false);
-            if (this.heroListSortType == HeroListSortType.POWER)
+            if (this.heroListSortType == HeroListSortType.Power)
             {
                 this.gameButton_SortByPowerOr.gameObject.SetActive(true);
                 this.gameButton_SortByElement.gameObject.SetActive(true);
                 this.gameButton_SortByName.gameObject.SetActive(true);
                 this.gameButton_SortByClass.gameObject.SetActive(true);
             }
-            else if (this.heroListSortType == HeroListSortType.ELEMENT)
+            else if (this.heroListSortType == HeroListSortType.Element)
             {
                 this.gameButton_SortByElementOr.gameObject.SetActive(true);
                 this.gameButton_SortByPower.gameObject.SetActive(true);
                 this.gameButton_SortByName.gameObject.SetActive(true);
                 this.gameButton_SortByClass.gameObject.SetActive(true);
             }
-            else if (this.heroListSortType == HeroListSortType.NAME)
+            else if (this.heroListSortType == HeroListSortType.Name)
             {
                 this.gameButton_SortByNameOr.gameObject.SetActive(true);
                 this.gameButton_SortByElement.gameObject.SetActive(true);
                 this.gameButton_SortByPower.gameObject.SetActive(true);
                 this.gameButton_SortByClass.gameObject.SetActive(true);
             }
-            else if (this.heroListSortType == HeroListSortType.CLASS)
+            else if (this.heroListSortType == HeroListSortType.Class)
             {
                 this.gameButton_SortByClassOr.gameObject.SetActive(true);
                 this.gameButton_SortByElement.gameObject.SetActive(true);

@@ -186,19 +186,19 @@ public class Window_HotHeroListScript : UIWindow
 		{
 			sortGuide();
 		}
-		else if (heroListSortType == HeroListSortType.ElementSort)
+		else if (heroListSortType == HeroListSortType.Element)
 		{
 			sortByElement();
 		}
-		else if (heroListSortType == HeroListSortType.NameSort)
+		else if (heroListSortType == HeroListSortType.Name)
 		{
 			sortByName();
 		}
-		else if (heroListSortType == HeroListSortType.ClassSort)
+		else if (heroListSortType == HeroListSortType.Class)
 		{
 			sortByClass();
 		}
-		else if (heroListSortType == HeroListSortType.PowerSort)
+		else if (heroListSortType == HeroListSortType.Power)
 		{
 			sortByPower();
 		}
@@ -334,19 +334,19 @@ public class Window_HotHeroListScript : UIWindow
 	private void sortByPower()
 	{
 		heroDatas = EditTeamSortHeroUtil.sortByPower(heroDatas);
-		heroListSortType = HeroListSortType.PowerSort;
+		heroListSortType = HeroListSortType.Power;
 		initHeroList();
 	}
 	private void sortByElement()
 	{
 		heroDatas = EditTeamSortHeroUtil.sortByElement(heroDatas);
-		heroListSortType = HeroListSortType.ElementSort;
+		heroListSortType = HeroListSortType.Element;
 		initHeroList();
 	}
 	private void sortByName()
 	{
 		heroDatas = EditTeamSortHeroUtil.sortByName(heroDatas);
-		heroListSortType = HeroListSortType.NameSort;
+		heroListSortType = HeroListSortType.Name;
 		initHeroList();
 	}
 	private void sortByClass()
@@ -354,7 +354,7 @@ public class Window_HotHeroListScript : UIWindow
 		// Heroes whose heroClass is 0 are passed separately to sortByClass.
 		var types = ListUtil.FindAll(heroDatas, (HeroData item) => item.ConfHero.heroClass == 0);
 		heroDatas = EditTeamSortHeroUtil.sortByClass(heroDatas, types);
-		heroListSortType = HeroListSortType.ClassSort;
+		heroListSortType = HeroListSortType.Class;
 		initHeroList();
 	}
 	private void sortByAssist()
@@ -597,7 +597,7 @@ public class Window_HotHeroListScript : UIWindow
 		gameButton_SortByNameOr.gameObject.SetActive(value: false);
 		gameButton_SortByClassOr.gameObject.SetActive(value: false);
 		gameButton_SortByAssistOr.gameObject.SetActive(value: false);
-		if (heroListSortType == HeroListSortType.PowerSort)
+		if (heroListSortType == HeroListSortType.Power)
 		{
 			gameButton_SortByPowerOr.gameObject.SetActive(value: true);
 			gameButton_SortByElement.gameObject.SetActive(value: true);
@@ -605,7 +605,7 @@ public class Window_HotHeroListScript : UIWindow
 			gameButton_SortByClass.gameObject.SetActive(value: true);
 			gameButton_SortByAssist.gameObject.SetActive(IsSortByAssistActive());
 		}
-		else if (heroListSortType == HeroListSortType.ElementSort)
+		else if (heroListSortType == HeroListSortType.Element)
 		{
 			gameButton_SortByElementOr.gameObject.SetActive(value: true);
 			gameButton_SortByPower.gameObject.SetActive(value: true);
@@ -613,7 +613,7 @@ public class Window_HotHeroListScript : UIWindow
 			gameButton_SortByClass.gameObject.SetActive(value: true);
 			gameButton_SortByAssist.gameObject.SetActive(IsSortByAssistActive());
 		}
-		else if (heroListSortType == HeroListSortType.NameSort)
+		else if (heroListSortType == HeroListSortType.Name)
 		{
 			gameButton_SortByNameOr.gameObject.SetActive(value: true);
 			gameButton_SortByElement.gameObject.SetActive(value: true);
@@ -621,7 +621,7 @@ public class Window_HotHeroListScript : UIWindow
 			gameButton_SortByClass.gameObject.SetActive(value: true);
 			gameButton_SortByAssist.gameObject.SetActive(IsSortByAssistActive());
 		}
-		else if (heroListSortType == HeroListSortType.ClassSort)
+		else if (heroListSortType == HeroListSortType.Class)
 		{
 			gameButton_SortByClassOr.gameObject.SetActive(value: true);
 			gameButton_SortByName.gameObject.SetActive(value: true);

@@ -102,7 +102,7 @@ namespace Hot_Project
                 (int)WindowID.WindowID_Shop,
                 new Window_ShopScript.Param
                 {
-                    OpenShopType = OpenShopType.GemsBuy,
+                    OpenShopType = OpenShopType.Gem,
                     CloseCallBack = () =>
                     {
                         // Once the shop closes, this window is reopened with NoRequest set, so it

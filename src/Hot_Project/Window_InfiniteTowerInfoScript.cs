@@ -785,7 +785,7 @@ namespace Hot_Project
             // The current Data is passed so that returning from the gem shop reopens this window
             // with the same Param.
             WindowMemoryManager.ShowWindow(HotWindowType.Window_InfiniteTowerInfo, Data,
-                WindowID.WindowID_Shop, new Window_ShopScript.Param() { OpenShopType = OpenShopType.buy_gem });
+                WindowID.WindowID_Shop, new Window_ShopScript.Param() { OpenShopType = OpenShopType.Gem });
         }
 
         private void JumpToAssistMenu(int floor)

@@ -784,7 +784,7 @@ namespace Hot_Project
         {
             // The shop is opened through WindowMemoryManager with this window's id and Data, so
             // this screen can be restored when the shop closes.
-            WindowMemoryManager.ShowWindow((int)WindowID.WindowID_MonthRaceInfo, Data, (int)WindowID.WindowID_Shop, new Window_ShopScript.Param() { OpenShopType = OpenShopType.FromGemAdd });
+            WindowMemoryManager.ShowWindow((int)WindowID.WindowID_MonthRaceInfo, Data, (int)WindowID.WindowID_Shop, new Window_ShopScript.Param() { OpenShopType = OpenShopType.Gem });
         }
 
         private void OnDifficultyMenuItemClick1()

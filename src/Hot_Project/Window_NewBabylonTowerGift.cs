@@ -540,7 +540,7 @@ namespace Hot_Project
                 {
                     WindowManager.ShowWindow((int)WindowID.WindowID_Shop, new Window_ShopScript.Param
                     {
-                        OpenShopType = OpenShopType.Gems,
+                        OpenShopType = OpenShopType.Gem,
                         CloseCallBack = () =>
                         {
                             // After the gem shop closes, this window opens again so the player can

@@ -1035,7 +1035,7 @@ namespace Hot_Project
                 {
                     WindowManager.ShowWindow(2301, new Window_ShopScript.Param
                     {
-                        OpenShopType = OpenShopType.GEM,
+                        OpenShopType = OpenShopType.Gem,
                         CloseCallBack = delegate
                         {
                             WindowManager.ShowWindow(2514, null, null, -1, AlignType.Max);

@@ -392,7 +392,7 @@ namespace Hot_Project
         {
             // The gem shop opens in place of this task window, passing the current Data so the
             // task window can be restored.
-            WindowMemoryManager.ShowWindow(WindowID.Window_Task, Data, WindowID.WindowID_Shop, new Window_ShopScript.Param() { OpenShopType = OpenShopType.OnceShop });
+            WindowMemoryManager.ShowWindow(WindowID.Window_Task, Data, WindowID.WindowID_Shop, new Window_ShopScript.Param() { OpenShopType = OpenShopType.Gem });
         }
 
         private void OnCloseClick() => HideWindow();

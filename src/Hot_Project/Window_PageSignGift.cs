@@ -882,7 +882,7 @@ namespace Hot_Project
             {
                 OK = () => { WindowManager.ShowWindow((int)WindowID.WindowID_Shop, new Window_ShopScript.Param()
                     {
-                        OpenShopType = OpenShopType.Window_Pay,
+                        OpenShopType = OpenShopType.Gem,
                         CloseCallBack = () =>
                         {
                             WindowManager.ShowWindow((int)WindowID.WindowID_Window_DiamondInsufficicent);

@@ -773,7 +773,7 @@ namespace Hot_Project
                     // reopening this one.
                     WindowManager.ShowWindow(2301, new Window_ShopScript.Param()
                     {
-                        OpenShopType = OpenShopType.GemShop,
+                        OpenShopType = OpenShopType.Gem,
                         CloseCallBack = delegate
                         {
                             WindowManager.ShowWindow(2511);

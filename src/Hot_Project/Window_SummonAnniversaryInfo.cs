@@ -297,7 +297,7 @@ namespace Hot_Project
         {
             WindowManager.ShowWindow(WindowID.WindowID_Shop, new Window_ShopScript.Param
             {
-                OpenShopType = OpenShopType.WindowEquipBuyGem,
+                OpenShopType = OpenShopType.Gem,
                 CloseCallBack = delegate ()
                 {
                     WindowManager.ShowWindow(HotWindowType.Window_SummonAnniversaryInfo, null, null, -1, AlignType.Screen);
@@ -927,7 +927,7 @@ namespace Hot_Project
                 {
                     WindowManager.ShowWindow(WindowID.WindowID_Shop, new Window_ShopScript.Param
                     {
-                        OpenShopType = OpenShopType.WindowEquipBuyGem,
+                        OpenShopType = OpenShopType.Gem,
                         CloseCallBack = delegate ()
                         {
                             WindowManager.ShowWindow(HotWindowType.Window_SummonAnniversaryInfo, null, null, -1, AlignType.Screen);

@@ -156,7 +156,7 @@ namespace Hot_Project
         {
             WindowManager.ShowWindow(2301, new Window_ShopScript.Param
             {
-                OpenShopType = OpenShopType.TokenShop,
+                OpenShopType = OpenShopType.Token,
                 CloseCallBack = () =>
                 {
                     WindowManager.ShowWindow(2117);

@@ -290,7 +290,7 @@ namespace Hot_Project
         {
             WindowManager.ShowWindow(2301, new Window_ShopScript.Param()
             {
-                OpenShopType = OpenShopType.OPENTYPETOKEN1,
+                OpenShopType = OpenShopType.Token,
                 CloseCallBack = () =>
                    {
                        WindowManager.ShowWindow(Id);
@@ -887,7 +887,7 @@ namespace Hot_Project
                     //打开商城界面并且直接打开代币页签
                     WindowManager.ShowWindow(2301, new Window_ShopScript.Param()
                     {
-                        OpenShopType = OpenShopType.OPENTYPETOKEN1,
+                        OpenShopType = OpenShopType.Token,
                         CloseCallBack = () =>
                         {
                             WindowManager.ShowWindow(Id);

@@ -190,7 +190,7 @@ namespace Hot_Project
 		{
 			WindowManager.ShowWindow(WindowID.WindowID_Shop, new Window_ShopScript.Param
 			{
-				OpenShopType = OpenShopType.BuyDiamond,
+				OpenShopType = OpenShopType.Gem,
 				CloseCallBack = delegate()
 				{
                     WindowManager.ShowWindow(HotWindowType.Window_SummonGemVeinsInfo);
@@ -697,7 +697,7 @@ namespace Hot_Project
 					{
 						WindowManager.ShowWindow(WindowID.WindowID_Shop, new Window_ShopScript.Param
 						{
-							OpenShopType = OpenShopType.BuyDiamond,
+							OpenShopType = OpenShopType.Gem,
 							CloseCallBack = delegate()
 							{
                                 WindowManager.ShowWindow(HotWindowType.Window_SummonGemVeinsInfo);

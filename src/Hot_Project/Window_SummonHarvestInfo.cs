@@ -306,7 +306,7 @@ namespace Hot_Project
             // buying gems.
             WindowManager.ShowWindow((int)WindowID.WindowID_Shop, new Window_ShopScript.Param
             {
-                OpenShopType = OpenShopType.OpenShopType_Gem,
+                OpenShopType = OpenShopType.Gem,
                 CloseCallBack = () =>
                 {
                     WindowManager.ShowWindow((int)WindowID.WindowId_Summon_Info);
@@ -867,7 +867,7 @@ namespace Hot_Project
                 {
                     WindowManager.ShowWindow((int)WindowID.WindowID_Shop, new Window_ShopScript.Param
                     {
-                        OpenShopType = OpenShopType.OpenShopType_Gem,
+                        OpenShopType = OpenShopType.Gem,
                         CloseCallBack = () =>
                         {
                             WindowManager.ShowWindow((int)WindowID.WindowId_Summon_Info);

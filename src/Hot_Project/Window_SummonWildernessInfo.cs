@@ -287,7 +287,7 @@ namespace Hot_Project
         {
             WindowManager.ShowWindow(WindowID.WindowID_Shop, new Window_ShopScript.Param
             {
-                OpenShopType = OpenShopType.OpenShopType_Gem,
+                OpenShopType = OpenShopType.Gem,
                 CloseCallBack = () =>
                 {
                     WindowManager.ShowWindow(WindowID.WindowID_WildernessInfo);
@@ -840,7 +840,7 @@ namespace Hot_Project
                     {
                         WindowManager.ShowWindow(WindowID.WindowID_Shop, new Window_ShopScript.Param
                         {
-                            OpenShopType = OpenShopType.OpenShopType_Gem,
+                            OpenShopType = OpenShopType.Gem,
                             CloseCallBack = () =>
                             {
                                 WindowManager.ShowWindow(WindowID.WindowID_WildernessInfo);

@@ -1261,7 +1261,7 @@ namespace Hot_Project
             // comes back when the shop closes.
             WindowMemoryManager.ShowWindow(WindowID.WindowID_WorldBoss, Data, WindowID.WindowID_Shop, new Window_ShopScript.Param
             {
-                OpenShopType = OpenShopType.TOKEN
+                OpenShopType = OpenShopType.Gem
             });
         }
 

@@ -208,6 +208,11 @@ public enum HeroListSortType
 {
     Name, Element, Power, Class, AssistSort, nameDown, elementDown, powerDown, classDown,
 }
+/// <summary>The page the shop window opens on.</summary>
+public enum OpenShopType
+{
+    Normal = 0, Gem = 1, Token = 2, BattleItems = 3,
+}
 /// <summary>ConfMonster.boss values.</summary>
 public enum ConfBoss
 {

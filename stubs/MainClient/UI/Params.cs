@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 public partial class Window_TwiceNotarizeScript : UIWindow { public partial class Param : UnitySetParamBase { public Action OK; public string TitleID; public string InfoID; public OpenTwiceNotarizeType OpenType; public string OKID; public Action CancelAc; public Action NotarizeAc; public string CancelID; public string NotarizeID; public Action CloseAc; } }
 public partial class Window_VoucherPayScript : UIWindow { public partial class Param : UnitySetParamBase { public ShopGemsItem ShopGemsItem; public int BackWindowType; public Action NotEnoughTip; public object WindowData; } }
-public partial class Window_ShopScript : UIWindow { public partial class Param : UnitySetParamBase { public msg.OpenShopType OpenShopType; public Action CloseCallBack; } }
+public partial class Window_ShopScript : UIWindow { public partial class Param : UnitySetParamBase { public OpenShopType OpenShopType; public Action CloseCallBack; } }
 public partial class Window_HeroInfoScript : UIWindow { public partial class Param : UnitySetParamBase { public HeroData HeroData; public OpenHeroInfoType OpenHeroInfoType; public int CurteamID; public Action OK; public Action OK_All; } }
 public partial class Window_RedTwiceNotarizeScript : UIWindow { public partial class Param : UnitySetParamBase { public Action YesAc; public string TitleID; public string InfoID; public string YesID; public string NoID; public Action NoAc; } }
 public partial class Window_TwiceTokenConfirmScript : UIWindow { public partial class Param : UnitySetParamBase { public Action Action_Confirm; public int NeedGemNum; public Action Action_Close; } }

@@ -55,9 +55,9 @@ public static partial class UnityUtil {
 
 public static partial class UGUIHelper {
     // A copy of the template under the parent, shown.
-    public static GameObject AddChild(GameObject parent, GameObject prefab, bool active = true) {
+    public static GameObject AddChild(GameObject parent, GameObject prefab, bool isRectTransform = true) {
         var go = UnityEngine.Object.Instantiate(prefab, parent.transform, false);
-        go.SetActive(active);
+        go.SetActive(true);
         return go;
     }
     public static void SetGameActive(GameObject go, bool active) { if (go != null && go.activeSelf != active) go.SetActive(active); }

@@ -28,7 +28,7 @@ public partial class UIView {
     public int Id { get; set; }
     public object Data { get; set; }
     public GameObject ViewRoot { get; set; }
-    public string ResourcePath { get; set; }
+    public string LayoutPath { get; set; }
     public bool IsOpen { get; protected set; }
     public RecordUnloadAssetsTable m_needUnload = new RecordUnloadAssetsTable();
     bool inited;
@@ -36,7 +36,7 @@ public partial class UIView {
 
     internal void Build(int id, string path) {
         Id = id;
-        ResourcePath = path;
+        LayoutPath = path;
         ViewRoot = new GameObject(path ?? GetType().Name) { placeholder = true };
     }
 
@@ -82,8 +82,8 @@ public partial class UIView {
         return t == null ? null : t.gameObject;
     }
     public T FindChildComponent<T>(string path) { return FindChildComponent<T>(path, ViewRoot); }
-    public T FindChildComponent<T>(string path, GameObject root) {
-        var go = FindChild(path, root);
+    public T FindChildComponent<T>(string path, GameObject gameObject) {
+        var go = FindChild(path, gameObject);
         return go == null ? default : go.GetComponent<T>();
     }
     public T FindComponent<T>() where T : Component { return ViewRoot.GetComponent<T>(); }

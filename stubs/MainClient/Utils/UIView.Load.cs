@@ -6,7 +6,7 @@ public partial class UIView
     /// <summary>Takes the layout at path as this view's root (a blank placeholder here).</summary>
     public void Load(string path)
     {
-        ResourcePath = path;
+        LayoutPath = path;
         ViewRoot = new GameObject(path) { placeholder = true };
     }
 }

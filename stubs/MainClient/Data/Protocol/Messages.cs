@@ -11,11 +11,6 @@ namespace msg
         HERO_GIFT = 1, GIFT_NEWCOMMER = 2, GIFT_NEW_SPECIAL = 3, GIFT_VALHOLL = 4,
     }
 
-    public enum OpenShopType
-    {
-        Gem = 1,
-    }
-
     [ProtoContract]
     public class CSActivityBattlepassBuyLevelExp : msg_base
     {
