@@ -241,6 +241,7 @@ namespace Hot_Project
         FromEditMineBattleTeam = 1,
         FromMineList = 2,
         FromMineBattleLog = 3,
+        FromMineRank = 4,
     }
 
     public enum OpenRaidPlayerInfoType : int

@@ -1729,7 +1729,7 @@ param.HeroData.ConfHeroEvolveNext.mainHeroNum
                         ConfGameResourceSn = 2,
                         NeedGemNum = needTok,
                         LackTokenNum = (this.param.HeroData.ConfHeroUpLevel.cardFood *
-                                        Window_HeroEvolutionScript.ReturnHeroDatas.Count - this.haveTok),
+                                        Window_HeroEvolutionScript.ReturnHeroDatas.Count - (int)this.haveTok),
                         NeedTokenNum = this.param.HeroData.ConfHeroUpLevel.cardFood *
                                        Window_HeroEvolutionScript.ReturnHeroDatas.Count
                     };

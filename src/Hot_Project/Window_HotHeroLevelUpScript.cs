@@ -1070,7 +1070,7 @@ namespace Hot_Project
                         ConfGameResourceSn = 2,
                         NeedGemNum = lackTokForGem,
                         LackTokenNum = this.param.HeroData.ConfHeroUpLevel.cardFood *
-                                       Window_HeroLevelUpScript.ReturnHeroDatas.Count - this.haveTok,
+                                       Window_HeroLevelUpScript.ReturnHeroDatas.Count - (int)this.haveTok,
                         NeedTokenNum = this.param.HeroData.ConfHeroUpLevel.cardFood *
                                        Window_HeroLevelUpScript.ReturnHeroDatas.Count
                     }, null, -1, AlignType.Screen);

@@ -97,7 +97,7 @@ namespace Hot_Project
             InfiniteTowerAssistInfoType type = param.type;
             switch (type)
             {
-                case InfiniteTowerAssistInfoType.Assist:
+                case InfiniteTowerAssistInfoType.AllHeroes:
                     Rect_Head.SetActive(true);
                     Rect_SingleHead.SetActive(false);
 

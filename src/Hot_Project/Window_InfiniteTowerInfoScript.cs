@@ -744,7 +744,7 @@ namespace Hot_Project
                 ShowCommonTip(LanguageManager.Instance.GetLanguageText("infinite_tower_title_txt"),
                 LanguageManager.Instance.GetLanguageText("infinite_tower_desc_txt"),
                 new Vector2(GameButton_Tip.transform.position.x + 0.2f, GameButton_Tip.transform.position.y - 1.6f),
-                width: 0.5f);
+                0.5f);
         }
 
         private void OnCloseClick()
@@ -768,7 +768,7 @@ namespace Hot_Project
                 ShowCommonTip(LanguageManager.Instance.GetLanguageText("item_name_4011"),
                 LanguageManager.Instance.GetLanguageText("infinite_tower_energy_tips_desc"),
                 new Vector2(GameButton_PveEnergy.transform.position.x, GameButton_PveEnergy.transform.position.y - 0.7f),
-                width: 0.5f);
+                0.5f);
         }
 
         private void OnGemClick()
@@ -777,7 +777,7 @@ namespace Hot_Project
                 ShowCommonTip(LanguageManager.Instance.GetLanguageText("ui_tips_title_Gems"),
                 LanguageManager.Instance.GetLanguageText("ui_tips_content_Gems"),
                 new Vector2(GameButton_Gem.transform.position.x - 0.4f, GameButton_Gem.transform.position.y - 0.7f),
-                width: 0.5f);
+                0.5f);
         }
 
         private void OnGemAddClick()

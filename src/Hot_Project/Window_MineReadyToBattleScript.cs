@@ -200,7 +200,7 @@ namespace Hot_Project
 				global::Window_MineReadyToBattleScript.Param param = (global::Window_MineReadyToBattleScript.Param)base.Data;
 				this.param = new Param
 				{
-					OpenMineReadyToBattleType = param.OpenMineReadyToBattleType,
+					OpenMineReadyToBattleType = (OpenMineReadyToBattleType)param.OpenMineReadyToBattleType,
 					logId = param.logId,
 					pvpBattleType = param.pvpBattleType
 				};

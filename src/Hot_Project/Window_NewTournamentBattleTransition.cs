@@ -92,7 +92,7 @@ namespace Hot_Project
         /// </summary>
         void UpdateView(object fromBattleResultType)
         {
-            if ((FromBattleResultType)fromBattleResultType == FromBattleResultType.NormalEndBattle)
+            if ((FromBattleResultType)fromBattleResultType == FromBattleResultType.Normal)
             {
                 titleText.gameObject.SetActive(true);
                 Text_NextBattleTip.gameObject.SetActive(true);

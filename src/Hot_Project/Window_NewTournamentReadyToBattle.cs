@@ -173,7 +173,7 @@ namespace Hot_Project
             InitPlayerInfo();
             // Only an opening from the menu bar starts matchmaking here. An opening from team
             // editing keeps the opponent already shown.
-            if (param.OpenRaidReadyToBattleType == OpenTournamentReadyToBattleType.MenuBar)
+            if (param.OpenRaidReadyToBattleType == OpenTournamentReadyToBattleType.FromRaids)
             {
                 SendPvpMatch();
                 // A match request is sent at once, and this timer re-sends it every 11 seconds

@@ -200,12 +200,13 @@ public partial class SpecialSkillInfo : UnityEngine.MonoBehaviour
 
 public partial class ReqBaseData
 {
-    public int IconType, ListID, NeedNum;
+    public IconType IconType;
+    public int ListID, NeedNum;
 
     public ReqBaseData() { }
 
     /// <summary>A requirement of count of the resource or item listId, shown with iconType.</summary>
-    public ReqBaseData(int listId, int count, int iconType)
+    public ReqBaseData(int listId, int count, IconType iconType)
     {
         ListID = listId;
         NeedNum = count;

@@ -61,7 +61,7 @@ public partial class HeroBreakThroughModel : Singleton<HeroBreakThroughModel>
 public partial class HeroModel : DataModel<HeroModel, HeroData>
 {
     public HeroData m_RemainOldHeroData;
-    public System.Action OnUpdate;
+    public System.Action<HeroData> OnUpdate;
     public bool IsAllDataFull, IsAssistantCardEnough, IsItemUseEnough, IsMainCardEnough;
     public void CSHeroGrowUp(int value, List<msg.DHeroGrowUpItem> dHeroGrowUpItems1, List<msg.DHeroGrowUpItem> dHeroGrowUpItems2) { }
     public void ClearHeroIDs() { }

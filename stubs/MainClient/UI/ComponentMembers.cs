@@ -23,7 +23,7 @@ public partial class AwardItemScript1 {
     public void SetItemData(int type, int itemId, long count, float scale = 1, int style = 1, bool showName = false, float nameWidth = -1f) {
         Type = type; ItemId = itemId; Count = (int)count; Scale = scale; gameObject.SetActive(true);
     }
-    public void SetData(int type, int itemId, long count) { SetItemData(type, itemId, count); }
+    public void SetData(int type, int itemId, long count, int flag = 0, float scale = 1, int style = 1) { SetItemData(type, itemId, count, scale, style); }
     public void Hide() { gameObject.SetActive(false); }
 }
 
@@ -330,9 +330,9 @@ public partial class ItemForEditTeam_New : MonoBehaviour {
     public static ItemForEditTeam_New GetItemForEdit(GameObject parent) { return ItemViews.Make<ItemForEditTeam_New>(parent.transform); }
     public void InitUI(int index, object data, Action onClick) { Index = index; Data = data; OnClick = onClick; }
 }
-public partial class AtlanTitleCard : MonoBehaviour { public int HeroId, Sn; public bool Year; public void Init(int heroId, int sn, bool year) { HeroId = heroId; Sn = sn; Year = year; } }
-public partial class TavernTitleCard : MonoBehaviour { public int HeroId, Sn; public bool Year; public void Init(int heroId, int sn, bool year) { HeroId = heroId; Sn = sn; Year = year; } }
-public partial class YearCardObj : MonoBehaviour { public int HeroId; public bool Year; public void Init(int heroId, bool year) { HeroId = heroId; Year = year; } }
+public partial class AtlanTitleCard : MonoBehaviour { public int HeroId, Sn; public int Year; public void Init(int heroId, int sn, int year) { HeroId = heroId; Sn = sn; Year = year; } }
+public partial class TavernTitleCard : MonoBehaviour { public int HeroId, Sn; public int Year; public void Init(int heroId, int sn, int year) { HeroId = heroId; Sn = sn; Year = year; } }
+public partial class YearCardObj : MonoBehaviour { public int HeroId; public int Year; public void Init(int heroId, int year) { HeroId = heroId; Year = year; } }
 public partial class MonthCardObj : MonoBehaviour { public int HeroId; public void Init(int heroId) { HeroId = heroId; } }
 public partial class SummonListItem : MonoBehaviour { public object Data; public int Index; public void Init(object data, int index) { Data = data; Index = index; } }
 public partial class ChatListItemMain : MonoBehaviour { public object Data; public int Index; public void SetItemData(object data, int index) { Data = data; Index = index; } }

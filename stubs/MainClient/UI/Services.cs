@@ -66,7 +66,7 @@ public partial class RedDotManager : Singleton<RedDotManager> {
     readonly Dictionary<int, int> points = new Dictionary<int, int>();
     readonly Dictionary<int, List<RedDot>> dots = new Dictionary<int, List<RedDot>>();
     public int GetPoint(int id) { return points.TryGetValue(id, out var n) ? n : 0; }
-    public void SetPoint(int id, int count, int extra = 0) {
+    public void SetPoint(int id, int count = 0, int extra = 0) {
         points[id] = count;
         if (dots.TryGetValue(id, out var list)) foreach (var d in list) d.RefreshPoint(count);
     }

@@ -14,7 +14,7 @@ public partial class GameButton : MonoBehaviour {
     bool buttonEnable = true;
     readonly List<Action<object>> listeners = new List<Action<object>>();
 
-    public void SetButtonEnable(bool value) { buttonEnable = value; }
+    public void SetButtonEnable(bool b) { buttonEnable = b; }
     public bool IsButtonEnable() { return buttonEnable; }
     public void SetMusicIndex(int index) { MusicIndex = index; }
     public void AddListener(Action<object> call) { listeners.Add(call); }

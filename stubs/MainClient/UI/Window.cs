@@ -82,8 +82,8 @@ public partial class UIView {
         return t == null ? null : t.gameObject;
     }
     public T FindChildComponent<T>(string path) { return FindChildComponent<T>(path, ViewRoot); }
-    public T FindChildComponent<T>(string path, GameObject root) {
-        var go = FindChild(path, root);
+    public T FindChildComponent<T>(string path, GameObject gameObject) {
+        var go = FindChild(path, gameObject);
         return go == null ? default : go.GetComponent<T>();
     }
     public T FindComponent<T>() where T : Component { return ViewRoot.GetComponent<T>(); }

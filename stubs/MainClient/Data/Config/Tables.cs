@@ -383,10 +383,10 @@ public partial class ConfImpact : ConfTable<ConfImpact>
     public int Praytype, Pursuit, buffAdd, buffGroup, buffGroup2, buffGroupOrder, buffPer,
         buffPerSkill, buffPerSkillID, buffTime, buffType, buffType2, bulletGap, data1, data2,
         data3, data4, data5, data6, delayEffect, delayEffect2, delayTime, hide, hideGroup, hitNum,
-        impactType, note, resistGroup, successRate, type, waveNum;
+        impactType, resistGroup, successRate, type, waveNum;
     public int[] buffTimeResetCondition, bulletID, cutTime, hitEffect, hitTime, num, rate,
         talentRate;
-    public string buffIcon, buffIcon2, buffIcon3, buffTip, buffTip2, buffTip3, impactDes;
+    public string buffIcon, buffIcon2, buffIcon3, buffTip, buffTip2, buffTip3, impactDes, note;
 }
 
 public partial class ConfItem : ConfTable<ConfItem>

@@ -1,0 +1,35 @@
+// Stand-in for the main client's battle kinds, passed to the battle screen as "battleType";
+// every spelling the code names is a member of its own.
+
+public enum BattleType
+{
+    ALLIANCE_BATTLE = 1,
+    ALLIANCE_TITAN = 2,
+    Active = 3,
+    ActiveBabelLevel = 4,
+    ActiveBabelNewLevel = 5,
+    BALANCE_BATTLE = 6,
+    ChampionBattle = 7,
+    FAMILY_QUEST = 8,
+    FamilyQuest = 9,
+    InfiniteTower = 10,
+    MINE_BATTLE = 11,
+    NEWBIE_BATTLE = 12,
+    NEW_PVE_BATTLE = 13,
+    NewPVELevel = 14,
+    PVE_MAIN_LEVEL = 15,
+    PVE_NEWBIE_QUEST = 16,
+    PVE_QUEST = 17,
+    PVP = 18,
+    QUEST_ACTIVITY_LEVEL = 19,
+    QUEST_BABYLONTOWER = 20,
+    QUEST_BABYLONTOWER_NEW = 21,
+    QUEST_INFINITE_TOWER = 22,
+    QUEST_MONTH_RACE = 23,
+    Raids3V3 = 24,
+    STAGE_LEVEL = 25,
+    TITAN_BOSS = 26,
+    TOURNAMENT_BATTLE = 27,
+    TRIAL_MINE_BATTLE = 28,
+    WORLDBOSS_BATTLE = 29,
+}
