@@ -28,7 +28,7 @@ public partial class UIView {
     public int Id { get; set; }
     public object Data { get; set; }
     public GameObject ViewRoot { get; set; }
-    public string ResourcePath { get; set; }
+    public string LayoutPath { get; set; }
     public bool IsOpen { get; protected set; }
     public RecordUnloadAssetsTable m_needUnload = new RecordUnloadAssetsTable();
     bool inited;
@@ -36,7 +36,7 @@ public partial class UIView {
 
     internal void Build(int id, string path) {
         Id = id;
-        ResourcePath = path;
+        LayoutPath = path;
         ViewRoot = new GameObject(path ?? GetType().Name) { placeholder = true };
     }
 
