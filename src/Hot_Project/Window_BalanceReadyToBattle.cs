@@ -179,7 +179,7 @@ namespace Hot_Project
             InitPlayerInfo();
             // Only an open from the map starts matching and shows the loader. Other open types
             // keep the current opponent display.
-            if (param.OpenRaidReadyToBattleType == OpenTournamentReadyToBattleType.FromMap)
+            if (param.OpenRaidReadyToBattleType == OpenTournamentReadyToBattleType.FromRaids)
             {
                 SendPvpMatch();
                 // 11 seconds in all, since the ticks cancel out (TicksPerSecond * 11 /

@@ -87,7 +87,7 @@ namespace Hot_Project
                 // 1700000000 leaves 360 seconds. OnGetBox reads this cached value to refuse claims
                 // once it goes negative.
                 endTime = (int)(HotSingleton<ChampionshipModel>.Instance.ChampionShipData.endTime /
-                                (UInt64)1000) - Singleton<PlayerInfoModel>.Instance.CurrentTimestamp;
+                                1000) - Singleton<PlayerInfoModel>.Instance.CurrentTimestamp;
             }
 
             // Throttles ranking requests: a new request goes out only if more than 5 seconds have
@@ -733,7 +733,7 @@ namespace Hot_Project
         public void UpdateTime()
         {
             CheckListViewAtEnd();
-            int endTime = (int) (ChampionShipData.endTime / (UInt64) 1000) -
+            int endTime = (int) (ChampionShipData.endTime / 1000) -
                           Singleton<PlayerInfoModel>.Instance.CurrentTimestamp;
             if (endTime >= 0)
             {
@@ -741,7 +741,7 @@ namespace Hot_Project
                     TimeHelper.ToTimeText4(endTime));
             }
 
-            var endTime1 = (int) (HotSingleton<ChampionshipModel>.Instance.ChampionShipData.endTime / (UInt64) 1000) -
+            var endTime1 = (int) (HotSingleton<ChampionshipModel>.Instance.ChampionShipData.endTime / 1000) -
                           Singleton<PlayerInfoModel>.Instance.CurrentTimestamp;
             Text_ActTime.text = TimeHelper.ToTimeText4(endTime1);
             if (endTime1 < 0)

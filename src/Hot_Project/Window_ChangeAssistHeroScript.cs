@@ -203,7 +203,7 @@ namespace Hot_Project
                 // skillType and skillCondition hold the hero restriction, not the skill itself;
                 // the same limit fields later filter and colour the hero list.
                 m_LimitType = (AssistLimitType)m_ConfAssistAttribute.skillType;
-                if (m_LimitType != AssistLimitType.AssistLimitType_None)
+                if (m_LimitType != AssistLimitType.None)
                 {
                     Rect_Limit.gameObject.SetActive(true);
 

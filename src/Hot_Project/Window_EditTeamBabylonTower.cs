@@ -623,11 +623,11 @@ namespace Hot_Project
         }
         private void onHandleClickToken()
         {
-            TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText("item_name_4005"), LanguageManager.Instance.GetLanguageText("tower_energy_tips_desc"), new Vector2(Rect_Tok.transform.position.x, Rect_Tok.transform.position.y - 0.7f), pivot: 0.5f, isLocalPos: false);
+            TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText("item_name_4005"), LanguageManager.Instance.GetLanguageText("tower_energy_tips_desc"), new Vector2(Rect_Tok.transform.position.x, Rect_Tok.transform.position.y - 0.7f), pivot: 0.5f, isClose: false);
         }
         private void onHandleClickDesc()
         {
-            TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText("special_team_desc_003"), LanguageManager.Instance.GetLanguageText("special_team_class_elements_txt"), new Vector2(GameButton_Desc.transform.position.x, GameButton_Desc.transform.position.y+1.5f), pivot: 0.5f, isLocalPos: false);
+            TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText("special_team_desc_003"), LanguageManager.Instance.GetLanguageText("special_team_class_elements_txt"), new Vector2(GameButton_Desc.transform.position.x, GameButton_Desc.transform.position.y+1.5f), pivot: 0.5f, isClose: false);
         }
         private void onHandleClickBless()
         {
@@ -637,7 +637,7 @@ namespace Hot_Project
             }
             else
             {
-                TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText("your_blessings_tips_title"), LanguageManager.Instance.GetLanguageText("your_blessings_tips_desc"), new Vector2(GameButton_Bless.transform.position.x, GameButton_Bless.transform.position.y - 0.7f), pivot: 0.5f, isLocalPos: false);
+                TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText("your_blessings_tips_title"), LanguageManager.Instance.GetLanguageText("your_blessings_tips_desc"), new Vector2(GameButton_Bless.transform.position.x, GameButton_Bless.transform.position.y - 0.7f), pivot: 0.5f, isClose: false);
             }
 
         }

@@ -607,7 +607,7 @@ namespace Hot_Project
         /// </summary>
         private void CloseWindow()
         {
-            if (this._tournamentParam.TournamentEditTeamType == OpenTournamentEditTeamType.FromNewTournament)
+            if (this._tournamentParam.TournamentEditTeamType == OpenTournamentEditTeamType.FromRaids)
             {
                 WindowManager.ShowWindow(1900);
             }

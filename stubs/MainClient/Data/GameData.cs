@@ -22,7 +22,7 @@ public partial class AllianceWarInfo
 {
     public AllianceWarStage WarStage;
     public bool IsEndTime;
-    public int CurEnergy, EnemyWarButtleInfo, MyWarButtleInfo;
+    public int CurEnergy;
 }
 
 public partial class AllianceTitanData

@@ -333,7 +333,7 @@ public partial class JumpManager : Singleton<JumpManager>
     public void EnterQuestScreen(bool flag) { }
     public void EnterQuestScreen(bool flag, int value) { }
     public void EnterQuestScreen(bool flag1, int value1, int value2, bool flag2) { }
-    public void Jump(eJumpType eJumpType, object[] objects) { }
+    public void Jump(eJumpType eJumpType, params object[] objects) { }
     public void Jump(eJumpType eJumpType, int value, bool flag) { }
     public void Jump(eJumpType eJumpType, int value1, int value2, bool flag) { }
     public void JumpMapChapter(params object[] args) { }

@@ -15,7 +15,7 @@ public partial class GameButton : MonoBehaviour {
     readonly List<Action<object>> listeners = new List<Action<object>>();
 
     public void SetButtonEnable(bool b) { buttonEnable = b; }
-    public bool IsButtonEnable() { return buttonEnable; }
+    public bool IsButtonEnable { get { return buttonEnable; } set { buttonEnable = value; } }
     public void SetMusicIndex(int index) { MusicIndex = index; }
     public void AddListener(Action<object> call) { listeners.Add(call); }
     public void ClearAllListener() { listeners.Clear(); onEnableClick.RemoveAllListeners(); onUnEnableClick.RemoveAllListeners(); }

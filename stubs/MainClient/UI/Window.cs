@@ -187,6 +187,7 @@ public static partial class WindowManager {
     }
     public static void HideWindow(int id) { if (windows.TryGetValue(id, out var w)) w.Hide(); }
     public static void HideWindow(IWindow window) { if (window != null) HideWindow(window.Id); }
+    public static void HideWindow(int id, bool immediately) { HideWindow(id); }
     public static void HideWindow<T>() where T : UIWindow { foreach (var w in new List<UIWindow>(windows.Values)) if (w is T) w.Hide(); }
     public static void HideAllWindow() { foreach (var w in new List<UIWindow>(windows.Values)) w.Hide(); }
     public static IWindow GetWindow(int id) { return windows.TryGetValue(id, out var w) ? w : null; }
