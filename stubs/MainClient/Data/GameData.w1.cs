@@ -13,3 +13,8 @@ public partial class WarButtleInfo
     public List<WarMemberInfo> Members = new List<WarMemberInfo>();
     public WarMemberInfo GetWarMemberInfo(long playerId) { return Members.Find(m => m.PlayerId == playerId); }
 }
+
+public partial class WarMemberInfo
+{
+    public bool IsMySelf() { return PlayerId == PlayerModel.Instance.ID; }
+}
