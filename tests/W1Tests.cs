@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Reflection;
 using Google.Protobuf;
 using Hot_Project;
-using UnityEngine;
 using Xunit;
 
 // Alliance, Babylon and team windows shown by id after the host's start.
