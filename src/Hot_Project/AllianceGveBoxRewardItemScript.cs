@@ -210,7 +210,7 @@ namespace Hot_Project
 				ItemData itemData = new ItemData();
 				itemData.InitDataBySn(ItemId, Num);
 				// Places the tooltip 0.4 world units below the cell.
-				TipManager.Instance.ShowItemTip(itemData, new Vector2(Go.transform.position.x, Go.transform.position.y - 0.4f), 0, isPos: false, PageTipType.Formation);
+				TipManager.Instance.ShowItemTip(itemData, new Vector2(Go.transform.position.x, Go.transform.position.y - 0.4f), 0, isClose: false, PageTipType.Formation);
 			}
 		}
 
@@ -264,7 +264,7 @@ namespace Hot_Project
 				// Assumes the resource row still exists. FillData hides the cell when it is
 				// missing, so a hidden cell cannot be clicked.
 				ConfUiHelp confUiHelp = ConfUiHelp.Get(ConfGameResource.Get(TokenId).tipsId);
-				TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText(confUiHelp.title), LanguageManager.Instance.GetLanguageText(confUiHelp.content), new Vector2(Go.transform.position.x + 0.2f, Go.transform.position.y + 0.9f), 0.5f, isPos: false);
+				TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText(confUiHelp.title), LanguageManager.Instance.GetLanguageText(confUiHelp.content), new Vector2(Go.transform.position.x + 0.2f, Go.transform.position.y + 0.9f), 0.5f, isClose: false);
 			}
 		}
 

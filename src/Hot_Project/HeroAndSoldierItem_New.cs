@@ -348,7 +348,7 @@ namespace Hot_Project
                     Rect_Light.SetActive(false);
                 }
 
-                else if (type == ShowHeroAndSoldierType.Hero || type == ShowHeroAndSoldierType.ShowTroop)
+                else if (type == ShowHeroAndSoldierType.ShowHero || type == ShowHeroAndSoldierType.ShowTroop)
                 {
                     // In the single-hero or troop modes, an empty slot is highlighted only when it
                     // is the position the editor is currently operating on.
@@ -368,7 +368,7 @@ namespace Hot_Project
                 // teamData is used without a null check here, so the model is expected to always
                 // return the operating team.
                 TeamData teamData = Singleton<EditTeamNewModel>.Instance.GetShowTeamData(Singleton<EditTeamNewModel>.Instance.OperateTeamId);
-                if(type == ShowHeroAndSoldierType.Hero && teamData.teamId == 801)
+                if(type == ShowHeroAndSoldierType.ShowHero && teamData.teamId == 801)
                 {
                     Singleton<GuideManager>.Instance.SetAccwiz(1190003, null);
                 }
@@ -379,7 +379,7 @@ namespace Hot_Project
             
             // Which parts show depends only on the display type. Transform_Artifact is always
             // shown for a filled slot.
-            Transform_Hero.gameObject.SetActive(type == ShowHeroAndSoldierType.Both || type == ShowHeroAndSoldierType.Hero || type == ShowHeroAndSoldierType.Designate || type == ShowHeroAndSoldierType.BothWithAssist);
+            Transform_Hero.gameObject.SetActive(type == ShowHeroAndSoldierType.Both || type == ShowHeroAndSoldierType.ShowHero || type == ShowHeroAndSoldierType.Designate || type == ShowHeroAndSoldierType.BothWithAssist);
             Rect_TeamCost.gameObject.SetActive(type == ShowHeroAndSoldierType.ShowHero);
             Transform_Troops.gameObject.SetActive(type == ShowHeroAndSoldierType.Both || type == ShowHeroAndSoldierType.ShowTroop ||  type == ShowHeroAndSoldierType.ShowArtifact || type == ShowHeroAndSoldierType.Designate || type == ShowHeroAndSoldierType.BothWithAssist);
             Rect_TroopProperty.SetActive(type == ShowHeroAndSoldierType.ShowTroop);
@@ -406,7 +406,7 @@ namespace Hot_Project
                 InitTroops(OpenTroopItemType.OTIT_Data);
                 InitArtifact(ArtifactState.AS_EditArtifact);
             }
-            else if (type == ShowHeroAndSoldierType.Hero)
+            else if (type == ShowHeroAndSoldierType.ShowHero)
             {
                 InitHero();
                 InitArtifact(ArtifactState.AS_EditOther);

@@ -379,7 +379,7 @@ namespace Hot_Project
                     // 400,000 gives 600,000 ms left, so the main page opens.
                     leftTime = HotSingleton<BattlePassTwoModel>.Instance.BattlePassTwoData.EndTime - Singleton<PlayerInfoModel>.Instance.CurrentTimestampMiSecond;
                 }
-                Window_BattlePassTwoScript.MenuType menuType = leftTime > 0 ? Window_BattlePassTwoScript.MenuType.Main : Window_BattlePassTwoScript.MenuType.Store;
+                Window_BattlePassTwoScript.MenuType menuType = leftTime > 0 ? Window_BattlePassTwoScript.MenuType.MT_Challengs : Window_BattlePassTwoScript.MenuType.MT_Rewards;
                 WindowManager.ShowWindow((int)HotWindowType.Window_BattlePassTwo, new Window_BattlePassTwoScript.Param { MenuType = menuType, IsMovePanel = true });
                 // Once the pass has ended with no store experience left, the closed notice is
                 // opened after the pass window so it stacks on top of it.

@@ -122,7 +122,7 @@ namespace Hot_Project
 					// shows an error tip and is swallowed. Other quest types ignore a click
 					// silently only while in Ready.
 					if (m_MonthRaceState == MonthRaceState.Ready
-						|| m_MonthRaceState == MonthRaceState.Unknown)
+						|| m_MonthRaceState == MonthRaceState.None)
 
 					{
 						TipManager.Instance.ShowErrorTip("UI_singleseasonal_tip_001", 0f);

@@ -202,6 +202,8 @@ public enum MessageQueueType
     UnlockSwordDemandPopUp = 90, VersionTips_ONE_SAY = 91, WEEK_CARD_BOX_TIP = 92,
     WindowGiftBegin = 93, WndGift1202 = 94, kAllPassCoustomReward = 95, kJourneyResult = 96,
     kSpecialPassCoustomReward = 97,
+    AllianceGveNoticeMainWindow = 98, AllianceGveNoticeWindow = 99, MSG_CLIENT_BALANCE_REWARD = 100,
+    RaidsTournamentGetReward = 101,
 }
 
 public enum HeroListSortType

@@ -64,7 +64,7 @@ public partial class AssetItemManager_IconObjectDictionary : AssetItemManagerBas
         return s;
     }
     public Sprite GetIconSprite(IconType iconType, string name, RecordUnloadAssetsTable unload = null) { return GetIconSprite(iconType.ToString(), name, unload); }
-    public void GetIconSpriteAsync(IconType iconType, string name, Action<Sprite> callback) { callback?.Invoke(GetIconSprite(iconType, name)); }
+    public void GetIconSpriteAsync(IconType iconType, string name, Action<Sprite> callback, RecordUnloadAssetsTable unload = null) { callback?.Invoke(GetIconSprite(iconType, name, unload)); }
     public void GetIconSpriteAsync(UnityEngine.UI.Image image, string atlas, string name) { if (image != null) image.sprite = GetIconSprite(atlas, name); }
     public void GetIconSpriteAsync(UnityEngine.UI.Image image, IconType iconType, string name) { GetIconSpriteAsync(image, iconType.ToString(), name); }
     public Sprite GetIconSprite(AssetType type, string name) { return GetIconSprite(type.ToString(), name); }
@@ -91,6 +91,10 @@ public static partial class PoolInstantiater {
         if (!pools.TryGetValue(go.name, out var pool)) pools[go.name] = pool = new Stack<GameObject>();
         if (!pool.Contains(go)) pool.Push(go);
     }
+    public static GameObject GetPoolObject(string name, Vector3 position, bool active, bool autoRecycle, float scale, bool isUI, int sortOrder,
+        List<UnityEngine.Object> loaded) { return Get(name, position); }
+    public static void UnSpawn(bool now, GameObject go, float delay = 0) { UnSpawn(go); }
+    public static void UnSpawn(bool now, GameObject go, Transform parent, bool keepActive) { UnSpawn(go); }
     public static void AddPoolSpineObj(GameObject go) { UnSpawn(go); }
     public static void AddPoolEff(GameObject go) { UnSpawn(go); }
 }

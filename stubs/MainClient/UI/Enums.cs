@@ -3,7 +3,7 @@
 
 // Buttons and mode of the confirm window.
 public enum OpenTwiceNotarizeType {
-    AssistDown, BalanceHeroTroopFullClose, BothOK, ButtonList, BuyDiamant, BuyVipClose, CONFIRM_CANCEL,
+    AlliancActivityDeleteTask, AssistDown, BalanceHeroTroopFullClose, BothOK, ButtonList, BuyDiamant, BuyVipClose, CONFIRM_CANCEL,
     CancelOrNotarize, ConfirmInfo, Content_AU_BU, EditTeamOneWindow, EventEndRemind, Exit, FormBackBtn,
     FromMatchFailed, Gem, GemAmount, GemConfirm, GemDiffent, GlobalTipsNotOpen, GoTo, GotoGemShop,
     HERO_EVOLVE_NEEDTOKEN, HaveNotarizeAndCancel, HeroBreak, JustHint, NONE, NOTARIZE_CANCEL, NoButtonType,

@@ -19,16 +19,17 @@ public partial class TipManager : Singleton<TipManager> {
     public void ShowCommonTip(string title, string content, Vector2 pos = default, float pivot = 0.5f, bool isClose = true) { Show(title, content); }
     public void ShowBigCommonTip(string title, string content, Vector2 pos = default) { Show(title, content); }
     public void ShowSummonTip(string title, string content, Vector2 pos = default, float pivot = 0.5f) { Show(title, content); }
+    public void ShowSummonTip(string title, string content, string title2, string content2, string title3, string content3, Vector2 pos = default, float scale = 1) { Show(title, content); }
     public void ShowFamilyTip(string title, string content, Vector2 pos = default) { Show(title, content); }
     public void ShowAllianceTip(string title, string content, Vector2 pos = default) { Show(title, content); }
-    public void ShowMissionBoxTip(string title, string content, Vector2 pos = default) { Show(title, content); }
+    public void ShowMissionBoxTip(string title, Vector2 pos, Action onOk, float scale = 1, int cost = 0) { Show(title, cost.ToString()); }
     public void ShowBTBlessTip(string title, Vector2 pos = default, float pivot = 0.5f) { Show(title, null); }
     public void ShowUseItemTip(string icon, string content) { Show(icon, content); }
-    public void ShowErrorTip(string key, int code = 0, bool isKey = true) { Show(null, isKey ? LanguageManager.Instance.GetLanguageText(key) : key); }
+    public void ShowErrorTip(string key, float code = 0, bool isKey = true) { Show(null, isKey ? LanguageManager.Instance.GetLanguageText(key) : key); }
     public void HideErrorTip() { LastContent = null; }
     public void ShowItemTip(object item, Vector2 pos = default, int type = 0, bool isClose = true, PageTipType page = PageTipType.None) { Show(null, item?.ToString()); }
     public void HeadItemTips(int id, Vector2 pos = default, int type = 0) { Show(null, id.ToString()); }
-    public void ShowMonsterBigSkillTip(string name, string skillName, object impacts, int level, Vector2 pos = default, float pivot = 0.5f) { Show(name, skillName); }
+    public void ShowMonsterBigSkillTip(string name, string skillName, object impacts, int level, Vector2 pos = default, int atk = 0, float pivot = 0.5f, bool autoAdjust = false) { Show(name, skillName); }
     public void ShowQuestMenuTips(Vector2 pos, Action first, Action second, Action third = null, int type = 0) { }
     public void HideQuestMenuTips() { }
     public void Dialog(string title, string content, string button, Action onOk, bool closable = true) { Show(title, content); DialogShown = true; }

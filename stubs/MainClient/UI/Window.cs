@@ -135,6 +135,7 @@ public partial class LayerManager : Singleton<LayerManager> {
     public GameObject UIRoot = new GameObject("UIRoot");
     public AspectRatioInfo UIAspectRatioInfo = new AspectRatioInfo();
     public void AddToLayer(GameObject go, UILayer layer = UILayer.UI) { go.transform.SetParent(UIRoot.transform, false); }
+    public static void AddToLayer(LayerType layer, GameObject go, bool worldPositionStays) { if (go != null) go.transform.SetParent(Instance.UIRoot.transform, worldPositionStays); }
 
     public class AspectRatioInfo {
         public Vector2 StandardResolution = new Vector2(1080, 1920);
@@ -187,6 +188,7 @@ public static partial class WindowManager {
     }
     public static void HideWindow(int id) { if (windows.TryGetValue(id, out var w)) w.Hide(); }
     public static void HideWindow(IWindow window) { if (window != null) HideWindow(window.Id); }
+    public static void HideWindow(int id, bool immediately) { HideWindow(id); }
     public static void HideWindow<T>() where T : UIWindow { foreach (var w in new List<UIWindow>(windows.Values)) if (w is T) w.Hide(); }
     public static void HideAllWindow() { foreach (var w in new List<UIWindow>(windows.Values)) w.Hide(); }
     public static IWindow GetWindow(int id) { return windows.TryGetValue(id, out var w) ? w : null; }

@@ -30,6 +30,18 @@ namespace msg
     }
 
     [ProtoContract]
+    public class CSBoxMissionComplete : msg_base
+    {
+        [ProtoMember(1)] public int boxMissionType { get; set; }
+    }
+
+    [ProtoContract]
+    public class CSBoxMissionRefreshNow : msg_base
+    {
+        [ProtoMember(1)] public int boxMissionType { get; set; }
+    }
+
+    [ProtoContract]
     public class CSBuyNoRechargeGift : msg_base
     {
         [ProtoMember(1)] public int sn { get; set; }
