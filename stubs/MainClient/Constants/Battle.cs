@@ -35,6 +35,7 @@ public enum BreakTaskType
     BreakTaskType_LaneTash5217 = 5217,
 }
 
+// Battle types of the result window: 4, 9, 12 and 15 are the quest kinds whose next button it shows, 15 the infinite tower.
 public enum eBattleType
 {
     PVE = 1,
@@ -44,6 +45,7 @@ public enum eBattleType
     InfinityTower = 15,
 }
 
+// Impact types, numbered clear of the project's ImpactType.
 public enum EnumImpactType
 {
     EnumImpactType_BanBuff = 9001,
@@ -66,6 +68,7 @@ public enum CfgActiveType
     wave = 6,
 }
 
+// Buff types, numbered clear of the project's ImpactType.
 public enum BuffTypeEnum
 {
     ACTION_DELAY = 9001,
@@ -76,12 +79,14 @@ public enum BuffTypeEnum
     SUBDAMAGESELF = 9006,
 }
 
+// Replay kinds numbered after the sixteen battle types, so none is taken for one of them.
 public enum BattlePlayType
 {
     ENDLESS = 17,
     GLASSENDLESS = 18,
 }
 
+// Detail log kinds, numbered clear of the project's BattleDetailLogType.
 public enum BattleReportStatus
 {
     DEBUFF_CLEAR = 9001,
@@ -94,6 +99,7 @@ public enum UnitType
     Hero = 2,
 }
 
+// Result codes; 0 is success.
 public enum SceneRetEnum
 {
     SCENE_RET_SUCCESS = 0,
@@ -105,11 +111,13 @@ public enum EnumEffectType
     Spine = 2,
 }
 
+// Raid contest model; 3 is the three-team model.
 public enum BattleModeType
 {
     New = 3,
 }
 
+// Buff types, numbered clear of the project's ImpactType.
 public static partial class BATTLE_BUFF_TYPE
 {
     public const int FG = 9001;
@@ -119,11 +127,6 @@ public static partial class BATTLE_BUFF_TYPE
 public enum TeamPosType
 {
     Ordinary = 1,
-}
-
-public static partial class LogTypeEnum
-{
-    public const int COLLECT_ALLIANCE_SKILL = 9001;
 }
 
 public enum EnumImpactBuffClearType
@@ -136,11 +139,13 @@ public enum EnumImpactBanBuffType
     EnumImpactBanBuffType_Summon = 1,
 }
 
+// Buff types, numbered clear of the project's ImpactType.
 public enum BuffEnum
 {
     StealHealth = 9001,
 }
 
+// Buff types, numbered clear of the project's ImpactType.
 public enum BattleBuffEnum
 {
     DIFFUSION = 9001,

@@ -1,5 +1,6 @@
 // Stand-in for the main client's GM command kinds (CSGmCmd.operateType); members as the code names them.
 
+// CSGmCmd.operateType kinds sent in the editor.
 public static partial class GMOperateType
 {
     public const int ADD_PLAYER_RECHARGE_ORDER = 1;

@@ -1,5 +1,6 @@
 // Stand-in for the main client's window, guide, alliance and activity constants; members as the code names them.
 
+// Alliance GVE phases: 3 the fight, 4 the settlement, 5 the award stage.
 public enum GveStatus
 {
     InGveProcess = 3,
@@ -24,6 +25,7 @@ public enum ALLIANCE_ERROR_CODE
     LEAGUE_BOSS_TIME_OUT = 4,
 }
 
+// Red point counts of the raid contest: 1 sign up, 2 rewards, 0 nothing; a full team 0, a missing one 1.
 public enum RaidsRedNoteType
 {
     Normal = 0,
@@ -43,6 +45,7 @@ public static partial class MineTwiceNotarizeType
     public const int Type_Middle = 6;
 }
 
+// Contest phases: sign-up and matching, then the task phase.
 public static partial class MileagesActivityState
 {
     public const int BeingActive = 1;
@@ -174,11 +177,6 @@ public static partial class TwiceNotarizeType
 public enum TcmdType
 {
     tHoneyExchange = 1,
-}
-
-public static partial class SOUND_ID
-{
-    public const int SOUND_ID_2002 = 2002;
 }
 
 public static partial class QuestState

@@ -1,5 +1,6 @@
 // Stand-in for the main client's item, resource and reward type enums; members as the code names them.
 
+// Bonus kinds; 1 is a currency, whose ids are ResourceType.
 public enum ItemType
 {
     ItemType_CURRENCY = 1,

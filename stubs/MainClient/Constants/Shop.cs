@@ -1,5 +1,6 @@
 // Stand-in for the main client's shop, gift and payment type constants; members as the code names them.
 
+// Sell types (ConfSell.type) of the main screen's gift buttons.
 public static partial class FunctionConst
 {
     public const int GIFT_ARTIFACT = 1;
@@ -92,6 +93,7 @@ public enum PayType
     Diamond = 1,
 }
 
+// Weights of the packed message type: types up to OneMesaageTypeWeigth are plain.
 public static partial class MessageTypeConst
 {
     public const int OneGiftConfigIdWeight = 100;
