@@ -101,11 +101,11 @@ namespace Hot_Project
                     
                     if (confDrops.exp > 0)
                     {
-                        if (!rewardIdList.Contains((int)ItemType.Exp))
-                            rewardIdList.Add((int)ItemType.Exp);
+                        if (!rewardIdList.Contains((int)ResourceType.EXP))
+                            rewardIdList.Add((int)ResourceType.EXP);
 
-                        if (!dicNumInfo.ContainsKey((int)ItemType.Exp))
-                            dicNumInfo[(int)ItemType.Exp] = confDrops.exp;
+                        if (!dicNumInfo.ContainsKey((int)ResourceType.EXP))
+                            dicNumInfo[(int)ResourceType.EXP] = confDrops.exp;
                     }
 
                     // itemNum is indexed in step with sureItem, so itemNum must be at least as
@@ -151,7 +151,7 @@ namespace Hot_Project
                         num = dicNumInfo[itemDropId];
                     // Resource ids 1 to 4, exp and the balance token use the token cell;
                     // everything else is looked up in the item, hero and troop tables.
-                    if (itemDropId > 0 && itemDropId <= 4 || (itemDropId == (int)ItemType.Exp) || (itemDropId == (int)ItemType.BalanceToken))
+                    if (itemDropId > 0 && itemDropId <= 4 || (itemDropId == (int)ResourceType.EXP) || (itemDropId == (int)ItemType.BalanceToken))
                     { 
                         var uiItem = new TokenUIItem();
                         uiItem.Init(this.itemScrollView.gameObject, TokenItem);

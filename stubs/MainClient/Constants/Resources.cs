@@ -5,14 +5,13 @@ public enum ItemType
 {
     ItemType_CURRENCY = 1,
     BalanceToken = 2,
-    Exp = 3,
-    Item = 4,
-    ItemTypeArtifact = 5,
-    ItemTypeAvatar = 6,
-    ItemTypeHero = 7,
-    ItemTypeMaterial = 8,
-    ItemTypeSoldier = 9,
-    material = 10,
+    Item = 3,
+    ItemTypeArtifact = 4,
+    ItemTypeAvatar = 5,
+    ItemTypeHero = 6,
+    ItemTypeMaterial = 7,
+    ItemTypeSoldier = 8,
+    material = 9,
 }
 
 public enum EnumAwardType
