@@ -211,7 +211,7 @@ namespace Hot_Project
                     ShopGemsItem shopItem = Singleton<ShopModel>.Instance.GetShopGemsItem(gift.sn);
                     if (shopItem != null)
                     {
-                        isVipSell = shopItem.sellType == SellType.UseExpireFreeGets;
+                        isVipSell = shopItem.sellType == SellType.ClaimFreeGift;
                         theLastOneGiftSn = shopItem.sn;
                     }
                     // Every cell of a multi-day gift is flagged as shared, which lets it draw
@@ -327,13 +327,13 @@ namespace Hot_Project
                         GameButton_Buy.gameObject.SetActive(true);
                     }
                 }
-                else if (shopItem.sellType == SellType.UseExpireFreeGets)
+                else if (shopItem.sellType == SellType.ClaimFreeGift)
                 {
                     GameButton_Buy.gameObject.SetActive(true);
                     string descKey = instock > 0 ? "summon_free_txt_001" : "rewards_Claimed";
                     mPrice.text = LanguageManager.Instance.GetLanguageText(descKey);
                 }
-                else if (shopItem.sellType == SellType.TokenPurchase)
+                else if (shopItem.sellType == SellType.Gems)
                 {
                     if (instock > 0)
                     {
@@ -428,13 +428,13 @@ namespace Hot_Project
                     GameButton_Buy.gameObject.SetActive(true);
                     mPrice.text = instock > 0 ? shopItem.uiPrice : LanguageManager.Instance.GetLanguageText("hero_summon_sold_out_txt");
                 }
-                else if (shopItem.sellType == SellType.UseExpireFreeGets)
+                else if (shopItem.sellType == SellType.ClaimFreeGift)
                 {
                     GameButton_Buy.gameObject.SetActive(true);
                     string descKey = instock > 0 ? "summon_free_txt_001" : "rewards_Claimed";
                     mPrice.text = LanguageManager.Instance.GetLanguageText(descKey);
                 }
-                else if (shopItem.sellType == SellType.TokenPurchase)
+                else if (shopItem.sellType == SellType.Gems)
                 {
                     if (instock > 0)
                     {
@@ -593,7 +593,7 @@ namespace Hot_Project
                     Singleton<DataCollectionManager>.Instance.SpecialSellShowCollection(confSell.sn, 0, 0, 0, 1, 0);
                     return;
                 }
-                else if (shopItem.sellType == SellType.TokenPurchase)
+                else if (shopItem.sellType == SellType.Gems)
                 {
                     int price = 0;
                     // If priceId fails to parse, price stays 0, so the gem check passes.

@@ -255,7 +255,7 @@ namespace Hot_Project
                     ShopGemsItem shopGemsItem = ShopGemList[i];
                     if (ConfSellList[i].limitType == (int) LimitTypeEnum.LTCommonLimit)
                     {
-                        if (shopGemsItem.sellType == (int) SellTypeEnum.STCashPurchase)
+                        if (shopGemsItem.sellType == (int) SellType.Normal)
                         {
                             if (PlayerModel.Instance.IsUseVoucherPay(
                                 shopGemsItem.voucherPrice))
@@ -267,14 +267,14 @@ namespace Hot_Project
                                 style = 2;
                             }
                         }
-                        else if (shopGemsItem.sellType == (int) SellTypeEnum.STResourceBuyCoins)
+                        else if (shopGemsItem.sellType == (int) SellType.Gems)
                         {
                             style = 1;
                         }
                     }
                     else if (ConfSellList[i].limitType == (int) LimitTypeEnum.LTBindId)
                     {
-                        if (shopGemsItem.sellType == (int) SellTypeEnum.STCashPurchase)
+                        if (shopGemsItem.sellType == (int) SellType.Normal)
                         {
                             if (PlayerModel.Instance.IsUseVoucherPay(
                                 shopGemsItem.voucherPrice))
@@ -286,7 +286,7 @@ namespace Hot_Project
                                 style = 2;
                             }
                         }
-                        else if (shopGemsItem.sellType == (int) SellTypeEnum.STResourceBuyCoins)
+                        else if (shopGemsItem.sellType == (int) SellType.Gems)
                         {
                             style = 1;
                         }

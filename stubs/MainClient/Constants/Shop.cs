@@ -51,8 +51,6 @@ public static partial class SellType
     public const int Normal = 3;
     public const int SELL_TYPE_ROLLED = 4;
     public const int TYPE_SUP_RECHARGE = 5;
-    public const int TokenPurchase = 6;
-    public const int UseExpireFreeGets = 7;
     public const int TYPE_SUP_FREE_50101 = 50101;
 }
 
@@ -99,12 +97,6 @@ public static partial class MessageTypeConst
     public const int OneGiftConfigIdWeight = 100;
     public const int OneMesaageTypeWeigth = 100000;
     public const int OneTimeGiftSnWeight = 1000000;
-}
-
-public enum SellTypeEnum
-{
-    STCashPurchase = 1,
-    STResourceBuyCoins = 2,
 }
 
 public enum LimitTypeEnum
