@@ -1415,7 +1415,7 @@ namespace Hot_Project
                 {
                     HotMsg.CSGmCmd csGmCmd = new HotMsg.CSGmCmd
                     {
-                        operateType = (int)TcmdType.tHoneyExchange
+                        operateType = (int)GMOperateType.tHoneyExchange
                     };
                     csGmCmd.@params.Add(shopGemsItem.sn.ToString());
                     HotNet.Send(csGmCmd);

@@ -460,7 +460,7 @@ namespace Hot_Project
                 {
                     // A CollectionGift is bought with real money and shows uiPrice on the buy
                     // button. Any other sell type uses the gem button with showPrice.
-                    if (m_ShopGemsItemBottom.sellType == (int)BuyType.CollectionGift)
+                    if (m_ShopGemsItemBottom.sellType == (int)SellType.Normal)
                     {
                         GameButton_Confirm_Bottom.gameObject.SetActive(false);
                         GameButton_BottomBuy.gameObject.SetActive(true);
@@ -568,7 +568,7 @@ namespace Hot_Project
                 GameButton_VoucherBuy.gameObject.SetActive(false);
             }
 
-            if (m_ShopGemsItemBottom.sellType == (int)BuyType.CollectionGift)
+            if (m_ShopGemsItemBottom.sellType == (int)SellType.Normal)
             {
                 // For a CollectionGift, the voucher button replaces the real-money buy button.
                 if (PlayerModel.Instance.IsUseVoucherPay(m_ShopGemsItemBottom.voucherPrice))

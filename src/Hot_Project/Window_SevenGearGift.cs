@@ -113,7 +113,7 @@ namespace Hot_Project
 
         private void UpdateData()
         {
-            this.m_DGiftInfoList = HotGiftModel.GetGiftInfoList((int)EnScrollOfferType.LEVEL_SEVEN_GEAR_GIFT, this.mParam.giftSubType,this.mParam.giftSubType2);
+            this.m_DGiftInfoList = HotGiftModel.GetGiftInfoList(HotGiftType.SevenGearGift, this.mParam.giftSubType,this.mParam.giftSubType2);
             // A null or empty list changes nothing, so a refresh keeps the tiers and header from
             // the previous data.
             if (m_DGiftInfoList != null && m_DGiftInfoList.Count > 0)
@@ -346,7 +346,7 @@ namespace Hot_Project
                 this.GameButton_VoucherBuy.gameObject.SetActive(false);
                 return;
             }
-            if (this.m_ShopGemsItem.sellType == (int)EnShopGemsType.GEMS_TYPE_PAY)
+            if (this.m_ShopGemsItem.sellType == (int)SellType.Normal)
             {
                 if (PlayerModel.Instance.IsUseVoucherPay(this.m_ShopGemsItem.voucherPrice))
                 {
@@ -409,7 +409,7 @@ namespace Hot_Project
 
         public void SetItemButtons()
         {
-            if (this.m_ShopGemsItem.sellType == (int)EnShopGemsType.GEMS_TYPE_PAY)
+            if (this.m_ShopGemsItem.sellType == (int)SellType.Normal)
             {
                 this.GameButton_Pay.gameObject.SetActive(true);
                 this.GameButton_Free.gameObject.SetActive(false);
@@ -748,7 +748,7 @@ namespace Hot_Project
         {
             // A free claim is only sent for tiers that are not paid. A paid tier reaching this
             // handler sends nothing.
-            if (this.m_ShopGemsItem != null && m_ShopGemsItem.sellType != (int)EnShopGemsType.GEMS_TYPE_PAY)
+            if (this.m_ShopGemsItem != null && m_ShopGemsItem.sellType != (int)SellType.Normal)
             {
                 CSBuyNoRechargeGift request = new CSBuyNoRechargeGift();
                 request.sn = this.m_ShopGemsItem.sn;
@@ -758,7 +758,7 @@ namespace Hot_Project
 
         private void BuyCollection(ShopGemsItem shopGemsItem, ConfSell confSell)
         {
-            if (shopGemsItem != null && shopGemsItem.sellType == (int)EnShopGemsType.GEMS_TYPE_PAY)
+            if (shopGemsItem != null && shopGemsItem.sellType == (int)SellType.Normal)
             {
                 // When running in the Unity editor, a GM line-pay command with the item sn is sent
                 // as well. The normal recharge order below is still requested.

@@ -15,4 +15,5 @@ public static partial class GMOperateType
     public const int Recharge = 10;
     public const int SGM_SHOP_REFRESH = 11;
     public const int addOneRechargeProduct = 12;
+    public const int tHoneyExchange = 13;
 }

@@ -174,11 +174,6 @@ public static partial class TwiceNotarizeType
     public const int TN_MIDDLE = 1;
 }
 
-public enum TcmdType
-{
-    tHoneyExchange = 1,
-}
-
 public static partial class QuestState
 {
     public const int QUEST_TAKE_REWARD = 1;

@@ -44,11 +44,12 @@ public static partial class FunctionConst
     public const int GiftBlackFriday = 39;
 }
 
+// Shop item sell types; 2 is priced in gems.
 public static partial class SellType
 {
-    public const int ClaimFreeGift = 1;
+    public const int Normal = 1;
     public const int Gems = 2;
-    public const int Normal = 3;
+    public const int ClaimFreeGift = 3;
     public const int SELL_TYPE_ROLLED = 4;
     public const int TYPE_SUP_RECHARGE = 5;
     public const int TYPE_SUP_FREE_50101 = 50101;
@@ -105,16 +106,6 @@ public enum LimitTypeEnum
     LTCommonLimit = 2,
 }
 
-public enum EnShopGemsType
-{
-    GEMS_TYPE_PAY = 1,
-}
-
-public enum BuyType
-{
-    CollectionGift = 1,
-}
-
 public enum SpecialSellShowType
 {
     Refresh = 1,
@@ -143,9 +134,4 @@ public enum PayUserType
 public enum PayDataBuryingType
 {
     Shop = 1,
-}
-
-public enum EnScrollOfferType
-{
-    LEVEL_SEVEN_GEAR_GIFT = 1,
 }
