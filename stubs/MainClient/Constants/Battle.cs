@@ -35,7 +35,8 @@ public enum BreakTaskType
     BreakTaskType_LaneTash5217 = 5217,
 }
 
-// Battle types of the result window: 4, 9, 12 and 15 are the quest kinds whose next button it shows, 15 the infinite tower.
+// Battle types of the result window: 4, 9, 12 and 15 are the quest kinds whose next button it
+// shows, 15 the infinite tower.
 public enum eBattleType
 {
     PVE = 1,
@@ -58,14 +59,16 @@ public enum EnumImpactType
     ImpactType_Timing_Make_Decition = 9008,
 }
 
+// ConfActiveInfo.activeMainType kinds, numbered as the project's QuestMainType (MonthRace 2,
+// NewPVE 7, SuperElement 9, SpecialGem 10); the last two clear of it.
 public enum CfgActiveType
 {
-    Adventure = 1,
-    BreakTreasure = 2,
-    LevelCfgActive = 3,
-    PvpChallenge = 4,
-    SpecialGemActive = 5,
-    wave = 6,
+    wave = 2,
+    Adventure = 7,
+    LevelCfgActive = 9,
+    SpecialGemActive = 10,
+    BreakTreasure = 14,
+    PvpChallenge = 15,
 }
 
 // Buff types, numbered clear of the project's ImpactType.

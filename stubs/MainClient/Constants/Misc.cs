@@ -25,7 +25,8 @@ public enum ALLIANCE_ERROR_CODE
     LEAGUE_BOSS_TIME_OUT = 4,
 }
 
-// Red point counts of the raid contest: 1 sign up, 2 rewards, 0 nothing; a full team 0, a missing one 1.
+// Red point counts of the raid contest: 1 sign up, 2 rewards, 0 nothing; a full team 0, a missing
+// one 1.
 public enum RaidsRedNoteType
 {
     Normal = 0,
