@@ -301,7 +301,7 @@ namespace Hot_Project
                     // adds reward1 and reward2.
                     switch (dNewBattlepassInfo.payStatus)
                     {
-                        case (int)eBattlepassState.NOT_PAY:
+                        case (int)NewBattlePassPayType.FreeType:
                             for (int j = 0; j < confBattlepassNewQuestKVResultInfo.data1.Length; j++)
                             {
                                 if (dNewBattlepassInfo.score >= confBattlepassNewQuestKVResultInfo.data1[j] && !dNewBattlepassInfo.freeReward.Contains(j))
@@ -313,7 +313,7 @@ namespace Hot_Project
                                 }
                             }
                             break;
-                        case (int)eBattlepassState.GORLD_PAY://金票场景
+                        case (int)NewBattlePassPayType.GoldType://金票场景
                             for (int j = 0; j < confBattlepassNewQuestKVResultInfo.data1.Length; j++)
                             {
                                 if (dNewBattlepassInfo.score >= confBattlepassNewQuestKVResultInfo.data1[j])
@@ -331,7 +331,7 @@ namespace Hot_Project
                                 }
                             }
                             break;
-                        case (int)eBattlepassState.BLUE_PAY://绿票场景
+                        case (int)NewBattlePassPayType.DiamondType://绿票场景
                             for (int j = 0; j < confBattlepassNewQuestKVResultInfo.data1.Length; j++)
                             {
                                 if (dNewBattlepassInfo.score >= confBattlepassNewQuestKVResultInfo.data1[j])

@@ -81,13 +81,6 @@ public enum eProfileTpye
     Title = 3,
 }
 
-public enum eBattlepassState
-{
-    BLUE_PAY = 1,
-    GORLD_PAY = 2,
-    NOT_PAY = 3,
-}
-
 public static partial class AllianceMemberType
 {
     public const int AllianceType_Chairman = 1;
@@ -159,10 +152,11 @@ public static partial class AppConst
     public const int LootTickets = 1;
 }
 
+// Quest sub types; 100 is the newbie quest, as QuestInfo.IsNewbieQuest shows.
 public enum ActivitySubType
 {
     BossNormal = 1,
-    NewBie = 2,
+    NewBie = 100,
 }
 
 public static partial class WorldMapState
