@@ -498,7 +498,7 @@ namespace Hot_Project
 				WindowMemoryManager.ShowWindow(Id, m_Param, 1209,
 					new EditTeamParamMain
 					{
-						OpenEditTeamType = (int)TeamPosType.Ordinary,
+						OpenEditTeamType = (int)Window_EditTeam.OpenEditTeamType.FromQuestInfo,
 						CombatLevelsID = questLevelInfo.Id,
 						teamId = Singleton<EditTeamNewModel>.Instance.LastPveAttackTeamId,
 						isFillItem = true,

@@ -607,7 +607,7 @@ namespace Hot_Project
                     {
                         WindowMemoryManager.ShowWindow(Id, m_Param, WindowID.UI_EditTeamMain, new EditTeamParamMain
                         {
-                            OpenEditTeamType = EditTeamOpenType.Newbie,
+                            OpenEditTeamType = (int)Window_EditTeam.OpenEditTeamType.FromNewbieQuest,
                             CombatLevelsID = questLevelInfo.Id,
                             teamId = Singleton<EditTeamNewModel>.Instance.LastPveAttackTeamId,
                             isFillItem = true,
@@ -619,7 +619,7 @@ namespace Hot_Project
 
                     WindowMemoryManager.ShowWindow(Id, m_Param, WindowID.UI_EditTeamMain, new EditTeamParamMain
                     {
-                        OpenEditTeamType = EditTeamOpenType.Quest,
+                        OpenEditTeamType = (int)Window_EditTeam.OpenEditTeamType.FromQuestInfo,
                         CombatLevelsID = questLevelInfo.Id,
                         teamId = Singleton<EditTeamNewModel>.Instance.LastPveAttackTeamId,
                         isFillItem = true,

@@ -208,7 +208,7 @@ namespace Hot_Project
         {
             WindowMemoryManager.ShowWindow(Id, Data, 1209, new EditTeamParamMain()
             {
-                OpenEditTeamType = EditTeamType.EditPve,
+                OpenEditTeamType = (int)Window_EditTeam.OpenEditTeamType.FromBag,
                 teamId = EditTeamNewModel.Instance.LastPveAttackTeamId,
                 isFillItem = true
             });

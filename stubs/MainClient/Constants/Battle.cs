@@ -127,11 +127,6 @@ public static partial class BATTLE_BUFF_TYPE
     public const int IMMUNE_REAL_HP_DECREASE = 9002;
 }
 
-public enum TeamPosType
-{
-    Ordinary = 1,
-}
-
 public enum EnumImpactBuffClearType
 {
     TriggerRandomSkillBasedOnCountByClear = 1,

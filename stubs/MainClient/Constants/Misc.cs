@@ -131,12 +131,6 @@ public enum GetRewardFrameType
     Normal = 2,
 }
 
-public enum EditTeamOpenType
-{
-    Newbie = 1,
-    Quest = 2,
-}
-
 public enum DataCollectionType
 {
     ShopBuyEvent = 1,
@@ -177,11 +171,6 @@ public static partial class QuestState
 public enum LEAGUE_WAR_ERROR_CODE
 {
     LEAGUE_WAR_ATK_MEMBER_VERSION = 1,
-}
-
-public enum EditTeamType
-{
-    EditPve = 1,
 }
 
 public static partial class DataCollectionTaskID
