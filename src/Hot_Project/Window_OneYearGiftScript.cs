@@ -357,7 +357,7 @@ namespace Hot_Project
                 // type; otherwise it keeps whatever label it already had.
                 if (m_Instock1 > 0)
                 {
-                    if(m_ShopGemsItem1 != null && m_ShopGemsItem1.sellType == (int)SellType.TYPE_SUP_FREE_50101)
+                    if(m_ShopGemsItem1 != null && m_ShopGemsItem1.sellType == (int)SellType.ClaimFreeGift)
                     {
                         Text_OneButton.text = LanguageManager.Instance.GetLanguageText("summon_free_txt_001");
                     }
@@ -543,7 +543,7 @@ namespace Hot_Project
             // free.
             if (shopGemsItem != null)
             {
-                if (shopGemsItem.sellType == (int)SellType.TYPE_SUP_RECHARGE)
+                if (shopGemsItem.sellType == (int)SellType.Normal)
                 {
                     // On Windows editor and player builds a GM command is sent before the recharge
                     // order, and the order request follows on every platform.
@@ -564,7 +564,7 @@ namespace Hot_Project
                         Singleton<DataCollectionManager>.Instance.SpecialSellShowCollection(confSell.sn, 0, 0, 0, 1, 0);
                     }
                 }
-                else if (shopGemsItem.sellType == (int)SellType.TYPE_SUP_FREE_50101)
+                else if (shopGemsItem.sellType == (int)SellType.ClaimFreeGift)
                 {
                     Functions.Net.Send(new msg.CSBuyNoRechargeGift() { sn = shopGemsItem.sn }, true);
                     Singleton<DataCollectionManager>.Instance.EnterPayDataCollection((int)SellNewType.dailySignFreeGiftButton, shopGemsItem.productId, "");

@@ -267,7 +267,7 @@ namespace Hot_Project
                                 style = 2;
                             }
                         }
-                        else if (shopGemsItem.sellType == (int) SellType.Gems)
+                        else if (shopGemsItem.sellType == (int) SellType.ClaimFreeGift)
                         {
                             style = 1;
                         }
@@ -286,7 +286,7 @@ namespace Hot_Project
                                 style = 2;
                             }
                         }
-                        else if (shopGemsItem.sellType == (int) SellType.Gems)
+                        else if (shopGemsItem.sellType == (int) SellType.ClaimFreeGift)
                         {
                             style = 1;
                         }

@@ -1,12 +1,5 @@
 // Stand-in for the main client's battle constants and enums; members as the code names them.
 
-public enum CondCheckResultType
-{
-    AllianceNotIncludeMaster = 1,
-    NotEnoughLevel = 2,
-    NotInActivityTime = 3,
-}
-
 public enum BreakTaskType
 {
     BreakTaskType_CyrusTask = 1,

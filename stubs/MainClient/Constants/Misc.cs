@@ -1,5 +1,13 @@
 // Stand-in for the main client's window, guide, alliance and activity constants; members as the code names them.
 
+// GVE error codes 6, 7 and 8, for which the stage reward window hides the energy.
+public enum CondCheckResultType
+{
+    NotEnoughLevel = 6,
+    NotInActivityTime = 7,
+    AllianceNotIncludeMaster = 8,
+}
+
 // Alliance GVE phases: 3 the fight, 4 the settlement, 5 the award stage.
 public enum GveStatus
 {
@@ -141,9 +149,10 @@ public enum CaseType
     EnterWindowComplete = 1,
 }
 
+// 5005 is the loot tickets item, as the loot tickets window reads it.
 public static partial class AppConst
 {
-    public const int LootTickets = 1;
+    public const int LootTickets = 5005;
 }
 
 // Quest sub types; 100 is the newbie quest, as QuestInfo.IsNewbieQuest shows.

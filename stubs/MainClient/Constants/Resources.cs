@@ -20,10 +20,11 @@ public enum EnumAwardType
     ITEM_BONUS_TYPE_ITEM = 2,
 }
 
+// Item sns: 4010 the alliance GVE energy item, 4011 the infinite tower energy item.
 public enum ItemId
 {
-    ACTIONPOINT = 1,
-    InfiniteEnergy = 2,
+    ACTIONPOINT = 4010,
+    InfiniteEnergy = 4011,
 }
 
 public enum FakeAwardItemType

@@ -44,15 +44,14 @@ public static partial class FunctionConst
     public const int GiftBlackFriday = 39;
 }
 
-// Shop item sell types; 2 is priced in gems.
+// Shop item sell types, as the rolling gift rows read them: 1 paid (a voucher may pay), 2 priced
+// in gems, 3 free.
 public static partial class SellType
 {
     public const int Normal = 1;
     public const int Gems = 2;
     public const int ClaimFreeGift = 3;
     public const int SELL_TYPE_ROLLED = 4;
-    public const int TYPE_SUP_RECHARGE = 5;
-    public const int TYPE_SUP_FREE_50101 = 50101;
 }
 
 public static partial class MessageSubType
@@ -100,10 +99,11 @@ public static partial class MessageTypeConst
     public const int OneTimeGiftSnWeight = 1000000;
 }
 
+// ConfSell.limitType: 1 a common limit, 12 a pack chained to the one its value3 names.
 public enum LimitTypeEnum
 {
-    LTBindId = 1,
-    LTCommonLimit = 2,
+    LTCommonLimit = 1,
+    LTBindId = 12,
 }
 
 public enum SpecialSellShowType
