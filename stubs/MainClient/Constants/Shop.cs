@@ -91,12 +91,14 @@ public enum PayType
     Diamond = 1,
 }
 
-// Weights of the packed message type: types up to OneMesaageTypeWeigth are plain.
+// Weights of a packed message type: type = main type x 100 + (config id x 100 + subtype). The main
+// type is a multiple of 100, so the bracket is the remainder modulo OneTimeGiftSnWeight; types up
+// to OneMesaageTypeWeigth are plain.
 public static partial class MessageTypeConst
 {
     public const int OneGiftConfigIdWeight = 100;
+    public const int OneTimeGiftSnWeight = 10000;
     public const int OneMesaageTypeWeigth = 100000;
-    public const int OneTimeGiftSnWeight = 1000000;
 }
 
 // ConfSell.limitType: 1 a common limit, 12 a pack chained to the one its value3 names.
