@@ -395,7 +395,7 @@ namespace Hot_Project
 					{
 						// When RegressionGift is on, the newbie-pay gift is dropped from the
 						// strip.
-						if (type == FunctionConst.GIFT_HOTNEWBIEPAY && HotSingleton<HotApplicationModel>.Instance.RegressionGift)
+						if (type == HotGiftType.OneStepNewGift && HotSingleton<HotApplicationModel>.Instance.RegressionGift)
 							continue;
 						// Special gift types share one sell type, so a compound key keeps each
 						// subtype pair on its own button. Example: type 500, subtype 2, subtype2 7
