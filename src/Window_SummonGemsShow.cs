@@ -146,7 +146,7 @@ public class Window_SummonGemsShow : UIWindow
                 summonHeroColorControl.JumpAnim();
                 return;
             }
-            if (CurBonusdata.type == (int)ItemType.Item)
+            if (CurBonusdata.type == (int)ItemType.ItemTypeMaterial)
             {
                 summonItemColorControl.JumpAnim();
             }
@@ -348,7 +348,7 @@ public class Window_SummonGemsShow : UIWindow
                 // list.
                 curRelution = showhero.relation - 1;
             }
-            else if (CurBonusdata.type == (int)ItemType.Item)
+            else if (CurBonusdata.type == (int)ItemType.ItemTypeMaterial)
             {
                 curRelution = 5;
             }
@@ -556,7 +556,7 @@ public class Window_SummonGemsShow : UIWindow
                 UIAnimation.Rewind();
                 UIAnimation.Play(PlayMode.StopAll);
             }
-            else if (CurBonusdata.type == (int)ItemType.Item)
+            else if (CurBonusdata.type == (int)ItemType.ItemTypeMaterial)
             {
                 PosObj.gameObject.SetActive(false);
 

@@ -301,7 +301,7 @@ namespace Hot_Project
                             listAllianceGiftsUp.Add(gift);
                         }
 
-                        // Resource entries carry an AccountType value as id. When that id is not
+                        // Resource entries carry a ResourceType value as id. When that id is not
                         // found in ConfItem, the resource icon is chosen from the id below.
                         var _confItem = ConfItem.Get(listAllianceGiftsUp[0].id);//可以在conf item里找到
                         if (_confItem != null)
@@ -705,7 +705,7 @@ namespace Hot_Project
 
         /// <summary>
         /// accountType is 1 for the five resources. For bonus and mail entries it carries the
-        /// configured type, and id is then a ConfItem id or an AccountType value.
+        /// configured type, and id is then a ConfItem id or a ResourceType value.
         /// </summary>
         public class AllianceGift
         {

@@ -1134,7 +1134,7 @@ namespace Hot_Project
                     int itemId = info.BattlePassRewardId;
                     string itemName = "";
 
-                    if (awardType == (int)HotBattlepassRewardTypeEnum.GameResource)
+                    if (awardType == (int)ItemType.ItemType_CURRENCY)
                     {
                         ConfGameResource res = ConfGameResource.Get(itemId);
                         if (res != null)
@@ -1142,7 +1142,7 @@ namespace Hot_Project
                             itemName = res.name;
                         }
                     }
-                    else if (awardType == (int)HotBattlepassRewardTypeEnum.Item)
+                    else if (awardType == (int)ItemType.ItemTypeMaterial)
                     {
                         ConfItem item = ConfItem.Get(itemId);
                         if (item != null)
@@ -1150,7 +1150,7 @@ namespace Hot_Project
                             itemName = item.name;
                         }
                     }
-                    else if (awardType == (int)HotBattlepassRewardTypeEnum.Hero)
+                    else if (awardType == (int)ItemType.ItemTypeHero)
                     {
                         ConfHero hero = ConfHero.Get(itemId);
                         if (hero != null)
@@ -1158,7 +1158,7 @@ namespace Hot_Project
                             itemName = hero.name;
                         }
                     }
-                    else if (awardType == (int)HotBattlepassRewardTypeEnum.Troop)
+                    else if (awardType == (int)ItemType.ItemTypeSoldier)
                     {
                         ConfTroops troop = ConfTroops.Get(itemId);
                         if (troop != null)
@@ -1166,7 +1166,7 @@ namespace Hot_Project
                             itemName = troop.name;
                         }
                     }
-                    else if (awardType == (int)HotBattlepassRewardTypeEnum.Head)
+                    else if (awardType == (int)ItemType.ItemTypeAvatar)
                     {
                         ConfHeadPhoto head = ConfHeadPhoto.Get(itemId);
                         if (head != null)

@@ -840,12 +840,12 @@ namespace Hot_Project
             }
             for (int i = 0; i < param.DDropInfo.bonus.Count; i++)
             {
-                if (param.DDropInfo.bonus[i].type == (int)CommonRewardType.COMMON_REWARD_ITEM)
+                if (param.DDropInfo.bonus[i].type == (int)ItemType.ItemTypeMaterial)
                 {
                     ReqBaseData reqBaseData = new ReqBaseData(param.DDropInfo.bonus[i].amountType, param.DDropInfo.bonus[i].amount, IconType.ITEM_ICON);
                     itemReqs.Add(reqBaseData);
                 }
-                else if (param.DDropInfo.bonus[i].type == (int)CommonRewardType.COMMON_REWARD_HERO)
+                else if (param.DDropInfo.bonus[i].type == (int)ItemType.ItemTypeHero)
                 {
                     HeroData heroData = new HeroData();
                     heroDatas.Add(heroData);
@@ -853,13 +853,13 @@ namespace Hot_Project
                     // the same instance, the later initialisation is still seen through the list.
                     heroData.InitDataBySn(param.DDropInfo.bonus[i].amountType, 1, 1, 0, 1);
                 }
-                else if (param.DDropInfo.bonus[i].type == (int)CommonRewardType.COMMON_REWARD_TROOP)
+                else if (param.DDropInfo.bonus[i].type == (int)ItemType.ItemTypeSoldier)
                 {
                     TroopData troopData = new TroopData();
                     troopData.InitDataByListID(param.DDropInfo.bonus[i].amountType, 1);
                     troopDatas.Add(troopData);
                 }
-                else if (param.DDropInfo.bonus[i].type == (int)CommonRewardType.COMMON_REWARD_HEAD_FRAME)
+                else if (param.DDropInfo.bonus[i].type == (int)ItemType.ItemTypeAvatar)
                 {
                     ConfHeadPhoto confHeadPhoto = ConfHeadPhoto.Get(param.DDropInfo.bonus[i].amountType);
                     if (confHeadPhoto != null)

@@ -320,27 +320,27 @@ namespace Hot_Project
                 {
                     // Diamonds always use the BG style at scale 0.8, unlike the other resources,
                     // which use the NORMAL style at full scale.
-                    CreateAwardItem((int)GiftVirtualType.Gold, 1, dDropInfo.diamond, 0.8f, (int)AwardItemScript.ShowType.BG);
+                    CreateAwardItem((int)ItemType.ItemType_CURRENCY, 1, dDropInfo.diamond, 0.8f, (int)AwardItemScript.ShowType.BG);
                 }
 
                 if (dDropInfo.food > 0)
                 {
-                    CreateAwardItem((int)GiftVirtualType.Gold, (int)ResourceType.FOOD, dDropInfo.food, scale, (int)AwardItemScript.ShowType.NORMAL);
+                    CreateAwardItem((int)ItemType.ItemType_CURRENCY, (int)ResourceType.FOOD, dDropInfo.food, scale, (int)AwardItemScript.ShowType.NORMAL);
                 }
 
                 if (dDropInfo.iron > 0)
                 {
-                    CreateAwardItem((int)GiftVirtualType.Gold, (int)ResourceType.IRON, dDropInfo.iron, scale, (int)AwardItemScript.ShowType.NORMAL);
+                    CreateAwardItem((int)ItemType.ItemType_CURRENCY, (int)ResourceType.IRON, dDropInfo.iron, scale, (int)AwardItemScript.ShowType.NORMAL);
                 }
 
                 if (dDropInfo.farmer > 0)
                 {
-                    CreateAwardItem((int)GiftVirtualType.Gold, (int)ResourceType.RECRUIT, dDropInfo.farmer, scale, (int)AwardItemScript.ShowType.NORMAL);
+                    CreateAwardItem((int)ItemType.ItemType_CURRENCY, (int)ResourceType.RECRUIT, dDropInfo.farmer, scale, (int)AwardItemScript.ShowType.NORMAL);
                 }
 
                 if (dDropInfo.exp > 0)
                 {
-                    CreateAwardItem((int)GiftVirtualType.Gold, (int)ResourceType.EXP, dDropInfo.exp, scale, (int)AwardItemScript.ShowType.NORMAL);
+                    CreateAwardItem((int)ItemType.ItemType_CURRENCY, (int)ResourceType.EXP, dDropInfo.exp, scale, (int)AwardItemScript.ShowType.NORMAL);
                 }
 
                 for (int i = 0; i < dDropInfo.bonus.Count; i++)

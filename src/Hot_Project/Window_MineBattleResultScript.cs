@@ -294,7 +294,7 @@ namespace Hot_Project {
                 for (int i = 0; i < param.dDropInfo.bonus.Count; i++)
                 {
                     var item = param.dDropInfo.bonus[i];
-                    if ((ItemType)item.type == ItemType.Item)
+                    if ((ItemType)item.type == ItemType.ItemTypeMaterial)
                     {
                         ReqBaseData req = new ReqBaseData(item.amountType, item.amount, IconType.ItemIcon);
                         itemReqs.Add(req);

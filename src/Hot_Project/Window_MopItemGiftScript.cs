@@ -256,11 +256,11 @@ namespace Hot_Project
                 float scale = 1.4f;
                 // Base resources come first and only when positive, each drawn as a Diamond
                 // pay-type item. Configured bonus entries follow in list order, all at scale 1.4.
-                if (dDropInfo.diamond > 0) { CreateAwardItem((int)PayType.Diamond, (int)ResourceType.DIAMOND, dDropInfo.diamond, scale); } //钻石
-                if (dDropInfo.food > 0) { CreateAwardItem((int)PayType.Diamond, (int)ResourceType.FOOD, dDropInfo.food, scale); } //谷子
-                if (dDropInfo.iron > 0) { CreateAwardItem((int)PayType.Diamond, (int)ResourceType.IRON, dDropInfo.iron, scale); }//钢铁
-                if (dDropInfo.farmer > 0) { CreateAwardItem((int)PayType.Diamond, (int)ResourceType.RECRUIT, dDropInfo.farmer, scale); }//人口
-                if (dDropInfo.exp > 0) { CreateAwardItem((int)PayType.Diamond, (int)ResourceType.EXP, dDropInfo.exp, scale); } //经验
+                if (dDropInfo.diamond > 0) { CreateAwardItem((int)ItemType.ItemType_CURRENCY, (int)ResourceType.DIAMOND, dDropInfo.diamond, scale); } //钻石
+                if (dDropInfo.food > 0) { CreateAwardItem((int)ItemType.ItemType_CURRENCY, (int)ResourceType.FOOD, dDropInfo.food, scale); } //谷子
+                if (dDropInfo.iron > 0) { CreateAwardItem((int)ItemType.ItemType_CURRENCY, (int)ResourceType.IRON, dDropInfo.iron, scale); }//钢铁
+                if (dDropInfo.farmer > 0) { CreateAwardItem((int)ItemType.ItemType_CURRENCY, (int)ResourceType.RECRUIT, dDropInfo.farmer, scale); }//人口
+                if (dDropInfo.exp > 0) { CreateAwardItem((int)ItemType.ItemType_CURRENCY, (int)ResourceType.EXP, dDropInfo.exp, scale); } //经验
                 for (int index = 0, iMax = dDropInfo.bonus.Count; index < iMax; index++)
                 {
                     DBonus dBonus = dDropInfo.bonus[index];

@@ -914,24 +914,24 @@ namespace Hot_Project
             {
                 if (dropInfo.diamond > 0)
                 {
-                    CreateAwardItem((int)FakeAwardItemType.DIAMOND, (int)FakeAwardItemType.DIAMOND, dropInfo.diamond, rewardScale, prefab, parent);
+                    CreateAwardItem((int)ItemType.ItemType_CURRENCY, (int)ResourceType.DIAMOND, dropInfo.diamond, rewardScale, prefab, parent);
                 }
                 if (dropInfo.food > 0)
                 {
-                    CreateAwardItem((int)FakeAwardItemType.DIAMOND, (int)FakeAwardItemType.DIAMOND, dropInfo.diamond, rewardScale, prefab, parent);
+                    CreateAwardItem((int)ItemType.ItemType_CURRENCY, (int)ResourceType.DIAMOND, dropInfo.diamond, rewardScale, prefab, parent);
                 }
 
                 if (dropInfo.iron > 0)
                 {
-                    CreateAwardItem((int)FakeAwardItemType.DIAMOND, (int)FakeAwardItemType.DIAMOND, dropInfo.diamond, rewardScale, prefab, parent);
+                    CreateAwardItem((int)ItemType.ItemType_CURRENCY, (int)ResourceType.DIAMOND, dropInfo.diamond, rewardScale, prefab, parent);
                 }
                 if (dropInfo.farmer > 0)
                 {
-                    CreateAwardItem((int)FakeAwardItemType.DIAMOND, (int)FakeAwardItemType.DIAMOND, dropInfo.diamond, rewardScale, prefab, parent);
+                    CreateAwardItem((int)ItemType.ItemType_CURRENCY, (int)ResourceType.DIAMOND, dropInfo.diamond, rewardScale, prefab, parent);
                 }
                 if (dropInfo.exp > 0)
                 {
-                    CreateAwardItem((int)FakeAwardItemType.DIAMOND, (int)FakeAwardItemType.DIAMOND, dropInfo.diamond, rewardScale, prefab, parent);
+                    CreateAwardItem((int)ItemType.ItemType_CURRENCY, (int)ResourceType.DIAMOND, dropInfo.diamond, rewardScale, prefab, parent);
                 }
 
                 foreach (msg.DBonus bonus in dropInfo.bonus)

@@ -528,26 +528,26 @@ namespace Hot_Project
                         {
                             if (dDropInfo.diamond > 0)
                             {
-                                CreateAwardItem(content, (int)EnumAwardType.ITEM_BONUS_TYPE_CURRENCE, (int)ResourceType.DIAMOND, dDropInfo.diamond, scale);
+                                CreateAwardItem(content, (int)ItemType.ItemType_CURRENCY, (int)ResourceType.DIAMOND, dDropInfo.diamond, scale);
                             }
                             if (dDropInfo.food > 0)
                             {
-                                CreateAwardItem(content, (int)EnumAwardType.ITEM_BONUS_TYPE_CURRENCE, (int)ResourceType.FOOD, dDropInfo.food, scale);
+                                CreateAwardItem(content, (int)ItemType.ItemType_CURRENCY, (int)ResourceType.FOOD, dDropInfo.food, scale);
                             }
 
                             if (dDropInfo.iron > 0)
                             {
-                                CreateAwardItem(content, (int)EnumAwardType.ITEM_BONUS_TYPE_CURRENCE, (int)ResourceType.IRON, dDropInfo.iron, scale);
+                                CreateAwardItem(content, (int)ItemType.ItemType_CURRENCY, (int)ResourceType.IRON, dDropInfo.iron, scale);
                             }
 
                             if (dDropInfo.farmer > 0)
                             {
-                                CreateAwardItem(content, (int)EnumAwardType.ITEM_BONUS_TYPE_CURRENCE, (int)ResourceType.RECRUIT, dDropInfo.farmer, scale);
+                                CreateAwardItem(content, (int)ItemType.ItemType_CURRENCY, (int)ResourceType.RECRUIT, dDropInfo.farmer, scale);
                             }
 
                             if (dDropInfo.exp > 0)
                             {
-                                CreateAwardItem(content, (int)EnumAwardType.ITEM_BONUS_TYPE_ITEM, (int)EnumItem.PLAYEREXP, dDropInfo.exp, scale);
+                                CreateAwardItem(content, (int)ItemType.ItemTypeMaterial, (int)EnumItem.PLAYEREXP, dDropInfo.exp, scale);
                             }
 
                             for (int i = 0; i < dDropInfo.bonus.Count; i++)
@@ -575,27 +575,27 @@ namespace Hot_Project
                                     isCreate = true;
                                     // The featured cell always uses a fixed scale of 1.2 instead
                                     // of the configured onlySize.
-                                    this.PosRewardItem.SetItemData((int)EnumAwardType.ITEM_BONUS_TYPE_CURRENCE, (int)ResourceType.DIAMOND, dDropInfo.diamond, 1.2f);
+                                    this.PosRewardItem.SetItemData((int)ItemType.ItemType_CURRENCY, (int)ResourceType.DIAMOND, dDropInfo.diamond, 1.2f);
                                 }
                             }
                             if (dDropInfo.food > 0)
                             {
-                                CreateAwardItem(content, (int)EnumAwardType.ITEM_BONUS_TYPE_CURRENCE, (int)ResourceType.FOOD, dDropInfo.food, scale);
+                                CreateAwardItem(content, (int)ItemType.ItemType_CURRENCY, (int)ResourceType.FOOD, dDropInfo.food, scale);
                             }
 
                             if (dDropInfo.iron > 0)
                             {
-                                CreateAwardItem(content, (int)EnumAwardType.ITEM_BONUS_TYPE_CURRENCE, (int)ResourceType.IRON, dDropInfo.iron, scale);
+                                CreateAwardItem(content, (int)ItemType.ItemType_CURRENCY, (int)ResourceType.IRON, dDropInfo.iron, scale);
                             }
 
                             if (dDropInfo.farmer > 0)
                             {
-                                CreateAwardItem(content, (int)EnumAwardType.ITEM_BONUS_TYPE_CURRENCE, (int)ResourceType.RECRUIT, dDropInfo.farmer, scale);
+                                CreateAwardItem(content, (int)ItemType.ItemType_CURRENCY, (int)ResourceType.RECRUIT, dDropInfo.farmer, scale);
                             }
 
                             if (dDropInfo.exp > 0)
                             {
-                                CreateAwardItem(content, (int)EnumAwardType.ITEM_BONUS_TYPE_ITEM, (int)EnumItem.PLAYEREXP, dDropInfo.exp, scale);
+                                CreateAwardItem(content, (int)ItemType.ItemTypeMaterial, (int)EnumItem.PLAYEREXP, dDropInfo.exp, scale);
                             }
 
                             for (int i = 0; i < dDropInfo.bonus.Count; i++)
@@ -639,7 +639,7 @@ namespace Hot_Project
                                 if (PosRewardItem != null)
                                 {
                                     isCreate = true;
-                                    this.PosRewardItem.SetItemData((int)EnumAwardType.ITEM_BONUS_TYPE_CURRENCE, (int)ResourceType.DIAMOND, dDropInfo.diamond, 1.2f);
+                                    this.PosRewardItem.SetItemData((int)ItemType.ItemType_CURRENCY, (int)ResourceType.DIAMOND, dDropInfo.diamond, 1.2f);
                                 }
                             }
                             if (dDropInfo.food > 0)
@@ -647,11 +647,11 @@ namespace Hot_Project
                                 tempCount += 1;
                                 if (tempCount > 2)
                                 {
-                                    CreateAwardItem(contentAddition, (int)EnumAwardType.ITEM_BONUS_TYPE_CURRENCE, (int)ResourceType.FOOD, dDropInfo.food, scale);
+                                    CreateAwardItem(contentAddition, (int)ItemType.ItemType_CURRENCY, (int)ResourceType.FOOD, dDropInfo.food, scale);
                                 }
                                 else
                                 {
-                                    CreateAwardItem(content, (int)EnumAwardType.ITEM_BONUS_TYPE_CURRENCE, (int)ResourceType.FOOD, dDropInfo.food, scale);
+                                    CreateAwardItem(content, (int)ItemType.ItemType_CURRENCY, (int)ResourceType.FOOD, dDropInfo.food, scale);
                                 }
                             }
 
@@ -660,11 +660,11 @@ namespace Hot_Project
                                 tempCount += 1;
                                 if (tempCount > 2)
                                 {
-                                    CreateAwardItem(contentAddition, (int)EnumAwardType.ITEM_BONUS_TYPE_CURRENCE, (int)ResourceType.IRON, dDropInfo.iron, scale);
+                                    CreateAwardItem(contentAddition, (int)ItemType.ItemType_CURRENCY, (int)ResourceType.IRON, dDropInfo.iron, scale);
                                 }
                                 else
                                 {
-                                    CreateAwardItem(content, (int)EnumAwardType.ITEM_BONUS_TYPE_CURRENCE, (int)ResourceType.IRON, dDropInfo.iron, scale);
+                                    CreateAwardItem(content, (int)ItemType.ItemType_CURRENCY, (int)ResourceType.IRON, dDropInfo.iron, scale);
                                 }
                             }
 
@@ -673,11 +673,11 @@ namespace Hot_Project
                                 tempCount += 1;
                                 if (tempCount > 2)
                                 {
-                                    CreateAwardItem(contentAddition, (int)EnumAwardType.ITEM_BONUS_TYPE_CURRENCE, (int)ResourceType.RECRUIT, dDropInfo.farmer, scale);
+                                    CreateAwardItem(contentAddition, (int)ItemType.ItemType_CURRENCY, (int)ResourceType.RECRUIT, dDropInfo.farmer, scale);
                                 }
                                 else
                                 {
-                                    CreateAwardItem(content, (int)EnumAwardType.ITEM_BONUS_TYPE_CURRENCE, (int)ResourceType.RECRUIT, dDropInfo.farmer, scale);
+                                    CreateAwardItem(content, (int)ItemType.ItemType_CURRENCY, (int)ResourceType.RECRUIT, dDropInfo.farmer, scale);
                                 }
                             }
 
@@ -686,11 +686,11 @@ namespace Hot_Project
                                 tempCount += 1;
                                 if (tempCount > 2)
                                 {
-                                    CreateAwardItem(contentAddition, (int)EnumAwardType.ITEM_BONUS_TYPE_ITEM, (int)EnumItem.PLAYEREXP, dDropInfo.exp, scale);
+                                    CreateAwardItem(contentAddition, (int)ItemType.ItemTypeMaterial, (int)EnumItem.PLAYEREXP, dDropInfo.exp, scale);
                                 }
                                 else
                                 {
-                                    CreateAwardItem(content, (int)EnumAwardType.ITEM_BONUS_TYPE_ITEM, (int)EnumItem.PLAYEREXP, dDropInfo.exp, scale);
+                                    CreateAwardItem(content, (int)ItemType.ItemTypeMaterial, (int)EnumItem.PLAYEREXP, dDropInfo.exp, scale);
                                 }
                             }
 

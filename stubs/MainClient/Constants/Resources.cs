@@ -1,23 +1,18 @@
 // Stand-in for the main client's item, resource and reward type enums; members as the code names them.
 
-// Bonus kinds; 1 is a currency, whose ids are ResourceType.
+// Bonus kinds as the award cells read them: 1 a currency (its ids are ResourceType), 2 an item, 3
+// a hero, 4 a troop, 5 a head, 6 an artifact. material is a ConfItem type and BalanceToken a token
+// id.
 public enum ItemType
 {
     ItemType_CURRENCY = 1,
-    BalanceToken = 2,
-    Item = 3,
-    ItemTypeArtifact = 4,
+    ItemTypeMaterial = 2,
+    ItemTypeHero = 3,
+    ItemTypeSoldier = 4,
     ItemTypeAvatar = 5,
-    ItemTypeHero = 6,
-    ItemTypeMaterial = 7,
-    ItemTypeSoldier = 8,
-    material = 9,
-}
-
-public enum EnumAwardType
-{
-    ITEM_BONUS_TYPE_CURRENCE = 1,
-    ITEM_BONUS_TYPE_ITEM = 2,
+    ItemTypeArtifact = 6,
+    BalanceToken = 7,
+    material = 8,
 }
 
 // Item sns: 4010 the alliance GVE energy item, 4011 the infinite tower energy item.
@@ -25,11 +20,6 @@ public enum ItemId
 {
     ACTIONPOINT = 4010,
     InfiniteEnergy = 4011,
-}
-
-public enum FakeAwardItemType
-{
-    DIAMOND = 1,
 }
 
 public enum eHarvestType
@@ -48,31 +38,9 @@ public enum ItemStarType
     StarType_5 = 5,
 }
 
-public enum HotBattlepassRewardTypeEnum
-{
-    GameResource = 1,
-    Head = 2,
-    Hero = 3,
-    Item = 4,
-    Troop = 5,
-}
-
-public enum GiftVirtualType
-{
-    Gold = 1,
-}
-
 public enum EnumItem
 {
     PLAYEREXP = 1,
-}
-
-public enum CommonRewardType
-{
-    COMMON_REWARD_HEAD_FRAME = 1,
-    COMMON_REWARD_HERO = 2,
-    COMMON_REWARD_ITEM = 3,
-    COMMON_REWARD_TROOP = 4,
 }
 
 public enum ItemFromWhereType

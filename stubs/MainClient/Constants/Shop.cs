@@ -85,11 +85,6 @@ public static partial class ShopItemType
     public const int ShopVip = 6;
 }
 
-public enum PayType
-{
-    Diamond = 1,
-}
-
 // Weights of a packed message type: type = main type x 100 + (config id x 100 + subtype). The main
 // type is a multiple of 100, so the bracket is the remainder modulo OneTimeGiftSnWeight; types up
 // to OneMesaageTypeWeigth are plain.
