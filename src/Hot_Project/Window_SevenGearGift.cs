@@ -113,7 +113,7 @@ namespace Hot_Project
 
         private void UpdateData()
         {
-            this.m_DGiftInfoList = HotGiftModel.GetGiftInfoList((int)EnScrollOfferType.LEVEL_SEVEN_GEAR_GIFT, this.mParam.giftSubType,this.mParam.giftSubType2);
+            this.m_DGiftInfoList = HotGiftModel.GetGiftInfoList(HotGiftType.SevenGearGift, this.mParam.giftSubType,this.mParam.giftSubType2);
             // A null or empty list changes nothing, so a refresh keeps the tiers and header from
             // the previous data.
             if (m_DGiftInfoList != null && m_DGiftInfoList.Count > 0)
@@ -346,7 +346,7 @@ namespace Hot_Project
                 this.GameButton_VoucherBuy.gameObject.SetActive(false);
                 return;
             }
-            if (this.m_ShopGemsItem.sellType == (int)EnShopGemsType.GEMS_TYPE_PAY)
+            if (this.m_ShopGemsItem.sellType == (int)SellType.Normal)
             {
                 if (PlayerModel.Instance.IsUseVoucherPay(this.m_ShopGemsItem.voucherPrice))
                 {
@@ -409,7 +409,7 @@ namespace Hot_Project
 
         public void SetItemButtons()
         {
-            if (this.m_ShopGemsItem.sellType == (int)EnShopGemsType.GEMS_TYPE_PAY)
+            if (this.m_ShopGemsItem.sellType == (int)SellType.Normal)
             {
                 this.GameButton_Pay.gameObject.SetActive(true);
                 this.GameButton_Free.gameObject.SetActive(false);
@@ -528,26 +528,26 @@ namespace Hot_Project
                         {
                             if (dDropInfo.diamond > 0)
                             {
-                                CreateAwardItem(content, (int)EnumAwardType.ITEM_BONUS_TYPE_CURRENCE, (int)ResourceType.DIAMOND, dDropInfo.diamond, scale);
+                                CreateAwardItem(content, (int)ItemType.ItemType_CURRENCY, (int)ResourceType.DIAMOND, dDropInfo.diamond, scale);
                             }
                             if (dDropInfo.food > 0)
                             {
-                                CreateAwardItem(content, (int)EnumAwardType.ITEM_BONUS_TYPE_CURRENCE, (int)ResourceType.FOOD, dDropInfo.food, scale);
+                                CreateAwardItem(content, (int)ItemType.ItemType_CURRENCY, (int)ResourceType.FOOD, dDropInfo.food, scale);
                             }
 
                             if (dDropInfo.iron > 0)
                             {
-                                CreateAwardItem(content, (int)EnumAwardType.ITEM_BONUS_TYPE_CURRENCE, (int)ResourceType.IRON, dDropInfo.iron, scale);
+                                CreateAwardItem(content, (int)ItemType.ItemType_CURRENCY, (int)ResourceType.IRON, dDropInfo.iron, scale);
                             }
 
                             if (dDropInfo.farmer > 0)
                             {
-                                CreateAwardItem(content, (int)EnumAwardType.ITEM_BONUS_TYPE_CURRENCE, (int)ResourceType.RECRUIT, dDropInfo.farmer, scale);
+                                CreateAwardItem(content, (int)ItemType.ItemType_CURRENCY, (int)ResourceType.RECRUIT, dDropInfo.farmer, scale);
                             }
 
                             if (dDropInfo.exp > 0)
                             {
-                                CreateAwardItem(content, (int)EnumAwardType.ITEM_BONUS_TYPE_ITEM, (int)EnumItem.PLAYEREXP, dDropInfo.exp, scale);
+                                CreateAwardItem(content, (int)ItemType.ItemTypeMaterial, (int)EnumItem.PLAYEREXP, dDropInfo.exp, scale);
                             }
 
                             for (int i = 0; i < dDropInfo.bonus.Count; i++)
@@ -575,27 +575,27 @@ namespace Hot_Project
                                     isCreate = true;
                                     // The featured cell always uses a fixed scale of 1.2 instead
                                     // of the configured onlySize.
-                                    this.PosRewardItem.SetItemData((int)EnumAwardType.ITEM_BONUS_TYPE_CURRENCE, (int)ResourceType.DIAMOND, dDropInfo.diamond, 1.2f);
+                                    this.PosRewardItem.SetItemData((int)ItemType.ItemType_CURRENCY, (int)ResourceType.DIAMOND, dDropInfo.diamond, 1.2f);
                                 }
                             }
                             if (dDropInfo.food > 0)
                             {
-                                CreateAwardItem(content, (int)EnumAwardType.ITEM_BONUS_TYPE_CURRENCE, (int)ResourceType.FOOD, dDropInfo.food, scale);
+                                CreateAwardItem(content, (int)ItemType.ItemType_CURRENCY, (int)ResourceType.FOOD, dDropInfo.food, scale);
                             }
 
                             if (dDropInfo.iron > 0)
                             {
-                                CreateAwardItem(content, (int)EnumAwardType.ITEM_BONUS_TYPE_CURRENCE, (int)ResourceType.IRON, dDropInfo.iron, scale);
+                                CreateAwardItem(content, (int)ItemType.ItemType_CURRENCY, (int)ResourceType.IRON, dDropInfo.iron, scale);
                             }
 
                             if (dDropInfo.farmer > 0)
                             {
-                                CreateAwardItem(content, (int)EnumAwardType.ITEM_BONUS_TYPE_CURRENCE, (int)ResourceType.RECRUIT, dDropInfo.farmer, scale);
+                                CreateAwardItem(content, (int)ItemType.ItemType_CURRENCY, (int)ResourceType.RECRUIT, dDropInfo.farmer, scale);
                             }
 
                             if (dDropInfo.exp > 0)
                             {
-                                CreateAwardItem(content, (int)EnumAwardType.ITEM_BONUS_TYPE_ITEM, (int)EnumItem.PLAYEREXP, dDropInfo.exp, scale);
+                                CreateAwardItem(content, (int)ItemType.ItemTypeMaterial, (int)EnumItem.PLAYEREXP, dDropInfo.exp, scale);
                             }
 
                             for (int i = 0; i < dDropInfo.bonus.Count; i++)
@@ -639,7 +639,7 @@ namespace Hot_Project
                                 if (PosRewardItem != null)
                                 {
                                     isCreate = true;
-                                    this.PosRewardItem.SetItemData((int)EnumAwardType.ITEM_BONUS_TYPE_CURRENCE, (int)ResourceType.DIAMOND, dDropInfo.diamond, 1.2f);
+                                    this.PosRewardItem.SetItemData((int)ItemType.ItemType_CURRENCY, (int)ResourceType.DIAMOND, dDropInfo.diamond, 1.2f);
                                 }
                             }
                             if (dDropInfo.food > 0)
@@ -647,11 +647,11 @@ namespace Hot_Project
                                 tempCount += 1;
                                 if (tempCount > 2)
                                 {
-                                    CreateAwardItem(contentAddition, (int)EnumAwardType.ITEM_BONUS_TYPE_CURRENCE, (int)ResourceType.FOOD, dDropInfo.food, scale);
+                                    CreateAwardItem(contentAddition, (int)ItemType.ItemType_CURRENCY, (int)ResourceType.FOOD, dDropInfo.food, scale);
                                 }
                                 else
                                 {
-                                    CreateAwardItem(content, (int)EnumAwardType.ITEM_BONUS_TYPE_CURRENCE, (int)ResourceType.FOOD, dDropInfo.food, scale);
+                                    CreateAwardItem(content, (int)ItemType.ItemType_CURRENCY, (int)ResourceType.FOOD, dDropInfo.food, scale);
                                 }
                             }
 
@@ -660,11 +660,11 @@ namespace Hot_Project
                                 tempCount += 1;
                                 if (tempCount > 2)
                                 {
-                                    CreateAwardItem(contentAddition, (int)EnumAwardType.ITEM_BONUS_TYPE_CURRENCE, (int)ResourceType.IRON, dDropInfo.iron, scale);
+                                    CreateAwardItem(contentAddition, (int)ItemType.ItemType_CURRENCY, (int)ResourceType.IRON, dDropInfo.iron, scale);
                                 }
                                 else
                                 {
-                                    CreateAwardItem(content, (int)EnumAwardType.ITEM_BONUS_TYPE_CURRENCE, (int)ResourceType.IRON, dDropInfo.iron, scale);
+                                    CreateAwardItem(content, (int)ItemType.ItemType_CURRENCY, (int)ResourceType.IRON, dDropInfo.iron, scale);
                                 }
                             }
 
@@ -673,11 +673,11 @@ namespace Hot_Project
                                 tempCount += 1;
                                 if (tempCount > 2)
                                 {
-                                    CreateAwardItem(contentAddition, (int)EnumAwardType.ITEM_BONUS_TYPE_CURRENCE, (int)ResourceType.RECRUIT, dDropInfo.farmer, scale);
+                                    CreateAwardItem(contentAddition, (int)ItemType.ItemType_CURRENCY, (int)ResourceType.RECRUIT, dDropInfo.farmer, scale);
                                 }
                                 else
                                 {
-                                    CreateAwardItem(content, (int)EnumAwardType.ITEM_BONUS_TYPE_CURRENCE, (int)ResourceType.RECRUIT, dDropInfo.farmer, scale);
+                                    CreateAwardItem(content, (int)ItemType.ItemType_CURRENCY, (int)ResourceType.RECRUIT, dDropInfo.farmer, scale);
                                 }
                             }
 
@@ -686,11 +686,11 @@ namespace Hot_Project
                                 tempCount += 1;
                                 if (tempCount > 2)
                                 {
-                                    CreateAwardItem(contentAddition, (int)EnumAwardType.ITEM_BONUS_TYPE_ITEM, (int)EnumItem.PLAYEREXP, dDropInfo.exp, scale);
+                                    CreateAwardItem(contentAddition, (int)ItemType.ItemTypeMaterial, (int)EnumItem.PLAYEREXP, dDropInfo.exp, scale);
                                 }
                                 else
                                 {
-                                    CreateAwardItem(content, (int)EnumAwardType.ITEM_BONUS_TYPE_ITEM, (int)EnumItem.PLAYEREXP, dDropInfo.exp, scale);
+                                    CreateAwardItem(content, (int)ItemType.ItemTypeMaterial, (int)EnumItem.PLAYEREXP, dDropInfo.exp, scale);
                                 }
                             }
 
@@ -748,7 +748,7 @@ namespace Hot_Project
         {
             // A free claim is only sent for tiers that are not paid. A paid tier reaching this
             // handler sends nothing.
-            if (this.m_ShopGemsItem != null && m_ShopGemsItem.sellType != (int)EnShopGemsType.GEMS_TYPE_PAY)
+            if (this.m_ShopGemsItem != null && m_ShopGemsItem.sellType != (int)SellType.Normal)
             {
                 CSBuyNoRechargeGift request = new CSBuyNoRechargeGift();
                 request.sn = this.m_ShopGemsItem.sn;
@@ -758,7 +758,7 @@ namespace Hot_Project
 
         private void BuyCollection(ShopGemsItem shopGemsItem, ConfSell confSell)
         {
-            if (shopGemsItem != null && shopGemsItem.sellType == (int)EnShopGemsType.GEMS_TYPE_PAY)
+            if (shopGemsItem != null && shopGemsItem.sellType == (int)SellType.Normal)
             {
                 // When running in the Unity editor, a GM line-pay command with the item sn is sent
                 // as well. The normal recharge order below is still requested.

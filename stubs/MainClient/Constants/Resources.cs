@@ -1,34 +1,25 @@
 // Stand-in for the main client's item, resource and reward type enums; members as the code names them.
 
+// Bonus kinds as the award cells read them: 1 a currency (its ids are ResourceType), 2 an item, 3
+// a hero, 4 a troop, 5 a head, 6 an artifact. material is a ConfItem type and BalanceToken a token
+// id.
 public enum ItemType
 {
     ItemType_CURRENCY = 1,
-    BalanceToken = 2,
-    Exp = 3,
-    Item = 4,
-    ItemTypeArtifact = 5,
-    ItemTypeAvatar = 6,
-    ItemTypeHero = 7,
-    ItemTypeMaterial = 8,
-    ItemTypeSoldier = 9,
-    material = 10,
+    ItemTypeMaterial = 2,
+    ItemTypeHero = 3,
+    ItemTypeSoldier = 4,
+    ItemTypeAvatar = 5,
+    ItemTypeArtifact = 6,
+    BalanceToken = 7,
+    material = 8,
 }
 
-public enum EnumAwardType
-{
-    ITEM_BONUS_TYPE_CURRENCE = 1,
-    ITEM_BONUS_TYPE_ITEM = 2,
-}
-
+// Item sns: 4010 the alliance GVE energy item, 4011 the infinite tower energy item.
 public enum ItemId
 {
-    ACTIONPOINT = 1,
-    InfiniteEnergy = 2,
-}
-
-public enum FakeAwardItemType
-{
-    DIAMOND = 1,
+    ACTIONPOINT = 4010,
+    InfiniteEnergy = 4011,
 }
 
 public enum eHarvestType
@@ -47,31 +38,9 @@ public enum ItemStarType
     StarType_5 = 5,
 }
 
-public enum HotBattlepassRewardTypeEnum
-{
-    GameResource = 1,
-    Head = 2,
-    Hero = 3,
-    Item = 4,
-    Troop = 5,
-}
-
-public enum GiftVirtualType
-{
-    Gold = 1,
-}
-
 public enum EnumItem
 {
     PLAYEREXP = 1,
-}
-
-public enum CommonRewardType
-{
-    COMMON_REWARD_HEAD_FRAME = 1,
-    COMMON_REWARD_HERO = 2,
-    COMMON_REWARD_ITEM = 3,
-    COMMON_REWARD_TROOP = 4,
 }
 
 public enum ItemFromWhereType
