@@ -116,7 +116,7 @@ namespace Hot_Project
                         {
                             var bonusItem = new DBonus()
                             {
-                                type = (int)RewardType.Resource,
+                                type = (int)ItemType.ItemType_CURRENCY,
                                 amountType = (int)ResourceType.DIAMOND,
                                 amount = 10000,
                             };
@@ -126,7 +126,7 @@ namespace Hot_Project
                         {
                             var bonusItem = new DBonus()
                             {
-                                type = (int)RewardType.Resource,
+                                type = (int)ItemType.ItemType_CURRENCY,
                                 amountType = (int)ResourceType.FOOD,
                                 amount = 10000,
                             };
@@ -136,7 +136,7 @@ namespace Hot_Project
                         {
                             var bonusItem = new DBonus()
                             {
-                                type = (int)RewardType.Resource,
+                                type = (int)ItemType.ItemType_CURRENCY,
                                 amountType = (int)ResourceType.IRON,
                                 amount = 10000,
                             };
@@ -146,7 +146,7 @@ namespace Hot_Project
                         {
                             var bonusItem = new DBonus()
                             {
-                                type = (int)RewardType.Resource,
+                                type = (int)ItemType.ItemType_CURRENCY,
                                 amountType = (int)ResourceType.RECRUIT,
                                 amount = 10000,
                             };
@@ -156,7 +156,7 @@ namespace Hot_Project
                         {
                             var bonusItem = new DBonus()
                             {
-                                type = (int)RewardType.Resource,
+                                type = (int)ItemType.ItemType_CURRENCY,
                                 amountType = (int)ResourceType.EXP,
                                 amount = 10000,
                             };
@@ -683,7 +683,7 @@ namespace Hot_Project
                         , new Window_ChampionShipBoxGetRewardScript.Param()
                         {
                             FromRewardType = fromRewardType,
-                            DDropInfo = msg.dropInfo.ConvertToMain<DDropInfo>(),
+                            DDropInfo = MsgUtil.ConvertToMain<DDropInfo>(msg.dropInfo),
                         });
                 }
                 else

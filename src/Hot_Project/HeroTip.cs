@@ -710,7 +710,7 @@ namespace Hot_Project
 
             // Attack bonus is the computed attack minus base attack. 1200 - 1000 is shown as
             // "+200".
-            int numAtk = HotBattleUtils.getAtk(data) - data.getAtk();
+            int numAtk = HotBattleUtils.getAtk(data, false) - data.getAtk();
             if (numAtk > 0)
             {
                 AtkCurTxt.text = string.Format("+{0}", numAtk);
@@ -1149,7 +1149,7 @@ namespace Hot_Project
             DefendTotalTxt.text = string.Format("{0}", data.getDef());
 
 
-            int numAtk = HotBattleUtils.getAtk(data)-data.getAtk();
+            int numAtk = HotBattleUtils.getAtk(data, false)-data.getAtk();
             if (numAtk > 0)
             {
                 AtkCurTxt.text = string.Format("+{0}", numAtk);

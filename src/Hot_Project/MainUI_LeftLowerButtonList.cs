@@ -217,7 +217,7 @@ namespace Hot_Project
                     var l = la[i];
                     // 限时礼包删除等概率宝箱礼包类型的显示
                     ConfSell commonData = null;
-                    if (ConfSell.GetConfig(l.sn, ref commonData))
+                    if (ConfSell.GetConfig(l.sn, out commonData))
                     {
                         // Custom activity gifts are skipped here because the CustomGiftModel
                         // blocks after the calendar loop show them.
@@ -240,7 +240,7 @@ namespace Hot_Project
                     
                     // The config is looked up again because the first lookup may have failed. In
                     // that case the gift is skipped here.
-                    if (ConfSell.GetConfig(l.sn, ref commonData))
+                    if (ConfSell.GetConfig(l.sn, out commonData))
                     {
                         var type = commonData.type;
                         // These types are never shown from the gift list. Calendar and alliance
@@ -365,7 +365,7 @@ namespace Hot_Project
                                     confId = Singleton<ActivityModel>.Instance.todayCalendarGiftDic[kv.Key].sn;
                                 }
                                 ConfSell commonData = null;
-                                if (ConfSell.GetConfig(confId, ref commonData))
+                                if (ConfSell.GetConfig(confId, out commonData))
                                 {
                                     callBackButton.SetData(null,commonData, remainSeconds);
                                 }
@@ -380,7 +380,7 @@ namespace Hot_Project
                             }
 
                             ConfSell commonData = null;
-                            if(ConfSell.GetConfig(confId, ref commonData))
+                            if(ConfSell.GetConfig(confId, out commonData))
                             {
                                 // Here a button is created only when today's config resolves,
                                 // unlike the branch above, which activates an existing button
@@ -532,7 +532,7 @@ namespace Hot_Project
                 }
                 
                 ConfSell commonData = null;
-                if (!ConfSell.GetConfig(l.sn, ref commonData))
+                if (!ConfSell.GetConfig(l.sn, out commonData))
                 {
                     continue;
                 }

@@ -125,7 +125,7 @@ namespace Hot_Project
                 {
                     MatchItem nitem = HotSingleton<SysModel>.Instance.getItem(i, j);
                     MatchItemHotProxy nitemProxy = Singleton<SysModelHotProxy>.Instance.GetItem(i, j);
-                    nitemProxy._Type = nitem._Type;
+                    nitemProxy._type = nitem._Type;
                 }
             }
         }

@@ -3,6 +3,15 @@
 using System;
 using System.Collections.Generic;
 
+public partial class RedDotModel : Singleton<RedDotModel>
+{
+    /// <summary>Red dot ids.</summary>
+    public static class RedPointType
+    {
+        public const int HeroList = 1;
+    }
+}
+
 /// <summary>A model that keeps the player's records of one kind by id.</summary>
 public abstract class DataModel<TModel, TData> : Singleton<TModel> where TModel : class, new() where TData : class
 {

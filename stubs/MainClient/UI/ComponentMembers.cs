@@ -24,6 +24,7 @@ public partial class AwardItemScript1 {
         Type = type; ItemId = itemId; Count = (int)count; Scale = scale; gameObject.SetActive(true);
     }
     public void SetData(int type, int itemId, long count) { SetItemData(type, itemId, count); }
+    public void SetData(int type, int itemId, long count, int order, float scale = 1, int extra = 0) { SetItemData(type, itemId, count, scale); }
     public void Hide() { gameObject.SetActive(false); }
 }
 
@@ -113,7 +114,7 @@ public partial class ScreenMoveCtl {
     public Vector2 Point; public MoveParam moveParam = new MoveParam();
     public bool IsScale, IsCanMove = true, Open;
     public float CurrentScale = 1;
-    public ScreenMoveCtl(GameObject root, Vector2 scaleRange, Vector2 xRange, Vector2 yRange, float speed) { Root = root; ScaleRange = scaleRange; XRange = xRange; YRange = yRange; Speed = speed; }
+    public ScreenMoveCtl(RectTransform root, Vector2 scaleRange, Vector2 xRange, Vector2 yRange, float speed) { Root = root.gameObject; ScaleRange = scaleRange; XRange = xRange; YRange = yRange; Speed = speed; }
     public void SetScale(float scale) { CurrentScale = Mathf.Clamp(scale, ScaleRange.x, ScaleRange.y); }
     public void UpdatePosition(bool animate, bool clamp) { }
     public void OnOpen() { Open = true; }
@@ -272,10 +273,9 @@ public partial class UIEventListener : MonoBehaviour {
     public delegate void VoidDelegate(GameObject go);
     public delegate void ParamDelegate(GameObject go, object parameter);
     public delegate void EventDelegate(GameObject go, UnityEngine.EventSystems.PointerEventData eventData);
-    public VoidDelegate onClick, onDown, onUp;
+    public VoidDelegate onClick, onDown, onUp, onBeginDrag;
     public ParamDelegate onClickWithParam;
     public EventDelegate onDownEvent, onUpEvent, onDrag;
-    public Action onBeginDrag;
     public object parameter;
     public static UIEventListener Get(GameObject go) { return UnityUtil.TouchComponent<UIEventListener>(go); }
     public static UIEventListener Get(GameObject go, object parameter) { var l = Get(go); l.parameter = parameter; return l; }

@@ -51,6 +51,7 @@ public static partial class DateUtils
 public static partial class CollectionUtils
 {
     public static bool IsValid(string text) { return !string.IsNullOrEmpty(text); }
+    public static bool IsValid<T>(System.Collections.Generic.ICollection<T> list) { return list != null && list.Count > 0; }
 }
 
 namespace msg

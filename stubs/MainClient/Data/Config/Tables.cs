@@ -17,7 +17,8 @@ public partial class ConfActiveInfo : ConfTable<ConfActiveInfo>
         needLevel, nextSn, rewardID, score, showID, showNumber, showType, specialAttackId, stage,
         stageSE, teamId, unlock, victoryQuestData, winQuestData;
     public int[] bossList, choseBuff, enemyList;
-    public string basicIcon, extraIcon, name, unlockTime;
+    public string basicIcon, name, unlockTime;
+    public string[] extraIcon;
 }
 
 public partial class ConfActiveList : ConfTable<ConfActiveList>
@@ -199,9 +200,9 @@ public partial class ConfBuilding : ConfTable<ConfBuilding>
 public partial class ConfChampionship : ConfTable<ConfChampionship>
 {
     public bool isStageReward;
-    public int cityLevel, rankGroup, rankWorldGroup, reward_points, scoreLimit, uiBackground;
+    public int cityLevel, rankGroup, rankWorldGroup, reward_points, scoreLimit;
     public int[] rewardStageDropID, rewardStageReqScore, taskID;
-    public string Ranking_List_desc, taskIcon, title, titleColor1, uiActive_icon, uiActive_name,
+    public string Ranking_List_desc, taskIcon, title, titleColor1, uiActive_icon, uiActive_name, uiBackground,
         uiIntroduction_tips, uiOperation_tips, uiSpineid, uiSpineid_x, uiSpineid_y;
     public string[] rewardStageIcon;
 }

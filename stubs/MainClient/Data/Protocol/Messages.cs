@@ -200,6 +200,7 @@ namespace msg
         [ProtoMember(1)] public int sn { get; set; }
         [ProtoMember(2)] public int buyedAmount { get; set; }
         [ProtoMember(3)] public long dispearTime { get; set; }
+        public bool dispearTimeSpecified { get { return dispearTime != 0; } }
         [ProtoMember(4)] public DDropInfo dropInfo { get; set; }
     }
 
@@ -358,12 +359,14 @@ namespace msg
         [ProtoMember(7)] public List<DMatchHero> heros { get; set; } = new List<DMatchHero>();
         [ProtoMember(8)] public int globalRank { get; set; }
         [ProtoMember(9)] public long leagueId { get; set; }
+        public bool leagueIdSpecified { get { return leagueId != 0; } }
         [ProtoMember(10)] public string leagueName { get; set; }
         [ProtoMember(11)] public int banner { get; set; }
         [ProtoMember(12)] public int bannerBack { get; set; }
         [ProtoMember(13)] public int rank { get; set; }
         [ProtoMember(14)] public long joinTime { get; set; }
         [ProtoMember(15)] public long lastActiveTime { get; set; }
+        public bool lastActiveTimeSpecified { get { return lastActiveTime != 0; } }
         [ProtoMember(16)] public long avatarInfo { get; set; }
     }
 
@@ -406,6 +409,7 @@ namespace msg
         [ProtoMember(10)] public List<DSummonOptionalInfo> optionInfoList { get; set; } = new List<DSummonOptionalInfo>();
         [ProtoMember(11)] public int leftDragoniaBoxs { get; set; }
         [ProtoMember(12)] public string version { get; set; }
+        public bool versionSpecified { get { return version != null; } }
         [ProtoMember(13)] public int leftDreamBoxs { get; set; }
         [ProtoMember(14)] public int leftSuperElementBoxs { get; set; }
         [ProtoMember(15)] public int leftGemBoxs { get; set; }
