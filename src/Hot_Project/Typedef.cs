@@ -23,6 +23,7 @@ namespace Hot_Project
         AS_ShowAdd = 4,
         AS_ShowEmpty = 5,
         AS_EditOther = 6,
+        AS_ShowLock = 7,
     }
 
     public enum AssistLimitType : int
