@@ -66,8 +66,10 @@ public partial class RedDotManager : Singleton<RedDotManager> {
     readonly Dictionary<int, int> points = new Dictionary<int, int>();
     readonly Dictionary<int, List<RedDot>> dots = new Dictionary<int, List<RedDot>>();
     public int GetPoint(int id) { return points.TryGetValue(id, out var n) ? n : 0; }
-    public void SetPoint(int id, int count, int extra = 0) {
-        points[id] = count;
+    // opt 1 adds count to the point, 2 takes it off, anything else sets it.
+    public void SetPoint(int id, int count, int opt = 0) {
+        points[id] = opt == 1 ? GetPoint(id) + count : opt == 2 ? GetPoint(id) - count : count;
+        count = points[id];
         if (dots.TryGetValue(id, out var list)) foreach (var d in list) d.RefreshPoint(count);
     }
     public void AddPoint(int id, RedDot dot) {

@@ -1,0 +1,67 @@
+using System;
+using System.Reflection;
+using Hot_Project;
+using HotMsg;
+using Utils;
+using Xunit;
+
+// Hero updates through the project's message handler: the hero stores and the hero-list red dot.
+[Collection("Start")]
+public class W0Tests {
+    static void Call(string name) {
+        typeof(hot.hotApp).GetMethod(name, BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
+    }
+
+    public W0Tests() {
+        ConfigUtil.Folder = System.IO.Path.Combine(AppContext.BaseDirectory, "Config");
+        Call("Init");
+    }
+
+    static int HeroListDot() { return RedDotManager.Instance.GetPoint(RedDotModel.RedPointType.HeroList); }
+
+    // Each new hero raises the hero-list red dot by one; a hero seen before leaves it alone.
+    [Fact]
+    public void NewHeroesRaiseTheHeroListRedDotByOneEach() {
+        Call("InitMessageManager");
+        try {
+            int before = HeroListDot();
+            var update = new SCHeroUpdate();
+            update.add.Add(new DHero { id = 91001, isNew = true });
+            update.add.Add(new DHero { id = 91002, isNew = true });
+            update.add.Add(new DHero { id = 91003, isNew = false });
+            MsgHandler.Dispatch(1502, update);
+            Assert.Equal(before + 2, HeroListDot());
+            Assert.True(HeroModel.Instance.ContainsKey(91003));
+            Assert.True(EditTeamNewModel.Instance.BalanceHeroData.ContainsKey(91003));
+        } finally {
+            Call("ReleaseAll");
+        }
+    }
+
+    // Adds run before deletes, so a hero added and deleted in one update is gone from both stores.
+    [Fact]
+    public void HeroAddedAndDeletedInOneUpdateIsRemovedFromBothStores() {
+        Call("InitMessageManager");
+        try {
+            var update = new SCHeroUpdate();
+            update.add.Add(new DHero { id = 91011 });
+            update.del.Add(91011);
+            MsgHandler.Dispatch(1502, update);
+            Assert.False(HeroModel.Instance.ContainsKey(91011));
+            Assert.False(EditTeamNewModel.Instance.BalanceHeroData.ContainsKey(91011));
+        } finally {
+            Call("ReleaseAll");
+        }
+    }
+
+    // An update of another message type is refused with InvalidCastException.
+    [Fact]
+    public void HeroUpdateOfAnotherTypeIsRefused() {
+        Call("InitMessageManager");
+        try {
+            Assert.Throws<InvalidCastException>(() => MsgHandler.Dispatch(1502, new SCRaidContestInit()));
+        } finally {
+            Call("ReleaseAll");
+        }
+    }
+}
