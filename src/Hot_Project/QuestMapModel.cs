@@ -839,7 +839,7 @@ namespace Hot_Project
                         ScreenManager.ShowScreen((int)ScreenID.Battle, new System.Collections.Hashtable()
                         {
                             {"Data",levelSN},
-                            {"battleType",(int)BattleType.Active},
+                            {"battleType",(int)BattleLogic.BattleType.QUEST_ACTIVITY_LEVEL},
                         });
                     }
                 });
@@ -877,7 +877,7 @@ namespace Hot_Project
                         ScreenManager.ShowScreen((int)ScreenID.Battle, new System.Collections.Hashtable()
                         {
                             {"Data",levelSN},
-                            {"battleType",(int)BattleType.FamilyQuest},
+                            {"battleType",(int)BattleLogic.BattleType.FAMILY_QUEST},
                         });
                     }
                 });
@@ -925,7 +925,7 @@ namespace Hot_Project
                         ScreenManager.ShowScreen((int)ScreenID.Battle, new System.Collections.Hashtable()
                         {
                             {"Data",levelSN},
-                            {"battleType",(int)BattleType.ActiveBabelLevel},
+                            {"battleType",(int)BattleLogic.BattleType.QUEST_BABYLONTOWER},
                         }
                           );
                     }
@@ -969,7 +969,7 @@ namespace Hot_Project
                         ScreenManager.ShowScreen((int)ScreenID.Battle, new System.Collections.Hashtable()
                         {
                             {"Data",levelSN},
-                            {"battleType",(int)BattleType.ActiveBabelNewLevel},
+                            {"battleType",(int)BattleLogic.BattleType.QUEST_BABYLONTOWER_NEW},
                         }
                           );
                     }
@@ -1012,7 +1012,7 @@ namespace Hot_Project
                         ScreenManager.ShowScreen((int)ScreenID.Battle, new System.Collections.Hashtable()
                         {
                             {"Data",levelSN},
-                            {"battleType",(int)BattleType.InfiniteTower},
+                            {"battleType",(int)BattleLogic.BattleType.QUEST_INFINITE_TOWER},
                         }
                           );
                     }
@@ -1067,7 +1067,7 @@ namespace Hot_Project
                         ScreenManager.ShowScreen((int)ScreenID.Battle, new System.Collections.Hashtable()
                         {
                             {"Data",levelSN},
-                            {"battleType",(int)BattleType.NewPVELevel},
+                            {"battleType",(int)BattleLogic.BattleType.NEW_PVE_BATTLE},
                         }
                           );
                     }

@@ -1356,7 +1356,7 @@ namespace Hot_Project
             {
                 UIFaceManager.Hide();
                 ScreenManager.ShowScreen((int)ScreenID.Battle,
-                    ToolFuncs.HashMap("Data", HotSingleton<BattleServerModel>.Instance.dStageLevelBattle.levelId, "battleType", (int)BattleType.PVE_MAIN_LEVEL));
+                    ToolFuncs.HashMap("Data", HotSingleton<BattleServerModel>.Instance.dStageLevelBattle.levelId, "battleType", (int)BattleLogic.BattleType.STAGE_LEVEL));
                 if (Singleton<GuideManager>.Instance.IsGuide)
                 {                    
                     Singleton<GuideManager>.Instance.Next();
@@ -1387,7 +1387,7 @@ namespace Hot_Project
             {
                 UIFaceManager.Hide();
                 ScreenManager.ShowScreen((int)ScreenID.Battle, ToolFuncs.HashMap("Data", HotSingleton<BattleServerModel>.Instance.TitanLevelId,
-                    "battleType", (int) BattleType.TITAN_BOSS));
+                    "battleType", (int) BattleLogic.BattleType.ALLIANCE_TITAN));
             });
         }
 
@@ -1439,7 +1439,7 @@ namespace Hot_Project
                 // id.
                 ScreenManager.ShowScreen((int)ScreenID.Battle,
                     ToolFuncs.HashMap("Data", m_QuestBattleLevelId, 
-                        "battleType", (int)BattleType.PVE_NEWBIE_QUEST));
+                        "battleType", (int)BattleLogic.BattleType.NEWBIE_BATTLE));
             });
         }
 
@@ -1457,7 +1457,7 @@ namespace Hot_Project
                 UIFaceManager.Hide();
                 ScreenManager.ShowScreen((int)ScreenID.Battle,
                     ToolFuncs.HashMap("Data", m_QuestBattleLevelId, 
-                        "battleType", (int)BattleType.PVE_QUEST));
+                        "battleType", (int)BattleLogic.BattleType.STAGE_LEVEL));
             });
         }
 

@@ -302,7 +302,7 @@ namespace Hot_Project
                     UnityUtil.SetFrameOut(2, () => {
                         UIFaceManager.Hide();
                         WindowManager.HideAllWindow();
-                        ScreenManager.ShowScreen(ScreenID.Battle, ToolFuncs.HashMap("Data", levelId, "battleType", BattleType.Raids3V3));
+                        ScreenManager.ShowScreen(ScreenID.Battle, ToolFuncs.HashMap("Data", levelId, "battleType", BattleLogic.BattleType.TOURNAMENT_BATTLE));
                     });
                 }
             }

@@ -505,7 +505,7 @@ namespace Hot_Project
                             },
                             OnBeforeBattle = () =>
                             {
-                                ScreenManager.ShowScreen(ScreenID.Battle, ToolFuncs.HashMap("Data", levelSn, "battleType", BattleType.ChampionBattle));
+                                ScreenManager.ShowScreen(ScreenID.Battle, ToolFuncs.HashMap("Data", levelSn, "battleType", BattleLogic.BattleType.QUEST_ACTIVITY_LEVEL));
                             }
                         });
                         return;
@@ -545,7 +545,7 @@ namespace Hot_Project
                             },
                             OnBeforeBattle = () =>
                             {
-                                ScreenManager.ShowScreen(ScreenID.Battle, ToolFuncs.HashMap("Data", levelSn, "battleType", BattleType.ChampionBattle));
+                                ScreenManager.ShowScreen(ScreenID.Battle, ToolFuncs.HashMap("Data", levelSn, "battleType", BattleLogic.BattleType.QUEST_ACTIVITY_LEVEL));
                             }
                         });
                         return;
@@ -593,7 +593,7 @@ namespace Hot_Project
                             },
                             OnBeforeBattle = () =>
                             {
-                                ScreenManager.ShowScreen(ScreenID.Battle, ToolFuncs.HashMap("Data", levelSn, "battleType", BattleType.ChampionBattle));
+                                ScreenManager.ShowScreen(ScreenID.Battle, ToolFuncs.HashMap("Data", levelSn, "battleType", BattleLogic.BattleType.QUEST_ACTIVITY_LEVEL));
                             }
                         });
 
