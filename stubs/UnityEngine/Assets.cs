@@ -36,7 +36,6 @@ namespace UnityEngine {
         public Shader shader { get; set; } = new Shader();
         public void SetFloat(string name, float value) { props[name] = value; }
         public void SetColor(string name, Color value) { props[name] = value; }
-        public void SetColor(int id, Color value) { props["@" + id] = value; }
         public void EnableKeyword(string keyword) { props["#" + keyword] = true; }
         public void DisableKeyword(string keyword) { props.Remove("#" + keyword); }
         public float GetFloat(string name) { return props.TryGetValue(name, out var v) && v is float f ? f : 0; }

@@ -93,8 +93,6 @@ public static partial class PoolInstantiater {
     }
     public static GameObject GetPoolObject(string name, Vector3 position, bool active, bool autoRecycle, float scale, bool isUI, int sortOrder,
         List<UnityEngine.Object> loaded) { return Get(name, position); }
-    public static void UnSpawn(bool now, GameObject go, float delay = 0) { UnSpawn(go); }
-    public static void UnSpawn(bool now, GameObject go, Transform parent, bool keepActive) { UnSpawn(go); }
     public static void AddPoolSpineObj(GameObject go) { UnSpawn(go); }
     public static void AddPoolEff(GameObject go) { UnSpawn(go); }
 }

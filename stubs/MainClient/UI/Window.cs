@@ -67,7 +67,6 @@ public partial class UIView {
         StopAllCoroutine();
         UnityEngine.Object.Destroy(ViewRoot);
     }
-    public void Dispose(object param) { Dispose(); }
     public virtual void OnBack() { }
     protected virtual void OnInit() { }
     protected virtual void OnData() { }
