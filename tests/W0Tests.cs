@@ -5,7 +5,8 @@ using HotMsg;
 using Utils;
 using Xunit;
 
-// Hero updates through the project's message handler: the hero stores and the hero-list red dot.
+// Hero updates through the project's message handler (the hero stores and the hero-list red dot),
+// and the championship's rank rewards.
 [Collection("Start")]
 public class W0Tests {
     static void Call(string name) {
@@ -63,5 +64,25 @@ public class W0Tests {
         } finally {
             Call("ReleaseAll");
         }
+    }
+
+    // A rank tier's reward lists each resource of its drop as currency showing 10000, before the
+    // item bonuses, and keeps only the first three; a rank past every tier gets nothing.
+    [Fact]
+    public void RankRewardListsResourcesFirstAndKeepsThree() {
+        ConfChampionship.Add(new ConfChampionship { sn = 9301, rankGroup = 9301 });
+        ConfChampionshipRank.Add(new ConfChampionshipRank { sn = 9301, rewardGrop = 9301, rankMax = 10, dropID = 9301 });
+        ConfDrops.Add(new ConfDrops { sn = 9301, gemMax = 5, ironMax = 3, sureItem = new[] { 4010, 4011 }, itemNum = new[] { 2, 1 } });
+        HotSingleton<ChampionshipModel>.Instance.ChampionShipData.championShipsn = 9301;
+
+        var bonuses = new ChampionRoomData { rank = 4 }.RankDropInfo(ChampionRankType.ROOMRANK);
+        Assert.Equal(3, bonuses.Count);
+        Assert.Equal((int)ItemType.ItemType_CURRENCY, bonuses[0].type);
+        Assert.Equal((int)ResourceType.DIAMOND, bonuses[0].amountType);
+        Assert.Equal(10000, bonuses[0].amount);
+        Assert.Equal((int)ResourceType.IRON, bonuses[1].amountType);
+        Assert.Equal(4010, bonuses[2].amountType);
+
+        Assert.Null(new ChampionRoomData { rank = 11 }.RankDropInfo(ChampionRankType.ROOMRANK));
     }
 }
