@@ -839,7 +839,7 @@ namespace Hot_Project
                         ScreenManager.ShowScreen((int)ScreenID.Battle, new System.Collections.Hashtable()
                         {
                             {"Data",levelSN},
-                            {"battleType",(int)BattleLogic.BattleType.QUEST_ACTIVITY_LEVEL},
+                            {"battleType",(int)BattleLogic.BattleType.QUEST_MONTH_RACE},
                         });
                     }
                 });
