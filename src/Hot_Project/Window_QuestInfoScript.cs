@@ -505,7 +505,7 @@ namespace Hot_Project
                             },
                             OnBeforeBattle = () =>
                             {
-                                ScreenManager.ShowScreen(ScreenID.Battle, ToolFuncs.HashMap("Data", levelSn, "battleType", BattleType.ChampionBattle));
+                                ScreenManager.ShowScreen(ScreenID.Battle, ToolFuncs.HashMap("Data", levelSn, "battleType", BattleLogic.BattleType.QUEST_ACTIVITY_LEVEL));
                             }
                         });
                         return;
@@ -545,7 +545,7 @@ namespace Hot_Project
                             },
                             OnBeforeBattle = () =>
                             {
-                                ScreenManager.ShowScreen(ScreenID.Battle, ToolFuncs.HashMap("Data", levelSn, "battleType", BattleType.ChampionBattle));
+                                ScreenManager.ShowScreen(ScreenID.Battle, ToolFuncs.HashMap("Data", levelSn, "battleType", BattleLogic.BattleType.QUEST_ACTIVITY_LEVEL));
                             }
                         });
                         return;
@@ -593,7 +593,7 @@ namespace Hot_Project
                             },
                             OnBeforeBattle = () =>
                             {
-                                ScreenManager.ShowScreen(ScreenID.Battle, ToolFuncs.HashMap("Data", levelSn, "battleType", BattleType.ChampionBattle));
+                                ScreenManager.ShowScreen(ScreenID.Battle, ToolFuncs.HashMap("Data", levelSn, "battleType", BattleLogic.BattleType.QUEST_ACTIVITY_LEVEL));
                             }
                         });
 
@@ -607,7 +607,7 @@ namespace Hot_Project
                     {
                         WindowMemoryManager.ShowWindow(Id, m_Param, WindowID.UI_EditTeamMain, new EditTeamParamMain
                         {
-                            OpenEditTeamType = (int)EditTeamOpenType.Newbie,
+                            OpenEditTeamType = (int)Window_EditTeam.OpenEditTeamType.FromNewbieQuest,
                             CombatLevelsID = questLevelInfo.Id,
                             teamId = Singleton<EditTeamNewModel>.Instance.LastPveAttackTeamId,
                             isFillItem = true,
@@ -619,7 +619,7 @@ namespace Hot_Project
 
                     WindowMemoryManager.ShowWindow(Id, m_Param, WindowID.UI_EditTeamMain, new EditTeamParamMain
                     {
-                        OpenEditTeamType = (int)EditTeamOpenType.Quest,
+                        OpenEditTeamType = (int)Window_EditTeam.OpenEditTeamType.FromQuestInfo,
                         CombatLevelsID = questLevelInfo.Id,
                         teamId = Singleton<EditTeamNewModel>.Instance.LastPveAttackTeamId,
                         isFillItem = true,

@@ -1,12 +1,5 @@
 // Stand-in for the main client's battle constants and enums; members as the code names them.
 
-public enum CondCheckResultType
-{
-    AllianceNotIncludeMaster = 1,
-    NotEnoughLevel = 2,
-    NotInActivityTime = 3,
-}
-
 public enum BreakTaskType
 {
     BreakTaskType_CyrusTask = 1,
@@ -35,6 +28,8 @@ public enum BreakTaskType
     BreakTaskType_LaneTash5217 = 5217,
 }
 
+// Battle types of the result window: 4, 9, 12 and 15 are the quest kinds whose next button it
+// shows, 15 the infinite tower.
 public enum eBattleType
 {
     PVE = 1,
@@ -44,6 +39,7 @@ public enum eBattleType
     InfinityTower = 15,
 }
 
+// Impact types, numbered clear of the project's ImpactType.
 public enum EnumImpactType
 {
     EnumImpactType_BanBuff = 9001,
@@ -56,16 +52,19 @@ public enum EnumImpactType
     ImpactType_Timing_Make_Decition = 9008,
 }
 
+// ConfActiveInfo.activeMainType kinds, numbered as the project's QuestMainType (MonthRace 2,
+// NewPVE 7, SuperElement 9, SpecialGem 10); the last two clear of it.
 public enum CfgActiveType
 {
-    Adventure = 1,
-    BreakTreasure = 2,
-    LevelCfgActive = 3,
-    PvpChallenge = 4,
-    SpecialGemActive = 5,
-    wave = 6,
+    wave = 2,
+    Adventure = 7,
+    LevelCfgActive = 9,
+    SpecialGemActive = 10,
+    BreakTreasure = 14,
+    PvpChallenge = 15,
 }
 
+// Buff types, numbered clear of the project's ImpactType.
 public enum BuffTypeEnum
 {
     ACTION_DELAY = 9001,
@@ -76,12 +75,14 @@ public enum BuffTypeEnum
     SUBDAMAGESELF = 9006,
 }
 
+// Replay kinds numbered after the sixteen battle types, so none is taken for one of them.
 public enum BattlePlayType
 {
     ENDLESS = 17,
     GLASSENDLESS = 18,
 }
 
+// Detail log kinds, numbered clear of the project's BattleDetailLogType.
 public enum BattleReportStatus
 {
     DEBUFF_CLEAR = 9001,
@@ -94,6 +95,7 @@ public enum UnitType
     Hero = 2,
 }
 
+// Result codes; 0 is success.
 public enum SceneRetEnum
 {
     SCENE_RET_SUCCESS = 0,
@@ -105,25 +107,17 @@ public enum EnumEffectType
     Spine = 2,
 }
 
+// Raid contest model; 3 is the three-team model.
 public enum BattleModeType
 {
     New = 3,
 }
 
+// Buff types, numbered clear of the project's ImpactType.
 public static partial class BATTLE_BUFF_TYPE
 {
     public const int FG = 9001;
     public const int IMMUNE_REAL_HP_DECREASE = 9002;
-}
-
-public enum TeamPosType
-{
-    Ordinary = 1,
-}
-
-public static partial class LogTypeEnum
-{
-    public const int COLLECT_ALLIANCE_SKILL = 9001;
 }
 
 public enum EnumImpactBuffClearType
@@ -136,11 +130,13 @@ public enum EnumImpactBanBuffType
     EnumImpactBanBuffType_Summon = 1,
 }
 
+// Buff types, numbered clear of the project's ImpactType.
 public enum BuffEnum
 {
     StealHealth = 9001,
 }
 
+// Buff types, numbered clear of the project's ImpactType.
 public enum BattleBuffEnum
 {
     DIFFUSION = 9001,

@@ -21,14 +21,14 @@ public partial class TipManager : Singleton<TipManager> {
     public void ShowSummonTip(string title, string content, Vector2 pos = default, float pivot = 0.5f) { Show(title, content); }
     public void ShowFamilyTip(string title, string content, Vector2 pos = default) { Show(title, content); }
     public void ShowAllianceTip(string title, string content, Vector2 pos = default) { Show(title, content); }
-    public void ShowMissionBoxTip(string title, string content, Vector2 pos = default) { Show(title, content); }
+    public void ShowMissionBoxTip(string title, Vector2 pos, Action onOk, float scale = 1, int cost = 0) { Show(title, cost.ToString()); }
     public void ShowBTBlessTip(string title, Vector2 pos = default, float pivot = 0.5f) { Show(title, null); }
     public void ShowUseItemTip(string icon, string content) { Show(icon, content); }
-    public void ShowErrorTip(string key, int code = 0, bool isKey = true) { Show(null, isKey ? LanguageManager.Instance.GetLanguageText(key) : key); }
+    public void ShowErrorTip(string key, float code = 0, bool isKey = true) { Show(null, isKey ? LanguageManager.Instance.GetLanguageText(key) : key); }
     public void HideErrorTip() { LastContent = null; }
     public void ShowItemTip(object item, Vector2 pos = default, int type = 0, bool isClose = true, PageTipType page = PageTipType.None) { Show(null, item?.ToString()); }
     public void HeadItemTips(int id, Vector2 pos = default, int type = 0) { Show(null, id.ToString()); }
-    public void ShowMonsterBigSkillTip(string name, string skillName, object impacts, int level, Vector2 pos = default, float pivot = 0.5f) { Show(name, skillName); }
+    public void ShowMonsterBigSkillTip(string name, string skillName, object impacts, int level, Vector2 pos = default, int atk = 0, float pivot = 0.5f, bool autoAdjust = false) { Show(name, skillName); }
     public void ShowQuestMenuTips(Vector2 pos, Action first, Action second, Action third = null, int type = 0) { }
     public void HideQuestMenuTips() { }
     public void Dialog(string title, string content, string button, Action onOk, bool closable = true) { Show(title, content); DialogShown = true; }

@@ -135,6 +135,7 @@ public partial class LayerManager : Singleton<LayerManager> {
     public GameObject UIRoot = new GameObject("UIRoot");
     public AspectRatioInfo UIAspectRatioInfo = new AspectRatioInfo();
     public void AddToLayer(GameObject go, UILayer layer = UILayer.UI) { go.transform.SetParent(UIRoot.transform, false); }
+    public static void AddToLayer(LayerType layer, GameObject go, bool worldPositionStays) { if (go != null) go.transform.SetParent(Instance.UIRoot.transform, worldPositionStays); }
 
     public class AspectRatioInfo {
         public Vector2 StandardResolution = new Vector2(1080, 1920);
