@@ -358,7 +358,7 @@ public class Window_HotArtifactEvolveScript : UIWindow
         }
 
         ArtifactData data = m_AllArtifactDatas[index];
-        component.SetData(data, ArtifactState.Selecting, m_ConfArtifacts.sn == data.Sn, _shapeShift: true, 0, delegate (ArtifactData ad)
+        component.SetData(data, ArtifactState.AS_Evolve, m_ConfArtifacts.sn == data.Sn, true, 0, delegate (ArtifactData ad)
         {
             // A tap on an item toggles it. Removal is always allowed, while adding is refused at
             // max rank or once the selection limit is reached. Either way the cost and counters
@@ -366,7 +366,7 @@ public class Window_HotArtifactEvolveScript : UIWindow
             if (m_ArtifactDataDict.ContainsKey(data.Id))
             {
                 m_ArtifactDataDict.Remove(data.Id);
-                component.SetLightActive(_isActive: false);
+                component.SetLightActive(false);
             }
             else if (m_IsMaxRank)
             {
@@ -375,7 +375,7 @@ public class Window_HotArtifactEvolveScript : UIWindow
             else if (m_ArtifactDataDict.Count < m_MaxSelectedNum)
             {
                 m_ArtifactDataDict.Add(data.Id, data);
-                component.SetLightActive(_isActive: true);
+                component.SetLightActive(true);
             }
             else
             {
@@ -388,7 +388,7 @@ public class Window_HotArtifactEvolveScript : UIWindow
         // the selection dictionary each time a cell is bound.
         if (m_ArtifactDataDict.ContainsKey(data.Id))
         {
-            component.SetLightActive(_isActive: true);
+            component.SetLightActive(true);
         }
     }
 

@@ -1,4 +1,5 @@
 using System;
+using Hot_Project;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

@@ -52,7 +52,7 @@ namespace Hot_Project {
       // Each open type decides where the opponent comes from. A fresh match or rebattle shows
       // loading until the server notification arrives. FromEditTeam and FromPvpStageLevel reuse
       // the match already held in RaidsModel and render it directly.
-      if (this.param.OpenRaidReadyToBattleType == OpenRaidReadyToBattleType.ClickMatchPvpStage)
+      if (this.param.OpenRaidReadyToBattleType == OpenRaidReadyToBattleType.FromRaids)
       {
         SendPvpMatch();
         // Resends the match request every 11 seconds until a result arrives. PvpMatchResult and

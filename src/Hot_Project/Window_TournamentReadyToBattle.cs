@@ -100,7 +100,7 @@ namespace Hot_Project
 			// Only an opening from the raids list starts matchmaking. A request goes out now and
 			// is re-sent every 11 seconds until PvpMatchResult stops the timer, so a lost reply
 			// never leaves the loading panel stuck.
-			if (param.OpenRaidReadyToBattleType == OpenTournamentReadyToBattleType.FromRaidsClick)
+			if (param.OpenRaidReadyToBattleType == OpenTournamentReadyToBattleType.FromRaids)
 			{
 				SendPvpMatch();
 				_delayMatchCoroutine = UnityUtil.SetTimeOut(11f, DelayCallPvpMatch);
@@ -545,7 +545,7 @@ namespace Hot_Project
 		
 		public void CSExchangeFunc(int functype,List<long> param)
 		{
-			CSExchangeFunc msg = new CSExchangeFunc();
+			HotMsg.CSExchangeFunc msg = new HotMsg.CSExchangeFunc();
 			msg.funcType = functype;
 			for(int i =0;i<param.Count;i++)
 			{

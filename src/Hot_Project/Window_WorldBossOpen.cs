@@ -457,7 +457,7 @@ namespace Hot_Project
             private int HeroId;
             public void Init(GameObject parent, GameObject prefab, float scale = 1)
             {
-                this.Go = UGUIHelper.AddChild(parent, prefab, isRectTransform: true);
+                this.Go = UGUIHelper.AddChild(parent, prefab, true);
                 this.Go.transform.localScale = Vector3.one * scale;
                 this.Go.SetActive(true);
                 this.Image_Head = this.FindChildComponent<Image>("head/Image_Head", Go);
@@ -594,7 +594,7 @@ namespace Hot_Project
             {
                 // Each token opens its own help entry through the resource's tipsId.
                 ConfUiHelp confUiHelp = ConfUiHelp.Get(ConfGameResource.Get(this.TokenId).tipsId);
-                TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText(confUiHelp.title), LanguageManager.Instance.GetLanguageText(confUiHelp.content), new Vector2(Go.transform.position.x + 0.2f, Go.transform.position.y + 0.9f), 0.5f, isCenter: false);
+                TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText(confUiHelp.title), LanguageManager.Instance.GetLanguageText(confUiHelp.content), new Vector2(Go.transform.position.x + 0.2f, Go.transform.position.y + 0.9f), 0.5f, false);
             }
         }
 

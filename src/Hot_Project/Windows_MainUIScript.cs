@@ -584,7 +584,7 @@ namespace Hot_Project
             {
                 leftLower.GoTown();
                 rightUpper.GoTown();
-                Singleton<JumpManager>.Instance.EnterHomeScreen(bIsPlayIntoAction: true);
+                Singleton<JumpManager>.Instance.EnterHomeScreen(true);
             }
         }
 

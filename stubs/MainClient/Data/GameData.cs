@@ -205,11 +205,11 @@ public partial class ReqBaseData
     public ReqBaseData() { }
 
     /// <summary>A requirement of count of the resource or item listId, shown with iconType.</summary>
-    public ReqBaseData(int listId, int count, int iconType)
+    public ReqBaseData(int listId, int count, global::IconType iconType)
     {
         ListID = listId;
         NeedNum = count;
-        IconType = iconType;
+        IconType = (int)iconType;
     }
 
     public int HaveNum;

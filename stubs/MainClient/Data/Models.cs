@@ -126,7 +126,7 @@ public partial class ItemModel : DataModel<ItemModel, ItemData>
         return num;
     }
 
-    public System.Action OnUpdate;
+    public System.Action<ItemData> OnUpdate;
     public void ClearNewState() { }
     public msg.DHumanBuff GetAddItemRes() { return null; }
     public string GetItemEndTime(int value) { return ""; }

@@ -28,7 +28,7 @@ public static partial class CommonUtil {
     // Evolve rows are keyed by relation, star and grade as one number.
     public static ConfHeroEvolve GetConfHeroEvolve(int relation, int star, int grade) { return ConfHeroEvolve.Get(relation * 10000 + star * 100 + grade); }
     public static string SentiWordsCheck(string text) { return text; }
-    public static string GetPlayerIcon(int icon) { return "PlayerIcon_" + icon; }
+    public static Sprite GetPlayerIcon(int icon) { return AssetItemManager_IconObjectDictionary.Instance.GetIconSprite(IconType.PlayerAvatar, "PlayerIcon_" + icon); }
     public static string SetGlobalRankFormat(int rank) { return rank > 0 ? rank.ToString() : "-"; }
     public static long GetTeamPowerByHeros(IEnumerable heros) { return 0; }
     // "1.2.3" as 10203, so that versions compare as numbers.
@@ -50,8 +50,8 @@ public static partial class CommonUtil {
     public static IconType SetAllianceIcon(Image image, int banner) { SetIcon(image, IconType.AllianceFlag, "AllianceFlag_" + banner); return IconType.AllianceFlag; }
     public static void SetAllianceIconBg(Image image, int background) { SetIcon(image, IconType.AllianceIconBg, "AllianceIconBg_" + background); }
     public static void SetPlayerMedalImg(Image image, int medalLevel) { SetIcon(image, IconType.LeagueRank, "Medal_" + medalLevel); }
-    public static void SetPlayerBg(Image image, int avatarInfo) { SetIcon(image, IconType.PlayerAvatar, "PlayerBg_" + avatarInfo); }
-    public static void SetPlayerPin(Image image, int avatarInfo) { SetIcon(image, IconType.PlayerAvatar, "PlayerPin_" + avatarInfo); }
+    public static void SetPlayerBg(Image image, long avatarInfo) { SetIcon(image, IconType.PlayerAvatar, "PlayerBg_" + avatarInfo); }
+    public static void SetPlayerPin(Image image, long avatarInfo) { SetIcon(image, IconType.PlayerAvatar, "PlayerPin_" + avatarInfo); }
     public static void SetHeroFrameEffect(Image frame, string effect, int layer, float scale) { }
     public static void ClearHeroItemEffect(Image frame, bool keep) { }
 

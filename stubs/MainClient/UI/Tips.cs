@@ -18,13 +18,13 @@ public partial class TipManager : Singleton<TipManager> {
     void Show(string title, string content) { LastTitle = title; LastContent = content; }
     public void ShowCommonTip(string title, string content, Vector2 pos = default, float pivot = 0.5f, bool isClose = true) { Show(title, content); }
     public void ShowBigCommonTip(string title, string content, Vector2 pos = default) { Show(title, content); }
-    public void ShowSummonTip(string title, string content, Vector2 pos = default, float pivot = 0.5f) { Show(title, content); }
+    public void ShowSummonTip(string title, string content, string title2, string content2, string title3, string content3, Vector2 pos = default, float scale = 1) { Show(title, content); }
     public void ShowFamilyTip(string title, string content, Vector2 pos = default) { Show(title, content); }
     public void ShowAllianceTip(string title, string content, Vector2 pos = default) { Show(title, content); }
     public void ShowMissionBoxTip(string title, string content, Vector2 pos = default) { Show(title, content); }
     public void ShowBTBlessTip(string title, Vector2 pos = default, float pivot = 0.5f) { Show(title, null); }
     public void ShowUseItemTip(string icon, string content) { Show(icon, content); }
-    public void ShowErrorTip(string key, int code = 0, bool isKey = true) { Show(null, isKey ? LanguageManager.Instance.GetLanguageText(key) : key); }
+    public void ShowErrorTip(string key, float posY = 0, bool isKey = true) { Show(null, isKey ? LanguageManager.Instance.GetLanguageText(key) : key); }
     public void HideErrorTip() { LastContent = null; }
     public void ShowItemTip(object item, Vector2 pos = default, int type = 0, bool isClose = true, PageTipType page = PageTipType.None) { Show(null, item?.ToString()); }
     public void HeadItemTips(int id, Vector2 pos = default, int type = 0) { Show(null, id.ToString()); }

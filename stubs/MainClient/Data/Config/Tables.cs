@@ -554,9 +554,9 @@ public partial class ConfSummonGemsGoods : ConfTable<ConfSummonGemsGoods>
 public partial class ConfSummonGroups : ConfTable<ConfSummonGroups>
 {
     public int diamond10Cost, diamond30Cost, diamondCost, dropId, featureHeroNum, getGiftNum,
-        hideHeroId, monthRateValue, mutex, priority, recommendHero, secretRateValue, sign,
+        monthRateValue, mutex, priority, recommendHero, secretRateValue, sign,
         tokenCnt, tokenSn, troopGroupId;
-    public int[] featureHeroId, otherFeatureHeroId;
+    public int[] featureHeroId, hideHeroId, otherFeatureHeroId;
     public string atlantisTitleBg, bgImage, cardBg, monthRateDesc, monthRateTitle, name,
         rateTipsDesc, rateTipsTitle, rateTipsValue, recommendBg, recommendDesc,
         recommendDescCaption, recommendFrame, recommendTitle, resultLanguage, secretRateDesc,
