@@ -1,5 +1,14 @@
 // Stand-in for the main client's window, guide, alliance and activity constants; members as the code names them.
 
+// GVE error codes 6, 7 and 8, for which the stage reward window hides the energy.
+public enum CondCheckResultType
+{
+    NotEnoughLevel = 6,
+    NotInActivityTime = 7,
+    AllianceNotIncludeMaster = 8,
+}
+
+// Alliance GVE phases: 3 the fight, 4 the settlement, 5 the award stage.
 public enum GveStatus
 {
     InGveProcess = 3,
@@ -24,6 +33,8 @@ public enum ALLIANCE_ERROR_CODE
     LEAGUE_BOSS_TIME_OUT = 4,
 }
 
+// Red point counts of the raid contest: 1 sign up, 2 rewards, 0 nothing; a full team 0, a missing
+// one 1.
 public enum RaidsRedNoteType
 {
     Normal = 0,
@@ -43,6 +54,7 @@ public static partial class MineTwiceNotarizeType
     public const int Type_Middle = 6;
 }
 
+// Contest phases: sign-up and matching, then the task phase.
 public static partial class MileagesActivityState
 {
     public const int BeingActive = 1;
@@ -75,13 +87,6 @@ public enum eProfileTpye
     HeadFrame = 1,
     HeadPhoto = 2,
     Title = 3,
-}
-
-public enum eBattlepassState
-{
-    BLUE_PAY = 1,
-    GORLD_PAY = 2,
-    NOT_PAY = 3,
 }
 
 public static partial class AllianceMemberType
@@ -134,12 +139,6 @@ public enum GetRewardFrameType
     Normal = 2,
 }
 
-public enum EditTeamOpenType
-{
-    Newbie = 1,
-    Quest = 2,
-}
-
 public enum DataCollectionType
 {
     ShopBuyEvent = 1,
@@ -150,15 +149,17 @@ public enum CaseType
     EnterWindowComplete = 1,
 }
 
+// 5005 is the loot tickets item, as the loot tickets window reads it.
 public static partial class AppConst
 {
-    public const int LootTickets = 1;
+    public const int LootTickets = 5005;
 }
 
+// Quest sub types; 100 is the newbie quest, as QuestInfo.IsNewbieQuest shows.
 public enum ActivitySubType
 {
     BossNormal = 1,
-    NewBie = 2,
+    NewBie = 100,
 }
 
 public static partial class WorldMapState
@@ -171,16 +172,6 @@ public static partial class TwiceNotarizeType
     public const int TN_MIDDLE = 1;
 }
 
-public enum TcmdType
-{
-    tHoneyExchange = 1,
-}
-
-public static partial class SOUND_ID
-{
-    public const int SOUND_ID_2002 = 2002;
-}
-
 public static partial class QuestState
 {
     public const int QUEST_TAKE_REWARD = 1;
@@ -189,11 +180,6 @@ public static partial class QuestState
 public enum LEAGUE_WAR_ERROR_CODE
 {
     LEAGUE_WAR_ATK_MEMBER_VERSION = 1,
-}
-
-public enum EditTeamType
-{
-    EditPve = 1,
 }
 
 public static partial class DataCollectionTaskID

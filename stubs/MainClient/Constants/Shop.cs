@@ -1,5 +1,6 @@
 // Stand-in for the main client's shop, gift and payment type constants; members as the code names them.
 
+// Sell types (ConfSell.type) of the main screen's gift buttons.
 public static partial class FunctionConst
 {
     public const int GIFT_ARTIFACT = 1;
@@ -15,44 +16,41 @@ public static partial class FunctionConst
     public const int GIFT_FIRST_PAY = 11;
     public const int GIFT_FORCE_CARD_EXP = 12;
     public const int GIFT_GEM = 13;
-    public const int GIFT_HOTNEWBIEPAY = 14;
-    public const int GIFT_MILITARY_PRECEPTS = 15;
-    public const int GIFT_MONTHLY_RACE = 16;
-    public const int GIFT_MONTH_CARD = 17;
-    public const int GIFT_MYSTERIOUS = 18;
-    public const int GIFT_NEW_BABYLON_TOWER = 19;
-    public const int GIFT_ORACLE = 20;
-    public const int GIFT_POWER_PACK = 21;
-    public const int GIFT_PUB_CARD_POINT = 22;
-    public const int GIFT_RESOURCE = 23;
-    public const int GIFT_RESOURCE_FOOD = 24;
-    public const int GIFT_RESOURCE_IRON = 25;
-    public const int GIFT_RESOURCE_ORE = 26;
-    public const int GIFT_S2_CHALLENGE = 27;
-    public const int GIFT_S3_CHALLENGE = 28;
-    public const int GIFT_SALE_RANDOM_CARD = 29;
-    public const int GIFT_TALENT = 30;
-    public const int GIFT_TAVERN_CHALLENGE = 31;
-    public const int GIFT_TRAIN_EQUIP = 32;
-    public const int GIFT_TRAIN_EXP = 33;
-    public const int GIFT_TRANS_CULTIVATION_4 = 34;
-    public const int GIFT_VALHALL_1 = 35;
-    public const int GIFT_VALHALL_2 = 36;
-    public const int GIFT_VIP = 37;
-    public const int GIFT_WEEK_PACK = 38;
-    public const int GiftBlackFriday = 39;
+    public const int GIFT_MILITARY_PRECEPTS = 14;
+    public const int GIFT_MONTHLY_RACE = 15;
+    public const int GIFT_MONTH_CARD = 16;
+    public const int GIFT_MYSTERIOUS = 17;
+    public const int GIFT_NEW_BABYLON_TOWER = 18;
+    public const int GIFT_ORACLE = 19;
+    public const int GIFT_POWER_PACK = 20;
+    public const int GIFT_PUB_CARD_POINT = 21;
+    public const int GIFT_RESOURCE = 22;
+    public const int GIFT_RESOURCE_FOOD = 23;
+    public const int GIFT_RESOURCE_IRON = 24;
+    public const int GIFT_RESOURCE_ORE = 25;
+    public const int GIFT_S2_CHALLENGE = 26;
+    public const int GIFT_S3_CHALLENGE = 27;
+    public const int GIFT_SALE_RANDOM_CARD = 28;
+    public const int GIFT_TALENT = 29;
+    public const int GIFT_TAVERN_CHALLENGE = 30;
+    public const int GIFT_TRAIN_EQUIP = 31;
+    public const int GIFT_TRAIN_EXP = 32;
+    public const int GIFT_TRANS_CULTIVATION_4 = 33;
+    public const int GIFT_VALHALL_1 = 34;
+    public const int GIFT_VALHALL_2 = 35;
+    public const int GIFT_VIP = 36;
+    public const int GIFT_WEEK_PACK = 37;
+    public const int GiftBlackFriday = 38;
 }
 
+// Shop item sell types, as the rolling gift rows read them: 1 paid (a voucher may pay), 2 priced
+// in gems, 3 free.
 public static partial class SellType
 {
-    public const int ClaimFreeGift = 1;
+    public const int Normal = 1;
     public const int Gems = 2;
-    public const int Normal = 3;
+    public const int ClaimFreeGift = 3;
     public const int SELL_TYPE_ROLLED = 4;
-    public const int TYPE_SUP_RECHARGE = 5;
-    public const int TokenPurchase = 6;
-    public const int UseExpireFreeGets = 7;
-    public const int TYPE_SUP_FREE_50101 = 50101;
 }
 
 public static partial class MessageSubType
@@ -87,38 +85,21 @@ public static partial class ShopItemType
     public const int ShopVip = 6;
 }
 
-public enum PayType
-{
-    Diamond = 1,
-}
-
+// Weights of a packed message type: type = main type x 100 + (config id x 100 + subtype). The main
+// type is a multiple of 100, so the bracket is the remainder modulo OneTimeGiftSnWeight; types up
+// to OneMesaageTypeWeigth are plain.
 public static partial class MessageTypeConst
 {
     public const int OneGiftConfigIdWeight = 100;
+    public const int OneTimeGiftSnWeight = 10000;
     public const int OneMesaageTypeWeigth = 100000;
-    public const int OneTimeGiftSnWeight = 1000000;
 }
 
-public enum SellTypeEnum
-{
-    STCashPurchase = 1,
-    STResourceBuyCoins = 2,
-}
-
+// ConfSell.limitType: 1 a common limit, 12 a pack chained to the one its value3 names.
 public enum LimitTypeEnum
 {
-    LTBindId = 1,
-    LTCommonLimit = 2,
-}
-
-public enum EnShopGemsType
-{
-    GEMS_TYPE_PAY = 1,
-}
-
-public enum BuyType
-{
-    CollectionGift = 1,
+    LTCommonLimit = 1,
+    LTBindId = 12,
 }
 
 public enum SpecialSellShowType
@@ -149,9 +130,4 @@ public enum PayUserType
 public enum PayDataBuryingType
 {
     Shop = 1,
-}
-
-public enum EnScrollOfferType
-{
-    LEVEL_SEVEN_GEAR_GIFT = 1,
 }

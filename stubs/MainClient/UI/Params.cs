@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 public partial class Window_TwiceNotarizeScript : UIWindow { public partial class Param : UnitySetParamBase { public Action OK; public string TitleID; public string InfoID; public OpenTwiceNotarizeType OpenType; public string OKID; public Action CancelAc; public Action NotarizeAc; public string CancelID; public string NotarizeID; public Action CloseAc; } }
 public partial class Window_VoucherPayScript : UIWindow { public partial class Param : UnitySetParamBase { public ShopGemsItem ShopGemsItem; public int BackWindowType; public Action NotEnoughTip; public object WindowData; } }
-public partial class Window_ShopScript : UIWindow { public partial class Param : UnitySetParamBase { public msg.OpenShopType OpenShopType; public Action CloseCallBack; } }
+public partial class Window_ShopScript : UIWindow { public partial class Param : UnitySetParamBase { public OpenShopType OpenShopType; public Action CloseCallBack; } }
 public partial class Window_HeroInfoScript : UIWindow { public partial class Param : UnitySetParamBase { public HeroData HeroData; public OpenHeroInfoType OpenHeroInfoType; public int CurteamID; public Action OK; public Action OK_All; } }
 public partial class Window_RedTwiceNotarizeScript : UIWindow { public partial class Param : UnitySetParamBase { public Action YesAc; public string TitleID; public string InfoID; public string YesID; public string NoID; public Action NoAc; } }
 public partial class Window_TwiceTokenConfirmScript : UIWindow { public partial class Param : UnitySetParamBase { public Action Action_Confirm; public int NeedGemNum; public Action Action_Close; } }
@@ -39,7 +39,7 @@ public partial class Window_BuildTrainConsume : UIWindow { public partial class 
 public partial class Window_BattlePassOpenScript : UIWindow { public partial class Param : UnitySetParamBase { public string TitleText; public string DescText; } }
 public partial class Window_BagUseItem1Script : UIWindow { public partial class Param : UnitySetParamBase { public int itemId; } }
 public partial class Window_ArtifactLevelUpScript : UIWindow { public partial class Param : UnitySetParamBase { public ArtifactInfoType ArtifactInfoType; public ArtifactData ArtifactData; public bool IsShowLock; public Action OKClick; public Action OKAllClick; public bool IsFromSummon; public int CurteamID; } }
-public partial class Window_AlchemyLabScript : UIWindow { public partial class Param : UnitySetParamBase { public int BuildingID; public int BuildingLevel; public int NeedJump; } }
+public partial class Window_AlchemyLabScript : UIWindow { public partial class Param : UnitySetParamBase { public int BuildingID; public int BuildingLevel; public bool NeedJump; } }
 public partial class Window_VoucherGetDiamondScript : UIWindow { public partial class Param : UnitySetParamBase { public int DiamondCount; } }
 public partial class Window_TwiceTokenConfirm1Script : UIWindow { public partial class Param : UnitySetParamBase { public string TitleText; public string DescText; public int NeedGemNum; public Action Action_Confirm; } }
 public partial class Window_SetHeadScript : UIWindow { public partial class Param : UnitySetParamBase { public Action<int> ac; public Action ac2; } }
