@@ -240,7 +240,7 @@ namespace Hot_Project
         private void OnHandleGemRecharge()
         {
             // Closing the shop reopens this window through the close callback.
-            WindowManager.ShowWindow(2301, new Window_ShopScript.Param() { OpenShopType = msg.OpenShopType.Gem, CloseCallBack = () => { WindowManager.ShowWindow(2120); }});
+            WindowManager.ShowWindow(2301, new Window_ShopScript.Param() { OpenShopType = OpenShopType.Gem, CloseCallBack = () => { WindowManager.ShowWindow(2120); }});
         }
 
         private void OnHandleClaim()

@@ -18,7 +18,7 @@ public partial class TipManager : Singleton<TipManager> {
     void Show(string title, string content) { LastTitle = title; LastContent = content; }
     public void ShowCommonTip(string title, string content, Vector2 pos = default, float pivot = 0.5f, bool isClose = true) { Show(title, content); }
     public void ShowBigCommonTip(string title, string content, Vector2 pos = default) { Show(title, content); }
-    public void ShowSummonTip(string title, string content, string title2, string content2, string title3, string content3, Vector2 pos = default, float scale = 1) { Show(title, content); }
+    public void ShowSummonTip(string title, string content, Vector2 pos = default, float pivot = 0.5f) { Show(title, content); }
     public void ShowFamilyTip(string title, string content, Vector2 pos = default) { Show(title, content); }
     public void ShowAllianceTip(string title, string content, Vector2 pos = default) { Show(title, content); }
     public void ShowMissionBoxTip(string title, string content, Vector2 pos = default) { Show(title, content); }
