@@ -42,7 +42,7 @@ public partial class Window_ArtifactLevelUpScript : UIWindow { public partial cl
 public partial class Window_AlchemyLabScript : UIWindow { public partial class Param : UnitySetParamBase { public int BuildingID; public int BuildingLevel; public bool NeedJump; } }
 public partial class Window_VoucherGetDiamondScript : UIWindow { public partial class Param : UnitySetParamBase { public int DiamondCount; } }
 public partial class Window_TwiceTokenConfirm1Script : UIWindow { public partial class Param : UnitySetParamBase { public string TitleText; public string DescText; public int NeedGemNum; public Action Action_Confirm; } }
-public partial class Window_SetHeadScript : UIWindow { public partial class Param : UnitySetParamBase { public Action ac; public Action ac2; } }
+public partial class Window_SetHeadScript : UIWindow { public partial class Param : UnitySetParamBase { public Action<int> ac; public Action ac2; } }
 public partial class Window_PveGiveUpAd : UIWindow { public partial class Param : UnitySetParamBase { public int Id; } }
 public partial class Window_MineListScript : UIWindow { public partial class Param : UnitySetParamBase { public bool IsEffect; } }
 public partial class Window_LevelUpUseItem : UIWindow { public partial class Param : UnitySetParamBase { public HeroData HeroData; } }
