@@ -63,7 +63,7 @@ namespace Hot_Project
         /// </summary>
         public void Init()
         {
-            foreach (var item in Enum.GetValues(typeof(BattleLogic.BattleType)))
+            foreach (var item in Array.ConvertAll(typeof(BattleLogic.BattleType).GetFields(), f => f.GetValue(null)))
             {
                 // The dropdown index maps to battle types through this list, in the order the enum
                 // values are listed; the labels show the numeric values.
@@ -100,43 +100,43 @@ namespace Hot_Project
                         switch (fileName)
                         {
                             case "Example_pve.data":
-                                _defaultBattleInitInfoDic[(int) HotMsg.BattleType.BT_PVE] = param;
+                                _defaultBattleInitInfoDic[(int) BattleLogic.BattleType.STAGE_LEVEL] = param;
                                 break;
                             case "Example_pvp.data":
-                                _defaultBattleInitInfoDic[(int) HotMsg.BattleType.BT_ARENA_DEFEND] = param;
+                                _defaultBattleInitInfoDic[(int) BattleLogic.BattleType.PVP] = param;
                                 break;
                             case "Example_titan.data":
-                                _defaultBattleInitInfoDic[(int) HotMsg.BattleType.BT_ALLIANCE_BOSS] = param;
+                                _defaultBattleInitInfoDic[(int) BattleLogic.BattleType.ALLIANCE_TITAN] = param;
                                 break;
                             case "Example_activitystage.data":
-                                _defaultBattleInitInfoDic[(int) HotMsg.BattleType.BT_ACTIVITY_STAGE] = param;
+                                _defaultBattleInitInfoDic[(int) BattleLogic.BattleType.QUEST_ACTIVITY_LEVEL] = param;
                                 break;
                             case "Example_month.data":
-                                _defaultBattleInitInfoDic[(int) HotMsg.BattleType.BT_MONTH_CARD] = param;
+                                _defaultBattleInitInfoDic[(int) BattleLogic.BattleType.QUEST_MONTH_RACE] = param;
                                 break;
                             case "Example_alliancewar.data":
-                                _defaultBattleInitInfoDic[(int) HotMsg.BattleType.BT_ALLIANCEWAR] = param;
+                                _defaultBattleInitInfoDic[(int) BattleLogic.BattleType.ALLIANCE_BATTLE] = param;
                                 break;
                             case "Example_minewar.data":
-                                _defaultBattleInitInfoDic[(int) HotMsg.BattleType.BT_MINE_WAR] = param;
+                                _defaultBattleInitInfoDic[(int) BattleLogic.BattleType.MINE_BATTLE] = param;
                                 break;
                             case "Example_babeltower.data":
-                                _defaultBattleInitInfoDic[(int) HotMsg.BattleType.BT_BABEL_TOWER] = param;
+                                _defaultBattleInitInfoDic[(int) BattleLogic.BattleType.QUEST_BABYLONTOWER] = param;
                                 break;
                             case "Example_beginnerquest.data":
-                                _defaultBattleInitInfoDic[(int) HotMsg.BattleType.BT_BEGINNER_QUEST] = param;
+                                _defaultBattleInitInfoDic[(int) BattleLogic.BattleType.NEWBIE_BATTLE] = param;
                                 break;
                             case "Example_worldboss.data":
-                                _defaultBattleInitInfoDic[(int) HotMsg.BattleType.BT_WORLD_BOSS] = param;
+                                _defaultBattleInitInfoDic[(int) BattleLogic.BattleType.WORLDBOSS_BATTLE] = param;
                                 break;
                             case "Example_newpve.data":
-                                _defaultBattleInitInfoDic[(int) HotMsg.BattleType.BT_NEW_PVE] = param;
+                                _defaultBattleInitInfoDic[(int) BattleLogic.BattleType.NEW_PVE_BATTLE] = param;
                                 break;
                             case "Example_tournament.data":
-                                _defaultBattleInitInfoDic[(int) HotMsg.BattleType.BT_TOURNAMENT] = param;
+                                _defaultBattleInitInfoDic[(int) BattleLogic.BattleType.TOURNAMENT_BATTLE] = param;
                                 break;
                             case "Example_balance.data":
-                                _defaultBattleInitInfoDic[(int) HotMsg.BattleType.BT_BATTLE_BALANCE] = param;
+                                _defaultBattleInitInfoDic[(int) BattleLogic.BattleType.BALANCE_BATTLE] = param;
                                 break;
                         }
                     }
@@ -149,7 +149,7 @@ namespace Hot_Project
 
             // Selecting the arena type sets the initial view, but if the option is already at that
             // index the change callback may not fire, leaving _battleType at 0.
-            _battleTypeDropdown.value = _battleTypeList.IndexOf((int) HotMsg.BattleType.BT_ARENA_DEFEND);
+            _battleTypeDropdown.value = _battleTypeList.IndexOf((int) BattleLogic.BattleType.PVP);
         }
 
 
@@ -164,29 +164,29 @@ namespace Hot_Project
             _diyBossInfoPanel._gameObject.SetActive(false);
             switch (_battleType)
             {
-                case (int) HotMsg.BattleType.BT_PVE:
+                case (int) BattleLogic.BattleType.STAGE_LEVEL:
                     _diyEnemyStartInfoPanel._gameObject.SetActive(true);
                     _diyEnemyStartInfoPanel.Init();
                     break;
-                case (int) HotMsg.BattleType.BT_ARENA_DEFEND:
+                case (int) BattleLogic.BattleType.PVP:
                     _enemyDiyHeroDataBattlePanel._gameObject.SetActive(true);
                     break;
-                case (int) HotMsg.BattleType.BT_ALLIANCE_BOSS:
+                case (int) BattleLogic.BattleType.ALLIANCE_TITAN:
                     _diyBossInfoPanel._gameObject.SetActive(true);
                     break;
-                case (int) HotMsg.BattleType.BT_ACTIVITY_STAGE:
+                case (int) BattleLogic.BattleType.QUEST_ACTIVITY_LEVEL:
                     _diyEnemyStartInfoPanel._gameObject.SetActive(true);
                     _diyEnemyStartInfoPanel.Init();
                     break;
-                case (int) HotMsg.BattleType.BT_MONTH_CARD:
+                case (int) BattleLogic.BattleType.QUEST_MONTH_RACE:
                     _diyEnemyStartInfoPanel._gameObject.SetActive(true);
                     _diyEnemyStartInfoPanel.Init();
                     break;
-                case (int) HotMsg.BattleType.BT_BABEL_TOWER:
+                case (int) BattleLogic.BattleType.QUEST_BABYLONTOWER:
                     _diyEnemyStartInfoPanel._gameObject.SetActive(true);
                     _diyEnemyStartInfoPanel.Init();
                     break;
-                case (int) HotMsg.BattleType.BT_WORLD_BOSS:
+                case (int) BattleLogic.BattleType.WORLDBOSS_BATTLE:
                     _diyEnemyStartInfoPanel._gameObject.SetActive(true);
                     _diyEnemyStartInfoPanel.Init();
                     break;
@@ -194,17 +194,17 @@ namespace Hot_Project
                     _diyEnemyStartInfoPanel._gameObject.SetActive(true);
                     _diyEnemyStartInfoPanel.Init();
                     break;
-                case (int) HotMsg.BattleType.BT_ALLIANCEWAR:
+                case (int) BattleLogic.BattleType.ALLIANCE_BATTLE:
                     break;
-                case (int) HotMsg.BattleType.BT_MINE_WAR:
+                case (int) BattleLogic.BattleType.MINE_BATTLE:
                     break;
-                case (int) HotMsg.BattleType.BT_BEGINNER_QUEST:
+                case (int) BattleLogic.BattleType.NEWBIE_BATTLE:
                     break;
-                case (int) HotMsg.BattleType.BT_TOURNAMENT:
+                case (int) BattleLogic.BattleType.TOURNAMENT_BATTLE:
                     break;
-                case (int) HotMsg.BattleType.BT_NEW_PVE:
+                case (int) BattleLogic.BattleType.NEW_PVE_BATTLE:
                     break;
-                case (int) HotMsg.BattleType.BT_BATTLE_BALANCE:
+                case (int) BattleLogic.BattleType.BALANCE_BATTLE:
                     break;
                 default:
                     throw new ArgumentOutOfRangeException();
@@ -216,38 +216,38 @@ namespace Hot_Project
             {
                 switch (_battleType)
                 {
-                    case (int) HotMsg.BattleType.BT_PVE:
+                    case (int) BattleLogic.BattleType.STAGE_LEVEL:
                         _diyEnemyStartInfoPanel.SetBattleBaseInfo(battleInitInfo.enemyStartInfo);
                         break;
-                    case (int) HotMsg.BattleType.BT_ARENA_DEFEND:
+                    case (int) BattleLogic.BattleType.PVP:
                         _enemyDiyHeroDataBattlePanel.SetBattleEnemyInitInfo(battleInitInfo.enemyStartInfo);
                         break;
-                    case (int) HotMsg.BattleType.BT_ALLIANCE_BOSS:
+                    case (int) BattleLogic.BattleType.ALLIANCE_TITAN:
                         _diyBossInfoPanel.SetBattleInitMonsterInfo(battleInitInfo.enemyStartInfo
                             .alliacneBossInfo);
                         break;
-                    case (int) HotMsg.BattleType.BT_ACTIVITY_STAGE:
+                    case (int) BattleLogic.BattleType.QUEST_ACTIVITY_LEVEL:
                         _diyEnemyStartInfoPanel.SetBattleBaseInfo(battleInitInfo.enemyStartInfo);
                         break;
-                    case (int) HotMsg.BattleType.BT_MONTH_CARD:
+                    case (int) BattleLogic.BattleType.QUEST_MONTH_RACE:
                         _diyEnemyStartInfoPanel.SetBattleBaseInfo(battleInitInfo.enemyStartInfo);
                         break;
-                    case (int) HotMsg.BattleType.BT_BABEL_TOWER:
+                    case (int) BattleLogic.BattleType.QUEST_BABYLONTOWER:
                         _diyEnemyStartInfoPanel.SetBattleBaseInfo(battleInitInfo.enemyStartInfo);
                         break;
-                    case (int) HotMsg.BattleType.BT_WORLD_BOSS:
+                    case (int) BattleLogic.BattleType.WORLDBOSS_BATTLE:
                         _diyEnemyStartInfoPanel.SetBattleBaseInfo(battleInitInfo.enemyStartInfo);
                         break;
                     case (int) HotMsg.BattleType.BT_SKY_TOURNAMENT:
                         _diyEnemyStartInfoPanel.SetBattleBaseInfo(battleInitInfo.enemyStartInfo);
                         break;
-                    case (int) HotMsg.BattleType.BT_ALLIANCEWAR:
+                    case (int) BattleLogic.BattleType.ALLIANCE_BATTLE:
                         break;
-                    case (int) HotMsg.BattleType.BT_MINE_WAR:
+                    case (int) BattleLogic.BattleType.MINE_BATTLE:
                         break;
-                    case (int) HotMsg.BattleType.BT_BEGINNER_QUEST:
+                    case (int) BattleLogic.BattleType.NEWBIE_BATTLE:
                         break;
-                    case (int) HotMsg.BattleType.BT_TOURNAMENT:
+                    case (int) BattleLogic.BattleType.TOURNAMENT_BATTLE:
                         break;
                 }
 
@@ -285,13 +285,13 @@ namespace Hot_Project
             BattleLogic.BattleInitInfo battleInitInfo;
             switch (_battleType)
             {
-                case (int) HotMsg.BattleType.BT_PVE:
-                case (int) HotMsg.BattleType.BT_ARENA_DEFEND:
-                case (int) HotMsg.BattleType.BT_ALLIANCE_BOSS:
-                case (int) HotMsg.BattleType.BT_ACTIVITY_STAGE:
-                case (int) HotMsg.BattleType.BT_MONTH_CARD:
-                case (int) HotMsg.BattleType.BT_BABEL_TOWER:
-                case (int) HotMsg.BattleType.BT_WORLD_BOSS:
+                case (int) BattleLogic.BattleType.STAGE_LEVEL:
+                case (int) BattleLogic.BattleType.PVP:
+                case (int) BattleLogic.BattleType.ALLIANCE_TITAN:
+                case (int) BattleLogic.BattleType.QUEST_ACTIVITY_LEVEL:
+                case (int) BattleLogic.BattleType.QUEST_MONTH_RACE:
+                case (int) BattleLogic.BattleType.QUEST_BABYLONTOWER:
+                case (int) BattleLogic.BattleType.WORLDBOSS_BATTLE:
                 case (int) HotMsg.BattleType.HOT_TEST_SPECIAL_ELEMENTS:
                 case (int) HotMsg.BattleType.HOT_TEST_SPECIAL_ELEMENTS_PVE:
                 case (int) HotMsg.BattleType.BT_SKY_TOURNAMENT:
@@ -322,40 +322,40 @@ namespace Hot_Project
             battleInitInfo.battleHeros = _myselfDiyHeroDataBattlePanel.GetBattleHeroInitInfo();
             switch (_battleType)
             {
-                case (int) HotMsg.BattleType.BT_PVE:
+                case (int) BattleLogic.BattleType.STAGE_LEVEL:
                     battleInitInfo.enemyStartInfo = _diyEnemyStartInfoPanel.GetBattleBaseInfo();
                     break;
-                case (int) HotMsg.BattleType.BT_ARENA_DEFEND:
+                case (int) BattleLogic.BattleType.PVP:
                     battleInitInfo.enemyStartInfo = _enemyDiyHeroDataBattlePanel.GetBattleEnemyInitInfo();
                     break;
-                case (int) HotMsg.BattleType.BT_ALLIANCE_BOSS:
+                case (int) BattleLogic.BattleType.ALLIANCE_TITAN:
                     battleInitInfo.enemyStartInfo = new BattleLogic.BattleEnemyInitInfo
                     {
                         alliacneBossInfo = _diyBossInfoPanel.GetBattleInitMonsterInfo()
                     };
                     break;
-                case (int) HotMsg.BattleType.BT_ACTIVITY_STAGE:
+                case (int) BattleLogic.BattleType.QUEST_ACTIVITY_LEVEL:
                     battleInitInfo.enemyStartInfo = _diyEnemyStartInfoPanel.GetBattleBaseInfo();
                     break;
-                case (int) HotMsg.BattleType.BT_MONTH_CARD:
+                case (int) BattleLogic.BattleType.QUEST_MONTH_RACE:
                     battleInitInfo.enemyStartInfo = _diyEnemyStartInfoPanel.GetBattleBaseInfo();
                     break;
-                case (int) HotMsg.BattleType.BT_BABEL_TOWER:
+                case (int) BattleLogic.BattleType.QUEST_BABYLONTOWER:
                     battleInitInfo.enemyStartInfo = _diyEnemyStartInfoPanel.GetBattleBaseInfo();
                     break;
-                case (int) HotMsg.BattleType.BT_WORLD_BOSS:
+                case (int) BattleLogic.BattleType.WORLDBOSS_BATTLE:
                     battleInitInfo.enemyStartInfo = _diyEnemyStartInfoPanel.GetBattleBaseInfo();
                     break;
                 case (int) HotMsg.BattleType.BT_SKY_TOURNAMENT:
                     battleInitInfo.enemyStartInfo = _diyEnemyStartInfoPanel.GetBattleBaseInfo();
                     break;
-                case (int) HotMsg.BattleType.BT_ALLIANCEWAR:
+                case (int) BattleLogic.BattleType.ALLIANCE_BATTLE:
                     break;
-                case (int) HotMsg.BattleType.BT_MINE_WAR:
+                case (int) BattleLogic.BattleType.MINE_BATTLE:
                     break;
-                case (int) HotMsg.BattleType.BT_BEGINNER_QUEST:
+                case (int) BattleLogic.BattleType.NEWBIE_BATTLE:
                     break;
-                case (int) HotMsg.BattleType.BT_TOURNAMENT:
+                case (int) BattleLogic.BattleType.TOURNAMENT_BATTLE:
                     break;
             }
 
