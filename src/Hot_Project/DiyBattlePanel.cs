@@ -28,6 +28,8 @@ namespace Hot_Project
         private Window_BattleReplay _windowBattleReplay;
 
 
+        // Battle kinds the battle logic's BattleType has no constant for; no dropdown entry holds them.
+        private const int BT_SKY_TOURNAMENT = -1, HOT_TEST_SPECIAL_ELEMENTS = -2, HOT_TEST_SPECIAL_ELEMENTS_PVE = -3;
         private readonly List<int> _battleTypeList;
         private int _battleType;
 
@@ -190,7 +192,7 @@ namespace Hot_Project
                     _diyEnemyStartInfoPanel._gameObject.SetActive(true);
                     _diyEnemyStartInfoPanel.Init();
                     break;
-                case (int) HotMsg.BattleType.BT_SKY_TOURNAMENT:
+                case BT_SKY_TOURNAMENT:
                     _diyEnemyStartInfoPanel._gameObject.SetActive(true);
                     _diyEnemyStartInfoPanel.Init();
                     break;
@@ -238,7 +240,7 @@ namespace Hot_Project
                     case (int) BattleLogic.BattleType.WORLDBOSS_BATTLE:
                         _diyEnemyStartInfoPanel.SetBattleBaseInfo(battleInitInfo.enemyStartInfo);
                         break;
-                    case (int) HotMsg.BattleType.BT_SKY_TOURNAMENT:
+                    case BT_SKY_TOURNAMENT:
                         _diyEnemyStartInfoPanel.SetBattleBaseInfo(battleInitInfo.enemyStartInfo);
                         break;
                     case (int) BattleLogic.BattleType.ALLIANCE_BATTLE:
@@ -292,9 +294,9 @@ namespace Hot_Project
                 case (int) BattleLogic.BattleType.QUEST_MONTH_RACE:
                 case (int) BattleLogic.BattleType.QUEST_BABYLONTOWER:
                 case (int) BattleLogic.BattleType.WORLDBOSS_BATTLE:
-                case (int) HotMsg.BattleType.HOT_TEST_SPECIAL_ELEMENTS:
-                case (int) HotMsg.BattleType.HOT_TEST_SPECIAL_ELEMENTS_PVE:
-                case (int) HotMsg.BattleType.BT_SKY_TOURNAMENT:
+                case HOT_TEST_SPECIAL_ELEMENTS:
+                case HOT_TEST_SPECIAL_ELEMENTS_PVE:
+                case BT_SKY_TOURNAMENT:
                     // The two test special-element types reach GetBattleInfo, which leaves their
                     // enemy setup unset.
                     battleInitInfo = GetBattleInfo();
@@ -346,7 +348,7 @@ namespace Hot_Project
                 case (int) BattleLogic.BattleType.WORLDBOSS_BATTLE:
                     battleInitInfo.enemyStartInfo = _diyEnemyStartInfoPanel.GetBattleBaseInfo();
                     break;
-                case (int) HotMsg.BattleType.BT_SKY_TOURNAMENT:
+                case BT_SKY_TOURNAMENT:
                     battleInitInfo.enemyStartInfo = _diyEnemyStartInfoPanel.GetBattleBaseInfo();
                     break;
                 case (int) BattleLogic.BattleType.ALLIANCE_BATTLE:
