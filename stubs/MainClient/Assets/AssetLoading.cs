@@ -20,6 +20,9 @@ public class NeedLoadAssetsItem
     public List<string> FileNames = new List<string>();
 
     public static NeedLoadAssetsItem GetOne() { return new NeedLoadAssetsItem(); }
+
+    /// <summary>Empties the item for its next use.</summary>
+    public void Reset() { FileNames.Clear(); }
 }
 
 public class ProgressItem_LoadAssetsAsync : ProgressItemBase
@@ -46,6 +49,9 @@ public class ProgressItem_LoadAssetsAsync : ProgressItemBase
         Status = ProgressItemStatus.Successed;
         OnStatusChange?.Invoke(this);
     }
+
+    /// <summary>Stops the load; a load here is already over when Start returns.</summary>
+    public void Dispose() { }
 }
 
 public class RemoteResourcesManager

@@ -81,18 +81,21 @@ public static partial class PoolInstantiater {
         return go;
     }
     public static GameObject GetPoolObject(string name, Vector3 position = default, bool active = true, bool autoRecycle = false,
-        float scale = 1, bool isUI = false, int sortOrder = 0) { return Get(name, position); }
+        float scale = 1, bool isUI = false, int sortOrder = 0, List<UnityEngine.Object> keep = null) { return Get(name, position); }
     public static GameObject GetPoolSpineObject(string name, Vector3 position = default, bool active = true, int sortOrder = 0, float scale = 1) {
         return Get(name, position);
     }
-    public static void UnSpawn(GameObject go) {
+    // Takes an object back, at once or after the given seconds.
+    public static void UnSpawn(bool recycle, GameObject go, float? delay = null, bool resetParent = true) {
+        if (delay > 0) { UnityUtil.SetTimeOut(delay.Value, () => UnSpawn(recycle, go)); return; }
         if (go == null) return;
         go.SetActive(false);
         if (!pools.TryGetValue(go.name, out var pool)) pools[go.name] = pool = new Stack<GameObject>();
         if (!pool.Contains(go)) pool.Push(go);
     }
-    public static void AddPoolSpineObj(GameObject go) { UnSpawn(go); }
-    public static void AddPoolEff(GameObject go) { UnSpawn(go); }
+    // Makes the named pool, so that PoolManager.IsHasPool answers true for it.
+    public static void AddPoolSpineObj(string name, int count = 1) { PoolManager.SingleTon().Pools.Add(name); }
+    public static void AddPoolEff(string name, int count = 1, bool isUI = true) { PoolManager.SingleTon().Pools.Add(name); }
 }
 
 // Paths of UI prefabs and battle effects.
