@@ -48,6 +48,8 @@ namespace UnityEngine {
         public int sortingOrder { get; set; }
     }
     public partial class MeshRenderer : Renderer { }
+    // A trail draws nothing; clearing it does nothing.
+    public partial class TrailRenderer : Renderer { public void Clear() { } }
 
     public partial class Canvas : Behaviour {
         public bool overrideSorting { get; set; }

@@ -87,7 +87,7 @@ public partial class PoolManager : MonoBehaviour {
     public void ClearOnePool(string name) { Pools.Remove(name); }
 }
 
-public static partial class TimeUtil { public static Coroutine SetTimeOut(float seconds, Action action) { return UnityUtil.SetTimeOut(seconds, action); } }
+public static partial class TimeUtil { public static Coroutine SetTimeOut(float seconds, Action action, int tag = 0) { return UnityUtil.SetTimeOut(seconds, action); } }
 
 // Screen open data as key/value pairs: "Data", 1, "battleType", 2 ...
 public static partial class ToolFuncs {

@@ -18,10 +18,10 @@ public static partial class UnityUtil {
     static IEnumerator AfterFrames(int frames, Action action) { for (int i = 0; i < frames; i++) yield return null; action?.Invoke(); }
     static MonoBehaviour Runner(MonoBehaviour owner) { return owner != null ? owner : UtilCoroutineRunner.Instance; }
 
-    public static Coroutine SetTimeOut(float seconds, Action action) { return UtilCoroutineRunner.Instance.StartCoroutine(AfterSeconds(seconds, action)); }
-    public static Coroutine SetFrameOut(int frames, Action action) { return UtilCoroutineRunner.Instance.StartCoroutine(AfterFrames(frames, action)); }
-    public static Coroutine DelayTimeCall(float seconds, MonoBehaviour owner, Action action) { return Runner(owner).StartCoroutine(AfterSeconds(seconds, action)); }
-    public static Coroutine DelayFrameCall(int frames, MonoBehaviour owner, Action action) { return Runner(owner).StartCoroutine(AfterFrames(frames, action)); }
+    public static Coroutine SetTimeOut(float seconds, Action action, int tag = 0) { return UtilCoroutineRunner.Instance.StartCoroutine(AfterSeconds(seconds, action)); }
+    public static Coroutine SetFrameOut(int frames, Action action, int tag = 0) { return UtilCoroutineRunner.Instance.StartCoroutine(AfterFrames(frames, action)); }
+    public static Coroutine DelayTimeCall(float seconds, MonoBehaviour owner, Action action, object tag = null) { return Runner(owner).StartCoroutine(AfterSeconds(seconds, action)); }
+    public static Coroutine DelayFrameCall(int frames, MonoBehaviour owner, Action action, object tag = null) { return Runner(owner).StartCoroutine(AfterFrames(frames, action)); }
     public static void StopCoroution(Coroutine c) { if (c != null) UtilCoroutineRunner.Instance.StopCoroutine(c); }
     public static WaitForEndOfFrame GetWaitForEndOfFrame() { return new WaitForEndOfFrame(); }
 
