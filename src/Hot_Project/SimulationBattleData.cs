@@ -278,7 +278,7 @@ namespace Hot_Project
             {
                 allianceSkillId = ScreenBattle.battleInitInfo.allianceSkillId;
             }
-            else if (dBattleResult.battleType == (int)BattleType.TRIAL_MINE_BATTLE)
+            else if (dBattleResult.battleType == (int)BattleType.MINE_BATTLE)
             {
                 allianceSkillId = ScreenBattle.battleInitInfo.MineBattleSkillId;
             }

@@ -32,7 +32,8 @@ public partial class AllianceTitanData
 
     public void SetAllianceTitanBattleResult(msg.SCBattleResult result) { BattleResult = result; }
 
-    public void GetAllianceTitanInfo(int value) { }
+    public List<AllianceTitanInfo> AllianceTitanInfos = new List<AllianceTitanInfo>();
+    public AllianceTitanInfo GetAllianceTitanInfo(int bossId) { return AllianceTitanInfos.Find(i => i.BossId == bossId); }
 }
 
 public partial class LevelInfo

@@ -144,9 +144,10 @@ public partial class AllianceModel : Singleton<AllianceModel>
     public List<ConfAllianceFlag> AllianceIconList = new List<ConfAllianceFlag>();
     public bool HasLeague, IsWarNoticeVersion;
     public int AllianceDescMaxLength, AllianceDescMinLength, AllianceNameMaxLength,
-        AllianceNameMinLength, CurAtkWarMemberInfo, MedalLv, RequiredMaxTrophies,
+        AllianceNameMinLength, MedalLv, RequiredMaxTrophies,
         RequiredMinTrophies, RequiredUnitTrophies, TitanBackScreenId, WarBackScreenId, WarSkillId;
     public msg.DMatchInfo MatchInfo;
+    public WarMemberInfo CurAtkWarMemberInfo;
     public bool AllianceBossShowHarpoonHit() { return false; }
     public void CSCanRequest(int value) { }
     public void CSCreateLeague(string text1, string text2, int value1, int value2, bool flag, int value3, int value4, List<int> ints) { }

@@ -24,7 +24,7 @@ public partial class TipManager : Singleton<TipManager> {
     public void ShowMissionBoxTip(string title, string content, Vector2 pos = default) { Show(title, content); }
     public void ShowBTBlessTip(string title, Vector2 pos = default, float pivot = 0.5f) { Show(title, null); }
     public void ShowUseItemTip(string icon, string content) { Show(icon, content); }
-    public void ShowErrorTip(string key, int code = 0, bool isKey = true) { Show(null, isKey ? LanguageManager.Instance.GetLanguageText(key) : key); }
+    public void ShowErrorTip(string key, float delay = 0, bool isKey = true) { Show(null, isKey ? LanguageManager.Instance.GetLanguageText(key) : key); }
     public void HideErrorTip() { LastContent = null; }
     public void ShowItemTip(object item, Vector2 pos = default, int type = 0, bool isClose = true, PageTipType page = PageTipType.None) { Show(null, item?.ToString()); }
     public void HeadItemTips(int id, Vector2 pos = default, int type = 0) { Show(null, id.ToString()); }
