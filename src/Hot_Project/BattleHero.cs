@@ -605,7 +605,7 @@ namespace Hot_Project
             }
             realDamage -= num;
             this.reduceHp(realDamage, num);
-            EventHelper.Instance.Do(callBack, null);
+            EventHelper.Instance.Do(callBack);
             if (damage > 0)
             {
                 DamageUI freeDamageUIItem = BattlePreLoadRes.getFreeDamageUIItem(DamageUI.commonSkin);
@@ -754,7 +754,7 @@ namespace Hot_Project
                 }
                 else
                 {
-                    EventHelper.Instance.Do(callBack, null);
+                    EventHelper.Instance.Do(callBack);
                 }
                 if (hurtAmount == 0)
                 {
@@ -814,7 +814,7 @@ namespace Hot_Project
                 freeDamageUIItem.rectTransform.localScale = new Vector3(1f, 1f, 1f);
                 freeDamageUIItem.show(value.ToString(), lableType, null, buffImage);
                 freeDamageUIItem.rectTransform.SetAsFirstSibling();
-                EventHelper.Instance.Do(callBack, null);
+                EventHelper.Instance.Do(callBack);
             }, 0);
         }
 

@@ -118,7 +118,7 @@ namespace Hot_Project
                         monster.atk, monster.defence, monster.manaPool);
                     // Formation slots are named pos1, pos2 and so on, so the i-th monster in the
                     // wave takes slot i + 1.
-                    int[] pos = array.GetFieldValue<int[]>("pos" + (cur + 1));
+                    int[] pos = HotConfigUtil.GetFieldValue<int[]>(array, "pos" + (cur + 1));
                     GameObject _e =
                         Object.Instantiate(ReplaceAssetManager.LoadPrefab(ResourcePath.GetUIPrefabPath("Battle/EnemyItem")));
                     EnemyItem unit = new EnemyItem(_e);
@@ -215,7 +215,7 @@ namespace Hot_Project
                 ConfMonster monster = ConfMonster.Get(initMonster.sn);
                 BattleEnemy e = new BattleEnemy(initMonster.UnitId, monster.model, monster.relation, monster.hp,
                     monster.atk, monster.defence, monster.manaPool);
-                int[] pos = array.GetFieldValue<int[]>("pos" + (i + 1));
+                int[] pos = HotConfigUtil.GetFieldValue<int[]>(array, "pos" + (i + 1));
                 GameObject _e = Object.Instantiate(ReplaceAssetManager.LoadPrefab(ResourcePath.GetUIPrefabPath("Battle/EnemyItem")));
                 EnemyItem unit = new EnemyItem(_e);
                 unit.rectTransform.localScale = new Vector3(1, 1, 1);
@@ -286,7 +286,7 @@ namespace Hot_Project
                 HeroData hero = new HeroData();
                 // The recorded hero comes in as a message type and is turned into the main DHero
                 // type before the stats are worked out.
-                hero.InitData(HotMsg.MsgUtil.ConvertToMain<DHero>(initMonster.matchHero.hero),
+                hero.InitData(HotMsg.MsgUtil.ConvertToMain<msg.DHero>(initMonster.matchHero.hero),
                     initMonster.matchHero.troopSn, initMonster.matchHero.troopLevel,
                     initMonster.matchHero.troopGrade, initMonster.matchHero.equipmentSn,
                     initMonster.matchHero.equipmentLevel, initMonster.matchHero.equipmentRank);
@@ -323,7 +323,7 @@ namespace Hot_Project
                         // read at position - 1. By contrast, ring size below is read by list
                         // index.
                         int position = _initInfo.enemyStartInfo.pvpMonsterHeros[index].GetPosition();
-                        int[] pos = array.GetFieldValue<int[]>("pos" + position);
+                        int[] pos = HotConfigUtil.GetFieldValue<int[]>(array, "pos" + position);
                         GameObject _e = Object.Instantiate(
                             ReplaceAssetManager.LoadPrefab(ResourcePath.GetUIPrefabPath("Battle/EnemyItem")));
                         EnemyItem unit = new EnemyItem(_e);
@@ -386,7 +386,7 @@ namespace Hot_Project
                 context.addAmount(1);
                 var initMonster = _initInfo.enemyStartInfo.pvpMonsterHeros[i];
                 HeroData hero = new HeroData();
-                hero.InitData(HotMsg.MsgUtil.ConvertToMain<DHero>(initMonster.matchHero.hero),
+                hero.InitData(HotMsg.MsgUtil.ConvertToMain<msg.DHero>(initMonster.matchHero.hero),
                     initMonster.matchHero.troopSn, initMonster.matchHero.troopLevel,
                     initMonster.matchHero.troopGrade, initMonster.matchHero.equipmentSn,
                     initMonster.matchHero.equipmentLevel, initMonster.matchHero.equipmentRank);
@@ -417,7 +417,7 @@ namespace Hot_Project
                         BattleEnemy e = new BattleEnemy(enemyIds[index], confHero.model, confHero.relation,
                             hp, atk, def, confHero.manaPool);
                         int position = _initInfo.enemyStartInfo.pvpMonsterHeros[index].GetPosition();
-                        int[] pos = array.GetFieldValue<int[]>("pos" + position);
+                        int[] pos = HotConfigUtil.GetFieldValue<int[]>(array, "pos" + position);
                         GameObject _e = Object.Instantiate(
                             ReplaceAssetManager.LoadPrefab(ResourcePath.GetUIPrefabPath("Battle/EnemyItem")));
                         EnemyItem unit = new EnemyItem(_e);
@@ -488,7 +488,7 @@ namespace Hot_Project
             ConfMonster monster = ConfMonster.Get(initMonster.sn);
             BattleEnemy e = new BattleEnemy(initMonster.UnitId, monster.model, monster.relation, monster.hp,
                 monster.atk,  monster.defence, monster.manaPool);
-            int[] pos = array.GetFieldValue<int[]>("pos" + 1);
+            int[] pos = HotConfigUtil.GetFieldValue<int[]>(array, "pos" + 1);
             GameObject el = Object.Instantiate(
                 ReplaceAssetManager.LoadPrefab(ResourcePath.GetUIPrefabPath("Battle/EnemyItem")));
             EnemyItem unit = new EnemyItem(el);
@@ -549,7 +549,7 @@ namespace Hot_Project
                 var initMonster = _initInfo.enemyStartInfo.pvpMonsterHeros[i];
                 HeroData hero = new HeroData();
                 // This init takes the recorded hp too, which becomes CurHp.
-                hero.InitAllianceWarData(HotMsg.MsgUtil.ConvertToMain<DHero>(initMonster.matchHero.hero),
+                hero.InitAllianceWarData(HotMsg.MsgUtil.ConvertToMain<msg.DHero>(initMonster.matchHero.hero),
                     initMonster.matchHero.troopSn, initMonster.matchHero.troopLevel,
                     initMonster.matchHero.troopGrade, initMonster.matchHero.hp,
                     initMonster.matchHero.equipmentSn,
@@ -592,7 +592,7 @@ namespace Hot_Project
 
                         // Slots here follow list order, index + 1, not a recorded position as in
                         // the other hero modes.
-                        int [] pos = array.GetFieldValue<int[]>("pos" + (index + 1));
+                        int [] pos = HotConfigUtil.GetFieldValue<int[]>(array, "pos" + (index + 1));
                         GameObject _e = Object.Instantiate(
                             ReplaceAssetManager.LoadPrefab(ResourcePath.GetUIPrefabPath("Battle/EnemyItem")));
                         EnemyItem unit = new EnemyItem(_e);
@@ -656,7 +656,7 @@ namespace Hot_Project
                 context.addAmount(1);
                 var initMonster = _initInfo.enemyStartInfo.pvpMonsterHeros[i];
                 HeroData hero = new HeroData();
-                hero.InitData(HotMsg.MsgUtil.ConvertToMain<DHero>(initMonster.matchHero.hero),
+                hero.InitData(HotMsg.MsgUtil.ConvertToMain<msg.DHero>(initMonster.matchHero.hero),
                     initMonster.matchHero.troopSn, initMonster.matchHero.troopLevel,
                     initMonster.matchHero.troopGrade, initMonster.matchHero.equipmentSn,
                     initMonster.matchHero.equipmentLevel, initMonster.matchHero.equipmentRank);
@@ -689,7 +689,7 @@ namespace Hot_Project
                         BattleEnemy e = new BattleEnemy(enemyIds[index], confHero.model, confHero.relation, 
                             hp, atk, def, confHero.manaPool);
                         int position = _initInfo.enemyStartInfo.pvpMonsterHeros[index].GetPosition();
-                        int[] pos = array.GetFieldValue<int[]>("pos" + position);
+                        int[] pos = HotConfigUtil.GetFieldValue<int[]>(array, "pos" + position);
                         GameObject _e = Object.Instantiate(
                             ReplaceAssetManager.LoadPrefab(ResourcePath.GetUIPrefabPath("Battle/EnemyItem")));
                         EnemyItem unit = new EnemyItem(_e);

@@ -7,6 +7,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Random = UnityEngine.Random;
+using PlayMode = UnityEngine.PlayMode;
 using System.Text;
 using System.Xml.Schema;
 using Hot_Project.BattleLogic;
@@ -2262,7 +2263,7 @@ namespace Hot_Project
                     }
                     else
                     {
-                        BattleData.EnemyName = Singleton<AllianceModel>.Instance.MatchInfo.Name;
+                        BattleData.EnemyName = Singleton<AllianceModel>.Instance.MatchInfo.name;
                         BattleData.EnemyImageId = Singleton<AllianceModel>.Instance.MatchInfo.imageId;
                         BattleData.EnemyAvatarInfo = Singleton<AllianceModel>.Instance.MatchInfo.avatarInfo;
                         BattleData.AllianceWarMedalLv = Singleton<AllianceModel>.Instance.MedalLv;
