@@ -2412,9 +2412,9 @@ namespace Hot_Project
 
                     }
                     yield return param.battleSkillDoEffectAnimParam.ExecuteAnim();
-                    if (param.battleSkillDoEffectAnimParam.SameTimeShow != null)
+                    if (param.battleSkillDoEffectAnimParam.sameShowParam != null)
                     {
-                        yield return HotSingleton<BattleManager>.Instance.battleInfo.battleScene.StartCoroutine(param.battleSkillDoEffectAnimParam.SameTimeShow.ExecuteAnim());
+                        yield return HotSingleton<BattleManager>.Instance.battleInfo.battleScene.StartCoroutine(param.battleSkillDoEffectAnimParam.sameShowParam.ExecuteAnim());
                     }
                 }else if (param.triggerSkillAnimParam != null)
                 {
