@@ -25,6 +25,18 @@ namespace Hot_Project
 		private Vector3 skillEndPoint = Vector3.zero;
 		private Vector3 skillBottomPoint = Vector3.zero;
 		public int atkedWorldBossCount;
+		// Set up with the hero and kept with it; no battle rule reads them.
+		public int PowerNoClear;
+		public int skillConfId;
+		public int speed;
+
+		/// <summary>
+		/// Speed from the hero's own bonuses, before the config's flat speed; no bonus adds speed.
+		/// </summary>
+		private int CalcSpeed()
+		{
+			return 0;
+		}
 
 		public BattleHeroData(int unitIdValue, BattleSHero heroData, ConfHero confHero, int position)
 		{
