@@ -55,4 +55,72 @@ public class WindowFamilyTests2 {
             Call("ReleaseAll");
         }
     }
+
+    [Fact]
+    public void NewPveOpenDescribesTheCurrentEventByName() {
+        Call("InitMessageManager");
+        LanguageManager.Instance.Texts["quest_singleseasonal_open_panel_desc"] = "Enter {0} now";
+        try {
+            InitQuest(QuestMainType.NewPVE, 7101, 71, "deep caves");
+            WindowManager.ShowWindow(7004, HotSingleton<Hot_Project.QuestMapModel>.Instance.CurNewPveInfo);
+            Assert.Equal("deep caves", Text(7004, "Title/Text"));
+            Assert.Equal("Enter deep caves now", Text(7004, "Desc/Text_Desc"));
+        } finally {
+            LanguageManager.Instance.Texts.Remove("quest_singleseasonal_open_panel_desc");
+            Call("ReleaseAll");
+        }
+    }
+
+    // The anniversary event is named by its active list row, keyed by the event's sub type.
+    [Fact]
+    public void AnniversaryQuestOpenShowsTheNameOfItsActiveListRow() {
+        Call("InitMessageManager");
+        try {
+            ConfActiveList.Add(new ConfActiveList { sn = 1302, name = "party week" });
+            MsgHandler.Dispatch(2601, new SCActivityBarrierInit { infos = { new DActivityBarrierInfo {
+                activeRefresh = new DActiveRefreshInfo { activitySN = 1301, activeMainType = (int)QuestMainType.AnniversaryQuest, activeType = 1302 } } } });
+            WindowManager.ShowWindow(10007, HotSingleton<Hot_Project.QuestMapModel>.Instance.CurAnniversaryQuestInfo);
+            Assert.Equal("party week", Text(10007, "Title/Text"));
+        } finally {
+            Call("ReleaseAll");
+        }
+    }
+
+    [Fact]
+    public void BattlePassTwoShowsTheNextLevelAndItsExperience() {
+        Call("InitMessageManager");
+        try {
+            var conf = new DActivityBattlepassConf { tempConf = new DActivityBattlepassTemplateConf { name = "pass" } };
+            conf.levelConfs.Add(new DActivityBattlepassLevelConf { level = 5, reqExp = 250 });
+            MsgHandler.Dispatch(6201, new SCBattlepassTwoInit { sn = 1, battlepass = new DActivityBattlepass { level = 4, exp = 120 }, battlepassConf = conf });
+            WindowManager.ShowWindow(7413, null);
+            Assert.Equal("PASS", Text(7413, "Rect_Top/Title/Text"));
+            Assert.Equal("5", Text(7413, "Rect_Top/Rect_Level/Image_Level/Text_Level"));
+            Assert.Equal("120/250", Text(7413, "Rect_Top/Rect_Level/Text_Exp"));
+        } finally {
+            Call("ReleaseAll");
+        }
+    }
+
+    // The greeting names the month and day of the stored birthday and counts the days to it.
+    [Fact]
+    public void ShowBirthdayGreetsWithTheDateTheServerHolds() {
+        Call("InitMessageManager");
+        var texts = LanguageManager.Instance.Texts;
+        texts["birthday_set_003"] = "{0} {1}";
+        texts["birthday_set_008"] = "in {0} days";
+        PlayerInfoModel.Instance.ServerTime = new DateTime(2026, 3, 10, 15, 0, 0);
+        try {
+            MsgHandler.Dispatch(202, new SCGetBirthday { year = 1990, birthday = "3-14" });
+            HotSingleton<BirthdayModel>.Instance.OnSetNameAndHeadToBirthdayClick();
+            Assert.True(WindowManager.IsOpen(7421));
+            Assert.Equal("date_month_003 date_day_014", Text(7421, "Image_Bg/Image/Text_Birthday1"));
+            Assert.Equal("in 4 days", Text(7421, "Image_Bg/Image/Text_Birthday2"));
+        } finally {
+            texts.Remove("birthday_set_003");
+            texts.Remove("birthday_set_008");
+            PlayerInfoModel.Instance.ServerTime = default;
+            Call("ReleaseAll");
+        }
+    }
 }
