@@ -89,15 +89,19 @@ public class WindowFamilyTests2 {
     [Fact]
     public void BattlePassTwoShowsTheNextLevelAndItsExperience() {
         Call("InitMessageManager");
+        // The scene's SDK object, which the window looks up by name.
+        var sdk = new UnityEngine.GameObject("SDKManager");
+        sdk.AddComponent<AdManager>();
         try {
             var conf = new DActivityBattlepassConf { tempConf = new DActivityBattlepassTemplateConf { name = "pass" } };
             conf.levelConfs.Add(new DActivityBattlepassLevelConf { level = 5, reqExp = 250 });
             MsgHandler.Dispatch(6201, new SCBattlepassTwoInit { sn = 1, battlepass = new DActivityBattlepass { level = 4, exp = 120 }, battlepassConf = conf });
-            WindowManager.ShowWindow(7413, null);
+            WindowManager.ShowWindow(7413, new Window_BattlePassTwoScript.Param { MenuType = Window_BattlePassTwoScript.MenuType.MT_Rewards });
             Assert.Equal("PASS", Text(7413, "Rect_Top/Title/Text"));
             Assert.Equal("5", Text(7413, "Rect_Top/Rect_Level/Image_Level/Text_Level"));
             Assert.Equal("120/250", Text(7413, "Rect_Top/Rect_Level/Text_Exp"));
         } finally {
+            UnityEngine.Object.Destroy(sdk);
             Call("ReleaseAll");
         }
     }
