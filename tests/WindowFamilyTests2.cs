@@ -127,4 +127,38 @@ public class WindowFamilyTests2 {
             Call("ReleaseAll");
         }
     }
+
+    // The notice of the current mine war shows the texts of that activity's show row.
+    [Fact]
+    public void MineWarOpenShowsTheBannerOfTheCurrentActivity() {
+        ConfMineActiveShow.Add(new ConfMineActiveShow { sn = 41, bannerTitle = "war opens", bannerTxt = "mine war", bannerDesc = "take the mines", bannerColor = "#ffffff" });
+        var model = Singleton<MineBattleModel>.Instance;
+        model.mineActivity = new msg.DMineActivity { activeId = 41 };
+        try {
+            WindowManager.ShowWindow(4111, null);
+            Assert.Equal("war opens", Text(4111, "Text_BannerOpen"));
+            Assert.Equal("mine war", Text(4111, "Title/Text"));
+            Assert.Equal("take the mines", Text(4111, "Desc/Text"));
+        } finally {
+            model.mineActivity = null;
+        }
+    }
+
+    // A level-up reply redraws the artifact's stats: base stat plus growth for the levels above its base.
+    [Fact]
+    public void ArtifactInfoRedrawsTheStatsOfTheLevelUpReply() {
+        ConfArtifacts.Add(new ConfArtifacts { sn = 3301, name = "horn", level = 1, maxLevel = 30, atk = 100, atkUpLv = 2, defence = 50, defUpLv = 1, hp = 400, hpUpLv = 10 });
+        var data = new ArtifactData();
+        data.SetArtifactData(new msg.DEquipment { id = 9, confId = 3301, level = 1 });
+        WindowManager.ShowWindow(3200, new Window_ArtifactInfoScript.Param { ArtifactData = data });
+        Assert.Equal("100", Text(3200, "Rect_Content/Rect_Property/Rect_Attack/Text"));
+
+        NotificationManager.Instance.Notify("ApplicationCMD_SCEquipmentLevelUp",
+            new msg.SCEquipmentLevelUp { result = true, upgradeEquip = new msg.DEquipment { id = 9, confId = 3301, level = 11 } });
+        Assert.Equal("horn", Text(3200, "Rect_Top/Rect_Name/Text"));
+        Assert.Equal("120", Text(3200, "Rect_Content/Rect_Property/Rect_Attack/Text"));
+        Assert.Equal("60", Text(3200, "Rect_Content/Rect_Property/Rect_Defence/Text"));
+        Assert.Equal("500", Text(3200, "Rect_Content/Rect_Property/Rect_Hp/Text"));
+        WindowManager.HideWindow(3200);
+    }
 }
