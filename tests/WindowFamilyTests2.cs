@@ -161,4 +161,23 @@ public class WindowFamilyTests2 {
         Assert.Equal("500", Text(3200, "Rect_Content/Rect_Property/Rect_Hp/Text"));
         WindowManager.HideWindow(3200);
     }
+
+    // An alliance that takes members by invitation is joined by request once its info arrives.
+    [Fact]
+    public void AllianceInfoOffersARequestForAnInviteOnlyAlliance() {
+        var model = Singleton<AllianceModel>.Instance;
+        WindowManager.ShowWindow(1803, new Hot_Project.Window_AllianceInfoScript.Param { AllianceId = 77 });
+        var root = ((UIView)WindowManager.GetWindow(1803)).ViewRoot.transform;
+        try {
+            model.OtherAllianceInfo = new AllianceInfo { Id = 77, Type = AllianceType.InviteOnly, CurMemberNum = 12, MaxMemberNum = 30 };
+            NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_GET_ALLIANCE_INFO, null);
+            Assert.True(root.Find("Rect_Info").gameObject.activeSelf);
+            Assert.True(root.Find("Rect_JoinButtons/RequestJoinButton").gameObject.activeSelf);
+            Assert.False(root.Find("Rect_JoinButtons/JoinButton").gameObject.activeSelf);
+            Assert.False(root.Find("Text_NoData").gameObject.activeSelf);
+        } finally {
+            WindowManager.HideWindow(1803);
+            model.OtherAllianceInfo = null;
+        }
+    }
 }
