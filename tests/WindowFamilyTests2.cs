@@ -29,9 +29,12 @@ public class WindowFamilyTests2 {
             activeRefresh = new DActiveRefreshInfo { activitySN = sn, activeMainType = (int)type, monthShowSn = monthShowSn } } } });
     }
 
+    // The tower has ended (start, end and now all at 0), so the window opens on its leaderboard.
     [Fact]
     public void BabylonTowerNewInfoShowsTheFloorScoreAndRankOfTheMainInfo() {
         Call("InitMessageManager");
+        var now = PlayerInfoModel.Instance.CurrentTimestamp;
+        PlayerInfoModel.Instance.CurrentTimestamp = 0;
         try {
             InitQuest(QuestMainType.BabylonTowerNew, 8101, 81, "new tower");
             MsgHandler.Dispatch(2902, new SCNewBabelTowerMainInfo { result = true, currFloor = 12, score = 34567, ranking = 0 });
@@ -40,6 +43,8 @@ public class WindowFamilyTests2 {
             Assert.Equal(34567.ToString("N0"), Text(5101, "Rect_Top/Rect_Score/Score/Value"));
             Assert.Equal("-", Text(5101, "Rect_Top/Rect_Score/Ranking/Value"));
         } finally {
+            WindowManager.HideWindow(5101);
+            PlayerInfoModel.Instance.CurrentTimestamp = now;
             Call("ReleaseAll");
         }
     }
