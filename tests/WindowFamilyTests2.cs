@@ -1,0 +1,188 @@
+using System;
+using System.Reflection;
+using Hot_Project;
+using HotMsg;
+using TMPro;
+using Utils;
+using Xunit;
+
+// One window of each family shown by id after the host's start, its model filled through its handler.
+[Collection("Start")]
+public class WindowFamilyTests2 {
+    static void Call(string name) {
+        typeof(hot.hotApp).GetMethod(name, BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
+    }
+
+    public WindowFamilyTests2() {
+        ConfigUtil.Folder = System.IO.Path.Combine(AppContext.BaseDirectory, "Config");
+        Call("Init");
+    }
+
+    static string Text(int id, string path) {
+        return ((UIView)WindowManager.GetWindow(id)).ViewRoot.transform.Find(path).GetComponent<TextMeshProUGUI>().text;
+    }
+
+    // The stage list gives the one event of a main type, named by its month display row.
+    static void InitQuest(QuestMainType type, int sn, int monthShowSn, string name) {
+        ConfMonthShow.Add(new ConfMonthShow { sn = monthShowSn, name = name });
+        MsgHandler.Dispatch(2601, new SCActivityBarrierInit { infos = { new DActivityBarrierInfo {
+            activeRefresh = new DActiveRefreshInfo { activitySN = sn, activeMainType = (int)type, monthShowSn = monthShowSn } } } });
+    }
+
+    // The tower has ended (start, end and now all at 0), so the window opens on its leaderboard.
+    [Fact]
+    public void BabylonTowerNewInfoShowsTheFloorScoreAndRankOfTheMainInfo() {
+        Call("InitMessageManager");
+        var now = PlayerInfoModel.Instance.CurrentTimestamp;
+        PlayerInfoModel.Instance.CurrentTimestamp = 0;
+        try {
+            InitQuest(QuestMainType.BabylonTowerNew, 8101, 81, "new tower");
+            MsgHandler.Dispatch(2902, new SCNewBabelTowerMainInfo { result = true, currFloor = 12, score = 34567, ranking = 0 });
+            WindowManager.ShowWindow(5101, null);
+            Assert.Equal(12.ToString("N0"), Text(5101, "Rect_Top/Rect_Score/Master/Value"));
+            Assert.Equal(34567.ToString("N0"), Text(5101, "Rect_Top/Rect_Score/Score/Value"));
+            Assert.Equal("-", Text(5101, "Rect_Top/Rect_Score/Ranking/Value"));
+        } finally {
+            WindowManager.HideWindow(5101);
+            PlayerInfoModel.Instance.CurrentTimestamp = now;
+            Call("ReleaseAll");
+        }
+    }
+
+    [Fact]
+    public void MonthRaceOpenShowsTheNameOfTheCurrentRace() {
+        Call("InitMessageManager");
+        try {
+            InitQuest(QuestMainType.MonthRace, 2101, 21, "spring race");
+            WindowManager.ShowWindow(1321, HotSingleton<Hot_Project.QuestMapModel>.Instance.CurMonthRaceQuestInfo);
+            Assert.Equal("spring race", Text(1321, "Title/Text"));
+        } finally {
+            Call("ReleaseAll");
+        }
+    }
+
+    [Fact]
+    public void NewPveOpenDescribesTheCurrentEventByName() {
+        Call("InitMessageManager");
+        LanguageManager.Instance.Texts["quest_singleseasonal_open_panel_desc"] = "Enter {0} now";
+        try {
+            InitQuest(QuestMainType.NewPVE, 7101, 71, "deep caves");
+            WindowManager.ShowWindow(7004, HotSingleton<Hot_Project.QuestMapModel>.Instance.CurNewPveInfo);
+            Assert.Equal("deep caves", Text(7004, "Title/Text"));
+            Assert.Equal("Enter deep caves now", Text(7004, "Desc/Text_Desc"));
+        } finally {
+            LanguageManager.Instance.Texts.Remove("quest_singleseasonal_open_panel_desc");
+            Call("ReleaseAll");
+        }
+    }
+
+    // The anniversary event is named by its active list row, keyed by the event's sub type.
+    [Fact]
+    public void AnniversaryQuestOpenShowsTheNameOfItsActiveListRow() {
+        Call("InitMessageManager");
+        try {
+            ConfActiveList.Add(new ConfActiveList { sn = 1302, name = "party week" });
+            MsgHandler.Dispatch(2601, new SCActivityBarrierInit { infos = { new DActivityBarrierInfo {
+                activeRefresh = new DActiveRefreshInfo { activitySN = 1301, activeMainType = (int)QuestMainType.AnniversaryQuest, activeType = 1302 } } } });
+            WindowManager.ShowWindow(10007, HotSingleton<Hot_Project.QuestMapModel>.Instance.CurAnniversaryQuestInfo);
+            Assert.Equal("party week", Text(10007, "Title/Text"));
+        } finally {
+            Call("ReleaseAll");
+        }
+    }
+
+    [Fact]
+    public void BattlePassTwoShowsTheNextLevelAndItsExperience() {
+        Call("InitMessageManager");
+        // The scene's SDK object, which the window looks up by name.
+        var sdk = new UnityEngine.GameObject("SDKManager");
+        sdk.AddComponent<AdManager>();
+        try {
+            var conf = new DActivityBattlepassConf { tempConf = new DActivityBattlepassTemplateConf { name = "pass" } };
+            conf.levelConfs.Add(new DActivityBattlepassLevelConf { level = 5, reqExp = 250 });
+            MsgHandler.Dispatch(6201, new SCBattlepassTwoInit { sn = 1, battlepass = new DActivityBattlepass { level = 4, exp = 120 }, battlepassConf = conf });
+            WindowManager.ShowWindow(7413, new Window_BattlePassTwoScript.Param { MenuType = Window_BattlePassTwoScript.MenuType.MT_Rewards });
+            Assert.Equal("PASS", Text(7413, "Rect_Top/Title/Text"));
+            Assert.Equal("5", Text(7413, "Rect_Top/Rect_Level/Image_Level/Text_Level"));
+            Assert.Equal("120/250", Text(7413, "Rect_Top/Rect_Level/Text_Exp"));
+        } finally {
+            UnityEngine.Object.Destroy(sdk);
+            Call("ReleaseAll");
+        }
+    }
+
+    // The greeting names the month and day of the stored birthday and counts the days to it.
+    [Fact]
+    public void ShowBirthdayGreetsWithTheDateTheServerHolds() {
+        Call("InitMessageManager");
+        var texts = LanguageManager.Instance.Texts;
+        texts["birthday_set_003"] = "{0} {1}";
+        texts["birthday_set_008"] = "in {0} days";
+        PlayerInfoModel.Instance.ServerTime = new DateTime(2026, 3, 10, 15, 0, 0);
+        try {
+            MsgHandler.Dispatch(202, new SCGetBirthday { year = 1990, birthday = "3-14" });
+            HotSingleton<BirthdayModel>.Instance.OnSetNameAndHeadToBirthdayClick();
+            Assert.True(WindowManager.IsOpen(7421));
+            Assert.Equal("date_month_003 date_day_014", Text(7421, "Image_Bg/Image/Text_Birthday1"));
+            Assert.Equal("in 4 days", Text(7421, "Image_Bg/Image/Text_Birthday2"));
+        } finally {
+            texts.Remove("birthday_set_003");
+            texts.Remove("birthday_set_008");
+            PlayerInfoModel.Instance.ServerTime = default;
+            Call("ReleaseAll");
+        }
+    }
+
+    // The notice of the current mine war shows the texts of that activity's show row.
+    [Fact]
+    public void MineWarOpenShowsTheBannerOfTheCurrentActivity() {
+        ConfMineActiveShow.Add(new ConfMineActiveShow { sn = 41, bannerTitle = "war opens", bannerTxt = "mine war", bannerDesc = "take the mines", bannerColor = "#ffffff" });
+        var model = Singleton<MineBattleModel>.Instance;
+        model.mineActivity = new msg.DMineActivity { activeId = 41 };
+        try {
+            WindowManager.ShowWindow(4111, null);
+            Assert.Equal("war opens", Text(4111, "Text_BannerOpen"));
+            Assert.Equal("mine war", Text(4111, "Title/Text"));
+            Assert.Equal("take the mines", Text(4111, "Desc/Text"));
+        } finally {
+            model.mineActivity = null;
+        }
+    }
+
+    // A level-up reply redraws the artifact's stats: base stat plus growth for the levels above its base.
+    [Fact]
+    public void ArtifactInfoRedrawsTheStatsOfTheLevelUpReply() {
+        ConfArtifacts.Add(new ConfArtifacts { sn = 3301, name = "horn", level = 1, maxLevel = 30, atk = 100, atkUpLv = 2, defence = 50, defUpLv = 1, hp = 400, hpUpLv = 10 });
+        var data = new ArtifactData();
+        data.SetArtifactData(new msg.DEquipment { id = 9, confId = 3301, level = 1 });
+        WindowManager.ShowWindow(3200, new Window_ArtifactInfoScript.Param { ArtifactData = data });
+        Assert.Equal("100", Text(3200, "Rect_Content/Rect_Property/Rect_Attack/Text"));
+
+        NotificationManager.Instance.Notify("ApplicationCMD_SCEquipmentLevelUp",
+            new msg.SCEquipmentLevelUp { result = true, upgradeEquip = new msg.DEquipment { id = 9, confId = 3301, level = 11 } });
+        Assert.Equal("horn", Text(3200, "Rect_Top/Rect_Name/Text"));
+        Assert.Equal("120", Text(3200, "Rect_Content/Rect_Property/Rect_Attack/Text"));
+        Assert.Equal("60", Text(3200, "Rect_Content/Rect_Property/Rect_Defence/Text"));
+        Assert.Equal("500", Text(3200, "Rect_Content/Rect_Property/Rect_Hp/Text"));
+        WindowManager.HideWindow(3200);
+    }
+
+    // An alliance that takes members by invitation is joined by request once its info arrives.
+    [Fact]
+    public void AllianceInfoOffersARequestForAnInviteOnlyAlliance() {
+        var model = Singleton<AllianceModel>.Instance;
+        WindowManager.ShowWindow(1803, new Hot_Project.Window_AllianceInfoScript.Param { AllianceId = 77 });
+        var root = ((UIView)WindowManager.GetWindow(1803)).ViewRoot.transform;
+        try {
+            model.OtherAllianceInfo = new AllianceInfo { Id = 77, Type = AllianceType.InviteOnly, CurMemberNum = 12, MaxMemberNum = 30 };
+            NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_GET_ALLIANCE_INFO, null);
+            Assert.True(root.Find("Rect_Info").gameObject.activeSelf);
+            Assert.True(root.Find("Rect_JoinButtons/RequestJoinButton").gameObject.activeSelf);
+            Assert.False(root.Find("Rect_JoinButtons/JoinButton").gameObject.activeSelf);
+            Assert.False(root.Find("Text_NoData").gameObject.activeSelf);
+        } finally {
+            WindowManager.HideWindow(1803);
+            model.OtherAllianceInfo = null;
+        }
+    }
+}
