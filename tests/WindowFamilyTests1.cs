@@ -47,4 +47,37 @@ public class WindowFamilyTests1 {
             Call("ReleaseAll");
         }
     }
+
+    // The infinite tower leaderboard lists the rank reply once the loading wait ends; a three-digit
+    // rank and a long name get the smaller fonts.
+    [Fact]
+    public void InfiniteTowerRankListShowsTheRankReplyAfterLoading() {
+        Call("InitMessageManager");
+        try {
+            WindowManager.ShowWindow(5202);
+            var root = Root(5202);
+            Assert.True(root.transform.Find("Rect_Loading").gameObject.activeSelf);
+
+            var reply = new SCGetInfiniteTowerRankInfo { myRank = 120 };
+            reply.rankings.Add(new DRankingInfo { id = 11, name = "First", ranking = 1, score = 30 });
+            reply.rankings.Add(new DRankingInfo { id = 12, name = "SixteenLettersAb", ranking = 120, score = 4 });
+            MsgHandler.Dispatch(6228, reply);
+            TimerManager.Timers[9].Complete();
+
+            Assert.False(root.transform.Find("Rect_Loading").gameObject.activeSelf);
+            var list = Find<LoopListView2>(root, "ScrollView_Rank");
+            Assert.Equal(2, list.ItemTotalCount);
+            var skin = list.GetShownItemByIndex(1).GetComponent<MonoSkin>();
+            var name = skin.GetComponentInMonoSkin<TextMeshProUGUI>("mPlayerNameText");
+            var rank = skin.GetComponentInMonoSkin<TextMeshProUGUI>("mRankText");
+            Assert.Equal("SixteenLettersAb", name.text);
+            Assert.Equal(40, name.fontSize);
+            Assert.Equal("120", rank.text);
+            Assert.Equal(60, rank.fontSize);
+            Assert.Equal("4", skin.GetComponentInMonoSkin<TextMeshProUGUI>("mMedalText").text);
+        } finally {
+            WindowManager.HideWindow(5202);
+            Call("ReleaseAll");
+        }
+    }
 }
