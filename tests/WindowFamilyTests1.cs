@@ -80,4 +80,26 @@ public class WindowFamilyTests1 {
             Call("ReleaseAll");
         }
     }
+
+    // While the alliance GvE runs (status 2) its rules window counts down to the end time of the
+    // activity reply, given in milliseconds.
+    [Fact]
+    public void AllianceGveRulesCountDownToTheActivityEnd() {
+        Call("InitMessageManager");
+        var texts = LanguageManager.Instance.Texts;
+        texts["alliance_activities_begin_time"] = "Ends in {0}";
+        try {
+            ConfGameFunction.Add(new ConfGameFunction { sn = "alliance", needLevel = 10 });
+            long now = PlayerInfoModel.Instance.CurrentTimestamp;
+            MsgHandler.Dispatch(2750, new SCGveActivityInfo { activitySn = 5, gveStatus = 2, statusEndTime = (now + 3725) * 1000 });
+            WindowManager.ShowWindow(7406);
+
+            var time = Find<TextMeshProUGUI>(Root(7406), "Rect_Top/Rect_Time/Image_Bg/Layout_Time/Text");
+            Assert.Equal("Ends in 01:02:05", time.text);
+        } finally {
+            texts.Remove("alliance_activities_begin_time");
+            WindowManager.HideWindow(7406);
+            Call("ReleaseAll");
+        }
+    }
 }
