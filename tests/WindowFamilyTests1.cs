@@ -102,4 +102,25 @@ public class WindowFamilyTests1 {
             Call("ReleaseAll");
         }
     }
+
+    // The old Babylon tower's settlement shows the floor and score the settlement reply carries,
+    // a dash for no rank, and the no-reward mark when it brings no drop.
+    [Fact]
+    public void BabylonTowerResultsShowTheQueuedSettlement() {
+        Call("InitMessageManager");
+        try {
+            MsgHandler.Dispatch(2634, new SCSendSettlementUI { floor = 12, score = 850, ranking = 0, activitySN = 3 });
+            var queued = MessageQueueManager.Instance.messageDataDict[(int)MessageQueueType.SCSendSettlementUI_BT][0];
+            WindowManager.ShowWindow(5004, queued);
+
+            var root = Root(5004);
+            Assert.Equal("12", Find<TextMeshProUGUI>(root, "Rect_Top/Rect_Score/Floor/Value").text);
+            Assert.Equal("850", Find<TextMeshProUGUI>(root, "Rect_Top/Rect_Score/Score/Value").text);
+            Assert.Equal("-", Find<TextMeshProUGUI>(root, "Rect_Top/Rect_Score/Ranking/Value").text);
+            Assert.True(root.transform.Find("Rect_Rewards/Content/NoReward").gameObject.activeSelf);
+        } finally {
+            WindowManager.HideWindow(5004);
+            Call("ReleaseAll");
+        }
+    }
 }
