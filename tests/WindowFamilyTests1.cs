@@ -123,4 +123,24 @@ public class WindowFamilyTests1 {
             Call("ReleaseAll");
         }
     }
+
+    // A gem summon draw opens the reveal, which shows the drawn item's name and amount once its
+    // effects have played.
+    [Fact]
+    public void SummonGemsShowRevealsTheDrawnItem() {
+        Call("InitMessageManager");
+        try {
+            ConfItem.Add(new ConfItem { sn = 4101, name = "Gem Scroll", icon = "gem_scroll" });
+            MsgHandler.Dispatch(1321, new SCGemSummon { result = true, summonResult = new DBonus { type = (int)ItemType.ItemTypeMaterial, amountType = 4101, amount = 3 } });
+            Assert.True(WindowManager.IsOpen(21035));
+            HostLoop.RunUntilIdle(0.1f);
+
+            var root = Root(21035);
+            Assert.Equal("Gem Scroll", Find<TextMeshProUGUI>(root, "PropertyUI/Obj/NameText").text);
+            Assert.Equal("x3", Find<TextMeshProUGUI>(root, "PropertyUI/Obj/TitleText").text);
+        } finally {
+            WindowManager.HideWindow(21035);
+            Call("ReleaseAll");
+        }
+    }
 }
