@@ -143,4 +143,26 @@ public class WindowFamilyTests1 {
             Call("ReleaseAll");
         }
     }
+
+    // A diamond gift shows the stock left (the sell limit less what was bought) and the time to the
+    // gift's end; the gift record is the main client's, which its recharge handler keeps.
+    [Fact]
+    public void DiamondGiftShowsTheStockLeftAndTheTimeToItsEnd() {
+        var texts = LanguageManager.Instance.Texts;
+        texts["sell_panel_in_stock_txt_001"] = "{0} left";
+        try {
+            ConfSell.Add(new ConfSell { sn = 9301, limitNum = 5, name = "Diamond pack", discountDesc = "{0}%", discount = 30, itemDesc = new[] { "{0}" }, itemImage = new[] { "d" } });
+            GiftModel.Instance.giftDict[9301] = new msg.DGiftInfo { sn = 9301, buyedAmount = 2, dispearTime = (PlayerInfoModel.Instance.CurrentTimestamp + 90) * 1000L };
+            WindowManager.ShowWindow(2503, new Window_Diamond2Gift.Param { giftId = 9301 });
+
+            var root = Root(2503);
+            Assert.True(WindowManager.IsOpen(2503));
+            Assert.Equal("3 left", Find<TextMeshProUGUI>(root, "stock_text").text);
+            Assert.Equal("00:01:30", Find<TextMeshProUGUI>(root, "time_bg/time_cd").text);
+        } finally {
+            texts.Remove("sell_panel_in_stock_txt_001");
+            GiftModel.Instance.giftDict.Remove(9301);
+            WindowManager.HideWindow(2503);
+        }
+    }
 }
