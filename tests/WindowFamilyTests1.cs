@@ -165,4 +165,32 @@ public class WindowFamilyTests1 {
             WindowManager.HideWindow(2503);
         }
     }
+
+    // The hero info of a hero the update added shows its level plus its break levels, and the max
+    // text once the break levels reach the configured top.
+    [Fact]
+    public void HeroInfoShowsTheLevelOfTheAddedHero() {
+        Call("InitMessageManager");
+        try {
+            ConfHero.Add(new ConfHero { sn = 10077, titleLv = new[] { 10, 20 }, maxTitle = 2, skillMaxLv = 5, relation = 1, heroTaskid = new int[0] });
+            ConfRelation.Add(new ConfRelation { sn = 1, cardTextLight = "#FFFFFF", relationData = new float[5] });
+            ConfConstants.Add(new ConfConstants { sn = "HERO_BREK_MAX", value = "3" });
+            ConfConstants.Add(new ConfConstants { sn = "HERO_EVOLVE_UPGRADE_LEVEL_LIMIT", value = "5" });
+            ConfConstants.Add(new ConfConstants { sn = "HERO_BREK_LEVEL_MAX", value = "4" });
+            var update = new SCHeroUpdate();
+            update.add.Add(new DHero { id = 7001, confId = 10077, level = 12, rank = 1, breakCount = 1, breakHeroLevel = 4 });
+            MsgHandler.Dispatch(1502, update);
+            WindowManager.ShowWindow(1204, new Window_HeroInfoScript.Param { HeroData = HeroModel.Instance.GetDataByKey(7001), OpenHeroInfoType = OpenHeroInfoType.HeroDepot });
+
+            var root = Root(1204);
+            Assert.Equal("16", Find<TextMeshProUGUI>(root, "Rect_SetActive2/Rect_PropertyValue/Image_Level/Text_Level").text);
+            Assert.Equal("UI_Window_HeroLevelUp_13", Find<TextMeshProUGUI>(root, "Rect_SetActive2/Rect_PropertyValue/Text_SliderExp").text);
+        } finally {
+            WindowManager.HideWindow(1204);
+            var del = new SCHeroUpdate();
+            del.del.Add(7001);
+            MsgHandler.Dispatch(1502, del);
+            Call("ReleaseAll");
+        }
+    }
 }
