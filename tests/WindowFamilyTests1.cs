@@ -193,4 +193,35 @@ public class WindowFamilyTests1 {
             Call("ReleaseAll");
         }
     }
+
+    // The troop-change confirmation of team editing shows the card of the hero the update added,
+    // and switching runs the confirm action and closes it.
+    [Fact]
+    public void ChangeTroopConfirmShowsTheHeroCardAndConfirms() {
+        Call("InitMessageManager");
+        try {
+            ConfHero.Add(new ConfHero { sn = 10078, name = "Archer", relation = 2, maxTitle = 2, titleLv = new[] { 10 }, heroTaskid = new int[0] });
+            ConfRelation.Add(new ConfRelation { sn = 2, cardTextLight = "#FFFFFF", relationData = new float[5] });
+            var update = new SCHeroUpdate();
+            update.add.Add(new DHero { id = 7003, confId = 10078, level = 21, breakHeroLevel = 2 });
+            MsgHandler.Dispatch(1502, update);
+            int confirmed = 0;
+            WindowManager.ShowWindow(1148, new Window_ChangeTroopTwice_New.Param { heroId = 7003, confirmCallback = () => confirmed++ });
+
+            var slot = Root(1148).transform.Find("Rect_HeroItem");
+            var card = slot.GetChild(slot.childCount - 1).GetComponent<MonoSkin>();
+            Assert.Equal("Archer", card.GetComponentInMonoSkin<TextMeshProUGUI>("Text_HeroName").text);
+            Assert.Equal("23", card.GetComponentInMonoSkin<TextMeshProUGUI>("Text_HeroLevel").text);
+
+            Find<GameButton>(Root(1148), "GameButton_Switch").Click();
+            Assert.Equal(1, confirmed);
+            Assert.False(WindowManager.IsOpen(1148));
+        } finally {
+            WindowManager.HideWindow(1148);
+            var del = new SCHeroUpdate();
+            del.del.Add(7003);
+            MsgHandler.Dispatch(1502, del);
+            Call("ReleaseAll");
+        }
+    }
 }
