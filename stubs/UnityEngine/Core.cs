@@ -117,6 +117,9 @@ namespace UnityEngine {
             var c = (Component)Activator.CreateInstance(type, true);
             c.Attach(this);
             components.Add(c);
+            // As the engine does, a behaviour added to an object wakes at once.
+            if (c is MonoBehaviour)
+                type.GetMethod("Awake", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(c, null);
             return c;
         }
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
