@@ -14,10 +14,12 @@ public class BattleTests : System.IDisposable {
         ConfMonster.Add(new ConfMonster { sn = MonsterSn, hp = 100, atk = monsterAtk, defence = 100, relation = 2, manaPool = 100, skillLv = 1, star = 1, atkSkill = 9401 });
         // The monster's common attack: one hurt impact on one enemy.
         ConfSkill.Add(new ConfSkill { sn = 9401, impactEnemy = new[] { 9402 }, targetEnemy = new[] { 1 }, impactFriend = new int[0], targetFriend = new int[0] });
-        ConfImpact.Add(new ConfImpact { sn = 9402, type = 1, rate = new[] { 100 }, num = new[] { 0 }, successRate = 100 });
+        ConfImpact.Add(new ConfImpact { sn = 9402, type = 1, rate = new[] { 100 }, num = new[] { 0 }, successRate = 100, bulletID = new int[0] });
         for (int gem = 1; gem <= 5; gem++)
             ConfRelation.Add(new ConfRelation { sn = gem, relationData = new float[5] });
         ConfConstants.Add(new ConfConstants { sn = "REALM_LOW_HEALTH_TRIGGER", value = "30" });
+        // The damage impact types: plain hurt, then the attack on each of the five colours, read by colour.
+        ConfConstants.Add(new ConfConstants { sn = "IMPACT_HURT_LIST", value = "1,26,27,28,29,30" });
     }
 
     static BattleInitInfo Info(params int[] waveMonsterHp) {
