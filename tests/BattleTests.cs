@@ -4,6 +4,8 @@ using Xunit;
 
 // The battle simulation run through its own classes: a BattleInitInfo of battle type 12 with one
 // hero against pve waves, match inputs found on the 7 x 5 board, and the output events it sends.
+// In the Start collection: the config folder, the Conf* rows and the hot models are shared state.
+[Collection("Start")]
 public class BattleTests : System.IDisposable {
     const int HeroConf = 9101, MonsterSn = 9201, ArraySn = 101;
 
@@ -46,6 +48,8 @@ public class BattleTests : System.IDisposable {
         // The board and the monster line-up read the shipped hot tables (Array row 101, the blocks).
         ConfigUtil.Folder = System.IO.Path.Combine(System.AppContext.BaseDirectory, "Config");
         Hot_Project.HotConfFact.ReloadConfig();
+        // No battle the server sent is waiting for its result: inputs are recorded only for such a battle.
+        Hot_Project.HotSingleton<Hot_Project.BattleServerModel>.Clear();
         BattleOutputEventDispacther.Register(events.Add);
         BattleLogicManager.inst().Init();
         var model = new BattleLogicModel();
