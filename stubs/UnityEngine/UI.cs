@@ -81,7 +81,12 @@ namespace UnityEngine.UI {
     public partial class ScrollRect : MonoBehaviour {
         public partial class ScrollRectEvent : UnityEvent<Vector2> { }
         Vector2 _normalized;
-        public RectTransform content { get; set; }
+        RectTransform _content;
+        // On a blank placeholder the missing content is an empty child, made when first read.
+        public RectTransform content {
+            get { return _content ?? (gameObject.placeholder ? _content = (RectTransform)transform.Find("Content") : null); }
+            set { _content = value; }
+        }
         public bool horizontal { get; set; } = true;
         public bool vertical { get; set; } = true;
         public Vector2 velocity { get; set; }

@@ -51,13 +51,17 @@ public partial class WindowDownloadTip {
 
 // A looping list: the items under content are handed to OnUpdateItem with their data index.
 public partial class ScrollViewLoop {
-    public RectTransform content;
+    RectTransform _content;
+    // On a blank placeholder the missing content is an empty child, made when first read.
+    public RectTransform content {
+        get { return _content ?? (gameObject.placeholder ? _content = (RectTransform)transform.Find("Content") : null); }
+        set { _content = value; }
+    }
     public int GroupSize = 1, UpIndex;
     public Vector2 ChildSize;
     public float Spacing;
     public bool LoopState;
     public Action<int, GameObject> OnUpdateItem;
-    void Awake() { var go = new GameObject("Content"); go.transform.SetParent(transform, false); content = (RectTransform)go.transform; }
     // Without a count the list keeps the count it has.
     public void InitScrollView(int count = -1, bool resetPosition = true, bool keepIndex = false) {
         if (count >= 0) MaxCount = count;
