@@ -32,7 +32,7 @@ public class StartTests {
         Assert.True(HotConfFact.IsReloadCompleted());
         string[] tables = { "Array", "ArtifactSkill", "BoxTask", "Bullet", "Combos", "Effect", "InitialBlock", "Minion",
             "MythicTitanActive", "MythicTitanRank", "SingleSeasonReward", "SpecialBlock", "TimesBuff", "TitanDifficulties", "TournamentActive" };
-        int[] shipped = { 2, 3, 2, 2, 3, 2, 3, 2, 2, 2, 2, 2, 3, 2, 2 };
+        int[] shipped = { 2, 3, 2, 2, 3, 2, 3, 2, 2, 2, 2, 3, 3, 2, 2 };
         Assert.Equal(shipped, Array.ConvertAll(tables, Rows));
         Assert.Equal(new[] { "#FFFFFF", "#FFCC00" }, HotConfTournamentActive.Get(1).charColor);
         Assert.Equal(1, HotConfArray.Get(201).atkPool);
