@@ -4,6 +4,8 @@ using Xunit;
 
 // The battle simulation run through its own classes: a BattleInitInfo of battle type 12 with one
 // hero against pve waves, match inputs found on the 7 x 5 board, and the output events it sends.
+// In the Start collection: the config folder, the Conf* rows and the hot models are shared state.
+[Collection("Start")]
 public class BattleTests : System.IDisposable {
     const int HeroConf = 9101, MonsterSn = 9201, ArraySn = 101;
 
@@ -14,10 +16,12 @@ public class BattleTests : System.IDisposable {
         ConfMonster.Add(new ConfMonster { sn = MonsterSn, hp = 100, atk = monsterAtk, defence = 100, relation = 2, manaPool = 100, skillLv = 1, star = 1, atkSkill = 9401 });
         // The monster's common attack: one hurt impact on one enemy.
         ConfSkill.Add(new ConfSkill { sn = 9401, impactEnemy = new[] { 9402 }, targetEnemy = new[] { 1 }, impactFriend = new int[0], targetFriend = new int[0] });
-        ConfImpact.Add(new ConfImpact { sn = 9402, type = 1, rate = new[] { 100 }, num = new[] { 0 }, successRate = 100 });
+        ConfImpact.Add(new ConfImpact { sn = 9402, type = 1, rate = new[] { 100 }, num = new[] { 0 }, successRate = 100, bulletID = new int[0] });
         for (int gem = 1; gem <= 5; gem++)
             ConfRelation.Add(new ConfRelation { sn = gem, relationData = new float[5] });
         ConfConstants.Add(new ConfConstants { sn = "REALM_LOW_HEALTH_TRIGGER", value = "30" });
+        // The damage impact types: plain hurt, then the attack on each of the five colours, read by colour.
+        ConfConstants.Add(new ConfConstants { sn = "IMPACT_HURT_LIST", value = "1,26,27,28,29,30" });
     }
 
     static BattleInitInfo Info(params int[] waveMonsterHp) {
@@ -44,6 +48,8 @@ public class BattleTests : System.IDisposable {
         // The board and the monster line-up read the shipped hot tables (Array row 101, the blocks).
         ConfigUtil.Folder = System.IO.Path.Combine(System.AppContext.BaseDirectory, "Config");
         Hot_Project.HotConfFact.ReloadConfig();
+        // No battle the server sent is waiting for its result: inputs are recorded only for such a battle.
+        Hot_Project.HotSingleton<Hot_Project.BattleServerModel>.Clear();
         BattleOutputEventDispacther.Register(events.Add);
         BattleLogicManager.inst().Init();
         var model = new BattleLogicModel();
