@@ -45,7 +45,7 @@ namespace Hot_Project
                         }
                         // The minion is kept out of the scene here. Its entry animation is taken
                         // from AddMinionAnimParam right after each add.
-                        t.AddMinion(minion, addToScene: false);
+                        t.AddMinion(minion);
 
                         animParam.MinionAnimParamList.Add(t.AddMinionAnimParam);
                     }
@@ -100,7 +100,7 @@ namespace Hot_Project
                 if (RefreshMinionListAnimParam != null)
                     HotSingleton<BattleManager>.Instance.battleInfo.battleScene.StartCoroutine(RefreshMinionListAnimParam.ExecuteAnim());
 
-                Framework.Core.EventHelper.Instance.Do(target.CheckMinionGroup);
+                EventHelper.Instance.Do(target.CheckMinionGroup);
                 if (ConfImpact.hitEffect.Length > 0)
                 {
                     if (ConfImpact.delayEffect2 > 0)

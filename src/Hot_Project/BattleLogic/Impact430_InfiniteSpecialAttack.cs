@@ -55,11 +55,11 @@ namespace Hot_Project.BattleLogic
 						if (confImpact.data1 == (int) infiniteSubType)
 						{
 							int skillSn = confImpact.data2;
-							Table.ConfSkill confSkill = Table.ConfSkill.Get(skillSn);
+							ConfSkill confSkill = ConfSkill.Get(skillSn);
 							if (confSkill != null)
 							{
-								BattleSkill battleSkill = new BattleSkill(model, confSkill, mine);
-								battleSkill.SetTarget(mine, model.getEnemies(), model.getAllHeros());
+								BattleSkill battleSkill = new BattleSkill(model, confSkill, mine, 1, false);
+								battleSkill.SetTarget(mine, model.getEnemies(), model.getAllHeros(), false);
 								battleSkill.DoEffect(null);
 								battleSkillDoEffectAnimParam = battleSkill.doEffectParam;
 							}

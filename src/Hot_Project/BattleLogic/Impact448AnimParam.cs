@@ -30,7 +30,7 @@ namespace Hot_Project.BattleLogic
                 MatchItem curItem = HotSingleton<SysModel>.Instance.getItem(currentID);
                 if (curItem == null)
                     continue;
-                MatchItemData matchItemData = curItem.GetSpecialGemData();
+                Hot_Project.MatchItemData matchItemData = curItem.GetSpecialGemData();
                 if (matchItemData == null)
                     continue;
                 if (matchItemData.specialGemType == SpecialGemType.None)
