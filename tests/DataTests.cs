@@ -33,6 +33,7 @@ public class DataTests {
 
     [Fact]
     public void DispatchedContestInitReachesRaidsModel() {
+        HotSingleton<Hot_Project.RaidsModel>.Clear();
         HotMessageManger.Init();
         try {
             var init = new SCRaidContestInit { sn = 42, raidContest = new DRaidContest { score = 900 } };

@@ -20,11 +20,12 @@ public class WindowTests {
     // A second init of the raid contest keeps the stored season's fields the server left unset.
     [Fact]
     public void RaidContestUpdateOverwritesOnlyTheFieldsItCarries() {
+        HotSingleton<Hot_Project.RaidsModel>.Clear();
         Call("InitMessageManager");
         try {
             MsgHandler.Dispatch(3301, new SCRaidContestInit { sn = 1, raidContest = new DRaidContest { score = 40, energy = 3 } });
             MsgHandler.Dispatch(3301, new SCRaidContestInit { sn = 2, raidContest = new DRaidContest { energy = 1 } });
-            var init = HotSingleton<RaidsModel>.Instance.mSCRaidContestInit;
+            var init = HotSingleton<Hot_Project.RaidsModel>.Instance.mSCRaidContestInit;
             Assert.Equal(2, init.sn);
             Assert.Equal(40, init.raidContest.score);
             Assert.Equal(1, init.raidContest.energy);
