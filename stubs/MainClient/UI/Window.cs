@@ -77,7 +77,9 @@ public partial class UIView {
     protected virtual void OnDispose() { }
 
     public GameObject FindChild(string path) { return FindChild(path, ViewRoot); }
+    // Without a parent the search starts at the window's own root.
     public GameObject FindChild(string path, GameObject root) {
+        if (root == null) root = ViewRoot;
         var t = root == null ? null : root.transform.Find(path);
         return t == null ? null : t.gameObject;
     }
