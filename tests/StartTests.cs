@@ -15,10 +15,6 @@ public class StartCollection { }
 public class StartTests {
     static readonly string Shipped = Path.Combine(AppContext.BaseDirectory, "Config");
 
-    static void Call(string name) {
-        typeof(hot.hotApp).GetMethod(name, BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
-    }
-
     static int Rows(string table) {
         var type = typeof(HotConfFact).Assembly.GetType("Hot_Project.HotConf" + table, true);
         return ((IList)type.GetField("array").GetValue(null)).Count;
@@ -27,7 +23,7 @@ public class StartTests {
     [Fact]
     public void InitRegistersTheWindowsAndLoadsEveryTableItShips() {
         ConfigUtil.Folder = Shipped;
-        Call("Init");
+        HotHost.Call("Init");
         Assert.Equal(211, WindowManager.Registered.Count);
         Assert.True(HotConfFact.IsReloadCompleted());
         string[] tables = { "Array", "ArtifactSkill", "BoxTask", "Bullet", "Combos", "Effect", "InitialBlock", "Minion",
@@ -40,13 +36,13 @@ public class StartTests {
 
     [Fact]
     public void RegisteredMessageReachesItsHandlerUntilRelease() {
-        Call("InitMessageManager");
+        HotHost.Call("InitMessageManager");
         var reply = new SCSetBirthday { errorCode = 0 };
         try {
             MsgHandler.Dispatch((int)COM_PROTO.SC_SET_BIRTHDAY, reply);
             Assert.Same(reply, HotSingleton<BirthdayModel>.Instance.ScSetBirthday);
         } finally {
-            Call("ReleaseAll");
+            HotHost.Call("ReleaseAll");
         }
         Assert.Equal(0, MsgHandler.Dispatch((int)COM_PROTO.SC_SET_BIRTHDAY, reply));
     }

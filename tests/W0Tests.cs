@@ -9,13 +9,9 @@ using Xunit;
 // and the championship's rank rewards.
 [Collection("Start")]
 public class W0Tests {
-    static void Call(string name) {
-        typeof(hot.hotApp).GetMethod(name, BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
-    }
-
     public W0Tests() {
         ConfigUtil.Folder = System.IO.Path.Combine(AppContext.BaseDirectory, "Config");
-        Call("Init");
+        HotHost.Call("Init");
     }
 
     static int HeroListDot() { return RedDotManager.Instance.GetPoint(RedDotModel.RedPointType.HeroList); }
@@ -23,7 +19,7 @@ public class W0Tests {
     // Each new hero raises the hero-list red dot by one; a hero seen before leaves it alone.
     [Fact]
     public void NewHeroesRaiseTheHeroListRedDotByOneEach() {
-        Call("InitMessageManager");
+        HotHost.Call("InitMessageManager");
         try {
             int before = HeroListDot();
             var update = new SCHeroUpdate();
@@ -35,14 +31,14 @@ public class W0Tests {
             Assert.True(HeroModel.Instance.ContainsKey(91003));
             Assert.True(EditTeamNewModel.Instance.BalanceHeroData.ContainsKey(91003));
         } finally {
-            Call("ReleaseAll");
+            HotHost.Call("ReleaseAll");
         }
     }
 
     // Adds run before deletes, so a hero added and deleted in one update is gone from both stores.
     [Fact]
     public void HeroAddedAndDeletedInOneUpdateIsRemovedFromBothStores() {
-        Call("InitMessageManager");
+        HotHost.Call("InitMessageManager");
         try {
             var update = new SCHeroUpdate();
             update.add.Add(new DHero { id = 91011 });
@@ -51,18 +47,18 @@ public class W0Tests {
             Assert.False(HeroModel.Instance.ContainsKey(91011));
             Assert.False(EditTeamNewModel.Instance.BalanceHeroData.ContainsKey(91011));
         } finally {
-            Call("ReleaseAll");
+            HotHost.Call("ReleaseAll");
         }
     }
 
     // An update of another message type is refused with InvalidCastException.
     [Fact]
     public void HeroUpdateOfAnotherTypeIsRefused() {
-        Call("InitMessageManager");
+        HotHost.Call("InitMessageManager");
         try {
             Assert.Throws<InvalidCastException>(() => MsgHandler.Dispatch(1502, new SCRaidContestInit()));
         } finally {
-            Call("ReleaseAll");
+            HotHost.Call("ReleaseAll");
         }
     }
 

@@ -8,13 +8,9 @@ using Xunit;
 // Alliance, Babylon and team windows shown by id after the host's start.
 [Collection("Start")]
 public class W1Tests {
-    static void Call(string name) {
-        typeof(hot.hotApp).GetMethod(name, BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
-    }
-
     public W1Tests() {
         ConfigUtil.Folder = System.IO.Path.Combine(AppContext.BaseDirectory, "Config");
-        Call("Init");
+        HotHost.Call("Init");
     }
 
     static List<(int id, byte[] body)> Capture() {

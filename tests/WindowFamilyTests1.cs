@@ -13,13 +13,9 @@ using Xunit;
 // and the old Babylon tower.
 [Collection("Start")]
 public class WindowFamilyTests1 {
-    static void Call(string name) {
-        typeof(hot.hotApp).GetMethod(name, BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
-    }
-
     public WindowFamilyTests1() {
         ConfigUtil.Folder = System.IO.Path.Combine(AppContext.BaseDirectory, "Config");
-        Call("Init");
+        HotHost.Call("Init");
     }
 
     static GameObject Root(int id) { return ((UIView)WindowManager.GetWindow(id)).ViewRoot; }
@@ -29,7 +25,7 @@ public class WindowFamilyTests1 {
     // The world boss damage list ranks the alliance members the league rank reply carries, in order.
     [Fact]
     public void WorldBossDamageListShowsTheMembersOfTheRankReply() {
-        Call("InitMessageManager");
+        HotHost.Call("InitMessageManager");
         try {
             var info = new SCWorldBossLeagueRankInfo();
             info.dWordBossLeagueMemberInfo.Add(new DWordBossLeagueMemberInfo { id = 1, name = "Ann", attackTotal = 900 });
@@ -44,7 +40,7 @@ public class WindowFamilyTests1 {
             Assert.Equal("2", skin.GetComponentInMonoSkin<TextMeshProUGUI>("Text_Rank").text);
         } finally {
             WindowManager.HideWindow(7409);
-            Call("ReleaseAll");
+            HotHost.Call("ReleaseAll");
         }
     }
 
@@ -52,7 +48,7 @@ public class WindowFamilyTests1 {
     // rank and a long name get the smaller fonts.
     [Fact]
     public void InfiniteTowerRankListShowsTheRankReplyAfterLoading() {
-        Call("InitMessageManager");
+        HotHost.Call("InitMessageManager");
         try {
             WindowManager.ShowWindow(5202);
             var root = Root(5202);
@@ -77,7 +73,7 @@ public class WindowFamilyTests1 {
             Assert.Equal("4", skin.GetComponentInMonoSkin<TextMeshProUGUI>("mMedalText").text);
         } finally {
             WindowManager.HideWindow(5202);
-            Call("ReleaseAll");
+            HotHost.Call("ReleaseAll");
         }
     }
 
@@ -85,7 +81,7 @@ public class WindowFamilyTests1 {
     // activity reply, given in milliseconds.
     [Fact]
     public void AllianceGveRulesCountDownToTheActivityEnd() {
-        Call("InitMessageManager");
+        HotHost.Call("InitMessageManager");
         var texts = LanguageManager.Instance.Texts;
         texts["alliance_activities_begin_time"] = "Ends in {0}";
         try {
@@ -99,7 +95,7 @@ public class WindowFamilyTests1 {
         } finally {
             texts.Remove("alliance_activities_begin_time");
             WindowManager.HideWindow(7406);
-            Call("ReleaseAll");
+            HotHost.Call("ReleaseAll");
         }
     }
 
@@ -107,7 +103,7 @@ public class WindowFamilyTests1 {
     // a dash for no rank, and the no-reward mark when it brings no drop.
     [Fact]
     public void BabylonTowerResultsShowTheQueuedSettlement() {
-        Call("InitMessageManager");
+        HotHost.Call("InitMessageManager");
         try {
             MsgHandler.Dispatch(2634, new SCSendSettlementUI { floor = 12, score = 850, ranking = 0, activitySN = 3 });
             var queued = MessageQueueManager.Instance.messageDataDict[(int)MessageQueueType.SCSendSettlementUI_BT][0];
@@ -120,7 +116,7 @@ public class WindowFamilyTests1 {
             Assert.True(root.transform.Find("Rect_Rewards/Content/NoReward").gameObject.activeSelf);
         } finally {
             WindowManager.HideWindow(5004);
-            Call("ReleaseAll");
+            HotHost.Call("ReleaseAll");
         }
     }
 
@@ -128,7 +124,7 @@ public class WindowFamilyTests1 {
     // effects have played.
     [Fact]
     public void SummonGemsShowRevealsTheDrawnItem() {
-        Call("InitMessageManager");
+        HotHost.Call("InitMessageManager");
         try {
             ConfItem.Add(new ConfItem { sn = 4101, name = "Gem Scroll", icon = "gem_scroll" });
             MsgHandler.Dispatch(1321, new SCGemSummon { result = true, summonResult = new DBonus { type = (int)ItemType.ItemTypeMaterial, amountType = 4101, amount = 3 } });
@@ -140,7 +136,7 @@ public class WindowFamilyTests1 {
             Assert.Equal("x3", Find<TextMeshProUGUI>(root, "PropertyUI/Obj/TitleText").text);
         } finally {
             WindowManager.HideWindow(21035);
-            Call("ReleaseAll");
+            HotHost.Call("ReleaseAll");
         }
     }
 
@@ -170,7 +166,7 @@ public class WindowFamilyTests1 {
     // text once the break levels reach the configured top.
     [Fact]
     public void HeroInfoShowsTheLevelOfTheAddedHero() {
-        Call("InitMessageManager");
+        HotHost.Call("InitMessageManager");
         try {
             ConfHero.Add(new ConfHero { sn = 10077, titleLv = new[] { 10, 20 }, maxTitle = 2, skillMaxLv = 5, relation = 1, heroTaskid = new int[0] });
             ConfRelation.Add(new ConfRelation { sn = 1, cardTextLight = "#FFFFFF", relationData = new float[5] });
@@ -190,7 +186,7 @@ public class WindowFamilyTests1 {
             var del = new SCHeroUpdate();
             del.del.Add(7001);
             MsgHandler.Dispatch(1502, del);
-            Call("ReleaseAll");
+            HotHost.Call("ReleaseAll");
         }
     }
 
@@ -198,7 +194,7 @@ public class WindowFamilyTests1 {
     // and switching runs the confirm action and closes it.
     [Fact]
     public void ChangeTroopConfirmShowsTheHeroCardAndConfirms() {
-        Call("InitMessageManager");
+        HotHost.Call("InitMessageManager");
         try {
             ConfHero.Add(new ConfHero { sn = 10078, name = "Archer", relation = 2, maxTitle = 2, titleLv = new[] { 10 }, heroTaskid = new int[0] });
             ConfRelation.Add(new ConfRelation { sn = 2, cardTextLight = "#FFFFFF", relationData = new float[5] });
@@ -221,7 +217,7 @@ public class WindowFamilyTests1 {
             var del = new SCHeroUpdate();
             del.del.Add(7003);
             MsgHandler.Dispatch(1502, del);
-            Call("ReleaseAll");
+            HotHost.Call("ReleaseAll");
         }
     }
 }

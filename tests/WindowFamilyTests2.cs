@@ -9,13 +9,9 @@ using Xunit;
 // One window of each family shown by id after the host's start, its model filled through its handler.
 [Collection("Start")]
 public class WindowFamilyTests2 {
-    static void Call(string name) {
-        typeof(hot.hotApp).GetMethod(name, BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
-    }
-
     public WindowFamilyTests2() {
         ConfigUtil.Folder = System.IO.Path.Combine(AppContext.BaseDirectory, "Config");
-        Call("Init");
+        HotHost.Call("Init");
     }
 
     static string Text(int id, string path) {
@@ -32,7 +28,7 @@ public class WindowFamilyTests2 {
     // The tower has ended (start, end and now all at 0), so the window opens on its leaderboard.
     [Fact]
     public void BabylonTowerNewInfoShowsTheFloorScoreAndRankOfTheMainInfo() {
-        Call("InitMessageManager");
+        HotHost.Call("InitMessageManager");
         var now = PlayerInfoModel.Instance.CurrentTimestamp;
         PlayerInfoModel.Instance.CurrentTimestamp = 0;
         try {
@@ -45,25 +41,25 @@ public class WindowFamilyTests2 {
         } finally {
             WindowManager.HideWindow(5101);
             PlayerInfoModel.Instance.CurrentTimestamp = now;
-            Call("ReleaseAll");
+            HotHost.Call("ReleaseAll");
         }
     }
 
     [Fact]
     public void MonthRaceOpenShowsTheNameOfTheCurrentRace() {
-        Call("InitMessageManager");
+        HotHost.Call("InitMessageManager");
         try {
             InitQuest(QuestMainType.MonthRace, 2101, 21, "spring race");
             WindowManager.ShowWindow(1321, HotSingleton<Hot_Project.QuestMapModel>.Instance.CurMonthRaceQuestInfo);
             Assert.Equal("spring race", Text(1321, "Title/Text"));
         } finally {
-            Call("ReleaseAll");
+            HotHost.Call("ReleaseAll");
         }
     }
 
     [Fact]
     public void NewPveOpenDescribesTheCurrentEventByName() {
-        Call("InitMessageManager");
+        HotHost.Call("InitMessageManager");
         LanguageManager.Instance.Texts["quest_singleseasonal_open_panel_desc"] = "Enter {0} now";
         try {
             InitQuest(QuestMainType.NewPVE, 7101, 71, "deep caves");
@@ -72,14 +68,14 @@ public class WindowFamilyTests2 {
             Assert.Equal("Enter deep caves now", Text(7004, "Desc/Text_Desc"));
         } finally {
             LanguageManager.Instance.Texts.Remove("quest_singleseasonal_open_panel_desc");
-            Call("ReleaseAll");
+            HotHost.Call("ReleaseAll");
         }
     }
 
     // The anniversary event is named by its active list row, keyed by the event's sub type.
     [Fact]
     public void AnniversaryQuestOpenShowsTheNameOfItsActiveListRow() {
-        Call("InitMessageManager");
+        HotHost.Call("InitMessageManager");
         try {
             ConfActiveList.Add(new ConfActiveList { sn = 1302, name = "party week" });
             MsgHandler.Dispatch(2601, new SCActivityBarrierInit { infos = { new DActivityBarrierInfo {
@@ -87,13 +83,13 @@ public class WindowFamilyTests2 {
             WindowManager.ShowWindow(10007, HotSingleton<Hot_Project.QuestMapModel>.Instance.CurAnniversaryQuestInfo);
             Assert.Equal("party week", Text(10007, "Title/Text"));
         } finally {
-            Call("ReleaseAll");
+            HotHost.Call("ReleaseAll");
         }
     }
 
     [Fact]
     public void BattlePassTwoShowsTheNextLevelAndItsExperience() {
-        Call("InitMessageManager");
+        HotHost.Call("InitMessageManager");
         // The scene's SDK object, which the window looks up by name.
         var sdk = new UnityEngine.GameObject("SDKManager");
         sdk.AddComponent<AdManager>();
@@ -107,14 +103,14 @@ public class WindowFamilyTests2 {
             Assert.Equal("120/250", Text(7413, "Rect_Top/Rect_Level/Text_Exp"));
         } finally {
             UnityEngine.Object.Destroy(sdk);
-            Call("ReleaseAll");
+            HotHost.Call("ReleaseAll");
         }
     }
 
     // The greeting names the month and day of the stored birthday and counts the days to it.
     [Fact]
     public void ShowBirthdayGreetsWithTheDateTheServerHolds() {
-        Call("InitMessageManager");
+        HotHost.Call("InitMessageManager");
         var texts = LanguageManager.Instance.Texts;
         texts["birthday_set_003"] = "{0} {1}";
         texts["birthday_set_008"] = "in {0} days";
@@ -129,7 +125,7 @@ public class WindowFamilyTests2 {
             texts.Remove("birthday_set_003");
             texts.Remove("birthday_set_008");
             PlayerInfoModel.Instance.ServerTime = default;
-            Call("ReleaseAll");
+            HotHost.Call("ReleaseAll");
         }
     }
 

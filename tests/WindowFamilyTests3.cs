@@ -13,13 +13,9 @@ using Xunit;
 // message handler: raid contest and championship.
 [Collection("Start")]
 public class WindowFamilyTests3 {
-    static void Call(string name) {
-        typeof(hot.hotApp).GetMethod(name, BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
-    }
-
     public WindowFamilyTests3() {
         ConfigUtil.Folder = System.IO.Path.Combine(AppContext.BaseDirectory, "Config");
-        Call("Init");
+        HotHost.Call("Init");
     }
 
     static GameObject Root(int id) { return ((UIView)WindowManager.GetWindow(id)).ViewRoot; }
@@ -31,7 +27,7 @@ public class WindowFamilyTests3 {
     [Fact]
     public void TournamentBattleResultShowsTheMatchedOpponent() {
         HotSingleton<Hot_Project.RaidsModel>.Clear();
-        Call("InitMessageManager");
+        HotHost.Call("InitMessageManager");
         try {
             MsgHandler.Dispatch(3301, new SCRaidContestInit { sn = 1, model = (int)RaidsContestModel.C, raidContest = new DRaidContest() });
             MsgHandler.Dispatch(3307, new SCRaidContestMatchResult { opponentInfo = new DMatchInfo { id = 88, name = "Rival", leagueName = "Wolves", level = 30 } });
@@ -49,7 +45,7 @@ public class WindowFamilyTests3 {
             Assert.Equal("7", Find<TextMeshProUGUI>(root, "other_player/Text_Score").text);
         } finally {
             WindowManager.HideWindow(5804);
-            Call("ReleaseAll");
+            HotHost.Call("ReleaseAll");
             HotSingleton<Hot_Project.RaidsModel>.Clear();
         }
     }
@@ -59,7 +55,7 @@ public class WindowFamilyTests3 {
     [Fact]
     public void ChampionshipLittleBoxRewardListsTheSeasonPointsAndMarksTakenBoxes() {
         HotSingleton<ChampionshipModel>.Clear();
-        Call("InitMessageManager");
+        HotHost.Call("InitMessageManager");
         try {
             ConfConstants.Add(new ConfConstants { sn = "CHAMPIONSHIP_OPEN_ID", value = "1" });
             ConfChampionship.Add(new ConfChampionship { sn = 9311, reward_points = 9311, scoreLimit = 300,
@@ -85,7 +81,7 @@ public class WindowFamilyTests3 {
             Assert.False(next.GetComponentInMonoSkin<Image>("Image_GetBg").gameObject.activeSelf);
         } finally {
             WindowManager.HideWindow(5824);
-            Call("ReleaseAll");
+            HotHost.Call("ReleaseAll");
             HotSingleton<ChampionshipModel>.Clear();
         }
     }

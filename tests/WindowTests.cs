@@ -8,20 +8,16 @@ using Xunit;
 // Windows shown by id after the host's start; models filled through their message handlers.
 [Collection("Start")]
 public class WindowTests {
-    static void Call(string name) {
-        typeof(hot.hotApp).GetMethod(name, BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
-    }
-
     public WindowTests() {
         ConfigUtil.Folder = System.IO.Path.Combine(AppContext.BaseDirectory, "Config");
-        Call("Init");
+        HotHost.Call("Init");
     }
 
     // A second init of the raid contest keeps the stored season's fields the server left unset.
     [Fact]
     public void RaidContestUpdateOverwritesOnlyTheFieldsItCarries() {
         HotSingleton<Hot_Project.RaidsModel>.Clear();
-        Call("InitMessageManager");
+        HotHost.Call("InitMessageManager");
         try {
             MsgHandler.Dispatch(3301, new SCRaidContestInit { sn = 1, raidContest = new DRaidContest { score = 40, energy = 3 } });
             MsgHandler.Dispatch(3301, new SCRaidContestInit { sn = 2, raidContest = new DRaidContest { energy = 1 } });
@@ -30,7 +26,7 @@ public class WindowTests {
             Assert.Equal(40, init.raidContest.score);
             Assert.Equal(1, init.raidContest.energy);
         } finally {
-            Call("ReleaseAll");
+            HotHost.Call("ReleaseAll");
         }
     }
 
