@@ -124,9 +124,13 @@ namespace UnityEngine {
         }
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
+        // On a placeholder an abstract type is made as the first concrete type of its assembly that derives from it.
         public Component GetComponent(Type type) {
             foreach (var c in components) if (type.IsInstanceOfType(c)) return c;
-            if (placeholder && !type.IsAbstract && !type.IsInterface && typeof(Component).IsAssignableFrom(type)) return AddComponent(type);
+            if (placeholder && !type.IsInterface && typeof(Component).IsAssignableFrom(type)) {
+                var made = type.IsAbstract ? Array.Find(type.Assembly.GetTypes(), t => !t.IsAbstract && type.IsAssignableFrom(t)) : type;
+                if (made != null) return AddComponent(made);
+            }
             return null;
         }
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
@@ -239,7 +243,11 @@ namespace UnityEngine {
         public Transform parent { get { return _parent; } set { SetParent(value); } }
         public Transform root { get { var t = this; while (t._parent != null) t = t._parent; return t; } }
         public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
+        // On a blank placeholder the missing children up to the index are made, as a path lookup makes its steps.
+        public Transform GetChild(int index) {
+            while (gameObject.placeholder && index >= children.Count) new GameObject(children.Count.ToString()) { placeholder = true }.transform.SetParent(this, false);
+            return children[index];
+        }
         public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
 
         public void SetParent(Transform p) { SetParent(p, true); }
