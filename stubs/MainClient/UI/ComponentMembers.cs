@@ -62,12 +62,13 @@ public partial class ScrollViewLoop {
     public float Spacing;
     public bool LoopState;
     public Action<int, GameObject> OnUpdateItem;
-    // Without a count the list keeps the count it has.
-    public void InitScrollView(int count = -1, bool resetPosition = true, bool keepIndex = false) {
-        if (count >= 0) MaxCount = count;
-        count = MaxCount;
+    // Shows MaxCount items from the start index (kept within the list), its row becoming the top one.
+    public void InitScrollView(int startIndex = 0, bool resetPosition = true, bool keepIndex = false) {
         if (OnUpdateItem == null || content == null) return;
-        for (int i = 0; i < content.childCount && i < count; i++) OnUpdateItem(i, content.GetChild(i).gameObject);
+        int n = Math.Min(content.childCount, MaxCount);
+        startIndex = Math.Max(0, Math.Min(startIndex, MaxCount - n));
+        UpIndex = startIndex / GroupSize;
+        for (int i = 0; i < n; i++) OnUpdateItem(startIndex + i, content.GetChild(i).gameObject);
     }
     public void ChangePosition(float offset) { }
 }
@@ -141,7 +142,8 @@ public partial class SummonItemColorControl { public void PlayAnimation(Action o
 public partial class SummonAirtfactColorControl { public void PlayAnimation(Action onEnd) { onEnd?.Invoke(); } public void JumpAnim() { } }
 
 public partial class HeroDisplayHandle { public object Conf; public void SetData(object confHero) { Conf = confHero; } public void SetMaskEnable(bool on) { } public void SetSkeletonFreeze(bool on) { } public void Dispose() { Conf = null; } }
-public partial class HeroDisplayHandlePool : MonoBehaviour { public Spine.Unity.SkeletonGraphic skeletonGraphic; public object Conf; public void SetData(object confHero, Action onLoaded = null) { Conf = confHero; onLoaded?.Invoke(); } public void DestroySpine() { Conf = null; } public void ResetParentPos(Vector2 pos) { } }
+// Loads the hero's figure (a blank one here) under itself and hands it back, with its SkeletonGraphic, through onLoaded.
+public partial class HeroDisplayHandlePool : MonoBehaviour { public Spine.Unity.SkeletonGraphic skeletonGraphic; public object Conf; public void SetData(object confHero, Action onLoaded = null) { Conf = confHero; if (skeletonGraphic == null) skeletonGraphic = ItemViews.Make<Spine.Unity.SkeletonGraphic>(transform); onLoaded?.Invoke(); } public void DestroySpine() { Conf = null; } public void ResetParentPos(Vector2 pos) { } }
 
 // Result rows of battle windows.
 public partial class TokenForBattleResult {

@@ -73,16 +73,20 @@ public partial class UIMask : MonoBehaviour {
     public void ClearRange() { HasRange = false; }
 }
 
-// Tweens of the main client: playing one sets its end value at once.
+// Tweens of the main client: playing one calls onFinished after its delay and duration, on a later
+// frame of the host's loop; playing again starts the wait anew.
 public partial class UTweener : MonoBehaviour {
     public float duration, delay;
     public Action onFinished;
     public bool m_reverse;
     public float m_duration;
     public Transform m_transform;
+    Coroutine playing;
     void Awake() { m_transform = transform; }
-    public void PlayForward() { m_reverse = false; onFinished?.Invoke(); }
-    public void PlayBackward() { m_reverse = true; onFinished?.Invoke(); }
+    public void PlayForward() { m_reverse = false; Begin(); }
+    public void PlayBackward() { m_reverse = true; Begin(); }
+    void Begin() { StopCoroutine(playing); playing = StartCoroutine(Finish()); }
+    System.Collections.IEnumerator Finish() { yield return new WaitForSeconds(delay + duration); onFinished?.Invoke(); }
     public void ResetToBeginning() { }
 }
 public partial class UTweenAlpha : UTweener { public float from, to = 1; public UnityEngine.UI.Graphic[] m_graphics; }
