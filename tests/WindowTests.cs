@@ -1,7 +1,10 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using Hot_Project;
 using HotMsg;
+using TMPro;
+using UnityEngine;
 using Utils;
 using Xunit;
 
@@ -35,14 +38,79 @@ public class WindowTests {
     [InlineData(5805)]
     [InlineData(5819)]
     public void ContestBoxRewardWithoutDataClosesItself(int id) {
-        WindowManager.ShowWindow(id, "no reward");
-        Assert.NotNull(WindowManager.GetWindow(id));
-        Assert.False(WindowManager.IsOpen(id));
+        var window = WindowManager.ShowWindow(id, "no reward");
+        Assert.NotNull(window);
+        Assert.False(window.IsOpen);
     }
 
     [Fact]
     public void FamilyQuestBoxRewardWithoutDropClosesItself() {
         WindowManager.ShowWindow(10005, new Window_FamilyQuestBoxGetReward.Param { TitleText = "Tier 3" });
         Assert.False(WindowManager.IsOpen(10005));
+    }
+
+    static void Click(int id, string button) {
+        ((UIView)WindowManager.GetWindow(id)).ViewRoot.transform.Find(button).GetComponent<GameButton>().Click();
+    }
+
+    // A gift window whose Hide only unhooks its timer closes from its close button; disposed on
+    // close, it is built anew the next time it opens.
+    [Fact]
+    public void DiamondGiftClosesFromItsCloseButtonAndOpensAnew() {
+        ConfSell.Add(new ConfSell { sn = 9302, limitNum = 5, name = "Diamond pack", discountDesc = "{0}%", discount = 30, itemDesc = new[] { "{0}" }, itemImage = new[] { "d" } });
+        GiftModel.Instance.giftDict[9302] = new msg.DGiftInfo { sn = 9302, dispearTime = (PlayerInfoModel.Instance.CurrentTimestamp + 90) * 1000L };
+        try {
+            var first = WindowManager.ShowWindow(2503, new Window_Diamond2Gift.Param { giftId = 9302 });
+            Click(2503, "GameButton_Close");
+            Assert.False(first.IsOpen);
+
+            var second = WindowManager.ShowWindow(2503, new Window_Diamond2Gift.Param { giftId = 9302 });
+            Assert.NotSame(first, second);
+            Assert.True(second.IsOpen);
+        } finally {
+            GiftModel.Instance.giftDict.Remove(9302);
+            WindowManager.HideWindow(2503);
+        }
+    }
+
+    // The team window's hero picker lists the player's heroes and hides the team window once it
+    // has slid in; OK brings the team window back and closes the picker when its slide-out ends.
+    [Fact]
+    public void EditTeamHeroPickerListsTheHeroesAndClosesAfterOk() {
+        HotHost.Call("InitMessageManager");
+        try {
+            ConfHero.Add(new ConfHero { sn = 10091, name = "Archer", relation = 1, maxTitle = 2, titleLv = new[] { 10 }, heroTaskid = new int[0] });
+            ConfHero.Add(new ConfHero { sn = 10092, name = "Mage", relation = 1, maxTitle = 2, titleLv = new[] { 10 }, heroTaskid = new int[0] });
+            ConfRelation.Add(new ConfRelation { sn = 1, cardTextLight = "#FFFFFF", relationData = new float[5] });
+            ConfGameFunction.Add(new ConfGameFunction { sn = "autowin", needLevel = 10 });
+            ConfLevelInfo.Add(new ConfLevelInfo { sn = 9101, energy = 3 });
+            ConfHuman.Add(new ConfHuman { sn = PlayerModel.Instance.Level, teamCost = 50 });
+            var update = new SCHeroUpdate();
+            update.add.Add(new DHero { id = 7201, confId = 10091, level = 5 });
+            update.add.Add(new DHero { id = 7202, confId = 10092, level = 7 });
+            MsgHandler.Dispatch(1502, update);
+            WindowManager.ShowWindow(1209, new Window_EditTeam.WindowEditTeamParam { OpenEditTeamType = Window_EditTeam.OpenEditTeamType.FromBattleResult, CombatLevelsID = 9101, teamId = 1 });
+            ((Window_EditTeam)WindowManager.GetWindow(1209)).OnClickHero(1);
+
+            var content = ((UIView)WindowManager.GetWindow(1147)).ViewRoot.transform.Find("Rect_HeroBottom/Image_Bg/scrollViewLoop_HeroLoopList/Content");
+            var names = content.Cast<Transform>().Select(c => c.GetComponent<MonoSkin>().GetComponentInMonoSkin<TextMeshProUGUI>("Text_HeroName").text);
+            Assert.Equal(new[] { "Archer", "Mage" }, names.OrderBy(n => n));
+            HostLoop.RunUntilIdle(0.1f);
+            Assert.False(WindowManager.IsOpen(1209));
+
+            Click(1147, "Rect_Top/Image_BgOK/GameButton_HeroOK");
+            Assert.True(WindowManager.IsOpen(1209));
+            HostLoop.RunUntilIdle(0.1f);
+            Assert.False(WindowManager.IsOpen(1147));
+            Assert.True(WindowManager.IsOpen(1209));
+        } finally {
+            WindowManager.HideWindow(1147);
+            WindowManager.HideWindow(1209);
+            var del = new SCHeroUpdate();
+            del.del.Add(7201);
+            del.del.Add(7202);
+            MsgHandler.Dispatch(1502, del);
+            HotHost.Call("ReleaseAll");
+        }
     }
 }

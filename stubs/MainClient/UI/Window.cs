@@ -40,11 +40,14 @@ public partial class UIView {
         ViewRoot = new GameObject(path ?? GetType().Name) { placeholder = true };
     }
 
-    // First show runs OnInit once; every show sets the data, then OnData and OnOpen.
+    // A view runs OnInit once, before it is first shown or opened.
+    void Init() { if (!inited) { inited = true; OnInit(); } }
+
+    // Every open sets the data, then OnData and OnOpen.
     internal void Open(object data) {
         Data = data;
         ViewRoot.SetActive(true);
-        if (!inited) { inited = true; OnInit(); }
+        Init();
         OnData();
         IsOpen = true;
         OnOpen();
@@ -53,16 +56,22 @@ public partial class UIView {
 
     public virtual void Show(Transform parent) {
         if (parent != null) ViewRoot.transform.SetParent(parent, false);
+        Init();
         ViewRoot.SetActive(true);
     }
-    public virtual void Hide() {
+    // Closing: closed, OnClose, hidden. The window manager closes a window itself and then calls
+    // Hide, which a window may override as a hook.
+    internal void Close() {
         if (!IsOpen) return;
         IsOpen = false;
         OnClose();
         ViewRoot.SetActive(false);
     }
+    public virtual void Hide() { Close(); }
+    // A disposed window leaves the window manager, so its next show builds it anew.
     public virtual void Dispose() {
-        Hide();
+        Close();
+        if (WindowManager.GetWindow(Id) == this) WindowManager.windows.Remove(Id);
         OnDispose();
         StopAllCoroutine();
         UnityEngine.Object.Destroy(ViewRoot);
@@ -136,6 +145,13 @@ public partial class UIScreen : UIView, IScreen { }
 public partial class LayerManager : Singleton<LayerManager> {
     public GameObject UIRoot = new GameObject("UIRoot");
     public AspectRatioInfo UIAspectRatioInfo = new AspectRatioInfo();
+    // The UI root hangs under the scene's Canvas, scaled from the standard resolution.
+    public LayerManager() {
+        var canvas = new GameObject("Canvas");
+        canvas.AddComponent<Canvas>();
+        canvas.AddComponent<UnityEngine.UI.CanvasScaler>().referenceResolution = UIAspectRatioInfo.StandardResolution;
+        UIRoot.transform.SetParent(canvas.transform, false);
+    }
     public void AddToLayer(GameObject go, UILayer layer = UILayer.UI) { go.transform.SetParent(UIRoot.transform, false); }
     public static void AddToLayer(LayerType layer, GameObject go, bool worldPositionStays) { if (go != null) go.transform.SetParent(Instance.UIRoot.transform, worldPositionStays); }
 
@@ -155,7 +171,7 @@ public static partial class WindowManager {
         public AlignType Align; public int Level; public Type Type; public string TypeName;
     }
     public static readonly Dictionary<int, Registration> Registered = new Dictionary<int, Registration>();
-    static readonly Dictionary<int, UIWindow> windows = new Dictionary<int, UIWindow>();
+    internal static readonly Dictionary<int, UIWindow> windows = new Dictionary<int, UIWindow>();
 
     public static void RegistWindow<T>(int id, string resourceId, string resourcePath, bool hasModal, bool modalAutoHide,
         AlignType align, bool manualCloseOnly, int level, bool isHot, string typeName) {
@@ -188,11 +204,11 @@ public static partial class WindowManager {
         foreach (var reg in Registered.Values) if (reg.Type == typeof(T)) return ShowWindow(reg.Id, data);
         return null;
     }
-    public static void HideWindow(int id) { if (windows.TryGetValue(id, out var w)) w.Hide(); }
+    public static void HideWindow(int id) { if (windows.TryGetValue(id, out var w)) { w.Close(); w.Hide(); } }
     public static void HideWindow(IWindow window) { if (window != null) HideWindow(window.Id); }
     public static void HideWindow(int id, bool immediately) { HideWindow(id); }
-    public static void HideWindow<T>() where T : UIWindow { foreach (var w in new List<UIWindow>(windows.Values)) if (w is T) w.Hide(); }
-    public static void HideAllWindow() { foreach (var w in new List<UIWindow>(windows.Values)) w.Hide(); }
+    public static void HideWindow<T>() where T : UIWindow { foreach (var w in new List<UIWindow>(windows.Values)) if (w is T) HideWindow(w.Id); }
+    public static void HideAllWindow() { foreach (var w in new List<UIWindow>(windows.Values)) HideWindow(w.Id); }
     public static IWindow GetWindow(int id) { return windows.TryGetValue(id, out var w) ? w : null; }
     public static bool IsOpen(int id) { return windows.TryGetValue(id, out var w) && w.IsOpen; }
     public static bool IsActive(int id) { return IsOpen(id); }
