@@ -111,7 +111,7 @@ namespace Hot_Project
 
         private void OnOkClickEvent()
         {
-            WindowManager.HideWindow((int) WindowID.WindowID_Friend);
+            WindowManager.HideWindow(HotWindowType.Window_FriendNew);
         }
     }
 }
