@@ -5,18 +5,20 @@ namespace HotMsg
 {
     using QuestMapModel = Hot_Project.QuestMapModel;
     /// <summary>
-    /// Only the beginner quest update code 6112 is bound; the other methods here are never reached
-    /// through MsgHandler.
+    /// Only the beginner quest codes 6111 and 6112 are bound; the other methods here are never
+    /// reached through MsgHandler.
     /// </summary>
     public class HotSCGameFuncHandler : IMessageHandler
     {
         public void Register()
         {
+            MsgHandler.RegIL( 6111, OnSCBeginnerQuestInit );
             MsgHandler.RegIL( 6112, OnSCBeginnerQuestUpdate );
         }
 
         public void UnRigester()
         {
+            MsgHandler.UnRegIL( 6111, OnSCBeginnerQuestInit );
             MsgHandler.UnRegIL( 6112, OnSCBeginnerQuestUpdate );
         }
 
@@ -35,9 +37,6 @@ namespace HotMsg
 
         }
 
-        /// <summary>
-        /// Not registered, so initial quest state is not fed to QuestMapModel by this handler.
-        /// </summary>
         void OnSCBeginnerQuestInit(object obj)
         {
             // An "as" cast yields null for any other message type, and such messages are skipped
