@@ -6,8 +6,8 @@ using TMPro;
 namespace Hot_Project
 {
     /// <summary>
-    /// End-of-season settlement. Data is the server's SCSendSettlementUI, and confirming sends the
-    /// request to collect the reward.
+    /// End-of-season settlement. Data is the server's SCNewSendSettlementUI, and confirming sends
+    /// the request to collect the reward.
     /// </summary>
     public class Window_BabylonTowerNewResultsScript : UIWindow
     {
@@ -87,7 +87,7 @@ namespace Hot_Project
         }
         private void OpenData()
         {
-            SCSendSettlementUI mData = (SCSendSettlementUI)Data;
+            SCNewSendSettlementUI mData = (SCNewSendSettlementUI)Data;
             // With null Data, none of the fields are set, so the values from the previous open
             // stay in place.
             if (mData != null)
