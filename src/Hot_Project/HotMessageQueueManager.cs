@@ -614,7 +614,7 @@ namespace Hot_Project
                     if (gift != null)
                     {
                         DataCollectionManager.Instance.SpecialSellShowCollection(gift.sn, (int)SellCollectionData.SpecialSell_SellShow);
-                        WindowManager.ShowWindow(2525, null);
+                        WindowManager.ShowWindow(2525, new Window_VipGift.Param() { giftId = gift.sn });
                     }
                     break;
                 case 201:
