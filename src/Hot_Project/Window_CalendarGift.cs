@@ -488,7 +488,7 @@ namespace Hot_Project
 
         private void CloseUI()
         {
-            WindowMemoryManager.HideWindow((int)WindowID.WINDOW_CHRISTMASGIFT);
+            WindowMemoryManager.HideWindow(Id);
         }
 
         private void PayEvent()

@@ -490,9 +490,7 @@ namespace Hot_Project
                 Singleton<DataCollectionManager>.Instance.SpecialSellShowCollection(m_ConfSell.sn, 0, 0, 1, 0);
             }
 
-            // This closes the window registered as Window_NewBabylonTower, which is the same id
-            // GemNotEnoughTip reopens.
-            WindowManager.HideWindow((int) HotWindowType.Window_BabylonTowerNewInfo);
+            WindowManager.HideWindow(Id);
         }
 
         private void CreateAwardItem(int type, int itemId, int itemNum, float scale, GameObject prefab, GameObject parent)

@@ -399,7 +399,7 @@ namespace Hot_Project
                 Singleton<DataCollectionManager>.Instance.SpecialSellShowCollection(m_ConfSell.sn, 0, 0, 1, 0, 0);
             }
 
-            WindowManager.HideWindow((int)WindowID.WINDOW_INFO_CHALLENGEGIFT);
+            WindowManager.HideWindow(Id);
         }
 
         private void OnCloseClick()
