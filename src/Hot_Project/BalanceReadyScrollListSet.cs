@@ -172,7 +172,7 @@ namespace Hot_Project
                 int position = j + 1;
                 GameObject heroObj = item.transform.GetChild(j).gameObject;
                 heroObj.SetActive(true);
-                RaidsHeroItemInfoScript heroInfoScript = heroObj.GetComponent<RaidsHeroItemInfoScript>();
+                RaidsHeroItemInfoScript heroInfoScript = RaidsHeroItemInfoScript.GetByComponent(heroObj);
                 heroInfoScript.IniUI(tdata.GetBalanceHeroData(position), OpenHeroInfoType.BalanceTeam, OpenHeroInfoFrom.None, window.ShowEditTeam, null, 0, HotSingleton<RaidsBalanceModel>.Instance.BanAtkTeamID);
             }
 

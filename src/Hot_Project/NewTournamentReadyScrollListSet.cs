@@ -71,7 +71,7 @@ namespace Hot_Project
                 heroGameObj.SetActive(true);
                 // Passes window.ShowEditTeam and the team id so that tapping a hero can open
                 // editing for that attack team.
-                heroGameObj.GetComponent<RaidsHeroItemInfoScript>().IniUI(teamData.GetHeroData(postion),
+                RaidsHeroItemInfoScript.GetByComponent(heroGameObj).IniUI(teamData.GetHeroData(postion),
                     OpenHeroInfoType.NewRaidEditTeam, OpenHeroInfoFrom.FromNone, null,
                     window.ShowEditTeam, HotSingleton<RaidsModel>.Instance.NewAtkTeamID_1, 0);
             }
@@ -103,7 +103,7 @@ namespace Hot_Project
                 //设置是否显示
                 GameObject heroGameObj = item.transform.GetChild(k).gameObject;
                 heroGameObj.SetActive(true);
-                heroGameObj.GetComponent<RaidsHeroItemInfoScript>().IniUI(teamData.GetHeroData(postion),
+                RaidsHeroItemInfoScript.GetByComponent(heroGameObj).IniUI(teamData.GetHeroData(postion),
                     OpenHeroInfoType.NewRaidEditTeam, OpenHeroInfoFrom.FromNone, null,
                     window.ShowEditTeam, HotSingleton<RaidsModel>.Instance.NewAtkTeamID_2, 0);
             }
@@ -135,7 +135,7 @@ namespace Hot_Project
                 //设置是否显示
                 GameObject heroGameObj = item.transform.GetChild(k).gameObject;
                 heroGameObj.SetActive(true);
-                heroGameObj.GetComponent<RaidsHeroItemInfoScript>().IniUI(teamData.GetHeroData(postion),
+                RaidsHeroItemInfoScript.GetByComponent(heroGameObj).IniUI(teamData.GetHeroData(postion),
                     OpenHeroInfoType.NewRaidEditTeam, OpenHeroInfoFrom.FromNone, null,
                     window.ShowEditTeam, HotSingleton<RaidsModel>.Instance.NewAtkTeamID_3, 0);
             }

@@ -343,10 +343,10 @@ namespace Hot_Project
             Text_OwnSoulDesc = FindChildComponent<TextMeshProUGUI>("Image_Bgbb/Rect_HeroInfo/Image_WoodDown/Image_OwnSoulBg/Text_Desc");
 
             Rect_Main = FindChild("Image_Bgbb/Rect_HeroInfo/Rect_Consume/Rect_Main");
-            _mainHeroCard = FindChildComponent<RaidsHeroItemInfoScript>("Image_Bgbb/Rect_HeroInfo/Rect_Consume/Rect_Main/HeroItem");
+            _mainHeroCard = new RaidsHeroItemInfoScript(FindChildComponent<MonoSkin>("Image_Bgbb/Rect_HeroInfo/Rect_Consume/Rect_Main/HeroItem"));
             Text_MainCardNum = FindChildComponent<TextMeshProUGUI>("Image_Bgbb/Rect_HeroInfo/Rect_Consume/Rect_Main/Text_Main_Num");
             Rect_Assistant = FindChild("Image_Bgbb/Rect_HeroInfo/Rect_Consume/Rect_Assistant");
-            _assistantHeroCard = FindChildComponent<RaidsHeroItemInfoScript>("Image_Bgbb/Rect_HeroInfo/Rect_Consume/Rect_Assistant/HeroItem"); ;
+            _assistantHeroCard = new RaidsHeroItemInfoScript(FindChildComponent<MonoSkin>("Image_Bgbb/Rect_HeroInfo/Rect_Consume/Rect_Assistant/HeroItem")); ;
             Text_AssistantCardNum = FindChildComponent<TextMeshProUGUI>("Image_Bgbb/Rect_HeroInfo/Rect_Consume/Rect_Assistant/Text_Assistant");
             Rect_Soul = FindChild("Image_Bgbb/Rect_HeroInfo/Rect_Consume/Rect_Soul");
             Text_SoulConsumeNum = FindChildComponent<TextMeshProUGUI>("Image_Bgbb/Rect_HeroInfo/Rect_Consume/Rect_Soul/Text_Soul");
