@@ -1272,7 +1272,7 @@ namespace Hot_Project
             // 2 and 3.
             HotSingleton<WorldBossModel>.Instance.mDifficultGrade = 1;
             WindowManager.ShowWindow(
-                WindowID.WindowID_EditTeam,
+                WindowID.WindowID_EditTeamWorldBoss,
                 new EditTeamParamWorldBoss()
                 {
                     difficulty = 1,
@@ -1287,7 +1287,7 @@ namespace Hot_Project
         {
             HotSingleton<WorldBossModel>.Instance.mDifficultGrade = 2;
             WindowManager.ShowWindow(
-                WindowID.WindowID_EditTeam,
+                WindowID.WindowID_EditTeamWorldBoss,
                 new EditTeamParamWorldBoss()
                 {
                     difficulty = (int)2,
@@ -1302,7 +1302,7 @@ namespace Hot_Project
         {
             HotSingleton<WorldBossModel>.Instance.mDifficultGrade = 3;
             WindowManager.ShowWindow(
-                WindowID.WindowID_EditTeam,
+                WindowID.WindowID_EditTeamWorldBoss,
                 new EditTeamParamWorldBoss()
                 {
                     difficulty = (int)3,
