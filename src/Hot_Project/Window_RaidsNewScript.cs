@@ -2823,11 +2823,11 @@ namespace Hot_Project
 
         void OnLootClick()
         {
-            WindowManager.ShowWindow(HotWindowType.WINDOW_TOURNAMENTREWARD);
+            WindowManager.ShowWindow(HotWindowType.Window_TournamentBoxReward);
         }
         void OnBalanceLootClick()
         {
-            WindowManager.ShowWindow(HotWindowType.WINDOW_BALANCEREWARD);
+            WindowManager.ShowWindow(HotWindowType.Window_BalanceBoxReward);
         }
 
         void OnJionClick()
