@@ -587,7 +587,10 @@ namespace Hot_Project
             }
             else if (HotSingleton<RaidsModel>.Instance.pvpBattleType == PvpBattleType.BattleLog)
             {
-                WindowManager.ShowWindow(HotWindowType.WINDOW_TOURNAMENTREADYTOBATTLE);
+                WindowManager.ShowWindow(HotWindowType.WINDOW_TOURNAMENTREADYTOBATTLE, new Window_TournamentReadyToBattle.Param
+                {
+                    OpenRaidReadyToBattleType = OpenTournamentReadyToBattleType.FromRaids
+                });
             }
 
             // The previous window is shown first, then this one is hidden, by battle type. Other
