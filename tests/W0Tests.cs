@@ -31,6 +31,9 @@ public class W0Tests {
             Assert.True(HeroModel.Instance.ContainsKey(91003));
             Assert.True(EditTeamNewModel.Instance.BalanceHeroData.ContainsKey(91003));
         } finally {
+            var del = new SCHeroUpdate();
+            del.del.AddRange(new[] { 91001, 91002, 91003 });
+            MsgHandler.Dispatch(1502, del);
             HotHost.Call("ReleaseAll");
         }
     }

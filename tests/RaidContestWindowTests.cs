@@ -1,0 +1,99 @@
+using System;
+using Hot_Project;
+using HotMsg;
+using SuperScrollView;
+using UnityEngine;
+using Utils;
+using Xunit;
+
+// Raid contest windows (tournament and balance) opened after the contest's init replies: their
+// hero cards and the windows their buttons open.
+[Collection("Start")]
+public class RaidContestWindowTests {
+    public RaidContestWindowTests() {
+        ConfigUtil.Folder = System.IO.Path.Combine(AppContext.BaseDirectory, "Config");
+        HotHost.Call("Init");
+    }
+
+    static GameObject Root(int id) { return ((UIView)WindowManager.GetWindow(id)).ViewRoot; }
+
+    static void StartContests(int model) {
+        HotSingleton<Hot_Project.RaidsModel>.Clear();
+        HotSingleton<RaidsBalanceModel>.Clear();
+        HotHost.Call("InitMessageManager");
+        ConfBalanceActive.Add(new ConfBalanceActive { sn = 9701 });
+        ConfRaidRerollCost.Add(new ConfRaidRerollCost { sn = PlayerModel.Instance.MedalLevel, rerollCost = 5 });
+        MsgHandler.Dispatch(3301, new SCRaidContestInit { sn = 1, model = model, raidContest = new DRaidContest() });
+        MsgHandler.Dispatch(3333, new SCRaceBalanceInit { sn = 9701, raceBalance = new DRaceBalance() });
+    }
+
+    static void EndContests(params int[] windows) {
+        foreach (int id in windows)
+            WindowManager.HideWindow(id);
+        HotHost.Call("ReleaseAll");
+        HotSingleton<Hot_Project.RaidsModel>.Clear();
+        HotSingleton<RaidsBalanceModel>.Clear();
+    }
+
+    // The balance and three-team tournament ready windows fill the five hero cards of a team;
+    // the stand-in team holds no hero, so a card shows the empty slot.
+    [Theory]
+    [InlineData(5816, 1, "Rect_Player/ScrollView")]
+    [InlineData(5810, 3, "Rect_Player/AttackEditTeam_2/ScrollView")]
+    public void ReadyWindowFillsTheHeroCardsOfTheTeam(int id, int model, string list) {
+        StartContests(model);
+        try {
+            object param = id == 5816
+                ? new Window_BalanceReadyToBattle.Param { OpenRaidReadyToBattleType = OpenTournamentReadyToBattleType.FromEditTeam }
+                : new Window_NewTournamentReadyToBattle.Param { OpenRaidReadyToBattleType = OpenTournamentReadyToBattleType.FromEditTeam };
+            WindowManager.ShowWindow(id, param);
+
+            var team = Root(id).transform.Find(list).GetComponent<LoopListView2>().GetShownItemByItemIndex(0).transform;
+            Assert.Equal(5, team.childCount);
+            Assert.True(team.GetChild(2).GetComponent<MonoSkin>().GetGameObject("Image_NoData").activeSelf);
+        } finally {
+            EndContests(id);
+        }
+    }
+
+    // Closing the balance ready window that was entered from the battle log returns to the
+    // tournament ready window.
+    [Fact]
+    public void BalanceReadyClosedFromTheBattleLogOpensTheTournamentReady() {
+        StartContests(1);
+        try {
+            HotSingleton<Hot_Project.RaidsModel>.Instance.pvpBattleType = PvpBattleType.BattleLog;
+            WindowManager.ShowWindow(5816, new Window_BalanceReadyToBattle.Param { OpenRaidReadyToBattleType = OpenTournamentReadyToBattleType.FromEditTeam });
+
+            Root(5816).transform.Find("Rect_Top/gameButton_Close").GetComponent<GameButton>().Click();
+            Assert.False(WindowManager.IsOpen(5816));
+            Assert.True(WindowManager.IsOpen(5802));
+        } finally {
+            EndContests(5802, 5816);
+        }
+    }
+
+    // The Loot buttons of the tournament and balance pages open their reward lists.
+    [Theory]
+    [InlineData("Rect_Tournament", 5800)]
+    [InlineData("Rect_Balance", 5814)]
+    public void LootButtonOpensTheRewardList(string page, int list) {
+        StartContests(1);
+        int medal = PlayerModel.Instance.MedalLevel;
+        try {
+            foreach (var key in new[] { "RANK_TOURNAMENT_SHOW_NUM", "TOURNAMENT_LOSSES_TIMES", "TOURNAMENT_PREPARE_TIME", "TOURNAMENT_BATTLE_TIME", "TOURNAMENT_RELIVE_COST",
+                "TOURNAMENT_EXPIRES_DAYS", "RANK_BALANCE_MATCH_SHOW_NUM", "BALANCE_MATCH_LOSSES_TIMES", "BALANCE_MATCH_PREPARE_TIME", "BALANCE_MATCH_BATTLE_TIME",
+                "BALANCE_MATCH_RELIVE_COST", "BALANCE_MATCH_EXPIRES_DAYS", "INIT_TOKEN_TOURNAMENT", "INIT_TOKEN_BALANCE_MATCH", "INIT_PVP_NUM_REWARD", "TOURNAMENT_LOOT_CHANGE_TIME" })
+                ConfConstants.Add(new ConfConstants { sn = key, value = "10" });
+            PlayerModel.Instance.MedalLevel = 1;
+            ConfRaidRank.Add(new ConfRaidRank { sn = 1, boxImage = "box" });
+            WindowManager.ShowWindow(1900, new Window_RaidsNewScript.Param());
+
+            Root(1900).transform.Find(page + "/Rect_TopInfo/Rect_Buttons/GameButton_Loot").GetComponent<GameButton>().Click();
+            Assert.True(WindowManager.IsOpen(list));
+        } finally {
+            PlayerModel.Instance.MedalLevel = medal;
+            EndContests(list, 1900);
+        }
+    }
+}

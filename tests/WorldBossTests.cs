@@ -1,0 +1,55 @@
+using System;
+using Hot_Project;
+using HotMsg;
+using UnityEngine;
+using Utils;
+using Xunit;
+
+// The world boss window, opened by its rank reply once the activity list holds a world boss.
+[Collection("Start")]
+public class WorldBossTests {
+    public WorldBossTests() {
+        ConfigUtil.Folder = System.IO.Path.Combine(AppContext.BaseDirectory, "Config");
+        HotHost.Call("Init");
+    }
+
+    // Each battle button opens the world boss team editor with its difficulty.
+    [Theory]
+    [InlineData("Rect_Cautious/GameButton_CautiousBattle", 1)]
+    [InlineData("Rect_Brave/GameButton_BraveBattle", 2)]
+    [InlineData("Rect_Extreme/GameButton_ExtremeBattle", 3)]
+    public void BattleButtonOpensTheWorldBossTeamEditorWithItsDifficulty(string button, int difficulty) {
+        HotSingleton<Hot_Project.QuestMapModel>.Clear();
+        HotHost.Call("InitMessageManager");
+        string language = PlayerModel.Instance.LanguageSetting;
+        try {
+            PlayerModel.Instance.LanguageSetting = "English";
+            int level = HotConfMythicTitanActive.array[0].sn;
+            ConfActiveInfo.Add(new ConfActiveInfo { sn = level, battleData = 9902, teamId = 33 });
+            ConfLevelData.Add(new ConfLevelData { sn = 9902, boss1 = 9903, enemyListEnd = new int[0] });
+            ConfMonster.Add(new ConfMonster { sn = 9903 });
+            ConfGameFunction.Add(new ConfGameFunction { sn = "autowin", needLevel = 10 });
+            foreach (var key in new[] { "INIT_TOKEN_MYTHIC_TITAN", "MYTHIC_TITAN_GLOBAL_DAMAGE_CHANGE_TIME", "MYTHIC_TITAN_LOOT_CHANGE_TIME", "MYTHIC_TITAN_REFRESH_RANK_TIME",
+                "MYTHIC_TITAN_START_SHOW_TIME", "MYTHIC_TITAN_END_SHOW_TIME", "MYTHIC_TITAN_REWARD_DELAY_TIME", "MYTHIC_TITAN_HERO_FATIGUE_GUIDE" })
+                ConfConstants.Add(new ConfConstants { sn = key, value = "10" });
+            var activities = new SCActivityBarrierInit();
+            activities.infos.Add(new DActivityBarrierInfo { activeRefresh = new DActiveRefreshInfo { activitySN = 9904, activeMainType = (int)QuestMainType.WorldBoss,
+                normalActiveId = level, endTime = (PlayerInfoModel.Instance.CurrentTimestamp + 3600) * 1000L } });
+            MsgHandler.Dispatch(2601, activities);
+            MsgHandler.Dispatch(2655, new SCWorldBossMainInfo { energy = 3 });
+            MsgHandler.Dispatch(2660, new SCWorldBossRankInfo { attakRank = new DWordBossRank(), attakTotalRank = new DWordBossRank(), leagueRank = new DWordBossLeagueRank() });
+
+            var root = ((UIView)WindowManager.GetWindow(6001)).ViewRoot;
+            root.transform.Find("Rect_UI/Rect_Fight/Rect_Bottom/Rect_DifficultyGrade/" + button).GetComponent<GameButton>().Click();
+            Assert.False(WindowManager.IsOpen(6001));
+            Assert.True(WindowManager.IsOpen(6002));
+            Assert.Equal(difficulty, Assert.IsType<EditTeamParamWorldBoss>(((UIView)WindowManager.GetWindow(6002)).Data).difficulty);
+        } finally {
+            PlayerModel.Instance.LanguageSetting = language;
+            WindowManager.HideWindow(6002);
+            WindowManager.HideWindow(6001);
+            HotHost.Call("ReleaseAll");
+            HotSingleton<Hot_Project.QuestMapModel>.Clear();
+        }
+    }
+}
