@@ -2352,13 +2352,17 @@ namespace Hot_Project
                 yield break;
             }
             BattleEnemy curAtkEnemy = HotSingleton<BattleManager>.Instance.GetBattleHuman(param.enemySnapshot) as BattleEnemy;
-            // endStep selects the phase: 1 ends with minion attacks, 3 is a skill or trigger that
-            // chains to the next step, 4 is a skill without the attack action, 5 is a plain
-            // attack, 6 is the alliance skill, and 7 is the S2 skill.
-            if (param.endStep == 1)
+            // endStep selects the phase: 0 (no enemy left to act) and 2 (a stunned enemy) end with
+            // minion attacks, 1 (every hero dead) ends with the after-attack step, 3 is a skill or
+            // trigger that chains to the next step, 4 is a skill without the attack action, 5 is a
+            // plain attack, 6 is the alliance skill, and 7 is the S2 skill.
+            if (param.endStep == 0 || param.endStep == 2)
             {
                 LogInfo("EnemyAttackNextAnim 0");
                 yield return EnemyMinionAttackAnim(param.enemyMinionAttackAnimParam);
+            }
+            else if (param.endStep == 1)
+            {
                 LogInfo("EnemyAttackNextAnim 1");
                 yield return param.afterEnemyAttackAnimParam.ExecuteAnim();
             }
@@ -2487,7 +2491,6 @@ namespace Hot_Project
                     yield return new WaitForSeconds(0.2f);
                 }
                 yield return EnemyAttackNextAnim(param.enemyAttackNextAnimaParam);
-                yield return param.afterEnemyAttackAnimParam.ExecuteAnim();
             }
             else if (param.endStep == 6)
             {
