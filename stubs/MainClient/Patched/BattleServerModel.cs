@@ -6,8 +6,9 @@ public partial class BattleServerModel : Singleton<BattleServerModel> {
     public int ident;
     int guid;
 
+    // The guid handed out is the ident of the request it goes with.
     public int GetGuid() {
-        return ++guid;
+        return ident = ++guid;
     }
 
     public void SCStageLevelBattle(msg.SCStageLevelBattle msg) {
