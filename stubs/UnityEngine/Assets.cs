@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's assets and scene components (UnityEngine): sprites, textures,
 // materials, renderers, canvases, cameras, animation and particles. They keep what is set on
-// them; drawing, animation and particle play do nothing.
+// them; drawing and particle play do nothing, and an animation played finishes on the next frame.
 using System;
 using System.Collections.Generic;
 
@@ -71,11 +71,20 @@ namespace UnityEngine {
 
     public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
 
-    // Nothing is animated: play and stop change nothing.
+    // Nothing is animated: a play finishes on the next frame, when the object's AnimationAction
+    // hears the clip's end; stop changes nothing.
     public partial class Animation : Behaviour {
-        public bool Play() { return true; }
-        public bool Play(PlayMode mode) { return true; }
-        public bool Play(string animation) { return true; }
+        public bool Play() {
+            var action = gameObject.components.Find(c => c is global::AnimationAction) as global::AnimationAction;
+            action?.StartCoroutine(Finish(action));
+            return true;
+        }
+        public bool Play(PlayMode mode) { return Play(); }
+        public bool Play(string animation) { return Play(); }
+        static System.Collections.IEnumerator Finish(global::AnimationAction action) {
+            yield return null;
+            action.OnShowFinished?.Invoke();
+        }
         public void Stop() { }
         public void Rewind() { }
         public bool IsPlaying(string name) { return false; }
