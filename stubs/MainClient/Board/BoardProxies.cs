@@ -1,5 +1,6 @@
 // Stand-in for the main client's match-board proxies: the components that hold a board cell's
-// objects and play its motion. They keep what the hot board sets on them; motion is not played.
+// objects and play its motion. They keep what the hot board sets on them; motion is not played,
+// and a moving attack item arrives on the next frame.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -24,8 +25,17 @@ public partial class CommonAttackItemHotProxy : MonoBehaviour
     public bool Locked;
     public float endPos;
     public float matchTopPosY;
-    public Action OnArrived;
     public bool hasTarget;
+    Action onArrived;
+
+    // Set on an enabled proxy, the move arrives on the next frame.
+    public Action OnArrived { get { return onArrived; } set { onArrived = value; if (value != null) StartCoroutine(Arrive()); } }
+
+    System.Collections.IEnumerator Arrive()
+    {
+        yield return null;
+        if (enabled && onArrived != null) onArrived();
+    }
 }
 
 /// <summary>The board's cells by grid position, as the hot board saves them.</summary>
