@@ -62,15 +62,12 @@ public partial class HeroData
         ConfHero = ConfHero.Get(hero.confId);
     }
 
-    public void InitData(msg.DHero hero, int atk, int def, int hp, int assistAtk, int assistDef, int assistHp)
+    /// <summary>The hero with the troop and the artifact it carries.</summary>
+    public void InitData(msg.DHero hero, int troopSn, int troopLevel, int troopGrade, int equipmentSn, int equipmentLevel, int equipmentRank)
     {
         InitData(hero);
-        Attack = atk;
-        Defence = def;
-        Hp = hp;
-        AssistAtk = assistAtk;
-        AssistDef = assistDef;
-        AssistHp = assistHp;
+        carryTroop = new TroopData { ConfTroops = ConfTroops.Get(troopSn), Level = troopLevel, GradeLevel = troopGrade };
+        carryArtifact = new ArtifactData { Sn = equipmentSn, Level = equipmentLevel, Rank = equipmentRank, ConfArtifacts = ConfArtifacts.Get(equipmentSn) };
     }
 
     /// <summary>A hero made from its config row alone.</summary>
