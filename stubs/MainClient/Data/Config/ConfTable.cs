@@ -20,11 +20,12 @@ public abstract class ConfTable<T, K> where T : ConfTable<T, K>
         return dic.TryGetValue(sn, out config);
     }
 
-    /// <summary>Adds a row; a row with a key already present replaces it in the lookup.</summary>
+    /// <summary>Adds a row; a row with a key already present is replaced, in the lookup and in its place in the list.</summary>
     public static T Add(T row)
     {
+        T old;
+        if (dic.TryGetValue(row.Key, out old)) array[array.IndexOf(old)] = row; else array.Add(row);
         dic[row.Key] = row;
-        array.Add(row);
         return row;
     }
 
