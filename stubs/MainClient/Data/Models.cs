@@ -147,7 +147,8 @@ public partial class ItemModel : DataModel<ItemModel, ItemData>
 public partial class AllianceModel : Singleton<AllianceModel>
 {
     public AllianceData MyAllianceData;
-    public AllianceInfo MyAllianceInfo, OtherAllianceInfo;
+    // The player's alliance; Id 0 while the player is in none.
+    public AllianceInfo MyAllianceInfo = new AllianceInfo(), OtherAllianceInfo;
     public AllianceMemberInfo MyAllianceLeaderInfo, MyAllianceMemberInfo;
     public List<ConfAllianceFlag> AllianceIconBgList = new List<ConfAllianceFlag>();
     public List<ConfAllianceFlag> AllianceIconList = new List<ConfAllianceFlag>();
