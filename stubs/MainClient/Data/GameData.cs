@@ -45,8 +45,9 @@ public partial class LevelInfo
 public partial class ChapterInfo
 {
     public LevelInfo CurLevelInfo;
-    public int Index;
-    public bool IsLastLevel(int value) { return false; }
+    public int Index, LevelCount;
+    /// <summary>True for the place (from 1) of the chapter's last level.</summary>
+    public bool IsLastLevel(int index) { return index == LevelCount; }
 }
 
 public partial class HeroData

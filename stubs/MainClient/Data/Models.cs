@@ -233,9 +233,11 @@ public partial class ApplicationModel : Singleton<ApplicationModel>
         isAdAbTestSeeAd;
     public List<string> GetAbTestParam(string text) { return new List<string>(); }
     public string GetMopubId(AdType adType) { return ""; }
-    public string GetSwitch(string text) { return ""; }
+    /// <summary>The game switches the server sent, by key.</summary>
+    readonly Dictionary<string, string> switches = new Dictionary<string, string>();
+    public string GetSwitch(string key) { string value; return switches.TryGetValue(key, out value) ? value : ""; }
     public bool IsSwitchDataBack() { return false; }
-    public void SetSwitch(List<msg.DGameSwitch> dGameSwitchs) { }
+    public void SetSwitch(List<msg.DGameSwitch> dGameSwitchs) { dGameSwitchs.ForEach(s => switches[s.switchKey] = s.switchValue); }
 }
 
 public partial class DataCollectionManager : Singleton<DataCollectionManager>
@@ -388,16 +390,30 @@ public partial class WorldMapModel : Singleton<WorldMapModel>
     public int CompleteS1LevelId, CompleteS2LevelId, CompleteS3LevelId, CompleteS4LevelId,
         CompleteS5LevelId, CurChapterId, CurLevelId, CurWorldMapState;
     public void CheckStoryResDownload() { }
-    public ChapterInfo GetChapterInfo(int chapter) { return null; }
+    /// <summary>A chapter and its levels from the host's level rows; null for a chapter with none.</summary>
+    public ChapterInfo GetChapterInfo(int chapter)
+    {
+        List<ConfLevelInfo> levels = ConfLevelInfo.array.FindAll(level => level.chapter == chapter);
+        return levels.Count == 0 ? null : new ChapterInfo { Index = chapter, LevelCount = levels.Count };
+    }
     public ChapterInfo GetCurChapterInfo(int chapter) { return null; }
-    public LevelInfo GetLevelInfo(int levelId) { return null; }
+    /// <summary>A level from the host's level rows, with its place (from 1) among its chapter's levels.</summary>
+    public LevelInfo GetLevelInfo(int levelId)
+    {
+        ConfLevelInfo conf = ConfLevelInfo.Get(levelId);
+        if (conf == null)
+            return null;
+        int index = ConfLevelInfo.array.FindAll(level => level.chapter == conf.chapter).IndexOf(conf) + 1;
+        return new LevelInfo { ConfLevelInfo = conf, Id = levelId, ChapterId = conf.chapter, Index = index };
+    }
     public List<int> GetPassHardLevels(object arg) { return new List<int>(); }
     public List<int> GetPassLegendLevels(object arg) { return new List<int>(); }
-    public bool IsPassLevel(int value) { return false; }
+    readonly HashSet<int> passLevels = new HashSet<int>();
+    public bool IsPassLevel(int levelId) { return passLevels.Contains(levelId); }
     public void RefreshWorldMapPoint() { }
     public void SCObtainChapterBoxReward(msg.SCObtainChapterBoxReward sCObtainChapterBoxReward) { }
     public void SCStageLevelInfoInit(msg.SCStageLevelInfoInit sCStageLevelInfoInit) { }
-    public void SetPassLevel(int value) { }
+    public void SetPassLevel(int levelId) { passLevels.Add(levelId); }
 }
 
 namespace Hot_Project
