@@ -159,7 +159,25 @@ public partial class ArtifactData
     public UnityEngine.Sprite IconSprite, ItemIconSprite, SmallIconSprite;
     public bool IsNew, Locked;
     public int Exp, Id, Level, Power, Rank, Sn;
-    public void SetArtifactData(ArtifactData artifactData) { }
+    /// <summary>Copies the other artifact's state.</summary>
+    public void SetArtifactData(ArtifactData artifactData)
+    {
+        ConfArtifacts = artifactData.ConfArtifacts;
+        ConfArtifactsEvolve = artifactData.ConfArtifactsEvolve;
+        ConfArtifactsUpLevel = artifactData.ConfArtifactsUpLevel;
+        SkillIds = new List<int>(artifactData.SkillIds);
+        IconSprite = artifactData.IconSprite;
+        ItemIconSprite = artifactData.ItemIconSprite;
+        SmallIconSprite = artifactData.SmallIconSprite;
+        IsNew = artifactData.IsNew;
+        Locked = artifactData.Locked;
+        Exp = artifactData.Exp;
+        Id = artifactData.Id;
+        Level = artifactData.Level;
+        Power = artifactData.Power;
+        Rank = artifactData.Rank;
+        Sn = artifactData.Sn;
+    }
     public void SetArtifactDataBySn(int value) { }
     public void SetArtifactDataBySn(int value1, int value2) { }
     public void SetArtifactDataBySn(int value1, int value2, int value3) { }

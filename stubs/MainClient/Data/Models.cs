@@ -139,7 +139,11 @@ public partial class ItemModel : DataModel<ItemModel, ItemData>
     public void ClearNewState() { }
     public msg.DHumanBuff GetAddItemRes() { return null; }
     public string GetItemEndTime(int value) { return ""; }
-    public List<ItemData> GetItemForTypeAndStar(int value1, int value2) { return new List<ItemData>(); }
+    /// <summary>The held items of the config type, of at most the given star.</summary>
+    public List<ItemData> GetItemForTypeAndStar(int type, int star)
+    {
+        return new List<ItemData>(datas.Values).FindAll(item => item.ConfItem != null && item.ConfItem.type == type && item.ConfItem.star <= star);
+    }
     public msg.DHumanBuff GetQuestSweepItem() { return null; }
     public bool IsItemBeyondEndTime(int value) { return false; }
 }
@@ -194,14 +198,19 @@ public partial class MineBattleModel : Singleton<MineBattleModel>
     public void RequestMineInfo(int value, bool flag1, bool flag2, bool flag3) { }
 }
 
-public partial class ArtifactModel : Singleton<ArtifactModel>
+public partial class ArtifactModel : DataModel<ArtifactModel, ArtifactData>
 {
     public bool HasArtifactFurnace, IsArtifactSwitch, IsOpen;
     public void ClearNewState() { }
     public List<ArtifactData> GetArtifactDatas() { return new List<ArtifactData>(); }
-    public List<ArtifactData> GetArtifactDatas(int value) { return new List<ArtifactData>(); }
+    /// <summary>The held artifacts but the one of the given id.</summary>
+    public List<ArtifactData> GetArtifactDatas(int id) { return new List<ArtifactData>(datas.Values).FindAll(artifact => artifact.Id != id); }
     public string GetEffectName(int value) { return ""; }
-    public List<ArtifactData> GetSameRelationArtifact(int value) { return new List<ArtifactData>(); }
+    /// <summary>The held artifacts whose config has the given relation.</summary>
+    public List<ArtifactData> GetSameRelationArtifact(int relation)
+    {
+        return new List<ArtifactData>(datas.Values).FindAll(artifact => artifact.ConfArtifacts != null && artifact.ConfArtifacts.relation == relation);
+    }
     public bool IsArtifactClose() { return false; }
 }
 
