@@ -124,15 +124,55 @@ public partial class TeamData
     public int teamId;
     public string TeamName;
     public void Clear() { }
-    public ArtifactData GetArtifactData(int value) { return null; }
+
+    /// <summary>The artifact in the slot (1 to 5), null where it is empty.</summary>
+    public ArtifactData GetArtifactData(int position)
+    {
+        artifactDict.TryGetValue(position, out int id);
+        return ArtifactModel.Instance.GetDataByKey(id);
+    }
+
     public ArtifactData GetBalanceArtifactData(int value) { return null; }
     public HeroData GetBalanceHeroData(int value) { return null; }
     public void GetBalanceTeamCostAndPower(out int value1, out int value2) { value1 = default; value2 = default; }
     public TroopData GetBalanceTroopData(int value) { return null; }
-    public HeroData GetHeroData(int value) { return null; }
-    public void GetTeamCostAndPower(out int value1, out int value2) { value1 = default; value2 = default; }
-    public TroopData GetTroopData(int value) { return null; }
-    public bool TeamHeroIsEmpty() { return false; }
+
+    /// <summary>The hero in the slot (1 to 5), null where it is empty.</summary>
+    public HeroData GetHeroData(int position)
+    {
+        heroDict.TryGetValue(position, out int id);
+        return HeroModel.Instance.GetDataByKey(id);
+    }
+
+    /// <summary>The heroes' cost, and the power of the heroes with their troops and artifacts.</summary>
+    public void GetTeamCostAndPower(out int cost, out int power)
+    {
+        cost = power = 0;
+        for (int position = 1; position <= 5; position++)
+        {
+            HeroData hero = GetHeroData(position);
+            TroopData troop = GetTroopData(position);
+            ArtifactData artifact = GetArtifactData(position);
+            cost += hero == null ? 0 : hero.TeamCost;
+            power += (hero == null ? 0 : hero.FightNum) + (troop == null ? 0 : troop.TeamPower) + (artifact == null ? 0 : artifact.Power);
+        }
+    }
+
+    /// <summary>The troop in the slot (1 to 5), null where it is empty.</summary>
+    public TroopData GetTroopData(int position)
+    {
+        troopDict.TryGetValue(position, out int id);
+        return id > 0 ? Array.Find(TroopModel.Instance.GetAllValues(), troop => troop.ID == id) : null;
+    }
+
+    public bool TeamHeroIsEmpty()
+    {
+        for (int position = 1; position <= 5; position++)
+            if (GetHeroData(position) != null)
+                return false;
+        return true;
+    }
+
     public bool TeamHeroIsFull() { return false; }
 }
 

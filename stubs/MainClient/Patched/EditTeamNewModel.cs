@@ -44,7 +44,7 @@ public partial class EditTeamNewModel : Singleton<EditTeamNewModel> {
 
     public TeamData GetTeamData(int teamId) {
         if (!teams.TryGetValue(teamId, out var team))
-            teams[teamId] = team = new TeamData { teamId = teamId };
+            teams[teamId] = team = new TeamData { teamId = teamId, heroDict = Slots(heroes, teamId), troopDict = Slots(troops, teamId), artifactDict = Slots(artifacts, teamId) };
         return team;
     }
 
