@@ -117,7 +117,8 @@ public partial class PlayerModel : Singleton<PlayerModel>
     public long ID, Ore, PeopleNum;
     public string FBName, LanguageSetting, LocaleLanguage, Name, mShortCode, mShortToken;
     public int GetLackTokForGem(long lack, int table) { return 0; }
-    public int GetTokForString(string text) { return 0; }
+    /// <summary>The player's resource field of the given name, e.g. "Food".</summary>
+    public int GetTokForString(string text) { return Convert.ToInt32(GetType().GetField(text).GetValue(this)); }
     public string GetTokText(string text) { return ""; }
     public bool IsUseVoucherPay(string text) { return false; }
     public void SetGlobalRank(int value) { }
@@ -191,7 +192,9 @@ public partial class MineBattleModel : Singleton<MineBattleModel>
     public bool CheckMineWar1Accwiz() { return false; }
     public bool CheckMineWar2Accwiz() { return false; }
     public msg.DMineTeamInfo GetDMineTeamInfo(int value) { return null; }
-    public int GetEnergyByTeamId(int value) { return 0; }
+    /// <summary>Mine war energy by team id.</summary>
+    public Dictionary<int, int> teamEnergy = new Dictionary<int, int>();
+    public int GetEnergyByTeamId(int teamId) { int energy; teamEnergy.TryGetValue(teamId, out energy); return energy; }
     public bool IsMineWarClose() { return false; }
     public void RequestMineInfo(int value) { }
     public void RequestMineInfo(int value, bool flag1, bool flag2) { }
