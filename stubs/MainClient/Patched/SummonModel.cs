@@ -57,9 +57,9 @@ public partial class SummonModel : Singleton<SummonModel> {
         summonHero = hero;
     }
 
-    /// <summary>The hero shown at a page of a summon group's list, 0 past its end.</summary>
+    /// <summary>The hero shown at a page of a summon group's list; the pages go round the list.</summary>
     public int GetGroupHeroIndex(int pageIndex, int groupSn) {
-        return groupHeroes.TryGetValue(groupSn, out var list) && pageIndex < list.Count ? list[pageIndex] : 0;
+        return groupHeroes.TryGetValue(groupSn, out var list) && list.Count > 0 ? list[pageIndex % list.Count] : 0;
     }
 
     public int GetGroupTroopIndex(int pageIndex, int troopGroupId) {
