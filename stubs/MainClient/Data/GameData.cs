@@ -61,6 +61,28 @@ public partial class HeroData
         IsLock = hero.locked;
         IsNew = hero.isNew;
         ConfHero = ConfHero.Get(hero.confId);
+        if (ConfHero == null)
+            return;
+        // Level rows are keyed by star, rank, a 0 and the two-digit level: star 5, rank 3, level 7 is 53007.
+        ConfHeroUpLevel = ConfHeroUpLevel.Get(ConfHero.star * 10000 + hero.rank * 1000 + hero.level);
+        int evolveSn = 1000 * ConfHero.relation + 100 * ConfHero.star + hero.grade;
+        ConfHeroEvolve = ConfHeroEvolve.Get(evolveSn);
+        ConfHeroEvolveNext = ConfHeroEvolve.Get(evolveSn + 1);
+        Attack = Stat(ConfHero.atk, ConfHero.atkUpLv, ConfHero.atkUpgrade, ConfHero.atkBreak, ConfHero.atkUpLvBreak);
+        Defence = Stat(ConfHero.defence, ConfHero.defUpLv, ConfHero.defUpgrade, ConfHero.defBreak, ConfHero.defUpLvBreak);
+        Hp = Stat(ConfHero.hp, ConfHero.hpUpLv, ConfHero.hpUpgrade, ConfHero.hpBreak, ConfHero.hpUpLvBreak);
+        TeamCost = ConfHero.teamCost;
+        Name = LanguageManager.Instance.GetLanguageText(ConfHero.name);
+    }
+
+    /// <summary>A base stat at the hero's level and rank: per level, per rank, per title level of
+    /// each rank passed, per break and per break level.</summary>
+    int Stat(int value, int upLv, int upgrade, int breakValue, int upLvBreak)
+    {
+        int titles = 0;
+        for (int i = 0; i < Dhero.rank - 1; i++)
+            titles += ConfHero.titleLv[i] * upLv;
+        return value + upLv * (Dhero.level - 1) + upgrade * (Dhero.rank - 1) + titles + breakValue * Dhero.breakCount + upLvBreak * Dhero.breakHeroLevel;
     }
 
     public void InitData(msg.DHero hero, int atk, int def, int hp, int assistAtk, int assistDef, int assistHp)

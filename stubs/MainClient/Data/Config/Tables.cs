@@ -327,7 +327,7 @@ public partial class ConfHero : ConfTable<ConfHero>
     public int atk, atkBreak, atkSkill, atkUpLv, atkUpLvBreak, atkUpgrade, casterMinion, defBreak,
         defUpLv, defUpLvBreak, defUpgrade, defence, exp, family, heroClass, heroInherited, hp,
         hpBreak, hpUpLv, hpUpLvBreak, hpUpgrade, manaPool, manaStack, maxTitle, passiveSkill,
-        passiveSkillMaxLv, realm, relation, resist, skillMaxLv, specialSkill, speed, star;
+        passiveSkillMaxLv, realm, relation, resist, skillMaxLv, specialSkill, speed, star, teamCost;
     public int[] heroTaskid, titleLv;
     public string card, heroTitle, icon, model, name, version;
     public string Name() { return ""; }
