@@ -1,0 +1,141 @@
+using System;
+using System.Collections.Generic;
+using Hot_Project;
+using TMPro;
+using UnityEngine;
+using Xunit;
+
+// Team editing and the windows that read its slots, after the host's start, with the player's
+// heroes, troops, artifacts and items in their models and the team slots set as the windows set
+// them: the team window, its artifact, troop and item pickers, and the mine attack.
+[Collection("Start")]
+public class TeamEditingTests {
+    public TeamEditingTests() {
+        ConfigUtil.Folder = System.IO.Path.Combine(AppContext.BaseDirectory, "Config");
+        HotHost.Call("Init");
+    }
+
+    static GameObject Root(int id) { return ((UIView)WindowManager.GetWindow(id)).ViewRoot; }
+
+    static void Click(int id, string path) { Root(id).transform.Find(path).GetComponent<GameButton>().Click(); }
+
+    static int Children(int id, string list) { return Root(id).transform.Find(list).GetComponent<ScrollViewLoop>().content.childCount; }
+
+    static List<int> Capture() {
+        var sent = new List<int>();
+        Net.Sender = (id, body, wait) => sent.Add(id);
+        return sent;
+    }
+
+    // Team `teamId` gets hero 7001 (relation 2, cost 12) with troop 8001 in slot 1.
+    static void PlaceHero(int teamId) {
+        ConfRelation.Add(new ConfRelation { sn = 2 });
+        ConfHero.Add(new ConfHero { sn = 101, relation = 2, star = 3, maxTitle = 2, teamCost = 12 });
+        ConfTroops.Add(new ConfTroops { sn = 201, relation = 2, star = 3 });
+        var hero = new HeroData();
+        hero.InitData(new msg.DHero { id = 7001, confId = 101, level = 1, rank = 1 });
+        HeroModel.Instance.Add(7001, hero);
+        TroopModel.Instance.Add(8001, new TroopData { ID = 8001, ConfTroops = ConfTroops.Get(201) });
+        EditTeamNewModel.Instance.SetTeamHeroInfo(teamId, 1, 7001, 0);
+        EditTeamNewModel.Instance.SetTeamTroopInfo(teamId, 1, 8001);
+        ConfHuman.Add(new ConfHuman { sn = 5, teamCost = 50 });
+        PlayerModel.Instance.Level = 5;
+    }
+
+    // A placed hero's cost shows against the level's limit; an empty team sends no battle, a team
+    // with a hero does (the defence team 1 holds one).
+    [Fact]
+    public void TeamEditingShowsAPlacedHeroAndFightsOnlyWithOne() {
+        HotHost.Call("InitMessageManager");
+        var sent = Capture();
+        try {
+            EditTeamNewModel.normalTeamList.AddRange(new[] { 1, 2 });
+            PlaceHero(1);
+            EditTeamNewModel.Instance.DefendTeamId = 1;
+            ConfGameFunction.Add(new ConfGameFunction { sn = "autowin", needLevel = 10 });
+            ConfLevelInfo.Add(new ConfLevelInfo { sn = 10105, chapter = 1, energy = 6 });
+            PlayerModel.Instance.PveEnergy = 20;
+            PlayerModel.Instance.MaxHeroBagNum = 100;
+
+            WindowManager.ShowWindow(1209, new Window_EditTeam.WindowEditTeamParam { teamId = 2, CombatLevelsID = 10105 });
+            Click(1209, "GameButton_Fight");
+            Assert.Empty(sent);
+            WindowManager.HideWindow(1209);
+
+            WindowManager.ShowWindow(1209, new Window_EditTeam.WindowEditTeamParam { teamId = 1, CombatLevelsID = 10105 });
+            Assert.Equal("12/50", Root(1209).transform.Find("Rect_TeamInfo/Image_RightBg/Text_TeamCost").GetComponent<TextMeshProUGUI>().text);
+            Click(1209, "GameButton_Fight");
+            Assert.Equal(new[] { 1662 }, sent);
+        } finally {
+            WindowManager.HideWindow(1209);
+            EditTeamNewModel.normalTeamList.Clear();
+            Net.Sender = null;
+            HotHost.Call("ReleaseAll");
+        }
+    }
+
+    // For the hero in slot 1 the artifact picker lists the held artifacts of its relation and the
+    // troop picker its troops; the item picker lists the held battle items (type 1).
+    [Fact]
+    public void PickersListWhatIsHeldForTheSlot() {
+        HotHost.Call("InitMessageManager");
+        try {
+            PlaceHero(1);
+            ConfArtifacts.Add(new ConfArtifacts { sn = 31, relation = 2 });
+            ConfArtifacts.Add(new ConfArtifacts { sn = 41, relation = 4 });
+            foreach (var (id, sn) in new[] { (9101, 31), (9102, 31), (9103, 41) }) {
+                var artifact = new ArtifactData();
+                artifact.SetArtifactData(new msg.DEquipment { id = id, confId = sn });
+                ArtifactModel.Instance.Add(id, artifact);
+            }
+            ConfItem.Add(new ConfItem { sn = 501, type = 1 });
+            ConfItem.Add(new ConfItem { sn = 502, type = 2 });
+            foreach (var sn in new[] { 501, 502 }) {
+                var item = new ItemData { ID = sn };
+                item.InitDataBySn(sn, 2);
+                ItemModel.Instance.Add(sn, item);
+            }
+
+            WindowManager.ShowWindow(1149, new Window_ChangeArtifactForEditTeam.Param { TeamID = 1, OperatePosition = 1 });
+            Assert.Equal(2, Children(1149, "Rect_ArtifactBottom/scrollViewLoop_ArtifactLoopList"));
+            WindowManager.ShowWindow(1146, new Window_ChangeTroopForEditTeam_New.Param { TeamID = 1, OperatePosition = 1 });
+            Assert.Equal(1, Children(1146, "Rect_TroopBottom/scrollViewLoop_TroopLoopList"));
+            WindowManager.ShowWindow(1145, new Window_ChangeItemForEditTeam_New.Param { TeamID = 1 });
+            Assert.Equal(1, Children(1145, "ScrollView_Item"));
+        } finally {
+            foreach (var id in new[] { 9101, 9102, 9103 })
+                ArtifactModel.Instance.Remove(id);
+            foreach (var id in new[] { 1149, 1146, 1145 })
+                WindowManager.HideWindow(id);
+            HotHost.Call("ReleaseAll");
+        }
+    }
+
+    // With energy left for the chosen team (301) and a hero in it, the mine attack sends
+    // CSMineBattle.
+    [Fact]
+    public void MineAttackSendsWithTheTeamsEnergy() {
+        HotHost.Call("InitMessageManager");
+        var sent = Capture();
+        var mine = MineBattleModel.Instance;
+        try {
+            PlaceHero(301);
+            ConfConstants.Add(new ConfConstants { sn = "MINEWAR_ENERGY_MAX_COUNT", value = "5" });
+            EditTeamNewModel.Instance.curMineWarSelectId = 301;
+            mine.mineBattleType = 1;
+            mine.matchReward = "";
+            mine.mMineMatchInfo = new msg.DMineMatchInfo { name = "Foe" };
+            mine.mCurClickMine = new msg.DMineInfo { mineId = 55 };
+            mine.teamEnergy[301] = 3;
+
+            WindowManager.ShowWindow(4105, new Hot_Project.Window_MineReadyToBattleScript.Param { OpenMineReadyToBattleType = OpenMineReadyToBattleType.FromEditMineBattleTeam });
+            Click(4105, "Rect_Bottom/gameButton_Attack");
+            Assert.Equal(new[] { 6009 }, sent);
+        } finally {
+            WindowManager.HideWindow(4105);
+            mine.teamEnergy.Clear();
+            Net.Sender = null;
+            HotHost.Call("ReleaseAll");
+        }
+    }
+}
