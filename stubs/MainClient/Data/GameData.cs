@@ -45,8 +45,9 @@ public partial class LevelInfo
 public partial class ChapterInfo
 {
     public LevelInfo CurLevelInfo;
-    public int Index;
-    public bool IsLastLevel(int value) { return false; }
+    public int Index, LevelCount;
+    /// <summary>True for the place (from 1) of the chapter's last level.</summary>
+    public bool IsLastLevel(int index) { return index == LevelCount; }
 }
 
 public partial class HeroData
@@ -60,6 +61,28 @@ public partial class HeroData
         IsLock = hero.locked;
         IsNew = hero.isNew;
         ConfHero = ConfHero.Get(hero.confId);
+        if (ConfHero == null)
+            return;
+        // Level rows are keyed by star, rank, a 0 and the two-digit level: star 5, rank 3, level 7 is 53007.
+        ConfHeroUpLevel = ConfHeroUpLevel.Get(ConfHero.star * 10000 + hero.rank * 1000 + hero.level);
+        int evolveSn = 1000 * ConfHero.relation + 100 * ConfHero.star + hero.grade;
+        ConfHeroEvolve = ConfHeroEvolve.Get(evolveSn);
+        ConfHeroEvolveNext = ConfHeroEvolve.Get(evolveSn + 1);
+        Attack = Stat(ConfHero.atk, ConfHero.atkUpLv, ConfHero.atkUpgrade, ConfHero.atkBreak, ConfHero.atkUpLvBreak);
+        Defence = Stat(ConfHero.defence, ConfHero.defUpLv, ConfHero.defUpgrade, ConfHero.defBreak, ConfHero.defUpLvBreak);
+        Hp = Stat(ConfHero.hp, ConfHero.hpUpLv, ConfHero.hpUpgrade, ConfHero.hpBreak, ConfHero.hpUpLvBreak);
+        TeamCost = ConfHero.teamCost;
+        Name = LanguageManager.Instance.GetLanguageText(ConfHero.name);
+    }
+
+    /// <summary>A base stat at the hero's level and rank: per level, per rank, per title level of
+    /// each rank passed, per break and per break level.</summary>
+    int Stat(int value, int upLv, int upgrade, int breakValue, int upLvBreak)
+    {
+        int titles = 0;
+        for (int i = 0; i < Dhero.rank - 1; i++)
+            titles += ConfHero.titleLv[i] * upLv;
+        return value + upLv * (Dhero.level - 1) + upgrade * (Dhero.rank - 1) + titles + breakValue * Dhero.breakCount + upLvBreak * Dhero.breakHeroLevel;
     }
 
     /// <summary>The hero with the troop and the artifact it carries.</summary>
@@ -120,15 +143,55 @@ public partial class TeamData
     public int teamId;
     public string TeamName;
     public void Clear() { }
-    public ArtifactData GetArtifactData(int value) { return null; }
+
+    /// <summary>The artifact in the slot (1 to 5), null where it is empty.</summary>
+    public ArtifactData GetArtifactData(int position)
+    {
+        artifactDict.TryGetValue(position, out int id);
+        return ArtifactModel.Instance.GetDataByKey(id);
+    }
+
     public ArtifactData GetBalanceArtifactData(int value) { return null; }
     public HeroData GetBalanceHeroData(int value) { return null; }
     public void GetBalanceTeamCostAndPower(out int value1, out int value2) { value1 = default; value2 = default; }
     public TroopData GetBalanceTroopData(int value) { return null; }
-    public HeroData GetHeroData(int value) { return null; }
-    public void GetTeamCostAndPower(out int value1, out int value2) { value1 = default; value2 = default; }
-    public TroopData GetTroopData(int value) { return null; }
-    public bool TeamHeroIsEmpty() { return false; }
+
+    /// <summary>The hero in the slot (1 to 5), null where it is empty.</summary>
+    public HeroData GetHeroData(int position)
+    {
+        heroDict.TryGetValue(position, out int id);
+        return HeroModel.Instance.GetDataByKey(id);
+    }
+
+    /// <summary>The heroes' cost, and the power of the heroes with their troops and artifacts.</summary>
+    public void GetTeamCostAndPower(out int cost, out int power)
+    {
+        cost = power = 0;
+        for (int position = 1; position <= 5; position++)
+        {
+            HeroData hero = GetHeroData(position);
+            TroopData troop = GetTroopData(position);
+            ArtifactData artifact = GetArtifactData(position);
+            cost += hero == null ? 0 : hero.TeamCost;
+            power += (hero == null ? 0 : hero.FightNum) + (troop == null ? 0 : troop.TeamPower) + (artifact == null ? 0 : artifact.Power);
+        }
+    }
+
+    /// <summary>The troop in the slot (1 to 5), null where it is empty.</summary>
+    public TroopData GetTroopData(int position)
+    {
+        troopDict.TryGetValue(position, out int id);
+        return id > 0 ? Array.Find(TroopModel.Instance.GetAllValues(), troop => troop.ID == id) : null;
+    }
+
+    public bool TeamHeroIsEmpty()
+    {
+        for (int position = 1; position <= 5; position++)
+            if (GetHeroData(position) != null)
+                return false;
+        return true;
+    }
+
     public bool TeamHeroIsFull() { return false; }
 }
 
@@ -155,7 +218,25 @@ public partial class ArtifactData
     public UnityEngine.Sprite IconSprite, ItemIconSprite, SmallIconSprite;
     public bool IsNew, Locked;
     public int Exp, Id, Level, Power, Rank, Sn;
-    public void SetArtifactData(ArtifactData artifactData) { }
+    /// <summary>Copies the other artifact's state.</summary>
+    public void SetArtifactData(ArtifactData artifactData)
+    {
+        ConfArtifacts = artifactData.ConfArtifacts;
+        ConfArtifactsEvolve = artifactData.ConfArtifactsEvolve;
+        ConfArtifactsUpLevel = artifactData.ConfArtifactsUpLevel;
+        SkillIds = new List<int>(artifactData.SkillIds);
+        IconSprite = artifactData.IconSprite;
+        ItemIconSprite = artifactData.ItemIconSprite;
+        SmallIconSprite = artifactData.SmallIconSprite;
+        IsNew = artifactData.IsNew;
+        Locked = artifactData.Locked;
+        Exp = artifactData.Exp;
+        Id = artifactData.Id;
+        Level = artifactData.Level;
+        Power = artifactData.Power;
+        Rank = artifactData.Rank;
+        Sn = artifactData.Sn;
+    }
     public void SetArtifactDataBySn(int value) { }
     public void SetArtifactDataBySn(int value1, int value2) { }
     public void SetArtifactDataBySn(int value1, int value2, int value3) { }

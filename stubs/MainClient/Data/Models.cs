@@ -117,7 +117,8 @@ public partial class PlayerModel : Singleton<PlayerModel>
     public long ID, Ore, PeopleNum;
     public string FBName, LanguageSetting, LocaleLanguage, Name, mShortCode, mShortToken;
     public int GetLackTokForGem(long lack, int table) { return 0; }
-    public int GetTokForString(string text) { return 0; }
+    /// <summary>The player's resource field of the given name, e.g. "Food".</summary>
+    public int GetTokForString(string text) { return Convert.ToInt32(GetType().GetField(text).GetValue(this)); }
     public string GetTokText(string text) { return ""; }
     public bool IsUseVoucherPay(string text) { return false; }
     public void SetGlobalRank(int value) { }
@@ -139,7 +140,11 @@ public partial class ItemModel : DataModel<ItemModel, ItemData>
     public void ClearNewState() { }
     public msg.DHumanBuff GetAddItemRes() { return null; }
     public string GetItemEndTime(int value) { return ""; }
-    public List<ItemData> GetItemForTypeAndStar(int value1, int value2) { return new List<ItemData>(); }
+    /// <summary>The held items of the config type, of at most the given star.</summary>
+    public List<ItemData> GetItemForTypeAndStar(int type, int star)
+    {
+        return new List<ItemData>(datas.Values).FindAll(item => item.ConfItem != null && item.ConfItem.type == type && item.ConfItem.star <= star);
+    }
     public msg.DHumanBuff GetQuestSweepItem() { return null; }
     public bool IsItemBeyondEndTime(int value) { return false; }
 }
@@ -188,21 +193,28 @@ public partial class MineBattleModel : Singleton<MineBattleModel>
     public bool CheckMineWar1Accwiz() { return false; }
     public bool CheckMineWar2Accwiz() { return false; }
     public msg.DMineTeamInfo GetDMineTeamInfo(int value) { return null; }
-    public int GetEnergyByTeamId(int value) { return 0; }
+    /// <summary>Mine war energy by team id.</summary>
+    public Dictionary<int, int> teamEnergy = new Dictionary<int, int>();
+    public int GetEnergyByTeamId(int teamId) { int energy; teamEnergy.TryGetValue(teamId, out energy); return energy; }
     public bool IsMineWarClose() { return false; }
     public void RequestMineInfo(int value) { }
     public void RequestMineInfo(int value, bool flag1, bool flag2) { }
     public void RequestMineInfo(int value, bool flag1, bool flag2, bool flag3) { }
 }
 
-public partial class ArtifactModel : Singleton<ArtifactModel>
+public partial class ArtifactModel : DataModel<ArtifactModel, ArtifactData>
 {
     public bool HasArtifactFurnace, IsArtifactSwitch, IsOpen;
     public void ClearNewState() { }
     public List<ArtifactData> GetArtifactDatas() { return new List<ArtifactData>(); }
-    public List<ArtifactData> GetArtifactDatas(int value) { return new List<ArtifactData>(); }
+    /// <summary>The held artifacts but the one of the given id.</summary>
+    public List<ArtifactData> GetArtifactDatas(int id) { return new List<ArtifactData>(datas.Values).FindAll(artifact => artifact.Id != id); }
     public string GetEffectName(int value) { return ""; }
-    public List<ArtifactData> GetSameRelationArtifact(int value) { return new List<ArtifactData>(); }
+    /// <summary>The held artifacts whose config has the given relation.</summary>
+    public List<ArtifactData> GetSameRelationArtifact(int relation)
+    {
+        return new List<ArtifactData>(datas.Values).FindAll(artifact => artifact.ConfArtifacts != null && artifact.ConfArtifacts.relation == relation);
+    }
     public bool IsArtifactClose() { return false; }
 }
 
@@ -234,9 +246,11 @@ public partial class ApplicationModel : Singleton<ApplicationModel>
         isAdAbTestSeeAd;
     public List<string> GetAbTestParam(string text) { return new List<string>(); }
     public string GetMopubId(AdType adType) { return ""; }
-    public string GetSwitch(string text) { return ""; }
+    /// <summary>The game switches the server sent, by key.</summary>
+    readonly Dictionary<string, string> switches = new Dictionary<string, string>();
+    public string GetSwitch(string key) { string value; return switches.TryGetValue(key, out value) ? value : ""; }
     public bool IsSwitchDataBack() { return false; }
-    public void SetSwitch(List<msg.DGameSwitch> dGameSwitchs) { }
+    public void SetSwitch(List<msg.DGameSwitch> dGameSwitchs) { dGameSwitchs.ForEach(s => switches[s.switchKey] = s.switchValue); }
 }
 
 public partial class DataCollectionManager : Singleton<DataCollectionManager>
@@ -389,16 +403,30 @@ public partial class WorldMapModel : Singleton<WorldMapModel>
     public int CompleteS1LevelId, CompleteS2LevelId, CompleteS3LevelId, CompleteS4LevelId,
         CompleteS5LevelId, CurChapterId, CurLevelId, CurWorldMapState;
     public void CheckStoryResDownload() { }
-    public ChapterInfo GetChapterInfo(int chapter) { return null; }
+    /// <summary>A chapter and its levels from the host's level rows; null for a chapter with none.</summary>
+    public ChapterInfo GetChapterInfo(int chapter)
+    {
+        List<ConfLevelInfo> levels = ConfLevelInfo.array.FindAll(level => level.chapter == chapter);
+        return levels.Count == 0 ? null : new ChapterInfo { Index = chapter, LevelCount = levels.Count };
+    }
     public ChapterInfo GetCurChapterInfo(int chapter) { return null; }
-    public LevelInfo GetLevelInfo(int levelId) { return null; }
+    /// <summary>A level from the host's level rows, with its place (from 1) among its chapter's levels.</summary>
+    public LevelInfo GetLevelInfo(int levelId)
+    {
+        ConfLevelInfo conf = ConfLevelInfo.Get(levelId);
+        if (conf == null)
+            return null;
+        int index = ConfLevelInfo.array.FindAll(level => level.chapter == conf.chapter).IndexOf(conf) + 1;
+        return new LevelInfo { ConfLevelInfo = conf, Id = levelId, ChapterId = conf.chapter, Index = index };
+    }
     public List<int> GetPassHardLevels(object arg) { return new List<int>(); }
     public List<int> GetPassLegendLevels(object arg) { return new List<int>(); }
-    public bool IsPassLevel(int value) { return false; }
+    readonly HashSet<int> passLevels = new HashSet<int>();
+    public bool IsPassLevel(int levelId) { return passLevels.Contains(levelId); }
     public void RefreshWorldMapPoint() { }
     public void SCObtainChapterBoxReward(msg.SCObtainChapterBoxReward sCObtainChapterBoxReward) { }
     public void SCStageLevelInfoInit(msg.SCStageLevelInfoInit sCStageLevelInfoInit) { }
-    public void SetPassLevel(int value) { }
+    public void SetPassLevel(int levelId) { passLevels.Add(levelId); }
 }
 
 namespace Hot_Project
