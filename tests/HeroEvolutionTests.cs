@@ -20,7 +20,7 @@ public class HeroEvolutionTests {
         try {
             ConfHero.Add(new ConfHero { sn = 10079, icon = "hero", relation = 3, maxTitle = 2, titleLv = new[] { 10 }, heroTaskid = new int[0] });
             ConfRelation.Add(new ConfRelation { sn = 3, cardTextLight = "#FFFFFF", relationData = new float[5] });
-            ConfGameResource.Add(new ConfGameResource { sn = 9801, resType = "food" });
+            ConfGameResource.Add(new ConfGameResource { sn = 9801, resType = "Food" });
             ConfItem.Add(new ConfItem { sn = 9802, icon = "dust" });
             ConfItem.Add(new ConfItem { sn = 9803, icon = "soul" });
             var update = new SCHeroUpdate();
