@@ -3,15 +3,15 @@
 public enum OpenHeroInfoType
 {
     ActiveTourneyRaids = 0, AllianceRaids = 1, ArmonPut = 2, AssistList = 3, BabylonTowerPut = 4,
-    Balance = 5, BalanceReward = 6, BalanceTeam = 7, Battle = 8, BreakUpHero = 9,
-    ChoiceSummon6HeroInfo = 10, EncounterBoss = 11, EquipmentInfo = 12, FROM_BARRACKS_LEVEL_UP = 13,
+    Balance = 5, BalanceReward = 6, BalanceTeam = 7, Battle = 8, BreakUpHero = HeroInfosTotalAffinity,
+    ChoiceSummon6HeroInfo = 10, EncounterBoss = 11, EquipmentInfo = 12, FROM_BARRACKS_LEVEL_UP = HeroInfosInfoType,
     FamilyMain = 14, FetterInfo = 15, FetterPreview = 16, FriendHelpTeam = 17, FromAngelPk = 18,
     FromItemRewardPreview = 19, FromPreview = 20, FromView = 21, FromeBalance = 22, FromeTeam = 23,
     FromeTournament = 24, FromeTournamentFight = 25, HERO_DETAIL = 26, HERO_EVOLUTION_PUSH = 27,
     HERO_EVOLUTION_UNUSE = 28, HeroBreakInfoType = 29, HeroDepot = 30, HeroDepotLvUp = 31,
     HeroDepotPresent = 32, HeroExchangeReward = 33, HeroInfosInfoType = 34,
-    HeroInfosTotalAffinity = 35, HeroLevelUpInfoType = 36, HeroList = 37, HeroPreview = 38,
-    Hero_Dismantle = 39, IdleView = 40, InfiniteTowerRank = 41, InfiniteTowerTeam = 42,
+    HeroInfosTotalAffinity = 35, HeroLevelUpInfoType = 36, HeroList = OpenHeroInfoType, HeroPreview = 38,
+    Hero_Dismantle = HeroBreakInfoType, IdleView = 40, InfiniteTowerRank = 41, InfiniteTowerTeam = 42,
     MedalSelfOppenent = 43, NewRaidEditTeam = 44, NewTournamentBeforeReadyToBattle = 45,
     OHIT_Appoint = 46, OPENTYPE_SHOW_ALL = 47, OpenAssistChange = 48, OpenHeroEvolution = 49,
     OpenHeroInfoType = 50, OpenHeroInheritance = 51, OpenHeroStarInfoType = 52,
@@ -26,7 +26,7 @@ public enum OpenHeroInfoType
     SummonInfoHeroList = 80, SummonResultLemuria = 81, SummonResultSwirl = 82,
     SummonerWarInfoList = 83, SummonerWarPut = 84, SummonerWarYearInfoList = 85, TeamSelect = 86,
     TemporaryHeroType = 87, TowerFloorEnemy = 88, TowerMapInfoList = 89, TowerWin = 90,
-    TroopInfo = 91, UnionMatchPut = 92, battle = 93, changeTeamHeroListInfo = 94,
+    TroopInfo = 91, UnionMatchPut = 92, battle = 93, changeTeamHeroListInfo = OpenHeroInfoType,
 }
 
 public enum OpenHeroInfoFrom
