@@ -50,7 +50,7 @@ public static partial class WindowID {
         WindowID_AllianceGveStamina = 90158, WindowID_AllianceGveView = 90006, WindowID_AllianceMenu = 90017,
         WindowID_AllianceRequestScript = 90048, WindowID_AllianceTwiceNotarize1 = 90143,
         WindowID_AllianceUpdateActivityItem = 90002, WindowID_AllianceUpdateRules = 90016,
-        WindowID_Anniversary = 90090, WindowID_Atlan_Valhalla_Regress = 90088, WindowID_BabylonInfo = 90020,
+        WindowID_Anniversary = 90090, WindowID_Atlan_Valhalla_Regress = 90088, WindowID_BabylonInfo = 5001,
         WindowID_Balance_EditTeam = 90092, WindowID_Battle_Option = 90024, WindowID_BlackFridaySummon = 90086,
         WindowID_ChapterMissionList = 90167, WindowID_Chat = 90050, WindowID_DiscountGift = 90047,
         WindowID_DownloadTip = 90030, WindowID_Duplicate = 90170, WindowID_DuplicateWorldBossBattle = 90019,
