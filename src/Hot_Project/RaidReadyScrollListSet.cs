@@ -160,7 +160,7 @@ namespace Hot_Project
                 //设置是否显示
                 GameObject heroGameObj = item.transform.GetChild(k).gameObject;
                 heroGameObj.SetActive(true);
-                heroGameObj.GetComponent<RaidsHeroItemInfoScript>().IniUI(teamData.GetHeroData(postion), OpenHeroInfoType.NewRaidEditTeam, OpenHeroInfoFrom.FromNone,window.ShowEditTeam, null, 0, 0);
+                RaidsHeroItemInfoScript.GetByComponent(heroGameObj).IniUI(teamData.GetHeroData(postion), OpenHeroInfoType.NewRaidEditTeam, OpenHeroInfoFrom.FromNone,window.ShowEditTeam, null, 0, 0);
             }
 
             return item;
