@@ -27,6 +27,8 @@ public class MainUITests {
             WindowManager.HideWindow(1202);
             mainUI.Hide();
             UnityEngine.Object.Destroy(sdk);
+            // Showing found the add-on assets; the other tests' rows name no icons to load from them.
+            GlobalConstants.GiftAddExist = GlobalConstants.HeroBreakThroughAddExist = GlobalConstants.HeroIconAddExist = GlobalConstants.HeroPhotoAddExist = false;
         }
     }
 }
