@@ -2,7 +2,7 @@
 
 public enum OpenHeroInfoType
 {
-    ActiveTourneyRaids = 0, AllianceRaids = 1, ArmonPut = 2, AssistList = 3, BabylonTowerPut = 4,
+    ActiveTourneyRaids = 0, AllianceRaids = 1, ArmonPut = 2, AssistList = OpenAssistChange, BabylonTowerPut = 4,
     Balance = 5, BalanceReward = 6, BalanceTeam = 7, Battle = 8, BreakUpHero = HeroInfosTotalAffinity,
     ChoiceSummon6HeroInfo = 10, EncounterBoss = 11, EquipmentInfo = 12, FROM_BARRACKS_LEVEL_UP = HeroInfosInfoType,
     FamilyMain = 14, FetterInfo = 15, FetterPreview = 16, FriendHelpTeam = 17, FromAngelPk = 18,
