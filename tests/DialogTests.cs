@@ -5,8 +5,8 @@ using Xunit;
 
 // Dialogs and bag windows shown by id: their buttons and the notifications they listen to.
 [Collection("Start")]
-public class W3Tests {
-    public W3Tests() { HotWindowController.InitController(); }
+public class DialogTests {
+    public DialogTests() { HotWindowController.InitController(); }
 
     static void Click(int id, string button) {
         var window = (UIView)WindowManager.GetWindow(id);

@@ -7,8 +7,8 @@ using Xunit;
 
 // Alliance, Babylon and team windows shown by id after the host's start.
 [Collection("Start")]
-public class W1Tests {
-    public W1Tests() {
+public class ChooseBlessTests {
+    public ChooseBlessTests() {
         ConfigUtil.Folder = System.IO.Path.Combine(AppContext.BaseDirectory, "Config");
         HotHost.Call("Init");
     }

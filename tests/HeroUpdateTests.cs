@@ -8,8 +8,8 @@ using Xunit;
 // Hero updates through the project's message handler (the hero stores and the hero-list red dot),
 // and the championship's rank rewards.
 [Collection("Start")]
-public class W0Tests {
-    public W0Tests() {
+public class HeroUpdateTests {
+    public HeroUpdateTests() {
         ConfigUtil.Folder = System.IO.Path.Combine(AppContext.BaseDirectory, "Config");
         HotHost.Call("Init");
     }
