@@ -5,7 +5,7 @@ using wxb;
 
 public partial class GiftModel : Singleton<GiftModel> {
     public enum GiftShowType {
-        BossScreenPop = 1,
+        BossScreenPop = 2201,
     }
 
     public Dictionary<int, msg.DGiftInfo> giftDict = new Dictionary<int, msg.DGiftInfo>();

@@ -503,7 +503,7 @@ public partial class ConfSell : ConfTable<ConfSell>
 {
     public enum SellStatus
     {
-        STATUS_FREE, STATUS_RECHARGE, STATUS_VOUCHERPAY,
+        STATUS_FREE = 1, STATUS_RECHARGE, STATUS_VOUCHERPAY,
     }
 
     public float bgHumanPosX, bgHumanPosY, bgHumanScaleX, bgHumanScaleY, onlySize, rewardSpacingX,
