@@ -351,7 +351,7 @@ public class Window_HotArtifactEvolveScript : UIWindow
         }
 
         item.SetActive(value: true);
-        ArtifactItem2Script component = item.GetComponent<ArtifactItem2Script>();
+        ArtifactItem2Script component = ArtifactItem2Script.GetByComponent(item);
         if (!(component != null))
         {
             return;
