@@ -66,9 +66,12 @@ public partial class SummonModel : Singleton<SummonModel> {
         return GetGroupHeroIndex(pageIndex, troopGroupId);
     }
 
+    /// <summary>The group's heroes, then its troops; the pages go round both.</summary>
     public int GetGroupHeroAndTroopIndex(int pageIndex, int groupSn, int troopGroupId) {
         groupHeroes.TryGetValue(groupSn, out var heroes);
-        int count = heroes == null ? 0 : heroes.Count;
+        groupHeroes.TryGetValue(troopGroupId, out var troops);
+        int count = heroes == null ? 0 : heroes.Count, all = count + (troops == null ? 0 : troops.Count);
+        if (all > 0) pageIndex %= all;
         return pageIndex < count ? heroes[pageIndex] : GetGroupTroopIndex(pageIndex - count, troopGroupId);
     }
 }
