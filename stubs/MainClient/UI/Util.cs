@@ -87,7 +87,7 @@ public static partial class TimeHelper {
     public static long GetCurDay24() { return DateTimeToJavaLongTime(DateTime.UtcNow.Date.AddDays(1)); }
     public static long StringDataTimeToTimestamp(string text) {
         return DateTime.TryParse(text, CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeUniversal, out var t)
-            ? DateTimeToJavaLongTime(t) : 0;
+            ? DateTimeToJavaLongTime(t) / 1000 : 0;
     }
     public static string GetDateText3(DateTime time) { return time.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture); }
     // Seconds as hh:mm:ss, with the days in front when there are any.
