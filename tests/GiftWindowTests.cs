@@ -6,8 +6,8 @@ using UnityEngine;
 using Utils;
 using Xunit;
 
-// Gift windows: opened from the message queue with the gift on sale, and closed by their own
-// close button.
+// Gift windows: opened from the message queue or by id with the gifts on sale, and closed by their
+// own close button.
 [Collection("Start")]
 public class GiftWindowTests {
     public GiftWindowTests() {
@@ -36,6 +36,33 @@ public class GiftWindowTests {
             GiftModel.Instance.giftDict.Remove(9501);
             ShopModel.Instance.gemsItems.Remove(9501);
             WindowManager.HideWindow(2525);
+        }
+    }
+
+    // The climb gift shows the packs on sale that its show list (type 2201) holds, each slot with
+    // its pack's price; the host has applied the hot patches, which answer the show list.
+    [Fact]
+    public void ClimbGiftShowsThePacksOfItsShowList() {
+        wxb.hotMgr.ApplyFixes(typeof(hot.hotApp).Assembly);
+        try {
+            foreach (int sn in new[] { 9701, 9702 }) {
+                ConfSell.Add(new ConfSell { sn = sn, type = 2201, limitNum = 3 });
+                GiftModel.Instance.giftDict[sn] = new msg.DGiftInfo { sn = sn, dispearTime = (PlayerInfoModel.Instance.CurrentTimestamp + 90) * 1000L };
+                GiftModel.Instance.giftShowList.Add(sn);
+                ShopModel.Instance.gemsItems[sn] = new ShopGemsItem { sn = sn, uiPrice = "$" + sn };
+            }
+            WindowManager.ShowWindow(2544);
+
+            Assert.True(WindowManager.IsOpen(2544));
+            Assert.Equal("$9701", Root(2544).transform.Find("Items/Item1/GameButton/Text").GetComponent<TextMeshProUGUI>().text);
+            Assert.Equal("$9702", Root(2544).transform.Find("Items/Item2/GameButton/Text").GetComponent<TextMeshProUGUI>().text);
+        } finally {
+            WindowManager.HideWindow(2544);
+            foreach (int sn in new[] { 9701, 9702 }) {
+                GiftModel.Instance.giftDict.Remove(sn);
+                ShopModel.Instance.gemsItems.Remove(sn);
+            }
+            GiftModel.Instance.giftShowList.Clear();
         }
     }
 

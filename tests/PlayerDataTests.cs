@@ -95,9 +95,12 @@ public class PlayerDataTests {
         Assert.False(WindowManager.IsOpen(1116));
     }
 
-    // Artifact evolve lists the held artifacts but the one evolving as material.
+    // Artifact evolve lists the held artifacts but the one evolving as material; the one selected
+    // is sent with the evolve request.
     [Fact]
-    public void ArtifactEvolveListsTheOtherArtifactsAsMaterial() {
+    public void ArtifactEvolveListsTheOtherArtifactsAsMaterialAndSendsTheOneSelected() {
+        var sent = new List<msg.CSEquipmentUpgrade>();
+        Functions.Net.Sender = (m, body, wait) => sent.Add((msg.CSEquipmentUpgrade)m);
         try {
             ConfArtifacts.Add(new ConfArtifacts { sn = 31, relation = 2 });
             foreach (var id in new[] { 9201, 9202, 9203 }) {
@@ -109,11 +112,17 @@ public class PlayerDataTests {
             evolving.ConfArtifactsEvolve = new ConfArtifactsEvolve { artifactsCost = 1 };
 
             WindowManager.ShowWindow(3220, new Window_ArtifactEvolveScript.Param { ArtifactData = evolving });
-            Assert.Equal(2, Root(3220).transform.Find("ScrollViewLoop_List").GetComponent<ScrollViewLoop>().content.childCount);
+            var list = Root(3220).transform.Find("ScrollViewLoop_List").GetComponent<ScrollViewLoop>();
+            Assert.Equal(2, list.MaxCount);
+            list.content.GetChild(0).Find("GameButton_Bg").GetComponent<GameButton>().Click();
+            Click(3220, "Rect_Artifact/Rect_Content/GameButton_Evolve");
+            Assert.Equal(9201, Assert.Single(sent).targetId);
+            Assert.Contains(Assert.Single(sent[0].useIds), new[] { 9202, 9203 });
         } finally {
             WindowManager.HideWindow(3220);
             foreach (var id in new[] { 9201, 9202, 9203 })
                 ArtifactModel.Instance.Remove(id);
+            Functions.Net.Sender = null;
         }
     }
 
@@ -179,10 +188,6 @@ public class PlayerDataTests {
             var hero = new HeroData();
             hero.InitData(new msg.DHero { id = 7002, confId = 102, level = 5, rank = 2, exp = 150 });
             HeroModel.Instance.Add(7002, hero);
-            // The prefab's five star marks, which the blank placeholder lacks.
-            WindowManager.PreInitWindow(1204);
-            for (int i = 0; i < 5; i++)
-                new GameObject("Star").transform.SetParent(Root(1204).transform.Find("Rect_SetActive2/Rect_Stars"), false);
 
             WindowManager.ShowWindow(1204, new Window_HeroInfoScript.Param { HeroData = hero });
             // 100 + 10 per level past 1 + 50 per rank past 1 + 10 per title level of rank 1.

@@ -19,7 +19,7 @@ public class TeamEditingTests {
 
     static void Click(int id, string path) { Root(id).transform.Find(path).GetComponent<GameButton>().Click(); }
 
-    static int Children(int id, string list) { return Root(id).transform.Find(list).GetComponent<ScrollViewLoop>().content.childCount; }
+    static int Items(int id, string list) { return Root(id).transform.Find(list).GetComponent<ScrollViewLoop>().MaxCount; }
 
     static List<int> Capture() {
         var sent = new List<int>();
@@ -97,11 +97,11 @@ public class TeamEditingTests {
             }
 
             WindowManager.ShowWindow(1149, new Window_ChangeArtifactForEditTeam.Param { TeamID = 1, OperatePosition = 1 });
-            Assert.Equal(2, Children(1149, "Rect_ArtifactBottom/scrollViewLoop_ArtifactLoopList"));
+            Assert.Equal(2, Items(1149, "Rect_ArtifactBottom/scrollViewLoop_ArtifactLoopList"));
             WindowManager.ShowWindow(1146, new Window_ChangeTroopForEditTeam_New.Param { TeamID = 1, OperatePosition = 1 });
-            Assert.Equal(1, Children(1146, "Rect_TroopBottom/scrollViewLoop_TroopLoopList"));
+            Assert.Equal(1, Items(1146, "Rect_TroopBottom/scrollViewLoop_TroopLoopList"));
             WindowManager.ShowWindow(1145, new Window_ChangeItemForEditTeam_New.Param { TeamID = 1 });
-            Assert.Equal(1, Children(1145, "ScrollView_Item"));
+            Assert.Equal(1, Items(1145, "ScrollView_Item"));
         } finally {
             foreach (var id in new[] { 9101, 9102, 9103 })
                 ArtifactModel.Instance.Remove(id);
