@@ -36,6 +36,7 @@ namespace UnityEngine {
         public Shader shader { get; set; } = new Shader();
         public void SetFloat(string name, float value) { props[name] = value; }
         public void SetColor(string name, Color value) { props[name] = value; }
+        public void SetColor(int nameID, Color value) { props["#id" + nameID] = value; }
         public void EnableKeyword(string keyword) { props["#" + keyword] = true; }
         public void DisableKeyword(string keyword) { props.Remove("#" + keyword); }
         public float GetFloat(string name) { return props.TryGetValue(name, out var v) && v is float f ? f : 0; }

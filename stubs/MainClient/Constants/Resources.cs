@@ -67,3 +67,9 @@ public enum EItemType
 {
     TowerSweep = 1,
 }
+
+public enum RewardType
+{
+    Resource = 5,
+    GUILD_WARRIORS_CONTRIBUTION_TYPE = 6,
+}

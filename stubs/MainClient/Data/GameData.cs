@@ -23,6 +23,20 @@ public partial class AllianceWarInfo
     public AllianceWarStage WarStage;
     public bool IsEndTime;
     public int CurEnergy;
+    public int MaxEnergy;
+    public WarButtleInfo EnemyWarButtleInfo, MyWarButtleInfo;
+}
+
+/// <summary>One side of an alliance war: its members, looked up by player id.</summary>
+public partial class WarButtleInfo
+{
+    public List<WarMemberInfo> Members = new List<WarMemberInfo>();
+    public WarMemberInfo GetWarMemberInfo(long playerId) { return Members.Find(m => m.PlayerId == playerId); }
+}
+
+public partial class WarMemberInfo
+{
+    public bool IsMySelf() { return PlayerId == PlayerModel.Instance.ID; }
 }
 
 public partial class AllianceTitanData
@@ -236,6 +250,16 @@ public partial class ArtifactData
         Power = artifactData.Power;
         Rank = artifactData.Rank;
         Sn = artifactData.Sn;
+    }
+    public void SetArtifactData(msg.DEquipment equip)
+    {
+        Id = equip.id;
+        Sn = equip.confId;
+        Level = equip.level;
+        Exp = equip.exp;
+        Locked = equip.locked;
+        Rank = equip.rank;
+        ConfArtifacts = ConfArtifacts.Get(Sn);
     }
     public void SetArtifactDataBySn(int value) { }
     public void SetArtifactDataBySn(int value1, int value2) { }

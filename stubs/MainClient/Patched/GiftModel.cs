@@ -39,6 +39,10 @@ public partial class GiftModel : Singleton<GiftModel> {
         return GetGiftByTypeValue((int)giftType);
     }
 
+    public msg.DGiftInfo GetGift(msg.GiftType giftType) {
+        return GetGiftByTypeValue((int)giftType);
+    }
+
     public msg.DDropInfo GetGiftDrop(int sn) {
         giftDropDict.TryGetValue(sn, out var drop);
         return drop;
@@ -56,6 +60,10 @@ public partial class GiftModel : Singleton<GiftModel> {
     }
 
     public List<msg.DGiftInfo> GetGiftInfoList(GiftType giftType) {
+        return GetGiftInfoList((int)giftType);
+    }
+
+    public List<msg.DGiftInfo> GetGiftInfoList(msg.GiftType giftType) {
         return GetGiftInfoList((int)giftType);
     }
 

@@ -59,3 +59,4 @@ public partial class Window_BagUseItem3Script : UIWindow { public partial class 
 public partial class Window_ArtifactAnimationScript : UIWindow { public partial class Param : UnitySetParamBase { public ArtifactData ArtifactData; public List<ArtifactData> ArtifactDatas; public Action CallBack; } }
 public partial class Window_AllianceTwiceNotarize1Script : UIWindow { public partial class Param : UnitySetParamBase { public string TitleText; public string DescText; public int Type; public string MiddleText; public Action OnMiddleClick; } }
 public partial class Window_AddItemScript : UIWindow { public partial class Param : UnitySetParamBase { public int itemId; } }
+public partial class Window_MineReadyToBattleScript : UIWindow { public partial class Param : UnitySetParamBase { public int OpenMineReadyToBattleType; public long logId; public int pvpBattleType; } }

@@ -19,6 +19,7 @@ public partial class TipManager : Singleton<TipManager> {
     public void ShowCommonTip(string title, string content, Vector2 pos = default, float pivot = 0.5f, bool isClose = true) { Show(title, content); }
     public void ShowBigCommonTip(string title, string content, Vector2 pos = default) { Show(title, content); }
     public void ShowSummonTip(string title, string content, Vector2 pos = default, float pivot = 0.5f) { Show(title, content); }
+    public void ShowSummonTip(string title1, string content1, string title2, string content2, string title3, string content3, Vector2 pos = default, float scale = 1f) { Show(title1, content1); }
     public void ShowFamilyTip(string title, string content, Vector2 pos = default) { Show(title, content); }
     public void ShowAllianceTip(string title, string content, Vector2 pos = default) { Show(title, content); }
     public void ShowMissionBoxTip(string title, Vector2 pos, Action onOk, float scale = 1, int cost = 0) { Show(title, cost.ToString()); }

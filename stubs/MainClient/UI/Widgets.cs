@@ -18,6 +18,7 @@ public partial class GameButton : MonoBehaviour {
     public bool IsButtonEnable { get { return buttonEnable; } set { buttonEnable = value; } }
     public void SetMusicIndex(int index) { MusicIndex = index; }
     public void AddListener(Action<object> call) { listeners.Add(call); }
+    public void AddListener(Action<object> call, object arg) { AddListener(call); }
     public void ClearAllListener() { listeners.Clear(); onEnableClick.RemoveAllListeners(); onUnEnableClick.RemoveAllListeners(); }
     public void Click() {
         if (!buttonEnable) { onUnEnableClick.Invoke(); return; }
@@ -85,6 +86,7 @@ public partial class UTweener : MonoBehaviour {
     void Awake() { m_transform = transform; }
     public void PlayForward() { m_reverse = false; Begin(); }
     public void PlayBackward() { m_reverse = true; Begin(); }
+    public void Play(bool forward) { if (forward) PlayForward(); else PlayBackward(); }
     void Begin() { StopCoroutine(playing); playing = StartCoroutine(Finish()); }
     System.Collections.IEnumerator Finish() { yield return new WaitForSeconds(delay + duration); onFinished?.Invoke(); }
     public void ResetToBeginning() { }

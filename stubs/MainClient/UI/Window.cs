@@ -76,6 +76,7 @@ public partial class UIView {
         StopAllCoroutine();
         UnityEngine.Object.Destroy(ViewRoot);
     }
+    public void Dispose(object arg) { Dispose(); }
     public virtual void OnBack() { }
     protected virtual void OnInit() { }
     protected virtual void OnData() { }

@@ -31,6 +31,14 @@ public static partial class EditTeamSortHeroUtil
         return heroDatas.OrderBy(h => h.ConfHero.heroClass).ThenByDescending(h => h.FightNum).ToList();
     }
 
+    /// <summary>By class; the heroes in last are sorted the same way and put after the others.</summary>
+    public static List<HeroData> sortByClass(List<HeroData> heroDatas, List<HeroData> last)
+    {
+        List<HeroData> list = sortByClass(heroDatas.FindAll(h => !last.Contains(h)));
+        list.AddRange(sortByClass(last));
+        return list;
+    }
+
     public static List<HeroData> sortByName(List<HeroData> heroDatas)
     {
         return heroDatas.OrderBy(h => h.Name, System.StringComparer.Ordinal).ToList();

@@ -195,6 +195,8 @@ public partial class ConfBuffUp : ConfTable<ConfBuffUp>
 
 public partial class ConfBuilding : ConfTable<ConfBuilding>
 {
+    public int buildingClass;
+    public string name;
 }
 
 public partial class ConfChampionship : ConfTable<ConfChampionship>
