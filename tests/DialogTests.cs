@@ -2,16 +2,12 @@ using System;
 using Hot_Project;
 using UnityEngine;
 using Xunit;
+using static ShownWindows;
 
 // Dialogs and bag windows shown by id: their buttons and the notifications they listen to.
 [Collection("Start")]
 public class DialogTests {
     public DialogTests() { HotWindowController.InitController(); }
-
-    static void Click(int id, string button) {
-        var window = (UIView)WindowManager.GetWindow(id);
-        window.ViewRoot.transform.Find(button).GetComponent<GameButton>().Click();
-    }
 
     // Cancel with an action runs it and leaves the dialog open; confirm without one closes it.
     [Fact]

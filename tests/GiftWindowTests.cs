@@ -5,6 +5,7 @@ using TMPro;
 using UnityEngine;
 using Utils;
 using Xunit;
+using static ShownWindows;
 
 // Gift windows: opened from the message queue or by id with the gifts on sale, and closed by their
 // own close button.
@@ -14,8 +15,6 @@ public class GiftWindowTests {
         ConfigUtil.Folder = System.IO.Path.Combine(AppContext.BaseDirectory, "Config");
         HotHost.Call("Init");
     }
-
-    static GameObject Root(int id) { return ((UIView)WindowManager.GetWindow(id)).ViewRoot; }
 
     // The growth gift message opens the VIP gift window on the gift on sale: its stock left and price.
     [Fact]

@@ -6,6 +6,7 @@ using TMPro;
 using UnityEngine;
 using Utils;
 using Xunit;
+using static ShownWindows;
 
 // Jobs that open on the player's data as the host hands it to the main client's models, after
 // the host's start: game switches, passed levels, stage level rows, artifacts, resources, summon
@@ -16,12 +17,6 @@ public class PlayerDataTests {
         ConfigUtil.Folder = System.IO.Path.Combine(AppContext.BaseDirectory, "Config");
         HotHost.Call("Init");
     }
-
-    static GameObject Root(int id) { return ((UIView)WindowManager.GetWindow(id)).ViewRoot; }
-
-    static void Click(int id, string path) { Root(id).transform.Find(path).GetComponent<GameButton>().Click(); }
-
-    static string Text(int id, string path) { return Root(id).transform.Find(path).GetComponent<TextMeshProUGUI>().text; }
 
     static List<int> Capture() {
         var sent = new List<int>();

@@ -5,6 +5,7 @@ using SuperScrollView;
 using UnityEngine;
 using Utils;
 using Xunit;
+using static ShownWindows;
 
 // Raid contest windows (tournament and balance) opened after the contest's init replies: their
 // hero cards and the windows their buttons open.
@@ -14,8 +15,6 @@ public class RaidContestWindowTests {
         ConfigUtil.Folder = System.IO.Path.Combine(AppContext.BaseDirectory, "Config");
         HotHost.Call("Init");
     }
-
-    static GameObject Root(int id) { return ((UIView)WindowManager.GetWindow(id)).ViewRoot; }
 
     static void StartContests(int model) {
         HotSingleton<Hot_Project.RaidsModel>.Clear();

@@ -4,6 +4,7 @@ using Hot_Project;
 using TMPro;
 using UnityEngine;
 using Xunit;
+using static ShownWindows;
 
 // Team editing and the windows that read its slots, after the host's start, with the player's
 // heroes, troops, artifacts and items in their models and the team slots set as the windows set
@@ -14,10 +15,6 @@ public class TeamEditingTests {
         ConfigUtil.Folder = System.IO.Path.Combine(AppContext.BaseDirectory, "Config");
         HotHost.Call("Init");
     }
-
-    static GameObject Root(int id) { return ((UIView)WindowManager.GetWindow(id)).ViewRoot; }
-
-    static void Click(int id, string path) { Root(id).transform.Find(path).GetComponent<GameButton>().Click(); }
 
     static int Items(int id, string list) { return Root(id).transform.Find(list).GetComponent<ScrollViewLoop>().MaxCount; }
 

@@ -7,6 +7,7 @@ using TMPro;
 using UnityEngine;
 using Utils;
 using Xunit;
+using static ShownWindows;
 
 // One window of each family shown by id after the host's start, its model filled through its
 // message handler: gifts, team editing, summon, hero, alliance GvE, world boss, infinite tower,
@@ -17,8 +18,6 @@ public class WindowFamilyTests1 {
         ConfigUtil.Folder = System.IO.Path.Combine(AppContext.BaseDirectory, "Config");
         HotHost.Call("Init");
     }
-
-    static GameObject Root(int id) { return ((UIView)WindowManager.GetWindow(id)).ViewRoot; }
 
     static T Find<T>(GameObject root, string path) { return root.transform.Find(path).GetComponent<T>(); }
 

@@ -5,6 +5,7 @@ using HotMsg;
 using TMPro;
 using Utils;
 using Xunit;
+using static ShownWindows;
 
 // One window of each family shown by id after the host's start, its model filled through its handler.
 [Collection("Start")]
@@ -12,10 +13,6 @@ public class WindowFamilyTests2 {
     public WindowFamilyTests2() {
         ConfigUtil.Folder = System.IO.Path.Combine(AppContext.BaseDirectory, "Config");
         HotHost.Call("Init");
-    }
-
-    static string Text(int id, string path) {
-        return ((UIView)WindowManager.GetWindow(id)).ViewRoot.transform.Find(path).GetComponent<TextMeshProUGUI>().text;
     }
 
     // The stage list gives the one event of a main type, named by its month display row.

@@ -8,6 +8,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Utils;
 using Xunit;
+using static ShownWindows;
 
 // One window of each family shown by id after the host's start, its model filled through its
 // message handler: raid contest and championship.
@@ -17,8 +18,6 @@ public class WindowFamilyTests3 {
         ConfigUtil.Folder = System.IO.Path.Combine(AppContext.BaseDirectory, "Config");
         HotHost.Call("Init");
     }
-
-    static GameObject Root(int id) { return ((UIView)WindowManager.GetWindow(id)).ViewRoot; }
 
     static T Find<T>(GameObject root, string path) { return root.transform.Find(path).GetComponent<T>(); }
 

@@ -7,6 +7,7 @@ using TMPro;
 using UnityEngine;
 using Utils;
 using Xunit;
+using static ShownWindows;
 
 // Windows shown by id after the host's start; models filled through their message handlers.
 [Collection("Start")]
@@ -47,10 +48,6 @@ public class WindowTests {
     public void FamilyQuestBoxRewardWithoutDropClosesItself() {
         WindowManager.ShowWindow(10005, new Window_FamilyQuestBoxGetReward.Param { TitleText = "Tier 3" });
         Assert.False(WindowManager.IsOpen(10005));
-    }
-
-    static void Click(int id, string button) {
-        ((UIView)WindowManager.GetWindow(id)).ViewRoot.transform.Find(button).GetComponent<GameButton>().Click();
     }
 
     // A gift window whose Hide only unhooks its timer closes from its close button; disposed on
