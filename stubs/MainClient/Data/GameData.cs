@@ -195,7 +195,7 @@ public partial class TeamData
     public TroopData GetTroopData(int position)
     {
         troopDict.TryGetValue(position, out int id);
-        return id > 0 ? Array.Find(TroopModel.Instance.GetAllValues(), troop => troop.ID == id) : null;
+        return TroopModel.Instance.GetDataByKey(id);
     }
 
     public bool TeamHeroIsEmpty()
