@@ -7,7 +7,7 @@ using Xunit;
 [Collection("Start")]
 public class MainUITests {
     [Fact]
-    public void MainUIShownAfterStartOpensTheHeroListFromItsButton() {
+    public void MainUIShownAfterStartRunsItsFramesThenOpensTheHeroListFromItsButton() {
         ConfigUtil.Folder = System.IO.Path.Combine(AppContext.BaseDirectory, "Config");
         HotHost.Call("Init");
         var sdk = new GameObject("SDKManager");
@@ -21,6 +21,12 @@ public class MainUITests {
         var mainUI = new Windows_MainUIScript();
         try {
             mainUI.Show(LayerManager.Instance.UIRoot.transform);
+            // Five seconds of the host's frames.
+            for (int i = 0; i < 150; i++) {
+                HostLoop.RunFrame(1 / 30f);
+                RunTimer.Instance.Update();
+                RunTimer.Instance.LateUpdate();
+            }
             mainUI.ViewRoot.transform.Find("Rect_RightLower/Anim/Rect_Bottom1/Rect_Heros/GameButton_Heros").GetComponent<GameButton>().Click();
             Assert.True(WindowManager.IsOpen(1202));
         } finally {

@@ -22,6 +22,8 @@ namespace UnityEngine.UI {
         public Sprite sprite { get; set; }
         public float fillAmount { get { return _fillAmount; } set { _fillAmount = Mathf.Clamp(value, 0, 1); } }
         public bool preserveAspect { get; set; }
+        // Missing art: an image made on a blank placeholder shows a blank sprite.
+        void Awake() { if (gameObject.placeholder) sprite = new Sprite(); }
         public override void SetNativeSize() { if (sprite != null) rectTransform.sizeDelta = sprite.rect.size; }
     }
 
