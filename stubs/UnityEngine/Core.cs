@@ -117,9 +117,10 @@ namespace UnityEngine {
             var c = (Component)Activator.CreateInstance(type, true);
             c.Attach(this);
             components.Add(c);
-            // As the engine does, a behaviour added to an object wakes at once.
+            // As the engine does, a behaviour added to an object wakes at once, by the Awake of its type or the nearest base type.
             if (c is MonoBehaviour)
-                type.GetMethod("Awake", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(c, null);
+                for (Type t = type; t != null; t = t.BaseType)
+                    if (t.GetMethod("Awake", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null) is MethodInfo awake) { awake.Invoke(c, null); break; }
             return c;
         }
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }

@@ -322,7 +322,7 @@ public partial class SummonListCard : MonoBehaviour {
     public int HeroId, GroupSn;
     void Awake() {
         mContentRootObj = new GameObject("ContentRoot"); mContentRootObj.transform.SetParent(transform, false);
-        EffectObj = new GameObject("Effect"); EffectObj.transform.SetParent(transform, false);
+        EffectObj = new GameObject("Effect"); EffectObj.transform.SetParent(transform, false); EffectObj.AddComponent<CanvasGroup>();
     }
     public void UpdateColor(float value) { Color = value; }
 }
