@@ -1,4 +1,5 @@
-// Stand-in for the main client's hero cell of the team lists: it keeps the hero and click it is given.
+// Stand-in for the main client's hero cell of the team lists: it keeps the hero and click it is
+// given, and a tap on the cell (its GameButton) runs that click.
 using System;
 using UnityEngine;
 
@@ -16,5 +17,10 @@ public partial class RaidsHeroItemInfoScript : MonoBehaviour {
 
     public void IniUI(HeroData heroData, OpenHeroInfoType type, OpenHeroInfoFrom from, Action onClick = null) {
         HeroData = heroData; Type = type; From = from; OnClick = onClick;
+        var button = UnityUtil.TouchComponent<GameButton>(gameObject);
+        button.onEnableClick.RemoveListener(Tap);
+        button.onEnableClick.AddListener(Tap);
     }
+
+    void Tap() { OnClick?.Invoke(); }
 }
