@@ -18,7 +18,7 @@ public class RaidContestWindowTests {
 
     static void StartContests(int model) {
         HotSingleton<Hot_Project.RaidsModel>.Clear();
-        HotSingleton<RaidsBalanceModel>.Clear();
+        HotSingleton<Hot_Project.RaidsBalanceModel>.Clear();
         HotHost.Call("InitMessageManager");
         ConfBalanceActive.Add(new ConfBalanceActive { sn = 9701 });
         ConfRaidRerollCost.Add(new ConfRaidRerollCost { sn = PlayerModel.Instance.MedalLevel, rerollCost = 5 });
@@ -31,7 +31,7 @@ public class RaidContestWindowTests {
             WindowManager.HideWindow(id);
         HotHost.Call("ReleaseAll");
         HotSingleton<Hot_Project.RaidsModel>.Clear();
-        HotSingleton<RaidsBalanceModel>.Clear();
+        HotSingleton<Hot_Project.RaidsBalanceModel>.Clear();
     }
 
     // The balance and three-team tournament ready windows fill the five hero cards of a team;
