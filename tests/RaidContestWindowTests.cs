@@ -72,6 +72,28 @@ public class RaidContestWindowTests {
         }
     }
 
+    // A tap on a hero card of the tournament ready window opens its team editing; Apply with no
+    // change closes that and shows the ready window.
+    [Fact]
+    public void TournamentReadyHeroCardOpensTeamEditingAndApplyReturns() {
+        StartContests(1);
+        try {
+            ConfHuman.Add(new ConfHuman { sn = PlayerModel.Instance.Level, teamCost = 50 });
+            ConfConstants.Add(new ConfConstants { sn = "INIT_TOKEN_TOURNAMENT", value = "10" });
+            WindowManager.ShowWindow(5802, new Window_TournamentReadyToBattle.Param { OpenRaidReadyToBattleType = OpenTournamentReadyToBattleType.FromEditTeam });
+
+            var team = Root(5802).transform.Find("Rect_Player/ScrollView").GetComponent<LoopListView2>().GetShownItemByItemIndex(0).transform;
+            team.GetChild(2).GetComponent<GameButton>().Click();
+            Assert.True(WindowManager.IsOpen(5801));
+            WindowManager.HideWindow(5802);
+            Click(5801, "GameButton_Apply");
+            Assert.False(WindowManager.IsOpen(5801));
+            Assert.True(WindowManager.IsOpen(5802));
+        } finally {
+            EndContests(5801, 5802);
+        }
+    }
+
     // The Loot buttons of the tournament and balance pages open their reward lists.
     [Theory]
     [InlineData("Rect_Tournament", 5800)]
