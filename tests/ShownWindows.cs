@@ -9,3 +9,13 @@ static class ShownWindows {
 
     public static string Text(int id, string path) { return Root(id).transform.Find(path).GetComponent<TextMeshProUGUI>().text; }
 }
+
+// One of the main client's own windows (a confirm or notice window), registered as the host
+// registers it, so that showing it opens it with its parameters; Drop takes it out again.
+static class HostWindows {
+    public static void Regist<T>(int id) where T : UIWindow { WindowManager.RegistWindow<T>(id, null, null, true, true, AlignType.Center, false, 1, false, typeof(T).FullName); }
+
+    public static T Param<T>(int id) { return (T)WindowManager.GetWindow(id).Data; }
+
+    public static void Drop(int id) { ((UIView)WindowManager.GetWindow(id))?.Dispose(); WindowManager.Registered.Remove(id); }
+}

@@ -1,5 +1,6 @@
 // Stand-in for the main client's summon model: the summon state the server sent and the results
-// of the last draw; the hot assembly replaces its window reopen and free count.
+// of the last draw, and its requests sent through Net.Send; the hot assembly replaces its window
+// reopen and free count.
 using System.Collections.Generic;
 using wxb;
 
@@ -45,10 +46,11 @@ public partial class SummonModel : Singleton<SummonModel> {
         return first != null;
     }
 
-    public void RequestSummonInfo() { }
+    public void RequestSummonInfo() { Net.Send(new msg.CSSummonInfo()); }
 
+    // The callers set SummonType (free, gem or token) themselves; type is the way of the draw.
     public void SendSummon(int sn, int type, int count = 0) {
-        SummonType = type;
+        Net.Send(new msg.CSSummonHero { summonSn = sn, summonWay = type, summonCount = count });
     }
 
     public void RefreshSummonBox(int dropId, int getGiftNum, int sign) { }

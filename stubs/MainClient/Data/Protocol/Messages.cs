@@ -86,6 +86,19 @@ namespace msg
     }
 
     [ProtoContract]
+    public class CSSummonHero : msg_base
+    {
+        [ProtoMember(1)] public int summonSn { get; set; }
+        [ProtoMember(2)] public int summonWay { get; set; }
+        [ProtoMember(3)] public int summonCount { get; set; }
+    }
+
+    [ProtoContract]
+    public class CSSummonInfo : msg_base
+    {
+    }
+
+    [ProtoContract]
     public class CSSummonOpenSignBox : msg_base
     {
         [ProtoMember(1)] public int sign { get; set; }
