@@ -41,9 +41,15 @@ namespace TMPro {
     }
 
     public partial class TMP_InputField : Selectable {
-        public string text { get; set; } = "";
+        string _text = "";
+        // A change of the text, typed or set, is told to onValueChanged.
+        public string text {
+            get { return _text; }
+            set { value = value ?? ""; if (value == _text) return; _text = value; onValueChanged.Invoke(value); }
+        }
         public int characterLimit { get; set; }
         public UnityEvent<string> onEndEdit { get; set; } = new UnityEvent<string>();
+        public UnityEvent<string> onValueChanged { get; set; } = new UnityEvent<string>();
     }
 
     public partial class TMP_Dropdown : Selectable {

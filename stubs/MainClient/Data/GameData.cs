@@ -10,7 +10,9 @@ public partial class AllianceData
     public AllianceTitanData AllianceTitanData;
     public AllianceWarData AllinaceWarData;
     public List<AllianceMemberInfo> GetAllianceMemberInfos() { return new List<AllianceMemberInfo>(); }
-    public int GetMemberRequestCount() { return 0; }
+    /// <summary>The players asking to join, as the server sent them.</summary>
+    public List<AllianceMemberInfo> MemberRequests = new List<AllianceMemberInfo>();
+    public int GetMemberRequestCount() { return MemberRequests.Count; }
 }
 
 public partial class AllianceWarData

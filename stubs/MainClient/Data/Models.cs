@@ -53,11 +53,16 @@ public partial class TalentModel : Singleton<TalentModel>
 public partial class AllianceNotificationModel : Singleton<AllianceNotificationModel>
 {
     public void ShowAllianceTitanHuntResult(int value) { }
-    public void ShowAllianceTwiceNotarize(object arg) { }
-    public void ShowAllianceTwiceNotarizeOneOK(string text1, string text2, string text3) { }
-    public void ShowAllianceTwiceNotarizeOneTwoButton(string text1, string text2, string text3, string text4, System.Action callback) { }
+    // The alliance confirm window 1810, opened on the queued message's parameters.
+    public void ShowAllianceTwiceNotarize(object arg) { WindowManager.ShowWindow(WindowID.Window_AllianceTwiceNotarize, arg); }
+    public void ShowAllianceTwiceNotarizeOneOK(string text1, string text2, string text3) { CommonUtil.ShowAllianceTwiceNotarizeOneOK(text1, text2, text3, null); }
+    public void ShowAllianceTwiceNotarizeOneTwoButton(string text1, string text2, string text3, string text4, System.Action callback)
+    {
+        WindowManager.ShowWindow(WindowID.Window_AllianceTwiceNotarize, new Window_AllianceTwiceNotarizeScript.Param {
+            TitleID = text1, InfoID = text2, NotarizeID = text3, CancelID = text4, OpenType = OpenAllianceTwiceNotarizeType.BlueOKandRedCancel, NotarizeAc = callback });
+    }
     public void ShowAllianceWindow(object arg) { }
-    public void ShowErrorTip(AllianceError allianceError) { }
+    public void ShowErrorTip(AllianceError allianceError) { TipManager.Instance.ShowErrorTip("alliance_error_" + allianceError); }
 }
 
 public partial class HeroBreakThroughModel : Singleton<HeroBreakThroughModel>
@@ -164,16 +169,23 @@ public partial class AllianceModel : Singleton<AllianceModel>
     public msg.DMatchInfo MatchInfo;
     public WarMemberInfo CurAtkWarMemberInfo;
     public bool AllianceBossShowHarpoonHit() { return false; }
-    public void CSCanRequest(int value) { }
-    public void CSCreateLeague(string text1, string text2, int value1, int value2, bool flag, int value3, int value4, List<int> ints) { }
-    public void CSGetLeagueInfo(long value) { }
-    public void CSLeagueChangeRank(long playerId, int rank, int leagueId, AllianceError error) { }
-    public void CSLeagueDismiss(int leagueId, long playerId) { }
-    public void CSLeagueKick(long playerId, int leagueId) { }
-    public void CSLeagueLeave(int value) { }
-    public void CSLeagueRequest(int value, string text) { }
-    public void CSLeagueSearch(string text) { }
-    public int GetAllianceCreateCost() { return 0; }
+    public void CSCanRequest(int leagueId) { Net.Send(new msg.CSCanRequest { leagueId = leagueId }); }
+    // In the order the create window passes them: the banner background before the banner.
+    public void CSCreateLeague(string name, string description, int bannerBackgroud, int banner, bool needRequest, int requiredTrophies, int language, List<int> labels)
+    {
+        Net.Send(new msg.CSCreateLeague { name = name, description = description, banner = banner, needRequest = needRequest,
+            requiredTrophies = requiredTrophies, language = language, bannerBackgroud = bannerBackgroud, labels = labels });
+    }
+    public void CSGetLeagueInfo(long leagueId) { Net.Send(new msg.CSGetLeagueInfo { leagueId = leagueId }); }
+    public void CSLeagueChangeRank(long playerId, int rank, int leagueId, AllianceError error) { Net.Send(new msg.CSLeagueChangeRank { humanId = playerId, rank = rank, leagueId = leagueId }); }
+    public void CSLeagueDismiss(int leagueId, long playerId) { Net.Send(new msg.CSLeagueDismiss { leagueId = leagueId, leaderId = playerId }); }
+    public void CSLeagueKick(long playerId, int leagueId) { Net.Send(new msg.CSLeagueKick { humanId = playerId, leagueId = leagueId }); }
+    public void CSLeagueLeave(int leagueId) { Net.Send(new msg.CSLeagueLeave { leagueId = leagueId }); }
+    public void CSLeagueRequest(int leagueId, string content) { Net.Send(new msg.CSLeagueRequest { leagueId = leagueId, content = content }); }
+    public void CSLeagueSearch(string name) { Net.Send(new msg.CSLeagueSearch { name = name }); }
+    /// <summary>The gems an alliance costs to found, as the host sets it.</summary>
+    public int AllianceCreateCost;
+    public int GetAllianceCreateCost() { return AllianceCreateCost; }
     public int GetOpenAllianceNeedLevel() { return 0; }
     public bool IsOpenAlliance() { return false; }
     public bool ShowAllianceWarTwiceNotarize() { return false; }

@@ -125,10 +125,12 @@ public partial class ScreenMoveCtl {
     public void OnClose() { Open = false; }
     public void Dispose() { Root = null; }
 }
+// Counts the text of the input field on its object: each change tells OnCharactersLeft the length and what is left of the limit.
 public partial class ValidateInput {
     public int LimitLength;
     public Action<int, int> OnCharactersLeft;
     public void SetLimitLength(int length) { LimitLength = length; }
+    void Awake() { GetComponent<TMPro.TMP_InputField>()?.onValueChanged.AddListener(text => OnCharactersLeft?.Invoke(text.Length, LimitLength - text.Length)); }
 }
 public partial class UIImageSlider { public float Value; public void SetData(float value) { Value = value; } }
 public partial class SliderProgress { public bool Playing; public void Play(List<int> max, List<int> start, List<int> end, int index = 0) { Playing = false; } public void Stop() { Playing = false; } }

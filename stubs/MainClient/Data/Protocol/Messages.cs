@@ -43,9 +43,28 @@ namespace msg
     }
 
     [ProtoContract]
+    public class CSCanRequest : msg_base
+    {
+        [ProtoMember(1)] public long leagueId { get; set; }
+    }
+
+    [ProtoContract]
     public class CSClearRedPoint : msg_base
     {
         [ProtoMember(1)] public int type { get; set; }
+    }
+
+    [ProtoContract]
+    public class CSCreateLeague : msg_base
+    {
+        [ProtoMember(1)] public string name { get; set; }
+        [ProtoMember(2)] public string description { get; set; }
+        [ProtoMember(3)] public int banner { get; set; }
+        [ProtoMember(4)] public bool needRequest { get; set; }
+        [ProtoMember(5)] public int requiredTrophies { get; set; }
+        [ProtoMember(6)] public int language { get; set; }
+        [ProtoMember(7)] public int bannerBackgroud { get; set; }
+        [ProtoMember(8, IsPacked = true)] public List<int> labels { get; set; } = new List<int>();
     }
 
     [ProtoContract]
@@ -55,12 +74,59 @@ namespace msg
     }
 
     [ProtoContract]
+    public class CSGetLeagueInfo : msg_base
+    {
+        [ProtoMember(1)] public long leagueId { get; set; }
+    }
+
+    [ProtoContract]
     public class CSHeroUpgrade : msg_base
     {
         [ProtoMember(1)] public int targetId { get; set; }
         [ProtoMember(2)] public List<int> useIds { get; set; } = new List<int>();
         [ProtoMember(3)] public int type { get; set; }
         [ProtoMember(4)] public int itemSn { get; set; }
+    }
+
+    [ProtoContract]
+    public class CSLeagueChangeRank : msg_base
+    {
+        [ProtoMember(1)] public long humanId { get; set; }
+        [ProtoMember(2)] public int rank { get; set; }
+        [ProtoMember(3)] public long leagueId { get; set; }
+    }
+
+    [ProtoContract]
+    public class CSLeagueDismiss : msg_base
+    {
+        [ProtoMember(1)] public long leagueId { get; set; }
+        [ProtoMember(2)] public long leaderId { get; set; }
+    }
+
+    [ProtoContract]
+    public class CSLeagueKick : msg_base
+    {
+        [ProtoMember(1)] public long humanId { get; set; }
+        [ProtoMember(2)] public long leagueId { get; set; }
+    }
+
+    [ProtoContract]
+    public class CSLeagueLeave : msg_base
+    {
+        [ProtoMember(1)] public long leagueId { get; set; }
+    }
+
+    [ProtoContract]
+    public class CSLeagueRequest : msg_base
+    {
+        [ProtoMember(1)] public long leagueId { get; set; }
+        [ProtoMember(2)] public string content { get; set; }
+    }
+
+    [ProtoContract]
+    public class CSLeagueSearch : msg_base
+    {
+        [ProtoMember(1)] public string name { get; set; }
     }
 
     [ProtoContract]
