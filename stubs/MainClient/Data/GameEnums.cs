@@ -8,7 +8,7 @@ public enum OpenHeroInfoType
     FamilyMain = 14, FetterInfo = 15, FetterPreview = 16, FriendHelpTeam = 17, FromAngelPk = 18,
     FromItemRewardPreview = 19, FromPreview = 20, FromView = 21, FromeBalance = 22, FromeTeam = 23,
     FromeTournament = 24, FromeTournamentFight = 25, HERO_DETAIL = 26, HERO_EVOLUTION_PUSH = 27,
-    HERO_EVOLUTION_UNUSE = 28, HeroBreakInfoType = 29, HeroDepot = 30, HeroDepotLvUp = 31,
+    HERO_EVOLUTION_UNUSE = HeroLevelUpInfoType, HeroBreakInfoType = 29, HeroDepot = 30, HeroDepotLvUp = 31,
     HeroDepotPresent = 32, HeroExchangeReward = 33, HeroInfosInfoType = 34,
     HeroInfosTotalAffinity = 35, HeroLevelUpInfoType = 36, HeroList = OpenHeroInfoType, HeroPreview = 38,
     Hero_Dismantle = HeroBreakInfoType, IdleView = 40, InfiniteTowerRank = 41, InfiniteTowerTeam = 42,

@@ -77,7 +77,15 @@ public partial class HeroModel : DataModel<HeroModel, HeroData>
     public HeroData m_RemainOldHeroData;
     public System.Action<HeroData> OnUpdate;
     public bool IsAllDataFull, IsAssistantCardEnough, IsItemUseEnough, IsMainCardEnough;
-    public void CSHeroGrowUp(int value, List<msg.DHeroGrowUpItem> dHeroGrowUpItems1, List<msg.DHeroGrowUpItem> dHeroGrowUpItems2) { }
+    public void CSHeroGrowUp(int heroId, List<msg.DHeroGrowUpItem> mainItem, List<msg.DHeroGrowUpItem> subItem) { Net.Send(new msg.CSHeroGrowUp { heroId = heroId, mainItem = mainItem, subItem = subItem }); }
+    /// <summary>The held hero takes the server's record, so the windows holding it show the change; then the listeners hear of it.</summary>
+    public new void UpdateData(int id, HeroData data)
+    {
+        HeroData held = GetDataByKey(id);
+        if (held != null) { held.InitData(data.Dhero); data = held; }
+        base.UpdateData(id, data);
+        if (OnUpdate != null) OnUpdate(data);
+    }
     public void ClearHeroIDs() { }
     public void ClearNewState() { }
     public string GetEffectName(int value) { return ""; }

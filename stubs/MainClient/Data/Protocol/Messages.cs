@@ -80,6 +80,14 @@ namespace msg
     }
 
     [ProtoContract]
+    public class CSHeroGrowUp : msg_base
+    {
+        [ProtoMember(1)] public int heroId { get; set; }
+        [ProtoMember(2)] public List<DHeroGrowUpItem> mainItem { get; set; } = new List<DHeroGrowUpItem>();
+        [ProtoMember(3)] public List<DHeroGrowUpItem> subItem { get; set; } = new List<DHeroGrowUpItem>();
+    }
+
+    [ProtoContract]
     public class CSHeroUpgrade : msg_base
     {
         [ProtoMember(1)] public int targetId { get; set; }
