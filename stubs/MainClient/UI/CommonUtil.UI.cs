@@ -26,7 +26,7 @@ public static partial class CommonUtil {
     public static bool IsExistHeroPhotoAsset() { return true; }
     public static void ShowMineErrorTip(int errorCode) { TipManager.Instance.ShowErrorTip("mine_error_" + errorCode); }
     // Evolve rows are keyed by relation, star and grade as one number.
-    public static ConfHeroEvolve GetConfHeroEvolve(int relation, int star, int grade) { return ConfHeroEvolve.Get(relation * 10000 + star * 100 + grade); }
+    public static ConfHeroEvolve GetConfHeroEvolve(int relation, int star, int grade) { return ConfHeroEvolve.Get(1000 * relation + 100 * star + grade); }
     public static string SentiWordsCheck(string text) { return text; }
     public static Sprite GetPlayerIcon(int icon) { return AssetItemManager_IconObjectDictionary.Instance.GetIconSprite(IconType.PlayerAvatar, "PlayerIcon_" + icon); }
     public static string SetGlobalRankFormat(int rank) { return rank > 0 ? rank.ToString() : "-"; }
