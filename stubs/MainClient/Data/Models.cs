@@ -311,9 +311,27 @@ public partial class MessageQueueManager : Singleton<MessageQueueManager>
     public void RemoveMessage(int id) { messageDataDict.Remove(id); }
     public void RemoveMessage(MessageQueueType type) { RemoveMessage((int)type); }
 
-    /// <summary>Shows the next queued message; the queue is only kept here, so nothing shows.</summary>
-    public void CheckMessageQueue(int id) { }
-    public void CheckMessageQueue(MessageQueueType type) { }
+    bool giftListBuilt;
+
+    /// <summary>Shows the next queued message: the hot MessageTip, called by name, gets the queued ones in
+    /// turn. One it holds back (false) stays queued, one it takes is removed; the first that opens a
+    /// window ends the check, and that window checks again as it closes. The hot gift list is built
+    /// before the first message.</summary>
+    public void CheckMessageQueue(int id) {
+        if (!giftListBuilt) { wxb.hotMgr.appdomain.Invoke("Hot_Project.HotMessageQueueManager", "InitGiftList", null); giftListBuilt = true; }
+        foreach (int key in new List<int>(messageDataDict.Keys)) {
+            int open = OpenWindows();
+            if (!(bool)wxb.hotMgr.appdomain.Invoke("Hot_Project.HotMessageQueueManager", "MessageTip", null, key)) continue;
+            messageDataDict.Remove(key);
+            if (OpenWindows() > open) return;
+        }
+    }
+    static int OpenWindows() {
+        int count = 0;
+        foreach (var window in WindowManager.windows.Values) if (window.IsOpen) count++;
+        return count;
+    }
+    public void CheckMessageQueue(MessageQueueType type) { CheckMessageQueue((int)type); }
 
 }
 

@@ -31,14 +31,15 @@ public static partial class NumHelper {
     }
 }
 
-// The main screen's face (top and bottom bars); hidden while a full window is up.
+// The main screen's face (top and bottom bars), its elements shown with it; hidden while a full
+// window is up.
 public static partial class UIFaceManager {
     public static bool Shown = true;
     static readonly Dictionary<int, UIView> elements = new Dictionary<int, UIView>();
-    public static void Show() { Shown = true; }
-    public static void Hide() { Shown = false; }
+    public static void Show() { Shown = true; foreach (var view in elements.Values) view.Open(null); }
+    public static void Hide() { Shown = false; foreach (var view in elements.Values) view.Close(); }
     public static UIView GetUIElement(int id) {
-        if (!elements.TryGetValue(id, out var view)) { elements[id] = view = new UIView(); view.Build(id, "UIFace" + id); }
+        if (!elements.TryGetValue(id, out var view)) { elements[id] = view = new UIView(); view.Build(id, "UIFace" + id); if (Shown) view.Open(null); }
         return view;
     }
 }
