@@ -6,9 +6,14 @@ using Utils;
 
 namespace msg
 {
+    /// <summary>Sell types, as GiftType's. A gift window reads its gift by one of these and the MessageTip
+    /// case that opens it by the GiftType member named here; the S2 challenge gift's is the 1201 its list
+    /// names.</summary>
     public enum GiftType
     {
-        HERO_GIFT = 1, GIFT_NEWCOMMER = 2, GIFT_NEW_SPECIAL = 3, GIFT_VALHOLL = 4,
+        HERO_GIFT = (int)global::GiftType.SUMMON_GIFT_WEAPON,
+        GIFT_NEWCOMMER = (int)global::GiftType.MONTH_DIAMOND_GIFT,
+        GIFT_NEW_SPECIAL = 1201, GIFT_VALHOLL = (int)global::GiftType.SUMMON_RANDOM_GIFT,
     }
 
     [ProtoContract]
