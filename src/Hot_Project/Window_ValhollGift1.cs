@@ -276,7 +276,7 @@ namespace Hot_Project
 				// position.
 				DataCollectionManager.Instance.SpecialSellShowCollection(m_ConfSell.sn, 0, 0, 1);
 			}
-			WindowManager.HideWindow(WindowID.Window_ValhollGiftId);
+			WindowManager.HideWindow(Id);
 		}
 
 		void OnCloseClick()

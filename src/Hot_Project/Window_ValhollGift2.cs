@@ -360,7 +360,7 @@ namespace Hot_Project
             if (m_ConfSell != null)
                 Singleton<DataCollectionManager>.Instance.SpecialSellShowCollection(m_ConfSell.sn, 0, 0, 1, 0, 0);
 
-            WindowManager.HideWindow((int)WindowID.Window_ValhollGiftId);
+            WindowManager.HideWindow(Id);
         }
 
         private void OnCloseClick()

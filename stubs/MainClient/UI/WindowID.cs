@@ -97,6 +97,6 @@ public static partial class WindowID {
         Window_Pvp = 90168, Window_RecruitGiftScript = 90101, Window_RewardVideoWindow = 90061,
         Window_SmallGiftMonthScript = 90130, Window_SmallMapActivityEnter = 90007, Window_SpWarBpGift = 90126,
         Window_SpecalMonthScript = 90098, Window_Task = 90034, Window_ThreeSilkBagGiftScript = 90093,
-        Window_UnlockMonopolyGift = 90138, Window_ValhollGiftId = 90027, Window_WorldBossRank = 90059,
+        Window_UnlockMonopolyGift = 90138, Window_WorldBossRank = 90059,
         Window_WorldBossTip = 90060;
 }
