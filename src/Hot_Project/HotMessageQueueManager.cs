@@ -96,6 +96,7 @@ namespace Hot_Project
             AddGiftList(9);
             AddGiftList(MessageSubType.MESSAGE_10800);
             AddGiftList(MessageSubType.MESSAGE_10900);
+            AddGiftList(HotMessageQueueType.AllianceRollingGift);
         }
 
         /// <summary>
@@ -1189,6 +1190,17 @@ namespace Hot_Project
                 case MessageSubType.MESSAGE_10900:
                     //召回礼包
                     if (!HotSingleton<HotApplicationModel>.Instance.RegressionGift)
+                    {
+                        MessageQueueManager.Instance.messageDataDict.TryGetValue(type, out data);
+                        object arg = null;
+                        if (data != null)
+                        {
+                            arg = data[0];
+                            CheckSpecialMeaasge(giftConfigId, giftMsgType, arg);
+                        }
+                    }
+                    break;
+                case HotMessageQueueType.AllianceRollingGift:
                     {
                         MessageQueueManager.Instance.messageDataDict.TryGetValue(type, out data);
                         object arg = null;
