@@ -6,7 +6,8 @@ using UnityEngine;
 using Utils;
 using Xunit;
 
-// The new Babylon tower's season results, opened with the settlement its model queues.
+// The new Babylon tower's season results, opened from the message queue with the settlement its
+// model queues.
 [Collection("Start")]
 public class BabylonTowerNewResultsTests {
     public BabylonTowerNewResultsTests() {
@@ -20,9 +21,9 @@ public class BabylonTowerNewResultsTests {
     public void ResultsShowTheFloorScoreAndRankOfTheQueuedSettlement() {
         HotHost.Call("InitMessageManager");
         try {
+            MessageQueueManager.Instance.messageDataDict.Clear();
             MsgHandler.Dispatch(2908, new SCNewSendSettlementUI { floor = 12, score = 850, ranking = 4, activitySN = 3 });
-            var queued = MessageQueueManager.Instance.messageDataDict[(int)MessageQueueType.SCSendSettlementUI_NEW_BT][0];
-            WindowManager.ShowWindow(5104, queued);
+            MessageQueueManager.Instance.CheckMessageQueue(0);
 
             var root = ((UIView)WindowManager.GetWindow(5104)).ViewRoot;
             Assert.Equal("12", Text(root, "Rect_Top/Rect_Score/Floor/Value"));

@@ -65,15 +65,18 @@ public class GiftWindowTests {
         }
     }
 
-    // Calendar gift, S5 challenge gift and new tower gift.
+    // Calendar gift, S5 challenge gift, new tower gift and the two Valholl gifts, with a gift on sale
+    // of the type the last three show.
     [Theory]
-    [InlineData(2516)]
-    [InlineData(6602)]
-    [InlineData(4119)]
-    public void GiftWindowClosesItselfOnItsCloseButton(int id) {
+    [InlineData(2516, GiftType.SUMMON5_CHALLENGE)]
+    [InlineData(6602, GiftType.SUMMON5_CHALLENGE)]
+    [InlineData(4119, GiftType.SUMMON5_CHALLENGE)]
+    [InlineData(2521, GiftType.SUMMON_RANDOM_GIFT)]
+    [InlineData(2522, GiftType.SUMMON_GIFT_WEAPON)]
+    public void GiftWindowClosesItselfOnItsCloseButton(int id, GiftType type) {
         ActivityModel.Instance.todayCalendarGiftDic[(int)ActivityType.CalendarGift] = null;
         ActivityModel.Instance.calendarGiftDic[(int)ActivityType.CalendarGift] = new List<msg.DDailyGrid>();
-        ConfSell.Add(new ConfSell { sn = 9601, type = (int)GiftType.SUMMON5_CHALLENGE, limitNum = 5, discountDesc = "{0}%", itemDesc = new[] { "{0}" }, itemImage = new[] { "d" } });
+        ConfSell.Add(new ConfSell { sn = 9601, type = (int)type, limitNum = 5, discountDesc = "{0}%", itemDesc = new[] { "{0}" }, itemImage = new[] { "d" } });
         GiftModel.Instance.giftDict[9601] = new msg.DGiftInfo { sn = 9601, dispearTime = (PlayerInfoModel.Instance.CurrentTimestamp + 90) * 1000L };
         ShopModel.Instance.gemsItems[9601] = new ShopGemsItem { sn = 9601, uiPrice = "$4.99" };
         try {

@@ -98,15 +98,15 @@ public class WindowFamilyTests1 {
         }
     }
 
-    // The old Babylon tower's settlement shows the floor and score the settlement reply carries,
-    // a dash for no rank, and the no-reward mark when it brings no drop.
+    // The old Babylon tower's settlement, opened from the message queue, shows the floor and score
+    // the settlement reply carries, a dash for no rank, and the no-reward mark when it brings no drop.
     [Fact]
     public void BabylonTowerResultsShowTheQueuedSettlement() {
         HotHost.Call("InitMessageManager");
         try {
+            MessageQueueManager.Instance.messageDataDict.Clear();
             MsgHandler.Dispatch(2634, new SCSendSettlementUI { floor = 12, score = 850, ranking = 0, activitySN = 3 });
-            var queued = MessageQueueManager.Instance.messageDataDict[(int)MessageQueueType.SCSendSettlementUI_BT][0];
-            WindowManager.ShowWindow(5004, queued);
+            MessageQueueManager.Instance.CheckMessageQueue(0);
 
             var root = Root(5004);
             Assert.Equal("12", Find<TextMeshProUGUI>(root, "Rect_Top/Rect_Score/Floor/Value").text);
