@@ -28,6 +28,8 @@ namespace HotMsg
             MsgHandler.RegIL(2605, OnSCClearActivityNewStatus);
             MsgHandler.RegIL(2607, OnSCStageLevelActivityBattle);
             MsgHandler.RegIL(2608, OnSCActivityBarrierUpdate);
+            MsgHandler.RegIL(2609, OnSCTeamUpdate);
+            MsgHandler.RegIL(2611, OnSCSaveTeam);
             MsgHandler.RegIL(2613, OnSCMonthBattle);
             MsgHandler.RegIL(2615, OnSCAllPassReward);
             MsgHandler.RegIL(2617, OnSCMonthRanking);
@@ -78,6 +80,8 @@ namespace HotMsg
             MsgHandler.UnRegIL(2605, OnSCClearActivityNewStatus);
             MsgHandler.UnRegIL(2607, OnSCStageLevelActivityBattle);
             MsgHandler.UnRegIL(2608, OnSCActivityBarrierUpdate);
+            MsgHandler.UnRegIL(2609, OnSCTeamUpdate);
+            MsgHandler.UnRegIL(2611, OnSCSaveTeam);
             MsgHandler.UnRegIL(2613, OnSCMonthBattle);
             MsgHandler.UnRegIL(2615, OnSCAllPassReward);
             MsgHandler.UnRegIL(2617, OnSCMonthRanking);
