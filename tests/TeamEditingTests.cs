@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
 using Hot_Project;
+using SuperScrollView;
 using TMPro;
 using UnityEngine;
+using Utils;
 using Xunit;
 using static ShownWindows;
 
@@ -24,8 +26,8 @@ public class TeamEditingTests {
         return sent;
     }
 
-    // Team `teamId` gets hero 7001 (relation 2, cost 12) with troop 8001 in slot 1.
-    static void PlaceHero(int teamId) {
+    // The player holds hero 7001 (relation 2, cost 12) and troop 8001 of its relation.
+    static void HoldHero() {
         ConfRelation.Add(new ConfRelation { sn = 2 });
         ConfHero.Add(new ConfHero { sn = 101, relation = 2, star = 3, maxTitle = 2, teamCost = 12 });
         ConfTroops.Add(new ConfTroops { sn = 201, relation = 2, star = 3 });
@@ -33,10 +35,14 @@ public class TeamEditingTests {
         hero.InitData(new msg.DHero { id = 7001, confId = 101, level = 1, rank = 1 });
         HeroModel.Instance.Add(7001, hero);
         TroopModel.Instance.Add(8001, new TroopData { ID = 8001, ConfTroops = ConfTroops.Get(201) });
-        EditTeamNewModel.Instance.SetTeamHeroInfo(teamId, 1, 7001, 0);
-        EditTeamNewModel.Instance.SetTeamTroopInfo(teamId, 1, 8001);
         ConfHuman.Add(new ConfHuman { sn = 5, teamCost = 50 });
         PlayerModel.Instance.Level = 5;
+    }
+
+    // Team `teamId` gets hero 7001 with troop 8001 in slot 1.
+    static void PlaceHero(int teamId) {
+        HoldHero();
+        EditTeamNewModel.Instance.SetTeamHeroInfo(teamId, 1, 7001, int.MaxValue);
     }
 
     // A placed hero's cost shows against the level's limit; an empty team sends no battle, a team
@@ -67,6 +73,48 @@ public class TeamEditingTests {
             WindowManager.HideWindow(1209);
             EditTeamNewModel.normalTeamList.Clear();
             Net.Sender = null;
+            HotHost.Call("ReleaseAll");
+        }
+    }
+
+    // A hero picked in 1147 for an empty slot of team 3 comes back to 1209 with the held troop of
+    // its relation; Apply sends the team in CSSaveTeam and the server's reply closes 1209.
+    [Fact]
+    public void HeroPickedForAnEmptySlotGetsATroopAndApplySavesTheTeam() {
+        HotHost.Call("InitMessageManager");
+        wxb.hotMgr.ApplyFixes(typeof(hot.hotApp).Assembly);
+        var saved = new List<msg.CSSaveTeam>();
+        Functions.Net.Sender = (m, body, wait) => saved.Add((msg.CSSaveTeam)m);
+        int defendTeam = EditTeamNewModel.Instance.DefendTeamId;
+        try {
+            EditTeamNewModel.normalTeamList.AddRange(new[] { 1, 2, 3 });
+            HoldHero();
+            ConfGameFunction.Add(new ConfGameFunction { sn = "autowin", needLevel = 10 });
+            EditTeamNewModel.Instance.DefendTeamId = 3;
+            WindowManager.ShowWindow(1209, new Window_EditTeam.WindowEditTeamParam { teamId = 3, OpenEditTeamType = Window_EditTeam.OpenEditTeamType.FromHeroList });
+            Func<MonoSkin> slot = () => Root(1209).transform.Find("ScrollView").GetComponent<LoopListView2>().GetShownItemByItemIndex(2).transform.GetChild(0).GetComponent<MonoSkin>();
+            slot().GetComponentInMonoSkin<GameButton>("GameButton_NoData").Click();
+            HostLoop.RunUntilIdle(0.1f);
+
+            foreach (Transform card in Root(1147).transform.Find("Rect_HeroBottom/Image_Bg/scrollViewLoop_HeroLoopList/Content"))
+                if (HeroItem_New.GetByComponent(card.gameObject).ID == 7001)
+                    card.GetComponent<MonoSkin>().GetComponentInMonoSkin<GameButton>("GameButton_HeroInfo").Click();
+            Click(1147, "Rect_Top/Image_BgOK/GameButton_HeroOK");
+            HostLoop.RunUntilIdle(0.1f);
+            Assert.True(WindowManager.IsOpen(1209) && !WindowManager.IsOpen(1147));
+            Assert.Equal(8001, EditTeamTroopsItem.GetByComponent(slot().GetGameObject("Transform_Troops").transform.GetChild(0).gameObject).troopData.ID);
+
+            Click(1209, "GameButton_Apply");
+            var item = Assert.Single(Assert.Single(saved).teams.Find(team => team.teamType == 3).items);
+            Assert.Equal((7001, 8001), (item.heroId, item.troopId));
+            MsgHandler.Dispatch(2611, new HotMsg.SCSaveTeam { result = true });
+            Assert.False(WindowManager.IsOpen(1209));
+        } finally {
+            WindowManager.HideWindow(1147);
+            WindowManager.HideWindow(1209);
+            EditTeamNewModel.normalTeamList.Clear();
+            EditTeamNewModel.Instance.DefendTeamId = defendTeam;
+            Functions.Net.Sender = null;
             HotHost.Call("ReleaseAll");
         }
     }

@@ -11,35 +11,68 @@ public partial class EditTeamNewModel : Singleton<EditTeamNewModel> {
     public Dictionary<int, HeroData> BalanceHeroData = new Dictionary<int, HeroData>();
     public int DefendTeamId, TempDefendTeamId, LastPveAttackTeamId, LastPvpAttackTeamId, LastTitanAttackTeamId;
     public int OperateTeamId, OperatePosition, OperateDataId, curMineWarSelectId;
-    bool editing;
+    /// <summary>The teams edited since the last save.</summary>
+    readonly HashSet<int> edited = new HashSet<int>();
 
     readonly Dictionary<int, TeamData> teams = new Dictionary<int, TeamData>();
     readonly Dictionary<int, Dictionary<int, int>> heroes = new Dictionary<int, Dictionary<int, int>>();
     readonly Dictionary<int, Dictionary<int, int>> troops = new Dictionary<int, Dictionary<int, int>>();
     readonly Dictionary<int, Dictionary<int, int>> artifacts = new Dictionary<int, Dictionary<int, int>>();
-    readonly Dictionary<int, Dictionary<int, int>> items = new Dictionary<int, Dictionary<int, int>>();
 
     public void SCSaveTeam(msg.SCSaveTeam msg) {
         if (!hotMgr.TryFix(typeof(EditTeamNewModel), nameof(SCSaveTeam), this, msg))
-            editing = false;
+            edited.Clear();
     }
 
-    public void SCTeamUpdate(msg.SCTeamUpdate msg) { }
+    /// <summary>The server's teams take their slots, items and name.</summary>
+    public void SCTeamUpdate(msg.SCTeamUpdate msg) {
+        foreach (var team in msg.teams) {
+            TeamData data = GetTeamData(team.teamType);
+            data.heroDict.Clear();
+            data.troopDict.Clear();
+            data.artifactDict.Clear();
+            foreach (var item in team.items) {
+                data.heroDict[item.positionId] = item.heroId;
+                data.troopDict[item.positionId] = item.troopId;
+                data.artifactDict[item.positionId] = item.equipmentId;
+            }
+            data.itemList = new List<int>(team.itemSns);
+            data.TeamName = team.teamName;
+        }
+    }
 
+    /// <summary>Sends the edited teams, each with its filled slots and items, and the defence team.</summary>
     public void CSSaveTeam(bool isFight = false, int defendTeamId = 0) {
-        editing = false;
+        var save = new msg.CSSaveTeam { defendTeam = defendTeamId };
+        foreach (int teamId in edited) {
+            TeamData data = GetTeamData(teamId);
+            var team = new msg.DTeam { teamType = teamId, itemSns = new List<int>(data.itemList), teamName = data.TeamName };
+            for (int position = 1; position <= 5; position++) {
+                if (data.heroDict.TryGetValue(position, out int heroId) && heroId > 0) {
+                    data.troopDict.TryGetValue(position, out int troopId);
+                    data.artifactDict.TryGetValue(position, out int artifactId);
+                    team.items.Add(new msg.DTeamItem { positionId = position, heroId = heroId, troopId = troopId, equipmentId = artifactId });
+                }
+            }
+            save.teams.Add(team);
+        }
+        if (defendTeamId > 0)
+            DefendTeamId = defendTeamId;
+        edited.Clear();
+        Net.Send(save);
     }
 
     public bool IsEditTeam() {
-        return editing;
+        return edited.Count > 0;
     }
 
+    /// <summary>Ends the slot operation; the team's edits stay until saved or deleted.</summary>
     public void CancelEditTeamOperate() {
-        editing = false;
+        OperateTeamId = OperatePosition = OperateDataId = 0;
     }
 
     public void DeleteEditTeamData() {
-        editing = false;
+        edited.Clear();
     }
 
     public TeamData GetTeamData(int teamId) {
@@ -79,27 +112,48 @@ public partial class EditTeamNewModel : Singleton<EditTeamNewModel> {
         return list;
     }
 
+    // Marks the team edited and has the open team windows redraw it.
+    void Edited(int teamId) {
+        edited.Add(teamId);
+        NotificationManager.Instance.Notify("ApplicationCMD_REFRESH_EDIT_TEAM");
+    }
+
+    /// <summary>Puts the hero in the slot with a held troop of its relation, of at most troopLimitStar
+    /// and in no other slot of the team; hero 0 empties the slot.</summary>
     public void SetTeamHeroInfo(int teamId, int position, int heroId, int troopLimitStar) {
-        editing = true;
-        Slots(heroes, teamId)[position] = heroId;
+        var troopSlots = Slots(troops, teamId);
+        troopSlots.Remove(position);
+        HeroData hero = HeroModel.Instance.GetDataByKey(heroId);
+        if (hero == null) {
+            Slots(heroes, teamId).Remove(position);
+            Slots(artifacts, teamId).Remove(position);
+        } else {
+            Slots(heroes, teamId)[position] = heroId;
+            TroopData troop = TroopModel.Instance.GetSameRelationTroops(hero.ConfHero.relation).Find(t => t.ConfTroops.star <= troopLimitStar && !troopSlots.ContainsValue(t.ID));
+            if (troop != null)
+                troopSlots[position] = troop.ID;
+        }
+        Edited(teamId);
     }
 
     public void SetTeamTroopInfo(int teamId, int position, int troopId) {
-        editing = true;
         Slots(troops, teamId)[position] = troopId;
+        Edited(teamId);
     }
 
     public void SetTeamArtifactInfo(int teamId, int position, int artifactId) {
-        editing = true;
         Slots(artifacts, teamId)[position] = artifactId;
+        Edited(teamId);
     }
 
     public void SwitchTroopInfo(int teamId, int position, int otherPosition) {
         Switch(Slots(troops, teamId), position, otherPosition);
+        Edited(teamId);
     }
 
     public void SwitchArtifactInfo(int teamId, int position, int otherPosition) {
         Switch(Slots(artifacts, teamId), position, otherPosition);
+        Edited(teamId);
     }
 
     static void Switch(Dictionary<int, int> slots, int a, int b) {
@@ -109,9 +163,14 @@ public partial class EditTeamNewModel : Singleton<EditTeamNewModel> {
         slots[b] = first;
     }
 
+    /// <summary>The team's items are the filled slots 1 to 4 of the given slots, in order.</summary>
     public void SetTeamItemInfo(int teamId, Dictionary<int, int> itemDict) {
-        editing = true;
-        items[teamId] = itemDict == null ? new Dictionary<int, int>() : new Dictionary<int, int>(itemDict);
+        List<int> list = GetTeamData(teamId).itemList;
+        list.Clear();
+        for (int position = 1; itemDict != null && position <= 4; position++)
+            if (itemDict.TryGetValue(position, out int id) && id > 0)
+                list.Add(id);
+        Edited(teamId);
     }
 
     public void SetTeamName(int teamId, string name) {
@@ -137,10 +196,7 @@ public partial class EditTeamNewModel : Singleton<EditTeamNewModel> {
     }
 
     public List<ItemData> GetTeamItemList(int teamId) {
-        var list = new List<ItemData>();
-        foreach (var id in Slots(items, teamId).Keys)
-            list.Add(ItemModel.Instance.GetDataByKey(id));
-        return list;
+        return GetTeamData(teamId).itemList.ConvertAll(ItemModel.Instance.GetDataByKey);
     }
 
     public List<int> GetHeroInTeamList(int heroId, bool withDefend = true) {

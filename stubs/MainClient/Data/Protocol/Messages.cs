@@ -76,6 +76,13 @@ namespace msg
     }
 
     [ProtoContract]
+    public class CSSaveTeam : msg_base
+    {
+        [ProtoMember(1)] public List<DTeam> teams { get; set; } = new List<DTeam>();
+        [ProtoMember(2)] public int defendTeam { get; set; }
+    }
+
+    [ProtoContract]
     public class CSStageLevelActivityBattle : msg_base
     {
         [ProtoMember(1)] public int teamId { get; set; }
