@@ -55,6 +55,35 @@ public class RaidContestWindowTests {
         }
     }
 
+    // The balance ready window's cards show the balance copies of the heroes that the server put
+    // in the attack team (1301).
+    [Fact]
+    public void BalanceReadyShowsTheHeroesOfTheAttackTeam() {
+        StartContests(1);
+        try {
+            ConfHero.Add(new ConfHero { sn = 10093, name = "Knight", relation = 1, maxTitle = 2, titleLv = new[] { 10 }, heroTaskid = new int[0] });
+            ConfRelation.Add(new ConfRelation { sn = 1, cardTextLight = "#FFFFFF", relationData = new float[5] });
+            var heroes = new SCHeroUpdate();
+            heroes.add.Add(new DHero { id = 7401, confId = 10093, level = 5 });
+            MsgHandler.Dispatch(1502, heroes);
+            var teams = new SCTeamUpdate();
+            teams.teams.Add(new DTeam { teamType = 1301, items = { new DTeamItem { positionId = 3, heroId = 7401 } } });
+            MsgHandler.Dispatch(2609, teams);
+            WindowManager.ShowWindow(5816, new Window_BalanceReadyToBattle.Param { OpenRaidReadyToBattleType = OpenTournamentReadyToBattleType.FromEditTeam });
+
+            var team = Root(5816).transform.Find("Rect_Player/ScrollView").GetComponent<LoopListView2>().GetShownItemByItemIndex(0).transform;
+            Assert.False(team.GetChild(2).GetComponent<MonoSkin>().GetGameObject("Image_NoData").activeSelf);
+        } finally {
+            var empty = new SCTeamUpdate();
+            empty.teams.Add(new DTeam { teamType = 1301 });
+            MsgHandler.Dispatch(2609, empty);
+            var del = new SCHeroUpdate();
+            del.del.Add(7401);
+            MsgHandler.Dispatch(1502, del);
+            EndContests(5816);
+        }
+    }
+
     // Closing the balance ready window that was entered from the battle log returns to the
     // tournament ready window.
     [Fact]

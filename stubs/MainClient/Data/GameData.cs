@@ -130,7 +130,8 @@ public partial class HeroData
         HeroMaxEvolveLevel, Hp, ID, SuperElementMaxUseCount, TeamCost;
     public msg.DHero Dhero;
     public string Name;
-    public void CreateBalanceHeroData(HeroData heroData) { }
+    // The balance copy of a hero is made from its record; the balance match's own levels are rows not held here.
+    public void CreateBalanceHeroData(HeroData heroData) { InitData(heroData.Dhero); }
     public void InitAllianceWarData(object arg, int value1, int value2, int value3, int value4, int value5, int value6, int value7) { }
     public void InitTalentPro(int value1, List<int> ints, ref int value2, ref int value3, ref int value4) { }
     public static bool IsInTeam(HeroData hero) { return false; }
@@ -166,9 +167,17 @@ public partial class TeamData
     }
 
     public ArtifactData GetBalanceArtifactData(int value) { return null; }
-    public HeroData GetBalanceHeroData(int value) { return null; }
+
+    /// <summary>The balance copy of the slot's hero, null where the slot is empty.</summary>
+    public HeroData GetBalanceHeroData(int position)
+    {
+        heroDict.TryGetValue(position, out int id);
+        EditTeamNewModel.Instance.BalanceHeroData.TryGetValue(id, out HeroData hero);
+        return hero;
+    }
+
     public void GetBalanceTeamCostAndPower(out int value1, out int value2) { value1 = default; value2 = default; }
-    public TroopData GetBalanceTroopData(int value) { return null; }
+    public TroopData GetBalanceTroopData(int position) { return GetTroopData(position); }
 
     /// <summary>The hero in the slot (1 to 5), null where it is empty.</summary>
     public HeroData GetHeroData(int position)
