@@ -13,29 +13,54 @@ public class EditTeamHeroPickerTests {
         HotHost.Call("Init");
     }
 
+    // The server sends hero 7301, and the picker is opened for slot 3 of team 2.
+    static void OpenPicker() {
+        ConfHero.Add(new ConfHero { sn = 10093, name = "Knight", relation = 1, maxTitle = 2, titleLv = new[] { 10 }, heroTaskid = new int[0] });
+        ConfRelation.Add(new ConfRelation { sn = 1, cardTextLight = "#FFFFFF", relationData = new float[5] });
+        ConfHuman.Add(new ConfHuman { sn = PlayerModel.Instance.Level, teamCost = 50 });
+        var update = new SCHeroUpdate();
+        update.add.Add(new DHero { id = 7301, confId = 10093, level = 5 });
+        MsgHandler.Dispatch(1502, update);
+        WindowManager.ShowWindow(1147, new Window_ChangeHeroForEditTeam_New.Param { TeamID = 2, OperatePosition = 3, EditTeamWindow = 1209 });
+    }
+
+    static void ClosePicker() {
+        WindowManager.HideWindow(1147);
+        var del = new SCHeroUpdate();
+        del.del.Add(7301);
+        MsgHandler.Dispatch(1502, del);
+        HotHost.Call("ReleaseAll");
+    }
+
     // Tapping a hero card puts that hero in the slot the picker was opened for.
     [Fact]
     public void TappedHeroGoesIntoTheTeamSlot() {
         HotHost.Call("InitMessageManager");
         try {
-            ConfHero.Add(new ConfHero { sn = 10093, name = "Knight", relation = 1, maxTitle = 2, titleLv = new[] { 10 }, heroTaskid = new int[0] });
-            ConfRelation.Add(new ConfRelation { sn = 1, cardTextLight = "#FFFFFF", relationData = new float[5] });
-            ConfHuman.Add(new ConfHuman { sn = PlayerModel.Instance.Level, teamCost = 50 });
-            var update = new SCHeroUpdate();
-            update.add.Add(new DHero { id = 7301, confId = 10093, level = 5 });
-            MsgHandler.Dispatch(1502, update);
-            WindowManager.ShowWindow(1147, new Window_ChangeHeroForEditTeam_New.Param { TeamID = 2, OperatePosition = 3, EditTeamWindow = 1209 });
+            OpenPicker();
 
             var content = ((UIView)WindowManager.GetWindow(1147)).ViewRoot.transform.Find("Rect_HeroBottom/Image_Bg/scrollViewLoop_HeroLoopList/Content");
             content.GetChild(0).GetComponent<MonoSkin>().GetComponentInMonoSkin<GameButton>("GameButton_HeroInfo").Click();
 
             Assert.Equal(7301, EditTeamNewModel.Instance.GetTeamHeroList(2)[2]?.ID);
         } finally {
+            ClosePicker();
+        }
+    }
+
+    // The hero list 1202 opened after the picker lists the heroes, though the picker saved its own
+    // sort (powerDown), which the list has no order for.
+    [Fact]
+    public void HeroListOpenedAfterThePickerListsTheHeroes() {
+        HotHost.Call("InitMessageManager");
+        try {
+            OpenPicker();
             WindowManager.HideWindow(1147);
-            var del = new SCHeroUpdate();
-            del.del.Add(7301);
-            MsgHandler.Dispatch(1502, del);
-            HotHost.Call("ReleaseAll");
+            WindowManager.ShowWindow(1202);
+            Assert.NotEqual(0, ((UIView)WindowManager.GetWindow(1202)).ViewRoot.transform.Find("scrollViewLoop_HeroLoopList").GetComponent<ScrollViewLoop>().MaxCount);
+        } finally {
+            WindowManager.HideWindow(1202);
+            ClosePicker();
         }
     }
 }

@@ -6,12 +6,13 @@ using UnityEngine;
 using UnityEngine.UI;
 
 public static partial class CommonUtil {
-    static HeroListSortType heroListSortType;
+    static HeroListSortType heroListSortType = HeroListSortType.Power;
     static int preChatType;
 
     // Medal tiers come from a table of the main client that is not here: one level per 100 points.
     public static int CalculateMedalLv(long medal) { return Math.Max(1, (int)(medal / 100) + 1); }
-    public static void SetHeroListSortType(HeroListSortType type) { heroListSortType = type; }
+    // Kept as Element, Name or, for any other type, Power.
+    public static void SetHeroListSortType(HeroListSortType type) { heroListSortType = type == HeroListSortType.Element || type == HeroListSortType.Name ? type : HeroListSortType.Power; }
     public static HeroListSortType GetHeroListSortType() { return heroListSortType; }
     public static void SetPreChatType(int type) { preChatType = type; }
     public static int GetPreChatType() { return preChatType; }
