@@ -121,6 +121,24 @@ public class PlayerDataTests {
         }
     }
 
+    // The bag's artifact page lists the held artifacts.
+    [Fact]
+    public void BagArtifactPageListsTheHeldArtifacts() {
+        try {
+            ConfArtifacts.Add(new ConfArtifacts { sn = 31, relation = 2 });
+            var artifact = new ArtifactData();
+            artifact.SetArtifactData(new msg.DEquipment { id = 9204, confId = 31 });
+            ArtifactModel.Instance.Add(9204, artifact);
+
+            WindowManager.ShowWindow(1201);
+            Root(1201).transform.Find("Toggle_Group_Advance/Toggle_Artifacts").GetComponent<UnityEngine.UI.Toggle>().isOn = true;
+            Assert.Equal(1, Root(1201).transform.Find("Rect_Item").GetComponent<ScrollViewLoop>().MaxCount);
+        } finally {
+            WindowManager.HideWindow(1201);
+            ArtifactModel.Instance.Remove(9204);
+        }
+    }
+
     // With the food the research costs, the training confirm sends the research request.
     [Fact]
     public void TrainingResearchConfirmSendsWhenTheFoodSuffices() {

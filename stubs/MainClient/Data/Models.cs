@@ -116,7 +116,8 @@ public partial class PlayerModel : Singleton<PlayerModel>
         rewardVideoDailyLimit, rewardVideoIntervalTime, rewardVideoNumDay;
     public long ID, Ore, PeopleNum;
     public string FBName, LanguageSetting, LocaleLanguage, Name, mShortCode, mShortToken;
-    public int GetLackTokForGem(long lack, int table) { return 0; }
+    /// <summary>The gems that buy the lacking amount, at the host's rate of `table` tokens a gem, rounded up.</summary>
+    public int GetLackTokForGem(long lack, int table) { return lack <= 0 || table <= 0 ? 0 : (int)((lack + table - 1) / table); }
     /// <summary>The player's resource field of the given name, e.g. "Food".</summary>
     public int GetTokForString(string text) { return Convert.ToInt32(GetType().GetField(text).GetValue(this)); }
     public string GetTokText(string text) { return ""; }
@@ -197,16 +198,17 @@ public partial class MineBattleModel : Singleton<MineBattleModel>
     public Dictionary<int, int> teamEnergy = new Dictionary<int, int>();
     public int GetEnergyByTeamId(int teamId) { int energy; teamEnergy.TryGetValue(teamId, out energy); return energy; }
     public bool IsMineWarClose() { return false; }
-    public void RequestMineInfo(int value) { }
-    public void RequestMineInfo(int value, bool flag1, bool flag2) { }
-    public void RequestMineInfo(int value, bool flag1, bool flag2, bool flag3) { }
+    public void RequestMineInfo(int page) { RequestMineInfo(page, false, false, false); }
+    public void RequestMineInfo(int page, bool firstPage, bool flag2) { RequestMineInfo(page, firstPage, flag2, false); }
+    /// <summary>Asks for a page of the mine list (the two last flags are the client's own, not sent).</summary>
+    public void RequestMineInfo(int page, bool firstPage, bool flag2, bool flag3) { Net.Send(new msg.CSMineInfos { page = page, firstPage = firstPage }); }
 }
 
 public partial class ArtifactModel : DataModel<ArtifactModel, ArtifactData>
 {
     public bool HasArtifactFurnace, IsArtifactSwitch, IsOpen;
     public void ClearNewState() { }
-    public List<ArtifactData> GetArtifactDatas() { return new List<ArtifactData>(); }
+    public List<ArtifactData> GetArtifactDatas() { return new List<ArtifactData>(datas.Values); }
     /// <summary>The held artifacts but the one of the given id.</summary>
     public List<ArtifactData> GetArtifactDatas(int id) { return new List<ArtifactData>(datas.Values).FindAll(artifact => artifact.Id != id); }
     public string GetEffectName(int value) { return ""; }

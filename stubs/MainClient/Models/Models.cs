@@ -221,14 +221,13 @@ public partial class HeroInheritanceModel : Singleton<HeroInheritanceModel>
 public partial class ChapterMissionModel : Singleton<ChapterMissionModel>
 {
     public SCSyncChapterInfo ChapterInfo;
-    public bool HeroTalentViewed;
 
     public int CompleteMissionNum
     {
         get { return ChapterInfo == null ? 0 : ChapterInfo.chapterTaskInfos.FindAll(t => t.canAward || t.isAward).Count; }
     }
 
-    public void CSViewHeroTalent() { HeroTalentViewed = true; }
+    public void CSViewHeroTalent() { Net.Send(new CSSelectHeroTalent()); }
 }
 
 public partial class MissionModel : Singleton<MissionModel>

@@ -64,6 +64,15 @@ namespace msg
     }
 
     [ProtoContract]
+    public class CSMineInfos : msg_base
+    {
+        [ProtoMember(1)] public int level { get; set; }
+        [ProtoMember(2)] public int page { get; set; }
+        [ProtoMember(3)] public int sortType { get; set; }
+        [ProtoMember(4)] public bool firstPage { get; set; }
+    }
+
+    [ProtoContract]
     public class CSPushToken : msg_base
     {
         [ProtoMember(1)] public int pushType { get; set; }
@@ -80,6 +89,11 @@ namespace msg
     {
         [ProtoMember(1)] public List<DTeam> teams { get; set; } = new List<DTeam>();
         [ProtoMember(2)] public int defendTeam { get; set; }
+    }
+
+    [ProtoContract]
+    public class CSSelectHeroTalent : msg_base
+    {
     }
 
     [ProtoContract]
