@@ -42,7 +42,7 @@ public static partial class WindowID {
         ACTIVITY_WIN = 90005, ActivityGiftPack1Window = 90136, BasketUI = 90164, BlackCardWindow = 90116,
         CALENDAR = 90165, Card_NewPiggyBank = 90099, FRO_BATTLE_RESULT = 90066, GEM_LEVEL_SPECIAL_EFFECTS = 90151,
         GrowthPage_Window = 90131, NewGradeTarotScript = 90112, ONEKEY_BOX_REWARD_RESULT = 90021,
-        RaidsLogWindow = 90148, UIWindow_TwiceTokenConfirmForConstru = 90001, UI_EditTeamMain = 90031,
+        RaidsLogWindow = 90148, UIWindow_TwiceTokenConfirmForConstru = 1514, UI_EditTeamMain = 90031,
         WINDOW_CHAMPIONSHIPNEWSEASON = 90056,
         WINDOW_CHAMPIONSHIPSCORELIMIT = 90055, WINDOW_ID_WINDOW_HEROASCENDED = 90141,
         WINDOW_ID_Window_HeroBreakThrough = 90140, WINDOW_ID_Window_HotHeroInheritanceShow = 90139,
