@@ -4,6 +4,7 @@ using HotMsg;
 using UnityEngine;
 using Utils;
 using Xunit;
+using static ShownWindows;
 
 // The edit-team hero picker 1147, opened for a team slot as the team windows open it.
 [Collection("Start")]
@@ -39,7 +40,7 @@ public class EditTeamHeroPickerTests {
         try {
             OpenPicker();
 
-            var content = ((UIView)WindowManager.GetWindow(1147)).ViewRoot.transform.Find("Rect_HeroBottom/Image_Bg/scrollViewLoop_HeroLoopList/Content");
+            var content = Root(1147).transform.Find("Rect_HeroBottom/Image_Bg/scrollViewLoop_HeroLoopList/Content");
             content.GetChild(0).GetComponent<MonoSkin>().GetComponentInMonoSkin<GameButton>("GameButton_HeroInfo").Click();
 
             Assert.Equal(7301, EditTeamNewModel.Instance.GetTeamHeroList(2)[2]?.ID);
@@ -57,7 +58,7 @@ public class EditTeamHeroPickerTests {
             OpenPicker();
             WindowManager.HideWindow(1147);
             WindowManager.ShowWindow(1202);
-            Assert.NotEqual(0, ((UIView)WindowManager.GetWindow(1202)).ViewRoot.transform.Find("scrollViewLoop_HeroLoopList").GetComponent<ScrollViewLoop>().MaxCount);
+            Assert.NotEqual(0, Root(1202).transform.Find("scrollViewLoop_HeroLoopList").GetComponent<ScrollViewLoop>().MaxCount);
         } finally {
             WindowManager.HideWindow(1202);
             ClosePicker();
