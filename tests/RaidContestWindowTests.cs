@@ -101,8 +101,8 @@ public class RaidContestWindowTests {
         }
     }
 
-    // A tap on a hero card of the tournament ready window opens its team editing; Apply with no
-    // change closes that and shows the ready window.
+    // A tap on a hero card of the tournament ready window opens its team editing; Apply, and the
+    // server's save reply where edits of other teams are pending, close that and show the ready window.
     [Fact]
     public void TournamentReadyHeroCardOpensTeamEditingAndApplyReturns() {
         StartContests(1);
@@ -115,7 +115,9 @@ public class RaidContestWindowTests {
             team.GetChild(2).GetComponent<GameButton>().Click();
             Assert.True(WindowManager.IsOpen(5801));
             WindowManager.HideWindow(5802);
+            wxb.hotMgr.ApplyFixes(typeof(hot.hotApp).Assembly);
             Click(5801, "GameButton_Apply");
+            MsgHandler.Dispatch(2611, new SCSaveTeam { result = true });
             Assert.False(WindowManager.IsOpen(5801));
             Assert.True(WindowManager.IsOpen(5802));
         } finally {
