@@ -43,8 +43,8 @@ public class WindowFamilyTests1 {
         }
     }
 
-    // The infinite tower leaderboard lists the rank reply once the loading wait ends; a three-digit
-    // rank and a long name get the smaller fonts.
+    // The infinite tower leaderboard lists the rank reply once the loading wait ends, 0.4 s of the
+    // host's frames later; a three-digit rank and a long name get the smaller fonts.
     [Fact]
     public void InfiniteTowerRankListShowsTheRankReplyAfterLoading() {
         HotHost.Call("InitMessageManager");
@@ -57,7 +57,10 @@ public class WindowFamilyTests1 {
             reply.rankings.Add(new DRankingInfo { id = 11, name = "First", ranking = 1, score = 30 });
             reply.rankings.Add(new DRankingInfo { id = 12, name = "SixteenLettersAb", ranking = 120, score = 4 });
             MsgHandler.Dispatch(6228, reply);
-            TimerManager.Timers[9].Complete();
+            // The cover waits 0.3 s and runs 0.1 s of the host's frames.
+            for (int f = 0; f < 7; f++) { HostLoop.RunFrame(0.05f); RunTimer.Instance.Update(); }
+            Assert.True(root.transform.Find("Rect_Loading").gameObject.activeSelf);
+            for (int f = 0; f < 2; f++) { HostLoop.RunFrame(0.05f); RunTimer.Instance.Update(); }
 
             Assert.False(root.transform.Find("Rect_Loading").gameObject.activeSelf);
             var list = Find<LoopListView2>(root, "ScrollView_Rank");

@@ -48,25 +48,44 @@ public static partial class Log {
     public static void Error(params object[] message) { Debug.LogError(string.Join(" ", message)); }
 }
 
-// A timer of the main client: fires OnUpdate with its progress each interval and OnComplete at the end.
+// A timer of the main client, run by the host's frame: after Delay seconds (none if negative) it fires
+// OnUpdate with the run's progress once per Unit ms of game time; a run lasts Interval seconds, and at
+// the end of the Repeat-th run it fires OnComplete and stops.
 public partial class TimerClock {
     public int Id;
     public float Interval, Delay;
-    public int Repeat;
+    public int Repeat, Unit;
     public event Action<float> OnUpdate;
     public event Action OnComplete;
     public bool Stopped;
+    float waited, run, sinceTick;
+    int runs;
     public void Tick(float progress) { OnUpdate?.Invoke(progress); }
     public void Complete() { Stopped = true; OnComplete?.Invoke(); }
+    internal void Advance(float seconds) {
+        if (waited < Delay) { waited += seconds; if (waited < Delay) return; seconds = waited - Delay; }
+        run += seconds; sinceTick += seconds;
+        for (; sinceTick >= Unit / 1000f && !Stopped; sinceTick -= Unit / 1000f) Tick(Math.Min(1f, run / Interval));
+        for (; run >= Interval && !Stopped; run -= Interval) if (++runs >= Repeat) Complete();
+    }
 }
 public static partial class TimerManager {
     public static readonly Dictionary<int, TimerClock> Timers = new Dictionary<int, TimerClock>();
+    // A clock added under an id in use replaces the one there.
     public static TimerClock Add(int id, float interval, float delay, int repeat, int unit = 1000) {
-        var t = new TimerClock { Id = id, Interval = interval, Delay = delay, Repeat = repeat };
+        Remove(id);
+        var t = new TimerClock { Id = id, Interval = interval, Delay = delay, Repeat = repeat, Unit = unit };
         Timers[id] = t;
         return t;
     }
     public static void Remove(int id) { if (Timers.TryGetValue(id, out var t)) { t.Stopped = true; Timers.Remove(id); } }
+    // One frame of the given game time for every running clock; a stopped one is dropped.
+    public static void Update(float seconds) {
+        foreach (var t in new List<TimerClock>(Timers.Values)) {
+            if (!t.Stopped) t.Advance(seconds);
+            if (t.Stopped && Timers.TryGetValue(t.Id, out var now) && now == t) Timers.Remove(t.Id);
+        }
+    }
 }
 
 public static partial class ExtendUtils {

@@ -57,7 +57,7 @@ public partial class RunTimer : Singleton<RunTimer> {
     public Action OnUpdate;
     public Action OnLateUpdate;
     public float UnscaledTime { get { return Time.unscaledTime; } }
-    public void Update() { OnUpdate?.Invoke(); }
+    public void Update() { TimerManager.Update(Time.deltaTime); OnUpdate?.Invoke(); }
     public void LateUpdate() { OnLateUpdate?.Invoke(); }
 }
 
