@@ -82,11 +82,11 @@ public enum BattlePlayType
     GLASSENDLESS = 18,
 }
 
-// Detail log kinds, numbered clear of the project's BattleDetailLogType.
+// Detail log kinds: the project's BattleDetailLogType kinds that take the same log arguments.
 public enum BattleReportStatus
 {
-    DEBUFF_CLEAR = 9001,
-    MINION_DEAD = 9002,
+    DEBUFF_CLEAR = 7,
+    MINION_DEAD = 21,
 }
 
 public enum UnitType
