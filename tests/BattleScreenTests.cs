@@ -11,7 +11,7 @@ using Xunit;
 // handler, the screen shown, two taps on the board per move, and the host's frames.
 [Collection("Start")]
 public class BattleScreenTests {
-    const int LevelId = 9001, HeroConf = 9111, MonsterSn = 9211, TroopSn = 9311, SkillSn = 9411, ImpactSn = 9412;
+    const int LevelId = 9001, HeroConf = 9111, RivalConf = 9112, MonsterSn = 9211, TroopSn = 9311, SkillSn = 9411, ImpactSn = 9412;
 
     readonly List<(int id, byte[] body)> sent = new List<(int, byte[])>();
 
@@ -23,11 +23,13 @@ public class BattleScreenTests {
         ConfLevelData.Add(new ConfLevelData { sn = LevelId, battleNum = 2, enemyListEnd = new int[0] });
         ConfBattleMap.Add(new ConfBattleMap { sn = 1, squareColor = "#FFFFFF", skyColor = "#FFFFFF" });
         ConfHero.Add(new ConfHero { sn = HeroConf, hp = 100000, atk = 100000, defence = 100, relation = 1, manaPool = 100, manaStack = 1, star = 1, size = 100, atkSkill = SkillSn, model = "hero", titleLv = new int[0], heroTaskid = new int[0] });
+        // A raid rival: weak, and casting its skill when its power is full.
+        ConfHero.Add(new ConfHero { sn = RivalConf, hp = 100000, atk = 1, defence = 100, relation = 2, manaPool = 100, manaStack = 1, star = 1, size = 100, atkSkill = SkillSn, specialSkill = SkillSn, model = "hero", titleLv = new int[0], heroTaskid = new int[0] });
         ConfMonster.Add(new ConfMonster { sn = MonsterSn, hp = 100, atk = 1, defence = 100, relation = 2, manaPool = 100, skillLv = 1, star = 1, atkSkill = SkillSn, model = "monster" });
         ConfTroops.Add(new ConfTroops { sn = TroopSn, relation = 1 });
-        // The common attack: one hurt impact on one enemy.
-        ConfSkill.Add(new ConfSkill { sn = SkillSn, impactEnemy = new[] { ImpactSn }, targetEnemy = new[] { 1 }, impactFriend = new int[0], targetFriend = new int[0] });
-        ConfImpact.Add(new ConfImpact { sn = ImpactSn, type = 1, rate = new[] { 100 }, num = new[] { 0 }, successRate = 100, bulletID = new int[0] });
+        // The common attack, also the rival's skill: one hurt impact on one enemy.
+        ConfSkill.Add(new ConfSkill { sn = SkillSn, name = "skill", impactEnemy = new[] { ImpactSn }, targetEnemy = new[] { 1 }, impactFriend = new int[0], targetFriend = new int[0] });
+        ConfImpact.Add(new ConfImpact { sn = ImpactSn, type = 1, rate = new[] { 100 }, num = new[] { 0 }, successRate = 100, bulletID = new int[0], hitEffect = new[] { 0 }, cutTime = new int[0] });
         for (int gem = 1; gem <= 5; gem++)
             ConfRelation.Add(new ConfRelation { sn = gem, relationData = new float[5] });
         foreach (var (sn, value) in new[] { ("REALM_LOW_HEALTH_TRIGGER", "30"), ("IMPACT_HURT_LIST", "1,26,27,28,29,30"), ("Match_Tip_Showup_Time", "3000"),
@@ -115,24 +117,26 @@ public class BattleScreenTests {
         }
     }
 
-    // A raid battle against a matched player's two heroes opens and takes the first move.
+    // A raid battle against a matched player's two heroes, who cast their skill, plays to its end
+    // and sends the win.
     [Fact]
-    public void PvpRaidBattleOpensAndTakesAMove() {
+    public void PvpRaidBattlePlaysToItsEndAndSendsTheWin() {
         HotHost.Call("InitMessageManager");
         try {
             var opponent = new DMatchInfo { id = 77, name = "rival" };
             for (int position = 1; position <= 2; position++)
-                opponent.heros.Add(new DMatchHero { hero = new DHero { id = 500 + position, confId = HeroConf, level = 1, rank = 1, skillLevel = 1 }, position = position, troopSn = TroopSn, troopLevel = 1 });
+                opponent.heros.Add(new DMatchHero { hero = new DHero { id = 500 + position, confId = RivalConf, level = 1, rank = 1, skillLevel = 1 }, position = position, troopSn = TroopSn, troopLevel = 1 });
             MsgHandler.Dispatch(1605, new SCPvpMatchResult { result = true, opponentInfo = opponent });
             var battle = new SCPvpBattle { result = true, ident = HotSingleton<Hot_Project.BattleServerModel>.Instance.GetGuid(), seed = 7, battleToken = "raid", teamId = 1, battleTeam = Team() };
             battle.enermyHeros.AddRange(opponent.heros);
             MsgHandler.Dispatch(1602, battle);
             ScreenManager.ShowScreen((int)ScreenID.Battle, ToolFuncs.HashMap("Data", 0, "battleType", 2));
-            var logic = HotSingleton<BattleRenderBridge>.Instance.GetBattleLogicModel();
-            Play(() => logic.roundTimesInput > 0 && !Match3Manager.isLocked && !HotSingleton<SysModel>.Instance.isMoving);
+            Play(() => sent.Exists(s => s.id == 1620));
 
-            Assert.Equal(1, logic.roundTimesInput);
-            Assert.Equal(2, logic.enemies.Count);
+            var result = new CSBattleResult();
+            result.Decode(new CodedInputStream(Assert.Single(sent, s => s.id == 1620).body));
+            Assert.True(result.result.isWin);
+            Assert.Equal("raid", result.result.token);
         } finally {
             ScreenManager.HideScreen((int)ScreenID.Battle, true);
             Net.Sender = null;

@@ -109,7 +109,7 @@ public class PlayerDataTests {
             WindowManager.ShowWindow(3220, new Window_ArtifactEvolveScript.Param { ArtifactData = evolving });
             var list = Root(3220).transform.Find("ScrollViewLoop_List").GetComponent<ScrollViewLoop>();
             Assert.Equal(2, list.MaxCount);
-            list.content.GetChild(0).Find("GameButton_Bg").GetComponent<GameButton>().Click();
+            list.content.GetChild(0).GetComponent<MonoSkin>().GetComponentInMonoSkin<GameButton>("GameButton_Bg").Click();
             Click(3220, "Rect_Artifact/Rect_Content/GameButton_Evolve");
             Assert.Equal(9201, Assert.Single(sent).targetId);
             Assert.Contains(Assert.Single(sent[0].useIds), new[] { 9202, 9203 });

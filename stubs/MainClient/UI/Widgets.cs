@@ -27,7 +27,9 @@ public partial class GameButton : MonoBehaviour {
     }
 }
 
-// A prefab's root that names its parts; a part not found is looked up by path below the root.
+// A prefab's root that names its parts; a part not found is looked up by path below the root. On a
+// blank placeholder a missing part is made in a holder of its own, as a prefab's part sits in its
+// panel, so that hiding the part's parent hides only that holder.
 public partial class MonoSkin : MonoBehaviour {
     public object bindData;
     public Action OnDestoryEvent;
@@ -35,7 +37,8 @@ public partial class MonoSkin : MonoBehaviour {
     public Action<string> OnReceiveUnityMessageEvent;
 
     public GameObject GetGameObject(string name) {
-        var t = transform.Find(name) ?? FindDeep(transform, name);
+        var t = gameObject.placeholder && !name.Contains("/") ? FindDeep(transform, name) ?? transform.Find(name + "Holder/" + name)
+            : transform.Find(name) ?? FindDeep(transform, name);
         return t == null ? null : t.gameObject;
     }
     static Transform FindDeep(Transform root, string name) {
