@@ -24,7 +24,7 @@ public class BattleScreenTests {
         ConfBattleMap.Add(new ConfBattleMap { sn = 1, squareColor = "#FFFFFF", skyColor = "#FFFFFF" });
         ConfHero.Add(new ConfHero { sn = HeroConf, hp = 100000, atk = 100000, defence = 100, relation = 1, manaPool = 100, manaStack = 1, star = 1, size = 100, atkSkill = SkillSn, model = "hero", titleLv = new int[0], heroTaskid = new int[0] });
         // A raid rival: weak, and casting its skill when its power is full.
-        ConfHero.Add(new ConfHero { sn = RivalConf, hp = 100000, atk = 1, defence = 100, relation = 2, manaPool = 100, manaStack = 1, star = 1, size = 100, atkSkill = SkillSn, specialSkill = SkillSn, model = "hero", titleLv = new int[0], heroTaskid = new int[0] });
+        ConfHero.Add(new ConfHero { sn = RivalConf, hp = 20000, atk = 1, defence = 100, relation = 2, manaPool = 100, manaStack = 1, star = 1, size = 100, atkSkill = SkillSn, specialSkill = SkillSn, model = "hero", titleLv = new int[0], heroTaskid = new int[0] });
         ConfMonster.Add(new ConfMonster { sn = MonsterSn, hp = 100, atk = 1, defence = 100, relation = 2, manaPool = 100, skillLv = 1, star = 1, atkSkill = SkillSn, model = "monster" });
         ConfTroops.Add(new ConfTroops { sn = TroopSn, relation = 1 });
         // The common attack, also the rival's skill: one hurt impact on one enemy.
