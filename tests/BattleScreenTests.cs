@@ -22,12 +22,12 @@ public class BattleScreenTests {
         ConfChapterList.Add(new ConfChapterList { sn = 1, chapterNumber = "chapter" });
         ConfLevelData.Add(new ConfLevelData { sn = LevelId, battleNum = 2, enemyListEnd = new int[0] });
         ConfBattleMap.Add(new ConfBattleMap { sn = 1, squareColor = "#FFFFFF", skyColor = "#FFFFFF" });
-        ConfHero.Add(new ConfHero { sn = HeroConf, hp = 100000, atk = 100000, defence = 100, relation = 1, manaPool = 100, manaStack = 1, star = 1, size = 100, atkSkill = SkillSn, model = "hero", titleLv = new int[0], heroTaskid = new int[0] });
+        ConfHero.Add(new ConfHero { sn = HeroConf, hp = 100000, atk = 100000, defence = 100, relation = 1, manaPool = 100, manaStack = 1, star = 1, size = 100, atkSkill = SkillSn, specialSkill = SkillSn, model = "hero", titleLv = new int[0], heroTaskid = new int[0] });
         // A raid rival: weak, and casting its skill when its power is full.
         ConfHero.Add(new ConfHero { sn = RivalConf, hp = 20000, atk = 1, defence = 100, relation = 2, manaPool = 100, manaStack = 1, star = 1, size = 100, atkSkill = SkillSn, specialSkill = SkillSn, model = "hero", titleLv = new int[0], heroTaskid = new int[0] });
         ConfMonster.Add(new ConfMonster { sn = MonsterSn, hp = 100, atk = 1, defence = 100, relation = 2, manaPool = 100, skillLv = 1, star = 1, atkSkill = SkillSn, model = "monster" });
         ConfTroops.Add(new ConfTroops { sn = TroopSn, relation = 1 });
-        // The common attack, also the rival's skill: one hurt impact on one enemy.
+        // The common attack, also the heroes' skill: one hurt impact on one enemy.
         ConfSkill.Add(new ConfSkill { sn = SkillSn, name = "skill", impactEnemy = new[] { ImpactSn }, targetEnemy = new[] { 1 }, impactFriend = new int[0], targetFriend = new int[0] });
         ConfImpact.Add(new ConfImpact { sn = ImpactSn, type = 1, rate = new[] { 100 }, num = new[] { 0 }, successRate = 100, bulletID = new int[0], hitEffect = new[] { 0 }, cutTime = new int[0] });
         for (int gem = 1; gem <= 5; gem++)
@@ -47,15 +47,30 @@ public class BattleScreenTests {
         return team;
     }
 
+    // The server's stage battle of two waves of two monsters, and the battle screen shown on it.
+    static UIView ShowStageBattle() {
+        var info = new DStageLevelBattle { levelId = LevelId };
+        for (int wave = 1; wave <= 2; wave++) {
+            var round = new DBattleRoundInfo { wave = wave, arraySn = 101 };
+            round.monsters.Add(new DBattleMonster { sn = MonsterSn, roundRemain = 1 });
+            round.monsters.Add(new DBattleMonster { sn = MonsterSn, roundRemain = 1 });
+            info.roundInfo.Add(round);
+        }
+        // The ident of the request the team window sends.
+        int ident = HotSingleton<Hot_Project.BattleServerModel>.Instance.GetGuid();
+        MsgHandler.Dispatch(1612, new SCStageLevelBattle { result = true, ident = ident, seed = 7, battleToken = "stage", teamId = 1, info = info, battleTeam = Team() });
+        return ScreenManager.ShowScreen((int)ScreenID.Battle, ToolFuncs.HashMap("Data", LevelId, "battleType", 1));
+    }
+
     // Runs the host's frames (the engine's loop, then the client's per-frame timer), moving
-    // whenever the board takes a move, until done or the frames run out.
-    static void Play(Func<bool> done) {
+    // whenever the board takes a move unless told not to tap, until done or the frames run out.
+    static void Play(Func<bool> done, bool tap = true) {
         for (int f = 0; f < 3000; f++) {
             HostLoop.RunFrame(0.05f);
             RunTimer.Instance.Update();
             RunTimer.Instance.LateUpdate();
             if (done()) return;
-            if (!Match3Manager.isLocked && !HotSingleton<SysModel>.Instance.isMoving) Move();
+            if (tap && !Match3Manager.isLocked && !HotSingleton<SysModel>.Instance.isMoving) Move();
         }
     }
 
@@ -89,17 +104,7 @@ public class BattleScreenTests {
         var sdk = new GameObject("SDKManager");
         sdk.AddComponent<AdManager>();
         try {
-            var info = new DStageLevelBattle { levelId = LevelId };
-            for (int wave = 1; wave <= 2; wave++) {
-                var round = new DBattleRoundInfo { wave = wave, arraySn = 101 };
-                round.monsters.Add(new DBattleMonster { sn = MonsterSn, roundRemain = 1 });
-                round.monsters.Add(new DBattleMonster { sn = MonsterSn, roundRemain = 1 });
-                info.roundInfo.Add(round);
-            }
-            // The ident of the request the team window sends.
-            int ident = HotSingleton<Hot_Project.BattleServerModel>.Instance.GetGuid();
-            MsgHandler.Dispatch(1612, new SCStageLevelBattle { result = true, ident = ident, seed = 7, battleToken = "stage", teamId = 1, info = info, battleTeam = Team() });
-            ScreenManager.ShowScreen((int)ScreenID.Battle, ToolFuncs.HashMap("Data", LevelId, "battleType", 1));
+            ShowStageBattle();
             Play(() => sent.Exists(s => s.id == 1620));
 
             Assert.Equal(2, HotSingleton<Hot_Project.BattleManager>.Instance.battleInfo.waveAmount);
@@ -137,6 +142,25 @@ public class BattleScreenTests {
             result.Decode(new CodedInputStream(Assert.Single(sent, s => s.id == 1620).body));
             Assert.True(result.result.isWin);
             Assert.Equal("raid", result.result.token);
+        } finally {
+            ScreenManager.HideScreen((int)ScreenID.Battle, true);
+            Net.Sender = null;
+            HotHost.Call("ReleaseAll");
+        }
+    }
+
+    // With the auto button pressed and no tap, the board makes its own moves and wins the battle.
+    [Fact]
+    public void AutoBattleWinsAStageBattleWithoutATap() {
+        HotHost.Call("InitMessageManager");
+        try {
+            var screen = ShowStageBattle();
+            screen.ViewRoot.transform.Find("TopUI/autoBtn").GetComponent<GameButton>().Click();
+            Play(() => sent.Exists(s => s.id == 1620), tap: false);
+
+            var result = new CSBattleResult();
+            result.Decode(new CodedInputStream(Assert.Single(sent, s => s.id == 1620).body));
+            Assert.True(result.result.isWin);
         } finally {
             ScreenManager.HideScreen((int)ScreenID.Battle, true);
             Net.Sender = null;

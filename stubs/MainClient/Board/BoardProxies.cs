@@ -64,23 +64,49 @@ public partial class SysModelHotProxy
     private static long Key(int x, int y) { return ((long)x << 32) | (uint)y; }
 }
 
-/// <summary>Finds the cell a drag ends on, and the cells around it.</summary>
+/// <summary>Finds the move of a board cell: the neighbour to swap it with, and the cells that swap clears.</summary>
 public partial class SupportHotProxy
 {
     public List<MatchItemHotProxy> NeiObjOld = new List<MatchItemHotProxy>();
 
+    // The first of the four neighbours of another type whose swap with the cell lines up three or
+    // more of one type through either cell, else null; on a hit NeiObjOld holds the cells cleared.
     public MatchItemHotProxy MoveChecker(int x, int y)
     {
         SysModelHotProxy board = Singleton<SysModelHotProxy>.Instance;
-        MatchItemHotProxy target = board.GetItem(x, y);
-        if (target == null)
+        MatchItemHotProxy cell = board.GetItem(x, y);
+        if (cell == null)
             return null;
-        NeiObjOld.Clear();
         foreach (var d in new[] { (1, 0), (-1, 0), (0, 1), (0, -1) })
         {
             MatchItemHotProxy n = board.GetItem(x + d.Item1, y + d.Item2);
-            if (n != null) NeiObjOld.Add(n);
+            if (n == null || n._type == cell._type)
+                continue;
+            var cleared = new List<MatchItemHotProxy>();
+            Lines(board, x + d.Item1, y + d.Item2, cell, cleared);
+            Lines(board, x, y, n, cleared);
+            if (cleared.Count == 0)
+                continue;
+            NeiObjOld.Clear();
+            NeiObjOld.AddRange(cleared);
+            return n;
         }
-        return target;
+        return null;
+    }
+
+    // Adds the lines of three or more that the moved cell makes at (x, y), across and down. A line
+    // stops at the moved cell's old place, where the cell it swapped with (of another type) now is.
+    private static void Lines(SysModelHotProxy board, int x, int y, MatchItemHotProxy moved, List<MatchItemHotProxy> cleared)
+    {
+        foreach (var d in new[] { (1, 0), (0, 1) })
+        {
+            var line = new List<MatchItemHotProxy> { moved };
+            foreach (int s in new[] { 1, -1 })
+                for (int i = x + s * d.Item1, j = y + s * d.Item2; board.GetItem(i, j) is MatchItemHotProxy c && c != moved && c._type == moved._type; i += s * d.Item1, j += s * d.Item2)
+                    line.Add(c);
+            if (line.Count >= 3)
+                foreach (var c in line)
+                    if (!cleared.Contains(c)) cleared.Add(c);
+        }
     }
 }
