@@ -11,7 +11,7 @@ using Xunit;
 // handler, the screen shown, two taps on the board per move, and the host's frames.
 [Collection("Start")]
 public class BattleScreenTests {
-    const int LevelId = 9001, HeroConf = 9111, MonsterSn = 9211, TroopSn = 9311, SkillSn = 9411, ImpactSn = 9412;
+    const int LevelId = 9001, HeroConf = 9111, RivalConf = 9112, MonsterSn = 9211, TroopSn = 9311, SkillSn = 9411, ImpactSn = 9412;
 
     readonly List<(int id, byte[] body)> sent = new List<(int, byte[])>();
 
@@ -22,12 +22,14 @@ public class BattleScreenTests {
         ConfChapterList.Add(new ConfChapterList { sn = 1, chapterNumber = "chapter" });
         ConfLevelData.Add(new ConfLevelData { sn = LevelId, battleNum = 2, enemyListEnd = new int[0] });
         ConfBattleMap.Add(new ConfBattleMap { sn = 1, squareColor = "#FFFFFF", skyColor = "#FFFFFF" });
-        ConfHero.Add(new ConfHero { sn = HeroConf, hp = 100000, atk = 100000, defence = 100, relation = 1, manaPool = 100, manaStack = 1, star = 1, size = 100, atkSkill = SkillSn, model = "hero", titleLv = new int[0], heroTaskid = new int[0] });
+        ConfHero.Add(new ConfHero { sn = HeroConf, hp = 100000, atk = 100000, defence = 100, relation = 1, manaPool = 100, manaStack = 1, star = 1, size = 100, atkSkill = SkillSn, specialSkill = SkillSn, model = "hero", titleLv = new int[0], heroTaskid = new int[0] });
+        // A raid rival: weak, and casting its skill when its power is full.
+        ConfHero.Add(new ConfHero { sn = RivalConf, hp = 20000, atk = 1, defence = 100, relation = 2, manaPool = 100, manaStack = 1, star = 1, size = 100, atkSkill = SkillSn, specialSkill = SkillSn, model = "hero", titleLv = new int[0], heroTaskid = new int[0] });
         ConfMonster.Add(new ConfMonster { sn = MonsterSn, hp = 100, atk = 1, defence = 100, relation = 2, manaPool = 100, skillLv = 1, star = 1, atkSkill = SkillSn, model = "monster" });
         ConfTroops.Add(new ConfTroops { sn = TroopSn, relation = 1 });
-        // The common attack: one hurt impact on one enemy.
-        ConfSkill.Add(new ConfSkill { sn = SkillSn, impactEnemy = new[] { ImpactSn }, targetEnemy = new[] { 1 }, impactFriend = new int[0], targetFriend = new int[0] });
-        ConfImpact.Add(new ConfImpact { sn = ImpactSn, type = 1, rate = new[] { 100 }, num = new[] { 0 }, successRate = 100, bulletID = new int[0] });
+        // The common attack, also the heroes' skill: one hurt impact on one enemy.
+        ConfSkill.Add(new ConfSkill { sn = SkillSn, name = "skill", impactEnemy = new[] { ImpactSn }, targetEnemy = new[] { 1 }, impactFriend = new int[0], targetFriend = new int[0] });
+        ConfImpact.Add(new ConfImpact { sn = ImpactSn, type = 1, rate = new[] { 100 }, num = new[] { 0 }, successRate = 100, bulletID = new int[0], hitEffect = new[] { 0 }, cutTime = new int[0] });
         for (int gem = 1; gem <= 5; gem++)
             ConfRelation.Add(new ConfRelation { sn = gem, relationData = new float[5] });
         foreach (var (sn, value) in new[] { ("REALM_LOW_HEALTH_TRIGGER", "30"), ("IMPACT_HURT_LIST", "1,26,27,28,29,30"), ("Match_Tip_Showup_Time", "3000"),
@@ -45,15 +47,30 @@ public class BattleScreenTests {
         return team;
     }
 
+    // The server's stage battle of two waves of two monsters, and the battle screen shown on it.
+    static UIView ShowStageBattle() {
+        var info = new DStageLevelBattle { levelId = LevelId };
+        for (int wave = 1; wave <= 2; wave++) {
+            var round = new DBattleRoundInfo { wave = wave, arraySn = 101 };
+            round.monsters.Add(new DBattleMonster { sn = MonsterSn, roundRemain = 1 });
+            round.monsters.Add(new DBattleMonster { sn = MonsterSn, roundRemain = 1 });
+            info.roundInfo.Add(round);
+        }
+        // The ident of the request the team window sends.
+        int ident = HotSingleton<Hot_Project.BattleServerModel>.Instance.GetGuid();
+        MsgHandler.Dispatch(1612, new SCStageLevelBattle { result = true, ident = ident, seed = 7, battleToken = "stage", teamId = 1, info = info, battleTeam = Team() });
+        return ScreenManager.ShowScreen((int)ScreenID.Battle, ToolFuncs.HashMap("Data", LevelId, "battleType", 1));
+    }
+
     // Runs the host's frames (the engine's loop, then the client's per-frame timer), moving
-    // whenever the board takes a move, until done or the frames run out.
-    static void Play(Func<bool> done) {
+    // whenever the board takes a move unless told not to tap, until done or the frames run out.
+    static void Play(Func<bool> done, bool tap = true) {
         for (int f = 0; f < 3000; f++) {
             HostLoop.RunFrame(0.05f);
             RunTimer.Instance.Update();
             RunTimer.Instance.LateUpdate();
             if (done()) return;
-            if (!Match3Manager.isLocked && !HotSingleton<SysModel>.Instance.isMoving) Move();
+            if (tap && !Match3Manager.isLocked && !HotSingleton<SysModel>.Instance.isMoving) Move();
         }
     }
 
@@ -87,17 +104,7 @@ public class BattleScreenTests {
         var sdk = new GameObject("SDKManager");
         sdk.AddComponent<AdManager>();
         try {
-            var info = new DStageLevelBattle { levelId = LevelId };
-            for (int wave = 1; wave <= 2; wave++) {
-                var round = new DBattleRoundInfo { wave = wave, arraySn = 101 };
-                round.monsters.Add(new DBattleMonster { sn = MonsterSn, roundRemain = 1 });
-                round.monsters.Add(new DBattleMonster { sn = MonsterSn, roundRemain = 1 });
-                info.roundInfo.Add(round);
-            }
-            // The ident of the request the team window sends.
-            int ident = HotSingleton<Hot_Project.BattleServerModel>.Instance.GetGuid();
-            MsgHandler.Dispatch(1612, new SCStageLevelBattle { result = true, ident = ident, seed = 7, battleToken = "stage", teamId = 1, info = info, battleTeam = Team() });
-            ScreenManager.ShowScreen((int)ScreenID.Battle, ToolFuncs.HashMap("Data", LevelId, "battleType", 1));
+            ShowStageBattle();
             Play(() => sent.Exists(s => s.id == 1620));
 
             Assert.Equal(2, HotSingleton<Hot_Project.BattleManager>.Instance.battleInfo.waveAmount);
@@ -115,24 +122,45 @@ public class BattleScreenTests {
         }
     }
 
-    // A raid battle against a matched player's two heroes opens and takes the first move.
+    // A raid battle against a matched player's two heroes, who cast their skill, plays to its end
+    // and sends the win.
     [Fact]
-    public void PvpRaidBattleOpensAndTakesAMove() {
+    public void PvpRaidBattlePlaysToItsEndAndSendsTheWin() {
         HotHost.Call("InitMessageManager");
         try {
             var opponent = new DMatchInfo { id = 77, name = "rival" };
             for (int position = 1; position <= 2; position++)
-                opponent.heros.Add(new DMatchHero { hero = new DHero { id = 500 + position, confId = HeroConf, level = 1, rank = 1, skillLevel = 1 }, position = position, troopSn = TroopSn, troopLevel = 1 });
+                opponent.heros.Add(new DMatchHero { hero = new DHero { id = 500 + position, confId = RivalConf, level = 1, rank = 1, skillLevel = 1 }, position = position, troopSn = TroopSn, troopLevel = 1 });
             MsgHandler.Dispatch(1605, new SCPvpMatchResult { result = true, opponentInfo = opponent });
             var battle = new SCPvpBattle { result = true, ident = HotSingleton<Hot_Project.BattleServerModel>.Instance.GetGuid(), seed = 7, battleToken = "raid", teamId = 1, battleTeam = Team() };
             battle.enermyHeros.AddRange(opponent.heros);
             MsgHandler.Dispatch(1602, battle);
             ScreenManager.ShowScreen((int)ScreenID.Battle, ToolFuncs.HashMap("Data", 0, "battleType", 2));
-            var logic = HotSingleton<BattleRenderBridge>.Instance.GetBattleLogicModel();
-            Play(() => logic.roundTimesInput > 0 && !Match3Manager.isLocked && !HotSingleton<SysModel>.Instance.isMoving);
+            Play(() => sent.Exists(s => s.id == 1620));
 
-            Assert.Equal(1, logic.roundTimesInput);
-            Assert.Equal(2, logic.enemies.Count);
+            var result = new CSBattleResult();
+            result.Decode(new CodedInputStream(Assert.Single(sent, s => s.id == 1620).body));
+            Assert.True(result.result.isWin);
+            Assert.Equal("raid", result.result.token);
+        } finally {
+            ScreenManager.HideScreen((int)ScreenID.Battle, true);
+            Net.Sender = null;
+            HotHost.Call("ReleaseAll");
+        }
+    }
+
+    // With the auto button pressed and no tap, the board makes its own moves and wins the battle.
+    [Fact]
+    public void AutoBattleWinsAStageBattleWithoutATap() {
+        HotHost.Call("InitMessageManager");
+        try {
+            var screen = ShowStageBattle();
+            screen.ViewRoot.transform.Find("TopUI/autoBtn").GetComponent<GameButton>().Click();
+            Play(() => sent.Exists(s => s.id == 1620), tap: false);
+
+            var result = new CSBattleResult();
+            result.Decode(new CodedInputStream(Assert.Single(sent, s => s.id == 1620).body));
+            Assert.True(result.result.isWin);
         } finally {
             ScreenManager.HideScreen((int)ScreenID.Battle, true);
             Net.Sender = null;
