@@ -68,10 +68,11 @@ public partial class UIView {
         ViewRoot.SetActive(false);
     }
     public virtual void Hide() { Close(); }
-    // A disposed window leaves the window manager, so its next show builds it anew.
+    // A disposed window or screen leaves its manager, so its next show builds it anew.
     public virtual void Dispose() {
         Close();
         if (WindowManager.GetWindow(Id) == this) WindowManager.windows.Remove(Id);
+        if (ScreenManager.GetScreen(Id) == this) ScreenManager.screens.Remove(Id);
         OnDispose();
         StopAllCoroutine();
         UnityEngine.Object.Destroy(ViewRoot);
@@ -218,7 +219,7 @@ public static partial class WindowManager {
 public static partial class ScreenManager {
     class Registration { public string ResourcePath; public AlignType Align; public Type Type; public string TypeName; }
     static readonly Dictionary<int, Registration> registered = new Dictionary<int, Registration>();
-    static readonly Dictionary<int, UIView> screens = new Dictionary<int, UIView>();
+    internal static readonly Dictionary<int, UIView> screens = new Dictionary<int, UIView>();
     public static int CurrentScreen { get; private set; }
     public static int PreviousScreen { get; private set; }
 
