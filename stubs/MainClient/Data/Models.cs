@@ -340,9 +340,9 @@ public partial class JumpManager : Singleton<JumpManager>
 {
     public bool ChangeToScreenIsWorldMap;
     public int ChangeToScreen, WorldMapSeason;
-    public void EnterHomeScreen() { }
-    public void EnterHomeScreen(bool flag) { }
-    public void EnterHomeScreen(bool flag1, bool flag2) { }
+    public void EnterHomeScreen() { ScreenManager.Enter(ScreenID.Home); }
+    public void EnterHomeScreen(bool flag) { ScreenManager.Enter(ScreenID.Home); }
+    public void EnterHomeScreen(bool flag1, bool flag2) { ScreenManager.Enter(ScreenID.Home); }
     public bool EnterMapS1Screen() { return false; }
     public bool EnterMapS1Screen(bool flag) { return false; }
     public bool EnterMapS1Screen(bool flag1, int value, bool flag2, bool flag3) { return false; }
@@ -350,14 +350,14 @@ public partial class JumpManager : Singleton<JumpManager>
     public bool EnterMapS3Screen() { return false; }
     public bool EnterMapS4Screen() { return false; }
     public bool EnterMapS5Screen() { return false; }
-    public void EnterMapScreen() { }
-    public void EnterMapScreen(bool flag) { }
-    public void EnterMapScreen(bool flag1, int value, bool flag2) { }
+    public void EnterMapScreen() { ScreenManager.Enter(ScreenID.WorldMap); }
+    public void EnterMapScreen(bool flag) { ScreenManager.Enter(ScreenID.WorldMap); }
+    public void EnterMapScreen(bool flag1, int value, bool flag2) { ScreenManager.Enter(ScreenID.WorldMap); }
     public void EnterQuestMineBattleScreen(bool flag1, bool flag2, int value) { }
-    public void EnterQuestScreen() { }
-    public void EnterQuestScreen(bool flag) { }
-    public void EnterQuestScreen(bool flag, int value) { }
-    public void EnterQuestScreen(bool flag1, int value1, int value2, bool flag2) { }
+    public void EnterQuestScreen() { ScreenManager.Enter(ScreenID.QuestMap); }
+    public void EnterQuestScreen(bool flag) { ScreenManager.Enter(ScreenID.QuestMap); }
+    public void EnterQuestScreen(bool flag, int value) { ScreenManager.Enter(ScreenID.QuestMap); }
+    public void EnterQuestScreen(bool flag1, int value1, int value2, bool flag2) { ScreenManager.Enter(ScreenID.QuestMap); }
     public void Jump(eJumpType eJumpType, params object[] objects) { }
     public void Jump(eJumpType eJumpType, int value, bool flag) { }
     public void Jump(eJumpType eJumpType, int value1, int value2, bool flag) { }

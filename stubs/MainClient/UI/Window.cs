@@ -246,6 +246,14 @@ public static partial class ScreenManager {
         if (CurrentScreen == id) CurrentScreen = PreviousScreen;
     }
     public static void DisposeWindow(int id) { HideScreen(id, true); }
+    // Entering one of the main client's screens (home, map, quest; not here) hides the current
+    // screen and makes the entered one current.
+    internal static void Enter(int id) {
+        int from = CurrentScreen;
+        HideScreen(from);
+        PreviousScreen = from;
+        CurrentScreen = id;
+    }
     public static string GetS2MapResourcePath() { return "WorldMap/S2Map"; }
     public static string GetS3MapResourcePath() { return "WorldMap/S3Map"; }
     public static string GetS4MapResourcePath() { return "WorldMap/S4Map"; }
