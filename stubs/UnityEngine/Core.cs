@@ -91,6 +91,9 @@ namespace UnityEngine {
         internal bool asset;
         static readonly List<WeakReference<GameObject>> all = new List<WeakReference<GameObject>>();
         static int pruneAt = 1024;
+        // The scene holds its root objects (not loaded assets) until they are destroyed; the
+        // others live as long as their root.
+        internal static readonly HashSet<GameObject> roots = new HashSet<GameObject>(ReferenceEqualityComparer.Instance);
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) {
@@ -100,8 +103,9 @@ namespace UnityEngine {
             components.Add(_transform);
             if (all.Count >= pruneAt) { Prune(); pruneAt = Math.Max(1024, all.Count * 2); }
             all.Add(new WeakReference<GameObject>(this));
+            roots.Add(this);
         }
-        static void Prune() { all.RemoveAll(w => !w.TryGetTarget(out var g) || g.destroyed); }
+        static void Prune() { all.RemoveAll(w => !w.TryGetTarget(out var g) || g.destroyed); roots.RemoveWhere(g => g.asset || g.destroyed); }
 
         public Transform transform { get { return _transform; } }
         public GameObject gameObject { get { return this; } }
@@ -165,6 +169,7 @@ namespace UnityEngine {
 
         internal void DestroyTree() {
             _transform.SetParent(null);
+            roots.Remove(this);
             foreach (var go in new List<GameObject>(Walk(true))) {
                 go.destroyed = true;
                 foreach (var c in go.components) c.destroyed = true;
@@ -257,6 +262,7 @@ namespace UnityEngine {
             _parent?.children.Remove(this);
             _parent = p;
             p?.children.Add(this);
+            if (p == null) GameObject.roots.Add(gameObject); else GameObject.roots.Remove(gameObject);
             if (worldPositionStays) position = wp;
         }
         public int GetSiblingIndex() { return _parent != null ? _parent.children.IndexOf(this) : 0; }
