@@ -39,7 +39,8 @@ namespace UnityEngine {
     public static partial class Application {
         // Folders are the host's settings; by default under the program's folder and the temp folder.
         public static string persistentDataPath { get; set; } = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "hot-data");
-        public static string dataPath { get; set; } = AppContext.BaseDirectory;
+        // dataPath is the game's Assets folder, under the program's folder as in the editor.
+        public static string dataPath { get; set; } = System.IO.Path.Combine(AppContext.BaseDirectory, "Assets");
         public static string streamingAssetsPath { get; set; } = AppContext.BaseDirectory;
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
         public static string identifier { get; set; } = "";
