@@ -3,9 +3,11 @@ using System.Collections.Generic;
 using Google.Protobuf;
 using Hot_Project;
 using HotMsg;
+using SuperScrollView;
 using UnityEngine;
 using Utils;
 using Xunit;
+using static ShownWindows;
 
 // Battles on the battle screen after the host's start: the server's battle message through the
 // handler, the screen shown, two taps on the board per move, and the host's frames.
@@ -55,7 +57,7 @@ public class BattleScreenTests {
             RunTimer.Instance.Update();
             RunTimer.Instance.LateUpdate();
             if (done()) return;
-            if (!Match3Manager.isLocked && !HotSingleton<SysModel>.Instance.isMoving) Move();
+            if (ScreenManager.IsOpen(ScreenID.Battle) && !Match3Manager.isLocked && !HotSingleton<SysModel>.Instance.isMoving) Move();
         }
     }
 
@@ -139,6 +141,60 @@ public class BattleScreenTests {
             Assert.Equal("raid", result.result.token);
         } finally {
             ScreenManager.HideScreen((int)ScreenID.Battle, true);
+            Net.Sender = null;
+            HotHost.Call("ReleaseAll");
+        }
+    }
+
+    // An infinite tower floor fought twice from the tower window (5201) and its team window (1236):
+    // each fight hides the battle screen, which disposes itself, and shows it anew; each win
+    // reaches the result window (1116), whose Next leaves the battle for the quest screen.
+    [Fact]
+    public void InfiniteTowerFloorFoughtTwiceLeavesTheBattleAfterEachResult() {
+        HotHost.Call("InitMessageManager");
+        var sdk = new GameObject("SDKManager");
+        sdk.AddComponent<AdManager>();
+        try {
+            ConfActiveInfo.Add(new ConfActiveInfo { sn = LevelId, activeType = 90000, stage = 1, battleData = LevelId, teamId = 402, energy = 1, battlefield = 1 });
+            HotSingleton<Hot_Project.QuestMapModel>.Instance.ClearData();
+            MsgHandler.Dispatch(6215, new SCGetInfiniteTowerInfoInit { energe = 5 });
+            ConfHero.Get(HeroConf).maxTitle = 1;
+            var hero = new HeroData();
+            hero.InitData(new msg.DHero { id = 7001, confId = HeroConf, level = 1, rank = 1 });
+            HeroModel.Instance.Add(7001, hero);
+            TroopModel.Instance.Add(8001, new TroopData { ID = 8001, ConfTroops = ConfTroops.Get(TroopSn) });
+            EditTeamNewModel.Instance.SetTeamHeroInfo(402, 1, 7001, 0);
+            EditTeamNewModel.Instance.SetTeamTroopInfo(402, 1, 8001);
+            ConfHuman.Add(new ConfHuman { sn = PlayerModel.Instance.Level, teamCost = 50 });
+            PlayerModel.Instance.MaxHeroBagNum = 100;
+            var info = new DStageLevelActivityBattle { levelId = LevelId };
+            for (int wave = 1; wave <= 2; wave++) {
+                var round = new DBattleRoundInfo { wave = wave, arraySn = 101 };
+                round.monsters.Add(new DBattleMonster { sn = MonsterSn, roundRemain = 1 });
+                info.roundInfo.Add(round);
+            }
+
+            WindowManager.ShowWindow(5201);
+            for (int fight = 1; fight <= 2; fight++) {
+                var floor = Root(5201).transform.Find("Rect_Level").GetComponent<LoopListView2>().GetShownItemByIndex(0).GetComponent<MonoSkin>();
+                floor.GetComponentInMonoSkin<GameButton>("GameButton_Item").Click();
+                Click(1236, "GameButton_Fight");
+                var start = new CSInfiniteTowerBattleStart();
+                start.Decode(new CodedInputStream(sent.FindLast(s => s.id == 6223).body));
+                sent.Clear();
+                MsgHandler.Dispatch(6224, new SCInfiniteTowerBattleStart { result = true, ident = start.ident, seed = 7, battleToken = "tower", teamId = 402, info = info, battleTeam = Team() });
+                Play(() => sent.Exists(s => s.id == 1620));
+                MsgHandler.Dispatch(1621, new SCBattleResult { result = true, win = true, battleType = 15, targetId = LevelId });
+                Click(1116, "GameButton_QuestNext");
+
+                Assert.Equal(ScreenID.QuestMap, ScreenManager.CurrentScreen);
+                Assert.True(WindowManager.IsOpen(5201));
+            }
+        } finally {
+            UnityEngine.Object.Destroy(sdk);
+            HeroModel.Instance.Remove(7001);
+            TroopModel.Instance.Remove(8001);
+            WindowManager.HideAllWindow();
             Net.Sender = null;
             HotHost.Call("ReleaseAll");
         }
