@@ -68,10 +68,11 @@ public partial class UIView {
         ViewRoot.SetActive(false);
     }
     public virtual void Hide() { Close(); }
-    // A disposed window leaves the window manager, so its next show builds it anew.
+    // A disposed window or screen leaves its manager, so its next show builds it anew.
     public virtual void Dispose() {
         Close();
         if (WindowManager.GetWindow(Id) == this) WindowManager.windows.Remove(Id);
+        if (ScreenManager.GetScreen(Id) == this) ScreenManager.screens.Remove(Id);
         OnDispose();
         StopAllCoroutine();
         UnityEngine.Object.Destroy(ViewRoot);
@@ -218,7 +219,7 @@ public static partial class WindowManager {
 public static partial class ScreenManager {
     class Registration { public string ResourcePath; public AlignType Align; public Type Type; public string TypeName; }
     static readonly Dictionary<int, Registration> registered = new Dictionary<int, Registration>();
-    static readonly Dictionary<int, UIView> screens = new Dictionary<int, UIView>();
+    internal static readonly Dictionary<int, UIView> screens = new Dictionary<int, UIView>();
     public static int CurrentScreen { get; private set; }
     public static int PreviousScreen { get; private set; }
 
@@ -245,6 +246,14 @@ public static partial class ScreenManager {
         if (CurrentScreen == id) CurrentScreen = PreviousScreen;
     }
     public static void DisposeWindow(int id) { HideScreen(id, true); }
+    // Entering one of the main client's screens (home, map, quest; not here) hides the current
+    // screen and makes the entered one current.
+    internal static void Enter(int id) {
+        int from = CurrentScreen;
+        HideScreen(from);
+        PreviousScreen = from;
+        CurrentScreen = id;
+    }
     public static string GetS2MapResourcePath() { return "WorldMap/S2Map"; }
     public static string GetS3MapResourcePath() { return "WorldMap/S3Map"; }
     public static string GetS4MapResourcePath() { return "WorldMap/S4Map"; }
