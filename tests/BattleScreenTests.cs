@@ -98,7 +98,7 @@ public class BattleScreenTests {
     }
 
     // Two waves of two monsters each against a strong hero: monster turns, the second wave, the
-    // win sent to the server, and the result window on the server's answer.
+    // win sent to the server, and the result window on the server's answer, whose Next leaves for the map.
     [Fact]
     public void StageBattlePlaysBothWavesAndSendsTheWin() {
         HotHost.Call("InitMessageManager");
@@ -115,7 +115,8 @@ public class BattleScreenTests {
             Assert.True(result.result.isWin);
             Assert.Equal("stage", result.result.token);
             MsgHandler.Dispatch(1621, new SCBattleResult { result = true, win = true, battleType = 1, targetId = LevelId });
-            Assert.True(WindowManager.IsOpen(1116));
+            Click(1116, "GameButton_Next");
+            Assert.Equal(ScreenID.WorldMap, ScreenManager.CurrentScreen);
         } finally {
             UnityEngine.Object.Destroy(sdk);
             ScreenManager.HideScreen((int)ScreenID.Battle, true);

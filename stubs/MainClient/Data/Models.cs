@@ -400,8 +400,8 @@ public partial class JumpManager : Singleton<JumpManager>
     public void EnterQuestScreen(bool flag1, int value1, int value2, bool flag2) { ScreenManager.Enter(ScreenID.QuestMap); }
     public void Jump(eJumpType eJumpType, params object[] objects) { }
     public void Jump(eJumpType eJumpType, int value, bool flag) { }
-    public void Jump(eJumpType eJumpType, int value1, int value2, bool flag) { }
-    public void JumpMapChapter(params object[] args) { }
+    public void Jump(eJumpType eJumpType, int value1, int value2, bool flag) { if (eJumpType == eJumpType.Quest) EnterQuestScreen(); }
+    public void JumpMapChapter(params object[] args) { EnterMapScreen(); }
     public bool S2ResourceNeedDownLoad() { return false; }
     public bool S3ResourceNeedDownLoad() { return false; }
     public bool S4ResourceNeedDownLoad() { return false; }
