@@ -77,7 +77,7 @@ public class HeroEvolutionTests {
             done.mod.Add(new DHero { id = 7005, confId = 10079, level = 20, grade = 1 });
             MsgHandler.Dispatch(1502, done);
             Assert.Equal("1", Text(5700, "Image_Bgbb/Rect_HeroInfo/Image_Bg/Image_HeroLevel/Text_HeroLevel"));
-            Assert.Equal(0, list.GetComponent<ScrollViewLoop>().MaxCount);
+            Assert.False(list.Find("Content").GetChild(0).gameObject.activeSelf);
         } finally {
             WindowManager.HideWindow(5700);
             var del = new SCHeroUpdate();

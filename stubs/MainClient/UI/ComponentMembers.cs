@@ -62,10 +62,11 @@ public partial class ScrollViewLoop {
     public float Spacing;
     public bool LoopState;
     public Action<int, GameObject> OnUpdateItem;
-    // Shows MaxCount items from the start index (kept within the list), its row becoming the top one.
+    // Binds every item view to an index from the start index (kept within the list), its row becoming
+    // the top one; a view bound past MaxCount is the caller's to hide.
     public void InitScrollView(int startIndex = 0, bool resetPosition = true, bool keepIndex = false) {
         if (OnUpdateItem == null || content == null) return;
-        int n = Math.Min(content.childCount, MaxCount);
+        int n = content.childCount;
         startIndex = Math.Max(0, Math.Min(startIndex, MaxCount - n));
         UpIndex = startIndex / GroupSize;
         for (int i = 0; i < n; i++) OnUpdateItem(startIndex + i, content.GetChild(i).gameObject);
