@@ -1,10 +1,12 @@
 using System;
 using System.Collections.Generic;
 using Utils;
+using UnityEngine;
 using Xunit;
 using static ShownWindows;
 
-// A summon group's window 2108, opened on the summon state the host's summon model holds.
+// A summon group's window 2108, opened on the summon state the host's summon model holds, and the
+// harvest draw's show 21034 on the draw's reply.
 [Collection("Start")]
 public class SummonTests {
     public SummonTests() {
@@ -50,6 +52,46 @@ public class SummonTests {
             PlayerModel.Instance.Gem = gem;
             Functions.Net.Sender = null;
             HotHost.Call("ReleaseAll");
+        }
+    }
+
+    // The reply to a draw made from the harvest window 2115 shows the two heroes drawn on 21034,
+    // one after the other, and then lists both on 21041.
+    [Fact]
+    public void HarvestDrawReplyShowsTheHeroesAndListsThem() {
+        try {
+            ConfSummonGroups.Add(new ConfSummonGroups { sn = 9611, getGiftNum = 10, featureHeroId = new int[0], otherFeatureHeroId = new int[0], hideHeroId = new int[0] });
+            ConfHero.Add(new ConfHero { sn = 9612, name = "Knight", model = "knight", relation = 1, star = 3, titleLv = new[] { 1 } });
+            ConfHero.Add(new ConfHero { sn = 9613, name = "Archer", model = "archer", relation = 2, star = 4, titleLv = new[] { 1 } });
+            SummonModel.Instance.SummonInfo = new msg.SCSummonInfo { summons = { new msg.DSummonInfo { summonSn = 9611 } } };
+            SummonModel.Instance.groupHeroes[9611] = new List<int> { 9612 };
+            // The prefab's five star marks, which the blank placeholder lacks.
+            WindowManager.PreInitWindow(2115);
+            for (int i = 0; i < 5; i++)
+                new GameObject("Star").transform.SetParent(Root(2115).transform.Find("Rect_Down/StarObj"), false);
+            WindowManager.ShowWindow(2115, 0);
+
+            MsgHandler.Dispatch(1304, new msg.SCSummonHero { result = {
+                new msg.DBonus { type = (int)ItemType.ItemTypeHero, amountType = 9612, amount = 1 },
+                new msg.DBonus { type = (int)ItemType.ItemTypeHero, amountType = 9613, amount = 1 } } });
+            Assert.True(WindowManager.IsOpen(21034));
+            var shown = new List<string>();
+            for (int i = 0; i < 200 && !WindowManager.IsOpen(21041); i++) {
+                HostLoop.RunFrame(0.1f);
+                string name = Text(21034, "PropertyUI/Obj/NameText");
+                if (name != "" && !shown.Contains(name)) shown.Add(name);
+            }
+            Assert.Equal(new[] { "Knight", "Archer" }, shown);
+            var items = Root(21041).transform.Find("Content/ScrollViewLoop").GetComponent<ScrollViewLoop>().content;
+            var listed = new List<string>();
+            foreach (Transform item in items) if (item.gameObject.activeSelf) listed.Add(((ConfHero)item.GetComponent<SummonHeroItemScript>().Data).name);
+            Assert.Equal(new[] { "Knight", "Archer" }, listed);
+        } finally {
+            WindowManager.HideWindow(21041);
+            WindowManager.HideWindow(21034);
+            WindowManager.HideWindow(2115);
+            SummonModel.Instance.groupHeroes.Remove(9611);
+            SummonModel.Instance.SummonInfo = null;
         }
     }
 }

@@ -55,8 +55,15 @@ public partial class SummonModel : Singleton<SummonModel> {
 
     public void RefreshSummonBox(int dropId, int getGiftNum, int sign) { }
 
+    // The draw's reply: the results, the cards shown one by one and the extra draws with their
+    // counts per card; a draw made from the harvest window is shown on its hot show window 21034.
     public void InitSCSummonHero(msg.SCSummonHero hero) {
         summonHero = hero;
+        SummonResultList = new List<msg.DBonus>(hero.result);
+        SummonShowList = new List<msg.DBonus>(hero.result);
+        AdditionalSummonShowList = new List<msg.DBonus>(hero.additionalSummonResult);
+        AdditionalSummonCntList = new List<int>(hero.additionalSummonCnt);
+        if (WindowManager.IsOpen(WindowID.WindowID_Harvest)) WindowManager.ShowWindow(21034);
     }
 
     /// <summary>The hero shown at a page of a summon group's list; the pages go round the list.</summary>
