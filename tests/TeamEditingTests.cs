@@ -119,6 +119,47 @@ public class TeamEditingTests {
         }
     }
 
+    // With the server's teams (2609: team 1 holds hero 7001), a hero put in team 3's empty slot
+    // and discarded on close is gone when 1209 reopens; a name typed in its name editor then is
+    // the only change, and Apply sends it without the hero.
+    [Fact]
+    public void DiscardedEditIsGoneAndApplySendsOnlyTheRename() {
+        HotHost.Call("InitMessageManager");
+        HostWindows.Regist<Window_TwiceNotarizeScript>(1114);
+        var saved = new List<msg.CSSaveTeam>();
+        Functions.Net.Sender = (m, body, wait) => saved.Add((msg.CSSaveTeam)m);
+        int defendTeam = EditTeamNewModel.Instance.DefendTeamId;
+        try {
+            EditTeamNewModel.normalTeamList.AddRange(new[] { 1, 2, 3 });
+            HoldHero();
+            ConfGameFunction.Add(new ConfGameFunction { sn = "autowin", needLevel = 10 });
+            MsgHandler.Dispatch(2609, new HotMsg.SCTeamUpdate { teams = { new HotMsg.DTeam { teamType = 1, items = { new HotMsg.DTeamItem { positionId = 1, heroId = 7001, troopId = 8001 } } }, new HotMsg.DTeam { teamType = 3 } } });
+            EditTeamNewModel.Instance.DefendTeamId = 1;
+            var param = new Window_EditTeam.WindowEditTeamParam { teamId = 3, OpenEditTeamType = Window_EditTeam.OpenEditTeamType.FromHeroList };
+            WindowManager.ShowWindow(1209, param);
+            EditTeamNewModel.Instance.SetTeamHeroInfo(3, 1, 7001, int.MaxValue);
+            Click(1209, "Rect_Top/GameButton_Close");
+            HostWindows.Param<Window_TwiceNotarizeScript.Param>(1114).CancelAc();
+
+            WindowManager.ShowWindow(1209, param);
+            var slot = Root(1209).transform.Find("ScrollView").GetComponent<LoopListView2>().GetShownItemByItemIndex(2).transform.GetChild(0).GetComponent<MonoSkin>();
+            Assert.True(slot.GetComponentInMonoSkin<GameButton>("GameButton_NoData").gameObject.activeSelf);
+            var input = Root(1209).transform.Find("Rect_TeamInfo/EditNameGroup").GetComponentInChildren<TMP_InputField>();
+            input.text = "Vanguard";
+            input.onEndEdit.Invoke(input.text);
+            Click(1209, "GameButton_Apply");
+            var team = Assert.Single(Assert.Single(saved).teams);
+            Assert.Equal((3, "Vanguard", 0), (team.teamType, team.teamName, team.items.Count));
+        } finally {
+            WindowManager.HideWindow(1209);
+            HostWindows.Drop(1114);
+            EditTeamNewModel.normalTeamList.Clear();
+            EditTeamNewModel.Instance.DefendTeamId = defendTeam;
+            Functions.Net.Sender = null;
+            HotHost.Call("ReleaseAll");
+        }
+    }
+
     // For the hero in slot 1 the artifact picker lists the held artifacts of its relation and the
     // troop picker its troops; the item picker lists the held battle items (type 1).
     [Fact]

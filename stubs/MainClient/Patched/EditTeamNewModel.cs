@@ -13,6 +13,9 @@ public partial class EditTeamNewModel : Singleton<EditTeamNewModel> {
     public int OperateTeamId, OperatePosition, OperateDataId, curMineWarSelectId;
     /// <summary>The teams edited since the last save.</summary>
     readonly HashSet<int> edited = new HashSet<int>();
+    /// <summary>The teams as the server last sent them (2609) or took them (2611), and the teams sent and not yet answered.</summary>
+    readonly Dictionary<int, TeamData> saved = new Dictionary<int, TeamData>();
+    readonly List<TeamData> sent = new List<TeamData>();
 
     readonly Dictionary<int, TeamData> teams = new Dictionary<int, TeamData>();
     readonly Dictionary<int, Dictionary<int, int>> heroes = new Dictionary<int, Dictionary<int, int>>();
@@ -20,6 +23,9 @@ public partial class EditTeamNewModel : Singleton<EditTeamNewModel> {
     readonly Dictionary<int, Dictionary<int, int>> artifacts = new Dictionary<int, Dictionary<int, int>>();
 
     public void SCSaveTeam(msg.SCSaveTeam msg) {
+        if (msg.result)
+            sent.ForEach(team => saved[team.teamId] = team);
+        sent.Clear();
         if (!hotMgr.TryFix(typeof(EditTeamNewModel), nameof(SCSaveTeam), this, msg))
             edited.Clear();
     }
@@ -38,6 +44,7 @@ public partial class EditTeamNewModel : Singleton<EditTeamNewModel> {
             }
             data.itemList = new List<int>(team.itemSns);
             data.TeamName = team.teamName;
+            saved[team.teamType] = Copy(data, new TeamData { teamId = team.teamType });
         }
     }
 
@@ -55,6 +62,7 @@ public partial class EditTeamNewModel : Singleton<EditTeamNewModel> {
                 }
             }
             save.teams.Add(team);
+            sent.Add(Copy(data, new TeamData { teamId = teamId }));
         }
         if (defendTeamId > 0)
             DefendTeamId = defendTeamId;
@@ -71,8 +79,23 @@ public partial class EditTeamNewModel : Singleton<EditTeamNewModel> {
         OperateTeamId = OperatePosition = OperateDataId = 0;
     }
 
+    /// <summary>The edited teams take back the slots, items and name the server last sent.</summary>
     public void DeleteEditTeamData() {
+        foreach (int teamId in edited)
+            Copy(saved.TryGetValue(teamId, out var team) ? team : new TeamData(), GetTeamData(teamId));
         edited.Clear();
+    }
+
+    // Gives `to` the slots, items and name of `from`.
+    static TeamData Copy(TeamData from, TeamData to) {
+        foreach (var (source, target) in new[] { (from.heroDict, to.heroDict), (from.troopDict, to.troopDict), (from.artifactDict, to.artifactDict) }) {
+            target.Clear();
+            foreach (var slot in source)
+                target[slot.Key] = slot.Value;
+        }
+        to.itemList = new List<int>(from.itemList);
+        to.TeamName = from.TeamName;
+        return to;
     }
 
     public TeamData GetTeamData(int teamId) {
@@ -175,6 +198,7 @@ public partial class EditTeamNewModel : Singleton<EditTeamNewModel> {
 
     public void SetTeamName(int teamId, string name) {
         GetTeamData(teamId).TeamName = name;
+        Edited(teamId);
     }
 
     /// <summary>The heroes of slots 1 to 5, null where a slot is empty.</summary>

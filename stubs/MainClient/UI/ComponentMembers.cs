@@ -221,9 +221,10 @@ public partial class SummonFeatureHeroGroup { public GameObject Root; public obj
 
 // The team-name editor of the team window.
 public partial class EditTeamChangeName {
-    public GameObject Root; public bool Open;
-    public EditTeamChangeName(GameObject root) { Root = root; }
-    public void OnOpen(Action<string> onChange, TMPro.TextMeshProUGUI text) { Open = true; }
+    public GameObject Root; public bool Open; Action<string> onChange;
+    // The name typed into the input field goes to the window's callback when editing ends.
+    public EditTeamChangeName(GameObject root) { Root = root; root.GetComponentInChildren<TMPro.TMP_InputField>().onEndEdit.AddListener(name => onChange?.Invoke(name)); }
+    public void OnOpen(Action<string> onChange, TMPro.TextMeshProUGUI text) { Open = true; this.onChange = onChange; }
     public void OnClose() { Open = false; }
 }
 public partial class EditTeamAllianceWarEnemy { public long PlayerId; public void Open(long playerId) { PlayerId = playerId; } public void PlayTween(bool show) { } }
