@@ -84,6 +84,49 @@ public class RaidContestWindowTests {
         }
     }
 
+    // The balance team window 5815 shows its heroes' cost against the leadership, and the power of
+    // their troops and artifact, with the artifact in its slot's row.
+    [Fact]
+    public void BalanceTeamShowsTheCostAndPowerOfItsSlots() {
+        StartContests(1);
+        try {
+            ConfConstants.Add(new ConfConstants { sn = "BALANCE_MATCH_LEADERSHIP", value = "60" });
+            ConfConstants.Add(new ConfConstants { sn = "INIT_TOKEN_BALANCE_MATCH", value = "10" });
+            ConfHero.Add(new ConfHero { sn = 10093, name = "Knight", teamCost = 12, relation = 1, maxTitle = 2, titleLv = new[] { 10 }, heroTaskid = new int[0] });
+            ConfHero.Add(new ConfHero { sn = 10094, name = "Archer", teamCost = 9, relation = 1, maxTitle = 2, titleLv = new[] { 10 }, heroTaskid = new int[0] });
+            ConfRelation.Add(new ConfRelation { sn = 1, cardTextLight = "#FFFFFF", relationData = new float[5] });
+            var heroes = new SCHeroUpdate();
+            heroes.add.Add(new DHero { id = 7401, confId = 10093, level = 5 });
+            heroes.add.Add(new DHero { id = 7402, confId = 10094, level = 5 });
+            MsgHandler.Dispatch(1502, heroes);
+            TroopModel.Instance.Add(7501, new TroopData { ID = 7501, TeamPower = 100, ConfTroops = new ConfTroops { relation = 1 } });
+            TroopModel.Instance.Add(7502, new TroopData { ID = 7502, TeamPower = 100, ConfTroops = new ConfTroops { relation = 1 } });
+            ArtifactModel.Instance.Add(7601, new ArtifactData { Id = 7601, Power = 50, ConfArtifacts = new ConfArtifacts() });
+            var teams = new SCTeamUpdate();
+            teams.teams.Add(new DTeam { teamType = 1301, items = {
+                new DTeamItem { positionId = 1, heroId = 7401, troopId = 7501, equipmentId = 7601 },
+                new DTeamItem { positionId = 2, heroId = 7402, troopId = 7502 } } });
+            MsgHandler.Dispatch(2609, teams);
+            WindowManager.ShowWindow(5815, new Window_EditTeamBalance.TournamentParam { teamId = 1301 });
+
+            Assert.Equal("21/60", Text(5815, "Rect_TeamInfo/Image_RightBg/Text_TeamCost"));
+            Assert.Equal("250", Text(5815, "Rect_TeamInfo/Image_LeftBg/Text_TeamPower"));
+            var row = Root(5815).transform.Find("Rect_HeroTroop/HeroTroopGroup").GetChild(0).GetComponent<MonoSkin>();
+            Assert.Equal("50", row.GetComponentInMonoSkin<TMPro.TextMeshProUGUI>("Text_Power").text);
+        } finally {
+            var empty = new SCTeamUpdate();
+            empty.teams.Add(new DTeam { teamType = 1301 });
+            MsgHandler.Dispatch(2609, empty);
+            var del = new SCHeroUpdate();
+            del.del.AddRange(new[] { 7401, 7402 });
+            MsgHandler.Dispatch(1502, del);
+            TroopModel.Instance.Remove(7501);
+            TroopModel.Instance.Remove(7502);
+            ArtifactModel.Instance.Remove(7601);
+            EndContests(5815);
+        }
+    }
+
     // Closing the balance ready window that was entered from the battle log returns to the
     // tournament ready window.
     [Fact]

@@ -168,7 +168,8 @@ public partial class TeamData
         return ArtifactModel.Instance.GetDataByKey(id);
     }
 
-    public ArtifactData GetBalanceArtifactData(int value) { return null; }
+    /// <summary>The balance slot's artifact, the team's artifact in the slot.</summary>
+    public ArtifactData GetBalanceArtifactData(int position) { return GetArtifactData(position); }
 
     /// <summary>The balance copy of the slot's hero, null where the slot is empty.</summary>
     public HeroData GetBalanceHeroData(int position)
@@ -178,7 +179,20 @@ public partial class TeamData
         return hero;
     }
 
-    public void GetBalanceTeamCostAndPower(out int value1, out int value2) { value1 = default; value2 = default; }
+    /// <summary>The balance heroes' cost, and the power of the balance heroes with their troops and artifacts.</summary>
+    public void GetBalanceTeamCostAndPower(out int cost, out int power)
+    {
+        cost = power = 0;
+        for (int position = 1; position <= 5; position++)
+        {
+            HeroData hero = GetBalanceHeroData(position);
+            TroopData troop = GetBalanceTroopData(position);
+            ArtifactData artifact = GetBalanceArtifactData(position);
+            cost += hero == null ? 0 : hero.TeamCost;
+            power += (hero == null ? 0 : hero.FightNum) + (troop == null ? 0 : troop.TeamPower) + (artifact == null ? 0 : artifact.Power);
+        }
+    }
+
     public TroopData GetBalanceTroopData(int position) { return GetTroopData(position); }
 
     /// <summary>The hero in the slot (1 to 5), null where it is empty.</summary>
@@ -217,7 +231,13 @@ public partial class TeamData
         return true;
     }
 
-    public bool TeamHeroIsFull() { return false; }
+    public bool TeamHeroIsFull()
+    {
+        for (int position = 1; position <= 5; position++)
+            if (GetHeroData(position) == null)
+                return false;
+        return true;
+    }
 }
 
 public partial class ItemData

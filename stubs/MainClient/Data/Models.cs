@@ -86,16 +86,27 @@ public partial class HeroModel : DataModel<HeroModel, HeroData>
         base.UpdateData(id, data);
         if (OnUpdate != null) OnUpdate(data);
     }
-    public void ClearHeroIDs() { }
+    /// <summary>The ids of the material cards picked in the evolution window.</summary>
+    readonly List<int> heroIDs = new List<int>();
+    public void ClearHeroIDs() { heroIDs.Clear(); }
     public void ClearNewState() { }
     public string GetEffectName(int value) { return ""; }
     public ConfHeroEvolve GetHeroEvolveInfo(int type, int relation, int grade) { return null; }
-    public bool IsAssistantCard(HeroData heroData) { return false; }
-    public bool IsSameNameCard(HeroData heroData) { return false; }
-    public bool IsSelectHero(int value) { return false; }
+    /// <summary>An assistant matches the evolving hero's relation and star, where its next grade asks for assistants; any card where there is no hero or next grade.</summary>
+    public bool IsAssistantCard(HeroData heroData)
+    {
+        HeroData old = m_RemainOldHeroData;
+        if (old == null || old.ConfHeroEvolveNext == null)
+            return true;
+        return old.ConfHeroEvolveNext.otherHeroNum > 0 && heroData.ConfHero.relation == old.ConfHero.relation && heroData.ConfHero.star == old.ConfHero.star;
+    }
+    /// <summary>A card of the evolving hero's sn; any card where there is no hero.</summary>
+    public bool IsSameNameCard(HeroData heroData) { return m_RemainOldHeroData == null || heroData.ConfHero.sn == m_RemainOldHeroData.ConfHero.sn; }
+    public bool IsSelectHero(int value) { return heroIDs.Contains(value); }
     public bool IsTrainerCard(HeroData heroData) { return false; }
-    public void RefreshHeroIDInfo(int value) { }
-    public void RemoveHeroIDs(int value) { }
+    /// <summary>Picks the id, or takes it back where it is picked.</summary>
+    public void RefreshHeroIDInfo(int value) { if (!heroIDs.Remove(value)) heroIDs.Add(value); }
+    public void RemoveHeroIDs(int value) { heroIDs.Remove(value); }
 }
 
 public partial class TroopModel : DataModel<TroopModel, TroopData>
