@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Reflection;
+using Google.Protobuf;
 using Hot_Project;
 using HotMsg;
 using TMPro;
@@ -122,6 +124,32 @@ public class WindowFamilyTests2 {
             texts.Remove("birthday_set_003");
             texts.Remove("birthday_set_008");
             PlayerInfoModel.Instance.ServerTime = default;
+            HotHost.Call("ReleaseAll");
+        }
+    }
+
+    // A month and day picked in 7420 are sent as "MM-DD"; a day past the end of the month picked
+    // next is clamped to its last day.
+    [Fact]
+    public void ChangeBirthdaySendsTheMonthAndDayPicked() {
+        var sent = new List<(int id, byte[] body)>();
+        Net.Sender = (id, body, wait) => sent.Add((id, body));
+        try {
+            WindowManager.ShowWindow(7420, null);
+            var month = Root(7420).transform.Find("Image_Bg/Image/Rect_Date/Rect_Month/Dropdown_Month").GetComponent<TMP_Dropdown>();
+            var day = Root(7420).transform.Find("Image_Bg/Image/Rect_Date/Rect_Day/Dropdown_Day").GetComponent<TMP_Dropdown>();
+            day.value = 30;
+            month.value = 1;
+            Assert.Equal((29, 28), (day.options.Count, day.value));
+            month.value = 4;
+            day.value = 20;
+            Click(7420, "Image_Bg/GameButton_Notarize");
+            var req = new CSSetBirthday();
+            req.Decode(new CodedInputStream(sent.Find(s => s.id == req.MessageID).body));
+            Assert.Equal("05-21", req.birthday);
+        } finally {
+            WindowManager.HideWindow(7420);
+            Net.Sender = null;
             HotHost.Call("ReleaseAll");
         }
     }

@@ -53,8 +53,13 @@ namespace TMPro {
     }
 
     public partial class TMP_Dropdown : Selectable {
+        int _value;
         public List<OptionData> options { get; set; } = new List<OptionData>();
-        public int value { get; set; }
+        // A change of the picked index, by the player or set, is told to onValueChanged.
+        public int value {
+            get { return _value; }
+            set { if (value == _value) return; _value = value; onValueChanged.Invoke(value); }
+        }
         public UnityEvent<int> onValueChanged { get; set; } = new UnityEvent<int>();
 
         public partial class OptionData {
