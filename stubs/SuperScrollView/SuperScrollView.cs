@@ -45,6 +45,7 @@ namespace SuperScrollView {
             ItemTotalCount = itemTotalCount;
             isListViewInited = true;
             first = 0;
+            CurSnapNearestItemIndex = -1;
             Show();
         }
 
@@ -57,7 +58,8 @@ namespace SuperScrollView {
 
         public void SetListItemCount(int itemCount, bool resetPos = true) {
             ItemTotalCount = itemCount;
-            if (resetPos) first = 0;
+            // A reset position forgets the snapped item: the next move calls back anew.
+            if (resetPos) { first = 0; CurSnapNearestItemIndex = -1; }
             Show();
         }
 
