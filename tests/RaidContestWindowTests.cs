@@ -148,4 +148,30 @@ public class RaidContestWindowTests {
             EndContests(list, 1900);
         }
     }
+
+    // In a three-team contest, the transition window (5812) that a first battle's result opens
+    // asks for the next battle after 2 s; with no battle started 6 s later it shows its retry tip
+    // and Give up, which sends the give-up (3352) and closes it.
+    [Fact]
+    public void TransitionWindowOffersGiveUpWhenTheNextBattleDoesNotStart() {
+        StartContests(3);
+        var sent = new System.Collections.Generic.List<int>();
+        Net.Sender = (id, body, wait) => sent.Add(id);
+        try {
+            MsgHandler.Dispatch(3307, new SCRaidContestMatchResult { opponentInfo = new DMatchInfo { id = 77 } });
+            WindowManager.ShowWindow(5812, new Window_NewTournamentBattleTransition.Param { isWin = true, TeamID = HotSingleton<Hot_Project.RaidsModel>.Instance.NewAtkTeamID_2 });
+            for (int f = 0; f < 21; f++) HostLoop.RunFrame(0.1f);
+            Assert.Contains(3308, sent);
+            for (int f = 0; f < 65; f++) HostLoop.RunFrame(0.1f);
+
+            Assert.True(Root(5812).transform.Find("Text_ReStartBattleTip").gameObject.activeSelf);
+            Assert.True(Root(5812).transform.Find("GameButton_No").gameObject.activeSelf);
+            Click(5812, "GameButton_No");
+            Assert.Contains(3352, sent);
+            Assert.False(WindowManager.IsOpen(5812));
+        } finally {
+            Net.Sender = null;
+            EndContests(5812);
+        }
+    }
 }

@@ -635,9 +635,9 @@ namespace Hot_Project
             {
                 LogUtil.LogError(string.Format("CSRaidContestBattle time out "));
                 isReSendRaidContestBattle = true;
-                // The result window is told about the start failure only when it is both open and
-                // active.
-                if (WindowManager.IsOpen((int) HotWindowType.WINDOW_TOURNAMENTBATTLERESULT) && WindowManager.IsActive((int) HotWindowType.WINDOW_TOURNAMENTBATTLERESULT))
+                // The transition window, which hears this notice, is told about the start failure
+                // only when it is both open and active.
+                if (WindowManager.IsOpen((int) HotWindowType.WINDOW_NEWTOURNAMENTBATTLETRANSITION) && WindowManager.IsActive((int) HotWindowType.WINDOW_NEWTOURNAMENTBATTLETRANSITION))
                 {
                     NotificationManager.Instance.Notify("ApplicationCMD_UpdateViewNewTournamentBattleTransition",FromBattleResultType.StartBattleError);    
                 }
