@@ -18,7 +18,7 @@ public class MainUITests {
     static Windows_MainUIScript ShowMainUI() {
         new GameObject("SDKManager").AddComponent<AdManager>();
         PlayerModel.Instance.Name = "Player";
-        foreach (string row in new[] { "LEFT_GIFT_ENTER_SCALE=0.8,1", "RIGHT_GIFT_ENTER_SCALE=0.8,1", "NEWQUEST_OPEN=1", "NEWQUEST_QUEST_ID=1",
+        foreach (string row in new[] { "RIGHT_GIFT_ENTER_NUM=3", "LEFT_GIFT_ENTER_SCALE=0.8,1", "RIGHT_GIFT_ENTER_SCALE=0.8,1", "NEWQUEST_OPEN=1", "NEWQUEST_QUEST_ID=1",
             "S2_SHOW_NEED_MISSION=1", "S2_OPEN_NEED_MISSION_ID=1", "S3_OPEN_NEED_MISSION_ID=1", "S4_OPEN_NEED_MISSION_ID=1", "S5_OPEN_NEED_MISSION_ID=1" })
             ConfConstants.Add(new ConfConstants { sn = row.Split('=')[0], value = row.Split('=')[1] });
         foreach (string sn in new[] { "quests", "chat", "alliance" })
@@ -92,6 +92,36 @@ public class MainUITests {
             }
             GiftModel.Instance.giftShowList.Clear();
             MessageQueueManager.Instance.messageDataDict.Clear();
+        }
+    }
+
+    // A VIP gift and a Diamond 2 gift on sale on the right: the main UI shown at home shows both
+    // buttons, and each tap opens its gift's window.
+    [Fact]
+    public void RightGiftButtonsShowTheGiftsOnSaleAndOpenTheirWindows() {
+        var gifts = new[] { (sn: 9821, type: GiftType.VipGift, button: "Rect_VipGift", window: 4114), (sn: 9822, type: GiftType.DiamondSecond, button: "Rect_Diamond2Gift", window: 2503) };
+        foreach (var g in gifts) {
+            ConfSell.Add(new ConfSell { sn = g.sn, type = (int)g.type, position = 2, limitNum = 3, discountDesc = "{0}%", itemImage = new[] { "d" } });
+            GiftModel.Instance.giftDict[g.sn] = new msg.DGiftInfo { sn = g.sn, dispearTime = (PlayerInfoModel.Instance.CurrentTimestamp + 90) * 1000L };
+            GiftModel.Instance.rightGiftList.Add(GiftModel.Instance.giftDict[g.sn]);
+            ShopModel.Instance.gemsItems[g.sn] = new ShopGemsItem { sn = g.sn, uiPrice = "$1" };
+        }
+        var mainUI = ShowMainUI();
+        try {
+            foreach (var g in gifts) {
+                var button = mainUI.ViewRoot.transform.Find("Rect_RightLower/Anim/LayoutButtonList/" + g.button);
+                Assert.True(button.gameObject.activeSelf);
+                button.Find("GameButton").GetComponent<GameButton>().Click();
+                Assert.True(WindowManager.IsOpen(g.window));
+            }
+        } finally {
+            foreach (var g in gifts) {
+                WindowManager.HideWindow(g.window);
+                GiftModel.Instance.giftDict.Remove(g.sn);
+                ShopModel.Instance.gemsItems.Remove(g.sn);
+            }
+            GiftModel.Instance.rightGiftList.Clear();
+            HideMainUI(mainUI);
         }
     }
 }

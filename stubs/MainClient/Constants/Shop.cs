@@ -1,46 +1,48 @@
 // Stand-in for the main client's shop, gift and payment type constants; members as the code names them.
 
-// Sell types (ConfSell.type) of the main screen's gift buttons.
+// Sell types (ConfSell.type) of the main screen's gift buttons: each key is the GiftType whose
+// window its button's tap opens; a key no tap names has a type of its own, past GiftType's. The first
+// pay key is also the side of the right-hand buttons (2), as the caller hands it.
 public static partial class FunctionConst
 {
-    public const int GIFT_ARTIFACT = 1;
-    public const int GIFT_ASCENSION = 2;
-    public const int GIFT_BABYLON_TOWER = 3;
-    public const int GIFT_CHALLENGE = 4;
-    public const int GIFT_DIAMOND_1 = 5;
-    public const int GIFT_DIAMOND_2 = 6;
-    public const int GIFT_DIAMOND_3 = 7;
-    public const int GIFT_DIAMOND_4 = 8;
-    public const int GIFT_DUPLEX = 9;
-    public const int GIFT_EXCHANGE_ARTIFACT = 10;
-    public const int GIFT_FIRST_PAY = 11;
-    public const int GIFT_FORCE_CARD_EXP = 12;
-    public const int GIFT_GEM = 13;
-    public const int GIFT_MILITARY_PRECEPTS = 14;
-    public const int GIFT_MONTHLY_RACE = 15;
-    public const int GIFT_MONTH_CARD = 16;
-    public const int GIFT_MYSTERIOUS = 17;
-    public const int GIFT_NEW_BABYLON_TOWER = 18;
-    public const int GIFT_ORACLE = 19;
-    public const int GIFT_POWER_PACK = 20;
-    public const int GIFT_PUB_CARD_POINT = 21;
-    public const int GIFT_RESOURCE = 22;
-    public const int GIFT_RESOURCE_FOOD = 23;
-    public const int GIFT_RESOURCE_IRON = 24;
-    public const int GIFT_RESOURCE_ORE = 25;
-    public const int GIFT_S2_CHALLENGE = 26;
-    public const int GIFT_S3_CHALLENGE = 27;
-    public const int GIFT_SALE_RANDOM_CARD = 28;
-    public const int GIFT_TALENT = 29;
-    public const int GIFT_TAVERN_CHALLENGE = 30;
-    public const int GIFT_TRAIN_EQUIP = 31;
-    public const int GIFT_TRAIN_EXP = 32;
-    public const int GIFT_TRANS_CULTIVATION_4 = 33;
-    public const int GIFT_VALHALL_1 = 34;
-    public const int GIFT_VALHALL_2 = 35;
-    public const int GIFT_VIP = 36;
-    public const int GIFT_WEEK_PACK = 37;
-    public const int GiftBlackFriday = 38;
+    public const int GIFT_ARTIFACT = 168;
+    public const int GIFT_ASCENSION = (int)GiftType.OldForNewGift;
+    public const int GIFT_BABYLON_TOWER = 169;
+    public const int GIFT_CHALLENGE = 170;
+    public const int GIFT_DIAMOND_1 = (int)GiftType.DiamondFirst;
+    public const int GIFT_DIAMOND_2 = (int)GiftType.DiamondSecond;
+    public const int GIFT_DIAMOND_3 = (int)GiftType.DiamondThird;
+    public const int GIFT_DIAMOND_4 = (int)GiftType.DiamondFourth;
+    public const int GIFT_DUPLEX = 171;
+    public const int GIFT_EXCHANGE_ARTIFACT = 172;
+    public const int GIFT_FIRST_PAY = (int)GiftType.ThreeSilkBag;
+    public const int GIFT_FORCE_CARD_EXP = (int)GiftType.TouchGift;
+    public const int GIFT_GEM = 173;
+    public const int GIFT_MILITARY_PRECEPTS = (int)GiftType.MilitaryExp;
+    public const int GIFT_MONTHLY_RACE = 174;
+    public const int GIFT_MONTH_CARD = (int)GiftType.Month;
+    public const int GIFT_MYSTERIOUS = 175;
+    public const int GIFT_NEW_BABYLON_TOWER = 176;
+    public const int GIFT_ORACLE = (int)GiftType.MythologyGift;
+    public const int GIFT_POWER_PACK = 177;
+    public const int GIFT_PUB_CARD_POINT = 178;
+    public const int GIFT_RESOURCE = 179;
+    public const int GIFT_RESOURCE_FOOD = 180;
+    public const int GIFT_RESOURCE_IRON = 181;
+    public const int GIFT_RESOURCE_ORE = 182;
+    public const int GIFT_S2_CHALLENGE = 183;
+    public const int GIFT_S3_CHALLENGE = 184;
+    public const int GIFT_SALE_RANDOM_CARD = 185;
+    public const int GIFT_TALENT = (int)GiftType.TalentGift;
+    public const int GIFT_TAVERN_CHALLENGE = 186;
+    public const int GIFT_TRAIN_EQUIP = (int)GiftType.NewGift;
+    public const int GIFT_TRAIN_EXP = (int)GiftType.HeroTechup;
+    public const int GIFT_TRANS_CULTIVATION_4 = (int)GiftType.HeroUltimateTrain;
+    public const int GIFT_VALHALL_1 = 187;
+    public const int GIFT_VALHALL_2 = 188;
+    public const int GIFT_VIP = (int)GiftType.VipGift;
+    public const int GIFT_WEEK_PACK = (int)GiftType.FantasticOpening;
+    public const int GiftBlackFriday = 189;
 }
 
 // Shop item sell types, as the rolling gift rows read them: 1 paid (a voucher may pay), 2 priced

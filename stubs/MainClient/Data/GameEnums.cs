@@ -39,7 +39,9 @@ public enum OpenHeroInfoFrom
 
 /// <summary>Sell types (ConfSell.type) of the gifts. Where the code names a type's number (a window's
 /// list, a queued gift's message, a button's key) the member has it; a window that a MessageTip case
-/// opens reads its gift by the case's type, so the two members are one.</summary>
+/// opens reads its gift by the case's type, so the two members are one, and so is a main screen
+/// button's tap type with the type its window reads its gift by (talent, hero ultimate training).
+/// The first pay gift is 2, its button's key, which the caller also hands as the right side.</summary>
 public enum GiftType
 {
     ACCESSORY_GIFT = 1, ALLIANCE_CALENDAR_GIFT = 1903, ALLIANCE_GIFT = 3, AUGMENT_HERO_GIFT = 2201,
@@ -63,7 +65,7 @@ public enum GiftType
     GiftTypeResFoodMax = GROWTH_GIFT_2, GiftTypeResource = 75, Gift_1209 = 1209, GrowthFund = 77,
     GrowthPage = 78, HERO_ASCEND_GIFT = 79, HERO_COPY_TIPS = 1202, HERO_GIFT_1 = 81,
     HERO_TRAIN_GIFT = 82, HERO_ULTIMATE_TRAIN_GIFT = 83, HeroCatchup = 84, HeroChangeGiftBag = 85,
-    HeroTechup = 86, HeroUltimateTrain = 87, HeroUltimateTrainBag = HERO_ULTIMATE_TRAIN_GIFT, HeroUpGiftBag = 89,
+    HeroTechup = 86, HeroUltimateTrain = HERO_ULTIMATE_TRAIN_GIFT, HeroUltimateTrainBag = HERO_ULTIMATE_TRAIN_GIFT, HeroUpGiftBag = 89,
     InviteNewFriendGift = 90, LEVELUP_GIFT_1 = 91, LEVELUP_GIFT_2 = 92, LEVELUP_GIFT_3 = 93,
     LEVELUP_GIFT_4 = 94, LEVEL_GIFT_1 = 95, LEVEL_GIFT_2 = 1902, LevelGift = 97, MAGIC_BOOK_GIFT = 1205,
     MILITARY_RANK_GIFT = 99, MONTH_DIAMOND_GIFT = 100, MOP_1_YUAN_GIFT = 1208, MOP_ITEM_GIFT = ACCESSORY_GIFT,
@@ -83,8 +85,8 @@ public enum GiftType
     SmallGiftMonth = 144, SpWarBpGift = 145, SpecialDaily2 = 1902, SpecialMonth = 147, TAROT = 148,
     TIME_LIMIT_2022yx_1 = 149, TIME_LIMIT_2022yx_2 = 150, TIME_LIMIT_2022yx_3 = 151,
     TIME_LIMIT_2022yx_4 = 152, TIME_LIMIT_FOUR_GIFT = 153, TIME_LIMIT_ONE_GIFT = 154,
-    TIME_LIMIT_THREE_GIFT = 155, TIME_LIMIT_TWO_GIFT = 156, TalentGift = 157, TarotRecruit = 158,
-    ThreeSilkBag = 159, TouchGift = 160, UnlockMonopolyMapGift = 161, UpPageGift = 162,
+    TIME_LIMIT_THREE_GIFT = 155, TIME_LIMIT_TWO_GIFT = 156, TalentGift = MONTH_DIAMOND_GIFT, TarotRecruit = 158,
+    ThreeSilkBag = 2, TouchGift = 160, UnlockMonopolyMapGift = 161, UpPageGift = 162,
     VIP_GIFT = 163, VIRPLODE_NEWBIE_Day3 = 164, VipGift = 165, WarPassRollGift = 5501,
     YEAR_FESTIVAL_GIFT = 167, kAllianceBirthday = LEVEL_GIFT_1,
 }
