@@ -180,18 +180,7 @@ public partial class TeamData
     }
 
     /// <summary>The balance heroes' cost, and the power of the balance heroes with their troops and artifacts.</summary>
-    public void GetBalanceTeamCostAndPower(out int cost, out int power)
-    {
-        cost = power = 0;
-        for (int position = 1; position <= 5; position++)
-        {
-            HeroData hero = GetBalanceHeroData(position);
-            TroopData troop = GetBalanceTroopData(position);
-            ArtifactData artifact = GetBalanceArtifactData(position);
-            cost += hero == null ? 0 : hero.TeamCost;
-            power += (hero == null ? 0 : hero.FightNum) + (troop == null ? 0 : troop.TeamPower) + (artifact == null ? 0 : artifact.Power);
-        }
-    }
+    public void GetBalanceTeamCostAndPower(out int cost, out int power) { CostAndPower(GetBalanceHeroData, out cost, out power); }
 
     public TroopData GetBalanceTroopData(int position) { return GetTroopData(position); }
 
@@ -203,12 +192,15 @@ public partial class TeamData
     }
 
     /// <summary>The heroes' cost, and the power of the heroes with their troops and artifacts.</summary>
-    public void GetTeamCostAndPower(out int cost, out int power)
+    public void GetTeamCostAndPower(out int cost, out int power) { CostAndPower(GetHeroData, out cost, out power); }
+
+    // The cost of the slots' heroes (the hero of a slot as heroAt answers it), and their power with the slots' troops and artifacts.
+    void CostAndPower(Func<int, HeroData> heroAt, out int cost, out int power)
     {
         cost = power = 0;
         for (int position = 1; position <= 5; position++)
         {
-            HeroData hero = GetHeroData(position);
+            HeroData hero = heroAt(position);
             TroopData troop = GetTroopData(position);
             ArtifactData artifact = GetArtifactData(position);
             cost += hero == null ? 0 : hero.TeamCost;
