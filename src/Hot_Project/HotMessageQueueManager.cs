@@ -1066,6 +1066,7 @@ namespace Hot_Project
                     WindowManager.ShowWindow(7412, null);
                     break;
                 case MessageSubType.MESSAGE_10100:
+                case HotMessageQueueType.AllianceRollingGift:
                     {
                         // Special gift types pass the decoded config id and message subtype on to
                         // CheckSpecialMeaasge. The payload is read only when an entry exists, so a
@@ -1190,17 +1191,6 @@ namespace Hot_Project
                 case MessageSubType.MESSAGE_10900:
                     //召回礼包
                     if (!HotSingleton<HotApplicationModel>.Instance.RegressionGift)
-                    {
-                        MessageQueueManager.Instance.messageDataDict.TryGetValue(type, out data);
-                        object arg = null;
-                        if (data != null)
-                        {
-                            arg = data[0];
-                            CheckSpecialMeaasge(giftConfigId, giftMsgType, arg);
-                        }
-                    }
-                    break;
-                case HotMessageQueueType.AllianceRollingGift:
                     {
                         MessageQueueManager.Instance.messageDataDict.TryGetValue(type, out data);
                         object arg = null;
