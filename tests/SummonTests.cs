@@ -6,7 +6,7 @@ using Xunit;
 using static ShownWindows;
 
 // A summon group's window 2108, opened on the summon state the host's summon model holds, and the
-// harvest draw's show 21034 on the draw's reply.
+// harvest and gem draws' shows (21034, 21035) on the draw's reply, with their lists (21041, 21043).
 [Collection("Start")]
 public class SummonTests {
     public SummonTests() {
@@ -92,6 +92,39 @@ public class SummonTests {
             WindowManager.HideWindow(2115);
             SummonModel.Instance.groupHeroes.Remove(9611);
             SummonModel.Instance.SummonInfo = null;
+        }
+    }
+
+    // The gem draw's reply, with the gem window 2120 open, shows the item drawn on 21035 and then
+    // lists it on 21043, whose confirm asks for the gem state anew and goes back to 2120.
+    [Fact]
+    public void GemDrawReplyShowsTheItemAndListsIt() {
+        HotHost.Call("InitMessageManager");
+        var sent = new List<int>();
+        Net.Sender = (id, body, wait) => sent.Add(id);
+        string gems = ApplicationModel.Instance.GetSwitch("summon_gems_close");
+        void Gems(string open) { ApplicationModel.Instance.SetSwitch(new List<msg.DGameSwitch> { new msg.DGameSwitch { switchKey = "summon_gems_close", switchValue = open } }); }
+        try {
+            Gems("0");
+            ConfItem.Add(new ConfItem { sn = 9621, name = "Ruby", icon = "ruby" });
+            WindowManager.ShowWindow(2120);
+
+            MsgHandler.Dispatch(1321, new HotMsg.SCGemSummon { result = true, summonResult = new HotMsg.DBonus { type = (int)ItemType.ItemTypeMaterial, amountType = 9621, amount = 3 } });
+            Assert.True(WindowManager.IsOpen(21035));
+            for (int i = 0; i < 200 && !WindowManager.IsOpen(21043); i++) HostLoop.RunFrame(0.1f);
+            var item = Root(21043).transform.Find("Content/ScrollViewLoop").GetComponent<ScrollViewLoop>().content.GetChild(0).GetComponent<SummonHeroItemScript>();
+            Assert.Equal(("Ruby", 3), (((ConfItem)item.Data).name, item.Count));
+            sent.Clear();
+            Click(21043, "GameButton_Confirm");
+            Assert.Equal(new[] { 1317 }, sent);
+            Assert.Equal((false, false, true), (WindowManager.IsOpen(21035), WindowManager.IsOpen(21043), WindowManager.IsOpen(2120)));
+        } finally {
+            WindowManager.HideWindow(21043);
+            WindowManager.HideWindow(21035);
+            WindowManager.HideWindow(2120);
+            Gems(gems);
+            Net.Sender = null;
+            HotHost.Call("ReleaseAll");
         }
     }
 }

@@ -137,6 +137,7 @@ public class WindowFamilyTests1 {
             Assert.Equal("Gem Scroll", Find<TextMeshProUGUI>(root, "PropertyUI/Obj/NameText").text);
             Assert.Equal("x3", Find<TextMeshProUGUI>(root, "PropertyUI/Obj/TitleText").text);
         } finally {
+            WindowManager.HideWindow(21043);
             WindowManager.HideWindow(21035);
             HotHost.Call("ReleaseAll");
         }

@@ -69,7 +69,7 @@ public static partial class WindowID {
         WindowID_NewAllianceMain = 90018, WindowID_NewRuins = 90173, WindowID_PvePerformanceTestCentre = 90144,
         WindowID_QuestAllianceRank = 90067, WindowID_RaidReady = 90026, WindowID_RaidResult = 90072,
         WindowID_RecruitHero = 90052, WindowID_ShortCodeResult = 90045, WindowID_SummonGain = 21041,
-        WindowID_SummonHero = 90039, WindowID_TeamProperty = 90147, WindowID_TitanTicketApplicationForm = 90171,
+        WindowID_SummonHero = 21043, WindowID_TeamProperty = 90147, WindowID_TitanTicketApplicationForm = 90171,
         WindowID_Tournament = 90091, WindowID_VocherPay_Win = 90163, WindowID_Wilderness = 2118,
         WindowID_WildernessInfo = 90011, WindowID_Window_BalanceMatchSource = 90071,
         WindowID_Window_DiamondInsufficicent = 90160, WindowID_Window_PvpBoxRule = 90068,
