@@ -119,6 +119,39 @@ public class TeamEditingTests {
         }
     }
 
+    // Tapping the hero placed in slot 1 of team 3 opens the hero picker 1147 for slot 1, and a
+    // second hero (7002) tapped there takes the slot.
+    [Fact]
+    public void PlacedHeroTapOpensThePickerForItsSlot() {
+        HotHost.Call("InitMessageManager");
+        try {
+            EditTeamNewModel.normalTeamList.AddRange(new[] { 1, 2, 3 });
+            PlaceHero(3);
+            ConfHero.Add(new ConfHero { sn = 102, relation = 2, star = 3, maxTitle = 2, teamCost = 12 });
+            var second = new HeroData();
+            second.InitData(new msg.DHero { id = 7002, confId = 102, level = 1, rank = 1 });
+            HeroModel.Instance.Add(7002, second);
+            ConfGameFunction.Add(new ConfGameFunction { sn = "autowin", needLevel = 10 });
+            WindowManager.ShowWindow(1209, new Window_EditTeam.WindowEditTeamParam { teamId = 3, OpenEditTeamType = Window_EditTeam.OpenEditTeamType.FromHeroList });
+            var slot = Root(1209).transform.Find("ScrollView").GetComponent<LoopListView2>().GetShownItemByItemIndex(2).transform.GetChild(0).GetComponent<MonoSkin>();
+            slot.GetGameObject("Transform_Hero").transform.GetChild(0).GetComponent<MonoSkin>().GetComponentInMonoSkin<GameButton>("GameButton_HeroInfo").Click();
+            HostLoop.RunUntilIdle(0.1f);
+            Assert.Equal(1, HostWindows.Param<Window_ChangeHeroForEditTeam_New.Param>(1147).OperatePosition);
+
+            foreach (Transform card in Root(1147).transform.Find("Rect_HeroBottom/Image_Bg/scrollViewLoop_HeroLoopList/Content"))
+                if (HeroItem_New.GetByComponent(card.gameObject).ID == 7002)
+                    card.GetComponent<MonoSkin>().GetComponentInMonoSkin<GameButton>("GameButton_HeroInfo").Click();
+            Assert.Equal(7002, EditTeamNewModel.Instance.GetTeamHeroList(3)[0]?.ID);
+        } finally {
+            WindowManager.HideWindow(1147);
+            WindowManager.HideWindow(1209);
+            EditTeamNewModel.Instance.DeleteEditTeamData();
+            HeroModel.Instance.Remove(7002);
+            EditTeamNewModel.normalTeamList.Clear();
+            HotHost.Call("ReleaseAll");
+        }
+    }
+
     // With the server's teams (2609: team 1 holds hero 7001), a hero put in team 3's empty slot
     // and discarded on close is gone when 1209 reopens; a name typed in its name editor then is
     // the only change, and Apply sends it without the hero.

@@ -13,7 +13,7 @@ public enum OpenHeroInfoType
     HeroInfosTotalAffinity = 35, HeroLevelUpInfoType = 36, HeroList = OpenHeroInfoType, HeroPreview = 38,
     Hero_Dismantle = HeroBreakInfoType, IdleView = 40, InfiniteTowerRank = 41, InfiniteTowerTeam = 42,
     MedalSelfOppenent = 43, NewRaidEditTeam = 44, NewTournamentBeforeReadyToBattle = 45,
-    OHIT_Appoint = 46, OPENTYPE_SHOW_ALL = 47, OpenAssistChange = 48, OpenHeroEvolution = 49,
+    OHIT_Appoint = OpenHeroInfoType, OPENTYPE_SHOW_ALL = 47, OpenAssistChange = 48, OpenHeroEvolution = 49,
     OpenHeroInfoType = 50, OpenHeroInheritance = 51, OpenHeroStarInfoType = 52,
     OpenHeroUpInfoType = 53, OpenType_Summon = 54, OpenType_Summon600 = 55,
     Open_HEROINFO_TYPE_NORMAL = 56, OtherPlayerHeroInfo = 57, Preview = 58,
