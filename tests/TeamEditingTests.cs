@@ -20,6 +20,16 @@ public class TeamEditingTests {
 
     static int Items(int id, string list) { return Root(id).transform.Find(list).GetComponent<ScrollViewLoop>().MaxCount; }
 
+    // Slot 1 of team 3 (the list's third item) in the team window 1209.
+    static MonoSkin Team3Slot1() { return Root(1209).transform.Find("ScrollView").GetComponent<LoopListView2>().GetShownItemByItemIndex(2).transform.GetChild(0).GetComponent<MonoSkin>(); }
+
+    // Taps hero `heroId`'s card in the hero picker 1147.
+    static void PickHero(int heroId) {
+        foreach (Transform card in Root(1147).transform.Find("Rect_HeroBottom/Image_Bg/scrollViewLoop_HeroLoopList/Content"))
+            if (HeroItem_New.GetByComponent(card.gameObject).ID == heroId)
+                card.GetComponent<MonoSkin>().GetComponentInMonoSkin<GameButton>("GameButton_HeroInfo").Click();
+    }
+
     static List<int> Capture() {
         var sent = new List<int>();
         Net.Sender = (id, body, wait) => sent.Add(id);
@@ -92,17 +102,14 @@ public class TeamEditingTests {
             ConfGameFunction.Add(new ConfGameFunction { sn = "autowin", needLevel = 10 });
             EditTeamNewModel.Instance.DefendTeamId = 3;
             WindowManager.ShowWindow(1209, new Window_EditTeam.WindowEditTeamParam { teamId = 3, OpenEditTeamType = Window_EditTeam.OpenEditTeamType.FromHeroList });
-            Func<MonoSkin> slot = () => Root(1209).transform.Find("ScrollView").GetComponent<LoopListView2>().GetShownItemByItemIndex(2).transform.GetChild(0).GetComponent<MonoSkin>();
-            slot().GetComponentInMonoSkin<GameButton>("GameButton_NoData").Click();
+            Team3Slot1().GetComponentInMonoSkin<GameButton>("GameButton_NoData").Click();
             HostLoop.RunUntilIdle(0.1f);
 
-            foreach (Transform card in Root(1147).transform.Find("Rect_HeroBottom/Image_Bg/scrollViewLoop_HeroLoopList/Content"))
-                if (HeroItem_New.GetByComponent(card.gameObject).ID == 7001)
-                    card.GetComponent<MonoSkin>().GetComponentInMonoSkin<GameButton>("GameButton_HeroInfo").Click();
+            PickHero(7001);
             Click(1147, "Rect_Top/Image_BgOK/GameButton_HeroOK");
             HostLoop.RunUntilIdle(0.1f);
             Assert.True(WindowManager.IsOpen(1209) && !WindowManager.IsOpen(1147));
-            Assert.Equal(8001, EditTeamTroopsItem.GetByComponent(slot().GetGameObject("Transform_Troops").transform.GetChild(0).gameObject).troopData.ID);
+            Assert.Equal(8001, EditTeamTroopsItem.GetByComponent(Team3Slot1().GetGameObject("Transform_Troops").transform.GetChild(0).gameObject).troopData.ID);
 
             Click(1209, "GameButton_Apply");
             var item = Assert.Single(Assert.Single(saved).teams.Find(team => team.teamType == 3).items);
@@ -133,14 +140,11 @@ public class TeamEditingTests {
             HeroModel.Instance.Add(7002, second);
             ConfGameFunction.Add(new ConfGameFunction { sn = "autowin", needLevel = 10 });
             WindowManager.ShowWindow(1209, new Window_EditTeam.WindowEditTeamParam { teamId = 3, OpenEditTeamType = Window_EditTeam.OpenEditTeamType.FromHeroList });
-            var slot = Root(1209).transform.Find("ScrollView").GetComponent<LoopListView2>().GetShownItemByItemIndex(2).transform.GetChild(0).GetComponent<MonoSkin>();
-            slot.GetGameObject("Transform_Hero").transform.GetChild(0).GetComponent<MonoSkin>().GetComponentInMonoSkin<GameButton>("GameButton_HeroInfo").Click();
+            Team3Slot1().GetGameObject("Transform_Hero").transform.GetChild(0).GetComponent<MonoSkin>().GetComponentInMonoSkin<GameButton>("GameButton_HeroInfo").Click();
             HostLoop.RunUntilIdle(0.1f);
             Assert.Equal(1, HostWindows.Param<Window_ChangeHeroForEditTeam_New.Param>(1147).OperatePosition);
 
-            foreach (Transform card in Root(1147).transform.Find("Rect_HeroBottom/Image_Bg/scrollViewLoop_HeroLoopList/Content"))
-                if (HeroItem_New.GetByComponent(card.gameObject).ID == 7002)
-                    card.GetComponent<MonoSkin>().GetComponentInMonoSkin<GameButton>("GameButton_HeroInfo").Click();
+            PickHero(7002);
             Assert.Equal(7002, EditTeamNewModel.Instance.GetTeamHeroList(3)[0]?.ID);
         } finally {
             WindowManager.HideWindow(1147);
@@ -175,8 +179,7 @@ public class TeamEditingTests {
             HostWindows.Param<Window_TwiceNotarizeScript.Param>(1114).CancelAc();
 
             WindowManager.ShowWindow(1209, param);
-            var slot = Root(1209).transform.Find("ScrollView").GetComponent<LoopListView2>().GetShownItemByItemIndex(2).transform.GetChild(0).GetComponent<MonoSkin>();
-            Assert.True(slot.GetComponentInMonoSkin<GameButton>("GameButton_NoData").gameObject.activeSelf);
+            Assert.True(Team3Slot1().GetComponentInMonoSkin<GameButton>("GameButton_NoData").gameObject.activeSelf);
             var input = Root(1209).transform.Find("Rect_TeamInfo/EditNameGroup").GetComponentInChildren<TMP_InputField>();
             input.text = "Vanguard";
             input.onEndEdit.Invoke(input.text);
