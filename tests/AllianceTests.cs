@@ -13,10 +13,10 @@ public class AllianceTests {
         HotHost.Call("Init");
     }
 
-    // A name typed and the founding confirmed sends CSCreateLeague; with too few gems the gem
-    // prompt opens instead.
+    // A name typed and the founding confirmed sends CSCreateLeague with the flags the banner preview
+    // shows, as the arrows change them; with too few gems the gem prompt opens instead.
     [Fact]
-    public void AllianceFoundedWithATypedNameOrGemPromptWhenTooDear() {
+    public void AllianceFoundedWithTheFlagsShownOrGemPromptWhenTooDear() {
         HotHost.Call("InitMessageManager");
         var sent = new List<msg.CSCreateLeague>();
         Functions.Net.Sender = (m, body, wait) => { if (m is msg.CSCreateLeague c) sent.Add(c); };
@@ -26,8 +26,8 @@ public class AllianceTests {
         int gem = PlayerModel.Instance.Gem;
         try {
             for (int i = 0; i < 8; i++) {
-                model.AllianceIconBgList.Add(new ConfAllianceFlag { sn = 100 + i, image = "bg" });
-                model.AllianceIconList.Add(new ConfAllianceFlag { sn = 200 + i, image = "icon" });
+                model.AllianceIconBgList.Add(new ConfAllianceFlag { sn = 100 + i, image = "flag" + (100 + i) });
+                model.AllianceIconList.Add(new ConfAllianceFlag { sn = 200 + i, image = "flag" + (200 + i) });
             }
             ConfGameFunction.Add(new ConfGameFunction { sn = "alliance", needLevel = 10 });
             model.AllianceNameMinLength = 3;
@@ -35,19 +35,38 @@ public class AllianceTests {
             model.AllianceCreateCost = 500;
             PlayerModel.Instance.Gem = 600;
 
+            // The prefab's flag lists show three cells, the selected one at the centre.
+            WindowManager.PreInitWindow(1801);
+            foreach (var list in new[] { "Pattern", "Symbol" })
+                Root(1801).transform.Find("Rect_Toggle/Rect_Create/Rect_Banner/" + list + "/Scroll View").GetComponent<SuperScrollView.LoopListView2>().ViewportItemCount = 3;
             WindowManager.ShowWindow(1801);
             Root(1801).transform.Find("Rect_Toggle/Toggle_Menu/Content/Item2").GetComponent<UnityEngine.UI.Toggle>().isOn = true;
             Root(1801).transform.Find("Rect_Toggle/Rect_Create/Rect_Name/InputField_Name").GetComponent<TMP_InputField>().text = "Dragons";
-            Click(1801, "Rect_Toggle/Rect_Create/GameButton_Create");
-            Assert.Empty(sent);
-            HostWindows.Param<Window_TwiceTokenConfirmScript.Param>(1118).Action_Confirm();
-            // The background comes from the 1xx flags, the banner from the 2xx ones.
-            Assert.Equal(("Dragons", 1, 2), (sent[0].name, sent[0].bannerBackgroud / 100, sent[0].banner / 100));
+            // Founds the alliance and gives the flags sent beside those the preview shows.
+            string Found(params string[] arrows) {
+                foreach (var arrow in arrows) {
+                    Click(1801, "Rect_Toggle/Rect_Create/Rect_Banner/Pattern/Title/" + arrow + "Button");
+                    Click(1801, "Rect_Toggle/Rect_Create/Rect_Banner/Symbol/Title/" + arrow + "Button");
+                }
+                int count = sent.Count;
+                Click(1801, "Rect_Toggle/Rect_Create/GameButton_Create");
+                Assert.Equal(count, sent.Count);
+                HostWindows.Param<Window_TwiceTokenConfirmScript.Param>(1118).Action_Confirm();
+                var banner = Root(1801).transform.Find("Rect_Toggle/Rect_Create/Rect_Banner/IconBg");
+                return $"{sent[count].bannerBackgroud} {sent[count].banner} {banner.GetComponent<UnityEngine.UI.Image>().sprite.name} {banner.Find("Icon").GetComponent<UnityEngine.UI.Image>().sprite.name}";
+            }
+            Assert.Equal("105 205 flag105 flag205", Found());
+            Assert.Equal("Dragons", sent[0].name);
+            Assert.Equal("106 206 flag106 flag206", Found("Right"));
+            // Right stops at the last flag before the closing spacer.
+            Assert.Equal("106 206 flag106 flag206", Found("Right"));
+            Assert.Equal("106 206 flag106 flag206", Found("Left", "Right"));
+            Assert.Equal("105 205 flag105 flag205", Found("Left"));
 
             PlayerModel.Instance.Gem = 400;
             Click(1801, "Rect_Toggle/Rect_Create/GameButton_Create");
             Assert.Equal("insufficient_gems_panel_btn_001", HostWindows.Param<Window_TwiceNotarizeScript.Param>(1114).OKID);
-            Assert.Single(sent);
+            Assert.Equal(5, sent.Count);
         } finally {
             WindowManager.HideWindow(1801);
             HostWindows.Drop(1118);

@@ -1,6 +1,7 @@
 // Stand-in for SuperScrollView: a looping list view with no layout. It shows a run of items from
 // a first index, asks its item getter for each of them and keeps what the getter returns; moving
-// or snapping to an item completes at once. Dragging comes from the player and never happens here.
+// or snapping to an item completes at once, and the item snapped is the one at the viewport's
+// centre. Dragging comes from the player and never happens here.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -28,6 +29,10 @@ namespace SuperScrollView {
         Func<LoopListView2, int, LoopListViewItem2> getItem;
         readonly List<LoopListViewItem2> shown = new List<LoopListViewItem2>();
         int first;
+
+        // The viewport's width in items, as the list's prefab sets it: a move to an item puts it at
+        // the viewport's start, and the item at the centre is the one snapped.
+        public int ViewportItemCount = 1;
 
         public Action<LoopListView2, LoopListViewItem2> mOnSnapNearestChanged, mOnSnapItemFinished;
         public Action mOnBeginDragAction, mOnDragingAction, mOnEndDragAction;
@@ -91,7 +96,7 @@ namespace SuperScrollView {
             foreach (var item in shown) if (item) Destroy(item.gameObject);
             shown.Clear();
             if (getItem == null) return;
-            if (ItemTotalCount >= 0) first = Math.Min(first, Math.Max(0, ItemTotalCount - 1));
+            if (ItemTotalCount >= 0) first = Math.Min(first, Math.Max(0, ItemTotalCount - ViewportItemCount));
             for (int i = first; shown.Count < ShownMax && (ItemTotalCount < 0 || i < ItemTotalCount); i++) {
                 var item = getItem(this, i);
                 if (item == null) break;
@@ -99,15 +104,17 @@ namespace SuperScrollView {
             }
         }
 
-        // Shows the item (from it on, if it is not shown yet) and makes it the nearest one.
+        // Shows the item (from it on, if it is not shown yet, never past the list's end) and makes
+        // the nearest one the item at the viewport's centre after a move, or the target of a snap.
         LoopListViewItem2 MoveTo(int itemIndex, bool toFirst) {
             if (toFirst || GetShownItemByItemIndex(itemIndex) == null) {
                 first = Math.Max(0, itemIndex);
                 Show();
             }
-            var item = GetShownItemByItemIndex(itemIndex);
-            if (item != null && CurSnapNearestItemIndex != itemIndex) {
-                CurSnapNearestItemIndex = itemIndex;
+            int snapped = toFirst && GetShownItemByItemIndex(itemIndex) != null ? first + ViewportItemCount / 2 : itemIndex;
+            var item = GetShownItemByItemIndex(snapped);
+            if (item != null && CurSnapNearestItemIndex != snapped) {
+                CurSnapNearestItemIndex = snapped;
                 mOnSnapNearestChanged?.Invoke(this, item);
             }
             return item;
