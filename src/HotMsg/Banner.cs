@@ -55,6 +55,7 @@ namespace HotMsg {
     public void ResetinfoUrl()
     {
       has__pbn__infoUrl = false;
+      __pbn__infoUrl = null;
     }
 
     /// <summary>
