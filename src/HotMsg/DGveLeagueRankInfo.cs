@@ -100,7 +100,7 @@ namespace HotMsg
         	
         	/// <summary>
         	/// The required fields are reset before reading, so a field missing from the input ends
-        	/// up at its default. The optional fields are not reset.
+        	/// up at its default. The optional fields are reset to their defaults and unspecified.
         	/// </summary>
         	public override void Decode(CodedInputStream reader)
 		{
@@ -110,6 +110,12 @@ namespace HotMsg
 			this.name = "";
 			this.taskCount = default(int);
 			this.score = default(int);
+			this.__pbn__imageId = default(int);
+			this.ResetimageId();
+			this.__pbn__avatarInfo = default(long);
+			this.ResetavatarInfo();
+			this.__pbn__medal = default(int);
+			this.Resetmedal();
 			uint t;
 			while((t = reader.ReadTag()) != 0)
 			{
