@@ -108,7 +108,7 @@ namespace HotMsg
 		 
 		 
 		/// <summary>
-		/// Only fields 1 to 4 are reset; the three optional fields keep their old values when they
+		/// All fields are reset; the three optional fields read as zero and unspecified when they
 		/// are absent from the input.
 		/// </summary>
 		public override void Decode(Google.Protobuf.CodedInputStream reader)
@@ -117,6 +117,9 @@ namespace HotMsg
 			name = "";
 			damage = 0;
 			logTime = 0;
+			__pbn__imageId = 0; has__pbn__imageId = false;
+			__pbn__medal = 0; has__pbn__medal = false;
+			__pbn__avatarInfo = 0; has__pbn__avatarInfo = false;
 			uint __ptag__;
 			while((__ptag__ = reader.ReadTag()) != 0)
 			{
