@@ -237,6 +237,10 @@ namespace HotMsg
 			// otherwise hold the old items.
 			labels.Clear();
 			bannerBackgroud = 0;
+			__pbn__leagueNotice = null; ResetleagueNotice();
+			ResetleagueNoticeForbid(); ResetwarOpen();
+			__pbn__warScore = 0; ResetwarScore();
+			__pbn__gveLevel = 0; ResetgveLevel();
 			uint __ptag__;
 			while((__ptag__ = reader.ReadTag()) != 0)
 			{
