@@ -44,8 +44,8 @@ namespace HotMsg
             set;
         }
         /// <summary>
-        /// avatarInfo is the only optional field here, and Decode does not reset it. On a reused
-        /// instance it keeps its previous value when the field is absent.
+        /// avatarInfo is the only optional field here, and Decode resets it. On a reused
+        /// instance it reads as zero and unspecified when the field is absent.
         /// </summary>
         bool has__pbn__avatarInfo;
         long __pbn__avatarInfo;
@@ -100,8 +100,7 @@ namespace HotMsg
 			writer.WriteString((targetName == null) ? "" : targetName);
 			writer.WriteTag(56);
 			writer.WriteInt32(imageId);
-			// A zero avatarInfo is left out. The reader then keeps whatever the instance already
-			// held.
+			// A zero avatarInfo is left out. The reader then reads it back as zero.
 			if (avatarInfo != 0L)
 			{
 				writer.WriteTag(64);
@@ -123,6 +122,8 @@ namespace HotMsg
 			imageId = 0;
 			createTime = 0L;
 			addScore = 0;
+			__pbn__avatarInfo = 0L;
+			ResetavatarInfo();
 			uint num;
 			while ((num = reader.ReadTag()) != 0)
 			{
