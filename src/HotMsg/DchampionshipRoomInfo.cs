@@ -138,8 +138,8 @@ namespace HotMsg
     }
 
     /// <summary>
-    /// Only the required fields are reset here; avatarInfo, rank and raidScore keep earlier values
-    /// and their Specified flags when the message is reused and the new data omits them.
+    /// All fields are reset here, including avatarInfo, rank and raidScore and their Specified
+    /// flags, so a reused message does not keep values that the new data omits.
     /// </summary>
     public override void Decode(global::Google.Protobuf.CodedInputStream reader)
     {
@@ -147,6 +147,12 @@ namespace HotMsg
       this.name = "";
       this.imageId = 0;
       this.score = 0;
+      this.__pbn__avatarInfo = 0L;
+      this.has__pbn__avatarInfo = false;
+      this.__pbn__rank = 0;
+      this.has__pbn__rank = false;
+      this.__pbn__raidScore = 0;
+      this.has__pbn__raidScore = false;
       uint num;
 
       // ReadTag returns 0 at the end of the stream, which ends the loop.
