@@ -33,12 +33,13 @@ namespace HotMsg
         }
         public override void Decode(CodedInputStream reader)
         {
-            // The four scalars are reset here. dropInfo is not, so a reused instance keeps an old
+            // The four scalars and dropInfo are reset here, so a reused instance keeps no old
             // drop when field 5 is absent.
             this.balanceSN = default(int);
             this.boxId = default(int);
             this.result = default(bool);
             this.code = default(int);
+            this.dropInfo = null;
             uint tag = 0;
             while ((tag = reader.ReadTag()) != 0)
             {
