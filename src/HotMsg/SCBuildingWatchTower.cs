@@ -68,9 +68,11 @@ namespace HotMsg
 		//解析
 		public override void Decode(Google.Protobuf.CodedInputStream reader)
 		{
-			// lastPlayerCollectTime is not cleared here, so a reused instance can still report it
-			// as specified from an earlier message.
+			// lastPlayerCollectTime is cleared here, so a reused instance reports it as specified
+			// only when the current message carries it.
 			building = null;
+			__pbn__lastPlayerCollectTime = 0L;
+			ResetlastPlayerCollectTime();
             collectIron = 0;
             collectFood = 0;
             lastCollectTime = 0L;
