@@ -59,7 +59,7 @@ namespace HotMsg
 				    }
 				});
 			}
-			// A zero activityType is left off the wire and is not reset on decode.
+			// A zero activityType is left off the wire and is reset on decode.
 			if (activityType != 0)
 			{
 				writer.WriteTag(40u);
@@ -71,6 +71,8 @@ namespace HotMsg
 			sn = 0;
 			startTime = 0L;
 			endTime = 0L;
+			__pbn__activityType = 0;
+			ResetactivityType();
 			// The grid list is cleared so repeated decodes do not append onto old grids.
 			grids.Clear();
 			uint num;
