@@ -34,6 +34,7 @@ namespace HotMsg
 		public override void Decode(CodedInputStream reader)
 		{
 
+            Resetresult();
             uint tag;
             while ((tag = reader.ReadTag()) != 0) {
 
