@@ -61,8 +61,10 @@ namespace HotMsg
 
         public override void Decode(CodedInputStream reader)
         {
-            // heroId is not reset and keeps any earlier value when tag 16 is absent.
+            // heroId is reset and stays unspecified when tag 16 is absent.
             resultCode = default(int);
+            __pbn__heroId = default(int);
+            ResetheroId();
             uint num;
             while ((num = reader.ReadTag()) != 0)
             {
