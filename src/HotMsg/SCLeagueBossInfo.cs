@@ -75,8 +75,12 @@ namespace HotMsg
         }
         public override void Decode(CodedInputStream reader)
         {
-            // Only result is reset here. bossInfo is replaced only when tag 34 arrives.
+            // All fields are reset here. bossInfo is set only when tag 34 arrives.
             result = default(bool);
+            ReseterrorCode();
+            __pbn__errorCode = default(int);
+            ResetisOpen();
+            bossInfo = null;
             uint num;
             while ((num = reader.ReadTag()) != 0)
             {
