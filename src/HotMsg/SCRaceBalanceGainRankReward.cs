@@ -11,8 +11,8 @@ namespace HotMsg
         public override int MessageID { get { return 3344; } }
         public int ret { get; set; }
         /// <summary>
-        /// Null means there is no drop, and Encode then omits field 2. Decode does not reset this
-        /// property, so a reused instance keeps the previous drop when field 2 is absent.
+        /// Null means there is no drop, and Encode then omits field 2. Decode resets this
+        /// property, so a reused instance has no drop when field 2 is absent.
         /// </summary>
         public DDropInfo dropInfo { get; set; }
         private bool has__pbn__score;
@@ -58,6 +58,7 @@ namespace HotMsg
         public override void Decode(CodedInputStream reader)
         {
             this.ret = default(int);
+            this.dropInfo = null;
             uint tag = 0;
             while ((tag = reader.ReadTag()) != 0)
             {
