@@ -126,9 +126,15 @@ namespace HotMsg
 
         public override void Decode(CodedInputStream reader)
         {
-            // Only resultCode is reset. assistId, pos and heroId keep their earlier values when
+            // All fields are reset, so assistId, pos and heroId read back as 0 when
             // their tags are absent.
             resultCode = default(int);
+            __pbn__assistId = default(int);
+            has__pbn__assistId = false;
+            __pbn__pos = default(int);
+            has__pbn__pos = false;
+            __pbn__heroId = default(int);
+            has__pbn__heroId = false;
             uint num;
             while ((num = reader.ReadTag()) != 0)
             {
