@@ -57,9 +57,9 @@ namespace HotMsg {
     /// <summary>Clears the value of the "updateUrl" field</summary>
     public void ResetupdateUrl()
     {
-      // Only the flag is cleared and the stored string is kept, so updateUrl still returns the old
-      // value after a reset.
+      // The flag and the stored string are both cleared, so updateUrl returns "" after a reset.
       has__pbn__updateUrl = false;
+      __pbn__updateUrl = null;
     }
     private bool has__pbn__sender;
     private string __pbn__sender;
@@ -84,6 +84,7 @@ namespace HotMsg {
     public void Resetsender()
     {
       has__pbn__sender = false;
+      __pbn__sender = null;
     }
 
     /// <summary>
