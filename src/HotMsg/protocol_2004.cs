@@ -67,11 +67,13 @@ namespace HotMsg
     }
     
     /// <summary>
-    /// funcType is not reset, so a reused instance keeps the previous value when field 2 is absent.
+    /// funcType is reset first, so a reused instance reports 0 and unset when field 2 is absent.
     /// </summary>
     public override void Decode(Google.Protobuf.CodedInputStream reader)
     {
       this.infos.Clear();
+      this.__pbn__funcType = 0;
+      this.ResetfuncType();
       uint tag;
       while((tag = reader.ReadTag()) != 0)
       switch(tag)
