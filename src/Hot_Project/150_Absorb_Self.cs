@@ -138,7 +138,10 @@ namespace Hot_Project
                     var item = BattleUnitHurtAnimParamList[i];
                     HotSingleton<BattleManager>.Instance.battleInfo.battleScene.StartCoroutine(BattleHuman.BattleUnitHurtAnim(item, confImpact));
                 }
-                MatchEffectManager.showSKillEffect(target, confImpact.hitEffect[0], confImpact.delayEffect2, null, null);
+                if (confImpact.hitEffect.Length > 0)
+                {
+                    MatchEffectManager.showSKillEffect(target, confImpact.hitEffect[0], confImpact.delayEffect2, null, null);
+                }
 
                 // The HP bar is refreshed after a fixed 0.6-second wait, so the heal and hurt
                 // numbers play first.
