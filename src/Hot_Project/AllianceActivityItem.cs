@@ -110,8 +110,8 @@ namespace Hot_Project
                     }
                 }
 
-                // Ticking only continues while time remains. When it reaches zero, the plain
-                // status text is shown and updates stop.
+                // Ticking continues while time remains, and for timed phases (status 2 or 3)
+                // after they end, so refreshed info is picked up. Otherwise updates stop.
                 if (cdTime > 0)
                 {
                     IsUpdateTime = true;
@@ -126,8 +126,8 @@ namespace Hot_Project
                 }
                 else
                 {
-                    IsUpdateTime = false;
-                    time.text = status;
+                    IsUpdateTime = mGveActivityInfo != null && mGveActivityInfo.errorCode != -2 && (mGveActivityInfo.gveStatus == 2 || mGveActivityInfo.gveStatus == 3);
+                    time.text = IsUpdateTime ? string.Format(status, TimeHelper.ToTimeText4(0)) : status;
                 }
             }
 		}
