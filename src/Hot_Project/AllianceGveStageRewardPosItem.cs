@@ -124,7 +124,7 @@ namespace Hot_Project
                 }
                 else if (dInfo.exp > 0 && ++bCnt <= max)
                 {
-                    SetItemData(1, 101, dInfo.exp);
+                    SetItemData(101, 101, dInfo.exp);
                 }
                 else if (dInfo.bonus[0] != null)
                 {
