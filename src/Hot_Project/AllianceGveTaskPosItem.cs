@@ -84,7 +84,7 @@ namespace Hot_Project{
 				}
 				return data;
 			}
-			return new AllianceGveTaskPosItem(com);
+			return new AllianceGveTaskPosItem();
 		}
 	}
 }
