@@ -200,7 +200,7 @@ namespace Hot_Project
             var skin = go.GetComponent<MonoSkin>();
             if (skin != null && skin.bindData is AllianceRankItem)
                 return skin.bindData as AllianceRankItem;
-            return new AllianceRankItem(skin);
+            return new AllianceRankItem(go);
         }
     }
     
