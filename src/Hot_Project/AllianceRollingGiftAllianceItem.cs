@@ -225,7 +225,7 @@ namespace Hot_Project
                 float spacingY = -40f;
                 ContentForYou.spacing = new Vector2(spacingX, spacingY);
                 ContentForYou.spacing.Set(spacingX, spacingY);
-                ContentForYou.cellSize.Set(onlySize * AwardItem.GetComponent<RectTransform>().sizeDelta.x, onlySize * AwardItem.GetComponent<RectTransform>().sizeDelta.y);
+                ContentForYou.cellSize = new Vector2(onlySize * AwardItem.GetComponent<RectTransform>().sizeDelta.x, onlySize * AwardItem.GetComponent<RectTransform>().sizeDelta.y);
                 ContentForYou.constraintCount = onlyLine;
 
                 int totalAwardCount = 0;
@@ -302,7 +302,7 @@ namespace Hot_Project
                 }
                 ContentForAlliance.spacing = new Vector2(spacingX, spacingY);
                 ContentForAlliance.spacing.Set(spacingX, spacingY);
-                ContentForAlliance.cellSize.Set(itemScale * AwardItem.GetComponent<RectTransform>().sizeDelta.x, itemScale * AwardItem.GetComponent<RectTransform>().sizeDelta.y);
+                ContentForAlliance.cellSize = new Vector2(itemScale * AwardItem.GetComponent<RectTransform>().sizeDelta.x, itemScale * AwardItem.GetComponent<RectTransform>().sizeDelta.y);
                 ContentForAlliance.constraintCount = constraintCount;              
 
                 for (int i = 0; i < confMail.dropType.Length && i < confMail.dropID.Length && i < confMail.dropNumber.Length; i++)
