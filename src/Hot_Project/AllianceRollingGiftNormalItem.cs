@@ -55,7 +55,7 @@ namespace Hot_Project
              //XXX:content
              Content.spacing = new Vector2(confSell.rewardSpacingX, confSell.rewardSpacingY);
              Content.spacing.Set(confSell.rewardSpacingX, confSell.rewardSpacingY);
-             Content.cellSize.Set(confSell.onlySize * AwardItem.GetComponent<RectTransform>().sizeDelta.x, confSell.onlySize * AwardItem.GetComponent<RectTransform>().sizeDelta.y);
+             Content.cellSize = new Vector2(confSell.onlySize * AwardItem.GetComponent<RectTransform>().sizeDelta.x, confSell.onlySize * AwardItem.GetComponent<RectTransform>().sizeDelta.y);
              Content.constraintCount = confSell.onlyLine;
              //XXX:stocktitle
              this.StockTitle.text = LanguageManager.Instance.GetLanguageText("sell_panel_in_stock_txt_001", stockNum);
