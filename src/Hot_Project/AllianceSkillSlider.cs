@@ -79,9 +79,9 @@ namespace Hot_Project
             var monoSKin = go.GetComponent<MonoSkin>();
             if (monoSKin != null && monoSKin.bindData is AllianceSkillSlider)
                 return monoSKin.bindData as AllianceSkillSlider;
-            // Reached with a null monoSKin when the component is missing. The constructor then
-            // calls SetMonoSkin on null.
-            return new AllianceSkillSlider(monoSKin);
+            // Reached with a null monoSKin when the component is missing. The GameObject
+            // constructor then leaves every field null.
+            return new AllianceSkillSlider(go);
         }
 
         #endregion
@@ -156,6 +156,7 @@ namespace Hot_Project
         public void ClearPower()
         {
             SliderValueImgAnim.Stop();
+            SliderValueImg.DOKill();
             SliderValueBlackImg.sizeDelta = SliderValueImg.sizeDelta = Vector2.zero;
             SliderValueImg2.color = Color.white;
         }
