@@ -3,12 +3,12 @@ using System.Collections.Generic;
 namespace Hot_Project
 {
     /// <summary>
-    /// Groups child steps so they all start together; every item passed to Add is kept only as an
-    /// AnimParam4Recursion, so other step types are stored as null and skipped.
+    /// Groups child steps so they all start together; every item passed to Add is kept as given,
+    /// so any step type can be grouped.
     /// </summary>
     public class AnimParam4Recursion : AnimParamBase, IAddAnimParam
     {
-        private List<AnimParam4Recursion> showOnSame = new List<AnimParam4Recursion>();
+        private List<AnimParamBase> showOnSame = new List<AnimParamBase>();
 
         private IAddAnimParam parent;
 
@@ -24,7 +24,7 @@ namespace Hot_Project
             {
                 for (int i = 0; i < showOnSame.Count; i++)
                 {
-                    AnimParam4Recursion param = showOnSame[i];
+                    AnimParamBase param = showOnSame[i];
                     if (param != null)
                     {
                         // Children are started, not awaited, so this coroutine ends after one
@@ -38,7 +38,7 @@ namespace Hot_Project
 
         public void Add(AnimParamBase data)
         {
-            showOnSame.Add(data as AnimParam4Recursion);
+            showOnSame.Add(data);
         }
 
         public void Clear()
