@@ -618,9 +618,9 @@ namespace Hot_Project
             MonoSkin skin = go.GetComponent<MonoSkin>();
             if (skin != null && skin.bindData is BabylonTowerLevelItemScript2)
                 return skin.bindData as BabylonTowerLevelItemScript2;
-            // With no cached binding, this wraps the skin, which may be null; the constructor then
-            // calls SetMonoSkin on it.
-            return new BabylonTowerLevelItemScript2(skin);
+            // With no cached binding, this wraps the skin; with no skin it returns an unbound
+            // instance.
+            return new BabylonTowerLevelItemScript2(go);
         }
     }
 }
