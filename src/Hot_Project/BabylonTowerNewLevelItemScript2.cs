@@ -256,6 +256,7 @@ namespace Hot_Project {
                         Rect_Score.SetActive(false);
                         Rect_PlayNow.SetActive(false);
                         Rect_Consume.SetActive(true);
+                        HideEnemyItems();
                     }
                     break;
 
@@ -269,7 +270,7 @@ namespace Hot_Project {
                         Rect_Consume.SetActive(true);
                         mask.color = new Color(1F, 1F, 1F, 1F);
                         // Enemy and boss cells are filled only for unlocked floors. Locked and
-                        // passed floors keep whatever cells a previous SetData left showing.
+                        // passed floors hide the pooled cells.
                         SetEnemyItems();
                     }
                     break;
@@ -283,6 +284,7 @@ namespace Hot_Project {
                         Rect_PlayNow.SetActive(false);
                         Rect_Consume.SetActive(true);
                         mask.color = new Color(1F, 1F, 1F, 0.5F);
+                        HideEnemyItems();
                     }
                     break;
             }
@@ -584,6 +586,17 @@ namespace Hot_Project {
         private void ClearEnemyItems()
         {
             m_LevelEnemyItemList.Clear();
+        }
+
+        private void HideEnemyItems()
+        {
+            ClearEnemyItems();
+            foreach (LevelEnemyItemScript cell in _cacheEnemyItems) {
+                cell.gameObject.SetActive(false);
+            }
+            foreach (LevelEnemyItemScript cell in _cacheBossEnemyItems) {
+                cell.gameObject.SetActive(false);
+            }
         }
 
         public void SetGudieObj() {
