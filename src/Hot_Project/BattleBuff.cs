@@ -442,7 +442,7 @@ namespace Hot_Project
 			}
 			if (this.conf.type == 117)
 			{
-				int num14 = this.conf.rate[this.level] * this.TargetHuman.GetConfStar;
+				int num14 = this.conf.rate[this.level - 1] * this.TargetHuman.GetConfStar;
 				return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
 				{
 					num14
