@@ -350,7 +350,7 @@ namespace Hot_Project
             {
                 return;
             }
-            int realAddPower = 0;
+            int realAddPower = power;
             AddPowerNoMovie(realAddPower);
         }
 
