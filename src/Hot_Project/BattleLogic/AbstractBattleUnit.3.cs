@@ -1078,6 +1078,7 @@ namespace Hot_Project.BattleLogic
 					clearBuffEffect(battleBuff);
 					buffs.RemoveAt(i);
 					BattleBuffsDicRemove(battleBuff);
+					i--;
 				}
 			}
 			for (int i = 0; i < buffsScreenCatch.Count; i++)
