@@ -5,6 +5,9 @@ namespace Hot_Project.BattleLogic
 {
     public abstract partial class AbstractBattleUnit
     {
+        // Set only for the world boss follow-up hit, whose damage already went through resistance.
+        private bool skipDamageResistance;
+
         // 受到伤害
         public virtual void Hurt(HurtParam hurtParam)
         {
@@ -20,7 +23,8 @@ namespace Hot_Project.BattleLogic
             int damageOri = hurtParam.damage;
             // Damage resistance runs first and changes damage by ref, so every later check,
             // including the zero-damage exit, sees the reduced value.
-            var damageResistanceBuffAr = Impact406_DamageResistanceBuff.getInstance().Execute(this, ref damageOri);
+            var damageResistanceBuffAr = skipDamageResistance ? null : Impact406_DamageResistanceBuff.getInstance().Execute(this, ref damageOri);
+            skipDamageResistance = false;
             hurtParam.damage = damageOri;
             if (damageResistanceBuffAr != null)
             {
@@ -80,8 +84,9 @@ namespace Hot_Project.BattleLogic
 
                     // 不可被观察有，接着受伤
                     hurtParam.isFirstWorldBoss = false;
-                    // The recursive call runs the full hurt logic with the shared damage and puts
-                    // its own child anim param under this one.
+                    // The recursive call runs the hurt logic, without applying damage resistance
+                    // again, with the shared damage and puts its own child anim param under this one.
+                    skipDamageResistance = true;
                     Hurt(hurtParam);
 
                     // 移除死亡的观察者
