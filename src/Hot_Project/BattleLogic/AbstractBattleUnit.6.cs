@@ -449,9 +449,10 @@ namespace Hot_Project.BattleLogic
 
                         if (item.TriggerVanishOrAtkSkillAnimParam != null)
                         {
-                            // The anim param is recreated for each buff that triggers, so only the
-                            // last triggering buff's animation remains.
-                            TriggerSkill4VanishOrAtkAnimParam = new TriggerSkillAnimParam();
+                            // The anim param is shared by every buff that triggers this round, so
+                            // each triggering buff's animation is kept.
+                            if (TriggerSkill4VanishOrAtkAnimParam == null)
+                                TriggerSkill4VanishOrAtkAnimParam = new TriggerSkillAnimParam();
                             if (TriggerSkill4VanishOrAtkAnimParam.BattleSkillDoEffectAnimParams == null)
                                 TriggerSkill4VanishOrAtkAnimParam.BattleSkillDoEffectAnimParams = new List<BattleSkillDoEffectAnimParam>();
 
@@ -460,7 +461,8 @@ namespace Hot_Project.BattleLogic
                         }
                         else if (item.Impact279AnimParam != null)
                         {
-                            TriggerSkill4VanishOrAtkAnimParam = new TriggerSkillAnimParam();
+                            if (TriggerSkill4VanishOrAtkAnimParam == null)
+                                TriggerSkill4VanishOrAtkAnimParam = new TriggerSkillAnimParam();
                             if (TriggerSkill4VanishOrAtkAnimParam.Impact279AnimParams == null)
                                 TriggerSkill4VanishOrAtkAnimParam.Impact279AnimParams = new List<Impact279AnimParam>();
 
