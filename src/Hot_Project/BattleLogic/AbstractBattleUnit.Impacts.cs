@@ -144,9 +144,10 @@ namespace Hot_Project.BattleLogic
 						}
 						// The incoming buff replaces every buff of its group, so the stacking
 						// branches above must copy counters from the old buff before it is dropped
-						// here; removing an entry without stepping i back means the element
-						// shifted into slot i is not examined in this pass.
+						// here; i is stepped back after each removal so the element shifted into
+						// slot i is still examined in this pass.
 						this.buffs.RemoveAt(i);
+						i--;
 						this.BattleBuffsDicRemove(battleBuff);
 						if (this.buffsDic.ContainsKey(battleBuff.getConf().sn))
 						{
@@ -206,16 +207,16 @@ namespace Hot_Project.BattleLogic
 						}
 					}
 				}
-				// The layer change lists were rebuilt from resist buffs only at the start; buffs
-				// of other groups are registered here, and the new buff is registered just before
-				// it is added.
-				for (int k = 0; k < this.buffs.Count; k++)
+			}
+			// The layer change lists were rebuilt from resist buffs only at the start; the
+			// remaining buffs are registered here, and the new buff is registered just before
+			// it is added.
+			for (int k = 0; k < this.buffs.Count; k++)
+			{
+				BattleBuff buff = this.buffs[k];
+				if (conf.buffGroup == 0 || buff.getConf().buffGroup != conf.buffGroup)
 				{
-					BattleBuff buff = this.buffs[k];
-					if (buff.getConf().buffGroup != conf.buffGroup)
-					{
-						this.CheckBuff4BuffLayerChgDic(buff);
-					}
+					this.CheckBuff4BuffLayerChgDic(buff);
 				}
 			}
 			if (b.isDot())
