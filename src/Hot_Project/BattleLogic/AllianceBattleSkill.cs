@@ -130,15 +130,18 @@ namespace Hot_Project.BattleLogic
                         var target = targetss[j];
                         // position counts from 0 within this impact's targets. Half-damage target
                         // types use it to give full damage only to index 0.
+                        skillEffectEnemyParam = null;
                         skillEffectEnemy(target, confSkill, impactEnemy, targetEnemy, level, targetIndex++, targetss.Count);
                         if (doEffectParam.battleAllianceSkillEffectEnemys == null)
                         {
                             doEffectParam.battleAllianceSkillEffectEnemys = new List<BattleAllianceSkillEffectEnemyAnimParam>();
                         }
                         // skillEffectEnemy can return early without building a new param. In that
-                        // case this adds the previous target's param again, or null if no param
-                        // has been built yet.
-                        doEffectParam.battleAllianceSkillEffectEnemys.Add(skillEffectEnemyParam);
+                        // case nothing is added for this target.
+                        if (skillEffectEnemyParam != null)
+                        {
+                            doEffectParam.battleAllianceSkillEffectEnemys.Add(skillEffectEnemyParam);
+                        }
                     }
                 }
             }
