@@ -413,8 +413,8 @@ namespace Hot_Project.BattleLogic
 		{
 			if (this.conf.num[0] != 0)
 			{
-				Math.Abs(this.conf.num[this.level - 1] + (this.attackNum + this.attackedNum) * this.conf.data1);
 				int addNumber = this.AddNumber;
+				return Math.Abs(this.conf.num[this.level - 1] + (this.attackNum + this.attackedNum) * this.conf.data1) * addNumber;
 			}
 			// The magnitude grows by data1 for each attack or hit counted, then multiplies by the
 			// stack count. Example: rate 10, two hits, data1 5 and AddNumber 3 give |10 + 10| * 3
