@@ -411,7 +411,7 @@ namespace Hot_Project.BattleLogic
                                 };
                                 _t.Hurt(_hurtParam);
                                 int _realDamage = _hurtParam.realDamage;
-                                damage = _hurtParam.playAnimDamage;
+                                int _playAnimDamage = _hurtParam.playAnimDamage;
                                 impactAnimParam.shareBuff = hit;
                                 if (impactAnimParam.sharedDamages == null)
                                 {
