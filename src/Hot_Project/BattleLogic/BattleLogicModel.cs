@@ -2247,6 +2247,7 @@ namespace Hot_Project.BattleLogic
                     useSkillHurtHp(hero);
                     if (useSkillHurtHpParam != null)
                     {
+                        usedRealms.Add(hero.getRealMId(), null);
                         if (checkRealMSkill2Param == null)
                         {
                             checkRealMSkill2Param = new AnimParam4SameTimeShow();
@@ -2263,6 +2264,7 @@ namespace Hot_Project.BattleLogic
                     useSkillHurtHp(enemy);
                     if (useSkillHurtHpParam != null)
                     {
+                        usedRealms.Add(enemy.getRealMId(), null);
                         if (checkRealMSkill2Param == null)
                         {
                             checkRealMSkill2Param = new AnimParam4SameTimeShow();
@@ -2678,6 +2680,7 @@ namespace Hot_Project.BattleLogic
             useFamilyForEnemyParam.Clear();
             updateEnemyRealm();
             familyTeamEnemyDic.Clear();
+            _memberEnemyCount.Clear();
             superElementRelationEnemyDic.Clear();
             if (!hasFamily)
             {
