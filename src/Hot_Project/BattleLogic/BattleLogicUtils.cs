@@ -1536,7 +1536,7 @@ namespace Hot_Project.BattleLogic
 				int chance = battleBuff.getConf().data1*battleBuff.getLevel();
 				if (chance > battleBuff.getConf().data2)
 				{
-					chance = battleBuff.getConf().data1;
+					chance = battleBuff.getConf().data2;
 				}
 				if (isHit(model, chance, model.rand, BattleRandomType.RANDOM_BEBOUND, h.getConfId()))
 				{
