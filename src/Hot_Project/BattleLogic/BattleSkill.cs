@@ -2961,6 +2961,7 @@ public class BattleSkill
                 // Each sharer other than t is hurt here. t takes its share in the normal hit
                 // below.
                 playAnimDamage /= haveShareBuffUnits.Count;
+                int sharedDamage = playAnimDamage;
                 HotLog.Info("#伤害# 分摊伤害处理,分摊后伤害值:{0},一共{1}个人分摊", playAnimDamage, haveShareBuffUnits.Count);
                 var isMinionAttack = Mine.isMinion();
                 int nextShareRealDamage;
@@ -2977,7 +2978,7 @@ public class BattleSkill
                         };
                         nextShareUnit.Hurt(param);
                         nextShareRealDamage = param.realDamage;
-                        playAnimDamage = param.playAnimDamage;
+                        playAnimDamage = sharedDamage;
                         immediateHurtSkillAnimParam.HurtAnimParamList.Add(nextShareUnit.MBattleUnitHurtAnimParam);
                         immediateHurtSkillAnimParam.shareBuff = shareBuff;
                         if (immediateHurtSkillAnimParam.SharedDamages == null) {
