@@ -155,7 +155,7 @@ namespace Hot_Project.BattleLogic
                         Item333List.Add(item333);
                     }
                     // With enough buffs, every unit counts as handled, even ones that resisted.
-                    handledBattleUnitList = friendList;
+                    handledBattleUnitList = new List<AbstractBattleUnit>(friendList);
                 }
                 else
                 {
