@@ -404,16 +404,16 @@ namespace Hot_Project.BattleLogic
 
 			public bool match(AbstractBattleUnit t, int data2, int data3, BattleLogicModel model)
 			{
-				// Returns true when at least one friend has a minion.
+				// Returns true when every friend has a minion. An empty friend list gives false.
 				List<AbstractBattleUnit> friends = t.getFriends();
 				for (int i = 0; i < friends.Count; i++)
 				{
-					if (friends[i].getMinionList().Count > 0)
+					if (friends[i].getMinionList().Count == 0)
 					{
-						return true;
+						return false;
 					}
 				}
-				return false;
+				return friends.Count > 0;
 			}
 		}
 
