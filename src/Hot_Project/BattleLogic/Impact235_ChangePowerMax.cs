@@ -102,6 +102,7 @@ namespace Hot_Project.BattleLogic
                 // Indexes outside the list clamp to the first or last entry.
                 if (tunarJiaSuDegree < 0)
                 {
+                    tunarJiaSuDegree = 0;
                     target.SetMaxPower(GameConstants.powerAddSpeed[0]);
                 }
                 else if (tunarJiaSuDegree >= GameConstants.powerAddSpeed.Count)
