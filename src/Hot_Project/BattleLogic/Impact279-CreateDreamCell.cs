@@ -39,10 +39,14 @@ namespace Hot_Project.BattleLogic
                         candidates.Add(gridItem);
                     }
                 }
-                // With no eligible cell left the call returns null. Cells converted on earlier
-                // passes stay converted in the model, but no anim param is returned for them.
+                // With no eligible cell left the loop stops. The call returns null only when no
+                // cell was converted; otherwise the anim param covers the cells converted so far.
                 if (candidates == null)
-                    return null;
+                {
+                    if (gridItems.Count == 0)
+                        return null;
+                    break;
+                }
                 if (candidates != null)
                 {
                     // Draws an index in the candidate range from the battle random source, tagged
