@@ -60,11 +60,12 @@ namespace Hot_Project.BattleLogic
             }
 
             List<int> addIndexs = new List<int>(); //真正增加的index
-            // Indices are sorted ascending before use; godFatherIds keeps its removal order.
+            // Indices are sorted ascending before use; godFatherIds is reversed to stay aligned with them.
             BattleLogicUtils.Sort(removeMinionIndexs, (a, b) =>
             {
                 return a.CompareTo(b);
             });
+            godFatherIds.Reverse();
             // Adds one new minion of the data1 type for each removed one.
             for (int i = 0; i < removeMinionIndexs.Count; i++)
             {
