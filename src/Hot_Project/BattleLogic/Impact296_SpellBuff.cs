@@ -331,7 +331,7 @@ namespace Hot_Project.BattleLogic
                         impact296AnimParam.sameTimeShow.Add(t);
                         // Each remaining minion makes one random pick from the opponents, so one
                         // enemy can be picked several times.
-                        for (int i = 0; i < minionLeftAmount; i++)
+                        for (int i = 0; i < minionLeftAmount && enemies.Count > 0; i++)
                         {
                             // With no living opponents there is nothing to pick from here.
                             int randIndex = model.rand.nextInt(model, enemies.Count, BattleRandomType.RANDOM_One_Enemy);
