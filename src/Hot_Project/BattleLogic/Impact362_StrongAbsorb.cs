@@ -72,6 +72,7 @@ namespace Hot_Project.BattleLogic
                             damage = hurtParam.playAnimDamage,
                             playDamage = hurtParam.realDamage,
                             confImpact = allCureToDamageDebuffBuff.getConf(),
+                            hurtTarget = BattleUnitSnapshot.Allocate(startBattleUnit),
                             BattleUnitHurtAnimParam = startBattleUnit.MBattleUnitHurtAnimParam
                         };
                     }
@@ -91,6 +92,7 @@ namespace Hot_Project.BattleLogic
                             damage = hurtParam.playAnimDamage,
                             playDamage = hurtParam.realDamage,
                             confImpact = battleBuff.getConf(),
+                            hurtTarget = BattleUnitSnapshot.Allocate(startBattleUnit),
                             BattleUnitHurtAnimParam = startBattleUnit.MBattleUnitHurtAnimParam
                         };
                     }
