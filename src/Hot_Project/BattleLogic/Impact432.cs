@@ -37,7 +37,8 @@ namespace Hot_Project.BattleLogic
 				BattleBuff buff = battleBuffList[i];
 				if (buff != null)
 				{
-					if (infiniteSubType == InfiniteSubType.EFFECT_THREE || infiniteSubType == InfiniteSubType.EFFECT_FOUR)
+					if ((infiniteSubType == InfiniteSubType.EFFECT_THREE || infiniteSubType == InfiniteSubType.EFFECT_FOUR)
+						&& buff.getConf() != null && buff.getConf().data1 == (int) infiniteSubType)
 					{
 						// 只特定回合释放 
 						if (!buff.canTakeEffectThisRound(model))
