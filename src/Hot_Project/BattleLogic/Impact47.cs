@@ -105,12 +105,8 @@ namespace Hot_Project.BattleLogic
                                 }
                                 mBattleImpact47AnimParam.SameTimeShow.Add(obj);
                             }
-                            // On the live-caster path, StartHuman and BuffGet are never set, so
-                            // the animation gets no snapshot.
-                            break;
                         }
-                        // Only a caster that is missing or dead reaches here, and realCut is 0 on
-                        // this path.
+                        // Both paths reach here; realCut is 0 when the caster is missing or dead.
                         mBattleImpact47AnimParam.StartHuman = BattleUnitSnapshot.Allocate(startHuman);
                         mBattleImpact47AnimParam.BuffGet = realCut;
                         AbstractBattleUnit obj2 = startHuman;
