@@ -285,6 +285,12 @@ namespace Hot_Project.BattleLogic
                 BattleBuff buff = truelyClearBuff[i];
 
                 target.clearBuffAction(buff);
+                if (buff.conf.type == (int)ImpactType.Impact328_EnhanceDragonSlayerBuff)
+                {
+                    object impact328AnimParam = Impact328_EnhanceDragonSlayerBuffTransfer.getInstance().ExecuteClearEnhanceDragonSlayerBuff(target, model, buff);
+                    if (impact328AnimParam != null)
+                        anim.sameTimeShow.Add(impact328AnimParam);
+                }
             }
 
             AnimParam4Buffs animParam4 = new AnimParam4Buffs();
