@@ -43,8 +43,9 @@ namespace Hot_Project.BattleLogic
 
             int minionCount=minionList.Count;
             bool isDemonInMinion=false;
-            // The loop runs backwards so that removeMinion(i) does not shift the indexes still
-            // waiting to be checked.
+            List<BattleMinion> removeList=new List<BattleMinion>();
+            // The destroyed demons stay in the list until rule 554 has seen them, and are then
+            // removed as objects, since the skill below may change the list.
             for (int i = minionCount-1; i >= 0; --i)
             {
                 BattleMinion minion=minionList[i];
@@ -56,7 +57,7 @@ namespace Hot_Project.BattleLogic
                     // animation param is filled in when it is read.
                     minion.ClearMinion();
                     minion.BattleUnitDead(true);
-                    target.removeMinion(i);
+                    removeList.Add(minion);
                     isDemonInMinion=true;
                     if (minion.MBattleUnitDeadAnimParam != null)
                     {
@@ -100,6 +101,10 @@ namespace Hot_Project.BattleLogic
                     {
                         animParam.SameTimeShow.Add(param554);
                     }
+            }
+            for (int j = 0; j < removeList.Count; ++j)
+            {
+                minionList.Remove(removeList[j]);
             }
 
             // return
