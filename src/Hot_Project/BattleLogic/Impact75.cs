@@ -43,11 +43,11 @@ namespace Hot_Project.BattleLogic
 
             if (isSuccess)
             {
-                // The snapshot is taken from t, not mine, so the animation syncs and ghosts
-                // whichever unit t is.
+                // The snapshot is taken from mine, so the animation syncs and ghosts the
+                // revived unit.
                 return new Impact75AnimParam()
                 {
-                    Mine = BattleUnitSnapshot.Allocate(t)
+                    Mine = BattleUnitSnapshot.Allocate(mine)
                 };
             }
             return null;
