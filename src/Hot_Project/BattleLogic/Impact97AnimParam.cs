@@ -84,7 +84,7 @@ namespace Hot_Project.BattleLogic
                     // though the skill and simultaneous animations still run.
                     if (item == null)
                     {
-                        return;
+                        break;
                     }
                     HotSingleton<BattleManager>.Instance.battleInfo.battleScene.StartCoroutine(item.ExecuteAnim());
                 }
