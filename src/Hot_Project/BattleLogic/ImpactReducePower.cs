@@ -37,7 +37,7 @@ namespace Hot_Project.BattleLogic
 			{
 				isDodged = BattleLogicUtils.isDodgedNew(model, target, mine, -1);
 			}
-			int skillLevel = target.getSkillLevel();
+			int skillLevel = mine.getSkillLevel();
 			// Last argument true when both units are on the same side. A failed check returns a
 			// shared animation object from BattleLogicUtils instead of a new one.
 			if (!BattleLogicUtils.CheckTargetImpactSuccess(model, mine, confImpact, target, isDodged, target.isMonster() == mine.isMonster(), false, skillLevel))
