@@ -440,9 +440,9 @@ namespace Hot_Project.BattleLogic
         public SkillToKillAllEnemy(ConfBreakThroughCondition confCondition, BattleLogicModel model, AbstractBattleUnit hero)
         {
             this.confCondition = confCondition;
-            // The existence test uses data1 as the key, but the add uses the hero's config id. If
-            // those differ and the key already exists, Add throws.
-            if (!model.task_SkillToKillAllEnemy.ContainsKey(confCondition.data1))
+            // Keyed by the hero's config id, which must equal data1, and added only once per key.
+            if (!model.task_SkillToKillAllEnemy.ContainsKey(hero.getConfId()) &&
+                hero.getConfId() == confCondition.data1)
             {
                 Param param = new Param
                 {
