@@ -86,12 +86,13 @@ namespace Hot_Project
         public Dictionary<int, int> _memberEnemyCount = new Dictionary<int, int>();
         /// <summary>
         /// Rebuilds hero family groups and applies family buffs. With families off it clears the
-        /// groups and returns. _memberHeroCount is never cleared here, so a second call adds on top
-        /// of the earlier counts.
+        /// groups and returns. _memberHeroCount is cleared here too, so a second call starts again
+        /// from zero.
         /// </summary>
         public void UpdateHeroFamily()
         {
             FamilyTeamHeroDic.Clear();
+            _memberHeroCount.Clear();
             if (!HotSingleton<BattleServerModel>.Instance.HasFamily)
             {
                 return;
@@ -144,6 +145,7 @@ namespace Hot_Project
             UpdateEnemyRealm();
 
             FamilyTeamEnemyDic.Clear();
+            _memberEnemyCount.Clear();
             if (!HotSingleton<BattleServerModel>.Instance.HasFamily)
             {
                 return;
@@ -1348,9 +1350,9 @@ namespace Hot_Project
         private void UpdateEnemyWeakPointWithLogic()
         {
             var initEvt = Match3Manager.InitEvent;
-            // Reads InitEvent without null checks; only the weak point parameter itself may be
-            // null.
-            if (initEvt.beginRoundAnimParam.refreshEnemyAnimParam.updateEnemyWeakPointAnimparam == null)
+            // Returns early when InitEvent, any parameter on the way, or the weak point parameter
+            // itself is null.
+            if (initEvt?.beginRoundAnimParam?.refreshEnemyAnimParam?.updateEnemyWeakPointAnimparam == null)
                 return;
             var pos = initEvt.beginRoundAnimParam.refreshEnemyAnimParam.updateEnemyWeakPointAnimparam.weakPointPos[0];
             for (int i = 0; i < enemies.Count; i++)
@@ -2065,12 +2067,12 @@ namespace Hot_Project
                 // Logic enemy indices are 0-based and view positions are 1-based.
                 var enmyTarget = fightData.enemys[0] + 1;
                 var enemy = GetEnemy(enmyTarget);
-                // After the error log, a missing enemy still throws on the next line.
+                // A missing enemy is logged and the soldier moves to the no-target height.
                 if (enemy == null)
                 {
                     HotLog.Error("怪物找不到??{0}", fightData.enemys[0] + 1);
                 }
-                targetY = enemy.getAttackY();
+                targetY = enemy != null ? enemy.getAttackY() : dispearY;
             }
 
             m.PlayMove(OnArrivedCallBack, targetY, !fightData.notarget);
@@ -2379,7 +2381,7 @@ namespace Hot_Project
 
                     if (!param.battleSkillDoEffectAnimParam.NotShowAnim)
                     {
-                        bool attackActionEnd = false;
+                        bool attackActionEnd = curAtkEnemy == null;
 
                         BattleEnemy e = curAtkEnemy;
                         e?.attackAction(() =>
@@ -2389,10 +2391,10 @@ namespace Hot_Project
                         });
                         HeroBattleSkill t = HeroBattleSkill.GetOneHeroBattleSkill(param.battleSkillDoEffectAnimParam);
 
-                        Transform tans = e.GetTransform();
+                        Transform tans = e?.GetTransform();
                         ConfSkill confSkill = param.battleSkillDoEffectAnimParam.confSkill;
-                        // Uses e without a null check, even though e may be null above.
-                        if (confSkill.gatherEffect > 0)
+                        // The gather effect is shown only when e is present.
+                        if (confSkill.gatherEffect > 0 && e != null)
                         {
                             MatchEffectManager.showSKillEffect(e, confSkill.gatherEffect);
                         }
@@ -3162,6 +3164,7 @@ namespace Hot_Project
                     if (param.isBattleEnd)
                     {
                         HotSingleton<BattleManager>.Instance.finishBattle(true, null);
+                        yield break;
                     }
                     else
                     {
