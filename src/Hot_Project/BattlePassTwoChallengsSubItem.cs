@@ -86,12 +86,13 @@ namespace Hot_Project
         }
 
         /// <summary>
-        /// Only Awake is run here; Update, OnDisable and Start are never called from the code
-        /// shown.
+        /// Awake is run here and Update on every skin update; OnDisable and Start are never
+        /// called from the code shown.
         /// </summary>
         public void AfterSetMonoSkin()
         {
             Awake();
+            monoSkin.OnUpdateEvent += Update;
             monoSkin.OnDestoryEvent += OnDestroy;
         }
 
