@@ -227,6 +227,11 @@ namespace Hot_Project
         {
             int levelId = initInfo.levelID;
             LogUtil.LogInfo("预加载资源");
+            if (_c != null)
+            {
+                UnityUtil.StopCoroution(_c);
+                _c = null;
+            }
             onFinished = _onFinish;
             onProgressChange = _onProgress;
             onDownloadProgress = downloadProgress;
@@ -272,10 +277,11 @@ namespace Hot_Project
                 needLoadAssetsItemList.Add(attachNeedLoadAssetsItem);
             }
 
-            // These run after the spine snapshot above but before the particle and audio snapshots
-            // below. Whatever they add to those two dictionaries is included in this download.
+            // These run after the spine snapshot above, which is taken again after them, and before
+            // the particle and audio snapshots below. What they add to all three is downloaded.
             ValhallaLoadRes(levelId);
             SuperElementQuestLevelLoadRes(levelId);
+            spineEnemyNeedLoadAssetsItem.FileNames = SkillSpineDic.Keys.ToList();
 
             NeedLoadAssetsItem screenNeedLoadAssetsItem = NeedLoadAssetsItem.GetOne();
             screenNeedLoadAssetsItem.AssetType = AssetType.Texture;
@@ -383,6 +389,7 @@ namespace Hot_Project
 
             ValhallaLoadRes(levelId);
             SuperElementQuestLevelLoadRes(levelId);
+            spineEnemyNeedLoadAssetsItem.FileNames = SkillSpineDic.Keys.ToList();
 
             NeedLoadAssetsItem screenNeedLoadAssetsItem = NeedLoadAssetsItem.GetOne();
             screenNeedLoadAssetsItem.AssetType = AssetType.Texture;
@@ -1577,7 +1584,7 @@ namespace Hot_Project
             // Returned numbers all go to the commonSkin list, whatever skin they were borrowed
             // under. After DestroyDamageUIDic empties the dictionary, returned numbers are only
             // hidden and not pooled.
-            if (DamageUIDic.Count > 0)
+            if (DamageUIDic.ContainsKey(DamageUI.commonSkin))
             {
                 DamageUIDic[DamageUI.commonSkin].Add(item);
             }
