@@ -402,18 +402,19 @@ namespace Hot_Project
                 // _nextEventTime is -1 before the first event, so the first gap is measured from
                 // -1 s.
                 float lastEventTime = _nextEventTime;
-                // Raw eventTime is in milliseconds and is shifted back by the offset from the
-                // latest squeeze, so a later short gap keeps its spacing after a capped one.
+                // Raw eventTime is in milliseconds and is shifted back by the offset of every
+                // squeeze so far, so a later short gap keeps its spacing after a capped one.
                 float eventTime = _nextResultEvent.eventTime / 1000f - _fixTime;
                 // Gaps longer than MaxDuration (15 s) are squeezed so replay never idles for long.
                 // Example: previous scheduled time 10 s, next raw time 40 s gives a 30 s gap, so
                 // _fixTime becomes 15 and the event plays at 25 s.
                 if (eventTime - lastEventTime > MaxDuration)
                 {
-                    // _fixTime is replaced, not added to, each time a gap is capped, so it only
-                    // holds the offset from the most recent squeeze.
-                    _fixTime = (eventTime - lastEventTime - MaxDuration);
-                    _nextEventTime = eventTime - _fixTime;
+                    // _fixTime is added to each time a gap is capped, so it holds the total
+                    // offset from every squeeze so far.
+                    float squeeze = eventTime - lastEventTime - MaxDuration;
+                    _fixTime += squeeze;
+                    _nextEventTime = eventTime - squeeze;
                 }
                 else
                 {
