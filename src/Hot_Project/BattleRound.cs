@@ -113,7 +113,9 @@ namespace Hot_Project
         private void handleOnShowOneFinished(string str)
         {
             this.gameObject.SetActive(false);
-            EventHelper.Instance.Do(callBack);
+            Action pending = callBack;
+            callBack = null;
+            EventHelper.Instance.Do(pending);
         }
     }
 }
