@@ -251,10 +251,10 @@ namespace Hot_Project
                         hero.rank = heroInfo.Dhero.rank;
                         hero.soldierSn = trrop.ConfTroops.sn;
                         hero.level = heroInfo.HeroLevel;
-                        // The slot index is offset by one here, so slot 1 is recorded as position
-                        // 2 and slot 5 as position 6. The server-team branch copies the position
+                        // The slot number is recorded as the position, so slot 1 is position 1
+                        // and slot 5 is position 5. The server-team branch copies the position
                         // unchanged.
-                        hero.position = i + 1;
+                        hero.position = i;
                         hero.soldierLevel = trrop.Level;
                         // The starting hp is stored as endHp. It is overwritten later by
                         // SetHerosHp or SetHeroesHp once the battle reports real values.
@@ -287,8 +287,8 @@ namespace Hot_Project
                 LogUtil.LogError("重复发送消息。已经在战斗中");
                 return;
             }
-            // For stage battles the ident is checked only when result is true. The setup block
-            // below runs in both cases.
+            // For stage battles the ident is checked only when result is true. A false result
+            // returns before the setup block below.
             if (obj.result)
             {
                 if (obj.ident != Ident)
@@ -296,6 +296,10 @@ namespace Hot_Project
                     HotLog.Error("识别码不一致,本地:{0},服务端发送的:{1}", Ident, obj.ident);
                     return;
                 }
+            }
+            else
+            {
+                return;
             }
             {
                 HotSingleton<BattleManager>.Instance.EnemySkillRate = obj.enemySkillRate;
