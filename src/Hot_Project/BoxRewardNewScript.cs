@@ -54,8 +54,7 @@ namespace Hot_Project
         public GameObject ArtifactItem;
         public GameObject GameButton_EffectBg;
         /// <summary>
-        /// Never assigned in the shown code, so OnTweenToPos depends on it being set elsewhere
-        /// before more than four items are shown.
+        /// Created by OnTweenToPos for each scroll step once more than four items are shown.
         /// </summary>
         private Sequence mScoreSequence;
         public MonoSkin monoSkin;
@@ -293,8 +292,9 @@ namespace Hot_Project
                     m.FillData((int)dropInfo.bonus[i].amountType, dropInfo.bonus[i].amount);
                     ConfItem item = ConfItem.Get(dropInfo.bonus[i].amountType);
                     m.StopAnimation();
-                    // A material id missing from config makes item null and this line throws.
-                    SoundManager.Instance.PlaySound(CommonUtil.GetItemStarSound(item.star));
+                    // A material id missing from config makes item null, so no star sound plays.
+                    if (item != null)
+                        SoundManager.Instance.PlaySound(CommonUtil.GetItemStarSound(item.star));
                 }
                 else if (dropInfo.bonus[i].type == (int)ItemType.ItemTypeHero)//武将
                 {
@@ -366,10 +366,13 @@ namespace Hot_Project
             GameButton_EffectBg.SetActive(false);
         }
         private void OnTweenToPos(int index){
+            if(index > 4 && mScoreSequence.IsActive())
+                mScoreSequence.Kill(true);
             float x = Rect_RewardsContentRect.anchoredPosition.x;
             // The first four cells fit without scrolling; the fifth jumps to a fixed offset and
             // each later one slides 190 to the left.
             if(index > 4){
+                mScoreSequence = DOTween.Sequence();
                 if(index == 5){
                     mScoreSequence.Append(DOTween.To((value)=>{ 
                         Rect_RewardsContentRect.anchoredPosition = new Vector2(value, Rect_RewardsContentRect.anchoredPosition.y);

@@ -54,6 +54,7 @@ namespace DG.Tweening {
         public static T Play<T>(this T t) where T : Tween { return t; }
         public static void Kill(this Tween t, bool complete = false) { t.killed = true; }
         public static bool IsPlaying(this Tween t) { return false; }
+        public static bool IsActive(this Tween t) { return t != null && !t.killed; }
     }
 
     // The DO... shortcuts on engine objects: each sets the end value at once.
