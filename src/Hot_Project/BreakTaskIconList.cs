@@ -110,6 +110,7 @@ namespace Hot_Project
                     // are not shown.
                     if (nx < items.Count)
                     {
+                        items[nx].gameObject.SetActive(true);
                         items[nx].SetItemData(confData);
                     }
                     else
@@ -124,7 +125,7 @@ namespace Hot_Project
                 }
 
             }
-            // Slots from nx on are hidden; filled slots are not re-activated here.
+            // Slots from nx on are hidden; filled slots are activated when filled above.
             for (int i = nx; i < items.Count; i++)
             {
                 items[i].gameObject.SetActive(false);
