@@ -65,7 +65,7 @@ namespace Hot_Project
             {
                 return skin.bindData as BuffImage;
             }
-            return new BuffImage(skin);
+            return new BuffImage(go);
         }
 
         public void SetRoundText(int round)
