@@ -448,9 +448,9 @@ namespace Hot_Project
         {
             Image_Act.sprite = HotSingleton<ChampionshipModel>.Instance.ChampionShipData.ActImage;
             var rank = this.ChampionRoomData.rank;
-            // The badge image is shown only for ranks below 4. Ranks 1 to 3 each get their own
+            // The badge image is shown only for ranks 1 to 3. Ranks 1 to 3 each get their own
             // frame sprite and font material.
-            Image_Rank.gameObject.SetActive(rank < 4);
+            Image_Rank.gameObject.SetActive(rank >= 1 && rank < 4);
             if (rank == 1)
             {
                 Image_Rank.sprite = ReplaceAssetManager.LoadSprite(IconType.RankItem, "Ui_rank_frame_003");
