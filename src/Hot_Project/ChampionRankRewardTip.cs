@@ -64,8 +64,8 @@ namespace Hot_Project
 
         #region 基础方法
         /// <summary>
-        /// Not a MonoBehaviour, so this does not run unless a caller invokes it; until then
-        /// Rect_Item stays null and CreateAwardItem has no prefab to instantiate.
+        /// Not a MonoBehaviour, so this does not run by itself; CreateAwardItem runs it while
+        /// Rect_Item is still null.
         /// </summary>
         void Awake()
         {
@@ -127,6 +127,8 @@ namespace Hot_Project
         }
         private void CreateAwardItem(GameObject content, int type, int itemId, int itemNum, float scale)
         {
+            if (Rect_Item == null)
+                Awake();
             ChampionReward _championReward = ChampionReward.GetByComponent(UGUIHelper.AddChild(content, Rect_Item));
             // Reward items in the popup play no fade or scale animation, hide their frame, and are
             // shrunk by the given scale (0.6 from UpdateView).
