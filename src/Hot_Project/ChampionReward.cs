@@ -316,9 +316,10 @@ namespace Hot_Project
             if (isAlpha)
             {
                 // The zero-duration fades snap the icon and group to invisible before the group
-                // fades in over half a second. The icon's own alpha is left at zero.
+                // fades in over half a second. The icon's own alpha fades back to one alongside it.
                 Image_ItemIcon.DOFade(0, 0);
                 Canvas_ItemCanvasGroup.DOFade(0, 0);
+                Image_ItemIcon.DOFade(1, 0.5f);
                 Text_ItemNum.DOFade(1, 0.5f);
                 Canvas_ItemCanvasGroup.DOFade(1, 0.5f);
             }
