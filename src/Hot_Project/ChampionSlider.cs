@@ -228,6 +228,10 @@ namespace Hot_Project
                 }
                 Transform itemObj = null;
 
+                if (ItemPools.ContainsKey(instanceID))
+                {
+                    ItemPools[instanceID].RemoveAll(t => t == null);
+                }
                 if (ItemPools.ContainsKey(instanceID) && ItemPools[instanceID].Count > 0)
                 {
                     itemObj = ItemPools[instanceID][0];
@@ -256,16 +260,16 @@ namespace Hot_Project
                     itemObj.gameObject.SetActive(false);
                     count += 1;
                     DoShakeAni();
-                    if (count >= flyItemNum)
-                    {
-                        complete?.Invoke();
-                    }
-                    else if (count == 1)
+                    if (count == 1)
                     {
                         if (first != null)
                         {
                             first();
                         }
+                    }
+                    if (count >= flyItemNum)
+                    {
+                        complete?.Invoke();
                     }
                 });
             }
