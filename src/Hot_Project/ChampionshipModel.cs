@@ -421,7 +421,12 @@ namespace Hot_Project
             }
 
 
-            var maxValue = GetRewardList(sliderScore).Last();
+            var rewardList = GetRewardList(sliderScore);
+            if (rewardList == null)
+            {
+                return;
+            }
+            var maxValue = rewardList.Last();
             var upNum = GetUpNum(sliderScore);
             // Fraction within the current segment. Example: segment [100,200] with no segment
             // passed gives upNum 0, so score 150 gives 150/200 = 0.75. A segment whose end equals
