@@ -87,16 +87,14 @@ namespace Hot_Project
             if (Directory.Exists(filePath))
             {
                 DirectoryInfo directoryInfo = new DirectoryInfo(filePath);
-                // All subdirectories are searched, but files are then loaded from the top folder
-                // by name only, so an example in a subfolder is looked up at the wrong path and
-                // LoadInitInfo returns null.
+                // All subdirectories are searched, and each file is loaded from its own full path.
                 var fileInfo = directoryInfo.GetFiles("*", SearchOption.AllDirectories);
                 foreach (var file in fileInfo)
                 {
                     var fileName = file.Name;
                     if (fileName.EndsWith(".data"))
                     {
-                        var param = LoadInitInfo(filePath + "/" + fileName);
+                        var param = LoadInitInfo(file.FullName);
                         // Only these file names are mapped. Other .data files are still read and
                         // parsed, then dropped, and a null from LoadInitInfo is stored as is.
                         switch (fileName)
@@ -157,7 +155,7 @@ namespace Hot_Project
 
         /// <summary>
         /// Hides every enemy editor, then shows the one for the current type. Types not listed
-        /// throw, so every value in BattleType needs a case here.
+        /// show no enemy editor and log a warning.
         /// </summary>
         private void RefreshView()
         {
@@ -209,7 +207,8 @@ namespace Hot_Project
                 case (int) BattleLogic.BattleType.BALANCE_BATTLE:
                     break;
                 default:
-                    throw new ArgumentOutOfRangeException();
+                    LogUtil.LogWarning($"<color=red>暂时不支持的战斗类型:{_battleType}</color>");
+                    break;
             }
 
             // Example data is only applied when a file for this type was loaded; otherwise the
