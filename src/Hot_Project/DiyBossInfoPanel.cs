@@ -94,14 +94,21 @@ namespace Hot_Project
         }
 
         /// <summary>
-        /// Only the sn is checked for emptiness; the round and hp fields go straight to int.Parse,
-        /// which throws on empty or non-numeric text.
+        /// The sn is checked for emptiness, and every field must parse as a number before the
+        /// monster is created or changed.
         /// </summary>
         void OnUpdateButtonClick()
         {
             if (string.IsNullOrEmpty(bossSn_Input.text))
             {
                 TipManager.Instance.ShowErrorTip("boss sn Cannot be empty", 0, false);
+                return;
+            }
+
+            if (!int.TryParse(bossSn_Input.text, out int sn) || !int.TryParse(roundRemain_Input.text, out int roundRemain)
+                || !int.TryParse(unitType.text, out int type) || !int.TryParse(hp_Input.text, out int hp))
+            {
+                TipManager.Instance.ShowErrorTip("boss input must be numeric", 0, false);
                 return;
             }
 
@@ -112,10 +119,10 @@ namespace Hot_Project
                 _battleInitMonster = new BattleInitMonster();
             }
 
-            _battleInitMonster.sn = int.Parse(bossSn_Input.text);
-            _battleInitMonster.roundRemain = int.Parse(roundRemain_Input.text);
-            _battleInitMonster.unitType = int.Parse(unitType.text);
-            _battleInitMonster.hp = int.Parse(hp_Input.text);
+            _battleInitMonster.sn = sn;
+            _battleInitMonster.roundRemain = roundRemain;
+            _battleInitMonster.unitType = type;
+            _battleInitMonster.hp = hp;
             TipManager.Instance.ShowErrorTip(" BattleInitMonster Update Success", 0, false);
             RefreshView();
         }
