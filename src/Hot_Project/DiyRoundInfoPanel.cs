@@ -122,7 +122,8 @@ namespace Hot_Project
             // The new entry has sn 0, so its row shows no values until the tester fills them in
             // and presses update.
             _battleInitRound.monsters.Add(new BattleInitMonster());
-            RefreshView();
+            ScrollView.SetListItemCount(_battleInitRound.monsters.Count + 1);
+            ScrollView.RefreshAllShownItem();
         }
 
         public void DeleteDiyMonsterInfoPanel(DiyMonsterInfoPanel panel)
@@ -142,9 +143,12 @@ namespace Hot_Project
 
         public BattleInitRound GetBattleInitRound()
         {
-            // The array value is read back from the input only here, and int.Parse throws if that
-            // field is empty or not a number.
-            _battleInitRound.array = int.Parse(ArrayInputField.text);
+            // The array value is read back from the input only here; if that field is empty or not
+            // a number the previous value is kept.
+            if (int.TryParse(ArrayInputField.text, out int array))
+            {
+                _battleInitRound.array = array;
+            }
             return _battleInitRound;
         }
 
