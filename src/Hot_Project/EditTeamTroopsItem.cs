@@ -174,6 +174,9 @@ namespace Hot_Project
         [Description("兵种框")]
         public void InitUI(TroopData data, OpenTroopItemType type, int position = 0, Action<TroopData> action = null, int CurteamID = 0)
         {
+            // Sprites from the previous binding of this reused card are released before new ones load.
+            ReplaceAssetManager.UnloadAll(m_needUnload);
+            m_needUnload = new RecordUnloadAssetsTable();
             openTroopItemType = type;
             troopID = data.ID;
             troopData = data;
