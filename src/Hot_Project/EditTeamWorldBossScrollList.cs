@@ -8,8 +8,8 @@ using TMPro;
 namespace Hot_Project
 {
     /// <summary>
-    /// Pages through world-boss teams. List index i selects team id i + 1, and the model's mine-war
-    /// selection id is reused for this.
+    /// Pages through world-boss teams. Every page shows and selects the team of the current
+    /// world-boss activity, and the model's mine-war selection id is reused for this.
     /// </summary>
     public class EditTeamWorldBossScrollList
     {
@@ -85,9 +85,9 @@ namespace Hot_Project
 
         void OnSnapNearestChanged(LoopListView2 listView, LoopListViewItem2 item)
         {
-            // This maps the snapped index back to a 1-based team id and keeps the window and the
-            // model in step.
-            window.currentTeamId = listView.CurSnapNearestItemIndex + 1;
+            // Every page shows the activity team, so the snapped page selects it too and keeps
+            // the window and the model in step.
+            window.currentTeamId = HotSingleton<WorldBossModel>.Instance.GetActiveInfoByActiveRefresh().teamId;
             Singleton<EditTeamNewModel>.Instance.curMineWarSelectId = window.currentTeamId;
             window.currentTeamData = Singleton<EditTeamNewModel>.Instance.GetShowTeamData(window.currentTeamId);
             window.SetWindowInfo();
