@@ -1604,6 +1604,7 @@ namespace Hot_Project
                 hurtCallBackQueue.Remove(c);
             }
 
+            bool wasSelected = selectMovie;
             if (enemyData.boss) {
                 bossDead(callBack);
             }
@@ -1614,7 +1615,7 @@ namespace Hot_Project
             }
 
             roundLabel.gameObject.SetActive(false);
-            if (selectMovie)
+            if (wasSelected || selectMovie)
             {
                 HotSingleton<BattleManager>.Instance.battleInfo.clearTarget();
                 cancelSelect();
