@@ -187,7 +187,10 @@ namespace Hot_Project
             m_Index = index;
 
             UpdateView();
-            Show();
+            if (m_AllianceMemberInfo != null)
+                Show();
+            else
+                Hide();
         }
         
         /// <summary>
