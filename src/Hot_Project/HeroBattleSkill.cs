@@ -735,7 +735,7 @@ namespace Hot_Project {
                                     hideBuffIcon = false;
                                 }
 
-                                t.GetUI().skillRecover(recoveData, impact.delayTime, null, buffIcon, durationTime, "huixue_fnt", hideBuffIcon);
+                                t?.GetUI().skillRecover(recoveData, impact.delayTime, null, buffIcon, durationTime, "huixue_fnt", hideBuffIcon);
                             }
                            
                         }
