@@ -264,7 +264,8 @@ namespace Hot_Project
 
 			for (var i = 0; i < selectedHeroSnList.Count; i++)
 			{
-				ConfExchangeHeroGroups confHeroExchange = ConfExchangeHeroGroups.Get(selectedHeroSnList[i]);
+				ConfExchangeHeroGroups confHeroExchange;
+				heroSnDictionary.TryGetValue(selectedHeroSnList[i], out confHeroExchange);
 				if (confHeroExchange != null)
 				{
 					if (selectableHeroList.Contains(confHeroExchange))
@@ -319,7 +320,7 @@ namespace Hot_Project
 				}
 			}
 
-			if (humanHeroList.Count != humanHeroList2.Count || humanHeroList2.Count != elfHeroList.Count || demonHeroList.Count != undeadHeroList.Count)
+			if (humanHeroList.Count != humanHeroList2.Count || humanHeroList2.Count != elfHeroList.Count || elfHeroList.Count != demonHeroList.Count || demonHeroList.Count != undeadHeroList.Count)
 			{
 				return;
 			}
