@@ -439,8 +439,15 @@ namespace Hot_Project
 
                 // cop fills Image_HeroIcon when the sprite arrives. A null sprite leaves the
                 // loading text showing.
+                var requestedIcon = heroData.ConfHero.icon;
                 AssetItemManager_IconObjectDictionary.Instance.GetIconSpriteAsync(
-                    IconType.TYPE7, heroData.ConfHero.icon, cop, null);
+                    IconType.TYPE7, requestedIcon, s =>
+                    {
+                        if (HeroData != null && HeroData.ConfHero.icon == requestedIcon)
+                        {
+                            cop(s);
+                        }
+                    }, null);
             }
 
             Image_NoData.SetActive(false);
@@ -612,11 +619,11 @@ namespace Hot_Project
                position.y += 10;   //不知道为什么设置位置后强制需要Y偏移10 才是原先的位置
                Image_TalentLevel.transform.localPosition = position;
             }
-            else
+            else if (blacknum > 0)
             {
-               // Without breaks the badge is placed on the last black rank mark. This needs
-               // maxTitle between 1 and 4, because it indexes maxTitle - 1 into four images. This
-               // also runs for experience cards.
+               // Without breaks the badge is placed on the last black rank mark, when there is
+               // one. This needs maxTitle at most 4, because it indexes maxTitle - 1 into four
+               // images. This also runs for experience cards.
                var worldPos =  Image_BlackStar[blacknum - 1].transform.position;
                Image_TalentLevel.transform.position = worldPos;
 
