@@ -92,9 +92,9 @@ namespace Hot_Project
                 return;
             }
             effObj.name = "avatarEffect";
-            // This effect is parented under bgRoot itself, yet ClearAvatarEffect only searches
-            // bgRoot's parent, so it is not found by that clear.
-            effObj.transform.SetParent(bgRoot.transform, false);
+            // This effect is parented next to bgRoot under the same parent, so ClearAvatarEffect
+            // finds it by the "avatarEffect" name.
+            effObj.transform.SetParent(bgRoot.transform.parent, false);
             ScaleParticleSystem(effObj, scale);
         }
 
@@ -276,44 +276,52 @@ namespace Hot_Project
                 {
                     is3AttriM = true;
                     var mainModule = com.main;
-                    // Each MainModule curve is a struct copy, but setting .constant on the copy
-                    // writes through to the particle system. That is why these local variables
-                    // have an effect.
+                    // Each MainModule curve is a struct copy, so each changed copy is assigned
+                    // back to the module to take effect.
                     if (mainModule.startSize3D)
                     {
                         var size3DX = mainModule.startSizeX;
                         size3DX.constant *= scale;
+                        mainModule.startSizeX = size3DX;
 
                         var size3DY = mainModule.startSizeY;
                         size3DY.constant *= scale;
+                        mainModule.startSizeY = size3DY;
 
                         var size3DZ = mainModule.startSizeZ;
                         size3DZ.constant *= scale;
+                        mainModule.startSizeZ = size3DZ;
                     }
                     else
                     {
                         var size3M = mainModule.startSize;
                         size3M.constant *= scale;
+                        mainModule.startSize = size3M;
                     }
 
                     var speedM = mainModule.startSpeed;
                     speedM.constant *= scale;
+                    mainModule.startSpeed = speedM;
 
                     if (mainModule.startRotation3D)
                     {
                         var startRotationX = mainModule.startRotationX;
                         startRotationX.constant *= scale;
+                        mainModule.startRotationX = startRotationX;
 
                         var startRotationY = mainModule.startRotationY;
                         startRotationY.constant *= scale;
+                        mainModule.startRotationY = startRotationY;
 
                         var startRotationZ = mainModule.startRotationZ;
                         startRotationZ.constant *= scale;
+                        mainModule.startRotationZ = startRotationZ;
                     }
                     else
                     {
                         var rotationM = mainModule.startRotation;
                         rotationM.constant *= scale;
+                        mainModule.startRotation = rotationM;
                     }
                     com.transform.localScale *= scale;
                 }
@@ -996,37 +1004,46 @@ namespace Hot_Project
                     {
                         var size3DX = mainModule.startSizeX;
                         size3DX.constant = scale;
+                        mainModule.startSizeX = size3DX;
 
                         var size3DY = mainModule.startSizeY;
                         size3DY.constant = scale;
+                        mainModule.startSizeY = size3DY;
 
                         var size3DZ = mainModule.startSizeZ;
                         size3DZ.constant = scale;
+                        mainModule.startSizeZ = size3DZ;
                     }
                     else
                     {
                         var size3M = mainModule.startSize;
                         size3M.constant = scale;
+                        mainModule.startSize = size3M;
                     }
 
                     var speedM = mainModule.startSpeed;
                     speedM.constant = scale;
+                    mainModule.startSpeed = speedM;
 
                     if (mainModule.startRotation3D)
                     {
                         var startRotationX = mainModule.startRotationX;
                         startRotationX.constant = scale;
+                        mainModule.startRotationX = startRotationX;
 
                         var startRotationY = mainModule.startRotationY;
                         startRotationY.constant = scale;
+                        mainModule.startRotationY = startRotationY;
 
                         var startRotationZ = mainModule.startRotationZ;
                         startRotationZ.constant = scale;
+                        mainModule.startRotationZ = startRotationZ;
                     }
                     else
                     {
                         var rotationM = mainModule.startRotation;
                         rotationM.constant = scale;
+                        mainModule.startRotation = rotationM;
                     }
 
                     com.transform.localScale = Vector3.one * scale;

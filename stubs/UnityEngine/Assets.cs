@@ -119,15 +119,15 @@ namespace UnityEngine {
             internal Settings s;
             public bool startSize3D { get { return s.startSize3D; } }
             public bool startRotation3D { get { return s.startRotation3D; } }
-            public MinMaxCurve startSize { get { return s.startSize; } }
-            public MinMaxCurve startSizeX { get { return s.startSizeX; } }
-            public MinMaxCurve startSizeY { get { return s.startSizeY; } }
-            public MinMaxCurve startSizeZ { get { return s.startSizeZ; } }
-            public MinMaxCurve startSpeed { get { return s.startSpeed; } }
-            public MinMaxCurve startRotation { get { return s.startRotation; } }
-            public MinMaxCurve startRotationX { get { return s.startRotationX; } }
-            public MinMaxCurve startRotationY { get { return s.startRotationY; } }
-            public MinMaxCurve startRotationZ { get { return s.startRotationZ; } }
+            public MinMaxCurve startSize { get { return s.startSize; } set { s.startSize = value; } }
+            public MinMaxCurve startSizeX { get { return s.startSizeX; } set { s.startSizeX = value; } }
+            public MinMaxCurve startSizeY { get { return s.startSizeY; } set { s.startSizeY = value; } }
+            public MinMaxCurve startSizeZ { get { return s.startSizeZ; } set { s.startSizeZ = value; } }
+            public MinMaxCurve startSpeed { get { return s.startSpeed; } set { s.startSpeed = value; } }
+            public MinMaxCurve startRotation { get { return s.startRotation; } set { s.startRotation = value; } }
+            public MinMaxCurve startRotationX { get { return s.startRotationX; } set { s.startRotationX = value; } }
+            public MinMaxCurve startRotationY { get { return s.startRotationY; } set { s.startRotationY = value; } }
+            public MinMaxCurve startRotationZ { get { return s.startRotationZ; } set { s.startRotationZ = value; } }
         }
         public partial struct TriggerModule {
             internal Settings s;
