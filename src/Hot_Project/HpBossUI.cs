@@ -360,7 +360,7 @@ namespace Hot_Project
             // tick(true) above still runs.
             deadPower = this.power;
             this.power = 0;
-            newPowerWidth = (this.power / maxPower) * initPowerWidth;
+            newPowerWidth = maxPower > 0 ? (this.power / maxPower) * initPowerWidth : 0f;
             powerEmpty();
             enemyPowerImage.rectTransform.sizeDelta = new Vector2(newPowerWidth, enemyPowerImage.rectTransform.sizeDelta.y);
             enemyPowerImageAlpha50.rectTransform.sizeDelta = new Vector2(newPowerWidth, enemyPowerImageAlpha50.rectTransform.sizeDelta.y);
@@ -383,12 +383,12 @@ namespace Hot_Project
         {
             isDead = false;
             power = deadPower;
-            newPowerWidth = (this.power / maxPower) * initPowerWidth;
+            newPowerWidth = maxPower > 0 ? (this.power / maxPower) * initPowerWidth : 0f;
 
             enemyPowerImage.rectTransform.sizeDelta = new Vector2(newPowerWidth, enemyPowerImage.rectTransform.sizeDelta.y);
             enemyPowerImageAlpha50.rectTransform.sizeDelta = new Vector2(newPowerWidth, enemyPowerImageAlpha50.rectTransform.sizeDelta.y);
 
-            if (power >= maxPower)
+            if (maxPower > 0 && power >= maxPower)
             {
                 powerFull();
             }
