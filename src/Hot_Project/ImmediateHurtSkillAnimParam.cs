@@ -252,12 +252,13 @@ namespace Hot_Project
                 for (int i = 0; i < ids.Count; i++)
                 {
                     var battleHuman = HotSingleton<BattleManager>.Instance.battleInfo.GetBattleHuman(ids[i]);
-                    if (battleHuman != null)
+                    if (battleHuman == null)
                     {
-                        battleHuman.SyncWithLogic(ids[i]);
+                        continue;
                     }
-                    // The null check above only guards the sync; a unit that is not found still
-                    // reaches GetUI.
+                    battleHuman.SyncWithLogic(ids[i]);
+                    // A unit that is not found is skipped above, so only found units reach
+                    // GetUI.
                     var battleUnit = battleHuman.GetUI();
                     battleUnit.showDamageUIWithDelayTime(DiffusionDamages[i], DiffusionPlayAnimDamages[i], null,
                         diffusionBuff.buffIcon,delayTime:diffusionBuff.data2);

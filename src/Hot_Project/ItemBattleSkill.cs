@@ -501,7 +501,11 @@ namespace Hot_Project
                                     battleModel.GetBattleHuman(
                                         diffBattleUnit
                                     );
-                                battleHuman?.SyncWithLogic(diffBattleUnit);
+                                if (battleHuman == null)
+                                {
+                                    continue;
+                                }
+                                battleHuman.SyncWithLogic(diffBattleUnit);
                                 IBattleUnit iUI = battleHuman.GetUI();
                                 battleHuman.PlayDeadMinion();
                                 iUI.showDamageUI(
