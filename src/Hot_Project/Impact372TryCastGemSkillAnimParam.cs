@@ -33,7 +33,7 @@ public class Impact372TryCastGemSkillAnimParam : BaseBattleImpactAnimParam
             {
                 HotLog.Warn("#共振宝石# <color=#45ff96>棋子id:{0}找不到</color>", item.unitId);
                 // Falls back to the piece at the logged board position. That lookup can also miss,
-                // and nothing after it checks for null.
+                // and such an entry is skipped.
                 matchItem = HotSingleton<SysModel>.Instance.getItem(item.PosX, item.PosY);
             }
             else if (!matchItem.IsResonanceGem)
@@ -41,6 +41,10 @@ public class Impact372TryCastGemSkillAnimParam : BaseBattleImpactAnimParam
                 //万一这个宝石已经被销毁了呢。。所以这里还是要取一次试试看。但是不应该走到这里
                 HotLog.Info($"#共振宝石# 给出的id:{item.unitId}不是共振宝石的情况;试图使用位置({item.PosX},{item.PosY})的棋子释放闪电");
                 matchItem = HotSingleton<SysModel>.Instance.getItem(item.PosX, item.PosY);
+            }
+            if (matchItem == null)
+            {
+                continue;
             }
             var controller = HotSingleton<BattleManager>.Instance.battleInfo.GetBattleHuman(item.Target);
             if (controller == null)
