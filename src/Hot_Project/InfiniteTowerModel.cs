@@ -113,10 +113,9 @@ namespace Hot_Project
                 }
             }
 
-            // Only floors below the highest open floor take helper heroes from the init packet, so
-            // at most currentMaxOpenFloorCount - 1 entries are read; any further entries the
-            // server sends are ignored until an update packet adds them.
-            for (int i = 0; i < data.assistHeros.Count && i < currentMaxOpenFloorCount - 1; i++)
+            // Every helper hero in the init packet is read; entries whose assist ID is not among
+            // the open helper floors are skipped by SetInfiniteTowerAssistHero.
+            for (int i = 0; i < data.assistHeros.Count; i++)
             {
                 DAssistHero item = data.assistHeros[i];
                 if (item != null)
