@@ -55,6 +55,7 @@ namespace Hot_Project
         {
             if (t == null)
             {
+                EventHelper.Instance.Do(arriveCallBack);
                 return;
             }
 
@@ -388,7 +389,7 @@ namespace Hot_Project
                             playDamage
                         );
                     HotLog.Info(
-                        $"#WorldBoss# 是否观察者:{t.IsObserver}伤害飘字,伤害值{damage},play:{playDamage}"
+                        $"#WorldBoss# 是否观察者:{t?.IsObserver}伤害飘字,伤害值{damage},play:{playDamage}"
                     );
 
                     //按照战斗回放list的顺序，做伤害的播放。
