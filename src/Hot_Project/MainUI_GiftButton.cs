@@ -750,12 +750,12 @@ namespace Hot_Project
             {
                 img.sprite = ReplaceAssetManager.LoadSprite(IconType.BigActivity, confSell.mainIcon);
             }
-            if (confSell.type == (int)GiftType.Card_HMD)
+            else if (confSell.type == (int)GiftType.Card_HMD)
             {
                 img.sprite = ReplaceAssetManager.LoadSprite(IconType.BigActivity, confSell.mainIcon);
             }
             
-            if (confSell.type == (int)GiftType.RecruitGift)
+            else if (confSell.type == (int)GiftType.RecruitGift)
             {
                 img.sprite = ReplaceAssetManager.LoadSprite(IconType.LightIcon, confSell.mainIcon);
             }
@@ -779,10 +779,10 @@ namespace Hot_Project
             {
                 img.sprite = ReplaceAssetManager.LoadSprite(IconType.BigActivity, confSell.mainIcon);
             }
-            else
+            else if (ReplaceAssetManager.LoadSprite(IconType.BtnIcon, confSell.mainIcon) != null)
             {
-                // Every other type has its sprite set again through SetSprite from the button
-                // atlas, which replaces the chat-window fallback loaded above.
+                // Every other type whose icon is in the button atlas has its sprite set again
+                // through SetSprite; a chat-window fallback loaded above is kept.
                 img.SetSprite(IconType.BtnIcon, confSell.mainIcon);
             }
             
