@@ -751,14 +751,14 @@ namespace Hot_Project
         
 		/// <summary>
 		/// World-boss entry. The first time boss info appears, it saves a copy of the icon's
-		/// original material for un-graying and hides all attribute icons. Those steps only run
-		/// while WorldBossQuestInfo is null.
+		/// original material for un-graying and hides all attribute icons. Those steps run
+		/// whenever WorldBossQuestInfo differs from the model's current info.
 		/// </summary>
 		public void CheckWorldBoss()
 		{
 			if(ScreenManager.CurrentScreen == ScreenID.QuestMap && HotSingleton<QuestMapModel >.Instance.CurWorldBossInfo != null)
 			{
-				if (WorldBossQuestInfo == null)
+				if (WorldBossQuestInfo != HotSingleton<QuestMapModel>.Instance.CurWorldBossInfo)
 				{
 					if (oldMaterial == null)
 					{
@@ -775,8 +775,8 @@ namespace Hot_Project
 						}
 					}
 
-					// Once set, WorldBossQuestInfo is not replaced here even if CurWorldBossInfo
-					// changes, so the state is read from the first cached info.
+					// WorldBossQuestInfo is replaced whenever CurWorldBossInfo changes, so the
+					// state is read from the current info.
 					WorldBossQuestInfo = HotSingleton<QuestMapModel>.Instance.CurWorldBossInfo;
 				}
 
