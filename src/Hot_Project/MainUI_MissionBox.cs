@@ -243,6 +243,8 @@ namespace Hot_Project
 			{
 				// Fills the countdown text right away instead of waiting up to a second.
 				OnUpdate();
+				if (serverData.triggerTime <= 0)
+					return;
 				ShaderManager.SetEffect(BoxIconImage.transform, ShaderType.LOCK);
 				ShaderManager.SetEffect(Slider_Box.transform, ShaderType.LOCK);
 				RefreshNowImage.gameObject.SetActive(true);
