@@ -115,9 +115,9 @@ namespace Hot_Project
                 // just after the 0.3 s collapse.
                 if (!matchItem.IsHide())
                 {
-                    // The return exits this frame's update, but the timer tween keeps running.
-                    // This branch can therefore schedule its timeouts again on later frames until
-                    // the timer ends.
+                    // Killing the timer tween here stops further updates, so the retract sequence
+                    // below is scheduled only once.
+                    effObj.transform.DOKill();
                     TimeUtil.SetTimeOut(0.05f * addHeight, () =>
                     {
                         TimeUtil.SetTimeOut(0.35f, () =>
