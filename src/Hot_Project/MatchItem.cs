@@ -272,7 +272,7 @@ namespace Hot_Project
 		{
 			// Also runs as a round-change callback, so it can fire after the cell's Unity objects
 			// are gone.
-			if (this == null)
+			if (!this)
 			{
 				return;
 			}
@@ -286,7 +286,7 @@ namespace Hot_Project
 
 		private void OnSpecialGemRundChange(int i)
 		{
-			if (this == null)
+			if (!this)
 			{
 				return;
 			}
@@ -378,9 +378,9 @@ namespace Hot_Project
 			enhanceAtk = value;
 			enhanceAtkType = enhanceType;
 
-			// Cancels a pending show from an earlier call so a late timer cannot override the new
-			// value.
-			if (_showArrowC != null)
+			// Cancels a pending show from an earlier call when the sign changes, so a late timer
+			// cannot override the new value.
+			if (_showArrowC != null && Math.Sign(enhanceAtk) != Math.Sign(old))
 			{
 				monoSkin.StopCoroutine(_showArrowC);
 			}
@@ -437,7 +437,7 @@ namespace Hot_Project
 			int old = enhancePowerAdd4Hero;
 			enhancePowerAdd4Hero = manaAdd4Hero;
 
-			if (_showArrowP != null)
+			if (_showArrowP != null && Math.Sign(enhancePowerAdd4Hero) != Math.Sign(old))
 			{
 				monoSkin.StopCoroutine(_showArrowP);
 			}
@@ -531,6 +531,10 @@ namespace Hot_Project
 					{
 						// Reads MIData when the timer fires, not when it is scheduled. A data
 						// change during the delay changes which icon is shown.
+						if (_miData == null || _miData.EnhanceDragonHuman == null)
+						{
+							return;
+						}
 						string gemIconName = MIData.EnhanceDragonHuman.GetEnhanceDragonSlayerIconName();
                         // Without an icon name, the previous sprite stays and the marker is still
                         // shown.
@@ -577,6 +581,10 @@ namespace Hot_Project
 					{
 						_showArrowEhanceDragon = UnityUtil.SetTimeOut(effectDelay, delegate
 						{
+							if (_miData == null || _miData.EnhanceDragonHuman == null)
+							{
+								return;
+							}
 							string gemIconName = MIData.EnhanceDragonHuman.GetEnhanceDragonSlayerIconName();
 							if(!string.IsNullOrEmpty(gemIconName))
                             {
@@ -708,6 +716,14 @@ namespace Hot_Project
 			if (_showArrowEhanceDragon != null)
 			{
 				monoSkin.StopCoroutine(_showArrowEhanceDragon);
+			}
+			if (_showArrowBuffLayer != null)
+			{
+				monoSkin.StopCoroutine(_showArrowBuffLayer);
+			}
+			if (_showArrowEnhanceSpecialGem != null)
+			{
+				monoSkin.StopCoroutine(_showArrowEnhanceSpecialGem);
 			}
 
 			ImageAddAtk.gameObject.SetActive(false);
