@@ -248,6 +248,7 @@ namespace Hot_Project
 
         private void OnBeginDrag()
         {
+            dragSliderIndex = -1;
             mLoopListView.ItemSnapEnable = true;
         }
 
