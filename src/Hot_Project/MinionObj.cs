@@ -423,8 +423,8 @@ namespace Hot_Project
             }
             else
             {
-                // monoSkin is null here, so this constructor call throws.
-                return new MinionObj(monoSkin);
+                // No MonoSkin on the object yet, so one is added and bound.
+                return new MinionObj(go.AddComponent<MonoSkin>());
             }
         }
         #endregion
