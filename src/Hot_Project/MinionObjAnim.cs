@@ -196,7 +196,7 @@ namespace Hot_Project
             }
             else
             {
-                return new MinionObjAnim(monoSkin);
+                return new MinionObjAnim(go.AddComponent<MonoSkin>());
             }
         }
         #endregion
