@@ -415,6 +415,10 @@ namespace Hot_Project
             Rect_Item.SetActive(false);
             Rect_RewardContent.SetActive(false);
             
+            if (m_ConfSell == null || m_DGiftInfo == null)
+            {
+                return;
+            }
             //设置按钮栏的大小
             RectTrans_MainBg.offsetMin = new Vector2(RectTrans_MainBg.offsetMin.x, TransBottom_MainBg - m_ConfSell.onlyExtension);
             RectTrans_MainFrame.offsetMin = new Vector2(RectTrans_MainFrame.offsetMin.x, TransBottom_MainFrame - m_ConfSell.onlyExtension);
