@@ -178,6 +178,8 @@ namespace Hot_Project
                 {
                     SkillInfoList.gameObject.SetActive(false);
                     TipSkillInfoList3_1.transform.parent.gameObject.SetActive(true);
+                    Text_SkillInfoDesc.transform.parent.gameObject.SetActive(true);
+                    TipSkillInfoList3_3.gameObject.SetActive(true);
                     Text_SkillInfoDesc.text = LanguageManager.Instance.GetLanguageText(confSkill.skillDes[0]);
                     TipSkillInfoList3_1.Init(confSkill, 1, data);
                     TipSkillInfoList3_2.Init(confSkill, 2, data);
@@ -188,6 +190,7 @@ namespace Hot_Project
                     SkillInfoList.gameObject.SetActive(false);
                     TipSkillInfoList3_1.transform.parent.gameObject.SetActive(true);
                     Text_SkillInfoDesc.transform.parent.gameObject.SetActive(false);
+                    TipSkillInfoList3_3.gameObject.SetActive(true);
                     TipSkillInfoList3_1.Init(confSkill, 1, data);
                     TipSkillInfoList3_2.Init(confSkill, 2, data);
                     TipSkillInfoList3_3.Init(confSkill, 3, data);
@@ -831,6 +834,8 @@ namespace Hot_Project
                 {
                     SkillInfoList.gameObject.SetActive(false);
                     TipSkillInfoList3_1.transform.parent.gameObject.SetActive(true);
+                    Text_SkillInfoDesc.transform.parent.gameObject.SetActive(true);
+                    TipSkillInfoList3_3.gameObject.SetActive(true);
                     Text_SkillInfoDesc.text = LanguageManager.Instance.GetLanguageText(confSkill.skillDes[0]);
                     TipSkillInfoList3_1.Init(confSkill, 1, data);
                     TipSkillInfoList3_2.Init(confSkill, 2, data);
@@ -841,6 +846,7 @@ namespace Hot_Project
                     SkillInfoList.gameObject.SetActive(false);
                     TipSkillInfoList3_1.transform.parent.gameObject.SetActive(true);
                     Text_SkillInfoDesc.transform.parent.gameObject.SetActive(false);
+                    TipSkillInfoList3_3.gameObject.SetActive(true);
                     TipSkillInfoList3_1.Init(confSkill, 1, data);
                     TipSkillInfoList3_2.Init(confSkill, 2, data);
                     TipSkillInfoList3_3.Init(confSkill, 3, data);

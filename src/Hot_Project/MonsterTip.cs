@@ -132,6 +132,8 @@ namespace Hot_Project
         UnityUtil.ClearChildren(this.DefSkillDesList, this.DefSkillInfo);
         if (data.confMonster.defSkill > 0)
         {
+            this.DefSkillName.gameObject.SetActive(true);
+            this.DefSkillDesList.gameObject.SetActive(true);
             ConfSkill cf = ConfSkill.Get(data.confMonster.defSkill);
             this.SkillNameText.text = LanguageManager.Instance.GetLanguageText(cf.name);
             UnityUtil.ClearChildren(this.DefSkillDesList, this.DefSkillInfo);
@@ -175,6 +177,8 @@ namespace Hot_Project
             {
                 this.SkillInfoList.gameObject.SetActive(false);
                 this.TipSkillInfoList3_1.transform.parent.gameObject.SetActive(true);
+                this.Text_SkillInfoDesc.transform.parent.gameObject.SetActive(true);
+                this.TipSkillInfoList3_3.gameObject.SetActive(true);
                 this.Text_SkillInfoDesc.text = LanguageManager.Instance.GetLanguageText(confSkill.skillDes[0]);
                 this.TipSkillInfoList3_1.Init(confSkill, 1, data, 0);
                 this.TipSkillInfoList3_2.Init(confSkill, 2, data, 0);
@@ -185,6 +189,7 @@ namespace Hot_Project
                 this.SkillInfoList.gameObject.SetActive(false);
                 this.TipSkillInfoList3_1.transform.parent.gameObject.SetActive(true);
                 this.Text_SkillInfoDesc.transform.parent.gameObject.SetActive(false);
+                this.TipSkillInfoList3_3.gameObject.SetActive(true);
                 this.TipSkillInfoList3_1.Init(confSkill, 1, data, 0);
                 this.TipSkillInfoList3_2.Init(confSkill, 2, data, 0);
                 this.TipSkillInfoList3_3.Init(confSkill, 3, data, 0);
@@ -646,6 +651,7 @@ namespace Hot_Project
         // Current health includes the shield, while the total does not. For example, 800 hp plus a
         // 200 shield against a max of 1000 shows "1000/" and "1000".
         this.HpCurTxt.text = string.Format("{0}/", data.getHp() + data.getShieldHp());
+        this.HpTotalTxt.gameObject.SetActive(true);
         this.HpTotalTxt.text = data.getMaxHp().ToString();
         RebuildSkillInfoUI();
         LayoutRebuilder.ForceRebuildLayoutImmediate(SkillName);
