@@ -186,7 +186,7 @@ namespace Hot_Project
                 {
                     if (++num <= max)
                     {
-                        SetItemData(1, 101, dropInfo.exp);
+                        SetItemData(101, 101, dropInfo.exp);
                         return;
                     }
                 }
