@@ -242,6 +242,7 @@ namespace Hot_Project
 			DamageUI damageUI = SameShowHurtText(damageText, damageSkin, repeat);
 			if (damageUI == null)
 			{
+				EventHelper.Instance.Do(callbackComplete);
 				return;
 			}
 			int num = 3;
@@ -259,6 +260,7 @@ namespace Hot_Project
 			damageUI.rectTransform.position = position;
 			areaSep = (areaSep + 1) % num;
 			areaSepY = (areaSepY + 1 + UnityEngine.Random.Range(0, 2)) % num2;
+			EventHelper.Instance.Do(callbackComplete);
 		}
 
 		/// <summary>
@@ -467,7 +469,7 @@ namespace Hot_Project
 
 		public void buffHurt(int realDamage, int damage, Action callBack = null, string buffImage = "", float hurtTime = 0f, bool isbuff = true)
 		{
-			showDamageUI(realDamage, damage, null, buffImage, true);
+			showDamageUI(realDamage, damage, callBack, buffImage, true);
 			hurtEffect(hurtTime);
 			// A buff tick can be the killing blow, so death is checked here.
 			if (Data.getHp() <= 0)
