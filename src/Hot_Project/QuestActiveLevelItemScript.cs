@@ -241,6 +241,9 @@ namespace Hot_Project
             m_IsEffect = play;
             m_ItemClick = callback;
 
+            RunTimer.Instance.OnUpdate -= OnUpdate;
+            RunTimer.Instance.OnUpdate += OnUpdate;
+
             UpdateView();
         }
 
@@ -831,9 +834,8 @@ namespace Hot_Project
                 Rect_Time.gameObject.SetActive(false);
                 SetState();
 
-                // The tick is removed once the time runs out. Start is the only place that
-                // subscribes, so this instance updates no countdown afterwards, even if SetData is
-                // given another timed level.
+                // The tick is removed once the time runs out. The next SetData subscribes it
+                // again.
                 RunTimer.Instance.OnUpdate -= OnUpdate;
             }
         }
