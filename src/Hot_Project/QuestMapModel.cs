@@ -271,6 +271,8 @@ namespace Hot_Project
                 m_CurSpecialGemQuestInfo = null;
                 m_CurFamilyQuestInfo = null;
                 m_CurAnniversaryQuestInfo = null;
+                curWorldBossInfo = null;
+                curNewPveInfo = null;
                 //循环服务器发来的数据
                 for (int i = 0; i < list.Count; i++)
                 {
@@ -439,6 +441,14 @@ namespace Hot_Project
                     {
                         m_CurSpecialGemQuestInfo = null;
                     }
+                    if (curWorldBossInfo != null && curWorldBossInfo.Id == activitySN)
+                    {
+                        curWorldBossInfo = null;
+                    }
+                    if (curNewPveInfo != null && curNewPveInfo.Id == activitySN)
+                    {
+                        curNewPveInfo = null;
+                    }
                     // The anniversary slot is cleared only when the family branch did not match.
                     // Unlike the other slots, it is cleared by type and not by Id.
                     if (m_CurFamilyQuestInfo != null && m_CurFamilyQuestInfo.Id == activitySN)
@@ -472,6 +482,15 @@ namespace Hot_Project
                     QuestInfo questInfo = new QuestInfo();
                     questInfo.SetQuestInfo(list[i]);
                     SetQuestInfo(questInfo);
+                    if (m_CurMonthRaceQuestInfo != null && m_CurMonthRaceQuestInfo.Id == questInfo.Id) m_CurMonthRaceQuestInfo = questInfo;
+                    if (m_CurBabylonTowerInfo != null && m_CurBabylonTowerInfo.Id == questInfo.Id) m_CurBabylonTowerInfo = questInfo;
+                    if (m_CurBabylonTowerNewInfo != null && m_CurBabylonTowerNewInfo.Id == questInfo.Id) m_CurBabylonTowerNewInfo = questInfo;
+                    if (m_CurSpecialQuestInfo != null && m_CurSpecialQuestInfo.Id == questInfo.Id) m_CurSpecialQuestInfo = questInfo;
+                    if (curWorldBossInfo != null && curWorldBossInfo.Id == questInfo.Id) curWorldBossInfo = questInfo;
+                    if (curNewPveInfo != null && curNewPveInfo.Id == questInfo.Id) curNewPveInfo = questInfo;
+                    if (m_CurSuperElementQuestInfo != null && m_CurSuperElementQuestInfo.Id == questInfo.Id) m_CurSuperElementQuestInfo = questInfo;
+                    if (m_CurSpecialGemQuestInfo != null && m_CurSpecialGemQuestInfo.Id == questInfo.Id) m_CurSpecialGemQuestInfo = questInfo;
+                    if (m_CurFamilyQuestInfo != null && m_CurFamilyQuestInfo.Id == questInfo.Id) m_CurFamilyQuestInfo = questInfo;
                     if (questInfo.MainType == QuestMainType.AnniversaryQuest)
                     {
                         m_CurAnniversaryQuestInfo = questInfo;
