@@ -85,7 +85,7 @@ public class RollingGiftItem
 
         gridLayoutGroup.spacing = (new Vector2(confSell.rewardSpacingX,confSell.rewardSpacingY));
         gridLayoutGroup.spacing.Set(confSell.rewardSpacingX,confSell.rewardSpacingY);
-        gridLayoutGroup.cellSize.Set(confSell.onlySize * RewardItemPrefab.GetComponent<RectTransform>().sizeDelta.x, confSell.onlySize * RewardItemPrefab.GetComponent<RectTransform>().sizeDelta.y);
+        gridLayoutGroup.cellSize = new Vector2(confSell.onlySize * RewardItemPrefab.GetComponent<RectTransform>().sizeDelta.x, confSell.onlySize * RewardItemPrefab.GetComponent<RectTransform>().sizeDelta.y);
         gridLayoutGroup.constraintCount =  confSell.onlyLine;
 
         // Counts the reward cells the grid will hold: one per bonus entry, plus one for each
