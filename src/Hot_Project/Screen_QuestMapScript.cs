@@ -803,7 +803,7 @@ namespace Hot_Project {
             if (levevlInfo != null) {
                 difficulty = (int)levevlInfo.difficult;
             }
-            EnterQuestInfo(questId, 0, isEffect);
+            EnterQuestInfo(questId, difficulty, isEffect);
         }
 
         /// <summary>
