@@ -125,13 +125,8 @@ namespace Hot_Project
             ScreenManager.HideScreen(ScreenID.Battle, false);
             Singleton<JumpManager>.Instance.EnterHomeScreen(false, true);
 
-            // The run checks the end condition before posting. The final battle's playback is
-            // therefore never sent for verification.
-            if (CheckAllReplayEnd())
-            {
-                EndBattleReplay();
-                return;
-            }
+            // The run checks the end condition after posting, so the final battle's playback is
+            // also sent for verification.
             RunTimer.Instance.StartCoroutine(ExecuteIEnumerator());
         }
 
@@ -151,6 +146,11 @@ namespace Hot_Project
             else
             {
                 LogUtil.LogError("ExecuteIEnumerator dBattleResult is null");
+            }
+            if (CheckAllReplayEnd())
+            {
+                EndBattleReplay();
+                yield break;
             }
             // The realtime wait is unaffected by Time.timeScale, so the pause between battles
             // stays 0.75 s of wall time.
