@@ -62,15 +62,14 @@ namespace Hot_Project
                 var confGoods = confGoodsArray[i];
                 if (confGoods == null)
                 {
-                    // Stops at the first entry outside the event's group, so a group's goods must
-                    // come first and contiguous in the config array; later matches are never
-                    // reached.
+                    // Stops at the first null entry; entries after it are never reached. Entries
+                    // outside the event's group are skipped.
                     break;
                 }
 
                 if (confGoods.group != confSummonGems.groupId)
                 {
-                    break;
+                    continue;
                 }
 
 
