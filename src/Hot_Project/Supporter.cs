@@ -597,6 +597,7 @@ namespace Hot_Project
 
                 if (obj && targetObj)
                 {
+                    this.SyncMap();
                     if (MoveChecker(obj.OrderX, obj.OrderY, obj) == null && MoveChecker(targetObj.OrderX, targetObj.OrderY, targetObj) == null)
                     {
                         LogUtil.LogError("验证错误：交换 消除错误1");
