@@ -81,10 +81,8 @@ namespace Hot_Project
                 var varArray = var.Split('.');
                 string str = varArray[1];
                 int lastIndex = varArray[1].LastIndexOf("|");
-                // Takes the text up to but excluding the character just before the last '|'. With
-                // "1|a,b|x" that is "1|a," minus its last char, i.e. "1|a,b" cut before index 4,
-                // which gives "1|a,".
-                var r = str.Substring(0, lastIndex - 1);
+                // Takes the text before the last '|'. With "1|a,b|x" that gives "1|a,b".
+                var r = str.Substring(0, lastIndex);
                 LogUtil.LogError(r);
                 var tempStep = new BattleStep();
                 // Init needs at least one '|' in what is kept, or strs[1] throws.
