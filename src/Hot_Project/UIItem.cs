@@ -34,6 +34,7 @@ namespace Hot_Project
 
             mScoreSequence = DOTween.Sequence();
             mScoreSequence.SetAutoKill(false);
+            mScoreSequence.Pause();
 
             s_ls.Add(this);
         }
@@ -62,6 +63,7 @@ namespace Hot_Project
             // Adds a one-second fade of the icon alpha from 1 to 0. Each call appends to the same
             // sequence, which has auto-kill off, so the sequence grows.
             mScoreSequence.Append(DOTween.To(value => Image_ItemIcon1.color = new Color(1, 1, 1, value), 1, 0, 1.0f));
+            mScoreSequence.Play();
         }
 
         public void StartAnimation()

@@ -52,6 +52,7 @@ namespace DG.Tweening {
     // Control of a tween that has already ended.
     public static partial class TweenControl {
         public static T Play<T>(this T t) where T : Tween { return t; }
+        public static T Pause<T>(this T t) where T : Tween { return t; }
         public static void Kill(this Tween t, bool complete = false) { t.killed = true; }
         public static bool IsPlaying(this Tween t) { return false; }
         public static bool IsActive(this Tween t) { return t != null && !t.killed; }
