@@ -409,7 +409,7 @@ namespace Hot_Project
                 }
 
                 //买赠
-                if (m_ShopGemsItem.sellType == 3)
+                if (m_ShopGemsItem != null && m_ShopGemsItem.sellType == 3)
                 {
                     Image_bg2.gameObject.SetActive(false);
                     Image_bg3.gameObject.SetActive(false);
