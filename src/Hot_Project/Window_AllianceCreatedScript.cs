@@ -219,8 +219,9 @@ namespace Hot_Project
                 // The second '&'-separated field of the safe area string is used as a vertical
                 // offset.
                 string[] safeAreaData = SDKManager.Instance.SafeArea().Split('&');
-                Vector2 pos = GameButton_Create.transform.localPosition;
+                Vector3 pos = GameButton_Create.transform.localPosition;
                 pos.y += Convert.ToInt32(safeAreaData[1]);
+                GameButton_Create.transform.localPosition = pos;
             }
         }
 
