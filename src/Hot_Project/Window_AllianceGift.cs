@@ -403,25 +403,25 @@ namespace Hot_Project
                     }
                     else
                     {
-                        if (confMail.dropID.Length > 0)
+                        var _confItem = confMail.dropID.Length > 0 ? ConfItem.Get(confMail.dropID[0]) : null;//可以在conf item里找到
+                        if (_confItem != null)
                         {
-                            var _confItem = ConfItem.Get(confMail.dropID[0]);//可以在conf item里找到
-                            if (_confItem != null)
-                            {
-                                img_Item2.SetSprite(IconType.Item, _confItem.icon);//设置Icon
-                            }
+                            img_Item2.SetSprite(IconType.Item, _confItem.icon);//设置Icon
                         }
                         else
                         {
-                            if (confMail.dropType[0] == (int)ResourceType.DIAMOND)
+                            // A resource drop keeps its ResourceType in dropID, or in dropType when
+                            // there is no dropID.
+                            int resType = confMail.dropID.Length > 0 ? confMail.dropID[0] : confMail.dropType[0];
+                            if (resType == (int)ResourceType.DIAMOND)
                                 img_Item2.SetSprite(IconType.Resource_Bg, "icon_resource_gem");
-                            if (confMail.dropType[0] == (int)ResourceType.FOOD)
+                            if (resType == (int)ResourceType.FOOD)
                                 img_Item2.SetSprite(IconType.Resource_Bg, "icon_resource_food");
-                            if (confMail.dropType[0] == (int)ResourceType.IRON)
+                            if (resType == (int)ResourceType.IRON)
                                 img_Item2.SetSprite(IconType.Resource_Bg, "icon_resource_iron");
-                            if (confMail.dropType[0] == (int)ResourceType.RECRUIT)
+                            if (resType == (int)ResourceType.RECRUIT)
                                 img_Item2.SetSprite(IconType.Resource_Bg, "icon_resource_human");
-                            if (confMail.dropType[0] == (int)ResourceType.EXP)
+                            if (resType == (int)ResourceType.EXP)
                                 img_Item2.SetSprite(IconType.Resource_Bg, "icon_resource_exp");
                         }
 

@@ -393,33 +393,33 @@ namespace Hot_Project
                     }
                     else
                     {
-                        if (confMail.dropID.Length > 0)
+                        var item = confMail.dropID.Length > 0 ? ConfItem.Get(confMail.dropID[0]) : null;
+                        if (item != null)
                         {
-                            var item = ConfItem.Get(confMail.dropID[0]);
-                            if (item != null)
-                            {
-                                ExtendUtils.SetSprite(img_Item2, IconType.item, item.icon);
-                            }
+                            ExtendUtils.SetSprite(img_Item2, IconType.item, item.icon);
                         }
                         else
                         {
-                            if (confMail.dropType[0] == 1)
+                            // A resource drop keeps its ResourceType in dropID, or in dropType when
+                            // there is no dropID.
+                            int resType = confMail.dropID.Length > 0 ? confMail.dropID[0] : confMail.dropType[0];
+                            if (resType == 1)
                             {
                                 ExtendUtils.SetSprite(img_Item2, IconType.UI, "icon_resource_gem");
                             }
-                            if (confMail.dropType[0] == 2)
+                            if (resType == 2)
                             {
                                 ExtendUtils.SetSprite(img_Item2, IconType.UI, "icon_resource_food");
                             }
-                            if (confMail.dropType[0] == 3)
+                            if (resType == 3)
                             {
                                 ExtendUtils.SetSprite(img_Item2, IconType.UI, "icon_resource_iron");
                             }
-                            if (confMail.dropType[0]== 4)
+                            if (resType == 4)
                             {
                                 ExtendUtils.SetSprite(img_Item2, IconType.UI, "icon_resource_human");
                             }
-                            if (confMail.dropType[0] == 101)
+                            if (resType == 101)
                             {
                                 ExtendUtils.SetSprite(img_Item2, IconType.UI, "icon_resource_exp");
                             }
