@@ -411,8 +411,8 @@ namespace Hot_Project
             uiPlayerRankMask = FindChildComponent<UIMask>("Rect_Rank/Viewport");
             uiAllianceRankMask = FindChildComponent<UIMask>("Rect_AllianceRank/Viewport");
 
-            // This is opaque black, used for the end-level slots that are not the current one.
-            _color32One = new Color32(0, 0, 0, 255);
+            // This is opaque white, used for the end-level slots that are not the current one.
+            _color32One = new Color32(255, 255, 255, 255);
             // Each material is a new copy of the loaded asset, so changes to the rank text do not
             // reach other users of the same font material.
             firstMaterial = new Material(TMP_ResLoader.Load<Material>("Fonts & Materials/Lalezar_Regular SDF_Rank1", ".mat"));
@@ -426,12 +426,8 @@ namespace Hot_Project
         /// </summary>
         void InitData()
         {
-            // List views are set up only for eligible players in an alliance. The item callbacks
-            // check the same condition again, since they can run later.
-            if (HotSingleton<AllianceGveModel>.Instance.mSCGveActivityInfo.errorCode != (int)CondCheckResultType.NotEnoughLevel &&
-                HotSingleton<AllianceGveModel>.Instance.mSCGveActivityInfo.errorCode != (int)CondCheckResultType.NotInActivityTime &&
-                HotSingleton<AllianceGveModel>.Instance.mSCGveActivityInfo.errorCode != (int)CondCheckResultType.AllianceNotIncludeMaster &&
-                Singleton<AllianceModel>.Instance.MyAllianceInfo.Id != 0)
+            // List views are set up once for every player. The item callbacks check eligibility,
+            // since they can run later.
             {
                 LoopListViewInitParam initParam = LoopListViewInitParam.CopyDefaultInitParam();
                 // These are the recycle and spawn distances and the default item size. All four
@@ -1515,7 +1511,7 @@ namespace Hot_Project
             {
                 return null;
             }
-            // This check repeats the eligibility test from InitData. A player who loses
+            // The eligibility test runs here, not in InitData. A player who loses
             // eligibility while the list is still set up gets no rows, because the task data no
             // longer applies to them.
             if (HotSingleton<AllianceGveModel>.Instance.mSCGveActivityInfo.errorCode == (int)CondCheckResultType.NotEnoughLevel ||
