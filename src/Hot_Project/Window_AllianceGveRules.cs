@@ -143,9 +143,12 @@ namespace Hot_Project
                     return;
                 }
 
-                // With status other than 2, timeDesc may still be empty, so the text shows nothing
-                // useful.
-                SetEndTime();
+                // With status other than 2, timeDesc may still be empty; the default text is then
+                // left in place.
+                if (!string.IsNullOrEmpty(timeDesc))
+                {
+                    SetEndTime();
+                }
             }
         }
 
