@@ -413,13 +413,13 @@ namespace Hot_Project
             if (drop != null)
             {
                 int bonusCount = drop.bonus.Count;
-                // Counts the gem reward as one entry. One or two entries use the centred single
-                // row, three use awardList2 at scale 1.2, and four or more use the denser
-                // awardList3 at scale 0.8. Zero entries also fall through to awardList2, which
-                // then stays empty.
+                // Counts the gem reward as one entry. One or two entries that include gems use the
+                // centred single row; otherwise three or fewer use awardList2 at scale 1.2, and four
+                // or more use the denser awardList3 at scale 0.8. Zero entries also fall through to
+                // awardList2, which then stays empty.
                 int tmpCount = drop.diamond > 0 ? 1 : 0;
                 tmpCount += bonusCount;
-                if (tmpCount == 1 || tmpCount == 2)
+                if (drop.diamond > 0 && (tmpCount == 1 || tmpCount == 2))
                 {
                     awardList1.SetActive(true);
                     Vector3 pos = awardList1.transform.localPosition;
@@ -429,8 +429,8 @@ namespace Hot_Project
                     awardList1.transform.localPosition = pos;
                     UnityUtil.ClearChildrenImmediate(award1ItemPos.transform);
                     award1AddImageGo.SetActive(tmpCount == 2);
-                    // The gem text is always filled in, even when drop.diamond is 0. With two
-                    // entries, the second one is taken from bonus[0].
+                    // The gem text is always filled in. With two entries, the second one is taken
+                    // from bonus[0].
                     award1Diamond.text = string.Format(LanguageManager.Instance.GetLanguageText("shop_recharge_gems_number_001"), drop.diamond);
                     if (tmpCount == 2)
                     {
