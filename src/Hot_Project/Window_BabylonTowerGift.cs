@@ -150,8 +150,8 @@ namespace Hot_Project
                     }
 
                     // Every tier is sold out, so fall back to the highest tier page. With one
-                    // entry in the list this reads index -1 and throws.
-                    if (m_ConfSell == null)
+                    // entry in the list there is no tier page to fall back to.
+                    if (m_ConfSell == null && GiftCount > 0)
                     {
                         DGiftInfo gift = m_DGiftInfos[GiftCount - 1];
                         SetIniteViewData(GiftCount, gift);
@@ -172,7 +172,7 @@ namespace Hot_Project
                             ConfSell consell = ConfSell.Get(i);
                             // m_ConfSell is set by the branch above, so this relies on that branch
                             // having run first.
-                            if (consell != null && m_ConfSell.group == consell.group && consell.type == 1205)
+                            if (consell != null && m_ConfSell != null && m_ConfSell.group == consell.group && consell.type == 1205)
                             {
                                 openList.Add(i);
                             }
@@ -312,6 +312,15 @@ namespace Hot_Project
             if (Time.frameCount % 10 != 0)
             {
                 return;
+            }
+
+            if (_DGiftInfoBottom != null)
+            {
+                int bottomTime = (int)(_DGiftInfoBottom.dispearTime / 1000) - Singleton<PlayerInfoModel>.Instance.CurrentTimestamp;
+                if (bottomTime >= 0)
+                {
+                    Text_Time_Bottom.text = TimeHelper.ToTimeText4(bottomTime);
+                }
             }
 
             SetEndTime();
