@@ -934,7 +934,7 @@ namespace Hot_Project
             // m_SendBTRanking starts at 0, so the first call after OpenRankData sends at once.
             // Later calls are throttled by btToggleRequestRankInterval seconds of unscaled time,
             // so a paused timescale does not block them.
-            if ((Time.unscaledTime - m_SendBTRanking) >= btToggleRequestRankInterval)
+            if (m_QuestInfo != null && (Time.unscaledTime - m_SendBTRanking) >= btToggleRequestRankInterval)
             {
                 m_SendBTRanking = Time.unscaledTime;
                 CSBabelRankInfo info = new CSBabelRankInfo();
