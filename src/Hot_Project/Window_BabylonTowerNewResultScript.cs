@@ -227,10 +227,13 @@ namespace Hot_Project
         }
         void DoNext()
         {
-            if (m_QuestInfo != null)
+            if (m_QuestInfo != null && m_QuestLevelInfo == null)
             {
-                // m_QuestLevelInfo is used without a null check here, so a LevelId that does not
-                // resolve throws once m_QuestInfo is set.
+                // Without level info the end plot is skipped.
+                WindowMonthRaceInfo();
+            }
+            else if (m_QuestInfo != null)
+            {
                 m_QuestInfo.PlayEndPlot(m_QuestLevelInfo.Difficult, () =>
                 {
                     WindowMonthRaceInfo();

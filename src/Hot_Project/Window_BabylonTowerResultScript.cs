@@ -252,12 +252,14 @@ namespace Hot_Project
         }
 
         /// <summary>
-        /// A null m_QuestInfo means nothing happens, and the window stays open. m_QuestLevelInfo
-        /// must be non-null here, since its Difficult is read.
+        /// A null m_QuestInfo means nothing happens, and the window stays open. A null
+        /// m_QuestLevelInfo skips the end plot and goes straight to the next floor.
         /// </summary>
         private void DoNext()
         {
-            if (m_QuestInfo != null)
+            if (m_QuestInfo != null && m_QuestLevelInfo == null)
+                WindowMonthRaceInfo();
+            else if (m_QuestInfo != null)
                 m_QuestInfo.PlayEndPlot(m_QuestLevelInfo.Difficult, () =>
                 {
                     WindowMonthRaceInfo();

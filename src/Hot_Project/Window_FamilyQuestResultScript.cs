@@ -440,9 +440,13 @@ namespace Hot_Project
 
         private void DoNext()
         {
-            if (m_QuestInfo != null)
+            if (m_QuestInfo != null && m_QuestLevelInfo == null)
             {
-                // m_QuestLevelInfo is not null-checked here, unlike in DoReplay.
+                // Without level info the end plot is skipped.
+                WindowMonthRaceInfo();
+            }
+            else if (m_QuestInfo != null)
+            {
                 m_QuestInfo.PlayEndPlot(m_QuestLevelInfo.Difficult, () => { WindowMonthRaceInfo(); });
 
             }

@@ -341,9 +341,12 @@ namespace Hot_Project
 
 		private void DoNext()
         {
-			// This path checks only the quest. m_QuestLevelInfo is read for its difficulty, so the
-			// level must also exist here.
-			if (m_QuestInfo != null)
+			// Without level info the end plot is skipped.
+			if (m_QuestInfo != null && m_QuestLevelInfo == null)
+			{
+				WindowMonthRaceInfo();
+			}
+			else if (m_QuestInfo != null)
 			{
 				m_QuestInfo.PlayEndPlot(m_QuestLevelInfo.Difficult, () =>
 				{
