@@ -761,9 +761,9 @@ namespace Hot_Project
 
         private void refreshTroop(TroopData data)
         {
-            // This runs only on the Advance page, where the cells hold troop components. On other
-            // pages those components would not be there.
-            if (bagPage == BagPage.Advance)
+            // This runs only on the Troops sub-tab of the Advance page, where the cells hold troop
+            // components. On other pages and sub-tabs those components would not be there.
+            if (bagPage == BagPage.Advance && Toggle_Troops.isOn)
             {
                 for (int i = 0; i < Rect_Item.content.childCount; i++)
                 {
