@@ -119,6 +119,7 @@ namespace Hot_Project
 				{
 					m_DGiftInfo = m_DGiftInfos[exsitIndex];//记录当前页礼包信息
 					m_ConfSell = ConfSell.Get(m_DGiftInfo.sn);//记录当前页shopgems字段信息
+					m_ShopGemsItem = ShopModel.Instance.GetShopGemsItem(m_DGiftInfo.sn);
 				}
 			}
 
