@@ -126,8 +126,9 @@ namespace Hot_Project {
             SetPlayerInfo(playerObj, param.isWin, true);
             SetPlayerInfo(enemyPlayerObj, param.isWin, false);
 
-            // A win hides the rematch button. Nothing in this window shows it again, so if
-            // UpdateResultData later reopens the window with a loss, the button stays hidden.
+            // A win hides the rematch button. It is shown again on each open, so a later
+            // UpdateResultData with a loss brings it back.
+            GameButton_Rematch.gameObject.SetActive(true);
             if (param.isWin) {
                 GameButton_Rematch.gameObject.SetActive(false);
                 titleText.text = LanguageManager.Instance.GetLanguageText("battle_report_lose_tips_004");
