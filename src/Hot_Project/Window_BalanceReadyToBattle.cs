@@ -693,6 +693,7 @@ namespace Hot_Project
 
         private void StartPvpRematch()
         {
+            StopCallPvpMatchCoroutine();
             SetLoadingState(true);
             DelayCallPvpReMatch();
         }
