@@ -148,9 +148,9 @@ namespace Hot_Project
             // The three builders are passed in order as format arguments {0}, {1} and {2} of the
             // template used at the end of this method.
             StringBuilder isTournamentNoBan = new StringBuilder(LanguageManager.Instance.GetLanguageText("raids_tournament_limitation_special_rules"));
-            StringBuilder starMaxLv = new StringBuilder(LanguageManager.Instance.GetLanguageText("raids_tournament_rules_modifiers_all"));
+            StringBuilder starMaxLv = new StringBuilder();
             // The rarity lines go in order 8, then 7★, then 6, each separated by a newline. This
-            // text is appended after the template text that starts the builder.
+            // text is appended to a builder that starts empty.
             starMaxLv
             .Append(LanguageManager.Instance.GetLanguageText("raids_tournament_limitation_rarity8")).Append("\n")
             .Append("8★：").Append(LanguageManager.Instance.GetLanguageText("raids_tournament_limitation_rarity7")).Append("\n")
