@@ -147,6 +147,7 @@ namespace Hot_Project
                 item.IsInitHandlerCalled = true;
             }
             itemScript.gameObject.SetActive(true);
+            GameObjectUtil.FindChildComponent<TextMeshProUGUI>(itemScript.gameObject, "Label").text = LanguageManager.Instance.GetLanguageText(optionList[index]);
             // A new listener is added each time an item is fetched, so a reused toggle can carry
             // more than one handler; each just sets the same index.
             itemScript.onValueChanged.AddListener((bool isOn) =>
@@ -181,7 +182,7 @@ namespace Hot_Project
                 // its previous value.
                 for (int i = 0; i < toggleDic.Count; i++)
                 {
-                    if (obj == toggleDic[i])
+                    if (obj == toggleDic[i] && obj.GetComponent<LoopListViewItem2>().ItemIndex == i)
                     {
                         SelectOptionType = i;
                         return;

@@ -18,6 +18,7 @@ namespace SuperScrollView {
 
     public partial class LoopListViewItem2 : MonoBehaviour {
         public bool IsInitHandlerCalled { get; set; }
+        public int ItemIndex { get; set; }
         // Without layout every shown item sits on the snap centre.
         public float DistanceWithViewPortSnapCenter { get { return 0; } }
     }
@@ -100,6 +101,7 @@ namespace SuperScrollView {
             for (int i = first; shown.Count < ShownMax && (ItemTotalCount < 0 || i < ItemTotalCount); i++) {
                 var item = getItem(this, i);
                 if (item == null) break;
+                item.ItemIndex = i;
                 shown.Add(item);
             }
         }
