@@ -670,6 +670,11 @@ namespace Hot_Project
             Text_ThreeStock.gameObject.SetActive(false);
             Text_FourStock.gameObject.SetActive(false);
             Text_FiveStock.gameObject.SetActive(false);
+            m_Instock1 = 0;
+            m_Instock2 = 0;
+            m_Instock3 = 0;
+            m_Instock4 = 0;
+            m_Instock5 = 0;
             float angleExp = HotSingleton<BattlePassTwoModel>.Instance.BattlePassTwoData.SpillExp;
             if (m_ConfSell1 != null)
             {
