@@ -744,15 +744,14 @@ namespace Hot_Project
 
             m_MainBattlepassQuestInfos = HotSingleton<BattlePassTwoModel>.Instance.GetBattlepassQuestInfos((int)HotBattlepassQuestType.Main);
             m_MainCount = m_MainBattlepassQuestInfos.Count / 3;
-
-        }
-
-        private void RefreshChallengs(bool isMovePanel = false)
-        {
             if (m_MainBattlepassQuestInfos.Count % 3 > 0)
             {
                 m_MainCount++;
             }
+        }
+
+        private void RefreshChallengs(bool isMovePanel = false)
+        {
             LoopListView_Challengs.SetListItemCount(m_PayFlagCount + m_DailyCount + m_MainCount, true);
             if (isMovePanel)
             {
