@@ -138,7 +138,7 @@ namespace Hot_Project
         {
             mAdManager = GameObject.Find("SDKManager").GetComponent<AdManager>();
             // The drop-timing constants are parsed with the project's fixed culture and style. The
-            // ad-bonus values below use the default int.Parse and float.Parse instead.
+            // ad-bonus stage range below uses the default int.Parse instead.
             normalAni = float.Parse(ConfConstants.Get("DROP_ITEM_TIME_NORMAL").value, GlobalConstants.styleF, GlobalConstants.cultureF);
             normalAni3 = float.Parse(ConfConstants.Get("DROP_ITEM_TIME_3_STAR").value, GlobalConstants.styleF, GlobalConstants.cultureF);
             normalAni4 = float.Parse(ConfConstants.Get("DROP_ITEM_TIME_4_STAR").value, GlobalConstants.styleF, GlobalConstants.cultureF);
@@ -159,7 +159,7 @@ namespace Hot_Project
             temp = ConfConstants.Get("LEVEL_FIRST_PASS_AD_BONUS_PARAM");
             if (temp != null)
             {
-                adFactor = float.Parse(temp.value);
+                adFactor = float.Parse(temp.value, GlobalConstants.styleF, GlobalConstants.cultureF);
             }
             
             // This sequence is not auto-killed, so tweens appended during later reveals still play
@@ -526,7 +526,7 @@ namespace Hot_Project
             }
             // Heroes that only have animation data are added after the model's tasks, skipping
             // heroes already shown. num keeps counting, so each one takes the next free slot.
-            // Entries are added only while num is under 5 at the point the loop is entered.
+            // Entries are added only while num is under 5.
             if (Singleton<ApplicationModel>.Instance.HeroBreakThroughSwitch && num < 5 && breakTaskAnimParam != null && breakTaskAnimParam.heroidbreaktask4UI.Count > 0)
             {
                 foreach (var item in breakTaskAnimParam.heroidbreaktask4UI)
@@ -536,6 +536,10 @@ namespace Hot_Project
                         ConfBreakThroughTask confBreakThroughTask = ConfBreakThroughTask.Get(item.Value);
                         if (confBreakThroughTask != null)
                         {
+                            if (num >= 5)
+                            {
+                                break;
+                            }
                             num++;
                             BreakTaskResultItem breakTaskResultItem = BreakTaskResultItem.GetByComponent(FindChild($"BreakTaskResultItem{num}", Rect_HeroBreakTask.gameObject));
                             breakTaskResultItem.gameObject.SetActive(true);
