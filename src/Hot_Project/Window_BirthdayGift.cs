@@ -679,10 +679,10 @@ namespace Hot_Project
 
             if (m_ConfSell1 != null)
             {
-                // m_ShopGemsItem1 is read here without a null check, so each configured slot must
-                // also resolve to a shop item. sellType 1 means a paid button; any other value
+                // A configured slot without a shop item shows the paid button, as in
+                // UpdateVoucherView. sellType 1 means a paid button; any other value
                 // shows the free button.
-                if(m_ShopGemsItem1.sellType == 1)
+                if(m_ShopGemsItem1 == null || m_ShopGemsItem1.sellType == 1)
                 {
                     GameButton_OneFree.gameObject.SetActive(false);
                     GameButton_OneButton.gameObject.SetActive(true);
@@ -751,7 +751,7 @@ namespace Hot_Project
             // Slots 2 to 4 repeat slot 1's rules with their own fields and item index.
             if (m_ConfSell2 != null)
             {
-                if (m_ShopGemsItem2.sellType == 1)
+                if (m_ShopGemsItem2 == null || m_ShopGemsItem2.sellType == 1)
                 {
                     GameButton_TwoFree.gameObject.SetActive(false);
                     GameButton_TwoButton.gameObject.SetActive(true);
@@ -807,7 +807,7 @@ namespace Hot_Project
 
             if(m_ConfSell3 != null)
             {
-                if (m_ShopGemsItem3.sellType == 1)
+                if (m_ShopGemsItem3 == null || m_ShopGemsItem3.sellType == 1)
                 {
                     GameButton_ThreeFree.gameObject.SetActive(false);
                     GameButton_ThreeButton.gameObject.SetActive(true);
@@ -863,7 +863,7 @@ namespace Hot_Project
 
             if(m_ConfSell4 != null)
             {
-                if (m_ShopGemsItem4.sellType == 1)
+                if (m_ShopGemsItem4 == null || m_ShopGemsItem4.sellType == 1)
                 {
                     GameButton_FourFree.gameObject.SetActive(false);
                     GameButton_FourButton.gameObject.SetActive(true);
