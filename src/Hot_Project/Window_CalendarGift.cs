@@ -161,6 +161,7 @@ namespace Hot_Project
         {
             // Cleared before rebuilding, so TryGetValue below never finds an old cell and a new
             // item is fetched for every position.
+            UnityUtil.ClearChildrenImmediate(calendarGrid.transform);
             pos_itemDict.Clear();
             // Both dictionaries are indexed directly; a missing CalendarGift key throws rather
             // than showing an empty window.
@@ -221,8 +222,11 @@ namespace Hot_Project
             // The price setup runs before the voucher view, which hides the buttons again and
             // re-decides when the voucher switch is on.
             UpdateTxt();
-            SetPriceText();
-            UpdateVoucherView();
+            if (confSell != null)
+            {
+                SetPriceText();
+                UpdateVoucherView();
+            }
             SetAward();
         }
 
@@ -433,7 +437,7 @@ namespace Hot_Project
                 // bonus items.
                 int totalLen = dropInfo.diamond>0?1:0;
                 totalLen += bonusLen;
-                if (totalLen == 1 || totalLen == 2)
+                if (dropInfo.diamond > 0 && (totalLen == 1 || totalLen == 2))
                 {
                     awardList1.SetActive(true);
                     Vector3 pos = awardList1.transform.localPosition;
@@ -446,8 +450,8 @@ namespace Hot_Project
                     // them.
                     UnityUtil.ClearChildrenImmediate(award1ItemPos.transform);
                     award1AddImageGo.SetActive(totalLen == 2);
-                    // The diamond text is filled even when the single reward is an item rather
-                    // than diamonds.
+                    // The diamond text is filled from dropInfo.diamond, which is positive in this
+                    // branch.
                     award1Diamond.text = string.Format(LanguageManager.Instance.GetLanguageText("shop_recharge_gems_number_001"), dropInfo.diamond);
                     if (totalLen == 2)
                     {
@@ -493,6 +497,10 @@ namespace Hot_Project
 
         private void PayEvent()
         {
+            if (confSell == null)
+            {
+                return;
+            }
             ShopGemsItem shopGemsItem = Singleton<ShopModel>.Instance.GetShopGemsItem(confSell.sn);
             if (shopGemsItem != null)
             {
@@ -539,6 +547,10 @@ namespace Hot_Project
 
         private void OnClickVoucherPay()
         {
+            if (confSell == null)
+            {
+                return;
+            }
             var item = Singleton<ShopModel>.Instance.GetShopGemsItem(confSell.sn);
             if (item != null)
             {
