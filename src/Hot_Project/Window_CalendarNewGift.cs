@@ -642,8 +642,9 @@ namespace Hot_Project
         }
 
         /// <summary>
-        /// Lays out today's top rewards. Diamonds with at most one item use the fixed AwardList1
-        /// layout. Any other mix goes into one of AwardList1..7, picked by the total reward count.
+        /// Lays out today's top rewards. Diamonds with at most one item, or a single item alone, use
+        /// the fixed AwardList1 layout. Any other mix goes into one of AwardList2..7, picked by the
+        /// total reward count.
         /// </summary>
         private void SetAward()
         {
@@ -675,16 +676,16 @@ namespace Hot_Project
                 int bonusCount = dropInfo.bonus.Count;
                 int diamondOffset = dropInfo.diamond > 0 ? 1 : 0;
 
-                if (dropInfo.diamond > 0 && bonusCount <= 1)
+                if (bonusCount <= 1 && (dropInfo.diamond > 0 || bonusCount == 1))
                 {
                     _gridsDic[1].SetActive(true);
                     Vector3 pos = _gridsDic[1].transform.localPosition;
-                    // This branch is only reached when diamond > 0, so the x offset is always 7
-                    // here.
+                    // The x offset is 7 with diamonds and 0 for a single item alone.
                     pos.x = dropInfo.diamond > 0 ? 7 : 0;
                     _gridsDic[1].transform.localPosition = pos;
                     UnityUtil.ClearChildrenImmediate(award1ItemPos.transform);
-                    award1AddImageGo.SetActive(bonusCount > 0);
+                    award1AddImageGo.SetActive(bonusCount > 0 && dropInfo.diamond > 0);
+                    award1Diamond.transform.parent.gameObject.SetActive(dropInfo.diamond > 0);
 
                     award1Diamond.text = string.Format( LanguageManager.Instance.GetLanguageText("shop_recharge_gems_number_001"), dropInfo.diamond) ;
 
