@@ -99,10 +99,11 @@ namespace Hot_Project
                 // -1 and the bounds check skips the lookup.
                 currentPage = currentPage > GiftCount ? GiftCount : currentPage;
                 int index = currentPage - 1;
-                if (GiftCount > index)
+                if (index >= 0 && GiftCount > index)
                 {
                     m_DGiftInfo = m_DGiftInfos[index];
                     m_ConfSell = ConfSell.Get(m_DGiftInfo.sn);
+                    m_ShopGemsItem = Singleton<ShopModel>.Instance.GetShopGemsItem(m_DGiftInfo.sn);
                 }
             }
             //如果没找到当前购买的显示信息,从最大动态sn倒序取
@@ -119,8 +120,8 @@ namespace Hot_Project
                     {
                         m_DGiftInfo = dInfo;
                         m_ConfSell = conf;
-                        // m_ShopGemsItem is only refreshed here and in UpdateGiftData. When the
-                        // remembered page is kept, the value from the previous open stays.
+                        // m_ShopGemsItem is refreshed here, for the remembered page above and in
+                        // UpdateGiftData.
                         m_ShopGemsItem = Singleton<ShopModel>.Instance.GetShopGemsItem(m_DGiftInfo.sn);
                         //找到库存还充足的
                         if (dInfo.buyedAmount < conf.limitNum)
