@@ -260,7 +260,7 @@ namespace Hot_Project
 
                 if (ReplaceAssetManager.LoadSprite(IconType.IT_I_Item, ConfChampionShip.taskIcon) != null)
                 {
-                    Image_TaskIcon.sprite = ReplaceAssetManager.LoadSprite(IconType.IT_I_Currency, ConfChampionShip.taskIcon);
+                    Image_TaskIcon.sprite = ReplaceAssetManager.LoadSprite(IconType.IT_I_Item, ConfChampionShip.taskIcon);
 
                 }
                 else
