@@ -528,7 +528,9 @@ namespace Hot_Project
         }
         void SetArtifactList(bool isResetList = true)
         {
-            var heroData = currentTeamData.GetHeroData(EditTeamNewModel.Instance.OperatePosition);
+            var heroData = (param.TeamID == (int)TeamType.RaidsBalanceTeamDef || param.TeamID == (int)TeamType.RaidsBalanceTeamAtk)
+                ? currentTeamData.GetBalanceHeroData(EditTeamNewModel.Instance.OperatePosition)
+                : currentTeamData.GetHeroData(EditTeamNewModel.Instance.OperatePosition);
             // If the operated position has no hero, the list and the empty-state panel are left
             // exactly as they were.
             if (heroData == null)
@@ -667,6 +669,7 @@ namespace Hot_Project
 
         private void closeUI()
         {
+            UTweenArtifactPosition_Bottom.onFinished -= troopUtOnfinished;
             UTweenArtifactPosition_Top.PlayBackward();
             UTweenArtifactPosition_Bottom.PlayBackward();
             // This is subscribed after PlayBackward is started, and onFinishedCloseUI removes
