@@ -230,9 +230,9 @@ namespace Hot_Project
             Dropdown_Day.options = list_day;
             // If the chosen day is past the end of the new month, it is clamped to the last day.
             // For example, day 31 moving to April selects index 29, which is day 30.
-            if (day > dic_monthtoday[month_value])
+            if (day > month_day)
             {
-                Dropdown_Day.value = dic_monthtoday[month_value] - 1;
+                Dropdown_Day.value = month_day - 1;
             }
             else
             {
