@@ -126,9 +126,9 @@ namespace Hot_Project
                 onHandleTeamCost();
             });
 
+            // Built here; each power change kills it and builds a new sequence, so a quick
+            // change stops the previous count and counts on from the last target.
             mScoreSequence = DOTween.Sequence();
-            // Auto-kill is off so the sequence stays alive after it completes and later power
-            // changes can still be appended to it.
             mScoreSequence.SetAutoKill(false);
 
         }
@@ -409,9 +409,9 @@ namespace Hot_Project
             }
             if (isPlayAnim && diffPower != 0)
             {
-                // The count-up is appended to one reused sequence instead of starting a new tween.
-                // Quick successive changes therefore play one after another, each counting from
-                // the old power to the new one over 0.6 s, with floored values shown.
+                // Counts from the old power to the new one over 0.6 s, with floored values shown.
+                mScoreSequence.Kill();
+                mScoreSequence = DOTween.Sequence();
                 mScoreSequence.Append(DOTween.To(value =>
                 {
                     int floorNum = (int)Math.Floor(value);

@@ -504,11 +504,12 @@ namespace Hot_Project
             }
 
 
-            // The counter tween is appended to one reusable sequence that has auto-kill turned
-            // off, so the sequence object lives for the whole window.
+            // Each power change kills the previous counter sequence and builds a new one, so a
+            // quick change stops the previous count and counts on from the last target.
             if (isPlayAnim == true && powerInerval != 0)
             {
-
+                mScoreSequence.Kill();
+                mScoreSequence = DOTween.Sequence();
                 mScoreSequence.Append(DOTween.To((value) =>
                     {
                         // Floor keeps the rolling number a whole value while the tween moves

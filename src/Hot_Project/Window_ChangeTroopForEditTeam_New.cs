@@ -119,9 +119,8 @@ namespace Hot_Project
             GameButton_TeamPower.onEnableClick.AddListener(onHandleTeamPower);
             GameButton_TeamCost.onEnableClick.AddListener(onHandleTeamCost);
 
-            // Built once and set not to auto-kill so the same sequence can take new power tweens
-            // on every refresh. Tweens are appended, so several quick changes play one after
-            // another rather than overlapping.
+            // Built here; each power change kills it and builds a new sequence, so a quick
+            // change stops the previous count and counts on from the last target.
             mScoreSequence = DOTween.Sequence();
             mScoreSequence.SetAutoKill(false);
         }
@@ -398,6 +397,8 @@ namespace Hot_Project
             {
                 // Counts the shown power from old to new over 0.6 seconds, flooring the tweened
                 // float so only whole numbers appear.
+                mScoreSequence.Kill();
+                mScoreSequence = DOTween.Sequence();
                 mScoreSequence.Append(DOTween.To(
                     value =>
                     {
