@@ -177,6 +177,7 @@ namespace Hot_Project
         /// </summary>
         private void ShowInfo()
         {
+            UnityUtil.ClearChildrenImmediate(calendarGrid.transform);
             pos_itemDict.Clear();
             var activity = Singleton<ActivityModel>.Instance;
             todayGiftInfo = activity.todayCalendarGiftDic[ActivityType.XMASGIFT];
@@ -284,8 +285,11 @@ namespace Hot_Project
             // SetPriceText must run before UpdateVoucherView, because the voucher view overrides
             // the button visibility set there when the voucher switch is on.
             UpdateTxt();
-            SetPriceText();
-            UpdateVoucherView();
+            if (confSell != null)
+            {
+                SetPriceText();
+                UpdateVoucherView();
+            }
             SetAward();
         }
 
@@ -572,6 +576,8 @@ namespace Hot_Project
         /// </summary>
         private void PayEvent()
         {
+            if (confSell == null)
+                return;
             ShopGemsItem shopItem = Singleton<ShopModel>.Instance.GetShopGemsItem(confSell.sn);
             if (shopItem != null)
             {
@@ -617,6 +623,8 @@ namespace Hot_Project
 
         private void OnClickVoucherPay()
         {
+            if (confSell == null)
+                return;
             ShopGemsItem shopItem = Singleton<ShopModel>.Instance.GetShopGemsItem(confSell.sn);
             if (shopItem != null)
             {
