@@ -184,8 +184,9 @@ namespace Hot_Project
             m_DGiftInfos = Singleton<GiftModel>.Instance.GetGiftInfoList(GiftType.SPECIAL_COLLECTION_1);
             
             // Slots map to list positions 0, 1 and 2. If the list is shorter, the missing slots
-            // get a null gift, and their config and shop item are not looked up.
+            // get a null gift, and their config and shop item are cleared, not looked up.
             m_DGiftInfo1 = m_DGiftInfos.Count >= 1 ? m_DGiftInfos[0] : null;
+            m_ConfSell1 = null; m_ShopGemsItem1 = null;
             if (m_DGiftInfo1 != null)
             {
                 m_ConfSell1 = ConfSell.Get(m_DGiftInfo1.sn);
@@ -193,6 +194,7 @@ namespace Hot_Project
             }
             
             m_DGiftInfo2 = m_DGiftInfos.Count >= 2 ? m_DGiftInfos[1] : null;
+            m_ConfSell2 = null; m_ShopGemsItem2 = null;
             if (m_DGiftInfo2 != null)
             {
                 m_ConfSell2 = ConfSell.Get(m_DGiftInfo2.sn);
@@ -200,6 +202,7 @@ namespace Hot_Project
             }
             
             m_DGiftInfo3 = m_DGiftInfos.Count >= 3 ? m_DGiftInfos[2] : null;
+            m_ConfSell3 = null; m_ShopGemsItem3 = null;
             if (m_DGiftInfo3 != null)
             {
                 m_ConfSell3 = ConfSell.Get(m_DGiftInfo3.sn);
