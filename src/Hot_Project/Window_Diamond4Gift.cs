@@ -276,12 +276,14 @@ namespace Hot_Project
                 else
                 {
                     GameButton_Buy.gameObject.SetActive(value: true);
+                    GameButton_Buy.SetButtonEnable(m_Instock > 0);
                     GameButton_VoucherBuy.gameObject.SetActive(value: false);
                 }
             }
             else
             {
                 GameButton_Buy.gameObject.SetActive(value: true);
+                GameButton_Buy.SetButtonEnable(m_Instock > 0);
                 GameButton_VoucherBuy.gameObject.SetActive(value: false);
             }
         }
