@@ -188,6 +188,8 @@ namespace Hot_Project
             }
             
             m_DGiftInfo2 = m_DGiftInfos.Count >= 2 ? m_DGiftInfos[1] : null;
+            m_ConfSell2 = null;
+            m_ShopGemsItem2 = null;
             if (m_DGiftInfo2 != null)
             {
                 m_ConfSell2 = ConfSell.Get(m_DGiftInfo2.sn);
