@@ -152,6 +152,37 @@ public class BattleScreenTests {
         }
     }
 
+    // The raid battle, where the rivals' skill also heals the caster (impact 150) and its impact
+    // has no hit effect, still plays to its end and sends the win.
+    [Fact]
+    public void RaidBattleWithAHealOfNoHitEffectSendsTheWin() {
+        HotHost.Call("InitMessageManager");
+        var skill = ConfSkill.Get(SkillSn);
+        try {
+            ConfImpact.Add(new ConfImpact { sn = ImpactSn + 1, type = 150, rate = new[] { 100 }, num = new[] { 0 }, successRate = 100, bulletID = new int[0], hitEffect = new int[0], cutTime = new int[0] });
+            skill.impactFriend = new[] { ImpactSn + 1 };
+            skill.targetFriend = new[] { 4 };
+            var opponent = new DMatchInfo { id = 77, name = "rival" };
+            for (int position = 1; position <= 2; position++)
+                opponent.heros.Add(new DMatchHero { hero = new DHero { id = 500 + position, confId = RivalConf, level = 1, rank = 1, skillLevel = 1 }, position = position, troopSn = TroopSn, troopLevel = 1 });
+            MsgHandler.Dispatch(1605, new SCPvpMatchResult { result = true, opponentInfo = opponent });
+            var battle = new SCPvpBattle { result = true, ident = HotSingleton<Hot_Project.BattleServerModel>.Instance.GetGuid(), seed = 7, battleToken = "raid", teamId = 1, battleTeam = Team() };
+            battle.enermyHeros.AddRange(opponent.heros);
+            MsgHandler.Dispatch(1602, battle);
+            ScreenManager.ShowScreen((int)ScreenID.Battle, ToolFuncs.HashMap("Data", 0, "battleType", 2));
+            Play(() => sent.Exists(s => s.id == 1620));
+
+            var result = new CSBattleResult();
+            result.Decode(new CodedInputStream(Assert.Single(sent, s => s.id == 1620).body));
+            Assert.True(result.result.isWin);
+        } finally {
+            skill.impactFriend = skill.targetFriend = new int[0];
+            ScreenManager.HideScreen((int)ScreenID.Battle, true);
+            Net.Sender = null;
+            HotHost.Call("ReleaseAll");
+        }
+    }
+
     // With the auto button pressed and no tap, the board makes its own moves and wins the battle.
     [Fact]
     public void AutoBattleWinsAStageBattleWithoutATap() {
