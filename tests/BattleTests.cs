@@ -189,6 +189,39 @@ public class BattleTests : System.IDisposable {
     }
 
     [Fact]
+    public void ClearingBuffsByImpactSnRemovesEveryCopy() {
+        PutRows(heroHp: 100000, heroAtk: 1, monsterAtk: 1);
+        var model = Start(Info(1000000));
+        var hero = model.getAllHeros()[0];
+        var conf = ConfImpact.Add(new ConfImpact { sn = 9303, type = 60, rate = new[] { 20 }, num = new[] { 0 } });
+        hero.addBuff(new BattleBuff(conf, 1));
+        hero.addBuff(new BattleBuff(conf, 1));
+        hero.clearBuffWithImpactSn(9303);
+        Assert.Equal(50, BattleLogicUtils.getCommonAtk(hero, 50.0));
+    }
+
+    [Fact]
+    public void ReboundChanceIsCappedAtData2() {
+        PutRows(heroHp: 100000, heroAtk: 1, monsterAtk: 1);
+        var model = Start(Info(1000000));
+        var hero = model.getAllHeros()[0];
+        // 60 a level at level 2 passes the cap of 100, so every roll rebounds.
+        hero.addBuff(new BattleBuff(ConfImpact.Add(new ConfImpact { sn = 9304, type = 157, data1 = 60, data2 = 100, rate = new[] { 10, 30 }, num = new[] { 0, 0 } }), 2));
+        for (int i = 0; i < 20; i++)
+            Assert.Equal(30, BattleLogicUtils.isBeboundNew(model, hero));
+    }
+
+    [Fact]
+    public void AMinionClearSpellWithNoLivingOpponentEndsWithoutPicks() {
+        PutRows(heroHp: 100000, heroAtk: 1, monsterAtk: 1);
+        var model = Start(Info(1000000));
+        var hero = model.getAllHeros()[0];
+        model.enemies[0].Hp = 0;
+        var spell = new BattleBuff(ConfImpact.Add(new ConfImpact { sn = 9305, type = 296, data2 = (int)SpellBuffConditionEnum.ClearMinionWithId, rate = new[] { 0 }, num = new[] { 0 } }), 1) { leftCountNum = 2 };
+        Assert.IsType<Impact296AnimParam>(Impact296_SpellBuff.getInstance().CheckSpellBuffTrigger(hero, spell, model));
+    }
+
+    [Fact]
     public void DamageReceivedIsFlatPlusPercent() {
         var impact = new ConfImpact { num = new[] { 10, 0 }, rate = new[] { 20, 50 } };
         Assert.Equal(110, BattleLogicUtils.getDamageRecive(500, impact, 1));
