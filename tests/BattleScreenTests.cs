@@ -125,6 +125,20 @@ public class BattleScreenTests {
         }
     }
 
+    // A stage battle the server turns down (no battle info with it) sets nothing up.
+    [Fact]
+    public void StageBattleTheServerTurnsDownSetsNothingUp() {
+        HotHost.Call("InitMessageManager");
+        try {
+            var before = HotSingleton<Hot_Project.BattleServerModel>.Instance.GetBattleResult();
+            MsgHandler.Dispatch(1612, new SCStageLevelBattle { result = false, errorCode = 1 });
+            Assert.Same(before, HotSingleton<Hot_Project.BattleServerModel>.Instance.GetBattleResult());
+        } finally {
+            Net.Sender = null;
+            HotHost.Call("ReleaseAll");
+        }
+    }
+
     // A raid battle against a matched player's two heroes, who cast their skill, plays to its end
     // and sends the win.
     [Fact]
