@@ -84,4 +84,24 @@ public class WindowFamilyTests3 {
             HotSingleton<ChampionshipModel>.Clear();
         }
     }
+
+    // With stage rewards on, the info reply of a player still below the ranking score, whose stage
+    // slider is not shown, is taken in whole.
+    [Fact]
+    public void ChampionshipInfoBelowTheRankingScoreIsTakenInWithStageRewardsOn() {
+        HotSingleton<ChampionshipModel>.Clear();
+        HotHost.Call("InitMessageManager");
+        try {
+            ConfConstants.Add(new ConfConstants { sn = "CHAMPIONSHIP_OPEN_ID", value = "1" });
+            ConfChampionship.Add(new ConfChampionship { sn = 9321, scoreLimit = 300, isStageReward = true, taskID = new int[0],
+                rewardStageReqScore = new[] { 100, 200 }, rewardStageIcon = new[] { "a", "b" }, rewardStageDropID = new[] { 9322, 9323 } });
+            MsgHandler.Dispatch(3407, new SCChampionshipActInfo { championShipSn = 9321 });
+            MsgHandler.Dispatch(3402, new SCChampionshipInfo { player = new DChampionshipPlayerInfo { score = 250 } });
+
+            Assert.Equal(250, HotSingleton<ChampionshipModel>.Instance.score);
+        } finally {
+            HotHost.Call("ReleaseAll");
+            HotSingleton<ChampionshipModel>.Clear();
+        }
+    }
 }
