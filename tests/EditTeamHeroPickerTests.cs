@@ -15,8 +15,8 @@ public class EditTeamHeroPickerTests {
     }
 
     // The server sends hero 7301, and the picker is opened for slot 3 of team 2.
-    static void OpenPicker() {
-        ConfHero.Add(new ConfHero { sn = 10093, name = "Knight", relation = 1, maxTitle = 2, titleLv = new[] { 10 }, heroTaskid = new int[0] });
+    static void OpenPicker(int maxTitle = 2) {
+        ConfHero.Add(new ConfHero { sn = 10093, name = "Knight", relation = 1, maxTitle = maxTitle, titleLv = new[] { 10 }, heroTaskid = new int[0] });
         ConfRelation.Add(new ConfRelation { sn = 1, cardTextLight = "#FFFFFF", relationData = new float[5] });
         ConfHuman.Add(new ConfHuman { sn = PlayerModel.Instance.Level, teamCost = 50 });
         var update = new SCHeroUpdate();
@@ -44,6 +44,21 @@ public class EditTeamHeroPickerTests {
             content.GetChild(0).GetComponent<MonoSkin>().GetComponentInMonoSkin<GameButton>("GameButton_HeroInfo").Click();
 
             Assert.Equal(7301, EditTeamNewModel.Instance.GetTeamHeroList(2)[2]?.ID);
+        } finally {
+            ClosePicker();
+        }
+    }
+
+    // A hero with no rank marks (maxTitle 0, as an experience card) and no breaks gets its whole
+    // card drawn, down to the talent count.
+    [Fact]
+    public void HeroWithoutRankMarksIsDrawnWhole() {
+        HotHost.Call("InitMessageManager");
+        try {
+            OpenPicker(0);
+
+            var card = Root(1147).transform.Find("Rect_HeroBottom/Image_Bg/scrollViewLoop_HeroLoopList/Content").GetChild(0).GetComponent<MonoSkin>();
+            Assert.Equal("0", card.GetComponentInMonoSkin<TMPro.TextMeshProUGUI>("Text_TalentLevel").text);
         } finally {
             ClosePicker();
         }
