@@ -65,6 +65,18 @@ public class GiftWindowTests {
         }
     }
 
+    // The one-step new gift window opened for a gift no longer on sale (its record gone from the
+    // gift model) closes itself.
+    [Fact]
+    public void OneStepNewGiftForAGiftNoLongerOnSaleClosesItself() {
+        try {
+            WindowManager.ShowWindow(2545, new Window_OneStepNewGift.Param { giftSn = 9502 });
+            Assert.False(WindowManager.IsOpen(2545));
+        } finally {
+            WindowManager.HideWindow(2545);
+        }
+    }
+
     // Calendar gift, S5 challenge gift, new tower gift and the two Valholl gifts, with a gift on sale
     // of the type the last three show.
     [Theory]
