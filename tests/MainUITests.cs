@@ -53,6 +53,25 @@ public class MainUITests {
         }
     }
 
+    // A mission box whose skip time has passed when the host's box update brings it: the main UI
+    // shown at home shows the box's mission progress, not the locked skip countdown.
+    [Fact]
+    public void MissionBoxWhoseSkipTimeHasPassedShowsItsProgress() {
+        int now = PlayerInfoModel.Instance.CurrentTimestamp;
+        var mainUI = ShowMainUI();
+        try {
+            PlayerInfoModel.Instance.CurrentTimestamp = 1700000010;
+            MissionModel.Instance.boxMissonDic[1] = new msg.DBoxMission { type = 1, missionSn = 1, triggerTime = 1700000000000L };
+            HostLoop.RunFrame(1f);
+            NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_MISSION_BOX_UPDATE);
+            Assert.False(mainUI.ViewRoot.transform.Find("Rect_LeftUpper/Anim/Rect_Box1/RefreshNowImage").gameObject.activeSelf);
+        } finally {
+            PlayerInfoModel.Instance.CurrentTimestamp = now;
+            MissionModel.Instance.boxMissonDic.Remove(1);
+            HideMainUI(mainUI);
+        }
+    }
+
     // Two gifts arrive through the gift model (the host has applied the hot patches): the main UI
     // shown at home opens the first, the climb gift with its packs, from the message queue, and
     // closing it opens the second, the alliance rolling gift.
