@@ -50,6 +50,29 @@ public class PlayerDataTests {
         }
     }
 
+    // The gem summon window lists its group's goods even when another group's goods come first
+    // in the config.
+    [Fact]
+    public void GemSummonListsItsGroupsGoodsAfterAnotherGroups() {
+        HotHost.Call("InitMessageManager");
+        try {
+            ConfSummonGems.Add(new ConfSummonGems { sn = 9502, count = 50, groupId = 96 });
+            ConfSummonGemsGoods.Add(new ConfSummonGemsGoods { sn = 9521, group = 97 });
+            ConfSummonGemsGoods.Add(new ConfSummonGemsGoods { sn = 9522, group = 96 });
+            MsgHandler.Dispatch(1318, new SCGemSummonInit { sn = 9502, status = 1, progress = 10 });
+
+            WindowManager.ShowWindow(2120);
+            var content = Root(2120).transform.Find("Rect_Heros/Bg/Rect_HeroList/Bg/Scroll_HeroViewLoop").GetComponent<ScrollViewLoop>().content;
+            int shown = 0;
+            for (int i = 0; i < content.childCount; i++)
+                if (content.GetChild(i).gameObject.activeSelf) shown++;
+            Assert.Equal(1, shown);
+        } finally {
+            WindowManager.HideWindow(2120);
+            HotHost.Call("ReleaseAll");
+        }
+    }
+
     // On a passed level the loot-ticket sweep sends the level and the count chosen.
     [Fact]
     public void LootTicketSweepSendsForAPassedLevel() {
