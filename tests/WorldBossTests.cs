@@ -52,4 +52,27 @@ public class WorldBossTests {
             HotSingleton<Hot_Project.QuestMapModel>.Clear();
         }
     }
+
+    // The world boss the quest map keeps follows the server's update of it, and goes with its
+    // deletion.
+    [Fact]
+    public void WorldBossActivityFollowsItsUpdateAndDeletion() {
+        HotSingleton<Hot_Project.QuestMapModel>.Clear();
+        HotHost.Call("InitMessageManager");
+        try {
+            var init = new SCActivityBarrierInit();
+            init.infos.Add(new DActivityBarrierInfo { activeRefresh = new DActiveRefreshInfo { activitySN = 9905, activeMainType = (int)QuestMainType.WorldBoss, normalActiveId = 9906 } });
+            MsgHandler.Dispatch(2601, init);
+            var update = new SCActivityBarrierUpdate();
+            update.barrierInfos.Add(new DActivityBarrierInfo { activeRefresh = new DActiveRefreshInfo { activitySN = 9905, activeMainType = (int)QuestMainType.WorldBoss, normalActiveId = 9907 } });
+            MsgHandler.Dispatch(2608, update);
+            Assert.Equal(9907, HotSingleton<Hot_Project.QuestMapModel>.Instance.CurWorldBossInfo.NormalLevelId);
+
+            MsgHandler.Dispatch(2603, new SCActivityBarrierDel { activitySN = 9905 });
+            Assert.Null(HotSingleton<Hot_Project.QuestMapModel>.Instance.CurWorldBossInfo);
+        } finally {
+            HotHost.Call("ReleaseAll");
+            HotSingleton<Hot_Project.QuestMapModel>.Clear();
+        }
+    }
 }
