@@ -127,6 +127,30 @@ public class RaidContestWindowTests {
         }
     }
 
+    // A reroll in the balance ready window opened from the raid map takes over its repeating match
+    // requests, so closing the window stops them all.
+    [Fact]
+    public void BalanceReadyClosedAfterARerollSendsNoMoreMatchRequests() {
+        StartContests(1);
+        int food = PlayerModel.Instance.Food;
+        var sent = new System.Collections.Generic.List<int>();
+        try {
+            PlayerModel.Instance.Food = 5;
+            Net.Sender = (id, body, wait) => sent.Add(id);
+            WindowManager.ShowWindow(5816, new Window_BalanceReadyToBattle.Param { OpenRaidReadyToBattleType = OpenTournamentReadyToBattleType.FromRaids });
+            Root(5816).transform.Find("Rect_Bottom/gameButton_Reroll").GetComponent<GameButton>().Click();
+            WindowManager.HideWindow(5816);
+            sent.Clear();
+            for (int i = 0; i < 12; i++)
+                HostLoop.RunFrame(1f);
+            Assert.DoesNotContain(3338, sent);
+        } finally {
+            Net.Sender = null;
+            PlayerModel.Instance.Food = food;
+            EndContests(5816);
+        }
+    }
+
     // Closing the balance ready window that was entered from the battle log returns to the
     // tournament ready window.
     [Fact]
