@@ -101,6 +101,30 @@ public class WindowFamilyTests1 {
         }
     }
 
+    // Before the alliance GvE opens (status 1) its rules window keeps the unopened text while it runs.
+    [Fact]
+    public void AllianceGveRulesKeepTheUnopenedTextBeforeTheActivity() {
+        HotHost.Call("InitMessageManager");
+        var texts = LanguageManager.Instance.Texts;
+        texts["alliance_activities_unopened"] = "Not open yet";
+        try {
+            ConfGameFunction.Add(new ConfGameFunction { sn = "alliance", needLevel = 10 });
+            MsgHandler.Dispatch(2750, new SCGveActivityInfo { activitySn = 5, gveStatus = 1 });
+            WindowManager.ShowWindow(7406);
+            for (int i = 0; i < 30; i++) {
+                HostLoop.RunFrame(0.02f);
+                RunTimer.Instance.Update();
+            }
+
+            var time = Find<TextMeshProUGUI>(Root(7406), "Rect_Top/Rect_Time/Image_Bg/Layout_Time/Text");
+            Assert.Equal("Not open yet", time.text);
+        } finally {
+            texts.Remove("alliance_activities_unopened");
+            WindowManager.HideWindow(7406);
+            HotHost.Call("ReleaseAll");
+        }
+    }
+
     // The old Babylon tower's settlement, opened from the message queue, shows the floor and score
     // the settlement reply carries, a dash for no rank, and the no-reward mark when it brings no drop.
     [Fact]
