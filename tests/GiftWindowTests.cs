@@ -77,6 +77,30 @@ public class GiftWindowTests {
         }
     }
 
+    // The calendar gift refreshed by the host keeps one cell a calendar position, and today's pack
+    // of one item and no diamonds shows that item.
+    [Fact]
+    public void CalendarGiftRefreshShowsOneCellAPositionAndTodaysItem() {
+        var today = new msg.DDailyGrid { sn = 9611, gridNum = { 1, 2 }, dispearTime = (PlayerInfoModel.Instance.CurrentTimestamp + 90) * 1000L,
+            dropInfo = new msg.DDropInfo { bonus = { new msg.DBonus { type = 2, amountType = 1001, amount = 3 } } } };
+        ActivityModel.Instance.todayCalendarGiftDic[(int)ActivityType.CalendarGift] = today;
+        ActivityModel.Instance.calendarGiftDic[(int)ActivityType.CalendarGift] = new List<msg.DDailyGrid> { today, new msg.DDailyGrid { sn = 9612, gridNum = { 3 } } };
+        ConfSell.Add(new ConfSell { sn = 9611, limitNum = 1, dalyEffectName = "fx_calendar", dalyDecorateImage = new string[0] });
+        try {
+            WindowManager.ShowWindow(2516);
+            NotificationManager.Instance.Notify("ApplicationCMD_RefreshChristmasGift");
+
+            Assert.Equal(3, Root(2516).transform.Find("CalendarPosList").childCount);
+            var list2 = Root(2516).transform.Find("RewardBg/AwardList2");
+            Assert.True(list2.gameObject.activeSelf);
+            Assert.Equal(1001, list2.GetChild(0).GetComponent<AwardItemScript1>().ItemId);
+        } finally {
+            WindowManager.HideWindow(2516);
+            ActivityModel.Instance.todayCalendarGiftDic.Remove((int)ActivityType.CalendarGift);
+            ActivityModel.Instance.calendarGiftDic.Remove((int)ActivityType.CalendarGift);
+        }
+    }
+
     // Calendar gift, S5 challenge gift, new tower gift and the two Valholl gifts, with a gift on sale
     // of the type the last three show.
     [Theory]
