@@ -106,6 +106,31 @@ public class WindowFamilyTests2 {
         }
     }
 
+    // Four main quests take two rows of three under the pay prompt; scrolled to the end, the list
+    // shows the second row.
+    [Fact]
+    public void BattlePassTwoChallengesScrollToTheLastMainQuestRow() {
+        HotHost.Call("InitMessageManager");
+        var sdk = new UnityEngine.GameObject("SDKManager");
+        sdk.AddComponent<AdManager>();
+        try {
+            var conf = new DActivityBattlepassConf { tempConf = new DActivityBattlepassTemplateConf { name = "pass" } };
+            conf.levelConfs.Add(new DActivityBattlepassLevelConf { level = 5, reqExp = 250 });
+            for (int sn = 1; sn <= 4; sn++)
+                conf.questConfs.Add(new DActivityBattlepassQuestConf { sn = sn, type = (int)HotBattlepassQuestType.Main, objectiveValue = 1 });
+            MsgHandler.Dispatch(6201, new SCBattlepassTwoInit { sn = 1, battlepass = new DActivityBattlepass { level = 4, exp = 120 }, battlepassConf = conf });
+            WindowManager.ShowWindow(7413, new Window_BattlePassTwoScript.Param { MenuType = Window_BattlePassTwoScript.MenuType.MT_Challengs });
+            var list = Root(7413).transform.Find("Rect_ListView/Rect_Challengs/LoopListView").GetComponent<SuperScrollView.LoopListView2>();
+            list.MovePanelToItemIndex(2);
+            Assert.Equal(3, list.ItemTotalCount);
+            Assert.NotNull(list.GetShownItemByItemIndex(2));
+        } finally {
+            WindowManager.HideWindow(7413);
+            UnityEngine.Object.Destroy(sdk);
+            HotHost.Call("ReleaseAll");
+        }
+    }
+
     // The greeting names the month and day of the stored birthday and counts the days to it.
     [Fact]
     public void ShowBirthdayGreetsWithTheDateTheServerHolds() {
