@@ -125,6 +125,20 @@ public class BattleScreenTests {
         }
     }
 
+    // A stage battle the server turns down (no battle info with it) sets nothing up.
+    [Fact]
+    public void StageBattleTheServerTurnsDownSetsNothingUp() {
+        HotHost.Call("InitMessageManager");
+        try {
+            var before = HotSingleton<Hot_Project.BattleServerModel>.Instance.GetBattleResult();
+            MsgHandler.Dispatch(1612, new SCStageLevelBattle { result = false, errorCode = 1 });
+            Assert.Same(before, HotSingleton<Hot_Project.BattleServerModel>.Instance.GetBattleResult());
+        } finally {
+            Net.Sender = null;
+            HotHost.Call("ReleaseAll");
+        }
+    }
+
     // A raid battle against a matched player's two heroes, who cast their skill, plays to its end
     // and sends the win.
     [Fact]
@@ -146,6 +160,37 @@ public class BattleScreenTests {
             Assert.True(result.result.isWin);
             Assert.Equal("raid", result.result.token);
         } finally {
+            ScreenManager.HideScreen((int)ScreenID.Battle, true);
+            Net.Sender = null;
+            HotHost.Call("ReleaseAll");
+        }
+    }
+
+    // The raid battle, where the rivals' skill also heals the caster (impact 150) and its impact
+    // has no hit effect, still plays to its end and sends the win.
+    [Fact]
+    public void RaidBattleWithAHealOfNoHitEffectSendsTheWin() {
+        HotHost.Call("InitMessageManager");
+        var skill = ConfSkill.Get(SkillSn);
+        try {
+            ConfImpact.Add(new ConfImpact { sn = ImpactSn + 1, type = 150, rate = new[] { 100 }, num = new[] { 0 }, successRate = 100, bulletID = new int[0], hitEffect = new int[0], cutTime = new int[0] });
+            skill.impactFriend = new[] { ImpactSn + 1 };
+            skill.targetFriend = new[] { 4 };
+            var opponent = new DMatchInfo { id = 77, name = "rival" };
+            for (int position = 1; position <= 2; position++)
+                opponent.heros.Add(new DMatchHero { hero = new DHero { id = 500 + position, confId = RivalConf, level = 1, rank = 1, skillLevel = 1 }, position = position, troopSn = TroopSn, troopLevel = 1 });
+            MsgHandler.Dispatch(1605, new SCPvpMatchResult { result = true, opponentInfo = opponent });
+            var battle = new SCPvpBattle { result = true, ident = HotSingleton<Hot_Project.BattleServerModel>.Instance.GetGuid(), seed = 7, battleToken = "raid", teamId = 1, battleTeam = Team() };
+            battle.enermyHeros.AddRange(opponent.heros);
+            MsgHandler.Dispatch(1602, battle);
+            ScreenManager.ShowScreen((int)ScreenID.Battle, ToolFuncs.HashMap("Data", 0, "battleType", 2));
+            Play(() => sent.Exists(s => s.id == 1620));
+
+            var result = new CSBattleResult();
+            result.Decode(new CodedInputStream(Assert.Single(sent, s => s.id == 1620).body));
+            Assert.True(result.result.isWin);
+        } finally {
+            skill.impactFriend = skill.targetFriend = new int[0];
             ScreenManager.HideScreen((int)ScreenID.Battle, true);
             Net.Sender = null;
             HotHost.Call("ReleaseAll");
