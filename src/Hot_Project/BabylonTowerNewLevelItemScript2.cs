@@ -479,15 +479,9 @@ namespace Hot_Project {
 
         private void SetEnemyItems()
         {
-            // Clears only the tracking list. The pooled cells are hidden just below and shown
-            // again by index as needed.
-            ClearEnemyItems();
-            foreach (LevelEnemyItemScript cell in _cacheEnemyItems) {
-                cell.gameObject.SetActive(false);
-            }
-            foreach (LevelEnemyItemScript cell in _cacheBossEnemyItems) {
-                cell.gameObject.SetActive(false);
-            }
+            // Clears only the tracking list. The pooled cells are hidden here and shown again by
+            // index as needed.
+            HideEnemyItems();
             if (m_QuestLevelInfo.ConfActiveInfo == null) {
                 return;
             }
