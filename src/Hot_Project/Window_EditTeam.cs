@@ -474,7 +474,7 @@ namespace Hot_Project
                     TroopData troopData = this.currentTeamData.GetTroopData(i);
                     if (troopData != null)
                     {
-                        if (troopData.ConfTroops.sn == 2)
+                        if (troopData.ConfTroops.sn == 22002)
                         {
                             has22002 = true;
                         }
@@ -486,7 +486,7 @@ namespace Hot_Project
                     }
                 }
 
-                // The hint fires only if the team uses the sn 2 troop and the player also owns
+                // The hint fires only if the team uses troop 22002 and the player also owns
                 // troop 22101.
                 if (has22002 && TroopModel.Instance.HasTroopData(22101))
                 {
@@ -1152,9 +1152,9 @@ namespace Hot_Project
                 var questParam = new CSBeginnerQuestBattle();
                 questParam.sn = _windowEditTeamParam.CombatLevelsID;
                 questParam.ident = HotSingleton<BattleServerModel>.Instance.GetGuid();
-                // Beginner quests send the team id from the parameter. The click handlers keep
-                // that value equal to currentTeamId.
-                questParam.teamId = _windowEditTeamParam.teamId;
+                // Beginner quests send the current team id, the same team that was filled and
+                // saved above.
+                questParam.teamId = currentTeamId;
                 LogUtil.LogFormat("CSBeginnerQuestBattle  {0}",LitJson.JsonMapper.ToJson(questParam));
                 HotNet.Send(questParam);
             }
@@ -1463,11 +1463,12 @@ namespace Hot_Project
 
         /// <summary>
         /// This is shared by failed preloads and by startUtRotation reporting failures. It stops
-        /// any further loading and shows the connection error tip.
+        /// any further loading, restores the fight button and shows the connection error tip.
         /// </summary>
         private void LoadFailHandle()
         {
             BattlePreLoadRes.StopLoad();
+            stopUtRotation();
             Singleton<NetConnectManager>.Instance.UnConnectTip();
         }
 
