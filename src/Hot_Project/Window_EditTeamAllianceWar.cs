@@ -628,6 +628,7 @@ namespace Hot_Project
         private void LoadFailHandle()
         {
             BattlePreLoadRes.StopLoad();
+            stopUtRotation();
             Singleton<NetConnectManager>.Instance.UnConnectTip();
         }
     }
