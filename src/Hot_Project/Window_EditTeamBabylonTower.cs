@@ -727,9 +727,10 @@ namespace Hot_Project
         /// </summary>
         private void LoadFailHandle()
         {
-            // Stopping the load leaves the overlay up, so OnBack stays blocked until this screen
-            // is refreshed.
+            // Stopping the load also hides the overlay and restores the fight button, so OnBack
+            // works again.
             BattlePreLoadRes.StopLoad();
+            stopUtRotation();
             Singleton<NetConnectManager>.Instance.UnConnectTip();
         }
         #endregion
