@@ -686,6 +686,7 @@ namespace Hot_Project
         void LoadFailHandle()
         {
             BattlePreLoadRes.StopLoad();
+            stopUtRotation();
             Singleton<NetConnectManager>.Instance.UnConnectTip();
         }
 
