@@ -268,6 +268,7 @@ namespace Hot_Project
             {
                 GameObject_Item1.SetActive(true);
                 GameObject_Item2.SetActive(true);
+                GameObject_Item3.SetActive(true);
                 // par1[0] is the number of hero stars to show. For example, par1[0] = 3 shows
                 // Image0 to Image2 and hides Image3 and Image4. A value of 0 or less hides all
                 // five, and 5 or more shows all five.
@@ -902,7 +903,7 @@ namespace Hot_Project
         private void LoadFailHandle()
         {
             BattlePreLoadRes.StopLoad();
-
+            stopUtRotation();
             Singleton<NetConnectManager>.Instance.UnConnectTip();
         }
 
