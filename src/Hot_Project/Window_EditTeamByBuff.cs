@@ -473,6 +473,7 @@ namespace Hot_Project
         private void LoadFailHandle()
         {
             BattlePreLoadRes.StopLoad();
+            stopUtRotation();
             Singleton<NetConnectManager>.Instance.UnConnectTip();
         }
         private void downloadProgress(int loadedCount, int sumCount)

@@ -619,6 +619,7 @@ namespace Hot_Project
         private void LoadFailHandle()
         {
             BattlePreLoadRes.StopLoad();
+            stopUtRotation();
             Singleton<NetConnectManager>.Instance.UnConnectTip();
         }
     }
