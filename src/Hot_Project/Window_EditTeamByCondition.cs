@@ -645,12 +645,13 @@ namespace Hot_Project
         }
 
         /// <summary>
-        /// Stops the preload and shows the connection-lost tip. The blocking layer is not hidden
-        /// here.
+        /// Stops the preload and shows the connection-lost tip. The blocking layer is hidden
+        /// here so the window can be closed or the fight retried.
         /// </summary>
         private void LoadFailHandle()
         {
             BattlePreLoadRes.StopLoad();
+            stopUtRotation();
             Singleton<NetConnectManager>.Instance.UnConnectTip();
         }
         #endregion
