@@ -797,6 +797,7 @@ namespace Hot_Project
         void LoadFailHandle()
         {
             BattlePreLoadRes.StopLoad();
+            stopUtRotation();
             NetConnectManager.Instance.UnConnectTip();
         }
 
