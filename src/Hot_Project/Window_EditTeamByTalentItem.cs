@@ -618,8 +618,9 @@ namespace Hot_Project
 		
 		private void LoadFailHandle()
 		{
-			// Stops any further loading, then shows the network tip.
+			// Stops any further loading, restores the fight button, then shows the network tip.
 			BattlePreLoadRes.StopLoad();
+			stopUtRotation();
 
 			Singleton<NetConnectManager>.Instance.UnConnectTip();
 		}
