@@ -204,6 +204,7 @@ namespace Hot_Project
             {
                 GameObject_Item1.SetActive(true);
                 GameObject_Item2.SetActive(true);
+                GameObject_Item3.SetActive(true);
                 for (int i = 0; i < 5; i++)
                 {
                     // par1[0] and par2[0] are treated as star counts for heroes and troops. Stars
