@@ -171,13 +171,6 @@ namespace Hot_Project
         {
             base.OnOpen();
             RunTimer.Instance.OnUpdate += OnUpdate;
-            // GetHeroUseMaxState reads currentTeamData, which is only set further down in this
-            // method. On the first open it is null, so no guide is triggered; on later opens it
-            // still holds the previous team.
-            if(GetHeroUseMaxState())
-            {
-                Singleton<GuideManager>.Instance.SetAccwiz(1190004);
-            }
             //注册，触发器
             NotificationManager.Instance.Add("ApplicationCMD_WORLD_BOSS_REFRESH_ENERGY", initTokInfo);
             NotificationManager.Instance.Add("ApplicationCMD_REFRESH_TOKEN", initTokInfo);
@@ -207,6 +200,11 @@ namespace Hot_Project
             downloadTip.StopCheck(); // 防止窗体重新打开，又进入之前的显示状态
 
             currentTeamData = Singleton<EditTeamNewModel>.Instance.GetShowTeamData(currentTeamId);
+            // GetHeroUseMaxState reads currentTeamData, so it runs once the current team is loaded.
+            if(GetHeroUseMaxState())
+            {
+                Singleton<GuideManager>.Instance.SetAccwiz(1190004);
+            }
             scrollSet.OnOpen(currentTeamId);
             
             SetWindowInfo();
@@ -1041,9 +1039,10 @@ namespace Hot_Project
         /// </summary>
         private void LoadFailHandle()
         {
-            // Any load failure stops loading and shows the connection tip. The cover stays up
-            // until the window is reopened.
+            // Any load failure stops loading, takes the loading cover down and shows the
+            // connection tip.
             BattlePreLoadRes.StopLoad();
+            stopUtRotation();
             Singleton<NetConnectManager>.Instance.UnConnectTip();
         }
 
