@@ -423,6 +423,10 @@ namespace Hot_Project
         //点击窗口购买礼包按钮
         private void OnConfirmClick()
         {
+            if (m_ShopGemsItem == null)
+            {
+                return;
+            }
 
             int val = 0;
             // priceId is read as the gem cost; a value that does not parse leaves val at 0, so the
