@@ -905,9 +905,8 @@ namespace Hot_Project
                 }
 
                 LoopListView_RankAlliance.RefreshAllShownItem();
-                // Hiding the loading state starts a timer that calls UpdateRankData again, which
-                // calls this method again. This gives a repeating refresh while notifications keep
-                // arriving.
+                // Hiding the loading state starts a timer that hides the overlay and redraws the
+                // rank lists once.
                 SetLoadingState(false);
             }
         }
@@ -1091,7 +1090,8 @@ namespace Hot_Project
 
         private void OnCompleteTimer_HideLoading()
         {
-            UpdateRankData();
+            LoopListView_RankAlliance.RefreshAllShownItem();
+            LoopListView_RankPlayer.RefreshAllShownItem();
             Rect_RankLoading.SetActive(false);
         }
 
