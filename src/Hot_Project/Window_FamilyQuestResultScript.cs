@@ -191,12 +191,14 @@ namespace Hot_Project
             GameButton_Next.onEnableClick.AddListener(OnNextClick);
         }
         /// <summary>
-        /// The Fight and GiveUp listeners added in AddListener are not removed here.
+        /// Removes the listeners added in AddListener.
         /// </summary>
         private void RemoveListener()
         {
             GameButton_FeedBack.onEnableClick.RemoveListener(OnClickFeedBack);
             GameButton_EffectBg.onEnableClick.RemoveListener(OnAwardEffectClick);
+            GameButton_Fight.onEnableClick.RemoveListener(OnFightClick);
+            GameButton_GiveUp.onEnableClick.RemoveListener(OnNextClick);
             GameButton_Replay.onEnableClick.RemoveListener(OnReplayClick);
             GameButton_Next.onEnableClick.RemoveListener(OnNextClick);
         }
