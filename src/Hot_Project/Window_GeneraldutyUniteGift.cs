@@ -785,9 +785,15 @@ namespace Hot_Project
         /// </summary>
         private void SetItemButtons()
         {
-            // All stock texts are hidden first. A slot without config stays hidden along with its
-            // whole item, since Init deactivated every item and only slots with config are
-            // switched on again below.
+            // All stock texts are hidden first. A slot without config is hidden along with its
+            // whole item here, and only slots with config are switched on again below.
+            for (int i = 0; i < items.Length && i < m_ConfSellList.Count; i++)
+            {
+                if (m_ConfSellList[i] == null)
+                {
+                    items[i].SetActive(false);
+                }
+            }
             Text_OneStock.gameObject.SetActive(false);
             Text_TwoStock.gameObject.SetActive(false);
             Text_ThreeStock.gameObject.SetActive(false);
@@ -796,7 +802,7 @@ namespace Hot_Project
 
             if (m_ConfSell1 != null)
             {
-                if (m_ShopGemsItem1.sellType == 1)
+                if (m_ShopGemsItem1 == null || m_ShopGemsItem1.sellType == 1)
                 {
                     GameButton_OneFree.gameObject.SetActive(false);
                     GameButton_OneButton.gameObject.SetActive(true);
@@ -886,7 +892,7 @@ namespace Hot_Project
             }
             if (m_ConfSell2 != null)
             {
-                if (m_ShopGemsItem2.sellType == 1)
+                if (m_ShopGemsItem2 == null || m_ShopGemsItem2.sellType == 1)
                 {
                     GameButton_TwoFree.gameObject.SetActive(false);
                     GameButton_TwoButton.gameObject.SetActive(true);
@@ -967,7 +973,7 @@ namespace Hot_Project
             }
             if (m_ConfSell3 != null)
             {
-                if (m_ShopGemsItem3.sellType == 1)
+                if (m_ShopGemsItem3 == null || m_ShopGemsItem3.sellType == 1)
                 {
                     GameButton_ThreeFree.gameObject.SetActive(false);
                     GameButton_ThreeButton.gameObject.SetActive(true);
@@ -1048,7 +1054,7 @@ namespace Hot_Project
             }
             if (m_ConfSell4 != null)
             {
-                if (m_ShopGemsItem4.sellType == 1)
+                if (m_ShopGemsItem4 == null || m_ShopGemsItem4.sellType == 1)
                 {
                     GameButton_FourFree.gameObject.SetActive(false);
                     GameButton_FourButton.gameObject.SetActive(true);
@@ -1129,7 +1135,7 @@ namespace Hot_Project
             }
             if (m_ConfSell5 != null)
             {
-                if (m_ShopGemsItem5.sellType == 1)
+                if (m_ShopGemsItem5 == null || m_ShopGemsItem5.sellType == 1)
                 {
                     GameButton_FiveFree.gameObject.SetActive(false);
                     GameButton_FiveButton.gameObject.SetActive(true);
@@ -1541,7 +1547,7 @@ namespace Hot_Project
             for (int i = 1; i <= 5; i++)
             {
                 GameObject item = FindChild(string.Format("Root/Items/Item{0}", i));
-                // Every slot starts hidden. SetItemButtons only switches slots on and never off.
+                // Every slot starts hidden. SetItemButtons switches slots on or off to match their config.
                 item.gameObject.SetActive(false);
                 items[i - 1] = item;
 
