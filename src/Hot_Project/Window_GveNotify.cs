@@ -66,9 +66,9 @@ namespace Hot_Project
 
             if (HotSingleton<AllianceGveModel>.Instance.mSCGveActivityInfo != null && HotSingleton<AllianceGveModel>.Instance.mSCGveActivityInfo.errorCode != -2 && HotSingleton<AllianceGveModel>.Instance.mSCGveActivityInfo.gveStatus == 2)
             {
-                // An alliance ID of 0 sends the player to the alliance alert window; any other ID
-                // opens the alliance create window.
-                if (Singleton<AllianceModel>.Instance.MyAllianceInfo.Id == 0)
+                // An alliance ID of 0 opens the alliance create window; any other ID
+                // sends the player to the alliance alert window.
+                if (Singleton<AllianceModel>.Instance.MyAllianceInfo.Id != 0)
                 {
                     WindowManager.ShowWindow(WindowID.WindowID_AllianceAlert, null);
                 }
