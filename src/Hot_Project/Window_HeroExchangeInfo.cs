@@ -225,7 +225,7 @@ namespace Hot_Project
             int month = dt.Month;
 
 
-            Text_FinalTime.text = LanguageManager.Instance.GetLanguageText("hero_exchange_final_time");
+            Text_FinalTime.text = LanguageManager.Instance.GetLanguageText("hero_exchange_final_time", year.ToString(), month.ToString());
         }
         /// <summary>
         /// 设置兑换英雄刷新时间
