@@ -106,7 +106,7 @@ namespace Hot_Project
             base.OnOpen();
 
             giftInfo = GiftModel.Instance.GetGift(mParam.giftId);
-            if (giftInfo != null)
+            if (giftInfo != null && confSell != null)
             {
                 // Remaining stock is the configured limit minus the amount bought. Example: a
                 // limit of 3 with 1 bought leaves 2. If there is no gift record, stock stays 0 and
@@ -193,7 +193,7 @@ namespace Hot_Project
                 return;
             }
 
-            var  shopGemsItem  = ShopModel.Instance.GetShopGemsItem(confSell.sn);
+            var  shopGemsItem  = confSell != null ? ShopModel.Instance.GetShopGemsItem(confSell.sn) : null;
             if (shopGemsItem != null)
             {
                 if (PlayerModel.Instance.IsUseVoucherPay(shopGemsItem.voucherPrice))
@@ -242,7 +242,7 @@ namespace Hot_Project
         
         private void SetPriceText()
         {
-            ShopGemsItem goods = ShopModel.Instance.GetShopGemsItem(confSell.sn);
+            ShopGemsItem goods = confSell != null ? ShopModel.Instance.GetShopGemsItem(confSell.sn) : null;
             if (goods != null)
             {
                 mPrice.text = goods.uiPrice;

@@ -93,7 +93,7 @@ namespace Hot_Project
 			base.OnOpen();
 
 			giftInfo = Singleton<GiftModel>.Instance.GetGift(mParam.giftId);
-			if (giftInfo != null)
+			if (giftInfo != null && confSell != null)
 			{
 				m_Instock = confSell.limitNum - giftInfo.buyedAmount;
 				mStock.text = LanguageManager.Instance.GetLanguageText("sell_panel_in_stock_txt_001",m_Instock);
@@ -115,7 +115,7 @@ namespace Hot_Project
 				GameButton_Buy.SetButtonEnable(m_Instock > 0);
 				return;
 			}
-			ShopGemsItem item = Singleton<ShopModel>.Instance.GetShopGemsItem(confSell.sn);
+			ShopGemsItem item = confSell != null ? Singleton<ShopModel>.Instance.GetShopGemsItem(confSell.sn) : null;
 			if (item != null)
 			{
 				if (PlayerModel.Instance.IsUseVoucherPay(item.voucherPrice))
@@ -215,7 +215,7 @@ namespace Hot_Project
 
 		private void SetPriceText()
 		{
-			ShopGemsItem item = Singleton<ShopModel>.Instance.GetShopGemsItem(confSell.sn);
+			ShopGemsItem item = confSell != null ? Singleton<ShopModel>.Instance.GetShopGemsItem(confSell.sn) : null;
 			if (item != null)
 			{
 				mPrice.text = item.uiPrice;
