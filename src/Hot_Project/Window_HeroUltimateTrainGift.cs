@@ -63,6 +63,8 @@ namespace Hot_Project
         protected override void OnData()
         {
             base.OnData();
+            heroes = new List<DBonus>();
+            items = new List<DBonus>();
             Param param = Data as Param;
             if (param != null)
             {
@@ -72,7 +74,7 @@ namespace Hot_Project
                 }
 
                 giftInfo = Singleton<GiftModel>.Instance.GetGift(GiftType.HeroUltimateTrainBag);
-                DDropInfo info = Singleton<GiftModel>.Instance.GetGiftDrop(confSell.sn);
+                DDropInfo info = confSell != null ? Singleton<GiftModel>.Instance.GetGiftDrop(confSell.sn) : null;
                 //英雄 按星级 排列
                 if (info != null && confSell != null)
                 {
@@ -146,7 +148,7 @@ namespace Hot_Project
                 btn_buy.SetButtonEnable(m_Instock > 0);
                 return;
             }
-            ShopGemsItem item = Singleton<ShopModel>.Instance.GetShopGemsItem(confSell.sn);
+            ShopGemsItem item = confSell != null ? Singleton<ShopModel>.Instance.GetShopGemsItem(confSell.sn) : null;
             if (item != null)
             {
                 if (PlayerModel.Instance.IsUseVoucherPay(item.voucherPrice))
@@ -281,7 +283,7 @@ namespace Hot_Project
 
         void UpdatePrice()
         {
-            ShopGemsItem item = Singleton<ShopModel>.Instance.GetShopGemsItem(confSell.sn);
+            ShopGemsItem item = confSell != null ? Singleton<ShopModel>.Instance.GetShopGemsItem(confSell.sn) : null;
             if (item != null)
             {
                 txt_price.text = item.uiPrice;
