@@ -1541,7 +1541,7 @@ param.HeroData.ConfHeroEvolveNext.mainHeroNum
             var haveToken = PlayerModel.Instance.Food;
             // Builds the message list [target hero ID, type, itemId, type, itemId, ...] from the
             // same selection that SendEvolution uses. When the special item is chosen it goes in
-            // place of the main cards. From key 1 only the first entry is added.
+            // place of the main cards. Every entry from key 1 is added.
             int needToken = PlayerModel.Instance.GetLackTokForGem((param.HeroData.ConfHeroEvolveNext.resourceCost - haveToken),PlayerModel.Instance.TableFood);
             var confGameResource = ConfGameResource.Get(param.HeroData.ConfHeroEvolveNext.resourceType);
             var tokenParam = new Window_TwiceTokenConfirmForConstrustScript.Param
@@ -1572,8 +1572,11 @@ param.HeroData.ConfHeroEvolveNext.mainHeroNum
                     {
                         if (_dicConsumeInfo.ContainsKey(3))
                         {
-                            list.Add((int)_dicConsumeInfo[1][0].type);
-                            list.Add(_dicConsumeInfo[1][0].itemId);
+                            for (int i = 0; i < _dicConsumeInfo[1].Count; i++)
+                            {
+                                list.Add((int)_dicConsumeInfo[1][i].type);
+                                list.Add(_dicConsumeInfo[1][i].itemId);
+                            }
                             for (int i = 0; i < _dicConsumeInfo[3].Count; i++)
                             {
                                 list.Add((int)_dicConsumeInfo[3][i].type);
@@ -1582,8 +1585,11 @@ param.HeroData.ConfHeroEvolveNext.mainHeroNum
                         }
                         else
                         {
-                            list.Add((int)_dicConsumeInfo[1][0].type);
-                            list.Add(_dicConsumeInfo[1][0].itemId);
+                            for (int i = 0; i < _dicConsumeInfo[1].Count; i++)
+                            {
+                                list.Add((int)_dicConsumeInfo[1][i].type);
+                                list.Add(_dicConsumeInfo[1][i].itemId);
+                            }
                         }
                     }
                     
