@@ -197,6 +197,7 @@ namespace Hot_Project
             Slider_HeroExchangeProgress.value = heroEchangePointPropgressRate;
             HeroExchangeOpenEffect.SetActive(isHeroExchangeProgressEnough);
             GameButton_HeroExchange.gameObject.SetActive(true);
+            GameButton_HeroExchange.onEnableClick.RemoveListener(OnHandleHeroExchange);
             GameButton_HeroExchange.onEnableClick.AddListener(OnHandleHeroExchange);
             // When no hero can be chosen, progress is shown as empty and the ready effect is off,
             // overriding the values set above.
