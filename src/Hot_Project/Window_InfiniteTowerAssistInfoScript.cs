@@ -205,9 +205,9 @@ namespace Hot_Project
                 Text_Attack.text = "(0)";
                 Text_Defence.text = "(0)";
                 Text_Hp.text = "(0)";
-                // Clearing m_SkillIds keeps the item callback, which reads it, consistent with the
-                // zero count.
-                m_SkillIds.Clear();
+                // Giving m_SkillIds a new empty list keeps the item callback, which reads it,
+                // consistent with the zero count.
+                m_SkillIds = new List<int>();
                 LoopListView_Skill.SetListItemCount(m_SkillIds.Count, true);  
                 return;
             }
