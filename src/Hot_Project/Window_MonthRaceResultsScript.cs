@@ -271,6 +271,7 @@ namespace Hot_Project
 
             // Old items are removed at once, before new ones are built, so the scroll content
             // never mixes two tiers.
+            StopAllCoroutine();
             UnityUtil.ClearChildrenImmediate(Rect_RewardsContent.transform);
             GameButton_EffectBg.gameObject.SetActive(false);
             // m_DropInfo tracks the tier now shown. OnAwardEffectClick uses it to skip the reveal,
