@@ -191,9 +191,12 @@ namespace Hot_Project
 				pageList[i].SetPageText(time);
 				willOpenSellSnIndex++;
 			}
-			// m_ConfSell is dereferenced without a null check, so this relies on the gift list
-			// being non-empty. The priority field is used directly as the 1-based page number.
-			SelectPage(m_ConfSell.priority);
+			// With an empty gift list there is no config and no page is chosen. The priority field
+			// is used directly as the 1-based page number.
+			if (m_ConfSell != null)
+			{
+				SelectPage(m_ConfSell.priority);
+			}
 
 			// 刷新ui
 			UpdateView();

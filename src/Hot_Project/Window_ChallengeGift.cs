@@ -187,9 +187,12 @@ namespace Hot_Project
             }
 
             // Uses the sell's priority as the page number, so priority is expected to match the
-            // pack's 1-based position. m_ConfSell must be non-null here, unlike the guarded block
-            // above.
-            SelectPage(m_ConfSell.priority);
+            // pack's 1-based position. With no pack on sale there is no config and no page is
+            // chosen.
+            if (m_ConfSell != null)
+            {
+                SelectPage(m_ConfSell.priority);
+            }
             UpdateView();
 
         }

@@ -197,7 +197,10 @@ namespace Hot_Project
             // The selected tab number comes from the config priority, so priority is expected to
             // be a 1-based tab position within GiftCount. A larger value leaves currentPage
             // unchanged.
-            SelectPage(m_ConfSell.priority);
+            if (m_ConfSell != null)
+            {
+                SelectPage(m_ConfSell.priority);
+            }
 
             UpdateView();
         }

@@ -190,9 +190,12 @@ namespace Hot_Project
                 leftGiftSnIndex++;
             }
             // The tab is chosen from the config priority, not from the list index. This only lines
-            // up with m_DGiftInfos when priority matches the 1-based position. This line also
-            // dereferences m_ConfSell, which can only be non-null when at least one gift exists.
-            this.SelectPage(this.m_ConfSell.priority);
+            // up with m_DGiftInfos when priority matches the 1-based position. With no gift on sale
+            // there is no config and no tab is chosen.
+            if (this.m_ConfSell != null)
+            {
+                this.SelectPage(this.m_ConfSell.priority);
+            }
             this.UpdateView();
         }
 
