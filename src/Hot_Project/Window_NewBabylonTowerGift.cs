@@ -103,9 +103,8 @@ namespace Hot_Project
                     }
 
                     // If every tier is sold out, the scan sets nothing and this falls back to the
-                    // highest tier. With only one entry in the list, GiftCount - 1 is -1 and the
-                    // indexer throws.
-                    if (m_ConfSell == null)
+                    // highest tier. With only one entry in the list there is no tier to fall back to.
+                    if (m_ConfSell == null && GiftCount > 0)
                     {
                         var dGiftInfo = m_DGiftInfos[GiftCount - 1];
                         SetIniteViewData(GiftCount, dGiftInfo);
@@ -124,7 +123,7 @@ namespace Hot_Project
                             var confSell = ConfSell.Get(sn);
                             // Only gifts not yet in the player's gift list, in the same group as
                             // the shown tier and of the same gift type, get a countdown tab.
-                            if (confSell != null && m_ConfSell.group == ConfSell.Get(sn).group && ConfSell.Get(sn).type == (int)GiftType.Gift_1209)
+                            if (confSell != null && m_ConfSell != null && m_ConfSell.group == ConfSell.Get(sn).group && ConfSell.Get(sn).type == (int)GiftType.Gift_1209)
                             {
                                 willOpenSellSnList.Add(sn);
                             }
