@@ -46,6 +46,7 @@ namespace Hot_Project
         private bool m_IsHaveReceive = false;
 
         private Dictionary<int, NewBattlePassTaskItem> taskItemDic = new Dictionary<int, NewBattlePassTaskItem>();
+        private int m_LastTaskCount = -1;
         private string Title_OutLineColor = "#952207";
         private string BottomGold_OutLineColor = "#D81D1D";
         private string BottomDiamond_OutLineColor = "#6A0E85";
@@ -291,10 +292,11 @@ namespace Hot_Project
                 // When the number of tasks changes, the cached item views and the saved index no
                 // longer match the list. Both are reset so that CurTaskIndex stays inside the new
                 // list's range.
-                if(taskItemDic.Count!=HotSingleton<NewBattlePassModel>.Instance.mNewBattlePassSubTaskList.Count)
+                if(m_LastTaskCount!=HotSingleton<NewBattlePassModel>.Instance.mNewBattlePassSubTaskList.Count)
                 {
                     taskItemDic.Clear();
                     CurTaskIndex = 0;
+                    m_LastTaskCount = HotSingleton<NewBattlePassModel>.Instance.mNewBattlePassSubTaskList.Count;
                 }
                 subNewBattlePassTaskList = HotSingleton<NewBattlePassModel>.Instance.mNewBattlePassSubTaskList;
                 LoopListView_Tasks.SetListItemCount(subNewBattlePassTaskList.Count);
@@ -356,18 +358,15 @@ namespace Hot_Project
 
         private void OnTaskItemClick(int index)
         {
-            // This loop assumes taskItemDic holds keys 0 to Count-1 with no gaps, which is true
-            // only when every row up to Count-1 has been created.
-            for(int i=0; i<taskItemDic.Count; i++)
+            // Only rows that have been created are in taskItemDic, so the keys may have gaps.
+            foreach(var taskItem in taskItemDic.Values)
             {
-                if(i==index)
-                {
-                    taskItemDic[i].RefreshView(true);
-                }
-                else
-                {
-                    taskItemDic[i].RefreshView(false);
-                }
+                taskItem.RefreshView(false);
+            }
+            NewBattlePassTaskItem selectedItem;
+            if(taskItemDic.TryGetValue(index, out selectedItem))
+            {
+                selectedItem.RefreshView(true);
             }
             CurTaskIndex = index;
             // The order matters here: the task data has to be updated before the reward list and
