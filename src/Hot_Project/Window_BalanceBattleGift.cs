@@ -115,7 +115,7 @@ namespace Hot_Project
 			{
 				currentPage = currentPage > GiftCount ? GiftCount : currentPage;
 				int exsitIndex = currentPage - 1;
-				if (GiftCount > exsitIndex)
+				if (exsitIndex >= 0 && GiftCount > exsitIndex)
 				{
 					m_DGiftInfo = m_DGiftInfos[exsitIndex];//记录当前页礼包信息
 					m_ConfSell = ConfSell.Get(m_DGiftInfo.sn);//记录当前页shopgems字段信息

@@ -123,13 +123,13 @@ namespace Hot_Project
                 // becomes tab 2, and it maps to a 0-based list index.
                 currentPage = currentPage > GiftCount ? GiftCount : currentPage;
                 int indexOf = currentPage - 1;
-                if (GiftCount > indexOf)
+                if (indexOf >= 0 && GiftCount > indexOf)
                 {
                     m_DGiftInfo = m_DGiftInfos[indexOf];
                     m_ConfSell = ConfSell.Get(m_DGiftInfo.sn);
                 }
             }
-            if (m_DGiftInfo != null && m_ConfSell != null && m_DGiftInfo.buyedAmount < m_ConfSell.limitNum)
+            if (GiftCount > 0 && m_DGiftInfo != null && m_ConfSell != null && m_DGiftInfo.buyedAmount < m_ConfSell.limitNum)
             {
                 UpdateGiftData();
             }

@@ -111,10 +111,11 @@ namespace Hot_Project
             {
                 this.currentPage = this.currentPage > GiftCount ? GiftCount : currentPage;
                 int index = this.currentPage - 1;
-                if (GiftCount > index)
+                if (index >= 0 && GiftCount > index)
                 {
                     this.m_DGiftInfo = this.m_DGiftInfos[index];
                     this.m_ConfSell = ConfSell.Get(this.m_DGiftInfo.sn);
+                    this.m_ShopGemsItem = Singleton<ShopModel>.Instance.GetShopGemsItem(this.m_DGiftInfo.sn);
                 }
             }
             // If no page was remembered, or the remembered pack is sold out, fall back by scanning
