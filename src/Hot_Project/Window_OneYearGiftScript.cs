@@ -197,6 +197,12 @@ namespace Hot_Project
                 m_ConfSell3 = ConfSell.Get(m_DGiftInfo3.sn);
                 m_ShopGemsItem3 = Singleton<ShopModel>.Instance.GetShopGemsItem(m_DGiftInfo3.sn);
             }
+            else
+            {
+                m_ConfSell3 = null;
+                m_ShopGemsItem3 = null;
+                m_Instock3 = 0;
+            }
         }
 
         private void ShowEffect(string effectName)
