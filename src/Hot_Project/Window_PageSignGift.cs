@@ -237,7 +237,7 @@ namespace Hot_Project
                     // The loop only writes locals, so the m_ConfSell field is still null here only
                     // if SetIniteViewData was never called. That means every tier is sold out, and
                     // the last tier page is used.
-                    if (m_ConfSell == null)
+                    if (m_ConfSell == null && GiftCount > 0)
                     {
                         DGiftInfo m_DGiftInfo = m_DGiftInfos[GiftCount - 1];
                         SetIniteViewData(GiftCount, m_DGiftInfo);
@@ -260,7 +260,7 @@ namespace Hot_Project
                             // An upcoming sell only counts when it shares the selected tier's
                             // group and matches this window's type 2501 and both subtypes. Sells
                             // that already have gift info are open and were skipped above.
-                            if (itemConfSell != null && m_ConfSell.group == itemConfSell.group && itemConfSell.type == 2501 && itemConfSell.subtype == mParam.giftSubType && itemConfSell.subtype2 == mParam.giftSubType2)
+                            if (itemConfSell != null && m_ConfSell != null && m_ConfSell.group == itemConfSell.group && itemConfSell.type == 2501 && itemConfSell.subtype == mParam.giftSubType && itemConfSell.subtype2 == mParam.giftSubType2)
                             {
                                 sellSnList.Add(willOpenSellSnList[i]);
                             }
@@ -470,6 +470,11 @@ namespace Hot_Project
             // This runs after UpdateBottomInfo and overrides its button visibility, so the two
             // must keep this call order. The bottom voucher button only replaces the real-money
             // button; gem-priced bottom offers never offer vouchers.
+            if (_ShopGemsItemBottom == null)
+            {
+                GameButton_VoucherBuy_Bottom.gameObject.SetActive(false);
+                return;
+            }
             if (_ShopGemsItemBottom.sellType==1)
             {
                 if (PlayerModel.Instance.IsUseVoucherPay(_ShopGemsItemBottom.voucherPrice))
