@@ -261,10 +261,12 @@ namespace Hot_Project
             if (teamId == HotSingleton<RaidsBalanceModel>.Instance.BanDefTeamID || teamId == HotSingleton<RaidsBalanceModel>.Instance.BanAtkTeamID)
             {
                 teamData.GetBalanceTeamCostAndPower(out cost, out power);
+                costText.text = string.Format("{0}/{1}", cost, ConfConstants.Get("BALANCE_MATCH_LEADERSHIP").value);
             }
             else
             {
                 teamData.GetTeamCostAndPower(out cost, out power);
+                costText.text = string.Format("{0}/{1}", cost, ConfHuman.Get((int)PlayerModel.Instance.Level).teamCost);
             }
             return power;
         }
