@@ -1547,10 +1547,10 @@ namespace Hot_Project
 
                         // buyFailureNum indexes tournamentReliveCost, whose length is
                         // maxResetTimes. Example: with the cost "10,20,30" there are 3 entries.
-                        // Continue is offered while buyFailureNum is 0 or 1, and at 2 only the
+                        // Continue is offered while buyFailureNum is 0, 1 or 2, and at 3 only the
                         // disabled battle button shows. This keeps the index below the list
                         // length.
-                        if (HotSingleton<RaidsModel>.Instance.mSCRaidContestInit.raidContest.buyFailureNum < maxResetTimes - 1)
+                        if (HotSingleton<RaidsModel>.Instance.mSCRaidContestInit.raidContest.buyFailureNum < maxResetTimes)
                         {
                             GameButton_Battle.gameObject.SetActive(false);
                             Text_TournamentContinueRank.text = tournamentReliveCost[HotSingleton<RaidsModel>.Instance.mSCRaidContestInit.raidContest.buyFailureNum].ToString();
@@ -1647,7 +1647,7 @@ namespace Hot_Project
                 }
             }
             balancespecialAttackSnRremain = confbalanceActive.heroRestrictions;
-            balancemaxResetTimes = confbalanceActive.heroRestrictions;
+            balancemaxResetTimes = balanceReliveCost.Count;
 
             #region 阶段三
 
@@ -1753,10 +1753,10 @@ namespace Hot_Project
                     if (HotSingleton<RaidsBalanceModel>.Instance.mSCRaceBalanceInit.raceBalance.failure >= balanceDefeatLimitNum)
                     {
 
-                        if (HotSingleton<RaidsBalanceModel>.Instance.mSCRaceBalanceInit.raceBalance.buyFailureNum < balancemaxResetTimes - 1)
+                        if (HotSingleton<RaidsBalanceModel>.Instance.mSCRaceBalanceInit.raceBalance.buyFailureNum < balancemaxResetTimes)
                         {
                             GameButton_BalanceBattle.gameObject.SetActive(false);
-                            Text_BalanceContinueRank.text = tournamentReliveCost[HotSingleton<RaidsBalanceModel>.Instance.mSCRaceBalanceInit.raceBalance.buyFailureNum].ToString();
+                            Text_BalanceContinueRank.text = balanceReliveCost[HotSingleton<RaidsBalanceModel>.Instance.mSCRaceBalanceInit.raceBalance.buyFailureNum].ToString();
                             GameButton_BalanceContinue.gameObject.SetActive(true);
                         }
                         else
@@ -2967,7 +2967,7 @@ namespace Hot_Project
         }
         void OnBalanceContinueClick()
         {
-            HotSingleton<RaidsBalanceModel>.Instance.CSRaceBalanceBuyFailure(tournamentReliveCost[0]);
+            HotSingleton<RaidsBalanceModel>.Instance.CSRaceBalanceBuyFailure(balanceReliveCost[0]);
         }
         void onHandleMedalTips(object obj)
         {
@@ -3149,7 +3149,7 @@ namespace Hot_Project
                 }
                 else if (HotSingleton<RaidsBalanceModel>.Instance.mSCRaceBalanceInit.raceBalance.raceBalanceStatus == 5)
                 {
-                    result = "BalanceBattlePreStart";
+                    result = "BalancePreStart";
                 }
                 else if (HotSingleton<RaidsBalanceModel>.Instance.mSCRaceBalanceInit.raceBalance.raceBalanceStatus == 6)
                 {
