@@ -543,6 +543,11 @@ namespace Hot_Project
 						ShowPlayerRankInfo(HotSingleton<RaidsModel>.Instance.mSCRaidContestRanking.myRank);
 						OnShowMedalRank(true);
 					}
+					else
+					{
+						curRankList = new List<DHumanRankingInfo>();
+						ShowPlayerRankInfo(null);
+					}
 				}
 				else if (obj == mBalanceToggle)
 				{
@@ -552,6 +557,11 @@ namespace Hot_Project
 						curRankList = HotSingleton<RaidsBalanceModel>.Instance.mSCRaceBalanceRanking.rankings;
 						ShowPlayerRankInfo(HotSingleton<RaidsBalanceModel>.Instance.mSCRaceBalanceRanking.myRank);
 						OnShowMedalRank(true);
+					}
+					else
+					{
+						curRankList = new List<DHumanRankingInfo>();
+						ShowPlayerRankInfo(null);
 					}
 				}
 			}
@@ -1028,7 +1038,7 @@ namespace Hot_Project
             {
                 // The list is cleared first so that, if the ranking has not arrived, the
                 // tournament tab shows zero rows instead of another ranking's rows.
-                curRankList.Clear();
+                curRankList = new List<DHumanRankingInfo>();
                 
                 OnShowMedalRank(true);
                 mMedalListView.gameObject.SetActive(true);
@@ -1043,7 +1053,7 @@ namespace Hot_Project
             {
                 // The list is cleared first so that, if the ranking has not arrived, the balance
                 // tab shows zero rows instead of another ranking's rows.
-                curRankList.Clear();
+                curRankList = new List<DHumanRankingInfo>();
                 
                 OnShowMedalRank(true);
                 mMedalListView.gameObject.SetActive(true);
