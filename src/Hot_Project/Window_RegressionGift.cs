@@ -265,14 +265,18 @@ namespace Hot_Project
             // are used, in slot order 1 to 4.
             m_DGiftInfos = HotGiftModel.GetGiftInfoList(5001, m_param.giftSubType, m_param.giftSubType2);
 
-            // When the list has fewer entries, the info for a missing slot is set to null. Its
-            // ConfSell and ShopGemsItem fields are not cleared here, so those keep whatever they
-            // held before.
+            // When the list has fewer entries, the info for a missing slot is set to null, and
+            // its ConfSell and ShopGemsItem fields are cleared as well.
             m_DGiftInfo1 = m_DGiftInfos.Count >= 1 ? m_DGiftInfos[0] : null;
             if (m_DGiftInfo1 != null)
             {
                 m_ConfSell1 = ConfSell.Get(m_DGiftInfo1.sn);
                 m_ShopGemsItem1 = Singleton<ShopModel>.Instance.GetShopGemsItem(m_DGiftInfo1.sn);
+            }
+            else
+            {
+                m_ConfSell1 = null;
+                m_ShopGemsItem1 = null;
             }
 
             m_DGiftInfo2 = m_DGiftInfos.Count >= 2 ? m_DGiftInfos[1] : null;
@@ -281,6 +285,11 @@ namespace Hot_Project
                 m_ConfSell2 = ConfSell.Get(m_DGiftInfo2.sn);
                 m_ShopGemsItem2 = Singleton<ShopModel>.Instance.GetShopGemsItem(m_DGiftInfo2.sn);
             }
+            else
+            {
+                m_ConfSell2 = null;
+                m_ShopGemsItem2 = null;
+            }
 
             m_DGiftInfo3 = m_DGiftInfos.Count >= 3 ? m_DGiftInfos[2] : null;
             if (m_DGiftInfo3 != null)
@@ -288,12 +297,22 @@ namespace Hot_Project
                 m_ConfSell3 = ConfSell.Get(m_DGiftInfo3.sn);
                 m_ShopGemsItem3 = Singleton<ShopModel>.Instance.GetShopGemsItem(m_DGiftInfo3.sn);
             }
+            else
+            {
+                m_ConfSell3 = null;
+                m_ShopGemsItem3 = null;
+            }
 
             m_DGiftInfo4 = m_DGiftInfos.Count >= 4 ? m_DGiftInfos[3] : null;
             if (m_DGiftInfo4 != null)
             {
                 m_ConfSell4 = ConfSell.Get(m_DGiftInfo4.sn);
                 m_ShopGemsItem4 = Singleton<ShopModel>.Instance.GetShopGemsItem(m_DGiftInfo4.sn);
+            }
+            else
+            {
+                m_ConfSell4 = null;
+                m_ShopGemsItem4 = null;
             }
         }
 
