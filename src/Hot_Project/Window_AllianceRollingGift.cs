@@ -242,13 +242,13 @@ namespace Hot_Project
                 buyNum = confSell.limitNum - DGiftInfo.buyedAmount;
             }
             // Chained packs (limitType 12) start locked. One unlocks only when the pack whose sn
-            // is in value3 is unlocked and has no purchases left. value3 must parse as an int and
-            // name a pack already in isLockDict, or the lookups throw.
+            // is in value3 is unlocked and has no purchases left. value3 must parse as an int. A
+            // pack named there that is not shown counts as unlocked.
             if (confSell.limitType ==12)
             {
                 if (!string.IsNullOrEmpty(confSell.value3))
                 {
-                    if (DGiftInfoDict.ContainsKey(int.Parse(confSell.value3))&&!isLockDict[int.Parse(confSell.value3)])
+                    if (DGiftInfoDict.ContainsKey(int.Parse(confSell.value3))&&(!isLockDict.ContainsKey(int.Parse(confSell.value3))||!isLockDict[int.Parse(confSell.value3)]))
                     {
                         if (ConfSell.Get(int.Parse(confSell.value3)).limitNum - DGiftInfoDict[int.Parse(confSell.value3)].buyedAmount==0)
                         {
@@ -299,7 +299,7 @@ namespace Hot_Project
                 // the chain stays locked too.
                 if (!string.IsNullOrEmpty(confSell.value3))
                 {
-                    if (isLockDict[int.Parse(confSell.value3)])
+                    if (isLockDict.ContainsKey(int.Parse(confSell.value3))&&isLockDict[int.Parse(confSell.value3)])
                     {
                         isLockDict[confSell.sn] = true; 
                     }

@@ -239,7 +239,7 @@ namespace Hot_Project
                     {
                         if (DGiftInfoDict.ContainsKey(int.Parse(ConfSellList[i].value3)))
                         {
-                            if (!isLockDict[int.Parse(ConfSellList[i].value3)])
+                            if (!isLockDict.ContainsKey(int.Parse(ConfSellList[i].value3)) || !isLockDict[int.Parse(ConfSellList[i].value3)])
                             {
                                 // The pack unlocks once its unlocked prerequisite is sold out
                                 // (remaining is 0).
@@ -292,9 +292,9 @@ namespace Hot_Project
                         }
 
                         // Locks spread down the chain: if the prerequisite is still locked, this
-                        // pack stays locked too. Lookup throws if the prerequisite sn was never
-                        // added.
-                        if (isLockDict[int.Parse(ConfSellList[i].value3)])
+                        // pack stays locked too. A prerequisite that is not shown counts as
+                        // unlocked.
+                        if (isLockDict.ContainsKey(int.Parse(ConfSellList[i].value3)) && isLockDict[int.Parse(ConfSellList[i].value3)])
                         {
                             isLockDict[confSells[i].sn] = true;
                         }

@@ -260,9 +260,9 @@ namespace Hot_Project
                     
                     // A chained gift unlocks once its predecessor, named by value3, is unlocked
                     // and fully bought. For example, with limitNum 3 and buyedAmount 3 the result
-                    // is 0, so it unlocks. value3 must parse as an int, and the predecessor must
-                    // already have an isLockDict entry.
-                    if (ConfSellList[i].limitType == 12 && DGiftInfoDict.ContainsKey(int.Parse(ConfSellList[i].value3)) && isLockDict[int.Parse(ConfSellList[i].value3)] == false && ConfSell.Get(int.Parse(ConfSellList[i].value3)).limitNum - DGiftInfoDict[int.Parse(ConfSellList[i].value3)].buyedAmount==0)
+                    // is 0, so it unlocks. value3 must parse as an int. A predecessor with no
+                    // isLockDict entry counts as unlocked.
+                    if (ConfSellList[i].limitType == 12 && DGiftInfoDict.ContainsKey(int.Parse(ConfSellList[i].value3)) && (!isLockDict.ContainsKey(int.Parse(ConfSellList[i].value3)) || isLockDict[int.Parse(ConfSellList[i].value3)] == false) && ConfSell.Get(int.Parse(ConfSellList[i].value3)).limitNum - DGiftInfoDict[int.Parse(ConfSellList[i].value3)].buyedAmount==0)
                     {
                         isLockDict[ConfSellList[i].sn] = false;
                     }
