@@ -317,6 +317,7 @@ namespace Hot_Project
                     {
                         this.m_DGiftInfo = this.m_DGiftInfos[index];
                         this.m_ConfSell = ConfSell.Get(this.m_DGiftInfo.sn);
+                        this.m_ShopGemsItem = Singleton<ShopModel>.Instance.GetShopGemsItem(this.m_DGiftInfo.sn);
                     }
                 }
                 // The remembered gift is replaced when it is missing or sold out. The scan walks
@@ -333,8 +334,7 @@ namespace Hot_Project
                         {
                             this.m_DGiftInfo = info;
                             this.m_ConfSell = sell;
-                            // The shop item is set only here, so a remembered gift that is still
-                            // in stock keeps its m_ShopGemsItem from the earlier opening.
+                            // The shop item is updated along with the chosen gift.
                             this.m_ShopGemsItem = Singleton<ShopModel>.Instance.GetShopGemsItem(this.m_DGiftInfo.sn);
                             if (info.buyedAmount < sell.limitNum)
                             {
