@@ -421,6 +421,13 @@ namespace Hot_Project
             // The countdown refreshes every 10 frames instead of every frame.
             if ((Time.frameCount % 10) == 0)
             {
+                int snIndex = 0;
+                for (int pageIndex = this.GiftCount; pageIndex < 5; pageIndex++)
+                {
+                    int sn = (this.willOpenSellSnList.Count > snIndex) ? this.willOpenSellSnList[snIndex] : 0;
+                    this.pageList[pageIndex].SetPageText(Singleton<GiftModel>.Instance.GetWillOpenGiftTime(sn));
+                    snIndex++;
+                }
                 this.SetEndTime();
             }
         }

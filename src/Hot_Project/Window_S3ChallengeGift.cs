@@ -90,6 +90,7 @@ namespace Hot_Project
                 {
                     m_DGiftInfo = m_DGiftInfos[index];
                     m_ConfSell = ConfSell.Get(m_DGiftInfo.sn);
+                    m_ShopGemsItem = Singleton<ShopModel>.Instance.GetShopGemsItem(m_DGiftInfo.sn);
                 }
             }
             // If no valid remembered page or that pack is sold out, scan packs from last to first:
@@ -251,6 +252,13 @@ namespace Hot_Project
             if (Time.frameCount % 10 != 0)
             {
                 return;
+            }
+            int value4 = 0;
+            for (int i = GiftCount; i < 4; i++)
+            {
+                int sn1 = willOpenSellSnList.Count > value4 ? willOpenSellSnList[value4] : 0;
+                pageList[i].SetPageText(Singleton<GiftModel>.Instance.GetWillOpenGiftTime(sn1));
+                value4++;
             }
             SetEndTime();
         }

@@ -307,6 +307,13 @@ namespace Hot_Project
             {
                 return;
             }
+            int startIndex = 0;
+            for (int i = GiftCount; i < 4; i++)
+            {
+                int willActiveSn = willOpenSellSnList.Count > startIndex ? willOpenSellSnList[startIndex] : 0;
+                pageList[i].SetPageText(Singleton<GiftModel>.Instance.GetWillOpenGiftTime(willActiveSn));
+                startIndex++;
+            }
             SetEndTime();
         }
 

@@ -316,6 +316,13 @@ namespace Hot_Project
                 return;
             }
 
+            int willOpenSellSnIndex = 0;
+            for (int _i = GiftCount; _i < 4; _i++)
+            {
+                int sn1 = willOpenSellSnList.Count > willOpenSellSnIndex ? willOpenSellSnList[willOpenSellSnIndex] : 0;
+                pageList[_i].SetPageText(Singleton<GiftModel>.Instance.GetWillOpenGiftTime(sn1));
+                willOpenSellSnIndex++;
+            }
             SetEndTime();
         }
 
