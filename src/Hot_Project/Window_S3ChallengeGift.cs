@@ -86,7 +86,7 @@ namespace Hot_Project
             {
                 currentPage = currentPage > GiftCount ? GiftCount : currentPage;
                 int index = currentPage - 1;
-                if (GiftCount > index)
+                if (index >= 0 && GiftCount > index)
                 {
                     m_DGiftInfo = m_DGiftInfos[index];
                     m_ConfSell = ConfSell.Get(m_DGiftInfo.sn);
@@ -159,9 +159,14 @@ namespace Hot_Project
                 pageList[i].SetPageText(openTime);
                 value4++;
             }
+            if (m_ConfSell == null)
+            {
+                HideWindow();
+                return;
+            }
+
             // Selects by the config priority, so priority is treated as the 1-based tab index; if
             // it exceeds GiftCount, SelectPage rejects it and no tab is marked selected.
-            // m_ConfSell must be non-null here.
             SelectPage(m_ConfSell.priority);
             UpdateView();
         }

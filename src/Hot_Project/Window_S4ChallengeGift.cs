@@ -119,10 +119,11 @@ namespace Hot_Project
             {
                 currentPage = currentPage > GiftCount ? GiftCount : currentPage;
                 int index = currentPage - 1;
-                if (GiftCount > index)
+                if (index >= 0 && GiftCount > index)
                 {
                     m_DGiftInfo = m_DGiftInfos[index];
                     m_ConfSell = ConfSell.Get(m_DGiftInfo.sn);
+                    m_ShopGemsItem = Singleton<ShopModel>.Instance.GetShopGemsItem(m_DGiftInfo.sn);
                 }
             }
 
@@ -196,6 +197,12 @@ namespace Hot_Project
                 long time = Singleton<GiftModel>.Instance.GetWillOpenGiftTime(willActiveSn);
                 pageList[i].SetPageText(time);
                 startIndex++;
+            }
+
+            if (m_ConfSell == null)
+            {
+                HideWindow();
+                return;
             }
 
             // The gift's priority value is used directly as its 1-based page number.
