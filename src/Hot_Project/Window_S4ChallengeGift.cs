@@ -218,6 +218,7 @@ namespace Hot_Project
             RunTimer.Instance.OnUpdate -= OnUpdate;
             GameButton_Close.onEnableClick.RemoveListener(OnCloseClick);
             GameButton_Confirm.onEnableClick.RemoveListener(OnConfirmClick);
+            GameButton_VoucherBuy.onEnableClick.RemoveListener(OnClickVoucherPay);
             NotificationManager.Instance.Remove("ApplicationCMD_MAIN_UI_GIFT_UPDATE", OnUpdateGift);
             // Drop the pending special-sell message and let the queue move on to its next window
             // after this one closes.

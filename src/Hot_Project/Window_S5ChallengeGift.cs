@@ -121,10 +121,11 @@ namespace Hot_Project
                 currentPage = currentPage > GiftCount ? GiftCount : currentPage;
 
                 int index = currentPage - 1;
-                if (GiftCount > index)
+                if (index >= 0 && GiftCount > index)
                 {
                     m_DGiftInfo = m_DGiftInfos[index];
                     m_ConfSell = ConfSell.Get(m_DGiftInfo.sn);
+                    m_ShopGemsItem = Singleton<ShopModel>.Instance.GetShopGemsItem(m_DGiftInfo.sn);
                 }
             }
 
@@ -207,6 +208,12 @@ namespace Hot_Project
                 willOpenSellSnIndex++;
             }
 
+            if (m_ConfSell == null)
+            {
+                HideWindow();
+                return;
+            }
+
             // 配表设置默认选项
             SelectPage(m_ConfSell.priority);
 
@@ -221,6 +228,7 @@ namespace Hot_Project
 
             GameButton_Close.onEnableClick.RemoveListener(OnCloseClick);
             GameButton_Confirm.onEnableClick.RemoveListener(OnConfirmClick);
+            GameButton_VoucherBuy.onEnableClick.RemoveListener(OnClickVoucherPay);
             NotificationManager.Instance.Remove(ApplicationCMD.ApplicationCMD_MAIN_UI_GIFT_UPDATE, OnUpdateGift);
 
             // Drops this gift's pending queue message, then asks the queue to show the next window
