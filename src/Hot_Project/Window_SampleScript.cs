@@ -66,23 +66,23 @@ namespace Hot_Project
 			CommonUtil.SetPlayerPin(mPlayerPin, itemData.avatarInfo);
 			Sprite playerIcon = CommonUtil.GetPlayerIcon(itemData.icon);
 			mPlayerIcon.sprite = playerIcon;
-			// Ranks 1 to 3 each get their own font material, and all other ranks share one; a new
-			// Material copy is made on every call.
+			// Ranks 1 to 3 each get their own font material, and all other ranks share one; the
+			// loaded material is used directly rather than copied.
 			if (itemData.ranking == 1)
 			{
-				mRankText.fontMaterial = new Material(TMP_ResLoader.Load<Material>("Fonts & Materials/Lalezar_Regular SDF_Rank1"));
+				mRankText.fontSharedMaterial = TMP_ResLoader.Load<Material>("Fonts & Materials/Lalezar_Regular SDF_Rank1");
 			}
 			else if (itemData.ranking == 2)
 			{
-				mRankText.fontMaterial = new Material(TMP_ResLoader.Load<Material>("Fonts & Materials/Lalezar_Regular SDF_Rank2"));
+				mRankText.fontSharedMaterial = TMP_ResLoader.Load<Material>("Fonts & Materials/Lalezar_Regular SDF_Rank2");
 			}
 			else if (itemData.ranking == 3)
 			{
-				mRankText.fontMaterial = new Material(TMP_ResLoader.Load<Material>("Fonts & Materials/Lalezar_Regular SDF_Rank3"));
+				mRankText.fontSharedMaterial = TMP_ResLoader.Load<Material>("Fonts & Materials/Lalezar_Regular SDF_Rank3");
 			}
 			else
 			{
-				mRankText.fontMaterial = new Material(TMP_ResLoader.Load<Material>("Fonts & Materials/Lalezar_Regular SDF_HeroListInfoLevel2"));
+				mRankText.fontSharedMaterial = TMP_ResLoader.Load<Material>("Fonts & Materials/Lalezar_Regular SDF_HeroListInfoLevel2");
 			}
 			// The local player's own row is tinted yellow and green so it stands out from the
 			// white and blue of other rows.
