@@ -76,8 +76,7 @@ namespace Hot_Project
             }
 
             ShopGemsItem shopGemsItem = Singleton<ShopModel>.Instance.GetShopGemsItem(confSell?.sn ?? 0);
-            // shopGemsItem is used here without a null check, unlike the buy and voucher paths.
-            txtPrice.text = shopGemsItem.uiPrice;
+            txtPrice.text = shopGemsItem?.uiPrice ?? string.Empty;
 
             int Cnt = Singleton<SevenDayGiftModel>.Instance.SevenDailyInfos.Count;
             // LoopListView2 can be initialised only once. Later refreshes set the count and redraw
@@ -116,7 +115,7 @@ namespace Hot_Project
             if (!Singleton<ApplicationModel>.Instance.ShopVoucherSwitch)
             {
                 GameButton_VoucherBuy.gameObject.SetActive(false);
-                btnBuy.gameObject.SetActive(true);
+                btnBuy.gameObject.SetActive(!Singleton<SevenDayGiftModel>.Instance.HaveBuyed);
                 return;
             }
 
@@ -135,13 +134,13 @@ namespace Hot_Project
                 else
                 {
                     //不使用兑换券
-                    btnBuy.gameObject.SetActive(true);
+                    btnBuy.gameObject.SetActive(!Singleton<SevenDayGiftModel>.Instance.HaveBuyed);
                     GameButton_VoucherBuy.gameObject.SetActive(false);
                 }
             }
             else
             {
-                btnBuy.gameObject.SetActive(true);
+                btnBuy.gameObject.SetActive(!Singleton<SevenDayGiftModel>.Instance.HaveBuyed);
                 GameButton_VoucherBuy.gameObject.SetActive(false);
             }
         }
