@@ -74,6 +74,7 @@ namespace Hot_Project
             NotificationManager.Instance.Add("ApplicationCMD_SHORT_ID_CONNECTION_SUCCESS", ShortConSuccess);
             NotificationManager.Instance.Add("ApplicationCMD_SHORT_ID_CONNECTION_FAILED", ShortConFailed);
 
+            Text_CreateShort.text = PlayerModel.Instance.mShortCode;
             RefreshShortUI();
             // This is shown as "Name(Level)", for example "Bob(12)".
             string name = $"{PlayerModel.Instance.Name}({PlayerModel.Instance.Level})";
