@@ -239,8 +239,8 @@ namespace Hot_Project
 
         public void SetDefLogEmpty()
         {
-            // This uses the grade from GetDefGrade, so it needs the log update that GetDefGrade
-            // reads.
+            // This uses the grade from GetDefGrade, which falls back to the last table row when no
+            // log update has arrived.
             Text_Desc.text = string.Format(LanguageManager.Instance.GetLanguageText("raids_tournament_history_subtitle_defense"),
                 GetDefGrade());
             if (defBattleLogList.Count == 0)
@@ -341,9 +341,9 @@ namespace Hot_Project
             // matches no row. An empty table throws here, because the index becomes -1.
             string defenseGrade = highestConfs[highestConfs.Count - 1].defenceLevel;
 
-            // This reads mSCRaidContestLogUpdate without a null check, unlike OnOpen, so it
-            // requires that the log update has arrived before either defense text is built.
-            ConfTournamentDefence conf = ConfTournamentDefence.Get(HotSingleton<RaidsModel>.Instance.mSCRaidContestLogUpdate.defenseRatio);
+            // Without a log update the fallback grade above is kept.
+            var logUpdate = HotSingleton<RaidsModel>.Instance.mSCRaidContestLogUpdate;
+            ConfTournamentDefence conf = logUpdate == null ? null : ConfTournamentDefence.Get(logUpdate.defenseRatio);
 
             if (conf != null)
             {
