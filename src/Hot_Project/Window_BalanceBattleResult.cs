@@ -117,6 +117,7 @@ namespace Hot_Project {
                 GameButton_Rematch.SetButtonEnable(false);
                 rematchImg.gameObject.SetActive(false);
             } else {
+                GameButton_Rematch.SetButtonEnable(true);
                 rematchImg.gameObject.SetActive(true);
             }
 

@@ -165,14 +165,15 @@ namespace Hot_Project
             }
             else
             {
+                GameButton_Rematch.SetButtonEnable(true);
                 rematchImg.gameObject.SetActive(true);
             }
             // Both calls pass the same isWin from the local player's side; the self flag decides
             // which side's objects are shown for a win.
             SetPlayerInfo(playerObj, param.isWin, true);
             SetPlayerInfo(enemyPlayerObj, param.isWin, false);
-            // A win hides the rematch button; OnOpen never shows it again, so on an open after a
-            // win it stays hidden unless other code re-enables it.
+            // A win hides the rematch button; rematchImg sits on the button itself, so the count
+            // check above shows it again on a later open with rematches left.
             if (param.isWin)
             {
                 GameButton_Rematch.gameObject.SetActive(false);
