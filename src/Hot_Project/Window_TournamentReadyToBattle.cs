@@ -560,6 +560,7 @@ namespace Hot_Project
 			// stops it.
 			SetLoadingState(true);
 
+			StopCallPvpMatchCoroutine ();
 			DelayCallPvpReMatch ();
 		}
 
