@@ -364,12 +364,11 @@ namespace Hot_Project
         }
 
         /// <summary>
-        /// A gift-changed broadcast redraws from the stored fields only; OpenData is not re-run, so
-        /// the same DGiftInfo object is shown.
+        /// A gift-changed broadcast reloads the gift through OpenData before redrawing.
         /// </summary>
         private void OnUpdateGift()
         {
-            UpdateData();
+            OpenData();
             UpdateView();
         }
 

@@ -329,7 +329,7 @@ namespace Hot_Project
 
 		void OnUpdateGift()
 		{
-			UpdateData();
+			OpenData();
 			UpdateView();
 		}
 	}

@@ -273,9 +273,10 @@ namespace Hot_Project
                 }
                 else
                 {
-                    // The real-money button is not enabled or disabled on this path or the one
-                    // below, so it keeps whatever state it last had.
+                    // The real-money button is disabled here when sold out; on the path below it
+                    // keeps whatever state it last had.
                     GameButton_Confirm.gameObject.SetActive(true);
+                    GameButton_Confirm.SetButtonEnable(m_Instock > 0);
                     GameButton_VoucherBuy.gameObject.SetActive(false);
                 }
             }
@@ -417,7 +418,7 @@ namespace Hot_Project
         // 礼包状态推送
         private void OnUpdateGift()
         {
-            UpdateData();
+            OpenData();
 
             UpdateView();
         }
