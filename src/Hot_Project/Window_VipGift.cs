@@ -341,13 +341,13 @@ namespace Hot_Project
             }
             if ((bool)txt_stock)
             {
-                // _giftInfo and _shopItem are used here without null checks, so the gift must
+                // _giftInfo is used here without a null check, so the gift must
                 // exist when the view is filled.
                 m_Instock = _confSell.limitNum - _giftInfo.buyedAmount;
 
                 txt_stock.text = LanguageManager.Instance.GetLanguageText("sell_panel_in_stock_txt_001", m_Instock);
             }
-            if ((bool)txt_confirm)
+            if ((bool)txt_confirm && _shopItem != null)
             {
                 txt_confirm.text = _shopItem.uiPrice;
             }
