@@ -401,8 +401,8 @@ namespace Hot_Project
             // this method reads confMythicTitanActive, a different field.
             if (confMythicActive == null) return;
 
-            string icon_type = confMythicTitanActive.mainBackPicAdd;
-            ReplaceAssetManager.AsyncLoadAssetItem(icon_type, (LoadAssetItem assetItem) =>
+            string icon_type = confMythicTitanActive != null ? confMythicTitanActive.mainBackPicAdd : null;
+            if (icon_type != null) ReplaceAssetManager.AsyncLoadAssetItem(icon_type, (LoadAssetItem assetItem) =>
             {
                 if (assetItem != null && assetItem.Obj != null)
                 {
@@ -512,7 +512,7 @@ namespace Hot_Project
                 case BottomToggleType.BATTLE:
                     Text_WorldBossEnergy.text = HotSingleton<WorldBossModel>.Instance.mSCWorldBossMainInfo.energy.ToString();
                     //技能提示信息
-                    if (confMythicTitanActive!=null)
+                    if (confMythicTitanActive!=null && _confMonster != null)
                     {
                         var skillSpecial = ConfSkill.Get(_confMonster.specialSkill);
                         if (skillSpecial != null)
@@ -1340,7 +1340,7 @@ namespace Hot_Project
 
         private void OnTip1Click()
         {
-            if (confMythicTitanActive!=null)
+            if (confMythicTitanActive!=null && _confMonster != null)
             {
                 var skill = ConfSkill.Get(_confMonster.specialSkill);
                 StringBuilder strBudiler = new StringBuilder();
@@ -1380,7 +1380,7 @@ namespace Hot_Project
 
         private void OnTip2Click()
         {
-            if (confMythicTitanActive != null)
+            if (confMythicTitanActive != null && _confMonster != null)
             {
                 var skill = ConfSkill.Get(_confMonster.defSkill);
                 StringBuilder stringBuilder = new StringBuilder();
