@@ -218,10 +218,10 @@ namespace Hot_Project
 				// A new Random is made for each group. Seeds taken from the clock in quick
 				// succession can match, so groups may repeat the same sequence.
 				System.Random round = new System.Random();
-				for (int i = 0; i < item.Value.randomTimes; i++)
+				for (int i = 0; i < item.Value.randomTimes && item.Value.listID.Count > 0; i++)
 				{
-					// Draws with replacement, so duplicates are possible. An empty listID makes
-					// Next(0, 0) return 0, and the index then throws.
+					// Draws with replacement, so duplicates are possible. An empty listID gives no
+					// draws.
 					int targetIndex = round.Next(0, item.Value.listID.Count);//随机挑选
 					// Ids with no count, or with a count of 0, use up a draw but are not shown.
 					// With 3 draws and 1 such hit, only 2 are added.

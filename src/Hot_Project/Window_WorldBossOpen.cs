@@ -375,7 +375,7 @@ namespace Hot_Project
             {
                 // A new generator is created for each pool rather than one for the whole sample.
                 System.Random _rnd = new System.Random();
-                for (int i= 0; i < item.Value.randomTimes; ++i)
+                for (int i= 0; i < item.Value.randomTimes && item.Value.listID.Count > 0; ++i)
                 {
                     int randomValue = _rnd.Next(0, item.Value.listID.Count);
 

@@ -224,9 +224,8 @@ namespace Hot_Project {
 				// A new System.Random is created for each drop group. Generators built in quick
 				// succession can share a time-based seed and return the same sequence.
 				System.Random _rd0 = new System.Random();
-				for (int i = 0; i < item.Value.randomTimes; i++) {
-					// Next throws when the count is 0 and randomTimes is above 0. That happens
-					// when the drop's ConfItemDrop was missing and listID was left empty.
+				// A drop whose ConfItemDrop was missing has an empty listID and gives no draws.
+				for (int i = 0; i < item.Value.randomTimes && item.Value.listID.Count > 0; i++) {
 					int getRd0 = _rd0.Next(0, item.Value.listID.Count);
 					if (this.dicNumInfo.ContainsKey(item.Value.listID[getRd0]) && this.dicNumInfo[item.Value.listID[getRd0]] > 0) {
 						var rewardShow = new RewardShow();
