@@ -39,8 +39,8 @@ namespace Hot_Project {
 		private Dictionary<int, RewardItem> dicRandomData = new Dictionary<int, RewardItem>();
 		private List<RewardShow> listSure = new List<RewardShow>();
 		/// <summary>
-		/// This dictionary is not cleared in SetItemData, so sure counts from a previously shown
-		/// tier take priority for the same ids.
+		/// This dictionary is cleared in SetItemData, so it holds sure counts for the current
+		/// tier only.
 		/// </summary>
 		private Dictionary<int, int> dicSureNumInfo = new Dictionary<int, int>();
 		public MonoSkin monoSkin;
@@ -65,6 +65,7 @@ namespace Hot_Project {
 			this.dicNumInfo.Clear();
 			this.dicRandomData.Clear();
 			this.listSure.Clear();
+			this.dicSureNumInfo.Clear();
 			this.itemDataRemain = itemData;
 			// The grid is emptied here, and again inside RefreshDropsInfo.
 			UnityUtil.DestoryAllChild(this.itemScrollView.transform);
