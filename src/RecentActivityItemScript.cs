@@ -166,8 +166,7 @@ public class RecentActivityItemScript
         if (m_DRewardRecord != null)
         {
             string key = GetStringKeyByRewardType(m_DRewardRecord.rewardType);
-            // An unknown reward type keeps the row visible but leaves its texts and awards as they
-            // were. Because rows are pooled, that can be the previous record's content.
+            // An unknown reward type leaves the row hidden, so no earlier record's content is shown.
             if (!string.IsNullOrEmpty(key))
             {
                 Text_Time.text = TimeHelper.GetDateText3(TimeHelper.JavaLongTimeToDateTime(m_DRewardRecord.rewardTime));
@@ -178,9 +177,13 @@ public class RecentActivityItemScript
                 {
                     SetAwardItems(m_DRewardRecord.rewards);
                 }
-            }
+                else
+                {
+                    SetAwardItems(new List<msg.DBonus>());
+                }
 
-            Show();
+                Show();
+            }
         }
     }
 
