@@ -394,9 +394,13 @@ public class TokenUIItem : UIItem
     }
     void OnClickButtonBg(object obj)
     {
-        // Assumes the token and its help entry both still exist in config; a missing one throws
-        // here.
+        // A tile without a token config does nothing; assumes the help entry still exists in
+        // config, a missing one throws here.
         ConfGameResource cfg = ConfGameResource.Get(TokenId);
+        if (cfg == null)
+        {
+            return;
+        }
         ConfUiHelp help = ConfUiHelp.Get(cfg.tipsId);
         TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText(help.title), LanguageManager.Instance.GetLanguageText(help.content), new Vector2(Go.transform.position.x + 0.2f, Go.transform.position.y + 0.9f));
     }

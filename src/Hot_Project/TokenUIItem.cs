@@ -58,9 +58,13 @@ namespace Hot_Project
 
         private void OnClickButtonBg(object obj)
         {
-            // This reads the resource config again without a null check, so it relies on FillData
-            // having found a config for TokenId.
-            ConfUiHelp uiTips = ConfUiHelp.Get(ConfGameResource.Get(TokenId).tipsId);
+            // A tile without a token config, as one filled from a sprite, does nothing.
+            ConfGameResource token = ConfGameResource.Get(TokenId);
+            if (token == null)
+            {
+                return;
+            }
+            ConfUiHelp uiTips = ConfUiHelp.Get(token.tipsId);
             TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText(uiTips.title), LanguageManager.Instance.GetLanguageText(uiTips.content),
               new UnityEngine.Vector2(Go.transform.position.x + 0.2f, Go.transform.position.y + 0.9f), 0.5f, false);
         }
