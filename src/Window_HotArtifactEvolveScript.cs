@@ -564,6 +564,7 @@ public class Window_HotArtifactEvolveScript : UIWindow
             // The upgraded item replaces the current one, so the result window receives the new
             // state alongside m_OldArtifactData.
             m_CurArtifactData = artifactData;
+            Dictionary<int, ArtifactData> usedArtifactDataDict = new Dictionary<int, ArtifactData>(m_ArtifactDataDict);
             WindowManager.ShowWindow(3211, new Window_ArtifactAnimationScript.Param
             {
                 ArtifactData = artifactData,
@@ -574,7 +575,7 @@ public class Window_HotArtifactEvolveScript : UIWindow
                     {
                         OldArtifactData = m_OldArtifactData,
                         CurArtifactData = m_CurArtifactData,
-                        ArtifactDataDict = m_ArtifactDataDict
+                        ArtifactDataDict = usedArtifactDataDict
                     });
                 }
             });
