@@ -44,8 +44,8 @@ public class Window_InfiniteTowerTwiceNotarize : UIWindow
         base.OnClose();
         WindowNavigator.RemoveCanvas();
         OnCloseClearRes();
-        // Dispose runs after resources are cleared. closeUI also calls Dispose directly, which
-        // skips OnClose.
+        // Dispose runs after resources are cleared. closeUI hides the window through the window
+        // manager, which runs OnClose once, so the canvas is removed as well.
         Dispose();
     }
 
@@ -72,7 +72,7 @@ public class Window_InfiniteTowerTwiceNotarize : UIWindow
 
     private void closeUI()
     {
-        Dispose();
+        WindowManager.HideWindow(HotWindowType.Window_InfiniteTowerTwiceNotarize);
     }
 
     private void onHandleClickCancel()
