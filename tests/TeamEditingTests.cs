@@ -87,6 +87,39 @@ public class TeamEditingTests {
         }
     }
 
+    // A beginner-quest fight after the list is scrolled from team 1 to team 2 (which holds the
+    // hero and defends) sends team 2, the team it filled and saved.
+    [Fact]
+    public void NewbieQuestFightSendsTheTeamScrolledTo() {
+        HotHost.Call("InitMessageManager");
+        var sent = new List<(int id, byte[] body)>();
+        Net.Sender = (id, body, wait) => sent.Add((id, body));
+        int defendTeam = EditTeamNewModel.Instance.DefendTeamId;
+        try {
+            EditTeamNewModel.normalTeamList.AddRange(new[] { 1, 2 });
+            PlaceHero(2);
+            EditTeamNewModel.Instance.DefendTeamId = 2;
+            ConfGameFunction.Add(new ConfGameFunction { sn = "autowin", needLevel = 10 });
+            ConfActiveInfo.Add(new ConfActiveInfo { sn = 9404, energy = 1 });
+            PlayerModel.Instance.PveEnergy = 20;
+            PlayerModel.Instance.MaxHeroBagNum = 100;
+
+            WindowManager.ShowWindow(1209, new Window_EditTeam.WindowEditTeamParam { teamId = 1, CombatLevelsID = 9404, OpenEditTeamType = Window_EditTeam.OpenEditTeamType.FromNewbieQuest });
+            Root(1209).transform.Find("ScrollView").GetComponent<LoopListView2>().MovePanelToItemIndex(1);
+            Click(1209, "GameButton_Fight");
+            var battle = new HotMsg.CSBeginnerQuestBattle();
+            battle.Decode(new Google.Protobuf.CodedInputStream(Assert.Single(sent, s => s.id == 2650).body));
+            Assert.Equal(2, battle.teamId);
+        } finally {
+            WindowManager.HideWindow(1209);
+            EditTeamNewModel.Instance.DeleteEditTeamData();
+            EditTeamNewModel.normalTeamList.Clear();
+            EditTeamNewModel.Instance.DefendTeamId = defendTeam;
+            Net.Sender = null;
+            HotHost.Call("ReleaseAll");
+        }
+    }
+
     // A hero picked in 1147 for an empty slot of team 3 comes back to 1209 with the held troop of
     // its relation; Apply sends the team in CSSaveTeam and the server's reply closes 1209.
     [Fact]
