@@ -53,6 +53,35 @@ public class WorldBossTests {
         }
     }
 
+    // A boss level with its titan config but no ConfActiveInfo row leaves the boss monster
+    // unknown; the window still opens on its battle tab and shows the energy.
+    [Fact]
+    public void WorldBossWindowOpensWithoutTheBossActiveInfo() {
+        HotSingleton<Hot_Project.QuestMapModel>.Clear();
+        HotHost.Call("InitMessageManager");
+        string language = PlayerModel.Instance.LanguageSetting;
+        try {
+            PlayerModel.Instance.LanguageSetting = "English";
+            foreach (var key in new[] { "INIT_TOKEN_MYTHIC_TITAN", "MYTHIC_TITAN_GLOBAL_DAMAGE_CHANGE_TIME", "MYTHIC_TITAN_LOOT_CHANGE_TIME", "MYTHIC_TITAN_REFRESH_RANK_TIME",
+                "MYTHIC_TITAN_START_SHOW_TIME", "MYTHIC_TITAN_END_SHOW_TIME", "MYTHIC_TITAN_REWARD_DELAY_TIME" })
+                ConfConstants.Add(new ConfConstants { sn = key, value = "10" });
+            var activities = new SCActivityBarrierInit();
+            activities.infos.Add(new DActivityBarrierInfo { activeRefresh = new DActiveRefreshInfo { activitySN = 9908, activeMainType = (int)QuestMainType.WorldBoss,
+                normalActiveId = HotConfMythicTitanActive.array[1].sn, endTime = (PlayerInfoModel.Instance.CurrentTimestamp + 3600) * 1000L } });
+            MsgHandler.Dispatch(2601, activities);
+            MsgHandler.Dispatch(2655, new SCWorldBossMainInfo { energy = 3 });
+            MsgHandler.Dispatch(2660, new SCWorldBossRankInfo { attakRank = new DWordBossRank(), attakTotalRank = new DWordBossRank(), leagueRank = new DWordBossLeagueRank() });
+
+            Assert.True(WindowManager.IsOpen(6001));
+            Assert.Equal("3", ShownWindows.Text(6001, "Rect_UI/Rect_Top/Rect_WorldBossEnergy/Image_WorldBossEnergyBg/Text_WorldBossEnergyNum"));
+        } finally {
+            PlayerModel.Instance.LanguageSetting = language;
+            WindowManager.HideWindow(6001);
+            HotHost.Call("ReleaseAll");
+            HotSingleton<Hot_Project.QuestMapModel>.Clear();
+        }
+    }
+
     // The world boss the quest map keeps follows the server's update of it, and goes with its
     // deletion.
     [Fact]
