@@ -53,10 +53,9 @@ public class WorldBossTests {
         }
     }
 
-    // A boss level with its titan config but no ConfActiveInfo row leaves the boss monster
-    // unknown; the window still opens on its battle tab and shows the energy.
-    [Fact]
-    public void WorldBossWindowOpensWithoutTheBossActiveInfo() {
+    // Opens the world boss window 6001 on boss level `level`, as its rank reply does, with 3
+    // energy; `check` runs on it before it is closed.
+    static void OnWorldBoss(int level, Action check) {
         HotSingleton<Hot_Project.QuestMapModel>.Clear();
         HotHost.Call("InitMessageManager");
         string language = PlayerModel.Instance.LanguageSetting;
@@ -67,19 +66,40 @@ public class WorldBossTests {
                 ConfConstants.Add(new ConfConstants { sn = key, value = "10" });
             var activities = new SCActivityBarrierInit();
             activities.infos.Add(new DActivityBarrierInfo { activeRefresh = new DActiveRefreshInfo { activitySN = 9908, activeMainType = (int)QuestMainType.WorldBoss,
-                normalActiveId = HotConfMythicTitanActive.array[1].sn, endTime = (PlayerInfoModel.Instance.CurrentTimestamp + 3600) * 1000L } });
+                normalActiveId = level, endTime = (PlayerInfoModel.Instance.CurrentTimestamp + 3600) * 1000L } });
             MsgHandler.Dispatch(2601, activities);
             MsgHandler.Dispatch(2655, new SCWorldBossMainInfo { energy = 3 });
             MsgHandler.Dispatch(2660, new SCWorldBossRankInfo { attakRank = new DWordBossRank(), attakTotalRank = new DWordBossRank(), leagueRank = new DWordBossLeagueRank() });
-
-            Assert.True(WindowManager.IsOpen(6001));
-            Assert.Equal("3", ShownWindows.Text(6001, "Rect_UI/Rect_Top/Rect_WorldBossEnergy/Image_WorldBossEnergyBg/Text_WorldBossEnergyNum"));
+            check();
         } finally {
             PlayerModel.Instance.LanguageSetting = language;
             WindowManager.HideWindow(6001);
             HotHost.Call("ReleaseAll");
             HotSingleton<Hot_Project.QuestMapModel>.Clear();
         }
+    }
+
+    // A boss level with its titan config but no ConfActiveInfo row leaves the boss monster
+    // unknown; the window still opens on its battle tab and shows the energy.
+    [Fact]
+    public void WorldBossWindowOpensWithoutTheBossActiveInfo() {
+        OnWorldBoss(HotConfMythicTitanActive.array[1].sn, () => {
+            Assert.True(WindowManager.IsOpen(6001));
+            Assert.Equal("3", ShownWindows.Text(6001, "Rect_UI/Rect_Top/Rect_WorldBossEnergy/Image_WorldBossEnergyBg/Text_WorldBossEnergyNum"));
+        });
+    }
+
+    // A reward tier whose drop has no item pool (its ConfItemDrop row is missing) still gets its
+    // row on the reward tab.
+    [Fact]
+    public void RewardTierWithAnEmptyDropPoolIsShown() {
+        OnWorldBoss(HotConfMythicTitanActive.array[1].sn, () => {
+            ConfDrops.Add(new ConfDrops { sn = HotConfMythicTitanRank.array[0].rewardId[0], item1Num = new[] { 2 }, item1DropID = 99971, sureItem = new int[0], itemNum = new int[0] });
+            var root = ShownWindows.Root(6001).transform;
+            root.Find("Rect_UI/Rect_MenuItems/Toggle_Menu/Content/Item3").GetComponent<UnityEngine.UI.Toggle>().isOn = true;
+            root.Find("Rect_UI/Rect_Top/Toggle_Menus/Content/Toggle_Attacks").GetComponent<UnityEngine.UI.Toggle>().isOn = true;
+            Assert.NotNull(root.Find("Rect_UI/Rect_Awards").GetComponent<SuperScrollView.LoopListView2>().GetShownItemByItemIndex(0));
+        });
     }
 
     // The world boss the quest map keeps follows the server's update of it, and goes with its
