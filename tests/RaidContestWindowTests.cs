@@ -192,6 +192,25 @@ public class RaidContestWindowTests {
         }
     }
 
+    // The tournament team editing shows its relation condition (Item3) with a special attack
+    // config, also after an opening without one hid it.
+    [Fact]
+    public void TournamentTeamEditingShowsTheRelationsAfterAnOpeningWithoutConfig() {
+        StartContests(1);
+        try {
+            ConfHuman.Add(new ConfHuman { sn = PlayerModel.Instance.Level, teamCost = 50 });
+            ConfConstants.Add(new ConfConstants { sn = "INIT_TOKEN_TOURNAMENT", value = "10" });
+            ConfSpecialAttack.Add(new ConfSpecialAttack { sn = 9702, par1 = new[] { 3 }, par2 = new[] { 3 }, par3 = new[] { 2 } });
+            int team = HotSingleton<Hot_Project.RaidsModel>.Instance.DefTeamID;
+            WindowManager.ShowWindow(5801, new Window_EditTeamTournament.TournamentParam { teamId = team });
+            WindowManager.HideWindow(5801);
+            WindowManager.ShowWindow(5801, new Window_EditTeamTournament.TournamentParam { teamId = team, specialAttackSn = 9702 });
+            Assert.True(Root(5801).transform.Find("Rect_Condition/Items/Item3").gameObject.activeSelf);
+        } finally {
+            EndContests(5801);
+        }
+    }
+
     // The Loot buttons of the tournament and balance pages open their reward lists.
     [Theory]
     [InlineData("Rect_Tournament", 5800)]
