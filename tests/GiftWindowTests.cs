@@ -101,6 +101,44 @@ public class GiftWindowTests {
         }
     }
 
+    // Puts gifts on sale of one sell type, each with its shop item unless told not to.
+    static void OnSale(int type, bool shopItem, params int[] sns) {
+        foreach (int sn in sns) {
+            ConfSell.Add(new ConfSell { sn = sn, type = type, limitNum = 2, priority = sn % 10, discountDesc = "{0}%" });
+            GiftModel.Instance.giftDict[sn] = new msg.DGiftInfo { sn = sn, dispearTime = (PlayerInfoModel.Instance.CurrentTimestamp + 90) * 1000L };
+            if (shopItem) ShopModel.Instance.gemsItems[sn] = new ShopGemsItem { sn = sn, sellType = SellType.Normal, uiPrice = "$" + sn, showPrice = "" + sn };
+        }
+    }
+
+    static void OffSale(params int[] sns) {
+        foreach (int sn in sns) {
+            GiftModel.Instance.giftDict.Remove(sn);
+            ShopModel.Instance.gemsItems.Remove(sn);
+        }
+    }
+
+    // The sell sn of a recharge order the window sent.
+    static long OrderedSn(byte[] body) {
+        var input = new Google.Protobuf.CodedInputStream(body);
+        input.ReadTag();
+        return input.ReadInt64();
+    }
+
+    // The general duty gift opens on a pack whose shop item has not come yet, its slot shown.
+    [Fact]
+    public void GeneralDutyGiftOpensOnAPackWithoutItsShopItem() {
+        OnSale(2601, false, 9721);
+        GiftModel.Instance.giftShowInfosPlusDic[2601] = new List<int> { 9721 };
+        try {
+            WindowManager.ShowWindow(2551);
+            Assert.True(Root(2551).transform.Find("Root/Items/Item1").gameObject.activeSelf);
+        } finally {
+            WindowManager.HideWindow(2551);
+            OffSale(9721);
+            GiftModel.Instance.giftShowInfosPlusDic.Remove(2601);
+        }
+    }
+
     // Calendar gift, S5 challenge gift, new tower gift and the two Valholl gifts, with a gift on sale
     // of the type the last three show.
     [Theory]
