@@ -139,6 +139,25 @@ public class GiftWindowTests {
         }
     }
 
+    // A general duty gift pack taken off sale while the window is open leaves its slot hidden.
+    [Fact]
+    public void GeneralDutyGiftHidesTheSlotOfAPackTakenOffSale() {
+        OnSale(2601, true, 9722, 9723);
+        GiftModel.Instance.giftShowInfosPlusDic[2601] = new List<int> { 9722, 9723 };
+        try {
+            WindowManager.ShowWindow(2551);
+            OffSale(9723);
+            GiftModel.Instance.giftShowInfosPlusDic[2601].Remove(9723);
+            NotificationManager.Instance.Notify("ApplicationCMD_MAIN_UI_GIFT_UPDATE");
+            Assert.True(Root(2551).transform.Find("Root/Items/Item1").gameObject.activeSelf);
+            Assert.False(Root(2551).transform.Find("Root/Items/Item2").gameObject.activeSelf);
+        } finally {
+            WindowManager.HideWindow(2551);
+            OffSale(9722);
+            GiftModel.Instance.giftShowInfosPlusDic.Remove(2601);
+        }
+    }
+
     // Calendar gift, S5 challenge gift, new tower gift and the two Valholl gifts, with a gift on sale
     // of the type the last three show.
     [Theory]
