@@ -158,6 +158,19 @@ public class GiftWindowTests {
         }
     }
 
+    // The hero ultimate training gift opens on a pack whose drop list has not come yet.
+    [Fact]
+    public void HeroUltimateTrainGiftOpensWithoutItsDropList() {
+        OnSale((int)GiftType.HeroUltimateTrainBag, true, 9731);
+        try {
+            WindowManager.ShowWindow(4112, new Window_HeroUltimateTrainGift.Param { sn = 9731 });
+            Assert.Equal("$9731", Text(4112, "Image3/GameButton/Text"));
+        } finally {
+            WindowManager.HideWindow(4112);
+            OffSale(9731);
+        }
+    }
+
     // Calendar gift, S5 challenge gift, new tower gift and the two Valholl gifts, with a gift on sale
     // of the type the last three show.
     [Theory]
