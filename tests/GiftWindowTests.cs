@@ -171,6 +171,19 @@ public class GiftWindowTests {
         }
     }
 
+    // The new tower gift with only its bottom pack on sale opens on that pack's gem price.
+    [Fact]
+    public void NewTowerGiftWithOnlyItsBottomPackShowsItsPrice() {
+        OnSale((int)GiftType.Gift_1209, true, 9741);
+        try {
+            WindowManager.ShowWindow(4119);
+            Assert.Equal("9741", Text(4119, "GameButton_Confirm_Bottom/Text"));
+        } finally {
+            WindowManager.HideWindow(4119);
+            OffSale(9741);
+        }
+    }
+
     // Calendar gift, S5 challenge gift, new tower gift and the two Valholl gifts, with a gift on sale
     // of the type the last three show.
     [Theory]
