@@ -184,6 +184,26 @@ public class GiftWindowTests {
         }
     }
 
+    // The monthly race gift shown again on its kept page orders the pack that page now shows.
+    [Fact]
+    public void MonthlyRaceGiftShownAgainOrdersThePackOfItsKeptPage() {
+        var orders = new List<long>();
+        Net.Sender = (id, body, wait) => { if (id == 2501) orders.Add(OrderedSn(body)); };
+        // Both in stock: the window first shows the later pack, on the page of its priority 1.
+        OnSale((int)GiftType.NEWMONTHLYRACEGIFT, true, 9752, 9751);
+        try {
+            WindowManager.ShowWindow(1325);
+            WindowManager.ShowWindow(1325);
+            Click(1325, "GameButton_Confirm");
+            Assert.Contains(9752L, orders);
+            Assert.DoesNotContain(9751L, orders);
+        } finally {
+            Net.Sender = null;
+            WindowManager.HideWindow(1325);
+            OffSale(9751, 9752);
+        }
+    }
+
     // Calendar gift, S5 challenge gift, new tower gift and the two Valholl gifts, with a gift on sale
     // of the type the last three show.
     [Theory]
