@@ -204,6 +204,26 @@ public class GiftWindowTests {
         }
     }
 
+    // The one-year gift cut from three packs to two while open orders nothing from its third slot.
+    [Fact]
+    public void OneYearGiftCutToTwoPacksOrdersNothingFromItsThirdSlot() {
+        var orders = new List<long>();
+        Net.Sender = (id, body, wait) => { if (id == 2501) orders.Add(OrderedSn(body)); };
+        OnSale((int)GiftType.OneYearGift, true, 9761, 9762, 9763);
+        try {
+            WindowManager.ShowWindow(2531);
+            OffSale(9763);
+            NotificationManager.Instance.Notify("ApplicationCMD_MAIN_UI_GIFT_UPDATE");
+            Click(2531, "Items/Item3/GameButton");
+            Click(2531, "Items/Item2/GameButton");
+            Assert.Equal(new long[] { 9762 }, orders);
+        } finally {
+            Net.Sender = null;
+            WindowManager.HideWindow(2531);
+            OffSale(9761, 9762);
+        }
+    }
+
     // Calendar gift, S5 challenge gift, new tower gift and the two Valholl gifts, with a gift on sale
     // of the type the last three show.
     [Theory]
