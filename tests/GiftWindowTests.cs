@@ -224,6 +224,45 @@ public class GiftWindowTests {
         }
     }
 
+    // The page sign gift whose list holds only the bottom offer opens on that offer and its price.
+    [Fact]
+    public void PageSignGiftWithOnlyTheBottomOfferOpensOnIt() {
+        ConfSell.Add(new ConfSell { sn = 9801, type = 2501, limitNum = 2 });
+        GiftModel.Instance.giftDict[9801] = new msg.DGiftInfo { sn = 9801, dispearTime = (PlayerInfoModel.Instance.CurrentTimestamp + 90) * 1000L };
+        ShopModel.Instance.gemsItems[9801] = new ShopGemsItem { sn = 9801, sellType = 1, uiPrice = "$1.99" };
+        try {
+            WindowManager.ShowWindow(2547);
+            Assert.True(WindowManager.IsOpen(2547));
+            Assert.Equal("$1.99", Text(2547, "Rect_Bg_Bottom/GameButton_BottomBuy/Text"));
+        } finally {
+            WindowManager.HideWindow(2547);
+            GiftModel.Instance.giftDict.Remove(9801);
+            ShopModel.Instance.gemsItems.Remove(9801);
+        }
+    }
+
+    // With vouchers on, the page sign gift opens when its bottom offer has no shop item, and shows
+    // no bottom voucher button.
+    [Fact]
+    public void PageSignGiftOpensWhenItsBottomOfferHasNoShopItem() {
+        ConfSell.Add(new ConfSell { sn = 9802, type = 2501, limitNum = 2, priority = 1, itemDesc = new[] { "{0}" } });
+        ConfSell.Add(new ConfSell { sn = 9803, type = 2501, limitNum = 2, priority = 2 });
+        foreach (int sn in new[] { 9802, 9803 })
+            GiftModel.Instance.giftDict[sn] = new msg.DGiftInfo { sn = sn, dispearTime = (PlayerInfoModel.Instance.CurrentTimestamp + 90) * 1000L };
+        ApplicationModel.Instance.ShopVoucherSwitch = true;
+        try {
+            WindowManager.ShowWindow(2547);
+            Assert.True(WindowManager.IsOpen(2547));
+            Assert.False(Root(2547).transform.Find("Rect_Bg_Bottom/VoucherPayItem/GameButton_VoucherBuy").gameObject.activeSelf);
+        } finally {
+            ApplicationModel.Instance.ShopVoucherSwitch = false;
+            WindowManager.HideWindow(2547);
+            PlayerPrefs.SetInt($"Page_{PlayerModel.Instance.ID}_0", 0);
+            GiftModel.Instance.giftDict.Remove(9802);
+            GiftModel.Instance.giftDict.Remove(9803);
+        }
+    }
+
     // Calendar gift, S5 challenge gift, new tower gift and the two Valholl gifts, with a gift on sale
     // of the type the last three show.
     [Theory]
