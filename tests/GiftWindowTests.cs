@@ -263,6 +263,32 @@ public class GiftWindowTests {
         }
     }
 
+    // A regression gift update that drops a pack leaves that pack's button ordering nothing.
+    [Fact]
+    public void RegressionGiftPackGoneAfterAnUpdateIsNotBought() {
+        var sent = new List<int>();
+        foreach (int sn in new[] { 9811, 9812 }) {
+            ConfSell.Add(new ConfSell { sn = sn, type = 5001, limitNum = 2, priority = sn });
+            GiftModel.Instance.giftDict[sn] = new msg.DGiftInfo { sn = sn, dispearTime = (PlayerInfoModel.Instance.CurrentTimestamp + 90) * 1000L };
+            ShopModel.Instance.gemsItems[sn] = new ShopGemsItem { sn = sn, sellType = 1, uiPrice = "$" + sn };
+        }
+        try {
+            WindowManager.ShowWindow(7424);
+            GiftModel.Instance.giftDict.Remove(9812);
+            NotificationManager.Instance.Notify("ApplicationCMD_MAIN_UI_GIFT_UPDATE");
+            Net.Sender = (id, body, wait) => sent.Add(id);
+            Click(7424, "Items/Item2/GameButton");
+
+            Assert.Empty(sent);
+        } finally {
+            Net.Sender = null;
+            WindowManager.HideWindow(7424);
+            GiftModel.Instance.giftDict.Remove(9811);
+            ShopModel.Instance.gemsItems.Remove(9811);
+            ShopModel.Instance.gemsItems.Remove(9812);
+        }
+    }
+
     // Calendar gift, S5 challenge gift, new tower gift and the two Valholl gifts, with a gift on sale
     // of the type the last three show.
     [Theory]
