@@ -289,6 +289,35 @@ public class GiftWindowTests {
         }
     }
 
+    // The S2 challenge gift shown again on its remembered page, now another gift's, shows that
+    // gift's price.
+    [Fact]
+    public void S2ChallengeGiftShownAgainShowsThePriceOfItsRememberedPagesGift() {
+        var gifts = GiftModel.Instance.giftDict;
+        foreach (int sn in new[] { 9821, 9822, 9823 }) {
+            ConfSell.Add(new ConfSell { sn = sn, type = (int)msg.GiftType.GIFT_NEW_SPECIAL, name = "s2", limitNum = 2, priority = 2, itemDesc = new[] { "{0}" } });
+            ShopModel.Instance.gemsItems[sn] = new ShopGemsItem { sn = sn, uiPrice = "$" + sn };
+        }
+        Func<int[], Dictionary<int, msg.DGiftInfo>> onSale = sns => {
+            var d = new Dictionary<int, msg.DGiftInfo>();
+            foreach (int sn in sns) d[sn] = new msg.DGiftInfo { sn = sn, dispearTime = (PlayerInfoModel.Instance.CurrentTimestamp + 90) * 1000L };
+            return d;
+        };
+        try {
+            GiftModel.Instance.giftDict = onSale(new[] { 9821, 9822 });
+            WindowManager.ShowWindow(2523);
+            GiftModel.Instance.giftDict = onSale(new[] { 9822, 9823 });
+            WindowManager.ShowWindow(2523);
+
+            Assert.Equal("$9823", Text(2523, "GameButton_Confirm/Text"));
+        } finally {
+            WindowManager.HideWindow(2523);
+            GiftModel.Instance.giftDict = gifts;
+            foreach (int sn in new[] { 9821, 9822, 9823 })
+                ShopModel.Instance.gemsItems.Remove(sn);
+        }
+    }
+
     // Calendar gift, S5 challenge gift, new tower gift and the two Valholl gifts, with a gift on sale
     // of the type the last three show.
     [Theory]
