@@ -318,6 +318,33 @@ public class GiftWindowTests {
         }
     }
 
+    // The rolling tile gift lists a chained pack whose bought-out predecessor is on sale but no
+    // longer shown.
+    [Fact]
+    public void RollingTileGiftListsAPackWhosePredecessorIsNotShown() {
+        ConfSell.Add(new ConfSell { sn = 9831, type = 3501, limitType = 1, limitNum = 1 });
+        ConfSell.Add(new ConfSell { sn = 9832, type = 3501, limitType = 12, limitNum = 1, value3 = "9831", dropId = 9832, onlyLine = 3, onlySize = 1 });
+        ConfDrops.Add(new ConfDrops { sn = 9832, gemMax = 5 });
+        foreach (int sn in new[] { 9831, 9832 }) {
+            GiftModel.Instance.giftDict[sn] = new msg.DGiftInfo { sn = sn, buyedAmount = 9832 - sn, dispearTime = (PlayerInfoModel.Instance.CurrentTimestamp + 90) * 1000L };
+            ShopModel.Instance.gemsItems[sn] = new ShopGemsItem { sn = sn, sellType = 1, uiPrice = "$" + sn };
+        }
+        GiftModel.Instance.giftShowInfosPlusDic[3501] = new List<int> { 9832 };
+        ApplicationModel.Instance.ShopVoucherSwitch = true;
+        try {
+            WindowManager.ShowWindow(7418);
+            Assert.Equal(1, Root(7418).transform.Find("Root/Gift/ScrollView/ViewPort/Content").childCount);
+        } finally {
+            ApplicationModel.Instance.ShopVoucherSwitch = false;
+            WindowManager.HideWindow(7418);
+            GiftModel.Instance.giftShowInfosPlusDic.Remove(3501);
+            foreach (int sn in new[] { 9831, 9832 }) {
+                GiftModel.Instance.giftDict.Remove(sn);
+                ShopModel.Instance.gemsItems.Remove(sn);
+            }
+        }
+    }
+
     // Calendar gift, S5 challenge gift, new tower gift and the two Valholl gifts, with a gift on sale
     // of the type the last three show.
     [Theory]
