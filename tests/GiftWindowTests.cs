@@ -345,6 +345,20 @@ public class GiftWindowTests {
         }
     }
 
+    // The S3, S4 and S5 challenge gifts opened with no gift of their kind close themselves.
+    [Theory]
+    [InlineData(2538)]
+    [InlineData(6601)]
+    [InlineData(6602)]
+    public void ChallengeGiftWithNoGiftClosesItself(int id) {
+        try {
+            WindowManager.ShowWindow(id);
+            Assert.False(WindowManager.IsOpen(id));
+        } finally {
+            WindowManager.HideWindow(id);
+        }
+    }
+
     // Calendar gift, S5 challenge gift, new tower gift and the two Valholl gifts, with a gift on sale
     // of the type the last three show.
     [Theory]
