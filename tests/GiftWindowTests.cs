@@ -38,6 +38,24 @@ public class GiftWindowTests {
         }
     }
 
+    // The VIP gift opened for a gift whose shop item is not loaded still fills its stock.
+    [Fact]
+    public void VipGiftWithoutItsShopItemStillShowsTheStock() {
+        var texts = LanguageManager.Instance.Texts;
+        texts["sell_panel_in_stock_txt_001"] = "{0} left";
+        try {
+            ConfSell.Add(new ConfSell { sn = 9503, type = (int)GiftType.GROWTH_GIFT_1, limitNum = 5, discountDesc = "{0}%" });
+            GiftModel.Instance.giftDict[9503] = new msg.DGiftInfo { sn = 9503, buyedAmount = 2, dispearTime = (PlayerInfoModel.Instance.CurrentTimestamp + 90) * 1000L };
+            WindowManager.ShowWindow(2525, new Window_VipGift.Param { giftId = 9503 });
+
+            Assert.Equal("3 left", Text(2525, "StockText"));
+        } finally {
+            texts.Remove("sell_panel_in_stock_txt_001");
+            GiftModel.Instance.giftDict.Remove(9503);
+            WindowManager.HideWindow(2525);
+        }
+    }
+
     // The climb gift shows the packs on sale that its show list (type 2201) holds, each slot with
     // its pack's price; the host has applied the hot patches, which answer the show list.
     [Fact]
