@@ -56,6 +56,25 @@ public class GiftWindowTests {
         }
     }
 
+    // The seven-day gift already bought, its shop item not loaded and vouchers off, opens with no
+    // buy button.
+    [Fact]
+    public void SevenDayGiftAlreadyBoughtOpensWithoutItsBuyButton() {
+        var model = SevenDayGiftModel.Instance;
+        try {
+            ConfSell.Add(new ConfSell { sn = 9504 });
+            model.GiftSn = 9504;
+            model.HaveBuyed = true;
+            WindowManager.ShowWindow(5901);
+
+            Assert.False(Root(5901).transform.Find("Root/Button_Buy").gameObject.activeSelf);
+        } finally {
+            WindowManager.HideWindow(5901);
+            model.GiftSn = 0;
+            model.HaveBuyed = false;
+        }
+    }
+
     // The climb gift shows the packs on sale that its show list (type 2201) holds, each slot with
     // its pack's price; the host has applied the hot patches, which answer the show list.
     [Fact]
