@@ -75,6 +75,29 @@ public class GiftWindowTests {
         }
     }
 
+    // The hero gift (Valholl 2) whose last pack is bought while it is open, vouchers on but too few,
+    // takes in the gift push and disables its buy button.
+    [Fact]
+    public void ValhollGiftSoldOutByAPushDisablesItsBuyButton() {
+        ApplicationModel.Instance.ShopVoucherSwitch = true;
+        try {
+            ConfSell.Add(new ConfSell { sn = 9505, type = (int)msg.GiftType.HERO_GIFT, limitNum = 1, discountDesc = "{0}%", itemDesc = new[] { "{0}" } });
+            long end = (PlayerInfoModel.Instance.CurrentTimestamp + 90) * 1000L;
+            GiftModel.Instance.giftDict[9505] = new msg.DGiftInfo { sn = 9505, dispearTime = end };
+            ShopModel.Instance.gemsItems[9505] = new ShopGemsItem { sn = 9505, uiPrice = "$9.99", voucherPrice = "99" };
+            WindowManager.ShowWindow(2522);
+            GiftModel.Instance.giftDict[9505] = new msg.DGiftInfo { sn = 9505, buyedAmount = 1, dispearTime = end };
+            NotificationManager.Instance.Notify("ApplicationCMD_MAIN_UI_GIFT_UPDATE");
+
+            Assert.False(Root(2522).transform.Find("GameButton_Confirm").GetComponent<GameButton>().IsButtonEnable);
+        } finally {
+            ApplicationModel.Instance.ShopVoucherSwitch = false;
+            WindowManager.HideWindow(2522);
+            GiftModel.Instance.giftDict.Remove(9505);
+            ShopModel.Instance.gemsItems.Remove(9505);
+        }
+    }
+
     // The climb gift shows the packs on sale that its show list (type 2201) holds, each slot with
     // its pack's price; the host has applied the hot patches, which answer the show list.
     [Fact]
