@@ -125,6 +125,31 @@ public class WindowFamilyTests1 {
         }
     }
 
+    // The alliance GvE start notice's OK, while the GvE runs, takes a player already in an
+    // alliance to the alliance alert window, not to the alliance create window.
+    [Fact]
+    public void GveNotifyOkSendsAnAllianceMemberToTheAllianceAlert() {
+        HotHost.Call("InitMessageManager");
+        HostWindows.Regist<UIWindow>((int)WindowID.WindowID_AllianceAlert);
+        HostWindows.Regist<UIWindow>((int)WindowID.WindowID_AllianceCreate);
+        AllianceModel.Instance.MyAllianceInfo.Id = 77;
+        try {
+            ConfGameFunction.Add(new ConfGameFunction { sn = "alliance", needLevel = 10 });
+            MsgHandler.Dispatch(2750, new SCGveActivityInfo { activitySn = 5, gveStatus = 2 });
+            WindowManager.ShowWindow(7405);
+            Click(7405, "content/GameButton_OK");
+
+            Assert.True(WindowManager.IsOpen((int)WindowID.WindowID_AllianceAlert));
+            Assert.False(WindowManager.IsOpen((int)WindowID.WindowID_AllianceCreate));
+        } finally {
+            AllianceModel.Instance.MyAllianceInfo.Id = 0;
+            HostWindows.Drop((int)WindowID.WindowID_AllianceAlert);
+            HostWindows.Drop((int)WindowID.WindowID_AllianceCreate);
+            WindowManager.HideWindow(7405);
+            HotHost.Call("ReleaseAll");
+        }
+    }
+
     // The old Babylon tower's settlement, opened from the message queue, shows the floor and score
     // the settlement reply carries, a dash for no rank, and the no-reward mark when it brings no drop.
     [Fact]
