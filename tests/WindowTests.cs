@@ -50,6 +50,29 @@ public class WindowTests {
         Assert.False(WindowManager.IsOpen(10005));
     }
 
+    // The family quest result lost and opened a second time (back from the shop): Give Up with a
+    // level-up pending shows the level-up window once and leaves the result for its next step.
+    [Fact]
+    public void FamilyQuestResultReopenedGivesUpOnceThroughTheLevelUp() {
+        HostWindows.Regist<Window_PlayerLevelUpScript>((int)WindowID.WindowID_PlayerLevelUp);
+        ConfConstants.Add(new ConfConstants { sn = "BATTLE_RELIVE_COST", value = "10,20,30,40,50" });
+        var param = new Window_FamilyQuestResultScript.Param { QuestInfo = new QuestInfo() };
+        try {
+            WindowManager.ShowWindow(10002, param);
+            WindowManager.HideWindow(10002);
+            WindowManager.ShowWindow(10002, param);
+            PlayerModel.Instance.IsLevelUp = true;
+            Click(10002, "GameButton_GiveUp");
+
+            Assert.True(WindowManager.IsOpen((int)WindowID.WindowID_PlayerLevelUp));
+            Assert.True(WindowManager.IsOpen(10002));
+        } finally {
+            PlayerModel.Instance.IsLevelUp = false;
+            HostWindows.Drop((int)WindowID.WindowID_PlayerLevelUp);
+            WindowManager.HideWindow(10002);
+        }
+    }
+
     // A gift window whose Hide only unhooks its timer closes from its close button; disposed on
     // close, it is built anew the next time it opens.
     [Fact]
