@@ -87,4 +87,43 @@ public class HeroEvolutionTests {
             HotHost.Call("ReleaseAll");
         }
     }
+
+    // Short of food, the evolution confirmed through the token exchange sends every main card
+    // picked, not only the first.
+    [Fact]
+    public void EvolutionShortOfFoodExchangesWithEveryMainCard() {
+        HotHost.Call("InitMessageManager");
+        HostWindows.Regist<Window_TwiceTokenConfirmForConstrustScript>(1514);
+        var sent = new List<byte[]>();
+        Net.Sender = (id, body, wait) => { if (id == 2001) sent.Add(body); };
+        try {
+            ConfHero.Add(new ConfHero { sn = 10079, icon = "hero", relation = 3, star = 4, maxTitle = 2, titleLv = new[] { 10 }, heroTaskid = new int[0] });
+            ConfRelation.Add(new ConfRelation { sn = 3, cardTextLight = "#FFFFFF", relationData = new float[5] });
+            ConfGameResource.Add(new ConfGameResource { sn = 9801, resType = "Food" });
+            ConfItem.Add(new ConfItem { sn = 9802, icon = "dust" });
+            ConfHeroEvolve.Add(new ConfHeroEvolve { sn = 3401, mainHeroNum = 2, resourceType = 9801, resourceCost = 100, costItem = 9802, specialItem = 9802 });
+            var update = new SCHeroUpdate();
+            foreach (int id in new[] { 7005, 7006, 7007 })
+                update.add.Add(new DHero { id = id, confId = 10079, level = id == 7005 ? 20 : 1 });
+            MsgHandler.Dispatch(1502, update);
+            WindowManager.ShowWindow(5700, new Window_HeroEvolutionScript.Param { HeroData = HeroModel.Instance.GetDataByKey(7005), OpenHeroInfoType = OpenHeroInfoType.HeroDepotPresent });
+
+            var list = Root(5700).transform.Find("scrollViewLoop_HeroLoopList");
+            for (int i = 0; i < 2; i++)
+                list.Find("Content").GetChild(i).GetComponent<MonoSkin>().GetComponentInMonoSkin<GameButton>("GameButton_HeroInfo").Click();
+            Click(5700, "Image_Bgbb/Rect_HeroInfo/GameButton_Evolution");
+            HostWindows.Param<Window_TwiceTokenConfirmForConstrustScript.Param>(1514).Callback(new List<msg.DItemUse>());
+            var exchange = new CSExchangeFunc();
+            exchange.Decode(new Google.Protobuf.CodedInputStream(Assert.Single(sent)));
+            Assert.Equal(new long[] { 7005, 1, 7006, 1, 7007 }, exchange.@params);
+        } finally {
+            WindowManager.HideWindow(5700);
+            HostWindows.Drop(1514);
+            var del = new SCHeroUpdate();
+            del.del.AddRange(new[] { 7005, 7006, 7007 });
+            MsgHandler.Dispatch(1502, del);
+            Net.Sender = null;
+            HotHost.Call("ReleaseAll");
+        }
+    }
 }
