@@ -131,6 +131,31 @@ public class WindowFamilyTests2 {
         }
     }
 
+    // With more tasks than the list shows, a task scrolled to and clicked is shown, and stays
+    // selected through the next info update.
+    [Fact]
+    public void NewBattlePassKeepsTheTaskClickedFarDownTheList() {
+        HotHost.Call("InitMessageManager");
+        try {
+            var infos = new SCNewBattlepassInfos();
+            for (int sn = 1; sn <= 22; sn++) {
+                ConfBattlepassNewQuest.Add(new ConfBattlepassNewQuest { sn = sn, name = "task" + sn, data1 = new int[0], freeReward = new int[0], paid1Reward = new int[0], paid2Reward = new int[0] });
+                infos.newBattlepassInfo.Add(new DNewBattlepassInfo { taskSn = sn, activitySn = sn, payStatus = 2 });
+            }
+            MsgHandler.Dispatch(2776, infos);
+            WindowManager.ShowWindow(7410, null);
+            var list = Root(7410).transform.Find("Rect_Top/Toggle_Menu").GetComponent<SuperScrollView.LoopListView2>();
+            list.MovePanelToItemIndex(21);
+            list.GetShownItemByItemIndex(21).GetComponent<MonoSkin>().GetComponentInMonoSkin<GameButton>("GameButton_Task").Click();
+            Assert.Equal("task22", Text(7410, "Rect_Top/Rect_TaskInfo/Text_TaskProgress"));
+            NotificationManager.Instance.Notify("ApplicationCMD_UpdateNewBattlePassInfo", null);
+            Assert.Equal("task22", Text(7410, "Rect_Top/Rect_TaskInfo/Text_TaskProgress"));
+        } finally {
+            WindowManager.HideWindow(7410);
+            HotHost.Call("ReleaseAll");
+        }
+    }
+
     // The greeting names the month and day of the stored birthday and counts the days to it.
     [Fact]
     public void ShowBirthdayGreetsWithTheDateTheServerHolds() {
