@@ -127,4 +127,23 @@ public class SummonTests {
             HotHost.Call("ReleaseAll");
         }
     }
+
+    // The hero exchange window names the year and month of the exchange's last round end.
+    [Fact]
+    public void HeroExchangeShowsTheMonthOfItsFinalEnd() {
+        HotHost.Call("InitMessageManager");
+        LanguageManager.Instance.Texts["hero_exchange_final_time"] = "{0}.{1}";
+        try {
+            ConfExchangeHero.Add(new ConfExchangeHero { sn = 9701, exchangeID = 97, startTime = "2031-01-01", endTime = "2031-05-20" });
+            ConfConstants.Add(new ConfConstants { sn = "EXCHANGE_HERO_PROGRESS", value = "100" });
+            MsgHandler.Dispatch(1315, new HotMsg.SCExchangeHeroInitData { currActive = 9701 });
+            WindowManager.ShowWindow(2116);
+            Assert.Equal("2031.5", Text(2116, "Rect_Top/Text_FinalTime"));
+        } finally {
+            WindowManager.HideWindow(2116);
+            MsgHandler.Dispatch(1315, new HotMsg.SCExchangeHeroInitData());
+            LanguageManager.Instance.Texts.Remove("hero_exchange_final_time");
+            HotHost.Call("ReleaseAll");
+        }
+    }
 }
