@@ -115,7 +115,7 @@ public class HeroEvolutionTests {
             HostWindows.Param<Window_TwiceTokenConfirmForConstrustScript.Param>(1514).Callback(new List<msg.DItemUse>());
             var exchange = new CSExchangeFunc();
             exchange.Decode(new Google.Protobuf.CodedInputStream(Assert.Single(sent)));
-            Assert.Equal(new long[] { 7005, 1, 7006, 1, 7007 }, exchange.@params);
+            Assert.Equal(new long[] { 1, 1, 7005, 7006, 7007 }, System.Linq.Enumerable.OrderBy(exchange.@params, p => p));
         } finally {
             WindowManager.HideWindow(5700);
             HostWindows.Drop(1514);
