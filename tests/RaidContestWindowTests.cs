@@ -260,4 +260,45 @@ public class RaidContestWindowTests {
             EndContests(5812);
         }
     }
+
+    // The battle log opened before any log update has arrived shows, on its defense tab, the
+    // last grade of the defense table.
+    [Fact]
+    public void BattleLogDefenseTabBeforeAnyLogUpdateShowsTheLastGrade() {
+        StartContests(1);
+        try {
+            ConfTournamentDefence.Add(new ConfTournamentDefence { sn = 1, defenceLevel = "S" });
+            LanguageManager.Instance.Texts["raids_tournament_history_subtitle_defense"] = "Grade {0}";
+            WindowManager.ShowWindow(5803, null);
+            Root(5803).transform.Find("Image_Bg/Toggle_Group/Viewport/Content/Toggle_Def").GetComponent<UnityEngine.UI.Toggle>().isOn = true;
+            Assert.Equal("Grade " + ConfTournamentDefence.array[ConfTournamentDefence.array.Count - 1].defenceLevel, Text(5803, "Image_Bg/text_Desc"));
+        } finally {
+            LanguageManager.Instance.Texts.Remove("raids_tournament_history_subtitle_defense");
+            EndContests(5803);
+        }
+    }
+
+    // A reroll in the tournament ready window opened from the raid map takes over its repeating
+    // match requests, so closing the window stops them all.
+    [Fact]
+    public void TournamentReadyClosedAfterARerollSendsNoMoreMatchRequests() {
+        StartContests(1);
+        int food = PlayerModel.Instance.Food;
+        var sent = new System.Collections.Generic.List<int>();
+        try {
+            PlayerModel.Instance.Food = 5;
+            Net.Sender = (id, body, wait) => sent.Add(id);
+            WindowManager.ShowWindow(5802, new Window_TournamentReadyToBattle.Param { OpenRaidReadyToBattleType = OpenTournamentReadyToBattleType.FromRaids });
+            Click(5802, "Rect_Bottom/gameButton_Reroll");
+            WindowManager.HideWindow(5802);
+            sent.Clear();
+            for (int i = 0; i < 12; i++)
+                HostLoop.RunFrame(1f);
+            Assert.DoesNotContain(3306, sent);
+        } finally {
+            Net.Sender = null;
+            PlayerModel.Instance.Food = food;
+            EndContests(5802);
+        }
+    }
 }
