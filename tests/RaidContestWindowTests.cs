@@ -301,4 +301,24 @@ public class RaidContestWindowTests {
             EndContests(5802);
         }
     }
+
+    // The tournament result shown with no rematch left, then again with a rematch left, shows the
+    // rematch button enabled.
+    [Fact]
+    public void TournamentResultOffersTheRematchOnceARematchIsLeft() {
+        StartContests(1);
+        try {
+            MsgHandler.Dispatch(3307, new SCRaidContestMatchResult { opponentInfo = new DMatchInfo { id = 88 } });
+            WindowManager.ShowWindow(5804, new Window_TournamentBattleResult.Param { isWin = true });
+            WindowManager.HideWindow(5804);
+            HotSingleton<Hot_Project.RaidsModel>.Instance.rebattleAmount = 1;
+            WindowManager.ShowWindow(5804, new Window_TournamentBattleResult.Param { isWin = false });
+
+            var rematch = Root(5804).transform.Find("gameButton_Rematch").GetComponent<GameButton>();
+            Assert.True(rematch.gameObject.activeSelf);
+            Assert.True(rematch.IsButtonEnable);
+        } finally {
+            EndContests(5804);
+        }
+    }
 }
