@@ -322,33 +322,54 @@ public class RaidContestWindowTests {
         }
     }
 
-    // A balance player at the loss limit who has bought two of the three revives of the balance
-    // relive cost list is offered the last one at its balance price, and Continue asks to confirm
-    // the list's first price, as the tournament's does.
+    // The raid window's page of a player at the loss limit who has bought two of the three revives
+    // that each relive cost list holds.
+    static void ShowRaidsPageAtTheLossLimit(string toggle) {
+        foreach (var key in new[] { "RANK_TOURNAMENT_SHOW_NUM", "TOURNAMENT_LOSSES_TIMES", "TOURNAMENT_PREPARE_TIME", "TOURNAMENT_BATTLE_TIME",
+            "TOURNAMENT_EXPIRES_DAYS", "RANK_BALANCE_MATCH_SHOW_NUM", "BALANCE_MATCH_LOSSES_TIMES", "BALANCE_MATCH_PREPARE_TIME", "BALANCE_MATCH_BATTLE_TIME",
+            "BALANCE_MATCH_EXPIRES_DAYS", "INIT_TOKEN_TOURNAMENT", "INIT_TOKEN_BALANCE_MATCH", "INIT_PVP_NUM_REWARD", "TOURNAMENT_LOOT_CHANGE_TIME" })
+            ConfConstants.Add(new ConfConstants { sn = key, value = "3" });
+        ConfConstants.Add(new ConfConstants { sn = "TOURNAMENT_RELIVE_COST", value = "10,20,30" });
+        ConfConstants.Add(new ConfConstants { sn = "BALANCE_MATCH_RELIVE_COST", value = "60,70,80" });
+        ConfBalanceActive.Add(new ConfBalanceActive { sn = 9701, charColor = new[] { "#FFFFFF", "#FFFFFF" }, frameColor = "#FFFFFF" });
+        ConfBalanceBonus.Add(new ConfBalanceBonus { sn = 1, value = 100, rewardId = new int[0] });
+        ConfRaidRank.Add(new ConfRaidRank { sn = 1, boxImage = "box" });
+        PlayerModel.Instance.MedalLevel = 1;
+        MsgHandler.Dispatch(3301, new SCRaidContestInit { sn = 1, model = 1, raidContest = new DRaidContest { signUp = true, raidContestStatus = 2, failure = 3, buyFailureNum = 2 } });
+        MsgHandler.Dispatch(3333, new SCRaceBalanceInit { sn = 9701, raceBalance = new DRaceBalance { signUp = true, raceBalanceStatus = 2, failure = 3, buyFailureNum = 2 } });
+        WindowManager.ShowWindow(1900, new Window_RaidsNewScript.Param());
+        Root(1900).transform.Find("Toggle_Group/" + toggle).GetComponent<UnityEngine.UI.Toggle>().isOn = true;
+    }
+
+    // At the loss limit with one revive left, the tournament page offers it at its price.
+    [Fact]
+    public void TournamentAtTheLossLimitOffersTheLastRevive() {
+        StartContests(1);
+        int medal = PlayerModel.Instance.MedalLevel;
+        try {
+            ShowRaidsPageAtTheLossLimit("Toggle_Tournament");
+            Assert.True(Root(1900).transform.Find("Rect_Tournament/Rect_Battle/Rect_UnEditTeam/GameButton_Continue").gameObject.activeSelf);
+            Assert.Equal("30", Text(1900, "Rect_Tournament/Rect_Battle/Rect_UnEditTeam/GameButton_Continue/RectRoot/Num"));
+        } finally {
+            PlayerModel.Instance.MedalLevel = medal;
+            EndContests(1900);
+        }
+    }
+
+    // At the loss limit with one revive left, the balance page offers it at its balance price, and
+    // Continue asks to confirm the balance list's first price, as the tournament's does.
     [Fact]
     public void BalanceAtTheLossLimitOffersTheLastReviveAtTheBalancePrice() {
         StartContests(1);
         int gem = PlayerModel.Instance.Gem, medal = PlayerModel.Instance.MedalLevel;
         try {
-            foreach (var key in new[] { "RANK_TOURNAMENT_SHOW_NUM", "TOURNAMENT_LOSSES_TIMES", "TOURNAMENT_PREPARE_TIME", "TOURNAMENT_BATTLE_TIME", "TOURNAMENT_RELIVE_COST",
-                "TOURNAMENT_EXPIRES_DAYS", "RANK_BALANCE_MATCH_SHOW_NUM", "BALANCE_MATCH_LOSSES_TIMES", "BALANCE_MATCH_PREPARE_TIME", "BALANCE_MATCH_BATTLE_TIME",
-                "BALANCE_MATCH_EXPIRES_DAYS", "INIT_TOKEN_TOURNAMENT", "INIT_TOKEN_BALANCE_MATCH", "INIT_PVP_NUM_REWARD", "TOURNAMENT_LOOT_CHANGE_TIME" })
-                ConfConstants.Add(new ConfConstants { sn = key, value = "3" });
-            ConfConstants.Add(new ConfConstants { sn = "BALANCE_MATCH_RELIVE_COST", value = "30,40,50" });
-            ConfBalanceActive.Add(new ConfBalanceActive { sn = 9701, charColor = new[] { "#FFFFFF", "#FFFFFF" }, frameColor = "#FFFFFF" });
-            ConfBalanceBonus.Add(new ConfBalanceBonus { sn = 1, value = 100, rewardId = new int[0] });
-            ConfRaidRank.Add(new ConfRaidRank { sn = 1, boxImage = "box" });
-            PlayerModel.Instance.MedalLevel = 1;
             PlayerModel.Instance.Gem = 100;
             HostWindows.Regist<Window_TwiceTokenConfirmScript>(1118);
-            MsgHandler.Dispatch(3333, new SCRaceBalanceInit { sn = 9701, raceBalance = new DRaceBalance { signUp = true, raceBalanceStatus = 2, failure = 3, buyFailureNum = 2 } });
-            WindowManager.ShowWindow(1900, new Window_RaidsNewScript.Param());
-            Root(1900).transform.Find("Toggle_Group/Toggle_Balance").GetComponent<UnityEngine.UI.Toggle>().isOn = true;
-
+            ShowRaidsPageAtTheLossLimit("Toggle_Balance");
             Assert.True(Root(1900).transform.Find("Rect_Balance/Rect_Battle/Rect_UnEditTeam/GameButton_Continue").gameObject.activeSelf);
-            Assert.Equal("50", Text(1900, "Rect_Balance/Rect_Battle/Rect_UnEditTeam/GameButton_Continue/RectRoot/Num"));
+            Assert.Equal("80", Text(1900, "Rect_Balance/Rect_Battle/Rect_UnEditTeam/GameButton_Continue/RectRoot/Num"));
             Click(1900, "Rect_Balance/Rect_Battle/Rect_UnEditTeam/GameButton_Continue");
-            Assert.Equal(30, HostWindows.Param<Window_TwiceTokenConfirmScript.Param>(1118).NeedGemNum);
+            Assert.Equal(60, HostWindows.Param<Window_TwiceTokenConfirmScript.Param>(1118).NeedGemNum);
         } finally {
             PlayerModel.Instance.Gem = gem;
             PlayerModel.Instance.MedalLevel = medal;
