@@ -133,4 +133,23 @@ public class WindowTests {
             HotHost.Call("ReleaseAll");
         }
     }
+
+    // The account transfer window opened while the cooldown of a code made earlier still runs
+    // shows that code.
+    [Fact]
+    public void ShortIdOpenedDuringTheCooldownShowsTheStoredCode() {
+        string code = PlayerModel.Instance.mShortCode;
+        int time = PlayerModel.Instance.mShortCodeTime;
+        try {
+            PlayerModel.Instance.mShortCode = "K7Q2";
+            PlayerModel.Instance.mShortCodeTime = PlayerInfoModel.Instance.CurrentTimestamp + 600;
+            WindowManager.ShowWindow(9902, null);
+            Assert.True(Root(9902).transform.Find("Image_Bg/Rect_Create/Text_Id").gameObject.activeSelf);
+            Assert.Equal("K7Q2", Text(9902, "Image_Bg/Rect_Create/Text_Id"));
+        } finally {
+            WindowManager.HideWindow(9902);
+            PlayerModel.Instance.mShortCode = code;
+            PlayerModel.Instance.mShortCodeTime = time;
+        }
+    }
 }
