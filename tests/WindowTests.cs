@@ -152,4 +152,25 @@ public class WindowTests {
             PlayerModel.Instance.mShortCodeTime = time;
         }
     }
+
+    // The ranking's tournament tab, picked before the tournament ranking has arrived, lists no
+    // rows rather than the global ranking's.
+    [Fact]
+    public void RankTournamentTabBeforeItsRankingListsNoRows() {
+        HotSingleton<Hot_Project.RaidsModel>.Clear();
+        var rank = HotSingleton<Hot_Project.RankModel>.Instance;
+        var rows = rank.globalRankList;
+        bool first = rank.isFirstGlobal;
+        try {
+            rank.isFirstGlobal = false;
+            rank.globalRankList = new System.Collections.Generic.List<DHumanRankingInfo> { new DHumanRankingInfo { id = 1, name = "Ann", ranking = 1 } };
+            WindowManager.ShowWindow(2201, null);
+            Root(2201).transform.Find("Toggle_Group_Sub/Toggle_Loot").GetComponent<UnityEngine.UI.Toggle>().isOn = true;
+            Assert.Equal(0, Root(2201).transform.Find("ScrollView_Rank").GetComponent<SuperScrollView.LoopListView2>().ItemTotalCount);
+        } finally {
+            WindowManager.HideWindow(2201);
+            rank.globalRankList = rows;
+            rank.isFirstGlobal = first;
+        }
+    }
 }
