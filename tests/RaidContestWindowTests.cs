@@ -377,4 +377,18 @@ public class RaidContestWindowTests {
             HostWindows.Drop(1118);
         }
     }
+
+    // The player info of the own tournament defense team shows its cost against the level's limit.
+    [Fact]
+    public void OwnTournamentTeamInfoShowsTheTeamCost() {
+        StartContests(1);
+        try {
+            ConfHuman.Add(new ConfHuman { sn = PlayerModel.Instance.Level, teamCost = 50 });
+            int team = HotSingleton<Hot_Project.RaidsModel>.Instance.DefTeamID;
+            WindowManager.ShowWindow(1902, new Window_RaidPlayerInfo.Param { teamId = team, OpenRaidPlayerInfoType = OpenRaidPlayerInfoType.FromeTournament });
+            Assert.Equal("0/50", Text(1902, "GameButton_BlackBg/Rect_Player/GameButton_TeamCost/team_cost_num"));
+        } finally {
+            EndContests(1902);
+        }
+    }
 }
