@@ -192,6 +192,25 @@ public class RaidContestWindowTests {
         }
     }
 
+    // The tournament team editing shows its relation condition (Item3) with a special attack
+    // config, also after an opening without one hid it.
+    [Fact]
+    public void TournamentTeamEditingShowsTheRelationsAfterAnOpeningWithoutConfig() {
+        StartContests(1);
+        try {
+            ConfHuman.Add(new ConfHuman { sn = PlayerModel.Instance.Level, teamCost = 50 });
+            ConfConstants.Add(new ConfConstants { sn = "INIT_TOKEN_TOURNAMENT", value = "10" });
+            ConfSpecialAttack.Add(new ConfSpecialAttack { sn = 9702, par1 = new[] { 3 }, par2 = new[] { 3 }, par3 = new[] { 2 } });
+            int team = HotSingleton<Hot_Project.RaidsModel>.Instance.DefTeamID;
+            WindowManager.ShowWindow(5801, new Window_EditTeamTournament.TournamentParam { teamId = team });
+            WindowManager.HideWindow(5801);
+            WindowManager.ShowWindow(5801, new Window_EditTeamTournament.TournamentParam { teamId = team, specialAttackSn = 9702 });
+            Assert.True(Root(5801).transform.Find("Rect_Condition/Items/Item3").gameObject.activeSelf);
+        } finally {
+            EndContests(5801);
+        }
+    }
+
     // The Loot buttons of the tournament and balance pages open their reward lists.
     [Theory]
     [InlineData("Rect_Tournament", 5800)]
@@ -239,6 +258,137 @@ public class RaidContestWindowTests {
         } finally {
             Net.Sender = null;
             EndContests(5812);
+        }
+    }
+
+    // The battle log opened before any log update has arrived shows, on its defense tab, the
+    // last grade of the defense table.
+    [Fact]
+    public void BattleLogDefenseTabBeforeAnyLogUpdateShowsTheLastGrade() {
+        StartContests(1);
+        try {
+            ConfTournamentDefence.Add(new ConfTournamentDefence { sn = 1, defenceLevel = "S" });
+            LanguageManager.Instance.Texts["raids_tournament_history_subtitle_defense"] = "Grade {0}";
+            WindowManager.ShowWindow(5803, null);
+            Root(5803).transform.Find("Image_Bg/Toggle_Group/Viewport/Content/Toggle_Def").GetComponent<UnityEngine.UI.Toggle>().isOn = true;
+            Assert.Equal("Grade " + ConfTournamentDefence.array[ConfTournamentDefence.array.Count - 1].defenceLevel, Text(5803, "Image_Bg/text_Desc"));
+        } finally {
+            LanguageManager.Instance.Texts.Remove("raids_tournament_history_subtitle_defense");
+            EndContests(5803);
+        }
+    }
+
+    // A reroll in the tournament ready window opened from the raid map takes over its repeating
+    // match requests, so closing the window stops them all.
+    [Fact]
+    public void TournamentReadyClosedAfterARerollSendsNoMoreMatchRequests() {
+        StartContests(1);
+        int food = PlayerModel.Instance.Food;
+        var sent = new System.Collections.Generic.List<int>();
+        try {
+            PlayerModel.Instance.Food = 5;
+            Net.Sender = (id, body, wait) => sent.Add(id);
+            WindowManager.ShowWindow(5802, new Window_TournamentReadyToBattle.Param { OpenRaidReadyToBattleType = OpenTournamentReadyToBattleType.FromRaids });
+            Click(5802, "Rect_Bottom/gameButton_Reroll");
+            WindowManager.HideWindow(5802);
+            sent.Clear();
+            for (int i = 0; i < 12; i++)
+                HostLoop.RunFrame(1f);
+            Assert.DoesNotContain(3306, sent);
+        } finally {
+            Net.Sender = null;
+            PlayerModel.Instance.Food = food;
+            EndContests(5802);
+        }
+    }
+
+    // The tournament result shown with no rematch left, then again with a rematch left, shows the
+    // rematch button enabled.
+    [Fact]
+    public void TournamentResultOffersTheRematchOnceARematchIsLeft() {
+        StartContests(1);
+        try {
+            MsgHandler.Dispatch(3307, new SCRaidContestMatchResult { opponentInfo = new DMatchInfo { id = 88 } });
+            WindowManager.ShowWindow(5804, new Window_TournamentBattleResult.Param { isWin = true });
+            WindowManager.HideWindow(5804);
+            HotSingleton<Hot_Project.RaidsModel>.Instance.rebattleAmount = 1;
+            WindowManager.ShowWindow(5804, new Window_TournamentBattleResult.Param { isWin = false });
+
+            var rematch = Root(5804).transform.Find("gameButton_Rematch").GetComponent<GameButton>();
+            Assert.True(rematch.gameObject.activeSelf);
+            Assert.True(rematch.IsButtonEnable);
+        } finally {
+            EndContests(5804);
+        }
+    }
+
+    // The raid window's page of a player at the loss limit who has bought two of the three revives
+    // that each relive cost list holds.
+    static void ShowRaidsPageAtTheLossLimit(string toggle) {
+        foreach (var key in new[] { "RANK_TOURNAMENT_SHOW_NUM", "TOURNAMENT_LOSSES_TIMES", "TOURNAMENT_PREPARE_TIME", "TOURNAMENT_BATTLE_TIME",
+            "TOURNAMENT_EXPIRES_DAYS", "RANK_BALANCE_MATCH_SHOW_NUM", "BALANCE_MATCH_LOSSES_TIMES", "BALANCE_MATCH_PREPARE_TIME", "BALANCE_MATCH_BATTLE_TIME",
+            "BALANCE_MATCH_EXPIRES_DAYS", "INIT_TOKEN_TOURNAMENT", "INIT_TOKEN_BALANCE_MATCH", "INIT_PVP_NUM_REWARD", "TOURNAMENT_LOOT_CHANGE_TIME" })
+            ConfConstants.Add(new ConfConstants { sn = key, value = "3" });
+        ConfConstants.Add(new ConfConstants { sn = "TOURNAMENT_RELIVE_COST", value = "10,20,30" });
+        ConfConstants.Add(new ConfConstants { sn = "BALANCE_MATCH_RELIVE_COST", value = "60,70,80" });
+        ConfBalanceActive.Add(new ConfBalanceActive { sn = 9701, charColor = new[] { "#FFFFFF", "#FFFFFF" }, frameColor = "#FFFFFF" });
+        ConfBalanceBonus.Add(new ConfBalanceBonus { sn = 1, value = 100, rewardId = new int[0] });
+        ConfRaidRank.Add(new ConfRaidRank { sn = 1, boxImage = "box" });
+        PlayerModel.Instance.MedalLevel = 1;
+        MsgHandler.Dispatch(3301, new SCRaidContestInit { sn = 1, model = 1, raidContest = new DRaidContest { signUp = true, raidContestStatus = 2, failure = 3, buyFailureNum = 2 } });
+        MsgHandler.Dispatch(3333, new SCRaceBalanceInit { sn = 9701, raceBalance = new DRaceBalance { signUp = true, raceBalanceStatus = 2, failure = 3, buyFailureNum = 2 } });
+        WindowManager.ShowWindow(1900, new Window_RaidsNewScript.Param());
+        Root(1900).transform.Find("Toggle_Group/" + toggle).GetComponent<UnityEngine.UI.Toggle>().isOn = true;
+    }
+
+    // At the loss limit with one revive left, the tournament page offers it at its price.
+    [Fact]
+    public void TournamentAtTheLossLimitOffersTheLastRevive() {
+        StartContests(1);
+        int medal = PlayerModel.Instance.MedalLevel;
+        try {
+            ShowRaidsPageAtTheLossLimit("Toggle_Tournament");
+            Assert.True(Root(1900).transform.Find("Rect_Tournament/Rect_Battle/Rect_UnEditTeam/GameButton_Continue").gameObject.activeSelf);
+            Assert.Equal("30", Text(1900, "Rect_Tournament/Rect_Battle/Rect_UnEditTeam/GameButton_Continue/RectRoot/Num"));
+        } finally {
+            PlayerModel.Instance.MedalLevel = medal;
+            EndContests(1900);
+        }
+    }
+
+    // At the loss limit with one revive left, the balance page offers it at its balance price, and
+    // Continue asks to confirm the balance list's first price, as the tournament's does.
+    [Fact]
+    public void BalanceAtTheLossLimitOffersTheLastReviveAtTheBalancePrice() {
+        StartContests(1);
+        int gem = PlayerModel.Instance.Gem, medal = PlayerModel.Instance.MedalLevel;
+        try {
+            PlayerModel.Instance.Gem = 100;
+            HostWindows.Regist<Window_TwiceTokenConfirmScript>(1118);
+            ShowRaidsPageAtTheLossLimit("Toggle_Balance");
+            Assert.True(Root(1900).transform.Find("Rect_Balance/Rect_Battle/Rect_UnEditTeam/GameButton_Continue").gameObject.activeSelf);
+            Assert.Equal("80", Text(1900, "Rect_Balance/Rect_Battle/Rect_UnEditTeam/GameButton_Continue/RectRoot/Num"));
+            Click(1900, "Rect_Balance/Rect_Battle/Rect_UnEditTeam/GameButton_Continue");
+            Assert.Equal(60, HostWindows.Param<Window_TwiceTokenConfirmScript.Param>(1118).NeedGemNum);
+        } finally {
+            PlayerModel.Instance.Gem = gem;
+            PlayerModel.Instance.MedalLevel = medal;
+            EndContests(1118, 1900);
+            HostWindows.Drop(1118);
+        }
+    }
+
+    // The player info of the own tournament defense team shows its cost against the level's limit.
+    [Fact]
+    public void OwnTournamentTeamInfoShowsTheTeamCost() {
+        StartContests(1);
+        try {
+            ConfHuman.Add(new ConfHuman { sn = PlayerModel.Instance.Level, teamCost = 50 });
+            int team = HotSingleton<Hot_Project.RaidsModel>.Instance.DefTeamID;
+            WindowManager.ShowWindow(1902, new Window_RaidPlayerInfo.Param { teamId = team, OpenRaidPlayerInfoType = OpenRaidPlayerInfoType.FromeTournament });
+            Assert.Equal("0/50", Text(1902, "GameButton_BlackBg/Rect_Player/GameButton_TeamCost/team_cost_num"));
+        } finally {
+            EndContests(1902);
         }
     }
 }

@@ -50,6 +50,29 @@ public class WindowTests {
         Assert.False(WindowManager.IsOpen(10005));
     }
 
+    // The family quest result lost and opened a second time (back from the shop): Give Up with a
+    // level-up pending shows the level-up window once and leaves the result for its next step.
+    [Fact]
+    public void FamilyQuestResultReopenedGivesUpOnceThroughTheLevelUp() {
+        HostWindows.Regist<Window_PlayerLevelUpScript>((int)WindowID.WindowID_PlayerLevelUp);
+        ConfConstants.Add(new ConfConstants { sn = "BATTLE_RELIVE_COST", value = "10,20,30,40,50" });
+        var param = new Window_FamilyQuestResultScript.Param { QuestInfo = new QuestInfo() };
+        try {
+            WindowManager.ShowWindow(10002, param);
+            WindowManager.HideWindow(10002);
+            WindowManager.ShowWindow(10002, param);
+            PlayerModel.Instance.IsLevelUp = true;
+            Click(10002, "GameButton_GiveUp");
+
+            Assert.True(WindowManager.IsOpen((int)WindowID.WindowID_PlayerLevelUp));
+            Assert.True(WindowManager.IsOpen(10002));
+        } finally {
+            PlayerModel.Instance.IsLevelUp = false;
+            HostWindows.Drop((int)WindowID.WindowID_PlayerLevelUp);
+            WindowManager.HideWindow(10002);
+        }
+    }
+
     // A gift window whose Hide only unhooks its timer closes from its close button; disposed on
     // close, it is built anew the next time it opens.
     [Fact]
@@ -108,6 +131,46 @@ public class WindowTests {
             del.del.Add(7202);
             MsgHandler.Dispatch(1502, del);
             HotHost.Call("ReleaseAll");
+        }
+    }
+
+    // The account transfer window opened while the cooldown of a code made earlier still runs
+    // shows that code.
+    [Fact]
+    public void ShortIdOpenedDuringTheCooldownShowsTheStoredCode() {
+        string code = PlayerModel.Instance.mShortCode;
+        int time = PlayerModel.Instance.mShortCodeTime;
+        try {
+            PlayerModel.Instance.mShortCode = "K7Q2";
+            PlayerModel.Instance.mShortCodeTime = PlayerInfoModel.Instance.CurrentTimestamp + 600;
+            WindowManager.ShowWindow(9902, null);
+            Assert.True(Root(9902).transform.Find("Image_Bg/Rect_Create/Text_Id").gameObject.activeSelf);
+            Assert.Equal("K7Q2", Text(9902, "Image_Bg/Rect_Create/Text_Id"));
+        } finally {
+            WindowManager.HideWindow(9902);
+            PlayerModel.Instance.mShortCode = code;
+            PlayerModel.Instance.mShortCodeTime = time;
+        }
+    }
+
+    // The ranking's tournament tab, picked before the tournament ranking has arrived, lists no
+    // rows rather than the global ranking's.
+    [Fact]
+    public void RankTournamentTabBeforeItsRankingListsNoRows() {
+        HotSingleton<Hot_Project.RaidsModel>.Clear();
+        var rank = HotSingleton<Hot_Project.RankModel>.Instance;
+        var rows = rank.globalRankList;
+        bool first = rank.isFirstGlobal;
+        try {
+            rank.isFirstGlobal = false;
+            rank.globalRankList = new System.Collections.Generic.List<DHumanRankingInfo> { new DHumanRankingInfo { id = 1, name = "Ann", ranking = 1 } };
+            WindowManager.ShowWindow(2201, null);
+            Root(2201).transform.Find("Toggle_Group_Sub/Toggle_Loot").GetComponent<UnityEngine.UI.Toggle>().isOn = true;
+            Assert.Equal(0, Root(2201).transform.Find("ScrollView_Rank").GetComponent<SuperScrollView.LoopListView2>().ItemTotalCount);
+        } finally {
+            WindowManager.HideWindow(2201);
+            rank.globalRankList = rows;
+            rank.isFirstGlobal = first;
         }
     }
 }

@@ -115,7 +115,7 @@ namespace Hot_Project
 			{
 				currentPage = currentPage > GiftCount ? GiftCount : currentPage;
 				int exsitIndex = currentPage - 1;
-				if (GiftCount > exsitIndex)
+				if (exsitIndex >= 0 && GiftCount > exsitIndex)
 				{
 					m_DGiftInfo = m_DGiftInfos[exsitIndex];//记录当前页礼包信息
 					m_ConfSell = ConfSell.Get(m_DGiftInfo.sn);//记录当前页shopgems字段信息
@@ -191,9 +191,12 @@ namespace Hot_Project
 				pageList[i].SetPageText(time);
 				willOpenSellSnIndex++;
 			}
-			// m_ConfSell is dereferenced without a null check, so this relies on the gift list
-			// being non-empty. The priority field is used directly as the 1-based page number.
-			SelectPage(m_ConfSell.priority);
+			// With an empty gift list there is no config and no page is chosen. The priority field
+			// is used directly as the 1-based page number.
+			if (m_ConfSell != null)
+			{
+				SelectPage(m_ConfSell.priority);
+			}
 
 			// 刷新ui
 			UpdateView();

@@ -111,10 +111,11 @@ namespace Hot_Project
             {
                 this.currentPage = this.currentPage > GiftCount ? GiftCount : currentPage;
                 int index = this.currentPage - 1;
-                if (GiftCount > index)
+                if (index >= 0 && GiftCount > index)
                 {
                     this.m_DGiftInfo = this.m_DGiftInfos[index];
                     this.m_ConfSell = ConfSell.Get(this.m_DGiftInfo.sn);
+                    this.m_ShopGemsItem = Singleton<ShopModel>.Instance.GetShopGemsItem(this.m_DGiftInfo.sn);
                 }
             }
             // If no page was remembered, or the remembered pack is sold out, fall back by scanning
@@ -190,9 +191,12 @@ namespace Hot_Project
                 leftGiftSnIndex++;
             }
             // The tab is chosen from the config priority, not from the list index. This only lines
-            // up with m_DGiftInfos when priority matches the 1-based position. This line also
-            // dereferences m_ConfSell, which can only be non-null when at least one gift exists.
-            this.SelectPage(this.m_ConfSell.priority);
+            // up with m_DGiftInfos when priority matches the 1-based position. With no gift on sale
+            // there is no config and no tab is chosen.
+            if (this.m_ConfSell != null)
+            {
+                this.SelectPage(this.m_ConfSell.priority);
+            }
             this.UpdateView();
         }
 

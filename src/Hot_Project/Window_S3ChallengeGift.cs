@@ -86,10 +86,11 @@ namespace Hot_Project
             {
                 currentPage = currentPage > GiftCount ? GiftCount : currentPage;
                 int index = currentPage - 1;
-                if (GiftCount > index)
+                if (index >= 0 && GiftCount > index)
                 {
                     m_DGiftInfo = m_DGiftInfos[index];
                     m_ConfSell = ConfSell.Get(m_DGiftInfo.sn);
+                    m_ShopGemsItem = Singleton<ShopModel>.Instance.GetShopGemsItem(m_DGiftInfo.sn);
                 }
             }
             // If no valid remembered page or that pack is sold out, scan packs from last to first:
@@ -158,9 +159,14 @@ namespace Hot_Project
                 pageList[i].SetPageText(openTime);
                 value4++;
             }
+            if (m_ConfSell == null)
+            {
+                HideWindow();
+                return;
+            }
+
             // Selects by the config priority, so priority is treated as the 1-based tab index; if
             // it exceeds GiftCount, SelectPage rejects it and no tab is marked selected.
-            // m_ConfSell must be non-null here.
             SelectPage(m_ConfSell.priority);
             UpdateView();
         }
@@ -251,6 +257,13 @@ namespace Hot_Project
             if (Time.frameCount % 10 != 0)
             {
                 return;
+            }
+            int value4 = 0;
+            for (int i = GiftCount; i < 4; i++)
+            {
+                int sn1 = willOpenSellSnList.Count > value4 ? willOpenSellSnList[value4] : 0;
+                pageList[i].SetPageText(Singleton<GiftModel>.Instance.GetWillOpenGiftTime(sn1));
+                value4++;
             }
             SetEndTime();
         }

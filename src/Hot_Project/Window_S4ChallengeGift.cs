@@ -119,10 +119,11 @@ namespace Hot_Project
             {
                 currentPage = currentPage > GiftCount ? GiftCount : currentPage;
                 int index = currentPage - 1;
-                if (GiftCount > index)
+                if (index >= 0 && GiftCount > index)
                 {
                     m_DGiftInfo = m_DGiftInfos[index];
                     m_ConfSell = ConfSell.Get(m_DGiftInfo.sn);
+                    m_ShopGemsItem = Singleton<ShopModel>.Instance.GetShopGemsItem(m_DGiftInfo.sn);
                 }
             }
 
@@ -198,6 +199,12 @@ namespace Hot_Project
                 startIndex++;
             }
 
+            if (m_ConfSell == null)
+            {
+                HideWindow();
+                return;
+            }
+
             // The gift's priority value is used directly as its 1-based page number.
             SelectPage(m_ConfSell.priority);
 
@@ -211,6 +218,7 @@ namespace Hot_Project
             RunTimer.Instance.OnUpdate -= OnUpdate;
             GameButton_Close.onEnableClick.RemoveListener(OnCloseClick);
             GameButton_Confirm.onEnableClick.RemoveListener(OnConfirmClick);
+            GameButton_VoucherBuy.onEnableClick.RemoveListener(OnClickVoucherPay);
             NotificationManager.Instance.Remove("ApplicationCMD_MAIN_UI_GIFT_UPDATE", OnUpdateGift);
             // Drop the pending special-sell message and let the queue move on to its next window
             // after this one closes.
@@ -306,6 +314,13 @@ namespace Hot_Project
             if (Time.frameCount % 10 != 0)
             {
                 return;
+            }
+            int startIndex = 0;
+            for (int i = GiftCount; i < 4; i++)
+            {
+                int willActiveSn = willOpenSellSnList.Count > startIndex ? willOpenSellSnList[startIndex] : 0;
+                pageList[i].SetPageText(Singleton<GiftModel>.Instance.GetWillOpenGiftTime(willActiveSn));
+                startIndex++;
             }
             SetEndTime();
         }
