@@ -269,8 +269,8 @@ namespace Hot_Project
             // Any difficulty other than 1 or 2 gets the tier-3 label.
             Text_RewardType.text = m_Difficulty == 1 ? LanguageManager.Instance.GetLanguageText("special_team_rare_txt_001") : (m_Difficulty == 2 ? LanguageManager.Instance.GetLanguageText("special_team_epic_txt_001") : LanguageManager.Instance.GetLanguageText("special_team_legendary_txt_001"));
 
-            // Old items are removed at once, before new ones are built, so the scroll content
-            // never mixes two tiers.
+            // A running reveal is stopped and old items are removed at once, before new ones are
+            // built, so the scroll content never mixes two tiers.
             StopAllCoroutine();
             UnityUtil.ClearChildrenImmediate(Rect_RewardsContent.transform);
             GameButton_EffectBg.gameObject.SetActive(false);
@@ -297,9 +297,6 @@ namespace Hot_Project
                     else
                     {
                         GameButton_EffectBg.gameObject.SetActive(false);
-                        // Stop a running reveal before filling the list in one go, so it cannot
-                        // keep adding items on top.
-                        StopAllCoroutine();
                         RewardScript.OnClickButtonEffectBg(MsgUtil.ConvertToMain<msg.DDropInfo>(info.dropInfo));
                     }
                 }

@@ -1647,7 +1647,6 @@ namespace Hot_Project
                 }
             }
             balancespecialAttackSnRremain = confbalanceActive.heroRestrictions;
-            balancemaxResetTimes = balanceReliveCost.Count;
 
             #region 阶段三
 
