@@ -13,8 +13,8 @@ using static ShownWindows;
 // One window of each family shown by id after the host's start, its model filled through its
 // message handler: raid contest and championship.
 [Collection("Start")]
-public class WindowFamilyTests3 {
-    public WindowFamilyTests3() {
+public class TournamentChampionshipWindowTests {
+    public TournamentChampionshipWindowTests() {
         ConfigUtil.Folder = System.IO.Path.Combine(AppContext.BaseDirectory, "Config");
         HotHost.Call("Init");
     }

@@ -11,8 +11,8 @@ using static ShownWindows;
 
 // One window of each family shown by id after the host's start, its model filled through its handler.
 [Collection("Start")]
-public class WindowFamilyTests2 {
-    public WindowFamilyTests2() {
+public class ActivityWindowTests {
+    public ActivityWindowTests() {
         ConfigUtil.Folder = System.IO.Path.Combine(AppContext.BaseDirectory, "Config");
         HotHost.Call("Init");
     }

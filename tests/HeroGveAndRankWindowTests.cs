@@ -13,8 +13,8 @@ using static ShownWindows;
 // message handler: gifts, team editing, summon, hero, alliance GvE, world boss, infinite tower,
 // and the old Babylon tower.
 [Collection("Start")]
-public class WindowFamilyTests1 {
-    public WindowFamilyTests1() {
+public class HeroGveAndRankWindowTests {
+    public HeroGveAndRankWindowTests() {
         ConfigUtil.Folder = System.IO.Path.Combine(AppContext.BaseDirectory, "Config");
         HotHost.Call("Init");
     }
