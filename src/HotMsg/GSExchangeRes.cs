@@ -22,17 +22,16 @@ namespace HotMsg
             this.funcType = 0;
             this.@params.Clear();
             this.useItems.Clear();
-            for (uint num = reader.ReadTag(); num != 0; num = reader.ReadTag())
+            for (uint tag = reader.ReadTag(); tag != 0; tag = reader.ReadTag())
             {
-                uint num2 = num;
-                if (num2 <= 0x10)
+                if (tag <= 0x10)
                 {
-                    if (num2 == 8)
+                    if (tag == 8)
                     {
                         this.funcType = reader.ReadInt32();
                         continue;
                     }
-                    if (num2 == 0x10)
+                    if (tag == 0x10)
                     {
                         // Unpacked longs under 0x10 and packed longs under 0x12 both append to
                         // params, in the order they arrive.
@@ -45,7 +44,7 @@ namespace HotMsg
                 }
                 else
                 {
-                    if (num2 == 0x12)
+                    if (tag == 0x12)
                     {
                         reader.ReadRepeated<long>(delegate (CodedInputStream listr) {
                             long item = listr.ReadInt64();
@@ -53,7 +52,7 @@ namespace HotMsg
                         });
                         continue;
                     }
-                    if (num2 == 0x1a)
+                    if (tag == 0x1a)
                     {
                         // Each 0x1a occurrence adds one DItemUse to useItems.
                         DItemUse value = null;
@@ -139,15 +138,14 @@ namespace HotMsg
             // false or 0.
             this.success = false;
             this.funcType = 0;
-            for (uint num = reader.ReadTag(); num != 0; num = reader.ReadTag())
+            for (uint tag = reader.ReadTag(); tag != 0; tag = reader.ReadTag())
             {
-                uint num2 = num;
-                if (num2 == 8)
+                if (tag == 8)
                 {
                     this.success = reader.ReadBool();
                     continue;
                 }
-                if (num2 == 0x10)
+                if (tag == 0x10)
                 {
                     this.funcType = reader.ReadInt32();
                     continue;
@@ -200,15 +198,14 @@ namespace HotMsg
             this.funcType = 0;
             // The list is cleared first so that a second decode does not add to old entries.
             this.@params.Clear();
-            for (uint num = reader.ReadTag(); num != 0; num = reader.ReadTag())
+            for (uint tag = reader.ReadTag(); tag != 0; tag = reader.ReadTag())
             {
-                uint num2 = num;
-                if (num2 == 8)
+                if (tag == 8)
                 {
                     this.funcType = reader.ReadInt32();
                     continue;
                 }
-                if (num2 == 0x10)
+                if (tag == 0x10)
                 {
                     // 0x10 is one unpacked long per tag. 0x12 below is a packed block. Both go
                     // into params.
@@ -218,7 +215,7 @@ namespace HotMsg
                     });
                     continue;
                 }
-                if (num2 == 0x12)
+                if (tag == 0x12)
                 {
                     reader.ReadRepeated<long>(delegate (CodedInputStream listr) {
                         long item = listr.ReadInt64();

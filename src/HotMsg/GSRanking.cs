@@ -21,26 +21,25 @@ namespace HotMsg
             this.name = "";
             this.level = 0;
             this.score = 0;
-            for (uint num = reader.ReadTag(); num != 0; num = reader.ReadTag())
+            for (uint tag = reader.ReadTag(); tag != 0; tag = reader.ReadTag())
             {
-                uint num2 = num;
                 // 0x30 = field 6 varint. The else branch covers fields 10 to 12, which means field
                 // numbers 7 to 9 are not used here.
-                if (num2 <= 0x30)
+                if (tag <= 0x30)
                 {
-                    if (num2 <= 0x18)
+                    if (tag <= 0x18)
                     {
-                        if (num2 == 8)
+                        if (tag == 8)
                         {
                             this.id = reader.ReadInt64();
                             continue;
                         }
-                        if (num2 == 0x12)
+                        if (tag == 0x12)
                         {
                             this.name = reader.ReadString();
                             continue;
                         }
-                        if (num2 == 0x18)
+                        if (tag == 0x18)
                         {
                             this.level = reader.ReadInt32();
                             continue;
@@ -48,38 +47,38 @@ namespace HotMsg
                     }
                     else
                     {
-                        if (num2 == 0x20)
+                        if (tag == 0x20)
                         {
                             this.icon = reader.ReadInt32();
                             continue;
                         }
-                        if (num2 == 0x2a)
+                        if (tag == 0x2a)
                         {
                             this.leagueName = reader.ReadString();
                             continue;
                         }
-                        if (num2 == 0x30)
+                        if (tag == 0x30)
                         {
                             this.leagueId = reader.ReadInt64();
                             continue;
                         }
                     }
                 }
-                else if (num2 <= 0x60)
+                else if (tag <= 0x60)
                 {
                     // 80 = (10 << 3) | 0, which is score as field 10.
-                    if (num2 == 80)
+                    if (tag == 80)
                     {
                         this.score = reader.ReadInt32();
                         continue;
                     }
                     // 0x58 = field 11 (ranking). 0x60 = field 12 (avatarInfo).
-                    if (num2 == 0x58)
+                    if (tag == 0x58)
                     {
                         this.ranking = reader.ReadInt32();
                         continue;
                     }
-                    if (num2 == 0x60)
+                    if (tag == 0x60)
                     {
                         this.avatarInfo = reader.ReadInt64();
                         continue;
@@ -319,31 +318,30 @@ namespace HotMsg
             this.banner = 0;
             this.bannerBackgroud = 0;
             this.score = 0;
-            for (uint num = reader.ReadTag(); num != 0; num = reader.ReadTag())
+            for (uint tag = reader.ReadTag(); tag != 0; tag = reader.ReadTag())
             {
-                uint num2 = num;
                 // Fields 1 to 5 and field 10 are in the first branch, and field 11 is in the else
                 // branch. Field numbers 6 to 9 are not used.
-                if (num2 <= 80)
+                if (tag <= 80)
                 {
-                    if (num2 <= 0x20)
+                    if (tag <= 0x20)
                     {
-                        if (num2 == 8)
+                        if (tag == 8)
                         {
                             this.id = reader.ReadInt64();
                             continue;
                         }
-                        if (num2 == 0x12)
+                        if (tag == 0x12)
                         {
                             this.name = reader.ReadString();
                             continue;
                         }
-                        if (num2 == 0x1a)
+                        if (tag == 0x1a)
                         {
                             this.leader = reader.ReadString();
                             continue;
                         }
-                        if (num2 == 0x20)
+                        if (tag == 0x20)
                         {
                             this.banner = reader.ReadInt32();
                             continue;
@@ -351,12 +349,12 @@ namespace HotMsg
                     }
                     else
                     {
-                        if (num2 == 40)
+                        if (tag == 40)
                         {
                             this.bannerBackgroud = reader.ReadInt32();
                             continue;
                         }
-                        if (num2 == 80)
+                        if (tag == 80)
                         {
                             this.score = reader.ReadInt32();
                             continue;
@@ -365,7 +363,7 @@ namespace HotMsg
                 }
                 else
                 {
-                    if (num2 == 0x58)
+                    if (tag == 0x58)
                     {
                         this.ranking = reader.ReadInt32();
                         continue;
@@ -475,11 +473,11 @@ namespace HotMsg
         public override void Decode(CodedInputStream reader)
         {
             this.rankingType = 0;
-            for (uint num = reader.ReadTag(); num != 0; num = reader.ReadTag())
+            for (uint tag = reader.ReadTag(); tag != 0; tag = reader.ReadTag())
             {
                 // With only one known tag, this uses an if/else instead of continue. Anything else
                 // is skipped.
-                if (num == 8)
+                if (tag == 8)
                 {
                     this.rankingType = reader.ReadInt32();
                 }
@@ -534,18 +532,18 @@ namespace HotMsg
             this.rankings2.Clear();
             this.leagueRankings2.Clear();
             this.rankings4.Clear();
-            for (uint num = reader.ReadTag(); num != 0; num = reader.ReadTag())
+            for (uint tag = reader.ReadTag(); tag != 0; tag = reader.ReadTag())
             {
-                if (num <= 0x12)
+                if (tag <= 0x12)
                 {
-                    if (num == 8)
+                    if (tag == 8)
                     {
                         this.rankingType = reader.ReadInt32();
                         continue;
                     }
                     // 0x12 = field 2, a single player entry. Each occurrence replaces the previous
                     // one.
-                    if (num == 0x12)
+                    if (tag == 0x12)
                     {
                         reader.ReadMessage<CodedInputStream>(msgr => {
                             this.rankings1 = new DHumanRankingInfo();
@@ -556,7 +554,7 @@ namespace HotMsg
                 }
                 else
                 {
-                    if (num == 0x1a)
+                    if (tag == 0x1a)
                     {
                         // Each occurrence of field 3 is one list element. The entry is built in
                         // the callback and added after the read returns.
@@ -568,7 +566,7 @@ namespace HotMsg
                         this.rankings2.Add(value);
                         continue;
                     }
-                    if (num == 0x22)
+                    if (tag == 0x22)
                     {
                         reader.ReadMessage<CodedInputStream>(msgr => {
                             this.leagueRankings1 = new DLeagueRankingInfo();
@@ -576,7 +574,7 @@ namespace HotMsg
                         });
                         continue;
                     }
-                    if (num == 0x2a)
+                    if (tag == 0x2a)
                     {
                         DLeagueRankingInfo info2 = null;
                         reader.ReadMessage<CodedInputStream>(delegate (CodedInputStream msgr) {
@@ -587,7 +585,7 @@ namespace HotMsg
                         continue;
                     }
                     // 50 = (6 << 3) | 2, a single player entry in rankings3.
-                    if (num == 50)
+                    if (tag == 50)
                     {
                         reader.ReadMessage<CodedInputStream>(msgr => {
                             this.rankings3 = new DHumanRankingInfo();
@@ -596,7 +594,7 @@ namespace HotMsg
                         continue;
                     }
                     // 0x3a = (7 << 3) | 2, a repeated player entry in rankings4.
-                    if (num == 0x3a)
+                    if (tag == 0x3a)
                     {
                         DHumanRankingInfo info4 = null;
                         reader.ReadMessage<CodedInputStream>(delegate (CodedInputStream msgr) {

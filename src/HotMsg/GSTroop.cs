@@ -22,19 +22,18 @@ namespace HotMsg
             this.result = false;
             // A tag is (field number << 3) | wire type. For example, 8 = field 1 varint, 16 =
             // field 2 varint and 0x1a = field 3 length-delimited.
-            for (uint num = reader.ReadTag(); num != 0; num = reader.ReadTag())
+            for (uint tag = reader.ReadTag(); tag != 0; tag = reader.ReadTag())
             {
-                uint num2 = num;
                 // The tags are split by value into a two-level comparison. The order of the
                 // branches does not affect which field gets which value.
-                if (num2 <= 16)
+                if (tag <= 16)
                 {
-                    if (num2 == 8)
+                    if (tag == 8)
                     {
                         this.result = reader.ReadBool();
                         continue;
                     }
-                    if (num2 == 16)
+                    if (tag == 16)
                     {
                         this.errorCode = reader.ReadInt32();
                         continue;
@@ -42,7 +41,7 @@ namespace HotMsg
                 }
                 else
                 {
-                    if (num2 == 0x1a)
+                    if (tag == 0x1a)
                     {
                         // Field 3 is a nested DTroop. A new instance is created for each
                         // occurrence, so a repeated field 3 replaces the earlier one rather than
@@ -154,15 +153,14 @@ namespace HotMsg
             // field then reads as 0 or false.
             this.targetId = 0;
             this.locked = false;
-            for (uint num = reader.ReadTag(); num != 0; num = reader.ReadTag())
+            for (uint tag = reader.ReadTag(); tag != 0; tag = reader.ReadTag())
             {
-                uint num2 = num;
-                if (num2 == 8)
+                if (tag == 8)
                 {
                     this.targetId = reader.ReadInt32();
                     continue;
                 }
-                if (num2 == 0x10)
+                if (tag == 0x10)
                 {
                     this.locked = reader.ReadBool();
                     continue;
@@ -216,15 +214,14 @@ namespace HotMsg
             // Only result is reset. errorCode keeps its earlier value and presence flag if this
             // tag is absent.
             this.result = false;
-            for (uint num = reader.ReadTag(); num != 0; num = reader.ReadTag())
+            for (uint tag = reader.ReadTag(); tag != 0; tag = reader.ReadTag())
             {
-                uint num2 = num;
-                if (num2 == 8)
+                if (tag == 8)
                 {
                     this.result = reader.ReadBool();
                     continue;
                 }
-                if (num2 == 0x10)
+                if (tag == 0x10)
                 {
                     this.errorCode = reader.ReadInt32();
                     continue;
@@ -305,17 +302,16 @@ namespace HotMsg
             // The list is cleared before reading, so decoding the same instance twice does not add
             // the entries twice.
             this.costTroops.Clear();
-            for (uint num = reader.ReadTag(); num != 0; num = reader.ReadTag())
+            for (uint tag = reader.ReadTag(); tag != 0; tag = reader.ReadTag())
             {
-                uint num2 = num;
-                if (num2 <= 0x10)
+                if (tag <= 0x10)
                 {
-                    if (num2 == 8)
+                    if (tag == 8)
                     {
                         this.troopId = reader.ReadInt32();
                         continue;
                     }
-                    if (num2 == 0x10)
+                    if (tag == 0x10)
                     {
                         // Tag 0x10 (field 2, varint) is the unpacked form, with one element per
                         // tag. Both forms append to the same list.
@@ -328,7 +324,7 @@ namespace HotMsg
                 }
                 else
                 {
-                    if (num2 == 0x12)
+                    if (tag == 0x12)
                     {
                         // Tag 0x12 (field 2, length-delimited) is the packed form, with many
                         // elements in one block.
@@ -392,17 +388,16 @@ namespace HotMsg
         public override void Decode(CodedInputStream reader)
         {
             this.result = false;
-            for (uint num = reader.ReadTag(); num != 0; num = reader.ReadTag())
+            for (uint tag = reader.ReadTag(); tag != 0; tag = reader.ReadTag())
             {
-                uint num2 = num;
-                if (num2 <= 16)
+                if (tag <= 16)
                 {
-                    if (num2 == 8)
+                    if (tag == 8)
                     {
                         this.result = reader.ReadBool();
                         continue;
                     }
-                    if (num2 == 0x10)
+                    if (tag == 0x10)
                     {
                         this.errorCode = reader.ReadInt32();
                         continue;
@@ -410,7 +405,7 @@ namespace HotMsg
                 }
                 else
                 {
-                    if (num2 == 0x1a)
+                    if (tag == 0x1a)
                     {
                         reader.ReadMessage<CodedInputStream>(delegate (CodedInputStream msgr) {
                             this.updateTrooop = new DTroop();
@@ -506,15 +501,14 @@ namespace HotMsg
         {
             this.troopId = 0;
             this.targetTroopSn = 0;
-            for (uint num = reader.ReadTag(); num != 0; num = reader.ReadTag())
+            for (uint tag = reader.ReadTag(); tag != 0; tag = reader.ReadTag())
             {
-                uint num2 = num;
-                if (num2 == 8)
+                if (tag == 8)
                 {
                     this.troopId = reader.ReadInt32();
                     continue;
                 }
-                if (num2 == 0x10)
+                if (tag == 0x10)
                 {
                     this.targetTroopSn = reader.ReadInt32();
                     continue;
@@ -566,24 +560,23 @@ namespace HotMsg
         public override void Decode(CodedInputStream reader)
         {
             this.result = false;
-            for (uint num = reader.ReadTag(); num != 0; num = reader.ReadTag())
+            for (uint tag = reader.ReadTag(); tag != 0; tag = reader.ReadTag())
             {
-                uint num2 = num;
                 // Tags 8 through 0x20 are handled in the first branch. Only tag 40 (field 5,
                 // varint) is handled in the second.
-                if (num2 <= 0x20)
+                if (tag <= 0x20)
                 {
-                    if (num2 == 8)
+                    if (tag == 8)
                     {
                         this.result = reader.ReadBool();
                         continue;
                     }
-                    if (num2 == 0x10)
+                    if (tag == 0x10)
                     {
                         this.errorCode = reader.ReadInt32();
                         continue;
                     }
-                    if (num2 == 0x1a)
+                    if (tag == 0x1a)
                     {
                         reader.ReadMessage<CodedInputStream>(delegate (CodedInputStream msgr) {
                             this.transformTroop = new DTroop();
@@ -591,7 +584,7 @@ namespace HotMsg
                         });
                         continue;
                     }
-                    if (num2 == 0x20)
+                    if (tag == 0x20)
                     {
                         // Field 4 is read as a 64-bit value. 0x20 = (4 << 3) | 0.
                         this.lastTransTime = reader.ReadInt64();
@@ -601,7 +594,7 @@ namespace HotMsg
                 else
                 {
                     // 40 = (5 << 3) | 0, which is field 5 as a varint.
-                    if (num2 == 40)
+                    if (tag == 40)
                     {
                         this.transformationCount = reader.ReadInt32();
                         continue;
