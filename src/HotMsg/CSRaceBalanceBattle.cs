@@ -51,8 +51,7 @@ namespace HotMsg
             writer.WriteInt32(teamId);
             writer.WriteTag(40u);
             writer.WriteInt64(targetId);
-            bool flag = ident != 0;
-            if (flag)
+            if (ident != 0)
             {
                 writer.WriteTag(16u);
                 writer.WriteInt32(ident);

@@ -216,63 +216,53 @@ namespace HotMsg
 
         public override void Encode(CodedOutputStream writer)
         {
-            bool flag = raceBalanceStatus != 0;
-            if (flag)
+            if (raceBalanceStatus != 0)
             {
                 writer.WriteTag(8u);
                 writer.WriteInt32(raceBalanceStatus);
             }
-            bool flag2 = score != 0;
-            if (flag2)
+            if (score != 0)
             {
                 writer.WriteTag(16u);
                 writer.WriteInt32(score);
             }
-            bool flag3 = energy != 0;
-            if (flag3)
+            if (energy != 0)
             {
                 writer.WriteTag(24u);
                 writer.WriteInt32(energy);
             }
-            bool flag4 = attackNum != 0;
-            if (flag4)
+            if (attackNum != 0)
             {
                 writer.WriteTag(32u);
                 writer.WriteInt32(attackNum);
             }
-            bool flag5 = failure != 0;
-            if (flag5)
+            if (failure != 0)
             {
                 writer.WriteTag(40u);
                 writer.WriteInt32(failure);
             }
-            bool flag6 = buyFailureNum != 0;
-            if (flag6)
+            if (buyFailureNum != 0)
             {
                 writer.WriteTag(48u);
                 writer.WriteInt32(buyFailureNum);
             }
             // Only true is written, so a false flag is never sent, just as if it were unset.
-            bool flag7 = rewardFlag;
-            if (flag7)
+            if (rewardFlag)
             {
                 writer.WriteTag(56u);
                 writer.WriteBool(rewardFlag);
             }
-            bool flag8 = lastTime != 0L;
-            if (flag8)
+            if (lastTime != 0L)
             {
                 writer.WriteTag(64u);
                 writer.WriteInt64(lastTime);
             }
-            bool flag9 = signUp;
-            if (flag9)
+            if (signUp)
             {
                 writer.WriteTag(72u);
                 writer.WriteBool(signUp);
             }
-            bool flag10 = rankRatio != 0;
-            if (flag10)
+            if (rankRatio != 0)
             {
                 writer.WriteTag(80u);
                 writer.WriteInt32(rankRatio);

@@ -104,8 +104,7 @@ namespace HotMsg
             writer.WriteString(targetName ?? "");
             writer.WriteTag(56u);
             writer.WriteInt32(imageId);
-            bool flag = avatarInfo != 0L;
-            if (flag)
+            if (avatarInfo != 0L)
             {
                 writer.WriteTag(64u);
                 writer.WriteInt64(avatarInfo);

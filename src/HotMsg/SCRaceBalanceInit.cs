@@ -69,16 +69,14 @@ namespace HotMsg
             writer.WriteTag(26u);
             writer.WriteMessage(delegate(CodedOutputStream msrw)
             {
-                bool flag2 = raceBalance != null;
-                if (flag2)
+                if (raceBalance != null)
                 {
                     raceBalance.Encode(msrw);
                 }
             });
             writer.WriteTag(32u);
             writer.WriteInt32(nextSn);
-            bool flag = model != 0;
-            if (flag)
+            if (model != 0)
             {
                 writer.WriteTag(40u);
                 writer.WriteInt32(model);

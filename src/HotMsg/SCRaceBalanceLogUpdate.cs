@@ -37,8 +37,7 @@ namespace HotMsg
         {
             // defenseRatio is sent only when it is non-zero. Each battle log entry then follows as
             // its own field-2 message, in list order.
-            bool flag = defenseRatio != 0;
-            if (flag)
+            if (defenseRatio != 0)
             {
                 writer.WriteTag(8u);
                 writer.WriteInt32(defenseRatio);
@@ -49,8 +48,7 @@ namespace HotMsg
                 DRaceBalanceBattleLog itor = battleLog[i];
                 writer.WriteMessage(delegate(CodedOutputStream msrw)
                 {
-                    bool flag2 = itor != null;
-                    if (flag2)
+                    if (itor != null)
                     {
                         itor.Encode(msrw);
                     }

@@ -23,14 +23,12 @@ namespace HotMsg
         {
             writer.WriteTag(8u);
             writer.WriteInt32(ret);
-            bool flag = opponentInfo != null;
-            if (flag)
+            if (opponentInfo != null)
             {
                 writer.WriteTag(18u);
                 writer.WriteMessage(delegate(CodedOutputStream msrw)
                 {
-                    bool flag2 = opponentInfo != null;
-                    if (flag2)
+                    if (opponentInfo != null)
                     {
                         opponentInfo.Encode(msrw);
                     }

@@ -27,8 +27,7 @@ namespace HotMsg
             uint num;
             while ((num = reader.ReadTag()) != 0u)
             {
-                bool flag = num == 8u;
-                if (flag)
+                if (num == 8u)
                 {
                     ret = reader.ReadInt32();
                 }

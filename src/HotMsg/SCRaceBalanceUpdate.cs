@@ -20,8 +20,7 @@ namespace HotMsg
             writer.WriteTag(10u);
             writer.WriteMessage(delegate(CodedOutputStream msrw)
             {
-                bool flag2 = raceBalance != null;
-                if (flag2)
+                if (raceBalance != null)
                 {
                     raceBalance.Encode(msrw);
                 }
@@ -36,8 +35,7 @@ namespace HotMsg
             uint num;
             while ((num = reader.ReadTag()) != 0u)
             {
-                bool flag = num == 10u;
-                if (flag)
+                if (num == 10u)
                 {
                     reader.ReadMessage(delegate (CodedInputStream msgr)
                     {

@@ -76,29 +76,25 @@ namespace HotMsg
         {
             writer.WriteTag(8u);
             writer.WriteInt32(ret);
-            bool flag = dropInfo != null;
-            if (flag)
+            if (dropInfo != null)
             {
                 writer.WriteTag(18u);
                 // The nested message is written length-prefixed. The null check inside the
                 // delegate repeats the outer one, so a null dropInfo never reaches Encode.
                 writer.WriteMessage(delegate (CodedOutputStream msrw)
                 {
-                    bool flag2 = dropInfo != null;
-                    if (flag2)
+                    if (dropInfo != null)
                     {
                         dropInfo.Encode(msrw);
                     }
                 });
             }
-            bool flag3 = score != 0;
-            if (flag3)
+            if (score != 0)
             {
                 writer.WriteTag(24u);
                 writer.WriteInt32(score);
             }
-            bool flag4 = rankRatio != 0;
-            if (flag4)
+            if (rankRatio != 0)
             {
                 writer.WriteTag(32u);
                 writer.WriteInt32(rankRatio);

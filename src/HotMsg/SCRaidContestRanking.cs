@@ -47,14 +47,12 @@ namespace HotMsg
         /// </summary>
         public override void Encode(CodedOutputStream writer)
         {
-            bool flag = myRank != null;
-            if (flag)
+            if (myRank != null)
             {
                 writer.WriteTag(10u);
                 writer.WriteMessage(delegate(CodedOutputStream msrw)
                 {
-                    bool flag3 = myRank != null;
-                    if (flag3)
+                    if (myRank != null)
                     {
                         myRank.Encode(msrw);
                     }
@@ -70,15 +68,13 @@ namespace HotMsg
                 {
                     // A null list entry is still written as field 2, but with an empty body. On
                     // decode it comes back as an empty DHumanRankingInfo, not as null.
-                    bool flag2 = itor != null;
-                    if (flag2)
+                    if (itor != null)
                     {
                         itor.Encode(msrw);
                     }
                 });
             }
-            bool flag4 = rankRatio != 0;
-            if (flag4)
+            if (rankRatio != 0)
             {
                 writer.WriteTag(24u);
                 writer.WriteInt32(rankRatio);
