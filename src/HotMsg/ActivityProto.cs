@@ -828,15 +828,13 @@ namespace HotMsg
 				case 48U:
 					reader.ReadRepeatedUnPacked(48U, delegate (CodedInputStream listr)
 					{
-						int item2 = listr.ReadInt32();
-						this.giftSpillExp.Add(item2);
+						this.giftSpillExp.Add(listr.ReadInt32());
 					});
 					break;
 				case 50U:
 					reader.ReadRepeated(delegate (CodedInputStream listr)
 					{
-						int item3 = listr.ReadInt32();
-						this.giftSpillExp.Add(item3);
+						this.giftSpillExp.Add(listr.ReadInt32());
 					});
 					break;
 				default:
@@ -899,12 +897,12 @@ namespace HotMsg
 			for (int j = 0; j < this.mod.Count; j++)
 			{
 				writer.WriteTag(26U);
-				DActivityBattlepassQuestInfo item2 = this.mod[j];
+				DActivityBattlepassQuestInfo modItem = this.mod[j];
 				writer.WriteMessage(delegate (CodedOutputStream msrw)
 				{
-					if (item2 != null)
+					if (modItem != null)
 					{
-						item2.Encode(msrw);
+						modItem.Encode(msrw);
 					}
 				});
 			}
@@ -922,12 +920,12 @@ namespace HotMsg
 			for (int l = 0; l < this.questConfs.Count; l++)
 			{
 				writer.WriteTag(42U);
-				DActivityBattlepassQuestConf item3 = this.questConfs[l];
+				DActivityBattlepassQuestConf questConf = this.questConfs[l];
 				writer.WriteMessage(delegate (CodedOutputStream msrw)
 				{
-					if (item3 != null)
+					if (questConf != null)
 					{
-						item3.Encode(msrw);
+						questConf.Encode(msrw);
 					}
 				});
 			}
@@ -955,24 +953,24 @@ namespace HotMsg
 					break;
 				case 18U:
 				{
-					DActivityBattlepassQuestInfo dactivityBattlepassQuestInfo = null;
+					DActivityBattlepassQuestInfo addQuestInfo = null;
 					reader.ReadMessage(delegate (CodedInputStream msgr)
 					{
-						dactivityBattlepassQuestInfo = new DActivityBattlepassQuestInfo();
-						dactivityBattlepassQuestInfo.Decode(msgr);
+						addQuestInfo = new DActivityBattlepassQuestInfo();
+						addQuestInfo.Decode(msgr);
 					});
-					this.add.Add(dactivityBattlepassQuestInfo);
+					this.add.Add(addQuestInfo);
 					break;
 				}
 				case 26U:
 				{
-					DActivityBattlepassQuestInfo dactivityBattlepassQuestInfo2 = null;
+					DActivityBattlepassQuestInfo modQuestInfo = null;
 					reader.ReadMessage(delegate (CodedInputStream msgr)
 					{
-						dactivityBattlepassQuestInfo2 = new DActivityBattlepassQuestInfo();
-						dactivityBattlepassQuestInfo2.Decode(msgr);
+						modQuestInfo = new DActivityBattlepassQuestInfo();
+						modQuestInfo.Decode(msgr);
 					});
-					this.mod.Add(dactivityBattlepassQuestInfo2);
+					this.mod.Add(modQuestInfo);
 					break;
 				}
 				// Packed and unpacked ids both append to del in arrival order, so a stream that
@@ -980,15 +978,13 @@ namespace HotMsg
 				case 32U:
 					reader.ReadRepeatedUnPacked(32U, delegate (CodedInputStream listr)
 					{
-						int item2 = listr.ReadInt32();
-						this.del.Add(item2);
+						this.del.Add(listr.ReadInt32());
 					});
 					break;
 				case 34U:
 					reader.ReadRepeated(delegate (CodedInputStream listr)
 					{
-						int item3 = listr.ReadInt32();
-						this.del.Add(item3);
+						this.del.Add(listr.ReadInt32());
 					});
 					break;
 				case 42U:
