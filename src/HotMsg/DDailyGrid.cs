@@ -131,12 +131,12 @@ namespace HotMsg
 			for (int itor = 0; itor < giftList.Count; itor++)
 			{
 				writer.WriteTag(66u);
-				DDailyGiftInfo itor2 = giftList[itor];
-				writer.WriteMessage(list2 =>
+				DDailyGiftInfo gift = giftList[itor];
+				writer.WriteMessage(msrw =>
 				{
-				    if (itor2 != null)
+				    if (gift != null)
 				    {
-				        itor2.Encode(list2);
+				        gift.Encode(msrw);
 				    }
 				});
 			}
@@ -170,10 +170,10 @@ namespace HotMsg
 					// Packed form: one length prefix followed by consecutive varints, all appended
 					// in order.
 					case 18u:
-						reader.ReadRepeated(list2 =>
+						reader.ReadRepeated(list =>
 						{
-						    int arg2 = list2.ReadInt32();
-						    gridNum.Add(arg2);
+						    int arg = list.ReadInt32();
+						    gridNum.Add(arg);
 						});
 						break;
 					case 24u:
@@ -192,17 +192,17 @@ namespace HotMsg
 						reader.ReadMessage((msgr) =>
 						{
 						    dropInfo = new DDropInfo();
-						    ((DDropInfo)dropInfo).Decode(msgr);
+						    dropInfo.Decode(msgr);
 						});
 						break;
 					// Each gift submessage appends one entry; an empty one still adds a default
 					// object.
 					case 66u:
 						DDailyGiftInfo val = null;
-						reader.ReadMessage((msgr2) =>
+						reader.ReadMessage((msgr) =>
 						{
 						    val = new DDailyGiftInfo();
-						    ((DDailyGiftInfo)val).Decode(msgr2);
+						    val.Decode(msgr);
 						});
 						this.giftList.Add(val);
 						break;
