@@ -509,14 +509,14 @@ namespace HotMsg
 					break;
 				case 82:
 				{
-					DMatchHero item2 = null;
+					DMatchHero enemyHero = null;
 					reader.ReadMessage(delegate(CodedInputStream msgr)
 					{
-						item2 = new DMatchHero();
-						item2.Decode(msgr);
+						enemyHero = new DMatchHero();
+						enemyHero.Decode(msgr);
 					});
 					// Heroes are appended in wire order.
-					enermyHeros.Add(item2);
+					enermyHeros.Add(enemyHero);
 					break;
 				}
 				case 88:

@@ -79,14 +79,14 @@ namespace HotMsg
 					break;
 				case 18:
 				{
-					DRaidContestBattleLog item2 = null;
+					DRaidContestBattleLog logEntry = null;
 					reader.ReadMessage(delegate(CodedInputStream msgr)
 					{
-						item2 = new DRaidContestBattleLog();
-						item2.Decode(msgr);
+						logEntry = new DRaidContestBattleLog();
+						logEntry.Decode(msgr);
 					});
 					// Entries are appended in wire order, and duplicates are kept.
-					battleLog.Add(item2);
+					battleLog.Add(logEntry);
 					break;
 				}
 				default:
