@@ -272,7 +272,7 @@ namespace HotMsg
             writer.WriteTag(90u);
             writer.WriteRepeated(delegate(CodedOutputStream listw)
             {
-                for (int i = 0; i < (int)takeBoxs.Count; i++)
+                for (int i = 0; i < takeBoxs.Count; i++)
                 {
                     int itor = takeBoxs[i];
                     listw.WriteInt32(itor);

@@ -42,7 +42,7 @@ namespace HotMsg
                 writer.WriteTag(8u);
                 writer.WriteInt32(defenseRatio);
             }
-            for (int i = 0; i < (int)battleLog.Count; i++)
+            for (int i = 0; i < battleLog.Count; i++)
             {
                 writer.WriteTag(18u);
                 DRaceBalanceBattleLog itor = battleLog[i];

@@ -58,7 +58,7 @@ namespace HotMsg
                     }
                 });
             }
-            for (int i = 0; i < (int)rankings.Count; i++)
+            for (int i = 0; i < rankings.Count; i++)
             {
                 writer.WriteTag(18u);
                 // The entry is copied into a local so that each delegate captures its own element
