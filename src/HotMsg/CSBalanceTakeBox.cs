@@ -29,12 +29,12 @@ namespace HotMsg
                 {
                     case 8:
                         {
-                            this.balanceSN = (int)reader.ReadInt32();
+                            this.balanceSN = reader.ReadInt32();
                             break;
                         }
                     case 16:
                         {
-                            this.boxId = (int)reader.ReadInt32();
+                            this.boxId = reader.ReadInt32();
                             break;
                         }
                     default:

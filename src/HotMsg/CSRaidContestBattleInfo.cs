@@ -25,7 +25,7 @@ namespace HotMsg
                 {
                     case 8:
                         {
-                            this.targetId = (long)reader.ReadInt64();
+                            this.targetId = reader.ReadInt64();
                             break;
                         }
                     default:

@@ -91,12 +91,12 @@ namespace HotMsg
                 {
                     case 8:
                         {
-                            this.score = (int)reader.ReadInt32();
+                            this.score = reader.ReadInt32();
                             break;
                         }
                     case 16:
                         {
-                            this.rank = (int)reader.ReadInt32();
+                            this.rank = reader.ReadInt32();
                             break;
                         }
                     // Tag 24 is field 3 in the unpacked form (wire type 0), with one value per
@@ -116,12 +116,12 @@ namespace HotMsg
                         }
                     case 32:
                         {
-                            this.rankAward = (bool)reader.ReadBool();
+                            this.rankAward = reader.ReadBool();
                             break;
                         }
                     case 40:
                         {
-                            this.raidScore = (int)reader.ReadInt32();
+                            this.raidScore = reader.ReadInt32();
                             break;
                         }
                     default:

@@ -163,10 +163,10 @@ public class DBattleQuestInfo : MessageBase
             switch (num)
             {
                 case 8:
-                    levelId = (int)reader.ReadInt32();
+                    levelId = reader.ReadInt32();
                     break;
                 case 16:
-                    activitySN = (int)reader.ReadInt32();
+                    activitySN = reader.ReadInt32();
                     break;
                 case 26:
                     {
@@ -183,10 +183,10 @@ public class DBattleQuestInfo : MessageBase
                     }
 
                 case 32:
-                    seed = (int)reader.ReadInt32();
+                    seed = reader.ReadInt32();
                     break;
                 case 40:
-                    serverSeed = (int)reader.ReadInt32();
+                    serverSeed = reader.ReadInt32();
                     break;
                 // Tag 48 is field 6 as a plain varint (6<<3|0) and 50 is the same field packed
                 // (6<<3|2); both forms land in zhufuSkills, so either encoding from the peer
@@ -221,7 +221,7 @@ public class DBattleQuestInfo : MessageBase
                     });
                     break;
                 case 64:
-                    difficulty = (int)reader.ReadInt32();
+                    difficulty = reader.ReadInt32();
                     break;
 
                 default:
@@ -322,7 +322,7 @@ public class DBattleInfiniteTowerInfo : MessageBase
             switch (num)
             {
                 case 8:
-                    levelId = (int)reader.ReadInt32();
+                    levelId = reader.ReadInt32();
                     break;
                 case 18:
                     {
@@ -337,10 +337,10 @@ public class DBattleInfiniteTowerInfo : MessageBase
                     }
 
                 case 24:
-                    seed = (int)reader.ReadInt32();
+                    seed = reader.ReadInt32();
                     break;
                 case 32:
-                    serverSeed = (int)reader.ReadInt32();
+                    serverSeed = reader.ReadInt32();
                     break;
 
                 default:
@@ -862,7 +862,7 @@ public class SCBattleValidateResult : MessageBase
                     result = reader.ReadBool();
                     break;
                 case 16:
-                    errorCode = (int)reader.ReadInt32();
+                    errorCode = reader.ReadInt32();
                     break;
                 case 24:
                     validateResult = reader.ReadBool();
@@ -895,22 +895,22 @@ public class SCBattleValidateResult : MessageBase
                     }
 
                 case 56:
-                    useTime = (int)reader.ReadInt32();
+                    useTime = reader.ReadInt32();
                     break;
                 case 64:
-                    highestCombo = (int)reader.ReadInt32();
+                    highestCombo = reader.ReadInt32();
                     break;
                 case 72:
-                    enemyRemainHp = (int)reader.ReadInt32();
+                    enemyRemainHp = reader.ReadInt32();
                     break;
                 case 80:
-                    enemyTotalHp = (int)reader.ReadInt32();
+                    enemyTotalHp = reader.ReadInt32();
                     break;
                 case 88:
-                    heroTotalHp = (int)reader.ReadInt32();
+                    heroTotalHp = reader.ReadInt32();
                     break;
                 case 96:
-                    heroRemainHp = (int)reader.ReadInt32();
+                    heroRemainHp = reader.ReadInt32();
                     break;
                 case 106:
                     {
@@ -925,16 +925,16 @@ public class SCBattleValidateResult : MessageBase
                     }
 
                 case 112:
-                    damage = (int)reader.ReadInt32();
+                    damage = reader.ReadInt32();
                     break;
                 case 120:
-                    useHarpoonNum = (int)reader.ReadInt32();
+                    useHarpoonNum = reader.ReadInt32();
                     break;
                 case 128:
-                    failReviveAmount = (int)reader.ReadInt32();
+                    failReviveAmount = reader.ReadInt32();
                     break;
                 case 136:
-                    clientUseTime = (int)reader.ReadInt32();
+                    clientUseTime = reader.ReadInt32();
                     break;
                 case 146:
                     {
@@ -949,13 +949,13 @@ public class SCBattleValidateResult : MessageBase
                     }
 
                 case 152:
-                    failReason = (int)reader.ReadInt32();
+                    failReason = reader.ReadInt32();
                     break;
                 case 160:
-                    round = (int)reader.ReadInt32();
+                    round = reader.ReadInt32();
                     break;
                 case 168:
-                    maxRound = (int)reader.ReadInt32();
+                    maxRound = reader.ReadInt32();
                     break;
                 case 178:
                     {
@@ -1026,10 +1026,10 @@ public class DBattleDeadMonster : MessageBase
             switch (num)
             {
                 case 8:
-                    sn = (int)reader.ReadInt32();
+                    sn = reader.ReadInt32();
                     break;
                 case 16:
-                    amount = (int)reader.ReadInt32();
+                    amount = reader.ReadInt32();
                     break;
 
                 default:
@@ -1086,10 +1086,10 @@ public class DBattleEnemyHero : MessageBase
             switch (num)
             {
                 case 8:
-                    pos = (int)reader.ReadInt32();
+                    pos = reader.ReadInt32();
                     break;
                 case 16:
-                    remainHp = (int)reader.ReadInt32();
+                    remainHp = reader.ReadInt32();
                     break;
 
                 default:
@@ -1162,7 +1162,7 @@ public class CSBattleLogMsg : MessageBase
             switch (num)
             {
                 case 8:
-                    battleType = (int)reader.ReadInt32();
+                    battleType = reader.ReadInt32();
                     break;
                 case 18:
                     token = reader.ReadString();
@@ -1287,13 +1287,13 @@ public class CSBattleReport : MessageBase
             switch (num)
             {
                 case 8:
-                    reportType = (int)reader.ReadInt32();
+                    reportType = reader.ReadInt32();
                     break;
                 case 18:
                     message = reader.ReadString();
                     break;
                 case 24:
-                    battleType = (int)reader.ReadInt32();
+                    battleType = reader.ReadInt32();
                     break;
                 case 34:
                     token = reader.ReadString();
@@ -1305,7 +1305,7 @@ public class CSBattleReport : MessageBase
                     battleLog = reader.ReadString();
                     break;
                 case 56:
-                    levelId = (int)reader.ReadInt32();
+                    levelId = reader.ReadInt32();
                     break;
 
                 default:

@@ -47,22 +47,22 @@ namespace HotMsg
                 {
                     case 8:
                         {
-                            this.balanceSN = (int)reader.ReadInt32();
+                            this.balanceSN = reader.ReadInt32();
                             break;
                         }
                     case 16:
                         {
-                            this.boxId = (int)reader.ReadInt32();
+                            this.boxId = reader.ReadInt32();
                             break;
                         }
                     case 24:
                         {
-                            this.result = (bool)reader.ReadBool();
+                            this.result = reader.ReadBool();
                             break;
                         }
                     case 32:
                         {
-                            this.code = (int)reader.ReadInt32();
+                            this.code = reader.ReadInt32();
                             break;
                         }
                     case 42:

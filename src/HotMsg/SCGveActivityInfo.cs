@@ -202,14 +202,14 @@ namespace HotMsg
 					case 40:
 						reader.ReadRepeatedUnPacked(40, listr=>
 						{
-							var vlist = (int)listr.ReadInt32();
+							var vlist = listr.ReadInt32();
 							this.humanRewards.Add(vlist);
 						});
 						break;
 					case 42:
 						reader.ReadRepeated(listr =>
 						{
-							var vlist = (int)listr.ReadInt32();
+							var vlist = listr.ReadInt32();
 							this.humanRewards.Add(vlist);
 						});
 						break;

@@ -257,32 +257,32 @@ namespace HotMsg
                 {
                     case 8:
                         {
-                            this.result = (bool)reader.ReadBool();
+                            this.result = reader.ReadBool();
                             break;
                         }
                     case 16:
                         {
-                            this.errorCode = (int)reader.ReadInt32();
+                            this.errorCode = reader.ReadInt32();
                             break;
                         }
                     case 26:
                         {
-                            this.battleToken = (string)reader.ReadString();
+                            this.battleToken = reader.ReadString();
                             break;
                         }
                     case 32:
                         {
-                            this.teamId = (int)reader.ReadInt32();
+                            this.teamId = reader.ReadInt32();
                             break;
                         }
                     case 40:
                         {
-                            this.seed = (int)reader.ReadInt32();
+                            this.seed = reader.ReadInt32();
                             break;
                         }
                     case 48:
                         {
-                            this.rebattleAmount = (int)reader.ReadInt32();
+                            this.rebattleAmount = reader.ReadInt32();
                             break;
                         }
                     case 58:
@@ -294,12 +294,12 @@ namespace HotMsg
                         }
                     case 64:
                         {
-                            this.battleLogPush = (bool)reader.ReadBool();
+                            this.battleLogPush = reader.ReadBool();
                             break;
                         }
                     case 72:
                         {
-                            this.hasFamily = (bool)reader.ReadBool();
+                            this.hasFamily = reader.ReadBool();
                             break;
                         }
                     case 82:
@@ -311,32 +311,32 @@ namespace HotMsg
                         }
                     case 88:
                         {
-                            this.skillId = (int)reader.ReadInt32();
+                            this.skillId = reader.ReadInt32();
                             break;
                         }
                     case 97:
                         {
-                            this.enemySkillRate = (double)reader.ReadDouble();
+                            this.enemySkillRate = reader.ReadDouble();
                             break;
                         }
                     case 104:
                         {
-                            this.battleCount = (int)reader.ReadInt32();
+                            this.battleCount = reader.ReadInt32();
                             break;
                         }
                     case 112:
                         {
-                            this.winCount = (int)reader.ReadInt32();
+                            this.winCount = reader.ReadInt32();
                             break;
                         }
                     case 120:
                         {
-                            this.model = (int)reader.ReadInt32();
+                            this.model = reader.ReadInt32();
                             break;
                         }
                     case 128:
                         {
-                            this.ident = (int)reader.ReadInt32();
+                            this.ident = reader.ReadInt32();
                             break;
                         }
                     default:

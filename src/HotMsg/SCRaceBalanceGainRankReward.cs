@@ -66,7 +66,7 @@ namespace HotMsg
                 {
                     case 8:
                         {
-                            this.ret = (int)reader.ReadInt32();
+                            this.ret = reader.ReadInt32();
                             break;
                         }
                     case 18:
@@ -78,12 +78,12 @@ namespace HotMsg
                         }
                     case 24:
                         {
-                            this.score = (int)reader.ReadInt32();
+                            this.score = reader.ReadInt32();
                             break;
                         }
                     case 32:
                         {
-                            this.rankRatio = (int)reader.ReadInt32();
+                            this.rankRatio = reader.ReadInt32();
                             break;
                         }
                     default:

@@ -67,7 +67,7 @@ namespace HotMsg
                         }
                     case 24:
                         {
-                            this.rankRatio = (int)reader.ReadInt32();
+                            this.rankRatio = reader.ReadInt32();
                             break;
                         }
                     default:

@@ -25,7 +25,7 @@ namespace HotMsg
                 {
                     case 8:
                         {
-                            this.result = (bool)reader.ReadBool();
+                            this.result = reader.ReadBool();
                             break;
                         }
                     default:

@@ -141,47 +141,47 @@ namespace HotMsg
                 {
                     case 8:
                         {
-                            this.result = (bool)reader.ReadBool();
+                            this.result = reader.ReadBool();
                             break;
                         }
                     case 16:
                         {
-                            this.errorCode = (int)reader.ReadInt32();
+                            this.errorCode = reader.ReadInt32();
                             break;
                         }
                     case 24:
                         {
-                            this.battleCount = (int)reader.ReadInt32();
+                            this.battleCount = reader.ReadInt32();
                             break;
                         }
                     case 32:
                         {
-                            this.winCount = (int)reader.ReadInt32();
+                            this.winCount = reader.ReadInt32();
                             break;
                         }
                     case 40:
                         {
-                            this.nextBattle = (bool)reader.ReadBool();
+                            this.nextBattle = reader.ReadBool();
                             break;
                         }
                     case 48:
                         {
-                            this.heroScore = (int)reader.ReadInt32();
+                            this.heroScore = reader.ReadInt32();
                             break;
                         }
                     case 56:
                         {
-                            this.difficultyScore = (int)reader.ReadInt32();
+                            this.difficultyScore = reader.ReadInt32();
                             break;
                         }
                     case 64:
                         {
-                            this.failureNum = (int)reader.ReadInt32();
+                            this.failureNum = reader.ReadInt32();
                             break;
                         }
                     case 72:
                         {
-                            this.win = (bool)reader.ReadBool();
+                            this.win = reader.ReadBool();
                             break;
                         }
                     default:
