@@ -38,11 +38,11 @@ namespace HotMsg
 			// The list is cleared first so that decoding into a reused instance replaces the
 			// entries rather than appending to them.
 			this.infos.Clear();
-			uint num;
+			uint tag;
 			// ReadTag returns 0 at the end of the input, which ends the loop.
-			while ((num = reader.ReadTag()) != 0U)
+			while ((tag = reader.ReadTag()) != 0U)
 			{
-				if (num == 10U)
+				if (tag == 10U)
 				{
 					DBeginnerQuestInfo dbeginnerQuestInfo = null;
 					reader.ReadMessage(delegate (CodedInputStream msgr)
@@ -111,10 +111,10 @@ namespace HotMsg
 			this.giftSn = 0;
 			this.buyed = false;
 			this.infos.Clear();
-			uint num;
-			while ((num = reader.ReadTag()) != 0U)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0U)
 			{
-				switch (num)
+				switch (tag)
 				{
 				case 8U:
 					this.giftSn = reader.ReadInt32();
@@ -201,10 +201,10 @@ namespace HotMsg
 		{
 			this.giftSn = 0;
 			this.mods.Clear();
-			uint num;
-			while ((num = reader.ReadTag()) != 0U)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0U)
 			{
-				switch (num)
+				switch (tag)
 				{
 				case 8U:
 					this.giftSn = reader.ReadInt32();
@@ -259,10 +259,10 @@ namespace HotMsg
 		{
 			this.giftSn = 0;
 			this.signInSn = 0;
-			uint num;
-			while ((num = reader.ReadTag()) != 0U)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0U)
 			{
-				switch (num)
+				switch (tag)
 				{
 				case 8U:
 					this.giftSn = reader.ReadInt32();
@@ -347,10 +347,10 @@ namespace HotMsg
 		public override void Decode(CodedInputStream reader)
 		{
 			this.result = false;
-			uint num;
-			while ((num = reader.ReadTag()) != 0U)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0U)
 			{
-				switch (num)
+				switch (tag)
 				{
 				case 8U:
 					this.result = reader.ReadBool();
@@ -441,10 +441,10 @@ namespace HotMsg
 			this.startTime = 0L;
 			this.endTime = 0L;
 			this.sn = 0;
-			uint num;
-			while ((num = reader.ReadTag()) != 0U)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0U)
 			{
-				switch (num)
+				switch (tag)
 				{
 				case 8U:
 					this.giftSn = reader.ReadInt32();
@@ -508,10 +508,10 @@ namespace HotMsg
 		public override void Decode(CodedInputStream reader)
 		{
 			this.infos.Clear();
-			uint num;
-			while ((num = reader.ReadTag()) != 0U)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0U)
 			{
-				if (num == 10U)
+				if (tag == 10U)
 				{
 					DGiftChainInfo dgiftChainInfo = null;
 					reader.ReadMessage(delegate (CodedInputStream msgr)
@@ -560,10 +560,10 @@ namespace HotMsg
 		public override void Decode(CodedInputStream reader)
 		{
 			this.infos.Clear();
-			uint num;
-			while ((num = reader.ReadTag()) != 0U)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0U)
 			{
-				if (num == 10U)
+				if (tag == 10U)
 				{
 					DGiftChainInfo dgiftChainInfo = null;
 					reader.ReadMessage(delegate (CodedInputStream msgr)
@@ -605,10 +605,10 @@ namespace HotMsg
 		public override void Decode(CodedInputStream reader)
 		{
 			this.stageSn = 0;
-			uint num;
-			while ((num = reader.ReadTag()) != 0U)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0U)
 			{
-				if (num == 8U)
+				if (tag == 8U)
 				{
 					this.stageSn = reader.ReadInt32();
 				}
@@ -641,10 +641,10 @@ namespace HotMsg
 		public override void Decode(CodedInputStream reader)
 		{
 			this.stageSn = 0;
-			uint num;
-			while ((num = reader.ReadTag()) != 0U)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0U)
 			{
-				if (num == 8U)
+				if (tag == 8U)
 				{
 					this.stageSn = reader.ReadInt32();
 				}
@@ -694,10 +694,10 @@ namespace HotMsg
 		public override void Decode(CodedInputStream reader)
 		{
 			this.errorCode = 0;
-			uint num;
-			while ((num = reader.ReadTag()) != 0U)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0U)
 			{
-				switch (num)
+				switch (tag)
 				{
 				case 10U:
 					reader.ReadMessage(delegate (CodedInputStream msgr)
@@ -794,10 +794,10 @@ namespace HotMsg
 			// The list is cleared before the loop because both the packed and unpacked branches
 			// only append.
 			this.giftSpillExp.Clear();
-			uint num;
-			while ((num = reader.ReadTag()) != 0U)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0U)
 			{
-				switch (num)
+				switch (tag)
 				{
 				case 8U:
 					this.sn = reader.ReadInt32();
@@ -939,10 +939,10 @@ namespace HotMsg
 			this.mod.Clear();
 			this.del.Clear();
 			this.questConfs.Clear();
-			uint num;
-			while ((num = reader.ReadTag()) != 0U)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0U)
 			{
-				switch (num)
+				switch (tag)
 				{
 				case 10U:
 					reader.ReadMessage(delegate (CodedInputStream msgr)
@@ -1032,10 +1032,10 @@ namespace HotMsg
 		{
 			this.questSn = 0;
 			this.process = 0;
-			uint num;
-			while ((num = reader.ReadTag()) != 0U)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0U)
 			{
-				switch (num)
+				switch (tag)
 				{
 				case 8U:
 					this.questSn = reader.ReadInt32();
@@ -1072,10 +1072,10 @@ namespace HotMsg
 		public override void Decode(CodedInputStream reader)
 		{
 			this.questSn = 0;
-			uint num;
-			while ((num = reader.ReadTag()) != 0U)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0U)
 			{
-				if (num == 8U)
+				if (tag == 8U)
 				{
 					this.questSn = reader.ReadInt32();
 				}
@@ -1108,10 +1108,10 @@ namespace HotMsg
 		public override void Decode(CodedInputStream reader)
 		{
 			this.ret = 0;
-			uint num;
-			while ((num = reader.ReadTag()) != 0U)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0U)
 			{
-				if (num == 8U)
+				if (tag == 8U)
 				{
 					this.ret = reader.ReadInt32();
 				}
@@ -1173,10 +1173,10 @@ namespace HotMsg
 		public override void Decode(CodedInputStream reader)
 		{
 			this.ret = 0;
-			uint num;
-			while ((num = reader.ReadTag()) != 0U)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0U)
 			{
-				if (num == 8U)
+				if (tag == 8U)
 				{
 					this.ret = reader.ReadInt32();
 				}
@@ -1212,10 +1212,10 @@ namespace HotMsg
 		public override void Decode(CodedInputStream reader)
 		{
 			this.level = 0;
-			uint num;
-			while ((num = reader.ReadTag()) != 0U)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0U)
 			{
-				if (num == 8U)
+				if (tag == 8U)
 				{
 					this.level = reader.ReadInt32();
 				}

@@ -43,12 +43,12 @@ namespace HotMsg
     public override void Decode(Google.Protobuf.CodedInputStream reader) {
       this.activitySN = 0;
       this.floor = 0;
-      uint num;
+      uint tag;
       // ReadTag returns 0 at the end of the input or of the enclosing length limit, and that ends
       // the loop.
-      while((num = reader.ReadTag()) > 0U)
+      while((tag = reader.ReadTag()) > 0U)
       {
-        switch(num)
+        switch(tag)
         {
           case 8:
             this.activitySN = reader.ReadInt32();
@@ -93,10 +93,10 @@ namespace HotMsg
       this.buffId = 0;
       this.activitySN = 0;
       this.floorId = 0;
-      uint num;
-      while((num = reader.ReadTag()) > 0U)
+      uint tag;
+      while((tag = reader.ReadTag()) > 0U)
       {
-        switch(num)
+        switch(tag)
         {
           case 8:
             this.buffId = reader.ReadInt32();
@@ -153,10 +153,10 @@ namespace HotMsg
       this.buffId.Clear();
       this.result = false;
       this.floorId = 0;
-      uint num;
-      while((num = reader.ReadTag()) > 0U)
+      uint tag;
+      while((tag = reader.ReadTag()) > 0U)
       {
-        switch(num)
+        switch(tag)
         {
           // Tag 8 is field 1 sent one varint at a time (unpacked). It is accepted alongside the
           // packed form at tag 10, and both forms append to the same list in stream order.
@@ -202,12 +202,12 @@ namespace HotMsg
 
     public override void Decode(Google.Protobuf.CodedInputStream reader) {
       this.activitySN = 0;
-      uint num;
-      while((num = reader.ReadTag()) > 0U)
+      uint tag;
+      while((tag = reader.ReadTag()) > 0U)
       {
         // There is only one known field, so an if takes the place of the switch. Every other tag
         // is skipped.
-        if(num == 8U)
+        if(tag == 8U)
         {
           this.activitySN = reader.ReadInt32();
         }
@@ -265,10 +265,10 @@ namespace HotMsg
     public override void Decode(Google.Protobuf.CodedInputStream reader) {
       this.activitySN = 0;
       this.rankings.Clear();
-      uint num;
-      while((num = reader.ReadTag()) > 0U)
+      uint tag;
+      while((tag = reader.ReadTag()) > 0U)
       {
-        switch(num)
+        switch(tag)
         {
           case 8:
             this.activitySN = reader.ReadInt32();
@@ -404,10 +404,10 @@ namespace HotMsg
       this.name = "";
       this.level = 0;
       this.score = 0;
-      uint num;
-      while((num = reader.ReadTag()) > 0U)
+      uint tag;
+      while((tag = reader.ReadTag()) > 0U)
       {
-        switch(num)
+        switch(tag)
         {
           case 8:
             this.id = reader.ReadInt64();
@@ -486,10 +486,10 @@ namespace HotMsg
       // reward is cleared first, so it stays null only when field 4 is missing from the stream.
       this.reward = null;
       this.activitySN = 0;
-      uint num;
-      while((num = reader.ReadTag()) > 0U)
+      uint tag;
+      while((tag = reader.ReadTag()) > 0U)
       {
-        switch(num)
+        switch(tag)
         {
           case 8:
             this.floor = reader.ReadInt32();
@@ -533,10 +533,10 @@ namespace HotMsg
 
     public override void Decode(Google.Protobuf.CodedInputStream reader) {
       this.activitySN = 0;
-      uint num;
-      while((num = reader.ReadTag()) > 0U)
+      uint tag;
+      while((tag = reader.ReadTag()) > 0U)
       {
-        if(num == 8U)
+        if(tag == 8U)
         {
           this.activitySN = reader.ReadInt32();
         }
@@ -570,10 +570,10 @@ namespace HotMsg
 
     public override void Decode(Google.Protobuf.CodedInputStream reader) {
       this.rankInfo.Clear();
-      uint num;
-      while((num = reader.ReadTag()) > 0U)
+      uint tag;
+      while((tag = reader.ReadTag()) > 0U)
       {
-        if(num == 10U)
+        if(tag == 10U)
         {
           DRankRewardInfo o = null;
           reader.ReadMessage((msgr) => {
@@ -614,10 +614,10 @@ namespace HotMsg
       this.rankBegin = 0;
       this.rankEnd = 0;
       this.reward = null;
-      uint num;
-      while((num = reader.ReadTag()) > 0U)
+      uint tag;
+      while((tag = reader.ReadTag()) > 0U)
       {
-        switch(num)
+        switch(tag)
         {
           case 8:
             this.rankBegin = reader.ReadInt32();
@@ -791,10 +791,10 @@ namespace HotMsg
       // Only result is reset. Optional fields, the tri-state bools, info and battleTeam all carry
       // over on a reused instance when the stream lacks them.
       this.result = false;
-      uint num;
-      while((num = reader.ReadTag()) > 0U)
+      uint tag;
+      while((tag = reader.ReadTag()) > 0U)
       {
-        switch(num)
+        switch(tag)
         {
           case 8:
             this.result = reader.ReadBool();
@@ -868,10 +868,10 @@ namespace HotMsg
 
     public override void Decode(Google.Protobuf.CodedInputStream reader) {
       this.towerBuff.Clear();
-      uint num;
-      while((num = reader.ReadTag()) > 0U)
+      uint tag;
+      while((tag = reader.ReadTag()) > 0U)
       {
-        if(num == 10U)
+        if(tag == 10U)
         {
           DTowerBuff o = null;
           reader.ReadMessage((msgr) => {
@@ -906,10 +906,10 @@ namespace HotMsg
     public override void Decode(Google.Protobuf.CodedInputStream reader) {
       this.sn = 0;
       this.times = 0;
-      uint num;
-      while((num = reader.ReadTag()) > 0U)
+      uint tag;
+      while((tag = reader.ReadTag()) > 0U)
       {
-        switch(num)
+        switch(tag)
         {
           case 8:
             this.sn = reader.ReadInt32();
@@ -941,10 +941,10 @@ namespace HotMsg
 
     public override void Decode(Google.Protobuf.CodedInputStream reader) {
       this.humanId = 0L;
-      uint num;
-      while((num = reader.ReadTag()) > 0U)
+      uint tag;
+      while((tag = reader.ReadTag()) > 0U)
       {
-        if(num == 8U)
+        if(tag == 8U)
         {
           this.humanId = reader.ReadInt64();
         }
@@ -991,10 +991,10 @@ namespace HotMsg
     public override void Decode(Google.Protobuf.CodedInputStream reader) {
       this.teamId = 0;
       this.sn = 0;
-      uint num;
-      while((num = reader.ReadTag()) > 0U)
+      uint tag;
+      while((tag = reader.ReadTag()) > 0U)
       {
-        switch(num)
+        switch(tag)
         {
           case 8:
             this.teamId = reader.ReadInt32();

@@ -148,10 +148,10 @@ namespace HotMsg
             this.soldierSn = default;
             this.level = default;
             this.position = default;
-            uint num;
-            while ((num = reader.ReadTag()) != 0)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8: //skipped : 1,0
                         {
@@ -229,10 +229,10 @@ namespace HotMsg
         {
             this.sn = default;
             this.amount = default;
-            uint num;
-            while ((num = reader.ReadTag()) != 0)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8: //skipped : 1,0
                         {
@@ -277,10 +277,10 @@ namespace HotMsg
         public override void Decode(CodedInputStream reader)
         {
             this.result = default;
-            uint num;
-            while ((num = reader.ReadTag()) != 0)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 10:
                         {
@@ -324,10 +324,10 @@ namespace HotMsg
         public override void Decode(CodedInputStream reader)
         {
             this.events = default;
-            uint num;
-            while ((num = reader.ReadTag()) != 0)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 10:
                         {
@@ -378,10 +378,10 @@ namespace HotMsg
             // The list is cleared first, so decoding into a reused instance replaces the old
             // entries instead of adding to them.
             logs.Clear();
-            uint num;
-            while ((num = reader.ReadTag()) != 0)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 10:
                         {
@@ -509,10 +509,10 @@ namespace HotMsg
         public override void Decode(CodedInputStream reader)
         {
             this.result = default;
-            uint num;
-            while ((num = reader.ReadTag()) != 0)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8: //skipped : 1,0
                         {
@@ -698,10 +698,10 @@ namespace HotMsg
             this.medalChange = default;
             this.foodChange = default;
             this.ironChange = default;
-            uint num;
-            while ((num = reader.ReadTag()) != 0)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8: //skipped : 1,0
                         {
@@ -847,10 +847,10 @@ namespace HotMsg
             this.adds.Clear();
             this.mods.Clear();
             this.dels.Clear();
-            uint num;
-            while ((num = reader.ReadTag()) != 0)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 10:
                         {
@@ -954,10 +954,10 @@ namespace HotMsg
         public override void Decode(CodedInputStream reader)
         {
             logs.Clear();
-            uint num;
-            while ((num = reader.ReadTag()) != 0)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 10:
                         {
@@ -1003,10 +1003,10 @@ namespace HotMsg
             this.status = default;
             this.progress = default;
             this.triggerTime = default;
-            uint num;
-            while ((num = reader.ReadTag()) != 0)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8: //skipped : 1,0
                         {
@@ -1113,10 +1113,10 @@ namespace HotMsg
         public override void Decode(CodedInputStream reader)
         {
             this.result = default;
-            uint num;
-            while ((num = reader.ReadTag()) != 0)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8: //skipped : 1,0
                         {
@@ -1252,10 +1252,10 @@ namespace HotMsg
         /// </summary>
         public override void Decode(CodedInputStream reader)
         {
-            uint num;
-            while ((num = reader.ReadTag()) != 0)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8: //skipped : 1,0
                         {
@@ -1337,10 +1337,10 @@ namespace HotMsg
         {
             this.teamId = default;
             this.leagueId = default;
-            uint num;
-            while ((num = reader.ReadTag()) != 0)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8: //skipped : 1,0
                         {

@@ -23,10 +23,10 @@ namespace HotMsg
 			// Both fields are reset so a reused instance reflects only the message just read.
 			activitySN = 0;
 			difficultType = 0;
-			uint num;
-			while ((num = reader.ReadTag()) != 0u)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0u)
 			{
-				switch(num)
+				switch(tag)
 				{
 					case 8u:
 						activitySN = reader.ReadInt32();

@@ -53,10 +53,10 @@ namespace HotMsg
 			// message omits it.
 			activitySN = 0;
 			levelSN = 0;
-			uint num;
-			while ((num = reader.ReadTag()) != 0u)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0u)
 			{
-				switch(num)
+				switch(tag)
 				{
 					case 8u:
 						activitySN = reader.ReadInt32();

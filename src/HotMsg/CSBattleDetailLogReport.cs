@@ -97,10 +97,10 @@ namespace HotMsg
             battleType = 0;
             token = "";
             battleLog.Clear();
-            uint num;
-            while ((num = reader.ReadTag()) != 0U)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0U)
             {
-                switch (num)
+                switch (tag)
                 {
                     default:
                         // Unknown tags are skipped so that newer senders stay readable.

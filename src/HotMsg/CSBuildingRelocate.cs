@@ -30,10 +30,10 @@ namespace HotMsg
             // Reset to defaults so that absent fields read as 0 rather than keeping stale values.
             buildingId = 0;
             targetBuildingId = 0;
-            uint num;
-            while((num = reader.ReadTag()) != 0)
+            uint tag;
+            while((tag = reader.ReadTag()) != 0)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8:
                         buildingId = reader.ReadInt32();

@@ -30,10 +30,10 @@ namespace HotMsg
 		public override void Decode(CodedInputStream reader)
 		{
 			this.mineId = 0L;
-			uint num;
-			while ((num = reader.ReadTag()) != 0U)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0U)
 			{
-				if (num != 8U)
+				if (tag != 8U)
 				{
 					reader.SkipLastField();
 				}

@@ -27,11 +27,11 @@ namespace HotMsg
     public override void Decode(global::Google.Protobuf.CodedInputStream reader)
     {
       this.gameActivitySn = 0;
-      uint num;
+      uint tag;
 
       // Any tag other than field 1 varint is skipped.
-      while ((num = reader.ReadTag()) != 0u)
-        if (num == 8u)
+      while ((tag = reader.ReadTag()) != 0u)
+        if (tag == 8u)
         {
           this.gameActivitySn = reader.ReadInt32();
         }

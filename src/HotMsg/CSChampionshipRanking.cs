@@ -21,9 +21,9 @@ namespace HotMsg
     public override void Decode(global::Google.Protobuf.CodedInputStream reader)
     {
       // Any incoming field is skipped.
-      uint num;
+      uint tag;
 
-      while ((num = reader.ReadTag()) != 0u)
+      while ((tag = reader.ReadTag()) != 0u)
       {
         reader.SkipLastField();
       }

@@ -29,10 +29,10 @@ namespace HotMsg
     {
       this.gameActivitySn = 0;
       this.boxId = 0;
-      uint num;
+      uint tag;
 
-      while ((num = reader.ReadTag()) != 0u)
-        switch (num)
+      while ((tag = reader.ReadTag()) != 0u)
+        switch (tag)
         {
           case 8:
             {

@@ -62,9 +62,9 @@ namespace HotMsg {
         public override void Decode(CodedInputStream reader) {
             //name
             name = "";
-            uint num;
-            while ((num = reader.ReadTag()) != 0) {
-                switch(num) {
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0) {
+                switch(tag) {
                     case 10: {
                         name = reader.ReadString();
                         break;

@@ -24,10 +24,10 @@ namespace HotMsg
         {
             // Reset so that a message without tag 8 decodes as building 0.
             buildingId = 0;
-            uint num;
-            while((num = reader.ReadTag()) != 0)
+            uint tag;
+            while((tag = reader.ReadTag()) != 0)
             {
-                if(num == 8)
+                if(tag == 8)
                 {
                     buildingId = reader.ReadInt32();
                 }

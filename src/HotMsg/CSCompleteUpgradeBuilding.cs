@@ -61,10 +61,10 @@ namespace HotMsg
     public override void Decode(global::Google.Protobuf.CodedInputStream reader)
     {
       this.buildingId = 0;
-      uint num;
+      uint tag;
 
-      while ((num = reader.ReadTag()) != 0u)
-        switch (num)
+      while ((tag = reader.ReadTag()) != 0u)
+        switch (tag)
         {
           case 8:
             {

@@ -47,10 +47,10 @@ namespace HotMsg
             heroId.Clear();
 
 
-            uint num;
-            while ((num = reader.ReadTag())!= 0)
+            uint tag;
+            while ((tag = reader.ReadTag())!= 0)
             {
-                switch(num)
+                switch(tag)
                 {
                     default:
                         reader.SkipLastField();

@@ -30,10 +30,10 @@ namespace HotMsg
         {
             // Reset so that a missing tag 8 reads as zero.
             heroId = default(int);
-            uint num;
-            while ((num = reader.ReadTag()) != 0)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8:
                     {

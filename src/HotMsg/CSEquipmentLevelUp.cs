@@ -34,9 +34,9 @@ namespace HotMsg {
 
             //useIds
             useIds.Clear();
-            uint num;
-            while ((num = reader.ReadTag()) != 0) {
-                switch(num) {
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0) {
+                switch(tag) {
                     case 8: {
                         targetId = reader.ReadInt32();
                         break;

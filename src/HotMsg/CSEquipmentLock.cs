@@ -29,9 +29,9 @@ namespace HotMsg {
 
             //locked
             locked = default(bool);
-            uint num;
-            while ((num = reader.ReadTag()) != 0) {
-                switch(num) {
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0) {
+                switch(tag) {
                     case 8: {
                         targetId = reader.ReadInt32();
                         break;

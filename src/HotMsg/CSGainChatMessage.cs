@@ -44,10 +44,10 @@ namespace HotMsg
         /// </summary>
         public override void Decode(CodedInputStream reader)
         {
-            uint num;
-            while ((num = reader.ReadTag()) != 0)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8:
                         {

@@ -22,8 +22,8 @@ namespace HotMsg
 
         public override void Decode(CodedInputStream reader)
         {
-            uint num;
-            while ((num = reader.ReadTag()) != 0)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0)
             {
                 // Any field that is present is skipped without being read.
                 reader.SkipLastField();

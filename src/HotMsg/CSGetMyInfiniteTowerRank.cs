@@ -22,9 +22,9 @@ namespace HotMsg
 
         public override void Decode(CodedInputStream reader)
         {
-            uint num;
+            uint tag;
             // Every incoming field is skipped.
-            while ((num = reader.ReadTag()) != 0)
+            while ((tag = reader.ReadTag()) != 0)
             {
                 reader.SkipLastField();
             }

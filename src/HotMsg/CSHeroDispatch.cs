@@ -19,10 +19,10 @@ namespace HotMsg
         public override void Decode(CodedInputStream reader)
         {
 
-            uint num;
-            while ((num = reader.ReadTag())!= 0)
+            uint tag;
+            while ((tag = reader.ReadTag())!= 0)
             {
-                switch(num)
+                switch(tag)
                 {
                     // Any fields present are skipped, so an empty or extended body decodes the
                     // same way.

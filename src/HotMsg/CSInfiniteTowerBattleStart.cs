@@ -59,10 +59,10 @@ namespace HotMsg
         {
             // Nothing is reset before reading, so ident keeps its earlier value when tag 8 is
             // absent.
-            uint num;
-            while ((num = reader.ReadTag()) != 0)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8:
                     {

@@ -22,10 +22,10 @@ namespace HotMsg
             // Reset first so an instance reused for decoding keeps no value from a previous
             // message.
             leagueId = default(long);
-            uint num;
-            while ((num = reader.ReadTag()) != 0)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8:
                         {

@@ -20,9 +20,9 @@ namespace HotMsg {
         /// Any incoming fields are skipped.
         /// </summary>
         public override void Decode(CodedInputStream reader) {
-            uint num;
-            while ((num = reader.ReadTag()) != 0) {
-                switch(num) {
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0) {
+                switch(tag) {
                     default: reader.SkipLastField(); break;
                 }
             }

@@ -13,9 +13,9 @@ namespace HotMsg
 		}
 		public override void Decode(CodedInputStream reader)
 		{
-			uint num;
+			uint tag;
 			// Any incoming fields are skipped so unknown data cannot stall the loop.
-			while ((num = reader.ReadTag()) != 0u)
+			while ((tag = reader.ReadTag()) != 0u)
 			{
 				reader.SkipLastField();
 			}

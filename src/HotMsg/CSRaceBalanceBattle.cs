@@ -64,10 +64,10 @@ namespace HotMsg
             // field 2 is missing.
             teamId = 0;
             targetId = 0L;
-            uint num;
-            while ((num = reader.ReadTag()) != 0u)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0u)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8u:
                         {

@@ -70,10 +70,10 @@ namespace HotMsg
         { 
 			teamId = 0;
 			targetId = 0L;
-			uint num;
-			while ((num = reader.ReadTag()) != 0)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0)
 			{
-				switch (num)
+				switch (tag)
 				{
 				case 8:
 					teamId = reader.ReadInt32();

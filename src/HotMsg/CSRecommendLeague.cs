@@ -29,10 +29,10 @@ namespace HotMsg
         public override void Decode(CodedInputStream reader)
         {
             leagueIds.Clear();
-            uint num;
-            while ((num = reader.ReadTag()) != 0)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0)
             {
-                switch (num)
+                switch (tag)
                 {
                     // Tag 8 is field 1 unpacked. It is accepted along with packed tag 10, so
                     // either encoding from a sender fills the same list.

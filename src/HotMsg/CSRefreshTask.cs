@@ -18,10 +18,10 @@ namespace HotMsg
         public override void Decode(CodedInputStream reader)
         {
 
-            uint num;
-            while ((num = reader.ReadTag())!= 0)
+            uint tag;
+            while ((tag = reader.ReadTag())!= 0)
             {
-                switch(num)
+                switch(tag)
                 {
                     // Every field is skipped, so any body decodes to the same empty message.
                     default:

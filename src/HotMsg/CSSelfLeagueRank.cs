@@ -27,10 +27,10 @@ namespace HotMsg
 		{
 			// Reset so a missing field 1 reads as 0.
 			this.activitySN = 0;
-			uint num;
-			while ((num = reader.ReadTag()) != 0u)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0u)
 			{
-				if (num != 8u)
+				if (tag != 8u)
 				{
 					reader.SkipLastField();
 				}

@@ -138,11 +138,11 @@ namespace HotMsg
 		/// </summary>
 		public override void Decode(CodedInputStream reader)
 		{
-            uint num;
-            while ((num = reader.ReadTag()) != 0U)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0U)
             {
 
-                switch (num)
+                switch (tag)
                 {
                     case 8:
                         {

@@ -69,14 +69,14 @@ namespace HotMsg
         }
         public override void Decode(CodedInputStream reader)
         {
-            uint num;
+            uint tag;
             // The two plain fields are reset so a reused instance does not keep old values, but
             // summonCount is not reset here.
             this.summonSn = 0;
             this.summonWay = 0;
-            while ((num = reader.ReadTag()) != 0)
+            while ((tag = reader.ReadTag()) != 0)
             {
-                switch (num)
+                switch (tag)
                 {
                     default:
                         reader.SkipLastField();

@@ -68,14 +68,14 @@ namespace HotMsg
         }
         public override void Decode(CodedInputStream reader)
         {
-            uint num;
+            uint tag;
             // summonCount is not reset here, so a reused instance keeps its old count when the
             // input omits field 3.
             this.summonSn = 0;
             this.summonWay = 0;
-            while ((num = reader.ReadTag()) != 0)
+            while ((tag = reader.ReadTag()) != 0)
             {
-                switch (num)
+                switch (tag)
                 {
                     default:
                         reader.SkipLastField();

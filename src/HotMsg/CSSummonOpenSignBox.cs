@@ -27,12 +27,12 @@ namespace HotMsg
         }
         public override void Decode(CodedInputStream reader)
         {
-            uint num;
+            uint tag;
             // Reset first so a message without field 1 decodes to 0 and not a stale value.
             this.sign = 0;
-            while ((num = reader.ReadTag()) != 0)
+            while ((tag = reader.ReadTag()) != 0)
             {
-                if (num == 8)
+                if (tag == 8)
                 {
                     this.sign = reader.ReadInt32();
                 }

@@ -28,12 +28,12 @@ namespace HotMsg
         }
         public override void Decode(CodedInputStream reader)
         {
-            uint num;
+            uint tag;
             // Cleared first, so optionalInfo stays null only when field 1 is missing.
             this.optionalInfo = null;
-            while ((num = reader.ReadTag()) != 0)
+            while ((tag = reader.ReadTag()) != 0)
             {
-                if (num == 10)
+                if (tag == 10)
                 {
                     reader.ReadMessage(delegate (CodedInputStream msgr)
                     {

@@ -31,10 +31,10 @@ namespace HotMsg
             activitySN = 0;
             levelSN = 0;
             amount = 0;
-            uint num;
-            while ((num = reader.ReadTag()) != 0U)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0U)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8:
                         activitySN = reader.ReadInt32();

@@ -29,10 +29,10 @@ namespace HotMsg
             // Reset so that absent fields decode as 0 instead of keeping earlier values.
             buildingId = 0;
             trainSn = 0;
-            uint num;
-            while((num = reader.ReadTag()) != 0)
+            uint tag;
+            while((tag = reader.ReadTag()) != 0)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8:
                         buildingId = reader.ReadInt32();

@@ -39,12 +39,12 @@ namespace HotMsg
 		{
 			this.teamId = 0;
 			this.videoSource = 0;
-			uint num;
-			while ((num = reader.ReadTag()) != 0U)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0U)
 			{
-				if (num != 8U)
+				if (tag != 8U)
 				{
-					if (num != 16U)
+					if (tag != 16U)
 					{
 						reader.SkipLastField();
 					}

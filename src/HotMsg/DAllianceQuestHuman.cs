@@ -231,31 +231,31 @@ namespace HotMsg
 			this.name = "";
 			this.level = 0;
 			this.score = 0;
-			uint num;
-			while ((num = reader.ReadTag()) != 0u)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0u)
 			{
 				// The tag is routed in three ranges: 8 to 32, 42 to 56, 64, and above that 72 and
 				// 80. Anything unmatched is skipped.
-				if (num <= 56u)
+				if (tag <= 56u)
 				{
-					if (num <= 32u)
+					if (tag <= 32u)
 					{
-						if (num == 8u)
+						if (tag == 8u)
 						{
 							this.id = reader.ReadInt64();
 							continue;
 						}
-						if (num == 18u)
+						if (tag == 18u)
 						{
 							this.name = reader.ReadString();
 							continue;
 						}
-						if (num == 24u)
+						if (tag == 24u)
 						{
 							this.level = reader.ReadInt32();
 							continue;
 						}
-						if (num == 32u)
+						if (tag == 32u)
 						{
 							this.icon = reader.ReadInt32();
 							continue;
@@ -263,26 +263,26 @@ namespace HotMsg
 					}
 					else
 					{
-						if (num == 42u)
+						if (tag == 42u)
 						{
 							this.leagueName = reader.ReadString();
 							continue;
 						}
-						if (num == 48u)
+						if (tag == 48u)
 						{
 							this.leagueId = reader.ReadInt64();
 							continue;
 						}
-						if (num == 56u)
+						if (tag == 56u)
 						{
 							this.score = reader.ReadInt32();
 							continue;
 						}
 					}
 				}
-				else if (num <= 64u)
+				else if (tag <= 64u)
 				{
-					if (num == 64u)
+					if (tag == 64u)
 					{
 						this.ranking = reader.ReadInt32();
 						continue;
@@ -290,12 +290,12 @@ namespace HotMsg
 				}
 				else
 				{
-					if (num == 72u)
+					if (tag == 72u)
 					{
 						this.medal = reader.ReadInt32();
 						continue;
 					}
-					if (num == 80u)
+					if (tag == 80u)
 					{
 						this.avatarInfo = reader.ReadInt64();
 						continue;

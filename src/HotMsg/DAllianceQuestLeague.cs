@@ -95,19 +95,19 @@ namespace HotMsg
 			this.banner = 0;
 			this.bannerBackgroud = 0;
 			this.score = 0;
-			uint num;
-			while ((num = reader.ReadTag()) != 0u)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0u)
 			{
-				if (num <= 26u)
+				if (tag <= 26u)
 				{
-					if (num != 8u)
+					if (tag != 8u)
 					{
-						if (num == 18u)
+						if (tag == 18u)
 						{
 							this.name = reader.ReadString();
 							continue;
 						}
-						if (num == 26u)
+						if (tag == 26u)
 						{
 							this.leader = reader.ReadString();
 							continue;
@@ -121,22 +121,22 @@ namespace HotMsg
 				}
 				else
 				{
-					if (num == 32u)
+					if (tag == 32u)
 					{
 						this.banner = reader.ReadInt32();
 						continue;
 					}
-					if (num == 40u)
+					if (tag == 40u)
 					{
 						this.bannerBackgroud = reader.ReadInt32();
 						continue;
 					}
-					if (num == 48u)
+					if (tag == 48u)
 					{
 						this.score = reader.ReadInt32();
 						continue;
 					}
-					if (num == 56u)
+					if (tag == 56u)
 					{
 						this.ranking = reader.ReadInt32();
 						continue;

@@ -38,10 +38,10 @@ namespace HotMsg
 			type = 0;
 			score = 0;
 			rank = 0;
-			uint num;
-			while ((num = reader.ReadTag()) != 0u)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0u)
 			{
-				switch(num)
+				switch(tag)
 				{
 					case 8u:
 						type = reader.ReadInt32();

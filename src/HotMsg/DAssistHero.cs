@@ -27,10 +27,10 @@ namespace HotMsg
             assistId = default(int);
             pos = default(int);
             heroId = default(int);
-            uint num;
-            while ((num = reader.ReadTag()) != 0)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0)
             {
-                switch(num)
+                switch(tag)
                 {
                     case 8:
                     {

@@ -76,10 +76,10 @@ namespace HotMsg
         /// </summary>
         public override void Decode(CodedInputStream reader)
         {
-            uint num;
-            while ((num = reader.ReadTag()) != 0U)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0U)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 10:
                         reader.ReadMessage(msgr =>

@@ -98,10 +98,10 @@ namespace HotMsg
             // Only the list is cleared. Scalar fields keep earlier values when a reused instance
             // receives a message that lacks them.
             enermyHeros.Clear();
-            uint num;
-            while ((num = reader.ReadTag()) != 0U)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0U)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 10:
                     {

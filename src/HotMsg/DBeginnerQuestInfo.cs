@@ -43,14 +43,14 @@ namespace HotMsg
 			this.sn = 0;
 			this.activeTime = 0L;
 			this.pass = false;
-			uint num;
-			while ((num = reader.ReadTag()) != 0U)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0U)
 			{
-				if (num != 8U)
+				if (tag != 8U)
 				{
-					if (num != 16U)
+					if (tag != 16U)
 					{
-						if (num != 24U)
+						if (tag != 24U)
 						{
 							reader.SkipLastField();
 						}

@@ -39,10 +39,10 @@ namespace HotMsg
             // to null.
             content = null;
             targetUids.Clear();
-            uint num;
-            while ((num = reader.ReadTag()) != 0)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8:
                         {

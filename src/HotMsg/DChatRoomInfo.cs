@@ -27,10 +27,10 @@ namespace HotMsg
             roomId = "";
             roomType = default(uint);
             roomSubType = default(uint);
-            uint num;
-            while ((num = reader.ReadTag()) != 0)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 10:
                         {

@@ -47,10 +47,10 @@ namespace HotMsg
             // Only the message list is cleared. chatRoom keeps its old value unless tag 10
             // arrives.
             chatMessage.Clear();
-            uint num;
-            while ((num = reader.ReadTag()) != 0)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 10:
                         {

@@ -200,10 +200,10 @@ namespace HotMsg
             // Only uid is reset. The optional fields keep earlier values when a reused instance
             // decodes a message without them.
             uid = default(ulong);
-            uint num;
-            while ((num = reader.ReadTag()) != 0)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8:
                         {

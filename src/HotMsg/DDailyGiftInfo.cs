@@ -65,10 +65,10 @@ namespace HotMsg
 			// dispearTime and dropInfo are not reset, so values from a previous decode can remain.
 			sn = 0;
 			buyedAmount = 0;
-			uint num;
-			while ((num = reader.ReadTag()) != 0u)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0u)
 			{
-				switch(num)
+				switch(tag)
 				{
 					case 8u:
 						sn = reader.ReadInt32();

@@ -87,9 +87,9 @@ namespace HotMsg {
 
             //rank
             rank = default(int);
-            uint num;
-            while ((num = reader.ReadTag()) != 0) {
-                switch(num) {
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0) {
+                switch(tag) {
                     case 8: {
                         id = reader.ReadInt32();
                         break;

@@ -29,10 +29,10 @@ namespace HotMsg
             itemId = default(int);
 
 
-            uint num;
-            while ((num = reader.ReadTag())!= 0)
+            uint tag;
+            while ((tag = reader.ReadTag())!= 0)
             {
-                switch(num)
+                switch(tag)
                 {
                     default:
                         reader.SkipLastField();

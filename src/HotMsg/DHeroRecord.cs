@@ -29,12 +29,12 @@ namespace HotMsg
 			// values.
 			this.heroId = 0;
 			this.count = 0;
-			uint num;
-			while ((num = reader.ReadTag()) != 0u)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0u)
 			{
-				if (num != 8u)
+				if (tag != 8u)
 				{
-					if (num != 16u)
+					if (tag != 16u)
 					{
 						reader.SkipLastField();
 					}

@@ -76,9 +76,9 @@ namespace HotMsg {
 			leagueId = 0L;
 			gridChange = false;
 			grids.Clear();
-			uint num;
-			while ((num = reader.ReadTag()) != 0) {
-				switch (num) {
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0) {
+				switch (tag) {
 				default:
 					reader.SkipLastField();
 					break;

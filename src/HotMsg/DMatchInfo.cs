@@ -142,9 +142,9 @@ namespace HotMsg {
 			towerSn = 0;
 			foodLoss = 0;
 			ironLoss = 0;
-			uint num;
-			while ((num = reader.ReadTag()) != 0) {
-				switch (num) {
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0) {
+				switch (tag) {
 				// Unknown tags are skipped, so fields added by a newer sender do not break
 				// decoding.
 				default:

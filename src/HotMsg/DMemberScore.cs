@@ -21,10 +21,10 @@ namespace HotMsg
 		{
 			id = 0L;
 			score = 0;
-			uint num;
-			while ((num = reader.ReadTag()) != 0u)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0u)
 			{
-				switch (num)
+				switch (tag)
 				{
 					case 8u:
 						id = reader.ReadInt64();

@@ -190,14 +190,14 @@ namespace HotMsg
 			this.attackTeamId = 0;
 			this.mineSn = 0;
 			this.bonus.Clear();
-			uint num;
-			while ((num = reader.ReadTag()) != 0U)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0U)
 			{
 				// Tags are split into ranges up to 72, 73 through 104, and above 104. Each branch
 				// either handles a known tag and continues, or falls through to the shared skip.
-				if (num <= 72U)
+				if (tag <= 72U)
 				{
-					switch (num)
+					switch (tag)
 					{
 					case 8U:
 						this.id = reader.ReadInt32();
@@ -224,7 +224,7 @@ namespace HotMsg
 						this.targetMedal = reader.ReadInt32();
 						continue;
 					}
-					if (num == 72U)
+					if (tag == 72U)
 					{
 						this.avatarInfo = reader.ReadInt64();
 						continue;
@@ -232,24 +232,24 @@ namespace HotMsg
 				}
 				else
 				{
-					if (num <= 104U)
+					if (tag <= 104U)
 					{
-						if (num == 80U)
+						if (tag == 80U)
 						{
 							this.createTime = reader.ReadInt64();
 							continue;
 						}
-						if (num == 88U)
+						if (tag == 88U)
 						{
 							this.revengeAmount = reader.ReadInt32();
 							continue;
 						}
-						if (num == 96U)
+						if (tag == 96U)
 						{
 							this.isRobot = reader.ReadBool();
 							continue;
 						}
-						if (num == 104U)
+						if (tag == 104U)
 						{
 							this.attackTeamId = reader.ReadInt32();
 							continue;
@@ -257,12 +257,12 @@ namespace HotMsg
 					}
 					else
 					{
-						if (num == 112U)
+						if (tag == 112U)
 						{
 							this.mineSn = reader.ReadInt32();
 							continue;
 						}
-						if (num == 122U)
+						if (tag == 122U)
 						{
 							DBonus o = null;
 							reader.ReadMessage(delegate(CodedInputStream msgr)

@@ -285,10 +285,10 @@ namespace HotMsg
             // Only takeBoxs is cleared. The scalar fields and flags keep their earlier values
             // unless the stream sets them again.
             takeBoxs.Clear();
-            uint num;
-            while ((num = reader.ReadTag()) != 0u)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0u)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8u:
                         {

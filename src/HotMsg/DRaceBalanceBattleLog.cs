@@ -128,10 +128,10 @@ namespace HotMsg
             imageId = 0;
             createTime = 0L;
             addScore = 0;
-            uint num;
-            while ((num = reader.ReadTag()) != 0u)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0u)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8u:
                         {

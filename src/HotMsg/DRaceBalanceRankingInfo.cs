@@ -44,10 +44,10 @@ namespace HotMsg
             rank = 0;
             name = "";
             score = 0;
-            uint num;
-            while ((num = reader.ReadTag()) != 0u)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0u)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8u:
                         {

@@ -341,11 +341,11 @@ namespace HotMsg
         /// </summary>
         public override void Decode(CodedInputStream reader)
         { 
-			uint num;
+			uint tag;
 			// ReadTag returns 0 at the end of the stream or message, which ends the loop.
-			while ((num = reader.ReadTag()) != 0)
+			while ((tag = reader.ReadTag()) != 0)
 			{
-				switch (num)
+				switch (tag)
 				{
 				case 8:
 					raidContestStatus = reader.ReadInt32();

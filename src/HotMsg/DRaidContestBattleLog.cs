@@ -124,10 +124,10 @@ namespace HotMsg
 			addScore = 0;
 			__pbn__avatarInfo = 0L;
 			ResetavatarInfo();
-			uint num;
-			while ((num = reader.ReadTag()) != 0)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0)
 			{
-				switch (num)
+				switch (tag)
 				{
 				case 8:
 					id = reader.ReadInt32();

@@ -41,10 +41,10 @@ namespace HotMsg
 			rank = 0;
 			name = "";
 			score = 0;
-			uint num;
-			while ((num = reader.ReadTag()) != 0)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0)
 			{
-				switch (num)
+				switch (tag)
 				{
 				case 8:
 					rank = reader.ReadInt32();

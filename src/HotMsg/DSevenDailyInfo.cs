@@ -52,16 +52,16 @@ namespace HotMsg
 			this.droppId = 0;
 			this.status = 0;
 			this.param = 0L;
-			uint num;
-			while ((num = reader.ReadTag()) != 0U)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0U)
 			{
-				if (num != 8U)
+				if (tag != 8U)
 				{
-					if (num != 16U)
+					if (tag != 16U)
 					{
-						if (num != 24U)
+						if (tag != 24U)
 						{
-							if (num != 32U)
+							if (tag != 32U)
 							{
 								reader.SkipLastField();
 							}

@@ -534,15 +534,15 @@ namespace HotMsg
         }
         public override void Decode(CodedInputStream reader)
         {
-            uint num;
+            uint tag;
             // Only the string, bool and list are reset; every numeric optional field keeps its
             // earlier value when absent from the input, so decode into a fresh instance.
             this.summonClass = "";
             this.canFree = false;
             this.optionInfoList.Clear();
-            while ((num = reader.ReadTag()) != 0)
+            while ((tag = reader.ReadTag()) != 0)
             {
-                switch (num)
+                switch (tag)
                 {
                     default:
                         // Unknown tags are skipped, so fields beyond 18 from a newer sender are

@@ -114,10 +114,10 @@ namespace HotMsg
             itemCnt.Clear();
 
 
-            uint num;
-            while ((num = reader.ReadTag())!= 0)
+            uint tag;
+            while ((tag = reader.ReadTag())!= 0)
             {
-                switch(num)
+                switch(tag)
                 {
                     default:
                         reader.SkipLastField();

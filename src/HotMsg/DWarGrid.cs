@@ -196,9 +196,9 @@ namespace HotMsg {
 			humanId = 0L;
 			heroChange = false;
 			heros.Clear();
-			uint num;
-			while ((num = reader.ReadTag()) != 0) {
-				switch (num) {
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0) {
+				switch (tag) {
 				default:
 					reader.SkipLastField();
 					break;

@@ -225,10 +225,10 @@ namespace HotMsg {
       // Only uid is reset here. Fields decoded into a reused instance keep their earlier values
       // and Specified flags unless the stream sets them again.
       uid = 0;
-      uint num;
+      uint tag;
       // ReadTag returns 0 at the end of the stream or the enclosing message, which ends the loop.
-      while ((num = reader.ReadTag()) != 0)
-        switch (num) {
+      while ((tag = reader.ReadTag()) != 0)
+        switch (tag) {
           case 8: {
             this.uid = reader.ReadUInt64();
             break;
@@ -300,9 +300,9 @@ namespace HotMsg {
       roomId     = "";
       roomType   = 0;
       roomSubType = 0;
-      uint num;
-      while ((num = reader.ReadTag()) != 0)
-        switch (num) {
+      uint tag;
+      while ((tag = reader.ReadTag()) != 0)
+        switch (tag) {
           case 10: {
             this.roomId = reader.ReadString();
             break;
@@ -359,9 +359,9 @@ namespace HotMsg {
       // The list is cleared first, so decoding into a reused instance replaces the entries instead
       // of appending to them.
       chatMessage.Clear();
-      uint num;
-      while ((num = reader.ReadTag()) != 0)
-        switch (num) {
+      uint tag;
+      while ((tag = reader.ReadTag()) != 0)
+        switch (tag) {
           case 10: {
             // A repeated field 1 replaces chatRoom, so the last occurrence wins.
             reader.ReadMessage((msgr) => {
@@ -428,9 +428,9 @@ namespace HotMsg {
     }
 
     public override void Decode(pb::CodedInputStream reader) {
-      uint num;
-      while ((num = reader.ReadTag()) != 0)
-        switch (num) {
+      uint tag;
+      while ((tag = reader.ReadTag()) != 0)
+        switch (tag) {
           case 8: {
             this.roomType = reader.ReadUInt32();
             break;
@@ -502,9 +502,9 @@ namespace HotMsg {
 
     public override void Decode(pb::CodedInputStream reader) {
       chatMessage.Clear();
-      uint num;
-      while ((num = reader.ReadTag()) != 0)
-        switch (num) {
+      uint tag;
+      while ((tag = reader.ReadTag()) != 0)
+        switch (tag) {
           case 10: {
             reader.ReadMessage((msgr) => {
               this.chatRoom = new DZChatRoomInfo();
@@ -565,9 +565,9 @@ namespace HotMsg {
 
     public override void Decode(pb::CodedInputStream reader) {
       chatMessage.Clear();
-      uint num;
-      while ((num = reader.ReadTag()) != 0)
-        switch (num) {
+      uint tag;
+      while ((tag = reader.ReadTag()) != 0)
+        switch (tag) {
           case 10: {
             reader.ReadMessage((msgr) => {
               this.chatRoom = new DZChatRoomInfo();
@@ -607,8 +607,8 @@ namespace HotMsg {
     /// Any fields that arrive are read and discarded, so extra data never fails the decode.
     /// </summary>
     public override void Decode(pb::CodedInputStream reader) {
-      uint num;
-      while ((num = reader.ReadTag()) != 0) {
+      uint tag;
+      while ((tag = reader.ReadTag()) != 0) {
         reader.SkipLastField();
       }
     }
@@ -639,9 +639,9 @@ namespace HotMsg {
     public override void Decode(pb::CodedInputStream reader) {
       modifyType = 0;
       uid        = 0;
-      uint num;
-      while ((num = reader.ReadTag()) != 0)
-        switch (num) {
+      uint tag;
+      while ((tag = reader.ReadTag()) != 0)
+        switch (tag) {
           case 8: {
             this.modifyType = reader.ReadInt32();
             break;
@@ -680,9 +680,9 @@ namespace HotMsg {
 
     public override void Decode(pb::CodedInputStream reader) {
       blackList.Clear();
-      uint num;
-      while ((num = reader.ReadTag()) != 0)
-        switch (num) {
+      uint tag;
+      while ((tag = reader.ReadTag()) != 0)
+        switch (tag) {
           case 10: {
             DZChatUserInfo o = null;
             reader.ReadMessage((msgr) => {
@@ -718,9 +718,9 @@ namespace HotMsg {
 
     public override void Decode(pb::CodedInputStream reader) {
       roomId = "";
-      uint num;
-      while ((num = reader.ReadTag()) != 0)
-        switch (num) {
+      uint tag;
+      while ((tag = reader.ReadTag()) != 0)
+        switch (tag) {
           case 10: {
             this.roomId = reader.ReadString();
             break;
@@ -742,8 +742,8 @@ namespace HotMsg {
     public override void Encode(pb::CodedOutputStream writer) {}
 
     public override void Decode(pb::CodedInputStream reader) {
-      uint num;
-      while ((num = reader.ReadTag()) != 0) {
+      uint tag;
+      while ((tag = reader.ReadTag()) != 0) {
         reader.SkipLastField();
       }
     }
@@ -772,9 +772,9 @@ namespace HotMsg {
 
     public override void Decode(pb::CodedInputStream reader) {
       roomInfos.Clear();
-      uint num;
-      while ((num = reader.ReadTag()) != 0)
-        switch (num) {
+      uint tag;
+      while ((tag = reader.ReadTag()) != 0)
+        switch (tag) {
           case 10: {
             DZChatRoomInfo o = null;
             reader.ReadMessage((msgr) => {
@@ -854,9 +854,9 @@ namespace HotMsg {
       humanId       = 0;
       locale        = "";
       clientVersion = "";
-      uint num;
-      while ((num = reader.ReadTag()) != 0)
-        switch (num) {
+      uint tag;
+      while ((tag = reader.ReadTag()) != 0)
+        switch (tag) {
           case 10: {
             this.token = reader.ReadString();
             break;
@@ -949,9 +949,9 @@ namespace HotMsg {
     /// from the previous decode.
     /// </summary>
     public override void Decode(pb::CodedInputStream reader) {
-      uint num;
-      while ((num = reader.ReadTag()) != 0)
-        switch (num) {
+      uint tag;
+      while ((tag = reader.ReadTag()) != 0)
+        switch (tag) {
           case 8: {
             this.resultCode = reader.ReadInt32();
             break;
@@ -1003,9 +1003,9 @@ namespace HotMsg {
     }
 
     public override void Decode(pb::CodedInputStream reader) {
-      uint num;
-      while ((num = reader.ReadTag()) != 0)
-        switch (num) {
+      uint tag;
+      while ((tag = reader.ReadTag()) != 0)
+        switch (tag) {
           case 8: {
             this.resultCode = reader.ReadInt32();
             break;

@@ -153,11 +153,11 @@ namespace HotMsg
       this.has__pbn__rank = false;
       this.__pbn__raidScore = 0;
       this.has__pbn__raidScore = false;
-      uint num;
+      uint tag;
 
       // ReadTag returns 0 at the end of the stream, which ends the loop.
-      while ((num = reader.ReadTag()) != 0u)
-        switch (num)
+      while ((tag = reader.ReadTag()) != 0u)
+        switch (tag)
         {
           case 10:
             {

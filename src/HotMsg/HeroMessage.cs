@@ -137,10 +137,10 @@ namespace HotMsg
         public	override void Decode(CodedInputStream reader)
         {
             this.result = false;
-            uint num;
-            while ((num = reader.ReadTag()) != 0u)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0u)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8u:
                         this.result = reader.ReadBool();
@@ -194,10 +194,10 @@ namespace HotMsg
         public	override void Decode(CodedInputStream reader)
         {
             this.heroId = 0;
-            uint num;
-            while ((num = reader.ReadTag()) != 0u)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0u)
             {
-                if (num == 8u)
+                if (tag == 8u)
                 {
                     this.heroId = reader.ReadInt32();
                 }
@@ -281,10 +281,10 @@ namespace HotMsg
         public	override void Decode(CodedInputStream reader)
         {
             this.result = false;
-            uint num;
-            while ((num = reader.ReadTag()) != 0u)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0u)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8u:
                         this.result = reader.ReadBool();
@@ -342,10 +342,10 @@ namespace HotMsg
         public	override void Decode(CodedInputStream reader)
         {
             this.breakTasks.Clear();
-            uint num;
-            while ((num = reader.ReadTag()) != 0u)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0u)
             {
-                if (num == 10u)
+                if (tag == 10u)
                 {
                     DHeroBreakTaskInfo item = null;
                     reader.ReadMessage(delegate(CodedInputStream msgr)
@@ -404,10 +404,10 @@ namespace HotMsg
         {
             this.targetId = 0;
             this.useIds.Clear();
-            uint num;
-            while ((num = reader.ReadTag()) != 0u)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0u)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8u:
                         this.targetId = reader.ReadInt32();
@@ -508,10 +508,10 @@ namespace HotMsg
         public	override void Decode(CodedInputStream reader)
         {
             this.result = false;
-            uint num;
-            while ((num = reader.ReadTag()) != 0u)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0u)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8u:
                         this.result = reader.ReadBool();
@@ -566,10 +566,10 @@ namespace HotMsg
         public	override void Decode(CodedInputStream reader)
         {
             this.heroSns.Clear();
-            uint num;
-            while ((num = reader.ReadTag()) != 0u)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0u)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8u:
                         reader.ReadRepeatedUnPacked(8u, delegate(CodedInputStream listr)
@@ -610,8 +610,8 @@ namespace HotMsg
 
         public	override void Decode(CodedInputStream reader)
         {
-            uint num;
-            while ((num = reader.ReadTag()) != 0u)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0u)
             {
                 reader.SkipLastField();
             }
@@ -649,10 +649,10 @@ namespace HotMsg
         public	override void Decode(CodedInputStream reader)
         {
             this.taskIds.Clear();
-            uint num;
-            while ((num = reader.ReadTag()) != 0u)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0u)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 16u:
                         reader.ReadRepeatedUnPacked(16u, delegate(CodedInputStream listr)
@@ -740,10 +740,10 @@ namespace HotMsg
         {
             this.teamId = 0;
             this.pvpBattleType = 0;
-            uint num;
-            while ((num = reader.ReadTag()) != 0u)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0u)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8u:
                         this.teamId = reader.ReadInt32();
@@ -1089,10 +1089,10 @@ namespace HotMsg
         {
             this.result = false;
             this.enermyHeros.Clear();
-            uint num;
-            while ((num = reader.ReadTag()) != 0u)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0u)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8u:
                         this.result = reader.ReadBool();
@@ -1206,10 +1206,10 @@ namespace HotMsg
         public	override void Decode(CodedInputStream reader)
         {
             this.pvpBattleType = 0;
-            uint num;
-            while ((num = reader.ReadTag()) != 0u)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0u)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8u:
                         this.pvpBattleType = reader.ReadInt32();
@@ -1280,10 +1280,10 @@ namespace HotMsg
         public	override void Decode(CodedInputStream reader)
         {
             this.result = false;
-            uint num;
-            while ((num = reader.ReadTag()) != 0u)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0u)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8u:
                         this.result = reader.ReadBool();
@@ -1432,10 +1432,10 @@ namespace HotMsg
         public	override void Decode(CodedInputStream reader)
         {
             this.result = false;
-            uint num;
-            while ((num = reader.ReadTag()) != 0u)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0u)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8u:
                         this.result = reader.ReadBool();
@@ -1497,10 +1497,10 @@ namespace HotMsg
         {
             this.pvpBattleType = 0;
             this.pvpBattleParam = 0L;
-            uint num;
-            while ((num = reader.ReadTag()) != 0u)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0u)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8u:
                         this.pvpBattleType = reader.ReadInt32();
@@ -1570,10 +1570,10 @@ namespace HotMsg
         public	override void Decode(CodedInputStream reader)
         {
             this.result = false;
-            uint num;
-            while ((num = reader.ReadTag()) != 0u)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0u)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8u:
                         this.result = reader.ReadBool();

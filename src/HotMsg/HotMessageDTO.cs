@@ -134,12 +134,12 @@ namespace HotMsg
             this.exp = 0;
             this.locked = false;
 
-            uint num;
+            uint tag;
 
             // ReadTag returns 0 at the end of the current message or stream, which ends the loop.
-            while ((num = reader.ReadTag()) != 0U)
+            while ((tag = reader.ReadTag()) != 0U)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8:
                         {
@@ -598,11 +598,11 @@ namespace HotMsg
             this.imageId = 0;
             this.heros.Clear();
 
-            uint num;
+            uint tag;
 
-            while ((num = reader.ReadTag()) != 0U)
+            while ((tag = reader.ReadTag()) != 0U)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 16:
                         {
@@ -1192,11 +1192,11 @@ namespace HotMsg
             // missing from the input.
             this.switchKey = "";
             this.switchValue = "";
-            uint num;
+            uint tag;
 
-            while ((num = reader.ReadTag()) != 0U)
+            while ((tag = reader.ReadTag()) != 0U)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 10:
                         {
@@ -1296,10 +1296,10 @@ namespace HotMsg
         {
             this.headSn = 0;
             this.effectSns.Clear();
-            uint num;
-            while ((num = reader.ReadTag()) != 0U)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0U)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8:
                         {
@@ -1361,11 +1361,11 @@ namespace HotMsg
         {
             this.adType = 0;
             this.useNum = 0;
-            uint num;
+            uint tag;
 
-            while ((num = reader.ReadTag()) != 0U)
+            while ((tag = reader.ReadTag()) != 0U)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8:
                         {
@@ -1413,11 +1413,11 @@ namespace HotMsg
             this.banType = 0;
             this.banTime = 0;
             this.banReason = "";
-            uint num;
+            uint tag;
 
-            while ((num = reader.ReadTag()) != 0U)
+            while ((tag = reader.ReadTag()) != 0U)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8:
                         {
@@ -1700,11 +1700,11 @@ namespace HotMsg
             this.level = 0;
             this.score = 0;
 
-            uint num;
+            uint tag;
 
-            while ((num = reader.ReadTag()) != 0U)
+            while ((tag = reader.ReadTag()) != 0U)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8:
                         {
@@ -1840,11 +1840,11 @@ namespace HotMsg
             this.rewards.Clear();
             this.consumes.Clear();
 
-            uint num;
+            uint tag;
 
-            while ((num = reader.ReadTag()) != 0U)
+            while ((tag = reader.ReadTag()) != 0U)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8:
                         {
@@ -1919,11 +1919,11 @@ namespace HotMsg
             this.typeId = 0;
             this.heroId = 0;
             this.summonSn = 0;
-            uint num;
+            uint tag;
 
-            while ((num = reader.ReadTag()) != 0U)
+            while ((tag = reader.ReadTag()) != 0U)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8:
                         {
@@ -1977,11 +1977,11 @@ namespace HotMsg
         {
             this.sn = 0;
             this.count = 0;
-            uint num;
+            uint tag;
 
-            while ((num = reader.ReadTag()) != 0U)
+            while ((tag = reader.ReadTag()) != 0U)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8:
                         {

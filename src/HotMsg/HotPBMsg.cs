@@ -331,11 +331,11 @@ namespace HotMsg
             this.heroRecord.Clear();
             this.takedBoxId.Clear();
             this.heroRecordCount.Clear();
-            uint num;
+            uint tag;
             // A tag of 0 means the end of this message's bytes, which ends the loop.
-            while ((num = reader.ReadTag()) != 0u)
+            while ((tag = reader.ReadTag()) != 0u)
             {
-                switch (num)
+                switch (tag)
                 {
                 case 10u:
                     reader.ReadMessage(delegate(CodedInputStream msgr)
@@ -938,10 +938,10 @@ namespace HotMsg
             this.levelId = 0;
             this.activitySN = 0;
             this.roundInfo.Clear();
-            uint num;
-            while ((num = reader.ReadTag()) != 0u)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0u)
             {
-                switch (num)
+                switch (tag)
                 {
                 case 8u:
                     this.levelId = reader.ReadInt32();
@@ -1041,10 +1041,10 @@ namespace HotMsg
         {
             this.levelId = 0;
             this.point = 0;
-            uint num;
-            while ((num = reader.ReadTag()) != 0u)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0u)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8u:
                         this.levelId = reader.ReadInt32();
@@ -1137,10 +1137,10 @@ namespace HotMsg
             this.rankMin = 0;
             this.dropId = 0;
             this.specialStage = 0;
-            uint num;
-            while ((num = reader.ReadTag()) != 0u)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0u)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8u:
                         this.sn = reader.ReadInt32();
@@ -1217,10 +1217,10 @@ namespace HotMsg
         public override void Decode(CodedInputStream reader)
         {
             this.infos.Clear();
-            uint num;
-            while ((num = reader.ReadTag()) != 0u)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0u)
             {
-                if (num == 10u)
+                if (tag == 10u)
                 {
                     DActivityBarrierInfo val = null;
                     reader.ReadMessage(delegate(CodedInputStream msgr)
@@ -1278,10 +1278,10 @@ namespace HotMsg
         public override void Decode(CodedInputStream reader)
         {
             this.barrierInfos = null;
-            uint num;
-            while ((num = reader.ReadTag()) != 0u)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0u)
             {
-                if (num == 10u)
+                if (tag == 10u)
                 {
                     reader.ReadMessage(delegate(CodedInputStream msgr)
                     {
@@ -1324,10 +1324,10 @@ namespace HotMsg
         public override void Decode(CodedInputStream reader)
         {
             this.activitySN = 0;
-            uint num;
-            while ((num = reader.ReadTag()) != 0u)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0u)
             {
-                if (num == 8u)
+                if (tag == 8u)
                 {
                     this.activitySN = reader.ReadInt32();
                 }
@@ -1366,10 +1366,10 @@ namespace HotMsg
         public override void Decode(CodedInputStream reader)
         {
             this.activitySN = 0;
-            uint num;
-            while ((num = reader.ReadTag()) != 0u)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0u)
             {
-                if (num == 8u)
+                if (tag == 8u)
                 {
                     this.activitySN = reader.ReadInt32();
                 }
@@ -1454,10 +1454,10 @@ namespace HotMsg
         {
             this.result = false;
             this.activitySN = 0;
-            uint num;
-            while ((num = reader.ReadTag()) != 0u)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0u)
             {
-                switch (num)
+                switch (tag)
                 {
                 case 8u:
                     this.result = reader.ReadBool();
@@ -1562,10 +1562,10 @@ namespace HotMsg
             this.activitySN = 0;
             this.difficultType = 0;
             this.levelSN = 0;
-            uint num;
-            while ((num = reader.ReadTag()) != 0u)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0u)
             {
-                switch (num)
+                switch (tag)
                 {
                 case 8u:
                     this.teamId = reader.ReadInt32();

@@ -157,10 +157,10 @@ public class DBattleQuestInfo : MessageBase
         roundInfo.Clear();
         zhufuSkills.Clear();
         zhufuSkillLevels.Clear();
-        uint num;
-        while ((num = reader.ReadTag()) != 0)
+        uint tag;
+        while ((tag = reader.ReadTag()) != 0)
         {
-            switch (num)
+            switch (tag)
             {
                 case 8:
                     levelId = reader.ReadInt32();
@@ -316,10 +316,10 @@ public class DBattleInfiniteTowerInfo : MessageBase
     {
         levelId = 0;
         roundInfo.Clear();
-        uint num;
-        while ((num = reader.ReadTag()) != 0)
+        uint tag;
+        while ((tag = reader.ReadTag()) != 0)
         {
-            switch (num)
+            switch (tag)
             {
                 case 8:
                     levelId = reader.ReadInt32();
@@ -853,10 +853,10 @@ public class SCBattleValidateResult : MessageBase
         hpRemains.Clear();
         battleLog.Clear();
         breakTasks.Clear();
-        uint num;
-        while ((num = reader.ReadTag()) != 0)
+        uint tag;
+        while ((tag = reader.ReadTag()) != 0)
         {
-            switch (num)
+            switch (tag)
             {
                 case 8:
                     result = reader.ReadBool();
@@ -1020,10 +1020,10 @@ public class DBattleDeadMonster : MessageBase
     public override void Decode(CodedInputStream reader)
     {
         sn = 0;
-        uint num;
-        while ((num = reader.ReadTag()) != 0)
+        uint tag;
+        while ((tag = reader.ReadTag()) != 0)
         {
-            switch (num)
+            switch (tag)
             {
                 case 8:
                     sn = reader.ReadInt32();
@@ -1080,10 +1080,10 @@ public class DBattleEnemyHero : MessageBase
     public override void Decode(CodedInputStream reader)
     {
         pos = 0;
-        uint num;
-        while ((num = reader.ReadTag()) != 0)
+        uint tag;
+        while ((tag = reader.ReadTag()) != 0)
         {
-            switch (num)
+            switch (tag)
             {
                 case 8:
                     pos = reader.ReadInt32();
@@ -1156,10 +1156,10 @@ public class CSBattleLogMsg : MessageBase
         battleType = 0;
         token = "";
         battleLog = "";
-        uint num;
-        while ((num = reader.ReadTag()) != 0)
+        uint tag;
+        while ((tag = reader.ReadTag()) != 0)
         {
-            switch (num)
+            switch (tag)
             {
                 case 8:
                     battleType = reader.ReadInt32();
@@ -1281,10 +1281,10 @@ public class CSBattleReport : MessageBase
         token = "";
         battleLog = "";
         levelId = 0;
-        uint num;
-        while ((num = reader.ReadTag()) != 0)
+        uint tag;
+        while ((tag = reader.ReadTag()) != 0)
         {
-            switch (num)
+            switch (tag)
             {
                 case 8:
                     reportType = reader.ReadInt32();

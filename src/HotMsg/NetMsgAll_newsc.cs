@@ -194,11 +194,11 @@ namespace HotMsg
         public override void Decode(Google.Protobuf.CodedInputStream reader)
         {
             result = default(bool);
-            uint num;
+            uint tag;
             // A tag of 0 marks the end of the current message or submessage, which stops the loop.
-            while ((num = reader.ReadTag()) != default(uint))
+            while ((tag = reader.ReadTag()) != default(uint))
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8:
                         {
@@ -308,10 +308,10 @@ namespace HotMsg
         {
             teamId = default(int);
             levelId = default(int);
-            uint num;
-            while ((num = reader.ReadTag()) != default(uint))
+            uint tag;
+            while ((tag = reader.ReadTag()) != default(uint))
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8:
                         {
@@ -368,10 +368,10 @@ namespace HotMsg
         {
             teamId = default(int);
             pvpBattleType = default(int);
-            uint num;
-            while ((num = reader.ReadTag()) != default(uint))
+            uint tag;
+            while ((tag = reader.ReadTag()) != default(uint))
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8:
                         {
@@ -430,10 +430,10 @@ namespace HotMsg
         {
             teamId = default(int);
             leagueId = default(long);
-            uint num;
-            while ((num = reader.ReadTag()) != default(uint))
+            uint tag;
+            while ((tag = reader.ReadTag()) != default(uint))
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8:
                         {
@@ -476,10 +476,10 @@ namespace HotMsg
         public override void Decode(Google.Protobuf.CodedInputStream reader)
         {
             token = "";
-            uint num;
-            while ((num = reader.ReadTag()) != default(uint))
+            uint tag;
+            while ((tag = reader.ReadTag()) != default(uint))
             {
-                switch (num)
+                switch (tag)
                 {
                     case 10:
                         {
@@ -523,10 +523,10 @@ namespace HotMsg
         public override void Decode(Google.Protobuf.CodedInputStream reader)
         {
             result = default(bool);
-            uint num;
-            while ((num = reader.ReadTag()) != default(uint))
+            uint tag;
+            while ((tag = reader.ReadTag()) != default(uint))
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8:
                         {
@@ -579,10 +579,10 @@ namespace HotMsg
         {
             battleHero.Clear();
             battleItem.Clear();
-            uint num;
-            while ((num = reader.ReadTag()) != default(uint))
+            uint tag;
+            while ((tag = reader.ReadTag()) != default(uint))
             {
-                switch (num)
+                switch (tag)
                 {
                     case 10:
                         {
@@ -872,10 +872,10 @@ namespace HotMsg
             talentsList.Clear();
             comBreakTasks.Clear();
             assistSkills.Clear();
-            uint num;
-            while ((num = reader.ReadTag()) != default(uint))
+            uint tag;
+            while ((tag = reader.ReadTag()) != default(uint))
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8:
                         {
@@ -1052,10 +1052,10 @@ namespace HotMsg
         /// </summary>
         public override void Decode(Google.Protobuf.CodedInputStream reader)
         {
-            uint num;
-            while ((num = reader.ReadTag()) != default(uint))
+            uint tag;
+            while ((tag = reader.ReadTag()) != default(uint))
             {
-                switch (num)
+                switch (tag)
                 {
                     default:
                         {

@@ -120,10 +120,10 @@ namespace HotMsg
 			// Only result is reset; errorCode, activitySN, difficultType and dropInfo survive from
 			// a previous decode of the same instance.
 			result = false;
-			uint num;
-			while ((num = reader.ReadTag()) != 0u)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0u)
 			{
-				switch(num)
+				switch(tag)
 				{
 					case 8u:
 						result = reader.ReadBool();

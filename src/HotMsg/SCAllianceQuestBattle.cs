@@ -312,10 +312,10 @@ namespace HotMsg
 			// Only result is reset before decoding; optional fields and submessages keep their
 			// previous values when the message lacks them.
 			result = false;
-			uint num;
-			while ((num = reader.ReadTag()) != 0u)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0u)
 			{
-				switch(num)
+				switch(tag)
 				{
 					case 8u:
 						result = reader.ReadBool();

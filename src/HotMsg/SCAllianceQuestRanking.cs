@@ -176,10 +176,10 @@ namespace HotMsg
 			// from earlier decodes.
 			this.allianceRankings.Clear();
 			this.humanRankings.Clear();
-			uint num;
-			while ((num = reader.ReadTag()) != 0u)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0u)
 			{
-				switch (num)
+				switch (tag)
 				{
 				case 8u:
 					this.result = reader.ReadBool();

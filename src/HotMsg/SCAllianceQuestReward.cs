@@ -61,10 +61,10 @@ namespace HotMsg
 			// The list is cleared but activitySN is not reset, so stale values can remain after
 			// decoding into a reused instance.
 			rewards.Clear();
-			uint num;
-			while ((num = reader.ReadTag()) != 0u)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0u)
 			{
-				switch(num)
+				switch(tag)
 				{
 					case 8u:
 						activitySN = reader.ReadInt32();

@@ -266,10 +266,10 @@ namespace HotMsg
             result = null;
             teamId = 0;
             battleTeam = null;
-            uint num;
-            while ((num = reader.ReadTag()) != 0U)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0U)
             {
-                switch (num)
+                switch (tag)
                 {
                     default:
                         reader.SkipLastField();

@@ -112,11 +112,11 @@ namespace HotMsg
         {
             // ret is reset so a reused instance does not keep its last value when tag 8 is absent.
             ret = default(int);
-            uint num;
+            uint tag;
             // ReadTag returns 0 at the end of input, which ends the loop.
-            while ((num = reader.ReadTag()) != 0)
+            while ((tag = reader.ReadTag()) != 0)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8:
                     {

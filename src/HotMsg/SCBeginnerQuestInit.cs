@@ -49,12 +49,12 @@ namespace HotMsg
 			// Both fields are reset, so a missing finishTime reads as 0.
 			this.infos.Clear();
 			this.finishTime = 0L;
-			uint num;
-			while ((num = reader.ReadTag()) != 0U)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0U)
 			{
-				if (num != 10U)
+				if (tag != 10U)
 				{
-					if (num != 16U)
+					if (tag != 16U)
 					{
 						reader.SkipLastField();
 					}

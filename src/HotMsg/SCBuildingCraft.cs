@@ -78,10 +78,10 @@ namespace HotMsg
             itemCnt = 0;
             leftTime = 0;
             buildId = 0;
-            uint num;
-            while((num = reader.ReadTag()) != 0)
+            uint tag;
+            while((tag = reader.ReadTag()) != 0)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 10:
                         reader.ReadMessage(msgr =>

@@ -43,10 +43,10 @@ namespace HotMsg
       this.currencyId = 0;
       this.amount = 0L;
       this.remain = 0L;
-      uint num;
+      uint tag;
 
-      while ((num = reader.ReadTag()) != 0u)
-        switch (num)
+      while ((tag = reader.ReadTag()) != 0u)
+        switch (tag)
         {
           case 8:
             {

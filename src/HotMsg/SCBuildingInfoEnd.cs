@@ -27,10 +27,10 @@ namespace HotMsg
     public override void Decode(global::Google.Protobuf.CodedInputStream reader)
     {
       this.humanId = 0L;
-      uint num;
+      uint tag;
 
-      while ((num = reader.ReadTag()) != 0u)
-        if (num == 8u)
+      while ((tag = reader.ReadTag()) != 0u)
+        if (tag == 8u)
         {
           this.humanId = reader.ReadInt64();
         }

@@ -36,10 +36,10 @@ namespace HotMsg
       // The list is cleared first, so each decode replaces the whole queue rather than appending
       // to it.
       this.workers.Clear();
-      uint num;
+      uint tag;
 
-      while ((num = reader.ReadTag()) != 0u)
-        if (num == 10u)
+      while ((tag = reader.ReadTag()) != 0u)
+        if (tag == 10u)
         {
           var item = default(DBuildingWorker);
           reader.ReadMessage(delegate (global::Google.Protobuf.CodedInputStream msgr)

@@ -34,10 +34,10 @@ namespace HotMsg
             fromBuildingId = 0;
             toBuildingId = 0;
             success = false;
-            uint num;
-            while((num = reader.ReadTag()) != 0)
+            uint tag;
+            while((tag = reader.ReadTag()) != 0)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8:
                         fromBuildingId = reader.ReadInt32();

@@ -32,11 +32,11 @@ namespace HotMsg
         {
             // Cleared first so that a reused instance never keeps workers from an earlier decode.
             workers = null;
-            uint num;
+            uint tag;
             // ReadTag returns 0 at end of input, which ends the loop.
-            while((num = reader.ReadTag()) != 0)
+            while((tag = reader.ReadTag()) != 0)
             {
-                if(num == 10)
+                if(tag == 10)
                 {
                     reader.ReadMessage(msgr =>
                     {

@@ -75,10 +75,10 @@ namespace HotMsg
 			ResetactivityType();
 			// The grid list is cleared so repeated decodes do not append onto old grids.
 			grids.Clear();
-			uint num;
-			while ((num = reader.ReadTag()) != 0u)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0u)
 			{
-				switch(num)
+				switch(tag)
 				{
 					case 8u:
 						sn = reader.ReadInt32();

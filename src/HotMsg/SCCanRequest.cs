@@ -49,11 +49,11 @@ namespace HotMsg
         public override void Decode(CodedInputStream reader)
         {
             result = default(bool);
-            uint num;
+            uint tag;
             // ReadTag returns 0 at the end of this message's bytes, which ends the loop.
-            while ((num = reader.ReadTag()) != 0)
+            while ((tag = reader.ReadTag()) != 0)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8:
                         {

@@ -29,10 +29,10 @@ namespace HotMsg
             // Defaults apply for missing fields. A reply with no tag 16 reads as not successful.
             buildingId = 0;
             success = false;
-            uint num;
-            while((num = reader.ReadTag()) != 0)
+            uint tag;
+            while((tag = reader.ReadTag()) != 0)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8:
                         buildingId = reader.ReadInt32();

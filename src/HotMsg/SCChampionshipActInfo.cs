@@ -43,10 +43,10 @@ namespace HotMsg
       this.championShipSn = 0;
       this.beginTime = 0L;
       this.endTime = 0L;
-      uint num;
+      uint tag;
 
-      while ((num = reader.ReadTag()) != 0u)
-        switch (num)
+      while ((tag = reader.ReadTag()) != 0u)
+        switch (tag)
         {
           case 8:
             {

@@ -100,10 +100,10 @@ namespace HotMsg
     {
       this.gameActivitySn = 0;
       this.players.Clear();
-      uint num;
+      uint tag;
 
-      while ((num = reader.ReadTag()) != 0u)
-        switch (num)
+      while ((tag = reader.ReadTag()) != 0u)
+        switch (tag)
         {
           case 8:
             {

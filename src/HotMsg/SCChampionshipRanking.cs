@@ -54,10 +54,10 @@ namespace HotMsg
     public override void Decode(global::Google.Protobuf.CodedInputStream reader)
     {
       this.rankings.Clear();
-      uint num;
+      uint tag;
 
-      while ((num = reader.ReadTag()) != 0u)
-        switch (num)
+      while ((tag = reader.ReadTag()) != 0u)
+        switch (tag)
         {
           case 10:
             {

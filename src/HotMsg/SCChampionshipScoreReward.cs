@@ -57,10 +57,10 @@ namespace HotMsg
       this.boxId = 0;
       this.result = false;
       this.code = 0;
-      uint num;
+      uint tag;
 
-      while ((num = reader.ReadTag()) != 0u)
-        switch (num)
+      while ((tag = reader.ReadTag()) != 0u)
+        switch (tag)
         {
           case 8:
             {

@@ -36,10 +36,10 @@ namespace HotMsg
             currExp = default(int);
 
 
-            uint num;
-            while ((num = reader.ReadTag())!= 0)
+            uint tag;
+            while ((tag = reader.ReadTag())!= 0)
             {
-                switch(num)
+                switch(tag)
                 {
                     default:
                         reader.SkipLastField();

@@ -66,12 +66,12 @@ namespace HotMsg
 		{
 			// errorCode keeps its previous value when absent from the message.
 			this.result = false;
-			uint num;
-			while ((num = reader.ReadTag()) != 0U)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0U)
 			{
-				if (num != 8U)
+				if (tag != 8U)
 				{
-					if (num != 16U)
+					if (tag != 16U)
 					{
 						reader.SkipLastField();
 					}

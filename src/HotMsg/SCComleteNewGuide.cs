@@ -43,9 +43,9 @@ namespace HotMsg {
         public override void Decode(CodedInputStream reader) {
             //result
             result = default(bool);
-            uint num;
-            while ((num = reader.ReadTag()) != 0) {
-                switch(num) {
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0) {
+                switch(tag) {
                     case 8: {
                         result = reader.ReadBool();
                         break;

@@ -30,10 +30,10 @@ namespace HotMsg
     {
       // building is set to null first, so it stays null only when field 1 is absent from the data.
       this.building = null;
-      uint num;
+      uint tag;
 
-      while ((num = reader.ReadTag()) != 0u)
-        if (num == 10u)
+      while ((tag = reader.ReadTag()) != 0u)
+        if (tag == 10u)
         {
           reader.ReadMessage(delegate (global::Google.Protobuf.CodedInputStream msgr)
             {

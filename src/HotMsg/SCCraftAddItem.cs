@@ -71,10 +71,10 @@ namespace HotMsg
             buildingId = 0;
             itemId = 0;
             itemCount = 0;
-            uint num;
-            while((num = reader.ReadTag()) != 0)
+            uint tag;
+            while((tag = reader.ReadTag()) != 0)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8:
                         buildingId = reader.ReadInt32();

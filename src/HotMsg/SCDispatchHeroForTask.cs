@@ -32,10 +32,10 @@ namespace HotMsg
             // Cleared so a reply without tag 18 leaves taskInfo null, not a leftover object.
             taskInfo = null;
 
-            uint num;
-            while ((num = reader.ReadTag())!= 0)
+            uint tag;
+            while ((tag = reader.ReadTag())!= 0)
             {
-                switch(num)
+                switch(tag)
                 {
                     default:
                         reader.SkipLastField();

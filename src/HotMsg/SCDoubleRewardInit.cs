@@ -25,9 +25,9 @@ namespace HotMsg {
         public override void Decode(CodedInputStream reader) {
             //sns
             sns.Clear();
-            uint num;
-            while ((num = reader.ReadTag()) != 0) {
-                switch(num) {
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0) {
+                switch(tag) {
                     // Tag 8 is the unpacked varint form of field 1; it is accepted alongside
                     // packed tag 10.
                     case 8: {

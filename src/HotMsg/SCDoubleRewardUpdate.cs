@@ -26,9 +26,9 @@ namespace HotMsg {
         public override void Decode(CodedInputStream reader) {
             //sns
             sns.Clear();
-            uint num;
-            while ((num = reader.ReadTag()) != 0) {
-                switch(num) {
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0) {
+                switch(tag) {
                     // Unpacked (8) and packed (10) forms of field 1 both append to sns in arrival
                     // order.
                     case 8: {

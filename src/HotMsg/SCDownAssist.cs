@@ -65,10 +65,10 @@ namespace HotMsg
             resultCode = default(int);
             __pbn__heroId = default(int);
             ResetheroId();
-            uint num;
-            while ((num = reader.ReadTag()) != 0)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8:
                     {

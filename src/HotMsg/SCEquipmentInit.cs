@@ -28,9 +28,9 @@ namespace HotMsg {
         public override void Decode(CodedInputStream reader) {
             //equipments
             equipments.Clear();
-            uint num;
-            while ((num = reader.ReadTag()) != 0) {
-                switch(num) {
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0) {
+                switch(tag) {
                     case 10: {
                         DEquipment o = default(DEquipment);
                         // A new DEquipment is created for every entry, so entries never share an

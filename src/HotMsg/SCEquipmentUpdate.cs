@@ -50,9 +50,9 @@ namespace HotMsg {
 
             //del
             del.Clear();
-            uint num;
-            while ((num = reader.ReadTag()) != 0) {
-                switch(num) {
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0) {
+                switch(tag) {
                     case 10: {
                         DEquipment o = default(DEquipment);
                         reader.ReadMessage(msgr => { o = new DEquipment(); o.Decode(msgr); });

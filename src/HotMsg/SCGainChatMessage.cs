@@ -71,10 +71,10 @@ namespace HotMsg
             // Only chatMessage is cleared. chatRoom and ret keep earlier values unless their tags
             // arrive.
             chatMessage.Clear();
-            uint num;
-            while ((num = reader.ReadTag()) != 0)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 10:
                         {

@@ -133,19 +133,19 @@ namespace HotMsg
 			// on reuse.
 			this.result = false;
 			this.activitySN = 0;
-			uint num;
-			while ((num = reader.ReadTag()) != 0u)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0u)
 			{
-				if (num <= 24u)
+				if (tag <= 24u)
 				{
-					if (num != 8u)
+					if (tag != 8u)
 					{
-						if (num == 16u)
+						if (tag == 16u)
 						{
 							this.errorCode = reader.ReadInt32();
 							continue;
 						}
-						if (num == 24u)
+						if (tag == 24u)
 						{
 							this.join = reader.ReadBool();
 							continue;
@@ -157,9 +157,9 @@ namespace HotMsg
 						continue;
 					}
 				}
-				else if (num != 32u)
+				else if (tag != 32u)
 				{
-					if (num == 40u)
+					if (tag == 40u)
 					{
 						this.activitySN = reader.ReadInt32();
 						continue;

@@ -68,10 +68,10 @@ namespace HotMsg
             rewardIds.Clear();
             assistHeros.Clear();
             energe = default(int);
-            uint num;
-            while ((num = reader.ReadTag()) != 0)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0)
             {
-                switch(num)
+                switch(tag)
                 {
                     case 8:
                     {

@@ -173,10 +173,10 @@ namespace HotMsg
             rewardIds.Clear();
             assistHeroAdd.Clear();
             assistHeroDel.Clear();
-            uint num;
-            while ((num = reader.ReadTag()) != 0)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0)
             {
-                switch(num)
+                switch(tag)
                 {
                     case 8:
                     {

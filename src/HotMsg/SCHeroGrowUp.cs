@@ -115,10 +115,10 @@ namespace HotMsg
             // values when their tags are absent.
             result = default(bool);
 
-            uint num;
-            while ((num = reader.ReadTag())!= 0)
+            uint tag;
+            while ((tag = reader.ReadTag())!= 0)
             {
-                switch(num)
+                switch(tag)
                 {
                     default:
                         reader.SkipLastField();

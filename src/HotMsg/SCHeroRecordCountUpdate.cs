@@ -73,12 +73,12 @@ namespace HotMsg
 			// The list is cleared first so a reused instance does not add records after the old
 			// ones.
 			this.heroRecordCount.Clear();
-			uint num;
-			while ((num = reader.ReadTag()) != 0u)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0u)
 			{
-				if (num != 8u)
+				if (tag != 8u)
 				{
-					if (num != 18u)
+					if (tag != 18u)
 					{
 						reader.SkipLastField();
 					}

@@ -362,10 +362,10 @@ namespace HotMsg
             // Only result is reset. Optional scalars and nested messages keep their earlier values
             // when their tags are absent.
             result = default(bool);
-            uint num;
-            while ((num = reader.ReadTag()) != 0)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8:
                     {

@@ -81,10 +81,10 @@ namespace HotMsg
             __pbn__errorCode = default(int);
             ResetisOpen();
             bossInfo = null;
-            uint num;
-            while ((num = reader.ReadTag()) != 0)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8:
                         {

@@ -118,10 +118,10 @@ namespace HotMsg
             // entries.
             players.Clear();
             harpoonNumConfig.Clear();
-            uint num;
-            while ((num = reader.ReadTag()) != 0)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8:
                         {

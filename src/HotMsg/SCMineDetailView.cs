@@ -87,14 +87,14 @@ namespace HotMsg
 		public override void Decode(CodedInputStream reader)
 		{
 			this.result = false;
-			uint num;
-			while ((num = reader.ReadTag()) != 0U)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0U)
 			{
-				if (num != 8U)
+				if (tag != 8U)
 				{
-					if (num != 16U)
+					if (tag != 16U)
 					{
-						if (num != 26U)
+						if (tag != 26U)
 						{
 							reader.SkipLastField();
 						}

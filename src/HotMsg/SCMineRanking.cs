@@ -122,14 +122,14 @@ namespace HotMsg
 		public override void Decode(CodedInputStream reader)
 		{
 			this.rankings.Clear();
-			uint num;
-			while ((num = reader.ReadTag()) != 0U)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0U)
 			{
-				if (num != 8U)
+				if (tag != 8U)
 				{
-					if (num != 18U)
+					if (tag != 18U)
 					{
-						if (num != 24U)
+						if (tag != 24U)
 						{
 							reader.SkipLastField();
 						}

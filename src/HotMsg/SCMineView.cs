@@ -92,14 +92,14 @@ namespace HotMsg
 			// Only result is reset here. errorCode and opponentInfo keep their old values when a
 			// reused instance reads a message that lacks them.
 			this.result = false;
-			uint num;
-			while ((num = reader.ReadTag()) != 0U)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0U)
 			{
-				if (num != 8U)
+				if (tag != 8U)
 				{
-					if (num != 16U)
+					if (tag != 16U)
 					{
-						if (num != 26U)
+						if (tag != 26U)
 						{
 							// Unknown tags are skipped, so newer senders can add fields without
 							// breaking this reader.

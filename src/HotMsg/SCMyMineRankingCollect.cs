@@ -60,10 +60,10 @@ namespace HotMsg
 		/// </summary>
 		public override void Decode(CodedInputStream reader)
 		{
-			uint num;
-			while ((num = reader.ReadTag()) != 0U)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0U)
 			{
-				if (num != 8U)
+				if (tag != 8U)
 				{
 					reader.SkipLastField();
 				}

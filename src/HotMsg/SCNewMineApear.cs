@@ -42,12 +42,12 @@ namespace HotMsg
 		{
 			this.mineId = 0L;
 			this.mineSn = 0;
-			uint num;
-			while ((num = reader.ReadTag()) != 0U)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0U)
 			{
-				if (num != 8U)
+				if (tag != 8U)
 				{
-					if (num != 16U)
+					if (tag != 16U)
 					{
 						reader.SkipLastField();
 					}

@@ -39,9 +39,9 @@ namespace HotMsg {
 
             //results
             results.Clear();
-            uint num;
-            while ((num = reader.ReadTag()) != 0) {
-                switch(num) {
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0) {
+                switch(tag) {
                     case 10: {
                         DStageLevelBattle o = default(DStageLevelBattle);
                         // Each nested message is decoded into a new instance before it is

@@ -371,26 +371,26 @@ namespace HotMsg
 			// result is reset because a missing field 1 must read as false. The other fields keep
 			// earlier values when this instance is reused.
 			this.result = false;
-			uint num;
-			while ((num = reader.ReadTag()) != 0u)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0u)
 			{
 				// The nested ranges only split tag lookup into groups. Any tag that is not matched
 				// falls through to SkipLastField, so unknown fields are ignored.
-				if (num <= 42u)
+				if (tag <= 42u)
 				{
-					if (num != 8u)
+					if (tag != 8u)
 					{
-						if (num == 16u)
+						if (tag == 16u)
 						{
 							this.errorCode = reader.ReadInt32();
 							continue;
 						}
-						if (num == 26u)
+						if (tag == 26u)
 						{
 							this.battleToken = reader.ReadString();
 							continue;
 						}
-						if (num == 42u)
+						if (tag == 42u)
 						{
 							reader.ReadMessage(delegate(CodedInputStream msgr)
 							{
@@ -408,19 +408,19 @@ namespace HotMsg
 						continue;
 					}
 				}
-				else if (num <= 64u)
+				else if (tag <= 64u)
 				{
-					if (num == 48u)
+					if (tag == 48u)
 					{
 						this.seed = reader.ReadInt32();
 						continue;
 					}
-					if (num == 56u)
+					if (tag == 56u)
 					{
 						this.serverSeed = reader.ReadInt32();
 						continue;
 					}
-					if (num == 64u)
+					if (tag == 64u)
 					{
 						this.teamId = reader.ReadInt32();
 						continue;
@@ -428,7 +428,7 @@ namespace HotMsg
 				}
 				else
 				{
-					if (num == 74u)
+					if (tag == 74u)
 					{
 						reader.ReadMessage(delegate(CodedInputStream msgr)
 						{
@@ -437,27 +437,27 @@ namespace HotMsg
 						});
 						continue;
 					}
-					if (num == 80u)
+					if (tag == 80u)
 					{
 						this.battleLogPush = reader.ReadBool();
 						continue;
 					}
-					if (num == 88u)
+					if (tag == 88u)
 					{
 						this.hasFamily = reader.ReadBool();
 						continue;
 					}
-					if (num == 96u)
+					if (tag == 96u)
 					{
 						this.difficulty = reader.ReadInt32();
 						continue;
 					}
-					if (num == 105u)
+					if (tag == 105u)
 					{
 						this.enemySkillRate = reader.ReadDouble();
 						continue;
 					}
-					if (num == 112u)
+					if (tag == 112u)
 					{
 						this.ident = reader.ReadInt32();
 						continue;

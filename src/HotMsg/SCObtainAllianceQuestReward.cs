@@ -62,10 +62,10 @@ namespace HotMsg
 			// Only result is reset; errorCode and dropInfo keep earlier values when a reused
 			// instance decodes a message lacking them.
 			result = false;
-			uint num;
-			while ((num = reader.ReadTag()) != 0u)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0u)
 			{
-				switch(num)
+				switch(tag)
 				{
 					case 8u:
 						result = reader.ReadBool();

@@ -79,10 +79,10 @@ namespace HotMsg {
         public override void Decode(CodedInputStream reader) {
             //result
             result = default(bool);
-            uint num;
+            uint tag;
             // ReadTag returns 0 at the end of the stream, which ends the loop.
-            while ((num = reader.ReadTag()) != 0) {
-                switch(num) {
+            while ((tag = reader.ReadTag()) != 0) {
+                switch(tag) {
                     case 8: {
                         result = reader.ReadBool();
                         break;

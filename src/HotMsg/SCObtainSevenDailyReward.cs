@@ -84,14 +84,14 @@ namespace HotMsg
 		{
 			// dropInfo and errorCode are not reset, so a reused instance can show a previous drop.
 			this.result = false;
-			uint num;
-			while ((num = reader.ReadTag()) != 0U)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0U)
 			{
-				if (num != 8U)
+				if (tag != 8U)
 				{
-					if (num != 16U)
+					if (tag != 16U)
 					{
-						if (num != 26U)
+						if (tag != 26U)
 						{
 							reader.SkipLastField();
 						}

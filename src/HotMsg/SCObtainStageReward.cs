@@ -78,10 +78,10 @@ namespace HotMsg
         public override void Decode(CodedInputStream reader)
         {
             resultCode = default(int);
-            uint num;
-            while ((num = reader.ReadTag()) != 0)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8:
                     {

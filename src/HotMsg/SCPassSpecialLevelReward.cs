@@ -169,21 +169,21 @@ namespace HotMsg
 			// Only result is reset. errorCode, activitySN and the other fields keep stale values
 			// if this object is decoded more than once.
 			this.result = false;
-			uint num;
-			while ((num = reader.ReadTag()) != 0u)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0u)
 			{
 				// Tags 8 to 24 are checked first, 32 and 40 next, and everything else is checked
 				// against 50. Unmatched tags are skipped.
-				if (num <= 24u)
+				if (tag <= 24u)
 				{
-					if (num != 8u)
+					if (tag != 8u)
 					{
-						if (num == 16u)
+						if (tag == 16u)
 						{
 							this.errorCode = reader.ReadInt32();
 							continue;
 						}
-						if (num == 24u)
+						if (tag == 24u)
 						{
 							this.activitySN = reader.ReadInt32();
 							continue;
@@ -195,14 +195,14 @@ namespace HotMsg
 						continue;
 					}
 				}
-				else if (num <= 40u)
+				else if (tag <= 40u)
 				{
-					if (num == 32u)
+					if (tag == 32u)
 					{
 						this.difficultType = reader.ReadInt32();
 						continue;
 					}
-					if (num == 40u)
+					if (tag == 40u)
 					{
 						this.specialLevel = reader.ReadInt32();
 						continue;
@@ -210,7 +210,7 @@ namespace HotMsg
 				}
 				else
 				{
-					if (num == 50u)
+					if (tag == 50u)
 					{
 						reader.ReadMessage(delegate(CodedInputStream msgr)
 						{

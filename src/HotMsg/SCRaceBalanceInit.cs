@@ -93,10 +93,10 @@ namespace HotMsg
             // use.
             raceBalance = null;
             nextSn = 0;
-            uint num;
-            while ((num = reader.ReadTag()) != 0u)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0u)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8u:
                         {

@@ -61,10 +61,10 @@ namespace HotMsg
             // The log list is cleared so a reused object holds only this message's entries.
             // defenseRatio keeps its previous value unless field 1 arrives.
             battleLog.Clear();
-            uint num;
-            while ((num = reader.ReadTag()) != 0u)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0u)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8u:
                         {

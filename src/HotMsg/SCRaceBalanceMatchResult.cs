@@ -41,10 +41,10 @@ namespace HotMsg
             // Only ret is reset. opponentInfo keeps its earlier value when field 2 is absent, so a
             // reused object may show a previous opponent.
             ret = 0;
-            uint num;
-            while ((num = reader.ReadTag()) != 0u)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0u)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8u:
                         {

@@ -24,10 +24,10 @@ namespace HotMsg
         {
             // ret defaults to 0 when field 1 is missing. Unknown tags are skipped.
             ret = 0;
-            uint num;
-            while ((num = reader.ReadTag()) != 0u)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0u)
             {
-                if (num == 8u)
+                if (tag == 8u)
                 {
                     ret = reader.ReadInt32();
                 }

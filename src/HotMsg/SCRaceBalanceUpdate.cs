@@ -32,10 +32,10 @@ namespace HotMsg
             // raceBalance is cleared first, so a message without field 1 decodes with raceBalance
             // set to null.
             raceBalance = null;
-            uint num;
-            while ((num = reader.ReadTag()) != 0u)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0u)
             {
-                if (num == 10u)
+                if (tag == 10u)
                 {
                     reader.ReadMessage(delegate (CodedInputStream msgr)
                     {

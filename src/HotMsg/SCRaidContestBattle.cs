@@ -471,10 +471,10 @@ namespace HotMsg
 			// earlier values on a reused instance.
 			result = false;
 			enermyHeros.Clear();
-			uint num;
-			while ((num = reader.ReadTag()) != 0)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0)
 			{
-				switch (num)
+				switch (tag)
 				{
 				case 8:
 					result = reader.ReadBool();

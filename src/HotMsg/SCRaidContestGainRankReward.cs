@@ -106,10 +106,10 @@ namespace HotMsg
             // Only ret is cleared before decoding. dropInfo, score and rankRatio keep whatever
             // they held before unless the stream carries their tags.
             ret = 0;
-            uint num;
-            while ((num = reader.ReadTag()) != 0u)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0u)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8u:
                         {

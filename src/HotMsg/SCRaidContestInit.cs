@@ -94,10 +94,10 @@ namespace HotMsg
 			// default DRaidContest is created instead.
 			raidContest = null;
 			nextSn = 0;
-			uint num;
-			while ((num = reader.ReadTag()) != 0)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0)
 			{
-				switch (num)
+				switch (tag)
 				{
 				case 8:
 					sn = reader.ReadInt32();

@@ -69,10 +69,10 @@ namespace HotMsg
 			// The list is cleared but defenseRatio is not, so a reused instance keeps the old
 			// ratio when field 1 is absent.
 			battleLog.Clear();
-			uint num;
-			while ((num = reader.ReadTag()) != 0)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0)
 			{
-				switch (num)
+				switch (tag)
 				{
 				case 8:
 					defenseRatio = reader.ReadInt32();

@@ -46,10 +46,10 @@ namespace HotMsg
 			// opponentInfo is not cleared, so a reused instance keeps the old opponent when field
 			// 2 is absent.
 			ret = 0;
-			uint num;
-			while ((num = reader.ReadTag()) != 0)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0)
 			{
-				switch (num)
+				switch (tag)
 				{
 				case 8:
 					ret = reader.ReadInt32();

@@ -87,10 +87,10 @@ namespace HotMsg
             // append to the previous list, while myRank and rankRatio keep old values until they
             // are overwritten.
             rankings.Clear();
-            uint num;
-            while ((num = reader.ReadTag()) != 0u)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0u)
             {
-                switch (num)
+                switch (tag)
                 {
                 case 10u:
                     {

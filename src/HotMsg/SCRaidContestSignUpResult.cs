@@ -28,11 +28,11 @@ namespace HotMsg
         public override void Decode(CodedInputStream reader)
         { 
 			ret = 0;
-			uint num;
-			while ((num = reader.ReadTag()) != 0)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0)
 			{
 				// Only tag 8 is read, and a repeated tag 8 overwrites the earlier value.
-				if (num != 8)
+				if (tag != 8)
 				{
 					reader.SkipLastField();
 				}

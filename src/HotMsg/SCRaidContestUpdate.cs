@@ -35,10 +35,10 @@ namespace HotMsg
         public override void Decode(CodedInputStream reader)
         { 
 			raidContest = null;
-			uint num;
-			while ((num = reader.ReadTag()) != 0)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0)
 			{
-				if (num != 10)
+				if (tag != 10)
 				{
 					reader.SkipLastField();
 				}

@@ -34,10 +34,10 @@ namespace HotMsg
         {
             // The list is cleared so decoding into a reused instance starts empty.
             leagueInfos.Clear();
-            uint num;
-            while ((num = reader.ReadTag()) != 0)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 10:
                         {

@@ -66,10 +66,10 @@ namespace HotMsg
             // their tag is absent.
             result = default(bool);
 
-            uint num;
-            while ((num = reader.ReadTag())!= 0)
+            uint tag;
+            while ((tag = reader.ReadTag())!= 0)
             {
-                switch(num)
+                switch(tag)
                 {
                     default:
                         // Unknown tags are skipped so newer senders can add fields without

@@ -30,10 +30,10 @@ namespace HotMsg
 		public override void Decode(CodedInputStream reader)
 		{
 			memberScore.Clear();
-			uint num;
-			while ((num = reader.ReadTag()) != 0u)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0u)
 			{
-				if (num == 10u)
+				if (tag == 10u)
 				{
 					// An empty submessage still yields a fresh DMemberScore, so decoded entries
 					// are never null.

@@ -135,10 +135,10 @@ namespace HotMsg
             has__pbn__pos = false;
             __pbn__heroId = default(int);
             has__pbn__heroId = false;
-            uint num;
-            while ((num = reader.ReadTag()) != 0)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8:
                     {

@@ -42,10 +42,10 @@ namespace HotMsg
 		{
 			// The list is cleared first, so a reused instance does not append to old entries.
 			this.infos.Clear();
-			uint num;
-			while ((num = reader.ReadTag()) != 0U)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0U)
 			{
-				if (num != 10U)
+				if (tag != 10U)
 				{
 					reader.SkipLastField();
 				}

@@ -40,10 +40,10 @@ namespace HotMsg
 		{
 			// Cleared on each decode. mods holds only this message's entries.
 			this.mods.Clear();
-			uint num;
-			while ((num = reader.ReadTag()) != 0U)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0U)
 			{
-				if (num != 10U)
+				if (tag != 10U)
 				{
 					reader.SkipLastField();
 				}

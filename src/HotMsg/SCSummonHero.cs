@@ -72,16 +72,16 @@ namespace HotMsg
         }
         public override void Decode(CodedInputStream reader)
         {
-            uint num;
+            uint tag;
             // Every field is reset first, so decoding into a reused instance starts from defaults.
             this.result.Clear();
             this.freeSummonTime = 0L;
             this.specWeight = false;
             this.additionalSummonCnt.Clear();
             this.additionalSummonResult.Clear();
-            while ((num = reader.ReadTag()) != 0)
+            while ((tag = reader.ReadTag()) != 0)
             {
-                switch (num)
+                switch (tag)
                 {
                     default:
                         reader.SkipLastField();

@@ -49,14 +49,14 @@ namespace HotMsg
         }
         public override void Decode(CodedInputStream reader)
         {
-            uint num;
+            uint tag;
             // All fields are reset first, so a reused instance decodes from defaults.
             this.result.Clear();
             this.freeSummonTime = 0L;
             this.specWeight = false;
-            while ((num = reader.ReadTag()) != 0)
+            while ((tag = reader.ReadTag()) != 0)
             {
-                switch (num)
+                switch (tag)
                 {
                     default:
                         // Fields 4 and 5 of the older reply are skipped here, if a sender includes

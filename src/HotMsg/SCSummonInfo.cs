@@ -103,13 +103,13 @@ namespace HotMsg
         }
         public override void Decode(CodedInputStream reader)
         {
-            uint num;
+            uint tag;
             // Only the list is cleared; the two hero ids keep any earlier values when the incoming
             // bytes omit them, so decode into a fresh instance.
             this.summons.Clear();
-            while ((num = reader.ReadTag()) != 0)
+            while ((tag = reader.ReadTag()) != 0)
             {
-                switch (num)
+                switch (tag)
                 {
                     default:
                         // Unknown fields are skipped, so a newer sender's extra fields do not

@@ -100,13 +100,13 @@ namespace HotMsg
         }
         public override void Decode(CodedInputStream reader)
         {
-            uint num;
+            uint tag;
             // Only the list is cleared; monthHeroSn and yearHeroSn keep earlier values when the
             // input omits them, so decode into a fresh instance.
             this.summons.Clear();
-            while ((num = reader.ReadTag()) != 0)
+            while ((tag = reader.ReadTag()) != 0)
             {
-                switch (num)
+                switch (tag)
                 {
                     default:
                         // Unknown tags are skipped so newer senders can add fields.

@@ -103,10 +103,10 @@ namespace HotMsg
             // Only result is reset. The other fields keep earlier values when a reused instance
             // receives a message that lacks them.
             result = false;
-            uint num;
-            while ((num = reader.ReadTag()) != 0U)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0U)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8:
                         result = reader.ReadBool();

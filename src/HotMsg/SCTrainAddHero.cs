@@ -45,10 +45,10 @@ namespace HotMsg
             // earlier ids.
             buildingId = 0;
             heroIds.Clear();
-            uint num;
-            while((num = reader.ReadTag()) != 0)
+            uint tag;
+            while((tag = reader.ReadTag()) != 0)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8:
                         buildingId = reader.ReadInt32();

@@ -32,10 +32,10 @@ namespace HotMsg
     {
       this.buildingId = 0;
       this.success = false;
-      uint num;
+      uint tag;
 
-      while ((num = reader.ReadTag()) != 0u)
-        switch (num)
+      while ((tag = reader.ReadTag()) != 0u)
+        switch (tag)
         {
           case 8:
             {

@@ -71,12 +71,12 @@ namespace HotMsg
 		{
 			// errorCode is not reset, so check errorCodeSpecified only on a fresh instance.
 			this.result = false;
-			uint num;
-			while ((num = reader.ReadTag()) != 0U)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0U)
 			{
-				if (num != 8U)
+				if (tag != 8U)
 				{
-					if (num != 16U)
+					if (tag != 16U)
 					{
 						reader.SkipLastField();
 					}

@@ -39,13 +39,13 @@ namespace HotMsg
 			this.teamId = 0;
 			this.pvpBattleType = 0;
 			this.pvpBattleParam = 0;
-			uint num;
+			uint tag;
 			// Tag values are (field number << 3) | wire type, so 8, 16 and 24 are fields 1, 2 and
 			// 3 as varints. A tag of 0 ends the loop because ReadTag returns 0 at the end of the
 			// input.
-			while ((num = reader.ReadTag()) != 0U)
+			while ((tag = reader.ReadTag()) != 0U)
 			{
-				switch (num) {
+				switch (tag) {
 				default:
 					// Unknown tags are skipped, not rejected, so a newer sender can add fields
 					// without breaking this reader.
@@ -200,10 +200,10 @@ namespace HotMsg
 			// from an earlier Decode on the same instance when they are missing from the new
 			// input.
 			this.result = false;
-			uint num;
-			while ((num = reader.ReadTag()) != 0U)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0U)
 			{
-				switch (num) {
+				switch (tag) {
 				default:
 					reader.SkipLastField();
 					break;
@@ -305,10 +305,10 @@ namespace HotMsg
 			this.stageLevels.Clear();
 			this.chapterBoxRewards.Clear();
 			this.chapterInfos.Clear();
-			uint num;
-			while ((num = reader.ReadTag()) != 0U)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0U)
 			{
-				switch (num) {
+				switch (tag) {
 				default:
 					reader.SkipLastField();
 					break;
@@ -374,10 +374,10 @@ namespace HotMsg
 		{
 			this.chapterId = 0;
 			this.openTime = 0;
-			uint num;
-			while ((num = reader.ReadTag()) != 0U)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0U)
 			{
-				switch (num) {
+				switch (tag) {
 				default:
 					reader.SkipLastField();
 					break;
@@ -434,10 +434,10 @@ namespace HotMsg
 			// input has no field 3.
 			this.teamId = 0;
 			this.levelId = 0;
-			uint num;
-			while ((num = reader.ReadTag()) != 0U)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0U)
 			{
-				switch (num) {
+				switch (tag) {
 				default:
 					reader.SkipLastField();
 					break;
@@ -672,10 +672,10 @@ namespace HotMsg
 		public override void Decode(CodedInputStream reader)
 		{
 			this.result = false;
-			uint num;
-			while ((num = reader.ReadTag()) != 0U)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0U)
 			{
-				switch (num) {
+				switch (tag) {
 				default:
 					reader.SkipLastField();
 					break;
@@ -937,10 +937,10 @@ namespace HotMsg
 			// The counters are not reset, so only levelId and roundInfo are guaranteed fresh after
 			// a Decode into a reused instance.
 			this.roundInfo.Clear();
-			uint num;
-			while ((num = reader.ReadTag()) != 0U)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0U)
 			{
-				switch (num) {
+				switch (tag) {
 				default:
 					reader.SkipLastField();
 					break;
@@ -1040,10 +1040,10 @@ namespace HotMsg
 			// The monster list is cleared so that decoding into a reused round does not add to the
 			// monsters from the last decode.
 			this.monsters.Clear();
-			uint num;
-			while ((num = reader.ReadTag()) != 0U)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0U)
 			{
-				switch (num) {
+				switch (tag) {
 				default:
 					reader.SkipLastField();
 					break;
