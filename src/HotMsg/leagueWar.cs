@@ -15,18 +15,18 @@ namespace HotMsg
 		public List<DWarGrid> grids { get; set; } = new List<DWarGrid> ();
 		public override void Encode (CodedOutputStream writer)
 		{
-			for (int i1 = 0; i1 < grids.Count; i1++) 
+			for (int i = 0; i < grids.Count; i++) 
 			{
 				writer.WriteTag (10);
-				DWarGrid i2 = grids[i1];
+				DWarGrid grid = grids[i];
 				// A null entry still writes tag 10 with an empty body, and the receiver decodes it
 				// as a default DWarGrid rather than null. The list length round-trips, but nulls
 				// do not.
 				writer.WriteMessage ((msrw) => 
 				{
-					if (i2 != null) 
+					if (grid != null) 
 					{
-						i2.Encode (msrw);
+						grid.Encode (msrw);
 					}
 				});
 			}
@@ -47,13 +47,13 @@ namespace HotMsg
 					case 10:
 						// The element is created inside the callback and added only after
 						// ReadMessage returns, so a partly read body is never seen in the list.
-						DWarGrid i1 = null;
+						DWarGrid grid = null;
 						reader.ReadMessage ((msgr) => 
 						{
-							i1 = new DWarGrid ();
-							i1.Decode (msgr);
+							grid = new DWarGrid ();
+							grid.Decode (msgr);
 						});
-						grids.Add (i1);
+						grids.Add (grid);
 						break;
 					default:
 						// Unknown tags are skipped rather than rejected, so a newer peer can add
@@ -79,10 +79,10 @@ namespace HotMsg
 			writer.WriteTag (10);
 			writer.WriteRepeated ((listw) => 
 			{
-				for (int i1 = 0; i1 < humanId.Count; i1++) 
+				for (int i = 0; i < humanId.Count; i++) 
 				{
-					long i2 = humanId[i1];
-					listw.WriteInt64 (i2);
+					long id = humanId[i];
+					listw.WriteInt64 (id);
 				}
 			});
 		}
@@ -102,8 +102,8 @@ namespace HotMsg
 					case 8:
 						reader.ReadRepeatedUnPacked (8, (listr) => 
 						{
-							long i1 = listr.ReadInt64 ();
-							humanId.Add (i1);
+							long id = listr.ReadInt64 ();
+							humanId.Add (id);
 						});
 						break;
 					// Tag 10 is field 1 packed: one length prefix followed by back-to-back
@@ -112,8 +112,8 @@ namespace HotMsg
 					case 10:
 						reader.ReadRepeated ((listr) => 
 						{
-							long i1 = listr.ReadInt64 ();
-							humanId.Add (i1);
+							long id = listr.ReadInt64 ();
+							humanId.Add (id);
 						});
 						break;
 					default:
@@ -516,15 +516,15 @@ namespace HotMsg
 			writer.WriteInt64 (targetId);
 			// Heroes are written in list order as repeated field 2 (tag 18). The receiver's list
 			// order matches this order.
-			for (int i1 = 0; i1 < heros.Count; i1++) 
+			for (int i = 0; i < heros.Count; i++) 
 			{
 				writer.WriteTag (18);
-				DWarBattleHero i2 = heros[i1];
+				DWarBattleHero hero = heros[i];
 				writer.WriteMessage ((msrw) => 
 				{
-					if (i2 != null) 
+					if (hero != null) 
 					{
-						i2.Encode (msrw);
+						hero.Encode (msrw);
 					}
 				});
 			}
@@ -551,13 +551,13 @@ namespace HotMsg
 						targetId = reader.ReadInt64 ();
 						break;
 					case 18:
-						DWarBattleHero i1 = null;
+						DWarBattleHero hero = null;
 						reader.ReadMessage ((msgr) => 
 						{
-							i1 = new DWarBattleHero ();
-							i1.Decode (msgr);
+							hero = new DWarBattleHero ();
+							hero.Decode (msgr);
 						});
-						heros.Add (i1);
+						heros.Add (hero);
 						break;
 					case 24:
 						ident = reader.ReadInt32 ();
@@ -958,15 +958,15 @@ namespace HotMsg
 					dropInfo.Encode (msrw);
 				}
 			});
-			for (int i1 = 0; i1 < infos.Count; i1++) 
+			for (int i = 0; i < infos.Count; i++) 
 			{
 				writer.WriteTag (26);
-				DLeagueWarRewardInfo i2 = infos[i1];
+				DLeagueWarRewardInfo info = infos[i];
 				writer.WriteMessage ((msrw) => 
 				{
-					if (i2 != null) 
+					if (info != null) 
 					{
-						i2.Encode (msrw);
+						info.Encode (msrw);
 					}
 				});
 			}
@@ -994,13 +994,13 @@ namespace HotMsg
 						});
 						break;
 					case 26:
-						DLeagueWarRewardInfo i1 = null;
+						DLeagueWarRewardInfo info = null;
 						reader.ReadMessage ((msgr) => 
 						{
-							i1 = new DLeagueWarRewardInfo ();
-							i1.Decode (msgr);
+							info = new DLeagueWarRewardInfo ();
+							info.Decode (msgr);
 						});
-						infos.Add (i1);
+						infos.Add (info);
 						break;
 					default:
 						reader.SkipLastField ();
