@@ -465,8 +465,7 @@ namespace HotMsg
             {
                 for (int i = 0; i < unlockIds.Count; ++i)
                 {
-                    var writeData1 = unlockIds[i];
-                    listw.WriteInt32(writeData1);
+                    listw.WriteInt32(unlockIds[i]);
                 }
             });
             // researchId and researchLeftTime are written even when they are 0.
@@ -481,8 +480,7 @@ namespace HotMsg
             {
                 for (int i = 0; i < itemId.Count; ++i)
                 {
-                    var writeData1 = itemId[i];
-                    listw.WriteInt32(writeData1);
+                    listw.WriteInt32(itemId[i]);
                 }
             });
             writer.WriteTag(50);
@@ -490,8 +488,7 @@ namespace HotMsg
             {
                 for (int i = 0; i < itemCnt.Count; ++i)
                 {
-                    var writeData1 = itemCnt[i];
-                    listw.WriteInt32(writeData1);
+                    listw.WriteInt32(itemCnt[i]);
                 }
             });
             writer.WriteTag(58);
@@ -499,8 +496,7 @@ namespace HotMsg
             {
                 for (int i = 0; i < buildId.Count; ++i)
                 {
-                    var writeData1 = buildId[i];
-                    listw.WriteInt32(writeData1);
+                    listw.WriteInt32(buildId[i]);
                 }
             });
             // leftTime is the only repeated list of int64 values. Its packed bytes must be read
@@ -510,8 +506,7 @@ namespace HotMsg
             {
                 for (int i = 0; i < leftTime.Count; ++i)
                 {
-                    var writeData1 = leftTime[i];
-                    listw.WriteInt64(writeData1);
+                    listw.WriteInt64(leftTime[i]);
                 }
             });
             writer.WriteTag(74);
@@ -519,8 +514,7 @@ namespace HotMsg
             {
                 for (int i = 0; i < itemSmlterSn.Count; ++i)
                 {
-                    var writeData1 = itemSmlterSn[i];
-                    listw.WriteInt32(writeData1);
+                    listw.WriteInt32(itemSmlterSn[i]);
                 }
             });
         }
@@ -730,8 +724,7 @@ namespace HotMsg
             {
                 for (int i = 0; i < itemId.Count; ++i)
                 {
-                    var writeData1 = itemId[i];
-                    listw.WriteInt32(writeData1);
+                    listw.WriteInt32(itemId[i]);
                 }
             });
             writer.WriteTag(34);
@@ -739,8 +732,7 @@ namespace HotMsg
             {
                 for (int i = 0; i < num.Count; ++i)
                 {
-                    var writeData1 = num[i];
-                    listw.WriteInt32(writeData1);
+                    listw.WriteInt32(num[i]);
                 }
             });
             // formulaId uses field 5, after the two lists, and is always written.
@@ -830,8 +822,7 @@ namespace HotMsg
             {
                 for (int i = 0; i < consumeSn.Count; ++i)
                 {
-                    var writeData1 = consumeSn[i];
-                    listw.WriteInt32(writeData1);
+                    listw.WriteInt32(consumeSn[i]);
                 }
             });
         }
@@ -910,8 +901,7 @@ namespace HotMsg
             {
                 for (int i = 0; i < itemsn.Count; ++i)
                 {
-                    var writeData1 = itemsn[i];
-                    listw.WriteInt32(writeData1);
+                    listw.WriteInt32(itemsn[i]);
                 }
             });
             writer.WriteTag(18);
@@ -919,8 +909,7 @@ namespace HotMsg
             {
                 for (int i = 0; i < itemNum.Count; ++i)
                 {
-                    var writeData1 = itemNum[i];
-                    listw.WriteInt32(writeData1);
+                    listw.WriteInt32(itemNum[i]);
                 }
             });
         }
