@@ -576,12 +576,12 @@ namespace HotMsg
                     }
                     if (tag == 0x2a)
                     {
-                        DLeagueRankingInfo info2 = null;
+                        DLeagueRankingInfo leagueRanking = null;
                         reader.ReadMessage<CodedInputStream>(delegate (CodedInputStream msgr) {
-                            info2 = new DLeagueRankingInfo();
-                            info2.Decode(msgr);
+                            leagueRanking = new DLeagueRankingInfo();
+                            leagueRanking.Decode(msgr);
                         });
-                        this.leagueRankings2.Add(info2);
+                        this.leagueRankings2.Add(leagueRanking);
                         continue;
                     }
                     // 50 = (6 << 3) | 2, a single player entry in rankings3.
@@ -596,12 +596,12 @@ namespace HotMsg
                     // 0x3a = (7 << 3) | 2, a repeated player entry in rankings4.
                     if (tag == 0x3a)
                     {
-                        DHumanRankingInfo info4 = null;
+                        DHumanRankingInfo humanRanking = null;
                         reader.ReadMessage<CodedInputStream>(delegate (CodedInputStream msgr) {
-                            info4 = new DHumanRankingInfo();
-                            info4.Decode(msgr);
+                            humanRanking = new DHumanRankingInfo();
+                            humanRanking.Decode(msgr);
                         });
-                        this.rankings4.Add(info4);
+                        this.rankings4.Add(humanRanking);
                         continue;
                     }
                 }

@@ -874,9 +874,9 @@ namespace HotMsg
                     case 18:
                         // A separate variable from msgarray above, because both cases share one
                         // switch scope.
-                        DMineInfo msgarray2 = null;
-                        reader.ReadMessage(msgr=> { msgarray2 = new DMineInfo(); msgarray2.Decode(msgr); });
-                        change.Add(msgarray2);
+                        DMineInfo mineInfo = null;
+                        reader.ReadMessage(msgr=> { mineInfo = new DMineInfo(); mineInfo.Decode(msgr); });
+                        change.Add(mineInfo);
                     break;
                     default:
                         reader.SkipLastField();

@@ -276,11 +276,11 @@ namespace HotMsg
 			if (battleTeam != null)
 			{
 				writer.WriteTag(74u);
-				writer.WriteMessage(msrw2 =>
+				writer.WriteMessage(msrw =>
 				{
 				    if (battleTeam != null)
 				    {
-				        battleTeam.Encode(msrw2);
+				        battleTeam.Encode(msrw);
 				    }
 				});
 			}

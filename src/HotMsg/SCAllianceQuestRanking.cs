@@ -214,13 +214,13 @@ namespace HotMsg
 				}
 				case 66u:
 				{
-					DAllianceQuestHuman self2 = null;
+					DAllianceQuestHuman humanRanking = null;
 					reader.ReadMessage(delegate(CodedInputStream msgr)
 					{
-						self2 = new DAllianceQuestHuman();
-						self2.Decode(msgr);
+						humanRanking = new DAllianceQuestHuman();
+						humanRanking.Decode(msgr);
 					});
-					this.humanRankings.Add(self2);
+					this.humanRankings.Add(humanRanking);
 					break;
 				}
 				default:

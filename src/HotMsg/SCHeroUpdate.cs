@@ -77,13 +77,13 @@ namespace HotMsg
                         add.Add(o);
                         break;
                     case 18:
-                        DHero o1 = null;
+                        DHero hero = null;
                         reader.ReadMessage(msgr =>
                         {
-                            o1 = new DHero();
-                            o1.Decode(msgr);
+                            hero = new DHero();
+                            hero.Decode(msgr);
                         });
-                        mod.Add(o1);
+                        mod.Add(hero);
                         break;
                     // Tag 24 is field 3 unpacked; both it and packed tag 26 append to del.
                     case 24:

@@ -83,13 +83,13 @@ namespace HotMsg
                         add.Add(o);
                         break;
                     case 18:
-                        DItemInfo o1 = null;
+                        DItemInfo item = null;
                         reader.ReadMessage(msgr =>
                         {
-                            o1 = new DItemInfo();
-                            o1.Decode(msgr);
+                            item = new DItemInfo();
+                            item.Decode(msgr);
                         });
-                        mod.Add(o1);
+                        mod.Add(item);
                         break;
                     // Tag 24 is the unpacked form of field 3, accepted alongside the packed tag
                     // 26.

@@ -315,12 +315,12 @@ namespace HotMsg
 				case 10:
 					// The object is created inside the callback. If the callback never runs, null
 					// would be added to the list.
-					DStageLevel o0 = null;
+					DStageLevel stageLevel = null;
 					reader.ReadMessage((msgr) => {
-						o0 = new DStageLevel();
-						o0.Decode(msgr);
+						stageLevel = new DStageLevel();
+						stageLevel.Decode(msgr);
 					});
-					this.stageLevels.Add(o0);
+					this.stageLevels.Add(stageLevel);
 					break;
 				// Tag 16 is the unpacked form of field 2 and tag 18 is the packed form. Accepting
 				// both keeps this compatible with senders using either encoding, and both append
@@ -338,12 +338,12 @@ namespace HotMsg
 					});
 					break;
 				case 26:
-					DChapterInfo o3 = null;
+					DChapterInfo chapterInfo = null;
 					reader.ReadMessage((msgr) => {
-						o3 = new DChapterInfo();
-						o3.Decode(msgr);
+						chapterInfo = new DChapterInfo();
+						chapterInfo.Decode(msgr);
 					});
-					this.chapterInfos.Add(o3);
+					this.chapterInfos.Add(chapterInfo);
 					break;
 				}
 			}
@@ -948,14 +948,14 @@ namespace HotMsg
 					this.levelId = reader.ReadInt32();
 					break;
 				case 18:
-					DBattleRoundInfo o2 = null;
+					DBattleRoundInfo roundInfo = null;
 					reader.ReadMessage((msgr) => {
-						o2 = new DBattleRoundInfo();
-						o2.Decode(msgr);
+						roundInfo = new DBattleRoundInfo();
+						roundInfo.Decode(msgr);
 					});
 					// Waves are appended in the order they arrive on the wire, and nothing here
 					// sorts them by wave.
-					this.roundInfo.Add(o2);
+					this.roundInfo.Add(roundInfo);
 					break;
 				case 24:
 					this.itemAmount = reader.ReadInt32();
@@ -1054,12 +1054,12 @@ namespace HotMsg
 					this.arraySn = reader.ReadInt32();
 					break;
 				case 26:
-					DBattleMonster o2 = null;
+					DBattleMonster monster = null;
 					reader.ReadMessage((msgr) => {
-						o2 = new DBattleMonster();
-						o2.Decode(msgr);
+						monster = new DBattleMonster();
+						monster.Decode(msgr);
 					});
-					this.monsters.Add(o2);
+					this.monsters.Add(monster);
 					break;
 				}
 			}
