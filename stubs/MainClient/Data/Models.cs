@@ -44,7 +44,7 @@ public partial class TalentModel : Singleton<TalentModel>
     public bool TalentSwitch;
     public bool CheckTalentAccwiz() { return false; }
     public object GetCollegeBuildingLevel() { return null; }
-    public Dictionary<TalentModel.StatType, int> GetTalentAddition(List<int> ints, ref int value1, ref int value2) { return new Dictionary<TalentModel.StatType, int>(); }
+    public Dictionary<TalentModel.StatType, int> GetTalentAddition(List<int> ints, ref int talentEffect, ref int talentTwoEffect) { return new Dictionary<TalentModel.StatType, int>(); }
     public bool IsOpenTalentTab(int value, OpenHeroInfoType openHeroInfoType) { return false; }
     public bool TalentCloseTip() { return false; }
     public bool TalentLockTip() { return false; }
@@ -55,11 +55,11 @@ public partial class AllianceNotificationModel : Singleton<AllianceNotificationM
     public void ShowAllianceTitanHuntResult(int value) { }
     // The alliance confirm window 1810, opened on the queued message's parameters.
     public void ShowAllianceTwiceNotarize(object arg) { WindowManager.ShowWindow(WindowID.Window_AllianceTwiceNotarize, arg); }
-    public void ShowAllianceTwiceNotarizeOneOK(string text1, string text2, string text3) { CommonUtil.ShowAllianceTwiceNotarizeOneOK(text1, text2, text3, null); }
-    public void ShowAllianceTwiceNotarizeOneTwoButton(string text1, string text2, string text3, string text4, System.Action callback)
+    public void ShowAllianceTwiceNotarizeOneOK(string title, string info, string okId) { CommonUtil.ShowAllianceTwiceNotarizeOneOK(title, info, okId, null); }
+    public void ShowAllianceTwiceNotarizeOneTwoButton(string titleId, string infoId, string notarizeId, string cancelId, System.Action callback)
     {
         WindowManager.ShowWindow(WindowID.Window_AllianceTwiceNotarize, new Window_AllianceTwiceNotarizeScript.Param {
-            TitleID = text1, InfoID = text2, NotarizeID = text3, CancelID = text4, OpenType = OpenAllianceTwiceNotarizeType.BlueOKandRedCancel, NotarizeAc = callback });
+            TitleID = titleId, InfoID = infoId, NotarizeID = notarizeId, CancelID = cancelId, OpenType = OpenAllianceTwiceNotarizeType.BlueOKandRedCancel, NotarizeAc = callback });
     }
     public void ShowAllianceWindow(object arg) { }
     public void ShowErrorTip(AllianceError allianceError) { TipManager.Instance.ShowErrorTip("alliance_error_" + allianceError); }
@@ -375,7 +375,7 @@ public partial class GuideManager : Singleton<GuideManager>
     public void Add(int value, UnityEngine.RectTransform rectTransform) { }
     public void Add(int value, UnityEngine.RectTransform rectTransform, Action callback) { }
     public bool Contains(int value) { return false; }
-    public bool IsCanMove(int value1, int value2) { return false; }
+    public bool IsCanMove(int orderX, int orderY) { return false; }
     public bool IsCompleteAccwiz(int value) { return false; }
     public bool IsMatchOperate() { return false; }
     public bool IsNextMatchOperate() { return false; }
@@ -411,7 +411,7 @@ public partial class JumpManager : Singleton<JumpManager>
     public void EnterQuestScreen(bool flag1, int value1, int value2, bool flag2) { ScreenManager.Enter(ScreenID.QuestMap); }
     public void Jump(eJumpType eJumpType, params object[] objects) { }
     public void Jump(eJumpType eJumpType, int value, bool flag) { }
-    public void Jump(eJumpType eJumpType, int value1, int value2, bool flag) { if (eJumpType == eJumpType.Quest) EnterQuestScreen(); }
+    public void Jump(eJumpType eJumpType, int questId, int missionId, bool flag) { if (eJumpType == eJumpType.Quest) EnterQuestScreen(); }
     public void JumpMapChapter(params object[] args) { EnterMapScreen(); }
     public bool S2ResourceNeedDownLoad() { return false; }
     public bool S3ResourceNeedDownLoad() { return false; }
