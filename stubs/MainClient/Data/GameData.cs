@@ -134,7 +134,7 @@ public partial class HeroData
     public string Name;
     // The balance copy of a hero is made from its record; the balance match's own levels are rows not held here.
     public void CreateBalanceHeroData(HeroData heroData) { InitData(heroData.Dhero); }
-    public void InitAllianceWarData(object arg, int value1, int value2, int value3, int value4, int value5, int value6, int value7) { }
+    public void InitAllianceWarData(object hero, int troopSn, int troopLevel, int troopGrade, int hp, int equipmentSn, int equipmentLevel, int equipmentRank) { }
     public void InitTalentPro(int value1, List<int> ints, ref int value2, ref int value3, ref int value4) { }
     public static bool IsInTeam(HeroData hero) { return false; }
     public void PreviewEvolveProperty(int value1, out int value2, out int value3, out int value4) { value2 = default; value3 = default; value4 = default; }
@@ -147,7 +147,7 @@ public partial class TroopData
     public bool IsNew;
     public int GradeLevel, ID, Level, Star, TeamPower;
     public void InitDataByListID(int value) { }
-    public void InitDataByListID(int value1, int value2) { }
+    public void InitDataByListID(int sn, int level) { }
     public static int TeamSort(TroopData troop) { return 0; }
 }
 
@@ -285,8 +285,8 @@ public partial class ArtifactData
         ConfArtifacts = ConfArtifacts.Get(Sn);
     }
     public void SetArtifactDataBySn(int value) { }
-    public void SetArtifactDataBySn(int value1, int value2) { }
-    public void SetArtifactDataBySn(int value1, int value2, int value3) { }
+    public void SetArtifactDataBySn(int sn, int level) { }
+    public void SetArtifactDataBySn(int sn, int level, int evolve) { }
     public static int TeamSort(ArtifactData artifact) { return 0; }
 }
 
