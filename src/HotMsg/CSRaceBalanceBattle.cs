@@ -51,8 +51,7 @@ namespace HotMsg
             writer.WriteInt32(teamId);
             writer.WriteTag(40u);
             writer.WriteInt64(targetId);
-            bool flag = ident != 0;
-            if (flag)
+            if (ident != 0)
             {
                 writer.WriteTag(16u);
                 writer.WriteInt32(ident);
@@ -65,10 +64,10 @@ namespace HotMsg
             // field 2 is missing.
             teamId = 0;
             targetId = 0L;
-            uint num;
-            while ((num = reader.ReadTag()) != 0u)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0u)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8u:
                         {

@@ -104,8 +104,7 @@ namespace HotMsg
             writer.WriteString(targetName ?? "");
             writer.WriteTag(56u);
             writer.WriteInt32(imageId);
-            bool flag = avatarInfo != 0L;
-            if (flag)
+            if (avatarInfo != 0L)
             {
                 writer.WriteTag(64u);
                 writer.WriteInt64(avatarInfo);
@@ -129,10 +128,10 @@ namespace HotMsg
             imageId = 0;
             createTime = 0L;
             addScore = 0;
-            uint num;
-            while ((num = reader.ReadTag()) != 0u)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0u)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8u:
                         {

@@ -176,10 +176,10 @@ namespace HotMsg
 			// from earlier decodes.
 			this.allianceRankings.Clear();
 			this.humanRankings.Clear();
-			uint num;
-			while ((num = reader.ReadTag()) != 0u)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0u)
 			{
-				switch (num)
+				switch (tag)
 				{
 				case 8u:
 					this.result = reader.ReadBool();
@@ -214,13 +214,13 @@ namespace HotMsg
 				}
 				case 66u:
 				{
-					DAllianceQuestHuman self2 = null;
+					DAllianceQuestHuman humanRanking = null;
 					reader.ReadMessage(delegate(CodedInputStream msgr)
 					{
-						self2 = new DAllianceQuestHuman();
-						self2.Decode(msgr);
+						humanRanking = new DAllianceQuestHuman();
+						humanRanking.Decode(msgr);
 					});
-					this.humanRankings.Add(self2);
+					this.humanRankings.Add(humanRanking);
 					break;
 				}
 				default:

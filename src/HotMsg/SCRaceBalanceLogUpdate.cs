@@ -37,20 +37,18 @@ namespace HotMsg
         {
             // defenseRatio is sent only when it is non-zero. Each battle log entry then follows as
             // its own field-2 message, in list order.
-            bool flag = defenseRatio != 0;
-            if (flag)
+            if (defenseRatio != 0)
             {
                 writer.WriteTag(8u);
                 writer.WriteInt32(defenseRatio);
             }
-            for (int i = 0; i < (int)battleLog.Count; i++)
+            for (int i = 0; i < battleLog.Count; i++)
             {
                 writer.WriteTag(18u);
                 DRaceBalanceBattleLog itor = battleLog[i];
                 writer.WriteMessage(delegate(CodedOutputStream msrw)
                 {
-                    bool flag2 = itor != null;
-                    if (flag2)
+                    if (itor != null)
                     {
                         itor.Encode(msrw);
                     }
@@ -63,10 +61,10 @@ namespace HotMsg
             // The log list is cleared so a reused object holds only this message's entries.
             // defenseRatio keeps its previous value unless field 1 arrives.
             battleLog.Clear();
-            uint num;
-            while ((num = reader.ReadTag()) != 0u)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0u)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8u:
                         {

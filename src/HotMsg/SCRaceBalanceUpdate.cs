@@ -20,8 +20,7 @@ namespace HotMsg
             writer.WriteTag(10u);
             writer.WriteMessage(delegate(CodedOutputStream msrw)
             {
-                bool flag2 = raceBalance != null;
-                if (flag2)
+                if (raceBalance != null)
                 {
                     raceBalance.Encode(msrw);
                 }
@@ -33,11 +32,10 @@ namespace HotMsg
             // raceBalance is cleared first, so a message without field 1 decodes with raceBalance
             // set to null.
             raceBalance = null;
-            uint num;
-            while ((num = reader.ReadTag()) != 0u)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0u)
             {
-                bool flag = num == 10u;
-                if (flag)
+                if (tag == 10u)
                 {
                     reader.ReadMessage(delegate (CodedInputStream msgr)
                     {

@@ -76,29 +76,25 @@ namespace HotMsg
         {
             writer.WriteTag(8u);
             writer.WriteInt32(ret);
-            bool flag = dropInfo != null;
-            if (flag)
+            if (dropInfo != null)
             {
                 writer.WriteTag(18u);
                 // The nested message is written length-prefixed. The null check inside the
                 // delegate repeats the outer one, so a null dropInfo never reaches Encode.
                 writer.WriteMessage(delegate (CodedOutputStream msrw)
                 {
-                    bool flag2 = dropInfo != null;
-                    if (flag2)
+                    if (dropInfo != null)
                     {
                         dropInfo.Encode(msrw);
                     }
                 });
             }
-            bool flag3 = score != 0;
-            if (flag3)
+            if (score != 0)
             {
                 writer.WriteTag(24u);
                 writer.WriteInt32(score);
             }
-            bool flag4 = rankRatio != 0;
-            if (flag4)
+            if (rankRatio != 0)
             {
                 writer.WriteTag(32u);
                 writer.WriteInt32(rankRatio);
@@ -110,10 +106,10 @@ namespace HotMsg
             // Only ret is cleared before decoding. dropInfo, score and rankRatio keep whatever
             // they held before unless the stream carries their tags.
             ret = 0;
-            uint num;
-            while ((num = reader.ReadTag()) != 0u)
+            uint tag;
+            while ((tag = reader.ReadTag()) != 0u)
             {
-                switch (num)
+                switch (tag)
                 {
                     case 8u:
                         {

@@ -69,24 +69,24 @@ namespace HotMsg
 			// The list is cleared but defenseRatio is not, so a reused instance keeps the old
 			// ratio when field 1 is absent.
 			battleLog.Clear();
-			uint num;
-			while ((num = reader.ReadTag()) != 0)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0)
 			{
-				switch (num)
+				switch (tag)
 				{
 				case 8:
 					defenseRatio = reader.ReadInt32();
 					break;
 				case 18:
 				{
-					DRaidContestBattleLog item2 = null;
+					DRaidContestBattleLog logEntry = null;
 					reader.ReadMessage(delegate(CodedInputStream msgr)
 					{
-						item2 = new DRaidContestBattleLog();
-						item2.Decode(msgr);
+						logEntry = new DRaidContestBattleLog();
+						logEntry.Decode(msgr);
 					});
 					// Entries are appended in wire order, and duplicates are kept.
-					battleLog.Add(item2);
+					battleLog.Add(logEntry);
 					break;
 				}
 				default:

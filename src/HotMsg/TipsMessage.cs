@@ -39,13 +39,13 @@ namespace HotMsg
 			this.teamId = 0;
 			this.pvpBattleType = 0;
 			this.pvpBattleParam = 0;
-			uint num;
+			uint tag;
 			// Tag values are (field number << 3) | wire type, so 8, 16 and 24 are fields 1, 2 and
 			// 3 as varints. A tag of 0 ends the loop because ReadTag returns 0 at the end of the
 			// input.
-			while ((num = reader.ReadTag()) != 0U)
+			while ((tag = reader.ReadTag()) != 0U)
 			{
-				switch (num) {
+				switch (tag) {
 				default:
 					// Unknown tags are skipped, not rejected, so a newer sender can add fields
 					// without breaking this reader.
@@ -200,10 +200,10 @@ namespace HotMsg
 			// from an earlier Decode on the same instance when they are missing from the new
 			// input.
 			this.result = false;
-			uint num;
-			while ((num = reader.ReadTag()) != 0U)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0U)
 			{
-				switch (num) {
+				switch (tag) {
 				default:
 					reader.SkipLastField();
 					break;
@@ -305,22 +305,22 @@ namespace HotMsg
 			this.stageLevels.Clear();
 			this.chapterBoxRewards.Clear();
 			this.chapterInfos.Clear();
-			uint num;
-			while ((num = reader.ReadTag()) != 0U)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0U)
 			{
-				switch (num) {
+				switch (tag) {
 				default:
 					reader.SkipLastField();
 					break;
 				case 10:
 					// The object is created inside the callback. If the callback never runs, null
 					// would be added to the list.
-					DStageLevel o0 = null;
+					DStageLevel stageLevel = null;
 					reader.ReadMessage((msgr) => {
-						o0 = new DStageLevel();
-						o0.Decode(msgr);
+						stageLevel = new DStageLevel();
+						stageLevel.Decode(msgr);
 					});
-					this.stageLevels.Add(o0);
+					this.stageLevels.Add(stageLevel);
 					break;
 				// Tag 16 is the unpacked form of field 2 and tag 18 is the packed form. Accepting
 				// both keeps this compatible with senders using either encoding, and both append
@@ -338,12 +338,12 @@ namespace HotMsg
 					});
 					break;
 				case 26:
-					DChapterInfo o3 = null;
+					DChapterInfo chapterInfo = null;
 					reader.ReadMessage((msgr) => {
-						o3 = new DChapterInfo();
-						o3.Decode(msgr);
+						chapterInfo = new DChapterInfo();
+						chapterInfo.Decode(msgr);
 					});
-					this.chapterInfos.Add(o3);
+					this.chapterInfos.Add(chapterInfo);
 					break;
 				}
 			}
@@ -374,10 +374,10 @@ namespace HotMsg
 		{
 			this.chapterId = 0;
 			this.openTime = 0;
-			uint num;
-			while ((num = reader.ReadTag()) != 0U)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0U)
 			{
-				switch (num) {
+				switch (tag) {
 				default:
 					reader.SkipLastField();
 					break;
@@ -434,10 +434,10 @@ namespace HotMsg
 			// input has no field 3.
 			this.teamId = 0;
 			this.levelId = 0;
-			uint num;
-			while ((num = reader.ReadTag()) != 0U)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0U)
 			{
-				switch (num) {
+				switch (tag) {
 				default:
 					reader.SkipLastField();
 					break;
@@ -672,10 +672,10 @@ namespace HotMsg
 		public override void Decode(CodedInputStream reader)
 		{
 			this.result = false;
-			uint num;
-			while ((num = reader.ReadTag()) != 0U)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0U)
 			{
-				switch (num) {
+				switch (tag) {
 				default:
 					reader.SkipLastField();
 					break;
@@ -937,10 +937,10 @@ namespace HotMsg
 			// The counters are not reset, so only levelId and roundInfo are guaranteed fresh after
 			// a Decode into a reused instance.
 			this.roundInfo.Clear();
-			uint num;
-			while ((num = reader.ReadTag()) != 0U)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0U)
 			{
-				switch (num) {
+				switch (tag) {
 				default:
 					reader.SkipLastField();
 					break;
@@ -948,14 +948,14 @@ namespace HotMsg
 					this.levelId = reader.ReadInt32();
 					break;
 				case 18:
-					DBattleRoundInfo o2 = null;
+					DBattleRoundInfo roundInfo = null;
 					reader.ReadMessage((msgr) => {
-						o2 = new DBattleRoundInfo();
-						o2.Decode(msgr);
+						roundInfo = new DBattleRoundInfo();
+						roundInfo.Decode(msgr);
 					});
 					// Waves are appended in the order they arrive on the wire, and nothing here
 					// sorts them by wave.
-					this.roundInfo.Add(o2);
+					this.roundInfo.Add(roundInfo);
 					break;
 				case 24:
 					this.itemAmount = reader.ReadInt32();
@@ -1040,10 +1040,10 @@ namespace HotMsg
 			// The monster list is cleared so that decoding into a reused round does not add to the
 			// monsters from the last decode.
 			this.monsters.Clear();
-			uint num;
-			while ((num = reader.ReadTag()) != 0U)
+			uint tag;
+			while ((tag = reader.ReadTag()) != 0U)
 			{
-				switch (num) {
+				switch (tag) {
 				default:
 					reader.SkipLastField();
 					break;
@@ -1054,12 +1054,12 @@ namespace HotMsg
 					this.arraySn = reader.ReadInt32();
 					break;
 				case 26:
-					DBattleMonster o2 = null;
+					DBattleMonster monster = null;
 					reader.ReadMessage((msgr) => {
-						o2 = new DBattleMonster();
-						o2.Decode(msgr);
+						monster = new DBattleMonster();
+						monster.Decode(msgr);
 					});
-					this.monsters.Add(o2);
+					this.monsters.Add(monster);
 					break;
 				}
 			}
