@@ -210,16 +210,16 @@ namespace Hot_Project
 			{
 				// Damage numbers use a 3-column by 4-row grid over damageContent. areaSep and
 				// areaSepY rotate through the cells, so consecutive hits land in different spots.
-				int num = 3;
-				int num2 = 4;
-				float num3 = damageContent.sizeDelta.x / (float)num;
-				float num4 = damageContent.sizeDelta.y / (float)num2;
+				int columnCount = 3;
+				int rowCount = 4;
+				float cellWidth = damageContent.sizeDelta.x / (float)columnCount;
+				float cellHeight = damageContent.sizeDelta.y / (float)rowCount;
 				DamageUI freeDamageUIItem = BattlePreLoadRes.getFreeDamageUIItem(DamageUI.commonSkin);
-				float y = (float)areaSep * num3 + UnityEngine.Random.Range(0f, num3) - 50f;
-				float y2 = (float)areaSepY * num4 + UnityEngine.Random.Range(0f, num4);
+				float posX = (float)areaSep * cellWidth + UnityEngine.Random.Range(0f, cellWidth) - 50f;
+				float posY = (float)areaSepY * cellHeight + UnityEngine.Random.Range(0f, cellHeight);
 				freeDamageUIItem.transform.SetParent(damageContent);
 				freeDamageUIItem.rectTransform.localScale = new Vector3(1f, 1f, 1f);
-				freeDamageUIItem.rectTransform.anchoredPosition = new Vector2(y, y2);
+				freeDamageUIItem.rectTransform.anchoredPosition = new Vector2(posX, posY);
 				// The world position is captured before reparenting into the shared hurt-text
 				// group and then reapplied, so the number stays where it was placed.
 				Vector2 position = new Vector2(freeDamageUIItem.rectTransform.position.x, freeDamageUIItem.rectTransform.position.y);
@@ -227,9 +227,9 @@ namespace Hot_Project
 				freeDamageUIItem.rectTransform.position = position;
 				freeDamageUIItem.show(damage.ToString(), damageSkin, null, "");
 				RefreshHp(0);
-				areaSep = (areaSep + 1) % num;
+				areaSep = (areaSep + 1) % columnCount;
 				// Each hit moves the row by 1 or 2, wrapping at 4.
-				areaSepY = (areaSepY + 1 + UnityEngine.Random.Range(0, 2)) % num2;
+				areaSepY = (areaSepY + 1 + UnityEngine.Random.Range(0, 2)) % rowCount;
 			}
 		}
 
@@ -245,21 +245,21 @@ namespace Hot_Project
 				EventHelper.Instance.Do(callbackComplete);
 				return;
 			}
-			int num = 3;
-			int num2 = 3;
-			float num3 = damageTextContent.sizeDelta.x / (float)num;
-			float num4 = damageTextContent.sizeDelta.y / (float)num2;
+			int columnCount = 3;
+			int rowCount = 3;
+			float cellWidth = damageTextContent.sizeDelta.x / (float)columnCount;
+			float cellHeight = damageTextContent.sizeDelta.y / (float)rowCount;
 			_ = areaSep;
-			UnityEngine.Random.Range(0f, num3);
-			float y2 = (float)areaSepY * num4 + UnityEngine.Random.Range(0f, num4);
+			UnityEngine.Random.Range(0f, cellWidth);
+			float posY = (float)areaSepY * cellHeight + UnityEngine.Random.Range(0f, cellHeight);
 			damageUI.transform.SetParent(damageTextContent);
 			damageUI.rectTransform.localScale = new Vector3(1f, 1f, 1f);
-			damageUI.rectTransform.anchoredPosition = new Vector2(damageTextContent.anchoredPosition.x, y2);
+			damageUI.rectTransform.anchoredPosition = new Vector2(damageTextContent.anchoredPosition.x, posY);
 			Vector2 position = new Vector2(damageUI.rectTransform.position.x, damageUI.rectTransform.position.y);
 			damageUI.transform.SetParent(battleScene.hurtTextGroup);
 			damageUI.rectTransform.position = position;
-			areaSep = (areaSep + 1) % num;
-			areaSepY = (areaSepY + 1 + UnityEngine.Random.Range(0, 2)) % num2;
+			areaSep = (areaSep + 1) % columnCount;
+			areaSepY = (areaSepY + 1 + UnityEngine.Random.Range(0, 2)) % rowCount;
 			EventHelper.Instance.Do(callbackComplete);
 		}
 
@@ -284,18 +284,18 @@ namespace Hot_Project
 			DamageUI freeDamageUIItem = BattlePreLoadRes.getFreeDamageUIItem(DamageUI.commonSkin);
 			freeDamageUIItem.show(damageText, damageSkin, delegate
 			{
-				int num = -1;
+				int shownIndex = -1;
 				for (int j = 0; j < hurtTextContent.Count; j++)
 				{
 					if (hurtTextContent[j] == damageText)
 					{
-						num = j;
+						shownIndex = j;
 						break;
 					}
 				}
-				if (num != -1)
+				if (shownIndex != -1)
 				{
-					hurtTextContent.RemoveAt(num);
+					hurtTextContent.RemoveAt(shownIndex);
 				}
 			}, "");
 			return freeDamageUIItem;
@@ -315,14 +315,14 @@ namespace Hot_Project
 				{
 					hurtTime = confImpact.cutTime[i];
 				}
-				int num = hurtInterval[i];
-				if (num == 0)
+				int interval = hurtInterval[i];
+				if (interval == 0)
 				{
 					hurtEffect(hurtTime);
 				}
 				else
 				{
-					TimeUtil.SetTimeOut((float)num / 1000f, delegate
+					TimeUtil.SetTimeOut((float)interval / 1000f, delegate
 					{
 						hurtEffect(hurtTime);
 					});
@@ -399,20 +399,20 @@ namespace Hot_Project
 			EventHelper.Instance.Do(callBack);
 			if (damage > 0)
 			{
-				int num = 3;
-				int num2 = 4;
-				float num3 = damageContent.sizeDelta.x / (float)num;
-				float num4 = damageContent.sizeDelta.y / (float)num2;
+				int columnCount = 3;
+				int rowCount = 4;
+				float cellWidth = damageContent.sizeDelta.x / (float)columnCount;
+				float cellHeight = damageContent.sizeDelta.y / (float)rowCount;
 				DamageUI freeDamageUIItem = BattlePreLoadRes.getFreeDamageUIItem(DamageUI.commonSkin);
-				float y = (float)areaSep * num3 + UnityEngine.Random.Range(0f, num3) - 50f;
-				float y2 = (float)areaSepY * num4 + UnityEngine.Random.Range(0f, num4);
+				float posX = (float)areaSep * cellWidth + UnityEngine.Random.Range(0f, cellWidth) - 50f;
+				float posY = (float)areaSepY * cellHeight + UnityEngine.Random.Range(0f, cellHeight);
 				freeDamageUIItem.transform.SetParent(damageContent);
 				freeDamageUIItem.rectTransform.localScale = new Vector3(1f, 1f, 1f);
-				freeDamageUIItem.rectTransform.anchoredPosition = new Vector2(y, y2);
+				freeDamageUIItem.rectTransform.anchoredPosition = new Vector2(posX, posY);
 				Vector2 position = new Vector2(freeDamageUIItem.rectTransform.position.x, freeDamageUIItem.rectTransform.position.y);
 				freeDamageUIItem.rectTransform.position = position;
-				areaSep = (areaSep + 1) % num;
-				areaSepY = (areaSepY + 1 + UnityEngine.Random.Range(0, 2)) % num2;
+				areaSep = (areaSep + 1) % columnCount;
+				areaSepY = (areaSepY + 1 + UnityEngine.Random.Range(0, 2)) % rowCount;
 				freeDamageUIItem.transform.SetParent(battleScene.hurtTextGroup);
 				freeDamageUIItem.show(damage.ToString(), string.IsNullOrEmpty(textFont) ? DamageUI.commonSkin : textFont, null, buffImage);
 			}
