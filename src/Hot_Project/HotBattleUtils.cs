@@ -1033,19 +1033,19 @@ namespace Hot_Project
                     {
                         // The growth from times attacked is capped in magnitude by data2. When the
                         // cap is hit, the value becomes data2 itself, sign included.
-                        var value1 = tmpConfImt.rate[tmpBuff.getLevel() - 1] + tmpBuff.GetAttackedNum() * tmpBuff.getConf().data1;
-                        if (Math.Abs(value1) > Math.Abs(tmpBuff.getConf().data2))
+                        var cappedRate = tmpConfImt.rate[tmpBuff.getLevel() - 1] + tmpBuff.GetAttackedNum() * tmpBuff.getConf().data1;
+                        if (Math.Abs(cappedRate) > Math.Abs(tmpBuff.getConf().data2))
                         {
-                            value1 = tmpBuff.getConf().data2;
+                            cappedRate = tmpBuff.getConf().data2;
                         }
-                        add2 += value1;
-                        if (value1 >= 0)
+                        add2 += cappedRate;
+                        if (cappedRate >= 0)
                         {
-                            add3up += value1;
+                            add3up += cappedRate;
                         }
                         else
                         {
-                            add3low += value1;
+                            add3low += cappedRate;
                         }
 
                     }
@@ -1321,19 +1321,19 @@ namespace Hot_Project
                     ConfImpact tmpConfImt = tmpBuff.getConf();
                     if (tmpBuff.GetAttackedNum() > 0)
                     {
-                        var value3 = tmpConfImt.rate[tmpBuff.getLevel() - 1] + tmpBuff.GetAttackedNum() * tmpBuff.getConf().data1;
-                        if (Math.Abs(value3) > Math.Abs(tmpBuff.getConf().data2))
+                        var cappedRate = tmpConfImt.rate[tmpBuff.getLevel() - 1] + tmpBuff.GetAttackedNum() * tmpBuff.getConf().data1;
+                        if (Math.Abs(cappedRate) > Math.Abs(tmpBuff.getConf().data2))
                         {
-                            value3 = tmpBuff.getConf().data2; ;
+                            cappedRate = tmpBuff.getConf().data2; ;
                         }
-                        add4 += value3;
-                        if (value3 >= 0)
+                        add4 += cappedRate;
+                        if (cappedRate >= 0)
                         {
-                            add4Up += value3;
+                            add4Up += cappedRate;
                         }
                         else
                         {
-                            add4Low += value3;
+                            add4Low += cappedRate;
                         }
                     }
                     else
@@ -1562,18 +1562,18 @@ namespace Hot_Project
                 case (int)BreakTaskType.BreakTaskType_ReleaseSkill:
                     if (taskAnimParam.task_AssignHeroReleaseSkill != null)
                     {
-                        int value1 = 0, value2 = 0;
+                        int firstHeroCasts = 0, secondHeroCasts = 0;
                         if (confCondition.data1 != 0)
                         {
-                            taskAnimParam.task_AssignHeroReleaseSkill.TryGetValue(confCondition.data1, out value1);
+                            taskAnimParam.task_AssignHeroReleaseSkill.TryGetValue(confCondition.data1, out firstHeroCasts);
                         }
 
                         if (confCondition.data5 != 0)
                         {
-                            taskAnimParam.task_AssignHeroReleaseSkill.TryGetValue(confCondition.data5, out value2);
+                            taskAnimParam.task_AssignHeroReleaseSkill.TryGetValue(confCondition.data5, out secondHeroCasts);
                         }
 
-                        value = value1 + value2;
+                        value = firstHeroCasts + secondHeroCasts;
                     }
 
                     break;
