@@ -191,32 +191,32 @@ namespace Hot_Project
 					{
 						float curPerHp = aliveHeros[i].GetCurPerHp();
 						int stackLevel = BattleHumanEx.GetStackLevel(aliveHeros[i]);
-						bool flag = false;
+						bool canCast = false;
 						if (curPerHp <= 0.5f)
 						{
-							int num = 1;
+							int neededStack = 1;
 							if (UnityEngine.Random.Range(0, 100) < 50)
 							{
-								num = 2;
+								neededStack = 2;
 							}
-							if (stackLevel >= num)
+							if (stackLevel >= neededStack)
 							{
-								flag = true;
+								canCast = true;
 							}
 						}
 						else
 						{
-							int num2 = 2;
+							int neededStack = 2;
 							if (UnityEngine.Random.Range(0, 100) < 50)
 							{
-								num2 = 3;
+								neededStack = 3;
 							}
-							if (stackLevel >= num2)
+							if (stackLevel >= neededStack)
 							{
-								flag = true;
+								canCast = true;
 							}
 						}
-						if (flag)
+						if (canCast)
 						{
 							result = aliveHeros[i];
 						}
@@ -579,7 +579,7 @@ namespace Hot_Project
 			}
 			// Types 3 and 11 always play the titan animation, whatever the result, and skip the
 			// end-of-battle analytics.
-			bool flag = _battleScene.GetBattleType == 3 || _battleScene.GetBattleType == 11;
+			bool playTitanAnim = _battleScene.GetBattleType == 3 || _battleScene.GetBattleType == 11;
 			// A fled battle skips the end animations and IsBattleEnd and goes straight to sending
 			// the result.
 			if (HotSingleton<BattleManager>.Instance.isFledBattle)
@@ -588,7 +588,7 @@ namespace Hot_Project
 				yield break;
 			}
 			IsBattleEnd = true;
-			if (flag)
+			if (playTitanAnim)
 			{
 				SoundManager.Instance.PlaySound(4);
 				MatchEffectManager.ShowTitanAnim(delegate
@@ -949,36 +949,36 @@ namespace Hot_Project
 				return;
 			}
 			ConfActiveInfo confActiveInfo = ConfActiveInfo.Get(levelId);
-			int num = 0;
-			int num2 = 0;
+			int activeFirstEnterData = 0;
+			int activeEnterData = 0;
 			if (confActiveInfo != null)
 			{
-				num = confActiveInfo.firstEnterBattleData;
-				num2 = confActiveInfo.enterBattleData;
+				activeFirstEnterData = confActiveInfo.firstEnterBattleData;
+				activeEnterData = confActiveInfo.enterBattleData;
 				if (currentBattleType == 4)
 				{
-					Singleton<DataCollectionManager>.Instance.QuestFirstEnterBattleCollection(num, levelId);
-					Singleton<DataCollectionManager>.Instance.QuestEnterBattleCollection(num2, levelId);
+					Singleton<DataCollectionManager>.Instance.QuestFirstEnterBattleCollection(activeFirstEnterData, levelId);
+					Singleton<DataCollectionManager>.Instance.QuestEnterBattleCollection(activeEnterData, levelId);
 				}
 				else if (currentBattleType == 5)
 				{
-					Singleton<DataCollectionManager>.Instance.EQuestFirstEnterBattleCollection(num, levelId);
-					Singleton<DataCollectionManager>.Instance.EQuestEnterBattleCollection(num2, levelId);
+					Singleton<DataCollectionManager>.Instance.EQuestFirstEnterBattleCollection(activeFirstEnterData, levelId);
+					Singleton<DataCollectionManager>.Instance.EQuestEnterBattleCollection(activeEnterData, levelId);
 				}
 				else if (currentBattleType == 16)
 				{
-					Singleton<DataCollectionManager>.Instance.EQuestFirstEnterBattleCollection(num, levelId);
-					Singleton<DataCollectionManager>.Instance.EQuestEnterBattleCollection(num2, levelId);
+					Singleton<DataCollectionManager>.Instance.EQuestFirstEnterBattleCollection(activeFirstEnterData, levelId);
+					Singleton<DataCollectionManager>.Instance.EQuestEnterBattleCollection(activeEnterData, levelId);
 				}
 				else if (currentBattleType == 9)
 				{
-					Singleton<DataCollectionManager>.Instance.EQuestFirstEnterBattleCollection(num, levelId);
-					Singleton<DataCollectionManager>.Instance.EQuestEnterBattleCollection(num2, levelId);
+					Singleton<DataCollectionManager>.Instance.EQuestFirstEnterBattleCollection(activeFirstEnterData, levelId);
+					Singleton<DataCollectionManager>.Instance.EQuestEnterBattleCollection(activeEnterData, levelId);
 				}
 				else if (currentBattleType == 12)
 				{
-					Singleton<DataCollectionManager>.Instance.EQuestFirstEnterBattleCollection(num, levelId);
-					Singleton<DataCollectionManager>.Instance.EQuestEnterBattleCollection(num2, levelId);
+					Singleton<DataCollectionManager>.Instance.EQuestFirstEnterBattleCollection(activeFirstEnterData, levelId);
+					Singleton<DataCollectionManager>.Instance.EQuestEnterBattleCollection(activeEnterData, levelId);
 				}
 			}
 		}
@@ -990,7 +990,7 @@ namespace Hot_Project
 
 		public void FreeBattle(int levelId)
 		{
-			int num = HotSingleton<QuestMapModel>.Instance.CurQuestId;
+			int questId = HotSingleton<QuestMapModel>.Instance.CurQuestId;
 			if (currentBattleType == 1)
 			{
 				if (HotSingleton<BattleManager>.Instance.isFledBattle)
@@ -1070,9 +1070,9 @@ namespace Hot_Project
 			{
 				if (currentBattleType == 9)
 				{
-					num = HotSingleton<QuestMapModel>.Instance.NewbieQuestId;
+					questId = HotSingleton<QuestMapModel>.Instance.NewbieQuestId;
 				}
-				QuestInfo questInfo = HotSingleton<QuestMapModel>.Instance.GetQuestInfo(num);
+				QuestInfo questInfo = HotSingleton<QuestMapModel>.Instance.GetQuestInfo(questId);
 				if (questInfo != null)
 				{
 					if (questInfo.MainType == QuestMainType.ActiveLevel || questInfo.MainType == QuestMainType.Season || questInfo.MainType == QuestMainType.SuperElement || questInfo.MainType == QuestMainType.SpecialGem)
@@ -1081,7 +1081,7 @@ namespace Hot_Project
 						{
 							return;
 						}
-						Singleton<JumpManager>.Instance.Jump(eJumpType.Battle, num, levelId, false);
+						Singleton<JumpManager>.Instance.Jump(eJumpType.Battle, questId, levelId, false);
 						return;
 					}
 				}
@@ -1110,7 +1110,7 @@ namespace Hot_Project
 			}
 			if (currentBattleType == 5)
 			{
-				QuestInfo questInfo2 = HotSingleton<QuestMapModel>.Instance.GetQuestInfo(num);
+				QuestInfo questInfo2 = HotSingleton<QuestMapModel>.Instance.GetQuestInfo(questId);
 				if (questInfo2 != null && questInfo2.MainType == QuestMainType.MonthRace)
 				{
 					Singleton<JumpManager>.Instance.EnterQuestScreen(false, 0);
@@ -1126,7 +1126,7 @@ namespace Hot_Project
 			}
 			if (currentBattleType == 16)
 			{
-				QuestInfo questInfo3 = HotSingleton<QuestMapModel>.Instance.GetQuestInfo(num);
+				QuestInfo questInfo3 = HotSingleton<QuestMapModel>.Instance.GetQuestInfo(questId);
 				if (questInfo3 != null && questInfo3.MainType == QuestMainType.FamilyQuest)
 				{
 					Singleton<JumpManager>.Instance.EnterQuestScreen(false, 0);
@@ -1141,7 +1141,7 @@ namespace Hot_Project
 			}
 			if (currentBattleType == 12)
 			{
-				QuestInfo questInfo4 = HotSingleton<QuestMapModel>.Instance.GetQuestInfo(num);
+				QuestInfo questInfo4 = HotSingleton<QuestMapModel>.Instance.GetQuestInfo(questId);
 				if (questInfo4 != null && questInfo4.MainType == QuestMainType.NewPVE)
 				{
 					Singleton<JumpManager>.Instance.EnterQuestScreen(false, 0);
@@ -1171,9 +1171,9 @@ namespace Hot_Project
 
 			var anim = (BMMatch3ResultAnimParam)param["match3ResultAnimParam"];
 			// When there is no next combo, this attack ends the turn and the next round follows.
-			bool flag = !(bool)param["iscombonext"];
+			bool isLastAttack = !(bool)param["iscombonext"];
 			
-			if (flag)
+			if (isLastAttack)
 			{
 				HotLog.Info("本次为结束攻击，攻击完成后进入下一回合");
 			}
@@ -1182,7 +1182,7 @@ namespace Hot_Project
 			
 			battleInfo.CommonActtackAnim(
 				(List<MatchFightData>)param["sl"], 
-				flag, 
+				isLastAttack, 
 				(int)param["comboNum"], 
 				(Dictionary<int, MoveTeam>)param["moveDic"], 
 				(Dictionary<int, MoveTeam>)param["removePreDic"], anim
@@ -1268,12 +1268,12 @@ namespace Hot_Project
 					oneHeroBattleSkill.PlayTotemAnim(oneHeroBattleSkill._selectedTarget, skillAttackAnimParam.battleSkillDoEffectAnimParam.randomSkillIndex);
 					if (oneHeroBattleSkill.mine != null)
 					{
-						bool flag = false;
+						bool movieDone = false;
 						oneHeroBattleSkill.mine.skillAttackMovie(delegate
 						{
-							flag = true;
+							movieDone = true;
 						});
-						while (!flag)
+						while (!movieDone)
 						{
 							yield return null;
 						}
@@ -1380,10 +1380,10 @@ namespace Hot_Project
 			BattleManager.LogInfo(param);
 			if (param.countBuffEffectAnimParams != null)
 			{
-				int num = 0;
-				while (num < param.countBuffEffectAnimParams.Count)
+				int index = 0;
+				while (index < param.countBuffEffectAnimParams.Count)
 				{
-					BattleCountBuffEffectAnimParam battleCountBuffEffectAnimParam = param.countBuffEffectAnimParams[num];
+					BattleCountBuffEffectAnimParam battleCountBuffEffectAnimParam = param.countBuffEffectAnimParams[index];
 					if (battleCountBuffEffectAnimParam != null)
 					{
 						BattleHuman battleHuman = GetBattleHuman(battleCountBuffEffectAnimParam.enemy);
@@ -1393,8 +1393,8 @@ namespace Hot_Project
 							yield return null;
 						}
 					}
-					int num2 = num;
-					num = num2 + 1;
+					int num2 = index;
+					index = num2 + 1;
 				}
 			}
 			if (param.BattleSkillDoEffectAnimParams != null)
@@ -1436,33 +1436,33 @@ namespace Hot_Project
 			}
 			if (param.doskillList != null)
 			{
-				int num = 0;
-				while (num < param.doskillList.Count)
+				int index = 0;
+				while (index < param.doskillList.Count)
 				{
-					BattleSkillDoEffectAnimParam battleSkillDoEffectAnimParam2 = param.doskillList[num];
+					BattleSkillDoEffectAnimParam battleSkillDoEffectAnimParam2 = param.doskillList[index];
 					if (battleSkillDoEffectAnimParam2 != null)
 					{
 						_battleScene.StartCoroutine(battleSkillDoEffectAnimParam2.ExecuteAnim());
 					}
 					// Waits one frame per skill so skill starts are staggered.
 					yield return null;
-					int num2 = num;
-					num = num2 + 1;
+					int num2 = index;
+					index = num2 + 1;
 				}
 			}
 			if (param.countBufflaterParam != null)
 			{
-				int num = 0;
-				while (num < param.countBufflaterParam.Count)
+				int index = 0;
+				while (index < param.countBufflaterParam.Count)
 				{
-					BattleUnitCountBuffAnimParam battleUnitCountBuffAnimParam = param.countBufflaterParam[num];
+					BattleUnitCountBuffAnimParam battleUnitCountBuffAnimParam = param.countBufflaterParam[index];
 					if (battleUnitCountBuffAnimParam != null)
 					{
 						BattleHuman human = battleInfo.GetBattleHuman(battleUnitCountBuffAnimParam.t);
 						yield return human?.CountBuffAnim(battleUnitCountBuffAnimParam);
 					}
-					int num2 = num;
-					num = num2 + 1;
+					int num2 = index;
+					index = num2 + 1;
 				}
 			}
 			if (param.sameTimeShow != null)
