@@ -1352,8 +1352,7 @@ namespace Hot_Project
 				{
 					// Nested hurt animations play depth-first before this unit's own.
 					yield return BattleUnitHurtAnim(nextBattleUnitHurtAnimParamList[i], confImpact);
-					int num = i;
-					i = num + 1;
+					i++;
 				}
 			}
 			if (param.isObserver)
@@ -1393,8 +1392,7 @@ namespace Hot_Project
 							yield return null;
 						}
 					}
-					int num2 = index;
-					index = num2 + 1;
+					index++;
 				}
 			}
 			if (param.BattleSkillDoEffectAnimParams != null)
@@ -1446,8 +1444,7 @@ namespace Hot_Project
 					}
 					// Waits one frame per skill so skill starts are staggered.
 					yield return null;
-					int num2 = index;
-					index = num2 + 1;
+					index++;
 				}
 			}
 			if (param.countBufflaterParam != null)
@@ -1461,8 +1458,7 @@ namespace Hot_Project
 						BattleHuman human = battleInfo.GetBattleHuman(battleUnitCountBuffAnimParam.t);
 						yield return human?.CountBuffAnim(battleUnitCountBuffAnimParam);
 					}
-					int num2 = index;
-					index = num2 + 1;
+					index++;
 				}
 			}
 			if (param.sameTimeShow != null)

@@ -566,8 +566,7 @@ namespace Hot_Project {
                             // each effect starts and down in that effect's callback. The lambdas
                             // capture the local counter, so the decrements reach the wait loop at
                             // the end of this method.
-                            int a = counter;
-                            counter = a + 1;
+                            counter++;
                             friend.callBack += () => {
                                 int a2 = counter;
                                 counter = a2 - 1;
@@ -586,8 +585,7 @@ namespace Hot_Project {
                     for (int i = 0; i < enemyCount; i++) {
                         var enemy = param.battleSkillSkillEffectEnemys[i];
                         if (enemy != null) {
-                            int a = counter;
-                            counter = a + 1;
+                            counter++;
                             
                             // One refresh param is queued for each enemy effect.
                             // SkillEffectEnemyAnim dequeues one at its end, and only the last
@@ -621,8 +619,7 @@ namespace Hot_Project {
                     for (int i = 0; i < enemyCount; i++) {
                         var enemy = param.battleSkillSkillEffectEnemys[i];
                         if (enemy != null) {
-                            int a = counter;
-                            counter = a + 1;
+                            counter++;
                             if (param.sameTimeShowRefreshBuff != null) {
                                 HotSingleton<SyncBuffAnimParamManager>.Instance.EnqueueData(param.sameTimeShowRefreshBuff);
                             }
@@ -651,8 +648,7 @@ namespace Hot_Project {
                     for (int i = 0; i < friendCount; i++) {
                         var friend = param.BattleSkillSkillEffectFriends[i];
                         if (friend != null) {
-                            int a = counter;
-                            counter = a + 1;
+                            counter++;
                             friend.callBack += () => {
                                 int a2 = counter;
                                 counter = a2 - 1;
