@@ -44,19 +44,19 @@ namespace Hot_Project
                     }
                 }
 
-                // num1 is the number of heroes missing from targetNum, clamped at zero. For
-                // example, targetNum 3 with 1 living hero gives num1 = 2.
-                var num1 = Math.Max(0, targetNum - liveHeroNum);
-                var num2 = cutDeadMinionNum;
+                // missingHeroNum is the number of heroes missing from targetNum, clamped at zero. For
+                // example, targetNum 3 with 1 living hero gives missingHeroNum = 2.
+                var missingHeroNum = Math.Max(0, targetNum - liveHeroNum);
+                var deadMinionNum = cutDeadMinionNum;
                 // When nothing has died, no animation data is returned.
-                if (num1 == 0 && num2 == 0)
+                if (missingHeroNum == 0 && deadMinionNum == 0)
                 {
                     return null;
                 }
 
-                // For example, num1 = 2, data1 = 10, num2 = 3, data2 = 5 gives 35 power. Negative
+                // For example, missingHeroNum = 2, data1 = 10, deadMinionNum = 3, data2 = 5 gives 35 power. Negative
                 // config values give a negative total, which lowers power instead.
-                float powerRes = num1 * confImpact.data1 + num2 * confImpact.data2;
+                float powerRes = missingHeroNum * confImpact.data1 + deadMinionNum * confImpact.data2;
 
                 var targetList = new List<AbstractBattleUnit>();
                 if (confImpact.data3 == 1)
