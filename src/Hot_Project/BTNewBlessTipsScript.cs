@@ -81,12 +81,12 @@ namespace Hot_Project
 			this.rectTransform.DOScale(1, 0.2f).SetEase(Ease.InOutBack);
 		}
 
-		public void InitBTBlessTipUI(string titleID, Vector2 vector2, bool istask = false)
+		public void InitBTBlessTipUI(string titleID, Vector2 position, bool istask = false)
 		{
 			this.setEffect();
 			this.Text_Name.text = titleID;
 			this.SetBlessItems();
-			this.setPos(vector2, istask);
+			this.setPos(position, istask);
 			// Stops any earlier resize still running, so a quick reopen cannot apply a height from
 			// the old list after the new one.
 			this.monoSkin.StopAllCoroutines();
@@ -122,20 +122,20 @@ namespace Hot_Project
 			}
 		}
 
-		private void setPos(Vector2 vector2, bool istask)
+		private void setPos(Vector2 position, bool istask)
 		{
-			this.rectTransform.position = new Vector3(vector2.x, vector2.y, 0f);
-			float num = this.rectTransform.anchoredPosition.x;
-			float num2 = this.rectTransform.anchoredPosition.y;
-			if (num < -this.rectTransform.sizeDelta.x / 2f)
+			this.rectTransform.position = new Vector3(position.x, position.y, 0f);
+			float posX = this.rectTransform.anchoredPosition.x;
+			float posY = this.rectTransform.anchoredPosition.y;
+			if (posX < -this.rectTransform.sizeDelta.x / 2f)
 			{
-				num = -this.rectTransform.sizeDelta.x / 2f;
+				posX = -this.rectTransform.sizeDelta.x / 2f;
 			}
-			if (num > this.rectTransform.sizeDelta.x / 2f)
+			if (posX > this.rectTransform.sizeDelta.x / 2f)
 			{
-				num = this.rectTransform.sizeDelta.x / 2f;
+				posX = this.rectTransform.sizeDelta.x / 2f;
 			}
-			this.rectTransform.anchoredPosition = new Vector3(num, num2, 0f);
+			this.rectTransform.anchoredPosition = new Vector3(posX, posY, 0f);
 		}
 
 		/// <summary>
@@ -144,10 +144,10 @@ namespace Hot_Project
 		/// </summary>
 		private void ResetHeight()
 		{
-			RectTransform component = this.Rect_BlessContent.GetComponent<RectTransform>();
-			this.subRect.sizeDelta = new Vector2(this.subRect.sizeDelta.x, component.sizeDelta.y + 50f);
+			RectTransform contentRect = this.Rect_BlessContent.GetComponent<RectTransform>();
+			this.subRect.sizeDelta = new Vector2(this.subRect.sizeDelta.x, contentRect.sizeDelta.y + 50f);
 			LayoutRebuilder.ForceRebuildLayoutImmediate(this.subRect);
-			this.rectTransform.sizeDelta = new Vector2(this.rectTransform.sizeDelta.x, component.sizeDelta.y + 50f + 200f);
+			this.rectTransform.sizeDelta = new Vector2(this.rectTransform.sizeDelta.x, contentRect.sizeDelta.y + 50f + 200f);
 			LayoutRebuilder.ForceRebuildLayoutImmediate(this.rectTransform);
 		}
 
