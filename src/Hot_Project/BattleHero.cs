@@ -1107,10 +1107,10 @@ namespace Hot_Project
                 this.hpLabel.text = "0";
                 return;
             }
-            long num = this.hero.getHp();
-            int num2 = this.hero.getShieldHp();
-            this.hpUI.setNewHp((float)num, num2);
-            this.hpLabel.text = num.ToString();
+            long curHp = this.hero.getHp();
+            int shieldHp = this.hero.getShieldHp();
+            this.hpUI.setNewHp((float)curHp, shieldHp);
+            this.hpLabel.text = curHp.ToString();
         }
 
         /// <summary>
@@ -1130,10 +1130,10 @@ namespace Hot_Project
                 this.hpLabel.text = "0";
                 return;
             }
-            int num = (int)this.hero.getHp();
-            int num2 = this.hero.getShieldHp();
-            this.hpUI.setNewHp((float)num, num2);
-            this.hpLabel.text = num.ToString();
+            int curHp = (int)this.hero.getHp();
+            int shieldHp = this.hero.getShieldHp();
+            this.hpUI.setNewHp((float)curHp, shieldHp);
+            this.hpLabel.text = curHp.ToString();
         }
 
         public int getHp()
