@@ -247,14 +247,14 @@ namespace Hot_Project
         public List<BattleEnemy> getEnemys(int gridX)
         {
 
-            List<BattleGrid> arr = grids[gridX];
+            List<BattleGrid> column = grids[gridX];
             List<BattleEnemy> list = null;
             for (int i = 2; i>=0; i--)
             {
-                var list1 = arr[i].getEnemys();
-                if (list1.Count != 0)
+                var cellEnemies = column[i].getEnemys();
+                if (cellEnemies.Count != 0)
                 {
-                    list = list1;
+                    list = cellEnemies;
                     break;
                 }
             }
