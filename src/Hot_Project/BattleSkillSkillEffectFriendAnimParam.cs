@@ -58,10 +58,8 @@ namespace Hot_Project
             
             if (this.success)
             {
-                // Despite its name, this holds the displayed damage value, which is passed on to
-                // skillHurt.
-                int isSimultaneous = this.impactAnimParam.damage;
-                int num = this.impactAnimParam.realDamage;
+                int damage = this.impactAnimParam.damage;
+                int realDamage = this.impactAnimParam.realDamage;
                 if (GameConstants.IMPACT_HURT_LIST.Contains(confImpact.type))
                 {
                     BattleHuman mineHuman = HotSingleton<BattleManager>.Instance.GetBattleHuman(this.mine);
@@ -74,7 +72,7 @@ namespace Hot_Project
                         MatchEffectManager.showBingzhongzhuangji_hero(battleHuman.getSkillBottomPoint());
                     }
                         battleHuman.GetUI().skillHurt(confImpact, confImpact.hitNum, confImpact.hitTime,
-                            confImpact.delayTime, isSimultaneous, num, null, null,
+                            confImpact.delayTime, damage, realDamage, null, null,
                             "","");
 
                         HotSingleton<BattleManager>.Instance.battleInfo.battleScene.StartCoroutine(
@@ -92,10 +90,10 @@ namespace Hot_Project
                             // The recovery number is shown only when an Impact47 animation comes
                             // with the recovery.
                             int buffGet = this.impactAnimParam.BattleUnitRecoverAnimParam.RealRecover;
-                            float num2 = 0f;
+                            float firstCutTime = 0f;
                             if (confImpact.cutTime.Length != 0)
                             {
-                                num2 = confImpact.cutTime[0];
+                                firstCutTime = confImpact.cutTime[0];
                             }
                             string buffIcon = string.IsNullOrEmpty(confImpact.buffIcon) ? "" : confImpact.buffIcon;
                             bool isNormal = true;
@@ -111,7 +109,7 @@ namespace Hot_Project
                                 }
                             }
                             battleHuman.GetUI().skillRecover(buffGet, confImpact.delayTime, null, 
-                                buffIcon, num2, "huixue_fnt", isNormal);
+                                buffIcon, firstCutTime, "huixue_fnt", isNormal);
                         }
                     }
                     if (this.impactAnimParam.OverFlowConvertAnimParam != null)
@@ -129,12 +127,12 @@ namespace Hot_Project
                     MatchEffectManager.showSKillEffect(battleHuman, confImpact.hitEffect[0],
                         confImpact.delayEffect2, null, () =>
                         {
-                            float num3 = 0f;
+                            float firstCutTime = 0f;
                             if (confImpact.cutTime.Length != 0)
                             {
-                              num3 = confImpact.cutTime[0];
+                              firstCutTime = confImpact.cutTime[0];
                             }
-                            battleHuman.GetUI().ShowWhiteColor(num3);
+                            battleHuman.GetUI().ShowWhiteColor(firstCutTime);
                         });
                 }
                 else if (confImpact.type == 18)
