@@ -40,14 +40,14 @@ namespace Hot_Project
         /// Items are laid out before positioning, and the height fix waits for layout, so any
         /// earlier height coroutine is stopped first.
         /// </summary>
-        public void InitBreakTaskTipUI(string titleID, List<string> descList, List<bool> iconstateList, Vector2 vector2)
+        public void InitBreakTaskTipUI(string titleID, List<string> descList, List<bool> iconstateList, Vector2 position)
         {
             setEffect();
             Text_Name.text = titleID;
 
             SetShowItems(descList, iconstateList);
 
-            setPos(vector2);
+            setPos(position);
 
             monoSkin.StopAllCoroutines();
             monoSkin.StartCoroutine(ResetY());
@@ -86,9 +86,9 @@ namespace Hot_Project
         /// Clamps the horizontal anchored position to within half the panel width either side, for
         /// example a width of 400 keeps x between -200 and 200.
         /// </summary>
-        void setPos(Vector2 vector2)
+        void setPos(Vector2 position)
         {
-            rectTransform.position = new Vector3(vector2.x, vector2.y, 0);
+            rectTransform.position = new Vector3(position.x, position.y, 0);
             float lastPosX = rectTransform.anchoredPosition.x;
             float lastPosY = rectTransform.anchoredPosition.y;
             if (lastPosX < -rectTransform.sizeDelta.x / 2)
