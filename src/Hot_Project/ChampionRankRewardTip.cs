@@ -76,9 +76,9 @@ namespace Hot_Project
         /// Moves the popup to the given world point, clamps anchored X to within half its own width
         /// on either side, then raises it 200 units. Example: width 400 gives X in [-200, 200].
         /// </summary>
-        private void setPos(Vector2 vector2)
+        private void setPos(Vector2 position)
         {
-            this.rectTransform.position = new Vector3(vector2.x, vector2.y, 0);
+            this.rectTransform.position = new Vector3(position.x, position.y, 0);
             var x = rectTransform.anchoredPosition.x;
             var y = rectTransform.anchoredPosition.y;
             //限制弹窗位置防止出屏幕外
@@ -90,11 +90,11 @@ namespace Hot_Project
             rectTransform.anchoredPosition = new Vector3(x, y + 200, 0);
         }
 
-        public void SetData(SliderReward SliderReward, Vector2 vector2)
+        public void SetData(SliderReward SliderReward, Vector2 position)
 		{
             // Position is set even when SliderReward is null; in that case the content is left
             // unchanged.
-            setPos(vector2);
+            setPos(position);
             ConfChampionShip = HotSingleton<ChampionshipModel>.Instance.ChampionShipData.ConfChampionShip;
             this.SliderReward = SliderReward;
             if(SliderReward != null)
