@@ -76,7 +76,7 @@ namespace Hot_Project
             return new ChampionTaskTip(monoSkin);
         }
 
-        public void SetData(Vector2 vector2)
+        public void SetData(Vector2 position)
         {
 
             UpdateView();
@@ -91,20 +91,20 @@ namespace Hot_Project
                      // Places the panel from the measured height plus 80, minus 326; e.g. a height
                      // of 400 gives y = 154.
                      float y = Rect_Cal.sizeDelta.y + 80 - 326;
-                     Rect_Obj.anchoredPosition = new Vector3(vector2.x, y, 0);
+                     Rect_Obj.anchoredPosition = new Vector3(position.x, y, 0);
                      Rect_verticalLayoutGroup.childForceExpandHeight = true;
                      Rect_verticalLayoutGroup.CalculateLayoutInputVertical();
                  }
              });
         }
 
-        public void Refresh(Vector2 vector2)
+        public void Refresh(Vector2 position)
         {
-            setPos(vector2);
+            setPos(position);
 
         }
 
-        private void setPos(Vector2 vector2)
+        private void setPos(Vector2 position)
         {
             // Forces both layouts to rebuild now so the sizes read after the delay include the
             // current content.
@@ -117,7 +117,7 @@ namespace Hot_Project
                     // Unlike SetData, this callback has no null check, so the panel must not be
                     // destroyed within those three frames.
                     float y = Rect_Cal.sizeDelta.y + 80 - 326;
-                    Rect_Obj.anchoredPosition = new Vector3(vector2.x, y, 0);
+                    Rect_Obj.anchoredPosition = new Vector3(position.x, y, 0);
             });
         }
 
