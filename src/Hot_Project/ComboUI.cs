@@ -11,28 +11,28 @@ namespace Hot_Project
     /// </summary>
     public class ComboUI
     {
-        public void play(int num)
+        public void play(int comboNum)
         {
-            if (num < 2)
+            if (comboNum < 2)
             {
                 return;
             }
             // Multiplier grows by 0.1 per combo step: 2 gives 1.1, 5 gives 1.4, 11 gives 2.0.
             // Values below 2 never reach here.
-            float num2 = 0.9f + (float)num * 0.1f;
-            this.ComboNumText.text = num.ToString();
-            this.ComboNumTextW.text = num.ToString();
+            float multiplier = 0.9f + (float)comboNum * 0.1f;
+            this.ComboNumText.text = comboNum.ToString();
+            this.ComboNumTextW.text = comboNum.ToString();
             // A whole-number multiplier prints as one character ("2" for combo 11), so ".0" is
             // appended to show "2.0"; other values print as they are.
-            if (num2.ToString().Length == 1)
+            if (multiplier.ToString().Length == 1)
             {
-                this.AttackNumText.text = string.Format("{0}.0", num2);
-                this.AttackNumTextW.text = string.Format("{0}.0", num2);
+                this.AttackNumText.text = string.Format("{0}.0", multiplier);
+                this.AttackNumTextW.text = string.Format("{0}.0", multiplier);
             }
             else
             {
-                this.AttackNumText.text = num2.ToString();
-                this.AttackNumTextW.text = num2.ToString();
+                this.AttackNumText.text = multiplier.ToString();
+                this.AttackNumTextW.text = multiplier.ToString();
             }
             // Stops any earlier pop-in still running so two coroutines never drive the same
             // transforms at once.
@@ -110,21 +110,21 @@ namespace Hot_Project
             this.AttackNumTextW.alpha = (this.AttNumTxtGW.alpha = 1f);
             int i = 20;
             // Reads the shared combo count rather than the value passed to play.
-            float num = (float)(SysModel.ComboNum - 2) * 0.07f;
-            if (num > 0.56f)
+            float extraScale = (float)(SysModel.ComboNum - 2) * 0.07f;
+            if (extraScale > 0.56f)
             {
-                num = 0.56f;
+                extraScale = 0.56f;
             }
-            this.AttackRectTransform.localScale = new Vector3(1f + num, 1f + num, 1f);
+            this.AttackRectTransform.localScale = new Vector3(1f + extraScale, 1f + extraScale, 1f);
             this.AttackRectTransform.anchoredPosition = new Vector2(10f, -35f);
-            this.CombRectTransform.localScale = new Vector3(1f + num, 1f + num, 1f);
+            this.CombRectTransform.localScale = new Vector3(1f + extraScale, 1f + extraScale, 1f);
             for (i = 2; i > 0; i--)
             {
                 yield return null;
             }
 
-            this.CombRectTransform.localScale = new Vector3(1.4f + num, 1.4f + num, 1f);
-            this.CombRectTransform.DOScale(new Vector3(1.4f + num, 1.4f + num, 1f), 0.33f).OnUpdate(delegate
+            this.CombRectTransform.localScale = new Vector3(1.4f + extraScale, 1.4f + extraScale, 1f);
+            this.CombRectTransform.DOScale(new Vector3(1.4f + extraScale, 1.4f + extraScale, 1f), 0.33f).OnUpdate(delegate
             {
                 this.ComboTextW.alpha = (this.ComboNumTextW.alpha = this.ComboTextW.alpha - 0.05f);
                 this.AttackNumTextW.alpha = (this.AttNumTxtGW.alpha = this.AttNumTxtGW.alpha - 0.05f);
@@ -134,7 +134,7 @@ namespace Hot_Project
                 yield return null;
             }
 
-            this.CombRectTransform.DOScale(new Vector3(1f + num, 1f + num, 1f), 3f);
+            this.CombRectTransform.DOScale(new Vector3(1f + extraScale, 1f + extraScale, 1f), 3f);
         }
 
         /// <summary>
