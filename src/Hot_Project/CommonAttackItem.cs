@@ -73,14 +73,14 @@ namespace Hot_Project
             this.matchList = Mathf.Min(12, HotSingleton<Calculate4>.Instance.GetCurMatchList()) - 3;
             this.speed = 0f;
             // Combo count maps to index 0 to 9: combo 1 or less gives 0, and 10 or more gives 9.
-            int num = Mathf.Min(10, SysModel.ComboNum) - 1;
-            num = Mathf.Max(0, num);
+            int comboIndex = Mathf.Min(10, SysModel.ComboNum) - 1;
+            comboIndex = Mathf.Max(0, comboIndex);
             // Step is 0.1 divided by the table entry: entry 20 gives 0.005 and entry 8 gives
             // 0.0125. The faster of the combo and match rates is used.
-            float num2 = 0.1f / (float)CommonAttackItem.matchMoveList[num];
+            float comboStep = 0.1f / (float)CommonAttackItem.matchMoveList[comboIndex];
             this.matchList = Mathf.Max(0, this.matchList);
-            float num3 = 0.1f / (float)CommonAttackItem.matchMoveList[this.matchList];
-            this.Addspeed = Mathf.Max(num2, num3);
+            float matchStep = 0.1f / (float)CommonAttackItem.matchMoveList[this.matchList];
+            this.Addspeed = Mathf.Max(comboStep, matchStep);
             // Caps the step at 0.1, which the shown tables never exceed.
             if (this.Addspeed > 0.1f)
             {
