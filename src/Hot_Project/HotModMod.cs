@@ -84,17 +84,17 @@ namespace Hot_Project
         }
 
         /// <summary>
-        /// list must be non-null because it is copied first. A null list2 removes nothing. Every
+        /// list must be non-null because it is copied first. A null toRemove removes nothing. Every
         /// copy of a matching item is removed, so duplicates in list go too.
         /// </summary>
-        public static List<T> Except<T>(List<T> list, List<T> list2)
+        public static List<T> Except<T>(List<T> list, List<T> toRemove)
         {
             List<T> tempList = new List<T>(list);
             int count = tempList?.Count != null ? (int)tempList?.Count : 0;
             // Walks backwards so RemoveAt only shifts items that have already been checked.
             for (int i = count - 1; i >= 0; i--)
             {
-                if (list2 != null && list2.Contains(tempList[i]))
+                if (toRemove != null && toRemove.Contains(tempList[i]))
                 {
                     tempList.RemoveAt(i);
                 }
