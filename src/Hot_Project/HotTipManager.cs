@@ -26,7 +26,7 @@ namespace Hot_Project
             TipManager.TipBack.transform.SetAsFirstSibling();
         }
 
-        public void ShowBTNewBlessTip(string title, Vector2 vector2, float Pivot =0.5f)
+        public void ShowBTNewBlessTip(string title, Vector2 position, float Pivot =0.5f)
         {
             if (!TipManager.uiMap.ContainsKey(105))
                 TipManager.addUIElement(105, "Tips/BTNewBlessTips", LayerType.POPUP);
@@ -40,7 +40,7 @@ namespace Hot_Project
             {
                 ui.GetComponent<RectTransform>().pivot = new Vector2(0.5f, Pivot);
             }
-            BTNewBlessTipsScript.GetByComponent(ui).InitBTBlessTipUI(title, vector2);
+            BTNewBlessTipsScript.GetByComponent(ui).InitBTBlessTipUI(title, position);
             // Runs after the tip is filled so the backing object is shown together with it.
             ShowTipsPostEvent();
         }
