@@ -70,21 +70,21 @@ namespace Hot_Project
             ScreenBattle screenBattle = (ScreenBattle)ScreenManager.GetScreen(2);
             GameObject firstAction = PoolInstantiater.GetPoolObject(string.Format("effect_battle_lightline_{0}", matchItem._Type), matchItem.WorldPos, false, true, 1);
             firstAction.transform.SetParent(screenBattle.EffectGroup);
-            Vector2 vector2 = (Vector2)matchItem.getSkillStartPoint();
-            Vector2 vector3 = (Vector2)randomTarget.getSkillEndPoint();
-            float num = Vector2.Distance(vector2, vector3);
+            Vector2 startPoint = (Vector2)matchItem.getSkillStartPoint();
+            Vector2 endPoint = (Vector2)randomTarget.getSkillEndPoint();
+            float distance = Vector2.Distance(startPoint, endPoint);
             ParticleSystemRenderer[] componentsInChildren = firstAction.GetComponentsInChildren<ParticleSystemRenderer>();
             for (int i = 0; i < componentsInChildren.Length; i++)
             {
                 // The 2 units added to the distance make the line run a little past both end
                 // points. For example, a distance of 5 gives a length scale of 7.
-                componentsInChildren[i].lengthScale = num + 2f;
+                componentsInChildren[i].lengthScale = distance + 2f;
             }
             Vector3 position = new Vector3(randomTarget.getSkillEndPoint().x, randomTarget.getSkillEndPoint().y, 0f);
-            float num2 = Mathf.Atan2(position.y - matchItem.getSkillStartPoint().y, position.x - matchItem.getSkillStartPoint().x);
+            float angle = Mathf.Atan2(position.y - matchItem.getSkillStartPoint().y, position.x - matchItem.getSkillStartPoint().x);
             // 57.29578 converts radians to degrees. For example, atan2 of 1 and 1 is about 0.785
             // rad, which is 45 degrees.
-            float z = 57.29578f * num2;
+            float z = 57.29578f * angle;
             // The prefab points along its local y axis, so 90 is taken off the angle and 180
             // added. A 45 degree line ends up at a z rotation of 135.
             firstAction.transform.rotation = Quaternion.Euler(0f, 0f, 180f + (z - 90f));
