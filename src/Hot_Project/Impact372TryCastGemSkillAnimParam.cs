@@ -75,19 +75,19 @@ public class Impact372TryCastGemSkillAnimParam : BaseBattleImpactAnimParam
         var screenBattle = (ScreenBattle)ScreenManager.GetScreen(ScreenID.Battle);
         var p = PoolInstantiater.GetPoolObject($"effect_battle_lightline_{matchItem._Type}", matchItem.WorldPos);
         p.transform.SetParent(screenBattle.EffectGroup);
-        float num4 = Vector2.Distance(matchItem.getSkillStartPoint(), randomTarget.getSkillEndPoint());
+        float distance = Vector2.Distance(matchItem.getSkillStartPoint(), randomTarget.getSkillEndPoint());
         ParticleSystemRenderer[] componentsInChildren = p.GetComponentsInChildren<ParticleSystemRenderer>();
         foreach (ParticleSystemRenderer particleSystemRenderer in componentsInChildren)
         {
-            particleSystemRenderer.lengthScale = num4 + 2f;
+            particleSystemRenderer.lengthScale = distance + 2f;
         }
 
-        Vector3 vector = new Vector3(randomTarget.getSkillEndPoint().x, randomTarget.getSkillEndPoint().y, 0f);
-        float f = Mathf.Atan2(vector.y - matchItem.getSkillStartPoint().y, vector.x - matchItem.getSkillStartPoint().x);
+        Vector3 endPoint = new Vector3(randomTarget.getSkillEndPoint().x, randomTarget.getSkillEndPoint().y, 0f);
+        float angle = Mathf.Atan2(endPoint.y - matchItem.getSkillStartPoint().y, endPoint.x - matchItem.getSkillStartPoint().x);
         // 57.29578 is degrees per radian. The extra 180 - 90 turns the effect's own axis to face
         // the target: a target straight above (0 degrees of atan2 offset 90) gives 270 degrees.
-        float num5 = 57.29578f * f;
-        p.transform.rotation = Quaternion.Euler(0f, 0f, 180f + (num5 - 90f));
+        float degrees = 57.29578f * angle;
+        p.transform.rotation = Quaternion.Euler(0f, 0f, 180f + (degrees - 90f));
         // Position is set last, after the parent change, so the effect sits at the skill start
         // point and not at the gem's WorldPos.
         p.transform.position = matchItem.getSkillStartPoint();
