@@ -195,7 +195,7 @@ namespace Hot_Project
         {
             object[] data = (object[])value;
             eHarvestType harvestType = (eHarvestType)data[0];
-            int value1 = (int)data[1];
+            int amount = (int)data[1];
             bool isSpecial = (bool)data[2];
 
             // Special harvests never change the local token count.
@@ -206,7 +206,7 @@ namespace Hot_Project
                 // Adds to the count cached in Show instead of reading PlayerModel again, so the
                 // label follows the harvest animation. Calling Show again resets it to
                 // PlayerModel.Instance.Ore.
-                mineTokenyCount += value1;
+                mineTokenyCount += amount;
                 // The long total is cast to int before formatting, so a value above int.MaxValue
                 // wraps around.
                 this.Text_MineToken.text = NumHelper.ToNumberString((int)mineTokenyCount);
