@@ -219,16 +219,16 @@ public class TipSkillInfoList3
                 {
                     num = confImpact.rate[data.getSkillLevel() - 1] * impactWave;
                 }
-                int num2=0;
+                int data1Amount=0;
                
                 // These types take two extra per-mille values from data1 and data2, each
                 // multiplied by the wave count.
                 if (confImpact.type == 110 || confImpact.type == 169)
                 {
-                    num2 = confImpact.data1 * data.getAtk() / 1000 * impactWave;
-                    int num3 = confImpact.data2 * data.getAtk() / 1000 * impactWave;
+                    data1Amount = confImpact.data1 * data.getAtk() / 1000 * impactWave;
+                    int data2Amount = confImpact.data2 * data.getAtk() / 1000 * impactWave;
                     info.SkillDes.text = LanguageManager.Instance.GetLanguageText(confImpact.impactDes,
-                        Mathf.Abs(num), num2, num3);
+                        Mathf.Abs(num), data1Amount, data2Amount);
                 }
                 else
                 {
