@@ -229,7 +229,7 @@ namespace Hot_Project
                     this.OldTransformPos = new Vector3(this.transform.position.x, this.transform.position.y, this.transform.position.z);
                 }
             }, 0);
-            this.battleScene = (ScreenManager.GetScreen(2) as ScreenBattle);
+            this.battleScene = (ScreenManager.GetScreen(ScreenID.Battle) as ScreenBattle);
             // The HP bar moves under the scene's shared HP group after 2 frames and the label
             // under the hurt-text group after 15, so both render above neighbouring cards.
             // DestroyResource moves them back under this card. The buff and minion groups are

@@ -441,7 +441,7 @@ namespace Hot_Project
         //初始化
         public void Init(CallBackContext refreshFinishCallBack, bool isDead = false, bool isCreateOrRefresh = true)
         {
-            battleScene = ScreenManager.GetScreen(2) as ScreenBattle;
+            battleScene = ScreenManager.GetScreen(ScreenID.Battle) as ScreenBattle;
             // Does nothing when screen 2 is not a ScreenBattle, so no fields are touched or
             // listeners attached.
             if (battleScene == null) return;

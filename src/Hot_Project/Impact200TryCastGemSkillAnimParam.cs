@@ -67,7 +67,7 @@ namespace Hot_Project
         /// </summary>
         private void LightEffect(MatchItem matchItem, BattleHuman randomTarget)
         {
-            ScreenBattle screenBattle = (ScreenBattle)ScreenManager.GetScreen(2);
+            ScreenBattle screenBattle = (ScreenBattle)ScreenManager.GetScreen(ScreenID.Battle);
             GameObject firstAction = PoolInstantiater.GetPoolObject(string.Format("effect_battle_lightline_{0}", matchItem._Type), matchItem.WorldPos, false, true, 1);
             firstAction.transform.SetParent(screenBattle.EffectGroup);
             Vector2 startPoint = (Vector2)matchItem.getSkillStartPoint();

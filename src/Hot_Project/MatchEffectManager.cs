@@ -34,7 +34,7 @@ namespace Hot_Project
             {
                 if (sb == null)
                 {
-                    sb = (ScreenBattle)ScreenManager.GetScreen(2);
+                    sb = (ScreenBattle)ScreenManager.GetScreen(ScreenID.Battle);
                 }
                 return sb;
             }

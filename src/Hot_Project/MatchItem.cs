@@ -869,7 +869,7 @@ namespace Hot_Project
 		/// </summary>
 		public void PlaySuperBoom()
 		{
-			ScreenBattle screenBattle = (ScreenBattle)ScreenManager.GetScreen(2);
+			ScreenBattle screenBattle = (ScreenBattle)ScreenManager.GetScreen(ScreenID.Battle);
 
 			int len = superBoomArr.Count;
 			// z is set to 10 so the effect sits in front of the board in the effect layer.

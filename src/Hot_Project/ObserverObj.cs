@@ -117,7 +117,7 @@ namespace Hot_Project
 		public void Init(BattleObserverData _data)
 		{
 			Data = _data;
-			battleScene = (ScreenManager.GetScreen(2) as ScreenBattle);
+			battleScene = (ScreenManager.GetScreen(ScreenID.Battle) as ScreenBattle);
 			bodyObj = PoolInstantiater.GetPoolSpineObject(Data.Config.watcherModel, Vector3.zero, true, 4, 1);
 			bodyObj.transform.localScale = new Vector3(Data.Config.watcherScale, Data.Config.watcherScale, Data.Config.watcherScale);
 			bodyObj.transform.SetParent(bodyParent.transform, false);
