@@ -420,7 +420,7 @@ namespace Hot_Project
                 return;
             }
             int remainder = 0;
-            int num = 0;
+            int fullBars = 0;
 
             this.power += power;
             if (this.power > maxPower)
@@ -428,16 +428,16 @@ namespace Hot_Project
                 // The pool must be read before power2 and power3 are reassigned below, because
                 // both formulas rebuild them from this one total.
                 int getPower = this.power + power2 + power3;
-                num = getPower / maxPower;
+                fullBars = getPower / maxPower;
                 remainder = getPower % maxPower;
                 // Stack-three overflow: the whole pool, power plus power2 plus power3, is split
                 // into full bars and a remainder, and the first bar is then pinned at maxPower.
                 // With maxPower 100, power 90, power2 0, power3 0 and 50 added: power becomes 140,
-                // the pool is 140, num is 1 and the remainder is 40, so power2 gets 40, power3
+                // the pool is 140, fullBars is 1 and the remainder is 40, so power2 gets 40, power3
                 // gets 0 and power ends at 100. With power 100, power2 90 and 120 added: the pool
-                // is 310 and num is 3, so power2 and power3 are both 100.
-                power2 = (Mathf.Clamp(num - 1, 0, 1) * maxPower) + (num == 1 ? remainder : 0);
-                power3 = Mathf.Max(num - 2, 0) * maxPower + (num == 2 ? remainder : 0);
+                // is 310 and fullBars is 3, so power2 and power3 are both 100.
+                power2 = (Mathf.Clamp(fullBars - 1, 0, 1) * maxPower) + (fullBars == 1 ? remainder : 0);
+                power3 = Mathf.Max(fullBars - 2, 0) * maxPower + (fullBars == 2 ? remainder : 0);
                 this.power = maxPower;
             }
 
@@ -484,18 +484,18 @@ namespace Hot_Project
                     int totalPower = this.power + power2 + power3;
 
                     int remainder = 0;
-                    int num = 0;
+                    int fullBars = 0;
 
-                    num = totalPower / maxPower;
+                    fullBars = totalPower / maxPower;
                     remainder = totalPower % maxPower;
-                    power2 = (Mathf.Clamp(num - 1, 0, 1) * maxPower) + (num == 1 ? remainder : 0);
+                    power2 = (Mathf.Clamp(fullBars - 1, 0, 1) * maxPower) + (fullBars == 1 ? remainder : 0);
                     // Stack-three drain: the reduction is taken from power3 first. Only when
                     // power3 goes negative is the pool rebuilt from power plus power2 plus the
                     // negative power3. With maxPower 100, power 100, power2 50, power3 0 and 30
-                    // removed: the pool is 120, num is 1 and the remainder is 20, so power stays
+                    // removed: the pool is 120, fullBars is 1 and the remainder is 20, so power stays
                     // 100, power2 becomes 20 and power3 becomes 0. With power 100, power2 0,
-                    // power3 0 and 40 removed: num is 0, so power becomes the remainder, 60.
-                    this.power = num * maxPower + (num == 0 ? remainder : 0);
+                    // power3 0 and 40 removed: fullBars is 0, so power becomes the remainder, 60.
+                    this.power = fullBars * maxPower + (fullBars == 0 ? remainder : 0);
                     power3 = 0;
                 }
 

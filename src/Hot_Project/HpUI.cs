@@ -144,7 +144,7 @@ namespace Hot_Project
 
         public void Set2BHpRate(BattleHuman h, int bHp)
         {
-            bool flag = false;
+            bool hasActiveMartyrBuff = false;
             for (int i = 0; i < h.getBuffs().Count; i++)
             {
                 BattleBuff bb = h.getBuffs()[i];
@@ -152,7 +152,7 @@ namespace Hot_Project
                 {
                     if (bb.GetLeftCountNum() != 0)
                     {
-                        flag = true; break;
+                        hasActiveMartyrBuff = true; break;
                     }
                 }
             }
@@ -162,7 +162,7 @@ namespace Hot_Project
             // a1 is the share of the bar left usable: with buff type 507 still counting down it is
             // 1, otherwise maxHp over real max, e.g. 800 / 1000 = 0.8, so the dead-zone bar covers
             // the other 0.2 of the width.
-            float a1 = h.getMaxHp() / (float)(flag ? h.getMaxHp() : h.GetRealMaxHp());
+            float a1 = h.getMaxHp() / (float)(hasActiveMartyrBuff ? h.getMaxHp() : h.GetRealMaxHp());
 
             float rate = 1 - a1;
             if (rate > 0)
