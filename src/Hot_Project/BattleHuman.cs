@@ -597,7 +597,7 @@ namespace Hot_Project
                 }
             }
           
-            if (b.getType() == 127)
+            if (b.getType() == (int)BattleLogic.ImpactType.MANA_FAST)
             {
                 // Types 127 and 316 overwrite maxPower with the config's data1, but only on a unit
                 // that already has an energy bar. On a unit without one, the buff is not added at
@@ -614,7 +614,7 @@ namespace Hot_Project
             }
 
 
-            if (b.getType() == 316)
+            if (b.getType() == (int)BattleLogic.ImpactType.Impact316_InfluencePowerSpeed)
             {
                 if (getMaxPower() > 0)
                 {
@@ -659,15 +659,15 @@ namespace Hot_Project
             // AddbuffId is set only here, after every early return. A buff rejected above leaves
             // it at 0.
             AddbuffId = confImpact.sn;
-            if (b.getType() == 17)
+            if (b.getType() == (int)BattleLogic.ImpactType.SILENCE_BUFF)
             {
                 silence = true;
             }
-            else if (b.getType() == 310 || b.getType() == 311)
+            else if (b.getType() == (int)BattleLogic.ImpactType.Impact310_Sleeping || b.getType() == (int)BattleLogic.ImpactType.Impact311_DeepSleeping)
             {
                 sleep = true;
             }
-            else if (b.getType() == 351)
+            else if (b.getType() == (int)BattleLogic.ImpactType.Impact351_DizzinessBuff)
             {
                 dizziness = true;
                 // Stun also empties the unit's energy. This goes through the hero or enemy
@@ -686,7 +686,7 @@ namespace Hot_Project
                     }
                 }
             }
-            else if (b.getType() == 212)
+            else if (b.getType() == (int)BattleLogic.ImpactType.Hide_State_212)
             {
                 // Entering hiding first removes good buffs, debuffs and other good buffs. This
                 // runs before buffs.Add, so the hiding buff itself survives. Once hiding, the
@@ -698,28 +698,28 @@ namespace Hot_Project
             }
 
             buffs.Add(b);
-            if (b.getType() == 107 || b.getType() == 108)
+            if (b.getType() == (int)BattleLogic.ImpactType.UNHURT_HP_1 || b.getType() == (int)BattleLogic.ImpactType.TAUNT_BUFF)
             {
-                if (b.getType() == 108)
+                if (b.getType() == (int)BattleLogic.ImpactType.TAUNT_BUFF)
                 {
                     // Type 108 clears the battle's taunt targeting for this unit. Type 107 is
                     // accepted here with no extra effect.
                     HotSingleton<BattleManager>.Instance.battleInfo.clearTarget_Taunt(this);
                 }
             }
-            else if (b.getType() == 118)
+            else if (b.getType() == (int)BattleLogic.ImpactType.GHOST_BUFF)
             {
                 SetGhost_Skill();
             }
-            else if (b.getType() == 137)
+            else if (b.getType() == (int)BattleLogic.ImpactType.UNCLEAR_BUFF_EFFECT)
             {
                 UnClearBuffEffect = b;
             }
-            else if (b.getType() == 139)
+            else if (b.getType() == (int)BattleLogic.ImpactType.BAN_ADD_BUFF)
             {
                 BanBuff = b;
             }
-            else if (b.getType() == 494)
+            else if (b.getType() == (int)BattleLogic.ImpactType.Impact494_LureDebuff)
             {
                 lure = true;
             }
@@ -829,22 +829,22 @@ namespace Hot_Project
                 LogUtil.LogError("buff表现为null............");
                 return;
             }
-            if (buff.getType() == 43)
+            if (buff.getType() == (int)BattleLogic.ImpactType.LIMIT_POWER)
             {
                 AddSiliceBuffUINum();
                 ShowSilenceUI(true);
             }
-            else if (buff.getType() == 17)
+            else if (buff.getType() == (int)BattleLogic.ImpactType.SILENCE_BUFF)
             {
                 AddSiliceBuffUINum();
                 ShowSilenceUI(silence);
             }
-            else if (buff.getType() == 310 || buff.getType() == 311)
+            else if (buff.getType() == (int)BattleLogic.ImpactType.Impact310_Sleeping || buff.getType() == (int)BattleLogic.ImpactType.Impact311_DeepSleeping)
             {
                 AddSiliceBuffUINum();
                 ShowSilenceUI(sleep);
             }
-            else if (buff.getType() == 351)
+            else if (buff.getType() == (int)BattleLogic.ImpactType.Impact351_DizzinessBuff)
             {
                 AddSiliceBuffUINum();
                 ShowSilenceUI(dizziness);
@@ -862,7 +862,7 @@ namespace Hot_Project
                     }
                 }
             }
-            else if (buff.getType() == 44)
+            else if (buff.getType() == (int)BattleLogic.ImpactType.DAMAGE_POWER_FULL)
             {
                 // Type 44 only counts while the unit is at full energy. FullPowerEffect adds the
                 // count later if the bar fills while the buff is active.
@@ -872,12 +872,12 @@ namespace Hot_Project
                     ShowSilenceUI(true);
                 }
             }
-            else if (buff.getType() == 445)
+            else if (buff.getType() == (int)BattleLogic.ImpactType.Impact445_DaftnessBuff)
             {
                 AddSiliceBuffUINum();
                 ShowSilenceUI(true);
             }
-            else if (buff.getType() == 494)
+            else if (buff.getType() == (int)BattleLogic.ImpactType.Impact494_LureDebuff)
             {
                 AddSiliceBuffUINum();
                 ShowSilenceUI(lure);
@@ -901,31 +901,31 @@ namespace Hot_Project
             {
                 return false;
             }
-            if (buff.getType() == 43)
+            if (buff.getType() == (int)BattleLogic.ImpactType.LIMIT_POWER)
             {
                 return true;
             }
-            else if (buff.getType() == 17)
+            else if (buff.getType() == (int)BattleLogic.ImpactType.SILENCE_BUFF)
             {
                 return true;
             }
-            else if (buff.getType() == 310 || buff.getType() == 311)
+            else if (buff.getType() == (int)BattleLogic.ImpactType.Impact310_Sleeping || buff.getType() == (int)BattleLogic.ImpactType.Impact311_DeepSleeping)
             {
                 return true;
             }
-            else if (buff.getType() == 351)
+            else if (buff.getType() == (int)BattleLogic.ImpactType.Impact351_DizzinessBuff)
             {
                 return true;
             }
-            else if (buff.getType() == 44)
+            else if (buff.getType() == (int)BattleLogic.ImpactType.DAMAGE_POWER_FULL)
             {
                 return true;
             }
-            else if (buff.getType() == 445)
+            else if (buff.getType() == (int)BattleLogic.ImpactType.Impact445_DaftnessBuff)
             {
                 return true;
             }
-            else if (buff.getType() == 494)
+            else if (buff.getType() == (int)BattleLogic.ImpactType.Impact494_LureDebuff)
             {
                 return true;
             }
@@ -942,7 +942,7 @@ namespace Hot_Project
         /// </summary>
         private void ClearBuffEffect(BattleBuff buff)
         {
-            if (buff.getType() == 43)
+            if (buff.getType() == (int)BattleLogic.ImpactType.LIMIT_POWER)
             {
                 RemoveSiliceBuffUINum();
                 if (!IsSiliceUI)
@@ -951,7 +951,7 @@ namespace Hot_Project
                 }
 
             }
-            else if (buff.getType() == 17)
+            else if (buff.getType() == (int)BattleLogic.ImpactType.SILENCE_BUFF)
             {
                 silence = false;
                 RemoveSiliceBuffUINum();
@@ -961,7 +961,7 @@ namespace Hot_Project
                 }
 
             }
-            else if (buff.getType() == 310 || buff.getType() == 311)
+            else if (buff.getType() == (int)BattleLogic.ImpactType.Impact310_Sleeping || buff.getType() == (int)BattleLogic.ImpactType.Impact311_DeepSleeping)
             {
                 sleep = false;
                 RemoveSiliceBuffUINum();
@@ -971,7 +971,7 @@ namespace Hot_Project
                 }
 
             }
-            else if (buff.getType() == 351)
+            else if (buff.getType() == (int)BattleLogic.ImpactType.Impact351_DizzinessBuff)
             {
                 dizziness = false;
                 RemoveSiliceBuffUINum();
@@ -981,7 +981,7 @@ namespace Hot_Project
                 }
 
             }
-            else if (buff.getType() == 44)
+            else if (buff.getType() == (int)BattleLogic.ImpactType.DAMAGE_POWER_FULL)
             {
                 // This mirrors the add side of type 44, which counted the lock only when the unit
                 // was at full energy. If the energy level changed in between, the counter can come
@@ -1005,23 +1005,23 @@ namespace Hot_Project
 
             // This chain is separate from the one above, so a buff type can match one branch in
             // each chain. Types 445, 494 and 507 are matched only here.
-            if (buff.getType() == 118)
+            if (buff.getType() == (int)BattleLogic.ImpactType.GHOST_BUFF)
             {
                 PlayGhostToNormal_skill();
             }
-            else if (buff.getType() == 137)
+            else if (buff.getType() == (int)BattleLogic.ImpactType.UNCLEAR_BUFF_EFFECT)
             {
                 UnClearBuffEffect = null;
             }
-            else if (buff.getType() == 139)
+            else if (buff.getType() == (int)BattleLogic.ImpactType.BAN_ADD_BUFF)
             {
                 BanBuff = null;
             }
-            else if (buff.getType() == 212)
+            else if (buff.getType() == (int)BattleLogic.ImpactType.Hide_State_212)
             {
                 HidingComponent.ExitHidingState();
             }
-            else if (buff.getType() == 445)
+            else if (buff.getType() == (int)BattleLogic.ImpactType.Impact445_DaftnessBuff)
             {
                 RemoveSiliceBuffUINum();
                 if (!IsSiliceUI)
@@ -1030,7 +1030,7 @@ namespace Hot_Project
                 }
 
             }
-            else if (buff.getType() == 494)
+            else if (buff.getType() == (int)BattleLogic.ImpactType.Impact494_LureDebuff)
             {
                 lure = false;
                 RemoveSiliceBuffUINum();
@@ -1056,25 +1056,25 @@ namespace Hot_Project
         /// </summary>
         private void ClearSilenceBuffCount(BattleBuff buff)
         {
-            if (buff.getType() == 43)
+            if (buff.getType() == (int)BattleLogic.ImpactType.LIMIT_POWER)
             {
                 RemoveSiliceBuffUINum();
 
             }
-            else if (buff.getType() == 17)
+            else if (buff.getType() == (int)BattleLogic.ImpactType.SILENCE_BUFF)
             {
                 RemoveSiliceBuffUINum();
 
             }
-            else if (buff.getType() == 310 || buff.getType() == 311)
+            else if (buff.getType() == (int)BattleLogic.ImpactType.Impact310_Sleeping || buff.getType() == (int)BattleLogic.ImpactType.Impact311_DeepSleeping)
             {
                 RemoveSiliceBuffUINum();
             }
-            else if (buff.getType() == 351)
+            else if (buff.getType() == (int)BattleLogic.ImpactType.Impact351_DizzinessBuff)
             {
                 RemoveSiliceBuffUINum();
             }
-            else if (buff.getType() == 44)
+            else if (buff.getType() == (int)BattleLogic.ImpactType.DAMAGE_POWER_FULL)
             {
                 if (isFullPower())
                 {
@@ -1085,12 +1085,12 @@ namespace Hot_Project
                     ShowSilenceUI(false);
                 }
             }
-            else if (buff.getType() == 445)
+            else if (buff.getType() == (int)BattleLogic.ImpactType.Impact445_DaftnessBuff)
             {
                 RemoveSiliceBuffUINum();
 
             }
-            else if (buff.getType() == 494)
+            else if (buff.getType() == (int)BattleLogic.ImpactType.Impact494_LureDebuff)
             {
                 RemoveSiliceBuffUINum();
 
@@ -1115,7 +1115,7 @@ namespace Hot_Project
                     i--;
 
                     // Removing any buff except type 105 cancels the taunt animation.
-                    if(buffItem.getType() != 105)
+                    if(buffItem.getType() != (int)BattleLogic.ImpactType.STEAL_MANA)
                     {
                         CancelTauntAnim();
                     }
@@ -1138,7 +1138,7 @@ namespace Hot_Project
                     battleHuman.buffs.RemoveAt(i);
                     i--;
 
-                    if(buffItem.getType() != 105)
+                    if(buffItem.getType() != (int)BattleLogic.ImpactType.STEAL_MANA)
                     {
                         CancelTauntAnim();
                     }
@@ -1168,7 +1168,7 @@ namespace Hot_Project
                         battleHuman.buffs.RemoveAt(i);
                         i--;
 
-                        if (buffItem.getType() != 105)
+                        if (buffItem.getType() != (int)BattleLogic.ImpactType.STEAL_MANA)
                         {
                             CancelTauntAnim();
                         }
@@ -1235,7 +1235,7 @@ namespace Hot_Project
                     if (buffs[j].TargetHuman == battleMinionData.GetGodFather())
                     {
 
-                        if (buffs[j].getType() != 105)
+                        if (buffs[j].getType() != (int)BattleLogic.ImpactType.STEAL_MANA)
                         {
                             CancelTauntAnim();
                         }
@@ -1295,7 +1295,7 @@ namespace Hot_Project
                 BattleBuff buffItem = buffs[i];
                 if (buffItem.getConf().type == type)
                 {
-                    if (buffItem.getType() != 105)
+                    if (buffItem.getType() != (int)BattleLogic.ImpactType.STEAL_MANA)
                     {
                         CancelTauntAnim();
                     }
@@ -1326,7 +1326,7 @@ namespace Hot_Project
                 BattleBuff buffItem = buffs[i];
                 if (buffItem.GetSkillId() == skillId)
                 {
-                    if (buffItem.getType() != 105)
+                    if (buffItem.getType() != (int)BattleLogic.ImpactType.STEAL_MANA)
                     {
                         CancelTauntAnim();
                     }
@@ -1463,7 +1463,7 @@ namespace Hot_Project
         {
             for (int i = 0; i < buffs.Count; i++)
             {
-                if (buffs[i].getType() == 124) return buffs[i].getConf().data1;
+                if (buffs[i].getType() == (int)BattleLogic.ImpactType.DEAD_USE_SKILL) return buffs[i].getConf().data1;
 
             }
             return 0;
@@ -2084,12 +2084,12 @@ namespace Hot_Project
 
             for (int i = 0; i < buffs.Count; i++)
             {
-                if (buffs[i].getType() == 456)
+                if (buffs[i].getType() == (int)BattleLogic.ImpactType.Impact456_DisruptionBuff)
                 {
                     skillid = buffs[i].getConf().data1;
                     replace1 = true;
                 }
-                else if (buffs[i].getType() == 392)
+                else if (buffs[i].getType() == (int)BattleLogic.ImpactType.Impact392_ReversalBuff)
                 {
                     if (!replace1)
                     {
@@ -2105,7 +2105,7 @@ namespace Hot_Project
                         replace3 = true;
                     }
                 }
-                else if (buffs[i].getType() == 93)
+                else if (buffs[i].getType() == (int)BattleLogic.ImpactType.CONFUSION_BUFF)
                 {
                     if (!replace1 && !replace2 && !replace3)
                     {
@@ -2297,7 +2297,7 @@ namespace Hot_Project
             {
                 for (int i = 0; i < getBuffs().Count; i++)
                 {
-                    if (getBuffs()[i].getType() == 44 && !IsSiliceUI)
+                    if (getBuffs()[i].getType() == (int)BattleLogic.ImpactType.DAMAGE_POWER_FULL && !IsSiliceUI)
                     {
                         AddSiliceBuffUINum();
                         ShowSilenceUI(true);

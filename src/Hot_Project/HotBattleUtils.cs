@@ -883,7 +883,7 @@ namespace Hot_Project
                 BattleBuff tmpBuff = buffs[i];
                 ConfImpact tmpConfImt = tmpBuff.getConf();
 
-                if (tmpBuff.getType() == 128)
+                if (tmpBuff.getType() == (int)ImpactType.BUFFS_ADD_ATK)
                 {
                     resistBuff = tmpBuff;
                 }
@@ -900,7 +900,7 @@ namespace Hot_Project
                 {
                     continue;
                 }
-                if (tmpBuff.getType() == 7 || tmpBuff.getType() == 65)
+                if (tmpBuff.getType() == (int)ImpactType.ATK_BUFF || tmpBuff.getType() == (int)ImpactType.DE_ATK_BUFF)
                 {
                     // num and rate are indexed by level - 1, so a buff level of 0 would read index
                     // -1 and throw. Each attack made or taken adds data1 to both the flat and the
@@ -918,7 +918,7 @@ namespace Hot_Project
                     }
                
                 }
-                else if (tmpBuff.getType() == 316)
+                else if (tmpBuff.getType() == (int)ImpactType.Impact316_InfluencePowerSpeed)
                 {
                     add1 += tmpConfImt.num[tmpBuff.getLevel() - 1] + (tmpBuff.GetAttackNum() + tmpBuff.GetAttackedNum()) * tmpBuff.getConf().data2;
                     add2 += tmpConfImt.rate[tmpBuff.getLevel() - 1] + (tmpBuff.GetAttackNum() + tmpBuff.GetAttackedNum()) * tmpBuff.getConf().data2;
@@ -932,13 +932,13 @@ namespace Hot_Project
                         add3low += tmpConfImt.rate[tmpBuff.getLevel() - 1] + (tmpBuff.GetAttackNum() + tmpBuff.GetAttackedNum()) * tmpBuff.getConf().data2;
                     }
                 }
-                else if (!isSpiecalSkill && tmpBuff.getType() == 64)
+                else if (!isSpiecalSkill && tmpBuff.getType() == (int)ImpactType.SHITAILONG_ATK)
                 {
                     // Only the last type 64 buff found is kept, and only outside special skills;
                     // it is applied later with its cap.
                     buff = tmpBuff;
                 }
-                else if (!isSpiecalSkill && tmpBuff.getType() == 115)
+                else if (!isSpiecalSkill && tmpBuff.getType() == (int)ImpactType.COMMON_ATTACK_ADD)
                 { //是否对HP低一些的单位伤害增加（百分之多少）
                     // With a target, data2 1 applies only against targets at or below the owner's
                     // HP, and data2 2 only against targets at or above it. Without a target the
@@ -959,7 +959,7 @@ namespace Hot_Project
                         buffSpeicalAttack = tmpBuff;
                     }
                 }
-                else if (tmpBuff.getType() == 138)
+                else if (tmpBuff.getType() == (int)ImpactType.ADD_BUFF_LAYER)
                 { //每存在一个buff，增加多少伤害的%
                     add2 += tmpConfImt.rate[tmpBuff.getLevel() - 1] * tmpBuff.AddNumber;
 
@@ -973,7 +973,7 @@ namespace Hot_Project
                     }
 
                 }
-                else if (tmpBuff.getType() == 173)
+                else if (tmpBuff.getType() == (int)ImpactType.BUFF_ADD_ATK)
                 {
                     // The first stack counts as zero rounds. Example: AddNumber 3 and data1 10 add
                     // rate + 20.
@@ -989,7 +989,7 @@ namespace Hot_Project
                         add3low += tmpConfImt.rate[tmpBuff.getLevel() - 1] + round * tmpBuff.getConf().data1;
                     }
                 }
-                else if (tmpBuff.getType() == 146)
+                else if (tmpBuff.getType() == (int)ImpactType.ADD_ATK_TARGET_LESS_HP)
                 {//如果目标生命值比自己高,自己的攻击力增加20%
                     // With a target, this adds only when the target has more HP than the owner.
                     // Without a target, it applies outside special skills.
@@ -1027,7 +1027,7 @@ namespace Hot_Project
 
                     }
                 }
-                else if (tmpBuff.getType() == 285)
+                else if (tmpBuff.getType() == (int)ImpactType.Impact285_ATK_BUFF)
                 {
                     if (tmpBuff.GetAttackedNum() > 0)
                     {
@@ -1088,7 +1088,7 @@ namespace Hot_Project
             for (int i = 0; i < resistbuffs.Count; i++)
             {
                 BattleBuff b = resistbuffs[i];
-                if (b.getType() == 240)
+                if (b.getType() == (int)ImpactType.Impact240_AddAtkByPercentHP)
                 {
                     // HpPercent divides by max HP; a max HP of 0 would give a non-finite float
                     // before the int cast.
@@ -1215,7 +1215,7 @@ namespace Hot_Project
             for (int i = 0; i < buffs.Count; i++)
             {
                 BattleBuff tmpBuff = buffs[i];
-                if (tmpBuff.getType() == 8 || tmpBuff.getType() == 73 || tmpBuff.getType() == 89 || tmpBuff.getType() == 429)
+                if (tmpBuff.getType() == (int)ImpactType.DEF_BUFF || tmpBuff.getType() == (int)ImpactType.TALENTS_Protect_73 || tmpBuff.getType() == (int)ImpactType.DE_DEFEND_BUFF || tmpBuff.getType() == (int)ImpactType.Impact429)
                 {
                     // A buff with buffGroup2 applies unless every one of its group bits is present
                     // in talentsPassType. Example: buffGroup2 6 with pass type 2 still applies;
@@ -1237,7 +1237,7 @@ namespace Hot_Project
                     }
                     // Type 8 with data6 3 also adds data5 for each remaining count. This runs
                     // whether or not the group check above passed.
-                    if (tmpBuff.getType() == 8 && tmpBuff.getConf().data6 == 3)
+                    if (tmpBuff.getType() == (int)ImpactType.DEF_BUFF && tmpBuff.getConf().data6 == 3)
                     {
                         add2 += tmpBuff.getConf().data5 * tmpBuff.GetLeftCountNum();
 
@@ -1251,7 +1251,7 @@ namespace Hot_Project
                         }
                     }
                 }
-                if (tmpBuff.getType() == 515)
+                if (tmpBuff.getType() == (int)ImpactType.Impact515_BrightMemoryBuff)
                 {
                     if (tmpBuff.getConf().buffGroup2 == 0 || (tmpBuff.getConf().buffGroup2 & talentsPassType) != tmpBuff.getConf().buffGroup2)
                     {
@@ -1269,7 +1269,7 @@ namespace Hot_Project
                         }
                     }
                 }
-                if (tmpBuff.getType() == 181)
+                if (tmpBuff.getType() == (int)ImpactType.EXTRA_LOW_DEF_BY_MATCH_ITEM_COUNT)
                 {
                     ConfImpact tmpConfImt = tmpBuff.getConf();
                     int rate = tmpConfImt.rate[tmpBuff.getLevel() - 1];
@@ -1297,7 +1297,7 @@ namespace Hot_Project
                 // The defence-ignore percent p2 changes only for special skills.
                 if (isSpecialSkill)
                 {
-                    if (tmpBuff.getType() == 25 || tmpBuff.getType() == 433)
+                    if (tmpBuff.getType() == (int)ImpactType.SPECIAL_DEFEND_BUFF || tmpBuff.getType() == (int)ImpactType.Impact433)
                     { //25类型不清除指定类型的buff不受这个buff影响
                         if (tmpBuff.getConf().buffGroup2 == 0 || (tmpBuff.getConf().buffGroup2 & talentsPassType) != tmpBuff.getConf().buffGroup2)
                         {
@@ -1316,7 +1316,7 @@ namespace Hot_Project
                     // every call.
                     add2 += tmpConfImt.data1;
                 }
-                if (tmpBuff.getType() == 286)
+                if (tmpBuff.getType() == (int)ImpactType.Impact286_DEF_BUFF)
                 {
                     ConfImpact tmpConfImt = tmpBuff.getConf();
                     if (tmpBuff.GetAttackedNum() > 0)

@@ -148,7 +148,7 @@ namespace Hot_Project
             for (int i = 0; i < h.getBuffs().Count; i++)
             {
                 BattleBuff bb = h.getBuffs()[i];
-                if (bb.getType() == 507)
+                if (bb.getType() == (int)ImpactType.Impact507_MartyrBuff)
                 {
                     if (bb.GetLeftCountNum() != 0)
                     {
