@@ -199,7 +199,7 @@ namespace Hot_Project
 
 		private void CommonHurtSame(int realDamage, int damage, CommonAttackContext callback, string damageText = null, string damageSkin = null)
 		{
-			if ((UnityEngine.Object)bodyParent == (UnityEngine.Object)null)
+			if (bodyParent == null)
 			{
 				return;
 			}
@@ -353,7 +353,7 @@ namespace Hot_Project
 
 		private void BackPos()
 		{
-			if ((UnityEngine.Object)bodyParent == (UnityEngine.Object)null)
+			if (bodyParent == null)
 			{
 				return;
 			}
@@ -367,7 +367,7 @@ namespace Hot_Project
 		/// </summary>
 		private void hurtEffect(float hitTime)
 		{
-			if ((UnityEngine.Object)bodyParent == (UnityEngine.Object)null)
+			if (bodyParent == null)
 			{
 				return;
 			}
@@ -389,7 +389,7 @@ namespace Hot_Project
 
 		public void showDamageUI(int realDamage, int damage, Action callBack = null, string buffImage = "", bool isBuff = false, string textFont = "")
 		{
-			if ((UnityEngine.Object)damageContent == (UnityEngine.Object)null)
+			if (damageContent == null)
 			{
 				return;
 			}
@@ -420,7 +420,7 @@ namespace Hot_Project
 
 		public void showDamageUIWithDelayTime(int realDamage, int damage, Action callBack = null, string buffImage = "", bool isBuff = false, int delayTime = 0)
 		{
-			if ((UnityEngine.Object)damageContent == (UnityEngine.Object)null)
+			if (damageContent == null)
 			{
 				return;
 			}
