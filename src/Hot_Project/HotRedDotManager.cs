@@ -109,7 +109,7 @@ namespace Hot_Project
                 {
                     // Compares references, which skips the badge's bool conversion. Only the first
                     // matching entry is removed.
-                    if ((object)redDot == (object)redDotList[i])
+                    if (redDot == redDotList[i])
                     {
                         redDotList.RemoveAt(i);
                         return;
