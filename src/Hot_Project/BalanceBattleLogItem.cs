@@ -41,7 +41,7 @@ namespace Hot_Project
 			if (null == log)
 				return;
 			targetId = log.targetId;
-			MedalsNum.text = string.Format("x{0}", (object)log.addScore);
+			MedalsNum.text = string.Format("x{0}", log.addScore);
 			playerNameText.text = log.targetName;
 			// Names longer than 20 characters get the smaller font so they fit; every call sets
 			// the size again, so a reused row never keeps the old one.
