@@ -581,7 +581,7 @@ namespace Hot_Project
 		{
 			// Truthiness follows Unity's destroyed-object check on the skin, so the wrapper turns
 			// false once its view is destroyed.
-			return (object)value != null && value.monoSkin;
+			return value != null && value.monoSkin;
 		}
 
 		/// <summary>

@@ -80,7 +80,7 @@ namespace Hot_Project
         /// </summary>
         public static implicit operator bool(BabylonTowerNewLevelItemScript value)
         {
-            return (object)value != null && (UnityEngine.Object)value.monoSkin;
+            return value != null && (UnityEngine.Object)value.monoSkin;
         }
         public static BabylonTowerNewLevelItemScript GetByComponent(GameObject go)
         {

@@ -112,7 +112,7 @@ namespace Hot_Project
         /// </summary>
         public static implicit operator bool(BoxRewardNewScript value)
         {
-            return (object)value != null && value.monoSkin;
+            return value != null && value.monoSkin;
         }
 
         public static BoxRewardNewScript GetByComponent(GameObject go)

@@ -156,7 +156,7 @@ namespace Hot_Project
         /// </summary>
         public static implicit operator bool(DiyMonsterInfoPanel value)
         {
-            return (object)value != null && value.monoSkin;
+            return value != null && value.monoSkin;
         }
 
         public static DiyMonsterInfoPanel GetByComponent(GameObject go)

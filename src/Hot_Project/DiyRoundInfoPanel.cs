@@ -197,7 +197,7 @@ namespace Hot_Project
 
         public static implicit operator bool(DiyRoundInfoPanel value)
         {
-            return (object)value != null && value.monoSkin;
+            return value != null && value.monoSkin;
         }
 
         public static DiyRoundInfoPanel GetByComponent(GameObject go)

@@ -313,7 +313,7 @@ namespace Hot_Project {
 		/// This counts as true only while the wrapper is bound to a skin.
 		/// </summary>
 		public static implicit operator bool(WorldBossBoxRewardItemScript value) {
-			return (object)value != null && value.monoSkin != null;
+			return value != null && value.monoSkin != null;
 		}
 		/// <summary>
 		/// This reuses the wrapper already bound to the object's MonoSkin. If there is none, it
