@@ -63,7 +63,7 @@ namespace Hot_Project
         /// descList and iconstateList are passed through as they are; how they pair up is left to
         /// InitBreakTaskTipUI.
         /// </summary>
-        public void ShowBreakTaskTip(string title, List<string> descList, List<bool> iconstateList, Vector2 vector2, float Pivot = 0.5f)
+        public void ShowBreakTaskTip(string title, List<string> descList, List<bool> iconstateList, Vector2 position, float Pivot = 0.5f)
         {
             if (!TipManager.uiMap.ContainsKey(107))
                 TipManager.addUIElement(107, "Tips/BreakTaskTips", LayerType.POPUP);
@@ -75,7 +75,7 @@ namespace Hot_Project
             {
                 ui.GetComponent<RectTransform>().pivot = new Vector2(0.5f, Pivot);
             }
-            BreakTaskTips.GetByComponent(ui).InitBreakTaskTipUI(title, descList, iconstateList, vector2);
+            BreakTaskTips.GetByComponent(ui).InitBreakTaskTipUI(title, descList, iconstateList, position);
             ShowTipsPostEvent();
         }
 
