@@ -69,8 +69,7 @@ namespace Hot_Project
 			mLoopListView = mGameObject.FindChildComponent<LoopListView2>("Anim/chat_content");
 			GameButton_ChatContent = mChatObject.GetComponent<GameButton>();
 			GameButton_ChatContent.IsPlayAnim = false;
-			GameObject gameObject2 = GameObjectUtil.FindChild(mGameObject, "Anim");
-			uTweenPositionRightLower = gameObject2.GetComponent<UTweenPosition>();
+			uTweenPositionRightLower = GameObjectUtil.FindChild(mGameObject, "Anim").GetComponent<UTweenPosition>();
 			GameButton_GiftChain.onEnableClick.AddListener(onGiftChain);
 			GameButton_Menu.onEnableClick.AddListener(onHandleMenu);
 			GameButton_Chat.onEnableClick.AddListener(onHandleClickChat);
