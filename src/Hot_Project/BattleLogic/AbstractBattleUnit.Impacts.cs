@@ -37,10 +37,10 @@ namespace Hot_Project.BattleLogic
 			}
 			if (b.isDebuff())
 			{
-				object obj = Impact536_RealHurtWhenGetDebuff.getInstance().Execute(this, this.model);
-				if (obj != null)
+				object realHurtParam = Impact536_RealHurtWhenGetDebuff.getInstance().Execute(this, this.model);
+				if (realHurtParam != null)
 				{
-					addBuffAnimParam.sametimeShow.Add(obj);
+					addBuffAnimParam.sametimeShow.Add(realHurtParam);
 				}
 			}
 			if (conf.buffGroup != 0)
@@ -185,10 +185,10 @@ namespace Hot_Project.BattleLogic
 									{
 										addBuffAnimParam.sametimeShow.Add(battleSkill.doEffectParam);
 									}
-									object obj4 = Impact447_ProphecyTriggerAddPower.getInstance().Execute(this.model);
-									if (obj4 != null)
+									object prophecyPowerParam = Impact447_ProphecyTriggerAddPower.getInstance().Execute(this.model);
+									if (prophecyPowerParam != null)
 									{
-										addBuffAnimParam.sametimeShow.Add(obj4);
+										addBuffAnimParam.sametimeShow.Add(prophecyPowerParam);
 									}
 								}
 							}
@@ -229,16 +229,16 @@ namespace Hot_Project.BattleLogic
 					// Power granted is data1 percent of max power, truncated; for example data1 of
 					// 20 with max power 150 gives 30.
 					int addvalue = (int)((float)this.AddDotResist.getConf().data1 * (float)this.getMaxPower() / 100f);
-					object obj2 = ImpactSetPower.getInstance().Execute(this, addvalue, this.model, this.AddDotResist.getConf());
-					if (obj2 != null)
+					object dotResistPowerParam = ImpactSetPower.getInstance().Execute(this, addvalue, this.model, this.AddDotResist.getConf());
+					if (dotResistPowerParam != null)
 					{
-						addBuffAnimParam.sametimeShow.Add(obj2);
+						addBuffAnimParam.sametimeShow.Add(dotResistPowerParam);
 					}
 				}
-				object obj3 = Impact440_DotAddPower.getInstance().Execute(this, this.model);
-				if (obj3 != null)
+				object dotAddPowerParam = Impact440_DotAddPower.getInstance().Execute(this, this.model);
+				if (dotAddPowerParam != null)
 				{
-					addBuffAnimParam.sametimeShow.Add(obj3);
+					addBuffAnimParam.sametimeShow.Add(dotAddPowerParam);
 				}
 			}
 			switch (b.getType())
@@ -265,10 +265,10 @@ namespace Hot_Project.BattleLogic
 					// shelter resist react; level is 1-based, so level 0 would index out of range.
 					if (b.conf.rate[b.getLevel() - 1] < 0)
 					{
-						object obj5 = Impact380_ShelterSelfResist.getInstance().Execute(this, this.model, ShelterResistType.AtkEffect);
-						if (obj5 != null)
+						object atkShelterParam = Impact380_ShelterSelfResist.getInstance().Execute(this, this.model, ShelterResistType.AtkEffect);
+						if (atkShelterParam != null)
 						{
-							addBuffAnimParam.sametimeShow.Add(obj5);
+							addBuffAnimParam.sametimeShow.Add(atkShelterParam);
 						}
 					}
 					break;
@@ -277,22 +277,21 @@ namespace Hot_Project.BattleLogic
 				{
 					if (b.conf.rate[b.getLevel() - 1] < 0)
 					{
-						object obj6 = Impact380_ShelterSelfResist.getInstance().Execute(this, this.model, ShelterResistType.DefEffect);
-						if (obj6 != null)
+						object defShelterParam = Impact380_ShelterSelfResist.getInstance().Execute(this, this.model, ShelterResistType.DefEffect);
+						if (defShelterParam != null)
 						{
-							addBuffAnimParam.sametimeShow.Add(obj6);
+							addBuffAnimParam.sametimeShow.Add(defShelterParam);
 						}
 					}
 					if (isExplosion)
 					{
-						object obj7 = ImpactRealHurt.getInstance().Execute(this, b.getConf(), data5, true, HurtSource.HurtSkill, "");
-						if (obj7 != null)
+						object explosionHurtParam = ImpactRealHurt.getInstance().Execute(this, b.getConf(), data5, true, HurtSource.HurtSkill, "");
+						if (explosionHurtParam != null)
 						{
-							addBuffAnimParam.sametimeShow.Add(obj7);
+							addBuffAnimParam.sametimeShow.Add(explosionHurtParam);
 						}
 					}
-					bool flag = conf.data6 == 2;
-					if (flag)
+					if (conf.data6 == 2)
 					{
 						b.leftCountNum = conf.data5;
 					}
@@ -302,10 +301,10 @@ namespace Hot_Project.BattleLogic
 				{
 					if (isExplosion)
 					{
-						object obj8 = ImpactRealHurt.getInstance().Execute(this, b.getConf(), data5, true, HurtSource.HurtSkill, "");
-						if (obj8 != null)
+						object explosionHurtParam = ImpactRealHurt.getInstance().Execute(this, b.getConf(), data5, true, HurtSource.HurtSkill, "");
+						if (explosionHurtParam != null)
 						{
-							addBuffAnimParam.sametimeShow.Add(obj8);
+							addBuffAnimParam.sametimeShow.Add(explosionHurtParam);
 						}
 					}
 					HeroBreakThroughManager.ScheherazadeBreakTask(this.model, this, b);
@@ -349,10 +348,10 @@ namespace Hot_Project.BattleLogic
 					{
 						if (b.getConf().data1 < this.getMaxPower())
 						{
-							object obj9 = Impact486_TriggerSkillWhenFriendImprovePowerSpeedLevel.getInstance().Execute(this, this.model);
-							if (obj9 != null)
+							object powerSpeedTriggerParam = Impact486_TriggerSkillWhenFriendImprovePowerSpeedLevel.getInstance().Execute(this, this.model);
+							if (powerSpeedTriggerParam != null)
 							{
-								addBuffAnimParam.sametimeShow.Add(obj9);
+								addBuffAnimParam.sametimeShow.Add(powerSpeedTriggerParam);
 							}
 						}
 						// This sets the cap without re-splitting stored power, unlike case 316
@@ -366,14 +365,14 @@ namespace Hot_Project.BattleLogic
 				}
 				case 269:
 				{
-					List<object> list = Impact269_TriggerRandomSkill.getInstance().TriggerSpecialSkill(this, b.getConf(), this.model);
-					if (list != null)
+					List<object> randomSkillParams = Impact269_TriggerRandomSkill.getInstance().TriggerSpecialSkill(this, b.getConf(), this.model);
+					if (randomSkillParams != null)
 					{
-						foreach (object obj10 in list)
+						foreach (object randomSkillParam in randomSkillParams)
 						{
-							if (obj10 != null)
+							if (randomSkillParam != null)
 							{
-								addBuffAnimParam.sametimeShow.Add(obj10);
+								addBuffAnimParam.sametimeShow.Add(randomSkillParam);
 							}
 						}
 					}
@@ -392,10 +391,10 @@ namespace Hot_Project.BattleLogic
 					{
 						if (b.getConf().data1 < this.getMaxPower())
 						{
-							object obj11 = Impact486_TriggerSkillWhenFriendImprovePowerSpeedLevel.getInstance().Execute(this, this.model);
-							if (obj11 != null)
+							object powerSpeedTriggerParam = Impact486_TriggerSkillWhenFriendImprovePowerSpeedLevel.getInstance().Execute(this, this.model);
+							if (powerSpeedTriggerParam != null)
 							{
-								addBuffAnimParam.sametimeShow.Add(obj11);
+								addBuffAnimParam.sametimeShow.Add(powerSpeedTriggerParam);
 							}
 						}
 						this.RefreshPowerByMax(b.getConf().data1);
@@ -435,10 +434,10 @@ namespace Hot_Project.BattleLogic
 				}
 				case 363:
 				{
-					object obj12 = Impact363_RecordHurt.getInstance().Execute(this, this.model, b);
-					if (obj12 != null)
+					object recordHurtParam = Impact363_RecordHurt.getInstance().Execute(this, this.model, b);
+					if (recordHurtParam != null)
 					{
-						addBuffAnimParam.sametimeShow.Add(obj12);
+						addBuffAnimParam.sametimeShow.Add(recordHurtParam);
 					}
 					break;
 				}
@@ -465,10 +464,10 @@ namespace Hot_Project.BattleLogic
 				case 445:
 				{
 					this.Draftness = true;
-					object value = Impact445_DaftnessBuff.getInstance().ExecuteResetRound(this);
-					if (value != null)
+					object daftnessParam = Impact445_DaftnessBuff.getInstance().ExecuteResetRound(this);
+					if (daftnessParam != null)
 					{
-						addBuffAnimParam.sametimeShow.Add(value);
+						addBuffAnimParam.sametimeShow.Add(daftnessParam);
 					}
 					break;
 				}
@@ -488,12 +487,12 @@ namespace Hot_Project.BattleLogic
 					{
 						// The caster's own dragon is not counted; the level index is clamped into
 						// the rate array so an out-of-range level uses the last or first entry.
-						int num = Math.Max(0, this.model.GetDragonCount(b.startHuman.isMonster()) - 1);
-						int num2 = Math.Max(Math.Min(conf.rate.Length, b.getLevel()) - 1, 0);
+						int extraDragonCount = Math.Max(0, this.model.GetDragonCount(b.startHuman.isMonster()) - 1);
+						int levelIndex = Math.Max(Math.Min(conf.rate.Length, b.getLevel()) - 1, 0);
 						// Example: rate of 10, data2 of 3, two extra dragons, cap data3 of 1 gives
 						// 10 plus 3 equals 13 hits.
-						int num3 = conf.rate[num2] + conf.data2 * Math.Min(num, conf.data3);
-						b.attackedNum = num3;
+						int hitCount = conf.rate[levelIndex] + conf.data2 * Math.Min(extraDragonCount, conf.data3);
+						b.attackedNum = hitCount;
 						b.leftCountNum = conf.data1;
 					}
 					break;
@@ -505,10 +504,10 @@ namespace Hot_Project.BattleLogic
 					{
 						if (maxPower < this.getMaxPower())
 						{
-							object obj13 = Impact486_TriggerSkillWhenFriendImprovePowerSpeedLevel.getInstance().Execute(this, this.model);
-							if (obj13 != null)
+							object powerSpeedTriggerParam = Impact486_TriggerSkillWhenFriendImprovePowerSpeedLevel.getInstance().Execute(this, this.model);
+							if (powerSpeedTriggerParam != null)
 							{
-								addBuffAnimParam.sametimeShow.Add(obj13);
+								addBuffAnimParam.sametimeShow.Add(powerSpeedTriggerParam);
 							}
 						}
 						this.RefreshPowerByMax(maxPower);
@@ -527,10 +526,10 @@ namespace Hot_Project.BattleLogic
 					{
 						if (maxPower2 < this.getMaxPower())
 						{
-							object obj14 = Impact486_TriggerSkillWhenFriendImprovePowerSpeedLevel.getInstance().Execute(this, this.model);
-							if (obj14 != null)
+							object powerSpeedTriggerParam = Impact486_TriggerSkillWhenFriendImprovePowerSpeedLevel.getInstance().Execute(this, this.model);
+							if (powerSpeedTriggerParam != null)
 							{
-								addBuffAnimParam.sametimeShow.Add(obj14);
+								addBuffAnimParam.sametimeShow.Add(powerSpeedTriggerParam);
 							}
 						}
 						this.RefreshPowerByMax(maxPower2);
@@ -563,47 +562,47 @@ namespace Hot_Project.BattleLogic
 			}
 			if (conf.buffType == 1)
 			{
-				object obj15 = Impact430_InfiniteSpecialAttack.getInstance().Execute(this, this.model, InfiniteSubType.EFFECT_FOUR);
-				if (obj15 != null)
+				object infiniteAttackParam = Impact430_InfiniteSpecialAttack.getInstance().Execute(this, this.model, InfiniteSubType.EFFECT_FOUR);
+				if (infiniteAttackParam != null)
 				{
-					addBuffAnimParam.sametimeShow.Add(obj15);
+					addBuffAnimParam.sametimeShow.Add(infiniteAttackParam);
 				}
-				object obj16 = Impact431_InfiniteSpecialEnergy.getInstance().Execute(this, this.model, InfiniteSubType.EFFECT_FOUR);
-				if (obj16 != null)
+				object infiniteEnergyParam = Impact431_InfiniteSpecialEnergy.getInstance().Execute(this, this.model, InfiniteSubType.EFFECT_FOUR);
+				if (infiniteEnergyParam != null)
 				{
-					addBuffAnimParam.sametimeShow.Add(obj16);
+					addBuffAnimParam.sametimeShow.Add(infiniteEnergyParam);
 				}
-				object obj17 = Impact432_InfiniteSpecialHp.getInstance().Execute(this, this.model, InfiniteSubType.EFFECT_FOUR);
-				if (obj17 != null)
+				object infiniteHpParam = Impact432_InfiniteSpecialHp.getInstance().Execute(this, this.model, InfiniteSubType.EFFECT_FOUR);
+				if (infiniteHpParam != null)
 				{
-					addBuffAnimParam.sametimeShow.Add(obj17);
+					addBuffAnimParam.sametimeShow.Add(infiniteHpParam);
 				}
 			}
 			if (conf.buffType == 2 || conf.buffType2 == 2)
 			{
-				ConfImpact confImpact;
-				AnimParam4ShowSkillEffect item;
-				if (Impact230.getInstance().Execute(this, this.model, b, out confImpact, out item))
+				ConfImpact impact230Conf;
+				AnimParam4ShowSkillEffect impact230Effect;
+				if (Impact230.getInstance().Execute(this, this.model, b, out impact230Conf, out impact230Effect))
 				{
 					// Debuff duration change from the 230 resist is floored at one round so the
 					// debuff is never added already expired.
-					b.remainRound += confImpact.data2;
+					b.remainRound += impact230Conf.data2;
 					if (b.remainRound <= 0)
 					{
 						b.remainRound = 1;
 					}
-					addBuffAnimParam.sametimeShow.Add(item);
+					addBuffAnimParam.sametimeShow.Add(impact230Effect);
 				}
-				ConfImpact confImpact2;
-				AnimParam4ShowSkillEffect item2;
-				if (Impact231.getInstance().Execute(this, this.model, out confImpact2, out item2))
+				ConfImpact impact231Conf;
+				AnimParam4ShowSkillEffect impact231Effect;
+				if (Impact231.getInstance().Execute(this, this.model, out impact231Conf, out impact231Effect))
 				{
 					// The 231 resist caps debuff duration at its data1.
-					if (b.remainRound > confImpact2.data1)
+					if (b.remainRound > impact231Conf.data1)
 					{
-						b.remainRound = confImpact2.data1;
+						b.remainRound = impact231Conf.data1;
 					}
-					addBuffAnimParam.sametimeShow.Add(item2);
+					addBuffAnimParam.sametimeShow.Add(impact231Effect);
 				}
 			}
 			else if (conf.buffType == 1 || conf.buffType2 == 1)
@@ -622,35 +621,35 @@ namespace Hot_Project.BattleLogic
 			{
 				if (b.getConf().impactType == 2)
 				{
-					object obj18 = Impact191.getInstance().Execute(this);
-					BattleUnitAddBuffAnimParam battleUnitAddBuffAnimParam = obj18 as BattleUnitAddBuffAnimParam;
+					object impact191Result = Impact191.getInstance().Execute(this);
+					BattleUnitAddBuffAnimParam battleUnitAddBuffAnimParam = impact191Result as BattleUnitAddBuffAnimParam;
 					if (battleUnitAddBuffAnimParam != null)
 					{
 						addBuffAnimParam.AddBuffAnimParam.Add(battleUnitAddBuffAnimParam);
 					}
 					else
 					{
-						ImpactRecoverAnimParam item3 = obj18 as ImpactRecoverAnimParam;
-						if (item3 != null)
+						ImpactRecoverAnimParam recoverParam = impact191Result as ImpactRecoverAnimParam;
+						if (recoverParam != null)
 						{
-							addBuffAnimParam.sametimeShow.Add(item3);
+							addBuffAnimParam.sametimeShow.Add(recoverParam);
 						}
 					}
 				}
 			}
 			if (BattleLogicUtils.isHurtBuff(b))
 			{
-				object obj19 = Impact249_AddDebuff4Dot.getInstance().Execute(this, this.model, b);
-				BattleUnitAddBuffAnimParam battleUnitAddBuffAnimParam2 = obj19 as BattleUnitAddBuffAnimParam;
+				object dotDebuffResult = Impact249_AddDebuff4Dot.getInstance().Execute(this, this.model, b);
+				BattleUnitAddBuffAnimParam battleUnitAddBuffAnimParam2 = dotDebuffResult as BattleUnitAddBuffAnimParam;
 				if (battleUnitAddBuffAnimParam2 != null)
 				{
 					addBuffAnimParam.AddBuffAnimParam.Add(battleUnitAddBuffAnimParam2);
 				}
 			}
-			object obj20 = Impact481_TransBuffAndRecover.getInstance().Execute_TransOneBuff(this, this.model, b);
-			if (obj20 != null)
+			object transBuffParam = Impact481_TransBuffAndRecover.getInstance().Execute_TransOneBuff(this, this.model, b);
+			if (transBuffParam != null)
 			{
-				addBuffAnimParam.sametimeShow.Add(obj20);
+				addBuffAnimParam.sametimeShow.Add(transBuffParam);
 			}
 			if (b.getType() == 533)
 			{
@@ -660,19 +659,19 @@ namespace Hot_Project.BattleLogic
 				b.leftCountNum++;
 				if (b.leftCountNum >= b.conf.data1)
 				{
-					int num4 = (int)((float)this.getMaxHp() * (float)b.conf.data2 / 100f);
-					int num5 = b.conf.data3;
-					if (num4 > num5)
+					int hurt = (int)((float)this.getMaxHp() * (float)b.conf.data2 / 100f);
+					int hurtCap = b.conf.data3;
+					if (hurt > hurtCap)
 					{
-						num4 = num5;
+						hurt = hurtCap;
 					}
-					object obj21 = ImpactRealHurt.getInstance().Execute(this, b.conf, num4, true, HurtSource.HurtSkill, "");
+					object hurtParam = ImpactRealHurt.getInstance().Execute(this, b.conf, hurt, true, HurtSource.HurtSkill, "");
 					// Cleared after the hurt is computed, so the hurt still reads this buff's
 					// config.
 					this.clearBuffWithImpactSnSafety(b.conf.sn);
-					if (obj21 != null)
+					if (hurtParam != null)
 					{
-						addBuffAnimParam.sametimeShow.Add(obj21);
+						addBuffAnimParam.sametimeShow.Add(hurtParam);
 					}
 					AnimParam4Buffs animParam4Buffs = new AnimParam4Buffs();
 					animParam4Buffs.Allocate(this, true, false);
@@ -815,40 +814,40 @@ namespace Hot_Project.BattleLogic
 			this.Power = 0;
 			this.power2 = 0;
 			this.power3 = 0;
-			int num = this.GetTotalPower();
+			int leftPower = this.GetTotalPower();
 			if (this.manaStack == 1)
 			{
-				this.Power = Math.Min(num, this.maxPower);
+				this.Power = Math.Min(leftPower, this.maxPower);
 				return;
 			}
-			if (num > this.maxPower)
+			if (leftPower > this.maxPower)
 			{
 				this.Power = this.maxPower;
-				num -= this.maxPower;
+				leftPower -= this.maxPower;
 			}
 			else
 			{
-				this.Power = num;
+				this.Power = leftPower;
 				return;
 			}
-			if (num > this.maxPower)
+			if (leftPower > this.maxPower)
 			{
 				this.power2 = this.maxPower;
-				num -= this.maxPower;
+				leftPower -= this.maxPower;
 			}
 			else
 			{
-				this.power2 = num;
+				this.power2 = leftPower;
 				return;
 			}
 			// Energy beyond three full bars is dropped.
-			if (num > this.maxPower)
+			if (leftPower > this.maxPower)
 			{
 				this.power3 = this.maxPower;
-				num -= this.maxPower;
+				leftPower -= this.maxPower;
 				return;
 			}
-			this.power3 = num;
+			this.power3 = leftPower;
 		}
 		/// <summary>
 		/// Picks the lowest cap among active cap-setting buffs other than the one of the given
@@ -857,46 +856,46 @@ namespace Hot_Project.BattleLogic
 		public object RefreshPowerByImpactType(ImpactType impactType)
 		{
 			List<int> power_MAX_BUFF_LIST = GameConstants.POWER_MAX_BUFF_LIST;
-			int num = -1;
+			int lowestMaxPower = -1;
 			for (int i = 0; i < power_MAX_BUFF_LIST.Count; i++)
 			{
-				int num2 = power_MAX_BUFF_LIST[i];
-				if ((ushort)impactType != num2)
+				int capBuffType = power_MAX_BUFF_LIST[i];
+				if ((ushort)impactType != capBuffType)
 				{
-					List<BattleBuff> buffWithType = this.getBuffWithType(num2);
+					List<BattleBuff> buffWithType = this.getBuffWithType(capBuffType);
 					if (buffWithType != null && buffWithType.Count != 0)
 					{
 						ConfImpact confImpact = buffWithType[0].getConf();
-						int num3 = -1;
+						int buffMaxPower = -1;
 						int type = confImpact.type;
 						switch (type)
 						{
 							case 296:
 								{
-									num3 = confImpact.data3;
+									buffMaxPower = confImpact.data3;
 									break;
 								}
 							case 316:
 							case 127:
 								{
-									num3 = confImpact.data1;
+									buffMaxPower = confImpact.data1;
 									break;
 								}
 							case 475:
 								{
-									int num4;
-									if (this.TryGetImpact475TargetMaxPower(confImpact, out num4))
+									int impact475MaxPower;
+									if (this.TryGetImpact475TargetMaxPower(confImpact, out impact475MaxPower))
 									{
-										num3 = num4;
+										buffMaxPower = impact475MaxPower;
 									}
 									break;
 								}
 							case 484:
 								{
-									int num5;
-									if (this.TryGetImpact484TargetMaxPower(confImpact, out num5))
+									int impact484MaxPower;
+									if (this.TryGetImpact484TargetMaxPower(confImpact, out impact484MaxPower))
 									{
-										num3 = num5;
+										buffMaxPower = impact484MaxPower;
 									}
 									break;
 								}
@@ -907,47 +906,46 @@ namespace Hot_Project.BattleLogic
 									break;
 								}
 						}
-						// A lookup that fails leaves num3 at -1, which is then taken as the new
+						// A lookup that fails leaves buffMaxPower at -1, which is then taken as the new
 						// lowest and later treated as no cap.
-						if (num < 0 || num3 < num)
+						if (lowestMaxPower < 0 || buffMaxPower < lowestMaxPower)
 						{
-							num = num3;
+							lowestMaxPower = buffMaxPower;
 						}
 					}
 				}
 			}
-			if (num > 0)
+			if (lowestMaxPower > 0)
 			{
-				this.RefreshPowerByMax(num);
+				this.RefreshPowerByMax(lowestMaxPower);
 			}
 			else
 			{
 				this.resetMaxPowerConf();
-				num = this.getMaxPower();
-				if (num > 0)
+				lowestMaxPower = this.getMaxPower();
+				if (lowestMaxPower > 0)
 				{
-					this.RefreshPowerByMax(num);
+					this.RefreshPowerByMax(lowestMaxPower);
 				}
 			}
 			if (this.Impact485AttackedNum > 0)
 			{
-				int num6;
-				if (this.TryGetImpact485TargetMaxPower(this.Impact485AttackedNum, out num6))
+				int impact485MaxPower;
+				if (this.TryGetImpact485TargetMaxPower(this.Impact485AttackedNum, out impact485MaxPower))
 				{
-					int num7 = num6;
-					if (num < 0 || num7 < num)
+					if (lowestMaxPower < 0 || impact485MaxPower < lowestMaxPower)
 					{
-						num = num7;
+						lowestMaxPower = impact485MaxPower;
 					}
-					this.RefreshPowerByMax(num);
+					this.RefreshPowerByMax(lowestMaxPower);
 				}
 			}
-			if (num > 0)
+			if (lowestMaxPower > 0)
 			{
 				return new AnimParam4RefreshMaxPower
 				{
 					target = BattleUnitSnapshot.Allocate(this),
-					targetPower = num
+					targetPower = lowestMaxPower
 				};
 			}
 			return null;
@@ -976,32 +974,32 @@ namespace Hot_Project.BattleLogic
 		public bool TryGetImpact475TargetMaxPower(ConfImpact impact475Conf, out int targetMaxPower)
 		{
 			targetMaxPower = -1;
-			int num = this.GetCurrentPowerSpeedLevel();
-			if (num < 0)
+			int speedLevel = this.GetCurrentPowerSpeedLevel();
+			if (speedLevel < 0)
 			{
 				return false;
 			}
 			// Moves data1 steps down the table, not below index 0, and floors the result at data2;
 			// only a cap below the current one counts.
-			int num2 = num - impact475Conf.data1;
-			if (num2 < 0)
+			int targetLevel = speedLevel - impact475Conf.data1;
+			if (targetLevel < 0)
 			{
-				num2 = 0;
+				targetLevel = 0;
 			}
-			int num3;
-			if (GameConstants.powerAddSpeed == null || !Utils.TryGetValue<int>(GameConstants.powerAddSpeed, num2, out num3))
-			{
-				return false;
-			}
-			if (num3 < impact475Conf.data2)
-			{
-				num3 = impact475Conf.data2;
-			}
-			if (num3 >= this.maxPower)
+			int levelMaxPower;
+			if (GameConstants.powerAddSpeed == null || !Utils.TryGetValue<int>(GameConstants.powerAddSpeed, targetLevel, out levelMaxPower))
 			{
 				return false;
 			}
-			targetMaxPower = num3;
+			if (levelMaxPower < impact475Conf.data2)
+			{
+				levelMaxPower = impact475Conf.data2;
+			}
+			if (levelMaxPower >= this.maxPower)
+			{
+				return false;
+			}
+			targetMaxPower = levelMaxPower;
 			return true;
 		}
 		public bool TryGetImpact484TargetMaxPower(ConfImpact impact484Conf, out int targetMaxPower)
@@ -1011,36 +1009,36 @@ namespace Hot_Project.BattleLogic
 			{
 				return false;
 			}
-			int num = this.GetCurrentPowerSpeedLevel();
-			if (num < 0)
+			int speedLevel = this.GetCurrentPowerSpeedLevel();
+			if (speedLevel < 0)
 			{
 				return false;
 			}
-			int num2;
+			int targetLevel;
 			// A positive data3 picks a 1-based table entry directly; otherwise the level moves by
 			// data1 times data2; the index is clamped into the table.
 			if (impact484Conf.data3 > 0)
 			{
-				num2 = impact484Conf.data3 - 1;
+				targetLevel = impact484Conf.data3 - 1;
 			}
 			else
 			{
-				num2 = num + impact484Conf.data1 * impact484Conf.data2;
+				targetLevel = speedLevel + impact484Conf.data1 * impact484Conf.data2;
 			}
-			if (num2 < 0)
+			if (targetLevel < 0)
 			{
-				num2 = 0;
+				targetLevel = 0;
 			}
-			else if (num2 >= GameConstants.powerAddSpeed.Count)
+			else if (targetLevel >= GameConstants.powerAddSpeed.Count)
 			{
-				num2 = GameConstants.powerAddSpeed.Count - 1;
+				targetLevel = GameConstants.powerAddSpeed.Count - 1;
 			}
-			int num3;
-			if (!Utils.TryGetValue<int>(GameConstants.powerAddSpeed, num2, out num3))
+			int levelMaxPower;
+			if (!Utils.TryGetValue<int>(GameConstants.powerAddSpeed, targetLevel, out levelMaxPower))
 			{
 				return false;
 			}
-			targetMaxPower = num3;
+			targetMaxPower = levelMaxPower;
 			return true;
 		}
 		public bool TryGetImpact485TargetMaxPower(int attackedNum, out int targetMaxPower)
@@ -1050,27 +1048,27 @@ namespace Hot_Project.BattleLogic
 			{
 				return false;
 			}
-			int num = this.GetCurrentPowerSpeedLevel();
-			if (num < 0)
+			int speedLevel = this.GetCurrentPowerSpeedLevel();
+			if (speedLevel < 0)
 			{
 				return false;
 			}
-			int num2 = num - attackedNum;
+			int targetLevel = speedLevel - attackedNum;
 			// Index is clamped to at least 1, so the first table entry is never chosen.
-			if (num2 < 1)
+			if (targetLevel < 1)
 			{
-				num2 = 1;
+				targetLevel = 1;
 			}
-			else if (num2 >= GameConstants.powerAddSpeed.Count)
+			else if (targetLevel >= GameConstants.powerAddSpeed.Count)
 			{
-				num2 = GameConstants.powerAddSpeed.Count - 1;
+				targetLevel = GameConstants.powerAddSpeed.Count - 1;
 			}
-			int num3;
-			if (!Utils.TryGetValue<int>(GameConstants.powerAddSpeed, num2, out num3))
+			int levelMaxPower;
+			if (!Utils.TryGetValue<int>(GameConstants.powerAddSpeed, targetLevel, out levelMaxPower))
 			{
 				return false;
 			}
-			targetMaxPower = num3;
+			targetMaxPower = levelMaxPower;
 			return true;
 		}
 		/// <summary>
@@ -1080,10 +1078,10 @@ namespace Hot_Project.BattleLogic
 		public void RefreshPowerByMax(int maxpower)
 		{
 			this.maxPower = maxpower;
-			int num = this.GetTotalPower();
+			int leftPower = this.GetTotalPower();
 			if (this.manaStack == 1)
 			{
-				if (num > this.maxPower)
+				if (leftPower > this.maxPower)
 				{
 					this.Power = this.maxPower;
 					return;
@@ -1091,36 +1089,36 @@ namespace Hot_Project.BattleLogic
 			}
 			else
 			{
-				if (num > this.maxPower)
+				if (leftPower > this.maxPower)
 				{
 					this.Power = this.maxPower;
-					num -= this.maxPower;
+					leftPower -= this.maxPower;
 				}
 				else
 				{
-					this.Power = num;
+					this.Power = leftPower;
 					this.power2 = 0;
 					this.power3 = 0;
 					return;
 				}
-				if (num > this.maxPower)
+				if (leftPower > this.maxPower)
 				{
 					this.power2 = this.maxPower;
-					num -= this.maxPower;
+					leftPower -= this.maxPower;
 				}
 				else
 				{
-					this.power2 = num;
+					this.power2 = leftPower;
 					this.power3 = 0;
 					return;
 				}
-				if (num > this.maxPower)
+				if (leftPower > this.maxPower)
 				{
 					this.power3 = this.maxPower;
-					num -= this.maxPower;
+					leftPower -= this.maxPower;
 					return;
 				}
-				this.power3 = num;
+				this.power3 = leftPower;
 			}
 		}
 		private void BattleBuffsDicAdd(BattleBuff b)
@@ -1223,15 +1221,15 @@ namespace Hot_Project.BattleLogic
 		}
 		private int TryToResetBuffRound(ResetBuffRoundConditionType type)
 		{
-			int num = 0;
+			int resetCount = 0;
 			for (int i = 0; i < this.buffs.Count; i++)
 			{
 				if (this.buffs[i].TryToResetRound(type))
 				{
-					num++;
+					resetCount++;
 				}
 			}
-			return num;
+			return resetCount;
 		}
 		public void SetGuardianEnergyResistToFriend(BattleBuff resist)
 		{
