@@ -100,10 +100,10 @@ namespace Hot_Project.BattleLogic
             if (battleMoveMatchInputEvent != null)
             {
               BattleGridsModel gridsModel = model.getGridsModel();
-              BattleGridItem item =
+              BattleGridItem operationItem =
                 gridsModel.getItem(battleMoveMatchInputEvent.OperationItemIndexX,
                   battleMoveMatchInputEvent.OperationItemIndexY);
-              BattleGridItem item2 = gridsModel.getItem(battleMoveMatchInputEvent.ExchangeItemIndexX,
+              BattleGridItem exchangeItem = gridsModel.getItem(battleMoveMatchInputEvent.ExchangeItemIndexX,
                 battleMoveMatchInputEvent.ExchangeItemIndexY);
               if (model.pushLog)
               {
@@ -122,7 +122,7 @@ namespace Hot_Project.BattleLogic
               {
                 roundTimesInput = model.roundTimesInput
               });
-              gridsModel.CheckOperate(item, item2);
+              gridsModel.CheckOperate(operationItem, exchangeItem);
             }
 
             break;
@@ -499,16 +499,16 @@ namespace Hot_Project.BattleLogic
       ConfItem confItem = ConfItem.Get(it.getSn());
       BattleItemSkill battleItemSkill = new BattleItemSkill(model, ConfSkill.Get(confItem.skill), 1);
       battleItemSkill.setTarget(selected);
-      bool flag = battleItemSkill.doEffect(null, false);
+      bool itemUsed = battleItemSkill.doEffect(null, false);
       bMItemSkillAttackAnimParam.doEffectAnimParam = battleItemSkill.doEffectParam;
-      bMItemSkillAttackAnimParam.result = flag;
-      if (flag)
+      bMItemSkillAttackAnimParam.result = itemUsed;
+      if (itemUsed)
       {
         // Hero death is checked before enemy death, so if both sides are wiped the round ends as a
         // loss path.
-        bool flag2 = model.isAllHeroDead();
-        bMItemSkillAttackAnimParam.allHeroDead = flag2;
-        if (flag2)
+        bool allHeroDead = model.isAllHeroDead();
+        bMItemSkillAttackAnimParam.allHeroDead = allHeroDead;
+        if (allHeroDead)
         {
           this.endRound(model);
           bMItemSkillAttackAnimParam.BMEndRoundAnimParam = this.endRoundParam;
@@ -557,9 +557,9 @@ namespace Hot_Project.BattleLogic
       bMLevelSkillAttackAnimParam.confSkill = model.questLevelSkillData.confSkill;
       bMLevelSkillAttackAnimParam.randomMatchItemColorParam4LevelSkill =
         ManagerBase<CalculateManager>.inst().randomMatchItemColorParam4LevelSkill;
-      bool flag2 = model.isAllHeroDead();
-      bMLevelSkillAttackAnimParam.allHeroDead = flag2;
-      if (flag2)
+      bool allHeroDead = model.isAllHeroDead();
+      bMLevelSkillAttackAnimParam.allHeroDead = allHeroDead;
+      if (allHeroDead)
       {
         this.endRound(model);
         bMLevelSkillAttackAnimParam.BMEndRoundAnimParam = this.endRoundParam;
@@ -584,7 +584,7 @@ namespace Hot_Project.BattleLogic
     /// <summary>
     /// whichRound true is the enemy-round-end pass and false the hero-round-end pass. Each side
     /// runs its round-specific impacts only on the opposite pass, and curAttackList is cleared
-    /// there. flag makes the ghost revive trigger fire at most once across heroes and monsters
+    /// there. ghostReviveTriggered makes the ghost revive trigger fire at most once across heroes and monsters
     /// together, and it also gates Impact402.
     /// </summary>
     private void refreshHumanBuff(BattleLogicModel model, bool whichRound)
@@ -592,7 +592,7 @@ namespace Hot_Project.BattleLogic
       this.refreshHumanBuffParam = new BMRefreshHumanBuffAnimParam();
       BMRefreshHumanBuffAnimParam bMRefreshHumanBuffAnimParam = this.refreshHumanBuffParam;
       bMRefreshHumanBuffAnimParam.whichRound = whichRound;
-      bool flag = false;
+      bool ghostReviveTriggered = false;
       List<BattleHero> allHeros = model.getAllHeros();
       for (int i = 0; i < allHeros.Count; i++)
       {
@@ -616,51 +616,51 @@ namespace Hot_Project.BattleLogic
           {
             if (specificHero.isFullPower())
             {
-              object obj = Impact44.getInstance().LogicFun(specificHero, null, 1, null, model);
-              if (obj != null)
+              object impact44Result = Impact44.getInstance().LogicFun(specificHero, null, 1, null, model);
+              if (impact44Result != null)
               {
-                battleUnitCountBuffAnimParamX.sameTimeShow.Add(obj as Impact44AnimParam);
+                battleUnitCountBuffAnimParamX.sameTimeShow.Add(impact44Result as Impact44AnimParam);
               }
             }
 
             if (specificHero.isAttcked)
             {
-              object obj2 = Impact73.getInstance().Execute(-1, false, null, null, 1, specificHero, model);
-              object obj3 = Impact73Epm.getInstance().Execute(-1, false, null, null, 1, specificHero, model);
-              object obj4 = Impact72.getInstance().Execute(-1, false, null, null, 1, specificHero, model);
-              object obj5 = Impact72Epm.getInstance().Execute(-1, false, null, null, 1, specificHero, model);
-              Impact73AnimParam impact73AnimParam = obj2 as Impact73AnimParam;
+              object impact73Result = Impact73.getInstance().Execute(-1, false, null, null, 1, specificHero, model);
+              object impact73EpmResult = Impact73Epm.getInstance().Execute(-1, false, null, null, 1, specificHero, model);
+              object impact72Result = Impact72.getInstance().Execute(-1, false, null, null, 1, specificHero, model);
+              object impact72EpmResult = Impact72Epm.getInstance().Execute(-1, false, null, null, 1, specificHero, model);
+              Impact73AnimParam impact73AnimParam = impact73Result as Impact73AnimParam;
               if (impact73AnimParam != null)
               {
                 battleUnitCountBuffAnimParamX.sameTimeShow.Add(impact73AnimParam);
               }
 
-              Impact73EpmAnimParam impact73EpmAnimParam = obj3 as Impact73EpmAnimParam;
+              Impact73EpmAnimParam impact73EpmAnimParam = impact73EpmResult as Impact73EpmAnimParam;
               if (impact73EpmAnimParam != null)
               {
                 battleUnitCountBuffAnimParamX.sameTimeShow.Add(impact73EpmAnimParam);
               }
 
-              Impact72AnimParam impact72AnimParam = obj4 as Impact72AnimParam;
+              Impact72AnimParam impact72AnimParam = impact72Result as Impact72AnimParam;
               if (impact72AnimParam != null)
               {
                 battleUnitCountBuffAnimParamX.sameTimeShow.Add(impact72AnimParam);
               }
 
-              Impact72EpmAnimParam impact72EpmAnimParam = obj5 as Impact72EpmAnimParam;
+              Impact72EpmAnimParam impact72EpmAnimParam = impact72EpmResult as Impact72EpmAnimParam;
               if (impact72EpmAnimParam != null)
               {
                 battleUnitCountBuffAnimParamX.sameTimeShow.Add(impact72EpmAnimParam);
               }
             }
 
-            if (!flag && specificHero.isGhost && specificHero.isSkillRevive)
+            if (!ghostReviveTriggered && specificHero.isGhost && specificHero.isSkillRevive)
             {
-              flag = true;
-              object obj6 = Impact529_TriggerSkillWhenEnemyRevive.getInstance().Execute(specificHero, model);
-              if (obj6 != null)
+              ghostReviveTriggered = true;
+              object enemyReviveParam = Impact529_TriggerSkillWhenEnemyRevive.getInstance().Execute(specificHero, model);
+              if (enemyReviveParam != null)
               {
-                battleUnitCountBuffAnimParamX.sameTimeShow.Add(obj6);
+                battleUnitCountBuffAnimParamX.sameTimeShow.Add(enemyReviveParam);
               }
             }
 
@@ -684,17 +684,17 @@ namespace Hot_Project.BattleLogic
               AbstractBattleUnit specificMonster = curAttackList[j];
               if (!specificMonster.isDead() && specificMonster.Hp != 0)
               {
-                object obj7 =
+                object impact79Result =
                   Impact79.getInstance().Execute(-1, false, specificMonster, null, 1, specificHero, model);
-                object obj8 = Impact79Epm.getInstance()
+                object impact79EpmResult = Impact79Epm.getInstance()
                   .Execute(-1, false, specificMonster, null, 1, specificHero, model);
-                Impact79AnimParam impact79AnimParam = obj7 as Impact79AnimParam;
+                Impact79AnimParam impact79AnimParam = impact79Result as Impact79AnimParam;
                 if (impact79AnimParam != null)
                 {
                   battleUnitCountBuffAnimParamX.sameTimeShow.Add(impact79AnimParam);
                 }
 
-                Impact79EpmAnimParam impact79EpmAnimParam = obj8 as Impact79EpmAnimParam;
+                Impact79EpmAnimParam impact79EpmAnimParam = impact79EpmResult as Impact79EpmAnimParam;
                 if (impact79EpmAnimParam != null)
                 {
                   battleUnitCountBuffAnimParamX.sameTimeShow.Add(impact79EpmAnimParam);
@@ -733,53 +733,53 @@ namespace Hot_Project.BattleLogic
           {
             if (specificMonster.isFullPower())
             {
-              object obj9 = Impact44.getInstance().LogicFun(specificMonster, null, 1, null, model);
-              if (obj9 != null)
+              object impact44Result = Impact44.getInstance().LogicFun(specificMonster, null, 1, null, model);
+              if (impact44Result != null)
               {
-                battleUnitCountBuffAnimParamX.sameTimeShow.Add(obj9 as Impact44AnimParam);
+                battleUnitCountBuffAnimParamX.sameTimeShow.Add(impact44Result as Impact44AnimParam);
               }
             }
 
             if (specificMonster.isAttcked)
             {
-              object obj10 = Impact73.getInstance().Execute(-1, false, null, null, 1, specificMonster, model);
-              object obj11 =
+              object impact73Result = Impact73.getInstance().Execute(-1, false, null, null, 1, specificMonster, model);
+              object impact73EpmResult =
                 Impact73Epm.getInstance().Execute(-1, false, null, null, 1, specificMonster, model);
-              object obj12 = Impact72.getInstance().Execute(-1, false, null, null, 1, specificMonster, model);
-              object obj13 = Impact72Epm.getInstance().Execute(-1, false, null, null, 1, specificMonster, model);
-              Impact73AnimParam impact73AnimParam2 = obj10 as Impact73AnimParam;
+              object impact72Result = Impact72.getInstance().Execute(-1, false, null, null, 1, specificMonster, model);
+              object impact72EpmResult = Impact72Epm.getInstance().Execute(-1, false, null, null, 1, specificMonster, model);
+              Impact73AnimParam impact73AnimParam2 = impact73Result as Impact73AnimParam;
               if (impact73AnimParam2 != null)
               {
                 battleUnitCountBuffAnimParamX.sameTimeShow.Add(impact73AnimParam2);
               }
 
-              Impact73EpmAnimParam impact73EpmAnimParam2 = obj11 as Impact73EpmAnimParam;
+              Impact73EpmAnimParam impact73EpmAnimParam2 = impact73EpmResult as Impact73EpmAnimParam;
               if (impact73EpmAnimParam2 != null)
               {
                 battleUnitCountBuffAnimParamX.sameTimeShow.Add(impact73EpmAnimParam2);
               }
 
-              Impact72AnimParam impact72AnimParam2 = obj12 as Impact72AnimParam;
+              Impact72AnimParam impact72AnimParam2 = impact72Result as Impact72AnimParam;
               if (impact72AnimParam2 != null)
               {
                 battleUnitCountBuffAnimParamX.sameTimeShow.Add(impact72AnimParam2);
               }
 
-              Impact72EpmAnimParam impact72EpmAnimParam2 = obj13 as Impact72EpmAnimParam;
+              Impact72EpmAnimParam impact72EpmAnimParam2 = impact72EpmResult as Impact72EpmAnimParam;
               if (impact72EpmAnimParam2 != null)
               {
                 battleUnitCountBuffAnimParamX.sameTimeShow.Add(impact72EpmAnimParam2);
               }
             }
 
-            if (!flag && specificMonster.isGhost && specificMonster.isSkillRevive)
+            if (!ghostReviveTriggered && specificMonster.isGhost && specificMonster.isSkillRevive)
             {
-              flag = true;
-              object obj14 =
+              ghostReviveTriggered = true;
+              object enemyReviveParam =
                 Impact529_TriggerSkillWhenEnemyRevive.getInstance().Execute(specificMonster, model);
-              if (obj14 != null)
+              if (enemyReviveParam != null)
               {
-                battleUnitCountBuffAnimParamX.sameTimeShow.Add(obj14);
+                battleUnitCountBuffAnimParamX.sameTimeShow.Add(enemyReviveParam);
               }
             }
 
@@ -804,17 +804,17 @@ namespace Hot_Project.BattleLogic
               AbstractBattleUnit specificHero2 = curAttackList2[l];
               if (!specificHero2.isDead() && specificHero2.Hp != 0)
               {
-                object obj15 =
+                object impact79Result =
                   Impact79.getInstance().Execute(-1, false, specificHero2, null, 1, specificMonster, model);
-                object obj16 = Impact79Epm.getInstance()
+                object impact79EpmResult = Impact79Epm.getInstance()
                   .Execute(-1, false, specificHero2, null, 1, specificMonster, model);
-                Impact79AnimParam impact79AnimParam2 = obj15 as Impact79AnimParam;
+                Impact79AnimParam impact79AnimParam2 = impact79Result as Impact79AnimParam;
                 if (impact79AnimParam2 != null)
                 {
                   battleUnitCountBuffAnimParamX.sameTimeShow.Add(impact79AnimParam2);
                 }
 
-                Impact79EpmAnimParam impact79EpmAnimParam2 = obj16 as Impact79EpmAnimParam;
+                Impact79EpmAnimParam impact79EpmAnimParam2 = impact79EpmResult as Impact79EpmAnimParam;
                 if (impact79EpmAnimParam2 != null)
                 {
                   battleUnitCountBuffAnimParamX.sameTimeShow.Add(impact79EpmAnimParam2);
@@ -829,17 +829,17 @@ namespace Hot_Project.BattleLogic
         }
       }
 
-      if (flag)
+      if (ghostReviveTriggered)
       {
-        object obj17 = Impact402_ResistWithRevive.getInstance().Execute(model);
-        if (obj17 != null)
+        object resistReviveParam = Impact402_ResistWithRevive.getInstance().Execute(model);
+        if (resistReviveParam != null)
         {
           if (bMRefreshHumanBuffAnimParam.sameTimeShow == null)
           {
             bMRefreshHumanBuffAnimParam.sameTimeShow = new AnimParam4SameTimeShow();
           }
 
-          bMRefreshHumanBuffAnimParam.sameTimeShow.Add(obj17);
+          bMRefreshHumanBuffAnimParam.sameTimeShow.Add(resistReviveParam);
         }
       }
     }
@@ -958,7 +958,7 @@ namespace Hot_Project.BattleLogic
         this.refreshHumanBuff(model, false);
         bMHumanRoundEndParam.refreshHumanBuffAnimParam = this.refreshHumanBuffParam;
         model.equipmentRoundSkillHero(bMHumanRoundEndParam);
-        List<BattleHero> list = new List<BattleHero>();
+        List<BattleHero> spreadDebuffUnits = new List<BattleHero>();
         AbstractBattleUnit abstractBattleUnit = null;
         for (int j = 0; j < allHeros.Count; j++)
         {
@@ -1009,7 +1009,7 @@ namespace Hot_Project.BattleLogic
 
             if (battleHero.getBuffWithType(290, 0, false) != null)
             {
-              list.Add(battleHero);
+              spreadDebuffUnits.Add(battleHero);
             }
 
             if (abstractBattleUnit == null && battleHero.Hp > 0 &&
@@ -1020,11 +1020,11 @@ namespace Hot_Project.BattleLogic
           }
         }
 
-        if (list != null && list.Count > 0)
+        if (spreadDebuffUnits != null && spreadDebuffUnits.Count > 0)
         {
-          for (int m = 0; m < list.Count; m++)
+          for (int m = 0; m < spreadDebuffUnits.Count; m++)
           {
-            BattleHero battleHero2 = list[m];
+            BattleHero battleHero2 = spreadDebuffUnits[m];
             battleHero2.CheckSpreadDebuff();
             if (battleHero2.ImpactAddBuffAnimParams != null && battleHero2.ImpactAddBuffAnimParams.Count > 0)
             {
@@ -1040,67 +1040,67 @@ namespace Hot_Project.BattleLogic
 
         if (abstractBattleUnit != null)
         {
-          object obj = Impact368_HurtByPosChange.getInstance().Execute(abstractBattleUnit, model);
-          if (obj != null)
+          object posChangeHurtParam = Impact368_HurtByPosChange.getInstance().Execute(abstractBattleUnit, model);
+          if (posChangeHurtParam != null)
           {
-            bMHumanRoundEndParam.sameTimeShow.Add(obj);
+            bMHumanRoundEndParam.sameTimeShow.Add(posChangeHurtParam);
           }
         }
 
-        object obj2 = Impact498_AddPowerForSpellBuffHolder.getInstance().Execute(false, model);
-        if (obj2 != null)
+        object spellBuffPowerParam = Impact498_AddPowerForSpellBuffHolder.getInstance().Execute(false, model);
+        if (spellBuffPowerParam != null)
         {
-          bMHumanRoundEndParam.sameTimeShow.Add(obj2);
+          bMHumanRoundEndParam.sameTimeShow.Add(spellBuffPowerParam);
         }
 
-        object obj3 = ImpactDemonMinionCopy.getInstance().Execute(false, model);
-        if (obj3 != null)
+        object minionCopyParam = ImpactDemonMinionCopy.getInstance().Execute(false, model);
+        if (minionCopyParam != null)
         {
-          bMHumanRoundEndParam.sameTimeShow.Add(obj3);
+          bMHumanRoundEndParam.sameTimeShow.Add(minionCopyParam);
         }
 
-        object obj4 = ImpactDemonMinionFission.getInstance().Execute(false, model);
-        if (obj4 != null)
+        object minionFissionParam = ImpactDemonMinionFission.getInstance().Execute(false, model);
+        if (minionFissionParam != null)
         {
-          bMHumanRoundEndParam.sameTimeShow.Add(obj4);
+          bMHumanRoundEndParam.sameTimeShow.Add(minionFissionParam);
         }
 
-        object obj5 = ImpactDemonMinionEnhance.getInstance().Execute(false, model);
-        if (obj5 != null)
+        object minionEnhanceParam = ImpactDemonMinionEnhance.getInstance().Execute(false, model);
+        if (minionEnhanceParam != null)
         {
-          bMHumanRoundEndParam.sameTimeShow.Add(obj5);
+          bMHumanRoundEndParam.sameTimeShow.Add(minionEnhanceParam);
         }
       }
 
       // Round data is cleared before the gem, realm and special-gem steps, so those steps start
       // from a fresh round state.
       model.clearRoundData();
-      object obj6 = Impact200CreateDragonSlayerGem.getInstance()
+      object dragonSlayerGemParam = Impact200CreateDragonSlayerGem.getInstance()
         .tryCastGemSkill(DragonSlayerGemType.Friend, model);
-      object obj7 = Impact372_GenerateResonanceGem.getInstance()
+      object resonanceGemParam = Impact372_GenerateResonanceGem.getInstance()
         .tryCastResonanceGemSkill(DragonSlayerGemType.Friend, model);
       checkRealMSkill2ClearBuff(model);
       checkRealMSkill2(model);
       RoundRealmDeadSkill(model, false, false);
-      object countRound = Impact218_Pumpkin_Bomb.getInstance().countRound(DragonSlayerGemType.Friend, model);
-      object countRound2 = ImpactCreateSpecialGem.getInstance()
+      object pumpkinCountParam = Impact218_Pumpkin_Bomb.getInstance().countRound(DragonSlayerGemType.Friend, model);
+      object specialGemCountParam = ImpactCreateSpecialGem.getInstance()
         .countRound(SpecialGemOwnerType.Friend, model);
       bMHumanRoundEndParam.checkRealMSkill2ClearBuffParam = checkRealMSkill2ClearBuffParam;
       bMHumanRoundEndParam.checkRealMSkill2Param = checkRealMSkill2Param;
       bMHumanRoundEndParam.MRoundRealmDeadSkillParam = MRoundRealmDeadSkillParam;
       bMHumanRoundEndParam.impact200TryCastGemSkillAnimParam =
-        obj6 as Impact200TryCastGemSkillAnimParam;
+        dragonSlayerGemParam as Impact200TryCastGemSkillAnimParam;
       bMHumanRoundEndParam.impact372TryCastGemSkillAnimParam =
-        obj7 as Impact372TryCastGemSkillAnimParam;
-      bMHumanRoundEndParam.pumpkin = countRound as CellCountRound4Pumpkin;
-      bMHumanRoundEndParam.specialGem = countRound2 as CellCountRound4Special;
-      List<BattleHero> list2 = model.getAllHeros();
-      for (int n = 0; n < list2.Count; n++)
+        resonanceGemParam as Impact372TryCastGemSkillAnimParam;
+      bMHumanRoundEndParam.pumpkin = pumpkinCountParam as CellCountRound4Pumpkin;
+      bMHumanRoundEndParam.specialGem = specialGemCountParam as CellCountRound4Special;
+      List<BattleHero> heroList = model.getAllHeros();
+      for (int n = 0; n < heroList.Count; n++)
       {
-        BattleHero hero2 = list2[n];
-        if (!hero2.isDead())
+        BattleHero hero = heroList[n];
+        if (!hero.isDead())
         {
-          bMHumanRoundEndParam.HeroSnapshotList.Add(BattleUnitPos.Allocate(hero2));
+          bMHumanRoundEndParam.HeroSnapshotList.Add(BattleUnitPos.Allocate(hero));
         }
       }
 
@@ -1176,7 +1176,7 @@ namespace Hot_Project.BattleLogic
       // Buff refresh, world boss logic, gems and endRound still run every time.
       if (!model.isAllHeroDead() || !model.isBattleEnd())
       {
-        List<BattleMonster> list = new List<BattleMonster>();
+        List<BattleMonster> spreadDebuffUnits = new List<BattleMonster>();
         AbstractBattleUnit abstractBattleUnit = null;
         List<BattleMonster> enemies = model.getEnemies();
         for (int i = 0; i < enemies.Count; i++)
@@ -1236,7 +1236,7 @@ namespace Hot_Project.BattleLogic
 
             if (battleMonster.getBuffWithType(290, 0, false) != null)
             {
-              list.Add(battleMonster);
+              spreadDebuffUnits.Add(battleMonster);
             }
 
             if (abstractBattleUnit == null && battleMonster.Hp > 0 &&
@@ -1247,11 +1247,11 @@ namespace Hot_Project.BattleLogic
           }
         }
 
-        if (list != null && list.Count > 0)
+        if (spreadDebuffUnits != null && spreadDebuffUnits.Count > 0)
         {
-          for (int l = 0; l < list.Count; l++)
+          for (int l = 0; l < spreadDebuffUnits.Count; l++)
           {
-            BattleMonster battleMonster2 = list[l];
+            BattleMonster battleMonster2 = spreadDebuffUnits[l];
             battleMonster2.CheckSpreadDebuff();
             if (battleMonster2.ImpactAddBuffAnimParams != null && battleMonster2.ImpactAddBuffAnimParams.Count > 0)
             {
@@ -1268,35 +1268,35 @@ namespace Hot_Project.BattleLogic
 
         if (abstractBattleUnit != null)
         {
-          object obj = Impact368_HurtByPosChange.getInstance().Execute(abstractBattleUnit, model);
-          if (obj != null)
+          object posChangeHurtParam = Impact368_HurtByPosChange.getInstance().Execute(abstractBattleUnit, model);
+          if (posChangeHurtParam != null)
           {
-            bMEnemyRoundEndAnimParam.sameTimeShow.Add(obj);
+            bMEnemyRoundEndAnimParam.sameTimeShow.Add(posChangeHurtParam);
           }
         }
 
-        object obj2 = Impact498_AddPowerForSpellBuffHolder.getInstance().Execute(true, model);
-        if (obj2 != null)
+        object spellBuffPowerParam = Impact498_AddPowerForSpellBuffHolder.getInstance().Execute(true, model);
+        if (spellBuffPowerParam != null)
         {
-          bMEnemyRoundEndAnimParam.sameTimeShow.Add(obj2);
+          bMEnemyRoundEndAnimParam.sameTimeShow.Add(spellBuffPowerParam);
         }
 
-        object obj3 = ImpactDemonMinionCopy.getInstance().Execute(true, model);
-        if (obj3 != null)
+        object minionCopyParam = ImpactDemonMinionCopy.getInstance().Execute(true, model);
+        if (minionCopyParam != null)
         {
-          bMEnemyRoundEndAnimParam.sameTimeShow.Add(obj3);
+          bMEnemyRoundEndAnimParam.sameTimeShow.Add(minionCopyParam);
         }
 
-        object obj4 = ImpactDemonMinionFission.getInstance().Execute(true, model);
-        if (obj4 != null)
+        object minionFissionParam = ImpactDemonMinionFission.getInstance().Execute(true, model);
+        if (minionFissionParam != null)
         {
-          bMEnemyRoundEndAnimParam.sameTimeShow.Add(obj4);
+          bMEnemyRoundEndAnimParam.sameTimeShow.Add(minionFissionParam);
         }
 
-        object obj5 = ImpactDemonMinionEnhance.getInstance().Execute(true, model);
-        if (obj5 != null)
+        object minionEnhanceParam = ImpactDemonMinionEnhance.getInstance().Execute(true, model);
+        if (minionEnhanceParam != null)
         {
-          bMEnemyRoundEndAnimParam.sameTimeShow.Add(obj5);
+          bMEnemyRoundEndAnimParam.sameTimeShow.Add(minionEnhanceParam);
         }
       }
 
@@ -1306,19 +1306,19 @@ namespace Hot_Project.BattleLogic
       bMEnemyRoundEndAnimParam.refreshHumanBuffAnimParam = this.refreshHumanBuffParam;
       model.equipmentRoundSkillEnemy(bMEnemyRoundEndAnimParam);
       this.worldBossRoundBeginLogic(model);
-      object obj6 = Impact200CreateDragonSlayerGem.getInstance()
+      object dragonSlayerGemParam = Impact200CreateDragonSlayerGem.getInstance()
         .tryCastGemSkill(DragonSlayerGemType.Enemy, model);
-      object obj7 = Impact372_GenerateResonanceGem.getInstance()
+      object resonanceGemParam = Impact372_GenerateResonanceGem.getInstance()
         .tryCastResonanceGemSkill(DragonSlayerGemType.Enemy, model);
-      object countRound = Impact218_Pumpkin_Bomb.getInstance().countRound(DragonSlayerGemType.Enemy, model);
-      object countRound2 = ImpactCreateSpecialGem.getInstance().countRound(SpecialGemOwnerType.Enemy, model);
+      object pumpkinCountParam = Impact218_Pumpkin_Bomb.getInstance().countRound(DragonSlayerGemType.Enemy, model);
+      object specialGemCountParam = ImpactCreateSpecialGem.getInstance().countRound(SpecialGemOwnerType.Enemy, model);
       HeroBreakThroughManager.EnemyBuffRoundCountTask(model);
       this.endRound(model);
       bMEnemyRoundEndAnimParam.BMWorldBossRoundBeginLoigcAnimParam = this.worldBossRoundBeginLogicParam;
-      bMEnemyRoundEndAnimParam.sameTimeShow.Add(obj6);
-      bMEnemyRoundEndAnimParam.sameTimeShow.Add(obj7);
-      bMEnemyRoundEndAnimParam.sameTimeShow.Add(countRound);
-      bMEnemyRoundEndAnimParam.sameTimeShow.Add(countRound2);
+      bMEnemyRoundEndAnimParam.sameTimeShow.Add(dragonSlayerGemParam);
+      bMEnemyRoundEndAnimParam.sameTimeShow.Add(resonanceGemParam);
+      bMEnemyRoundEndAnimParam.sameTimeShow.Add(pumpkinCountParam);
+      bMEnemyRoundEndAnimParam.sameTimeShow.Add(specialGemCountParam);
       bMEnemyRoundEndAnimParam.BMEndRoundAnimParam = this.endRoundParam;
     }
 
@@ -1331,9 +1331,9 @@ namespace Hot_Project.BattleLogic
     {
       this.endRoundParam = new BMEndRoundAnimParam();
       BMEndRoundAnimParam bMEndRoundAnimParam = this.endRoundParam;
-      bool flag = model.isAllHeroDead();
-      bool flag2 = model.isAllEnemiesDead();
-      if (!flag && !flag2)
+      bool allHeroDead = model.isAllHeroDead();
+      bool allEnemiesDead = model.isAllEnemiesDead();
+      if (!allHeroDead && !allEnemiesDead)
       {
         // Infinite-level skills fire only while both sides still have someone alive. They can kill
         // units, so the dead checks are repeated after this block.
@@ -1364,15 +1364,15 @@ namespace Hot_Project.BattleLogic
       model.matchNeedTime = 0;
       model.skillNeedTime = 0;
       model.enemyUseTime = 0;
-      flag = model.isAllHeroDead();
-      flag2 = model.isAllEnemiesDead();
-      bMEndRoundAnimParam.allEnemiesDead = flag2;
-      bMEndRoundAnimParam.allHeroDead = flag;
+      allHeroDead = model.isAllHeroDead();
+      allEnemiesDead = model.isAllEnemiesDead();
+      bMEndRoundAnimParam.allEnemiesDead = allEnemiesDead;
+      bMEndRoundAnimParam.allHeroDead = allHeroDead;
       bMEndRoundAnimParam.isBattleEnd = false;
       // Enemies wiped: the order is win if this was the last wave, then loss if the heroes also
       // died, then the round limit, and only after those a new wave. The round limit is skipped if
       // the battle already ended.
-      if (flag2)
+      if (allEnemiesDead)
       {
         if (model.isBattleEnd())
         {
@@ -1381,7 +1381,7 @@ namespace Hot_Project.BattleLogic
           return;
         }
 
-        if (flag)
+        if (allHeroDead)
         {
           this.finishBattle(model, false);
           return;
@@ -1400,7 +1400,7 @@ namespace Hot_Project.BattleLogic
       }
       else
       {
-        if (flag)
+        if (allHeroDead)
         {
           this.finishBattle(model, false);
           return;
@@ -1453,10 +1453,10 @@ namespace Hot_Project.BattleLogic
 
             // Base power gain per surviving enemy per round before BattleLogicUtils.getAddPower
             // applies its modifiers. addPowerNoCheckBuff is used because those modifiers are
-            // already in num.
-            int num = 75;
-            num = BattleLogicUtils.getAddPower(battleMonster, num, model);
-            battleMonster.addPowerNoCheckBuff(num);
+            // already in addPower.
+            int addPower = 75;
+            addPower = BattleLogicUtils.getAddPower(battleMonster, addPower, model);
+            battleMonster.addPowerNoCheckBuff(addPower);
             battleMonster.countBuff_Later(true);
             bMEndRoundAnimParam.AddPowerAnimParamList.Add(battleMonster.MBattleUnitAddPowerAnimParam);
             bMEndRoundAnimParam.enemySnapshotList
@@ -1511,16 +1511,16 @@ namespace Hot_Project.BattleLogic
           {
             // Default chance for the special gem summon, replaced by GEM_SUMMON_RATE when that
             // constant exists. int.Parse throws if the configured value is not an integer.
-            int num2 = 50;
+            int specialGemRate = 50;
             ConfConstants confConstants = ConfConstants.Get("GEM_SUMMON_RATE");
             if (confConstants != null)
             {
-              num2 = int.Parse(confConstants.value);
+              specialGemRate = int.Parse(confConstants.value);
             }
 
-            if (BattleLogicUtils.isSuccess(model, num2, model.rand, BattleRandomType.IS_SUCCESS_GEN_SPECIAL_GEM, new object[]
+            if (BattleLogicUtils.isSuccess(model, specialGemRate, model.rand, BattleRandomType.IS_SUCCESS_GEN_SPECIAL_GEM, new object[]
                 {
-                    num2
+                    specialGemRate
                 }))
             {
               SpecialGemSkillData specialGemSkillData = new SpecialGemSkillData();
@@ -1620,18 +1620,18 @@ namespace Hot_Project.BattleLogic
     /// </summary>
     private void updatePvpRoundText(BattleLogicModel model)
     {
-      float num;
+      float increaseDmg;
       if (model.getBattleType() == 10 && model.TournamentModel == 3)
       {
-        num = (float)(model.roundTimes - GameConstants.INIT_3V3_BUFF_ROUND_NUM) *
+        increaseDmg = (float)(model.roundTimes - GameConstants.INIT_3V3_BUFF_ROUND_NUM) *
               GameConstants.INIT_PVP_BUFF_VALUE * 100f + 100f;
-        model.pvpIncreaseDmg = (int)num;
+        model.pvpIncreaseDmg = (int)increaseDmg;
       }
       else
       {
-        num = (float)(model.roundTimes - GameConstants.INIT_PVP_BUFF_ROUND_NUM) *
+        increaseDmg = (float)(model.roundTimes - GameConstants.INIT_PVP_BUFF_ROUND_NUM) *
               GameConstants.INIT_PVP_BUFF_VALUE * 100f + 100f;
-        model.pvpIncreaseDmg = (int)num;
+        model.pvpIncreaseDmg = (int)increaseDmg;
       }
     }
 
@@ -1641,34 +1641,34 @@ namespace Hot_Project.BattleLogic
     /// result stands. Defeat reason 0 is a win, 2 is a loss by hitting the round limit, and 1 is
     /// any other loss.
     /// </summary>
-    public void finishBattle(BattleLogicModel model, bool b)
+    public void finishBattle(BattleLogicModel model, bool isWin)
     {
-      Logger.Log("[BattleLogicManager][finishBattle] b:" + b);
+      Logger.Log("[BattleLogicManager][finishBattle] b:" + isWin);
       if (model.isBattleFinish())
       {
         return;
       }
 
       model.setBattleFinish(true);
-      model.setWin(b);
-      model.getBattleResult().setWin(b);
-      int num = 0;
-      if (!b)
+      model.setWin(isWin);
+      model.getBattleResult().setWin(isWin);
+      int defeatReason = 0;
+      if (!isWin)
       {
         if (model.GetRoundLimit() > 0 && model.roundTimesInput >= model.GetRoundLimit())
         {
-          num = 2;
+          defeatReason = 2;
         }
         else
         {
-          num = 1;
+          defeatReason = 1;
         }
       }
 
-      model.battleResult.battleDefeatReason = num;
+      model.battleResult.battleDefeatReason = defeatReason;
       model.battleResult.roundTime = model.roundTimesInput;
       model.battleResult.roundLimit = model.GetRoundLimit();
-      model.getBattleResult().setServerResult(b ? 1 : 0);
+      model.getBattleResult().setServerResult(isWin ? 1 : 0);
       model.ChkHeroBreak();
     }
 
