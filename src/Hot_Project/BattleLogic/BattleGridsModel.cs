@@ -693,29 +693,29 @@ public class BattleGridsModel
     }
 
     /// <summary>
-    /// Each cross that matched can promote its own gem. list1 promotes at obj2's position; when
-    /// obj2 is null it uses obj1's.
+    /// Each cross that matched can promote its own gem. opItemCrossList promotes at operationItem's position; when
+    /// operationItem is null it uses exchangeItem's.
     /// </summary>
-    public void jewelProcess2(List<BattleGridItem> list1, List<BattleGridItem> list2, BattleGridItem obj1, BattleGridItem obj2)
+    public void jewelProcess2(List<BattleGridItem> opItemCrossList, List<BattleGridItem> exchangeItemCrossList, BattleGridItem exchangeItem, BattleGridItem operationItem)
     {
-        if (list1.Count > 2)
+        if (opItemCrossList.Count > 2)
         {
-            listProcess(list1, obj2, obj1, obj1.type);
+            listProcess(opItemCrossList, operationItem, exchangeItem, exchangeItem.type);
         }
 
-        if (list2.Count > 2)
+        if (exchangeItemCrossList.Count > 2)
         {
-            listProcess(list2, obj1, obj2, obj2.type);
+            listProcess(exchangeItemCrossList, exchangeItem, operationItem, operationItem.type);
         }
     }
 
 
-    public void jewelProcess(List<BattleGridItem> list1, BattleGridItem obj1)
+    public void jewelProcess(List<BattleGridItem> crossList, BattleGridItem item)
     {
-        if (list1.Count > 2)
+        if (crossList.Count > 2)
         {
-            listProcess(list1, obj1, null, obj1.type);
-            ManagerBase<CalculateManager>.inst().checkCell2(this, list1, null, false);
+            listProcess(crossList, item, null, item.type);
+            ManagerBase<CalculateManager>.inst().checkCell2(this, crossList, null, false);
         }
     }
 
@@ -723,16 +723,16 @@ public class BattleGridsModel
     /// A cross of exactly 4 gives a package bomb and one of 5 or more gives a magic bomb. A cross
     /// of 3 gives nothing.
     /// </summary>
-    private void listProcess(List<BattleGridItem> list, BattleGridItem obj, BattleGridItem obj1, int type)
+    private void listProcess(List<BattleGridItem> list, BattleGridItem posItem, BattleGridItem fallbackItem, int type)
     {
         EPoint point = null;
-        if (obj != null)
+        if (posItem != null)
         {
-            point = new EPoint(obj.orderX, obj.orderY);
+            point = new EPoint(posItem.orderX, posItem.orderY);
         }
         else
         {
-            point = new EPoint(obj1.orderX, obj1.orderY);
+            point = new EPoint(fallbackItem.orderX, fallbackItem.orderY);
         }
         if (list.Count == 4)
         {
@@ -845,10 +845,10 @@ public class BattleGridsModel
         return list;
     }
 
-    public bool distanceChecker(BattleGridItem obj1, BattleGridItem obj2)
+    public bool distanceChecker(BattleGridItem item1, BattleGridItem item2)
     {
-        EPoint p1 = new EPoint(obj1.orderX, obj1.orderY);
-        EPoint p2 = new EPoint(obj2.orderX, obj2.orderY);
+        EPoint p1 = new EPoint(item1.orderX, item1.orderY);
+        EPoint p2 = new EPoint(item2.orderX, item2.orderY);
         if (EPoint.distance(p1, p2) <= 1)
         {
             return true;
