@@ -2812,14 +2812,14 @@ public class BattleSkill
             }
         }
 
-        int value2 = 0, realValue2 = 0;
+        int counterNum = 0, realCounterNum = 0;
         // Thorn damage is data percent of the computed damage and goes back to the caster. It does
         // not reduce the damage t takes.
         int elementThornsBuffDamage = BattleLogicUtils.GetSkillThornsBuff_Damage(t, talent76GroupType, elementPCount, isProtect, elementSkillThornsBuff);
         if (elementThornsBuffDamage > -1) {
-            value2 = (int)Math.Floor(playAnimDamage * elementThornsBuffDamage / 100f);
+            counterNum = (int)Math.Floor(playAnimDamage * elementThornsBuffDamage / 100f);
             HurtParam param = new HurtParam {
-                damage = value2,
+                damage = counterNum,
                 realDamage = 0,
                 playAnimDamage = 0,
                 isSpecialSkill = !commonAttack
@@ -2832,17 +2832,17 @@ public class BattleSkill
         // Reflect damage goes back to the caster instead of t: the damage is set to 0 and the
         // counter and reflect values are cleared, so the steps below are skipped.
         if (elementReflectBuffDamage > -1) {
-            value2 = (int)Math.Floor(playAnimDamage * elementReflectBuffDamage / 100f);
+            counterNum = (int)Math.Floor(playAnimDamage * elementReflectBuffDamage / 100f);
             HurtParam param = new HurtParam {
-                damage = value2,
+                damage = counterNum,
                 realDamage = 0,
                 playAnimDamage = 0,
                 isSpecialSkill = !commonAttack
             };
             Mine.Hurt(param);
 
-            realValue2 = param.realDamage;
-            value2 = param.playAnimDamage;
+            realCounterNum = param.realDamage;
+            counterNum = param.playAnimDamage;
             playAnimDamage = 0;
             elementPCount = -1;
             elementReflectBuff = -1;
@@ -2853,17 +2853,17 @@ public class BattleSkill
         if (elementPCount > -1) {
             // Element counter damage is capped by the target's current HP. For example, 1500
             // damage on 900 HP with a 50 percent counter returns 450. t then takes nothing.
-            value2 = (int)(Math.Floor(Math.Min(playAnimDamage, t.Hp) * elementPCount / 100f));
+            counterNum = (int)(Math.Floor(Math.Min(playAnimDamage, t.Hp) * elementPCount / 100f));
             HurtParam param = new HurtParam {
-                damage = value2,
+                damage = counterNum,
                 realDamage = 0,
                 playAnimDamage = 0,
                 isSpecialSkill = !commonAttack
             };
             Mine.Hurt(param);
 
-            realValue2 = param.realDamage;
-            value2 = param.playAnimDamage;
+            realCounterNum = param.realDamage;
+            counterNum = param.playAnimDamage;
             playAnimDamage = 0;
             immediateHurtSkillAnimParam.HurtAnimParamList.Add(Mine.MBattleUnitHurtAnimParam);
         }
@@ -2872,22 +2872,22 @@ public class BattleSkill
             if (BattleLogicUtils.getReflectBuffSkill_New(t, Mine.getRelation())) {
                 // The newer reflect rule uses the full damage. The older one is capped by t's HP,
                 // as with the counter.
-                value2 = (int)Math.Floor(playAnimDamage * elementReflectBuff / 100f);
+                counterNum = (int)Math.Floor(playAnimDamage * elementReflectBuff / 100f);
             }
             else {
-                value2 = (int)Math.Floor(Math.Min(playAnimDamage, t.Hp) * elementReflectBuff / 100f);
+                counterNum = (int)Math.Floor(Math.Min(playAnimDamage, t.Hp) * elementReflectBuff / 100f);
             }
 
             HurtParam param = new HurtParam {
-                damage = value2,
+                damage = counterNum,
                 realDamage = 0,
                 playAnimDamage = 0,
                 isSpecialSkill = !commonAttack
             };
             Mine.Hurt(param);
 
-            realValue2 = param.realDamage;
-            value2 = param.playAnimDamage;
+            realCounterNum = param.realDamage;
+            counterNum = param.playAnimDamage;
             playAnimDamage = 0;
             immediateHurtSkillAnimParam.HurtAnimParamList.Add(Mine.MBattleUnitHurtAnimParam);
             
@@ -2896,19 +2896,19 @@ public class BattleSkill
             if (Model.getBattleType() == BattleType.STAGE_LEVEL && !commonAttack && Mine.Hp <= 0 && Mine.isMonster()) {
                 var getBuff123 = t.getBuffWithType(123, 0, false);
                 var startHuman123 = getBuff123?.startHuman;
-                if (getBuff123 != null && startHuman123 != null && Model.task_recordImpactSuccess4HeroDic.TryGetValue(startHuman123.heroId, out var value123) && !value123.IsSuccess) {
-                    if (value123.heroConfId == startHuman123.getConfId() || value123.heroConfId2 == startHuman123.getConfId()) {
-                        if (value123.impactType == getBuff123.getType()) {
-                            value123.IsSuccess = true;
-                            Model.task_recordImpactSuccess4HeroDic[startHuman123.heroId] = value123;
+                if (getBuff123 != null && startHuman123 != null && Model.task_recordImpactSuccess4HeroDic.TryGetValue(startHuman123.heroId, out var casterTaskRecord) && !casterTaskRecord.IsSuccess) {
+                    if (casterTaskRecord.heroConfId == startHuman123.getConfId() || casterTaskRecord.heroConfId2 == startHuman123.getConfId()) {
+                        if (casterTaskRecord.impactType == getBuff123.getType()) {
+                            casterTaskRecord.IsSuccess = true;
+                            Model.task_recordImpactSuccess4HeroDic[startHuman123.heroId] = casterTaskRecord;
                             var allHeros = Model.getAllHeros();
                             for (int i = 0; i < allHeros.Count; i++) {
                                 var hero = allHeros[i];
-                                if (hero != startHuman123 && Model.task_recordImpactSuccess4HeroDic.TryGetValue(hero.heroId, out var value226) && !value226.IsSuccess) {
-                                    if (value226.heroConfId == hero.getConfId() || value226.heroConfId2 == hero.getConfId()) {
-                                        if (value226.impactType == getBuff123.getType()) {
-                                            value226.IsSuccess = true;
-                                            Model.task_recordImpactSuccess4HeroDic[hero.heroId] = value226;
+                                if (hero != startHuman123 && Model.task_recordImpactSuccess4HeroDic.TryGetValue(hero.heroId, out var heroTaskRecord) && !heroTaskRecord.IsSuccess) {
+                                    if (heroTaskRecord.heroConfId == hero.getConfId() || heroTaskRecord.heroConfId2 == hero.getConfId()) {
+                                        if (heroTaskRecord.impactType == getBuff123.getType()) {
+                                            heroTaskRecord.IsSuccess = true;
+                                            Model.task_recordImpactSuccess4HeroDic[hero.heroId] = heroTaskRecord;
                                         }
                                     }
 
@@ -3486,8 +3486,8 @@ public class BattleSkill
         immediateHurtSkillAnimParam.elementReflectBuff = elementReflectBuff;
         
         immediateHurtSkillAnimParam.elementReflectBuffDamage = elementReflectBuffDamage;
-        immediateHurtSkillAnimParam.realCounterNum = realValue2;
-        immediateHurtSkillAnimParam.counterNum = value2;
+        immediateHurtSkillAnimParam.realCounterNum = realCounterNum;
+        immediateHurtSkillAnimParam.counterNum = counterNum;
         
         immediateHurtSkillAnimParam.reboundHurtRate = reboundHurtRate;
         immediateHurtSkillAnimParam.reboundHurt = reboundHurt;
@@ -3967,12 +3967,12 @@ public class BattleSkill
             }
             case (int)ImpactType.Impact338_ChaseAttackByRandom: {
                 // 连携追击
-                var b3131 = Mine.getBuffWithType(313);
+                var buffs313 = Mine.getBuffWithType(313);
                 BattleBuff buff313 = null;
-                if (b3131 != null) {
-                    for (int i = 0; i < b3131.Count; i++) {
-                        if (b3131[i].conf.data1 == 3) {
-                            buff313 = b3131[i];
+                if (buffs313 != null) {
+                    for (int i = 0; i < buffs313.Count; i++) {
+                        if (buffs313[i].conf.data1 == 3) {
+                            buff313 = buffs313[i];
                             break;
                         }
                     }
