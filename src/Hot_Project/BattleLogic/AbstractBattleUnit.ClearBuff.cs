@@ -150,7 +150,7 @@ namespace Hot_Project.BattleLogic
 						if (battleGridItem.getMiData().getGemType() == gemType && battleGridItem.getMiData().getEhanceDragonHuman() == this)
 						{
 							battleGridItem.setEnhanceDragonHuman(null);
-							ImpactClearEnhanceDragonAnimParam obj2 = new ImpactClearEnhanceDragonAnimParam
+							ImpactClearEnhanceDragonAnimParam clearEnhanceParam = new ImpactClearEnhanceDragonAnimParam
 							{
 								matchItemUnid = battleGridItem.unitId,
 								t = BattleUnitSnapshot.Allocate(this)
@@ -160,7 +160,7 @@ namespace Hot_Project.BattleLogic
 								clearBuffEffectAnimParam = new ClearBuffEffectAnimParam();
 							}
 							clearBuffEffectAnimParam.isAddShow = true;
-							clearBuffEffectAnimParam.sameTimeShow.Add(obj2);
+							clearBuffEffectAnimParam.sameTimeShow.Add(clearEnhanceParam);
 							// Leaves the loop after the first match.
 							break;
 						}
@@ -548,14 +548,14 @@ namespace Hot_Project.BattleLogic
 						}
 						else
 						{
-							object obj2 = ImpactAddBuff.getInstance().Execute(-1, -1, false, this, conf2, buff.getLevel(), buff.startHuman, model);
-							if (obj2 != null)
+							object addBuffParam = ImpactAddBuff.getInstance().Execute(-1, -1, false, this, conf2, buff.getLevel(), buff.startHuman, model);
+							if (addBuffParam != null)
 							{
 								if (clearBuffEffectAnimParam == null)
 								{
 									clearBuffEffectAnimParam = new ClearBuffEffectAnimParam();
 								}
-								clearBuffEffectAnimParam.sameTimeShow.Add(obj2);
+								clearBuffEffectAnimParam.sameTimeShow.Add(addBuffParam);
 							}
 						}
 					}
@@ -1096,8 +1096,8 @@ namespace Hot_Project.BattleLogic
 		/// </summary>
 		public void clearBuffWithImpactSnSafety(int sn)
 		{
-			List<BattleBuff> list = new List<BattleBuff>();
-			List<BattleBuff> list2 = new List<BattleBuff>();
+			List<BattleBuff> matchedBuffs = new List<BattleBuff>();
+			List<BattleBuff> cacheEffectBuffs = new List<BattleBuff>();
 			for (int i = 0; i < buffs.Count; i++)
 			{
 				BattleBuff battleBuff = buffs[i];
@@ -1105,39 +1105,39 @@ namespace Hot_Project.BattleLogic
 				{
 					clearBuffEffect(battleBuff);
 					BattleBuffsDicRemove(battleBuff);
-					list.Add(battleBuff);
-					list2.Add(battleBuff);
+					matchedBuffs.Add(battleBuff);
+					cacheEffectBuffs.Add(battleBuff);
 				}
 			}
-			for (int i = 0; i < list.Count; i++)
+			for (int i = 0; i < matchedBuffs.Count; i++)
 			{
-				BattleBuff item = list[i];
+				BattleBuff item = matchedBuffs[i];
 				buffs.Remove(item);
 			}
-			if (list2 != null && list2.Count > 0)
+			if (cacheEffectBuffs != null && cacheEffectBuffs.Count > 0)
 			{
-				for (int i = 0; i < list2.Count; i++)
+				for (int i = 0; i < cacheEffectBuffs.Count; i++)
 				{
-					BattleBuff battleBuff2 = list2[i];
+					BattleBuff battleBuff2 = cacheEffectBuffs[i];
 					if (battleBuff2 != null)
 					{
 						clearBuffCacheEffect(battleBuff2);
 					}
 				}
 			}
-			List<BattleBuff> list3 = new List<BattleBuff>();
+			List<BattleBuff> screenCatchMatches = new List<BattleBuff>();
 			for (int i = 0; i < buffsScreenCatch.Count; i++)
 			{
 				BattleBuff battleBuff3 = buffsScreenCatch[i];
 				if (battleBuff3.getConf().sn == sn)
 				{
-					list3.Add(battleBuff3);
+					screenCatchMatches.Add(battleBuff3);
 				}
 			}
-			for (int i = 0; i < list3.Count; i++)
+			for (int i = 0; i < screenCatchMatches.Count; i++)
 			{
-				BattleBuff item2 = list3[i];
-				buffsScreenCatch.Remove(item2);
+				BattleBuff screenBuff = screenCatchMatches[i];
+				buffsScreenCatch.Remove(screenBuff);
 			}
 		}
 

@@ -534,65 +534,65 @@ namespace Hot_Project.BattleLogic
             var troopTalentSnapshot = new TalentSnapshot();
             param.talentSnapshot = troopTalentSnapshot;
             troopTalentSnapshot.Mine = BattleUnitPos.Allocate(this);
-            bool b;
-            var troopTalentSkillAnimParam = Impact86.getInstance().Execute(this, model, out b);
+            bool talentRevived;
+            var troopTalentSkillAnimParam = Impact86.getInstance().Execute(this, model, out talentRevived);
             // Results are cast with as, so a result of another type or a failed check adds null to
             // sameTimeShow.
             troopTalentSnapshot.sameTimeShow.Add(troopTalentSkillAnimParam as Impact86AnimParam);
-            TalentSuccess = b;
-            isSkillRevive = b;
+            TalentSuccess = talentRevived;
+            isSkillRevive = talentRevived;
             //神灵复活特技
             if (!TalentSuccess)
             {
-                bool b2;
-                var buffAnimParam = Impact349_ReviveBuff.getInstance().Execute(this, model, out b2);
+                bool revived;
+                var buffAnimParam = Impact349_ReviveBuff.getInstance().Execute(this, model, out revived);
                 troopTalentSnapshot.sameTimeShow.Add(buffAnimParam as Impact349AnimParam);
-                TalentSuccess = b2;
-                isSkillRevive = b2;
+                TalentSuccess = revived;
+                isSkillRevive = revived;
             }
 
             //天赋复活页特技 敌方全体无法复活1回合
             if (!TalentSuccess)
             {
-                bool b3;
-                var param395Impact = Impact395_RebirthResist.getInstance().Execute(this, model, out b3);
+                bool revived;
+                var param395Impact = Impact395_RebirthResist.getInstance().Execute(this, model, out revived);
                 troopTalentSnapshot.sameTimeShow.Add(param395Impact as Impact395AnimParam);
-                TalentSuccess = b3;
-                isSkillRevive = b3;
+                TalentSuccess = revived;
+                isSkillRevive = revived;
             }
 
             // 马甲0249 强化型复活需要的动画信息
             if (!TalentSuccess)
             {
-                bool b4;
-                var reviveAnimParam = Impact75Epm.getInstance().Execute(-1, false, this, model, out b4);
+                bool revived;
+                var reviveAnimParam = Impact75Epm.getInstance().Execute(-1, false, this, model, out revived);
                 troopTalentSnapshot.sameTimeShow.Add(reviveAnimParam as Impact75EpmAnimParam);
-                TalentSuccess = b4;
+                TalentSuccess = revived;
             }
             // 马甲0250 特技复活client需要的动画信息
             if (!TalentSuccess)
             {
-                bool b5;
-                var trickAnimParam = Impact75.getInstance().Execute(-1, false, null, this, model, out b5);
+                bool revived;
+                var trickAnimParam = Impact75.getInstance().Execute(-1, false, null, this, model, out revived);
                 troopTalentSnapshot.sameTimeShow.Add(trickAnimParam as Impact75AnimParam);
-                TalentSuccess = b5;
+                TalentSuccess = revived;
             }
 
             // #247 复活前一个回合内友方受到的伤害最大的一次伤害*M（达到N个回合时）
             if (!TalentSuccess)
             {
-                bool b6;
-                var reviveAnimParam = Impact75EpmNew.getInstance().Execute(-1, false, null, null, 1, this, model, out b6);
+                bool revived;
+                var reviveAnimParam = Impact75EpmNew.getInstance().Execute(-1, false, null, null, 1, this, model, out revived);
                 troopTalentSnapshot.sameTimeShow.Add(reviveAnimParam as Impact75EpmNewAnimParam);
-                TalentSuccess = b6;
+                TalentSuccess = revived;
             }
 
             if (!TalentSuccess)
             {
-                bool b7;
-                var reviveAnimParam = Impact75New.getInstance().Execute(-1, false, this, model, out b7);
+                bool revived;
+                var reviveAnimParam = Impact75New.getInstance().Execute(-1, false, this, model, out revived);
                 troopTalentSnapshot.sameTimeShow.Add(reviveAnimParam as Impact75NewAnimParam);
-                TalentSuccess = b7;
+                TalentSuccess = revived;
             }
             // A TalentSuccess of true here makes the next Hurt on this unit return early at the
             // talent check.

@@ -583,9 +583,9 @@ namespace Hot_Project.BattleLogic
 			}
 			bool isResistTarget = false;
 			List<BattleBuff> resistBuffs = getResistBuffs();
-			for (int tmp1 = 0; tmp1 < resistBuffs.Count; tmp1++)
+			for (int i = 0; i < resistBuffs.Count; i++)
 			{
-				BattleBuff buffI = resistBuffs[tmp1];
+				BattleBuff buffI = resistBuffs[i];
 				if ((buffI.getType() == (int)ImpactType.PROTECT_BUFF) && (resistGroup != 0))
 				{
 					// Every bit of resistGroup must be present in data1. For example, resistGroup
@@ -841,9 +841,9 @@ namespace Hot_Project.BattleLogic
 			TriggerSkillAnimParam.IsClearAccumulate = isClearAccumulate;
 			// Each buff's AfterSkillApply may set its TriggerSkillAnimParam. The list is created
 			// only when at least one buff sets one, so null means none did.
-			for (int tmp1 = 0; tmp1 < buffs.Count; tmp1++)
+			for (int i = 0; i < buffs.Count; i++)
 			{
-				BattleBuff buffI = buffs[tmp1];
+				BattleBuff buffI = buffs[i];
 				if (buffI != null)
 				{
 					buffI.AfterSkillApply(model, this);
@@ -858,9 +858,9 @@ namespace Hot_Project.BattleLogic
 				}
 			}
 			// Resist buffs get the same after-skill pass, after the normal buffs.
-			for (int tmp2 = 0; tmp2 < buffsResist.Count; tmp2++)
+			for (int i = 0; i < buffsResist.Count; i++)
 			{
-				BattleBuff buffI = buffsResist[tmp2];
+				BattleBuff buffI = buffsResist[i];
 				if (buffI != null)
 				{
 					buffI.AfterSkillApply(model, this);
@@ -893,9 +893,9 @@ namespace Hot_Project.BattleLogic
 						//监控是否存在某种buff导致我方死亡的时候，敌方随机复活某个支援
 						if (enemies != null && enemies.Count > 0)
 						{
-							for (int tmp1 = 0; tmp1 < enemies.Count; tmp1++)
+							for (int i = 0; i < enemies.Count; i++)
 							{
-								AbstractBattleUnit abstractBattleUnitI = enemies[tmp1];
+								AbstractBattleUnit abstractBattleUnitI = enemies[i];
 								//发现淬魔爆发那么进行判定
 								BattleBuff debuffType2 = abstractBattleUnitI.GetResistBuffWithType((int)ImpactType.Impact454_TriggerSkillDieFromBloodPlague);
 								if (debuffType2 != null)
