@@ -191,15 +191,15 @@ namespace Hot_Project.BattleLogic
 			{
 				abstractBattleUnit = godFather;
 			}
-			int num = 100;
+			int statRatio = 100;
 			// Demon minions skip all ratio modifiers and always inherit at exactly 100%.
 			if (!IsDemon)
 			{
 				BattleBuff resistBuff = abstractBattleUnit.GetResistBuff(246);
-				int value;
-				if (resistBuff != null && Utils.TryGetValue(resistBuff.getConf().rate, resistBuff.level - 1, out value))
+				int resistRatio;
+				if (resistBuff != null && Utils.TryGetValue(resistBuff.getConf().rate, resistBuff.level - 1, out resistRatio))
 				{
-					num += value;
+					statRatio += resistRatio;
 				}
 				List<BattleBuff> buffWithType = abstractBattleUnit.getBuffWithType(246);
 				if (buffWithType != null)
@@ -207,14 +207,14 @@ namespace Hot_Project.BattleLogic
 					for (int j = 0; j < buffWithType.Count; j++)
 					{
 						BattleBuff battleBuff = buffWithType[j];
-						int value1;
-						if (Utils.TryGetValue(battleBuff.getConf().rate, battleBuff.level - 1, out value1))
+						int buffRatio;
+						if (Utils.TryGetValue(battleBuff.getConf().rate, battleBuff.level - 1, out buffRatio))
 						{
-							num += value1;
+							statRatio += buffRatio;
 						}
 					}
 				}
-				HotLog.Info("#傀儡# 246运算后傀儡属性比例:{0}", num);
+				HotLog.Info("#傀儡# 246运算后傀儡属性比例:{0}", statRatio);
 				List<AbstractBattleUnit> aliveFriend = model.getAliveFriend(abstractBattleUnit);
 				for (int i = 0; i < aliveFriend.Count; i++)
 				{
@@ -222,24 +222,24 @@ namespace Hot_Project.BattleLogic
 					if (abstractBattleUnit2 != null)
 					{
 						BattleBuff resistBuffWithType = abstractBattleUnit2.GetResistBuffWithType(505);
-						int value2;
-						if (resistBuffWithType != null && Utils.TryGetValue(resistBuffWithType.getConf().rate, resistBuffWithType.level - 1, out value2))
+						int friendRatio;
+						if (resistBuffWithType != null && Utils.TryGetValue(resistBuffWithType.getConf().rate, resistBuffWithType.level - 1, out friendRatio))
 						{
-							num += value2;
+							statRatio += friendRatio;
 						}
 					}
 				}
-				HotLog.Info("#傀儡# 505运算后傀儡属性比例:{0}", num);
+				HotLog.Info("#傀儡# 505运算后傀儡属性比例:{0}", statRatio);
 			}
 			// Resist and friend buffs can push the stat ratio to zero or below. It is clamped to 1
 			// so the minion still gets a tiny non-zero share instead of zero or negative stats.
-			if (num <= 0)
+			if (statRatio <= 0)
 			{
 				HotLog.Error("傀儡生成时,获取属性比例被削弱成0了");
-				num = 1;
+				statRatio = 1;
 			}
-			int num3 = 0;
-			int num4 = 0;
+			int hpBonus = 0;
+			int atkBonus = 0;
 			// The dragon-gem bonus applies when data3 is 1, or when type is 49 and data1 is 4. The
 			// gem count is capped at data4, and each gem adds data5 to the HP percent and data6 to
 			// the attack percent. Example: 7 gems with a cap of 5 and data5 of 2 adds 10 HP
@@ -251,8 +251,8 @@ namespace Hot_Project.BattleLogic
 				{
 					dragonGemCount = confImpact.data4;
 				}
-				num3 += dragonGemCount * confImpact.data5;
-				num4 += dragonGemCount * confImpact.data6;
+				hpBonus += dragonGemCount * confImpact.data5;
+				atkBonus += dragonGemCount * confImpact.data6;
 			}
 			else if (confImpact != null && confImpact.type == 49 && confImpact.data1 == 4)
 			{
@@ -261,15 +261,15 @@ namespace Hot_Project.BattleLogic
 				{
 					dragonGemCount2 = confImpact.data4;
 				}
-				num3 += dragonGemCount2 * confImpact.data5;
-				num4 += dragonGemCount2 * confImpact.data6;
+				hpBonus += dragonGemCount2 * confImpact.data5;
+				atkBonus += dragonGemCount2 * confImpact.data6;
 			}
-			// Health is owner max HP × (config.hp + gem bonus)% × num%. Example: max HP 10000,
-			// config.hp 30, gem bonus 10, num 120 gives 10000 × 0.40 × 1.20 = 4800. The float
+			// Health is owner max HP × (config.hp + gem bonus)% × statRatio%. Example: max HP 10000,
+			// config.hp 30, gem bonus 10, statRatio 120 gives 10000 × 0.40 × 1.20 = 4800. The float
 			// product is truncated toward zero.
-			Hp = (int)((float)abstractBattleUnit.getMaxHp() * (float)(config.hp + num3) * 0.01f * (float)num * 0.01f);
+			Hp = (int)((float)abstractBattleUnit.getMaxHp() * (float)(config.hp + hpBonus) * 0.01f * (float)statRatio * 0.01f);
 			HotLog.Info("#傀儡#  逻辑层最终的血量:{0}", Hp);
-			atk = (int)((float)abstractBattleUnit.Atk * (float)(config.atk + num4) * 0.01f * (float)num * 0.01f);
+			atk = (int)((float)abstractBattleUnit.Atk * (float)(config.atk + atkBonus) * 0.01f * (float)statRatio * 0.01f);
 			def = 0;
 			// The titan adjustment runs on the values already scaled. maxHp is set only
 			// afterwards, so the minion starts at full health.
@@ -333,15 +333,15 @@ namespace Hot_Project.BattleLogic
 		{
 			get
 			{
-				int num = atk;
+				int result = atk;
 				int specialSkillAtk_Rate = GetSpecialSkillAtk_Rate();
 				if (specialSkillAtk_Rate > 0)
 				{
 					// The bonus adds a percentage to stored attack. Example: atk 200 with a rate
 					// of 25 gives 250. Zero or negative rates are ignored.
-					num = (int)((float)num * (float)(100 + specialSkillAtk_Rate) * 0.01f);
+					result = (int)((float)result * (float)(100 + specialSkillAtk_Rate) * 0.01f);
 				}
-				return num;
+				return result;
 			}
 		}
 
@@ -473,12 +473,12 @@ namespace Hot_Project.BattleLogic
 							ConfImpact conf = battleBuff7.getConf();
 							if (conf != null)
 							{
-								int num = conf.data1;
-								ConfSkill confSkill = ConfSkill.Get(num);
+								int skillId = conf.data1;
+								ConfSkill confSkill = ConfSkill.Get(skillId);
 								if (confSkill != null)
 								{
 									setDead(dead: true);
-									HotLog.Info("#傀儡# 傀儡宿主持有Impact461Buff 傀儡死亡触发技能,技能id:{0}", num);
+									HotLog.Info("#傀儡# 傀儡宿主持有Impact461Buff 傀儡死亡触发技能,技能id:{0}", skillId);
 									BattleSkill battleSkill = new BattleSkill(model, confSkill, godFather, 1, false);
 									if (godFather.isMonster())
 									{
@@ -539,10 +539,10 @@ namespace Hot_Project.BattleLogic
 					{
 						newObj.sameTimeShow.Add(impactDemonMinionDeadSameTimeAnimParam);
 					}
-					object obj2 = Impact331_ClearDebuff.getInstance().Execute(godFather);
-					if (obj2 != null)
+					object clearDebuffParam = Impact331_ClearDebuff.getInstance().Execute(godFather);
+					if (clearDebuffParam != null)
 					{
-						newObj.sameTimeShow.Add(obj2);
+						newObj.sameTimeShow.Add(clearDebuffParam);
 					}
 				}
 				// The snapshot is taken only for a real death. A non-real death still builds the
@@ -861,7 +861,7 @@ namespace Hot_Project.BattleLogic
 
 		public int GetSpecialSkillAtk_Rate()
 		{
-			int num = 0;
+			int rate = 0;
 			// Rates are summed from the special skills of godFather's other minions. Type 134 adds
 			// rate[0] and type 189 adds data1.
 			for (int i = 0; i < godFather.getMinionList().Count; i++)
@@ -875,16 +875,16 @@ namespace Hot_Project.BattleLogic
 						ConfImpact confImpact = ConfImpact.Get(confSkill.impactFriend[j]);
 						if (confImpact.type == 134)
 						{
-							num += confImpact.rate[0];
+							rate += confImpact.rate[0];
 						}
 						if (confImpact.type == 189)
 						{
-							num += confImpact.data1;
+							rate += confImpact.data1;
 						}
 					}
 				}
 			}
-			return num;
+			return rate;
 		}
 
 		public int GetSkillCount()
