@@ -56,7 +56,7 @@ namespace Hot_Project.BattleLogic
             // a cell turned into a pumpkin earlier is excluded by the isPumpkin check.
             for (int i = 0; i < confImpact.data1; i++)
             {
-                List<BattleGridItem> list2 = null;
+                List<BattleGridItem> candidateCells = null;
                 for (int j = 0; j < model.getGridsModel().cellArr.Count; j++)
                 {
                     BattleGridItem battleGridItem = model.getGridsModel().cellArr[j];
@@ -66,18 +66,18 @@ namespace Hot_Project.BattleLogic
                         !battleGridItem.IsDreamCell() && !battleGridItem.isResonanceGem() &&
                         !battleGridItem.isSpecialGem())
                     {
-                        if (list2 == null)
+                        if (candidateCells == null)
                         {
-                            list2 = new List<BattleGridItem>();
+                            candidateCells = new List<BattleGridItem>();
                         }
 
-                        list2.Add(battleGridItem);
+                        candidateCells.Add(battleGridItem);
                     }
                 }
 
                 // Fallback when no plain level-1 gem is left: any level and dragon gems are
                 // allowed, but pumpkin, dream, resonance and special cells are still excluded.
-                if (list2 == null)
+                if (candidateCells == null)
                 {
                     for (int k = 0; k < model.getGridsModel().cellArr.Count; k++)
                     {
@@ -85,28 +85,28 @@ namespace Hot_Project.BattleLogic
                         if (!battleGridItem2.isPumpkin() && !battleGridItem2.IsDreamCell() &&
                             !battleGridItem2.isResonanceGem() && !battleGridItem2.isSpecialGem())
                         {
-                            if (list2 == null)
+                            if (candidateCells == null)
                             {
-                                list2 = new List<BattleGridItem>();
+                                candidateCells = new List<BattleGridItem>();
                             }
 
-                            list2.Add(battleGridItem2);
+                            candidateCells.Add(battleGridItem2);
                         }
                     }
                 }
 
                 // No cell is eligible at all; this pumpkin is skipped, so fewer than data1
                 // pumpkins may be planted.
-                if (list2 == null)
+                if (candidateCells == null)
                 {
                     continue;
                 }
 
                 // Chosen through the model's tagged random source so the pick follows the battle's
                 // random sequence.
-                int randIdx = model.rand.nextInt(model, list2.Count,
+                int randIdx = model.rand.nextInt(model, candidateCells.Count,
                     BattleRandomType.RANDOM_CHOOSE_ONE_CELL, "pumpkin", confImpact.sn, confImpact.type);
-                BattleGridItem battleGridItem3 = list2[randIdx];
+                BattleGridItem battleGridItem3 = candidateCells[randIdx];
                 MatchItemData battleGridItemData = new MatchItemData();
                 battleGridItemData.setConfImpact(confImpact);
                 battleGridItemData.setFather(caster);
@@ -220,7 +220,7 @@ namespace Hot_Project.BattleLogic
                 return null;
             }
 
-            List<BattleGridItem> list2 = null;
+            List<BattleGridItem> expiredPumpkins = null;
             for (int j = 0; j < list.Count; j++)
             {
                 BattleGridItem battleGridItem2 = list[j];
@@ -235,12 +235,12 @@ namespace Hot_Project.BattleLogic
                 pumpkinData.Round--;
                 if (pumpkinData.Round <= 0)
                 {
-                    if (list2 == null)
+                    if (expiredPumpkins == null)
                     {
-                        list2 = new List<BattleGridItem>();
+                        expiredPumpkins = new List<BattleGridItem>();
                     }
 
-                    list2.Add(battleGridItem2);
+                    expiredPumpkins.Add(battleGridItem2);
                     // Clamped to zero so a round that went below zero is not kept negative.
                     pumpkinData.Round = 0;
                     doEffectParam = castSkill(battleGridItem2, 2, model) as Impact218CastSkillAnimParam;
@@ -255,11 +255,11 @@ namespace Hot_Project.BattleLogic
 
             // Cells change back only after the whole loop, so no pumpkin changes state while the
             // list is still being walked.
-            if (list2 != null)
+            if (expiredPumpkins != null)
             {
-                for (int k = 0; k < list2.Count; k++)
+                for (int k = 0; k < expiredPumpkins.Count; k++)
                 {
-                    list2[k].changeBackNormal();
+                    expiredPumpkins[k].changeBackNormal();
                 }
             }
 
