@@ -17,13 +17,12 @@ namespace Hot_Project.BattleLogic
         public object Execute(AbstractBattleUnit t, int addHp, BattleBuff impact292buff, BattleLogicModel model, out int realRecover)
         {
             Impact47AnimParam mBattleImpact47AnimParam = new Impact47AnimParam();
-            bool flag = impact292buff != null ? true : false;
-            int num = addHp;
-            int num2 = num;
+            bool cureToDamage = impact292buff != null;
+            int targetRecover = addHp;
             int realCut = 0;
             realRecover = 0;
             // Zero or negative heals are never diverted.
-            if (num > 0)
+            if (addHp > 0)
             {
                 List<BattleBuff> buffs = t.getBuffs();
                 int i = 0;
@@ -40,32 +39,31 @@ namespace Hot_Project.BattleLogic
                         {
                             // rate is a percentage indexed by level minus 1. A heal of 1000 at
                             // rate 30 diverts 300, leaving the target 700.
-                            realCut = (int)((float)num * (float)(int)battleBuff.getConf().rate[battleBuff.getLevel() - 1] * 0.01f);
-                            // num2 is fixed before the caster's own modifiers, so heal bans or
+                            realCut = (int)((float)addHp * (float)battleBuff.getConf().rate[battleBuff.getLevel() - 1] * 0.01f);
+                            // targetRecover is fixed before the caster's own modifiers, so heal bans or
                             // absorption on the caster never give healing back to the target.
-                            num2 = num - realCut;
+                            targetRecover = addHp - realCut;
                             realCut = BattleLogicUtils.modifyCureByBanCureBuff(realCut, startHuman);
                             realCut = startHuman.EnemyMinionAbsorbCure(realCut);
                             BattleBuff treatBacklashDebuff = startHuman.getTreatBacklashDebuff();
-                            bool flag2 = treatBacklashDebuff != null ? true : false;
+                            bool treatBacklash = treatBacklashDebuff != null;
                             // A type 292 buff on the target turns the diverted heal into damage to
                             // the caster at data1 percent. This takes priority over treat
                             // backlash.
-                            if (flag)
+                            if (cureToDamage)
                             {
-                                float num3 = (float)realCut * (float)impact292buff.getConf().data1 / 100f;
+                                float cureDamage = (float)realCut * (float)impact292buff.getConf().data1 / 100f;
                                 HurtParam hurtParam = new HurtParam();
-                                hurtParam.damage = (int)num3;
+                                hurtParam.damage = (int)cureDamage;
                                 hurtParam.isSpecialSkill = true;
-                                HurtParam param = hurtParam;
-                                startHuman.Hurt(param);
-                                mBattleImpact47AnimParam.IsCureToDamage = flag;
-                                mBattleImpact47AnimParam.realDamage = param.realDamage;
-                                mBattleImpact47AnimParam.animDamage = param.playAnimDamage;
+                                startHuman.Hurt(hurtParam);
+                                mBattleImpact47AnimParam.IsCureToDamage = cureToDamage;
+                                mBattleImpact47AnimParam.realDamage = hurtParam.realDamage;
+                                mBattleImpact47AnimParam.animDamage = hurtParam.playAnimDamage;
                                 mBattleImpact47AnimParam.confImpact292 = impact292buff.getConf();
                                 mBattleImpact47AnimParam.BattleUnitHurtAnimParam = startHuman.MBattleUnitHurtAnimParam;
                             }
-                            else if (flag2)
+                            else if (treatBacklash)
                             {
                                 // Treat backlash does flat damage of data1, whatever the size of
                                 // the diverted heal.
@@ -73,11 +71,10 @@ namespace Hot_Project.BattleLogic
                                 HurtParam hurtParam2 = new HurtParam();
                                 hurtParam2.damage = data;
                                 hurtParam2.isSpecialSkill = true;
-                                HurtParam param2 = hurtParam2;
-                                startHuman.Hurt(param2);
-                                mBattleImpact47AnimParam.isTreatBacklash = flag2;
-                                mBattleImpact47AnimParam.realDamage = param2.realDamage;
-                                mBattleImpact47AnimParam.animDamage = param2.playAnimDamage;
+                                startHuman.Hurt(hurtParam2);
+                                mBattleImpact47AnimParam.isTreatBacklash = treatBacklash;
+                                mBattleImpact47AnimParam.realDamage = hurtParam2.realDamage;
+                                mBattleImpact47AnimParam.animDamage = hurtParam2.playAnimDamage;
                                 mBattleImpact47AnimParam.confImpact352 = treatBacklashDebuff.getConf();
                                 mBattleImpact47AnimParam.BattleUnitHurtAnimParam = startHuman.MBattleUnitHurtAnimParam;
                             }
@@ -96,32 +93,30 @@ namespace Hot_Project.BattleLogic
                             }
                             // Checked on every live-caster path, whether or not a demon minion
                             // died.
-                            object obj = Impact554_AddPowerWhenDemonMinionGone.getInstance().Execute(startHuman, model);
-                            if (obj != null)
+                            object demonMinionPowerParam = Impact554_AddPowerWhenDemonMinionGone.getInstance().Execute(startHuman, model);
+                            if (demonMinionPowerParam != null)
                             {
                                 if (mBattleImpact47AnimParam.SameTimeShow == null)
                                 {
                                     mBattleImpact47AnimParam.SameTimeShow = new AnimParam4SameTimeShow();
                                 }
-                                mBattleImpact47AnimParam.SameTimeShow.Add(obj);
+                                mBattleImpact47AnimParam.SameTimeShow.Add(demonMinionPowerParam);
                             }
                         }
                         // Both paths reach here; realCut is 0 when the caster is missing or dead.
                         mBattleImpact47AnimParam.StartHuman = BattleUnitSnapshot.Allocate(startHuman);
                         mBattleImpact47AnimParam.BuffGet = realCut;
-                        AbstractBattleUnit obj2 = startHuman;
-                        if (obj2 != null)
+                        if (startHuman != null)
                         {
-                            AbstractBattleUnit abstractBattleUnit = obj2;
-                            mBattleImpact47AnimParam.NoMovieAnimParam = abstractBattleUnit.MBattleUnitRecoverNoMovieAnimParam;
+                            mBattleImpact47AnimParam.NoMovieAnimParam = startHuman.MBattleUnitRecoverNoMovieAnimParam;
                         }
                         break;
                     }
                 }
             }
             // RealAddHpResult and realRecover always hold the same value.
-            mBattleImpact47AnimParam.RealAddHpResult = num2;
-            realRecover = num2;
+            mBattleImpact47AnimParam.RealAddHpResult = targetRecover;
+            realRecover = targetRecover;
             return mBattleImpact47AnimParam;
         }
 
