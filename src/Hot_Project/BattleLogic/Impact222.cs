@@ -18,49 +18,48 @@ namespace Hot_Project.BattleLogic
                 return null;
             }
 
-            bool flag = t.isMonster();
-            int num = 0;
-            if (flag)
+            int enhanceAtk = 0;
+            if (t.isMonster())
             {
-                num = -confImpact.data3;
+                enhanceAtk = -confImpact.data3;
             }
             else
             {
-                num = confImpact.data2;
+                enhanceAtk = confImpact.data2;
             }
 
-            int num2;
-            int num3;
+            int cellColor;
+            int enhanceType;
             // data6 = 1 takes the most common colour with strength type 2. data6 = 2 takes colour
             // data1 with type 3. Anything else takes colour data1 with type 2.
             if (confImpact.data6 == 1)
             {
-                num2 = model.GetLargestCellColor();
-                num3 = 2;
+                cellColor = model.GetLargestCellColor();
+                enhanceType = 2;
             }
             else if (confImpact.data6 == 2)
             {
-                num2 = confImpact.data1;
-                num3 = 3;
+                cellColor = confImpact.data1;
+                enhanceType = 3;
             } else {
-                num2 = confImpact.data1;
-                num3 = 2;
+                cellColor = confImpact.data1;
+                enhanceType = 2;
             }
-            List<BattleGridItem> list = BattleLogicUtils.enhanceMatchItemByType(model, num2, num, num3);
+            List<BattleGridItem> enhancedItems = BattleLogicUtils.enhanceMatchItemByType(model, cellColor, enhanceAtk, enhanceType);
             Impact222AnimParam impact222AnimParam = new Impact222AnimParam
             {
-                cellType = num2,
+                cellType = cellColor,
                 effectDelay = confImpact.data4
             };
-            for (int i = 0; i < list.Count; i++)
+            for (int i = 0; i < enhancedItems.Count; i++)
             {
-                BattleGridItem battleGridItem = list[i];
+                BattleGridItem battleGridItem = enhancedItems[i];
                 impact222AnimParam.matchItemUnidList.Add(battleGridItem.unitId);
             }
 
             impact222AnimParam.addData.Clear();
-            impact222AnimParam.addData.enhanceType = num3;
-            impact222AnimParam.addData.enhanceAtk = num;
+            impact222AnimParam.addData.enhanceType = enhanceType;
+            impact222AnimParam.addData.enhanceAtk = enhanceAtk;
             return impact222AnimParam;
         }
 
@@ -89,8 +88,8 @@ namespace Hot_Project.BattleLogic
         {
             for (int i = 0; i < matchItemUnidList.Count; i++)
             {
-                int num = matchItemUnidList[i];
-                MatchItem item = HotSingleton<SysModel>.Instance.getItem(num);
+                int itemUnid = matchItemUnidList[i];
+                MatchItem item = HotSingleton<SysModel>.Instance.getItem(itemUnid);
                 // Gems that changed colour before the animation runs are left alone.
                 if (item == null || item._Type != cellType)
                 {
