@@ -67,8 +67,8 @@ namespace Hot_Project.BattleLogic
                 }
             }
 
-            object obj1 = null;
-            Impact298AnimParam param1 = null;
+            object mineBuffResult = null;
+            Impact298AnimParam triggerParam = null;
             // Transfer and the follow-up skill run once per cast, on the last target only, after
             // every target has added its buffs to buffDic298.
             if (isLast)
@@ -84,7 +84,7 @@ namespace Hot_Project.BattleLogic
 
                 // AddBuffMine clears buffDic298, so allBuffCount has to be taken above first.
                 // Otherwise effectCount would always be zero.
-                obj1 = AddBuffMine(mine, model);
+                mineBuffResult = AddBuffMine(mine, model);
                 int effectCount = 0;
                 // effectCount is the number of buffs stripped, capped at data2. For example, 5
                 // stripped buffs with data2 = 3 give 3 hits or heal steps.
@@ -97,18 +97,18 @@ namespace Hot_Project.BattleLogic
                     effectCount = allBuffCount;
                 }
 
-                param1 = TriggerSkill(model, mine, confImpact, effectCount, param);
+                triggerParam = TriggerSkill(model, mine, confImpact, effectCount, param);
             }
 
             // TriggerSkill fills in and returns the same param object it is given, so this swap
             // changes nothing unless that ever changes.
-            if (param1 != null)
+            if (triggerParam != null)
             {
-                param = param1;
+                param = triggerParam;
             }
 
             List<AnimParamBase> animParamBases = null;
-            animParamBases = obj1 as List<AnimParamBase>;
+            animParamBases = mineBuffResult as List<AnimParamBase>;
             // An immune target gets only a position for its animation, without the buff snapshot.
             if (param.IsImmune)
             {
@@ -159,26 +159,26 @@ namespace Hot_Project.BattleLogic
                         }
                     }
 
-                    if (model.buffDic298.TryGetValue(buff.getConf().buffGroup, out var value))
+                    if (model.buffDic298.TryGetValue(buff.getConf().buffGroup, out var groupBuffs))
                     {
                         if ((buff.getConf().buffType == 1) || (buff.getConf().buffType2 == 1))
                         {
                             // Buffs of type 1 are put at the front of their group's list, so
                             // AddBuffMine, which looks only at index 0, hands a type-1 buff to the
                             // caster whenever the group holds one.
-                            value.Insert(0, buff);
+                            groupBuffs.Insert(0, buff);
                         }
                         else
                         {
-                            value.Add(buff);
+                            groupBuffs.Add(buff);
                         }
                     }
                     else
                     {
-                        List<BattleBuff> list2 = new List<BattleBuff>();
-                        list2.Add(buff);
-                        value = list2;
-                        model.buffDic298[buff.getConf().buffGroup] = value;
+                        List<BattleBuff> newGroupBuffs = new List<BattleBuff>();
+                        newGroupBuffs.Add(buff);
+                        groupBuffs = newGroupBuffs;
+                        model.buffDic298[buff.getConf().buffGroup] = groupBuffs;
                     }
 
                     buffList.Add(buff);
@@ -253,10 +253,10 @@ namespace Hot_Project.BattleLogic
                 }
                 else
                 {
-                    object obj1;
+                    object resistEffect;
                     // A debuff the caster resists is not added at all. Only the resist animation
                     // and any resist side effect are recorded.
-                    if (ImpactDeBuffAgainst.getInstance().Execute(Mine, out obj1))
+                    if (ImpactDeBuffAgainst.getInstance().Execute(Mine, out resistEffect))
                     {
                         AnimParamBase animParam4Resist = new AnimParam4Resist() { target = BattleUnitPos.Allocate(Mine) };
                         if (animParam4Resist != null)
@@ -264,7 +264,7 @@ namespace Hot_Project.BattleLogic
                             animParams.Add(animParam4Resist);
                         }
 
-                        AnimParamBase animParamBase = obj1 as AnimParamBase;
+                        AnimParamBase animParamBase = resistEffect as AnimParamBase;
                         if (animParamBase != null)
                         {
                             animParams.Add(animParamBase);
