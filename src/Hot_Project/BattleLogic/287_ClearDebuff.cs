@@ -26,14 +26,14 @@ namespace Hot_Project.BattleLogic
                 return param;
             }
 
-            int num = t.clearDebuff(); 
-            clearDebuffCount += num;
-            if (num > 0)
+            int clearedCount = t.clearDebuff(); 
+            clearDebuffCount += clearedCount;
+            if (clearedCount > 0)
             {
                 // The caster gets buff levels scaled by the number of debuffs removed, and this
                 // animation plays together with the rest.
                 object param267 =
-                    Impact267_AddBuffLevelByParam.getInstance().Execute(model, mine, num);
+                    Impact267_AddBuffLevelByParam.getInstance().Execute(model, mine, clearedCount);
                 param.sameTimeShow.Add(param267);
                 
                 if (t.clearBuffEffectAnimParam != null)
@@ -47,7 +47,7 @@ namespace Hot_Project.BattleLogic
                     // Mode 1 gives one hit of data2 damage for each removed debuff. Each hit picks
                     // its enemy on its own, so the same enemy can be hit more than once. The enemy
                     // list is read again on every pass.
-                    for (int i = 0; i < num; i++)
+                    for (int i = 0; i < clearedCount; i++)
                     {
                         List<AbstractBattleUnit> enemies = mine.getEnemies();
                         if (enemies != null && enemies.Count > 0)
@@ -56,8 +56,8 @@ namespace Hot_Project.BattleLogic
                             // The random draw uses the model's battle random with the
                             // SELECT_TARGET type, so results follow the model's random state
                             // rather than Unity's.
-                            int num2 = model.rand.nextInt(model, count, BattleRandomType.SELECT_TARGET, -1, count, false);
-                            AbstractBattleUnit abstractBattleUnit = enemies[num2];
+                            int targetIndex = model.rand.nextInt(model, count, BattleRandomType.SELECT_TARGET, -1, count, false);
+                            AbstractBattleUnit abstractBattleUnit = enemies[targetIndex];
                             HurtParam hp = new HurtParam
                             {
                                 damage = confImpact.data2, 
@@ -83,12 +83,12 @@ namespace Hot_Project.BattleLogic
                     // Mode 2 caps the removal count at data3 before scaling. For example, 4
                     // removed with data3 = 3 and data2 = 10 gives a power change of 30.
                     int number = confImpact.data3; // 最大驱散次数
-                    int num3 = confImpact.data2;
+                    int powerPerDebuff = confImpact.data2;
 
-                    int num4 = num <= number ? num : number;
-                    int num5 = num3 * num4;
+                    int cappedCount = clearedCount <= number ? clearedCount : number;
+                    int powerChange = powerPerDebuff * cappedCount;
                     object sameTimeShow = 
-                        ImpactSetPower.getInstance().Execute(t, num5, model, confImpact);
+                        ImpactSetPower.getInstance().Execute(t, powerChange, model, confImpact);
                     if (sameTimeShow != null)
                     {
                         param.sameTimeShow.Add(sameTimeShow);
