@@ -20,13 +20,13 @@ namespace Hot_Project.BattleLogic
             // A value of -1 or lower in both counters means the effect is absent.
             if (elementPCount <= -1 && !isProtect && elementReflectBuff <= -1)
             {
-                int num = 0;
+                int minionCount = 0;
                 if (t.getFriendMinionList().Count != 0)
                 {
-                    num = t.getFriendMinionList().Count;
+                    minionCount = t.getFriendMinionList().Count;
                     // The count is taken before minionClear, because the list is empty once it is
                     // cleared.
-                    clearMinionCount += num;
+                    clearMinionCount += minionCount;
                     t.minionClear(ClearType.Friend);
                 }
                 if (t.getObserverList().Count > 0)
@@ -55,23 +55,23 @@ namespace Hot_Project.BattleLogic
                     {
                         // Each cleared minion takes data1 off the current max HP. For example, 3
                         // minions at data1 = 200 take 1000 max HP down to 400.
-                        int num2 = t.getCurMaxHp() - confImpact.data1 * num;
-                        float num3 = (float)num2 / (float)t.getRealMaxHp() * 100f;
+                        int newMaxHp = t.getCurMaxHp() - confImpact.data1 * minionCount;
+                        float maxHpShare = (float)newMaxHp / (float)t.getRealMaxHp() * 100f;
                         // data3 is a percentage floor of the real max HP. With data3 = 30 and a
                         // real max of 2000, the result never drops below 600.
-                        if (num3 < confImpact.data3)
+                        if (maxHpShare < confImpact.data3)
                         {
-                            num3 = confImpact.data3 / 100f;
-                            num2 = (int)((float)t.getRealMaxHp() * num3);
+                            maxHpShare = confImpact.data3 / 100f;
+                            newMaxHp = (int)((float)t.getRealMaxHp() * maxHpShare);
                         }
                         // The old max HP is kept so the amount actually removed can be shown after
                         // the floor is applied.
                         int curMaxHp = t.getCurMaxHp();
-                        t.setCurMaxHp(num2);
+                        t.setCurMaxHp(newMaxHp);
                         // Current HP is clamped so it never exceeds the new maximum.
-                        if (t.Hp > num2)
+                        if (t.Hp > newMaxHp)
                         {
-                            t.setCurHp(num2);
+                            t.setCurHp(newMaxHp);
                         }
                         curMaxHp -= t.getCurMaxHp();
                         ImpactReduceMaxHpAnimParam parameters2 = new ImpactReduceMaxHpAnimParam
