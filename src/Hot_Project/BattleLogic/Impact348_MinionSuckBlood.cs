@@ -92,10 +92,10 @@ namespace Hot_Project.BattleLogic
                 }
             }
 
-            object item2 = ImpactRealHurt.getInstance().Execute(t, confImpact, hurt, true, HurtSource.HurtSkill);
-            if (item2 != null)
+            object hurtParam = ImpactRealHurt.getInstance().Execute(t, confImpact, hurt, true, HurtSource.HurtSkill);
+            if (hurtParam != null)
             {
-                result.sameTimeShow.Add(item2);
+                result.sameTimeShow.Add(hurtParam);
             }
 
             if (t.Hp <= 0)
@@ -139,12 +139,12 @@ namespace Hot_Project.BattleLogic
                         AbstractBattleUnit abstractBattleUnit2 = targets[j];
                         // The heal is data1 percent of max Hp for each kill. For example, 2000 max
                         // Hp at 10 with 2 kills gives 400.
-                        int num3 = (int) (abstractBattleUnit2.getMaxHp() * confImpact2.data1 / 100f);
-                        num3 *= killCount;
-                        var item3 = ImpactRecover.getInstance().Execute(abstractBattleUnit2, num3, confImpact2, false, false);
-                        if (item3 != null)
+                        int recoverHp = (int) (abstractBattleUnit2.getMaxHp() * confImpact2.data1 / 100f);
+                        recoverHp *= killCount;
+                        var recoverParam = ImpactRecover.getInstance().Execute(abstractBattleUnit2, recoverHp, confImpact2, false, false);
+                        if (recoverParam != null)
                         {
-                            result.sameTimeShow.Add(item3);
+                            result.sameTimeShow.Add(recoverParam);
                         }
                     }
                 }
