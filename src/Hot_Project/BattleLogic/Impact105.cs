@@ -15,7 +15,7 @@ namespace Hot_Project.BattleLogic
             int addMana, BattleLogicModel model, out int lastManaValue)
         {
             lastManaValue = addMana;
-            int num = 0;
+            int stolenMana = 0;
             ConfImpact impact = null;
             // Units without a power bar are skipped and keep all of addMana.
             if (buff != null && mine.getMaxPower() > 0)
@@ -27,27 +27,27 @@ namespace Hot_Project.BattleLogic
                 {
                     // Percent grows per elapsed round and is capped at data3: data1 10, data2 5,
                     // round 4, data3 25 gives 25%, so 200 mana steals 50 and leaves 150.
-                    float num2 = impact.data1 + impact.data2 * buff.runRound;
+                    float stealShare = impact.data1 + impact.data2 * buff.runRound;
                     
 
-                    if (num2 > impact.data3)
+                    if (stealShare > impact.data3)
                     {
-                        num2 = impact.data3;
+                        stealShare = impact.data3;
                     }
-                    num2 /= 100;
-                    num = (int)(num2 * addMana);
+                    stealShare /= 100;
+                    stolenMana = (int)(stealShare * addMana);
                     
                     // The kept value uses the amount before getAddPower adjusts it, so the caster
                     // may receive a different amount than was taken.
-                    lastManaValue = addMana - num;
-                    num = BattleLogicUtils.getAddPower(startHuman, num, model);
-                    startHuman.addPowerNoMovie(num);
+                    lastManaValue = addMana - stolenMana;
+                    stolenMana = BattleLogicUtils.getAddPower(startHuman, stolenMana, model);
+                    startHuman.addPowerNoMovie(stolenMana);
                     BattleLogicUtils.RecordBattleValueWithLimit(model, startHuman.getConfId(), 
-                        impact.type, num, startHuman.heroId);
+                        impact.type, stolenMana, startHuman.heroId);
                 }
             }
 
-            if (num > 0)
+            if (stolenMana > 0)
             {
                 return new Impact105AnimParam
                 {
@@ -56,7 +56,7 @@ namespace Hot_Project.BattleLogic
                         buff != null
                             ? BattleUnitSnapshot.Allocate(buff.getStartHuman())
                             : null,
-                    StealMana = num, buffConfImpact = impact,
+                    StealMana = stolenMana, buffConfImpact = impact,
                     LastMana = lastManaValue
                 };
             }
