@@ -66,12 +66,12 @@ namespace Hot_Project.BattleLogic
         public object Execute(AbstractBattleUnit t, AbstractBattleUnit mine, int damage, 
            BattleLogicModel model)
         {
-            var vector2 = LogicFunNew(t, mine, damage, model);
-            if (vector2 != null)
+            var reboundDamages = LogicFunNew(t, mine, damage, model);
+            if (reboundDamages != null)
             {
                 return new Impact103AnimParam
                 {
-                    Vector2 = vector2, t = BattleUnitSnapshot.Allocate(t), Mine = BattleUnitSnapshot.Allocate(mine),
+                    Vector2 = reboundDamages, t = BattleUnitSnapshot.Allocate(t), Mine = BattleUnitSnapshot.Allocate(mine),
                     ConfImpact = t.getEquipmentSkillTalentImpact()
                 };
             }
@@ -116,8 +116,8 @@ namespace Hot_Project.BattleLogic
             mine.SyncWithLogic(Mine);
 
             // Missing or short arrays show 0 for both numbers instead of throwing.
-            int num = Vector2 != null && Vector2.Length > 1 ? Vector2[0] : 0;
-            int num2 = Vector2 != null && Vector2.Length > 1 ? Vector2[1] : 0;
+            int realDamage = Vector2 != null && Vector2.Length > 1 ? Vector2[0] : 0;
+            int damage = Vector2 != null && Vector2.Length > 1 ? Vector2[1] : 0;
             IBattleUnit ui2 = mine.GetUI();
             // A minion's damage number is shown on its owner's UI.
             if (mine.IsMinion)
@@ -125,7 +125,7 @@ namespace Hot_Project.BattleLogic
                 ui2 = mine.GetGodFather().GetUI();
             }
 
-            ui2.showDamageUI(num, num2, delegate
+            ui2.showDamageUI(realDamage, damage, delegate
             {
                 if (mine.IsMinion)
                 {
