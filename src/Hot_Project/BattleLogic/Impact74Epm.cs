@@ -18,8 +18,8 @@ namespace Hot_Project.BattleLogic
             {
                 return false;
             }
-            int num = t.getEquipmentSkillTalentId();
-            bool num2 = false;
+            int talentId = t.getEquipmentSkillTalentId();
+            bool isHit = false;
             // Uses the same all-bits mask rule as the talent version. A buffGroup2 of 0 never
             // passes.
             if (confImpact.buffGroup2 != 0 && (confImpact.buffGroup2 & equipmentImpact.data1) == confImpact.buffGroup2)
@@ -31,19 +31,19 @@ namespace Hot_Project.BattleLogic
                     bool isMonster = t.isMonster();
                     // Equipment rolls always use talentRate[0] and draw from the shared battle
                     // random under EQUIPMENT_HIT.
-                    num2 = BattleLogicUtils.isSuccess(model, equipmentImpact.talentRate[0]
-                        , model.rand, BattleRandomType.EQUIPMENT_HIT, confId, Position, isMonster, num);
-                    if (num2 && model.pushLog)
+                    isHit = BattleLogicUtils.isSuccess(model, equipmentImpact.talentRate[0]
+                        , model.rand, BattleRandomType.EQUIPMENT_HIT, confId, Position, isMonster, talentId);
+                    if (isHit && model.pushLog)
                     {
                         model.detailLogs.Add(new BattleServerDetailLog(23, new int[]
                         {
-                            confId, Position, isMonster ? 1 : 2, num
+                            confId, Position, isMonster ? 1 : 2, talentId
                         }));
                     }
                 }
             }
 
-            return num2;
+            return isHit;
         }
 
         public object Execute(int elementPCount, bool isProtect, AbstractBattleUnit t, ConfImpact confImpact, int level, AbstractBattleUnit mine, BattleLogicModel model, out bool IsSuccess)
