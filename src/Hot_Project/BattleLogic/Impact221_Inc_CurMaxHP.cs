@@ -26,14 +26,14 @@ namespace Hot_Project.BattleLogic
             }
 
             // E.g. max 2500 and rate 15 gives ceil(375.0) = 375.
-            long num = (long) System.Math.Ceiling((double) (target.getMaxHp() * confImpact.rate[level] / 100f));
-            HotLog.Info("#战斗# 最大生命值变化,改变系数{0}%,改变值:{1}", confImpact.rate[level], num);
-            long num2 = target.getCurMaxHp() + num;
-            target.setCurMaxHp((int) num2);
+            long addMaxHp = (long) System.Math.Ceiling((double) (target.getMaxHp() * confImpact.rate[level] / 100f));
+            HotLog.Info("#战斗# 最大生命值变化,改变系数{0}%,改变值:{1}", confImpact.rate[level], addMaxHp);
+            long newCurMaxHp = target.getCurMaxHp() + addMaxHp;
+            target.setCurMaxHp((int) newCurMaxHp);
             // The maximum is raised too when the new current maximum would go above it.
-            if (num2 > target.getRealMaxHp())
+            if (newCurMaxHp > target.getRealMaxHp())
             {
-                target.setMaxHp((int) num2);
+                target.setMaxHp((int) newCurMaxHp);
             }
 
             return new Impact221AnimParam {mConfImpact = confImpact, t = BattleUnitSnapshot.Allocate(target)};
