@@ -41,20 +41,20 @@ namespace Hot_Project.BattleLogic
 			{
 				// Positions are 1-based while the grid is 0-based, so X 1 maps to column 0. A
 				// monster can span several columns on a single row.
-				int num = e.getPositionX()[i] - 1;
-				int num2 = e.getPositionY() - 1;
-				this.grids[num][num2].clear(e);
+				int column = e.getPositionX()[i] - 1;
+				int row = e.getPositionY() - 1;
+				this.grids[column][row].clear(e);
 			}
 		}
 
 		public void addEnemy(BattleMonster e)
 		{
-			int num = e.getPositionY() - 1;
+			int row = e.getPositionY() - 1;
 			int[] array = e.getPositionX();
 			for (int i = 0; i < array.Length; i++)
 			{
-				int num2 = array[i] - 1;
-				this.grids[num2][num].addEnemy(e);
+				int column = array[i] - 1;
+				this.grids[column][row].addEnemy(e);
 			}
 		}
 
