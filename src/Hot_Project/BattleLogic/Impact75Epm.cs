@@ -32,15 +32,15 @@ namespace Hot_Project.BattleLogic
                 int confId = mine.getConfId();
                 int Position = mine.getPosition();
                 bool isMonster = mine.isMonster();
-                int num2 = mine.getEquipmentSkillTalentId();
+                int talentId = mine.getEquipmentSkillTalentId();
                 isSuccess = BattleLogicUtils.isSuccess(model, equipmentImpact.talentRate[0], model.rand
-                    , BattleRandomType.EQUIPMENT_HIT, confId, Position, isMonster, num2);
+                    , BattleRandomType.EQUIPMENT_HIT, confId, Position, isMonster, talentId);
                 // Log 23 is written only on a successful revive. Failures leave no equipment log.
                 if (isSuccess && model.pushLog)
                 {
                     model.detailLogs.Add(new BattleServerDetailLog(23, new int[]
                     {
-                        confId, Position, isMonster ? 1 : 2, num2
+                        confId, Position, isMonster ? 1 : 2, talentId
                     }));
                 }
             }
