@@ -18,17 +18,17 @@ namespace Hot_Project.BattleLogic
             {
                 return false;
             }
-            int num = t.getEquipmentSkillTalentId();
-            bool num2 = false;
+            int talentId = t.getEquipmentSkillTalentId();
+            bool isHit = false;
             // Uses the same mask rule as the talent version: every bit of a non-zero buffGroup2
             // has to be present in data1.
             if (confImpact.buffGroup2 != 0 && (confImpact.buffGroup2 & equipmentImpact.data1) == confImpact.buffGroup2 && equipmentImpact.talentRate.Length != 0)
             {
-                num2 = BattleLogicUtils.isSuccess(model, equipmentImpact.talentRate[0]
-                    , model.rand, BattleRandomType.EQUIPMENT_HIT, t.getConfId(), t.getPosition(), t.isMonster(), num);
+                isHit = BattleLogicUtils.isSuccess(model, equipmentImpact.talentRate[0]
+                    , model.rand, BattleRandomType.EQUIPMENT_HIT, t.getConfId(), t.getPosition(), t.isMonster(), talentId);
             }
 
-            return num2;
+            return isHit;
         }
 
         public object Execute(int elementPCount, bool isProtect, AbstractBattleUnit t, ConfImpact confImpact, int level, AbstractBattleUnit mine, BattleLogicModel model, out bool IsImmuneSuccess)
