@@ -74,18 +74,18 @@ namespace Hot_Project.BattleLogic
             // count limits the attempts, and data1 limits how many hits actually land. Missed
             // random picks still use up an attempt.
             int count = friends.Count;
-            int num = 0;
+            int hitCount = 0;
             AbstractBattleUnit abstractBattleUnit2 = target;
-            for (int j = 0; j < count && num < confImpact.data1; j++)
+            for (int j = 0; j < count && hitCount < confImpact.data1; j++)
             {
-                int value2;
-                if (!dictionary.TryGetValue(abstractBattleUnit2, out value2))
+                int lastAtk;
+                if (!dictionary.TryGetValue(abstractBattleUnit2, out lastAtk))
                 {
                     continue;
                 }
                 // The chain stops as soon as the last unit hit has attack equal to or above the
                 // caster's.
-                if (value2 >= atk)
+                if (lastAtk >= atk)
                 {
                     break;
                 }
@@ -99,7 +99,7 @@ namespace Hot_Project.BattleLogic
                     continue;
                 }
                 friends.RemoveAt(index);
-                num++;
+                hitCount++;
                 abstractBattleUnit2 = value;
                 BattleSkill battleSkill2 = new BattleSkill(model, confSkill2, mine, level, false, 0, 0);
                 if (mine.isMonster())
@@ -112,7 +112,7 @@ namespace Hot_Project.BattleLogic
                 }
                 // Each further hit reduces damage by data2 more. With data2 10, hits 1, 2 and 3
                 // are reduced by 10, 20 and 30.
-                battleSkill2.SetChaseAttackByAtkRateReduce(num * confImpact.data2);
+                battleSkill2.SetChaseAttackByAtkRateReduce(hitCount * confImpact.data2);
                 battleSkill2.DoEffect(value);
                 if (battleSkill2.doEffectParam != null)
                 {
