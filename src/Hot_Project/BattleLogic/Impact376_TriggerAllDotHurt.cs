@@ -73,16 +73,16 @@ namespace Hot_Project.BattleLogic
                 // Level is 1-based and indexes the num and rate arrays, so the level must not
                 // exceed their length. Abs makes negative configured values count as damage.
                 int val = Mathf.Abs(confImpact1.num[buff.getLevel() - 1] * hurtRound);
-                int val2 = 0;
+                int atkHurt = 0;
                 if (confImpact1.rate[buff.getLevel() - 1] > 0)
                 {
                     // rate is per mille of the attack stored when the buff was applied, truncated
                     // per round. For example, rate 150 and attack 2000 give 300 per round, and 3
                     // rounds give 900.
-                    val2 = (int) (confImpact1.rate[buff.getLevel() - 1] * buff.getStartAtk() / 1000f) * hurtRound;
+                    atkHurt = (int) (confImpact1.rate[buff.getLevel() - 1] * buff.getStartAtk() / 1000f) * hurtRound;
                 }
 
-                val += val2;
+                val += atkHurt;
 
                 HurtParam par = new HurtParam()
                 {
