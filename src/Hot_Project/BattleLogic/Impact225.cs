@@ -16,13 +16,13 @@ namespace Hot_Project.BattleLogic
         {
             // Gems are counted before the death checks, so the count is spent even when a check
             // returns null.
-            int num = 0;
+            int dragonGemCount = 0;
             for (int i = 0; i < model.getGridsModel().cellArr.Count; i++)
             {
                 BattleGridItem battleGridItem = model.getGridsModel().cellArr[i];
                 if (battleGridItem.isDragonGem() && battleGridItem.getMiData().getFather().isMonster() == mine.isMonster())
                 {
-                    num++;
+                    dragonGemCount++;
                 }
             }
 
@@ -37,9 +37,9 @@ namespace Hot_Project.BattleLogic
             }
 
             // E.g. data1 = 40 and 3 dragon gems gives 120 before the cap.
-            int num2 = confImpact.data1 * num;
-            int num3 = BattleLogicUtils.getCureMax(target, new BattleBuff(confImpact, level), num2);
-            target.Recover(num3, RecoverType.RecoverSkill);
+            int cure = confImpact.data1 * dragonGemCount;
+            int cappedCure = BattleLogicUtils.getCureMax(target, new BattleBuff(confImpact, level), cure);
+            target.Recover(cappedCure, RecoverType.RecoverSkill);
             return new Impact225AnimParam
             {
                 t = BattleUnitSnapshot.Allocate(target),
