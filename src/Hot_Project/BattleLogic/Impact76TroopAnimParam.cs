@@ -15,8 +15,8 @@ namespace Hot_Project.BattleLogic
                 yield break;
             
             specialUnit.SyncWithLogic(Mine);
-            string text2 = LanguageManager.Instance.GetLanguageText("des_impact_bypass");
-            specialUnit.GetUI().showHurtText(text2, DamageUI.recoverSkin, false);
+            string bypassText = LanguageManager.Instance.GetLanguageText("des_impact_bypass");
+            specialUnit.GetUI().showHurtText(bypassText, DamageUI.recoverSkin, false);
         }
     }
 }
