@@ -56,15 +56,15 @@ namespace Hot_Project.BattleLogic
             }
             // Every dragon on the caster's side after the first adds a bonus. If there are no
             // dragons, this is 0 rather than -1.
-            int num = Math.Max(0, model.GetDragonCount(startHuman.isMonster()) - 1);
+            int extraDragonCount = Math.Max(0, model.GetDragonCount(startHuman.isMonster()) - 1);
             // The level is clamped to the rate table. Level 0 or lower uses rate[0].
             int index = Math.Max(Math.Min(confImpact.rate.Length, battleBuff.getLevel()) - 1, 0);
             // The bonus is capped at data3 dragons. rate 120, data2 10, 4 dragons, data3 2 gives
             // 120 + 10 * 2 = 140 percent.
-            int num2 = confImpact.rate[index] + confImpact.data2 * Math.Min(num, confImpact.data3);
+            int damageRate = confImpact.rate[index] + confImpact.data2 * Math.Min(extraDragonCount, confImpact.data3);
             // The result is a percentage. 500 extra damage at 140 becomes 700, truncated toward
             // zero.
-            extraDamage = (int)((float)extraDamage * (float)num2 / 100f);
+            extraDamage = (int)((float)extraDamage * (float)damageRate / 100f);
             // The curse caster's dragon power bonus is tried on every triggered hit, and that
             // method keeps it to once per round.
             object obj = Impact474_AddPowerWhenCurseOfDragon.getInstance().Execute(startHuman, model);
