@@ -48,8 +48,8 @@ namespace Hot_Project.BattleLogic
                 else if (resistBuff.getConf().data2 == 1)
                 {
                     // e.g. data1 30 with max HP 1000 heals 300.
-                    int num2 = (int)(cast.getMaxHp() * resistBuff.getConf().data1 / 100f);
-                    var animParamBase2 = ImpactRecover.getInstance().Execute(cast, num2, resistBuff.getConf());
+                    int recoverHp = (int)(cast.getMaxHp() * resistBuff.getConf().data1 / 100f);
+                    var animParamBase2 = ImpactRecover.getInstance().Execute(cast, recoverHp, resistBuff.getConf());
                     if (animParamBase2 != null)
                     {
                         animParamBase = animParamBase2;
