@@ -172,7 +172,7 @@ namespace Hot_Project.BattleLogic
 					{
 						break;
 					}
-					int num = 0;
+					int clearedGemCount = 0;
 					ImpactClearEnhanceDragonTwoAnimParam impactClearEnhanceDragonTwoAnimParam = new ImpactClearEnhanceDragonTwoAnimParam
 					{
 						MatchItemUnidList = new List<int>()
@@ -183,12 +183,12 @@ namespace Hot_Project.BattleLogic
 						if (battleGridItem.getMiData().getGemType() == gemType && battleGridItem.getMiData().getEhanceDragonHuman() == this)
 						{
 							battleGridItem.setEnhanceDragonHuman(null);
-							num++;
+							clearedGemCount++;
 							impactClearEnhanceDragonTwoAnimParam.MatchItemUnidList.Add(battleGridItem.unitId);
 							impactClearEnhanceDragonTwoAnimParam.t = BattleUnitSnapshot.Allocate(this);
 							// Stops at two gems. The snapshot is retaken on each match, so the
 							// last match is the one shown.
-							if (num >= 2)
+							if (clearedGemCount >= 2)
 							{
 								break;
 							}
@@ -438,8 +438,7 @@ namespace Hot_Project.BattleLogic
 				// counts left. The unit takes data2 real damage and then loses all power.
 				if (!isExpired && buff.leftCountNum < buff.getConf().data1)
 				{
-					int num = buff.conf.data2;
-					object obj = ImpactRealHurt.getInstance().Execute(this, buff.conf, num, true, HurtSource.HurtSkill, "");
+					object obj = ImpactRealHurt.getInstance().Execute(this, buff.conf, buff.conf.data2, true, HurtSource.HurtSkill, "");
 					if (obj != null)
 					{
 						if (clearBuffEffectAnimParam == null)
@@ -593,7 +592,7 @@ namespace Hot_Project.BattleLogic
 		/// </summary>
 		public int clearBuff(int mineConfId = 0, int clearImpactType = 0)
 		{
-			int num = 0;
+			int clearedCount = 0;
 			ClearBuffLayerChgDic();
 			for (int i = 0; i < buffs.Count; i++)
 			{
@@ -606,7 +605,7 @@ namespace Hot_Project.BattleLogic
 						// without it. The i-- keeps the loop on the next element after RemoveAt.
 						buffs.RemoveAt(i);
 						BattleBuffsDicRemove(battleBuff);
-						num++;
+						clearedCount++;
 						i--;
 						clearBuffEffect(battleBuff);
 						if (Loggers.battleLogger.isDebugEnabled())
@@ -635,12 +634,12 @@ namespace Hot_Project.BattleLogic
 					CheckBuff4BuffLayerChgDic(battleBuff);
 				}
 			}
-			if (num > 0 && mineConfId > 0)
+			if (clearedCount > 0 && mineConfId > 0)
 			{
-				BattleLogicUtils.RecordImpactTotalAmount4Hero(model, mineConfId, clearImpactType, num);
-				RecordHeroCleanBuff(mineConfId, num);
+				BattleLogicUtils.RecordImpactTotalAmount4Hero(model, mineConfId, clearImpactType, clearedCount);
+				RecordHeroCleanBuff(mineConfId, clearedCount);
 			}
-			return num;
+			return clearedCount;
 		}
 
 		/// <summary>
@@ -650,7 +649,7 @@ namespace Hot_Project.BattleLogic
 		public int clearDebuff()
 		{
 			ClearBuffLayerChgDic();
-			int num = 0;
+			int clearedCount = 0;
 			List<BattleBuff> list = new List<BattleBuff>();
 			for (int i = 0; i < buffs.Count; i++)
 			{
@@ -668,7 +667,7 @@ namespace Hot_Project.BattleLogic
 					}
 					buffs.RemoveAt(i);
 					BattleBuffsDicRemove(battleBuff);
-					num++;
+					clearedCount++;
 					i--;
 					clearBuffEffect(battleBuff);
 					list.Add(battleBuff);
@@ -706,7 +705,7 @@ namespace Hot_Project.BattleLogic
 					}
 				}
 			}
-			return num;
+			return clearedCount;
 		}
 
 		/// <summary>
@@ -715,7 +714,7 @@ namespace Hot_Project.BattleLogic
 		/// </summary>
 		public int clearAllDebuff()
 		{
-			int num = 0;
+			int clearedCount = 0;
 			List<BattleBuff> list = new List<BattleBuff>();
 			ClearBuffLayerChgDic();
 			for (int i = 0; i < buffs.Count; i++)
@@ -734,7 +733,7 @@ namespace Hot_Project.BattleLogic
 					buffs.RemoveAt(i);
 					BattleBuffsDicRemove(battleBuff);
 					i--;
-					num++;
+					clearedCount++;
 					clearBuffEffect(battleBuff);
 					list.Add(battleBuff);
 					if (Loggers.battleLogger.isDebugEnabled())
@@ -771,7 +770,7 @@ namespace Hot_Project.BattleLogic
 					}
 				}
 			}
-			return num;
+			return clearedCount;
 		}
 
 		/// <summary>
