@@ -186,10 +186,9 @@ namespace Hot_Project.BattleLogic
 
         public BattleBuff(ConfImpact confImpact, int level, AbstractBattleUnit startHuman, AbstractBattleUnit targetHuman, int skillId, AbstractBattleUnit select, List<AbstractBattleUnit> oldSelectList)
         {
-            object obj = confImpact;
             // With a null confImpact only an error is logged and every field keeps its default.
             // Callers that read conf later would fail.
-            if (obj == null)
+            if (confImpact == null)
             {
                 HotLog.Error("生成buff时,impact不能是空的", Array.Empty<object>());
             }
@@ -301,12 +300,12 @@ namespace Hot_Project.BattleLogic
 		{
 			if (this.conf.type == (int)ImpactType.TALENTS_Wound_70 && targetHuman != null)
 			{
-				int num = -this.conf.num[this.getLevel() - 1];
+				int woundValue = -this.conf.num[this.getLevel() - 1];
 				if (this.conf.rate[this.getLevel() - 1] > 0)
 				{
-					num += (int)((float)this.conf.rate[this.getLevel() - 1] * targetHuman.getLastHurtDamge() / 100f);
+					woundValue += (int)((float)this.conf.rate[this.getLevel() - 1] * targetHuman.getLastHurtDamge() / 100f);
 				}
-				this.addValue += num;
+				this.addValue += woundValue;
 			}
 		}
 
@@ -391,7 +390,7 @@ namespace Hot_Project.BattleLogic
 		{
 			if (isMonster && model.getBattleType() == 1 && GameConstants.DotBuffType.Contains(getType()))
 			{
-				int num = 0;
+				int dotTriggerCount = 0;
 				int triggerDotCount = 0;
 				if (isExtra && targetHuman != null)
 				{
@@ -401,10 +400,10 @@ namespace Hot_Project.BattleLogic
 				{
 					triggerDotCount = targetHuman.TriggerDotCount;
 				}
-				num = this.runRound + triggerDotCount;
-				if (num > model.maxDotTriggerCount)
+				dotTriggerCount = this.runRound + triggerDotCount;
+				if (dotTriggerCount > model.maxDotTriggerCount)
 				{
-					model.maxDotTriggerCount = num;
+					model.maxDotTriggerCount = dotTriggerCount;
 				}
 			}
 		}
@@ -435,12 +434,12 @@ namespace Hot_Project.BattleLogic
 			{
 				return;
 			}
-			int num = this.getConf().buffPerSkill;
-			if (num < 0)
+			int triggerInterval = this.getConf().buffPerSkill;
+			if (triggerInterval < 0)
 			{
 				return;
 			}
-			if (num == 0)
+			if (triggerInterval == 0)
 			{
 				HotLog.Error("buff:{0}的触发技能{1}存在时,触发间隔不能为0", new object[]
 				{
@@ -449,9 +448,9 @@ namespace Hot_Project.BattleLogic
 				});
 				// An interval of 0 would divide by zero in the modulo below, so it is treated as
 				// every round.
-				num = 1;
+				triggerInterval = 1;
 			}
-			if (this.runRound % num != 0 && !this.TriggerSkillImmediately)
+			if (this.runRound % triggerInterval != 0 && !this.TriggerSkillImmediately)
 			{
 				return;
 			}
@@ -596,15 +595,15 @@ namespace Hot_Project.BattleLogic
 			{
 				return;
 			}
-			bool flag = true;
+			bool triggered = true;
 			if (confImpact.data1 > 0 && confImpact.data1 < 100)
 			{
-				flag = BattleLogicUtils.isSuccess(model, confImpact.data1, model.rand, BattleRandomType.ImpactRandomSuccess, new object[]
+				triggered = BattleLogicUtils.isSuccess(model, confImpact.data1, model.rand, BattleRandomType.ImpactRandomSuccess, new object[]
 				{
 					confImpact.sn
 				});
 			}
-			if (!flag)
+			if (!triggered)
 			{
 				return;
 			}
@@ -643,17 +642,17 @@ namespace Hot_Project.BattleLogic
 			{
 				return;
 			}
-			int num = 0;
-			int num2 = 0;
+			int dreamCellCount = 0;
+			int triggerSkillId = 0;
 			if (godFather.isMonster())
 			{
 				if (this.attackedNum < confImpact.data2)
 				{
 					return;
 				}
-				num = this.attackedNum / confImpact.data2;
+				dreamCellCount = this.attackedNum / confImpact.data2;
 				this.attackedNum %= confImpact.data2;
-				num2 = confImpact.data4;
+				triggerSkillId = confImpact.data4;
 			}
 			else
 			{
@@ -661,12 +660,12 @@ namespace Hot_Project.BattleLogic
 				{
 					return;
 				}
-				num = this.attackedNum / confImpact.data1;
+				dreamCellCount = this.attackedNum / confImpact.data1;
 				this.attackedNum %= confImpact.data1;
-				num2 = confImpact.data3;
+				triggerSkillId = confImpact.data3;
 			}
-			godFather.CreateDreamCellCount = num;
-			ConfSkill confSkill = ConfSkill.Get(num2);
+			godFather.CreateDreamCellCount = dreamCellCount;
+			ConfSkill confSkill = ConfSkill.Get(triggerSkillId);
 			if (confSkill == null)
 			{
 				return;
@@ -703,7 +702,7 @@ namespace Hot_Project.BattleLogic
 			{
 				HotLog.Error("confImpact279在skill表里找不到，skill Sn:{0},Impact284的impactType:{1}", new object[]
 				{
-					num2,
+					triggerSkillId,
 					confImpact.impactType
 				});
 			}
@@ -896,16 +895,16 @@ namespace Hot_Project.BattleLogic
 			{
 				return result;
 			}
-			bool flag = false;
+			bool matchesCondition = false;
 			for (int i = 0; i < this.conf.buffTimeResetCondition.Length; i++)
 			{
 				if (this.conf.buffTimeResetCondition[i] == (int)type)
 				{
-					flag = true;
+					matchesCondition = true;
 					break;
 				}
 			}
-			if (flag)
+			if (matchesCondition)
 			{
 				result = true;
 				this.resetRound();
@@ -919,7 +918,7 @@ namespace Hot_Project.BattleLogic
 		/// </summary>
 		public int getBuffsNum()
 		{
-			int num = 0;
+			int buffCount = 0;
 			if (this.getType() == (int)ImpactType.BUFFS_ADD_ATK)
 			{
 				List<BattleBuff> buffs = this.targetHuman.getBuffs();
@@ -928,11 +927,11 @@ namespace Hot_Project.BattleLogic
 					BattleBuff battleBuff = buffs[i];
 					if (battleBuff.getConf().impactType == 1 && battleBuff.getConf().hide != 1 && battleBuff.getConf().buffGroup != 0)
 					{
-						num++;
+						buffCount++;
 					}
 				}
 			}
-			return num;
+			return buffCount;
 		}
 
 		public bool isDebuff()
