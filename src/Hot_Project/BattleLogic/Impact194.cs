@@ -234,19 +234,19 @@ namespace Hot_Project.BattleLogic
 				{
 					return false;
 				}
-				int num = 0;
+				int curPower = 0;
 				// With a mana stack of 1 the raw power is compared, otherwise the current stack
 				// level. Both are taken as a fraction of max power, with the same data2 and data3
 				// rules as HP.
 				if (t.getManaStack() == 1)
 				{
-					num = t.getPower();
+					curPower = t.getPower();
 				}
 				else
 				{
-					num = t.getPowerCurStackLevel();
+					curPower = t.getPowerCurStackLevel();
 				}
-				return (data2 == 1 && (float)num / (float)t.getMaxPower() > (float)data3 / 100f) || (data2 == 2 && (float)num / (float)t.getMaxPower() < (float)data3 / 100f);
+				return (data2 == 1 && (float)curPower / (float)t.getMaxPower() > (float)data3 / 100f) || (data2 == 2 && (float)curPower / (float)t.getMaxPower() < (float)data3 / 100f);
 			}
 		}
 
@@ -320,10 +320,10 @@ namespace Hot_Project.BattleLogic
 				}
 				List<BattleMonster> enemies = model.getEnemies();
 				List<BattleHero> allHeros = model.getAllHeros();
-				int num = (!t.isMonster()) ? allHeros.Count : enemies.Count;
+				int teamSize = (!t.isMonster()) ? allHeros.Count : enemies.Count;
 				if (data2 == 1)
 				{
-					return t.getPosition() == 1 || t.getPosition() == num;
+					return t.getPosition() == 1 || t.getPosition() == teamSize;
 				}
 				if (data2 == 2)
 				{
@@ -334,9 +334,9 @@ namespace Hot_Project.BattleLogic
 					{
 						return t.getPosition() == 3;
 					}
-					if (num % 2 != 0)
+					if (teamSize % 2 != 0)
 					{
-						return t.getPosition() == num / 2 + 1;
+						return t.getPosition() == teamSize / 2 + 1;
 					}
 				}
 				else
@@ -375,23 +375,23 @@ namespace Hot_Project.BattleLogic
 				{
 					return false;
 				}
-				int num = 0;
+				int familyMemberCount = 0;
 				if (t.isMonster())
 				{
 					if (model._memberEnemyCount.ContainsKey(t.getFamily()))
 					{
-						num = model._memberEnemyCount[t.getFamily()];
+						familyMemberCount = model._memberEnemyCount[t.getFamily()];
 					}
 				}
 				else if (model._memberHeroCount.ContainsKey(t.getFamily()))
 				{
-					num = model._memberHeroCount[t.getFamily()];
+					familyMemberCount = model._memberHeroCount[t.getFamily()];
 				}
 				if (data2 == 1)
 				{
-					return num >= data3;
+					return familyMemberCount >= data3;
 				}
-				return num < data3;
+				return familyMemberCount < data3;
 			}
 		}
 
@@ -521,21 +521,21 @@ namespace Hot_Project.BattleLogic
 			/// </summary>
 			public bool match(AbstractBattleUnit t, int data2, int data3, BattleLogicModel model)
 			{
-				bool flag = false;
+				bool isLowestHp = false;
 				List<AbstractBattleUnit> friends = t.getFriends();
 				if (friends.Count > 0)
 				{
-					flag = true;
+					isLowestHp = true;
 					for (int i = 0; i < friends.Count; i++)
 					{
 						if (friends[i] != t && t.Hp > friends[i].Hp)
 						{
-							flag = false;
+							isLowestHp = false;
 							break;
 						}
 					}
 				}
-				return flag;
+				return isLowestHp;
 			}
 		}
 
@@ -565,16 +565,16 @@ namespace Hot_Project.BattleLogic
 			/// </summary>
 			public bool match(AbstractBattleUnit t, int data2, int data3, BattleLogicModel model)
 			{
-				int num = 0;
+				int gemCount = 0;
 				DragonSlayerGemType gemType = (!t.isMonster()) ? DragonSlayerGemType.Friend : DragonSlayerGemType.Enemy;
 				for (int i = 0; i < model.getGridsModel().cellArr.Count; i++)
 				{
 					if (model.getGridsModel().cellArr[i].getMiData().getGemType() == gemType)
 					{
-						num++;
+						gemCount++;
 					}
 				}
-				return num >= data3;
+				return gemCount >= data3;
 			}
 		}
 
