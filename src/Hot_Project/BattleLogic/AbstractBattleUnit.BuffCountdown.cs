@@ -180,10 +180,10 @@ namespace Hot_Project.BattleLogic
                 count_buff.buffEffectAnimParams = new List<BattleBuffEffectAnimParam>();
             }
             count_buff.buffEffectAnimParams.Add(this.buffEffectParam);
-            bool flag = BattleLogicUtils.isHurtBuff(buff);
+            bool isHurt = BattleLogicUtils.isHurtBuff(buff);
             if (!isTriggerDot)
             {
-                this.BuffEffectCheckDead(flag);
+                this.BuffEffectCheckDead(isHurt);
                 count_buff.battleBuffEfffectCheckDeadAnimParam = this.buffEffectCheckDeadParam;
             }
         }
@@ -197,8 +197,8 @@ namespace Hot_Project.BattleLogic
                 count_buff.buffEffectAnimParams = new List<BattleBuffEffectAnimParam>();
             }
             count_buff.buffEffectAnimParams.Add(this.buffEffectParam);
-            bool flag = BattleLogicUtils.isHurtBuff(buff);
-            this.BuffEffectCheckDead(flag);
+            bool isHurt = BattleLogicUtils.isHurtBuff(buff);
+            this.BuffEffectCheckDead(isHurt);
             count_buff.battleBuffEfffectCheckDeadAnimParam = this.buffEffectCheckDeadParam;
         }
         /// <summary>
@@ -354,12 +354,12 @@ namespace Hot_Project.BattleLogic
                 // A buff ticks only on the turn of the side opposite to its isEnemy flag.
                 // SUBDAMAGESELF is always treated as not enemy, so it ticks only when atkHuman is
                 // true.
-                bool flag = battleBuff.isEnemy;
+                bool buffIsEnemy = battleBuff.isEnemy;
                 if (type == (int)BuffTypeEnum.SUBDAMAGESELF)
                 {
-                    flag = false;
+                    buffIsEnemy = false;
                 }
-                if (atkHuman != flag)
+                if (atkHuman != buffIsEnemy)
                 {
                     // ACTION_DELAY is counted down separately in countBuff_Later.
                     // SHIELD_REGENERATION is not counted down in this method.
@@ -928,13 +928,13 @@ namespace Hot_Project.BattleLogic
             // queued during minion damage and death nests under it until BackParent below.
             var battleMinionDeadDisappearAnimParam = new MinionHurtAnimParam();
             HotSingleton<AddAnimParamManager>.Instance.AddAnimParam(battleMinionDeadDisappearAnimParam, InFunPos.SetChild);
-            // num is the damage still unabsorbed; whatever remains after the loop is returned for
+            // leftDamage is the damage still unabsorbed; whatever remains after the loop is returned for
             // the owner to take.
-            int num = damage;
+            int leftDamage = damage;
             List<BattleMinion> list = new List<BattleMinion>();
             for (int i = this.minionList.Count - 1; i >= 0; i--)
             {
-                if (num <= 0)
+                if (leftDamage <= 0)
                 {
                     break;
                 }
@@ -942,16 +942,16 @@ namespace Hot_Project.BattleLogic
                 if (!battleMinion.IsDemon)
                 {
                     // When the remaining damage covers the minion's Hp, only its Hp is subtracted
-                    // from num, so the surplus carries to the next minion.
-                    if (num >= battleMinion.Hp)
+                    // from leftDamage, so the surplus carries to the next minion.
+                    if (leftDamage >= battleMinion.Hp)
                     {
-                        num -= battleMinion.Hp;
+                        leftDamage -= battleMinion.Hp;
                         battleMinion.hurtOnly(battleMinion.Hp);
                     }
                     else
                     {
-                        battleMinion.hurtOnly(num);
-                        num = 0;
+                        battleMinion.hurtOnly(leftDamage);
+                        leftDamage = 0;
                     }
                     if (battleMinion.Hp <= 0)
                     {
@@ -1006,7 +1006,7 @@ namespace Hot_Project.BattleLogic
             this.MinionHurtAnimParam = HotSingleton<AddAnimParamManager>.Instance.CurQueue as MinionHurtAnimParam;
             HotSingleton<AddAnimParamManager>.Instance.AddAnimParam(null, InFunPos.BackParent);
             HotSingleton<AddAnimParamManager>.Instance.ClearOnBackRoot();
-            return num;
+            return leftDamage;
         }
     }
 }
