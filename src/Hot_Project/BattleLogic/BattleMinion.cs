@@ -195,13 +195,13 @@ namespace Hot_Project.BattleLogic
 			// Demon minions skip all ratio modifiers and always inherit at exactly 100%.
 			if (!IsDemon)
 			{
-				BattleBuff resistBuff = abstractBattleUnit.GetResistBuff(246);
+				BattleBuff resistBuff = abstractBattleUnit.GetResistBuff((int)ImpactType.Impact246_MinionAddProperty);
 				int resistRatio;
 				if (resistBuff != null && Utils.TryGetValue(resistBuff.getConf().rate, resistBuff.level - 1, out resistRatio))
 				{
 					statRatio += resistRatio;
 				}
-				List<BattleBuff> buffWithType = abstractBattleUnit.getBuffWithType(246);
+				List<BattleBuff> buffWithType = abstractBattleUnit.getBuffWithType((int)ImpactType.Impact246_MinionAddProperty);
 				if (buffWithType != null)
 				{
 					for (int j = 0; j < buffWithType.Count; j++)
@@ -221,7 +221,7 @@ namespace Hot_Project.BattleLogic
 					AbstractBattleUnit abstractBattleUnit2 = aliveFriend[i];
 					if (abstractBattleUnit2 != null)
 					{
-						BattleBuff resistBuffWithType = abstractBattleUnit2.GetResistBuffWithType(505);
+						BattleBuff resistBuffWithType = abstractBattleUnit2.GetResistBuffWithType((int)ImpactType.Impact505_MinionAddPropertyNew);
 						int friendRatio;
 						if (resistBuffWithType != null && Utils.TryGetValue(resistBuffWithType.getConf().rate, resistBuffWithType.level - 1, out friendRatio))
 						{
@@ -254,7 +254,7 @@ namespace Hot_Project.BattleLogic
 				hpBonus += dragonGemCount * confImpact.data5;
 				atkBonus += dragonGemCount * confImpact.data6;
 			}
-			else if (confImpact != null && confImpact.type == 49 && confImpact.data1 == 4)
+			else if (confImpact != null && confImpact.type == (int)ImpactType.SUMMON_MINION && confImpact.data1 == 4)
 			{
 				int dragonGemCount2 = BattleLogicUtils.GetDragonGemCount(abstractBattleUnit, model);
 				if (dragonGemCount2 > confImpact.data4)
@@ -873,11 +873,11 @@ namespace Hot_Project.BattleLogic
 					for (int j = 0; j < confSkill.impactFriend.Length; j++)
 					{
 						ConfImpact confImpact = ConfImpact.Get(confSkill.impactFriend[j]);
-						if (confImpact.type == 134)
+						if (confImpact.type == (int)ImpactType.ADD_MINION_ATK)
 						{
 							rate += confImpact.rate[0];
 						}
-						if (confImpact.type == 189)
+						if (confImpact.type == (int)ImpactType.ADD_MINION_ATK_RATE)
 						{
 							rate += confImpact.data1;
 						}
