@@ -31,7 +31,7 @@ namespace Hot_Project.BattleLogic
                     BattleBuff battleBuff = buffs[i];
                     // Only the first type 47 buff is handled. Both paths below break out of the
                     // loop.
-                    if (battleBuff.getType() == 47)
+                    if (battleBuff.getType() == (int)ImpactType.STEAL_RECEIVE)
                     {
                         AbstractBattleUnit startHuman = battleBuff.getStartHuman();
                         // If the caster is dead, the heal is not reduced and realCut stays 0.
