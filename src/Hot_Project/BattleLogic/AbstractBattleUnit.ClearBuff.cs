@@ -150,7 +150,7 @@ namespace Hot_Project.BattleLogic
 						if (battleGridItem.getMiData().getGemType() == gemType && battleGridItem.getMiData().getEhanceDragonHuman() == this)
 						{
 							battleGridItem.setEnhanceDragonHuman(null);
-							ImpactClearEnhanceDragonAnimParam obj2 = new ImpactClearEnhanceDragonAnimParam
+							ImpactClearEnhanceDragonAnimParam clearEnhanceParam = new ImpactClearEnhanceDragonAnimParam
 							{
 								matchItemUnid = battleGridItem.unitId,
 								t = BattleUnitSnapshot.Allocate(this)
@@ -160,7 +160,7 @@ namespace Hot_Project.BattleLogic
 								clearBuffEffectAnimParam = new ClearBuffEffectAnimParam();
 							}
 							clearBuffEffectAnimParam.isAddShow = true;
-							clearBuffEffectAnimParam.sameTimeShow.Add(obj2);
+							clearBuffEffectAnimParam.sameTimeShow.Add(clearEnhanceParam);
 							// Leaves the loop after the first match.
 							break;
 						}
@@ -172,7 +172,7 @@ namespace Hot_Project.BattleLogic
 					{
 						break;
 					}
-					int num = 0;
+					int clearedGemCount = 0;
 					ImpactClearEnhanceDragonTwoAnimParam impactClearEnhanceDragonTwoAnimParam = new ImpactClearEnhanceDragonTwoAnimParam
 					{
 						MatchItemUnidList = new List<int>()
@@ -183,12 +183,12 @@ namespace Hot_Project.BattleLogic
 						if (battleGridItem.getMiData().getGemType() == gemType && battleGridItem.getMiData().getEhanceDragonHuman() == this)
 						{
 							battleGridItem.setEnhanceDragonHuman(null);
-							num++;
+							clearedGemCount++;
 							impactClearEnhanceDragonTwoAnimParam.MatchItemUnidList.Add(battleGridItem.unitId);
 							impactClearEnhanceDragonTwoAnimParam.t = BattleUnitSnapshot.Allocate(this);
 							// Stops at two gems. The snapshot is retaken on each match, so the
 							// last match is the one shown.
-							if (num >= 2)
+							if (clearedGemCount >= 2)
 							{
 								break;
 							}
@@ -438,8 +438,7 @@ namespace Hot_Project.BattleLogic
 				// counts left. The unit takes data2 real damage and then loses all power.
 				if (!isExpired && buff.leftCountNum < buff.getConf().data1)
 				{
-					int num = buff.conf.data2;
-					object obj = ImpactRealHurt.getInstance().Execute(this, buff.conf, num, true, HurtSource.HurtSkill, "");
+					object obj = ImpactRealHurt.getInstance().Execute(this, buff.conf, buff.conf.data2, true, HurtSource.HurtSkill, "");
 					if (obj != null)
 					{
 						if (clearBuffEffectAnimParam == null)
@@ -548,14 +547,14 @@ namespace Hot_Project.BattleLogic
 						}
 						else
 						{
-							object obj2 = ImpactAddBuff.getInstance().Execute(-1, -1, false, this, conf2, buff.getLevel(), buff.startHuman, model);
-							if (obj2 != null)
+							object addBuffParam = ImpactAddBuff.getInstance().Execute(-1, -1, false, this, conf2, buff.getLevel(), buff.startHuman, model);
+							if (addBuffParam != null)
 							{
 								if (clearBuffEffectAnimParam == null)
 								{
 									clearBuffEffectAnimParam = new ClearBuffEffectAnimParam();
 								}
-								clearBuffEffectAnimParam.sameTimeShow.Add(obj2);
+								clearBuffEffectAnimParam.sameTimeShow.Add(addBuffParam);
 							}
 						}
 					}
@@ -593,7 +592,7 @@ namespace Hot_Project.BattleLogic
 		/// </summary>
 		public int clearBuff(int mineConfId = 0, int clearImpactType = 0)
 		{
-			int num = 0;
+			int clearedCount = 0;
 			ClearBuffLayerChgDic();
 			for (int i = 0; i < buffs.Count; i++)
 			{
@@ -606,7 +605,7 @@ namespace Hot_Project.BattleLogic
 						// without it. The i-- keeps the loop on the next element after RemoveAt.
 						buffs.RemoveAt(i);
 						BattleBuffsDicRemove(battleBuff);
-						num++;
+						clearedCount++;
 						i--;
 						clearBuffEffect(battleBuff);
 						if (Loggers.battleLogger.isDebugEnabled())
@@ -635,12 +634,12 @@ namespace Hot_Project.BattleLogic
 					CheckBuff4BuffLayerChgDic(battleBuff);
 				}
 			}
-			if (num > 0 && mineConfId > 0)
+			if (clearedCount > 0 && mineConfId > 0)
 			{
-				BattleLogicUtils.RecordImpactTotalAmount4Hero(model, mineConfId, clearImpactType, num);
-				RecordHeroCleanBuff(mineConfId, num);
+				BattleLogicUtils.RecordImpactTotalAmount4Hero(model, mineConfId, clearImpactType, clearedCount);
+				RecordHeroCleanBuff(mineConfId, clearedCount);
 			}
-			return num;
+			return clearedCount;
 		}
 
 		/// <summary>
@@ -650,7 +649,7 @@ namespace Hot_Project.BattleLogic
 		public int clearDebuff()
 		{
 			ClearBuffLayerChgDic();
-			int num = 0;
+			int clearedCount = 0;
 			List<BattleBuff> list = new List<BattleBuff>();
 			for (int i = 0; i < buffs.Count; i++)
 			{
@@ -668,7 +667,7 @@ namespace Hot_Project.BattleLogic
 					}
 					buffs.RemoveAt(i);
 					BattleBuffsDicRemove(battleBuff);
-					num++;
+					clearedCount++;
 					i--;
 					clearBuffEffect(battleBuff);
 					list.Add(battleBuff);
@@ -706,7 +705,7 @@ namespace Hot_Project.BattleLogic
 					}
 				}
 			}
-			return num;
+			return clearedCount;
 		}
 
 		/// <summary>
@@ -715,7 +714,7 @@ namespace Hot_Project.BattleLogic
 		/// </summary>
 		public int clearAllDebuff()
 		{
-			int num = 0;
+			int clearedCount = 0;
 			List<BattleBuff> list = new List<BattleBuff>();
 			ClearBuffLayerChgDic();
 			for (int i = 0; i < buffs.Count; i++)
@@ -734,7 +733,7 @@ namespace Hot_Project.BattleLogic
 					buffs.RemoveAt(i);
 					BattleBuffsDicRemove(battleBuff);
 					i--;
-					num++;
+					clearedCount++;
 					clearBuffEffect(battleBuff);
 					list.Add(battleBuff);
 					if (Loggers.battleLogger.isDebugEnabled())
@@ -771,7 +770,7 @@ namespace Hot_Project.BattleLogic
 					}
 				}
 			}
-			return num;
+			return clearedCount;
 		}
 
 		/// <summary>
@@ -1096,8 +1095,8 @@ namespace Hot_Project.BattleLogic
 		/// </summary>
 		public void clearBuffWithImpactSnSafety(int sn)
 		{
-			List<BattleBuff> list = new List<BattleBuff>();
-			List<BattleBuff> list2 = new List<BattleBuff>();
+			List<BattleBuff> matchedBuffs = new List<BattleBuff>();
+			List<BattleBuff> cacheEffectBuffs = new List<BattleBuff>();
 			for (int i = 0; i < buffs.Count; i++)
 			{
 				BattleBuff battleBuff = buffs[i];
@@ -1105,39 +1104,39 @@ namespace Hot_Project.BattleLogic
 				{
 					clearBuffEffect(battleBuff);
 					BattleBuffsDicRemove(battleBuff);
-					list.Add(battleBuff);
-					list2.Add(battleBuff);
+					matchedBuffs.Add(battleBuff);
+					cacheEffectBuffs.Add(battleBuff);
 				}
 			}
-			for (int i = 0; i < list.Count; i++)
+			for (int i = 0; i < matchedBuffs.Count; i++)
 			{
-				BattleBuff item = list[i];
+				BattleBuff item = matchedBuffs[i];
 				buffs.Remove(item);
 			}
-			if (list2 != null && list2.Count > 0)
+			if (cacheEffectBuffs != null && cacheEffectBuffs.Count > 0)
 			{
-				for (int i = 0; i < list2.Count; i++)
+				for (int i = 0; i < cacheEffectBuffs.Count; i++)
 				{
-					BattleBuff battleBuff2 = list2[i];
+					BattleBuff battleBuff2 = cacheEffectBuffs[i];
 					if (battleBuff2 != null)
 					{
 						clearBuffCacheEffect(battleBuff2);
 					}
 				}
 			}
-			List<BattleBuff> list3 = new List<BattleBuff>();
+			List<BattleBuff> screenCatchMatches = new List<BattleBuff>();
 			for (int i = 0; i < buffsScreenCatch.Count; i++)
 			{
 				BattleBuff battleBuff3 = buffsScreenCatch[i];
 				if (battleBuff3.getConf().sn == sn)
 				{
-					list3.Add(battleBuff3);
+					screenCatchMatches.Add(battleBuff3);
 				}
 			}
-			for (int i = 0; i < list3.Count; i++)
+			for (int i = 0; i < screenCatchMatches.Count; i++)
 			{
-				BattleBuff item2 = list3[i];
-				buffsScreenCatch.Remove(item2);
+				BattleBuff screenBuff = screenCatchMatches[i];
+				buffsScreenCatch.Remove(screenBuff);
 			}
 		}
 
