@@ -270,9 +270,9 @@ namespace Hot_Project
                         }
                         else
                         {
-                            GameObject go2 = UnityEngine.Object.Instantiate(EquipmentBuffInfo);
-                            tipBuffInfo = TipBuffInfo.GetByComponent(go2);
-                            go2.transform.SetParent(EquipmentBuffInfoList, false);
+                            GameObject row = UnityEngine.Object.Instantiate(EquipmentBuffInfo);
+                            tipBuffInfo = TipBuffInfo.GetByComponent(row);
+                            row.transform.SetParent(EquipmentBuffInfoList, false);
                         }
                         tipBuffInfo.gameObject.SetActive(true);
                         tipBuffInfo.BuffImage.sprite = ReplaceAssetManager.LoadSprite(IconType.Image, confImpact.buffIcon);
@@ -304,9 +304,9 @@ namespace Hot_Project
                     }
                     else
                     {
-                        GameObject go2 = UnityEngine.Object.Instantiate(FanilyBuffInfo);
-                        tipBuffInfo = TipBuffInfo.GetByComponent(go2);
-                        go2.transform.SetParent(FanilyBuffInfoList, false);
+                        GameObject row = UnityEngine.Object.Instantiate(FanilyBuffInfo);
+                        tipBuffInfo = TipBuffInfo.GetByComponent(row);
+                        row.transform.SetParent(FanilyBuffInfoList, false);
                     }
                     tipBuffInfo.gameObject.SetActive(true);
                     tipBuffInfo.BuffImage.sprite = ReplaceAssetManager.LoadSprite(IconType.Alchemy, battleBuff.getIcon());
@@ -372,9 +372,9 @@ namespace Hot_Project
                         }
                         else
                         {
-                            GameObject go2 = UnityEngine.Object.Instantiate(BuffInfo);
-                            tipBuffInfo = TipBuffInfo.GetByComponent(go2);
-                            go2.transform.SetParent(BuffInfoList, false);
+                            GameObject row = UnityEngine.Object.Instantiate(BuffInfo);
+                            tipBuffInfo = TipBuffInfo.GetByComponent(row);
+                            row.transform.SetParent(BuffInfoList, false);
                         }
                         tipBuffInfo.gameObject.SetActive(true);
                         tipBuffInfo.BuffImage.sprite = ReplaceAssetManager.LoadSprite(IconType.Image, battleBuff.getIcon());
@@ -523,12 +523,12 @@ namespace Hot_Project
             UnityUtil.ClearChildren(SummonedInfo, MinionItem);
             MinionItem.SetActive(false);
             List<BattleMinionData> minionData = data.GetMinionFullList();
-            int num5 = minionData.Count;
-            if (num5 > 0)
+            int minionCount = minionData.Count;
+            if (minionCount > 0)
             {
                 SummonedTitle.gameObject.SetActive(true);
                 SummonedInfo.gameObject.SetActive(true);
-                for (int i = 0; i < num5; i++)
+                for (int i = 0; i < minionCount; i++)
                 {
                     BattleMinionData battleMinionData = minionData[i];
                     // The enemy side skips minions with hp of 0 or less. The title and list are
@@ -542,9 +542,9 @@ namespace Hot_Project
                         }
                         else
                         {
-                            GameObject go2 = UnityEngine.Object.Instantiate(MinionItem);
-                            tipMinionInfo = TipMinionInfo.GetByComponent(go2);
-                            go2.transform.SetParent(SummonedInfo, false);
+                            GameObject row = UnityEngine.Object.Instantiate(MinionItem);
+                            tipMinionInfo = TipMinionInfo.GetByComponent(row);
+                            row.transform.SetParent(SummonedInfo, false);
                         }
                         tipMinionInfo.gameObject.SetActive(true);
                         tipMinionInfo.MinionImage.sprite = ReplaceAssetManager.LoadSprite(IconType.Image, battleMinionData.Config.icon);
@@ -605,57 +605,57 @@ namespace Hot_Project
                             }
                             else
                             {
-                                int num3 = 0;
+                                int impactValue = 0;
                                 if (confImpact.type == 2 || confImpact.type == 46)//百分比回血
                                 {
-                                    num3 = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 100;
-                                    num3 *= impactWave;
+                                    impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 100;
+                                    impactValue *= impactWave;
                                 }
                                 else if (confImpact.type == 80 || BattleLogicUtils.IMPACT_EXTRA_LASTHURT_PLUS.Contains(confImpact.type))//千分比回血
                                 {
                                     // Per-mille of attack, truncated before the multiply. Rate 150
                                     // with attack 2000 and impactWave 3 gives 300 × 3 = 900. The
                                     // product rate × attack must stay below int.MaxValue.
-                                    num3 = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
-                                    num3 *= impactWave;
+                                    impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
+                                    impactValue *= impactWave;
                                 }
                                 else if (confImpact.type == 110 || confImpact.type == 169)
                                 {
-                                    num3 = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
-                                    num3 *= impactWave;
+                                    impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
+                                    impactValue *= impactWave;
                                 }
                                 else if (confImpact.type == 334)
                                 {
-                                    num3 = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
-                                    num3 *= impactWave;
+                                    impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
+                                    impactValue *= impactWave;
                                 }
                                 else if (confImpact.type == 343)
                                 {
-                                    num3 = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
-                                    num3 *= impactWave;
+                                    impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
+                                    impactValue *= impactWave;
                                 }
                                 else if (confImpact.type == 360)
                                 {
-                                    num3 = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
-                                    num3 *= impactWave;
+                                    impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
+                                    impactValue *= impactWave;
                                 }
                                 else if (confImpact.type == 365)
                                 {
-                                    num3 = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
-                                    num3 *= impactWave;
+                                    impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
+                                    impactValue *= impactWave;
                                 }
                                 else if (BattleLogicUtils.THOUSAND_LASTHURT_LIST.Contains(confImpact.type))//千分比伤害
                                 {
-                                    num3 = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
-                                    num3 *= impactWave;
+                                    impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
+                                    impactValue *= impactWave;
                                 }
                                 else
                                 {
-                                    num3 = confImpact.rate[data.getSkillLevel() - 1] * impactWave;
+                                    impactValue = confImpact.rate[data.getSkillLevel() - 1] * impactWave;
                                 }
                                 // Each described impact overwrites TalentDesc, so the last one in
                                 // impactEnemy-then-impactFriend order is what shows.
-                                TalentDesc.text = LanguageManager.Instance.GetLanguageText(confImpact.impactDes, confImpact.talentRate[data.TalentsSkillLv - 1], Mathf.Abs(num3));
+                                TalentDesc.text = LanguageManager.Instance.GetLanguageText(confImpact.impactDes, confImpact.talentRate[data.TalentsSkillLv - 1], Mathf.Abs(impactValue));
                             }
                         }
                     }
@@ -920,9 +920,9 @@ namespace Hot_Project
                         }
                         else
                         {
-                            GameObject go2 = UnityEngine.Object.Instantiate(EquipmentBuffInfo);
-                            tipBuffInfo = TipBuffInfo.GetByComponent(go2);
-                            go2.transform.SetParent(EquipmentBuffInfoList, false);
+                            GameObject row = UnityEngine.Object.Instantiate(EquipmentBuffInfo);
+                            tipBuffInfo = TipBuffInfo.GetByComponent(row);
+                            row.transform.SetParent(EquipmentBuffInfoList, false);
                         }
                         tipBuffInfo.gameObject.SetActive(true);
                         tipBuffInfo.BuffImage.sprite = ReplaceAssetManager.LoadSprite(IconType.Image, confImpact.buffIcon);
@@ -951,9 +951,9 @@ namespace Hot_Project
                     }
                     else
                     {
-                        GameObject go2 = UnityEngine.Object.Instantiate(FanilyBuffInfo);
-                        tipBuffInfo = TipBuffInfo.GetByComponent(go2);
-                        go2.transform.SetParent(FanilyBuffInfoList, false);
+                        GameObject row = UnityEngine.Object.Instantiate(FanilyBuffInfo);
+                        tipBuffInfo = TipBuffInfo.GetByComponent(row);
+                        row.transform.SetParent(FanilyBuffInfoList, false);
                     }
                     tipBuffInfo.gameObject.SetActive(true);
                     tipBuffInfo.BuffImage.sprite = ReplaceAssetManager.LoadSprite(IconType.Alchemy, battleBuff.getIcon());
@@ -1016,9 +1016,9 @@ namespace Hot_Project
                         }
                         else
                         {
-                            GameObject go2 = UnityEngine.Object.Instantiate(BuffInfo);
-                            tipBuffInfo = TipBuffInfo.GetByComponent(go2);
-                            go2.transform.SetParent(BuffInfoList, false);
+                            GameObject row = UnityEngine.Object.Instantiate(BuffInfo);
+                            tipBuffInfo = TipBuffInfo.GetByComponent(row);
+                            row.transform.SetParent(BuffInfoList, false);
                         }
                         tipBuffInfo.gameObject.SetActive(true);
                         tipBuffInfo.BuffImage.sprite = ReplaceAssetManager.LoadSprite(IconType.Image, battleBuff.getIcon());
@@ -1119,9 +1119,9 @@ namespace Hot_Project
                             string tempIcon2 = battleBuff.getConf().buffIcon2;
                             if (!string.IsNullOrEmpty(tempBuffTip) && !string.IsNullOrEmpty(tempIcon2))
                             {
-                                GameObject go2 = UnityEngine.Object.Instantiate(BuffInfo);
-                                TipBuffInfo tipBuffInfo2 = TipBuffInfo.GetByComponent(go2);
-                                go2.transform.SetParent(BuffInfoList, false);
+                                GameObject row = UnityEngine.Object.Instantiate(BuffInfo);
+                                TipBuffInfo tipBuffInfo2 = TipBuffInfo.GetByComponent(row);
+                                row.transform.SetParent(BuffInfoList, false);
                                 tipBuffInfo2.gameObject.SetActive(true);
                                 tipBuffInfo2.BuffImage.sprite = ReplaceAssetManager.LoadSprite(IconType.Image, tempIcon2);
                                 tipBuffInfo2.BuffDesText.text = LanguageManager.Instance.GetLanguageText(tempBuffTip, battleBuff.GetLeftCountNum());
@@ -1185,12 +1185,12 @@ namespace Hot_Project
             UnityUtil.ClearChildren(SummonedInfo, MinionItem);
             MinionItem.SetActive(false);
             List<BattleMinionData> minionData = data.GetMinionFullList();
-            int num5 = minionData.Count;
-            if (num5 > 0)
+            int minionCount = minionData.Count;
+            if (minionCount > 0)
             {
                 SummonedTitle.gameObject.SetActive(true);
                 SummonedInfo.gameObject.SetActive(true);
-                for (int i = 0; i < num5; i++)
+                for (int i = 0; i < minionCount; i++)
                 {
                     // The hero side shows every minion, alive or not, with health text in green
                     // rather than the enemy's orange.
@@ -1202,9 +1202,9 @@ namespace Hot_Project
                     }
                     else
                     {
-                        GameObject go2 = UnityEngine.Object.Instantiate(MinionItem);
-                        tipMinionInfo = TipMinionInfo.GetByComponent(go2);
-                        go2.transform.SetParent(SummonedInfo, false);
+                        GameObject row = UnityEngine.Object.Instantiate(MinionItem);
+                        tipMinionInfo = TipMinionInfo.GetByComponent(row);
+                        row.transform.SetParent(SummonedInfo, false);
                     }
                     tipMinionInfo.gameObject.SetActive(true);
                     tipMinionInfo.MinionImage.sprite = ReplaceAssetManager.LoadSprite(IconType.Image, battleMinionData.Config.icon);
@@ -1258,39 +1258,39 @@ namespace Hot_Project
                             }
                             else
                             {
-                                int num3 = 0;
+                                int impactValue = 0;
                                 if (confImpact.type == 2 || confImpact.type == 46)//百分比回血
                                 {
-                                    num3 = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 100;
-                                    num3 *= impactWave;
+                                    impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 100;
+                                    impactValue *= impactWave;
                                 } 
                                 else if(confImpact.type == 80 || BattleLogicUtils.IMPACT_EXTRA_LASTHURT_PLUS.Contains(confImpact.type))//千分比回血
                                 {
-                                    num3 = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
-                                    num3 *= impactWave;
+                                    impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
+                                    impactValue *= impactWave;
                                 }
                                 else if (confImpact.type == 110 || confImpact.type == 169)
                                 {
-                                    num3 = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
-                                    num3 *= impactWave;
+                                    impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
+                                    impactValue *= impactWave;
                                 }
                                 else if (confImpact.type == 365)
                                 {
-                                    num3 = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
-                                    num3 *= impactWave;
+                                    impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
+                                    impactValue *= impactWave;
                                 }
                                 else if (BattleLogicUtils.THOUSAND_LASTHURT_LIST.Contains(confImpact.type))//千分比伤害
                                 {
-                                    num3 = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
-                                    num3 *= impactWave;
+                                    impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
+                                    impactValue *= impactWave;
                                 }
                                 else
                                 {
-                                    num3 = confImpact.rate[data.getSkillLevel() - 1] * impactWave;
+                                    impactValue = confImpact.rate[data.getSkillLevel() - 1] * impactWave;
                                 }
                                 // As on the enemy side, the last described impact is the one left
                                 // in TalentDesc.
-                                TalentDesc.text = LanguageManager.Instance.GetLanguageText(confImpact.impactDes, confImpact.talentRate[data.TalentsSkillLv - 1], Mathf.Abs(num3));
+                                TalentDesc.text = LanguageManager.Instance.GetLanguageText(confImpact.impactDes, confImpact.talentRate[data.TalentsSkillLv - 1], Mathf.Abs(impactValue));
                             }
                         }
                     }
@@ -1460,7 +1460,7 @@ namespace Hot_Project
 
             // evolveLevel stays 0 when there is no evolve data, so rate[0] is read. Evolve level 2
             // reads rate[2].
-            var num = confImpact.rate[evolveLevel];
+            var rate = confImpact.rate[evolveLevel];
             var desArr = skill.skillDes;
             if (desArr == null || desArr.Length < 1)
             {
@@ -1475,7 +1475,7 @@ namespace Hot_Project
                 TroopBuffTitle.SetActive(true);
                 tipBuffInfo.gameObject.SetActive(true);
                 tipBuffInfo.BuffImage.sprite = ReplaceAssetManager.LoadSprite(IconType.Image, skill.icon);
-                tipBuffInfo.BuffDesText.text = LanguageManager.Instance.GetLanguageText(des, num);
+                tipBuffInfo.BuffDesText.text = LanguageManager.Instance.GetLanguageText(des, rate);
                 LayoutRebuilder.ForceRebuildLayoutImmediate(tipBuffInfo.gameObject.GetComponent<RectTransform>());
             }
         }
@@ -1519,7 +1519,7 @@ namespace Hot_Project
             {
                 return;
             }
-            var num = confImpact.rate[evolveLevel];
+            var rate = confImpact.rate[evolveLevel];
             var desArr = skill.skillDes;
             if (desArr == null || desArr.Length < 2)
             {
@@ -1534,7 +1534,7 @@ namespace Hot_Project
                 TroopBuffTitle.SetActive(true);
                 tipBuffInfo.gameObject.SetActive(true);
                 tipBuffInfo.BuffImage.sprite = ReplaceAssetManager.LoadSprite(IconType.Image, skill.icon);
-                tipBuffInfo.BuffDesText.text = LanguageManager.Instance.GetLanguageText(des, num);
+                tipBuffInfo.BuffDesText.text = LanguageManager.Instance.GetLanguageText(des, rate);
                 LayoutRebuilder.ForceRebuildLayoutImmediate(tipBuffInfo.gameObject.GetComponent<RectTransform>());
             }
         }
@@ -1585,39 +1585,39 @@ namespace Hot_Project
                             }
                             else
                             {
-                                int num3 = 0;
+                                int impactValue = 0;
                                 if (confImpact.type == 2 || confImpact.type == 46)//百分比回血
                                 {
-                                    num3 = confImpact.rate[level - 1] * data.getAtk() / 100; 
-                                    num3 *= impactWave;
+                                    impactValue = confImpact.rate[level - 1] * data.getAtk() / 100; 
+                                    impactValue *= impactWave;
                                 }
                                 else if(confImpact.type == 80 || BattleLogicUtils.IMPACT_EXTRA_LASTHURT_PLUS.Contains(confImpact.type))//千分比回血
                                 {
-                                    num3 = confImpact.rate[level - 1] * data.getAtk() / 1000;
-                                    num3 *= impactWave;
+                                    impactValue = confImpact.rate[level - 1] * data.getAtk() / 1000;
+                                    impactValue *= impactWave;
                                 }
                                 else if (confImpact.type == 110 || confImpact.type == 169)
                                 {
-                                    num3 = confImpact.rate[level - 1] * data.getAtk() / 1000;
-                                    num3 *= impactWave;
+                                    impactValue = confImpact.rate[level - 1] * data.getAtk() / 1000;
+                                    impactValue *= impactWave;
                                 }
                                 else if (confImpact.type == 365)
                                 {
-                                    num3 = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
-                                    num3 *= impactWave;
+                                    impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
+                                    impactValue *= impactWave;
                                 }
                                 else if (BattleLogicUtils.THOUSAND_LASTHURT_LIST.Contains(confImpact.type))//千分比伤害
                                 {
-                                    num3 = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
-                                    num3 *= impactWave;
+                                    impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
+                                    impactValue *= impactWave;
                                 }
                                 else
                                 {
-                                    num3 = confImpact.rate[level - 1] * impactWave;
+                                    impactValue = confImpact.rate[level - 1] * impactWave;
                                 }
                                 // As with talents, the last described impact is the one left in
                                 // RealmDesc.
-                                RealmDesc.text = LanguageManager.Instance.GetLanguageText(confImpact.impactDes, Mathf.Abs(num3)) + LanguageManager.Instance.GetLanguageText("realm_tips_numbers", teamNum);
+                                RealmDesc.text = LanguageManager.Instance.GetLanguageText(confImpact.impactDes, Mathf.Abs(impactValue)) + LanguageManager.Instance.GetLanguageText("realm_tips_numbers", teamNum);
                             }
                         }
                     }
@@ -1754,9 +1754,9 @@ namespace Hot_Project
                     }
                     else
                     {
-                        GameObject go2 = UnityEngine.Object.Instantiate(SkillInfo);
-                        tipSkillInfo = TipSkillInfo.GetByComponent(go2);
-                        go2.transform.SetParent(SkillInfoList, false);
+                        GameObject row = UnityEngine.Object.Instantiate(SkillInfo);
+                        tipSkillInfo = TipSkillInfo.GetByComponent(row);
+                        row.transform.SetParent(SkillInfoList, false);
                     }
                     tipSkillInfo.gameObject.SetActive(true);
                     if (confImpact.buffTime > 0)
@@ -1779,9 +1779,8 @@ namespace Hot_Project
                     // impactWave, even when num is set.
                     if (confImpact.type == 330)
                     {
-                        int num = 0;
-                        num = confImpact.rate[data.getSkillLevel() - 1] * impactWave;
-                        tipSkillInfo.SkillDes.text = LanguageManager.Instance.GetLanguageText(confImpact.impactDes, Mathf.Abs(num));
+                        int impactValue = confImpact.rate[data.getSkillLevel() - 1] * impactWave;
+                        tipSkillInfo.SkillDes.text = LanguageManager.Instance.GetLanguageText(confImpact.impactDes, Mathf.Abs(impactValue));
                     }
                     else if (confImpact.num[0] != 0)
                     {
@@ -1791,13 +1790,13 @@ namespace Hot_Project
                     }
                     else
                     {
-                        int num3 = 0;
+                        int impactValue = 0;
                         if (confImpact.type == 2 || confImpact.type == 46)//百分比回血
                         {
                             // Percent of attack, truncated. Rate 20 with attack 1000 gives 200,
                             // which is then multiplied by impactWave.
-                            num3 = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 100;
-                            num3 *= impactWave;
+                            impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 100;
+                            impactValue *= impactWave;
                         }
                         else if(confImpact.type == 80 || BattleLogicUtils.IMPACT_EXTRA_LASTHURT_PLUS.Contains(confImpact.type))//千分比回血
                         {
@@ -1805,64 +1804,64 @@ namespace Hot_Project
                             // impactWave 3 that becomes 900. Integer division truncates before the
                             // multiply, so rate 15 with attack 333 gives 4, then 12. The product
                             // rate × attack must stay below int.MaxValue.
-                            num3 = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
-                            num3 *= impactWave;
+                            impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
+                            impactValue *= impactWave;
                         }
                         else if (confImpact.type == 110 || confImpact.type == 169)
                         {
-                            num3 = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
-                            num3 *= impactWave;
+                            impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
+                            impactValue *= impactWave;
                         }
                         else if (confImpact.type == 334)
                         {
-                            num3 = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
-                            num3 *= impactWave;
+                            impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
+                            impactValue *= impactWave;
                         }
                         else if (confImpact.type == 343)
                         {
-                            num3 = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
-                            num3 *= impactWave;
+                            impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
+                            impactValue *= impactWave;
                         }
                         else if (confImpact.type == 360)
                         {
-                            num3 = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
-                            num3 *= impactWave;
+                            impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
+                            impactValue *= impactWave;
                         }
                         else if (confImpact.type == 365)
                         {
-                            num3 = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
-                            num3 *= impactWave;
+                            impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
+                            impactValue *= impactWave;
                         }
                         else if (confImpact.type == 69 && confImpact.data1 == 80)//千分比伤害
                         {
                             // This case multiplies by buffTime directly rather than by impactWave,
                             // whatever list the type is in.
-                            num3 = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
+                            impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
                             if (confImpact.buffTime > 0)
                             {
-                                num3 *= confImpact.buffTime;
+                                impactValue *= confImpact.buffTime;
                             }
                         }
                         else if (BattleLogicUtils.THOUSAND_LASTHURT_LIST.Contains(confImpact.type))//千分比伤害
                         {
-                            num3 = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
-                            num3 *= impactWave;
+                            impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
+                            impactValue *= impactWave;
                         }
                         else
                         {
-                            num3 = confImpact.rate[data.getSkillLevel() - 1] * impactWave;
+                            impactValue = confImpact.rate[data.getSkillLevel() - 1] * impactWave;
                         }
 
-                        // The branches below pick the text arguments. num3 from above is reused
+                        // The branches below pick the text arguments. impactValue from above is reused
                         // only where it is passed in.
                         if (confImpact.type == 110 || confImpact.type == 169)
                         {
                             // Types 110 and 169 add two more values, data1 and data2, each
                             // per-mille of attack and multiplied by impactWave. data1 200 with
                             // attack 1000 gives 200.
-                            int num5 = (confImpact.data1 * data.getAtk() / 1000) * impactWave;
-                            int num7 = (confImpact.data2 * data.getAtk() / 1000) * impactWave;
-                            tipSkillInfo.SkillDes.text = LanguageManager.Instance.GetLanguageText(confImpact.impactDes, Mathf.Abs(num3), num5, num7);
+                            int data1Value = (confImpact.data1 * data.getAtk() / 1000) * impactWave;
+                            int data2Value = (confImpact.data2 * data.getAtk() / 1000) * impactWave;
+                            tipSkillInfo.SkillDes.text = LanguageManager.Instance.GetLanguageText(confImpact.impactDes, Mathf.Abs(impactValue), data1Value, data2Value);
                         }
                         else if (confImpact.type == 69 && confImpact.data1 == 177)//吸血增加描述
                         {
@@ -1874,22 +1873,22 @@ namespace Hot_Project
                             if (confSuck != null&& newdamage!=null)
                             {
                                 int ratio = newdamage.rate[data.getSkillLevel() - 1];
-                                num3 = confSuck.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
+                                impactValue = confSuck.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
 
-                                int num5 = confSuck.data1 * data.getAtk() / 1000;
-                                // With rate 100 and attack 2000, num3 is 200. data1 50 gives num5
-                                // = 100. data2 3 then gives num6 = 200 + 3 × 100 = 500.
-                                int num6 = num3 + confSuck.data2 * num5;
+                                int extraValue = confSuck.data1 * data.getAtk() / 1000;
+                                // With rate 100 and attack 2000, impactValue is 200. data1 50 gives extraValue
+                                // = 100. data2 3 then gives totalValue = 200 + 3 × 100 = 500.
+                                int totalValue = impactValue + confSuck.data2 * extraValue;
                                 // When the damage impact is type 108, this impact's own text is
                                 // used. Otherwise the drain impact's text is used, with the damage
                                 // ratio as its first argument.
                                 if (newdamage.type == 108)
                                 {
-                                    tipSkillInfo.SkillDes.text = LanguageManager.Instance.GetLanguageText(confImpact.impactDes, Mathf.Abs(num3), num5, num6);
+                                    tipSkillInfo.SkillDes.text = LanguageManager.Instance.GetLanguageText(confImpact.impactDes, Mathf.Abs(impactValue), extraValue, totalValue);
                                 }
                                 else
                                 {
-                                    tipSkillInfo.SkillDes.text = LanguageManager.Instance.GetLanguageText(confSuck.impactDes, ratio, Mathf.Abs(num3), num5, num6);
+                                    tipSkillInfo.SkillDes.text = LanguageManager.Instance.GetLanguageText(confSuck.impactDes, ratio, Mathf.Abs(impactValue), extraValue, totalValue);
                                 }
                             }
                             
@@ -1902,8 +1901,8 @@ namespace Hot_Project
                             // Type 171 adds a per-mille share of attack to the flat value,
                             // truncated. 50 + 2000 × 100 × 0.001 = 250, and the second argument is
                             // 250 × data2.
-                            int value2 = (int)(data.getAtk() * defRatio * 0.001f);
-                            defNum += value2;
+                            int atkShare = (int)(data.getAtk() * defRatio * 0.001f);
+                            defNum += atkShare;
                             tipSkillInfo.SkillDes.text = LanguageManager.Instance.GetLanguageText(confImpact.impactDes, defNum, defNum* confImpact2.data2);
                         }
                         else if (confImpact.type == 180)
@@ -1912,7 +1911,7 @@ namespace Hot_Project
                         }
                         else if (confImpact.type == 202)
                         {
-                            tipSkillInfo.SkillDes.text = LanguageManager.Instance.GetLanguageText(confImpact.impactDes, Mathf.Abs(num3), confImpact.data2);
+                            tipSkillInfo.SkillDes.text = LanguageManager.Instance.GetLanguageText(confImpact.impactDes, Mathf.Abs(impactValue), confImpact.data2);
                         }
                         else if (confImpact.type == 181)
                         {
@@ -1928,7 +1927,7 @@ namespace Hot_Project
                         }
                         else
                         {
-                            tipSkillInfo.SkillDes.text = LanguageManager.Instance.GetLanguageText(confImpact.impactDes, Mathf.Abs(num3));
+                            tipSkillInfo.SkillDes.text = LanguageManager.Instance.GetLanguageText(confImpact.impactDes, Mathf.Abs(impactValue));
                         }
                         
                     }
@@ -2022,23 +2021,23 @@ namespace Hot_Project
                     rectTransform.anchorMin = rectTransform.anchorMax = new Vector2(0.5f, 0f);
                     // The tip sits above the bottom anchor by the distance plus 90% of the
                     // background height. A height of 400 gives 300 + 360 = 660.
-                    float num = aDistance + BgImageAlpha.rectTransform.sizeDelta.y * 0.9f;
-                    float num2 = 0f;
+                    float posY = aDistance + BgImageAlpha.rectTransform.sizeDelta.y * 0.9f;
+                    float maxY = 0f;
                     RectTransform rt = HotSingleton<BattleManager>.Instance.BattleScene.rectTransform;
                     if (rt != null)
                     {
                         // 50 units are kept free below the top of the battle scene. With a scene
                         // height of 600, the 660 above is capped to 550. If the scene rect is null
                         // or its height is not positive, no cap is applied.
-                        num2 = rt.sizeDelta.y - 50f;
+                        maxY = rt.sizeDelta.y - 50f;
                     }
-                    if (num2 > 0f && num > num2)
+                    if (maxY > 0f && posY > maxY)
                     {
-                        rectTransform.anchoredPosition = new Vector2(0f, num2);
+                        rectTransform.anchoredPosition = new Vector2(0f, maxY);
                     }
                     else
                     {
-                        rectTransform.anchoredPosition = new Vector2(0f, num);
+                        rectTransform.anchoredPosition = new Vector2(0f, posY);
                     }
                 }
                 else
@@ -2046,24 +2045,24 @@ namespace Hot_Project
                     rectTransform.anchorMin = rectTransform.anchorMax = new Vector2(0.5f, 1f);
                     // The height here is measured from the top anchor. With aDistance -350 and a
                     // background height of 500, this gives 350 + 500 - 30 = 820.
-                    float num = -aDistance + BgImageAlpha.rectTransform.sizeDelta.y - 30f;
-                    float num3 = 0f;
+                    float posY = -aDistance + BgImageAlpha.rectTransform.sizeDelta.y - 30f;
+                    float sceneHeight = 0f;
                     RectTransform rt2 = HotSingleton<BattleManager>.Instance.BattleScene.rectTransform;
                     if (rt2 != null)
                     {
-                        num3 = rt2.sizeDelta.y;
+                        sceneHeight = rt2.sizeDelta.y;
                     }
-                    if (num3 > 0f && num > num3)
+                    if (sceneHeight > 0f && posY > sceneHeight)
                     {
                         // Only the part that overflows the scene height moves the tip down from
                         // aDistance. A scene height of 720 turns 820 into -350 + 100 = -250. The
                         // result is then held at or below -65.
-                        num = aDistance + (num - num3);
-                        if (num > -65f)//第一条buff头像的ypos是-65
+                        posY = aDistance + (posY - sceneHeight);
+                        if (posY > -65f)//第一条buff头像的ypos是-65
                         {
-                            num = -65f;
+                            posY = -65f;
                         }
-                        rectTransform.anchoredPosition = new Vector2(0f, num);
+                        rectTransform.anchoredPosition = new Vector2(0f, posY);
                     }
                     else
                     {
