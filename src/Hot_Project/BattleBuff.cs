@@ -69,13 +69,13 @@ namespace Hot_Project
 		{
 			if (this.conf.type == 70 && this.TargetHuman != null)
 			{
-				int num = -this.conf.num[this.getLevel() - 1];
+				int addValue = -this.conf.num[this.getLevel() - 1];
 				if (this.conf.rate[this.getLevel() - 1] > 0)
 				{
-					num += (int)((float)this.conf.rate[this.getLevel() - 1] * (float)this.TargetHuman.LastHurtDamage / 100f);
+					addValue += (int)((float)this.conf.rate[this.getLevel() - 1] * (float)this.TargetHuman.LastHurtDamage / 100f);
 				}
 				// Accumulates onto any existing value instead of replacing it.
-				this._addValue += num;
+				this._addValue += addValue;
 			}
 		}
 
@@ -248,18 +248,18 @@ namespace Hot_Project
 						}
 						else if (this.getType() == 558)
 						{
-							int num = this.GetLeftCountNum();
-							if (num == 1)
+							int leftCount = this.GetLeftCountNum();
+							if (leftCount == 1)
 							{
 								return this.conf.buffIcon;
 							}
-							if (num == 2)
+							if (leftCount == 2)
 							{
 								return this.conf.buffIcon2;
 							}
 							// Count 3 shows buffIcon3; any count other than 1, 2 or 3 falls back
 							// to buffIcon.
-							if (num != 3)
+							if (leftCount != 3)
 							{
 								return this.conf.buffIcon;
 							}
@@ -331,39 +331,39 @@ namespace Hot_Project
 			{
 				// Base rate plus data1 for every counted attack or hit taken. Example: rate 10,
 				// data1 2, and 3 events gives 16.
-				int num = Math.Abs(this.conf.rate[this.getLevel() - 1] + (this.attackNum + this.attackedNum) * this.conf.data1);
+				int amount = Math.Abs(this.conf.rate[this.getLevel() - 1] + (this.attackNum + this.attackedNum) * this.conf.data1);
 				if (this.conf.data6 == 3)
 				{
-					num = Math.Abs(this.conf.rate[this.getLevel() - 1] + (this.attackNum + this.attackedNum) * this.conf.data1 + this.conf.data5 * this.GetLeftCountNum());
+					amount = Math.Abs(this.conf.rate[this.getLevel() - 1] + (this.attackNum + this.attackedNum) * this.conf.data1 + this.conf.data5 * this.GetLeftCountNum());
 				}
 				return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
 				{
-					num
+					amount
 				});
 			}
 			if (this.conf.type == 12)
 			{
-				int num2 = Math.Abs(this.conf.rate[this.getLevel() - 1] + (this.attackNum + this.attackedNum) * this.conf.data1);
+				int amount = Math.Abs(this.conf.rate[this.getLevel() - 1] + (this.attackNum + this.attackedNum) * this.conf.data1);
 				return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
 				{
-					num2
+					amount
 				});
 			}
 			if (this.conf.type == 46)
 			{
-				int num3 = Math.Abs(this.conf.num[this.getLevel() - 1]);
+				int amount = Math.Abs(this.conf.num[this.getLevel() - 1]);
 				// The per-stack bonus is capped at |data2|. Example: data1 5, 4 stacks, data2 12
 				// gives min(15, 12) = 12.
-				int num4 = Math.Abs(this.conf.data1 * (this.AddNumber - 1));
-				int num5 = Math.Abs(this.conf.data2);
-				if (num4 > num5)
+				int stackBonus = Math.Abs(this.conf.data1 * (this.AddNumber - 1));
+				int maxBonus = Math.Abs(this.conf.data2);
+				if (stackBonus > maxBonus)
 				{
-					num4 = num5;
+					stackBonus = maxBonus;
 				}
-				num3 += num4;
+				amount += stackBonus;
 				return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
 				{
-					num3
+					amount
 				});
 			}
 			if (this.conf.type == 70)
@@ -376,15 +376,15 @@ namespace Hot_Project
 			if (this.conf.type == 110)
 			{
 				int value = this.conf.num[this.getLevel() - 1];
-				int num6 = this.conf.data1 * (this.AddNumber - 1) + this.conf.rate[this.getLevel() - 1];
-				if (num6 > this.conf.data2)
+				int perMille = this.conf.data1 * (this.AddNumber - 1) + this.conf.rate[this.getLevel() - 1];
+				if (perMille > this.conf.data2)
 				{
-					num6 = this.conf.data2;
+					perMille = this.conf.data2;
 				}
 				// The percentage is in per-mille of the caster's attack. Example: atk 2000 and 150
 				// gives 300.
-				int value2 = (int)((float)(this.GetStartAtk() * num6) * 0.001f);
-				value += value2;
+				int atkShare = (int)((float)(this.GetStartAtk() * perMille) * 0.001f);
+				value += atkShare;
 				return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
 				{
 					value
@@ -392,67 +392,67 @@ namespace Hot_Project
 			}
 			if (this.conf.type == 169)
 			{
-				int value3 = this.conf.num[this.getLevel() - 1];
-				int num7 = this.AddNumber - 1;
+				int value = this.conf.num[this.getLevel() - 1];
+				int extraStacks = this.AddNumber - 1;
 				// Extra stacks, not the per-mille result, are capped at data2 before scaling by
 				// rate.
-				if (num7 > this.conf.data2)
+				if (extraStacks > this.conf.data2)
 				{
-					num7 = this.conf.data2;
+					extraStacks = this.conf.data2;
 				}
-				int num8 = num7 * this.conf.rate[this.getLevel() - 1];
-				int value4 = (int)((float)(this.GetStartAtk() * num8) * 0.001f);
-				value3 += value4;
+				int perMille = extraStacks * this.conf.rate[this.getLevel() - 1];
+				int atkShare = (int)((float)(this.GetStartAtk() * perMille) * 0.001f);
+				value += atkShare;
 				return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
 				{
-					value3
+					value
 				});
 			}
 			if (this.conf.type == 170)
 			{
-				int num9 = this.AddNumber - 1;
-				if (num9 > this.conf.data2)
+				int extraStacks = this.AddNumber - 1;
+				if (extraStacks > this.conf.data2)
 				{
-					num9 = this.conf.data2;
+					extraStacks = this.conf.data2;
 				}
-				int num10 = num9 * this.conf.rate[this.getLevel() - 1];
+				int amount = extraStacks * this.conf.rate[this.getLevel() - 1];
 				return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
 				{
-					num10
+					amount
 				});
 			}
 			if (this.conf.type == 138)
 			{
-				int value5 = this.conf.num[this.getLevel() - 1];
-				int num11 = this.AddNumber * this.conf.rate[this.getLevel() - 1];
-				value5 += num11;
+				int value = this.conf.num[this.getLevel() - 1];
+				int stackBonus = this.AddNumber * this.conf.rate[this.getLevel() - 1];
+				value += stackBonus;
 				return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
 				{
-					value5
+					value
 				});
 			}
 			if (this.conf.type == 173)
 			{
-				int num12 = Mathf.Max(this.AddNumber - 1, 0);
-				int num13 = this.conf.rate[this.getLevel() - 1] + num12 * this.conf.data1;
+				int extraStacks = Mathf.Max(this.AddNumber - 1, 0);
+				int amount = this.conf.rate[this.getLevel() - 1] + extraStacks * this.conf.data1;
 				return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
 				{
-					num13
+					amount
 				});
 			}
 			if (this.conf.type == 117)
 			{
-				int num14 = this.conf.rate[this.level - 1] * this.TargetHuman.GetConfStar;
+				int amount = this.conf.rate[this.level - 1] * this.TargetHuman.GetConfStar;
 				return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
 				{
-					num14
+					amount
 				});
 			}
 			if (this.conf.type == 181)
 			{
-				int num15 = this.conf.rate[this.getLevel() - 1];
-				int num16 = this.matchItemCount * this.conf.data2;
-				int total = num15 + num16;
+				int rate = this.conf.rate[this.getLevel() - 1];
+				int matchBonus = this.matchItemCount * this.conf.data2;
+				int total = rate + matchBonus;
 				// Clamped symmetrically to plus or minus data3 depending on sign, and then shown
 				// as a magnitude.
 				if (total > 0)
@@ -474,25 +474,25 @@ namespace Hot_Project
 			if (this.conf.type == 202)
 			{
 				int rate = this.conf.rate[this.getLevel() - 1];
-				int num17 = this.matchItemCount * this.conf.data2;
-				if (num17 > this.conf.data3)
+				int matchBonus = this.matchItemCount * this.conf.data2;
+				if (matchBonus > this.conf.data3)
 				{
-					num17 = this.conf.data3;
+					matchBonus = this.conf.data3;
 				}
-				int num18 = rate + num17;
+				int amount = rate + matchBonus;
 				return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
 				{
-					Mathf.Abs(num18)
+					Mathf.Abs(amount)
 				});
 			}
 			if (this.conf.type == 182)
 			{
 				// Reads the rate of another impact row, chosen by data1, at this buff's level, as
 				// per-mille of the caster's attack.
-				int num19 = (int)((float)ConfImpact.Get(this.conf.data1).rate[this.getLevel() - 1] * (float)this.GetStartAtk() / 1000f);
+				int amount = (int)((float)ConfImpact.Get(this.conf.data1).rate[this.getLevel() - 1] * (float)this.GetStartAtk() / 1000f);
 				return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
 				{
-					num19
+					amount
 				});
 			}
 			// A converted value from the logic snapshot takes precedence over the formula that
@@ -506,18 +506,18 @@ namespace Hot_Project
 			}
 			if (this.conf.type == 4 && this.conf.data1 == 1)
 			{
-				int num20 = 0;
-				int num21 = 0;
+				int flat = 0;
+				int hpPercent = 0;
 				// TryGetValue leaves 0 when the level index is missing, so a short config row does
 				// not throw here.
-				BattleLogic.Utils.TryGetValue<int>(this.conf.num, this.level - 1, out num20);
-				BattleLogic.Utils.TryGetValue<int>(this.conf.rate, this.level - 1, out num21);
+				BattleLogic.Utils.TryGetValue<int>(this.conf.num, this.level - 1, out flat);
+				BattleLogic.Utils.TryGetValue<int>(this.conf.rate, this.level - 1, out hpPercent);
 				// Computed in long so that max HP times a percentage does not overflow int.
-				long num22 = (long)num20 + target.getMaxHp() * (long)num21 / 100L;
-				num22 += (long)this.GetAttackedNum();
+				long amount = (long)flat + target.getMaxHp() * (long)hpPercent / 100L;
+				amount += (long)this.GetAttackedNum();
 				return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
 				{
-					num22
+					amount
 				});
 			}
 			// Types in this set scale rate by the caster's attack in per-mille, or in percent for
@@ -525,41 +525,40 @@ namespace Hot_Project
 			// positive first.
 			if (BattleLogicUtils.IMPACT_EXTRA_LASTHURT_PLUS.Contains(this.conf.type))
 			{
-				float num23 = 1f;
+				float atkScale = 1f;
 				if (this.conf.type == 2)
 				{
-					num23 = (float)this.GetStartAtk() / 100f;
+					atkScale = (float)this.GetStartAtk() / 100f;
 				}
 				else if (this.conf.type == 80 || BattleLogicUtils.IMPACT_EXTRA_LASTHURT_PLUS.Contains(this.conf.type))
 				{
-					num23 = (float)this.GetStartAtk() / 1000f;
+					atkScale = (float)this.GetStartAtk() / 1000f;
 				}
-				int i = -this.conf.num[this.level - 1] + (int)((float)this.conf.rate[this.level - 1] * num23);
+				int hurt = -this.conf.num[this.level - 1] + (int)((float)this.conf.rate[this.level - 1] * atkScale);
 				int elementExtraLastHurt = HotBattleUtils.GetElementExtraLastHurt(this.conf, target.getRelation());
 				if (elementExtraLastHurt > 0)
 				{
-					i = i * (100 + elementExtraLastHurt) / 100;
+					hurt = hurt * (100 + elementExtraLastHurt) / 100;
 				}
 				else
 				{
 					elementExtraLastHurt = HotBattleUtils.GetElementExtraLastHurtPlus(this.conf, target.getRelation());
 					if (elementExtraLastHurt > 0)
 					{
-						i = i * (1000 + elementExtraLastHurt) / 1000;
+						hurt = hurt * (1000 + elementExtraLastHurt) / 1000;
 					}
 				}
 				// Non-stacking buffs ignore AddNumber and the counters.
 				if (this.conf.buffAdd == 0)
 				{
-					int num24 = this.conf.num[0];
 					return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
 					{
-						Mathf.Abs(i)
+						Mathf.Abs(hurt)
 					});
 				}
-				i *= this.AddNumber;
+				hurt *= this.AddNumber;
 				// When a flat num is configured, the text shows num plus the counter bonus, not
-				// the attack-scaled value i.
+				// the attack-scaled value hurt.
 				if (this.conf.num[0] != 0)
 				{
 					if (this.conf.type == 2 && this.conf.buffAdd == 5 && this.conf.data3 == 1)
@@ -578,7 +577,7 @@ namespace Hot_Project
 				{
 					return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
 					{
-						Mathf.Abs(i)
+						Mathf.Abs(hurt)
 					});
 				}
 			}
@@ -586,15 +585,15 @@ namespace Hot_Project
 			{
 				if (this.conf.type == 257)
 				{
-					int num25 = 0;
-					int num26 = 0;
-					BattleLogic.Utils.TryGetValue<int>(this.conf.rate, this.level - 1, out num25);
-					BattleLogic.Utils.TryGetValue<int>(this.conf.num, this.level - 1, out num26);
-					int num27 = num26 * this.matchItemCount;
-					int num28 = num25 + num27;
+					int rate = 0;
+					int perItem = 0;
+					BattleLogic.Utils.TryGetValue<int>(this.conf.rate, this.level - 1, out rate);
+					BattleLogic.Utils.TryGetValue<int>(this.conf.num, this.level - 1, out perItem);
+					int matchBonus = perItem * this.matchItemCount;
+					int amount = rate + matchBonus;
 					return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
 					{
-						Mathf.Abs(num28)
+						Mathf.Abs(amount)
 					});
 				}
 				if (this.conf.type == 269)
@@ -621,91 +620,89 @@ namespace Hot_Project
 					}
 					if (this.conf.type == 285 || this.conf.type == 286)
 					{
-						int num29 = -this.conf.num[this.level - 1] + this.conf.rate[this.level - 1];
+						int amount = -this.conf.num[this.level - 1] + this.conf.rate[this.level - 1];
 						if (this.attackedNum > 0)
 						{
-							int num30 = this.attackedNum * this.conf.data1;
+							int hitBonus = this.attackedNum * this.conf.data1;
 							// Once the accumulated magnitude would pass |data2|, the value snaps
 							// to data2 itself, sign included.
-							if (Math.Abs(num30 + num29) > Math.Abs(this.conf.data2))
+							if (Math.Abs(hitBonus + amount) > Math.Abs(this.conf.data2))
 							{
-								num29 = this.conf.data2;
+								amount = this.conf.data2;
 							}
 							else
 							{
-								num29 += num30;
+								amount += hitBonus;
 							}
 						}
 						return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
 						{
-							Mathf.Abs(num29)
+							Mathf.Abs(amount)
 						});
 					}
 					if (this.conf.type == 80 && this.conf.buffAdd == 0 && (this.conf.data3 == 1 || this.conf.data3 == 2))
 					{
-						int num31 = this.conf.num[this.level - 1];
+						int amount = this.conf.num[this.level - 1];
 						if (this.conf.rate[this.level - 1] > 0)
 						{
-							num31 += (int)((float)this.conf.rate[this.level - 1] * (float)this.GetStartAtk() / 1000f);
+							amount += (int)((float)this.conf.rate[this.level - 1] * (float)this.GetStartAtk() / 1000f);
 						}
 						if (this.attackedNum > 0)
 						{
-							int num32 = 0;
+							int hitBonus = 0;
 							// Counted hits are capped at data5; data4, when positive, scales the
 							// extra amount as a percentage.
 							if (this.attackedNum > this.conf.data5)
 							{
-								num32 = num31 * this.conf.data5;
+								hitBonus = amount * this.conf.data5;
 							}
 							else
 							{
-								num32 = num31 * this.attackedNum;
+								hitBonus = amount * this.attackedNum;
 							}
 							if (this.conf.data4 > 0)
 							{
-								num32 = (int)((float)num32 * (float)this.conf.data4 / 100f);
+								hitBonus = (int)((float)hitBonus * (float)this.conf.data4 / 100f);
 							}
-							num31 += num32;
+							amount += hitBonus;
 						}
 						return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
 						{
-							Mathf.Abs(num31)
+							Mathf.Abs(amount)
 						});
 					}
 					if (this.conf.type == 317)
 					{
-						int num33 = Mathf.Abs(this.conf.num[this.level - 1]);
+						int amount = Mathf.Abs(this.conf.num[this.level - 1]);
 						return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
 						{
-							num33
+							amount
 						});
 					}
 					if (this.conf.type == 330)
 					{
 						int i = 1;
-						int num34 = 1;
-						num34 = Mathf.Abs((int)((float)this.conf.rate[this.level - 1] * (float)i + (float)((this.attackNum + this.attackedNum) * this.conf.data1)));
-						num34 *= this.AddNumber;
+						int amount = Mathf.Abs((int)((float)this.conf.rate[this.level - 1] * (float)i + (float)((this.attackNum + this.attackedNum) * this.conf.data1)));
+						amount *= this.AddNumber;
 						return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
 						{
-							num34
+							amount
 						});
 					}
 					if (this.conf.type == 313 && this.conf.data1 == 3)
 					{
-						int num35 = 1;
-						num35 = Mathf.Abs((this.attackNum + this.attackedNum) * this.conf.data3);
+						int amount = Mathf.Abs((this.attackNum + this.attackedNum) * this.conf.data3);
 						return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
 						{
-							num35
+							amount
 						});
 					}
 					if (this.conf.type == 363)
 					{
-						int num36 = this.attackNum + this.attackedNum;
+						int hitCount = this.attackNum + this.attackedNum;
 						return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
 						{
-							num36
+							hitCount
 						});
 					}
 					if (this.conf.type == 412)
@@ -805,16 +802,16 @@ namespace Hot_Project
 						else if (this.conf.data2 == 2)
 						{
 							ConfImpact conf = this.conf;
-							int data = conf.data4;
-							int data2 = conf.data5;
-							int value2 = data * this.GetLeftCountNum();
-							if (value2 > data2)
+							int ratePerCount = conf.data4;
+							int maxRate = conf.data5;
+							int extraRate = ratePerCount * this.GetLeftCountNum();
+							if (extraRate > maxRate)
 							{
-								value2 = data2;
+								extraRate = maxRate;
 							}
 							return LanguageManager.Instance.GetLanguageText("impact_158_extra_rate_value_tip", new object[]
 							{
-								value2
+								extraRate
 							});
 						}
 						return string.Empty;
@@ -837,133 +834,131 @@ namespace Hot_Project
 					}
 					if (this.conf.type == 544)
 					{
-						int num38 = (int)((float)(this.conf.rate[this.level - 1] * this.TargetHuman.getMaxHp()) / 100f);
-						int num39 = this.conf.num[this.level - 1];
-						int arg = num38 + num39;
+						int hpShare = (int)((float)(this.conf.rate[this.level - 1] * this.TargetHuman.getMaxHp()) / 100f);
+						int flat = this.conf.num[this.level - 1];
 						return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
 						{
-							arg
+							hpShare + flat
 						});
 					}
 					if (this.conf.type == 558)
 					{
-						string buffTip2 = this.conf.buffTip;
+						string buffTip = this.conf.buffTip;
 						if (this.leftCountNum == 1)
 						{
-							buffTip2 = this.conf.buffTip;
+							buffTip = this.conf.buffTip;
 						}
 						else if (this.leftCountNum == 2)
 						{
-							buffTip2 = this.conf.buffTip2;
+							buffTip = this.conf.buffTip2;
 						}
 						else if (this.leftCountNum == 3)
 						{
-							buffTip2 = this.conf.buffTip3;
+							buffTip = this.conf.buffTip3;
 						}
 						else
 						{
-							buffTip2 = this.conf.buffTip;
+							buffTip = this.conf.buffTip;
 						}
-						return LanguageManager.Instance.GetLanguageText(buffTip2, new object[]
+						return LanguageManager.Instance.GetLanguageText(buffTip, new object[]
 						{
 							this.GetLeftCountNum()
 						});
 					}
 					// Generic fallback. It shares the attack-scaling and elemental rules of the
 					// branch above, with extra per-type additions for 436, 439 and 80.
-					float num40 = 1f;
+					float atkScale = 1f;
 					if (this.conf.type == 2)
 					{
-						num40 = (float)this.GetStartAtk() / 100f;
+						atkScale = (float)this.GetStartAtk() / 100f;
 					}
 					else if (this.conf.type == 80 || BattleLogicUtils.IMPACT_EXTRA_LASTHURT_PLUS.Contains(this.conf.type))
 					{
-						num40 = (float)this.GetStartAtk() / 1000f;
+						atkScale = (float)this.GetStartAtk() / 1000f;
 					}
 					else if (this.conf.type == 334)
 					{
-						num40 = (float)this.GetStartAtk() / 1000f;
+						atkScale = (float)this.GetStartAtk() / 1000f;
 					}
 					else if (this.conf.type == 343)
 					{
-						num40 = (float)this.GetStartAtk() / 1000f;
+						atkScale = (float)this.GetStartAtk() / 1000f;
 					}
 					else if (this.conf.type == 360)
 					{
-						num40 = (float)this.GetStartAtk() / 1000f;
+						atkScale = (float)this.GetStartAtk() / 1000f;
 					}
 					else if (this.conf.type == 365)
 					{
-						num40 = (float)this.GetStartAtk() / 1000f;
+						atkScale = (float)this.GetStartAtk() / 1000f;
 					}
 					else if (BattleLogicUtils.THOUSAND_LASTHURT_LIST.Contains(this.conf.type))
 					{
-						num40 = (float)this.GetStartAtk() / 1000f;
+						atkScale = (float)this.GetStartAtk() / 1000f;
 					}
-					int i2 = -this.conf.num[this.level - 1] + (int)((float)this.conf.rate[this.level - 1] * num40);
+					int hurt = -this.conf.num[this.level - 1] + (int)((float)this.conf.rate[this.level - 1] * atkScale);
 					if (this.conf.type == 436)
 					{
-						i2 += Impact436_RedDot.getInstance().GetExtraDotDamageDesc(target, this.conf);
+						hurt += Impact436_RedDot.getInstance().GetExtraDotDamageDesc(target, this.conf);
 					}
 					if (this.conf.type == 439)
 					{
-						i2 += this.conf.data1 * this.RunRound;
+						hurt += this.conf.data1 * this.RunRound;
 					}
-					int elementExtraLastHurt2 = HotBattleUtils.GetElementExtraLastHurt(this.conf, target.getRelation());
-					if (elementExtraLastHurt2 > 0)
+					int elementExtraLastHurt = HotBattleUtils.GetElementExtraLastHurt(this.conf, target.getRelation());
+					if (elementExtraLastHurt > 0)
 					{
-						i2 = i2 * (100 + elementExtraLastHurt2) / 100;
+						hurt = hurt * (100 + elementExtraLastHurt) / 100;
 					}
 					else
 					{
-						elementExtraLastHurt2 = HotBattleUtils.GetElementExtraLastHurtPlus(this.conf, target.getRelation());
-						if (elementExtraLastHurt2 > 0)
+						elementExtraLastHurt = HotBattleUtils.GetElementExtraLastHurtPlus(this.conf, target.getRelation());
+						if (elementExtraLastHurt > 0)
 						{
-							i2 = i2 * (1000 + elementExtraLastHurt2) / 1000;
+							hurt = hurt * (1000 + elementExtraLastHurt) / 1000;
 						}
 					}
-					i2 *= this.AddNumber;
+					hurt *= this.AddNumber;
 					// Percent boost of leftCountNum times data1, capped at data2. Example: 3 times
 					// 10, capped at 20, multiplies by 1.2.
 					if (this.conf.type == 80 && this.conf.data6 == 2)
 					{
-						int num41 = Math.Min(this.conf.data2, this.GetLeftCountNum() * this.conf.data1);
-						i2 = (int)((float)(i2 * (100 + num41)) / 100f);
+						int boostPercent = Math.Min(this.conf.data2, this.GetLeftCountNum() * this.conf.data1);
+						hurt = (int)((float)(hurt * (100 + boostPercent)) / 100f);
 					}
 					if (this.conf.buffAdd == 0)
 					{
-						int num42 = this.conf.num[0];
 						return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
 						{
-							Mathf.Abs(i2)
+							Mathf.Abs(hurt)
 						});
 					}
-					int num43 = 1;
+					int stackedAmount = 1;
 					if (this.conf.num[0] != 0)
 					{
 						if (this.conf.type == 2 && this.conf.buffAdd == 5 && this.conf.data3 == 1)
 						{
-							num43 = Mathf.Abs(-this.conf.num[this.level - 1] + (this.attackNum + this.attackedNum) * this.conf.data1);
-							num43 *= this.AddNumber;
+							stackedAmount = Mathf.Abs(-this.conf.num[this.level - 1] + (this.attackNum + this.attackedNum) * this.conf.data1);
+							stackedAmount *= this.AddNumber;
 							return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
 							{
-								num43
+								stackedAmount
 							});
 						}
-						num43 = Mathf.Abs(this.conf.num[this.level - 1] + (this.attackNum + this.attackedNum) * this.conf.data1);
-						num43 *= this.AddNumber;
+						stackedAmount = Mathf.Abs(this.conf.num[this.level - 1] + (this.attackNum + this.attackedNum) * this.conf.data1);
+						stackedAmount *= this.AddNumber;
 						return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
 						{
-							num43
+							stackedAmount
 						});
 					}
 					else
 					{
-						num43 = Mathf.Abs((int)((float)this.conf.rate[this.level - 1] * num40 + (float)((this.attackNum + this.attackedNum) * this.conf.data1)));
-						num43 *= this.AddNumber;
+						stackedAmount = Mathf.Abs((int)((float)this.conf.rate[this.level - 1] * atkScale + (float)((this.attackNum + this.attackedNum) * this.conf.data1)));
+						stackedAmount *= this.AddNumber;
 						return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
 						{
-							num43
+							stackedAmount
 						});
 					}
 				}
