@@ -183,12 +183,12 @@ namespace Hot_Project
 
             return null;
         }
-        public void saveItem(MatchItem value)
+        public void saveItem(MatchItem item)
         {
             // The slot is picked from the item's own OrderX and OrderY, so those must be set
             // before saving.
-            cellList[value.OrderX + value.OrderY * XLEN] = value;
-            hotProxy.SaveItem(value.OrderX, value.OrderY, value._Type, value.Level, value.hotProxy);
+            cellList[item.OrderX + item.OrderY * XLEN] = item;
+            hotProxy.SaveItem(item.OrderX, item.OrderY, item._Type, item.Level, item.hotProxy);
         }
 
         public void resetSel()
@@ -219,23 +219,23 @@ namespace Hot_Project
             }
         }
 
-        public void checkOperate(MatchItem value, bool setRang = false)
+        public void checkOperate(MatchItem item, bool setRang = false)
         {
             // The operation is queued through the battle manager, and input is marked complete
             // only when no move or click input was sent to the render bridge.
             HotSingleton<BattleManager>.Instance.ScheduleInput(() =>
             {
-                DoCheckOperate(value, setRang, out var hasAddInput);
+                DoCheckOperate(item, setRang, out var hasAddInput);
                 if (!hasAddInput)
                 {
                     HotSingleton<BattleManager>.Instance.InputHasCompleted();
                 }
             });
         }
-        private void DoCheckOperate(MatchItem value, bool setRang, out bool hasAddInput)
+        private void DoCheckOperate(MatchItem item, bool setRang, out bool hasAddInput)
         {
             hasAddInput = false;
-            if (value == null)
+            if (item == null)
             {
                 return;
             }
@@ -258,29 +258,29 @@ namespace Hot_Project
             }
 
             var jxChange = false;
-            checkX = value.OrderX;
-            checkY = value.OrderY;
+            checkX = item.OrderX;
+            checkY = item.OrderY;
             if (!setRang)
             {
                 // 检查XY轴
                 if (lastSelItem)
                 {
                     // 检查可操作 XY轴 并交换
-                    if (lastSelItem != value)
+                    if (lastSelItem != item)
                     {
                         // Two cells count as adjacent when they share a column or a row and differ
                         // by at most one; the same cell is already excluded above.
-                        if (lastSelItem.OrderX == value.OrderX)
+                        if (lastSelItem.OrderX == item.OrderX)
                         {
-                            if (Math.Abs(lastSelItem.OrderY - value.OrderY) <= 1)
+                            if (Math.Abs(lastSelItem.OrderY - item.OrderY) <= 1)
                             {
                                 jxChange = true;
                             }
                         }
 
-                        if (lastSelItem.OrderY == value.OrderY)
+                        if (lastSelItem.OrderY == item.OrderY)
                         {
-                            if (Math.Abs(lastSelItem.OrderX - value.OrderX) <= 1)
+                            if (Math.Abs(lastSelItem.OrderX - item.OrderX) <= 1)
                             {
                                 jxChange = true;
                             }
@@ -291,12 +291,12 @@ namespace Hot_Project
                         {
                             // Levels are swapped first so that RulerChecker and JewelProcess2 work
                             // on the swapped levels before the visual swap starts.
-                            SpanLevel(lastSelItem, value);
-                            var result = RulerChecker(lastSelItem, value);
+                            SpanLevel(lastSelItem, item);
+                            var result = RulerChecker(lastSelItem, item);
                             // Set before SpanItem so that taps during the 150 ms swap are
                             // rejected.
                             isMoving = true;
-                            SpanItem(lastSelItem, value);
+                            SpanItem(lastSelItem, item);
                             if (result)
                             {
                                 hasAddInput = true;
@@ -306,7 +306,7 @@ namespace Hot_Project
                                 var eventCenter = HotSingleton<BattleEventCenter>.Instance;
                                 var consumer = eventCenter.GetConsumer(BattleOutputEventType.Vanish);
                                 HotSingleton<BattleRenderBridge>.Instance.AddInput(new BattleMoveMatchInputEvent
-                                (lastSelItem.OrderX, lastSelItem.OrderY, value.OrderX, value.OrderY, HotSingleton<BattleServerModel>.Instance.GetCurBattleTime(), HotSingleton<BattleManager>.Instance.battleInfo.waveAmount));
+                                (lastSelItem.OrderX, lastSelItem.OrderY, item.OrderX, item.OrderY, HotSingleton<BattleServerModel>.Instance.GetCurBattleTime(), HotSingleton<BattleManager>.Instance.battleInfo.waveAmount));
                                 // 履行吃掉消除   交换    移出
                                 TimeUtil.SetTimeOut(0.2f, () =>
                                 {
@@ -326,24 +326,24 @@ namespace Hot_Project
                                 // Coordinates are passed instead of items because the grid may
                                 // change before the delayed revert runs; GoBack looks both cells
                                 // up again.
-                                GoBack(lastSelItem.OrderX, lastSelItem.OrderY, value.OrderX, value.OrderY
+                                GoBack(lastSelItem.OrderX, lastSelItem.OrderY, item.OrderX, item.OrderY
                                 );
                             }
                         }
                         else
                         {
-                            NewSelect(value.OrderX, value.OrderY);
+                            NewSelect(item.OrderX, item.OrderY);
                         }
                     }
                     else
                     {
-                        LastSelItem = value;
+                        LastSelItem = item;
                     }
                 }
                 else
                 {
                     // 直接消除
-                    if (value.Level > 1)
+                    if (item.Level > 1)
                     {
                         hasAddInput = true;
                         HotSingleton<BattleManager>.Instance.battleInfo.ResetBossWeak();
@@ -353,20 +353,20 @@ namespace Hot_Project
                         var eventCenter = HotSingleton<BattleEventCenter>.Instance;
                         var consumer = eventCenter.GetConsumer(BattleOutputEventType.Vanish);
                         HotSingleton<BattleRenderBridge>.Instance.AddInput(new
-                            BattleClickMatchInputEvent(value.OrderX, value.OrderY,
+                            BattleClickMatchInputEvent(item.OrderX, item.OrderY,
                                 HotSingleton<BattleServerModel>.Instance.GetCurBattleTime(), HotSingleton<BattleManager>.Instance.battleInfo.waveAmount));
-                        HotSingleton<Calculate4>.Instance.checkCell3_click(value, consumer);
+                        HotSingleton<Calculate4>.Instance.checkCell3_click(item, consumer);
                     }
                     else
                     {
-                        LastSelItem = value;
+                        LastSelItem = item;
                     }
                 }
 
                 // 选择
-                if (lastSelItem && !jxChange && value.Level == 1)
+                if (lastSelItem && !jxChange && item.Level == 1)
                 {
-                    value.SelectImg.gameObject.SetActive(true);
+                    item.SelectImg.gameObject.SetActive(true);
                 }
             }
         }
@@ -475,10 +475,10 @@ namespace Hot_Project
         /// </summary>
         private void SwapDragonSlayerGem(MatchItem item1, MatchItem item2)
         {
-            var list1 = item1.MIData;
-            var list2 = item2.MIData;
-            item1.MIData = list2;
-            item2.MIData = list1;
+            var miData1 = item1.MIData;
+            var miData2 = item2.MIData;
+            item1.MIData = miData2;
+            item2.MIData = miData1;
 
             var tempResonance = item1.ResonanceData;
             item1.ResonanceData = item2.ResonanceData;
@@ -558,30 +558,30 @@ namespace Hot_Project
 
 
         /// <summary>
-        /// Each side is tested as though it already stood at the other's spot: obj1's colour at
-        /// obj2's position, and the reverse.
+        /// Each side is tested as though it already stood at the other's spot: item1's colour at
+        /// item2's position, and the reverse.
         /// </summary>
-        public bool RulerChecker(MatchItem obj1, MatchItem obj2)
+        public bool RulerChecker(MatchItem item1, MatchItem item2)
         {
             // listCol1 and the other lists are reused fields; NeiObj1 and NeiObj2 point to them,
             // so the next call changes what the earlier results held.
-            obj1.GetColl(obj2.OrderX, obj2.OrderY, obj1._Type, null, listCol1);
-            obj1.GetRow(obj2.OrderX, obj2.OrderY, obj1._Type, null, listRow1);
-            listCol1.Add(obj2);
+            item1.GetColl(item2.OrderX, item2.OrderY, item1._Type, null, listCol1);
+            item1.GetRow(item2.OrderX, item2.OrderY, item1._Type, null, listRow1);
+            listCol1.Add(item2);
             listCol1.AddRange(listRow1);
             NeiObj1 = listCol1;
 
-            obj2.GetColl(obj1.OrderX, obj1.OrderY, obj2._Type, null, listCol2);
-            obj2.GetRow(obj1.OrderX, obj1.OrderY, obj2._Type, null, listRow2);
-            listCol2.Add(obj1);
+            item2.GetColl(item1.OrderX, item1.OrderY, item2._Type, null, listCol2);
+            item2.GetRow(item1.OrderX, item1.OrderY, item2._Type, null, listRow2);
+            listCol2.Add(item1);
             listCol2.AddRange(listRow2);
             NeiObj2 = listCol2;
 
             // A swap between type 99 and type 7 is always refused, even though type 7 would
             // otherwise pass.
-            if (obj1._Type == 99 || obj2._Type == 99)
+            if (item1._Type == 99 || item2._Type == 99)
             {
-                if (obj1._Type == 7 || obj2._Type == 7)
+                if (item1._Type == 7 || item2._Type == 7)
                 {
                     HotLogUtil.Log("[SysModel] RulerChecker forbidden op");
                     return false;
@@ -590,10 +590,10 @@ namespace Hot_Project
 
             // A type-7 gem passes without any match; otherwise one side needs 3 or more cells,
             // counting the moved gem itself.
-            if (obj1._Type == 7 || obj2._Type == 7 || (NeiObj1.Count >= 3 || NeiObj2.Count >= 3))
+            if (item1._Type == 7 || item2._Type == 7 || (NeiObj1.Count >= 3 || NeiObj2.Count >= 3))
             {
                 HotLogUtil.Log("[SysModel] RulerChecker pass");
-                JewelProcess2(NeiObj1, NeiObj2, obj1, obj2);
+                JewelProcess2(NeiObj1, NeiObj2, item1, item2);
                 return true;
             }
 
@@ -601,42 +601,42 @@ namespace Hot_Project
             return false;
         }
 
-        public void JewelProcess2(List<MatchItem> list1, List<MatchItem> list2, MatchItem obj1, MatchItem obj2)
+        public void JewelProcess2(List<MatchItem> matchList1, List<MatchItem> matchList2, MatchItem item1, MatchItem item2)
         {
-            int count1 = list1.Count;
-            int count2 = list2.Count;
+            int count1 = matchList1.Count;
+            int count2 = matchList2.Count;
 
             if (count1 > 2)
             {
                 // The special gem is placed at the partner's cell, which after the swap is where
                 // the matching colour now sits.
-                ListProcess(list1, obj2, obj1, obj1._Type);
+                ListProcess(matchList1, item2, item1, item1._Type);
             }
 
             if (count2 > 2)
             {
-                ListProcess(list2, obj1, obj2, obj2._Type);
+                ListProcess(matchList2, item1, item2, item2._Type);
             }
         }
 
-        public void JewelProcess(List<MatchItem> list1, MatchItem obj1)
+        public void JewelProcess(List<MatchItem> matchList, MatchItem item)
         {
-            if (list1.Count > 2)
+            if (matchList.Count > 2)
             {
-                ListProcess(list1, obj1, null, obj1._Type);
+                ListProcess(matchList, item, null, item._Type);
             }
         }
 
-        private bool ListProcess(List<MatchItem> list, MatchItem obj, MatchItem obj1, int type)
+        private bool ListProcess(List<MatchItem> list, MatchItem targetItem, MatchItem fallbackItem, int type)
         {
             Vector2 vectNew = Vector2.zero;
-            if (obj)
+            if (targetItem)
             {
-                vectNew = new Vector2(obj.OrderX, obj.OrderY);
+                vectNew = new Vector2(targetItem.OrderX, targetItem.OrderY);
             }
             else
             {
-                vectNew = new Vector2(obj1.OrderX, obj1.OrderY);
+                vectNew = new Vector2(fallbackItem.OrderX, fallbackItem.OrderY);
             }
 
             var result = true;
@@ -708,34 +708,34 @@ namespace Hot_Project
         public List<MatchItem> PBoom(int x, int y)
         {
             List<MatchItem> list = new List<MatchItem>();
-            var item = getItem(x - 1, y);
-            if (item)
+            var leftItem = getItem(x - 1, y);
+            if (leftItem)
             {
-                list.Add(item);
+                list.Add(leftItem);
             }
 
-            var item2 = getItem(x + 1, y);
-            if (item2)
+            var rightItem = getItem(x + 1, y);
+            if (rightItem)
             {
-                list.Add(item2);
+                list.Add(rightItem);
             }
 
-            var item3 = getItem(x, y - 1);
-            if (item3)
+            var topItem = getItem(x, y - 1);
+            if (topItem)
             {
-                list.Add(item3);
+                list.Add(topItem);
             }
 
-            var item4 = getItem(x, y + 1);
-            if (item4)
+            var bottomItem = getItem(x, y + 1);
+            if (bottomItem)
             {
-                list.Add(item4);
+                list.Add(bottomItem);
             }
 
-            var item5 = getItem(x, y);
-            if (item5)
+            var centreItem = getItem(x, y);
+            if (centreItem)
             {
-                list.Add(item5);
+                list.Add(centreItem);
             }
 
             return list;
