@@ -651,12 +651,12 @@ namespace Hot_Project
                         // Cases 400 and 500 share this handler. The first payload element goes to
                         // the alliance model as-is and may be null.
                         MessageQueueManager.Instance.GetMsgDataDict().TryGetValue(type, out data);
-                        object arg = null;
+                        object payload = null;
                         if (data != null)
                         {
-                            arg = data[0];
+                            payload = data[0];
                         }
-                        AllianceNotificationModel.Instance.ShowAllianceTwiceNotarize(arg);
+                        AllianceNotificationModel.Instance.ShowAllianceTwiceNotarize(payload);
                     }
                     break;
                 case 250:
@@ -703,36 +703,36 @@ namespace Hot_Project
                 case 810:
                     {
                         MessageQueueManager.Instance.GetMsgDataDict().TryGetValue(type, out data);
-                        object arg = null;
+                        object payload = null;
                         if (data != null)
                         {
-                            arg = data[0];
+                            payload = data[0];
                         }
-                        WindowManager.ShowWindow(1324, arg);
+                        WindowManager.ShowWindow(1324, payload);
                     }
                     break;
                 case 902:
                     {
                         MessageQueueManager.Instance.GetMsgDataDict().TryGetValue(type, out data);
-                        object arg = null;
+                        object payload = null;
                         if (data != null)
                         {
-                            arg = data[0];
+                            payload = data[0];
                         }
-                        WindowManager.ShowWindow(10003, arg);
+                        WindowManager.ShowWindow(10003, payload);
                     }
                     break;
                 case 820:
                     {
                         MessageQueueManager.Instance.GetMsgDataDict().TryGetValue(type, out data);
-                        object arg = null;
+                        object payload = null;
                         if (data != null)
                         {
-                            arg = data[0];
+                            payload = data[0];
                         }
                         // The direct cast expects the payload to be this reward message type. Any
                         // other type throws an InvalidCastException.
-                        msg.SCAllPassReward allPassReward = (msg.SCAllPassReward)arg;
+                        msg.SCAllPassReward allPassReward = (msg.SCAllPassReward)payload;
                         string titleText = LanguageManager.Instance.GetLanguageText("event_quest_tier_completed_txt");
                         WindowManager.ShowWindow(2105, new Window_ChapterBoxGetRewardScript.Param() { FromType = FromType.FromQuestTierReward, TitleText = titleText, DDropInfo = allPassReward.dropInfo });
                     }
@@ -740,12 +740,12 @@ namespace Hot_Project
                 case 821:
                     {
                         MessageQueueManager.Instance.GetMsgDataDict().TryGetValue(type, out data);
-                        object arg = null;
+                        object payload = null;
                         if (data != null)
                         {
-                            arg = data[0];
+                            payload = data[0];
                         }
-                        msg.SCPassSpecialLevelReward specialLevelReward = (msg.SCPassSpecialLevelReward)arg;
+                        msg.SCPassSpecialLevelReward specialLevelReward = (msg.SCPassSpecialLevelReward)payload;
                         // The title text takes the special level from the payload as a format
                         // argument.
                         string titleText = LanguageManager.Instance.GetLanguageText("event_quest_tier_reward_tips_title_002", specialLevelReward.specialLevel);
