@@ -219,7 +219,7 @@ namespace Hot_Project
                     }
                     break;
                 case 7:
-                    if (!WindowManager.IsOpen(2105))
+                    if (!WindowManager.IsOpen(WindowID.Window_ChapterBoxGetRewardScript))
                     {
                         ShopModel.Instance.ShowNextGiftWindow();
                     }
@@ -688,7 +688,7 @@ namespace Hot_Project
                     {
                         if (firstsummongroup.mutex != 20)
                         {
-                            WindowManager.ShowWindow(2106, null);
+                            WindowManager.ShowWindow(WindowID.Window_HotSummonFirst, null);
                         }
                     }
                     break;
@@ -734,7 +734,7 @@ namespace Hot_Project
                         // other type throws an InvalidCastException.
                         msg.SCAllPassReward allPassReward = (msg.SCAllPassReward)payload;
                         string titleText = LanguageManager.Instance.GetLanguageText("event_quest_tier_completed_txt");
-                        WindowManager.ShowWindow(2105, new Window_ChapterBoxGetRewardScript.Param() { FromType = FromType.FromQuestTierReward, TitleText = titleText, DDropInfo = allPassReward.dropInfo });
+                        WindowManager.ShowWindow(WindowID.Window_ChapterBoxGetRewardScript, new Window_ChapterBoxGetRewardScript.Param() { FromType = FromType.FromQuestTierReward, TitleText = titleText, DDropInfo = allPassReward.dropInfo });
                     }
                     break;
                 case 821:
@@ -749,7 +749,7 @@ namespace Hot_Project
                         // The title text takes the special level from the payload as a format
                         // argument.
                         string titleText = LanguageManager.Instance.GetLanguageText("event_quest_tier_reward_tips_title_002", specialLevelReward.specialLevel);
-                        WindowManager.ShowWindow(2105, new Window_ChapterBoxGetRewardScript.Param() { FromType = FromType.FromQuestTierReward, TitleText = titleText, DDropInfo = specialLevelReward.dropInfo });
+                        WindowManager.ShowWindow(WindowID.Window_ChapterBoxGetRewardScript, new Window_ChapterBoxGetRewardScript.Param() { FromType = FromType.FromQuestTierReward, TitleText = titleText, DDropInfo = specialLevelReward.dropInfo });
                     }
                     break;
                 case 822:
@@ -787,7 +787,7 @@ namespace Hot_Project
                     WindowManager.ShowWindow(5901, null);
                     break;
                 case 760:
-                    WindowManager.ShowWindow(2901, new Window_Friend.Param() { type = 1 });
+                    WindowManager.ShowWindow(WindowID.WindowID_Friend, new Window_Friend.Param() { type = 1 });
                     // Sets a PlayerPrefs flag with key "SHOW_INVITE" to 1 after the friend window
                     // opens.
                     PlayerPrefs.SetInt("SHOW_INVITE", 1);
@@ -864,11 +864,11 @@ namespace Hot_Project
                     WindowManager.ShowWindow(1215, null);
                     break;
                 case 1202:
-                    WindowManager.ShowWindow(1114, new Window_TwiceNotarizeScript.Param()
+                    WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param()
                     {
                         OK = () =>
                         {
-                            WindowManager.HideWindow(1114);
+                            WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
                         },
                         TitleID = LanguageManager.Instance.GetLanguageText("UI_Window_TwiceNotarize_34HEROBREAK_Title"),
                         InfoID = LanguageManager.Instance.GetLanguageText("UI_Window_TwiceNotarize_34HEROBREAK_Info"),
@@ -903,11 +903,11 @@ namespace Hot_Project
                 case 1071:    //世界BOSS挑战排行奖励
                     {
                         SCSendWorldBossCountReward sCSendWorldBossCountReward = HotSingleton<WorldBossModel>.Instance.worldBossCountReward;
-                        WindowManager.ShowWindow(6006, new Window_WorldBossGetReward.Param() { mWorldBossCountReward = sCSendWorldBossCountReward });
+                        WindowManager.ShowWindow(WindowID.WindowID_WorldBossReward, new Window_WorldBossGetReward.Param() { mWorldBossCountReward = sCSendWorldBossCountReward });
                     }
                     break;
                 case 795:     //巴别塔结算通知
-                    WindowManager.ShowWindow(5004, HotSingleton<BabylonTowerModel>.Instance.settlementInfo);
+                    WindowManager.ShowWindow(WindowID.WindowID_BabylonTowerResultsScript, HotSingleton<BabylonTowerModel>.Instance.settlementInfo);
                     break;
                 case 790:    //巴别塔通知
                     {
@@ -916,7 +916,7 @@ namespace Hot_Project
                         {
                             if (string.IsNullOrEmpty(questInfo.VersionOpen) || !VersionCompatibilityModel.Instance.VersionCompare(questInfo.VersionOpen))
                             {
-                                WindowManager.ShowWindow(5006, questInfo);
+                                WindowManager.ShowWindow(WindowID.WindowID_BabylonTowerOpenScript, questInfo);
                             }
                         }
                     }
@@ -943,7 +943,7 @@ namespace Hot_Project
                         {
                             if (string.IsNullOrEmpty(questInfo.VersionOpen) || !VersionCompatibilityModel.Instance.VersionCompare(questInfo.VersionOpen))
                             {
-                                WindowManager.ShowWindow(1321, questInfo);
+                                WindowManager.ShowWindow(WindowID.WindowID_MonthRaceOpen, questInfo);
                             }
                         }
                     }
@@ -1007,7 +1007,7 @@ namespace Hot_Project
                         if (HotSingleton<ChampionshipModel>.Instance.score > HotSingleton<ChampionshipModel>.Instance.ChampionShipData.ConfChampionShip.scoreLimit)
                         {
                             HotSingleton<ChampionshipModel>.Instance.SendChampionInfo();
-                            WindowManager.ShowWindow(7302, null);
+                            WindowManager.ShowWindow(WindowID.Window_ChampionRank, null);
                         }
                         else
                         {
@@ -1020,7 +1020,7 @@ namespace Hot_Project
                         HotMsg.SCChampionshipRankReward sCChampionshipRankReward = HotSingleton<ChampionshipModel>.Instance.sCChampionshipRankRewardData;
                         // The drop info comes from the hot-update message namespace and is
                         // converted to the main msg type that the reward window expects.
-                        WindowManager.ShowWindow(2105, new Window_ChapterBoxGetRewardScript.Param() { FromType = FromType.FromArenaPersonalReward, DDropInfo = HotMsg.MsgUtil.ConvertToMain<msg.DDropInfo>(sCChampionshipRankReward.dropInfo) });
+                        WindowManager.ShowWindow(WindowID.Window_ChapterBoxGetRewardScript, new Window_ChapterBoxGetRewardScript.Param() { FromType = FromType.FromArenaPersonalReward, DDropInfo = HotMsg.MsgUtil.ConvertToMain<msg.DDropInfo>(sCChampionshipRankReward.dropInfo) });
                     }
                     break;
                 case 1093:
@@ -1057,10 +1057,10 @@ namespace Hot_Project
                     PlayerPrefs.SetInt("SHOW_INVITE_EVERYWEEK", HotCommonUtil.GetWeekOfYear());
                     break;
                 case 1104:
-                    WindowManager.ShowWindow(2105, new Window_ChapterBoxGetRewardScript.Param() { FromType = FromType.FromNewBattlepass, DDropInfo = HotMsg.MsgUtil.ConvertToMain<msg.DDropInfo>(HotSingleton<NewBattlePassModel>.Instance.mSCNewBattlepassReward.dDropInfo)});
+                    WindowManager.ShowWindow(WindowID.Window_ChapterBoxGetRewardScript, new Window_ChapterBoxGetRewardScript.Param() { FromType = FromType.FromNewBattlepass, DDropInfo = HotMsg.MsgUtil.ConvertToMain<msg.DDropInfo>(HotSingleton<NewBattlePassModel>.Instance.mSCNewBattlepassReward.dDropInfo)});
                     break;
                 case 1105:
-                    WindowManager.ShowWindow(2105, new Window_ChapterBoxGetRewardScript.Param() { FromType = FromType.FromNewBattlepassEnd, DDropInfo = HotMsg.MsgUtil.ConvertToMain<msg.DDropInfo>(HotSingleton<NewBattlePassModel>.Instance.mSCNewBattlepassEndReward.dDropInfo)});
+                    WindowManager.ShowWindow(WindowID.Window_ChapterBoxGetRewardScript, new Window_ChapterBoxGetRewardScript.Param() { FromType = FromType.FromNewBattlepassEnd, DDropInfo = HotMsg.MsgUtil.ConvertToMain<msg.DDropInfo>(HotSingleton<NewBattlePassModel>.Instance.mSCNewBattlepassEndReward.dDropInfo)});
                     break;
                 case 1106:
                     WindowManager.ShowWindow(7412, null);
