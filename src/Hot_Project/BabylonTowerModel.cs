@@ -445,41 +445,41 @@ namespace Hot_Project
                     var impactCfg = ConfImpact.Get(skillCfg.impactFriend[d]);
                     if (impactCfg != null)
                     {
-                        int num = 0;
+                        int tipValue = 0;
 
-                        // A level below 1 leaves num at 0, which selects the text with no
+                        // A level below 1 leaves tipValue at 0, which selects the text with no
                         // parameter.
                         if (level >= 1)
                         {
-                            int num1 = impactCfg.num[level - 1];
-                            int num2 = impactCfg.rate[level - 1];
+                            int flat = impactCfg.num[level - 1];
+                            int rate = impactCfg.rate[level - 1];
 
                             // num takes priority over rate. rate is used only when num is 0, and
                             // the sign is dropped. For example, num 0 and rate -30 give 30.
-                            if (num1 == 0 && num2 != 0)
+                            if (flat == 0 && rate != 0)
                             {
-                                num = Math.Abs(num2);
+                                tipValue = Math.Abs(rate);
                             }
-                            else if (num1 == 0 && num2 == 0)
+                            else if (flat == 0 && rate == 0)
                             {
-                                num = 0;
+                                tipValue = 0;
                             }
                             else
                             {
-                                num = Math.Abs(num1);
+                                tipValue = Math.Abs(flat);
                             }
                         }
 
 
                         if (impactCfg.impactDes.Length > 0)
                         {
-                            if (num == 0)
+                            if (tipValue == 0)
                             {
                                 Desc = LanguageManager.Instance.GetLanguageText(impactCfg.buffTip);
                             }
                             else
                             {
-                                Desc = LanguageManager.Instance.GetLanguageText(impactCfg.buffTip, num);
+                                Desc = LanguageManager.Instance.GetLanguageText(impactCfg.buffTip, tipValue);
                             }
                             iconSprite = ReplaceAssetManager.LoadSprite(IconType.Tech, impactCfg.buffIcon);
                             // Either branch stops the loop, so only the first configured impact is
@@ -513,79 +513,79 @@ namespace Hot_Project
                     var impactCfg = ConfImpact.Get(skillCfg.impactFriend[d]);
                     if (impactCfg != null)
                     {
-                        int num1;
+                        int curValue;
                         if (level >= 1)
                         {
-                            int num = 0;
+                            int flat = 0;
                             if (level <= impactCfg.num.Length)
                             {
-                                num = impactCfg.num[level - 1];
+                                flat = impactCfg.num[level - 1];
                             }
 
-                            int num3 = 0;
+                            int rate = 0;
                             if (level <= impactCfg.rate.Length)
                             {
-                                num3 = impactCfg.rate[level - 1];
+                                rate = impactCfg.rate[level - 1];
                             }
 
-                            if (num == 0 && num3 != 0)
+                            if (flat == 0 && rate != 0)
                             {
-                                num1 = Math.Abs(num3);
+                                curValue = Math.Abs(rate);
                             }
-                            else if (num == 0 && num3 == 0)
+                            else if (flat == 0 && rate == 0)
                             {
-                                num1 = 0;
+                                curValue = 0;
                             }
                             else
                             {
-                                num1 = Math.Abs(num);
+                                curValue = Math.Abs(flat);
                             }
                         }
                         else
                         {
-                            num1 = 0;
+                            curValue = 0;
                         }
 
-                        int num2;
+                        int nextValue;
                         if (level >= 1)
                         {
-                            int num = 0;
+                            int flat = 0;
                             // The next level's value is at index level, because the arrays are
                             // zero-based and level is one-based.
                             if (level + 1 <= impactCfg.num.Length)
                             {
-                                num = impactCfg.num[level];
+                                flat = impactCfg.num[level];
                             }
 
-                            int num3 = 0;
+                            int rate = 0;
                             if (level + 1 <= impactCfg.rate.Length)
                             {
-                                num3 = impactCfg.rate[level];
+                                rate = impactCfg.rate[level];
                             }
 
-                            if (num == 0 && num3 != 0)
+                            if (flat == 0 && rate != 0)
                             {
-                                num2 = Math.Abs(num3);
+                                nextValue = Math.Abs(rate);
                             }
-                            else if (num == 0 && num3 == 0)
+                            else if (flat == 0 && rate == 0)
                             {
-                                num2 = 0;
+                                nextValue = 0;
                             }
                             else
                             {
-                                num2 = Math.Abs(num);
+                                nextValue = Math.Abs(flat);
                             }
                         }
                         else
                         {
-                            num2 = 0;
+                            nextValue = 0;
                         }
 
                         if (impactCfg.impactDes.Length > 0)
                         {
                             // A current value of 0 selects the text with no parameter, even when
                             // the next level has a value.
-                            if (num1 == 0)
+                            if (curValue == 0)
                             {
                                 Desc = LanguageManager.Instance.GetLanguageText(impactCfg.buffTip);
                               
@@ -595,13 +595,13 @@ namespace Hot_Project
                                 // Shows the difference, clamped at 0. For example, num [10,25] at
                                 // level 1 shows 15. At the last level the next value reads as 0,
                                 // so 0 is shown.
-                                int num = num2 - num1;
-                                if (num < 0)
+                                int gain = nextValue - curValue;
+                                if (gain < 0)
                                 {
-                                    num = 0;
+                                    gain = 0;
                                 }
 
-                                Desc = LanguageManager.Instance.GetLanguageText(impactCfg.buffTip, num);
+                                Desc = LanguageManager.Instance.GetLanguageText(impactCfg.buffTip, gain);
                             }
 
                             if (string.IsNullOrEmpty(Desc))
@@ -648,20 +648,20 @@ namespace Hot_Project
                 var impactCfg = ConfImpact.Get(skillCfg.impactFriend[d]);
                 if (impactCfg != null)
                 {
-                    int num = 0;
-                    int num1 = impactCfg.num[0];
-                    int num2 = impactCfg.rate[0];
-                    if (num1 == 0 && num2 != 0)
+                    int tipValue = 0;
+                    int flat = impactCfg.num[0];
+                    int rate = impactCfg.rate[0];
+                    if (flat == 0 && rate != 0)
                     {
-                        num = Math.Abs(num2);
+                        tipValue = Math.Abs(rate);
                     }
-                    else if (num1 == 0 && num2 == 0)
+                    else if (flat == 0 && rate == 0)
                     {
-                        num = 0;
+                        tipValue = 0;
                     }
                     else
                     {
-                        num = Math.Abs(num1);
+                        tipValue = Math.Abs(flat);
                     }
 
                     if (impactCfg.impactDes.Length > 0)
@@ -671,13 +671,13 @@ namespace Hot_Project
                             str += "\n";
                         }
 
-                        if (num == 0)
+                        if (tipValue == 0)
                         {
                             str += LanguageManager.Instance.GetLanguageText(impactCfg.impactDes);
                         }
                         else
                         {
-                            str += LanguageManager.Instance.GetLanguageText(impactCfg.impactDes, num);
+                            str += LanguageManager.Instance.GetLanguageText(impactCfg.impactDes, tipValue);
                         }
                     }
                 }
@@ -691,20 +691,20 @@ namespace Hot_Project
                     var impactCfg = ConfImpact.Get(skillCfg.impactEnemy[d]);
                     if (impactCfg != null)
                     {
-                        int num = 0;
-                        int num1 = impactCfg.num[0];
-                        int num2 = impactCfg.rate[0];
-                        if (num1 == 0 && num2 != 0)
+                        int tipValue = 0;
+                        int flat = impactCfg.num[0];
+                        int rate = impactCfg.rate[0];
+                        if (flat == 0 && rate != 0)
                         {
-                            num = Math.Abs(num2);
+                            tipValue = Math.Abs(rate);
                         }
-                        else if (num1 == 0 && num2 == 0)
+                        else if (flat == 0 && rate == 0)
                         {
-                            num = 0;
+                            tipValue = 0;
                         }
                         else
                         {
-                            num = Math.Abs(num1);
+                            tipValue = Math.Abs(flat);
                         }
 
                         if (impactCfg.impactDes.Length > 0)
@@ -714,13 +714,13 @@ namespace Hot_Project
                                 str += "\n";
                             }
 
-                            if (num == 0)
+                            if (tipValue == 0)
                             {
                                 str += LanguageManager.Instance.GetLanguageText(impactCfg.impactDes);
                             }
                             else
                             {
-                                str += LanguageManager.Instance.GetLanguageText(impactCfg.impactDes, num);
+                                str += LanguageManager.Instance.GetLanguageText(impactCfg.impactDes, tipValue);
                             }
                         }
                     }
