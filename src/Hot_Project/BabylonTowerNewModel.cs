@@ -436,41 +436,41 @@ namespace Hot_Project
                     var impactCfg = ConfImpact.Get(skillCfg.impactFriend[d]);
                     if (impactCfg != null)
                     {
-                        int num = 0;
+                        int tipValue = 0;
 
-                        // A level below 1 keeps num at 0, which selects the text with no
+                        // A level below 1 keeps tipValue at 0, which selects the text with no
                         // parameter.
                         if (level >= 1)
                         {
-                            int num1 = impactCfg.num[level - 1];
-                            int num2 = impactCfg.rate[level - 1];
+                            int flat = impactCfg.num[level - 1];
+                            int rate = impactCfg.rate[level - 1];
 
                             // num wins over rate. rate is used only when num is 0, and its
                             // absolute value is taken.
-                            if (num1 == 0 && num2 != 0)
+                            if (flat == 0 && rate != 0)
                             {
-                                num = Math.Abs(num2);
+                                tipValue = Math.Abs(rate);
                             }
-                            else if (num1 == 0 && num2 == 0)
+                            else if (flat == 0 && rate == 0)
                             {
-                                num = 0;
+                                tipValue = 0;
                             }
                             else
                             {
-                                num = Math.Abs(num1);
+                                tipValue = Math.Abs(flat);
                             }
                         }
 
 
                         if (impactCfg.impactDes.Length > 0)
                         {
-                            if (num == 0)
+                            if (tipValue == 0)
                             {
                                 Desc = LanguageManager.Instance.GetLanguageText(impactCfg.buffTip);
                             }
                             else
                             {
-                                Desc = LanguageManager.Instance.GetLanguageText(impactCfg.buffTip, num);
+                                Desc = LanguageManager.Instance.GetLanguageText(impactCfg.buffTip, tipValue);
                             }
                             iconSprite = ReplaceAssetManager.LoadSprite(IconType.Tech, impactCfg.buffIcon);
                             // Both branches break, so later impacts are never read.
@@ -503,94 +503,94 @@ namespace Hot_Project
                     var impactCfg = ConfImpact.Get(skillCfg.impactFriend[d]);
                     if (impactCfg != null)
                     {
-                        int num1;
+                        int curValue;
                         if (level >= 1)
                         {
-                            int num = 0;
+                            int flat = 0;
                             if (level <= impactCfg.num.Length)
                             {
-                                num = impactCfg.num[level - 1];
+                                flat = impactCfg.num[level - 1];
                             }
 
-                            int num3 = 0;
+                            int rate = 0;
                             if (level <= impactCfg.rate.Length)
                             {
-                                num3 = impactCfg.rate[level - 1];
+                                rate = impactCfg.rate[level - 1];
                             }
 
-                            if (num == 0 && num3 != 0)
+                            if (flat == 0 && rate != 0)
                             {
-                                num1 = Math.Abs(num3);
+                                curValue = Math.Abs(rate);
                             }
-                            else if (num == 0 && num3 == 0)
+                            else if (flat == 0 && rate == 0)
                             {
-                                num1 = 0;
+                                curValue = 0;
                             }
                             else
                             {
-                                num1 = Math.Abs(num);
+                                curValue = Math.Abs(flat);
                             }
                         }
                         else
                         {
-                            num1 = 0;
+                            curValue = 0;
                         }
 
-                        int num2;
+                        int nextValue;
                         if (level >= 1)
                         {
-                            int num = 0;
+                            int flat = 0;
                             // Index level is the next level, because level is one-based.
                             if (level + 1 <= impactCfg.num.Length)
                             {
-                                num = impactCfg.num[level];
+                                flat = impactCfg.num[level];
                             }
 
-                            int num3 = 0;
+                            int rate = 0;
                             if (level + 1 <= impactCfg.rate.Length)
                             {
-                                num3 = impactCfg.rate[level];
+                                rate = impactCfg.rate[level];
                             }
 
-                            if (num == 0 && num3 != 0)
+                            if (flat == 0 && rate != 0)
                             {
-                                num2 = Math.Abs(num3);
+                                nextValue = Math.Abs(rate);
                             }
-                            else if (num == 0 && num3 == 0)
+                            else if (flat == 0 && rate == 0)
                             {
-                                num2 = 0;
+                                nextValue = 0;
                             }
                             else
                             {
-                                num2 = Math.Abs(num);
+                                nextValue = Math.Abs(flat);
                             }
                         }
                         else
                         {
-                            num2 = 0;
+                            nextValue = 0;
                         }
 
                         if (impactCfg.impactDes.Length > 0)
                         {
                             // Clamped at 0. For example, num [10,25] at level 1 gives 15. At the
                             // last level the next value reads as 0, giving 0.
-                            int num = num2 - num1;
-                            if (num < 0)
+                            int gain = nextValue - curValue;
+                            if (gain < 0)
                             {
-                                num = 0;
+                                gain = 0;
                             }
                             
                             // The text with no parameter is used only when both the current value
                             // and the gain are 0. A non-zero current value with no gain still
                             // passes 0.
-                            if (num1 == 0 && num == 0)
+                            if (curValue == 0 && gain == 0)
                             {
                                 Desc = LanguageManager.Instance.GetLanguageText(impactCfg.buffTip);
                               
                             }
                             else
                             {
-                                Desc = LanguageManager.Instance.GetLanguageText(impactCfg.buffTip, num);
+                                Desc = LanguageManager.Instance.GetLanguageText(impactCfg.buffTip, gain);
                             }
 
                             if (string.IsNullOrEmpty(Desc))
@@ -666,20 +666,20 @@ namespace Hot_Project
                 return string.Empty;
             }
             string str = string.Empty;
-            int num = 0;
-            int num1 = impact.num[0];
-            int num2 = impact.rate[0];
-            if (num1 == 0 && num2 != 0)
+            int tipValue = 0;
+            int flat = impact.num[0];
+            int rate = impact.rate[0];
+            if (flat == 0 && rate != 0)
             {
-                num = Math.Abs(num2);
+                tipValue = Math.Abs(rate);
             }
-            else if (num1 == 0 && num2 == 0)
+            else if (flat == 0 && rate == 0)
             {
-                num = 0;
+                tipValue = 0;
             }
             else
             {
-                num = Math.Abs(num1);
+                tipValue = Math.Abs(flat);
             }
 
             if (impact.impactDes.Length > 0)
@@ -690,13 +690,13 @@ namespace Hot_Project
                     str += "\n";
                 }
 
-                if (num == 0)
+                if (tipValue == 0)
                 {
                     str += LanguageManager.Instance.GetLanguageText(impact.impactDes);
                 }
                 else
                 {
-                    str += LanguageManager.Instance.GetLanguageText(impact.impactDes, num);
+                    str += LanguageManager.Instance.GetLanguageText(impact.impactDes, tipValue);
                 }
             }
 
