@@ -244,7 +244,7 @@ namespace Hot_Project
                             NotificationManager.Instance.Notify("ApplicationCMD_JumpQuestInfoToQuestMap", null);
                         }
                     };
-                    WindowManager.ShowWindow(1114, param);
+                    WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, param);
                 }
                 else if (btBattle.errorCode == (int) HotMsg.BabelError.OpenError) //error_code=4 活动未开启
                 {
@@ -261,7 +261,7 @@ namespace Hot_Project
                             NotificationManager.Instance.Notify("ApplicationCMD_JumpQuestInfoToQuestMap", null);
                         }
                     };
-                    WindowManager.ShowWindow(1114, param);
+                    WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, param);
                 }
                 else
                 {
