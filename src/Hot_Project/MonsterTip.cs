@@ -588,19 +588,19 @@ namespace Hot_Project
                                 // 900. The multiplication happens before the integer division, so
                                 // only the final result is truncated.
                                 hurt = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 100;
-                                hurt *= (int)impactWave;
+                                hurt *= impactWave;
                             }
                             else if (confImpact.type == 80 || BattleLogicUtils.IMPACT_EXTRA_LASTHURT_PLUS.Contains(confImpact.type))
                             {
                                 // Per-mille of attack: rate 150 with atk 2000 gives 300, which is
                                 // then multiplied by the waves.
                                 hurt = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
-                                hurt *= (int)impactWave;
+                                hurt *= impactWave;
                             }
                             else if (confImpact.type == 110 || confImpact.type == 169)
                             {
                                 hurt = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
-                                hurt *= (int)impactWave;
+                                hurt *= impactWave;
                             }
                             else if (confImpact.type == 69 && confImpact.data1 == 80)
                             {
@@ -616,18 +616,18 @@ namespace Hot_Project
                             else if (confImpact.type == 365)
                             {
                                 hurt = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
-                                hurt *= (int)impactWave;
+                                hurt *= impactWave;
                             }
                             else if (BattleLogicUtils.THOUSAND_LASTHURT_LIST.Contains(confImpact.type))
                             {
                                 hurt = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
-                                hurt *= (int)impactWave;
+                                hurt *= impactWave;
                             }
                             else
                             {
                                 // For types without an attack scale, the raw rate is multiplied by
                                 // the waves.
-                                hurt = confImpact.rate[data.getSkillLevel() - 1] * (int)impactWave;
+                                hurt = confImpact.rate[data.getSkillLevel() - 1] * impactWave;
                             }
                             this.TalentDesc.text = LanguageManager.Instance.GetLanguageText(confImpact.impactDes, confImpact.talentRate[data.TalentsSkillLv - 1], Mathf.Abs(hurt));
                         }
@@ -841,29 +841,29 @@ namespace Hot_Project
                             if (confImpact.type == 2 || confImpact.type == 46)
                             {
                                 hurt = confImpact.rate[lv - 1] * data.getAtk() / 100;
-                                hurt *= (int)impactWave;
+                                hurt *= impactWave;
                             }
                             else if (confImpact.type == 80 || BattleLogicUtils.IMPACT_EXTRA_LASTHURT_PLUS.Contains(confImpact.type))
                             {
                                 hurt = confImpact.rate[lv - 1] * data.getAtk() / 1000;
-                                hurt *= (int)impactWave;
+                                hurt *= impactWave;
                             }
                             else if (confImpact.type == 110 || confImpact.type == 169)
                             {
                                 hurt = confImpact.rate[lv - 1] * data.getAtk() / 1000;
-                                hurt *= (int)impactWave;
+                                hurt *= impactWave;
                             }
                             else if (confImpact.type == 365)
                             {
                                 // Types 365 and the per-mille list index by skill level instead of
                                 // realm level.
                                 hurt = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
-                                hurt *= (int)impactWave;
+                                hurt *= impactWave;
                             }
                             else if (BattleLogicUtils.THOUSAND_LASTHURT_LIST.Contains(confImpact.type))
                             {
                                 hurt = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
-                                hurt *= (int)impactWave;
+                                hurt *= impactWave;
                             }
                             else
                             {
@@ -1046,19 +1046,19 @@ namespace Hot_Project
                     if (confImpact.type == 2 || confImpact.type == 46 || BattleLogicUtils.IMPACT_EXTRA_LASTHURT.Contains(confImpact.type))
                     {
                         hurt = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 100;
-                        hurt *= (int)impactWave;
+                        hurt *= impactWave;
 
                     }
                     else if (confImpact.type == 80 || BattleLogicUtils.IMPACT_EXTRA_LASTHURT_PLUS.Contains(confImpact.type))
                     {
                         hurt = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
-                        hurt *= (int)impactWave;
+                        hurt *= impactWave;
 
                     }
                     else if (confImpact.type == 110 || confImpact.type == 169)
                     {
                         hurt = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
-                        hurt *= (int)impactWave;
+                        hurt *= impactWave;
 
                     }
                     else if (confImpact.type == 172 || confImpact.type == 222)
@@ -1066,40 +1066,40 @@ namespace Hot_Project
                         // Types 172 and 222 always read the first rate entry, whatever the skill
                         // level.
                         hurt = confImpact.rate[0] * data.getAtk() / 1000;
-                        hurt *= (int)impactWave;
+                        hurt *= impactWave;
                     }
                     else if (confImpact.type == 334)
                     {
                         hurt = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
-                        hurt *= (int)impactWave;
+                        hurt *= impactWave;
 
                     }
                     else if (confImpact.type == 343)
                     {
                         hurt = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
-                        hurt *= (int)impactWave;
+                        hurt *= impactWave;
 
                     }
                     else if (confImpact.type == 360)
                     {
                         hurt = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
-                        hurt *= (int)impactWave;
+                        hurt *= impactWave;
 
                     }
                     else if (confImpact.type == 365)
                     {
                         hurt = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
-                        hurt *= (int)impactWave;
+                        hurt *= impactWave;
                     }
                     else if (BattleLogicUtils.THOUSAND_LASTHURT_LIST.Contains(confImpact.type))
                     {
                         hurt = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
-                        hurt *= (int)impactWave;
+                        hurt *= impactWave;
                     }
                     else
                     {
 
-                        hurt = confImpact.rate[data.getSkillLevel() - 1] * (int)impactWave;
+                        hurt = confImpact.rate[data.getSkillLevel() - 1] * impactWave;
                     }
                     if (confImpact.type == 110 || confImpact.type == 169)
                     {
