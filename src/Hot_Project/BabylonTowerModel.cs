@@ -218,12 +218,12 @@ namespace Hot_Project
                     // battle.
                     if (cfgActiveInfo != null)
                     {
-                        int data = cfgActiveInfo.enterQuestData;
-                        LogUtil.LogFormat("#BT# 活动关卡首次进入打点:{0} {1}", btBattle.info.levelId, data);
-                        DataCollectionManager.Instance.EnterQuestCollection(data, btBattle.info.levelId);
-                        int data2 = cfgActiveInfo.attackQuestData;
-                        LogUtil.LogFormat("#BT# 活动关卡进入打点:{0} {1}", btBattle.info.levelId, data2);
-                        DataCollectionManager.Instance.AttackQuestCollection(data2, btBattle.info.levelId);
+                        int enterQuestData = cfgActiveInfo.enterQuestData;
+                        LogUtil.LogFormat("#BT# 活动关卡首次进入打点:{0} {1}", btBattle.info.levelId, enterQuestData);
+                        DataCollectionManager.Instance.EnterQuestCollection(enterQuestData, btBattle.info.levelId);
+                        int attackQuestData = cfgActiveInfo.attackQuestData;
+                        LogUtil.LogFormat("#BT# 活动关卡进入打点:{0} {1}", btBattle.info.levelId, attackQuestData);
+                        DataCollectionManager.Instance.AttackQuestCollection(attackQuestData, btBattle.info.levelId);
                     }
 
                     BattleServerModel.Instance.SCBabylonTowerBattle(btBattle);
