@@ -1895,15 +1895,15 @@ namespace Hot_Project
                         }
                         else if (confImpact.type == 171)
                         {
-                            ConfImpact confImpact2= ConfImpact.Get(confImpact.data1);
-                            int defNum= confImpact2.num[data.getSkillLevel() - 1];
-                            int defRatio= confImpact2.rate[data.getSkillLevel() - 1];
+                            ConfImpact defImpact= ConfImpact.Get(confImpact.data1);
+                            int defNum= defImpact.num[data.getSkillLevel() - 1];
+                            int defRatio= defImpact.rate[data.getSkillLevel() - 1];
                             // Type 171 adds a per-mille share of attack to the flat value,
                             // truncated. 50 + 2000 × 100 × 0.001 = 250, and the second argument is
                             // 250 × data2.
                             int atkShare = (int)(data.getAtk() * defRatio * 0.001f);
                             defNum += atkShare;
-                            tipSkillInfo.SkillDes.text = LanguageManager.Instance.GetLanguageText(confImpact.impactDes, defNum, defNum* confImpact2.data2);
+                            tipSkillInfo.SkillDes.text = LanguageManager.Instance.GetLanguageText(confImpact.impactDes, defNum, defNum* defImpact.data2);
                         }
                         else if (confImpact.type == 180)
                         {

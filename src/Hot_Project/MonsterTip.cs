@@ -1165,10 +1165,10 @@ namespace Hot_Project
                     }
                     else if (confImpact.type == 182)
                     {
-                        ConfImpact confImpact2 = ConfImpact.Get(confImpact.data1);
+                        ConfImpact refImpact = ConfImpact.Get(confImpact.data1);
                         // The referenced impact's rate is applied per mille of attack. Because the
                         // division is in float, it is truncated only once at the cast.
-                        int addCount = (int)(confImpact2.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000f);
+                        int addCount = (int)(refImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000f);
                         buffinfo.SkillDes.text = LanguageManager.Instance.GetLanguageText(confImpact.impactDes, addCount);
                     }                     
                     else
