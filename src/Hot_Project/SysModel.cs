@@ -770,14 +770,14 @@ namespace Hot_Project
             return list;
         }
 
-        public bool DistanceChecker(MatchItem obj1, MatchItem obj2)
+        public bool DistanceChecker(MatchItem item1, MatchItem item2)
         {
-            Vector2 v2 = new Vector2(obj1.OrderX, obj1.OrderY);
-            Vector2 v1 = new Vector2(obj2.OrderX, obj2.OrderY);
+            Vector2 pos1 = new Vector2(item1.OrderX, item1.OrderY);
+            Vector2 pos2 = new Vector2(item2.OrderX, item2.OrderY);
 
             // Distance at most 1 means the same cell or one orthogonally next to it; diagonals
             // (√2) fail.
-            if (Vector2.Distance(v2, v1) <= 1)
+            if (Vector2.Distance(pos1, pos2) <= 1)
                 return true;
 
             return false;
