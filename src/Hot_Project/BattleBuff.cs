@@ -67,7 +67,7 @@ namespace Hot_Project
 		/// </summary>
 		private void InitAddValue()
 		{
-			if (this.conf.type == 70 && this.TargetHuman != null)
+			if (this.conf.type == (int)ImpactType.TALENTS_Wound_70 && this.TargetHuman != null)
 			{
 				int addValue = -this.conf.num[this.getLevel() - 1];
 				if (this.conf.rate[this.getLevel() - 1] > 0)
@@ -208,9 +208,9 @@ namespace Hot_Project
 		/// </summary>
 		public string getIcon()
 		{
-			if (this.getType() != 269)
+			if (this.getType() != (int)ImpactType.Impact269_TriggerRandomSkill)
 			{
-				if (this.getType() == 303)
+				if (this.getType() == (int)ImpactType.Impact303_SkillRotation)
 				{
 					// Alternates icons by the parity of hits taken: even shows buffIcon2, odd
 					// shows buffIcon3.
@@ -222,7 +222,7 @@ namespace Hot_Project
 				}
 				else
 				{
-					if (this.getType() == 412)
+					if (this.getType() == (int)ImpactType.Impact412_TrigerSkillByColor)
 					{
 						// Requires TargetHuman; dragon-family targets take precedence over the
 						// relation check.
@@ -238,7 +238,7 @@ namespace Hot_Project
 					}
 					else
 					{
-						if (this.getType() == 507)
+						if (this.getType() == (int)ImpactType.Impact507_MartyrBuff)
 						{
 							if (this.GetLeftCountNum() != 0)
 							{
@@ -246,7 +246,7 @@ namespace Hot_Project
 							}
 							return this.conf.buffIcon2;
 						}
-						else if (this.getType() == 558)
+						else if (this.getType() == (int)ImpactType.Impact558_CursedCoinBuff)
 						{
 							int leftCount = this.GetLeftCountNum();
 							if (leftCount == 1)
@@ -327,7 +327,7 @@ namespace Hot_Project
 		/// </summary>
 		public string GetDesc(BattleHuman target)
 		{
-			if (this.conf.type == 8)
+			if (this.conf.type == (int)ImpactType.DEF_BUFF)
 			{
 				// Base rate plus data1 for every counted attack or hit taken. Example: rate 10,
 				// data1 2, and 3 events gives 16.
@@ -341,7 +341,7 @@ namespace Hot_Project
 					amount
 				});
 			}
-			if (this.conf.type == 12)
+			if (this.conf.type == (int)ImpactType.POWER_PERCENT)
 			{
 				int amount = Math.Abs(this.conf.rate[this.getLevel() - 1] + (this.attackNum + this.attackedNum) * this.conf.data1);
 				return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
@@ -349,7 +349,7 @@ namespace Hot_Project
 					amount
 				});
 			}
-			if (this.conf.type == 46)
+			if (this.conf.type == (int)ImpactType.LAST_HURT_ADD)
 			{
 				int amount = Math.Abs(this.conf.num[this.getLevel() - 1]);
 				// The per-stack bonus is capped at |data2|. Example: data1 5, 4 stacks, data2 12
@@ -366,14 +366,14 @@ namespace Hot_Project
 					amount
 				});
 			}
-			if (this.conf.type == 70)
+			if (this.conf.type == (int)ImpactType.TALENTS_Wound_70)
 			{
 				return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
 				{
 					Mathf.Abs(this.AddValue)
 				});
 			}
-			if (this.conf.type == 110)
+			if (this.conf.type == (int)ImpactType.LAST_HURT_ADD_RATE)
 			{
 				int value = this.conf.num[this.getLevel() - 1];
 				int perMille = this.conf.data1 * (this.AddNumber - 1) + this.conf.rate[this.getLevel() - 1];
@@ -390,7 +390,7 @@ namespace Hot_Project
 					value
 				});
 			}
-			if (this.conf.type == 169)
+			if (this.conf.type == (int)ImpactType.LAST_HURT_LAYER)
 			{
 				int value = this.conf.num[this.getLevel() - 1];
 				int extraStacks = this.AddNumber - 1;
@@ -408,7 +408,7 @@ namespace Hot_Project
 					value
 				});
 			}
-			if (this.conf.type == 170)
+			if (this.conf.type == (int)ImpactType.POWER_PERCENT_LAYER)
 			{
 				int extraStacks = this.AddNumber - 1;
 				if (extraStacks > this.conf.data2)
@@ -421,7 +421,7 @@ namespace Hot_Project
 					amount
 				});
 			}
-			if (this.conf.type == 138)
+			if (this.conf.type == (int)ImpactType.ADD_BUFF_LAYER)
 			{
 				int value = this.conf.num[this.getLevel() - 1];
 				int stackBonus = this.AddNumber * this.conf.rate[this.getLevel() - 1];
@@ -431,7 +431,7 @@ namespace Hot_Project
 					value
 				});
 			}
-			if (this.conf.type == 173)
+			if (this.conf.type == (int)ImpactType.BUFF_ADD_ATK)
 			{
 				int extraStacks = Mathf.Max(this.AddNumber - 1, 0);
 				int amount = this.conf.rate[this.getLevel() - 1] + extraStacks * this.conf.data1;
@@ -440,7 +440,7 @@ namespace Hot_Project
 					amount
 				});
 			}
-			if (this.conf.type == 117)
+			if (this.conf.type == (int)ImpactType.REFLECT_RATE_BUFF)
 			{
 				int amount = this.conf.rate[this.level - 1] * this.TargetHuman.GetConfStar;
 				return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
@@ -448,7 +448,7 @@ namespace Hot_Project
 					amount
 				});
 			}
-			if (this.conf.type == 181)
+			if (this.conf.type == (int)ImpactType.EXTRA_LOW_DEF_BY_MATCH_ITEM_COUNT)
 			{
 				int rate = this.conf.rate[this.getLevel() - 1];
 				int matchBonus = this.matchItemCount * this.conf.data2;
@@ -471,7 +471,7 @@ namespace Hot_Project
 					Mathf.Abs(total)
 				});
 			}
-			if (this.conf.type == 202)
+			if (this.conf.type == (int)ImpactType.POWER_PERCENT_BY_CELL_COUNT_202)
 			{
 				int rate = this.conf.rate[this.getLevel() - 1];
 				int matchBonus = this.matchItemCount * this.conf.data2;
@@ -485,7 +485,7 @@ namespace Hot_Project
 					Mathf.Abs(amount)
 				});
 			}
-			if (this.conf.type == 182)
+			if (this.conf.type == (int)ImpactType.BUFF_TRANSFER)
 			{
 				// Reads the rate of another impact row, chosen by data1, at this buff's level, as
 				// per-mille of the caster's attack.
@@ -497,14 +497,14 @@ namespace Hot_Project
 			}
 			// A converted value from the logic snapshot takes precedence over the formula that
 			// follows for type 4.
-			if (this.conf.type == 4 && this.ConvertedData != null)
+			if (this.conf.type == (int)ImpactType.LAST_RECOVER && this.ConvertedData != null)
 			{
 				return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
 				{
 					this.ConvertedData.RecoverValue
 				});
 			}
-			if (this.conf.type == 4 && this.conf.data1 == 1)
+			if (this.conf.type == (int)ImpactType.LAST_RECOVER && this.conf.data1 == 1)
 			{
 				int flat = 0;
 				int hpPercent = 0;
@@ -526,11 +526,11 @@ namespace Hot_Project
 			if (BattleLogicUtils.IMPACT_EXTRA_LASTHURT_PLUS.Contains(this.conf.type))
 			{
 				float atkScale = 1f;
-				if (this.conf.type == 2)
+				if (this.conf.type == (int)ImpactType.LAST_HURT)
 				{
 					atkScale = (float)this.GetStartAtk() / 100f;
 				}
-				else if (this.conf.type == 80 || BattleLogicUtils.IMPACT_EXTRA_LASTHURT_PLUS.Contains(this.conf.type))
+				else if (this.conf.type == (int)ImpactType.LAST_HURT_PLUS || BattleLogicUtils.IMPACT_EXTRA_LASTHURT_PLUS.Contains(this.conf.type))
 				{
 					atkScale = (float)this.GetStartAtk() / 1000f;
 				}
@@ -561,7 +561,7 @@ namespace Hot_Project
 				// the attack-scaled value hurt.
 				if (this.conf.num[0] != 0)
 				{
-					if (this.conf.type == 2 && this.conf.buffAdd == 5 && this.conf.data3 == 1)
+					if (this.conf.type == (int)ImpactType.LAST_HURT && this.conf.buffAdd == 5 && this.conf.data3 == 1)
 					{
 						return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
 						{
@@ -583,7 +583,7 @@ namespace Hot_Project
 			}
 			else
 			{
-				if (this.conf.type == 257)
+				if (this.conf.type == (int)ImpactType.Impact257_EXTRA_DAMAGE_BY_GEM_COUNT)
 				{
 					int rate = 0;
 					int perItem = 0;
@@ -596,7 +596,7 @@ namespace Hot_Project
 						Mathf.Abs(amount)
 					});
 				}
-				if (this.conf.type == 269)
+				if (this.conf.type == (int)ImpactType.Impact269_TriggerRandomSkill)
 				{
 					if (this.randomSkill != null)
 					{
@@ -609,7 +609,7 @@ namespace Hot_Project
 				}
 				else
 				{
-					if (this.conf.type == 25 || this.conf.type == 433)
+					if (this.conf.type == (int)ImpactType.SPECIAL_DEFEND_BUFF || this.conf.type == (int)ImpactType.Impact433)
 					{
 						int i = this.conf.num[this.level - 1] + this.conf.data1 * this.attackedNum + this.conf.rate[this.level - 1] + this.conf.data2 * this.attackedNum;
 						i *= this.AddNumber;
@@ -618,7 +618,7 @@ namespace Hot_Project
 							Mathf.Abs(i)
 						});
 					}
-					if (this.conf.type == 285 || this.conf.type == 286)
+					if (this.conf.type == (int)ImpactType.Impact285_ATK_BUFF || this.conf.type == (int)ImpactType.Impact286_DEF_BUFF)
 					{
 						int amount = -this.conf.num[this.level - 1] + this.conf.rate[this.level - 1];
 						if (this.attackedNum > 0)
@@ -640,7 +640,7 @@ namespace Hot_Project
 							Mathf.Abs(amount)
 						});
 					}
-					if (this.conf.type == 80 && this.conf.buffAdd == 0 && (this.conf.data3 == 1 || this.conf.data3 == 2))
+					if (this.conf.type == (int)ImpactType.LAST_HURT_PLUS && this.conf.buffAdd == 0 && (this.conf.data3 == 1 || this.conf.data3 == 2))
 					{
 						int amount = this.conf.num[this.level - 1];
 						if (this.conf.rate[this.level - 1] > 0)
@@ -671,7 +671,7 @@ namespace Hot_Project
 							Mathf.Abs(amount)
 						});
 					}
-					if (this.conf.type == 317)
+					if (this.conf.type == (int)ImpactType.Impact317_DotWithAdditionalEffect)
 					{
 						int amount = Mathf.Abs(this.conf.num[this.level - 1]);
 						return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
@@ -679,7 +679,7 @@ namespace Hot_Project
 							amount
 						});
 					}
-					if (this.conf.type == 330)
+					if (this.conf.type == (int)ImpactType.Impact330_DotWithPowerPercent)
 					{
 						int i = 1;
 						int amount = Mathf.Abs((int)((float)this.conf.rate[this.level - 1] * (float)i + (float)((this.attackNum + this.attackedNum) * this.conf.data1)));
@@ -689,7 +689,7 @@ namespace Hot_Project
 							amount
 						});
 					}
-					if (this.conf.type == 313 && this.conf.data1 == 3)
+					if (this.conf.type == (int)ImpactType.Impact313_EmptyBuff && this.conf.data1 == 3)
 					{
 						int amount = Mathf.Abs((this.attackNum + this.attackedNum) * this.conf.data3);
 						return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
@@ -697,7 +697,7 @@ namespace Hot_Project
 							amount
 						});
 					}
-					if (this.conf.type == 363)
+					if (this.conf.type == (int)ImpactType.Impact363_RecordHurt)
 					{
 						int hitCount = this.attackNum + this.attackedNum;
 						return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
@@ -705,7 +705,7 @@ namespace Hot_Project
 							hitCount
 						});
 					}
-					if (this.conf.type == 412)
+					if (this.conf.type == (int)ImpactType.Impact412_TrigerSkillByColor)
 					{
 						string buffTip = this.conf.buffTip;
 						if (GameConstants.DRAGON_FAMILY_LIST.Contains(this.TargetHuman.GetConfSn))
@@ -722,14 +722,14 @@ namespace Hot_Project
 						}
 						return LanguageManager.Instance.GetLanguageText(buffTip, Array.Empty<object>());
 					}
-					if (this.conf.type == 471)
+					if (this.conf.type == (int)ImpactType.Impact471_CurseOfDragon)
 					{
 						return LanguageManager.Instance.GetLanguageText(this.conf.buffTip2, new object[]
 						{
 							this.attackedNum
 						});
 					}
-					if (this.conf.type == 494)
+					if (this.conf.type == (int)ImpactType.Impact494_LureDebuff)
 					{
 						return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
 						{
@@ -737,7 +737,7 @@ namespace Hot_Project
 							this.conf.data1
 						});
 					}
-					if (this.conf.type == 499)
+					if (this.conf.type == (int)ImpactType.Impact499_ChangeMaxHPBuff)
 					{
 						return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
 						{
@@ -745,14 +745,14 @@ namespace Hot_Project
 							this.conf.data1
 						});
 					}
-					if (this.conf.type == 501)
+					if (this.conf.type == (int)ImpactType.Impact501_DamageRecordAndFreeBuff)
 					{
 						return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
 						{
 							this.attackNum
 						});
 					}
-					if (this.conf.type == 510)
+					if (this.conf.type == (int)ImpactType.Impact510_YinSymbolBuff)
 					{
 						int value = (int)((float)(HotBattleUtils.getAtk(this.TargetHuman, false, true, null) * this.conf.rate[this.level - 1]) / 100f);
 						return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
@@ -762,7 +762,7 @@ namespace Hot_Project
 					}
 					// For type 518, data2 chooses between combo-count text (1) and capped
 					// extra-rate text (2); any other data2 yields an empty string.
-					if (this.conf.type == 518)
+					if (this.conf.type == (int)ImpactType.Impact518_GrowthMechanism)
 					{
 						if (this.conf.data2 == 1)
 						{
@@ -816,7 +816,7 @@ namespace Hot_Project
 						}
 						return string.Empty;
 					}
-					if (this.conf.type == 523)
+					if (this.conf.type == (int)ImpactType.Impact523_RecordHurtNew)
 					{
 						return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
 						{
@@ -824,7 +824,7 @@ namespace Hot_Project
 							this.conf.data1
 						});
 					}
-					if (this.conf.type == 533)
+					if (this.conf.type == (int)ImpactType.Impact533_PoisonBoom)
 					{
 						return LanguageManager.Instance.GetLanguageText(this.conf.buffTip, new object[]
 						{
@@ -832,7 +832,7 @@ namespace Hot_Project
 							this.conf.data1
 						});
 					}
-					if (this.conf.type == 544)
+					if (this.conf.type == (int)ImpactType.Impact544_SuckBloodDebuff)
 					{
 						int hpShare = (int)((float)(this.conf.rate[this.level - 1] * this.TargetHuman.getMaxHp()) / 100f);
 						int flat = this.conf.num[this.level - 1];
@@ -841,7 +841,7 @@ namespace Hot_Project
 							hpShare + flat
 						});
 					}
-					if (this.conf.type == 558)
+					if (this.conf.type == (int)ImpactType.Impact558_CursedCoinBuff)
 					{
 						string buffTip = this.conf.buffTip;
 						if (this.leftCountNum == 1)
@@ -868,27 +868,27 @@ namespace Hot_Project
 					// Generic fallback. It shares the attack-scaling and elemental rules of the
 					// branch above, with extra per-type additions for 436, 439 and 80.
 					float atkScale = 1f;
-					if (this.conf.type == 2)
+					if (this.conf.type == (int)ImpactType.LAST_HURT)
 					{
 						atkScale = (float)this.GetStartAtk() / 100f;
 					}
-					else if (this.conf.type == 80 || BattleLogicUtils.IMPACT_EXTRA_LASTHURT_PLUS.Contains(this.conf.type))
+					else if (this.conf.type == (int)ImpactType.LAST_HURT_PLUS || BattleLogicUtils.IMPACT_EXTRA_LASTHURT_PLUS.Contains(this.conf.type))
 					{
 						atkScale = (float)this.GetStartAtk() / 1000f;
 					}
-					else if (this.conf.type == 334)
+					else if (this.conf.type == (int)ImpactType.Impact334_DotDiffusion)
 					{
 						atkScale = (float)this.GetStartAtk() / 1000f;
 					}
-					else if (this.conf.type == 343)
+					else if (this.conf.type == (int)ImpactType.Impact343_SpecialDot)
 					{
 						atkScale = (float)this.GetStartAtk() / 1000f;
 					}
-					else if (this.conf.type == 360)
+					else if (this.conf.type == (int)ImpactType.Impact360_DirectInjuryDot)
 					{
 						atkScale = (float)this.GetStartAtk() / 1000f;
 					}
-					else if (this.conf.type == 365)
+					else if (this.conf.type == (int)ImpactType.Impact365_DotWithReduceDef)
 					{
 						atkScale = (float)this.GetStartAtk() / 1000f;
 					}
@@ -897,11 +897,11 @@ namespace Hot_Project
 						atkScale = (float)this.GetStartAtk() / 1000f;
 					}
 					int hurt = -this.conf.num[this.level - 1] + (int)((float)this.conf.rate[this.level - 1] * atkScale);
-					if (this.conf.type == 436)
+					if (this.conf.type == (int)ImpactType.Impact436_RedDot)
 					{
 						hurt += Impact436_RedDot.getInstance().GetExtraDotDamageDesc(target, this.conf);
 					}
-					if (this.conf.type == 439)
+					if (this.conf.type == (int)ImpactType.Impact439_GrowthDot)
 					{
 						hurt += this.conf.data1 * this.RunRound;
 					}
@@ -921,7 +921,7 @@ namespace Hot_Project
 					hurt *= this.AddNumber;
 					// Percent boost of leftCountNum times data1, capped at data2. Example: 3 times
 					// 10, capped at 20, multiplies by 1.2.
-					if (this.conf.type == 80 && this.conf.data6 == 2)
+					if (this.conf.type == (int)ImpactType.LAST_HURT_PLUS && this.conf.data6 == 2)
 					{
 						int boostPercent = Math.Min(this.conf.data2, this.GetLeftCountNum() * this.conf.data1);
 						hurt = (int)((float)(hurt * (100 + boostPercent)) / 100f);
@@ -936,7 +936,7 @@ namespace Hot_Project
 					int stackedAmount = 1;
 					if (this.conf.num[0] != 0)
 					{
-						if (this.conf.type == 2 && this.conf.buffAdd == 5 && this.conf.data3 == 1)
+						if (this.conf.type == (int)ImpactType.LAST_HURT && this.conf.buffAdd == 5 && this.conf.data3 == 1)
 						{
 							stackedAmount = Mathf.Abs(-this.conf.num[this.level - 1] + (this.attackNum + this.attackedNum) * this.conf.data1);
 							stackedAmount *= this.AddNumber;
