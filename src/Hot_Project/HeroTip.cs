@@ -202,7 +202,7 @@ namespace Hot_Project
                     Text_SkillInfoDesc.transform.parent.gameObject.SetActive(false);
                     // When a resist buff of type 303 is present, its hit count is passed to both
                     // rows.
-                    BattleBuff resistBuff = data.GetResistBuff(303);
+                    BattleBuff resistBuff = data.GetResistBuff((int)ImpactType.Impact303_SkillRotation);
                     if (resistBuff != null)
                     {
                         TipSkillInfoList3_1.Init(confSkill, 1, data, resistBuff.GetAttackedNum());
@@ -322,32 +322,32 @@ namespace Hot_Project
             // 284, 288, 303, 344 and 518, in that order. A lookup that returns null adds nothing.
             List<BattleBuff> totalBuffs = new List<BattleBuff>();
             totalBuffs.AddRange(data.getBuffs());
-            BattleBuff assistBuff = data.GetResistBuff(275);
+            BattleBuff assistBuff = data.GetResistBuff((int)ImpactType.Impact275);
             if (assistBuff != null)
             {
                 totalBuffs.Add(assistBuff);
             }
-            BattleBuff leaveBuff = data.GetResistBuff(284);
+            BattleBuff leaveBuff = data.GetResistBuff((int)ImpactType.Impact284_VanishOrAtkBuffAdd);
             if (leaveBuff !=null)
             {
                 totalBuffs.Add(leaveBuff);
             }
-            BattleBuff beatedhurtBuff = data.GetResistBuff(288);
+            BattleBuff beatedhurtBuff = data.GetResistBuff((int)ImpactType.Impact288_ChangeSkillTarget);
             if (beatedhurtBuff != null)
             {
                 totalBuffs.Add(beatedhurtBuff);
             }
-            BattleBuff passAttackBuff = data.GetResistBuff(303);
+            BattleBuff passAttackBuff = data.GetResistBuff((int)ImpactType.Impact303_SkillRotation);
             if (passAttackBuff != null)
             {
                 totalBuffs.Add(passAttackBuff);
             }
-            BattleBuff workGrowBuff = data.GetResistBuff(344);
+            BattleBuff workGrowBuff = data.GetResistBuff((int)ImpactType.Impact344_CurseBuff);
             if (workGrowBuff != null)
             {
                 totalBuffs.Add(workGrowBuff);
             }
-            BattleBuff impactIndexBuff = data.GetResistBuff(518);
+            BattleBuff impactIndexBuff = data.GetResistBuff((int)ImpactType.Impact518_GrowthMechanism);
             if (impactIndexBuff != null)
             {
                 totalBuffs.Add(impactIndexBuff);
@@ -357,7 +357,7 @@ namespace Hot_Project
                 BattleBuff battleBuff = totalBuffs[i];
                 // hide 1 keeps a buff out of the list, except for type 518, which shows
                 // regardless. buffType 4 is left to the family section above.
-                if (battleBuff.getConf().hide != 1 || battleBuff.getConf().type == 518)
+                if (battleBuff.getConf().hide != 1 || battleBuff.getConf().type == (int)ImpactType.Impact518_GrowthMechanism)
                 {
                     if (battleBuff.getConf().buffType != 4)//家族职业类型
                     {
@@ -381,23 +381,23 @@ namespace Hot_Project
                         // The first matching branch wins. The checks by type come before the
                         // buffType 6 / hide 2 and stacking checks, so a listed type never gets the
                         // generic turn text.
-                        if (battleBuff.getConf().type == 8 && battleBuff.getConf().data6 == 2)//世界Boss技能封印描述
+                        if (battleBuff.getConf().type == (int)ImpactType.DEF_BUFF && battleBuff.getConf().data6 == 2)//世界Boss技能封印描述
                         {
                             tipBuffInfo.BuffDesText.text = string.Format("{0}{1}", battleBuff.GetDesc(data), LanguageManager.Instance.GetLanguageText("battle_tips_countleft", battleBuff.GetLeftCountNum()));
                         }
-                        else if(battleBuff.getConf().type == 275)//眩晕介绍
+                        else if(battleBuff.getConf().type == (int)ImpactType.Impact275)//眩晕介绍
                         {
                             tipBuffInfo.BuffDesText.text = LanguageManager.Instance.GetLanguageText("buff_des_buff_5351", battleBuff.GetAttackedNum());
                         }
-                        else if (battleBuff.getConf().type == 288)//沉默介绍
+                        else if (battleBuff.getConf().type == (int)ImpactType.Impact288_ChangeSkillTarget)//沉默介绍
                         {
                             tipBuffInfo.BuffDesText.text = LanguageManager.Instance.GetLanguageText("buff_des_time", battleBuff.GetAttackedNum());
                         }
-                        else if (battleBuff.getConf().type == 284)//锁技能介绍
+                        else if (battleBuff.getConf().type == (int)ImpactType.Impact284_VanishOrAtkBuffAdd)//锁技能介绍
                         {
                             tipBuffInfo.BuffDesText.text = LanguageManager.Instance.GetLanguageText("impact_des_19005", battleBuff.GetAttackedNum());
                         }
-                        else if (battleBuff.getConf().type == 303)//猫与招财蛇介绍，添加描述
+                        else if (battleBuff.getConf().type == (int)ImpactType.Impact303_SkillRotation)//猫与招财蛇介绍，添加描述
                         {
                             // An even hit count, including 0, shows buffTip2. An odd count shows
                             // buffTip3.
@@ -410,23 +410,23 @@ namespace Hot_Project
                                 tipBuffInfo.BuffDesText.text = LanguageManager.Instance.GetLanguageText(battleBuff.getConf().buffTip3);
                             }
                         }
-                        else if (battleBuff.getConf().type == 344)//血战周减伤buffTip
+                        else if (battleBuff.getConf().type == (int)ImpactType.Impact344_CurseBuff)//血战周减伤buffTip
                         {
                             tipBuffInfo.BuffDesText.text = LanguageManager.Instance.GetLanguageText(battleBuff.getConf().buffTip2, battleBuff.GetAttackedNum());
                         }
-                        else if (battleBuff.getConf().type == 487)
+                        else if (battleBuff.getConf().type == (int)ImpactType.Impact487_FireShield)
                         {
                             tipBuffInfo.BuffDesText.text = tipBuffInfo.BuffDesText.text= string.Format("{0}{1}", LanguageManager.Instance.GetLanguageText("battle_tips_hit_count", battleBuff.GetAttackedNum()), LanguageManager.Instance.GetLanguageText("battle_tips_turnleft", battleBuff.GetRound()));
                         }
-                        else if (battleBuff.getConf().type == 490)
+                        else if (battleBuff.getConf().type == (int)ImpactType.Impact490_CriticalDamageTimes)
                         {
                             tipBuffInfo.BuffDesText.text = string.Format("{0}{1}", battleBuff.GetDesc(data), LanguageManager.Instance.GetLanguageText("battle_tips_countleft", battleBuff.GetLeftCountNum()));
                         }
-                        else if (battleBuff.getConf().type == 494)
+                        else if (battleBuff.getConf().type == (int)ImpactType.Impact494_LureDebuff)
                         {
                             tipBuffInfo.BuffDesText.text = string.Format("{0}", battleBuff.GetDesc(data));
                         }
-                        else if (battleBuff.getConf().type == 507)
+                        else if (battleBuff.getConf().type == (int)ImpactType.Impact507_MartyrBuff)
                         {
                             // Any non-zero left count shows icon3 and tip3 with no turn count.
                             // Zero shows icon2 and tip2 plus the turns left.
@@ -442,12 +442,12 @@ namespace Hot_Project
                             }
                             
                         }
-                        else if (battleBuff.getConf().type == 518)
+                        else if (battleBuff.getConf().type == (int)ImpactType.Impact518_GrowthMechanism)
                         {
                             tipBuffInfo.BuffImage.sprite = ReplaceAssetManager.LoadSprite(IconType.Image, battleBuff.getConf().buffIcon);
                             tipBuffInfo.BuffDesText.text = battleBuff.GetDesc(data);
                         }
-                        else if (battleBuff.getConf().type == 544)
+                        else if (battleBuff.getConf().type == (int)ImpactType.Impact544_SuckBloodDebuff)
                         {
                             // data1 1 leaves out the turns left. Protection from clearing adds the
                             // unclear line in both cases.
@@ -471,7 +471,7 @@ namespace Hot_Project
                                 tipBuffInfo.BuffDesText.text = string.Format("{0}{1}", battleBuff.GetDesc(data), LanguageManager.Instance.GetLanguageText("battle_tips_turnleft", battleBuff.GetRound()));
                             }
                         }
-                        else if (battleBuff.getConf().type == 558)
+                        else if (battleBuff.getConf().type == (int)ImpactType.Impact558_CursedCoinBuff)
                         {
                             int leftCount = battleBuff.GetLeftCountNum();
                             string buffIcon = battleBuff.getConf().buffIcon;
@@ -606,12 +606,12 @@ namespace Hot_Project
                             else
                             {
                                 int impactValue = 0;
-                                if (confImpact.type == 2 || confImpact.type == 46)//百分比回血
+                                if (confImpact.type == (int)ImpactType.LAST_HURT || confImpact.type == (int)ImpactType.LAST_HURT_ADD)//百分比回血
                                 {
                                     impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 100;
                                     impactValue *= impactWave;
                                 }
-                                else if (confImpact.type == 80 || BattleLogicUtils.IMPACT_EXTRA_LASTHURT_PLUS.Contains(confImpact.type))//千分比回血
+                                else if (confImpact.type == (int)ImpactType.LAST_HURT_PLUS || BattleLogicUtils.IMPACT_EXTRA_LASTHURT_PLUS.Contains(confImpact.type))//千分比回血
                                 {
                                     // Per-mille of attack, truncated before the multiply. Rate 150
                                     // with attack 2000 and impactWave 3 gives 300 × 3 = 900. The
@@ -619,27 +619,27 @@ namespace Hot_Project
                                     impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
                                     impactValue *= impactWave;
                                 }
-                                else if (confImpact.type == 110 || confImpact.type == 169)
+                                else if (confImpact.type == (int)ImpactType.LAST_HURT_ADD_RATE || confImpact.type == (int)ImpactType.LAST_HURT_LAYER)
                                 {
                                     impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
                                     impactValue *= impactWave;
                                 }
-                                else if (confImpact.type == 334)
+                                else if (confImpact.type == (int)ImpactType.Impact334_DotDiffusion)
                                 {
                                     impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
                                     impactValue *= impactWave;
                                 }
-                                else if (confImpact.type == 343)
+                                else if (confImpact.type == (int)ImpactType.Impact343_SpecialDot)
                                 {
                                     impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
                                     impactValue *= impactWave;
                                 }
-                                else if (confImpact.type == 360)
+                                else if (confImpact.type == (int)ImpactType.Impact360_DirectInjuryDot)
                                 {
                                     impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
                                     impactValue *= impactWave;
                                 }
-                                else if (confImpact.type == 365)
+                                else if (confImpact.type == (int)ImpactType.Impact365_DotWithReduceDef)
                                 {
                                     impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
                                     impactValue *= impactWave;
@@ -857,7 +857,7 @@ namespace Hot_Project
                     TipSkillInfoList3_1.transform.parent.gameObject.SetActive(true);
                     // Unlike the enemy tip, the hero tip shows skillDes[0] for type 6.
                     Text_SkillInfoDesc.text = LanguageManager.Instance.GetLanguageText(confSkill.skillDes[0]);
-                    BattleBuff resistBuff = data.GetResistBuff(303);
+                    BattleBuff resistBuff = data.GetResistBuff((int)ImpactType.Impact303_SkillRotation);
                     if (resistBuff != null)
                     {
                         TipSkillInfoList3_1.Init(confSkill, 1, data, resistBuff.GetAttackedNum());
@@ -968,32 +968,32 @@ namespace Hot_Project
             BuffTitle.SetActive(false);
             List<BattleBuff> totalBuffs = new List<BattleBuff>();
             totalBuffs.AddRange(data.getBuffs());
-            BattleBuff assistBuff = data.GetResistBuff(275);
+            BattleBuff assistBuff = data.GetResistBuff((int)ImpactType.Impact275);
             if (assistBuff != null)
             {
                 totalBuffs.Add(assistBuff);
             }
-            BattleBuff leaveBuff = data.GetResistBuff(284);
+            BattleBuff leaveBuff = data.GetResistBuff((int)ImpactType.Impact284_VanishOrAtkBuffAdd);
             if (leaveBuff != null)
             {
                 totalBuffs.Add(leaveBuff);
             }
-            BattleBuff beatedhurtBuff = data.GetResistBuff(288);
+            BattleBuff beatedhurtBuff = data.GetResistBuff((int)ImpactType.Impact288_ChangeSkillTarget);
             if (beatedhurtBuff != null)
             {
                 totalBuffs.Add(beatedhurtBuff);
             }
-            BattleBuff passAttackBuff = data.GetResistBuff(303);
+            BattleBuff passAttackBuff = data.GetResistBuff((int)ImpactType.Impact303_SkillRotation);
             if (passAttackBuff != null)
             {
                 totalBuffs.Add(passAttackBuff);
             }
-            BattleBuff workGrowBuff = data.GetResistBuff(344);
+            BattleBuff workGrowBuff = data.GetResistBuff((int)ImpactType.Impact344_CurseBuff);
             if (workGrowBuff != null)
             {
                 totalBuffs.Add(workGrowBuff);
             }
-            BattleBuff impactIndexBuff = data.GetResistBuff(518);
+            BattleBuff impactIndexBuff = data.GetResistBuff((int)ImpactType.Impact518_GrowthMechanism);
             if (impactIndexBuff != null)
             {
                 totalBuffs.Add(impactIndexBuff);
@@ -1001,7 +1001,7 @@ namespace Hot_Project
             for (int i = 0; i < totalBuffs.Count; i++)
             {
                 BattleBuff battleBuff = totalBuffs[i];
-                if (battleBuff.getConf().hide != 1 || battleBuff.getConf().type == 518)
+                if (battleBuff.getConf().hide != 1 || battleBuff.getConf().type == (int)ImpactType.Impact518_GrowthMechanism)
                 {
                     if (battleBuff.getConf().buffType != 4)
                     {
@@ -1022,25 +1022,25 @@ namespace Hot_Project
                         }
                         tipBuffInfo.gameObject.SetActive(true);
                         tipBuffInfo.BuffImage.sprite = ReplaceAssetManager.LoadSprite(IconType.Image, battleBuff.getIcon());
-                        if (battleBuff.getConf().type == 8 && battleBuff.getConf().data6 == 2)
+                        if (battleBuff.getConf().type == (int)ImpactType.DEF_BUFF && battleBuff.getConf().data6 == 2)
                         {
                             tipBuffInfo.BuffDesText.text = string.Format("{0}{1}", battleBuff.GetDesc(data), LanguageManager.Instance.GetLanguageText("battle_tips_countleft", battleBuff.GetLeftCountNum()));
                         }
-                        else if (battleBuff.getConf().type == 275)//眩晕介绍
+                        else if (battleBuff.getConf().type == (int)ImpactType.Impact275)//眩晕介绍
                         {
                             tipBuffInfo.BuffDesText.text = LanguageManager.Instance.GetLanguageText("buff_des_buff_5351", battleBuff.GetAttackedNum());
                         }
-                        else if (battleBuff.getConf().type == 288)//沉默介绍
+                        else if (battleBuff.getConf().type == (int)ImpactType.Impact288_ChangeSkillTarget)//沉默介绍
                         {
                             tipBuffInfo.BuffDesText.text = LanguageManager.Instance.GetLanguageText("buff_des_time", battleBuff.GetAttackedNum());
                         }
-                        else if (battleBuff.getConf().type == 284)//锁技能介绍
+                        else if (battleBuff.getConf().type == (int)ImpactType.Impact284_VanishOrAtkBuffAdd)//锁技能介绍
                         {
                             // For type 284 the hero side uses the key impact_des_19004, while the
                             // enemy side uses impact_des_19005.
                             tipBuffInfo.BuffDesText.text = LanguageManager.Instance.GetLanguageText("impact_des_19004", battleBuff.GetAttackedNum());
                         }
-                        else if (battleBuff.getConf().type == 303)//猫与招财蛇介绍，添加描述
+                        else if (battleBuff.getConf().type == (int)ImpactType.Impact303_SkillRotation)//猫与招财蛇介绍，添加描述
                         {
                             if (battleBuff.GetAttackedNum() % 2 == 0)
                             {
@@ -1051,23 +1051,23 @@ namespace Hot_Project
                                 tipBuffInfo.BuffDesText.text = LanguageManager.Instance.GetLanguageText(battleBuff.getConf().buffTip3);
                             }
                         }
-                        else if (battleBuff.getConf().type == 344)//血战周减伤buffTip
+                        else if (battleBuff.getConf().type == (int)ImpactType.Impact344_CurseBuff)//血战周减伤buffTip
                         {
                             tipBuffInfo.BuffDesText.text = LanguageManager.Instance.GetLanguageText(battleBuff.getConf().buffTip2, battleBuff.GetAttackedNum());
                         }
-                        else if (battleBuff.getConf().type == 487)
+                        else if (battleBuff.getConf().type == (int)ImpactType.Impact487_FireShield)
                         {
                             tipBuffInfo.BuffDesText.text = tipBuffInfo.BuffDesText.text = string.Format("{0}{1}", LanguageManager.Instance.GetLanguageText("battle_tips_hit_count", battleBuff.GetAttackedNum()), LanguageManager.Instance.GetLanguageText("battle_tips_turnleft", battleBuff.GetRound()));
                         }
-                        else if (battleBuff.getConf().type == 490)
+                        else if (battleBuff.getConf().type == (int)ImpactType.Impact490_CriticalDamageTimes)
                         {
                             tipBuffInfo.BuffDesText.text = string.Format("{0}{1}", battleBuff.GetDesc(data), LanguageManager.Instance.GetLanguageText("battle_tips_countleft", battleBuff.GetLeftCountNum()));
                         }
-                        else if (battleBuff.getConf().type == 494)
+                        else if (battleBuff.getConf().type == (int)ImpactType.Impact494_LureDebuff)
                         {
                             tipBuffInfo.BuffDesText.text = string.Format("{0}", battleBuff.GetDesc(data));
                         }
-                        else if (battleBuff.getConf().type == 507)
+                        else if (battleBuff.getConf().type == (int)ImpactType.Impact507_MartyrBuff)
                         {
                             if (battleBuff.GetLeftCountNum() != 0)
                             {
@@ -1080,7 +1080,7 @@ namespace Hot_Project
                                 tipBuffInfo.BuffDesText.text = string.Format("{0}{1}", LanguageManager.Instance.GetLanguageText(battleBuff.getConf().buffTip2), LanguageManager.Instance.GetLanguageText("battle_tips_turnleft", battleBuff.GetRound()));
                             }
                         }
-                        else if (battleBuff.getConf().type == 518)
+                        else if (battleBuff.getConf().type == (int)ImpactType.Impact518_GrowthMechanism)
                         {
                             tipBuffInfo.BuffImage.sprite = ReplaceAssetManager.LoadSprite(IconType.Image, battleBuff.getConf().buffIcon);
                             tipBuffInfo.BuffDesText.text = battleBuff.GetDesc(data);
@@ -1113,7 +1113,7 @@ namespace Hot_Project
                         // Type 14 with data1 3 gets a second row after the main one, showing
                         // buffTip2 with buffIcon2 and the left count. The row is added only when
                         // both strings are non-empty, and it is always a fresh copy of BuffInfo.
-                        if (battleBuff.getConf().type == 14 && battleBuff.getConf().data1 == 3)
+                        if (battleBuff.getConf().type == (int)ImpactType.HURT_REBOUND && battleBuff.getConf().data1 == 3)
                         {
                             string tempBuffTip = battleBuff.getConf().buffTip2;
                             string tempIcon2 = battleBuff.getConf().buffIcon2;
@@ -1259,22 +1259,22 @@ namespace Hot_Project
                             else
                             {
                                 int impactValue = 0;
-                                if (confImpact.type == 2 || confImpact.type == 46)//百分比回血
+                                if (confImpact.type == (int)ImpactType.LAST_HURT || confImpact.type == (int)ImpactType.LAST_HURT_ADD)//百分比回血
                                 {
                                     impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 100;
                                     impactValue *= impactWave;
                                 } 
-                                else if(confImpact.type == 80 || BattleLogicUtils.IMPACT_EXTRA_LASTHURT_PLUS.Contains(confImpact.type))//千分比回血
+                                else if(confImpact.type == (int)ImpactType.LAST_HURT_PLUS || BattleLogicUtils.IMPACT_EXTRA_LASTHURT_PLUS.Contains(confImpact.type))//千分比回血
                                 {
                                     impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
                                     impactValue *= impactWave;
                                 }
-                                else if (confImpact.type == 110 || confImpact.type == 169)
+                                else if (confImpact.type == (int)ImpactType.LAST_HURT_ADD_RATE || confImpact.type == (int)ImpactType.LAST_HURT_LAYER)
                                 {
                                     impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
                                     impactValue *= impactWave;
                                 }
-                                else if (confImpact.type == 365)
+                                else if (confImpact.type == (int)ImpactType.Impact365_DotWithReduceDef)
                                 {
                                     impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
                                     impactValue *= impactWave;
@@ -1339,8 +1339,8 @@ namespace Hot_Project
                     // Left out here are hide 3, types 372, 421, 422, 449, 516 and 518, and troop
                     // talent types. Type 449 is read by OnInitFamilyResist, 518 appears in the
                     // buff list, and troop talents appear in the troop section.
-                    if (confImpact.hide != 3 && confImpact.type != 372 && confImpact.type != 421 && confImpact.type != 422
-                        && confImpact.type != 449 && confImpact.type != 516 && confImpact.type != 518 && !GameConstants.TROOP_TALENT_SKILL.Contains(confImpact.type))
+                    if (confImpact.hide != 3 && confImpact.type != (int)ImpactType.Impact372_GenerateResonanceGem && confImpact.type != (int)ImpactType.Impact421_AddGemLevelMaxMana && confImpact.type != (int)ImpactType.Impact422_RandomGenSpecialGem
+                        && confImpact.type != (int)ImpactType.Impact449_UniverseCore && confImpact.type != (int)ImpactType.Impact516_DrangonGemFamily && confImpact.type != (int)ImpactType.Impact518_GrowthMechanism && !GameConstants.TROOP_TALENT_SKILL.Contains(confImpact.type))
                     {
                         GameObject go = UnityUtil.CreateObject(imageTrans.gameObject, ResistInfoRect, true);
                         go.gameObject.SetActive(true);
@@ -1572,7 +1572,7 @@ namespace Hot_Project
                         {
                             // Realm values are never multiplied by duration.
                             impactWave = 1;
-                            if (confImpact.type == 148)
+                            if (confImpact.type == (int)ImpactType.SUMMON_MINION_RATE)
                             {
                                 // For type 148 the rate entry is a minion config id. The minion's
                                 // atk and hp fill the text.
@@ -1586,22 +1586,22 @@ namespace Hot_Project
                             else
                             {
                                 int impactValue = 0;
-                                if (confImpact.type == 2 || confImpact.type == 46)//百分比回血
+                                if (confImpact.type == (int)ImpactType.LAST_HURT || confImpact.type == (int)ImpactType.LAST_HURT_ADD)//百分比回血
                                 {
                                     impactValue = confImpact.rate[level - 1] * data.getAtk() / 100; 
                                     impactValue *= impactWave;
                                 }
-                                else if(confImpact.type == 80 || BattleLogicUtils.IMPACT_EXTRA_LASTHURT_PLUS.Contains(confImpact.type))//千分比回血
+                                else if(confImpact.type == (int)ImpactType.LAST_HURT_PLUS || BattleLogicUtils.IMPACT_EXTRA_LASTHURT_PLUS.Contains(confImpact.type))//千分比回血
                                 {
                                     impactValue = confImpact.rate[level - 1] * data.getAtk() / 1000;
                                     impactValue *= impactWave;
                                 }
-                                else if (confImpact.type == 110 || confImpact.type == 169)
+                                else if (confImpact.type == (int)ImpactType.LAST_HURT_ADD_RATE || confImpact.type == (int)ImpactType.LAST_HURT_LAYER)
                                 {
                                     impactValue = confImpact.rate[level - 1] * data.getAtk() / 1000;
                                     impactValue *= impactWave;
                                 }
-                                else if (confImpact.type == 365)
+                                else if (confImpact.type == (int)ImpactType.Impact365_DotWithReduceDef)
                                 {
                                     impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
                                     impactValue *= impactWave;
@@ -1679,7 +1679,7 @@ namespace Hot_Project
                         }
                         if (!string.IsNullOrEmpty(familyConf.bonus2))
                         {
-                            BattleBuff buff = data.GetResistBuff(449);
+                            BattleBuff buff = data.GetResistBuff((int)ImpactType.Impact449_UniverseCore);
                             if (buff != null)
                             {
                                 ConfImpact confImpact = buff.getConf();
@@ -1777,7 +1777,7 @@ namespace Hot_Project
                     }
                     // Type 330 is checked before num[0]. It therefore always shows rate ×
                     // impactWave, even when num is set.
-                    if (confImpact.type == 330)
+                    if (confImpact.type == (int)ImpactType.Impact330_DotWithPowerPercent)
                     {
                         int impactValue = confImpact.rate[data.getSkillLevel() - 1] * impactWave;
                         tipSkillInfo.SkillDes.text = LanguageManager.Instance.GetLanguageText(confImpact.impactDes, Mathf.Abs(impactValue));
@@ -1791,14 +1791,14 @@ namespace Hot_Project
                     else
                     {
                         int impactValue = 0;
-                        if (confImpact.type == 2 || confImpact.type == 46)//百分比回血
+                        if (confImpact.type == (int)ImpactType.LAST_HURT || confImpact.type == (int)ImpactType.LAST_HURT_ADD)//百分比回血
                         {
                             // Percent of attack, truncated. Rate 20 with attack 1000 gives 200,
                             // which is then multiplied by impactWave.
                             impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 100;
                             impactValue *= impactWave;
                         }
-                        else if(confImpact.type == 80 || BattleLogicUtils.IMPACT_EXTRA_LASTHURT_PLUS.Contains(confImpact.type))//千分比回血
+                        else if(confImpact.type == (int)ImpactType.LAST_HURT_PLUS || BattleLogicUtils.IMPACT_EXTRA_LASTHURT_PLUS.Contains(confImpact.type))//千分比回血
                         {
                             // Per-mille of attack. Rate 150 with attack 2000 gives 300, and with
                             // impactWave 3 that becomes 900. Integer division truncates before the
@@ -1807,32 +1807,32 @@ namespace Hot_Project
                             impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
                             impactValue *= impactWave;
                         }
-                        else if (confImpact.type == 110 || confImpact.type == 169)
+                        else if (confImpact.type == (int)ImpactType.LAST_HURT_ADD_RATE || confImpact.type == (int)ImpactType.LAST_HURT_LAYER)
                         {
                             impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
                             impactValue *= impactWave;
                         }
-                        else if (confImpact.type == 334)
+                        else if (confImpact.type == (int)ImpactType.Impact334_DotDiffusion)
                         {
                             impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
                             impactValue *= impactWave;
                         }
-                        else if (confImpact.type == 343)
+                        else if (confImpact.type == (int)ImpactType.Impact343_SpecialDot)
                         {
                             impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
                             impactValue *= impactWave;
                         }
-                        else if (confImpact.type == 360)
+                        else if (confImpact.type == (int)ImpactType.Impact360_DirectInjuryDot)
                         {
                             impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
                             impactValue *= impactWave;
                         }
-                        else if (confImpact.type == 365)
+                        else if (confImpact.type == (int)ImpactType.Impact365_DotWithReduceDef)
                         {
                             impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
                             impactValue *= impactWave;
                         }
-                        else if (confImpact.type == 69 && confImpact.data1 == 80)//千分比伤害
+                        else if (confImpact.type == (int)ImpactType.IMPACT_NO_EFFECT && confImpact.data1 == 80)//千分比伤害
                         {
                             // This case multiplies by buffTime directly rather than by impactWave,
                             // whatever list the type is in.
@@ -1854,7 +1854,7 @@ namespace Hot_Project
 
                         // The branches below pick the text arguments. impactValue from above is reused
                         // only where it is passed in.
-                        if (confImpact.type == 110 || confImpact.type == 169)
+                        if (confImpact.type == (int)ImpactType.LAST_HURT_ADD_RATE || confImpact.type == (int)ImpactType.LAST_HURT_LAYER)
                         {
                             // Types 110 and 169 add two more values, data1 and data2, each
                             // per-mille of attack and multiplied by impactWave. data1 200 with
@@ -1863,7 +1863,7 @@ namespace Hot_Project
                             int data2Value = (confImpact.data2 * data.getAtk() / 1000) * impactWave;
                             tipSkillInfo.SkillDes.text = LanguageManager.Instance.GetLanguageText(confImpact.impactDes, Mathf.Abs(impactValue), data1Value, data2Value);
                         }
-                        else if (confImpact.type == 69 && confImpact.data1 == 177)//吸血增加描述
+                        else if (confImpact.type == (int)ImpactType.IMPACT_NO_EFFECT && confImpact.data1 == 177)//吸血增加描述
                         {
                             // For this case, data2 and data3 are impact ids, not amounts. If
                             // either lookup returns null, the row keeps whatever text it already
@@ -1882,7 +1882,7 @@ namespace Hot_Project
                                 // When the damage impact is type 108, this impact's own text is
                                 // used. Otherwise the drain impact's text is used, with the damage
                                 // ratio as its first argument.
-                                if (newdamage.type == 108)
+                                if (newdamage.type == (int)ImpactType.TAUNT_BUFF)
                                 {
                                     tipSkillInfo.SkillDes.text = LanguageManager.Instance.GetLanguageText(confImpact.impactDes, Mathf.Abs(impactValue), extraValue, totalValue);
                                 }
@@ -1893,7 +1893,7 @@ namespace Hot_Project
                             }
                             
                         }
-                        else if (confImpact.type == 171)
+                        else if (confImpact.type == (int)ImpactType.ADD_BUFF_KILL)
                         {
                             ConfImpact defImpact= ConfImpact.Get(confImpact.data1);
                             int defNum= defImpact.num[data.getSkillLevel() - 1];
@@ -1905,19 +1905,19 @@ namespace Hot_Project
                             defNum += atkShare;
                             tipSkillInfo.SkillDes.text = LanguageManager.Instance.GetLanguageText(confImpact.impactDes, defNum, defNum* defImpact.data2);
                         }
-                        else if (confImpact.type == 180)
+                        else if (confImpact.type == (int)ImpactType.EXTRA_DAMAGE_BY_MATCH_ITEM_COUNT)
                         {
                             tipSkillInfo.SkillDes.text = LanguageManager.Instance.GetLanguageText(confImpact.impactDes, confImpact.data2, confImpact.data3);
                         }
-                        else if (confImpact.type == 202)
+                        else if (confImpact.type == (int)ImpactType.POWER_PERCENT_BY_CELL_COUNT_202)
                         {
                             tipSkillInfo.SkillDes.text = LanguageManager.Instance.GetLanguageText(confImpact.impactDes, Mathf.Abs(impactValue), confImpact.data2);
                         }
-                        else if (confImpact.type == 181)
+                        else if (confImpact.type == (int)ImpactType.EXTRA_LOW_DEF_BY_MATCH_ITEM_COUNT)
                         {
                             tipSkillInfo.SkillDes.text = LanguageManager.Instance.GetLanguageText(confImpact.impactDes, confImpact.rate[data.getSkillLevel() - 1], confImpact.data2, confImpact.data3);
                         }
-                        else if (confImpact.type == 182)
+                        else if (confImpact.type == (int)ImpactType.BUFF_TRANSFER)
                         {
                             // data1 is an impact id. Its rate is applied per mille of attack, with
                             // float division and a truncating cast, so rate 125 with attack 1000
@@ -1938,7 +1938,7 @@ namespace Hot_Project
                         tipSkillInfo.SkillDes.text =string.Format("{0}[{1}-{2}]", tipSkillInfo.SkillDes.text,confImpact.sn, confImpact.type);
                     }
                     //技能描述添加成长效果
-                    BattleBuff impactIndexBuff = data.GetResistBuff(518);
+                    BattleBuff impactIndexBuff = data.GetResistBuff((int)ImpactType.Impact518_GrowthMechanism);
                     // A growth note is added only when the resist buff of type 518 has data6 equal
                     // to this impact's sn. Enemies use buffTip3 and heroes use buffTip2, each
                     // filled with the rate at the current skill level.
