@@ -199,7 +199,7 @@ namespace Hot_Project
                 this.SkillInfoList.gameObject.SetActive(false);
                 this.TipSkillInfoList3_1.transform.parent.gameObject.SetActive(true);
                 this.Text_SkillInfoDesc.transform.parent.gameObject.SetActive(false);
-                BattleBuff buff = data.GetResistBuff(303);
+                BattleBuff buff = data.GetResistBuff((int)ImpactType.Impact303_SkillRotation);
                 if (buff != null)
                 {
                     this.TipSkillInfoList3_1.Init(confSkill, 1, data, buff.GetAttackedNum());
@@ -276,12 +276,12 @@ namespace Hot_Project
         // The loop index therefore runs over this merged list.
         List<BattleBuff> totalBuff = new List<BattleBuff>();
         totalBuff.AddRange(data.getBuffs());
-        BattleBuff buffResist = data.GetResistBuff(303);
+        BattleBuff buffResist = data.GetResistBuff((int)ImpactType.Impact303_SkillRotation);
         if (buffResist != null)
         {
             totalBuff.Add(buffResist);
         }
-        BattleBuff buffGrow = data.GetResistBuff(518);
+        BattleBuff buffGrow = data.GetResistBuff((int)ImpactType.Impact518_GrowthMechanism);
         if (buffGrow != null)
         {
             totalBuff.Add(buffGrow);
@@ -291,7 +291,7 @@ namespace Hot_Project
             BattleBuff buffData = totalBuff[i];
             // Hidden buffs are skipped, except type 518, which is always listed. buffType 4
             // entries are left out here because they belong in the family list above.
-            if (buffData.getConf().hide != 1 || buffData.getConf().type == 518)
+            if (buffData.getConf().hide != 1 || buffData.getConf().type == (int)ImpactType.Impact518_GrowthMechanism)
             {
                 if (buffData.getConf().buffType != 4)
                 {
@@ -315,11 +315,11 @@ namespace Hot_Project
                     buffinfo.BuffImage.sprite = ReplaceAssetManager.LoadSprite(IconType.BuffIcon, buffData.getIcon());
                     // Type 8 with data6 = 2 shows a remaining-use count instead of remaining
                     // turns.
-                    if (buffData.getConf().type == 8 && buffData.getConf().data6 == 2)
+                    if (buffData.getConf().type == (int)ImpactType.DEF_BUFF && buffData.getConf().data6 == 2)
                     {
                         buffinfo.BuffDesText.text = string.Format("{0}{1}", buffData.GetDesc(data), LanguageManager.Instance.GetLanguageText("battle_tips_countleft", buffData.GetLeftCountNum()));
                     }
-                    else if ((buffData.getConf().type == 303))
+                    else if ((buffData.getConf().type == (int)ImpactType.Impact303_SkillRotation))
                     {
                         // For type 303, the parity of the attack count picks the text. An even
                         // count, including 0, shows buffTip2; an odd count shows buffTip3.
@@ -332,7 +332,7 @@ namespace Hot_Project
                             buffinfo.BuffDesText.text = LanguageManager.Instance.GetLanguageText(buffData.getConf().buffTip3);
                         }
                     }
-                    else if (buffData.getConf().type == 487)
+                    else if (buffData.getConf().type == (int)ImpactType.Impact487_FireShield)
                     {
                         // Type 487 shows the hit count and the remaining turns. It does not use
                         // the buff description.
@@ -340,15 +340,15 @@ namespace Hot_Project
                             LanguageManager.Instance.GetLanguageText("battle_tips_hit_count", buffData.GetAttackedNum()),
                             LanguageManager.Instance.GetLanguageText("battle_tips_turnleft", buffData.GetRound()));
                     }
-                    else if (buffData.getConf().type == 490)
+                    else if (buffData.getConf().type == (int)ImpactType.Impact490_CriticalDamageTimes)
                     {
                         buffinfo.BuffDesText.text = string.Format("{0}{1}", buffData.GetDesc(data), LanguageManager.Instance.GetLanguageText("battle_tips_countleft", buffData.GetLeftCountNum()));
                     }
-                    else if (buffData.getConf().type == 494)
+                    else if (buffData.getConf().type == (int)ImpactType.Impact494_LureDebuff)
                     {
                         buffinfo.BuffDesText.text = string.Format("{0}", buffData.GetDesc(data));
                     }
-                    else if (buffData.getConf().type == 507)
+                    else if (buffData.getConf().type == (int)ImpactType.Impact507_MartyrBuff)
                     {
                         // Type 507 has two states. While uses remain it shows icon3 with tip3; at
                         // zero uses it shows icon2 with tip2 and the turns left.
@@ -363,14 +363,14 @@ namespace Hot_Project
                             buffinfo.BuffDesText.text = string.Format("{0}{1}", LanguageManager.Instance.GetLanguageText(buffData.getConf().buffTip2), LanguageManager.Instance.GetLanguageText("battle_tips_turnleft", buffData.GetRound()));
                         }
                     }
-                    else if (buffData.getConf().type == 518)
+                    else if (buffData.getConf().type == (int)ImpactType.Impact518_GrowthMechanism)
                     {
                         // Type 518 shows its base icon and the plain description with no turn
                         // count.
                         buffinfo.BuffImage.sprite = ReplaceAssetManager.LoadSprite(IconType.BuffIcon, buffData.getConf().buffIcon);
                         buffinfo.BuffDesText.text = buffData.GetDesc(data);
                     }
-                    else if (buffData.getConf().type == 544)
+                    else if (buffData.getConf().type == (int)ImpactType.Impact544_SuckBloodDebuff)
                     {
                         // For type 544, data1 = 1 marks a buff with no turn count. The "cannot be
                         // cleared" note is appended whenever IsProtectFromClear is set.
@@ -404,7 +404,7 @@ namespace Hot_Project
                             }
                         }
                     }
-                    else if (buffData.getConf().type == 558)
+                    else if (buffData.getConf().type == (int)ImpactType.Impact558_CursedCoinBuff)
                     {
                         // For type 558, the icon follows the remaining count: 1 uses buffIcon, 2
                         // uses buffIcon2, and 3 uses buffIcon3. Any other count keeps buffIcon.
@@ -475,7 +475,7 @@ namespace Hot_Project
                     // Type 14 with data1 = 3 adds a second row after its own row, showing tip2
                     // with the remaining count. The extra row is added only if both tip2 and icon2
                     // are set, and it is always a clone.
-                    if (buffData.getConf().type == 14 && buffData.getConf().data1 == 3)
+                    if (buffData.getConf().type == (int)ImpactType.HURT_REBOUND && buffData.getConf().data1 == 3)
                     {
                         string greatshadowTips = buffData.getConf().buffTip2;
                         string greatshadowIcon = buffData.getConf().buffIcon2;
@@ -581,7 +581,7 @@ namespace Hot_Project
                         else
                         {
                             int hurt = 0;
-                            if (confImpact.type == 2 || confImpact.type == 46)
+                            if (confImpact.type == (int)ImpactType.LAST_HURT || confImpact.type == (int)ImpactType.LAST_HURT_ADD)
                             {
                                 // For types 2 and 46, rate is a percentage of attack. For example,
                                 // rate 15 with atk 2000 gives 300, and with 3 waves that becomes
@@ -590,19 +590,19 @@ namespace Hot_Project
                                 hurt = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 100;
                                 hurt *= impactWave;
                             }
-                            else if (confImpact.type == 80 || BattleLogicUtils.IMPACT_EXTRA_LASTHURT_PLUS.Contains(confImpact.type))
+                            else if (confImpact.type == (int)ImpactType.LAST_HURT_PLUS || BattleLogicUtils.IMPACT_EXTRA_LASTHURT_PLUS.Contains(confImpact.type))
                             {
                                 // Per-mille of attack: rate 150 with atk 2000 gives 300, which is
                                 // then multiplied by the waves.
                                 hurt = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
                                 hurt *= impactWave;
                             }
-                            else if (confImpact.type == 110 || confImpact.type == 169)
+                            else if (confImpact.type == (int)ImpactType.LAST_HURT_ADD_RATE || confImpact.type == (int)ImpactType.LAST_HURT_LAYER)
                             {
                                 hurt = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
                                 hurt *= impactWave;
                             }
-                            else if (confImpact.type == 69 && confImpact.data1 == 80)
+                            else if (confImpact.type == (int)ImpactType.IMPACT_NO_EFFECT && confImpact.data1 == 80)
                             {
                                 // This branch multiplies by buffTime directly, whether or not the
                                 // type is in the wave lists, but only when buffTime is positive.
@@ -613,7 +613,7 @@ namespace Hot_Project
                                 }
                                 
                             }
-                            else if (confImpact.type == 365)
+                            else if (confImpact.type == (int)ImpactType.Impact365_DotWithReduceDef)
                             {
                                 hurt = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
                                 hurt *= impactWave;
@@ -743,12 +743,12 @@ namespace Hot_Project
                 // Buffs with hide = 3, the listed types, and troop talent types are never shown as
                 // resist rows.
                 if (confimapct.hide != 3
-                    && confimapct.type != 372
-                    && confimapct.type != 421
-                    && confimapct.type != 422
-                    && confimapct.type != 449
-                    && confimapct.type != 516
-                    && confimapct.type != 518
+                    && confimapct.type != (int)ImpactType.Impact372_GenerateResonanceGem
+                    && confimapct.type != (int)ImpactType.Impact421_AddGemLevelMaxMana
+                    && confimapct.type != (int)ImpactType.Impact422_RandomGenSpecialGem
+                    && confimapct.type != (int)ImpactType.Impact449_UniverseCore
+                    && confimapct.type != (int)ImpactType.Impact516_DrangonGemFamily
+                    && confimapct.type != (int)ImpactType.Impact518_GrowthMechanism
                     && !GameConstants.TROOP_TALENT_SKILL.Contains(confimapct.type))
                 {
                     GameObject item = UnityUtil.CreateObject(ResistInfo.gameObject, ResistInfoRect, true);
@@ -824,7 +824,7 @@ namespace Hot_Project
                         // reset.
                         impactWave = 1;
 
-                        if (confImpact.type == 148)
+                        if (confImpact.type == (int)ImpactType.SUMMON_MINION_RATE)
                         {
                             // For type 148, the rate entry at this level is a minion id, and the
                             // text shows that minion's attack and hp.
@@ -838,22 +838,22 @@ namespace Hot_Project
                         else
                         {
                             int hurt = 0;
-                            if (confImpact.type == 2 || confImpact.type == 46)
+                            if (confImpact.type == (int)ImpactType.LAST_HURT || confImpact.type == (int)ImpactType.LAST_HURT_ADD)
                             {
                                 hurt = confImpact.rate[lv - 1] * data.getAtk() / 100;
                                 hurt *= impactWave;
                             }
-                            else if (confImpact.type == 80 || BattleLogicUtils.IMPACT_EXTRA_LASTHURT_PLUS.Contains(confImpact.type))
+                            else if (confImpact.type == (int)ImpactType.LAST_HURT_PLUS || BattleLogicUtils.IMPACT_EXTRA_LASTHURT_PLUS.Contains(confImpact.type))
                             {
                                 hurt = confImpact.rate[lv - 1] * data.getAtk() / 1000;
                                 hurt *= impactWave;
                             }
-                            else if (confImpact.type == 110 || confImpact.type == 169)
+                            else if (confImpact.type == (int)ImpactType.LAST_HURT_ADD_RATE || confImpact.type == (int)ImpactType.LAST_HURT_LAYER)
                             {
                                 hurt = confImpact.rate[lv - 1] * data.getAtk() / 1000;
                                 hurt *= impactWave;
                             }
-                            else if (confImpact.type == 365)
+                            else if (confImpact.type == (int)ImpactType.Impact365_DotWithReduceDef)
                             {
                                 // Types 365 and the per-mille list index by skill level instead of
                                 // realm level.
@@ -945,7 +945,7 @@ namespace Hot_Project
                     if (!string.IsNullOrEmpty(confFamily.bonus2))
                     {
                         //计算出该角色吸血情况 -------------------
-                        var guardBuff = data.GetResistBuff(449);
+                        var guardBuff = data.GetResistBuff((int)ImpactType.Impact449_UniverseCore);
                         if (guardBuff != null)
                         {
                             var confImp = guardBuff.getConf();
@@ -1033,7 +1033,7 @@ namespace Hot_Project
                     buffinfo.SkillDes.text = LanguageManager.Instance.GetLanguageText(confImpact.impactDes, Mathf.Abs(confImpact.num[data.getSkillLevel() - 1] * impactWave));
                                         
                 }
-                else if (confImpact.type == 330)
+                else if (confImpact.type == (int)ImpactType.Impact330_DotWithPowerPercent)
                 {
                     int hurt = 0;
                     // Type 330 ignores attack and shows the level rate times the waves.
@@ -1043,50 +1043,50 @@ namespace Hot_Project
                 else
                 {             
                     int hurt = 0;
-                    if (confImpact.type == 2 || confImpact.type == 46 || BattleLogicUtils.IMPACT_EXTRA_LASTHURT.Contains(confImpact.type))
+                    if (confImpact.type == (int)ImpactType.LAST_HURT || confImpact.type == (int)ImpactType.LAST_HURT_ADD || BattleLogicUtils.IMPACT_EXTRA_LASTHURT.Contains(confImpact.type))
                     {
                         hurt = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 100;
                         hurt *= impactWave;
 
                     }
-                    else if (confImpact.type == 80 || BattleLogicUtils.IMPACT_EXTRA_LASTHURT_PLUS.Contains(confImpact.type))
+                    else if (confImpact.type == (int)ImpactType.LAST_HURT_PLUS || BattleLogicUtils.IMPACT_EXTRA_LASTHURT_PLUS.Contains(confImpact.type))
                     {
                         hurt = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
                         hurt *= impactWave;
 
                     }
-                    else if (confImpact.type == 110 || confImpact.type == 169)
+                    else if (confImpact.type == (int)ImpactType.LAST_HURT_ADD_RATE || confImpact.type == (int)ImpactType.LAST_HURT_LAYER)
                     {
                         hurt = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
                         hurt *= impactWave;
 
                     }
-                    else if (confImpact.type == 172 || confImpact.type == 222)
+                    else if (confImpact.type == (int)ImpactType.ENHANCE_MATCH_ITEM || confImpact.type == (int)ImpactType.Enhance_Match_Item_New_222)
                     {
                         // Types 172 and 222 always read the first rate entry, whatever the skill
                         // level.
                         hurt = confImpact.rate[0] * data.getAtk() / 1000;
                         hurt *= impactWave;
                     }
-                    else if (confImpact.type == 334)
+                    else if (confImpact.type == (int)ImpactType.Impact334_DotDiffusion)
                     {
                         hurt = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
                         hurt *= impactWave;
 
                     }
-                    else if (confImpact.type == 343)
+                    else if (confImpact.type == (int)ImpactType.Impact343_SpecialDot)
                     {
                         hurt = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
                         hurt *= impactWave;
 
                     }
-                    else if (confImpact.type == 360)
+                    else if (confImpact.type == (int)ImpactType.Impact360_DirectInjuryDot)
                     {
                         hurt = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
                         hurt *= impactWave;
 
                     }
-                    else if (confImpact.type == 365)
+                    else if (confImpact.type == (int)ImpactType.Impact365_DotWithReduceDef)
                     {
                         hurt = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
                         hurt *= impactWave;
@@ -1101,7 +1101,7 @@ namespace Hot_Project
 
                         hurt = confImpact.rate[data.getSkillLevel() - 1] * impactWave;
                     }
-                    if (confImpact.type == 110 || confImpact.type == 169)
+                    if (confImpact.type == (int)ImpactType.LAST_HURT_ADD_RATE || confImpact.type == (int)ImpactType.LAST_HURT_LAYER)
                     {
                         // Types 110 and 169 also show block and ignore values, which are data1 and
                         // data2 per mille of attack times the waves. For example, data1 50 with
@@ -1110,7 +1110,7 @@ namespace Hot_Project
                         int ignoreRate = confImpact.data2 * data.getAtk() / 1000 * impactWave;
                         buffinfo.SkillDes.text = LanguageManager.Instance.GetLanguageText(confImpact.impactDes, Mathf.Abs(hurt), blockRate, ignoreRate);
                     }
-                    else if (confImpact.type == 69 && confImpact.data1 == 177)
+                    else if (confImpact.type == (int)ImpactType.IMPACT_NO_EFFECT && confImpact.data1 == 177)
                     {
                         // Type 69 with data1 = 177 describes a stacking buff: data2 is the buff
                         // impact and data3 is the add impact. The maximum is base + data2 of the
@@ -1126,7 +1126,7 @@ namespace Hot_Project
                             int max = hurt + confImpactBuff.data2 * hurtAdd;
                             if (confImpactAdd != null && confImpactAdd != null)
                             {
-                                if (confImpactAdd.type == 108)
+                                if (confImpactAdd.type == (int)ImpactType.TAUNT_BUFF)
                                 {
                                     buffinfo.SkillDes.text = LanguageManager.Instance.GetLanguageText(confImpactBuff.impactDes, Mathf.Abs(hurt), hurtAdd, max);
                                 }
@@ -1139,7 +1139,7 @@ namespace Hot_Project
                         }
 
                     }
-                    else if (confImpact.type == 171)
+                    else if (confImpact.type == (int)ImpactType.ADD_BUFF_KILL)
                     {
                         ConfImpact confImpactBuff = ConfImpact.Get(confImpact.data1);
                         int atkRadio = confImpactBuff.num[data.getSkillLevel() - 1];
@@ -1151,19 +1151,19 @@ namespace Hot_Project
                         atkRadio += addCount;
                         buffinfo.SkillDes.text = LanguageManager.Instance.GetLanguageText(confImpact.impactDes, atkRadio, atkRadio * confImpactBuff.data2);
                     }
-                    else if (confImpact.type == 180)
+                    else if (confImpact.type == (int)ImpactType.EXTRA_DAMAGE_BY_MATCH_ITEM_COUNT)
                     {
                         buffinfo.SkillDes.text = LanguageManager.Instance.GetLanguageText(confImpact.impactDes, confImpact.data2, confImpact.data3);
                     }
-                    else if (confImpact.type == 202)
+                    else if (confImpact.type == (int)ImpactType.POWER_PERCENT_BY_CELL_COUNT_202)
                     {
                         buffinfo.SkillDes.text = LanguageManager.Instance.GetLanguageText(confImpact.impactDes, Mathf.Abs(hurt), confImpact.data2);
                     }
-                    else if (confImpact.type == 181)
+                    else if (confImpact.type == (int)ImpactType.EXTRA_LOW_DEF_BY_MATCH_ITEM_COUNT)
                     {
                         buffinfo.SkillDes.text = LanguageManager.Instance.GetLanguageText(confImpact.impactDes, confImpact.rate[data.getSkillLevel() - 1], confImpact.data2, confImpact.data3);
                     }
-                    else if (confImpact.type == 182)
+                    else if (confImpact.type == (int)ImpactType.BUFF_TRANSFER)
                     {
                         ConfImpact refImpact = ConfImpact.Get(confImpact.data1);
                         // The referenced impact's rate is applied per mille of attack. Because the
@@ -1177,7 +1177,7 @@ namespace Hot_Project
                     }
 
                 }
-                BattleBuff buffGrow = data.GetResistBuff(518);
+                BattleBuff buffGrow = data.GetResistBuff((int)ImpactType.Impact518_GrowthMechanism);
                 if(buffGrow!=null)
                 {
                     // When the unit's growth buff 518 targets this impact, data6 matching the
