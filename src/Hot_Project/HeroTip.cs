@@ -1115,17 +1115,17 @@ namespace Hot_Project
                         // both strings are non-empty, and it is always a fresh copy of BuffInfo.
                         if (battleBuff.getConf().type == (int)ImpactType.HURT_REBOUND && battleBuff.getConf().data1 == 3)
                         {
-                            string tempBuffTip = battleBuff.getConf().buffTip2;
-                            string tempIcon2 = battleBuff.getConf().buffIcon2;
-                            if (!string.IsNullOrEmpty(tempBuffTip) && !string.IsNullOrEmpty(tempIcon2))
+                            string buffTip2 = battleBuff.getConf().buffTip2;
+                            string buffIcon2 = battleBuff.getConf().buffIcon2;
+                            if (!string.IsNullOrEmpty(buffTip2) && !string.IsNullOrEmpty(buffIcon2))
                             {
                                 GameObject row = UnityEngine.Object.Instantiate(BuffInfo);
-                                TipBuffInfo tipBuffInfo2 = TipBuffInfo.GetByComponent(row);
+                                TipBuffInfo extraBuffInfo = TipBuffInfo.GetByComponent(row);
                                 row.transform.SetParent(BuffInfoList, false);
-                                tipBuffInfo2.gameObject.SetActive(true);
-                                tipBuffInfo2.BuffImage.sprite = ReplaceAssetManager.LoadSprite(IconType.Image, tempIcon2);
-                                tipBuffInfo2.BuffDesText.text = LanguageManager.Instance.GetLanguageText(tempBuffTip, battleBuff.GetLeftCountNum());
-                                LayoutRebuilder.ForceRebuildLayoutImmediate(tipBuffInfo2.gameObject.GetComponent<RectTransform>());
+                                extraBuffInfo.gameObject.SetActive(true);
+                                extraBuffInfo.BuffImage.sprite = ReplaceAssetManager.LoadSprite(IconType.Image, buffIcon2);
+                                extraBuffInfo.BuffDesText.text = LanguageManager.Instance.GetLanguageText(buffTip2, battleBuff.GetLeftCountNum());
+                                LayoutRebuilder.ForceRebuildLayoutImmediate(extraBuffInfo.gameObject.GetComponent<RectTransform>());
                             }
                         }
 
@@ -1390,10 +1390,10 @@ namespace Hot_Project
             {
                 for (int i = 0; i < resistBuffs.Count; i++)
                 {
-                    var temp = resistBuffs[i];
-                    if (temp != null)
+                    var resistBuff = resistBuffs[i];
+                    if (resistBuff != null)
                     {
-                        var confImpact = temp.getConf();
+                        var confImpact = resistBuff.getConf();
                         if (GameConstants.TROOP_TALENT_SKILL.Contains(confImpact.type) == true)
                         {
                             var tipBuffInfo = TipBuffInfo.GetByComponent(TroopTalentSkillInfo);
@@ -1922,8 +1922,8 @@ namespace Hot_Project
                             // data1 is an impact id. Its rate is applied per mille of attack, with
                             // float division and a truncating cast, so rate 125 with attack 1000
                             // gives 125.
-                            var temp = (int)(ConfImpact.Get(confImpact.data1).rate[data.getSkillLevel() - 1] * data.getAtk() / 1000f);
-                            tipSkillInfo.SkillDes.text = LanguageManager.Instance.GetLanguageText(confImpact.impactDes, temp);
+                            var transferValue = (int)(ConfImpact.Get(confImpact.data1).rate[data.getSkillLevel() - 1] * data.getAtk() / 1000f);
+                            tipSkillInfo.SkillDes.text = LanguageManager.Instance.GetLanguageText(confImpact.impactDes, transferValue);
                         }
                         else
                         {
@@ -1944,8 +1944,8 @@ namespace Hot_Project
                     // filled with the rate at the current skill level.
                     if (impactIndexBuff != null&&impactIndexBuff.getConf().data6== confImpact.sn)
                     {
-                        string temp = data.IsEnemy ? LanguageManager.Instance.GetLanguageText(confImpact.buffTip3, confImpact.rate[data.getSkillLevel() - 1]) : LanguageManager.Instance.GetLanguageText(confImpact.buffTip2, confImpact.rate[data.getSkillLevel() - 1]);
-                        tipSkillInfo.SkillDes.text = LanguageManager.Instance.GetLanguageText("impact_518_growth_tip_des", tipSkillInfo.SkillDes.text) + " " + temp;
+                        string growthDesc = data.IsEnemy ? LanguageManager.Instance.GetLanguageText(confImpact.buffTip3, confImpact.rate[data.getSkillLevel() - 1]) : LanguageManager.Instance.GetLanguageText(confImpact.buffTip2, confImpact.rate[data.getSkillLevel() - 1]);
+                        tipSkillInfo.SkillDes.text = LanguageManager.Instance.GetLanguageText("impact_518_growth_tip_des", tipSkillInfo.SkillDes.text) + " " + growthDesc;
                     }
 
                     LayoutRebuilder.ForceRebuildLayoutImmediate(tipSkillInfo.gameObject.GetComponent<RectTransform>());
@@ -2023,13 +2023,13 @@ namespace Hot_Project
                     // background height. A height of 400 gives 300 + 360 = 660.
                     float posY = aDistance + BgImageAlpha.rectTransform.sizeDelta.y * 0.9f;
                     float maxY = 0f;
-                    RectTransform rt = HotSingleton<BattleManager>.Instance.BattleScene.rectTransform;
-                    if (rt != null)
+                    RectTransform sceneRect = HotSingleton<BattleManager>.Instance.BattleScene.rectTransform;
+                    if (sceneRect != null)
                     {
                         // 50 units are kept free below the top of the battle scene. With a scene
                         // height of 600, the 660 above is capped to 550. If the scene rect is null
                         // or its height is not positive, no cap is applied.
-                        maxY = rt.sizeDelta.y - 50f;
+                        maxY = sceneRect.sizeDelta.y - 50f;
                     }
                     if (maxY > 0f && posY > maxY)
                     {
@@ -2047,10 +2047,10 @@ namespace Hot_Project
                     // background height of 500, this gives 350 + 500 - 30 = 820.
                     float posY = -aDistance + BgImageAlpha.rectTransform.sizeDelta.y - 30f;
                     float sceneHeight = 0f;
-                    RectTransform rt2 = HotSingleton<BattleManager>.Instance.BattleScene.rectTransform;
-                    if (rt2 != null)
+                    RectTransform sceneRect = HotSingleton<BattleManager>.Instance.BattleScene.rectTransform;
+                    if (sceneRect != null)
                     {
-                        sceneHeight = rt2.sizeDelta.y;
+                        sceneHeight = sceneRect.sizeDelta.y;
                     }
                     if (sceneHeight > 0f && posY > sceneHeight)
                     {
