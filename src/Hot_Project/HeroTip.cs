@@ -202,7 +202,7 @@ namespace Hot_Project
                     Text_SkillInfoDesc.transform.parent.gameObject.SetActive(false);
                     // When a resist buff of type 303 is present, its hit count is passed to both
                     // rows.
-                    BattleBuff resistBuff = data.GetResistBuff(303);
+                    BattleBuff resistBuff = data.GetResistBuff((int)ImpactType.Impact303_SkillRotation);
                     if (resistBuff != null)
                     {
                         TipSkillInfoList3_1.Init(confSkill, 1, data, resistBuff.GetAttackedNum());
@@ -270,9 +270,9 @@ namespace Hot_Project
                         }
                         else
                         {
-                            GameObject go2 = UnityEngine.Object.Instantiate(EquipmentBuffInfo);
-                            tipBuffInfo = TipBuffInfo.GetByComponent(go2);
-                            go2.transform.SetParent(EquipmentBuffInfoList, false);
+                            GameObject row = UnityEngine.Object.Instantiate(EquipmentBuffInfo);
+                            tipBuffInfo = TipBuffInfo.GetByComponent(row);
+                            row.transform.SetParent(EquipmentBuffInfoList, false);
                         }
                         tipBuffInfo.gameObject.SetActive(true);
                         tipBuffInfo.BuffImage.sprite = ReplaceAssetManager.LoadSprite(IconType.Image, confImpact.buffIcon);
@@ -304,9 +304,9 @@ namespace Hot_Project
                     }
                     else
                     {
-                        GameObject go2 = UnityEngine.Object.Instantiate(FanilyBuffInfo);
-                        tipBuffInfo = TipBuffInfo.GetByComponent(go2);
-                        go2.transform.SetParent(FanilyBuffInfoList, false);
+                        GameObject row = UnityEngine.Object.Instantiate(FanilyBuffInfo);
+                        tipBuffInfo = TipBuffInfo.GetByComponent(row);
+                        row.transform.SetParent(FanilyBuffInfoList, false);
                     }
                     tipBuffInfo.gameObject.SetActive(true);
                     tipBuffInfo.BuffImage.sprite = ReplaceAssetManager.LoadSprite(IconType.Alchemy, battleBuff.getIcon());
@@ -322,32 +322,32 @@ namespace Hot_Project
             // 284, 288, 303, 344 and 518, in that order. A lookup that returns null adds nothing.
             List<BattleBuff> totalBuffs = new List<BattleBuff>();
             totalBuffs.AddRange(data.getBuffs());
-            BattleBuff assistBuff = data.GetResistBuff(275);
+            BattleBuff assistBuff = data.GetResistBuff((int)ImpactType.Impact275);
             if (assistBuff != null)
             {
                 totalBuffs.Add(assistBuff);
             }
-            BattleBuff leaveBuff = data.GetResistBuff(284);
+            BattleBuff leaveBuff = data.GetResistBuff((int)ImpactType.Impact284_VanishOrAtkBuffAdd);
             if (leaveBuff !=null)
             {
                 totalBuffs.Add(leaveBuff);
             }
-            BattleBuff beatedhurtBuff = data.GetResistBuff(288);
+            BattleBuff beatedhurtBuff = data.GetResistBuff((int)ImpactType.Impact288_ChangeSkillTarget);
             if (beatedhurtBuff != null)
             {
                 totalBuffs.Add(beatedhurtBuff);
             }
-            BattleBuff passAttackBuff = data.GetResistBuff(303);
+            BattleBuff passAttackBuff = data.GetResistBuff((int)ImpactType.Impact303_SkillRotation);
             if (passAttackBuff != null)
             {
                 totalBuffs.Add(passAttackBuff);
             }
-            BattleBuff workGrowBuff = data.GetResistBuff(344);
+            BattleBuff workGrowBuff = data.GetResistBuff((int)ImpactType.Impact344_CurseBuff);
             if (workGrowBuff != null)
             {
                 totalBuffs.Add(workGrowBuff);
             }
-            BattleBuff impactIndexBuff = data.GetResistBuff(518);
+            BattleBuff impactIndexBuff = data.GetResistBuff((int)ImpactType.Impact518_GrowthMechanism);
             if (impactIndexBuff != null)
             {
                 totalBuffs.Add(impactIndexBuff);
@@ -357,7 +357,7 @@ namespace Hot_Project
                 BattleBuff battleBuff = totalBuffs[i];
                 // hide 1 keeps a buff out of the list, except for type 518, which shows
                 // regardless. buffType 4 is left to the family section above.
-                if (battleBuff.getConf().hide != 1 || battleBuff.getConf().type == 518)
+                if (battleBuff.getConf().hide != 1 || battleBuff.getConf().type == (int)ImpactType.Impact518_GrowthMechanism)
                 {
                     if (battleBuff.getConf().buffType != 4)//家族职业类型
                     {
@@ -372,32 +372,32 @@ namespace Hot_Project
                         }
                         else
                         {
-                            GameObject go2 = UnityEngine.Object.Instantiate(BuffInfo);
-                            tipBuffInfo = TipBuffInfo.GetByComponent(go2);
-                            go2.transform.SetParent(BuffInfoList, false);
+                            GameObject row = UnityEngine.Object.Instantiate(BuffInfo);
+                            tipBuffInfo = TipBuffInfo.GetByComponent(row);
+                            row.transform.SetParent(BuffInfoList, false);
                         }
                         tipBuffInfo.gameObject.SetActive(true);
                         tipBuffInfo.BuffImage.sprite = ReplaceAssetManager.LoadSprite(IconType.Image, battleBuff.getIcon());
                         // The first matching branch wins. The checks by type come before the
                         // buffType 6 / hide 2 and stacking checks, so a listed type never gets the
                         // generic turn text.
-                        if (battleBuff.getConf().type == 8 && battleBuff.getConf().data6 == 2)//世界Boss技能封印描述
+                        if (battleBuff.getConf().type == (int)ImpactType.DEF_BUFF && battleBuff.getConf().data6 == 2)//世界Boss技能封印描述
                         {
                             tipBuffInfo.BuffDesText.text = string.Format("{0}{1}", battleBuff.GetDesc(data), LanguageManager.Instance.GetLanguageText("battle_tips_countleft", battleBuff.GetLeftCountNum()));
                         }
-                        else if(battleBuff.getConf().type == 275)//眩晕介绍
+                        else if(battleBuff.getConf().type == (int)ImpactType.Impact275)//眩晕介绍
                         {
                             tipBuffInfo.BuffDesText.text = LanguageManager.Instance.GetLanguageText("buff_des_buff_5351", battleBuff.GetAttackedNum());
                         }
-                        else if (battleBuff.getConf().type == 288)//沉默介绍
+                        else if (battleBuff.getConf().type == (int)ImpactType.Impact288_ChangeSkillTarget)//沉默介绍
                         {
                             tipBuffInfo.BuffDesText.text = LanguageManager.Instance.GetLanguageText("buff_des_time", battleBuff.GetAttackedNum());
                         }
-                        else if (battleBuff.getConf().type == 284)//锁技能介绍
+                        else if (battleBuff.getConf().type == (int)ImpactType.Impact284_VanishOrAtkBuffAdd)//锁技能介绍
                         {
                             tipBuffInfo.BuffDesText.text = LanguageManager.Instance.GetLanguageText("impact_des_19005", battleBuff.GetAttackedNum());
                         }
-                        else if (battleBuff.getConf().type == 303)//猫与招财蛇介绍，添加描述
+                        else if (battleBuff.getConf().type == (int)ImpactType.Impact303_SkillRotation)//猫与招财蛇介绍，添加描述
                         {
                             // An even hit count, including 0, shows buffTip2. An odd count shows
                             // buffTip3.
@@ -410,23 +410,23 @@ namespace Hot_Project
                                 tipBuffInfo.BuffDesText.text = LanguageManager.Instance.GetLanguageText(battleBuff.getConf().buffTip3);
                             }
                         }
-                        else if (battleBuff.getConf().type == 344)//血战周减伤buffTip
+                        else if (battleBuff.getConf().type == (int)ImpactType.Impact344_CurseBuff)//血战周减伤buffTip
                         {
                             tipBuffInfo.BuffDesText.text = LanguageManager.Instance.GetLanguageText(battleBuff.getConf().buffTip2, battleBuff.GetAttackedNum());
                         }
-                        else if (battleBuff.getConf().type == 487)
+                        else if (battleBuff.getConf().type == (int)ImpactType.Impact487_FireShield)
                         {
                             tipBuffInfo.BuffDesText.text = tipBuffInfo.BuffDesText.text= string.Format("{0}{1}", LanguageManager.Instance.GetLanguageText("battle_tips_hit_count", battleBuff.GetAttackedNum()), LanguageManager.Instance.GetLanguageText("battle_tips_turnleft", battleBuff.GetRound()));
                         }
-                        else if (battleBuff.getConf().type == 490)
+                        else if (battleBuff.getConf().type == (int)ImpactType.Impact490_CriticalDamageTimes)
                         {
                             tipBuffInfo.BuffDesText.text = string.Format("{0}{1}", battleBuff.GetDesc(data), LanguageManager.Instance.GetLanguageText("battle_tips_countleft", battleBuff.GetLeftCountNum()));
                         }
-                        else if (battleBuff.getConf().type == 494)
+                        else if (battleBuff.getConf().type == (int)ImpactType.Impact494_LureDebuff)
                         {
                             tipBuffInfo.BuffDesText.text = string.Format("{0}", battleBuff.GetDesc(data));
                         }
-                        else if (battleBuff.getConf().type == 507)
+                        else if (battleBuff.getConf().type == (int)ImpactType.Impact507_MartyrBuff)
                         {
                             // Any non-zero left count shows icon3 and tip3 with no turn count.
                             // Zero shows icon2 and tip2 plus the turns left.
@@ -442,12 +442,12 @@ namespace Hot_Project
                             }
                             
                         }
-                        else if (battleBuff.getConf().type == 518)
+                        else if (battleBuff.getConf().type == (int)ImpactType.Impact518_GrowthMechanism)
                         {
                             tipBuffInfo.BuffImage.sprite = ReplaceAssetManager.LoadSprite(IconType.Image, battleBuff.getConf().buffIcon);
                             tipBuffInfo.BuffDesText.text = battleBuff.GetDesc(data);
                         }
-                        else if (battleBuff.getConf().type == 544)
+                        else if (battleBuff.getConf().type == (int)ImpactType.Impact544_SuckBloodDebuff)
                         {
                             // data1 1 leaves out the turns left. Protection from clearing adds the
                             // unclear line in both cases.
@@ -471,7 +471,7 @@ namespace Hot_Project
                                 tipBuffInfo.BuffDesText.text = string.Format("{0}{1}", battleBuff.GetDesc(data), LanguageManager.Instance.GetLanguageText("battle_tips_turnleft", battleBuff.GetRound()));
                             }
                         }
-                        else if (battleBuff.getConf().type == 558)
+                        else if (battleBuff.getConf().type == (int)ImpactType.Impact558_CursedCoinBuff)
                         {
                             int leftCount = battleBuff.GetLeftCountNum();
                             string buffIcon = battleBuff.getConf().buffIcon;
@@ -523,12 +523,12 @@ namespace Hot_Project
             UnityUtil.ClearChildren(SummonedInfo, MinionItem);
             MinionItem.SetActive(false);
             List<BattleMinionData> minionData = data.GetMinionFullList();
-            int num5 = minionData.Count;
-            if (num5 > 0)
+            int minionCount = minionData.Count;
+            if (minionCount > 0)
             {
                 SummonedTitle.gameObject.SetActive(true);
                 SummonedInfo.gameObject.SetActive(true);
-                for (int i = 0; i < num5; i++)
+                for (int i = 0; i < minionCount; i++)
                 {
                     BattleMinionData battleMinionData = minionData[i];
                     // The enemy side skips minions with hp of 0 or less. The title and list are
@@ -542,9 +542,9 @@ namespace Hot_Project
                         }
                         else
                         {
-                            GameObject go2 = UnityEngine.Object.Instantiate(MinionItem);
-                            tipMinionInfo = TipMinionInfo.GetByComponent(go2);
-                            go2.transform.SetParent(SummonedInfo, false);
+                            GameObject row = UnityEngine.Object.Instantiate(MinionItem);
+                            tipMinionInfo = TipMinionInfo.GetByComponent(row);
+                            row.transform.SetParent(SummonedInfo, false);
                         }
                         tipMinionInfo.gameObject.SetActive(true);
                         tipMinionInfo.MinionImage.sprite = ReplaceAssetManager.LoadSprite(IconType.Image, battleMinionData.Config.icon);
@@ -605,57 +605,57 @@ namespace Hot_Project
                             }
                             else
                             {
-                                int num3 = 0;
-                                if (confImpact.type == 2 || confImpact.type == 46)//百分比回血
+                                int impactValue = 0;
+                                if (confImpact.type == (int)ImpactType.LAST_HURT || confImpact.type == (int)ImpactType.LAST_HURT_ADD)//百分比回血
                                 {
-                                    num3 = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 100;
-                                    num3 *= impactWave;
+                                    impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 100;
+                                    impactValue *= impactWave;
                                 }
-                                else if (confImpact.type == 80 || BattleLogicUtils.IMPACT_EXTRA_LASTHURT_PLUS.Contains(confImpact.type))//千分比回血
+                                else if (confImpact.type == (int)ImpactType.LAST_HURT_PLUS || BattleLogicUtils.IMPACT_EXTRA_LASTHURT_PLUS.Contains(confImpact.type))//千分比回血
                                 {
                                     // Per-mille of attack, truncated before the multiply. Rate 150
                                     // with attack 2000 and impactWave 3 gives 300 × 3 = 900. The
                                     // product rate × attack must stay below int.MaxValue.
-                                    num3 = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
-                                    num3 *= impactWave;
+                                    impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
+                                    impactValue *= impactWave;
                                 }
-                                else if (confImpact.type == 110 || confImpact.type == 169)
+                                else if (confImpact.type == (int)ImpactType.LAST_HURT_ADD_RATE || confImpact.type == (int)ImpactType.LAST_HURT_LAYER)
                                 {
-                                    num3 = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
-                                    num3 *= impactWave;
+                                    impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
+                                    impactValue *= impactWave;
                                 }
-                                else if (confImpact.type == 334)
+                                else if (confImpact.type == (int)ImpactType.Impact334_DotDiffusion)
                                 {
-                                    num3 = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
-                                    num3 *= impactWave;
+                                    impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
+                                    impactValue *= impactWave;
                                 }
-                                else if (confImpact.type == 343)
+                                else if (confImpact.type == (int)ImpactType.Impact343_SpecialDot)
                                 {
-                                    num3 = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
-                                    num3 *= impactWave;
+                                    impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
+                                    impactValue *= impactWave;
                                 }
-                                else if (confImpact.type == 360)
+                                else if (confImpact.type == (int)ImpactType.Impact360_DirectInjuryDot)
                                 {
-                                    num3 = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
-                                    num3 *= impactWave;
+                                    impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
+                                    impactValue *= impactWave;
                                 }
-                                else if (confImpact.type == 365)
+                                else if (confImpact.type == (int)ImpactType.Impact365_DotWithReduceDef)
                                 {
-                                    num3 = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
-                                    num3 *= impactWave;
+                                    impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
+                                    impactValue *= impactWave;
                                 }
                                 else if (BattleLogicUtils.THOUSAND_LASTHURT_LIST.Contains(confImpact.type))//千分比伤害
                                 {
-                                    num3 = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
-                                    num3 *= impactWave;
+                                    impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
+                                    impactValue *= impactWave;
                                 }
                                 else
                                 {
-                                    num3 = confImpact.rate[data.getSkillLevel() - 1] * impactWave;
+                                    impactValue = confImpact.rate[data.getSkillLevel() - 1] * impactWave;
                                 }
                                 // Each described impact overwrites TalentDesc, so the last one in
                                 // impactEnemy-then-impactFriend order is what shows.
-                                TalentDesc.text = LanguageManager.Instance.GetLanguageText(confImpact.impactDes, confImpact.talentRate[data.TalentsSkillLv - 1], Mathf.Abs(num3));
+                                TalentDesc.text = LanguageManager.Instance.GetLanguageText(confImpact.impactDes, confImpact.talentRate[data.TalentsSkillLv - 1], Mathf.Abs(impactValue));
                             }
                         }
                     }
@@ -857,7 +857,7 @@ namespace Hot_Project
                     TipSkillInfoList3_1.transform.parent.gameObject.SetActive(true);
                     // Unlike the enemy tip, the hero tip shows skillDes[0] for type 6.
                     Text_SkillInfoDesc.text = LanguageManager.Instance.GetLanguageText(confSkill.skillDes[0]);
-                    BattleBuff resistBuff = data.GetResistBuff(303);
+                    BattleBuff resistBuff = data.GetResistBuff((int)ImpactType.Impact303_SkillRotation);
                     if (resistBuff != null)
                     {
                         TipSkillInfoList3_1.Init(confSkill, 1, data, resistBuff.GetAttackedNum());
@@ -920,9 +920,9 @@ namespace Hot_Project
                         }
                         else
                         {
-                            GameObject go2 = UnityEngine.Object.Instantiate(EquipmentBuffInfo);
-                            tipBuffInfo = TipBuffInfo.GetByComponent(go2);
-                            go2.transform.SetParent(EquipmentBuffInfoList, false);
+                            GameObject row = UnityEngine.Object.Instantiate(EquipmentBuffInfo);
+                            tipBuffInfo = TipBuffInfo.GetByComponent(row);
+                            row.transform.SetParent(EquipmentBuffInfoList, false);
                         }
                         tipBuffInfo.gameObject.SetActive(true);
                         tipBuffInfo.BuffImage.sprite = ReplaceAssetManager.LoadSprite(IconType.Image, confImpact.buffIcon);
@@ -951,9 +951,9 @@ namespace Hot_Project
                     }
                     else
                     {
-                        GameObject go2 = UnityEngine.Object.Instantiate(FanilyBuffInfo);
-                        tipBuffInfo = TipBuffInfo.GetByComponent(go2);
-                        go2.transform.SetParent(FanilyBuffInfoList, false);
+                        GameObject row = UnityEngine.Object.Instantiate(FanilyBuffInfo);
+                        tipBuffInfo = TipBuffInfo.GetByComponent(row);
+                        row.transform.SetParent(FanilyBuffInfoList, false);
                     }
                     tipBuffInfo.gameObject.SetActive(true);
                     tipBuffInfo.BuffImage.sprite = ReplaceAssetManager.LoadSprite(IconType.Alchemy, battleBuff.getIcon());
@@ -968,32 +968,32 @@ namespace Hot_Project
             BuffTitle.SetActive(false);
             List<BattleBuff> totalBuffs = new List<BattleBuff>();
             totalBuffs.AddRange(data.getBuffs());
-            BattleBuff assistBuff = data.GetResistBuff(275);
+            BattleBuff assistBuff = data.GetResistBuff((int)ImpactType.Impact275);
             if (assistBuff != null)
             {
                 totalBuffs.Add(assistBuff);
             }
-            BattleBuff leaveBuff = data.GetResistBuff(284);
+            BattleBuff leaveBuff = data.GetResistBuff((int)ImpactType.Impact284_VanishOrAtkBuffAdd);
             if (leaveBuff != null)
             {
                 totalBuffs.Add(leaveBuff);
             }
-            BattleBuff beatedhurtBuff = data.GetResistBuff(288);
+            BattleBuff beatedhurtBuff = data.GetResistBuff((int)ImpactType.Impact288_ChangeSkillTarget);
             if (beatedhurtBuff != null)
             {
                 totalBuffs.Add(beatedhurtBuff);
             }
-            BattleBuff passAttackBuff = data.GetResistBuff(303);
+            BattleBuff passAttackBuff = data.GetResistBuff((int)ImpactType.Impact303_SkillRotation);
             if (passAttackBuff != null)
             {
                 totalBuffs.Add(passAttackBuff);
             }
-            BattleBuff workGrowBuff = data.GetResistBuff(344);
+            BattleBuff workGrowBuff = data.GetResistBuff((int)ImpactType.Impact344_CurseBuff);
             if (workGrowBuff != null)
             {
                 totalBuffs.Add(workGrowBuff);
             }
-            BattleBuff impactIndexBuff = data.GetResistBuff(518);
+            BattleBuff impactIndexBuff = data.GetResistBuff((int)ImpactType.Impact518_GrowthMechanism);
             if (impactIndexBuff != null)
             {
                 totalBuffs.Add(impactIndexBuff);
@@ -1001,7 +1001,7 @@ namespace Hot_Project
             for (int i = 0; i < totalBuffs.Count; i++)
             {
                 BattleBuff battleBuff = totalBuffs[i];
-                if (battleBuff.getConf().hide != 1 || battleBuff.getConf().type == 518)
+                if (battleBuff.getConf().hide != 1 || battleBuff.getConf().type == (int)ImpactType.Impact518_GrowthMechanism)
                 {
                     if (battleBuff.getConf().buffType != 4)
                     {
@@ -1016,31 +1016,31 @@ namespace Hot_Project
                         }
                         else
                         {
-                            GameObject go2 = UnityEngine.Object.Instantiate(BuffInfo);
-                            tipBuffInfo = TipBuffInfo.GetByComponent(go2);
-                            go2.transform.SetParent(BuffInfoList, false);
+                            GameObject row = UnityEngine.Object.Instantiate(BuffInfo);
+                            tipBuffInfo = TipBuffInfo.GetByComponent(row);
+                            row.transform.SetParent(BuffInfoList, false);
                         }
                         tipBuffInfo.gameObject.SetActive(true);
                         tipBuffInfo.BuffImage.sprite = ReplaceAssetManager.LoadSprite(IconType.Image, battleBuff.getIcon());
-                        if (battleBuff.getConf().type == 8 && battleBuff.getConf().data6 == 2)
+                        if (battleBuff.getConf().type == (int)ImpactType.DEF_BUFF && battleBuff.getConf().data6 == 2)
                         {
                             tipBuffInfo.BuffDesText.text = string.Format("{0}{1}", battleBuff.GetDesc(data), LanguageManager.Instance.GetLanguageText("battle_tips_countleft", battleBuff.GetLeftCountNum()));
                         }
-                        else if (battleBuff.getConf().type == 275)//眩晕介绍
+                        else if (battleBuff.getConf().type == (int)ImpactType.Impact275)//眩晕介绍
                         {
                             tipBuffInfo.BuffDesText.text = LanguageManager.Instance.GetLanguageText("buff_des_buff_5351", battleBuff.GetAttackedNum());
                         }
-                        else if (battleBuff.getConf().type == 288)//沉默介绍
+                        else if (battleBuff.getConf().type == (int)ImpactType.Impact288_ChangeSkillTarget)//沉默介绍
                         {
                             tipBuffInfo.BuffDesText.text = LanguageManager.Instance.GetLanguageText("buff_des_time", battleBuff.GetAttackedNum());
                         }
-                        else if (battleBuff.getConf().type == 284)//锁技能介绍
+                        else if (battleBuff.getConf().type == (int)ImpactType.Impact284_VanishOrAtkBuffAdd)//锁技能介绍
                         {
                             // For type 284 the hero side uses the key impact_des_19004, while the
                             // enemy side uses impact_des_19005.
                             tipBuffInfo.BuffDesText.text = LanguageManager.Instance.GetLanguageText("impact_des_19004", battleBuff.GetAttackedNum());
                         }
-                        else if (battleBuff.getConf().type == 303)//猫与招财蛇介绍，添加描述
+                        else if (battleBuff.getConf().type == (int)ImpactType.Impact303_SkillRotation)//猫与招财蛇介绍，添加描述
                         {
                             if (battleBuff.GetAttackedNum() % 2 == 0)
                             {
@@ -1051,23 +1051,23 @@ namespace Hot_Project
                                 tipBuffInfo.BuffDesText.text = LanguageManager.Instance.GetLanguageText(battleBuff.getConf().buffTip3);
                             }
                         }
-                        else if (battleBuff.getConf().type == 344)//血战周减伤buffTip
+                        else if (battleBuff.getConf().type == (int)ImpactType.Impact344_CurseBuff)//血战周减伤buffTip
                         {
                             tipBuffInfo.BuffDesText.text = LanguageManager.Instance.GetLanguageText(battleBuff.getConf().buffTip2, battleBuff.GetAttackedNum());
                         }
-                        else if (battleBuff.getConf().type == 487)
+                        else if (battleBuff.getConf().type == (int)ImpactType.Impact487_FireShield)
                         {
                             tipBuffInfo.BuffDesText.text = tipBuffInfo.BuffDesText.text = string.Format("{0}{1}", LanguageManager.Instance.GetLanguageText("battle_tips_hit_count", battleBuff.GetAttackedNum()), LanguageManager.Instance.GetLanguageText("battle_tips_turnleft", battleBuff.GetRound()));
                         }
-                        else if (battleBuff.getConf().type == 490)
+                        else if (battleBuff.getConf().type == (int)ImpactType.Impact490_CriticalDamageTimes)
                         {
                             tipBuffInfo.BuffDesText.text = string.Format("{0}{1}", battleBuff.GetDesc(data), LanguageManager.Instance.GetLanguageText("battle_tips_countleft", battleBuff.GetLeftCountNum()));
                         }
-                        else if (battleBuff.getConf().type == 494)
+                        else if (battleBuff.getConf().type == (int)ImpactType.Impact494_LureDebuff)
                         {
                             tipBuffInfo.BuffDesText.text = string.Format("{0}", battleBuff.GetDesc(data));
                         }
-                        else if (battleBuff.getConf().type == 507)
+                        else if (battleBuff.getConf().type == (int)ImpactType.Impact507_MartyrBuff)
                         {
                             if (battleBuff.GetLeftCountNum() != 0)
                             {
@@ -1080,7 +1080,7 @@ namespace Hot_Project
                                 tipBuffInfo.BuffDesText.text = string.Format("{0}{1}", LanguageManager.Instance.GetLanguageText(battleBuff.getConf().buffTip2), LanguageManager.Instance.GetLanguageText("battle_tips_turnleft", battleBuff.GetRound()));
                             }
                         }
-                        else if (battleBuff.getConf().type == 518)
+                        else if (battleBuff.getConf().type == (int)ImpactType.Impact518_GrowthMechanism)
                         {
                             tipBuffInfo.BuffImage.sprite = ReplaceAssetManager.LoadSprite(IconType.Image, battleBuff.getConf().buffIcon);
                             tipBuffInfo.BuffDesText.text = battleBuff.GetDesc(data);
@@ -1113,19 +1113,19 @@ namespace Hot_Project
                         // Type 14 with data1 3 gets a second row after the main one, showing
                         // buffTip2 with buffIcon2 and the left count. The row is added only when
                         // both strings are non-empty, and it is always a fresh copy of BuffInfo.
-                        if (battleBuff.getConf().type == 14 && battleBuff.getConf().data1 == 3)
+                        if (battleBuff.getConf().type == (int)ImpactType.HURT_REBOUND && battleBuff.getConf().data1 == 3)
                         {
-                            string tempBuffTip = battleBuff.getConf().buffTip2;
-                            string tempIcon2 = battleBuff.getConf().buffIcon2;
-                            if (!string.IsNullOrEmpty(tempBuffTip) && !string.IsNullOrEmpty(tempIcon2))
+                            string buffTip2 = battleBuff.getConf().buffTip2;
+                            string buffIcon2 = battleBuff.getConf().buffIcon2;
+                            if (!string.IsNullOrEmpty(buffTip2) && !string.IsNullOrEmpty(buffIcon2))
                             {
-                                GameObject go2 = UnityEngine.Object.Instantiate(BuffInfo);
-                                TipBuffInfo tipBuffInfo2 = TipBuffInfo.GetByComponent(go2);
-                                go2.transform.SetParent(BuffInfoList, false);
-                                tipBuffInfo2.gameObject.SetActive(true);
-                                tipBuffInfo2.BuffImage.sprite = ReplaceAssetManager.LoadSprite(IconType.Image, tempIcon2);
-                                tipBuffInfo2.BuffDesText.text = LanguageManager.Instance.GetLanguageText(tempBuffTip, battleBuff.GetLeftCountNum());
-                                LayoutRebuilder.ForceRebuildLayoutImmediate(tipBuffInfo2.gameObject.GetComponent<RectTransform>());
+                                GameObject row = UnityEngine.Object.Instantiate(BuffInfo);
+                                TipBuffInfo extraBuffInfo = TipBuffInfo.GetByComponent(row);
+                                row.transform.SetParent(BuffInfoList, false);
+                                extraBuffInfo.gameObject.SetActive(true);
+                                extraBuffInfo.BuffImage.sprite = ReplaceAssetManager.LoadSprite(IconType.Image, buffIcon2);
+                                extraBuffInfo.BuffDesText.text = LanguageManager.Instance.GetLanguageText(buffTip2, battleBuff.GetLeftCountNum());
+                                LayoutRebuilder.ForceRebuildLayoutImmediate(extraBuffInfo.gameObject.GetComponent<RectTransform>());
                             }
                         }
 
@@ -1185,12 +1185,12 @@ namespace Hot_Project
             UnityUtil.ClearChildren(SummonedInfo, MinionItem);
             MinionItem.SetActive(false);
             List<BattleMinionData> minionData = data.GetMinionFullList();
-            int num5 = minionData.Count;
-            if (num5 > 0)
+            int minionCount = minionData.Count;
+            if (minionCount > 0)
             {
                 SummonedTitle.gameObject.SetActive(true);
                 SummonedInfo.gameObject.SetActive(true);
-                for (int i = 0; i < num5; i++)
+                for (int i = 0; i < minionCount; i++)
                 {
                     // The hero side shows every minion, alive or not, with health text in green
                     // rather than the enemy's orange.
@@ -1202,9 +1202,9 @@ namespace Hot_Project
                     }
                     else
                     {
-                        GameObject go2 = UnityEngine.Object.Instantiate(MinionItem);
-                        tipMinionInfo = TipMinionInfo.GetByComponent(go2);
-                        go2.transform.SetParent(SummonedInfo, false);
+                        GameObject row = UnityEngine.Object.Instantiate(MinionItem);
+                        tipMinionInfo = TipMinionInfo.GetByComponent(row);
+                        row.transform.SetParent(SummonedInfo, false);
                     }
                     tipMinionInfo.gameObject.SetActive(true);
                     tipMinionInfo.MinionImage.sprite = ReplaceAssetManager.LoadSprite(IconType.Image, battleMinionData.Config.icon);
@@ -1258,39 +1258,39 @@ namespace Hot_Project
                             }
                             else
                             {
-                                int num3 = 0;
-                                if (confImpact.type == 2 || confImpact.type == 46)//百分比回血
+                                int impactValue = 0;
+                                if (confImpact.type == (int)ImpactType.LAST_HURT || confImpact.type == (int)ImpactType.LAST_HURT_ADD)//百分比回血
                                 {
-                                    num3 = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 100;
-                                    num3 *= impactWave;
+                                    impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 100;
+                                    impactValue *= impactWave;
                                 } 
-                                else if(confImpact.type == 80 || BattleLogicUtils.IMPACT_EXTRA_LASTHURT_PLUS.Contains(confImpact.type))//千分比回血
+                                else if(confImpact.type == (int)ImpactType.LAST_HURT_PLUS || BattleLogicUtils.IMPACT_EXTRA_LASTHURT_PLUS.Contains(confImpact.type))//千分比回血
                                 {
-                                    num3 = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
-                                    num3 *= impactWave;
+                                    impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
+                                    impactValue *= impactWave;
                                 }
-                                else if (confImpact.type == 110 || confImpact.type == 169)
+                                else if (confImpact.type == (int)ImpactType.LAST_HURT_ADD_RATE || confImpact.type == (int)ImpactType.LAST_HURT_LAYER)
                                 {
-                                    num3 = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
-                                    num3 *= impactWave;
+                                    impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
+                                    impactValue *= impactWave;
                                 }
-                                else if (confImpact.type == 365)
+                                else if (confImpact.type == (int)ImpactType.Impact365_DotWithReduceDef)
                                 {
-                                    num3 = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
-                                    num3 *= impactWave;
+                                    impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
+                                    impactValue *= impactWave;
                                 }
                                 else if (BattleLogicUtils.THOUSAND_LASTHURT_LIST.Contains(confImpact.type))//千分比伤害
                                 {
-                                    num3 = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
-                                    num3 *= impactWave;
+                                    impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
+                                    impactValue *= impactWave;
                                 }
                                 else
                                 {
-                                    num3 = confImpact.rate[data.getSkillLevel() - 1] * impactWave;
+                                    impactValue = confImpact.rate[data.getSkillLevel() - 1] * impactWave;
                                 }
                                 // As on the enemy side, the last described impact is the one left
                                 // in TalentDesc.
-                                TalentDesc.text = LanguageManager.Instance.GetLanguageText(confImpact.impactDes, confImpact.talentRate[data.TalentsSkillLv - 1], Mathf.Abs(num3));
+                                TalentDesc.text = LanguageManager.Instance.GetLanguageText(confImpact.impactDes, confImpact.talentRate[data.TalentsSkillLv - 1], Mathf.Abs(impactValue));
                             }
                         }
                     }
@@ -1339,8 +1339,8 @@ namespace Hot_Project
                     // Left out here are hide 3, types 372, 421, 422, 449, 516 and 518, and troop
                     // talent types. Type 449 is read by OnInitFamilyResist, 518 appears in the
                     // buff list, and troop talents appear in the troop section.
-                    if (confImpact.hide != 3 && confImpact.type != 372 && confImpact.type != 421 && confImpact.type != 422
-                        && confImpact.type != 449 && confImpact.type != 516 && confImpact.type != 518 && !GameConstants.TROOP_TALENT_SKILL.Contains(confImpact.type))
+                    if (confImpact.hide != 3 && confImpact.type != (int)ImpactType.Impact372_GenerateResonanceGem && confImpact.type != (int)ImpactType.Impact421_AddGemLevelMaxMana && confImpact.type != (int)ImpactType.Impact422_RandomGenSpecialGem
+                        && confImpact.type != (int)ImpactType.Impact449_UniverseCore && confImpact.type != (int)ImpactType.Impact516_DrangonGemFamily && confImpact.type != (int)ImpactType.Impact518_GrowthMechanism && !GameConstants.TROOP_TALENT_SKILL.Contains(confImpact.type))
                     {
                         GameObject go = UnityUtil.CreateObject(imageTrans.gameObject, ResistInfoRect, true);
                         go.gameObject.SetActive(true);
@@ -1390,10 +1390,10 @@ namespace Hot_Project
             {
                 for (int i = 0; i < resistBuffs.Count; i++)
                 {
-                    var temp = resistBuffs[i];
-                    if (temp != null)
+                    var resistBuff = resistBuffs[i];
+                    if (resistBuff != null)
                     {
-                        var confImpact = temp.getConf();
+                        var confImpact = resistBuff.getConf();
                         if (GameConstants.TROOP_TALENT_SKILL.Contains(confImpact.type) == true)
                         {
                             var tipBuffInfo = TipBuffInfo.GetByComponent(TroopTalentSkillInfo);
@@ -1460,7 +1460,7 @@ namespace Hot_Project
 
             // evolveLevel stays 0 when there is no evolve data, so rate[0] is read. Evolve level 2
             // reads rate[2].
-            var num = confImpact.rate[evolveLevel];
+            var rate = confImpact.rate[evolveLevel];
             var desArr = skill.skillDes;
             if (desArr == null || desArr.Length < 1)
             {
@@ -1475,7 +1475,7 @@ namespace Hot_Project
                 TroopBuffTitle.SetActive(true);
                 tipBuffInfo.gameObject.SetActive(true);
                 tipBuffInfo.BuffImage.sprite = ReplaceAssetManager.LoadSprite(IconType.Image, skill.icon);
-                tipBuffInfo.BuffDesText.text = LanguageManager.Instance.GetLanguageText(des, num);
+                tipBuffInfo.BuffDesText.text = LanguageManager.Instance.GetLanguageText(des, rate);
                 LayoutRebuilder.ForceRebuildLayoutImmediate(tipBuffInfo.gameObject.GetComponent<RectTransform>());
             }
         }
@@ -1519,7 +1519,7 @@ namespace Hot_Project
             {
                 return;
             }
-            var num = confImpact.rate[evolveLevel];
+            var rate = confImpact.rate[evolveLevel];
             var desArr = skill.skillDes;
             if (desArr == null || desArr.Length < 2)
             {
@@ -1534,7 +1534,7 @@ namespace Hot_Project
                 TroopBuffTitle.SetActive(true);
                 tipBuffInfo.gameObject.SetActive(true);
                 tipBuffInfo.BuffImage.sprite = ReplaceAssetManager.LoadSprite(IconType.Image, skill.icon);
-                tipBuffInfo.BuffDesText.text = LanguageManager.Instance.GetLanguageText(des, num);
+                tipBuffInfo.BuffDesText.text = LanguageManager.Instance.GetLanguageText(des, rate);
                 LayoutRebuilder.ForceRebuildLayoutImmediate(tipBuffInfo.gameObject.GetComponent<RectTransform>());
             }
         }
@@ -1572,7 +1572,7 @@ namespace Hot_Project
                         {
                             // Realm values are never multiplied by duration.
                             impactWave = 1;
-                            if (confImpact.type == 148)
+                            if (confImpact.type == (int)ImpactType.SUMMON_MINION_RATE)
                             {
                                 // For type 148 the rate entry is a minion config id. The minion's
                                 // atk and hp fill the text.
@@ -1585,39 +1585,39 @@ namespace Hot_Project
                             }
                             else
                             {
-                                int num3 = 0;
-                                if (confImpact.type == 2 || confImpact.type == 46)//百分比回血
+                                int impactValue = 0;
+                                if (confImpact.type == (int)ImpactType.LAST_HURT || confImpact.type == (int)ImpactType.LAST_HURT_ADD)//百分比回血
                                 {
-                                    num3 = confImpact.rate[level - 1] * data.getAtk() / 100; 
-                                    num3 *= impactWave;
+                                    impactValue = confImpact.rate[level - 1] * data.getAtk() / 100; 
+                                    impactValue *= impactWave;
                                 }
-                                else if(confImpact.type == 80 || BattleLogicUtils.IMPACT_EXTRA_LASTHURT_PLUS.Contains(confImpact.type))//千分比回血
+                                else if(confImpact.type == (int)ImpactType.LAST_HURT_PLUS || BattleLogicUtils.IMPACT_EXTRA_LASTHURT_PLUS.Contains(confImpact.type))//千分比回血
                                 {
-                                    num3 = confImpact.rate[level - 1] * data.getAtk() / 1000;
-                                    num3 *= impactWave;
+                                    impactValue = confImpact.rate[level - 1] * data.getAtk() / 1000;
+                                    impactValue *= impactWave;
                                 }
-                                else if (confImpact.type == 110 || confImpact.type == 169)
+                                else if (confImpact.type == (int)ImpactType.LAST_HURT_ADD_RATE || confImpact.type == (int)ImpactType.LAST_HURT_LAYER)
                                 {
-                                    num3 = confImpact.rate[level - 1] * data.getAtk() / 1000;
-                                    num3 *= impactWave;
+                                    impactValue = confImpact.rate[level - 1] * data.getAtk() / 1000;
+                                    impactValue *= impactWave;
                                 }
-                                else if (confImpact.type == 365)
+                                else if (confImpact.type == (int)ImpactType.Impact365_DotWithReduceDef)
                                 {
-                                    num3 = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
-                                    num3 *= impactWave;
+                                    impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
+                                    impactValue *= impactWave;
                                 }
                                 else if (BattleLogicUtils.THOUSAND_LASTHURT_LIST.Contains(confImpact.type))//千分比伤害
                                 {
-                                    num3 = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
-                                    num3 *= impactWave;
+                                    impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
+                                    impactValue *= impactWave;
                                 }
                                 else
                                 {
-                                    num3 = confImpact.rate[level - 1] * impactWave;
+                                    impactValue = confImpact.rate[level - 1] * impactWave;
                                 }
                                 // As with talents, the last described impact is the one left in
                                 // RealmDesc.
-                                RealmDesc.text = LanguageManager.Instance.GetLanguageText(confImpact.impactDes, Mathf.Abs(num3)) + LanguageManager.Instance.GetLanguageText("realm_tips_numbers", teamNum);
+                                RealmDesc.text = LanguageManager.Instance.GetLanguageText(confImpact.impactDes, Mathf.Abs(impactValue)) + LanguageManager.Instance.GetLanguageText("realm_tips_numbers", teamNum);
                             }
                         }
                     }
@@ -1679,7 +1679,7 @@ namespace Hot_Project
                         }
                         if (!string.IsNullOrEmpty(familyConf.bonus2))
                         {
-                            BattleBuff buff = data.GetResistBuff(449);
+                            BattleBuff buff = data.GetResistBuff((int)ImpactType.Impact449_UniverseCore);
                             if (buff != null)
                             {
                                 ConfImpact confImpact = buff.getConf();
@@ -1754,9 +1754,9 @@ namespace Hot_Project
                     }
                     else
                     {
-                        GameObject go2 = UnityEngine.Object.Instantiate(SkillInfo);
-                        tipSkillInfo = TipSkillInfo.GetByComponent(go2);
-                        go2.transform.SetParent(SkillInfoList, false);
+                        GameObject row = UnityEngine.Object.Instantiate(SkillInfo);
+                        tipSkillInfo = TipSkillInfo.GetByComponent(row);
+                        row.transform.SetParent(SkillInfoList, false);
                     }
                     tipSkillInfo.gameObject.SetActive(true);
                     if (confImpact.buffTime > 0)
@@ -1777,11 +1777,10 @@ namespace Hot_Project
                     }
                     // Type 330 is checked before num[0]. It therefore always shows rate ×
                     // impactWave, even when num is set.
-                    if (confImpact.type == 330)
+                    if (confImpact.type == (int)ImpactType.Impact330_DotWithPowerPercent)
                     {
-                        int num = 0;
-                        num = confImpact.rate[data.getSkillLevel() - 1] * impactWave;
-                        tipSkillInfo.SkillDes.text = LanguageManager.Instance.GetLanguageText(confImpact.impactDes, Mathf.Abs(num));
+                        int impactValue = confImpact.rate[data.getSkillLevel() - 1] * impactWave;
+                        tipSkillInfo.SkillDes.text = LanguageManager.Instance.GetLanguageText(confImpact.impactDes, Mathf.Abs(impactValue));
                     }
                     else if (confImpact.num[0] != 0)
                     {
@@ -1791,80 +1790,80 @@ namespace Hot_Project
                     }
                     else
                     {
-                        int num3 = 0;
-                        if (confImpact.type == 2 || confImpact.type == 46)//百分比回血
+                        int impactValue = 0;
+                        if (confImpact.type == (int)ImpactType.LAST_HURT || confImpact.type == (int)ImpactType.LAST_HURT_ADD)//百分比回血
                         {
                             // Percent of attack, truncated. Rate 20 with attack 1000 gives 200,
                             // which is then multiplied by impactWave.
-                            num3 = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 100;
-                            num3 *= impactWave;
+                            impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 100;
+                            impactValue *= impactWave;
                         }
-                        else if(confImpact.type == 80 || BattleLogicUtils.IMPACT_EXTRA_LASTHURT_PLUS.Contains(confImpact.type))//千分比回血
+                        else if(confImpact.type == (int)ImpactType.LAST_HURT_PLUS || BattleLogicUtils.IMPACT_EXTRA_LASTHURT_PLUS.Contains(confImpact.type))//千分比回血
                         {
                             // Per-mille of attack. Rate 150 with attack 2000 gives 300, and with
                             // impactWave 3 that becomes 900. Integer division truncates before the
                             // multiply, so rate 15 with attack 333 gives 4, then 12. The product
                             // rate × attack must stay below int.MaxValue.
-                            num3 = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
-                            num3 *= impactWave;
+                            impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
+                            impactValue *= impactWave;
                         }
-                        else if (confImpact.type == 110 || confImpact.type == 169)
+                        else if (confImpact.type == (int)ImpactType.LAST_HURT_ADD_RATE || confImpact.type == (int)ImpactType.LAST_HURT_LAYER)
                         {
-                            num3 = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
-                            num3 *= impactWave;
+                            impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
+                            impactValue *= impactWave;
                         }
-                        else if (confImpact.type == 334)
+                        else if (confImpact.type == (int)ImpactType.Impact334_DotDiffusion)
                         {
-                            num3 = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
-                            num3 *= impactWave;
+                            impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
+                            impactValue *= impactWave;
                         }
-                        else if (confImpact.type == 343)
+                        else if (confImpact.type == (int)ImpactType.Impact343_SpecialDot)
                         {
-                            num3 = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
-                            num3 *= impactWave;
+                            impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
+                            impactValue *= impactWave;
                         }
-                        else if (confImpact.type == 360)
+                        else if (confImpact.type == (int)ImpactType.Impact360_DirectInjuryDot)
                         {
-                            num3 = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
-                            num3 *= impactWave;
+                            impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
+                            impactValue *= impactWave;
                         }
-                        else if (confImpact.type == 365)
+                        else if (confImpact.type == (int)ImpactType.Impact365_DotWithReduceDef)
                         {
-                            num3 = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
-                            num3 *= impactWave;
+                            impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
+                            impactValue *= impactWave;
                         }
-                        else if (confImpact.type == 69 && confImpact.data1 == 80)//千分比伤害
+                        else if (confImpact.type == (int)ImpactType.IMPACT_NO_EFFECT && confImpact.data1 == 80)//千分比伤害
                         {
                             // This case multiplies by buffTime directly rather than by impactWave,
                             // whatever list the type is in.
-                            num3 = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
+                            impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
                             if (confImpact.buffTime > 0)
                             {
-                                num3 *= confImpact.buffTime;
+                                impactValue *= confImpact.buffTime;
                             }
                         }
                         else if (BattleLogicUtils.THOUSAND_LASTHURT_LIST.Contains(confImpact.type))//千分比伤害
                         {
-                            num3 = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
-                            num3 *= impactWave;
+                            impactValue = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
+                            impactValue *= impactWave;
                         }
                         else
                         {
-                            num3 = confImpact.rate[data.getSkillLevel() - 1] * impactWave;
+                            impactValue = confImpact.rate[data.getSkillLevel() - 1] * impactWave;
                         }
 
-                        // The branches below pick the text arguments. num3 from above is reused
+                        // The branches below pick the text arguments. impactValue from above is reused
                         // only where it is passed in.
-                        if (confImpact.type == 110 || confImpact.type == 169)
+                        if (confImpact.type == (int)ImpactType.LAST_HURT_ADD_RATE || confImpact.type == (int)ImpactType.LAST_HURT_LAYER)
                         {
                             // Types 110 and 169 add two more values, data1 and data2, each
                             // per-mille of attack and multiplied by impactWave. data1 200 with
                             // attack 1000 gives 200.
-                            int num5 = (confImpact.data1 * data.getAtk() / 1000) * impactWave;
-                            int num7 = (confImpact.data2 * data.getAtk() / 1000) * impactWave;
-                            tipSkillInfo.SkillDes.text = LanguageManager.Instance.GetLanguageText(confImpact.impactDes, Mathf.Abs(num3), num5, num7);
+                            int data1Value = (confImpact.data1 * data.getAtk() / 1000) * impactWave;
+                            int data2Value = (confImpact.data2 * data.getAtk() / 1000) * impactWave;
+                            tipSkillInfo.SkillDes.text = LanguageManager.Instance.GetLanguageText(confImpact.impactDes, Mathf.Abs(impactValue), data1Value, data2Value);
                         }
-                        else if (confImpact.type == 69 && confImpact.data1 == 177)//吸血增加描述
+                        else if (confImpact.type == (int)ImpactType.IMPACT_NO_EFFECT && confImpact.data1 == 177)//吸血增加描述
                         {
                             // For this case, data2 and data3 are impact ids, not amounts. If
                             // either lookup returns null, the row keeps whatever text it already
@@ -1874,61 +1873,61 @@ namespace Hot_Project
                             if (confSuck != null&& newdamage!=null)
                             {
                                 int ratio = newdamage.rate[data.getSkillLevel() - 1];
-                                num3 = confSuck.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
+                                impactValue = confSuck.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
 
-                                int num5 = confSuck.data1 * data.getAtk() / 1000;
-                                // With rate 100 and attack 2000, num3 is 200. data1 50 gives num5
-                                // = 100. data2 3 then gives num6 = 200 + 3 × 100 = 500.
-                                int num6 = num3 + confSuck.data2 * num5;
+                                int extraValue = confSuck.data1 * data.getAtk() / 1000;
+                                // With rate 100 and attack 2000, impactValue is 200. data1 50 gives extraValue
+                                // = 100. data2 3 then gives totalValue = 200 + 3 × 100 = 500.
+                                int totalValue = impactValue + confSuck.data2 * extraValue;
                                 // When the damage impact is type 108, this impact's own text is
                                 // used. Otherwise the drain impact's text is used, with the damage
                                 // ratio as its first argument.
-                                if (newdamage.type == 108)
+                                if (newdamage.type == (int)ImpactType.TAUNT_BUFF)
                                 {
-                                    tipSkillInfo.SkillDes.text = LanguageManager.Instance.GetLanguageText(confImpact.impactDes, Mathf.Abs(num3), num5, num6);
+                                    tipSkillInfo.SkillDes.text = LanguageManager.Instance.GetLanguageText(confImpact.impactDes, Mathf.Abs(impactValue), extraValue, totalValue);
                                 }
                                 else
                                 {
-                                    tipSkillInfo.SkillDes.text = LanguageManager.Instance.GetLanguageText(confSuck.impactDes, ratio, Mathf.Abs(num3), num5, num6);
+                                    tipSkillInfo.SkillDes.text = LanguageManager.Instance.GetLanguageText(confSuck.impactDes, ratio, Mathf.Abs(impactValue), extraValue, totalValue);
                                 }
                             }
                             
                         }
-                        else if (confImpact.type == 171)
+                        else if (confImpact.type == (int)ImpactType.ADD_BUFF_KILL)
                         {
-                            ConfImpact confImpact2= ConfImpact.Get(confImpact.data1);
-                            int defNum= confImpact2.num[data.getSkillLevel() - 1];
-                            int defRatio= confImpact2.rate[data.getSkillLevel() - 1];
+                            ConfImpact defImpact= ConfImpact.Get(confImpact.data1);
+                            int defNum= defImpact.num[data.getSkillLevel() - 1];
+                            int defRatio= defImpact.rate[data.getSkillLevel() - 1];
                             // Type 171 adds a per-mille share of attack to the flat value,
                             // truncated. 50 + 2000 × 100 × 0.001 = 250, and the second argument is
                             // 250 × data2.
-                            int value2 = (int)(data.getAtk() * defRatio * 0.001f);
-                            defNum += value2;
-                            tipSkillInfo.SkillDes.text = LanguageManager.Instance.GetLanguageText(confImpact.impactDes, defNum, defNum* confImpact2.data2);
+                            int atkShare = (int)(data.getAtk() * defRatio * 0.001f);
+                            defNum += atkShare;
+                            tipSkillInfo.SkillDes.text = LanguageManager.Instance.GetLanguageText(confImpact.impactDes, defNum, defNum* defImpact.data2);
                         }
-                        else if (confImpact.type == 180)
+                        else if (confImpact.type == (int)ImpactType.EXTRA_DAMAGE_BY_MATCH_ITEM_COUNT)
                         {
                             tipSkillInfo.SkillDes.text = LanguageManager.Instance.GetLanguageText(confImpact.impactDes, confImpact.data2, confImpact.data3);
                         }
-                        else if (confImpact.type == 202)
+                        else if (confImpact.type == (int)ImpactType.POWER_PERCENT_BY_CELL_COUNT_202)
                         {
-                            tipSkillInfo.SkillDes.text = LanguageManager.Instance.GetLanguageText(confImpact.impactDes, Mathf.Abs(num3), confImpact.data2);
+                            tipSkillInfo.SkillDes.text = LanguageManager.Instance.GetLanguageText(confImpact.impactDes, Mathf.Abs(impactValue), confImpact.data2);
                         }
-                        else if (confImpact.type == 181)
+                        else if (confImpact.type == (int)ImpactType.EXTRA_LOW_DEF_BY_MATCH_ITEM_COUNT)
                         {
                             tipSkillInfo.SkillDes.text = LanguageManager.Instance.GetLanguageText(confImpact.impactDes, confImpact.rate[data.getSkillLevel() - 1], confImpact.data2, confImpact.data3);
                         }
-                        else if (confImpact.type == 182)
+                        else if (confImpact.type == (int)ImpactType.BUFF_TRANSFER)
                         {
                             // data1 is an impact id. Its rate is applied per mille of attack, with
                             // float division and a truncating cast, so rate 125 with attack 1000
                             // gives 125.
-                            var temp = (int)(ConfImpact.Get(confImpact.data1).rate[data.getSkillLevel() - 1] * data.getAtk() / 1000f);
-                            tipSkillInfo.SkillDes.text = LanguageManager.Instance.GetLanguageText(confImpact.impactDes, temp);
+                            var transferValue = (int)(ConfImpact.Get(confImpact.data1).rate[data.getSkillLevel() - 1] * data.getAtk() / 1000f);
+                            tipSkillInfo.SkillDes.text = LanguageManager.Instance.GetLanguageText(confImpact.impactDes, transferValue);
                         }
                         else
                         {
-                            tipSkillInfo.SkillDes.text = LanguageManager.Instance.GetLanguageText(confImpact.impactDes, Mathf.Abs(num3));
+                            tipSkillInfo.SkillDes.text = LanguageManager.Instance.GetLanguageText(confImpact.impactDes, Mathf.Abs(impactValue));
                         }
                         
                     }
@@ -1939,14 +1938,14 @@ namespace Hot_Project
                         tipSkillInfo.SkillDes.text =string.Format("{0}[{1}-{2}]", tipSkillInfo.SkillDes.text,confImpact.sn, confImpact.type);
                     }
                     //技能描述添加成长效果
-                    BattleBuff impactIndexBuff = data.GetResistBuff(518);
+                    BattleBuff impactIndexBuff = data.GetResistBuff((int)ImpactType.Impact518_GrowthMechanism);
                     // A growth note is added only when the resist buff of type 518 has data6 equal
                     // to this impact's sn. Enemies use buffTip3 and heroes use buffTip2, each
                     // filled with the rate at the current skill level.
                     if (impactIndexBuff != null&&impactIndexBuff.getConf().data6== confImpact.sn)
                     {
-                        string temp = data.IsEnemy ? LanguageManager.Instance.GetLanguageText(confImpact.buffTip3, confImpact.rate[data.getSkillLevel() - 1]) : LanguageManager.Instance.GetLanguageText(confImpact.buffTip2, confImpact.rate[data.getSkillLevel() - 1]);
-                        tipSkillInfo.SkillDes.text = LanguageManager.Instance.GetLanguageText("impact_518_growth_tip_des", tipSkillInfo.SkillDes.text) + " " + temp;
+                        string growthDesc = data.IsEnemy ? LanguageManager.Instance.GetLanguageText(confImpact.buffTip3, confImpact.rate[data.getSkillLevel() - 1]) : LanguageManager.Instance.GetLanguageText(confImpact.buffTip2, confImpact.rate[data.getSkillLevel() - 1]);
+                        tipSkillInfo.SkillDes.text = LanguageManager.Instance.GetLanguageText("impact_518_growth_tip_des", tipSkillInfo.SkillDes.text) + " " + growthDesc;
                     }
 
                     LayoutRebuilder.ForceRebuildLayoutImmediate(tipSkillInfo.gameObject.GetComponent<RectTransform>());
@@ -2022,23 +2021,23 @@ namespace Hot_Project
                     rectTransform.anchorMin = rectTransform.anchorMax = new Vector2(0.5f, 0f);
                     // The tip sits above the bottom anchor by the distance plus 90% of the
                     // background height. A height of 400 gives 300 + 360 = 660.
-                    float num = aDistance + BgImageAlpha.rectTransform.sizeDelta.y * 0.9f;
-                    float num2 = 0f;
-                    RectTransform rt = HotSingleton<BattleManager>.Instance.BattleScene.rectTransform;
-                    if (rt != null)
+                    float posY = aDistance + BgImageAlpha.rectTransform.sizeDelta.y * 0.9f;
+                    float maxY = 0f;
+                    RectTransform sceneRect = HotSingleton<BattleManager>.Instance.BattleScene.rectTransform;
+                    if (sceneRect != null)
                     {
                         // 50 units are kept free below the top of the battle scene. With a scene
                         // height of 600, the 660 above is capped to 550. If the scene rect is null
                         // or its height is not positive, no cap is applied.
-                        num2 = rt.sizeDelta.y - 50f;
+                        maxY = sceneRect.sizeDelta.y - 50f;
                     }
-                    if (num2 > 0f && num > num2)
+                    if (maxY > 0f && posY > maxY)
                     {
-                        rectTransform.anchoredPosition = new Vector2(0f, num2);
+                        rectTransform.anchoredPosition = new Vector2(0f, maxY);
                     }
                     else
                     {
-                        rectTransform.anchoredPosition = new Vector2(0f, num);
+                        rectTransform.anchoredPosition = new Vector2(0f, posY);
                     }
                 }
                 else
@@ -2046,24 +2045,24 @@ namespace Hot_Project
                     rectTransform.anchorMin = rectTransform.anchorMax = new Vector2(0.5f, 1f);
                     // The height here is measured from the top anchor. With aDistance -350 and a
                     // background height of 500, this gives 350 + 500 - 30 = 820.
-                    float num = -aDistance + BgImageAlpha.rectTransform.sizeDelta.y - 30f;
-                    float num3 = 0f;
-                    RectTransform rt2 = HotSingleton<BattleManager>.Instance.BattleScene.rectTransform;
-                    if (rt2 != null)
+                    float posY = -aDistance + BgImageAlpha.rectTransform.sizeDelta.y - 30f;
+                    float sceneHeight = 0f;
+                    RectTransform sceneRect = HotSingleton<BattleManager>.Instance.BattleScene.rectTransform;
+                    if (sceneRect != null)
                     {
-                        num3 = rt2.sizeDelta.y;
+                        sceneHeight = sceneRect.sizeDelta.y;
                     }
-                    if (num3 > 0f && num > num3)
+                    if (sceneHeight > 0f && posY > sceneHeight)
                     {
                         // Only the part that overflows the scene height moves the tip down from
                         // aDistance. A scene height of 720 turns 820 into -350 + 100 = -250. The
                         // result is then held at or below -65.
-                        num = aDistance + (num - num3);
-                        if (num > -65f)//第一条buff头像的ypos是-65
+                        posY = aDistance + (posY - sceneHeight);
+                        if (posY > -65f)//第一条buff头像的ypos是-65
                         {
-                            num = -65f;
+                            posY = -65f;
                         }
-                        rectTransform.anchoredPosition = new Vector2(0f, num);
+                        rectTransform.anchoredPosition = new Vector2(0f, posY);
                     }
                     else
                     {
