@@ -478,68 +478,68 @@ namespace Hot_Project
 
         private void InitOtherPlayerHeroList()
         {
-            List<HeroData> list = new List<HeroData>();
-            List<HeroData> list2 = new List<HeroData>();
-            List<HeroData> list3 = new List<HeroData>();
-            // Each opponent team list is filled with five nulls first, so that the slot indexes
+            List<HeroData> teamHeroes1 = new List<HeroData>();
+            List<HeroData> teamHeroes2 = new List<HeroData>();
+            List<HeroData> teamHeroes3 = new List<HeroData>();
+            // Each opponent team teamHeroes1 is filled with five nulls first, so that the slot indexes
             // below are valid. A slot with no hero stays null and is still handed to a hero item,
             // which keeps five items in each row.
             for (int i = 0; i < 5; i++)
             {
-                list.Add(null);
-                list2.Add(null);
-                list3.Add(null);
+                teamHeroes1.Add(null);
+                teamHeroes2.Add(null);
+                teamHeroes3.Add(null);
             }
-            List<HotMsg.DMatchHero> list4 = new List<HotMsg.DMatchHero>();
-            List<HotMsg.DMatchHero> list5 = new List<HotMsg.DMatchHero>();
-            List<HotMsg.DMatchHero> list6 = new List<HotMsg.DMatchHero>();
-            // Opponent heroes arrive as one flat list and are split by teamId against the three
+            List<HotMsg.DMatchHero> matchHeroes1 = new List<HotMsg.DMatchHero>();
+            List<HotMsg.DMatchHero> matchHeroes2 = new List<HotMsg.DMatchHero>();
+            List<HotMsg.DMatchHero> matchHeroes3 = new List<HotMsg.DMatchHero>();
+            // Opponent heroes arrive as one flat teamHeroes1 and are split by teamId against the three
             // defence team ids. A hero whose teamId matches none of them is dropped and never
             // shown.
             for (int j = 0; j < HotSingleton<RaidsModel>.Instance.mSCRaidContestMatchResult.opponentInfo.heros.Count; j++)
             {
                 if (HotSingleton<RaidsModel>.Instance.mSCRaidContestMatchResult.opponentInfo.heros[j].teamId == HotSingleton<RaidsModel>.Instance.NewDefTeamID_1)
                 {
-                    list4.Add(HotSingleton<RaidsModel>.Instance.mSCRaidContestMatchResult.opponentInfo.heros[j]);
+                    matchHeroes1.Add(HotSingleton<RaidsModel>.Instance.mSCRaidContestMatchResult.opponentInfo.heros[j]);
                 }
                 else if (HotSingleton<RaidsModel>.Instance.mSCRaidContestMatchResult.opponentInfo.heros[j].teamId == HotSingleton<RaidsModel>.Instance.NewDefTeamID_2)
                 {
-                    list5.Add(HotSingleton<RaidsModel>.Instance.mSCRaidContestMatchResult.opponentInfo.heros[j]);
+                    matchHeroes2.Add(HotSingleton<RaidsModel>.Instance.mSCRaidContestMatchResult.opponentInfo.heros[j]);
                 }
                 else if (HotSingleton<RaidsModel>.Instance.mSCRaidContestMatchResult.opponentInfo.heros[j].teamId == HotSingleton<RaidsModel>.Instance.NewDefTeamID_3)
                 {
-                    list6.Add(HotSingleton<RaidsModel>.Instance.mSCRaidContestMatchResult.opponentInfo.heros[j]);
+                    matchHeroes3.Add(HotSingleton<RaidsModel>.Instance.mSCRaidContestMatchResult.opponentInfo.heros[j]);
                 }
             }
-            for (int k = 0; k < list4.Count; k++)
+            for (int k = 0; k < matchHeroes1.Count; k++)
             {
-                HotMsg.DMatchHero dMatchHero = list4[k];
+                HotMsg.DMatchHero dMatchHero = matchHeroes1[k];
                 HeroData heroData = new HeroData();
                 heroData.InitData(HotMsg.MsgUtil.ConvertToMain<msg.DHero>(dMatchHero.hero), dMatchHero.troopSn, dMatchHero.troopLevel, dMatchHero.troopGrade, dMatchHero.equipmentSn, dMatchHero.equipmentLevel, dMatchHero.equipmentRank);
                 // Each hero lands in the slot given by its 1-based position, so a position of 1
-                // fills index 0. A position outside 1..5 throws here, because every list holds
+                // fills index 0. A position outside 1..5 throws here, because every teamHeroes1 holds
                 // exactly five entries.
-                list[dMatchHero.position - 1] = heroData;
+                teamHeroes1[dMatchHero.position - 1] = heroData;
             }
-            for (int l = 0; l < list5.Count; l++)
+            for (int l = 0; l < matchHeroes2.Count; l++)
             {
-                HotMsg.DMatchHero dMatchHero2 = list5[l];
-                HeroData heroData2 = new HeroData();
-                heroData2.InitData(HotMsg.MsgUtil.ConvertToMain<msg.DHero>(dMatchHero2.hero), dMatchHero2.troopSn, dMatchHero2.troopLevel, dMatchHero2.troopGrade, dMatchHero2.equipmentSn, dMatchHero2.equipmentLevel, dMatchHero2.equipmentRank);
-                list2[dMatchHero2.position - 1] = heroData2;
+                HotMsg.DMatchHero dMatchHero = matchHeroes2[l];
+                HeroData heroData = new HeroData();
+                heroData.InitData(HotMsg.MsgUtil.ConvertToMain<msg.DHero>(dMatchHero.hero), dMatchHero.troopSn, dMatchHero.troopLevel, dMatchHero.troopGrade, dMatchHero.equipmentSn, dMatchHero.equipmentLevel, dMatchHero.equipmentRank);
+                teamHeroes2[dMatchHero.position - 1] = heroData;
             }
-            for (int m = 0; m < list6.Count; m++)
+            for (int m = 0; m < matchHeroes3.Count; m++)
             {
-                HotMsg.DMatchHero dMatchHero3 = list6[m];
-                HeroData heroData3 = new HeroData();
-                heroData3.InitData(HotMsg.MsgUtil.ConvertToMain<msg.DHero>(dMatchHero3.hero), dMatchHero3.troopSn, dMatchHero3.troopLevel, dMatchHero3.troopGrade, dMatchHero3.equipmentSn, dMatchHero3.equipmentLevel, dMatchHero3.equipmentRank);
-                list3[dMatchHero3.position - 1] = heroData3;
+                HotMsg.DMatchHero dMatchHero = matchHeroes3[m];
+                HeroData heroData = new HeroData();
+                heroData.InitData(HotMsg.MsgUtil.ConvertToMain<msg.DHero>(dMatchHero.hero), dMatchHero.troopSn, dMatchHero.troopLevel, dMatchHero.troopGrade, dMatchHero.equipmentSn, dMatchHero.equipmentLevel, dMatchHero.equipmentRank);
+                teamHeroes3[dMatchHero.position - 1] = heroData;
             }
             // This runs only after all three lists are fully placed, so each call sees the
             // complete five-slot team, empty slots included.
-            Singleton<EditTeamNewModel>.Instance.GetTeamFamiy(list);
-            Singleton<EditTeamNewModel>.Instance.GetTeamFamiy(list2);
-            Singleton<EditTeamNewModel>.Instance.GetTeamFamiy(list3);
+            Singleton<EditTeamNewModel>.Instance.GetTeamFamiy(teamHeroes1);
+            Singleton<EditTeamNewModel>.Instance.GetTeamFamiy(teamHeroes2);
+            Singleton<EditTeamNewModel>.Instance.GetTeamFamiy(teamHeroes3);
             // Old hero items are destroyed before new ones are built. Without this, each re-roll
             // or repeated match result would stack five more items onto every row.
             UnityUtil.DestoryAllChild(otherScrollViewLoop_HeroLoopList_1.content);
@@ -549,9 +549,9 @@ namespace Hot_Project
             // above.
             for (int n = 0; n < 5; n++)
             {
-                RaidsHeroItemInfoScript.GetHeroItem(otherScrollViewLoop_HeroLoopList_1.content.gameObject, "Hot/Window_Raids/HeroItem", 0.55f).IniUI(list[n], OpenHeroInfoType.NewTournamentBeforeReadyToBattle, OpenHeroInfoFrom.NewTournamentBeforeReadyToBattle);
-                RaidsHeroItemInfoScript.GetHeroItem(otherScrollViewLoop_HeroLoopList_2.content.gameObject, "Hot/Window_Raids/HeroItem", 0.55f).IniUI(list2[n], OpenHeroInfoType.NewTournamentBeforeReadyToBattle, OpenHeroInfoFrom.NewTournamentBeforeReadyToBattle);
-                RaidsHeroItemInfoScript.GetHeroItem(otherScrollViewLoop_HeroLoopList_3.content.gameObject, "Hot/Window_Raids/HeroItem", 0.55f).IniUI(list3[n], OpenHeroInfoType.NewTournamentBeforeReadyToBattle, OpenHeroInfoFrom.NewTournamentBeforeReadyToBattle);
+                RaidsHeroItemInfoScript.GetHeroItem(otherScrollViewLoop_HeroLoopList_1.content.gameObject, "Hot/Window_Raids/HeroItem", 0.55f).IniUI(teamHeroes1[n], OpenHeroInfoType.NewTournamentBeforeReadyToBattle, OpenHeroInfoFrom.NewTournamentBeforeReadyToBattle);
+                RaidsHeroItemInfoScript.GetHeroItem(otherScrollViewLoop_HeroLoopList_2.content.gameObject, "Hot/Window_Raids/HeroItem", 0.55f).IniUI(teamHeroes2[n], OpenHeroInfoType.NewTournamentBeforeReadyToBattle, OpenHeroInfoFrom.NewTournamentBeforeReadyToBattle);
+                RaidsHeroItemInfoScript.GetHeroItem(otherScrollViewLoop_HeroLoopList_3.content.gameObject, "Hot/Window_Raids/HeroItem", 0.55f).IniUI(teamHeroes3[n], OpenHeroInfoType.NewTournamentBeforeReadyToBattle, OpenHeroInfoFrom.NewTournamentBeforeReadyToBattle);
             }
         }
 
@@ -564,15 +564,15 @@ namespace Hot_Project
 
         private int calculateEnemyTeamPower()
         {
-            int num = 0;
+            int enemyPower = 0;
             foreach (HeroData item in HotSingleton<RaidsModel>.Instance.teamHeroData)
             {
                 if (item != null)
                 {
-                    num += item.FightNum;
+                    enemyPower += item.FightNum;
                 }
             }
-            return num;
+            return enemyPower;
         }
 
         public override void OnBack()
