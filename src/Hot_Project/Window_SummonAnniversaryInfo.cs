@@ -124,17 +124,17 @@ namespace Hot_Project
             }
             if (SDKManager.Instance.IsDriftScreen)
             {
-                string[] array = SDKManager.Instance.SafeArea().Split(new char[]
+                string[] safeAreaParts = SDKManager.Instance.SafeArea().Split(new char[]
                 {
                     '&'
                 });
                 // On drift screens the second '&'-separated field of the safe area is a
                 // whole-number offset. It lowers the shadow image by that amount. Convert.ToInt32
                 // throws if the field is not numeric.
-                UnityEngine.RectTransform component = base.FindChild("shadowImage", null).GetComponent<UnityEngine.RectTransform>();
-                UnityEngine.Vector2 vector = component.localPosition;
-                vector.y -= (float)System.Convert.ToInt32(array[1]);
-                component.localPosition = vector;
+                UnityEngine.RectTransform shadowRect = base.FindChild("shadowImage", null).GetComponent<UnityEngine.RectTransform>();
+                UnityEngine.Vector2 shadowPos = shadowRect.localPosition;
+                shadowPos.y -= (float)System.Convert.ToInt32(safeAreaParts[1]);
+                shadowRect.localPosition = shadowPos;
             }
             this.mLoopListView = base.FindChildComponent<LoopListView2>("ScrollView", null);
             RunTimer.Instance.OnLateUpdate += this.LateUpdate;
@@ -221,13 +221,13 @@ namespace Hot_Project
             // one pull. int.Parse throws on any entry that is not a whole number.
             if (confConstants != null && confConstants.value.IndexOf(",") > 0)
             {
-                string[] array2 = confConstants.value.Split(new char[]
+                string[] tokenCountTexts = confConstants.value.Split(new char[]
                 {
                     ','
                 });
-                for (int i = 0; i < array2.Length; i++)
+                for (int i = 0; i < tokenCountTexts.Length; i++)
                 {
-                    this.TokenSummonList.Add(int.Parse(array2[i]));
+                    this.TokenSummonList.Add(int.Parse(tokenCountTexts[i]));
                 }
             }
         }
@@ -411,18 +411,18 @@ namespace Hot_Project
             {
                 return;
             }
-            int num = 0;
+            int tokenNum = 0;
             ItemData itemData = ItemModel.Instance.GetDataByKey(this.confSummonGroups.tokenSn);
             if (itemData != null)
             {
-                num = itemData.Num;
+                tokenNum = itemData.Num;
             }
             // The slider is tokens over tokenCnt. Example: 50 of 100 gives 0.5. The glow turns on
             // once a token pull is affordable.
             this.TokenIconImage.sprite = AssetItemManager_IconObjectDictionary.Instance.GetIconSprite(IconType.ItemIcon, confItem.icon, null);
-            this.token_effect_reward_light.gameObject.SetActive(num >= this.confSummonGroups.tokenCnt);
-            this.Slider_Token.value = (float)num / (float)this.confSummonGroups.tokenCnt;
-            this.Text_TokenProgressNums.text = string.Format("{0}/{1}", num, this.confSummonGroups.tokenCnt);
+            this.token_effect_reward_light.gameObject.SetActive(tokenNum >= this.confSummonGroups.tokenCnt);
+            this.Slider_Token.value = (float)tokenNum / (float)this.confSummonGroups.tokenCnt;
+            this.Text_TokenProgressNums.text = string.Format("{0}/{1}", tokenNum, this.confSummonGroups.tokenCnt);
             this.Text_TokenTip.text = LanguageManager.Instance.GetLanguageText("summon_anniversary_token_tip", new object[]
             {
                 LanguageManager.Instance.GetLanguageText(confItem.name, new object[0])
@@ -445,18 +445,18 @@ namespace Hot_Project
                 UnityEngine.Transform transform = base.ViewRoot.transform.Find(string.Format("FeatureHero/FeatureHero{0}", i));
                 if (transform)
                 {
-                    LemuriaFeatureCard component = transform.GetComponent<LemuriaFeatureCard>();
-                    component.gameObject.SetActive(false);
-                    featureCards.Add(component);
+                    LemuriaFeatureCard featureCard = transform.GetComponent<LemuriaFeatureCard>();
+                    featureCard.gameObject.SetActive(false);
+                    featureCards.Add(featureCard);
                 }
             }
-            int num = UnityEngine.Mathf.Min(new int[]
+            int shownCardCount = UnityEngine.Mathf.Min(new int[]
             {
                 confSummonGroups.featureHeroNum,
                 confSummonGroups.otherFeatureHeroId.Length,
                 featureCards.Count
             });
-            for (int j = 0; j < num;j++)
+            for (int j = 0; j < shownCardCount;j++)
             {
                 LemuriaFeatureCard lemuriaFeatureCard = featureCards[j];
                 if (lemuriaFeatureCard != null)
@@ -488,18 +488,18 @@ namespace Hot_Project
             this.IconObjectDictionaryName = "";
             if (!string.IsNullOrEmpty(this.confSummonGroups.bgImage))
             {
-                string text = this.confSummonGroups.bgImage;
+                string bgImage = this.confSummonGroups.bgImage;
                 // The background name's suffix after the last underscore decides the loading path.
                 // Example: "Ui_summon_bg_event_5" loads the asset bundle "SummonMonthAddEvent_5"
                 // asynchronously. The image stays hidden until LoadAssetCallback2 runs. Any other
                 // name is read from the event background icons.
-                int num = text.LastIndexOf("_") + 1;
-                string s = text.Substring(num, text.Length - num);
-                int num2;
-                if (text.StartsWith("Ui_summon_bg_event") && int.TryParse(s, out num2))
+                int suffixStart = bgImage.LastIndexOf("_") + 1;
+                string suffix = bgImage.Substring(suffixStart, bgImage.Length - suffixStart);
+                int eventIndex;
+                if (bgImage.StartsWith("Ui_summon_bg_event") && int.TryParse(suffix, out eventIndex))
                 {
                     this.Image_Mainbg.gameObject.SetActive(false);
-                    this.IconObjectDictionaryName = string.Format("SummonMonthAddEvent_{0}", num2);
+                    this.IconObjectDictionaryName = string.Format("SummonMonthAddEvent_{0}", eventIndex);
                     AssetItemManager_IconObjectDictionary.Instance.LoadOneAssetItemAsync(this.IconObjectDictionaryName, new Action<LoadAssetItem>(this.LoadAssetCallback2), 0);
                 }
                 else
@@ -528,30 +528,30 @@ namespace Hot_Project
                 this.mLoopListView.InitListView(this.mPageCount, new Func<LoopListView2, int, LoopListViewItem2>(this.OnGetItemByIndex), loopListViewInitParam);
                 this.isInit = true;
             }
-            int num3 = this.mPageCount / 2;
+            int startIndex = this.mPageCount / 2;
             // For these group kinds the start index is moved to the first item showing
-            // featureHeroId[0]. The search covers up to num4 items forward from the middle: 100 by
+            // featureHeroId[0]. The search covers up to searchCount items forward from the middle: 100 by
             // default, or the size of this group's drop list. If no match is found, the start
             // stays at the middle. featureHeroId must be non-empty here.
             if (this.confSummonGroups.mutex > 3 || (this.confSummonGroups.mutex == 3 && this.confSummonGroups.priority == 400))
             {
-                int num4 = 100;
+                int searchCount = 100;
                 if (Singleton<global::SummonModel>.Instance.SummonResultDropTroopDic.ContainsKey(this.confSummonGroups.sn))
                 {
-                    num4 = Singleton<global::SummonModel>.Instance.SummonResultDropTroopDic[this.confSummonGroups.sn].Count;
+                    searchCount = Singleton<global::SummonModel>.Instance.SummonResultDropTroopDic[this.confSummonGroups.sn].Count;
                 }
-                for (int i = num3; i < num3 + num4; i++)
+                for (int i = startIndex; i < startIndex + searchCount; i++)
                 {
                     if (Singleton<global::SummonModel>.Instance.GetGroupHeroIndex(i, this.confSummonGroups.sn) == this.confSummonGroups.featureHeroId[0])
                     {
-                        num3 = i;
+                        startIndex = i;
                         break;
                     }
                 }
             }
             // The panel jumps to the start index and finishes the snap at once, so opening does
             // not animate across items.
-            this.mLoopListView.MovePanelToItemIndex(num3, 0f);
+            this.mLoopListView.MovePanelToItemIndex(startIndex, 0f);
             this.mLoopListView.FinishSnapImmediately();
             this.InitGemUI();
             NotificationManager.Instance.Add("ApplicationCMD_REFRESH_TOKEN", new NotificationManager.MsgCallbackForVoid(this.InitGemUI));
@@ -964,11 +964,11 @@ namespace Hot_Project
                 }
                 // Shown stats are for the last title level and the max title, not the player's own
                 // copy.
-                int num = confHero.titleLv[confHero.titleLv.Length - 1];
+                int maxTitleLv = confHero.titleLv[confHero.titleLv.Length - 1];
                 this.NameTxt.text = LanguageManager.Instance.GetLanguageText(confHero.name, new object[0]);
-                this.AtkTxt.text = BattleLogic.BattleLogicUtils.getBaseAtk(confHero, confHero.maxTitle, num, 0, 0).ToString();
-                this.DefTxt.text = BattleLogic.BattleLogicUtils.getBaseDef(confHero, confHero.maxTitle, num, 0, 0).ToString();
-                this.HpTxt.text = BattleLogic.BattleLogicUtils.getBaseHp(confHero, confHero.maxTitle, num, 0, 0).ToString();
+                this.AtkTxt.text = BattleLogic.BattleLogicUtils.getBaseAtk(confHero, confHero.maxTitle, maxTitleLv, 0, 0).ToString();
+                this.DefTxt.text = BattleLogic.BattleLogicUtils.getBaseDef(confHero, confHero.maxTitle, maxTitleLv, 0, 0).ToString();
+                this.HpTxt.text = BattleLogic.BattleLogicUtils.getBaseHp(confHero, confHero.maxTitle, maxTitleLv, 0, 0).ToString();
                 // A family of 0 or less means the hero has none, so the family icon is hidden.
                 if (confHero.family <= 0)
                 {
@@ -1019,7 +1019,7 @@ namespace Hot_Project
                 // entries, since indices 1 to 4 are used.
                 if (confFamily.sn == 10)
                 {
-                    string[] array = new string[]
+                    string[] rateKeys = new string[]
                     {
                         "DRAGONSLAYER_GEM_SKILL_VFAST_RATE",
                         "DRAGONSLAYER_GEM_SKILL_FAST_RATE",
@@ -1027,8 +1027,8 @@ namespace Hot_Project
                         "DRAGONSLAYER_GEM_SKILL_SLOW_RATE"
                     };
                     List<string> stringArr = ConfigExtend.GetStringArr(ConfConstants.Get("DRAGONSLAYER_GEM_SKILL_KEY"));
-                    int num = ConfigExtend.ManaSpeed(confHero);
-                    List<int> integerArr = ConfigExtend.GetIntegerArr(ConfConstants.Get(array[num]));
+                    int manaSpeed = ConfigExtend.ManaSpeed(confHero);
+                    List<int> integerArr = ConfigExtend.GetIntegerArr(ConfConstants.Get(rateKeys[manaSpeed]));
                     // star − 3 is clamped into the skill-name list. Example: a 5-star hero uses
                     // index 2, and stars 3 or lower use 0.
                     int index = Mathf.Clamp(confHero.star - 3, 0, stringArr.Count - 1);
@@ -1125,41 +1125,41 @@ namespace Hot_Project
             for (int i = 0; i < shownItemCount; i++)
             {
                 LoopListViewItem2 shownItemByIndex = this.mLoopListView.GetShownItemByIndex(i);
-                SummonCardItem component = shownItemByIndex.GetComponent<SummonCardItem>();
-                if (component)
+                SummonCardItem cardItem = shownItemByIndex.GetComponent<SummonCardItem>();
+                if (cardItem)
                 {
                     // Scale shrinks with distance from the snap centre and never drops below half
                     // size. Example: distance 200 gives 1 − 200/1000 = 0.8. Effects are drawn at
                     // 1.5× that scale.
-                    float num = 1f - Mathf.Abs(shownItemByIndex.DistanceWithViewPortSnapCenter) / 1000f;
-                    num = Mathf.Clamp(num, 0.5f, 1f);
-                    component.mContentRootObj.transform.localScale = new Vector3(num, num, 1f);
-                    component.EffectObj.transform.localScale = new Vector3(num * 1.5f, num * 1.5f, 1f);
-                    component.UpdateColor(num);
+                    float scale = 1f - Mathf.Abs(shownItemByIndex.DistanceWithViewPortSnapCenter) / 1000f;
+                    scale = Mathf.Clamp(scale, 0.5f, 1f);
+                    cardItem.mContentRootObj.transform.localScale = new Vector3(scale, scale, 1f);
+                    cardItem.EffectObj.transform.localScale = new Vector3(scale * 1.5f, scale * 1.5f, 1f);
+                    cardItem.UpdateColor(scale);
                     // Near the centre (scale > 0.9) the card gets canvas order 24. At the minimum
                     // scale it gets 23. Scales in between keep whatever order they last had.
-                    if (num > 0.9f)
+                    if (scale > 0.9f)
                     {
-                        component.UpdateCanvas(24);
+                        cardItem.UpdateCanvas(24);
                     }
-                    if (num <= 0.5f)
+                    if (scale <= 0.5f)
                     {
-                        component.UpdateCanvas(23);
+                        cardItem.UpdateCanvas(23);
                     }
                 }
                 else
                 {
-                    SummonTroopItem component2 = shownItemByIndex.GetComponent<SummonTroopItem>();
-                    float num2 = 1f - Mathf.Abs(shownItemByIndex.DistanceWithViewPortSnapCenter) / 1000f;
-                    num2 = Mathf.Clamp(num2, 0.5f, 1f);
-                    component2.mContentRootObj.transform.localScale = new Vector3(num2, num2, 1f);
-                    component2.EffectObj.transform.localScale = new Vector3(num2 * 1.5f, num2 * 1.5f, 1f);
-                    component2.UpdateColor(num2);
+                    SummonTroopItem troopItem = shownItemByIndex.GetComponent<SummonTroopItem>();
+                    float scale = 1f - Mathf.Abs(shownItemByIndex.DistanceWithViewPortSnapCenter) / 1000f;
+                    scale = Mathf.Clamp(scale, 0.5f, 1f);
+                    troopItem.mContentRootObj.transform.localScale = new Vector3(scale, scale, 1f);
+                    troopItem.EffectObj.transform.localScale = new Vector3(scale * 1.5f, scale * 1.5f, 1f);
+                    troopItem.UpdateColor(scale);
                     // A troop's effect fades twice as fast as it shrinks. Example: distance 250
                     // gives alpha 0.5, and 500 or more gives 0.
-                    float num3 = 1f - Mathf.Abs(shownItemByIndex.DistanceWithViewPortSnapCenter) / 500f;
-                    num3 = Mathf.Clamp(num3, 0f, 1f);
-                    component2.EffectObj.GetComponent<CanvasGroup>().alpha = num3;
+                    float effectAlpha = 1f - Mathf.Abs(shownItemByIndex.DistanceWithViewPortSnapCenter) / 500f;
+                    effectAlpha = Mathf.Clamp(effectAlpha, 0f, 1f);
+                    troopItem.EffectObj.GetComponent<CanvasGroup>().alpha = effectAlpha;
                 }
             }
             // The carousel auto-advances one item when 5 unscaled seconds pass since the last drag
