@@ -32,14 +32,14 @@ namespace Hot_Project
 			// is used as the vertical offset for the shadow image.
 			if (SDKManager.Instance.IsDriftScreen)
 			{
-				string[] array = SDKManager.Instance.SafeArea().Split(new char[]
+				string[] safeAreaParts = SDKManager.Instance.SafeArea().Split(new char[]
 				{
 					'&'
 				});
-				RectTransform component = base.FindChild("shadowImage", null).GetComponent<RectTransform>();
-				Vector2 localPosition = component.localPosition;
-				localPosition.y -= (float)Convert.ToInt32(array[1]);
-				component.localPosition = localPosition;
+				RectTransform shadowRect = base.FindChild("shadowImage", null).GetComponent<RectTransform>();
+				Vector2 localPosition = shadowRect.localPosition;
+				localPosition.y -= (float)Convert.ToInt32(safeAreaParts[1]);
+				shadowRect.localPosition = localPosition;
 			}
 			this.mLoopListView = base.FindChildComponent<LoopListView2>("ScrollView", null);
 			RunTimer.Instance.OnLateUpdate += new Action(this.LateUpdate);
@@ -114,13 +114,13 @@ namespace Hot_Project
 			ConfConstants confConstants = ConfConstants.Get("SUMMON_TOKEN_NUMDIV");
 			if (confConstants != null && confConstants.value.IndexOf(",") > 0)
 			{
-				string[] array2 = confConstants.value.Split(new char[]
+				string[] tokenCountTexts = confConstants.value.Split(new char[]
 				{
 					','
 				});
-				for (int j = 0; j < array2.Length; j++)
+				for (int j = 0; j < tokenCountTexts.Length; j++)
 				{
-					this.TokenSummonList.Add(int.Parse(array2[j]));
+					this.TokenSummonList.Add(int.Parse(tokenCountTexts[j]));
 				}
 			}
 		}
@@ -295,13 +295,13 @@ namespace Hot_Project
 			// the background is hidden.
 			if (!string.IsNullOrEmpty(this.confSummonGroups.bgImage) && !string.IsNullOrEmpty(this.confSummonGroups.cardBg))
 			{
-				string text = this.confSummonGroups.cardBg;
-				int num = text.LastIndexOf("_") + 1;
-				string value = text.Substring(num, text.Length - num);
-				int num2;
-				if (text.StartsWith("Ui_summon_list_event_bg_") && int.TryParse(value, out num2))
+				string cardBg = this.confSummonGroups.cardBg;
+				int suffixStart = cardBg.LastIndexOf("_") + 1;
+				string suffix = cardBg.Substring(suffixStart, cardBg.Length - suffixStart);
+				int eventIndex;
+				if (cardBg.StartsWith("Ui_summon_list_event_bg_") && int.TryParse(suffix, out eventIndex))
 				{
-					this.IconObjectDictionaryName = string.Format("SummonMonthAddEvent_{0}", num2);
+					this.IconObjectDictionaryName = string.Format("SummonMonthAddEvent_{0}", eventIndex);
 					AssetItemManager_IconObjectDictionary.Instance.LoadOneAssetItemAsync(this.IconObjectDictionaryName, new Action<LoadAssetItem>(this.LoadAssetCallback2), AssetLoadedEvents.Nothing);
 				}
 			}
@@ -326,28 +326,28 @@ namespace Hot_Project
 			}
 			// The carousel starts at the middle of mPageCount pages, so the player can drag a long
 			// way in either direction before reaching either end.
-			int num3 = this.mPageCount / 2;
+			int startIndex = this.mPageCount / 2;
 			// Only some banners recenter on their featured hero. It scans forward from the middle
 			// index for up to 100 slots, or one slot per entry in this group's drop list when that
 			// list is known. If no slot matches featureHeroId[0], the carousel stays on the middle
 			// index.
 			if (this.confSummonGroups.mutex > 3 || (this.confSummonGroups.mutex == 3 && this.confSummonGroups.priority == 400))
 			{
-				int num4 = 100;
+				int searchCount = 100;
 				if (Singleton<global::SummonModel>.Instance.SummonResultDropTroopDic.ContainsKey(this.confSummonGroups.sn))
 				{
-					num4 = Singleton<global::SummonModel>.Instance.SummonResultDropTroopDic[this.confSummonGroups.sn].Count;
+					searchCount = Singleton<global::SummonModel>.Instance.SummonResultDropTroopDic[this.confSummonGroups.sn].Count;
 				}
-				for (int i = num3; i < num3 + num4; i++)
+				for (int i = startIndex; i < startIndex + searchCount; i++)
 				{
 					if (Singleton<global::SummonModel>.Instance.GetGroupHeroIndex(i, this.confSummonGroups.sn) == this.confSummonGroups.featureHeroId[0])
 					{
-						num3 = i;
+						startIndex = i;
 						break;
 					}
 				}
 			}
-			this.mLoopListView.MovePanelToItemIndex(num3, 0f);
+			this.mLoopListView.MovePanelToItemIndex(startIndex, 0f);
 			this.mLoopListView.FinishSnapImmediately();
 			this.InitTokenUI();
 			NotificationManager.Instance.Add("ApplicationCMD_REFRESH_TOKEN", new NotificationManager.MsgCallbackForVoid(this.InitTokenUI));
@@ -518,7 +518,7 @@ namespace Hot_Project
 		/// </summary>
 		private int GetTokenSummonCount(int mPlayerTokenNum)
 		{
-			int num = 1;
+			int result = 1;
 			if (this.TokenSummonList != null)
 			{
 				for (int i = 0; i < this.TokenSummonList.Count; i++)
@@ -527,18 +527,18 @@ namespace Hot_Project
 					{
 						break;
 					}
-					num = this.TokenSummonList[i];
+					result = this.TokenSummonList[i];
 				}
 			}
 			// A multi-summon with tokens is offered only when a tier of at least 10 is affordable.
 			// Even then it is used only while the saved per-player toggle is on; otherwise a
 			// single summon is returned. This method also sets whether the toggle is shown.
-			if (num >= 10)
+			if (result >= 10)
 			{
 				this.IsShowTokenToggle = true;
 				if (PlayerPrefs.GetInt(string.Format("{0}_{1}", PlayerModel.Instance.ID, GlobalConstants.SUMMON_TOKEN_TEN), 0) == 1)
 				{
-					return num;
+					return result;
 				}
 				return 1;
 			}
@@ -733,11 +733,11 @@ namespace Hot_Project
 				}
 				// Stats are shown at the hero's highest title level and maxTitle, which is the
 				// fully grown preview.
-				int num = confHero.titleLv[confHero.titleLv.Length - 1];
+				int maxTitleLv = confHero.titleLv[confHero.titleLv.Length - 1];
 				this.NameTxt.text = LanguageManager.Instance.GetLanguageText(confHero.name);
-				this.AtkTxt.text = BattleLogic.BattleLogicUtils.getBaseAtk(confHero, confHero.maxTitle, num, 0, 0).ToString();
-				this.DefTxt.text = BattleLogic.BattleLogicUtils.getBaseDef(confHero, confHero.maxTitle, num, 0, 0).ToString();
-				this.HpTxt.text = BattleLogic.BattleLogicUtils.getBaseHp(confHero, confHero.maxTitle, num, 0, 0).ToString();
+				this.AtkTxt.text = BattleLogic.BattleLogicUtils.getBaseAtk(confHero, confHero.maxTitle, maxTitleLv, 0, 0).ToString();
+				this.DefTxt.text = BattleLogic.BattleLogicUtils.getBaseDef(confHero, confHero.maxTitle, maxTitleLv, 0, 0).ToString();
+				this.HpTxt.text = BattleLogic.BattleLogicUtils.getBaseHp(confHero, confHero.maxTitle, maxTitleLv, 0, 0).ToString();
 				if (confHero.family > 0)
 				{
 					this.Family_Rect.SetActive(true);
@@ -786,7 +786,7 @@ namespace Hot_Project
 				// 3, clamped to the list. For example, a 5-star hero uses entry 2.
 				if (confFamily.sn == 10)
 				{
-					string[] key = new string[]
+					string[] rateKeys = new string[]
 					{
 						"DRAGONSLAYER_GEM_SKILL_VFAST_RATE",
 						"DRAGONSLAYER_GEM_SKILL_FAST_RATE",
@@ -794,8 +794,8 @@ namespace Hot_Project
 						"DRAGONSLAYER_GEM_SKILL_SLOW_RATE"
 					};
 					List<string> stringArr = ConfigExtend.GetStringArr(ConfConstants.Get("DRAGONSLAYER_GEM_SKILL_KEY"));
-					int num = ConfigExtend.ManaSpeed(confHero);
-					List<int> integerArr = ConfigExtend.GetIntegerArr(ConfConstants.Get(key[num]));
+					int manaSpeed = ConfigExtend.ManaSpeed(confHero);
+					List<int> integerArr = ConfigExtend.GetIntegerArr(ConfConstants.Get(rateKeys[manaSpeed]));
 					int index = Mathf.Clamp(confHero.star - 3, 0, stringArr.Count - 1);
 					if (!string.IsNullOrEmpty(confFamily.bonus1))
 					{
@@ -885,42 +885,42 @@ namespace Hot_Project
 			for (int i = 0; i < shownItemCount; i++)
 			{
 				LoopListViewItem2 shownItemByIndex = this.mLoopListView.GetShownItemByIndex(i);
-				SummonCardItem component = shownItemByIndex.GetComponent<SummonCardItem>();
-				if (component)
+				SummonCardItem cardItem = shownItemByIndex.GetComponent<SummonCardItem>();
+				if (cardItem)
 				{
 					// A card's scale shrinks with its distance from the snap center and is clamped
 					// to 0.5..1. For example, distance 0 gives 1, 300 gives 0.7, and 500 or more
 					// gives 0.5. The effect layer is scaled to 1.5 times the card scale.
-					float num = 1f - Mathf.Abs(shownItemByIndex.DistanceWithViewPortSnapCenter) / 1000f;
-					num = Mathf.Clamp(num, 0.5f, 1f);
-					component.mContentRootObj.transform.localScale = new Vector3(num, num, 1f);
-					component.EffectObj.transform.localScale = new Vector3(num * 1.5f, num * 1.5f, 1f);
-					component.UpdateColor(num);
+					float scale = 1f - Mathf.Abs(shownItemByIndex.DistanceWithViewPortSnapCenter) / 1000f;
+					scale = Mathf.Clamp(scale, 0.5f, 1f);
+					cardItem.mContentRootObj.transform.localScale = new Vector3(scale, scale, 1f);
+					cardItem.EffectObj.transform.localScale = new Vector3(scale * 1.5f, scale * 1.5f, 1f);
+					cardItem.UpdateColor(scale);
 					// Cards near the center are drawn on canvas order 24 and fully shrunk cards on
 					// 23, so the centered card sits above its neighbours. Scales between 0.5 and
 					// 0.9 keep the last order set.
-					if (num > 0.9f)
+					if (scale > 0.9f)
 					{
-						component.UpdateCanvas(24);
+						cardItem.UpdateCanvas(24);
 					}
-					if (num <= 0.5f)
+					if (scale <= 0.5f)
 					{
-						component.UpdateCanvas(23);
+						cardItem.UpdateCanvas(23);
 					}
 				}
 				else
 				{
-					SummonTroopItem component2 = shownItemByIndex.GetComponent<SummonTroopItem>();
-					float num2 = 1f - Mathf.Abs(shownItemByIndex.DistanceWithViewPortSnapCenter) / 1000f;
-					num2 = Mathf.Clamp(num2, 0.5f, 1f);
-					component2.mContentRootObj.transform.localScale = new Vector3(num2, num2, 1f);
-					component2.EffectObj.transform.localScale = new Vector3(num2 * 1.5f, num2 * 1.5f, 1f);
-					component2.UpdateColor(num2);
+					SummonTroopItem troopItem = shownItemByIndex.GetComponent<SummonTroopItem>();
+					float scale = 1f - Mathf.Abs(shownItemByIndex.DistanceWithViewPortSnapCenter) / 1000f;
+					scale = Mathf.Clamp(scale, 0.5f, 1f);
+					troopItem.mContentRootObj.transform.localScale = new Vector3(scale, scale, 1f);
+					troopItem.EffectObj.transform.localScale = new Vector3(scale * 1.5f, scale * 1.5f, 1f);
+					troopItem.UpdateColor(scale);
 					// A troop card's effect fades out twice as fast as the card shrinks. For
 					// example, distance 250 gives alpha 0.5, and 500 or more hides it.
-					float num3 = 1f - Mathf.Abs(shownItemByIndex.DistanceWithViewPortSnapCenter) / 500f;
-					num3 = Mathf.Clamp(num3, 0f, 1f);
-					component2.EffectObj.GetComponent<CanvasGroup>().alpha = num3;
+					float effectAlpha = 1f - Mathf.Abs(shownItemByIndex.DistanceWithViewPortSnapCenter) / 500f;
+					effectAlpha = Mathf.Clamp(effectAlpha, 0f, 1f);
+					troopItem.EffectObj.GetComponent<CanvasGroup>().alpha = effectAlpha;
 				}
 			}
 			// The carousel advances one card after 5 unscaled seconds without a drag. Opening hero
