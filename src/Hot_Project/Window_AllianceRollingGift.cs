@@ -364,9 +364,9 @@ namespace Hot_Project
                     {
                         if (assetItem != null && assetItem.Obj != null)
                         {
-                            GameObject obj = UnityEngine.Object.Instantiate(assetItem.Obj, Rect_Model,false) as GameObject;
-                            obj.transform.localScale=new Vector3(confSell.bgHumanScaleX,confSell.bgHumanScaleY,1);
-                            obj.transform.localPosition=new Vector3(confSell.bgHumanPosX,confSell.bgHumanPosY,0);
+                            GameObject heroModel = UnityEngine.Object.Instantiate(assetItem.Obj, Rect_Model,false) as GameObject;
+                            heroModel.transform.localScale=new Vector3(confSell.bgHumanScaleX,confSell.bgHumanScaleY,1);
+                            heroModel.transform.localPosition=new Vector3(confSell.bgHumanPosX,confSell.bgHumanPosY,0);
                         }
                     });
                 }
