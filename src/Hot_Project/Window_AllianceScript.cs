@@ -885,25 +885,25 @@ namespace Hot_Project
             {
                 if (m_AllianceInfo.CurMemberNum > 1)
                 {
-                    var text1 = String.Format(LanguageManager.Instance.GetLanguageText("alliance_leave_panel_desc_003"), m_AllianceInfo.Name);
+                    var message = String.Format(LanguageManager.Instance.GetLanguageText("alliance_leave_panel_desc_003"), m_AllianceInfo.Name);
 
                     Singleton<AllianceNotificationModel>.Instance.ShowAllianceTwiceNotarizeOneOK(
-                        title, text1, "UI_Window_HeroLevelUpResult_04");
+                        title, message, "UI_Window_HeroLevelUpResult_04");
 
                 }
                 else
                 {
-                    var text2 = String.Format(LanguageManager.Instance.GetLanguageText("alliance_leave_panel_desc_002"), m_AllianceInfo.Name);
+                    var message = String.Format(LanguageManager.Instance.GetLanguageText("alliance_leave_panel_desc_002"), m_AllianceInfo.Name);
 
                     Singleton<AllianceNotificationModel>.Instance.ShowAllianceTwiceNotarizeOneTwoButton(
-                        title, text2, "alliance_main_panel_btn_002",
+                        title, message, "alliance_main_panel_btn_002",
                         "UI_Window_TwiceNotarize_04", () => { CSLeagueLeave(); });
                 }
             }
             else
             {
-                var text3 = String.Format(LanguageManager.Instance.GetLanguageText("alliance_leave_panel_desc_001"), m_AllianceInfo.Name);
-                Singleton<AllianceNotificationModel>.Instance.ShowAllianceTwiceNotarizeOneTwoButton(title, text3, "alliance_main_panel_btn_002", "UI_Window_TwiceNotarize_04", () => { CSLeagueLeave(); });
+                var message = String.Format(LanguageManager.Instance.GetLanguageText("alliance_leave_panel_desc_001"), m_AllianceInfo.Name);
+                Singleton<AllianceNotificationModel>.Instance.ShowAllianceTwiceNotarizeOneTwoButton(title, message, "alliance_main_panel_btn_002", "UI_Window_TwiceNotarize_04", () => { CSLeagueLeave(); });
             }
 
         }
