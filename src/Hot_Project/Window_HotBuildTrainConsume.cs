@@ -318,12 +318,12 @@ namespace Hot_Project
                         {
                             int id = m_ConfTrainningFormula.produceCostItem[i];
                             int need = m_ConfTrainningFormula.produceCostItemNum[i];
-                            int num = 0;
+                            int heldNum = 0;
                             if (ItemModel.Instance.GetDataByKey(id) != null)
                             {
-                                num = ItemModel.Instance.GetDataByKey(id).Num;
+                                heldNum = ItemModel.Instance.GetDataByKey(id).Num;
                             }
-                            if (num < need)
+                            if (heldNum < need)
                             {
                                 isItemEnough = false;
                             }
@@ -415,11 +415,11 @@ namespace Hot_Project
             {
                 return;
             }
-            string str1 = string.Format(LanguageManager.Instance.GetLanguageText("training_hero_desc_020_01"));
-            string str2 = string.Format(LanguageManager.Instance.GetLanguageText("training_hero_desc_020_02"));
-            string str3 = string.Format(LanguageManager.Instance.GetLanguageText("training_hero_desc_020_03"));
-            string str4 = string.Format(LanguageManager.Instance.GetLanguageText("training_hero_desc_020_04"));
-            TipManager.Instance.ShowSummonTip(str1, str2, str3, str4, "", "", new Vector2(GameButton_TrainInfo.transform.position.x - 1.2f, GameButton_TrainInfo.transform.position.y - 0.2f));
+            string title1 = string.Format(LanguageManager.Instance.GetLanguageText("training_hero_desc_020_01"));
+            string content1 = string.Format(LanguageManager.Instance.GetLanguageText("training_hero_desc_020_02"));
+            string title2 = string.Format(LanguageManager.Instance.GetLanguageText("training_hero_desc_020_03"));
+            string content2 = string.Format(LanguageManager.Instance.GetLanguageText("training_hero_desc_020_04"));
+            TipManager.Instance.ShowSummonTip(title1, content1, title2, content2, "", "", new Vector2(GameButton_TrainInfo.transform.position.x - 1.2f, GameButton_TrainInfo.transform.position.y - 0.2f));
         }
         /// <summary>
         /// Hides window 1602, which this screen treats as itself.
