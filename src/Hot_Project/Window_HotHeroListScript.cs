@@ -249,27 +249,27 @@ public class Window_HotHeroListScript : UIWindow
 		CommonUtil.SetHeroListSortType(heroListSortType);
 		gameObject_Sort.SetActive(value: false);
 		gameButton_SortBg.gameObject.SetActive(value: false);
-		int num = HeroModel.Instance.GetAllKeys().Length;
+		int heroCount = HeroModel.Instance.GetAllKeys().Length;
 		scrollViewLoop_HeroLoopList.LoopState = true;
 		scrollViewLoop_HeroLoopList.GroupSize = 5;
 		// The grid always reserves at least MaxHeroBagNum slots so empty bag slots are drawn. It
 		// grows past that only when the player owns more heroes than the bag limit, for example
 		// 120 owned with a limit of 100 gives 120.
-		scrollViewLoop_HeroLoopList.MaxCount = ((num <= PlayerModel.Instance.MaxHeroBagNum) ? PlayerModel.Instance.MaxHeroBagNum : num);
+		scrollViewLoop_HeroLoopList.MaxCount = ((heroCount <= PlayerModel.Instance.MaxHeroBagNum) ? PlayerModel.Instance.MaxHeroBagNum : heroCount);
 		scrollViewLoop_HeroLoopList.Spacing = 5f;
 		scrollViewLoop_HeroLoopList.ChildSize = new UnityEngine.Vector2(215f, 500f);
 		// At most 30 item objects are created, since the looping view reuses them while scrolling.
 		// Existing children are kept, so reopening or re-sorting never adds more than this cap.
-		int num2 = ((scrollViewLoop_HeroLoopList.MaxCount > 30) ? 30 : scrollViewLoop_HeroLoopList.MaxCount);
-		for (int num3 = 0; num3 < num2; num3++)
+		int itemCount = ((scrollViewLoop_HeroLoopList.MaxCount > 30) ? 30 : scrollViewLoop_HeroLoopList.MaxCount);
+		for (int childIndex = 0; childIndex < itemCount; childIndex++)
 		{
-			if (num3 >= scrollViewLoop_HeroLoopList.content.childCount)
+			if (childIndex >= scrollViewLoop_HeroLoopList.content.childCount)
 			{
 				HeroItem_New.GetHeroItem(scrollViewLoop_HeroLoopList.content.gameObject).gameObject.SetActive(value: true);
 			}
 			else
 			{
-				_ = scrollViewLoop_HeroLoopList.content.GetChild(num3).gameObject;
+				_ = scrollViewLoop_HeroLoopList.content.GetChild(childIndex).gameObject;
 			}
 		}
 		scrollViewLoop_HeroLoopList.OnUpdateItem = UpdateHeroItemInfo;
@@ -312,13 +312,13 @@ public class Window_HotHeroListScript : UIWindow
 		setBottonState();
 		gameObject_Sort.SetActive(value: true);
 		gameButton_SortBg.gameObject.SetActive(value: true);
-		var component = gameObject_Sort.GetComponent<UnityEngine.RectTransform>();
-		if (component != null)
+		var sortRect = gameObject_Sort.GetComponent<UnityEngine.RectTransform>();
+		if (sortRect != null)
 		{
 			// The popup is taller when the assist sort button is shown, so its height follows
 			// IsSortByAssistActive. Width is kept as it is.
-			int num = (IsSortByAssistActive() ? gameObject_Sort_Height_With_SortByAssist : gameObject_Sort_Height_Without_SortByAssist);
-			component.sizeDelta = UnityEngine.Vector2.right * component.sizeDelta.x + UnityEngine.Vector2.up * num;
+			int sortHeight = (IsSortByAssistActive() ? gameObject_Sort_Height_With_SortByAssist : gameObject_Sort_Height_Without_SortByAssist);
+			sortRect.sizeDelta = UnityEngine.Vector2.right * sortRect.sizeDelta.x + UnityEngine.Vector2.up * sortHeight;
 		}
 	}
 	private void closeSort()
@@ -363,18 +363,18 @@ public class Window_HotHeroListScript : UIWindow
 		// sortByPower, then Infinite Tower assist heroes, then everyone else. The last two bands
 		// use sortByPowerWithoutGuide. A hero in both a team and the assist list appears once,
 		// because team members are removed from heroDatas before the assist band is picked.
-		var list = ListUtil.FindAll(heroDatas, (HeroData item) => HeroData.IsInTeam(item));
-		// heroDatas now holds only heroes not in a team, so list2 and collection below are drawn
+		var teamHeroes = ListUtil.FindAll(heroDatas, (HeroData item) => HeroData.IsInTeam(item));
+		// heroDatas now holds only heroes not in a team, so assistHeroes and otherHeroes below are drawn
 		// from that remainder.
-		heroDatas = ListUtil.Except(heroDatas, list);
-		list = EditTeamSortHeroUtil.sortByPower(list);
-		var list2 = ListUtil.FindAll(heroDatas, (HeroData item) => HotSingleton<InfiniteTowerModel>.Instance.HeroInInfiniteTowerAssist(item.ID));
-		list2 = EditTeamSortHeroUtil.sortByPowerWithoutGuide(list2);
-		var collection = ListUtil.Except(heroDatas, list2);
-		collection = EditTeamSortHeroUtil.sortByPowerWithoutGuide(collection);
-		list.AddRange(list2);
-		list.AddRange(collection);
-		heroDatas = list;
+		heroDatas = ListUtil.Except(heroDatas, teamHeroes);
+		teamHeroes = EditTeamSortHeroUtil.sortByPower(teamHeroes);
+		var assistHeroes = ListUtil.FindAll(heroDatas, (HeroData item) => HotSingleton<InfiniteTowerModel>.Instance.HeroInInfiniteTowerAssist(item.ID));
+		assistHeroes = EditTeamSortHeroUtil.sortByPowerWithoutGuide(assistHeroes);
+		var otherHeroes = ListUtil.Except(heroDatas, assistHeroes);
+		otherHeroes = EditTeamSortHeroUtil.sortByPowerWithoutGuide(otherHeroes);
+		teamHeroes.AddRange(assistHeroes);
+		teamHeroes.AddRange(otherHeroes);
+		heroDatas = teamHeroes;
 		heroListSortType = HeroListSortType.AssistSort;
 		initHeroList();
 	}
@@ -484,8 +484,8 @@ public class Window_HotHeroListScript : UIWindow
 			// of the previous rank, with a leading "0" before that level, then parses it as one
 			// integer. For example, relation 12, star 5, rank 3 and title level 4 give "12534" +
 			// "04" = 125304. Rank is at least 1 here, otherwise the titleLv index would be -1.
-			string str = $"{0}{heroData.ConfHero.titleLv[heroData.Dhero.rank - 1]}";
-			int sn = int.Parse($"{heroData.ConfHero.relation}{heroData.ConfHero.star}{heroData.Dhero.rank}{str}");
+			string titleLvText = $"{0}{heroData.ConfHero.titleLv[heroData.Dhero.rank - 1]}";
+			int sn = int.Parse($"{heroData.ConfHero.relation}{heroData.ConfHero.star}{heroData.Dhero.rank}{titleLvText}");
 			var confHeroUpgrade = ConfHeroUpgrade.Get(sn);
 			// A missing upgrade row and a hero below the row's required level both show the same
 			// tip and stop before the ascension window opens.
@@ -678,15 +678,15 @@ public class Window_HotHeroListScript : UIWindow
 		{
 			return;
 		}
-		int num = itemData.ConfItem.p1[0];
-		List<HeroData> list = new List<HeroData>();
+		int relation = itemData.ConfItem.p1[0];
+		List<HeroData> relationHeroes = new List<HeroData>();
 		for (int i = 0; i < heroDatas.Count; i++)
 		{
-			if (heroDatas[i].ConfHero.relation == num)
+			if (heroDatas[i].ConfHero.relation == relation)
 			{
-				list.Add(heroDatas[i]);
+				relationHeroes.Add(heroDatas[i]);
 			}
 		}
-		heroDatas = list;
+		heroDatas = relationHeroes;
 	}
 }
