@@ -370,11 +370,11 @@ namespace Hot_Project
                     {
                         if (assetItem != null && assetItem.Obj != null)
                         {
-                            GameObject obj = GameObject.Instantiate(assetItem.Obj, Rect_Model, false) as GameObject;
+                            GameObject heroModel = GameObject.Instantiate(assetItem.Obj, Rect_Model, false) as GameObject;
                             // Scale and position come from the pack config; z scale stays 1 so the
                             // Spine model is not flattened.
-                            obj.transform.localScale = new Vector3(confSell.bgHumanScaleX, confSell.bgHumanScaleY, 1f);
-                            obj.transform.localPosition =
+                            heroModel.transform.localScale = new Vector3(confSell.bgHumanScaleX, confSell.bgHumanScaleY, 1f);
+                            heroModel.transform.localPosition =
                                 new Vector3(confSell.bgHumanPosX, confSell.bgHumanPosY, 0f);
                         }
                     });
