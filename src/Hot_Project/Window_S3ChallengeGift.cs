@@ -143,21 +143,21 @@ namespace Hot_Project
                 }
             }
             // Tabs from GiftCount up to the fourth show countdowns for packs not yet open, in
-            // ascending sn order; value4 walks willOpenSellSnList, and tabs beyond its length get
+            // ascending sn order; willOpenIndex walks willOpenSellSnList, and tabs beyond its length get
             // sn 0 so their label depends on what GetWillOpenGiftTime returns for 0.
-            int value4 = 0, sn1 = 0;
+            int willOpenIndex = 0, willOpenSn = 0;
             // The loop bound 4 matches the four tabs built in OnInit; a count above four would
             // leave no countdown tabs.
             for (int i = GiftCount; i < 4; i++)
             {
-                sn1 = 0;
-                if (willOpenSellSnList.Count > value4)
+                willOpenSn = 0;
+                if (willOpenSellSnList.Count > willOpenIndex)
                 {
-                    sn1 = willOpenSellSnList[value4];
+                    willOpenSn = willOpenSellSnList[willOpenIndex];
                 }
-                long openTime = Singleton<GiftModel>.Instance.GetWillOpenGiftTime(sn1);
+                long openTime = Singleton<GiftModel>.Instance.GetWillOpenGiftTime(willOpenSn);
                 pageList[i].SetPageText(openTime);
-                value4++;
+                willOpenIndex++;
             }
             if (m_ConfSell == null)
             {
@@ -258,12 +258,12 @@ namespace Hot_Project
             {
                 return;
             }
-            int value4 = 0;
+            int willOpenIndex = 0;
             for (int i = GiftCount; i < 4; i++)
             {
-                int sn1 = willOpenSellSnList.Count > value4 ? willOpenSellSnList[value4] : 0;
-                pageList[i].SetPageText(Singleton<GiftModel>.Instance.GetWillOpenGiftTime(sn1));
-                value4++;
+                int willOpenSn = willOpenSellSnList.Count > willOpenIndex ? willOpenSellSnList[willOpenIndex] : 0;
+                pageList[i].SetPageText(Singleton<GiftModel>.Instance.GetWillOpenGiftTime(willOpenSn));
+                willOpenIndex++;
             }
             SetEndTime();
         }
@@ -275,7 +275,7 @@ namespace Hot_Project
                 // Both diamond texts are filled since either group may be the one shown.
                 Text_Diamond1.text = string.Format(LanguageManager.Instance.GetLanguageText(m_ConfSell.itemDesc[0]), dDropInfo.diamond);
                 Text_Diamond2.text = string.Format(LanguageManager.Instance.GetLanguageText(m_ConfSell.itemDesc[0]), dDropInfo.diamond);
-                int num = dDropInfo.bonus.Count;
+                int bonusCount = dDropInfo.bonus.Count;
                 // With diamonds, group 1 shows diamonds only and group 2 diamonds plus items;
                 // without diamonds group 3 shows items alone. The item parent and prefab are
                 // re-found each time because they switch between groups 2 and 3.
@@ -283,8 +283,8 @@ namespace Hot_Project
                 {
                     awardItemParent = FindChild("Rect_Reward/Group2/Items");
                     awardItemPrefab = FindChild("Rect_Reward/Group2/Item");
-                    Reward_Group1.SetActive(num <= 0);
-                    Reward_Group2.SetActive(num > 0);
+                    Reward_Group1.SetActive(bonusCount <= 0);
+                    Reward_Group2.SetActive(bonusCount > 0);
                     Reward_Group3.SetActive(false);
                 }
                 else
@@ -299,7 +299,7 @@ namespace Hot_Project
                 // does not stack rewards.
                 UnityUtil.ClearChildrenImmediate(awardItemParent.transform);
 
-                for (int i = 0; i < num; i++)
+                for (int i = 0; i < bonusCount; i++)
                 {
                     msg.DBonus bonus = dDropInfo.bonus[i];
                     CreateAwardItem(bonus.type, bonus.amountType, bonus.amount, 1f);
@@ -309,8 +309,8 @@ namespace Hot_Project
         private void CreateAwardItem(int type, int itemId, int itemNum, float scale)
         {
             GameObject gameObject = UGUIHelper.AddChild(awardItemParent, awardItemPrefab);
-            AwardItemScript1 component = gameObject.GetComponent<AwardItemScript1>();
-            component.SetItemData(type, itemId, itemNum, scale);
+            AwardItemScript1 awardItem = gameObject.GetComponent<AwardItemScript1>();
+            awardItem.SetItemData(type, itemId, itemNum, scale);
         }
         private void SetEndTime()
         {
