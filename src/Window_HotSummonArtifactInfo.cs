@@ -90,10 +90,10 @@ public class Window_HotSummonArtifactInfo : UIWindow
       // The second '&'-separated field of the safe-area string is taken as a vertical pixel offset
       // and moves the shadow down by that amount.
       string[] strArray = SDKManager.Instance.SafeArea().Split('&');
-      RectTransform component = this.FindChild("shadowImage").GetComponent<RectTransform>();
-      Vector2 anchoredPosition = component.localPosition;
-      anchoredPosition.y -= (float) System.Convert.ToInt32(strArray[1]);
-      component.localPosition = (Vector3) anchoredPosition;
+      RectTransform shadowRect = this.FindChild("shadowImage").GetComponent<RectTransform>();
+      Vector2 shadowPos = shadowRect.localPosition;
+      shadowPos.y -= (float) System.Convert.ToInt32(strArray[1]);
+      shadowRect.localPosition = (Vector3) shadowPos;
     }
     this.mLoopListView = this.FindChildComponent<LoopListView2>("ScrollView");
     this.MonthCardImage = this.FindChildComponent<Image>("ScrollView/MonthCardImage");
@@ -181,10 +181,10 @@ public class Window_HotSummonArtifactInfo : UIWindow
     base.OnLaterOpen();
     if (!SDKManager.Instance.IsDriftScreen)
       return;
-    DriftScreenBottomHelper component = this.ViewRoot.GetComponent<DriftScreenBottomHelper>();
-    if ((Object) component == (Object) null)
-      component = this.ViewRoot.AddComponent<DriftScreenBottomHelper>();
-    component.UpdateDrift();
+    DriftScreenBottomHelper driftHelper = this.ViewRoot.GetComponent<DriftScreenBottomHelper>();
+    if ((Object) driftHelper == (Object) null)
+      driftHelper = this.ViewRoot.AddComponent<DriftScreenBottomHelper>();
+    driftHelper.UpdateDrift();
   }
 
   private void OnCloseUI()
@@ -282,7 +282,7 @@ public class Window_HotSummonArtifactInfo : UIWindow
     }
     // Opening starts in the middle of the huge index range, e.g. 10000000 / 2 = 5000000, so there
     // is room to scroll both left and right from the first item.
-    int num1 = this.mPageCount / 2;
+    int startItemIndex = this.mPageCount / 2;
     // For these group kinds the start index is moved forward to the first page whose entry equals
     // the first otherFeatureHeroId, so the carousel opens on that featured item.
     if (this.confSummonGroups.mutex > 3 || this.confSummonGroups.mutex == 3 && this.confSummonGroups.priority == 400)
@@ -292,14 +292,14 @@ public class Window_HotSummonArtifactInfo : UIWindow
         // If no drop list is cached for this group sn, up to 100 pages are searched; otherwise the
         // search covers one full cycle of the cached list. If nothing matches, the middle index is
         // kept.
-        int num2 = 100;
+        int searchCount = 100;
         if (Singleton<SummonModel>.Instance.SummonResultDropTroopDic.ContainsKey(this.confSummonGroups.sn))
-          num2 = Singleton<SummonModel>.Instance.SummonResultDropTroopDic[this.confSummonGroups.sn].Count;
-        for (int groupIdx = num1; groupIdx < num1 + num2; ++groupIdx)
+          searchCount = Singleton<SummonModel>.Instance.SummonResultDropTroopDic[this.confSummonGroups.sn].Count;
+        for (int groupIdx = startItemIndex; groupIdx < startItemIndex + searchCount; ++groupIdx)
         {
           if (Singleton<SummonModel>.Instance.GetGroupHeroIndex(groupIdx, this.confSummonGroups.sn) == this.confSummonGroups.otherFeatureHeroId[0])
           {
-            num1 = groupIdx;
+            startItemIndex = groupIdx;
             break;
           }
         }
@@ -307,7 +307,7 @@ public class Window_HotSummonArtifactInfo : UIWindow
     }
     // Jumping and finishing the snap at once makes CurSnapNearestItemIndex valid before
     // OnSnapNearestChanged is called below with a null item.
-    this.mLoopListView.MovePanelToItemIndex(num1, 0.0f);
+    this.mLoopListView.MovePanelToItemIndex(startItemIndex, 0.0f);
     this.mLoopListView.FinishSnapImmediately();
     this.InitTokenUI();
     NotificationManager.Instance.Add("ApplicationCMD_REFRESH_TOKEN", new NotificationManager.MsgCallbackForVoid(this.InitTokenUI));
@@ -348,9 +348,9 @@ public class Window_HotSummonArtifactInfo : UIWindow
       // sprite comes from a separately loaded dictionary named after that number; other
       // backgrounds use the prop box icons.
       int startIndex = bgImage.LastIndexOf("_") + 1;
-      string s = bgImage.Substring(startIndex, bgImage.Length - startIndex);
+      string suffix = bgImage.Substring(startIndex, bgImage.Length - startIndex);
       int result;
-      if (bgImage.StartsWith("Ui_summon_bg_event") && int.TryParse(s, out result))
+      if (bgImage.StartsWith("Ui_summon_bg_event") && int.TryParse(suffix, out result))
       {
         this.MonthCardImage.gameObject.SetActive(false);
         this.IconObjectDictionaryName = $"SummonMonthAddEvent_{result}";
@@ -496,19 +496,19 @@ public class Window_HotSummonArtifactInfo : UIWindow
   /// </summary>
   private int GetTokenSummonCount(int mPlayerTokenNum)
   {
-    int num = 1;
+    int result = 1;
     if (this.TokenSummonList != null)
     {
       for (int index = 0; index < this.TokenSummonList.Count && mPlayerTokenNum >= this.TokenSummonList[index] * 100; ++index)
-        num = this.TokenSummonList[index];
+        result = this.TokenSummonList[index];
     }
-    if (num >= 10)
+    if (result >= 10)
     {
       // Side effect: this flag decides whether RefreshBtn shows the token toggle, so it must be
       // set before the toggle line at the end of RefreshBtn.
       this.IsShowTokenToggle = true;
       if (PlayerPrefs.GetInt($"{(object) PlayerModel.Instance.ID}_{GlobalConstants.SUMMON_TOKEN_TEN}", 0) == 1)
-        return num;
+        return result;
       return 1;
     }
     this.IsShowTokenToggle = false;
@@ -679,11 +679,11 @@ public class Window_HotSummonArtifactInfo : UIWindow
       for (int index = 0; index < 5; ++index)
         this.StarList[index].SetActive(index < confArtifacts.star);
       // Stats are shown at maxLevel - 1, which is passed to the BattleLogicUtils stat calls.
-      int num = confArtifacts.maxLevel - 1;
+      int statLevel = confArtifacts.maxLevel - 1;
       this.NameTxt.text = LanguageManager.Instance.GetLanguageText(confArtifacts.name);
-      this.AtkTxt.text = Hot_Project.BattleLogic.BattleLogicUtils.getArtifactBaseAtk(confArtifacts, num).ToString();
-      this.DefTxt.text = Hot_Project.BattleLogic.BattleLogicUtils.getArtifactBaseDef(confArtifacts, num).ToString();
-      this.HpTxt.text = Hot_Project.BattleLogic.BattleLogicUtils.getArtifactBaseHp(confArtifacts, num).ToString();
+      this.AtkTxt.text = Hot_Project.BattleLogic.BattleLogicUtils.getArtifactBaseAtk(confArtifacts, statLevel).ToString();
+      this.DefTxt.text = Hot_Project.BattleLogic.BattleLogicUtils.getArtifactBaseDef(confArtifacts, statLevel).ToString();
+      this.HpTxt.text = Hot_Project.BattleLogic.BattleLogicUtils.getArtifactBaseHp(confArtifacts, statLevel).ToString();
       this.m_ConfArtifacts = confArtifacts;
       this.UpdateSkillData();
     }
@@ -714,14 +714,14 @@ public class Window_HotSummonArtifactInfo : UIWindow
     if (index < 0 || index >= this.m_SkillIds.Count)
       return (LoopListViewItem2) null;
     LoopListViewItem2 listItem = listView.NewListViewItem("Item");
-    ArtifactEvolveSkillItem1Script component = listItem.GetComponent<ArtifactEvolveSkillItem1Script>();
+    ArtifactEvolveSkillItem1Script skillItem = listItem.GetComponent<ArtifactEvolveSkillItem1Script>();
     if (!listItem.IsInitHandlerCalled)
       listItem.IsInitHandlerCalled = true;
     ArtifactData artifactData = new ArtifactData();
     // Rank 4 is set on a fresh ArtifactData so the skill descriptions build from a fixed rank
     // rather than a player's artifact.
     artifactData.Rank = 4;
-    HotBattleUtils.UpdateArtifactSkillDescView(component, index + 1, artifactData, this.m_ConfArtifacts, HotConfArtifactSkill.Get(this.m_SkillIds[index]), true);
+    HotBattleUtils.UpdateArtifactSkillDescView(skillItem, index + 1, artifactData, this.m_ConfArtifacts, HotConfArtifactSkill.Get(this.m_SkillIds[index]), true);
     return listItem;
   }
 
@@ -769,19 +769,19 @@ public class Window_HotSummonArtifactInfo : UIWindow
     int shownItemCount = this.mLoopListView.ShownItemCount;
     for (int index = 0; index < shownItemCount; ++index)
     {
-      SummonArtifactItem component = this.mLoopListView.GetShownItemByIndex(index).GetComponent<SummonArtifactItem>();
-      if ((bool) (Object) component)
+      SummonArtifactItem cardItem = this.mLoopListView.GetShownItemByIndex(index).GetComponent<SummonArtifactItem>();
+      if ((bool) (Object) cardItem)
       {
         // Scale falls linearly with distance from the snap center: at 0 it is 1, at 250 it is
         // 0.75, and at 500 or more it is clamped to 0.5.
-        float num1 = (float) (1.0 - (double) Mathf.Abs(this.mLoopListView.GetShownItemByIndex(index).DistanceWithViewPortSnapCenter) / 1000.0);
-        float num2 = Mathf.Clamp(num1, 0.5f, 1f);
-        component.mContentRootObj.transform.localScale = new Vector3(num2, num2, 1f);
-        component.EffectObj.transform.localScale = new Vector3(num2 * 1.5f, num2 * 1.5f, 1f);
-        component.UpdateColor(num2);
+        float rawScale = (float) (1.0 - (double) Mathf.Abs(this.mLoopListView.GetShownItemByIndex(index).DistanceWithViewPortSnapCenter) / 1000.0);
+        float scale = Mathf.Clamp(rawScale, 0.5f, 1f);
+        cardItem.mContentRootObj.transform.localScale = new Vector3(scale, scale, 1f);
+        cardItem.EffectObj.transform.localScale = new Vector3(scale * 1.5f, scale * 1.5f, 1f);
+        cardItem.UpdateColor(scale);
         // The effect fades twice as fast as the scale shrinks: alpha 1 at the center, 0.5 at 250,
         // and 0 at 500 or more.
-        component.EffectObj.GetComponent<CanvasGroup>().alpha = Mathf.Clamp((float) (1.0 - (double) Mathf.Abs(this.mLoopListView.GetShownItemByIndex(index).DistanceWithViewPortSnapCenter) / 500.0), 0.0f, 1f);
+        cardItem.EffectObj.GetComponent<CanvasGroup>().alpha = Mathf.Clamp((float) (1.0 - (double) Mathf.Abs(this.mLoopListView.GetShownItemByIndex(index).DistanceWithViewPortSnapCenter) / 500.0), 0.0f, 1f);
       }
     }
     // Auto-advance runs one step after 5 unscaled seconds with no drag or previous step, and only
