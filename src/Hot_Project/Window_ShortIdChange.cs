@@ -83,8 +83,7 @@ namespace Hot_Project
             if (PlayerModel.Instance.Name.Length > 10)
             {
                 string subStr = PlayerModel.Instance.Name.Substring(0, 10);
-                string str2 = $"{subStr}...";
-                Text_From_PlayerName.text = str2;
+                Text_From_PlayerName.text = $"{subStr}...";
             }
             else
             {
@@ -174,8 +173,7 @@ namespace Hot_Project
             if (playerName.Length > 10)
             {
                 string subStr = playerName.Substring(0, 10);
-                string str2 = $"{subStr}...";
-                Text_To_PlayerName.text = str2;
+                Text_To_PlayerName.text = $"{subStr}...";
             }
             else
             {
