@@ -988,8 +988,8 @@ namespace Hot_Project
                 icon = "icon_resource_iron";
 
             // The amount is cast to int before formatting, so any fractional part is dropped.
-            string value1 = string.Format("+{0}", NumHelper.ToNumberString((int)useItemResChange.resNum));
-            TipManager.Instance.ShowUseItemTip(icon, value1);
+            string amountText = string.Format("+{0}", NumHelper.ToNumberString((int)useItemResChange.resNum));
+            TipManager.Instance.ShowUseItemTip(icon, amountText);
         }
         #endregion
 
