@@ -241,18 +241,18 @@ namespace Hot_Project
                     HotLog.Error("战斗失败原因:{0}没有给对应的显示内容", param.reason);
                 }
 
-                string value2;
-                if (dic_reason4contentBottom.TryGetValue(param.reason, out value2))
+                string bottomTextKey;
+                if (dic_reason4contentBottom.TryGetValue(param.reason, out bottomTextKey))
                 {
                     // Only the round-overrun text takes a format argument, which is the round
                     // limit.
                     if (param.reason == BattleDefeatReason.RoundOverrun)
                     {
-                        defeatBottomContent.text = LanguageManager.Instance.GetLanguageText(value2, param.roundTimeLimit);
+                        defeatBottomContent.text = LanguageManager.Instance.GetLanguageText(bottomTextKey, param.roundTimeLimit);
                     }
                     else
                     {
-                        defeatBottomContent.text = LanguageManager.Instance.GetLanguageText(value2);
+                        defeatBottomContent.text = LanguageManager.Instance.GetLanguageText(bottomTextKey);
                     }
                 }else
                 {
