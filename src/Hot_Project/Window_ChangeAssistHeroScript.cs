@@ -284,13 +284,13 @@ namespace Hot_Project
             {
                 // assistAttribute is a percentage, so 25 becomes 0.25 and a hero with 1000 attack
                 // previews "(250)"; the cast to int truncates toward zero instead of rounding.
-                float value01 = m_ConfAssistAttribute.assistAttribute * 0.01f;
+                float assistRate = m_ConfAssistAttribute.assistAttribute * 0.01f;
                 Text_Attack.color = Color.green;
                 Text_Defence.color = Color.green;
                 Text_Hp.color = Color.green;
-                Text_Attack.text = string.Format("({0})", (int)(heroData.Attack * value01));
-                Text_Defence.text = string.Format("({0})", (int)(heroData.Defence * value01));
-                Text_Hp.text = string.Format("({0})", (int)(heroData.Hp * value01));
+                Text_Attack.text = string.Format("({0})", (int)(heroData.Attack * assistRate));
+                Text_Defence.text = string.Format("({0})", (int)(heroData.Defence * assistRate));
+                Text_Hp.text = string.Format("({0})", (int)(heroData.Hp * assistRate));
             }
 
             RaidsHeroItemInfoScript raidsHeroItemInfoScript = RaidsHeroItemInfoScript.GetByComponent(heroItemGo);
