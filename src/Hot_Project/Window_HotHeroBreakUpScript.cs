@@ -977,16 +977,16 @@ namespace Hot_Project
                     return isInTeam;
                 }
 
-                int num = heroItemA.FightNum.CompareTo(heroItemB.FightNum);
-                if (num != 0)
+                int powerOrder = heroItemA.FightNum.CompareTo(heroItemB.FightNum);
+                if (powerOrder != 0)
                 {
-                    return num;
+                    return powerOrder;
                 }
 
-                int num2 = heroItemA.ConfHero.relation.CompareTo(heroItemB.ConfHero.relation);
-                if (num2 != 0)
+                int relationOrder = heroItemA.ConfHero.relation.CompareTo(heroItemB.ConfHero.relation);
+                if (relationOrder != 0)
                 {
-                    return num2;
+                    return relationOrder;
                 }
 
                 return heroItemA.Name.CompareTo(heroItemB.Name);
