@@ -78,12 +78,12 @@ namespace Hot_Project
                 return null;
             }
             LoopListViewItem2 item = listView.NewListViewItem("RaidBoxRewardItem");
-            RaidBoxRewardItem item1 = item.GetComponent<RaidBoxRewardItem>();
+            RaidBoxRewardItem rewardItem = item.GetComponent<RaidBoxRewardItem>();
             if (item.IsInitHandlerCalled == false)
             {
                 item.IsInitHandlerCalled = true;
             }
-            item1.SetItemData(data, index);
+            rewardItem.SetItemData(data, index);
             return item;
         }
 
