@@ -250,9 +250,9 @@ namespace Hot_Project
 			// placeholder so it fills the space set aside for it.
 			if (!Singleton<LayerManager>.Instance.UIAspectRatioInfo.IsEnlargeWidth)
 			{
-				RectTransform component = mRankReferenceObj.GetComponent<RectTransform>();
-				RectTransform component2 = mMedalListView.GetComponent<RectTransform>();
-				component2.sizeDelta = new Vector2(component2.sizeDelta.x, component.rect.height);
+				RectTransform referenceRect = mRankReferenceObj.GetComponent<RectTransform>();
+				RectTransform listRect = mMedalListView.GetComponent<RectTransform>();
+				listRect.sizeDelta = new Vector2(listRect.sizeDelta.x, referenceRect.rect.height);
 			}
 		}
 
