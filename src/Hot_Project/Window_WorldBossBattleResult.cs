@@ -288,29 +288,29 @@ namespace Hot_Project
         /// </summary>
         private void RefreshEnergyTime()
         {
-            int num = 0;
+            int secondsLeft = 0;
             // A stampDay in the future, for example after the server day changes, is counted down
             // to directly.
             if (this.stampDay > Singleton<PlayerInfoModel>.Instance.CurrentTimestamp)
             {
-                num = this.stampDay - Singleton<PlayerInfoModel>.Instance.CurrentTimestamp;
+                secondsLeft = this.stampDay - Singleton<PlayerInfoModel>.Instance.CurrentTimestamp;
             }
             else
             {
-                num = this.daySeconds - (Singleton<PlayerInfoModel>.Instance.CurrentTimestamp - this.stampDay);
+                secondsLeft = this.daySeconds - (Singleton<PlayerInfoModel>.Instance.CurrentTimestamp - this.stampDay);
             }
-            this.Text_WorldBossEnergyTime.text = TimeHelper.ToTimeText4(num);
-            if (num >= 0)
+            this.Text_WorldBossEnergyTime.text = TimeHelper.ToTimeText4(secondsLeft);
+            if (secondsLeft >= 0)
             {
                 this.Text_WorldBossEnergy.text = HotSingleton<WorldBossModel>.Instance.WorldBossEnergy.ToString();
                 // When the countdown reaches exactly zero, the configured daily energy is added on
                 // the client and the day stamp moves to the new midnight. A frame that skips past
                 // zero does not trigger this.
-                if (num == 0)
+                if (secondsLeft == 0)
                 {
                     // int.Parse throws if the config value is missing or not an integer.
-                    int num2 = int.Parse(ConfConstants.Get("INIT_TOKEN_MYTHIC_TITAN").value);
-                    HotSingleton<WorldBossModel>.Instance.mSCWorldBossMainInfo.energy += num2;
+                    int dailyEnergy = int.Parse(ConfConstants.Get("INIT_TOKEN_MYTHIC_TITAN").value);
+                    HotSingleton<WorldBossModel>.Instance.mSCWorldBossMainInfo.energy += dailyEnergy;
                     this.InitTokenUI();
                     this.stampDay = this.CheckServerTime();
                 }
