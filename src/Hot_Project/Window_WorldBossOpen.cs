@@ -344,9 +344,9 @@ namespace Hot_Project
                         // more than one table gets one tile per table.
                         if (ConfItem.Get(id) != null)
                         {
-                            MatetialUIItem item2 = new MatetialUIItem();
-                            item2.Init(this.itemScrollView.gameObject, this.MatetialItem, this.scale);
-                            item2.FillData(id, num);
+                            MatetialUIItem materialItem = new MatetialUIItem();
+                            materialItem.Init(this.itemScrollView.gameObject, this.MatetialItem, this.scale);
+                            materialItem.FillData(id, num);
                         }
                         if (ConfHero.Get(id) != null)
                         {
