@@ -696,7 +696,7 @@ namespace Hot_Project
                         if (HotSingleton<AllianceGveModel>.Instance.mSCGveActivityInfo.gveStatus == (int)GveStatus.GveAwardStage)
                         {
                             HotSingleton<AllianceGveModel>.Instance.IsAllianceGveEnd = true;
-                            WindowMemoryManager.HideWindow((int)HotWindowType.Window_AllianceGve);
+                            WindowMemoryManager.HideWindow(HotWindowType.Window_AllianceGve);
                             return;
                         }
                     }
@@ -705,7 +705,7 @@ namespace Hot_Project
             else
             {
                 HotSingleton<AllianceGveModel>.Instance.IsAllianceGveEnd = true;
-                WindowMemoryManager.HideWindow((int)HotWindowType.Window_AllianceGve);
+                WindowMemoryManager.HideWindow(HotWindowType.Window_AllianceGve);
             }
         }
 
@@ -1612,7 +1612,7 @@ namespace Hot_Project
             // row when it was built.
             var rankInfo = HotSingleton<AllianceGveModel>.Instance.mSCGevLeagueRankInfo.rankInfos[index];
             param.SetData(rank, rankInfo, materil, MaxEnergy, () => {
-                WindowManager.ShowWindow((int)WindowID.WindowID_Window_RaidPlayerInfo,
+                WindowManager.ShowWindow(WindowID.WindowID_Window_RaidPlayerInfo,
                     new Window_RaidPlayerInfo.Param()
                     {
                         targetId = rankInfo.humanId,
@@ -1881,7 +1881,7 @@ namespace Hot_Project
             {
                 // Opening through WindowMemoryManager records this window, so it can come back
                 // after the stage reward window closes.
-                WindowMemoryManager.ShowWindow((int)HotWindowType.Window_AllianceGve, Data, (int)WindowID.WindowID_AllianceGveStageReward, null);
+                WindowMemoryManager.ShowWindow(HotWindowType.Window_AllianceGve, Data, WindowID.WindowID_AllianceGveStageReward, null);
             }
         }
 
@@ -1889,7 +1889,7 @@ namespace Hot_Project
         {
             if (Singleton<AllianceModel>.Instance.MyAllianceInfo.Id != 0 && HotSingleton<HotApplicationModel>.Instance.AllianceGveSwitch == true)
             {
-                WindowManager.ShowWindow((int)WindowID.Window_AllianceGveReward, null);
+                WindowManager.ShowWindow(WindowID.Window_AllianceGveReward, null);
             }
         }
 
@@ -1967,7 +1967,7 @@ namespace Hot_Project
                 else if(confAllianceActivitiesTask.taskType == 4 || confAllianceActivitiesTask.taskType == 9)
                 {
                     WindowManager.HideAllWindow();
-                    WindowManager.ShowWindow((int)WindowID.WindowID_Alliance, new Window_AllianceScript.Param
+                    WindowManager.ShowWindow(WindowID.WindowID_Alliance, new Window_AllianceScript.Param
                     {
                         MenuType = Window_AllianceScript.MenuType.Titans
                     });
@@ -1983,7 +1983,7 @@ namespace Hot_Project
                     }
                     // The summon window opens after going home. If the player is already home,
                     // windows are hidden first so that summon is the only one on top.
-                    WindowManager.ShowWindow((int)WindowID.WindowID_Summon, new Window_Summon.Param
+                    WindowManager.ShowWindow(WindowID.WindowID_Summon, new Window_Summon.Param
                     {
                         IsHomeScreenEnter = true
                     });
