@@ -35,7 +35,7 @@ namespace Hot_Project
 			initUI();
 			// Registers this canvas under the GVE main window; OnClose removes it again, so the
 			// two calls must stay paired.
-			WindowNavigator.AddCanvas((int)WindowID.WindowID_AllianceGveMain);
+			WindowNavigator.AddCanvas(WindowID.WindowID_AllianceGveMain);
 		}
 
 		protected override void OnClose()
