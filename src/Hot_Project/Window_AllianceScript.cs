@@ -553,12 +553,12 @@ namespace Hot_Project
             // Toggles are reset to Members before hiding, so the next open starts on the Members
             // tab unless Data requests Titans.
             InitData();
-            WindowManager.HideWindow((int)WindowID.WindowID_Alliance);
+            WindowManager.HideWindow(WindowID.WindowID_Alliance);
         }
 
         private void SetInfoRoot(GameObject root)
         {
-            m_AllianceInfoScript = new AllianceInfoScript(root, (int)WindowID.WindowID_Alliance);
+            m_AllianceInfoScript = new AllianceInfoScript(root, WindowID.WindowID_Alliance);
         }
 
         private void OnInfoInit()
@@ -588,7 +588,7 @@ namespace Hot_Project
         }
         private void SetMemberListRoot(GameObject root)
         {
-            m_AllianceMemberListScript = new AllianceMemberListScript(root, (int)WindowID.WindowID_Alliance);
+            m_AllianceMemberListScript = new AllianceMemberListScript(root, WindowID.WindowID_Alliance);
         }
 
         private void OnMemberListInit()
@@ -617,7 +617,7 @@ namespace Hot_Project
         }
         private void SetTitansRoot(GameObject root)
         {
-            m_AllianceTitansScript = new AllianceTitansScript(root, (int)WindowID.WindowID_Alliance);
+            m_AllianceTitansScript = new AllianceTitansScript(root, WindowID.WindowID_Alliance);
         }
 
         private void OnTitansInit()
@@ -646,7 +646,7 @@ namespace Hot_Project
         }
         private void SetWarsRoot(GameObject root)
         {
-            m_AllianceWarsScript = new AllianceWarsScript(root, (int)WindowID.WindowID_Alliance);
+            m_AllianceWarsScript = new AllianceWarsScript(root, WindowID.WindowID_Alliance);
         }
 
         private void OnWarsInit()
@@ -723,7 +723,7 @@ namespace Hot_Project
         }
         private void SetSearchRoot(GameObject root)
         {
-            m_AllianceSearch = new AllianceSearchScript(root, (int)WindowID.WindowID_Alliance);
+            m_AllianceSearch = new AllianceSearchScript(root, WindowID.WindowID_Alliance);
         }
 
         private void OnSearchInit()
@@ -923,11 +923,11 @@ namespace Hot_Project
             Singleton<NewChatModel>.Instance.roomType = ChatType.Alliance;
             // This window is remembered with its Data so that returning from chat restores the
             // same tab.
-            WindowMemoryManager.ShowWindow((int)WindowID.WindowID_Alliance, Data, (int)WindowID.WindowID_Chat);
+            WindowMemoryManager.ShowWindow(WindowID.WindowID_Alliance, Data, WindowID.WindowID_Chat);
         }
         private void OnLeaderboardButtonClick()
         {
-            WindowMemoryManager.ShowWindow((int)WindowID.WindowID_Alliance, Data, (int)WindowID.WindowID_Window_Rank, new Window_RankScriptParam()
+            WindowMemoryManager.ShowWindow(WindowID.WindowID_Alliance, Data, WindowID.WindowID_Window_Rank, new Window_RankScriptParam()
             {
                 rankType = (int)RankType.ALLIANCERANK,
             });
@@ -1067,7 +1067,7 @@ namespace Hot_Project
             }
             LoopListViewItem2 item = listView.NewListViewItem("ItemPrefab1");
             AllianceActivityItem allianceActivityItem = AllianceActivityItem.GetByComponent(item.gameObject);
-            allianceActivityItem.SetData(pageIndex, (int)WindowID.WindowID_Alliance, Data);
+            allianceActivityItem.SetData(pageIndex, WindowID.WindowID_Alliance, Data);
             // Every created page is appended and never removed here. The list can therefore hold
             // stale entries, and red-dot 605 is bound only to whichever item was added first.
             allianceActivityItems.Add(allianceActivityItem);
