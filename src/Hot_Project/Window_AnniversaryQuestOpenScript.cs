@@ -104,7 +104,7 @@ namespace Hot_Project
 
 		private void HideWindow()
 		{
-			WindowManager.HideWindow((int)HotWindowType.Window_AnniversaryQuestOpen);
+			WindowManager.HideWindow(HotWindowType.Window_AnniversaryQuestOpen);
 		}
 
 		private void OnCloseClick()
