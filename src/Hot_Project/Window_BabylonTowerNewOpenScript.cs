@@ -101,7 +101,7 @@ namespace Hot_Project
         }
         private void HideWindow()
         {
-            WindowManager.HideWindow((int)HotWindowType.Window_BabylonTowerNewOpen);
+            WindowManager.HideWindow(HotWindowType.Window_BabylonTowerNewOpen);
         }
         private void OnCloseClick()
         {
