@@ -192,7 +192,7 @@ namespace Hot_Project
         private void HideWindow()
         {
             JumpManager.Instance.EnterQuestScreen(false);
-            WindowManager.HideWindow((int)HotWindowType.Window_BabylonTowerNewResult);
+            WindowManager.HideWindow(HotWindowType.Window_BabylonTowerNewResult);
         }
         private void OnAwardEffectClick()
         {
@@ -207,7 +207,7 @@ namespace Hot_Project
         }
         private void OnClickFeedBack()
         {
-            WindowManager.ShowWindow((int)WindowID.Window_BattleSurvey);
+            WindowManager.ShowWindow(WindowID.Window_BattleSurvey);
         }
         private void OnNextClick()
         {
@@ -216,7 +216,7 @@ namespace Hot_Project
             if (PlayerModel.Instance.IsLevelUp)
             {
                 PlayerModel.Instance.IsLevelUp = false;
-                WindowManager.ShowWindow((int)WindowID.WindowID_PlayerLevelUp,
+                WindowManager.ShowWindow(WindowID.WindowID_PlayerLevelUp,
                     new Window_PlayerLevelUpScript.Param()
                     {
                         DoNext = DoNext,
@@ -252,7 +252,7 @@ namespace Hot_Project
         private void WindowMonthRaceInfo()
         {
             HideWindow();
-            WindowManager.ShowWindow((int)HotWindowType.Window_BabylonTowerNewInfo);
+            WindowManager.ShowWindow(HotWindowType.Window_BabylonTowerNewInfo);
             // The blessing choice opens only for levels configured with buffs, and only after the
             // model marks the level as passed. It is shown after the tower window so that it sits
             // on top.
@@ -260,7 +260,7 @@ namespace Hot_Project
             {
                 if (HotSingleton<BabylonTowerNewModel>.Instance.IsBTPassLevel(m_QuestLevelInfo.Id))
                 {
-                    WindowManager.ShowWindow((int)HotWindowType.Window_BabylonNewChooseBless,
+                    WindowManager.ShowWindow(HotWindowType.Window_BabylonNewChooseBless,
                     new Window_BabylonNewChooseBlessScript.Param()
                     {
                         BlessList = m_QuestLevelInfo.ConfActiveInfo.choseBuff,
