@@ -126,7 +126,7 @@ namespace Hot_Project
             {
                 TroopData troopData = new TroopData();
                 troopData.InitDataByListID(AmountType, 1);
-                WindowManager.ShowWindow((int)WindowID.WindowID_TroopInfo, new Window_TroopInfoScript.Param
+                WindowManager.ShowWindow(WindowID.WindowID_TroopInfo, new Window_TroopInfoScript.Param
                 {
                     TroopData = troopData,
                     OpenTroopInfoType = OpenTroopInfoType.BalanceReward
@@ -234,7 +234,7 @@ namespace Hot_Project
 
         private void closeUI()
         {
-            WindowManager.HideWindow((int)HotWindowType.Window_BalanceLittleBoxReward);
+            WindowManager.HideWindow(HotWindowType.Window_BalanceLittleBoxReward);
         }
     }
 }
