@@ -565,7 +565,7 @@ namespace Hot_Project
             }
             else
             {
-                WindowManager.ShowWindow((int) WindowID.Window_ChampionTask, null);
+                WindowManager.ShowWindow(WindowID.Window_ChampionTask, null);
             }
         }
 
