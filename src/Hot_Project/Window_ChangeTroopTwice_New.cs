@@ -66,7 +66,7 @@ namespace Hot_Project
 
 		private void closeUI()
 		{
-			WindowManager.HideWindow((int)WindowID.Window_ChangeTroopTwice_New);
+			WindowManager.HideWindow(WindowID.Window_ChangeTroopTwice_New);
 		}
 
 		/// <summary>
