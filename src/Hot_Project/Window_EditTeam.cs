@@ -727,7 +727,7 @@ namespace Hot_Project
             // Each child window receives the current team id inside the parameter, so returning to
             // this window reopens the same team.
             _windowEditTeamParam.teamId = currentTeamId;
-            WindowManager.ShowWindow((int) WindowID.WindowID_ChangeHeroForEditTeam,
+            WindowManager.ShowWindow(WindowID.WindowID_ChangeHeroForEditTeam,
                 new Window_ChangeHeroForEditTeam_New.Param()
                 {
                     TeamID = currentTeamId,
@@ -743,7 +743,7 @@ namespace Hot_Project
         public void OnClickTeamTroop(int position)
         {
             _windowEditTeamParam.teamId = currentTeamId;
-            WindowManager.ShowWindow((int)WindowID.WindowID_ChangeTroopForEditTeam_New,
+            WindowManager.ShowWindow(WindowID.WindowID_ChangeTroopForEditTeam_New,
                 new Window_ChangeTroopForEditTeam_New.Param()
                 {
                     TeamID = currentTeamId,
@@ -759,7 +759,7 @@ namespace Hot_Project
         public void OnClickTeamArtifact(int position)
         {
             _windowEditTeamParam.teamId = currentTeamId;
-            WindowManager.ShowWindow((int)WindowID.WindowID_ChangeArtifactForEditTeam,
+            WindowManager.ShowWindow(WindowID.WindowID_ChangeArtifactForEditTeam,
                 new Window_ChangeArtifactForEditTeam.Param()
                 {
                     TeamID = currentTeamId,
@@ -775,7 +775,7 @@ namespace Hot_Project
             _windowEditTeamParam.teamId = currentTeamId;
             // The item picker opens through the memory manager with this window's parameter, so
             // this window is restored afterwards.
-            WindowMemoryManager.ShowWindow((int)WindowID.WindowID_EditTeam, _windowEditTeamParam, (int)WindowID.WindowID_ChangeItemForEditTeam, new Window_ChangeItemForEditTeam_New.Param()
+            WindowMemoryManager.ShowWindow(WindowID.WindowID_EditTeam, _windowEditTeamParam, WindowID.WindowID_ChangeItemForEditTeam, new Window_ChangeItemForEditTeam_New.Param()
             {
                 TeamID = currentTeamId,
             });
@@ -1111,9 +1111,9 @@ namespace Hot_Project
             Singleton<EditTeamNewModel>.Instance.CSSaveTeam(true, tempDefTeamId);
             // Any battle screen that is still open is hidden before the new battle request.
             ScreenManager.HideScreen((int)ScreenID.Battle);
-            if (WindowManager.IsActive((int)WindowID.WindowID_ScTokTwiceNotarize))
+            if (WindowManager.IsActive(WindowID.WindowID_ScTokTwiceNotarize))
             {
-                WindowManager.HideWindow((int)WindowID.WindowID_ScTokTwiceNotarize);
+                WindowManager.HideWindow(WindowID.WindowID_ScTokTwiceNotarize);
             }
             if (this._windowEditTeamParam.OpenEditTeamType == OpenEditTeamType.FromAllianceTitan)
             {
@@ -1327,7 +1327,7 @@ namespace Hot_Project
             // In PVE test mode, the performance test window opens instead of the battle.
             if (GameConfigManager.Instance.FightPveTest)
             {
-                WindowManager.ShowWindow((int)WindowID.WindowID_PvePerformanceTestCentre);
+                WindowManager.ShowWindow(WindowID.WindowID_PvePerformanceTestCentre);
                 return;
             }
             // Clearing ScBattleReturn before preloading stops the 15 second timeout in OnFight
