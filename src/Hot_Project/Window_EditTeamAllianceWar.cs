@@ -314,17 +314,17 @@ namespace Hot_Project
 
         private void OnClickHero(int position)
         {
-            WindowManager.ShowWindow((int)WindowID.WindowID_ChangeHeroForEditTeam, new Window_ChangeHeroForEditTeam_New.Param() { TeamID = _allianceWarParam.teamId, OperatePosition = position, EditTeamWindow = Id, Data = _allianceWarParam });
+            WindowManager.ShowWindow(WindowID.WindowID_ChangeHeroForEditTeam, new Window_ChangeHeroForEditTeam_New.Param() { TeamID = _allianceWarParam.teamId, OperatePosition = position, EditTeamWindow = Id, Data = _allianceWarParam });
         }
 
         private void OnClickTeamTroop(int position)
         {
-            WindowManager.ShowWindow((int)WindowID.WindowID_ChangeTroopForEditTeam_New, new Window_ChangeTroopForEditTeam_New.Param() { TeamID = _allianceWarParam.teamId, OperatePosition = position, EditTeamWindow = Id , Data = _allianceWarParam });
+            WindowManager.ShowWindow(WindowID.WindowID_ChangeTroopForEditTeam_New, new Window_ChangeTroopForEditTeam_New.Param() { TeamID = _allianceWarParam.teamId, OperatePosition = position, EditTeamWindow = Id , Data = _allianceWarParam });
         }
 
         private void OnClickTeamArtifact(int position)
         {
-            WindowManager.ShowWindow((int)WindowID.WindowID_ChangeArtifactForEditTeam, new Window_ChangeArtifactForEditTeam.Param() { TeamID = _allianceWarParam.teamId, OperatePosition = position, EditTeamWindow = Id , Data = _allianceWarParam});
+            WindowManager.ShowWindow(WindowID.WindowID_ChangeArtifactForEditTeam, new Window_ChangeArtifactForEditTeam.Param() { TeamID = _allianceWarParam.teamId, OperatePosition = position, EditTeamWindow = Id , Data = _allianceWarParam});
         }
 
         private void OnClickClose()
