@@ -108,8 +108,8 @@ namespace Hot_Project
         private void onHandleClickClose()
         {
             HotLogUtil.Log("onhandleClickClose======");
-            WindowManager.HideWindow((int) HotWindowType.Window_FaceBook);
-            WindowManager.ShowWindow((int) WindowID.BasketUI);
+            WindowManager.HideWindow(HotWindowType.Window_FaceBook);
+            WindowManager.ShowWindow(WindowID.BasketUI);
         }
 
         void closeUI()
