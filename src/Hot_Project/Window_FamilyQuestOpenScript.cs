@@ -120,7 +120,7 @@ namespace Hot_Project
         #region win win
         private void HideWindow()
         {
-            WindowManager.HideWindow((int)HotWindowType.Window_FamilyQuestOpen);
+            WindowManager.HideWindow(HotWindowType.Window_FamilyQuestOpen);
         }
 
         #endregion
