@@ -369,7 +369,7 @@ namespace Hot_Project
         #region win event
         private void OnClickFeedBack()
         {
-            WindowManager.ShowWindow((int)WindowID.Window_FeedBackOpenScript);
+            WindowManager.ShowWindow(WindowID.Window_FeedBackOpenScript);
         }
 
         //点击宝箱特效 关闭动效
@@ -395,7 +395,7 @@ namespace Hot_Project
                 {
                     DoNext = () => { DoReplay(); },
                 };
-                WindowManager.ShowWindow((int)WindowID.WindowID_PlayerLevelUp, param);
+                WindowManager.ShowWindow(WindowID.WindowID_PlayerLevelUp, param);
             }
             else
             {
@@ -418,7 +418,7 @@ namespace Hot_Project
             HideWindow();
             // The reopened screen should list rewards without replaying the reveal animation.
             m_Param.IsEffect = false;
-            HotSingleton<QuestMapModel>.Instance.WindowEditTeamFamilyQuest((int)HotWindowType.Window_FamilyQuestResult, m_Param, m_QuestInfo.Id, m_Param.LevelId);
+            HotSingleton<QuestMapModel>.Instance.WindowEditTeamFamilyQuest(HotWindowType.Window_FamilyQuestResult, m_Param, m_QuestInfo.Id, m_Param.LevelId);
             //battle_level_pass 结算
             Singleton<MessageQueueManager>.Instance.CheckMessageQueue(MessageQueueType.BattleLevelPass);
         }
@@ -432,7 +432,7 @@ namespace Hot_Project
                 {
                     DoNext = () => { DoNext(); },
                 };
-                WindowManager.ShowWindow((int)WindowID.WindowID_PlayerLevelUp, param);
+                WindowManager.ShowWindow(WindowID.WindowID_PlayerLevelUp, param);
             }
             else
             {
