@@ -272,7 +272,7 @@ namespace Hot_Project
 
         private void HideWindow()
         {
-            WindowManager.HideWindow((int)HotWindowType.Window_FamilyQuestResults);
+            WindowManager.HideWindow(HotWindowType.Window_FamilyQuestResults);
         }
 
 
