@@ -326,7 +326,7 @@ namespace Hot_Project
                             // When status 3 ends, the client asks for fresh activity info and
                             // closes only this window.
                             HotSingleton<AllianceGveModel>.Instance.CSGveActivityInfo();
-                            WindowMemoryManager.HideWindow((int)WindowID.WindowID_AllianceGveStageReward);
+                            WindowMemoryManager.HideWindow(WindowID.WindowID_AllianceGveStageReward);
                             return;
                         }
                         else if (HotSingleton<AllianceGveModel>.Instance.mSCGveActivityInfo.gveStatus == 5)
@@ -334,7 +334,7 @@ namespace Hot_Project
                             // When the award phase ends, the event is over, so both this window
                             // and the event main window close.
                             HotSingleton<AllianceGveModel>.Instance.IsAllianceGveEnd = true;
-                            WindowMemoryManager.HideWindow((int)WindowID.WindowID_AllianceGveStageReward);
+                            WindowMemoryManager.HideWindow(WindowID.WindowID_AllianceGveStageReward);
                             WindowMemoryManager.HideWindow((int)WindowID.WindowID_AllianceGveMain);
                             return;
                         }
@@ -404,7 +404,7 @@ namespace Hot_Project
 
         private void HideWindow()
         {
-            WindowMemoryManager.HideWindow((int)WindowID.WindowID_AllianceGveStageReward);
+            WindowMemoryManager.HideWindow(WindowID.WindowID_AllianceGveStageReward);
         }
 
         #endregion
