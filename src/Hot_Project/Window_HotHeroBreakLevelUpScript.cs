@@ -219,7 +219,7 @@ namespace Hot_Project
             this.initUI();
             // This window replaces the normal level-up window while open; closeUI shows that
             // window again.
-            WindowManager.HideWindow((int)WindowID.WindowID_HeroLevelUpWindow);
+            WindowManager.HideWindow(WindowID.WindowID_HeroLevelUpWindow);
         }
 
         /// <summary>
@@ -258,8 +258,8 @@ namespace Hot_Project
         private void closeUI()
         {
             // Close and back both lead to the level-up window rather than simply hiding this one.
-            WindowManager.HideWindow((int)WindowID.WindowID_HeroBreakLevelUp);
-            WindowManager.ShowWindow((int)WindowID.WindowID_HeroLevelUpWindow);
+            WindowManager.HideWindow(WindowID.WindowID_HeroBreakLevelUp);
+            WindowManager.ShowWindow(WindowID.WindowID_HeroLevelUpWindow);
         }
 
         /// <summary>
