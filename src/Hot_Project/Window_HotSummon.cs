@@ -425,7 +425,7 @@ namespace Hot_Project
         }
         private void onHandleClickClose()
         {
-            WindowManager.HideWindow((int)WindowID.WindowID_Summon);
+            WindowManager.HideWindow(WindowID.WindowID_Summon);
 
             // The red dot is refreshed with the free summon count left, so it stays correct after
             // summoning.
