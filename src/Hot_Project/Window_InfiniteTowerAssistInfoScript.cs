@@ -278,7 +278,7 @@ namespace Hot_Project
         
         void OnNextBtnClick()
         {
-            WindowManager.HideWindow((int)HotWindowType.Window_InfiniteTowerAssistInfo);
+            WindowManager.HideWindow(HotWindowType.Window_InfiniteTowerAssistInfo);
         }
 
         void OnAssistHeadBtnClick(int position)
