@@ -105,7 +105,7 @@ namespace Hot_Project
 
         private void HideWindow()
         {
-            WindowManager.HideWindow((int)HotWindowType.Window_InfiniteTowerOpen);
+            WindowManager.HideWindow(HotWindowType.Window_InfiniteTowerOpen);
         }
 
         private void OnCloseClick()
