@@ -261,7 +261,7 @@ namespace Hot_Project
         #region Click
         private void OnCloseBtnClick()
         {
-            WindowMemoryManager.HideWindow((int)HotWindowType.Window_InfiniteTowerRankInfo);
+            WindowMemoryManager.HideWindow(HotWindowType.Window_InfiniteTowerRankInfo);
         }
         #endregion
 
