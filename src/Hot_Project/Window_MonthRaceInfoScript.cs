@@ -574,7 +574,7 @@ namespace Hot_Project
              {
                  // Team setup receives this window's id and Data, so the race window can be
                  // reopened with the same quest afterwards.
-                 HotSingleton<QuestMapModel>.Instance.WindowEditTeamByCondition((int)WindowID.WindowID_MonthRaceInfo, Data, m_QuestInfo.Id, questLevelInfo.Id);
+                 HotSingleton<QuestMapModel>.Instance.WindowEditTeamByCondition(WindowID.WindowID_MonthRaceInfo, Data, m_QuestInfo.Id, questLevelInfo.Id);
                  LogUtil.LogFormat($"#zero# OnLevelItemByIndex : {index} {questLevelInfo.Id}");
              });
             return item;
@@ -649,7 +649,7 @@ namespace Hot_Project
                  }
                  // The profile window is opened for a real player, never a robot, using the team
                  // of this difficulty's level.
-                 WindowManager.ShowWindow((int)WindowID.WindowID_Window_RaidPlayerInfo, new Window_RaidPlayerInfo.Param() { targetId = humanMonthRankingInfo.id, teamId = teamId, isRobot = false, OpenRaidPlayerInfoType = OpenRaidPlayerInfoType.FromeMonthRace });
+                 WindowManager.ShowWindow(WindowID.WindowID_Window_RaidPlayerInfo, new Window_RaidPlayerInfo.Param() { targetId = humanMonthRankingInfo.id, teamId = teamId, isRobot = false, OpenRaidPlayerInfoType = OpenRaidPlayerInfoType.FromeMonthRace });
              });
             uiMask.enabled = true;
             uiMask.RefreshRange();
