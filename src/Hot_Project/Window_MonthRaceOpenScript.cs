@@ -112,7 +112,7 @@ namespace Hot_Project
 
 		private void HideWindow()
 		{
-			WindowManager.HideWindow((int)WindowID.WindowID_MonthRaceOpen);
+			WindowManager.HideWindow(WindowID.WindowID_MonthRaceOpen);
 		}
 
 		private void OnCloseClick()
