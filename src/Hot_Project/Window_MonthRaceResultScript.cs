@@ -255,12 +255,12 @@ namespace Hot_Project
 		private void HideWindow()
 		{
 			Singleton<JumpManager>.Instance.EnterQuestScreen(false);
-			WindowManager.HideWindow((int)WindowID.WindowID_MonthRaceResult);
+			WindowManager.HideWindow(WindowID.WindowID_MonthRaceResult);
 		}
 
 		private void OnClickFeedBack()
         {
-			WindowManager.ShowWindow((int)HotWindowType.Window_BattleFeedBack, null);
+			WindowManager.ShowWindow(HotWindowType.Window_BattleFeedBack, null);
         }
 
 		/// <summary>
@@ -287,7 +287,7 @@ namespace Hot_Project
 				PlayerModel.Instance.IsLevelUp = false;
 				var param = new Window_PlayerLevelUpScript.Param();
 				param.DoNext = DoReplay;
-				WindowManager.ShowWindow((int)WindowID.WindowID_PlayerLevelUp, param);
+				WindowManager.ShowWindow(WindowID.WindowID_PlayerLevelUp, param);
 			}
 			else
 			{
@@ -316,7 +316,7 @@ namespace Hot_Project
 			// IsEffect is set to false before m_Param is handed on, so if this window is reopened
 			// with that Param, rewards show instantly instead of animating again.
 			m_Param.IsEffect = false;
-			HotSingleton<QuestMapModel>.Instance.WindowEditTeamByCondition((int)WindowID.WindowID_MonthRaceResult, m_Param, m_QuestInfo.Id, m_Param.LevelId);
+			HotSingleton<QuestMapModel>.Instance.WindowEditTeamByCondition(WindowID.WindowID_MonthRaceResult, m_Param, m_QuestInfo.Id, m_Param.LevelId);
 
 			// Queued entry tips and activity prompts are checked only after leaving this window,
 			// so they do not appear on top of the results.
@@ -331,7 +331,7 @@ namespace Hot_Project
 				PlayerModel.Instance.IsLevelUp = false;
 				var param = new Window_PlayerLevelUpScript.Param();
 				param.DoNext = DoNext;
-				WindowManager.ShowWindow((int)WindowID.WindowID_PlayerLevelUp, param);
+				WindowManager.ShowWindow(WindowID.WindowID_PlayerLevelUp, param);
 			}
 			else
 			{
@@ -358,7 +358,7 @@ namespace Hot_Project
 		private void WindowMonthRaceInfo()
         {
 			HideWindow();
-			WindowManager.ShowWindow((int)WindowID.WindowID_MonthRaceInfo, m_QuestInfo);
+			WindowManager.ShowWindow(WindowID.WindowID_MonthRaceInfo, m_QuestInfo);
 
 			Singleton<MessageQueueManager>.Instance.CheckMessageQueue(MessageQueueType.TipOpenEntry);
 			Singleton<MessageQueueManager>.Instance.CheckMessageQueue(MessageQueueType.ActivityEntry);
