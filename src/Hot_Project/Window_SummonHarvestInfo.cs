@@ -253,8 +253,8 @@ namespace Hot_Project
         /// </summary>
         private void OnCloseUI()
         {
-            WindowManager.HideWindow((int)WindowID.WindowId_Summon_Info);
-            WindowManager.ShowWindow((int)WindowID.WindowID_Summon, new Window_Summon.Param
+            WindowManager.HideWindow(WindowID.WindowId_Summon_Info);
+            WindowManager.ShowWindow(WindowID.WindowID_Summon, new Window_Summon.Param
             {
                 IsHomeScreenEnter = ScreenManager.CurrentScreen == 3,
                 NoRequest = true,
@@ -787,7 +787,7 @@ namespace Hot_Project
                 }
                 else
                 {
-                    WindowManager.ShowWindow((int)WindowID.WindowID_HeroInfo, new Window_HeroInfoScript.Param
+                    WindowManager.ShowWindow(WindowID.WindowID_HeroInfo, new Window_HeroInfoScript.Param
                     {
                         HeroData = tHeroData,
                         OpenHeroInfoType = OpenHeroInfoType.SummonHeroInfo,
