@@ -127,7 +127,7 @@ namespace Hot_Project
 				{
 					// The info window is opened through the memory manager with this window and
 					// its data, so closing the info window can return here.
-					WindowMemoryManager.ShowWindow((int)HotWindowType.Window_WorldBossDamageList, this.Data, (int)WindowID.WindowID_Info, new Window_RaidPlayerInfo.Param
+					WindowMemoryManager.ShowWindow(HotWindowType.Window_WorldBossDamageList, this.Data, WindowID.WindowID_Info, new Window_RaidPlayerInfo.Param
 					{
 						targetId = client2object.id,
 						isRobot = false,
@@ -143,7 +143,7 @@ namespace Hot_Project
 
 		private void HideWindow()
 		{
-			WindowMemoryManager.HideWindow((int)HotWindowType.Window_WorldBossDamageList);
+			WindowMemoryManager.HideWindow(HotWindowType.Window_WorldBossDamageList);
 		}
 		//رհť¼
 		private void OnCloseClick()
