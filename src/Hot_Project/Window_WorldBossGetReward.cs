@@ -253,7 +253,7 @@ namespace Hot_Project
             {
                 // Without a Param there is no reward data to show, so the window closes itself at
                 // once.
-                WindowManager.HideWindow((int)WindowID.WindowID_WorldBossReward);
+                WindowManager.HideWindow(WindowID.WindowID_WorldBossReward);
             }
 
             GameButton_Next.SetMusicIndex(1);
@@ -432,13 +432,13 @@ namespace Hot_Project
             // The collect request is sent before hiding, so closing by either button claims the
             // reward.
             HotSingleton<WorldBossModel>.Instance.CSCollectWorldBossReward();
-            WindowManager.HideWindow((int)WindowID.WindowID_WorldBossReward);
+            WindowManager.HideWindow(WindowID.WindowID_WorldBossReward);
         }
 
         private void OnClickButtonOk(object obj)
         {
             HotSingleton<WorldBossModel>.Instance.CSCollectWorldBossReward();
-            WindowManager.HideWindow((int)WindowID.WindowID_WorldBossReward);
+            WindowManager.HideWindow(WindowID.WindowID_WorldBossReward);
         }
 
         private void OnAllianceRankClick()
@@ -455,7 +455,7 @@ namespace Hot_Project
                 HotNet.Send(msg, true);
                 // This window is passed as the return target so closing the damage list comes back
                 // here with the same data.
-                WindowMemoryManager.ShowWindow((int)WindowID.WindowID_WorldBossReward, Data, (int)HotWindowType.Window_WorldBossDamageList);
+                WindowMemoryManager.ShowWindow(WindowID.WindowID_WorldBossReward, Data, HotWindowType.Window_WorldBossDamageList);
             }
         }
 
