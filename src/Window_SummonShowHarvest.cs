@@ -391,7 +391,7 @@ public class Window_SummonShowHarvest : UIWindow
         isCanJumpEnd = false;
         ClickBtn.gameObject.SetActive(true);
 
-        WindowManager.HideWindow((int)WindowID.WindowID_LobbyMainExtend);
+        WindowManager.HideWindow(WindowID.WindowID_LobbyMainExtend);
         curShowIndex = 0;
 
         if (EffectPos)
@@ -1660,7 +1660,7 @@ public class Window_SummonShowHarvest : UIWindow
         _isFirstOpen = false;
         GameObject_DonotDestroyOnLoadScript.Instance.StopAllCoroutines();
         StopAllDoTweenSequence();
-        WindowManager.ShowWindow((int)WindowID.WindowID_SummonGain);
+        WindowManager.ShowWindow(WindowID.WindowID_SummonGain);
         UIAnimation.gameObject.SetActive(false);
     }
 
