@@ -658,7 +658,7 @@ namespace Hot_Project
             int id = index;
             item.transform.GetComponent<ArtifactItemForBagScript>().SetData(artifactDatas[index], () =>
             {
-                WindowManager.ShowWindow(3200, new Window_ArtifactInfoScript.Param
+                WindowManager.ShowWindow(WindowID.WindowID_Window_ArtifactInfo, new Window_ArtifactInfoScript.Param
                 {
                     ArtifactInfoType = ArtifactInfoType.Bag,
                     ArtifactData = artifactDatas[id],
