@@ -424,7 +424,7 @@ namespace Hot_Project {
         }
 
         private void OnClickFeedBack() {
-            WindowManager.ShowWindow(5825);
+            WindowManager.ShowWindow(HotWindowType.Window_BattleFeedBack);
         }
 
         /// <summary>
@@ -433,8 +433,8 @@ namespace Hot_Project {
         private void onNext() {
             Singleton<JumpManager>.Instance.EnterHomeScreen(false,true);
 
-            WindowManager.ShowWindow(1900);
-            WindowManager.HideWindow(5818);
+            WindowManager.ShowWindow(WindowID.WindowID_Window_Raids);
+            WindowManager.HideWindow(HotWindowType.WINDOW_BALANCEBATTLERESULT);
         }
 
         /// <summary>
@@ -457,11 +457,11 @@ namespace Hot_Project {
                     break;
             }
 
-            WindowManager.ShowWindow(1901,new Window_RaidReadyToBattleScript.Param {
+            WindowManager.ShowWindow(WindowID.WindowID_Window_ReadyToBattle,new Window_RaidReadyToBattleScript.Param {
                 OpenRaidReadyToBattleType = OpenRaidReadyToBattleType.FromPvpBattleResult
 
             });
-            WindowManager.HideWindow(5818);
+            WindowManager.HideWindow(HotWindowType.WINDOW_BALANCEBATTLERESULT);
         }
     }
 }
