@@ -145,11 +145,11 @@ namespace Hot_Project {
         }
 
         private void OnClickButtonClose(object obj) {
-            WindowManager.HideWindow(5819);
+            WindowManager.HideWindow(HotWindowType.WINDOW_BALANCEREWARD);
         }
 
         private void OnClickButtonOk(object obj) {
-            WindowManager.HideWindow(5819);
+            WindowManager.HideWindow(HotWindowType.WINDOW_BALANCEREWARD);
         }
 
 
