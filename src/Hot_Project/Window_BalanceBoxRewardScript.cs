@@ -125,7 +125,7 @@ namespace Hot_Project {
         }
 
         private void closeUI() {
-            WindowManager.HideWindow(5814);
+            WindowManager.HideWindow(HotWindowType.Window_BalanceBoxReward);
         }
     }
 }
