@@ -116,17 +116,17 @@ namespace Hot_Project
                     itemId = 4008,
                    
                 };
-                WindowManager.ShowWindow(1113, param, null);
+                WindowManager.ShowWindow(WindowID.WindowID_AddVitScript, param, null);
 
                
             }
            
-            WindowManager.HideWindow(5820);
+            WindowManager.HideWindow(HotWindowType.WINDOW_BALANCEREWARDENERGYNOTARIZE);
         }
 
         private void onHandleClickClose()
         {
-            WindowManager.HideWindow(5820);
+            WindowManager.HideWindow(HotWindowType.WINDOW_BALANCEREWARDENERGYNOTARIZE);
         }
         #endregion
     }
