@@ -164,12 +164,12 @@ namespace Hot_Project
         {
 
 
-            WindowManager.HideWindow(5821);
+            WindowManager.HideWindow(HotWindowType.WINDOW_BALANCElITTLEBOXGETREWARD);
         }
 
         private void OnClickButtonOk(object obj)
         {
-            WindowManager.HideWindow(5821);
+            WindowManager.HideWindow(HotWindowType.WINDOW_BALANCElITTLEBOXGETREWARD);
         }
 
 
