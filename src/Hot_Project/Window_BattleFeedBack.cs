@@ -446,12 +446,12 @@ namespace Hot_Project
             // after closing.
             if (this.Data != null)
             {
-                WindowManager.HideWindow(5825);
-                WindowManager.ShowWindow(1114, this.Data);
+                WindowManager.HideWindow(HotWindowType.Window_BattleFeedBack);
+                WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, this.Data);
             }
             else
             {
-                WindowManager.HideWindow(5825);
+                WindowManager.HideWindow(HotWindowType.Window_BattleFeedBack);
             }
         }
 
