@@ -185,7 +185,7 @@ namespace Hot_Project
 
         void OnCloseBtnClick()
         {
-            WindowManager.HideWindow(9901, true);
+            WindowManager.HideWindow(HotWindowType.Window_BattleReplay, true);
         }
 
       //Dynamic Playback via Local File
