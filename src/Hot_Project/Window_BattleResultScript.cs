@@ -1154,17 +1154,17 @@ namespace Hot_Project
                     {
                         WindowManager.HideWindow(1116);
                         Singleton<JumpManager>.Instance.EnterQuestScreen();
-                        WindowManager.ShowWindow(10006, new Window_AnniversaryQuestInfoScript.Param() { QuestInfo = questInfo, Difficulty = questLevelInfo.Difficult }, null);
+                        WindowManager.ShowWindow(HotWindowType.Window_AnniversaryQuestInfo, new Window_AnniversaryQuestInfoScript.Param() { QuestInfo = questInfo, Difficulty = questLevelInfo.Difficult }, null);
                     }
                     else
                     {
-                        WindowManager.HideWindow(1116);
+                        WindowManager.HideWindow(WindowID.WindowID_Battle_Result);
                         Singleton<JumpManager>.Instance.Jump((eJumpType.Quest), HotSingleton<QuestMapModel>.Instance.CurQuestInfo.Id, param.MissonID, false);
                     }
                 }
                 else
                 {
-                    WindowManager.HideWindow(1116);
+                    WindowManager.HideWindow(WindowID.WindowID_Battle_Result);
                     Singleton<JumpManager>.Instance.Jump((eJumpType.Quest), HotSingleton<QuestMapModel>.Instance.CurQuestInfo.Id, param.MissonID, false);
                 }
             }
@@ -1177,7 +1177,7 @@ namespace Hot_Project
                     QuestLevelInfo questLevelInfo = HotSingleton<QuestMapModel>.Instance.GetQuestLevelInfo(missionId);
                     if (questLevelInfo != null)
                     {
-                        WindowManager.HideWindow(1116);
+                        WindowManager.HideWindow(WindowID.WindowID_Battle_Result);
                         Singleton<JumpManager>.Instance.EnterQuestScreen();
                         questInfo.tempIndex = questLevelInfo.StageSE;
                         WindowManager.ShowWindow(7001,questInfo);
@@ -1308,20 +1308,20 @@ namespace Hot_Project
             if (Singleton<GuideManager>.Instance.Id == 300005 || Singleton<GuideManager>.Instance.Id == 340003)
             {
 
-                WindowManager.HideWindow(1116);
+                WindowManager.HideWindow(WindowID.WindowID_Battle_Result);
                 Singleton<JumpManager>.Instance.EnterMapScreen();
                 Singleton<GuideManager>.Instance.Next();
             }
             else if (Singleton<GuideManager>.Instance.Id == 380005 || Singleton<GuideManager>.Instance.Id == 250004)
             {
-                WindowManager.HideWindow(1116);
+                WindowManager.HideWindow(WindowID.WindowID_Battle_Result);
                 Singleton<JumpManager>.Instance.EnterHomeScreen();
                 Singleton<GuideManager>.Instance.Next();
             }
             else if (PlayerModel.Instance.IsLevelUp && !Singleton<GuideManager>.Instance.IsGuide)
             {
                 PlayerModel.Instance.IsLevelUp = false;
-                WindowManager.ShowWindow(1143, new Window_PlayerLevelUpScript.Param() { DoNext = doNext });
+                WindowManager.ShowWindow(WindowID.WindowID_PlayerLevelUp, new Window_PlayerLevelUpScript.Param() { DoNext = doNext });
             }
             else
             {
@@ -1334,7 +1334,7 @@ namespace Hot_Project
             if (PlayerModel.Instance.IsLevelUp && !Singleton<GuideManager>.Instance.IsGuide)
             {
                 PlayerModel.Instance.IsLevelUp = false;
-                WindowManager.ShowWindow(1143, new Window_PlayerLevelUpScript.Param() { DoNext = doNext });
+                WindowManager.ShowWindow(WindowID.WindowID_PlayerLevelUp, new Window_PlayerLevelUpScript.Param() { DoNext = doNext });
             }
             else
             {
@@ -1353,17 +1353,17 @@ namespace Hot_Project
                 // If the map screen is already open, only this window is closed.
                 if (ScreenManager.IsOpen((int)ScreenID.WorldMap))
                 {
-                    WindowManager.HideWindow(1116);
+                    WindowManager.HideWindow(WindowID.WindowID_Battle_Result);
                 }
                 else if (chapterInfo.IsLastLevel(currLevelInfo.Index))
                 {
-                    WindowManager.HideWindow(1116);
+                    WindowManager.HideWindow(WindowID.WindowID_Battle_Result);
                     Singleton<WorldMapModel>.Instance.RefreshWorldMapPoint();
                     Singleton<JumpManager>.Instance.EnterMapScreen();
                 }
                 else
                 {
-                    WindowManager.HideWindow(1116);
+                    WindowManager.HideWindow(WindowID.WindowID_Battle_Result);
                     Singleton<JumpManager>.Instance.JumpMapChapter(chapterId);
                 }
                 
@@ -1405,9 +1405,9 @@ namespace Hot_Project
                         QuestLevelInfo questLevelInfo = HotSingleton<QuestMapModel>.Instance.GetQuestLevelInfo(missionId);
                         if (questLevelInfo != null)
                         {
-                            WindowManager.HideWindow(1116);
+                            WindowManager.HideWindow(WindowID.WindowID_Battle_Result);
                             Singleton<JumpManager>.Instance.EnterQuestScreen();
-                            WindowManager.ShowWindow(10006, new Window_AnniversaryQuestInfoScript.Param() { QuestInfo = questInfo, Difficulty = questLevelInfo.Difficult }, null);
+                            WindowManager.ShowWindow(HotWindowType.Window_AnniversaryQuestInfo, new Window_AnniversaryQuestInfoScript.Param() { QuestInfo = questInfo, Difficulty = questLevelInfo.Difficult }, null);
                         }
                         else
                         {
@@ -1452,7 +1452,7 @@ namespace Hot_Project
                     if (questLevelInfo != null)
                     {
                         Singleton<JumpManager>.Instance.EnterQuestScreen();
-                        WindowManager.HideWindow(1116);
+                        WindowManager.HideWindow(WindowID.WindowID_Battle_Result);
                         questInfo.tempIndex = questLevelInfo.StageSE;
                         WindowManager.ShowWindow(7001, questInfo);
                     }
@@ -1460,9 +1460,9 @@ namespace Hot_Project
             }
             else if(m_BattleType == (int)eBattleType.InfinityTower )
             {
-                WindowManager.HideWindow(1116);
+                WindowManager.HideWindow(WindowID.WindowID_Battle_Result);
                 Singleton<JumpManager>.Instance.EnterQuestScreen();
-                WindowManager.ShowWindow(5201);
+                WindowManager.ShowWindow(HotWindowType.Window_InfiniteTowerInfo);
             }
         }
 
@@ -1470,11 +1470,11 @@ namespace Hot_Project
         {
             // This window is hidden first. The level-up popup, or doReplay directly, then runs
             // with it closed.
-            WindowManager.HideWindow(1116);
+            WindowManager.HideWindow(WindowID.WindowID_Battle_Result);
             if (PlayerModel.Instance.IsLevelUp && !Singleton<GuideManager>.Instance.IsGuide)
             {
                 PlayerModel.Instance.IsLevelUp = false;
-                WindowManager.ShowWindow(1143, new Window_PlayerLevelUpScript.Param() { DoNext = doReplay });
+                WindowManager.ShowWindow(WindowID.WindowID_PlayerLevelUp, new Window_PlayerLevelUpScript.Param() { DoNext = doReplay });
             }
             else
             {
