@@ -64,7 +64,7 @@ namespace Hot_Project
         private void closeUI()
         {
             // Close, Cancel and a finished confirm all hide the window by this fixed id.
-            WindowManager.HideWindow(1150);
+            WindowManager.HideWindow(WindowID.WindowID_ChangeArtifactTwice);
         }
 
         private void changeTroop()
