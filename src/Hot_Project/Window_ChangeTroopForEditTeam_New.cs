@@ -505,7 +505,7 @@ namespace Hot_Project
 
         private void onClickHero(int position)
         {
-            WindowManager.ShowWindow(1147,
+            WindowManager.ShowWindow(WindowID.WindowID_ChangeHeroForEditTeam,
                 new Window_ChangeHeroForEditTeam_New.Param()
                 {
                     TeamID = param.TeamID,
@@ -516,7 +516,7 @@ namespace Hot_Project
                 });
             // Hides this troop window after opening the hero window. The ids 1146 to 1148 are used
             // as window ids as they stand.
-            WindowManager.HideWindow(1146);
+            WindowManager.HideWindow(WindowID.WindowID_ChangeTroopForEditTeam_New);
         }
 
         private void OnClickTroop(int position)
@@ -648,7 +648,7 @@ namespace Hot_Project
                             //交换位置
                             EditTeamNewModel.Instance.SwitchTroopInfo(param.TeamID, EditTeamNewModel.Instance.OperatePosition, item.Key);
                         };
-                        WindowManager.ShowWindow(1148, new Window_ChangeTroopTwice_New.Param() { heroId = heroId, confirmCallback = confirmCallback });
+                        WindowManager.ShowWindow(WindowID.Window_ChangeTroopTwice_New, new Window_ChangeTroopTwice_New.Param() { heroId = heroId, confirmCallback = confirmCallback });
                     }
                     return;
                 }
