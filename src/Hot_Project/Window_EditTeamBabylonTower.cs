@@ -412,7 +412,7 @@ namespace Hot_Project
                 EditTeamWindow = Id,
                 Data = Data
             };
-            WindowManager.ShowWindow(1147, param);
+            WindowManager.ShowWindow(WindowID.WindowID_ChangeHeroForEditTeam, param);
         }
 
         private void OnClickTeamTroop(int position)
@@ -425,7 +425,7 @@ namespace Hot_Project
                 EditTeamWindow = Id,
                 Data = Data
             };
-            WindowManager.ShowWindow(1146, param);
+            WindowManager.ShowWindow(WindowID.WindowID_ChangeTroopForEditTeam_New, param);
         }
 
         private void OnClickTeamArtifact(int position)
@@ -438,7 +438,7 @@ namespace Hot_Project
                 EditTeamWindow = Id,
                 Data = _babylonTowerParam
             };
-            WindowManager.ShowWindow(1149, param);
+            WindowManager.ShowWindow(WindowID.WindowID_ChangeArtifactForEditTeam, param);
         }
 
         private void OnClickItem()
