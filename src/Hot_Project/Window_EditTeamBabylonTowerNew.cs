@@ -354,7 +354,7 @@ namespace Hot_Project
 
         void OnClickHero(int position)
         {
-            WindowManager.ShowWindow(1147, new Window_ChangeHeroForEditTeam_New.Param
+            WindowManager.ShowWindow(WindowID.WindowID_ChangeHeroForEditTeam, new Window_ChangeHeroForEditTeam_New.Param
             {
                 TeamID = _babylonTowerParam.teamId,
                 specialAttackSn = _babylonTowerParam.specialAttackSn,
@@ -366,7 +366,7 @@ namespace Hot_Project
 
         void OnClickTeamTroop(int position)
         {
-            WindowManager.ShowWindow(1146, new Window_ChangeTroopForEditTeam_New.Param
+            WindowManager.ShowWindow(WindowID.WindowID_ChangeTroopForEditTeam_New, new Window_ChangeTroopForEditTeam_New.Param
             {
                 TeamID = _babylonTowerParam.teamId, 
                 specialAttackSn = _babylonTowerParam.specialAttackSn,
@@ -378,7 +378,7 @@ namespace Hot_Project
 
         void OnClickTeamArtifact(int position)
         {
-            WindowManager.ShowWindow(1149, new Window_ChangeArtifactForEditTeam.Param
+            WindowManager.ShowWindow(WindowID.WindowID_ChangeArtifactForEditTeam, new Window_ChangeArtifactForEditTeam.Param
             {
                 TeamID = _babylonTowerParam.teamId,
                 specialAttackSn = _babylonTowerParam.specialAttackSn,
@@ -392,7 +392,7 @@ namespace Hot_Project
         {
             // Reopening through the memory manager brings this window (1235) back with the same
             // parameter after the item window (1145) closes.
-            WindowMemoryManager.ShowWindow(1235, _babylonTowerParam, 1145, new Window_ChangeItemForEditTeam_New.Param()
+            WindowMemoryManager.ShowWindow(HotWindowType.Window_EditTeamBabylonTowerNew, _babylonTowerParam, 1145, new Window_ChangeItemForEditTeam_New.Param()
             {
                 TeamID = _babylonTowerParam.teamId,
                 specialAttackSn = _babylonTowerParam.specialAttackSn,
