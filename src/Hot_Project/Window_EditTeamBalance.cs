@@ -472,7 +472,7 @@ namespace Hot_Project
         {
             // The edit window's own Id and Data are passed so that the sub-window can come back to
             // this window.
-            WindowManager.ShowWindow(1147,
+            WindowManager.ShowWindow(WindowID.WindowID_ChangeHeroForEditTeam,
                 new Window_ChangeHeroForEditTeam_New.Param()
                 {
                     TeamID = this._tournamentParam.teamId,
@@ -484,7 +484,7 @@ namespace Hot_Project
         }
         private void OnClickTeamTroop(int position)
         {
-            WindowManager.ShowWindow(1146,
+            WindowManager.ShowWindow(WindowID.WindowID_ChangeTroopForEditTeam_New,
                 new Window_ChangeTroopForEditTeam_New.Param()
                 {
                     TeamID = this._tournamentParam.teamId,
@@ -498,7 +498,7 @@ namespace Hot_Project
         {
             // Unlike the hero and troop pickers, this one receives the unboxed TournamentParam as
             // Data rather than the original Data object.
-            WindowManager.ShowWindow(1149,
+            WindowManager.ShowWindow(WindowID.WindowID_ChangeArtifactForEditTeam,
                 new Window_ChangeArtifactForEditTeam.Param()
                 {
                     TeamID = this._tournamentParam.teamId,
@@ -529,7 +529,7 @@ namespace Hot_Project
         {
             if (Singleton<EditTeamNewModel>.Instance.IsEditTeam())
             {
-                WindowManager.ShowWindow(1114, new Window_TwiceNotarizeScript.Param()
+                WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param()
                 {
                     CancelAc = CloseWindow,
                     NotarizeAc = () =>
@@ -615,7 +615,7 @@ namespace Hot_Project
             else if (this._tournamentParam.TournamentEditTeamType ==
                      OpenTournamentEditTeamType.FromTournamentReadyToBattle)
             {
-                WindowManager.ShowWindow(5802,
+                WindowManager.ShowWindow(HotWindowType.WINDOW_TOURNAMENTREADYTOBATTLE,
                     new Window_TournamentReadyToBattle.Param()
                     {
                         OpenRaidReadyToBattleType = OpenTournamentReadyToBattleType.FromRaids
@@ -624,7 +624,7 @@ namespace Hot_Project
             else if (this._tournamentParam.TournamentEditTeamType ==
                      OpenTournamentEditTeamType.FromNewTournamentReadyToBattle)
             {
-                WindowManager.ShowWindow(5810,
+                WindowManager.ShowWindow(HotWindowType.WINDOW_NEWTOURNAMENTREADYTOBATTLE,
                     new Window_NewTournamentReadyToBattle.Param()
                     {
                         OpenRaidReadyToBattleType = OpenTournamentReadyToBattleType.FromRaids
@@ -633,15 +633,15 @@ namespace Hot_Project
             else if (this._tournamentParam.TournamentEditTeamType ==
                      OpenTournamentEditTeamType.FromBalanceReadyToBattle)
             {
-                WindowManager.ShowWindow(5816,
+                WindowManager.ShowWindow(HotWindowType.WINDOW_BALANCEREADYTOBATTLE,
                     new Window_BalanceReadyToBattle.Param()
                     {
                         OpenRaidReadyToBattleType = OpenTournamentReadyToBattleType.FromRaids
                     });
             }
 
-            WindowManager.HideWindow(1114);
-            WindowMemoryManager.HideWindow(5815);
+            WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
+            WindowMemoryManager.HideWindow(HotWindowType.Window_EditTeamBalance);
             Singleton<EditTeamNewModel>.Instance.DeleteEditTeamData();
         }
 
