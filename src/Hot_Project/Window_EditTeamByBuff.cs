@@ -399,7 +399,7 @@ namespace Hot_Project
         }
         private void OnClickHero(int position)
         {
-            WindowManager.ShowWindow(1147, new Window_ChangeHeroForEditTeam_New.Param()
+            WindowManager.ShowWindow(WindowID.WindowID_ChangeHeroForEditTeam, new Window_ChangeHeroForEditTeam_New.Param()
             {
                 TeamID = _byBuffParam.teamId,
                 specialAttackSn = _byBuffParam.specialAttackSn,
@@ -410,7 +410,7 @@ namespace Hot_Project
         }
         private void OnClickTeamTroop(int position)
         {
-            WindowManager.ShowWindow(1146, new Window_ChangeTroopForEditTeam_New.Param()
+            WindowManager.ShowWindow(WindowID.WindowID_ChangeTroopForEditTeam_New, new Window_ChangeTroopForEditTeam_New.Param()
             {
                 TeamID = _byBuffParam.teamId,
                 specialAttackSn = _byBuffParam.specialAttackSn,
@@ -421,7 +421,7 @@ namespace Hot_Project
         }
         private void OnClickTeamArtifact(int position)
         {
-            WindowManager.ShowWindow(1149, new Window_ChangeArtifactForEditTeam.Param()
+            WindowManager.ShowWindow(WindowID.WindowID_ChangeArtifactForEditTeam, new Window_ChangeArtifactForEditTeam.Param()
             {
                 TeamID = _byBuffParam.teamId,
                 specialAttackSn = _byBuffParam.specialAttackSn,
@@ -715,9 +715,9 @@ namespace Hot_Project
             Singleton<EditTeamNewModel>.Instance.CSSaveTeam(true, 0);
             ScreenManager.HideScreen(2);
 
-            if (WindowManager.IsActive(1117))
+            if (WindowManager.IsActive(WindowID.WindowID_ScTokTwiceNotarize))
             {
-                WindowManager.HideWindow(1117);
+                WindowManager.HideWindow(WindowID.WindowID_ScTokTwiceNotarize);
             }
 
             _byBuffParam.OnSendFight();
