@@ -291,7 +291,7 @@ namespace Hot_Project
 
         void OnClickHero(int position)
         {
-            WindowManager.ShowWindow(1147, new Window_ChangeHeroForEditTeam_New.Param
+            WindowManager.ShowWindow(WindowID.WindowID_ChangeHeroForEditTeam, new Window_ChangeHeroForEditTeam_New.Param
             {
                 TeamID = _championParam.teamId,
                 specialAttackSn = _championParam.specialAttackSn,
@@ -303,7 +303,7 @@ namespace Hot_Project
 
         void OnClickTeamTroop(int position)
         {
-            WindowManager.ShowWindow(1146, new Window_ChangeTroopForEditTeam_New.Param
+            WindowManager.ShowWindow(WindowID.WindowID_ChangeTroopForEditTeam_New, new Window_ChangeTroopForEditTeam_New.Param
             {
                 TeamID = _championParam.teamId,
                 specialAttackSn = _championParam.specialAttackSn,
@@ -316,7 +316,7 @@ namespace Hot_Project
 
         void OnClickTeamArtifact(int position)
         {
-            WindowManager.ShowWindow(1149, new Window_ChangeArtifactForEditTeam.Param
+            WindowManager.ShowWindow(WindowID.WindowID_ChangeArtifactForEditTeam, new Window_ChangeArtifactForEditTeam.Param
             {
                 TeamID = _championParam.teamId,
                 specialAttackSn = _championParam.specialAttackSn,
@@ -328,7 +328,7 @@ namespace Hot_Project
 
         void OnClickItem()
         {
-            WindowMemoryManager.ShowWindow(1223, _championParam, 1145, new Window_ChangeItemForEditTeam_New.Param
+            WindowMemoryManager.ShowWindow(WindowID.UI_EditTeamByChampion, _championParam, 1145, new Window_ChangeItemForEditTeam_New.Param
             {
                 TeamID = _championParam.teamId,
                 specialAttackSn = _championParam.specialAttackSn
