@@ -342,7 +342,7 @@ namespace Hot_Project
 
         private void OnClickHero(int position)
         {
-            WindowManager.ShowWindow(1147, new Window_ChangeHeroForEditTeam_New.Param()
+            WindowManager.ShowWindow(WindowID.WindowID_ChangeHeroForEditTeam, new Window_ChangeHeroForEditTeam_New.Param()
             {
                 TeamID = _conditionParam.teamId,
                 specialAttackSn = _conditionParam.specialAttackSn,
@@ -354,7 +354,7 @@ namespace Hot_Project
 
         private void OnClickTeamTroop(int position)
         {
-            WindowManager.ShowWindow(1146, new Window_ChangeTroopForEditTeam_New.Param()
+            WindowManager.ShowWindow(WindowID.WindowID_ChangeTroopForEditTeam_New, new Window_ChangeTroopForEditTeam_New.Param()
             {
                 TeamID = _conditionParam.teamId,
                 specialAttackSn = _conditionParam.specialAttackSn,
@@ -366,7 +366,7 @@ namespace Hot_Project
 
         void OnClickTeamArtifact(int position)
         {
-            WindowManager.ShowWindow(1149, new Window_ChangeArtifactForEditTeam.Param()
+            WindowManager.ShowWindow(WindowID.WindowID_ChangeArtifactForEditTeam, new Window_ChangeArtifactForEditTeam.Param()
             {
                 TeamID = _conditionParam.teamId,
                 specialAttackSn = _conditionParam.specialAttackSn,
