@@ -293,7 +293,7 @@ namespace Hot_Project
             param.EditTeamWindow = this.Id;
             param.Data = this.Data;
             param.SuperElementLimitColor = m_Param.SuperElementLimitColor;
-            WindowManager.ShowWindow(1147, param, null, -1, AlignType.Center);
+            WindowManager.ShowWindow(WindowID.WindowID_ChangeHeroForEditTeam, param, null, -1, AlignType.Center);
         }
 
         //发送兵种更换申请
@@ -305,7 +305,7 @@ namespace Hot_Project
             param.OperatePosition = position;
             param.EditTeamWindow = this.Id;
             param.Data = this.Data;
-            WindowManager.ShowWindow(1146, param, null, -1, AlignType.Center);
+            WindowManager.ShowWindow(WindowID.WindowID_ChangeTroopForEditTeam_New, param, null, -1, AlignType.Center);
         }
 
         /// <summary>
@@ -320,7 +320,7 @@ namespace Hot_Project
             param.OperatePosition = position;
             param.EditTeamWindow = this.Id;
             param.Data = m_Param;
-            WindowManager.ShowWindow(1149, param, null, -1, AlignType.Center);
+            WindowManager.ShowWindow(WindowID.WindowID_ChangeArtifactForEditTeam, param, null, -1, AlignType.Center);
         }
 
         /// <summary>
