@@ -320,7 +320,7 @@ namespace Hot_Project
 
 		private void OnClickHero(int position)
 		{
-			WindowManager.ShowWindow(1147, new Window_ChangeHeroForEditTeam_New.Param()
+			WindowManager.ShowWindow(WindowID.WindowID_ChangeHeroForEditTeam, new Window_ChangeHeroForEditTeam_New.Param()
 			{
 				TeamID = _talentItemParam.teamId,
 				specialAttackSn = _talentItemParam.specialAttackSn,
@@ -332,7 +332,7 @@ namespace Hot_Project
 
 		private void OnClickTeamTroop(int position)
 		{
-			WindowManager.ShowWindow(1146, new Window_ChangeTroopForEditTeam_New.Param()
+			WindowManager.ShowWindow(WindowID.WindowID_ChangeTroopForEditTeam_New, new Window_ChangeTroopForEditTeam_New.Param()
 			{
 				TeamID = _talentItemParam.teamId,
 				specialAttackSn = _talentItemParam.specialAttackSn,
@@ -344,7 +344,7 @@ namespace Hot_Project
 
 		private void OnClickTeamArtifact(int position)
 		{
-			WindowManager.ShowWindow(1149, new Window_ChangeArtifactForEditTeam.Param
+			WindowManager.ShowWindow(WindowID.WindowID_ChangeArtifactForEditTeam, new Window_ChangeArtifactForEditTeam.Param
 			{
 				TeamID = _talentItemParam.teamId,
 				specialAttackSn = _talentItemParam.specialAttackSn,
@@ -357,7 +357,7 @@ namespace Hot_Project
 		{
 			// Opened through WindowMemoryManager so it can come back to this window with the same
 			// parameters.
-			WindowMemoryManager.ShowWindow(1224, _talentItemParam, 1145, new Window_ChangeItemForEditTeam_New.Param
+			WindowMemoryManager.ShowWindow(WindowID.UI_EditTeamByTalentItem, _talentItemParam, 1145, new Window_ChangeItemForEditTeam_New.Param
 			{
 				TeamID = _talentItemParam.teamId,
 				specialAttackSn = _talentItemParam.specialAttackSn
