@@ -292,7 +292,7 @@ namespace Hot_Project
             // The team id is stored in the param passed to the change window, so the current team
             // can be restored when it comes back to this screen.
             _mineWarParam.teamId = currentTeamId;
-            WindowManager.ShowWindow(1147,
+            WindowManager.ShowWindow(WindowID.WindowID_ChangeHeroForEditTeam,
                 new Window_ChangeHeroForEditTeam_New.Param()
                 {
                     TeamID = currentTeamId,
@@ -313,7 +313,7 @@ namespace Hot_Project
                 return;
             }
             _mineWarParam.teamId = currentTeamId;
-            WindowManager.ShowWindow(1146,
+            WindowManager.ShowWindow(WindowID.WindowID_ChangeTroopForEditTeam_New,
                 new Window_ChangeTroopForEditTeam_New.Param()
                 {
                     TeamID = currentTeamId,
@@ -334,7 +334,7 @@ namespace Hot_Project
                 return;
             }
             _mineWarParam.teamId = currentTeamId;
-            WindowManager.ShowWindow(1149,
+            WindowManager.ShowWindow(WindowID.WindowID_ChangeArtifactForEditTeam,
                 new Window_ChangeArtifactForEditTeam.Param()
                 {
                     TeamID = currentTeamId,
