@@ -127,7 +127,7 @@ namespace Hot_Project
             }
             else
             {
-                WindowManager.HideWindow(10005);
+                WindowManager.HideWindow(HotWindowType.Window_FamilyQuestBoxGetReward);
             }
             // The confirm button's sound index is set here on each open, so it is applied even
             // when the window was hidden above because the data was not a Param.
@@ -141,12 +141,12 @@ namespace Hot_Project
 
         private void OnClickButtonClose(object obj)
         {
-            WindowManager.HideWindow(10005);
+            WindowManager.HideWindow(HotWindowType.Window_FamilyQuestBoxGetReward);
         }
 
         private void OnClickButtonOk(object obj)
         {
-            WindowManager.HideWindow(10005);
+            WindowManager.HideWindow(HotWindowType.Window_FamilyQuestBoxGetReward);
         }
 
         private void OnClickButtonEffectBg(object obj)
