@@ -297,7 +297,7 @@ namespace Hot_Project
 
         private void ShowBattleToolsView()
         {
-            WindowManager.ShowWindow(9901, null, null, -1, AlignType.Screen);
+            WindowManager.ShowWindow(HotWindowType.Window_BattleReplay, null, null, -1, AlignType.Screen);
         }
         
         
