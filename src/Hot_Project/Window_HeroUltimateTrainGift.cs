@@ -322,7 +322,7 @@ namespace Hot_Project
 
         private void CloseUI()
         {
-            WindowManager.HideWindow(4112);
+            WindowManager.HideWindow(WindowID.Window_HeroUltimateTrainGift);
         }
     }
 }
