@@ -167,7 +167,7 @@ namespace Hot_Project
 
         private void closeUI()
         {
-            WindowManager.HideWindow(1205);
+            WindowManager.HideWindow(WindowID.WindowID_HeroLevelUpWindow);
             WindowManager.ShowWindow(1202, null, null, -1, AlignType.Screen);
         }
 
