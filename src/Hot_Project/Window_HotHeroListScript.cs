@@ -416,7 +416,7 @@ public class Window_HotHeroListScript : UIWindow
 				HeroData = heroData,
 				OpenHeroInfoType = OpenHeroInfoType.HeroList
 			};
-			WindowManager.ShowWindow(1204, param);
+			WindowManager.ShowWindow(WindowID.WindowID_HeroInfo, param);
 			if (GuideManager.Instance.IsGuide)
 			{
 				GuideManager.Instance.Next();
@@ -441,7 +441,7 @@ public class Window_HotHeroListScript : UIWindow
 					HeroData = heroData,
 					OpenHeroInfoType = OpenHeroInfoType.HeroList
 				};
-				WindowManager.ShowWindow(1205, param2);
+				WindowManager.ShowWindow(WindowID.WindowID_HeroLevelUpWindow, param2);
 			}
 		}
 		else if (clickHeroType == OnClickHeroType.OnClickHeroUseItem)
