@@ -796,7 +796,7 @@ namespace Hot_Project
 				ScreenManager.HideScreen(2);
 				if (WindowManager.IsActive(1117))
 				{
-					WindowManager.HideWindow(1117);
+					WindowManager.HideWindow(WindowID.WindowID_ScTokTwiceNotarize);
 				}
 				HotMsg.CSMineBattle cSMineBattle = new HotMsg.CSMineBattle();
 				cSMineBattle.ident = HotSingleton<BattleServerModel>.Instance.GetGuid();
@@ -951,7 +951,7 @@ namespace Hot_Project
 		{
 			if (Singleton<MineBattleModel>.Instance.mineBattleType == 1)
 			{
-				WindowManager.ShowWindow(1902, new Window_RaidPlayerInfo.Param
+				WindowManager.ShowWindow(WindowID.WindowID_Window_RaidPlayerInfo, new Window_RaidPlayerInfo.Param
 				{
 					targetId = Singleton<MineBattleModel>.Instance.mCurClickMine.mineId,
 					pvpBattleType = 1,
@@ -960,7 +960,7 @@ namespace Hot_Project
 			}
 			else if (Singleton<MineBattleModel>.Instance.mineBattleType == 2)
 			{
-				WindowManager.ShowWindow(1902, new Window_RaidPlayerInfo.Param
+				WindowManager.ShowWindow(WindowID.WindowID_Window_RaidPlayerInfo, new Window_RaidPlayerInfo.Param
 				{
 					targetId = Singleton<MineBattleModel>.Instance.curClickMineBattleLog.id,
 					pvpBattleType = 2,
