@@ -506,7 +506,7 @@ namespace Hot_Project
                     {
                         JumpManager.Instance.EnterHomeScreen();
                     }
-                    WindowManager.ShowWindow(2101, new Window_Summon.Param
+                    WindowManager.ShowWindow(WindowID.WindowID_Summon, new Window_Summon.Param
                     {
                         IsHomeScreenEnter = true
                     });
