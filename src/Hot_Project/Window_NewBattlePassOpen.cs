@@ -84,7 +84,7 @@ namespace Hot_Project
 
         private void HideWindow()
         {
-            WindowManager.HideWindow(7412);
+            WindowManager.HideWindow(HotWindowType.Window_NewBattlePassOpen);
         }
 
         private void OnCloseClick()
@@ -99,7 +99,7 @@ namespace Hot_Project
             HideWindow();
             if (HotSingleton<HotApplicationModel>.Instance.NewBattlePassSwitch == true)
             {
-                WindowManager.ShowWindow(7410);
+                WindowManager.ShowWindow(HotWindowType.Window_NewBattlePass);
             }
         }
     }
