@@ -589,20 +589,20 @@ namespace Hot_Project
         {
             if (HotSingleton<RaidsModel>.Instance.pvpBattleType == PvpBattleType.PvpStage)
             {
-                WindowManager.ShowWindow(1903, new Window_StagePvpScript.Param
+                WindowManager.ShowWindow(WindowID.WindowID_StagePvp, new Window_StagePvpScript.Param
                 {
                     StagePvpFrom = StagePvpFrom.FormDifData
                 }, null, -1, AlignType.Center);
             }
             else if (HotSingleton<RaidsModel>.Instance.pvpBattleType == PvpBattleType.Raids)
             {
-                WindowManager.ShowWindow(1900);
+                WindowManager.ShowWindow(WindowID.WindowID_Window_Raids);
             }
             else if (HotSingleton<RaidsModel>.Instance.pvpBattleType == PvpBattleType.BattleLog)
             {
                 WindowManager.ShowWindow(1907);
             }
-            WindowManager.HideWindow(5810);
+            WindowManager.HideWindow(HotWindowType.WINDOW_NEWTOURNAMENTREADYTOBATTLE);
             if (warnObj != null)
             {
                 warnObj.SetActive(value: false);
@@ -718,9 +718,9 @@ namespace Hot_Project
                 return;
             }
             ScreenManager.HideScreen(2);
-            if (WindowManager.IsActive(1117))
+            if (WindowManager.IsActive(WindowID.WindowID_ScTokTwiceNotarize))
             {
-                WindowManager.HideWindow(1117);
+                WindowManager.HideWindow(WindowID.WindowID_ScTokTwiceNotarize);
             }
             // The battle request names only attack team 1 and the opponent id.
             HotSingleton<RaidsModel>.Instance.CSRaidContestBattle(HotSingleton<RaidsModel>.Instance.NewAtkTeamID_1, HotSingleton<RaidsModel>.Instance.mSCRaidContestMatchResult.opponentInfo.id);
