@@ -420,7 +420,7 @@ namespace Hot_Project
 
         void OnClickFeedBack()
         {
-            WindowManager.ShowWindow(5825);
+            WindowManager.ShowWindow(HotWindowType.Window_BattleFeedBack);
         }
         
         void onNext()
@@ -428,8 +428,8 @@ namespace Hot_Project
             if (param.pvpBattleType == PvpBattleType.Raids)
             {
                 Singleton<JumpManager>.Instance.EnterHomeScreen(false,true);
-                WindowManager.ShowWindow(1900);
-                WindowManager.HideWindow(1904);
+                WindowManager.ShowWindow(WindowID.WindowID_Window_Raids);
+                WindowManager.HideWindow(WindowID.WindowID_Pvp_BattleResult);
             }
             else if (param.pvpBattleType == PvpBattleType.PvpStage)
             {
@@ -451,13 +451,13 @@ namespace Hot_Project
                 {
                     Singleton<JumpManager>.Instance.JumpMapChapter(chapterId);
                 }
-                WindowManager.HideWindow(1904);
+                WindowManager.HideWindow(WindowID.WindowID_Pvp_BattleResult);
             }
             else if (param.pvpBattleType == PvpBattleType.BattleLog)
             {
                 Singleton<JumpManager>.Instance.EnterHomeScreen(false, true);
                 WindowManager.ShowWindow(1907);
-                WindowManager.HideWindow(1904);
+                WindowManager.HideWindow(WindowID.WindowID_Pvp_BattleResult);
             }
         }
         void onRematch()
@@ -481,8 +481,8 @@ namespace Hot_Project
             }
             // Every battle type opens the same ready screen after going home, marked as coming
             // from this result screen.
-            WindowManager.ShowWindow(1901, new Window_RaidReadyToBattleScript.Param { OpenRaidReadyToBattleType = OpenRaidReadyToBattleType.FromPvpBattleResult });
-            WindowManager.HideWindow(1904);
+            WindowManager.ShowWindow(WindowID.WindowID_Window_ReadyToBattle, new Window_RaidReadyToBattleScript.Param { OpenRaidReadyToBattleType = OpenRaidReadyToBattleType.FromPvpBattleResult });
+            WindowManager.HideWindow(WindowID.WindowID_Pvp_BattleResult);
         }
     }
 }
