@@ -682,7 +682,7 @@ namespace Hot_Project
             {
                 // This window is passed along with its current Data, so it can be shown again with
                 // the same parameters.
-                WindowMemoryManager.ShowWindow(1902, Data, 1803, new Window_AllianceInfoScript.Param
+                WindowMemoryManager.ShowWindow(WindowID.WindowID_Window_RaidPlayerInfo, Data, 1803, new Window_AllianceInfoScript.Param
                 {
                     AllianceId = Singleton<AllianceModel>.Instance.MyAllianceInfo.Id,
                     AllianceInfoType = AllianceInfoType.None
