@@ -415,7 +415,7 @@ namespace Hot_Project
                 Singleton<DataCollectionManager>.Instance.SpecialSellShowCollection(ConfSellList[0].sn,
                     0, 0, 1);
             }
-            WindowManager.HideWindow(7417);
+            WindowManager.HideWindow(HotWindowType.Window_RollingGift);
         }
     }
 }
