@@ -483,7 +483,7 @@ namespace Hot_Project
             }
 
             RectItemCanvasGroup.alpha = 0;
-            WindowManager.HideWindow(7418);
+            WindowManager.HideWindow(HotWindowType.Window_RollingTileGift);
         }
     }
 }
