@@ -156,7 +156,7 @@ namespace Hot_Project
 			component.onEnableClick.RemoveAllListeners();
 			component.onEnableClick.AddListener(delegate
 			{
-				WindowManager.ShowWindow(1902, new Window_RaidPlayerInfo.Param
+				WindowManager.ShowWindow(WindowID.WindowID_Window_RaidPlayerInfo, new Window_RaidPlayerInfo.Param
 				{
 					targetId = itemData.id,
 					isRobot = false
@@ -301,7 +301,7 @@ namespace Hot_Project
 
 		private void OnCloseUI()
 		{
-			WindowManager.HideWindow(9102);
+			WindowManager.HideWindow(HotWindowType.Window_Sample);
 		}
 
 		protected override void OnClose()
