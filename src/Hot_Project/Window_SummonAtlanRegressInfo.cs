@@ -100,8 +100,8 @@ namespace Hot_Project
             // so that it does not fetch again.
             GameButton_Close.AddListener((p) =>
             {
-                WindowManager.HideWindow(2117);
-                WindowManager.ShowWindow(2101, new Window_Summon.Param { IsHomeScreenEnter = true, NoRequest = true });
+                WindowManager.HideWindow(HotWindowType.Window_SummonAtlanRegressInfo);
+                WindowManager.ShowWindow(WindowID.WindowID_Summon, new Window_Summon.Param { IsHomeScreenEnter = true, NoRequest = true });
             });
 
             DropTipBtn = FindChildComponent<GameButton>("Rect_Top/DropTipBtn");
@@ -502,7 +502,7 @@ namespace Hot_Project
                 // Priority 600 groups open hero info in swirl mode and all others in Lemuria mode.
                 if (confSummonGroups.priority == 600) //漩涡
                 {
-                    WindowManager.ShowWindow(1204,
+                    WindowManager.ShowWindow(WindowID.WindowID_HeroInfo,
                         new Window_HeroInfoScript.Param
                         {
                             HeroData = heroData,
@@ -781,7 +781,7 @@ namespace Hot_Project
             // Going back behaves like the close button: this window is hidden and the main summon
             // window is shown without a new request.
             WindowManager.HideWindow(Id);
-            WindowManager.ShowWindow(2101, new Window_Summon.Param { IsHomeScreenEnter = true, NoRequest = true });
+            WindowManager.ShowWindow(WindowID.WindowID_Summon, new Window_Summon.Param { IsHomeScreenEnter = true, NoRequest = true });
         }
     }
 }
