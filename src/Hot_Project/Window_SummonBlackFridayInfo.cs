@@ -261,7 +261,7 @@ namespace Hot_Project
             WindowManager.HideWindow(Id);
             // Closing always goes back to the main summon window and asks it not to request data
             // again.
-            WindowManager.ShowWindow(2101, new Window_Summon.Param() { IsHomeScreenEnter = ScreenManager.CurrentScreen == 3, NoRequest = true });
+            WindowManager.ShowWindow(WindowID.WindowID_Summon, new Window_Summon.Param() { IsHomeScreenEnter = ScreenManager.CurrentScreen == 3, NoRequest = true });
         }
 
         public override void OnBack()
@@ -805,7 +805,7 @@ namespace Hot_Project
                 _heroData.InitDataBySn(herosn, conf.titleLv[conf.titleLv.Length - 1], conf.maxTitle);
                 if (confSummonGroups.priority == 600)
                 {
-                    WindowManager.ShowWindow(1204, new Window_HeroInfoScript.Param()
+                    WindowManager.ShowWindow(WindowID.WindowID_HeroInfo, new Window_HeroInfoScript.Param()
                     {
                         HeroData = _heroData,
                         OpenHeroInfoType = OpenHeroInfoType.OpenType_Summon600
@@ -813,7 +813,7 @@ namespace Hot_Project
                 }
                 else
                 {
-                    WindowManager.ShowWindow(1204, new Window_HeroInfoScript.Param()
+                    WindowManager.ShowWindow(WindowID.WindowID_HeroInfo, new Window_HeroInfoScript.Param()
                     {
                         HeroData = _heroData,
                         OpenHeroInfoType = OpenHeroInfoType.OpenType_Summon
