@@ -532,8 +532,8 @@ namespace Hot_Project
         void onNext()
         {
             Singleton<JumpManager>.Instance.EnterHomeScreen(false, true);
-            WindowManager.ShowWindow(1900);
-            WindowManager.HideWindow(5804);
+            WindowManager.ShowWindow(WindowID.WindowID_Window_Raids);
+            WindowManager.HideWindow(HotWindowType.WINDOW_TOURNAMENTBATTLERESULT);
         }
 
         void onRematch()
@@ -557,16 +557,16 @@ namespace Hot_Project
                 Singleton<JumpManager>.Instance.EnterHomeScreen(false, true);
             }
 
-            WindowManager.ShowWindow(1901, new Window_RaidReadyToBattleScript.Param()
+            WindowManager.ShowWindow(WindowID.WindowID_Window_ReadyToBattle, new Window_RaidReadyToBattleScript.Param()
             {
                 OpenRaidReadyToBattleType = OpenRaidReadyToBattleType.FromPvpBattleResult
             });
-            WindowManager.HideWindow(5804);
+            WindowManager.HideWindow(HotWindowType.WINDOW_TOURNAMENTBATTLERESULT);
         }
 
         private void OnClickFeedBack()
         {
-            WindowManager.ShowWindow(5825);
+            WindowManager.ShowWindow(HotWindowType.Window_BattleFeedBack);
         }
     }
 }
