@@ -65,14 +65,14 @@ namespace Hot_Project
                 itemId = 4006,
             };
             // Opens the refill screen for the fixed item 4006 before hiding this popup.
-            WindowManager.ShowWindow(1113, item);
-            WindowManager.HideWindow(5806);
+            WindowManager.ShowWindow(WindowID.WindowID_AddVitScript, item);
+            WindowManager.HideWindow(HotWindowType.WINDOW_TOURNAMENTREWARDENERGYNOTARIZE);
         }
 
         private void onHandleClickClose()
         {
             // Dismisses only; no refill screen is opened.
-            WindowManager.HideWindow(5806);
+            WindowManager.HideWindow(HotWindowType.WINDOW_TOURNAMENTREWARDENERGYNOTARIZE);
         }
 
     }
