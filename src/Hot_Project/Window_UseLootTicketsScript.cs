@@ -318,7 +318,7 @@ namespace Hot_Project
 
         private void closeUI()
         {
-            WindowManager.HideWindow(1119);
+            WindowManager.HideWindow(WindowID.WindowID_UseLootTicketsScript);
         }
     }
 }  //end HotProject
