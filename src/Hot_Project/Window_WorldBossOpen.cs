@@ -442,7 +442,7 @@ namespace Hot_Project
             {
                 TroopData troopData = new TroopData();
                 troopData.InitDataByListID(TroopId, 1);
-                WindowManager.ShowWindow(1112,
+                WindowManager.ShowWindow(WindowID.WindowID_TroopInfo,
                     new Window_TroopInfoScript.Param { TroopData = troopData, OpenTroopInfoType = OpenTroopInfoType.TroopPreview });
             }
         }
@@ -498,7 +498,7 @@ namespace Hot_Project
             {
                 HeroData heroData = new HeroData();
                 heroData.InitDataBySn(this.HeroId, 1, 1, 0, 1);
-                WindowManager.ShowWindow(1204,
+                WindowManager.ShowWindow(WindowID.WindowID_HeroInfo,
                     new Window_HeroInfoScript.Param { HeroData = heroData, OpenHeroInfoType = OpenHeroInfoType.HeroPreview });
             }
         }
