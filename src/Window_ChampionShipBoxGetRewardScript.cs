@@ -179,12 +179,12 @@ public class Window_ChampionShipBoxGetRewardScript : UIWindow
 
     void OnClickButtonClose(object obj)
     {
-        WindowManager.HideWindow(5823);
+        WindowManager.HideWindow(Hot_Project.HotWindowType.Window_ChampionShipBoxGetReward);
     }
 
     void OnClickButtonOk(object obj)
     {
-        WindowManager.HideWindow(5823);
+        WindowManager.HideWindow(Hot_Project.HotWindowType.Window_ChampionShipBoxGetReward);
     }
 
     /// <summary>
