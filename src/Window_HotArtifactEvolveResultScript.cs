@@ -226,7 +226,7 @@ public class Window_HotArtifactEvolveResultScript : UIWindow
             // the evolve window 3220 opens for the next step.
             if (m_CurArtifactData.Rank >= m_CurArtifactData.SkillIds.Count)
             {
-                WindowManager.ShowWindow(3200, new Window_ArtifactInfoScript.Param()
+                WindowManager.ShowWindow(WindowID.WindowID_Window_ArtifactInfo, new Window_ArtifactInfoScript.Param()
                 {
                     ArtifactInfoType = ArtifactInfoType.ArtifactMax,
                     ArtifactData = m_CurArtifactData,
