@@ -597,7 +597,7 @@ public class Window_HotSummonArtifactInfo : UIWindow
     {
       ArtifactData artifactData = new ArtifactData();
       artifactData.SetArtifactDataBySn(confArtifacts.sn, confArtifacts.maxLevel, confArtifacts.maxEvolve);
-      WindowManager.ShowWindow(3200, (object) new Window_ArtifactInfoScript.Param()
+      WindowManager.ShowWindow(WindowID.WindowID_Window_ArtifactInfo, (object) new Window_ArtifactInfoScript.Param()
       {
         ArtifactInfoType = ArtifactInfoType.ArtifactInfo,
         ArtifactData = artifactData,
