@@ -128,7 +128,7 @@ public class Window_SummonShowListHarvest : UIWindow
         
         // Summon info is requested again on confirm after also being requested on open.
         Singleton<SummonModel>.Instance.RequestSummonInfo();
-        WindowManager.HideWindow(21034);
+        WindowManager.HideWindow(Hot_Project.HotWindowType.Window_SummonShowHarvest);
         OnClose();
         
         // During a guide the tutorial advances and the main face is shown; otherwise window 2115
@@ -140,7 +140,7 @@ public class Window_SummonShowListHarvest : UIWindow
         }
         else
         {
-            WindowManager.ShowWindow(2115);
+            WindowManager.ShowWindow(WindowID.WindowID_Harvest);
         }
     }
 
