@@ -231,10 +231,10 @@ namespace Hot_Project
                     GameButton_GiveUp2.gameObject.SetActive(true);
                 }
                 //  配置战斗失败的原因。
-                string value;
-                if (dic_reason4contentTop.TryGetValue(param.reason, out value))
+                string topTextKey;
+                if (dic_reason4contentTop.TryGetValue(param.reason, out topTextKey))
                 {
-                    defeatTopContent.text = LanguageManager.Instance.GetLanguageText(value);
+                    defeatTopContent.text = LanguageManager.Instance.GetLanguageText(topTextKey);
                 }
                 else
                 {
@@ -500,15 +500,15 @@ namespace Hot_Project
             }
             var breakTaskAnimParam = HotSingleton<BattleServerModel>.Instance.BreakTaskAnimParam;
             List<int> heroIds = new List<int>();
-            var num = 0;
+            var shownSlots = 0;
             if (Singleton<ApplicationModel>.Instance.HeroBreakThroughSwitch && Singleton<HeroBreakThroughModel>.Instance.mHeroBreakTaskInfos != null && Singleton<HeroBreakThroughModel>.Instance.mHeroBreakTaskInfos.Count > 0)
             {
                 for (int i = 0; i < Singleton<HeroBreakThroughModel>.Instance.mHeroBreakTaskInfos.Count; i++)
                 {
-                    num = i + 1;
+                    shownSlots = i + 1;
                     // Slots are named BreakTaskResultItem1, 2 and so on. The prefab must have one
                     // slot for each task shown.
-                    BreakTaskResultItem breakTaskResultItem = BreakTaskResultItem.GetByComponent(FindChild($"BreakTaskResultItem{num}", Rect_HeroBreakTask.gameObject));
+                    BreakTaskResultItem breakTaskResultItem = BreakTaskResultItem.GetByComponent(FindChild($"BreakTaskResultItem{shownSlots}", Rect_HeroBreakTask.gameObject));
                     breakTaskResultItem.gameObject.SetActive(true);
                     var tmpHeroId = Singleton<HeroBreakThroughModel>.Instance.mHeroBreakTaskInfos[i].heroId;
                     heroIds.Add(tmpHeroId);
@@ -525,9 +525,9 @@ namespace Hot_Project
                 }
             }
             // Heroes that only have animation data are added after the model's tasks, skipping
-            // heroes already shown. num keeps counting, so each one takes the next free slot.
-            // Entries are added only while num is under 5.
-            if (Singleton<ApplicationModel>.Instance.HeroBreakThroughSwitch && num < 5 && breakTaskAnimParam != null && breakTaskAnimParam.heroidbreaktask4UI.Count > 0)
+            // heroes already shown. shownSlots keeps counting, so each one takes the next free slot.
+            // Entries are added only while shownSlots is under 5.
+            if (Singleton<ApplicationModel>.Instance.HeroBreakThroughSwitch && shownSlots < 5 && breakTaskAnimParam != null && breakTaskAnimParam.heroidbreaktask4UI.Count > 0)
             {
                 foreach (var item in breakTaskAnimParam.heroidbreaktask4UI)
                 {
@@ -536,12 +536,12 @@ namespace Hot_Project
                         ConfBreakThroughTask confBreakThroughTask = ConfBreakThroughTask.Get(item.Value);
                         if (confBreakThroughTask != null)
                         {
-                            if (num >= 5)
+                            if (shownSlots >= 5)
                             {
                                 break;
                             }
-                            num++;
-                            BreakTaskResultItem breakTaskResultItem = BreakTaskResultItem.GetByComponent(FindChild($"BreakTaskResultItem{num}", Rect_HeroBreakTask.gameObject));
+                            shownSlots++;
+                            BreakTaskResultItem breakTaskResultItem = BreakTaskResultItem.GetByComponent(FindChild($"BreakTaskResultItem{shownSlots}", Rect_HeroBreakTask.gameObject));
                             breakTaskResultItem.gameObject.SetActive(true);
                             breakTaskResultItem.SetItemData(item.Key, confBreakThroughTask, breakTaskAnimParam, false);
                         }
@@ -1056,22 +1056,22 @@ namespace Hot_Project
             }
             // The Spine asset is recorded for unloading along with this window's resources before
             // it is instantiated.
-            var go = AssetItemManager_Spine.Instance.GetAssetItem(assetName);
+            var spineAsset = AssetItemManager_Spine.Instance.GetAssetItem(assetName);
             if (m_needUnload == null)
             {
                 m_needUnload = new RecordUnloadAssetsTable();
             }
 
-            ReplaceAssetManager.AddUnloadAssetItem(m_needUnload, go);
+            ReplaceAssetManager.AddUnloadAssetItem(m_needUnload, spineAsset);
 
-            var obj = UnityEngine.Object.Instantiate(go);
-            obj.transform.SetParent(Rect_Sipne, false);
-            obj.transform.localPosition = new Vector3(0f, 0f, 0f);
+            var spineObj = UnityEngine.Object.Instantiate(spineAsset);
+            spineObj.transform.SetParent(Rect_Sipne, false);
+            spineObj.transform.localPosition = new Vector3(0f, 0f, 0f);
             // The 85× scale and sorting order 21 put the Spine object above battle UI, whose
-            // sorting orders go up to 20.
-            obj.transform.localScale = new Vector3(85f, 85f, 85f);
-            var trackEntry = obj.GetComponent<SkeletonAnimation>().state.SetAnimation(1, "animation", false);
-            var skinned = obj.GetComponent<MeshRenderer>();
+            // sorting orders spineAsset up to 20.
+            spineObj.transform.localScale = new Vector3(85f, 85f, 85f);
+            var trackEntry = spineObj.GetComponent<SkeletonAnimation>().state.SetAnimation(1, "animation", false);
+            var skinned = spineObj.GetComponent<MeshRenderer>();
             skinned.sortingOrder = 21;//战斗中其他UI的排序>20
             trackEntry.Alpha = 1;
             // Starting the track at 0.95s skips the opening of the animation.
