@@ -493,43 +493,43 @@ namespace Hot_Project
 				return;
 			}
 			towerBg.gameObject.SetActive(value: true);
-			string[] array = Singleton<MineBattleModel>.Instance.matchReward.Split(';');
-			if (array.Length == 2)
+			string[] matchRewards = Singleton<MineBattleModel>.Instance.matchReward.Split(';');
+			if (matchRewards.Length == 2)
 			{
 				dropLoopListView.transform.GetComponent<RectTransform>().sizeDelta = new Vector2(700f, dropLoopListView.transform.GetComponent<RectTransform>().sizeDelta.y);
 			}
-			else if (array.Length == 1)
+			else if (matchRewards.Length == 1)
 			{
 				dropLoopListView.transform.GetComponent<RectTransform>().sizeDelta = new Vector2(350f, dropLoopListView.transform.GetComponent<RectTransform>().sizeDelta.y);
 			}
-			dropLoopListView.SetListItemCount(array.Length);
+			dropLoopListView.SetListItemCount(matchRewards.Length);
 			dropLoopListView.RefreshAllShownItem();
 		}
 
 		/// <summary>
 		/// Builds five fixed slots and places each matched hero by its 1-based position, so
-		/// position 3 goes into list[2]. Empty slots stay null and are drawn as empty items. A
+		/// position 3 goes into otherHeroes[2]. Empty slots stay null and are drawn as empty items. A
 		/// position outside 1..5 throws.
 		/// </summary>
 		private void InitOtherPlayerHeroList()
 		{
-			List<HeroData> list = new List<HeroData>();
-			list.Add(null);
-			list.Add(null);
-			list.Add(null);
-			list.Add(null);
-			list.Add(null);
+			List<HeroData> otherHeroes = new List<HeroData>();
+			otherHeroes.Add(null);
+			otherHeroes.Add(null);
+			otherHeroes.Add(null);
+			otherHeroes.Add(null);
+			otherHeroes.Add(null);
 			foreach (msg.DMatchHero hero in Singleton<MineBattleModel>.Instance.mMineMatchInfo.heros)
 			{
 				HeroData heroData = new HeroData();
 				heroData.InitData(hero.hero, hero.troopSn, hero.troopLevel, hero.troopGrade, hero.equipmentSn, hero.equipmentLevel, hero.equipmentRank);
-				list[hero.position - 1] = heroData;
+				otherHeroes[hero.position - 1] = heroData;
 			}
-			Singleton<EditTeamNewModel>.Instance.GetTeamFamiy(list);
+			Singleton<EditTeamNewModel>.Instance.GetTeamFamiy(otherHeroes);
 			for (int i = 0; i < 5; i++)
 			{
 				RaidsHeroItemInfoScript heroItem = RaidsHeroItemInfoScript.GetHeroItem(otherScrollViewLoop_HeroLoopList.content.gameObject, "Hot/Window_Raids/HeroItem");
-				heroItem.IniUI(list[i], OpenHeroInfoType.FromAngelPk, OpenHeroInfoFrom.FromSpecialTower);
+				heroItem.IniUI(otherHeroes[i], OpenHeroInfoType.FromAngelPk, OpenHeroInfoFrom.FromSpecialTower);
 			}
 		}
 
@@ -585,9 +585,9 @@ namespace Hot_Project
 			{
 				// This is elapsed time, not remaining time. For start 0, end 60000 and now 15000,
 				// the text shows 15 s and the fill is 0.25.
-				long num = Singleton<PlayerInfoModel>.Instance.CurrentTimestampMiSecond - mCurClickMine.startTime;
-				Text_OtherCountdown.text = TimeHelper.ToTimeText4((int)(num * 0.001));
-				Image_OtherCountdown.fillAmount = (float)num / (float)(mCurClickMine.endTime - mCurClickMine.startTime);
+				long elapsedMs = Singleton<PlayerInfoModel>.Instance.CurrentTimestampMiSecond - mCurClickMine.startTime;
+				Text_OtherCountdown.text = TimeHelper.ToTimeText4((int)(elapsedMs * 0.001));
+				Image_OtherCountdown.fillAmount = (float)elapsedMs / (float)(mCurClickMine.endTime - mCurClickMine.startTime);
 			}
 		}
 
@@ -601,10 +601,10 @@ namespace Hot_Project
 			msg.DMineTeamInfo dMineTeamInfo = Singleton<MineBattleModel>.Instance.GetDMineTeamInfo(currentSelectTeamId);
 			// Status 1 marks a team that currently occupies a mine. Any other status, or no team
 			// info, shows the inactive group.
-			bool flag = dMineTeamInfo != null && dMineTeamInfo.status == 1;
-			activateObj.SetActive(flag);
-			inactivateObj.SetActive(!flag);
-			if (flag)
+			bool isOccupying = dMineTeamInfo != null && dMineTeamInfo.status == 1;
+			activateObj.SetActive(isOccupying);
+			inactivateObj.SetActive(!isOccupying);
+			if (isOccupying)
 			{
 				ConfMineTemplate confMineTemplate = ConfMineTemplate.Get(dMineTeamInfo.mineSn);
 				if (confMineTemplate != null)
@@ -621,25 +621,25 @@ namespace Hot_Project
 			msg.DMineTeamInfo dMineTeamInfo = Singleton<MineBattleModel>.Instance.GetDMineTeamInfo(currentSelectTeamId);
 			if (dMineTeamInfo != null && dMineTeamInfo.status == 1)
 			{
-				long num = Singleton<PlayerInfoModel>.Instance.CurrentTimestampMiSecond - dMineTeamInfo.startTime;
-				Text_Countdown.text = TimeHelper.ToTimeText4((int)(num * 0.001));
-				Image_Countdown.fillAmount = (float)num / (float)(dMineTeamInfo.endTime - dMineTeamInfo.startTime);
+				long elapsedMs = Singleton<PlayerInfoModel>.Instance.CurrentTimestampMiSecond - dMineTeamInfo.startTime;
+				Text_Countdown.text = TimeHelper.ToTimeText4((int)(elapsedMs * 0.001));
+				Image_Countdown.fillAmount = (float)elapsedMs / (float)(dMineTeamInfo.endTime - dMineTeamInfo.startTime);
 			}
 		}
 
 		private int calculateEnemyTeamPower()
 		{
 			List<HeroData> teamHeroData = HotSingleton<RaidsModel>.Instance.teamHeroData;
-			int num = 0;
+			int enemyPower = 0;
 			{
 				foreach (HeroData item in teamHeroData)
 				{
 					if (item != null)
 					{
-						num += item.FightNum;
+						enemyPower += item.FightNum;
 					}
 				}
-				return num;
+				return enemyPower;
 			}
 		}
 
@@ -709,13 +709,13 @@ namespace Hot_Project
 
 		private int GetMineEnergyItemNum()
 		{
-			int num = 0;
+			int energyItemNum = 0;
 			ItemData dataByKey = ItemModel.Instance.GetDataByKey(MineEnergyItemId);
 			if (dataByKey != null)
 			{
-				num = dataByKey.Num;
+				energyItemNum = dataByKey.Num;
 			}
-			return num;
+			return energyItemNum;
 		}
 
 		private void onAttack()
@@ -1031,12 +1031,12 @@ namespace Hot_Project
 		{
 			// Called only after ShowBonusPanel has confirmed matchReward is non-empty.
 			// Out-of-range indexes return null so that no item is drawn.
-			string[] array = Singleton<MineBattleModel>.Instance.matchReward.Split(';');
-			if (index < 0 || index >= array.Length)
+			string[] matchRewards = Singleton<MineBattleModel>.Instance.matchReward.Split(';');
+			if (index < 0 || index >= matchRewards.Length)
 			{
 				return null;
 			}
-			string prizeReward = array[index];
+			string prizeReward = matchRewards[index];
 			if (prizeReward == null)
 			{
 				return null;
