@@ -314,7 +314,7 @@ namespace Hot_Project
             List<HeroData> heroDataActiveList = Singleton<EditTeamNewModel>.Instance.GetTeamHeroList(param.teamId);
             Singleton<EditTeamNewModel>.Instance.GetTeamFamiy(heroDataActiveList);
             TeamData team = Singleton<EditTeamNewModel>.Instance.GetTeamData(param.teamId);
-            List<HeroData> list = new List<HeroData>();
+            List<HeroData> teamHeroes = new List<HeroData>();
             // Team slots are numbered 1 to 5. An empty slot is found with GetHeroData even in
             // balance mode, and then the balance hero copy is filled in and added.
             if (param.teamId == HotSingleton<RaidsBalanceModel>.Instance.BanDefTeamID || param.teamId == HotSingleton<RaidsBalanceModel>.Instance.BanAtkTeamID)
@@ -330,7 +330,7 @@ namespace Hot_Project
                         team.GetBalanceHeroData(index).carryTroop = carryTroop;
                         var carryArtifact = team.GetBalanceArtifactData(index);
                         team.GetBalanceHeroData(index).carryArtifact = carryArtifact;
-                        list.Add(team.GetBalanceHeroData(index));
+                        teamHeroes.Add(team.GetBalanceHeroData(index));
                     }
                 }
             }
@@ -345,12 +345,12 @@ namespace Hot_Project
                         team.GetHeroData(index).carryTroop = carryTroop;
                         var carryArtifact = team.GetArtifactData(index);
                         team.GetHeroData(index).carryArtifact = carryArtifact;
-                        list.Add(team.GetHeroData(index));
+                        teamHeroes.Add(team.GetHeroData(index));
                     }
                 }
             }
-            int num = 0;
-            for (int i = 0; i < list.Count; i++)
+            int shownCount = 0;
+            for (int i = 0; i < teamHeroes.Count; i++)
             {
                 {
                     HotRaidHeroTroopInfoScript HotRaidHeroTroopInfoScript = HotRaidHeroTroopInfoScript.GetListItemBox(playerScrollViewLoop_HeroLoopList.gameObject);
@@ -359,7 +359,7 @@ namespace Hot_Project
                     {
                         openHeroInfoType = OpenHeroInfoType.InfiniteTowerRank;
                     }
-                    HotRaidHeroTroopInfoScript.initUI(i, list[i], () =>
+                    HotRaidHeroTroopInfoScript.initUI(i, teamHeroes[i], () =>
                      {
                      },
                      (relation) =>
@@ -368,12 +368,12 @@ namespace Hot_Project
                      }, 
                      param.teamId,
                      openHeroInfoType);
-                    num++;
+                    shownCount++;
                 }
             }
             // The empty-team hint shows only when no hero item was created. For example, a team
-            // with 0 filled slots gives num 0, and the hint is shown.
-            teamEmpty.SetActive(num <= 0);
+            // with 0 filled slots gives shownCount 0, and the hint is shown.
+            teamEmpty.SetActive(shownCount <= 0);
         }
 
         private void InitPlayerInfo()
@@ -458,7 +458,7 @@ namespace Hot_Project
             // index i still counts them, so the slot positions stay as the server sent them.
             Singleton<EditTeamNewModel>.Instance.GetTeamFamiy(Singleton<OtherPlayerInfoModel>.Instance.teamHeros);
             UnityUtil.DestoryAllChild(playerScrollViewLoop_HeroLoopList.transform);
-            int num = 0;
+            int shownCount = 0;
             for (int i = 0; i < Singleton<OtherPlayerInfoModel>.Instance.teamHeros.Count; i++)
             {
                 if (Singleton<OtherPlayerInfoModel>.Instance.teamHeros[i] != null)
@@ -476,10 +476,10 @@ namespace Hot_Project
                      {
                      }
                      ,param.teamId, openHeroInfoType);
-                    num++;
+                    shownCount++;
                 }
             }
-            teamEmpty.SetActive(num <= 0);
+            teamEmpty.SetActive(shownCount <= 0);
         }
 
         private void initAllianceInfo()
