@@ -1848,32 +1848,32 @@ namespace Hot_Project
                         result = LanguageManager.Instance.GetLanguageText("alliance_war_preparation_title");
                         break;
                     case 2:
-                        int num = LastDayInfo();
-                        if (num == 2)
+                        int dayIndex = LastDayInfo();
+                        if (dayIndex == 2)
                         {
                             result = LanguageManager.Instance.GetLanguageText("raids_tournament_timer_day1");
                         }
-                        else if (num == 3 && ((tournamentDaysRemain - 2) >= num))
+                        else if (dayIndex == 3 && ((tournamentDaysRemain - 2) >= dayIndex))
                         {
                             result = LanguageManager.Instance.GetLanguageText("raids_tournament_timer_day2");
                         }
-                        else if (num == 4 && ((tournamentDaysRemain - 2) >= num))
+                        else if (dayIndex == 4 && ((tournamentDaysRemain - 2) >= dayIndex))
                         {
                             result = LanguageManager.Instance.GetLanguageText("raids_tournament_timer_day3");
                         }
-                        else if (num == 5 && ((tournamentDaysRemain - 2) >= num))
+                        else if (dayIndex == 5 && ((tournamentDaysRemain - 2) >= dayIndex))
                         {
                             result = LanguageManager.Instance.GetLanguageText("raids_tournament_timer_day4");
                         }
-                        else if (num == 6 && ((tournamentDaysRemain - 2) >= num))
+                        else if (dayIndex == 6 && ((tournamentDaysRemain - 2) >= dayIndex))
                         {
                             result = LanguageManager.Instance.GetLanguageText("raids_tournament_timer_day5");
                         }
-                        else if (num == 7 && ((tournamentDaysRemain - 2) >= num))
+                        else if (dayIndex == 7 && ((tournamentDaysRemain - 2) >= dayIndex))
                         {
                             result = LanguageManager.Instance.GetLanguageText("raids_tournament_timer_day6");
                         }
-                        else if (num == 8 && ((tournamentDaysRemain - 2) >= num))
+                        else if (dayIndex == 8 && ((tournamentDaysRemain - 2) >= dayIndex))
                         {
                             result = LanguageManager.Instance.GetLanguageText("raids_tournament_timer_day7");
                         }
@@ -1914,32 +1914,32 @@ namespace Hot_Project
                         result = LanguageManager.Instance.GetLanguageText("alliance_war_preparation_title");
                         break;
                     case 2:
-                        int num = BalanceLastDayInfo();
-                        if (num == 2)
+                        int dayIndex = BalanceLastDayInfo();
+                        if (dayIndex == 2)
                         {
                             result = LanguageManager.Instance.GetLanguageText("raids_balance_match_timer_day1");
                         }
-                        else if (num == 3 && ((balanceDaysRemain - 2) >= num))
+                        else if (dayIndex == 3 && ((balanceDaysRemain - 2) >= dayIndex))
                         {
                             result = LanguageManager.Instance.GetLanguageText("raids_balance_match_timer_day2");
                         }
-                        else if (num == 4 && ((balanceDaysRemain - 2) >= num))
+                        else if (dayIndex == 4 && ((balanceDaysRemain - 2) >= dayIndex))
                         {
                             result = LanguageManager.Instance.GetLanguageText("raids_balance_match_timer_day3");
                         }
-                        else if (num == 5 && ((balanceDaysRemain - 2) >= num))
+                        else if (dayIndex == 5 && ((balanceDaysRemain - 2) >= dayIndex))
                         {
                             result = LanguageManager.Instance.GetLanguageText("raids_balance_match_timer_day4");
                         }
-                        else if (num == 6 && ((balanceDaysRemain - 2) >= num))
+                        else if (dayIndex == 6 && ((balanceDaysRemain - 2) >= dayIndex))
                         {
                             result = LanguageManager.Instance.GetLanguageText("raids_balance_match_timer_day5");
                         }
-                        else if (num == 7 && ((balanceDaysRemain - 2) >= num))
+                        else if (dayIndex == 7 && ((balanceDaysRemain - 2) >= dayIndex))
                         {
                             result = LanguageManager.Instance.GetLanguageText("raids_balance_match_timer_day6");
                         }
-                        else if (num == 8 && ((balanceDaysRemain - 2) >= num))
+                        else if (dayIndex == 8 && ((balanceDaysRemain - 2) >= dayIndex))
                         {
                             result = LanguageManager.Instance.GetLanguageText("raids_balance_match_timer_day7");
                         }
@@ -1987,10 +1987,10 @@ namespace Hot_Project
                         }
                         break;
                     case 2:
-                        int num = LastDayInfo();
+                        int dayIndex = LastDayInfo();
                         // The "next battle day" text applies while the day index is between 2 and
                         // the total minus 2. After that the period is counted as ending.
-                        if (num >= 2 && (num <= (tournamentDaysRemain - 2)))
+                        if (dayIndex >= 2 && (dayIndex <= (tournamentDaysRemain - 2)))
                         {
                             result = string.Format(LanguageManager.Instance.GetLanguageText("raids_tournament_timer_next_battle_day"), string.Empty);
                         }
@@ -2028,8 +2028,8 @@ namespace Hot_Project
                         }
                         break;
                     case 2:
-                        int num = BalanceLastDayInfo();
-                        if (num >= 2 && (num <= (balanceDaysRemain - 2)))
+                        int dayIndex = BalanceLastDayInfo();
+                        if (dayIndex >= 2 && (dayIndex <= (balanceDaysRemain - 2)))
                         {
                             result = string.Format(LanguageManager.Instance.GetLanguageText("raids_balance_match_timer_next_battle_day"), string.Empty);
                         }
