@@ -481,7 +481,7 @@ namespace Hot_Project
             List<HeroData> teamHeroes1 = new List<HeroData>();
             List<HeroData> teamHeroes2 = new List<HeroData>();
             List<HeroData> teamHeroes3 = new List<HeroData>();
-            // Each opponent team teamHeroes1 is filled with five nulls first, so that the slot indexes
+            // Each opponent team list is filled with five nulls first, so that the slot indexes
             // below are valid. A slot with no hero stays null and is still handed to a hero item,
             // which keeps five items in each row.
             for (int i = 0; i < 5; i++)
@@ -493,7 +493,7 @@ namespace Hot_Project
             List<HotMsg.DMatchHero> matchHeroes1 = new List<HotMsg.DMatchHero>();
             List<HotMsg.DMatchHero> matchHeroes2 = new List<HotMsg.DMatchHero>();
             List<HotMsg.DMatchHero> matchHeroes3 = new List<HotMsg.DMatchHero>();
-            // Opponent heroes arrive as one flat teamHeroes1 and are split by teamId against the three
+            // Opponent heroes arrive as one flat list and are split by teamId against the three
             // defence team ids. A hero whose teamId matches none of them is dropped and never
             // shown.
             for (int j = 0; j < HotSingleton<RaidsModel>.Instance.mSCRaidContestMatchResult.opponentInfo.heros.Count; j++)
@@ -517,7 +517,7 @@ namespace Hot_Project
                 HeroData heroData = new HeroData();
                 heroData.InitData(HotMsg.MsgUtil.ConvertToMain<msg.DHero>(dMatchHero.hero), dMatchHero.troopSn, dMatchHero.troopLevel, dMatchHero.troopGrade, dMatchHero.equipmentSn, dMatchHero.equipmentLevel, dMatchHero.equipmentRank);
                 // Each hero lands in the slot given by its 1-based position, so a position of 1
-                // fills index 0. A position outside 1..5 throws here, because every teamHeroes1 holds
+                // fills index 0. A position outside 1..5 throws here, because every list holds
                 // exactly five entries.
                 teamHeroes1[dMatchHero.position - 1] = heroData;
             }
