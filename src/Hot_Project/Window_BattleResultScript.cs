@@ -1068,7 +1068,7 @@ namespace Hot_Project
             spineObj.transform.SetParent(Rect_Sipne, false);
             spineObj.transform.localPosition = new Vector3(0f, 0f, 0f);
             // The 85× scale and sorting order 21 put the Spine object above battle UI, whose
-            // sorting orders spineAsset up to 20.
+            // sorting orders go up to 20.
             spineObj.transform.localScale = new Vector3(85f, 85f, 85f);
             var trackEntry = spineObj.GetComponent<SkeletonAnimation>().state.SetAnimation(1, "animation", false);
             var skinned = spineObj.GetComponent<MeshRenderer>();
