@@ -307,14 +307,13 @@ namespace Hot_Project
             else
             {
                 Text_NeedFightTok.color = new Color32(246, 83, 86, 255);
-                // 4009 is the same id as BTEnergyItemId.
-                var cItemData = ItemModel.Instance.GetDataByKey(4009);
-                int num = 0;
+                var cItemData = ItemModel.Instance.GetDataByKey(BTEnergyItemId);
+                int tokNum = 0;
                 if (cItemData != null)
                 {
-                    num = cItemData.Num;
+                    tokNum = cItemData.Num;
                 }
-                FillTokObj.SetActive(num>0);
+                FillTokObj.SetActive(tokNum>0);
             }
         }
 
@@ -692,13 +691,13 @@ namespace Hot_Project
 
         private int GetBTEnergyItemNum()
         {
-            int num = 0;
+            int itemNum = 0;
             var cItemData = ItemModel.Instance.GetDataByKey(BTEnergyItemId);
             if (cItemData != null)
             {
-                num = cItemData.Num;
+                itemNum = cItemData.Num;
             }
-            return num;
+            return itemNum;
         }
         #region UI
         GameButton GameButton_BeforBattleBG;
