@@ -730,24 +730,24 @@ namespace Hot_Project
                 SetTransVisiable(Rect_Awards, false);
                 SetTransVisiable(Rect_EndReward, false);
                 SetTransVisiable(Rect_NoJoinTips, true);
-                string str = "";
+                string noJoinTip = "";
                 if (HotSingleton<AllianceGveModel>.Instance.mSCGveActivityInfo.errorCode == (int)CondCheckResultType.NotEnoughLevel)
                 {
-                    str = LanguageManager.Instance.GetLanguageText("alliance_activities_not_eligible1");
+                    noJoinTip = LanguageManager.Instance.GetLanguageText("alliance_activities_not_eligible1");
                 }
                 else if (HotSingleton<AllianceGveModel>.Instance.mSCGveActivityInfo.errorCode == (int)CondCheckResultType.NotInActivityTime)
                 {
-                    str = LanguageManager.Instance.GetLanguageText("alliance_activities_not_eligible1");
+                    noJoinTip = LanguageManager.Instance.GetLanguageText("alliance_activities_not_eligible1");
                 }
                 else if (HotSingleton<AllianceGveModel>.Instance.mSCGveActivityInfo.errorCode == (int)CondCheckResultType.AllianceNotIncludeMaster)
                 {
-                    str = LanguageManager.Instance.GetLanguageText("alliance_activities_not_eligible2");
+                    noJoinTip = LanguageManager.Instance.GetLanguageText("alliance_activities_not_eligible2");
                 }
                 else if (Singleton<AllianceModel>.Instance.MyAllianceInfo.Id == 0)
                 {
-                    str = LanguageManager.Instance.GetLanguageText("alliance_activities_not_eligible1");
+                    noJoinTip = LanguageManager.Instance.GetLanguageText("alliance_activities_not_eligible1");
                 }
-                Text_NoJoinTips.text = str;
+                Text_NoJoinTips.text = noJoinTip;
             }
             else if (HotSingleton<AllianceGveModel>.Instance.mSCGveActivityInfo.gveStatus == (int)GveStatus.InGveProcess)
             {
@@ -855,13 +855,13 @@ namespace Hot_Project
             if(HotSingleton<AllianceGveModel>.Instance._allianceGveInfo != null)
             {
                 var playerScore = HotSingleton<AllianceGveModel>.Instance._allianceGveInfo.HumanScore;
-                var num = HotSingleton<AllianceGveModel>.Instance.GetGveCanGetBoxNum(playerScore);
-                Effect_ScoreBox.SetActive(num > 0);
+                var boxNum = HotSingleton<AllianceGveModel>.Instance.GetGveCanGetBoxNum(playerScore);
+                Effect_ScoreBox.SetActive(boxNum > 0);
                 // The effect shows for one or more chests, but the "xN" count appears only from 2
                 // upward. For example, 1 chest shows the glow with no text.
-                if(num > 1)
+                if(boxNum > 1)
                 {
-                    Text_ScoreBoxCanGetNum.text = string.Format("x{0}", num);
+                    Text_ScoreBoxCanGetNum.text = string.Format("x{0}", boxNum);
                 }
                 else
                 {
@@ -1384,11 +1384,11 @@ namespace Hot_Project
             if(HotSingleton<AllianceGveModel>.Instance._allianceGveInfo != null)
             {
                 var playerScore = HotSingleton<AllianceGveModel>.Instance._allianceGveInfo.HumanScore;
-                var num = HotSingleton<AllianceGveModel>.Instance.GetGveCanGetBoxNum(playerScore);
-                Effect_EndScoreBox.SetActive(num > 0);
-                if (num > 1)
+                var boxNum = HotSingleton<AllianceGveModel>.Instance.GetGveCanGetBoxNum(playerScore);
+                Effect_EndScoreBox.SetActive(boxNum > 0);
+                if (boxNum > 1)
                 {
-                    Text_EndScoreBoxCanGetNum.text = string.Format("x{0}", num);
+                    Text_EndScoreBoxCanGetNum.text = string.Format("x{0}", boxNum);
                 }
                 else
                 {
