@@ -373,8 +373,8 @@ namespace Hot_Project
 			if (HeroInfo.Count <= 0) return;
 			ConfItem confItem = ConfItem.Get(int.Parse(HeroInfo[0]));
 			if (confItem == null) return;
-			var num = ItemModel.Instance.GetNumByID(confItem.sn);
-			TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText("ui_tips_title_AuspiciousDragon"), LanguageManager.Instance.GetLanguageText("ui_tips_content_AuspiciousDragon", num), new Vector2(GameButton_AnniversaryToken.transform.position.x - 0.4f, GameButton_AnniversaryToken.transform.position.y - 0.7f), 1);
+			var tokenNum = ItemModel.Instance.GetNumByID(confItem.sn);
+			TipManager.Instance.ShowCommonTip(LanguageManager.Instance.GetLanguageText("ui_tips_title_AuspiciousDragon"), LanguageManager.Instance.GetLanguageText("ui_tips_content_AuspiciousDragon", tokenNum), new Vector2(GameButton_AnniversaryToken.transform.position.x - 0.4f, GameButton_AnniversaryToken.transform.position.y - 0.7f), 1);
 		}
 
 		private void OnAnniversaryEnemyClick()
@@ -410,12 +410,12 @@ namespace Hot_Project
 					ConfItem confItem = ConfItem.Get(int.Parse(HeroInfo[0]));
 					if (confItem != null)
 					{
-						var num = ItemModel.Instance.GetNumByID(confItem.sn);
+						var tokenNum = ItemModel.Instance.GetNumByID(confItem.sn);
 						// The token bar shows a fixed cap of 100, e.g. 40 tokens show "40/100"
 						// with the slider at 0.4.
-						Text_TokenNums.text = $"{num}/100";
+						Text_TokenNums.text = $"{tokenNum}/100";
 						Image_TokenIcon.sprite = ReplaceAssetManager.LoadSprite(IconType.Bg, "Ui_encore_frame_002", m_needUnload);
-						Slider_SliderToken.value = num / 100f;
+						Slider_SliderToken.value = tokenNum / 100f;
 					}
 				}
 			}
