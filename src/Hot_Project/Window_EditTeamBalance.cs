@@ -912,13 +912,13 @@ namespace Hot_Project
         /// </summary>
         private int GetBTEnergyItemNum()
         {
-            int num = 0;
+            int itemNum = 0;
             ItemData data = ItemModel.Instance.GetDataByKey(BTEnergyItemId);
             if (data != null)
             {
-                num = data.Num;
+                itemNum = data.Num;
             }
-            return num;
+            return itemNum;
         }
     }
 }
