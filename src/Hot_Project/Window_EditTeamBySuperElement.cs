@@ -211,13 +211,13 @@ namespace Hot_Project
             // holds no hero.
             for (int i = 1; i <= 5; i++)
             {
-                var go = HeroAndSoldierItem_New.CreateItem(HeroTroopGroup.gameObject);
-                go.gameObject.SetActive(true);
+                var heroItem = HeroAndSoldierItem_New.CreateItem(HeroTroopGroup.gameObject);
+                heroItem.gameObject.SetActive(true);
                 // 英雄数据
                 HeroData hd = currentTeamData.GetHeroData(i);
                 TroopData td = currentTeamData.GetTroopData(i);
                 ArtifactData ad = currentTeamData.GetArtifactData(i);
-                go.initUI(hd, td, ad, OnClickHero, OnClickTeamTroop, OnClickTeamArtifact, ShowHeroAndSoldierType.Both, i, m_Param.teamId);
+                heroItem.initUI(hd, td, ad, OnClickHero, OnClickTeamTroop, OnClickTeamArtifact, ShowHeroAndSoldierType.Both, i, m_Param.teamId);
             }
             //道具
             RectItemObj.SetActive(true);
@@ -265,13 +265,13 @@ namespace Hot_Project
             // owned. A missing item counts as zero.
             if (PlayerModel.Instance.PveEnergy < m_Param.needToken)
             {
-                int num = 0;
+                int tokNum = 0;
                 ItemData itemData = ItemModel.Instance.GetDataByKey(4001);
                 if (itemData != null)
                 {
-                    num = itemData.Num;
+                    tokNum = itemData.Num;
                 }
-                FillTokObj.SetActive(num > 0);
+                FillTokObj.SetActive(tokNum > 0);
             }
         }
         protected override void OnClose()
