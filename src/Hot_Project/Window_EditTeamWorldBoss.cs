@@ -688,15 +688,15 @@ namespace Hot_Project
         
         private int GetBossEnergyItemNum()
         {
-            int num = 0;
+            int itemNum = 0;
             
             var itemdata =  ItemModel.Instance.GetDataByKey(BossEnergyItemId);
             if(itemdata != null)
             {
-                num = itemdata.Num;
+                itemNum = itemdata.Num;
             }
             
-            return num;
+            return itemNum;
         }
         
         private void backAc()
