@@ -667,32 +667,32 @@ namespace Hot_Project
         private void ChangeCostFoodNum(int food = 0)
         {
             costFood += food;
-            var str = NumHelper.ToNumberString(costFood);
+            var costText = NumHelper.ToNumberString(costFood);
             // A total that falls to zero or below is clamped to 0 and shown in white. Any positive
             // total is shown green when stock covers it and red when it does not. The string is
             // built before the clamp, so a negative sum still shows its negative value once.
             if (costFood <= 0)
             {
                 costFood = 0;
-                Text_CostFood.text = string.Format(CostWhite, str);
+                Text_CostFood.text = string.Format(CostWhite, costText);
                 return;
             }
 
-            Text_CostFood.text = string.Format(PlayerModel.Instance.Food >= costFood ? CostGreen : CostRed, str);
+            Text_CostFood.text = string.Format(PlayerModel.Instance.Food >= costFood ? CostGreen : CostRed, costText);
         }
 
         private void ChangeCostIronNum(int iron = 0)
         {
             costIron += iron;
-            var str = NumHelper.ToNumberString(costIron);
+            var costText = NumHelper.ToNumberString(costIron);
             if (costIron <= 0)
             {
                 costIron = 0;
-                Text_CostIron.text = string.Format(CostWhite, str);
+                Text_CostIron.text = string.Format(CostWhite, costText);
                 return;
             }
 
-            Text_CostIron.text = string.Format(PlayerModel.Instance.Mineral >= costIron ? CostGreen : CostRed, str);
+            Text_CostIron.text = string.Format(PlayerModel.Instance.Mineral >= costIron ? CostGreen : CostRed, costText);
         }
 
         private void sortList()
