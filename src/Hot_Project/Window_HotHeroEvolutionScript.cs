@@ -1135,20 +1135,20 @@ param.HeroData.ConfHeroEvolveNext.mainHeroNum
         {
             heroDatas.Sort(delegate (HeroData a, HeroData b)
             {
-                int num = HeroData.TeamSort(a).CompareTo(HeroData.TeamSort(b));
-                if (num != 0)
+                int order = HeroData.TeamSort(a).CompareTo(HeroData.TeamSort(b));
+                if (order != 0)
                 {
-                    return num;
+                    return order;
                 }
-                num = a.ConfHero.heroClass.CompareTo(b.ConfHero.heroClass);
-                if (num != 0)
+                order = a.ConfHero.heroClass.CompareTo(b.ConfHero.heroClass);
+                if (order != 0)
                 {
-                    return num;
+                    return order;
                 }
-                num =  b.FightNum.CompareTo(a.FightNum);
-                if (num != 0)
+                order =  b.FightNum.CompareTo(a.FightNum);
+                if (order != 0)
                 {
-                    return num;
+                    return order;
                 }
                 return 0;
             });
