@@ -362,16 +362,16 @@ namespace Hot_Project
                     // Width is 30 units per character; a win adds one slot for the extra sign or
                     // symbol the localized text puts in, e.g. a change of 25 gives 3 slots, 90
                     // wide.
-                    int temp = param.medalChange.ToString().Length + 1;
-                    cupNum.rectTransform.sizeDelta = new Vector2(temp * 30, cupNum.rectTransform.sizeDelta.y);
+                    int digitCount = param.medalChange.ToString().Length + 1;
+                    cupNum.rectTransform.sizeDelta = new Vector2(digitCount * 30, cupNum.rectTransform.sizeDelta.y);
                     cupNum.text = LanguageManager.Instance.GetLanguageText("raid_battle_report_desc_002", param.medalChange);
                     winnerObj.gameObject.SetActive(true);
                     goldObj.gameObject.SetActive(true);
                 }
                 else
                 {
-                    int temp = param.medalChange.ToString().Length;
-                    cupNum.rectTransform.sizeDelta = new Vector2(temp * 30, cupNum.rectTransform.sizeDelta.y);
+                    int digitCount = param.medalChange.ToString().Length;
+                    cupNum.rectTransform.sizeDelta = new Vector2(digitCount * 30, cupNum.rectTransform.sizeDelta.y);
                     cupNum.text = param.medalChange.ToString();
                     winnerObj.gameObject.SetActive(false);
                     goldObj.gameObject.SetActive(false);
