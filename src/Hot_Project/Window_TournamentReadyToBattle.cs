@@ -710,8 +710,8 @@ namespace Hot_Project
 
 		void onCupTipClick()
 		{
-			string str = LanguageManager.Instance.GetLanguageText("raids_tournament_available_bounty") + "\n";
-			TipManager.Instance.ShowCommonTip(str, LanguageManager.Instance.GetLanguageText("resources_description_pvpeventbounty"), new Vector2(GameButton_CupTip.transform.position.x + 0.4f, GameButton_CupTip.transform.position.y + 0.8f), 0.5f, false);
+			string tipTitle = LanguageManager.Instance.GetLanguageText("raids_tournament_available_bounty") + "\n";
+			TipManager.Instance.ShowCommonTip(tipTitle, LanguageManager.Instance.GetLanguageText("resources_description_pvpeventbounty"), new Vector2(GameButton_CupTip.transform.position.x + 0.4f, GameButton_CupTip.transform.position.y + 0.8f), 0.5f, false);
 		}
 
 		public void ShowEditTeam()
