@@ -158,22 +158,22 @@ namespace Hot_Project
         }
         private bool isCanAdd()
         {
-            bool flag = false;
+            bool canAdd = false;
             //当前的精力最大值
             if(PlayerModel.Instance.Max_PveEnergy >= consumePveEnergy*(pitchNum+1))
             {
-                flag = true;
+                canAdd = true;
             }
-            return flag;
+            return canAdd;
         }
         private bool isCanRemove()
         {
-            bool flag = false;
+            bool canRemove = false;
             if(pitchNum > 1)
             {
-                flag = true;
+                canRemove = true;
             }
-            return flag;
+            return canRemove;
         }
         /// <summary>
         /// Rebuilds every label, button state and affordability flag from pitchNum; call it after
