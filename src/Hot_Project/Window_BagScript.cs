@@ -658,7 +658,7 @@ namespace Hot_Project
             int id = index;
             item.transform.GetComponent<ArtifactItemForBagScript>().SetData(artifactDatas[index], () =>
             {
-                WindowManager.ShowWindow(3200, new Window_ArtifactInfoScript.Param
+                WindowManager.ShowWindow(WindowID.WindowID_Window_ArtifactInfo, new Window_ArtifactInfoScript.Param
                 {
                     ArtifactInfoType = ArtifactInfoType.Bag,
                     ArtifactData = artifactDatas[id],
@@ -988,8 +988,8 @@ namespace Hot_Project
                 icon = "icon_resource_iron";
 
             // The amount is cast to int before formatting, so any fractional part is dropped.
-            string value1 = string.Format("+{0}", NumHelper.ToNumberString((int)useItemResChange.resNum));
-            TipManager.Instance.ShowUseItemTip(icon, value1);
+            string amountText = string.Format("+{0}", NumHelper.ToNumberString((int)useItemResChange.resNum));
+            TipManager.Instance.ShowUseItemTip(icon, amountText);
         }
         #endregion
 

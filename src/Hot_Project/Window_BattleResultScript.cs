@@ -231,28 +231,28 @@ namespace Hot_Project
                     GameButton_GiveUp2.gameObject.SetActive(true);
                 }
                 //  配置战斗失败的原因。
-                string value;
-                if (dic_reason4contentTop.TryGetValue(param.reason, out value))
+                string topTextKey;
+                if (dic_reason4contentTop.TryGetValue(param.reason, out topTextKey))
                 {
-                    defeatTopContent.text = LanguageManager.Instance.GetLanguageText(value);
+                    defeatTopContent.text = LanguageManager.Instance.GetLanguageText(topTextKey);
                 }
                 else
                 {
                     HotLog.Error("战斗失败原因:{0}没有给对应的显示内容", param.reason);
                 }
 
-                string value2;
-                if (dic_reason4contentBottom.TryGetValue(param.reason, out value2))
+                string bottomTextKey;
+                if (dic_reason4contentBottom.TryGetValue(param.reason, out bottomTextKey))
                 {
                     // Only the round-overrun text takes a format argument, which is the round
                     // limit.
                     if (param.reason == BattleDefeatReason.RoundOverrun)
                     {
-                        defeatBottomContent.text = LanguageManager.Instance.GetLanguageText(value2, param.roundTimeLimit);
+                        defeatBottomContent.text = LanguageManager.Instance.GetLanguageText(bottomTextKey, param.roundTimeLimit);
                     }
                     else
                     {
-                        defeatBottomContent.text = LanguageManager.Instance.GetLanguageText(value2);
+                        defeatBottomContent.text = LanguageManager.Instance.GetLanguageText(bottomTextKey);
                     }
                 }else
                 {
@@ -500,15 +500,15 @@ namespace Hot_Project
             }
             var breakTaskAnimParam = HotSingleton<BattleServerModel>.Instance.BreakTaskAnimParam;
             List<int> heroIds = new List<int>();
-            var num = 0;
+            var shownSlots = 0;
             if (Singleton<ApplicationModel>.Instance.HeroBreakThroughSwitch && Singleton<HeroBreakThroughModel>.Instance.mHeroBreakTaskInfos != null && Singleton<HeroBreakThroughModel>.Instance.mHeroBreakTaskInfos.Count > 0)
             {
                 for (int i = 0; i < Singleton<HeroBreakThroughModel>.Instance.mHeroBreakTaskInfos.Count; i++)
                 {
-                    num = i + 1;
+                    shownSlots = i + 1;
                     // Slots are named BreakTaskResultItem1, 2 and so on. The prefab must have one
                     // slot for each task shown.
-                    BreakTaskResultItem breakTaskResultItem = BreakTaskResultItem.GetByComponent(FindChild($"BreakTaskResultItem{num}", Rect_HeroBreakTask.gameObject));
+                    BreakTaskResultItem breakTaskResultItem = BreakTaskResultItem.GetByComponent(FindChild($"BreakTaskResultItem{shownSlots}", Rect_HeroBreakTask.gameObject));
                     breakTaskResultItem.gameObject.SetActive(true);
                     var tmpHeroId = Singleton<HeroBreakThroughModel>.Instance.mHeroBreakTaskInfos[i].heroId;
                     heroIds.Add(tmpHeroId);
@@ -525,9 +525,9 @@ namespace Hot_Project
                 }
             }
             // Heroes that only have animation data are added after the model's tasks, skipping
-            // heroes already shown. num keeps counting, so each one takes the next free slot.
-            // Entries are added only while num is under 5.
-            if (Singleton<ApplicationModel>.Instance.HeroBreakThroughSwitch && num < 5 && breakTaskAnimParam != null && breakTaskAnimParam.heroidbreaktask4UI.Count > 0)
+            // heroes already shown. shownSlots keeps counting, so each one takes the next free slot.
+            // Entries are added only while shownSlots is under 5.
+            if (Singleton<ApplicationModel>.Instance.HeroBreakThroughSwitch && shownSlots < 5 && breakTaskAnimParam != null && breakTaskAnimParam.heroidbreaktask4UI.Count > 0)
             {
                 foreach (var item in breakTaskAnimParam.heroidbreaktask4UI)
                 {
@@ -536,12 +536,12 @@ namespace Hot_Project
                         ConfBreakThroughTask confBreakThroughTask = ConfBreakThroughTask.Get(item.Value);
                         if (confBreakThroughTask != null)
                         {
-                            if (num >= 5)
+                            if (shownSlots >= 5)
                             {
                                 break;
                             }
-                            num++;
-                            BreakTaskResultItem breakTaskResultItem = BreakTaskResultItem.GetByComponent(FindChild($"BreakTaskResultItem{num}", Rect_HeroBreakTask.gameObject));
+                            shownSlots++;
+                            BreakTaskResultItem breakTaskResultItem = BreakTaskResultItem.GetByComponent(FindChild($"BreakTaskResultItem{shownSlots}", Rect_HeroBreakTask.gameObject));
                             breakTaskResultItem.gameObject.SetActive(true);
                             breakTaskResultItem.SetItemData(item.Key, confBreakThroughTask, breakTaskAnimParam, false);
                         }
@@ -1056,22 +1056,22 @@ namespace Hot_Project
             }
             // The Spine asset is recorded for unloading along with this window's resources before
             // it is instantiated.
-            var go = AssetItemManager_Spine.Instance.GetAssetItem(assetName);
+            var spineAsset = AssetItemManager_Spine.Instance.GetAssetItem(assetName);
             if (m_needUnload == null)
             {
                 m_needUnload = new RecordUnloadAssetsTable();
             }
 
-            ReplaceAssetManager.AddUnloadAssetItem(m_needUnload, go);
+            ReplaceAssetManager.AddUnloadAssetItem(m_needUnload, spineAsset);
 
-            var obj = UnityEngine.Object.Instantiate(go);
-            obj.transform.SetParent(Rect_Sipne, false);
-            obj.transform.localPosition = new Vector3(0f, 0f, 0f);
+            var spineObj = UnityEngine.Object.Instantiate(spineAsset);
+            spineObj.transform.SetParent(Rect_Sipne, false);
+            spineObj.transform.localPosition = new Vector3(0f, 0f, 0f);
             // The 85× scale and sorting order 21 put the Spine object above battle UI, whose
             // sorting orders go up to 20.
-            obj.transform.localScale = new Vector3(85f, 85f, 85f);
-            var trackEntry = obj.GetComponent<SkeletonAnimation>().state.SetAnimation(1, "animation", false);
-            var skinned = obj.GetComponent<MeshRenderer>();
+            spineObj.transform.localScale = new Vector3(85f, 85f, 85f);
+            var trackEntry = spineObj.GetComponent<SkeletonAnimation>().state.SetAnimation(1, "animation", false);
+            var skinned = spineObj.GetComponent<MeshRenderer>();
             skinned.sortingOrder = 21;//战斗中其他UI的排序>20
             trackEntry.Alpha = 1;
             // Starting the track at 0.95s skips the opening of the animation.
@@ -1154,17 +1154,17 @@ namespace Hot_Project
                     {
                         WindowManager.HideWindow(1116);
                         Singleton<JumpManager>.Instance.EnterQuestScreen();
-                        WindowManager.ShowWindow(10006, new Window_AnniversaryQuestInfoScript.Param() { QuestInfo = questInfo, Difficulty = questLevelInfo.Difficult }, null);
+                        WindowManager.ShowWindow(HotWindowType.Window_AnniversaryQuestInfo, new Window_AnniversaryQuestInfoScript.Param() { QuestInfo = questInfo, Difficulty = questLevelInfo.Difficult }, null);
                     }
                     else
                     {
-                        WindowManager.HideWindow(1116);
+                        WindowManager.HideWindow(WindowID.WindowID_Battle_Result);
                         Singleton<JumpManager>.Instance.Jump((eJumpType.Quest), HotSingleton<QuestMapModel>.Instance.CurQuestInfo.Id, param.MissonID, false);
                     }
                 }
                 else
                 {
-                    WindowManager.HideWindow(1116);
+                    WindowManager.HideWindow(WindowID.WindowID_Battle_Result);
                     Singleton<JumpManager>.Instance.Jump((eJumpType.Quest), HotSingleton<QuestMapModel>.Instance.CurQuestInfo.Id, param.MissonID, false);
                 }
             }
@@ -1177,7 +1177,7 @@ namespace Hot_Project
                     QuestLevelInfo questLevelInfo = HotSingleton<QuestMapModel>.Instance.GetQuestLevelInfo(missionId);
                     if (questLevelInfo != null)
                     {
-                        WindowManager.HideWindow(1116);
+                        WindowManager.HideWindow(WindowID.WindowID_Battle_Result);
                         Singleton<JumpManager>.Instance.EnterQuestScreen();
                         questInfo.tempIndex = questLevelInfo.StageSE;
                         WindowManager.ShowWindow(7001,questInfo);
@@ -1308,20 +1308,20 @@ namespace Hot_Project
             if (Singleton<GuideManager>.Instance.Id == 300005 || Singleton<GuideManager>.Instance.Id == 340003)
             {
 
-                WindowManager.HideWindow(1116);
+                WindowManager.HideWindow(WindowID.WindowID_Battle_Result);
                 Singleton<JumpManager>.Instance.EnterMapScreen();
                 Singleton<GuideManager>.Instance.Next();
             }
             else if (Singleton<GuideManager>.Instance.Id == 380005 || Singleton<GuideManager>.Instance.Id == 250004)
             {
-                WindowManager.HideWindow(1116);
+                WindowManager.HideWindow(WindowID.WindowID_Battle_Result);
                 Singleton<JumpManager>.Instance.EnterHomeScreen();
                 Singleton<GuideManager>.Instance.Next();
             }
             else if (PlayerModel.Instance.IsLevelUp && !Singleton<GuideManager>.Instance.IsGuide)
             {
                 PlayerModel.Instance.IsLevelUp = false;
-                WindowManager.ShowWindow(1143, new Window_PlayerLevelUpScript.Param() { DoNext = doNext });
+                WindowManager.ShowWindow(WindowID.WindowID_PlayerLevelUp, new Window_PlayerLevelUpScript.Param() { DoNext = doNext });
             }
             else
             {
@@ -1334,7 +1334,7 @@ namespace Hot_Project
             if (PlayerModel.Instance.IsLevelUp && !Singleton<GuideManager>.Instance.IsGuide)
             {
                 PlayerModel.Instance.IsLevelUp = false;
-                WindowManager.ShowWindow(1143, new Window_PlayerLevelUpScript.Param() { DoNext = doNext });
+                WindowManager.ShowWindow(WindowID.WindowID_PlayerLevelUp, new Window_PlayerLevelUpScript.Param() { DoNext = doNext });
             }
             else
             {
@@ -1353,17 +1353,17 @@ namespace Hot_Project
                 // If the map screen is already open, only this window is closed.
                 if (ScreenManager.IsOpen((int)ScreenID.WorldMap))
                 {
-                    WindowManager.HideWindow(1116);
+                    WindowManager.HideWindow(WindowID.WindowID_Battle_Result);
                 }
                 else if (chapterInfo.IsLastLevel(currLevelInfo.Index))
                 {
-                    WindowManager.HideWindow(1116);
+                    WindowManager.HideWindow(WindowID.WindowID_Battle_Result);
                     Singleton<WorldMapModel>.Instance.RefreshWorldMapPoint();
                     Singleton<JumpManager>.Instance.EnterMapScreen();
                 }
                 else
                 {
-                    WindowManager.HideWindow(1116);
+                    WindowManager.HideWindow(WindowID.WindowID_Battle_Result);
                     Singleton<JumpManager>.Instance.JumpMapChapter(chapterId);
                 }
                 
@@ -1405,9 +1405,9 @@ namespace Hot_Project
                         QuestLevelInfo questLevelInfo = HotSingleton<QuestMapModel>.Instance.GetQuestLevelInfo(missionId);
                         if (questLevelInfo != null)
                         {
-                            WindowManager.HideWindow(1116);
+                            WindowManager.HideWindow(WindowID.WindowID_Battle_Result);
                             Singleton<JumpManager>.Instance.EnterQuestScreen();
-                            WindowManager.ShowWindow(10006, new Window_AnniversaryQuestInfoScript.Param() { QuestInfo = questInfo, Difficulty = questLevelInfo.Difficult }, null);
+                            WindowManager.ShowWindow(HotWindowType.Window_AnniversaryQuestInfo, new Window_AnniversaryQuestInfoScript.Param() { QuestInfo = questInfo, Difficulty = questLevelInfo.Difficult }, null);
                         }
                         else
                         {
@@ -1452,7 +1452,7 @@ namespace Hot_Project
                     if (questLevelInfo != null)
                     {
                         Singleton<JumpManager>.Instance.EnterQuestScreen();
-                        WindowManager.HideWindow(1116);
+                        WindowManager.HideWindow(WindowID.WindowID_Battle_Result);
                         questInfo.tempIndex = questLevelInfo.StageSE;
                         WindowManager.ShowWindow(7001, questInfo);
                     }
@@ -1460,9 +1460,9 @@ namespace Hot_Project
             }
             else if(m_BattleType == (int)eBattleType.InfinityTower )
             {
-                WindowManager.HideWindow(1116);
+                WindowManager.HideWindow(WindowID.WindowID_Battle_Result);
                 Singleton<JumpManager>.Instance.EnterQuestScreen();
-                WindowManager.ShowWindow(5201);
+                WindowManager.ShowWindow(HotWindowType.Window_InfiniteTowerInfo);
             }
         }
 
@@ -1470,11 +1470,11 @@ namespace Hot_Project
         {
             // This window is hidden first. The level-up popup, or doReplay directly, then runs
             // with it closed.
-            WindowManager.HideWindow(1116);
+            WindowManager.HideWindow(WindowID.WindowID_Battle_Result);
             if (PlayerModel.Instance.IsLevelUp && !Singleton<GuideManager>.Instance.IsGuide)
             {
                 PlayerModel.Instance.IsLevelUp = false;
-                WindowManager.ShowWindow(1143, new Window_PlayerLevelUpScript.Param() { DoNext = doReplay });
+                WindowManager.ShowWindow(WindowID.WindowID_PlayerLevelUp, new Window_PlayerLevelUpScript.Param() { DoNext = doReplay });
             }
             else
             {

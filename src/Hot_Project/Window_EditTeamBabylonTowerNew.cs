@@ -307,14 +307,13 @@ namespace Hot_Project
             else
             {
                 Text_NeedFightTok.color = new Color32(246, 83, 86, 255);
-                // 4009 is the same id as BTEnergyItemId.
-                var cItemData = ItemModel.Instance.GetDataByKey(4009);
-                int num = 0;
+                var cItemData = ItemModel.Instance.GetDataByKey(BTEnergyItemId);
+                int tokNum = 0;
                 if (cItemData != null)
                 {
-                    num = cItemData.Num;
+                    tokNum = cItemData.Num;
                 }
-                FillTokObj.SetActive(num>0);
+                FillTokObj.SetActive(tokNum>0);
             }
         }
 
@@ -354,7 +353,7 @@ namespace Hot_Project
 
         void OnClickHero(int position)
         {
-            WindowManager.ShowWindow(1147, new Window_ChangeHeroForEditTeam_New.Param
+            WindowManager.ShowWindow(WindowID.WindowID_ChangeHeroForEditTeam, new Window_ChangeHeroForEditTeam_New.Param
             {
                 TeamID = _babylonTowerParam.teamId,
                 specialAttackSn = _babylonTowerParam.specialAttackSn,
@@ -366,7 +365,7 @@ namespace Hot_Project
 
         void OnClickTeamTroop(int position)
         {
-            WindowManager.ShowWindow(1146, new Window_ChangeTroopForEditTeam_New.Param
+            WindowManager.ShowWindow(WindowID.WindowID_ChangeTroopForEditTeam_New, new Window_ChangeTroopForEditTeam_New.Param
             {
                 TeamID = _babylonTowerParam.teamId, 
                 specialAttackSn = _babylonTowerParam.specialAttackSn,
@@ -378,7 +377,7 @@ namespace Hot_Project
 
         void OnClickTeamArtifact(int position)
         {
-            WindowManager.ShowWindow(1149, new Window_ChangeArtifactForEditTeam.Param
+            WindowManager.ShowWindow(WindowID.WindowID_ChangeArtifactForEditTeam, new Window_ChangeArtifactForEditTeam.Param
             {
                 TeamID = _babylonTowerParam.teamId,
                 specialAttackSn = _babylonTowerParam.specialAttackSn,
@@ -392,7 +391,7 @@ namespace Hot_Project
         {
             // Reopening through the memory manager brings this window (1235) back with the same
             // parameter after the item window (1145) closes.
-            WindowMemoryManager.ShowWindow(1235, _babylonTowerParam, 1145, new Window_ChangeItemForEditTeam_New.Param()
+            WindowMemoryManager.ShowWindow(HotWindowType.Window_EditTeamBabylonTowerNew, _babylonTowerParam, 1145, new Window_ChangeItemForEditTeam_New.Param()
             {
                 TeamID = _babylonTowerParam.teamId,
                 specialAttackSn = _babylonTowerParam.specialAttackSn,
@@ -692,13 +691,13 @@ namespace Hot_Project
 
         private int GetBTEnergyItemNum()
         {
-            int num = 0;
+            int itemNum = 0;
             var cItemData = ItemModel.Instance.GetDataByKey(BTEnergyItemId);
             if (cItemData != null)
             {
-                num = cItemData.Num;
+                itemNum = cItemData.Num;
             }
-            return num;
+            return itemNum;
         }
         #region UI
         GameButton GameButton_BeforBattleBG;

@@ -211,13 +211,13 @@ namespace Hot_Project
             // holds no hero.
             for (int i = 1; i <= 5; i++)
             {
-                var go = HeroAndSoldierItem_New.CreateItem(HeroTroopGroup.gameObject);
-                go.gameObject.SetActive(true);
+                var heroItem = HeroAndSoldierItem_New.CreateItem(HeroTroopGroup.gameObject);
+                heroItem.gameObject.SetActive(true);
                 // 英雄数据
                 HeroData hd = currentTeamData.GetHeroData(i);
                 TroopData td = currentTeamData.GetTroopData(i);
                 ArtifactData ad = currentTeamData.GetArtifactData(i);
-                go.initUI(hd, td, ad, OnClickHero, OnClickTeamTroop, OnClickTeamArtifact, ShowHeroAndSoldierType.Both, i, m_Param.teamId);
+                heroItem.initUI(hd, td, ad, OnClickHero, OnClickTeamTroop, OnClickTeamArtifact, ShowHeroAndSoldierType.Both, i, m_Param.teamId);
             }
             //道具
             RectItemObj.SetActive(true);
@@ -265,13 +265,13 @@ namespace Hot_Project
             // owned. A missing item counts as zero.
             if (PlayerModel.Instance.PveEnergy < m_Param.needToken)
             {
-                int num = 0;
+                int tokNum = 0;
                 ItemData itemData = ItemModel.Instance.GetDataByKey(4001);
                 if (itemData != null)
                 {
-                    num = itemData.Num;
+                    tokNum = itemData.Num;
                 }
-                FillTokObj.SetActive(num > 0);
+                FillTokObj.SetActive(tokNum > 0);
             }
         }
         protected override void OnClose()
@@ -293,7 +293,7 @@ namespace Hot_Project
             param.EditTeamWindow = this.Id;
             param.Data = this.Data;
             param.SuperElementLimitColor = m_Param.SuperElementLimitColor;
-            WindowManager.ShowWindow(1147, param, null, -1, AlignType.Center);
+            WindowManager.ShowWindow(WindowID.WindowID_ChangeHeroForEditTeam, param, null, -1, AlignType.Center);
         }
 
         //发送兵种更换申请
@@ -305,7 +305,7 @@ namespace Hot_Project
             param.OperatePosition = position;
             param.EditTeamWindow = this.Id;
             param.Data = this.Data;
-            WindowManager.ShowWindow(1146, param, null, -1, AlignType.Center);
+            WindowManager.ShowWindow(WindowID.WindowID_ChangeTroopForEditTeam_New, param, null, -1, AlignType.Center);
         }
 
         /// <summary>
@@ -320,7 +320,7 @@ namespace Hot_Project
             param.OperatePosition = position;
             param.EditTeamWindow = this.Id;
             param.Data = m_Param;
-            WindowManager.ShowWindow(1149, param, null, -1, AlignType.Center);
+            WindowManager.ShowWindow(WindowID.WindowID_ChangeArtifactForEditTeam, param, null, -1, AlignType.Center);
         }
 
         /// <summary>

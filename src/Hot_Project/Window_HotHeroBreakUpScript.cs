@@ -667,32 +667,32 @@ namespace Hot_Project
         private void ChangeCostFoodNum(int food = 0)
         {
             costFood += food;
-            var str = NumHelper.ToNumberString(costFood);
+            var costText = NumHelper.ToNumberString(costFood);
             // A total that falls to zero or below is clamped to 0 and shown in white. Any positive
             // total is shown green when stock covers it and red when it does not. The string is
             // built before the clamp, so a negative sum still shows its negative value once.
             if (costFood <= 0)
             {
                 costFood = 0;
-                Text_CostFood.text = string.Format(CostWhite, str);
+                Text_CostFood.text = string.Format(CostWhite, costText);
                 return;
             }
 
-            Text_CostFood.text = string.Format(PlayerModel.Instance.Food >= costFood ? CostGreen : CostRed, str);
+            Text_CostFood.text = string.Format(PlayerModel.Instance.Food >= costFood ? CostGreen : CostRed, costText);
         }
 
         private void ChangeCostIronNum(int iron = 0)
         {
             costIron += iron;
-            var str = NumHelper.ToNumberString(costIron);
+            var costText = NumHelper.ToNumberString(costIron);
             if (costIron <= 0)
             {
                 costIron = 0;
-                Text_CostIron.text = string.Format(CostWhite, str);
+                Text_CostIron.text = string.Format(CostWhite, costText);
                 return;
             }
 
-            Text_CostIron.text = string.Format(PlayerModel.Instance.Mineral >= costIron ? CostGreen : CostRed, str);
+            Text_CostIron.text = string.Format(PlayerModel.Instance.Mineral >= costIron ? CostGreen : CostRed, costText);
         }
 
         private void sortList()
@@ -977,16 +977,16 @@ namespace Hot_Project
                     return isInTeam;
                 }
 
-                int num = heroItemA.FightNum.CompareTo(heroItemB.FightNum);
-                if (num != 0)
+                int powerOrder = heroItemA.FightNum.CompareTo(heroItemB.FightNum);
+                if (powerOrder != 0)
                 {
-                    return num;
+                    return powerOrder;
                 }
 
-                int num2 = heroItemA.ConfHero.relation.CompareTo(heroItemB.ConfHero.relation);
-                if (num2 != 0)
+                int relationOrder = heroItemA.ConfHero.relation.CompareTo(heroItemB.ConfHero.relation);
+                if (relationOrder != 0)
                 {
-                    return num2;
+                    return relationOrder;
                 }
 
                 return heroItemA.Name.CompareTo(heroItemB.Name);

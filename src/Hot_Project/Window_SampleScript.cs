@@ -156,7 +156,7 @@ namespace Hot_Project
 			component.onEnableClick.RemoveAllListeners();
 			component.onEnableClick.AddListener(delegate
 			{
-				WindowManager.ShowWindow(1902, new Window_RaidPlayerInfo.Param
+				WindowManager.ShowWindow(WindowID.WindowID_Window_RaidPlayerInfo, new Window_RaidPlayerInfo.Param
 				{
 					targetId = itemData.id,
 					isRobot = false
@@ -250,9 +250,9 @@ namespace Hot_Project
 			// placeholder so it fills the space set aside for it.
 			if (!Singleton<LayerManager>.Instance.UIAspectRatioInfo.IsEnlargeWidth)
 			{
-				RectTransform component = mRankReferenceObj.GetComponent<RectTransform>();
-				RectTransform component2 = mMedalListView.GetComponent<RectTransform>();
-				component2.sizeDelta = new Vector2(component2.sizeDelta.x, component.rect.height);
+				RectTransform referenceRect = mRankReferenceObj.GetComponent<RectTransform>();
+				RectTransform listRect = mMedalListView.GetComponent<RectTransform>();
+				listRect.sizeDelta = new Vector2(listRect.sizeDelta.x, referenceRect.rect.height);
 			}
 		}
 
@@ -301,7 +301,7 @@ namespace Hot_Project
 
 		private void OnCloseUI()
 		{
-			WindowManager.HideWindow(9102);
+			WindowManager.HideWindow(HotWindowType.Window_Sample);
 		}
 
 		protected override void OnClose()

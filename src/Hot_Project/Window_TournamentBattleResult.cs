@@ -362,16 +362,16 @@ namespace Hot_Project
                     // Width is 30 units per character; a win adds one slot for the extra sign or
                     // symbol the localized text puts in, e.g. a change of 25 gives 3 slots, 90
                     // wide.
-                    int temp = param.medalChange.ToString().Length + 1;
-                    cupNum.rectTransform.sizeDelta = new Vector2(temp * 30, cupNum.rectTransform.sizeDelta.y);
+                    int digitCount = param.medalChange.ToString().Length + 1;
+                    cupNum.rectTransform.sizeDelta = new Vector2(digitCount * 30, cupNum.rectTransform.sizeDelta.y);
                     cupNum.text = LanguageManager.Instance.GetLanguageText("raid_battle_report_desc_002", param.medalChange);
                     winnerObj.gameObject.SetActive(true);
                     goldObj.gameObject.SetActive(true);
                 }
                 else
                 {
-                    int temp = param.medalChange.ToString().Length;
-                    cupNum.rectTransform.sizeDelta = new Vector2(temp * 30, cupNum.rectTransform.sizeDelta.y);
+                    int digitCount = param.medalChange.ToString().Length;
+                    cupNum.rectTransform.sizeDelta = new Vector2(digitCount * 30, cupNum.rectTransform.sizeDelta.y);
                     cupNum.text = param.medalChange.ToString();
                     winnerObj.gameObject.SetActive(false);
                     goldObj.gameObject.SetActive(false);
@@ -532,8 +532,8 @@ namespace Hot_Project
         void onNext()
         {
             Singleton<JumpManager>.Instance.EnterHomeScreen(false, true);
-            WindowManager.ShowWindow(1900);
-            WindowManager.HideWindow(5804);
+            WindowManager.ShowWindow(WindowID.WindowID_Window_Raids);
+            WindowManager.HideWindow(HotWindowType.WINDOW_TOURNAMENTBATTLERESULT);
         }
 
         void onRematch()
@@ -557,16 +557,16 @@ namespace Hot_Project
                 Singleton<JumpManager>.Instance.EnterHomeScreen(false, true);
             }
 
-            WindowManager.ShowWindow(1901, new Window_RaidReadyToBattleScript.Param()
+            WindowManager.ShowWindow(WindowID.WindowID_Window_ReadyToBattle, new Window_RaidReadyToBattleScript.Param()
             {
                 OpenRaidReadyToBattleType = OpenRaidReadyToBattleType.FromPvpBattleResult
             });
-            WindowManager.HideWindow(5804);
+            WindowManager.HideWindow(HotWindowType.WINDOW_TOURNAMENTBATTLERESULT);
         }
 
         private void OnClickFeedBack()
         {
-            WindowManager.ShowWindow(5825);
+            WindowManager.ShowWindow(HotWindowType.Window_BattleFeedBack);
         }
     }
 }

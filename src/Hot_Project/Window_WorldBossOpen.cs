@@ -344,9 +344,9 @@ namespace Hot_Project
                         // more than one table gets one tile per table.
                         if (ConfItem.Get(id) != null)
                         {
-                            MatetialUIItem item2 = new MatetialUIItem();
-                            item2.Init(this.itemScrollView.gameObject, this.MatetialItem, this.scale);
-                            item2.FillData(id, num);
+                            MatetialUIItem materialItem = new MatetialUIItem();
+                            materialItem.Init(this.itemScrollView.gameObject, this.MatetialItem, this.scale);
+                            materialItem.FillData(id, num);
                         }
                         if (ConfHero.Get(id) != null)
                         {
@@ -442,7 +442,7 @@ namespace Hot_Project
             {
                 TroopData troopData = new TroopData();
                 troopData.InitDataByListID(TroopId, 1);
-                WindowManager.ShowWindow(1112,
+                WindowManager.ShowWindow(WindowID.WindowID_TroopInfo,
                     new Window_TroopInfoScript.Param { TroopData = troopData, OpenTroopInfoType = OpenTroopInfoType.TroopPreview });
             }
         }
@@ -498,7 +498,7 @@ namespace Hot_Project
             {
                 HeroData heroData = new HeroData();
                 heroData.InitDataBySn(this.HeroId, 1, 1, 0, 1);
-                WindowManager.ShowWindow(1204,
+                WindowManager.ShowWindow(WindowID.WindowID_HeroInfo,
                     new Window_HeroInfoScript.Param { HeroData = heroData, OpenHeroInfoType = OpenHeroInfoType.HeroPreview });
             }
         }
