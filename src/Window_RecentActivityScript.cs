@@ -133,7 +133,7 @@ public class Window_RecentActivityScript : UIWindow
 
     private void HideWindow()
     {
-        WindowManager.HideWindow((int)WindowID.WINDOW_RECENTACTIVITY);
+        WindowManager.HideWindow(WindowID.WINDOW_RECENTACTIVITY);
     }
 
     private void OnCloseClick()

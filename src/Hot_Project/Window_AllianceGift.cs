@@ -640,7 +640,7 @@ namespace Hot_Project
             }
             // The same path is used for manual close, for expiry and for a missing gift, so each
             // of them is logged once here.
-            WindowManager.HideWindow((int)WindowID.Window_AllianceGift);
+            WindowManager.HideWindow(WindowID.Window_AllianceGift);
         }
 
         private void OnCloseClick()
@@ -674,7 +674,7 @@ namespace Hot_Project
             if (m_ShopGemsItem != null)
             {
                 // BackWindowType carries this window's Id so the voucher window can return to it.
-                WindowManager.ShowWindow((int)WindowID.WindowID_VoucherPay, new Window_VoucherPayScript.Param { ShopGemsItem = m_ShopGemsItem, NotEnoughTip = null, BackWindowType = Id });
+                WindowManager.ShowWindow(WindowID.WindowID_VoucherPay, new Window_VoucherPayScript.Param { ShopGemsItem = m_ShopGemsItem, NotEnoughTip = null, BackWindowType = Id });
             }
         }
 

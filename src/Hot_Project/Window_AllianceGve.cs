@@ -1350,7 +1350,7 @@ namespace Hot_Project
                 GameButton_ViewAlliance.onEnableClick.RemoveAllListeners();
                 GameButton_ViewAlliance.onEnableClick.AddListener(() =>
                 {
-                    WindowManager.ShowWindow((int)WindowID.WindowID_AllianceInfoScript, new Window_AllianceInfoScript.Param()
+                    WindowManager.ShowWindow(WindowID.WindowID_AllianceInfoScript, new Window_AllianceInfoScript.Param()
                     {
                         AllianceId = m_MyAllianceRankInfo.leagueId,
                         AllianceInfoType = AllianceInfoType.None
@@ -1790,7 +1790,7 @@ namespace Hot_Project
 
         private void HideWindow()
         {
-            WindowMemoryManager.HideWindow((int)HotWindowType.Window_AllianceGve);
+            WindowMemoryManager.HideWindow(HotWindowType.Window_AllianceGve);
         }
 
         
@@ -1822,7 +1822,7 @@ namespace Hot_Project
         {
             // This goes through WindowMemoryManager with this window's data, so the event window
             // can be restored after the shop.
-            WindowMemoryManager.ShowWindow((int)HotWindowType.Window_AllianceGve, Data, (int)WindowID.WindowID_Shop, new Window_ShopScript.Param
+            WindowMemoryManager.ShowWindow(HotWindowType.Window_AllianceGve, Data, WindowID.WindowID_Shop, new Window_ShopScript.Param
             {
                 OpenShopType = OpenShopType.Gem
             });
@@ -1899,9 +1899,9 @@ namespace Hot_Project
             {
                 if(HotSingleton<HotApplicationModel>.Instance.AllianceGveSwitch == true)
                 {
-                    WindowManager.ShowWindow((int)WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param
+                    WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param
                     {
-                        CancelAc = () => { WindowManager.HideWindow((int)WindowID.WindowID_TwiceNotarize); },
+                        CancelAc = () => { WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize); },
                         NotarizeAc = () =>
                         {
                             // The task sn comes from the window's cached task, while the guard
@@ -1912,7 +1912,7 @@ namespace Hot_Project
                                 taskSn = m_PlayerTaskInfo.taskSn
                             };
                             HotNet.Send(cs, true);
-                            WindowManager.HideWindow((int)WindowID.WindowID_TwiceNotarize);
+                            WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
                         },
                         TitleID = LanguageManager.Instance.GetLanguageText("use_item_desc_error_title"),
                         InfoID = LanguageManager.Instance.GetLanguageText("alliance_activities_delete1"),

@@ -836,7 +836,7 @@ namespace Hot_Project
         }
         private void OnOptionClick()
         {
-            WindowManager.ShowWindow((int)WindowID.WindowID_AllianceApprove);
+            WindowManager.ShowWindow(WindowID.WindowID_AllianceApprove);
         }
 
         public void ShowQuitAllianceWarn()
@@ -848,7 +848,7 @@ namespace Hot_Project
                 && false == curQuestInfo.familyQuestJoinAlliance
                 && PlayerPrefs.GetInt("Window_FamilyQuestInfoScript_QuitWarn", 0) == 0)
             {
-                WindowManager.ShowWindow((int)WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param()
+                WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param()
                 {
                     TitleID = LanguageManager.Instance.GetLanguageText("Function_close_title"),
                     InfoID = LanguageManager.Instance.GetLanguageText("WildQuest11"),
@@ -868,7 +868,7 @@ namespace Hot_Project
                 && false == curQuestInfo.familyQuestJoinAlliance
                 && PlayerPrefs.GetInt("Window_FamilyQuestInfoScript_QuitWarn", 0) == 0)
             {
-                WindowManager.ShowWindow((int)WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param()
+                WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param()
                 {
                     TitleID = LanguageManager.Instance.GetLanguageText("WildQuest23"),
                     InfoID = LanguageManager.Instance.GetLanguageText("WildQuest11"),

@@ -427,7 +427,7 @@ namespace Hot_Project
 
 		private void HideWindow()
 		{
-			WindowManager.HideWindow((int)HotWindowType.Window_AnniversaryQuestInfo);
+			WindowManager.HideWindow(HotWindowType.Window_AnniversaryQuestInfo);
 			NotificationManager.Instance.Notify("ApplicationCMD_HIDE_QUEST_INFO");
 		}
 
@@ -507,7 +507,7 @@ namespace Hot_Project
 			}
 			else
 			{
-                WindowManager.ShowWindow((int)WindowID.WindowID_TwiceNotarize,
+                WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize,
                     new Window_TwiceNotarizeScript.Param()
                     {
                         TitleID = LanguageManager.Instance.GetLanguageText("event_quest_error_title_1"),
@@ -516,7 +516,7 @@ namespace Hot_Project
                         OKID = "UI_Window_HeroLevelUpResult_04",
                         OK = () =>
                         {
-                            WindowManager.HideWindow((int)WindowID.WindowID_TwiceNotarize);
+                            WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
                             // Confirming the notice closes both the notice and this window.
                             this.Hide();
                         }

@@ -156,7 +156,7 @@ namespace Hot_Project
         }
         private void HideWindow()
         {
-            WindowManager.HideWindow((int)HotWindowType.Window_BabylonTowerNewResults);
+            WindowManager.HideWindow(HotWindowType.Window_BabylonTowerNewResults);
         }
         private void OnConfirmClick()
         {

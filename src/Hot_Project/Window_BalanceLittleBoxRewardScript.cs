@@ -116,7 +116,7 @@ namespace Hot_Project
                 // Builds a display-only hero from the table id to show in the info window.
                 heroData.InitDataBySn(AmountType, 1, 1, 0, 1);
                 
-                WindowManager.ShowWindow((int)WindowID.WindowID_HeroInfo, new Window_HeroInfoScript.Param
+                WindowManager.ShowWindow(WindowID.WindowID_HeroInfo, new Window_HeroInfoScript.Param
                 {
                     HeroData = heroData,
                     OpenHeroInfoType = OpenHeroInfoType.BalanceReward

@@ -885,7 +885,7 @@ namespace Hot_Project
                 Singleton<DataCollectionManager>.Instance.SpecialSellShowCollection(m_ConfSell1.sn, 0, 0, 1, 0, 0);
             }
 
-            WindowManager.HideWindow((int)HotWindowType.Window_BattlePassTwoOverExpGiftScript);
+            WindowManager.HideWindow(HotWindowType.Window_BattlePassTwoOverExpGiftScript);
         }
 
         #endregion
@@ -982,7 +982,7 @@ namespace Hot_Project
         {
             if (ShopGemsItem != null)
             {
-                WindowManager.ShowWindow((int)WindowID.WindowID_VoucherPay, new Window_VoucherPayScript.Param
+                WindowManager.ShowWindow(WindowID.WindowID_VoucherPay, new Window_VoucherPayScript.Param
                 {
                     ShopGemsItem = ShopGemsItem,
                     NotEnoughTip = null,

@@ -555,22 +555,22 @@ namespace Hot_Project
             if (item != null)
             {
                 // The voucher window returns to this window through BackWindowType.
-                WindowManager.ShowWindow((int)WindowID.WindowID_VoucherPay,new Window_VoucherPayScript.Param(){ ShopGemsItem = item , NotEnoughTip = null,BackWindowType = Id});
+                WindowManager.ShowWindow(WindowID.WindowID_VoucherPay,new Window_VoucherPayScript.Param(){ ShopGemsItem = item , NotEnoughTip = null,BackWindowType = Id});
             }
         }
 
         private void GemNotEnoughTip()
         {
-            WindowManager.ShowWindow((int)WindowID.WindowID_TwiceNotarize,new Window_TwiceNotarizeScript.Param()
+            WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize,new Window_TwiceNotarizeScript.Param()
             {
                 OK = () =>
                 {
                     // Confirming opens the shop on the gems page; closing that shop then opens the
                     // hero main window.
-                    WindowManager.ShowWindow((int)WindowID.WindowID_Shop, new Window_ShopScript.Param() { OpenShopType = OpenShopType.Gem,
+                    WindowManager.ShowWindow(WindowID.WindowID_Shop, new Window_ShopScript.Param() { OpenShopType = OpenShopType.Gem,
                         CloseCallBack = () =>
                         {
-                            WindowManager.ShowWindow((int)WindowID.Window_HeroMain, null);
+                            WindowManager.ShowWindow(WindowID.Window_HeroMain, null);
                         }});
                 },
                 TitleID = LanguageManager.Instance.GetLanguageText("UI_Window_TwiceNotarize_12"),

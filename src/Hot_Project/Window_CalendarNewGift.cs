@@ -779,7 +779,7 @@ namespace Hot_Project
 
         private void CloseUI()
         {
-            WindowMemoryManager.HideWindow((int)WindowID.CALENDAR_NEW_GIFT);
+            WindowMemoryManager.HideWindow(WindowID.CALENDAR_NEW_GIFT);
         }                
 
         /// <summary>
@@ -881,7 +881,7 @@ namespace Hot_Project
             ShopGemsItem shopGemsItem = Singleton<ShopModel>.Instance.GetShopGemsItem(confSell.sn);
             if (shopGemsItem != null)
             {
-                WindowManager.ShowWindow((int)WindowID.WindowID_VoucherPay, new Window_VoucherPayScript.Param
+                WindowManager.ShowWindow(WindowID.WindowID_VoucherPay, new Window_VoucherPayScript.Param
                 {
                     ShopGemsItem = shopGemsItem,
                     NotEnoughTip = null,
@@ -895,7 +895,7 @@ namespace Hot_Project
             ShopGemsItem shopGemsItem = Singleton<ShopModel>.Instance.GetShopGemsItem(_confSellBottom.sn);
             if (shopGemsItem != null)
             {
-                WindowManager.ShowWindow((int)WindowID.WindowID_VoucherPay, new Window_VoucherPayScript.Param
+                WindowManager.ShowWindow(WindowID.WindowID_VoucherPay, new Window_VoucherPayScript.Param
                 {
                     ShopGemsItem = shopGemsItem,
                     NotEnoughTip = null,
@@ -909,14 +909,14 @@ namespace Hot_Project
             Window_TwiceNotarizeScript.Param param = new Window_TwiceNotarizeScript.Param();
             param.OK = delegate()
             {
-                WindowManager.ShowWindow((int)WindowID.WindowID_Shop, new Window_ShopScript.Param
+                WindowManager.ShowWindow(WindowID.WindowID_Shop, new Window_ShopScript.Param
                 {
                     OpenShopType = OpenShopType.Gem,
                     CloseCallBack = delegate
                     {
                         // After the gem shop closes, the calendar window opens instead of this
                         // pop-up.
-                        WindowManager.ShowWindow((int)WindowID.CALENDAR);
+                        WindowManager.ShowWindow(WindowID.CALENDAR);
                     }
                 });
             };
@@ -924,7 +924,7 @@ namespace Hot_Project
             param.InfoID = LanguageManager.Instance.GetLanguageText("UI_Window_TwiceNotarize_13");
             param.OpenType = OpenTwiceNotarizeType.RechargeGem;
             param.OKID = "insufficient_gems_panel_btn_001";
-            WindowManager.ShowWindow((int)WindowID.WindowID_TwiceNotarize, param);
+            WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, param);
         }
 
         /// <summary>

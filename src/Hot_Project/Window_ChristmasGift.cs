@@ -567,7 +567,7 @@ namespace Hot_Project
 
         private void CloseUI()
         {
-            WindowMemoryManager.HideWindow((int)WindowID.WINDOW_CHRISTMASGIFT);
+            WindowMemoryManager.HideWindow(WindowID.WINDOW_CHRISTMASGIFT);
         }
 
         /// <summary>
@@ -634,7 +634,7 @@ namespace Hot_Project
                     NotEnoughTip = null,
                     BackWindowType = Id,
                 };
-                WindowManager.ShowWindow((int)WindowID.WindowID_VoucherPay, shopParam, null, -1, AlignType.Default);
+                WindowManager.ShowWindow(WindowID.WindowID_VoucherPay, shopParam, null, -1, AlignType.Default);
             }
         }
 
@@ -644,16 +644,16 @@ namespace Hot_Project
         /// </summary>
         private void GemNotEnoughTip()
         {
-            WindowManager.ShowWindow((int)WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param
+            WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param
             {
                 OK = () =>
                 {
-                    WindowManager.ShowWindow((int)WindowID.WindowID_Shop, new Window_ShopScript.Param
+                    WindowManager.ShowWindow(WindowID.WindowID_Shop, new Window_ShopScript.Param
                     {
                         OpenShopType = OpenShopType.Gem,
                         CloseCallBack = () =>
                         {
-                            WindowManager.ShowWindow((int)WindowID.WINDOW_CHRISTMASGIFT);
+                            WindowManager.ShowWindow(WindowID.WINDOW_CHRISTMASGIFT);
                         },
                     });
                 },

@@ -837,8 +837,8 @@ namespace Hot_Project
 
         void CloseWindow()
         {
-            WindowManager.HideWindow((int)WindowID.WindowID_TwiceNotarize);
-            WindowMemoryManager.HideWindow((int)WindowID.WindowID_EditTeam);
+            WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
+            WindowMemoryManager.HideWindow(WindowID.WindowID_EditTeam);
             // Edit data is deleted after the window is hidden, so any unsaved changes are dropped
             // on every close path.
             Singleton<EditTeamNewModel>.Instance.DeleteEditTeamData();
@@ -868,7 +868,7 @@ namespace Hot_Project
                                 if (giftSn != 0)
                                 {
                                     WindowManager.ShowWindow(
-                                        (int)HotWindowType.Window_OneStepNewGift,
+                                        HotWindowType.Window_OneStepNewGift,
                                         new Window_OneStepNewGift.Param()
                                         {
                                             giftSn = giftSn,
@@ -923,7 +923,7 @@ namespace Hot_Project
 
         private void WindowUseLootTickets()
         {
-            WindowManager.ShowWindow((int)WindowID.WindowID_UseLootTicketsScript,
+            WindowManager.ShowWindow(WindowID.WindowID_UseLootTicketsScript,
                 new Window_UseLootTicketsScript.Param()
                 {
                     MissonID = _windowEditTeamParam.CombatLevelsID,
@@ -975,7 +975,7 @@ namespace Hot_Project
                 {
                     middleText = LanguageManager.Instance.GetLanguageText("energy_out_panel_btn_use");
                 }
-                WindowManager.ShowWindow((int)WindowID.WindowID_AllianceTwiceNotarize1, new Window_AllianceTwiceNotarize1Script.Param()
+                WindowManager.ShowWindow(WindowID.WindowID_AllianceTwiceNotarize1, new Window_AllianceTwiceNotarize1Script.Param()
                 {
                     TitleText = titleText,
                     DescText = desText,
@@ -985,7 +985,7 @@ namespace Hot_Project
                     {
                         if (GetBossEnergyItemNum() > 0)
                         {
-                            WindowManager.ShowWindow((int)WindowID.WindowID_AddVitScript, new Window_AddVitScript.Param()
+                            WindowManager.ShowWindow(WindowID.WindowID_AddVitScript, new Window_AddVitScript.Param()
                             {
                                 itemId = BossEnergyItemId,
                             });
@@ -1064,7 +1064,7 @@ namespace Hot_Project
 
         void backAc()
         {
-            WindowManager.ShowWindow((int)WindowID.WindowID_Shop,
+            WindowManager.ShowWindow(WindowID.WindowID_Shop,
                 new Window_ShopScript.Param()
                 {
                     OpenShopType = OpenShopType.Gem,
@@ -1072,7 +1072,7 @@ namespace Hot_Project
                     {
                         // Closing the shop reopens this window with the same parameter so the team
                         // being edited is restored.
-                        WindowManager.ShowWindow((int)WindowID.WindowID_EditTeam, _windowEditTeamParam);
+                        WindowManager.ShowWindow(WindowID.WindowID_EditTeam, _windowEditTeamParam);
                     }
                 });
         }

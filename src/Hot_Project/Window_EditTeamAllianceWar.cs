@@ -360,8 +360,8 @@ namespace Hot_Project
         {
             // Closes any open confirmation too, since this is also reached from that dialog's
             // buttons.
-            WindowManager.HideWindow((int)WindowID.WindowID_TwiceNotarize);
-            WindowMemoryManager.HideWindow((int)WindowID.Window_Pvp);
+            WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
+            WindowMemoryManager.HideWindow(WindowID.Window_Pvp);
             Singleton<EditTeamNewModel>.Instance.DeleteEditTeamData();
             EventHelper.Instance.Do(_allianceWarParam.OnCloseWindow);
         }
@@ -410,7 +410,7 @@ namespace Hot_Project
             {
                 // Hides any open confirmation first so this warning takes its place instead of
                 // stacking on it.
-                WindowManager.HideWindow((int)WindowID.WindowID_TwiceNotarize);
+                WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
                 WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param
                 {
                     OK = null,

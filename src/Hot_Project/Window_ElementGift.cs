@@ -487,7 +487,7 @@ namespace Hot_Project
             {
                 // The voucher window receives this window's Id and Data so it can reopen this
                 // popup with the same gift type.
-                WindowManager.ShowWindow((int)WindowID.WindowID_VoucherPay, new Window_VoucherPayScript.Param()
+                WindowManager.ShowWindow(WindowID.WindowID_VoucherPay, new Window_VoucherPayScript.Param()
                 {
                     ShopGemsItem = m_ShopGemsItem,
                     NotEnoughTip = null,
@@ -503,11 +503,11 @@ namespace Hot_Project
         /// </summary>
         private void GemNotEnoughTip()
         {
-            WindowManager.ShowWindow((int)WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param
+            WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param
             {
                 OK = () =>
                 {
-                    WindowManager.ShowWindow((int)WindowID.WindowID_Shop, new Window_ShopScript.Param
+                    WindowManager.ShowWindow(WindowID.WindowID_Shop, new Window_ShopScript.Param
                     {
                         OpenShopType = OpenShopType.Gem,
                         CloseCallBack = () =>

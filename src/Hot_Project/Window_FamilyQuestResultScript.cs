@@ -283,7 +283,7 @@ namespace Hot_Project
         private void HideWindow()
         {
             Singleton<JumpManager>.Instance.EnterQuestScreen();
-            WindowManager.HideWindow((int)HotWindowType.Window_FamilyQuestResult);
+            WindowManager.HideWindow(HotWindowType.Window_FamilyQuestResult);
         }
 
         private void SetButtonState()
@@ -470,16 +470,16 @@ namespace Hot_Project
                         shopParam.OpenShopType = OpenShopType.Gem;
                         // Closing the shop reopens this screen with the same Param, so the result
                         // state is rebuilt.
-                        shopParam.CloseCallBack = () => { WindowManager.ShowWindow((int)HotWindowType.Window_FamilyQuestResult, m_Param); };
-                        WindowManager.ShowWindow((int)WindowID.WindowID_Shop, shopParam);
-                        WindowManager.HideWindow((int)HotWindowType.Window_FamilyQuestResult);
+                        shopParam.CloseCallBack = () => { WindowManager.ShowWindow(HotWindowType.Window_FamilyQuestResult, m_Param); };
+                        WindowManager.ShowWindow(WindowID.WindowID_Shop, shopParam);
+                        WindowManager.HideWindow(HotWindowType.Window_FamilyQuestResult);
                     },
                     TitleID = LanguageManager.Instance.GetLanguageText("UI_Window_TwiceNotarize_12"),
                     InfoID = LanguageManager.Instance.GetLanguageText("UI_Window_TwiceNotarize_13"),
                     OpenType = OpenTwiceNotarizeType.TypeToken,
                     OKID = "insufficient_gems_panel_btn_001",
                 };
-                WindowManager.ShowWindow((int)WindowID.WindowID_TwiceNotarize, notarizeParam);
+                WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, notarizeParam);
                 return;
             }
             // With enough gems, the spend still needs a confirmation first; the actual request
@@ -489,7 +489,7 @@ namespace Hot_Project
                 Action_Confirm = () => ReBattleFun(),
                 NeedGemNum = int.Parse(Text_NeedGem.text),
             };
-            WindowManager.ShowWindow((int)WindowID.WindowID_TwiceTokenConfirm, param);
+            WindowManager.ShowWindow(WindowID.WindowID_TwiceTokenConfirm, param);
         }
 
         void ReBattleFun()
@@ -517,16 +517,16 @@ namespace Hot_Project
                 {
                     Window_ShopScript.Param param1 = new Window_ShopScript.Param();
                     param1.OpenShopType = OpenShopType.Gem;
-                    param1.CloseCallBack = () => { WindowManager.ShowWindow((int)HotWindowType.Window_FamilyQuestResult, m_Param); };
-                    WindowManager.ShowWindow((int)WindowID.WindowID_Shop, param1);
-                    WindowManager.HideWindow((int)HotWindowType.Window_FamilyQuestResult);
+                    param1.CloseCallBack = () => { WindowManager.ShowWindow(HotWindowType.Window_FamilyQuestResult, m_Param); };
+                    WindowManager.ShowWindow(WindowID.WindowID_Shop, param1);
+                    WindowManager.HideWindow(HotWindowType.Window_FamilyQuestResult);
                 },
                 TitleID = LanguageManager.Instance.GetLanguageText("UI_Window_TwiceNotarize_12"),
                 InfoID = LanguageManager.Instance.GetLanguageText("UI_Window_TwiceNotarize_13"),
                 OpenType = OpenTwiceNotarizeType.TypeToken,
                 OKID = "insufficient_gems_panel_btn_001",//"store"
             };
-            WindowManager.ShowWindow((int)WindowID.WindowID_TwiceNotarize, param2);
+            WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, param2);
             return false;
 
         }
@@ -537,7 +537,7 @@ namespace Hot_Project
         private void WindowMonthRaceInfo()
         {
             HideWindow();
-            WindowManager.ShowWindow((int)HotWindowType.Window_FamilyQuestInfo, m_QuestInfo);
+            WindowManager.ShowWindow(HotWindowType.Window_FamilyQuestInfo, m_QuestInfo);
             Singleton<MessageQueueManager>.Instance.CheckMessageQueue(MessageQueueType.MonthQuestRaceStartPlot);
             Singleton<MessageQueueManager>.Instance.CheckMessageQueue(MessageQueueType.MonthQuestRacePass);
         }

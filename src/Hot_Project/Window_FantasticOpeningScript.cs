@@ -291,7 +291,7 @@ namespace Hot_Project
 
         private void CloseUI()
         {
-            WindowMemoryManager.HideWindow((int)WindowID.WindowID_DiscountGift);
+            WindowMemoryManager.HideWindow(WindowID.WindowID_DiscountGift);
         }
 
         private void PayEvent()
@@ -330,7 +330,7 @@ namespace Hot_Project
             var gemShopItem = Singleton<ShopModel>.Instance.GetShopGemsItem(confSell.sn);
             if (gemShopItem != null)
             {
-                WindowManager.ShowWindow((int)WindowID.WindowID_VoucherPay, new Window_VoucherPayScript.Param()
+                WindowManager.ShowWindow(WindowID.WindowID_VoucherPay, new Window_VoucherPayScript.Param()
                 {
                     ShopGemsItem = gemShopItem,
                     NotEnoughTip = null,

@@ -335,7 +335,7 @@ namespace Hot_Project
                             // and the event main window close.
                             HotSingleton<AllianceGveModel>.Instance.IsAllianceGveEnd = true;
                             WindowMemoryManager.HideWindow(WindowID.WindowID_AllianceGveStageReward);
-                            WindowMemoryManager.HideWindow((int)WindowID.WindowID_AllianceGveMain);
+                            WindowMemoryManager.HideWindow(WindowID.WindowID_AllianceGveMain);
                             return;
                         }
 
@@ -345,8 +345,8 @@ namespace Hot_Project
             else
             {
                 HotSingleton<AllianceGveModel>.Instance.IsAllianceGveEnd = true;
-                WindowMemoryManager.HideWindow((int)WindowID.WindowID_AllianceGveStageReward);
-                WindowMemoryManager.HideWindow((int)WindowID.WindowID_AllianceGveMain);
+                WindowMemoryManager.HideWindow(WindowID.WindowID_AllianceGveStageReward);
+                WindowMemoryManager.HideWindow(WindowID.WindowID_AllianceGveMain);
             }
         }
 
@@ -470,7 +470,7 @@ namespace Hot_Project
         private void OnGemAddClick()
         {
             ///跳转商店gem界面       
-            WindowMemoryManager.ShowWindow((int)WindowID.WindowID_AllianceGveStageReward, Data, (int)WindowID.WindowID_Shop,
+            WindowMemoryManager.ShowWindow(WindowID.WindowID_AllianceGveStageReward, Data, WindowID.WindowID_Shop,
                 new Window_ShopScript.Param()
                 {
                     OpenShopType = OpenShopType.Gem

@@ -1131,7 +1131,7 @@ namespace Hot_Project
                             NoID = LanguageManager.Instance.GetLanguageText("block_player_panel_btn_001"),
                         };
 
-                        WindowManager.ShowWindow((int)WindowID.WindowID_RedTwiceNotarize, param);
+                        WindowManager.ShowWindow(WindowID.WindowID_RedTwiceNotarize, param);
                         return;
                     }
                 }
@@ -1152,7 +1152,7 @@ namespace Hot_Project
                                 NoID = LanguageManager.Instance.GetLanguageText("block_player_panel_btn_001"),
                             };
 
-                            WindowManager.ShowWindow((int)WindowID.WindowID_RedTwiceNotarize, param);
+                            WindowManager.ShowWindow(WindowID.WindowID_RedTwiceNotarize, param);
                             return;
                         }
                     }
@@ -1174,7 +1174,7 @@ namespace Hot_Project
                                 NoID = LanguageManager.Instance.GetLanguageText("block_player_panel_btn_001"),
                             };
 
-                            WindowManager.ShowWindow((int)WindowID.WindowID_RedTwiceNotarize, param);
+                            WindowManager.ShowWindow(WindowID.WindowID_RedTwiceNotarize, param);
                             return;
                         }
                     }
@@ -1186,7 +1186,7 @@ namespace Hot_Project
                 if (haveTok < confHeroBreakLevel.breakcardFood * Window_HeroBreakLevelUp.ReturnHeroDatas.Count)
                 {
                     var lackTokForGem = PlayerModel.Instance.GetLackTokForGem((confHeroBreakLevel.breakcardFood * Window_HeroBreakLevelUp.ReturnHeroDatas.Count) - this.haveTok, PlayerModel.Instance.TableFood);
-                    WindowManager.ShowWindow((int)WindowID.UIWindow_TwiceTokenConfirmForConstru, new Window_TwiceTokenConfirmForConstrustScript.Param()
+                    WindowManager.ShowWindow(WindowID.UIWindow_TwiceTokenConfirmForConstru, new Window_TwiceTokenConfirmForConstrustScript.Param()
                     {
                         Callback = (useitems =>
                         {

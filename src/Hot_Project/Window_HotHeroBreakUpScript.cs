@@ -460,7 +460,7 @@ namespace Hot_Project
         /// </summary>
         private void CloseShopCallback()
         {
-            WindowManager.ShowWindow((int)WindowID.UIWindow_HotHeroBreakUp);
+            WindowManager.ShowWindow(WindowID.UIWindow_HotHeroBreakUp);
         }
 
         private void CSExchangeFuncBuyFood(List<DItemUse> list)

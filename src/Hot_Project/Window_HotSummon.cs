@@ -99,7 +99,7 @@ namespace Hot_Project
         private void onHandleGemBtn()
         {
             WindowManager.ShowWindow(
-                (int)WindowID.WindowID_Shop,
+                WindowID.WindowID_Shop,
                 new Window_ShopScript.Param
                 {
                     OpenShopType = OpenShopType.Gem,
@@ -107,7 +107,7 @@ namespace Hot_Project
                     {
                         // Once the shop closes, this window is reopened with NoRequest set, so it
                         // uses the data it already has and sends no new request.
-                        WindowManager.ShowWindow((int)WindowID.WindowID_Summon,
+                        WindowManager.ShowWindow(WindowID.WindowID_Summon,
                             new Window_Summon.Param { IsHomeScreenEnter = param.IsHomeScreenEnter, NoRequest = true });
                     }
                 });
@@ -229,7 +229,7 @@ namespace Hot_Project
         }
         private void OnHandleHeroExchange()
         {
-            WindowManager.ShowWindow((int)HotWindowType.Window_HeroExchange);
+            WindowManager.ShowWindow(HotWindowType.Window_HeroExchange);
         }
         private LoopListViewItem2 OnGetItemByIndex(LoopListView2 listView, int index)
         {

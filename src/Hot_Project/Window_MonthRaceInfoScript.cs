@@ -759,7 +759,7 @@ namespace Hot_Project
 
         private void HideWindow()
         {
-            WindowManager.HideWindow((int)WindowID.WindowID_MonthRaceInfo);
+            WindowManager.HideWindow(WindowID.WindowID_MonthRaceInfo);
             // After hiding, a notification is sent so listeners of the quest info can react to the
             // close.
             NotificationManager.Instance.Notify("ApplicationCMD_HIDE_QUEST_INFO");
@@ -784,7 +784,7 @@ namespace Hot_Project
         {
             // The shop is opened through WindowMemoryManager with this window's id and Data, so
             // this screen can be restored when the shop closes.
-            WindowMemoryManager.ShowWindow((int)WindowID.WindowID_MonthRaceInfo, Data, (int)WindowID.WindowID_Shop, new Window_ShopScript.Param() { OpenShopType = OpenShopType.Gem });
+            WindowMemoryManager.ShowWindow(WindowID.WindowID_MonthRaceInfo, Data, WindowID.WindowID_Shop, new Window_ShopScript.Param() { OpenShopType = OpenShopType.Gem });
         }
 
         private void OnDifficultyMenuItemClick1()

@@ -531,18 +531,18 @@ namespace Hot_Project
 
         private void GemNotEnoughTip()
         {
-            WindowManager.ShowWindow((int)WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param
+            WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param
             {
                 OK = () =>
                 {
-                    WindowManager.ShowWindow((int)WindowID.WindowID_Shop, new Window_ShopScript.Param
+                    WindowManager.ShowWindow(WindowID.WindowID_Shop, new Window_ShopScript.Param
                     {
                         OpenShopType = OpenShopType.Gem,
                         CloseCallBack = () =>
                         {
                             // After the gem shop closes, this window opens again so the player can
                             // finish the purchase.
-                            WindowManager.ShowWindow((int)HotWindowType.Window_BabylonTowerNewInfo, null, null, -1, AlignType.Screen);
+                            WindowManager.ShowWindow(HotWindowType.Window_BabylonTowerNewInfo, null, null, -1, AlignType.Screen);
                         }
                     }, null, -1, AlignType.Screen);
                 },
@@ -582,7 +582,7 @@ namespace Hot_Project
         {
             if (m_ShopGemsItem != null)
             {
-                WindowManager.ShowWindow((int)WindowID.WindowID_VoucherPay, new Window_VoucherPayScript.Param
+                WindowManager.ShowWindow(WindowID.WindowID_VoucherPay, new Window_VoucherPayScript.Param
                 {
                     ShopGemsItem = m_ShopGemsItem,
                     NotEnoughTip = null,

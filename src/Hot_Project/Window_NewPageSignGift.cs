@@ -971,7 +971,7 @@ namespace Hot_Project
                 Singleton<DataCollectionManager>.Instance.SpecialSellShowCollection(m_ConfSellTop.sn, 0, 0, 1, 0, 0);
             }
 
-            WindowManager.HideWindow((int)WindowID.UI_WINDOW_TYPE_BUY_GIFT_NEW);
+            WindowManager.HideWindow(WindowID.UI_WINDOW_TYPE_BUY_GIFT_NEW);
             return;
         }
 
@@ -1089,7 +1089,7 @@ namespace Hot_Project
             {
                 // Passes this window's Id and Data so the voucher window can reopen this popup
                 // with the same parameters.
-                WindowManager.ShowWindow((int)WindowID.WindowID_VoucherPay, new Window_VoucherPayScript.Param
+                WindowManager.ShowWindow(WindowID.WindowID_VoucherPay, new Window_VoucherPayScript.Param
                 {
                     ShopGemsItem = ShopGemsItem,
                     NotEnoughTip = null,

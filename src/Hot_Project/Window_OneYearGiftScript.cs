@@ -516,7 +516,7 @@ namespace Hot_Project
                 // purchase sets the fifth position.
                 Singleton<DataCollectionManager>.Instance.SpecialSellShowCollection(m_ConfSell1.sn, 0, 0, 1, 0, 0);
             }
-            WindowManager.HideWindow((int)WindowID.oneYearGift);
+            WindowManager.HideWindow(WindowID.oneYearGift);
         }
 
         private void OnCloseClick()
@@ -598,7 +598,7 @@ namespace Hot_Project
             {
                 // The voucher window gets this window's Id as the window to return to after
                 // payment.
-                WindowManager.ShowWindow((int)WindowID.WindowID_VoucherPay, new Window_VoucherPayScript.Param() { ShopGemsItem = shopGemsItem, NotEnoughTip = null, BackWindowType = Id }, null, -1, AlignType.Center);
+                WindowManager.ShowWindow(WindowID.WindowID_VoucherPay, new Window_VoucherPayScript.Param() { ShopGemsItem = shopGemsItem, NotEnoughTip = null, BackWindowType = Id }, null, -1, AlignType.Center);
             }
         }
 

@@ -835,7 +835,7 @@ namespace Hot_Project
                 DataCollectionManager.Instance.SpecialSellShowCollection(m_ConfSell.sn, 0, 0, 1, 0);
             }
 
-            WindowManager.HideWindow((int)HotWindowType.Window_PageSignGift);
+            WindowManager.HideWindow(HotWindowType.Window_PageSignGift);
         }
 
         private void CreateAwardItem(int type, int itemId, int itemNum, float scale, GameObject prefab, GameObject parent)
@@ -883,14 +883,14 @@ namespace Hot_Project
 
         private void GemNotEnoughTip()
         {
-            WindowManager.ShowWindow((int)WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param()
+            WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param()
             {
-                OK = () => { WindowManager.ShowWindow((int)WindowID.WindowID_Shop, new Window_ShopScript.Param()
+                OK = () => { WindowManager.ShowWindow(WindowID.WindowID_Shop, new Window_ShopScript.Param()
                     {
                         OpenShopType = OpenShopType.Gem,
                         CloseCallBack = () =>
                         {
-                            WindowManager.ShowWindow((int)WindowID.WindowID_Window_DiamondInsufficicent);
+                            WindowManager.ShowWindow(WindowID.WindowID_Window_DiamondInsufficicent);
 
                         }
                     }
@@ -942,7 +942,7 @@ namespace Hot_Project
             {
                 // Passes this window's Id and Data so the voucher window can return here with the
                 // same Param.
-                WindowManager.ShowWindow((int)WindowID.WindowID_VoucherPay, new Window_VoucherPayScript.Param()
+                WindowManager.ShowWindow(WindowID.WindowID_VoucherPay, new Window_VoucherPayScript.Param()
                 {
                     ShopGemsItem = ShopGemsItem,
                     NotEnoughTip = null,

@@ -457,7 +457,7 @@ namespace Hot_Project
             if (m_ShopGemsItem != null)
             {
                 //唤醒兑换券界面（新）
-                WindowManager.ShowWindow((int)WindowID.WindowID_VoucherPay, new Window_VoucherPayScript.Param() { ShopGemsItem = m_ShopGemsItem, BackWindowType = Id }, null, -1);
+                WindowManager.ShowWindow(WindowID.WindowID_VoucherPay, new Window_VoucherPayScript.Param() { ShopGemsItem = m_ShopGemsItem, BackWindowType = Id }, null, -1);
             }
         }
 

@@ -246,7 +246,7 @@ namespace Hot_Project
             if (shopGemsItem != null)
             {
                 //唤醒兑换券界面
-                WindowManager.ShowWindow((int)WindowID.WindowID_VoucherPay, new Window_VoucherPayScript.Param() { ShopGemsItem = shopGemsItem, BackWindowType = Id });
+                WindowManager.ShowWindow(WindowID.WindowID_VoucherPay, new Window_VoucherPayScript.Param() { ShopGemsItem = shopGemsItem, BackWindowType = Id });
             }
         }
 
@@ -260,7 +260,7 @@ namespace Hot_Project
             HeroData heroData = new HeroData();
             // The hero is shown with both extra parameters set to 1.
             heroData.InitDataBySn(confSell.bgHumanId, 1, 1);
-            WindowManager.ShowWindow((int)WindowID.WindowID_HeroInfo, new Window_HeroInfoScript.Param { HeroData = heroData, OpenHeroInfoType = OpenHeroInfoType.RewardActivity });
+            WindowManager.ShowWindow(WindowID.WindowID_HeroInfo, new Window_HeroInfoScript.Param { HeroData = heroData, OpenHeroInfoType = OpenHeroInfoType.RewardActivity });
         }
     }
 }

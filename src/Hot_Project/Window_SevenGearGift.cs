@@ -224,7 +224,7 @@ namespace Hot_Project
             }
             // This closes the window registered as WINDOW_PLAYER_GIFT, not this.Id. The voucher
             // window uses the same id to return here.
-            WindowManager.HideWindow((int)WindowID.WINDOW_PLAYER_GIFT);
+            WindowManager.HideWindow(WindowID.WINDOW_PLAYER_GIFT);
         }
 
         private void OnCloseClick()
@@ -793,11 +793,11 @@ namespace Hot_Project
             {
                 // The voucher window is given this window's id and its original Data as the way
                 // back, so on return this window reopens with the same Param.
-                WindowManager.ShowWindow((int)WindowID.WindowID_VoucherPay, new Window_VoucherPayScript.Param
+                WindowManager.ShowWindow(WindowID.WindowID_VoucherPay, new Window_VoucherPayScript.Param
                 {
                     ShopGemsItem = this.m_ShopGemsItem,
                     NotEnoughTip = null,
-                    BackWindowType = (int)WindowID.WINDOW_PLAYER_GIFT,
+                    BackWindowType = WindowID.WINDOW_PLAYER_GIFT,
                     WindowData = this.window.Data,
                 });
             }

@@ -83,7 +83,7 @@ namespace Hot_Project
 
         public void OnClickClose()
         {
-            WindowManager.HideWindow((int)WindowID.WindowID_ShortId);
+            WindowManager.HideWindow(WindowID.WindowID_ShortId);
         }
 
         public void OnClickGen()
@@ -197,7 +197,7 @@ namespace Hot_Project
         public void ShortConSuccess(object value)
         {
             Button_Connect.SetButtonEnable(true);
-            WindowManager.ShowWindow((int)WindowID.WindowID_ShortCodeResult, value);
+            WindowManager.ShowWindow(WindowID.WindowID_ShortCodeResult, value);
         }
 
         public void ShortConFailed(object value)

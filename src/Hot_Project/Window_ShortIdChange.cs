@@ -199,7 +199,7 @@ namespace Hot_Project
         
         public void OnClickClose()
         {
-            WindowManager.HideWindow((int)WindowID.ShortIdChangeUI);
+            WindowManager.HideWindow(WindowID.ShortIdChangeUI);
         }
         /// <summary>
         /// Asks the player to confirm first, and the message shows the current account as
@@ -208,7 +208,7 @@ namespace Hot_Project
         public void OnChange()
         {
             string name = $"{PlayerModel.Instance.Name}({PlayerModel.Instance.Level})";
-            WindowManager.ShowWindow((int)WindowID.WindowID_RedTwiceNotarize, new Window_RedTwiceNotarizeScript.Param
+            WindowManager.ShowWindow(WindowID.WindowID_RedTwiceNotarize, new Window_RedTwiceNotarizeScript.Param
             {
                 YesAc = () =>
                 {
@@ -241,7 +241,7 @@ namespace Hot_Project
         /// </summary>
         public  void CurrentVersionLower()
         {
-            WindowManager.ShowWindow((int)WindowID.WindowID_RedTwiceNotarize, new Window_RedTwiceNotarizeScript.Param
+            WindowManager.ShowWindow(WindowID.WindowID_RedTwiceNotarize, new Window_RedTwiceNotarizeScript.Param
             {
                 YesAc = () =>
                 {

@@ -64,7 +64,7 @@ namespace Hot_Project
         #region Action
         private void OnCloseBtnClick()
         {
-            WindowManager.HideWindow((int)HotWindowType.Window_SpecialGemInfo);
+            WindowManager.HideWindow(HotWindowType.Window_SpecialGemInfo);
         }
 
         #endregion

@@ -682,7 +682,7 @@ namespace Hot_Project
         {
             if (ShopGemsItem != null)
             {
-                WindowManager.ShowWindow((int)WindowID.WindowID_VoucherPay, new Window_VoucherPayScript.Param()
+                WindowManager.ShowWindow(WindowID.WindowID_VoucherPay, new Window_VoucherPayScript.Param()
                 {
                     ShopGemsItem = ShopGemsItem,
                     NotEnoughTip = null,

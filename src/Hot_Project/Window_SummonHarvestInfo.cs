@@ -304,15 +304,15 @@ namespace Hot_Project
         {
             // The shop's close callback reopens this window, so the player comes back here after
             // buying gems.
-            WindowManager.ShowWindow((int)WindowID.WindowID_Shop, new Window_ShopScript.Param
+            WindowManager.ShowWindow(WindowID.WindowID_Shop, new Window_ShopScript.Param
             {
                 OpenShopType = OpenShopType.Gem,
                 CloseCallBack = () =>
                 {
-                    WindowManager.ShowWindow((int)WindowID.WindowId_Summon_Info);
+                    WindowManager.ShowWindow(WindowID.WindowId_Summon_Info);
                 }
             });
-            WindowManager.HideWindow((int)WindowID.WindowId_Summon_Info);
+            WindowManager.HideWindow(WindowID.WindowId_Summon_Info);
         }
 
         //头顶钻石提示;
@@ -718,7 +718,7 @@ namespace Hot_Project
             Singleton<global::SummonModel>.Instance.SummonType = 1;
 
 
-            WindowManager.ShowWindow((int)WindowID.WindowID_TwiceTokenConfirm, new Window_TwiceTokenConfirmScript.Param
+            WindowManager.ShowWindow(WindowID.WindowID_TwiceTokenConfirm, new Window_TwiceTokenConfirmScript.Param
             {
                 Action_Confirm = () =>
                 {
@@ -736,7 +736,7 @@ namespace Hot_Project
             }
             Singleton<global::SummonModel>.Instance.SummonType = 1;
 
-            WindowManager.ShowWindow((int)WindowID.WindowID_TwiceTokenConfirm, new Window_TwiceTokenConfirmScript.Param
+            WindowManager.ShowWindow(WindowID.WindowID_TwiceTokenConfirm, new Window_TwiceTokenConfirmScript.Param
             {
                 Action_Confirm = () =>
                 {
@@ -754,7 +754,7 @@ namespace Hot_Project
             }
             Singleton<global::SummonModel>.Instance.SummonType = 1;
 
-            WindowManager.ShowWindow((int)WindowID.WindowID_TwiceTokenConfirm, new Window_TwiceTokenConfirmScript.Param
+            WindowManager.ShowWindow(WindowID.WindowID_TwiceTokenConfirm, new Window_TwiceTokenConfirmScript.Param
             {
                 Action_Confirm = () =>
                 {
@@ -779,7 +779,7 @@ namespace Hot_Project
                 tHeroData.InitDataBySn(herosn, conf.titleLv[conf.titleLv.Length - 1], conf.maxTitle, 0, 1);
                 if (confSummonGroups.priority == 600)
                 {
-                    WindowManager.ShowWindow((int)WindowID.WindowID_HeroInfo, new Window_HeroInfoScript.Param
+                    WindowManager.ShowWindow(WindowID.WindowID_HeroInfo, new Window_HeroInfoScript.Param
                     {
                         HeroData = tHeroData,
                         OpenHeroInfoType = OpenHeroInfoType.ChoiceSummon6HeroInfo,
@@ -861,19 +861,19 @@ namespace Hot_Project
             {
                 return true;
             }
-            WindowManager.ShowWindow((int)WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param
+            WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param
             {
                 OK = () =>
                 {
-                    WindowManager.ShowWindow((int)WindowID.WindowID_Shop, new Window_ShopScript.Param
+                    WindowManager.ShowWindow(WindowID.WindowID_Shop, new Window_ShopScript.Param
                     {
                         OpenShopType = OpenShopType.Gem,
                         CloseCallBack = () =>
                         {
-                            WindowManager.ShowWindow((int)WindowID.WindowId_Summon_Info);
+                            WindowManager.ShowWindow(WindowID.WindowId_Summon_Info);
                         }
                     });
-                    WindowManager.HideWindow((int)WindowID.WindowId_Summon_Info);
+                    WindowManager.HideWindow(WindowID.WindowId_Summon_Info);
                 },
                 TitleID = LanguageManager.Instance.GetLanguageText("UI_Window_TwiceNotarize_12"),
                 InfoID = LanguageManager.Instance.GetLanguageText("UI_Window_TwiceNotarize_13"),

@@ -211,7 +211,7 @@ namespace Hot_Project
         {
             if (_shopItem != null)
             {
-                WindowManager.ShowWindow((int)WindowID.WindowID_VoucherPay, new Window_VoucherPayScript.Param()
+                WindowManager.ShowWindow(WindowID.WindowID_VoucherPay, new Window_VoucherPayScript.Param()
                 {
                     ShopGemsItem = _shopItem,
                     NotEnoughTip = null,

@@ -83,17 +83,17 @@ namespace Hot_Project
             // opened.
             if (null != ItemModel.Instance.GetDataByKey(4007))
             {
-                WindowManager.ShowWindow((int)WindowID.WindowID_AddVitScript, new Window_AddVitScript.Param
+                WindowManager.ShowWindow(WindowID.WindowID_AddVitScript, new Window_AddVitScript.Param
                 {
                     itemId = 4007
                 });
             }
-            WindowManager.HideWindow((int)WindowID.Window_WorldBossEnergyNotarize);
+            WindowManager.HideWindow(WindowID.Window_WorldBossEnergyNotarize);
         }
 
         private void onHandleClickClose()
         {
-            WindowManager.HideWindow((int)WindowID.Window_WorldBossEnergyNotarize);
+            WindowManager.HideWindow(WindowID.Window_WorldBossEnergyNotarize);
         }
     }
 }
