@@ -133,7 +133,7 @@ public class Window_ChampionShipBoxGetRewardScript : UIWindow
             // itself and the sort below never runs.
             if (rewardScript == null || dropInfo == null)
             {
-                WindowManager.HideWindow(5823);
+                WindowManager.HideWindow(Hot_Project.HotWindowType.Window_ChampionShipBoxGetReward);
                 return;
             }
             // The sorted list replaces the server's list in place, so the same DDropInfo later
@@ -143,7 +143,7 @@ public class Window_ChampionShipBoxGetRewardScript : UIWindow
         }
         else
         {
-            WindowManager.HideWindow(5823);
+            WindowManager.HideWindow(Hot_Project.HotWindowType.Window_ChampionShipBoxGetReward);
         }
         GameButton_Ok.SetMusicIndex(1);
     }

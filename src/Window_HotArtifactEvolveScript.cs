@@ -430,7 +430,7 @@ public class Window_HotArtifactEvolveScript : UIWindow
             checkHaveInhale = false;
             if (m_IsHaveInhale)
             {
-                WindowManager.ShowWindow(1127, new Window_RedTwiceNotarizeScript.Param
+                WindowManager.ShowWindow(WindowID.WindowID_RedTwiceNotarize, new Window_RedTwiceNotarizeScript.Param
                 {
                     YesAc = SendEquipmentUpgrade,
                     TitleID = LanguageManager.Instance.GetLanguageText("UI_Artifact_Panel_Evolve_btn"),
@@ -451,7 +451,7 @@ public class Window_HotArtifactEvolveScript : UIWindow
             {
                 if (Singleton<EditTeamNewModel>.Instance.IsArtifactInAllianceWarDefTeam(artifactId, isMultipleSelect: false))
                 {
-                    WindowManager.ShowWindow(1127, new Window_RedTwiceNotarizeScript.Param
+                    WindowManager.ShowWindow(WindowID.WindowID_RedTwiceNotarize, new Window_RedTwiceNotarizeScript.Param
                     {
                         YesAc = SendEquipmentUpgrade,
                         TitleID = LanguageManager.Instance.GetLanguageText("UI_Artifact_Panel_Evolve_btn"),
@@ -471,7 +471,7 @@ public class Window_HotArtifactEvolveScript : UIWindow
             {
                 if (Singleton<EditTeamNewModel>.Instance.IsArtifactInMineWarTeam(artifactId2))
                 {
-                    WindowManager.ShowWindow(1127, new Window_RedTwiceNotarizeScript.Param
+                    WindowManager.ShowWindow(WindowID.WindowID_RedTwiceNotarize, new Window_RedTwiceNotarizeScript.Param
                     {
                         YesAc = SendEquipmentUpgrade,
                         TitleID = LanguageManager.Instance.GetLanguageText("UI_Artifact_Panel_Evolve_btn"),
@@ -499,7 +499,7 @@ public class Window_HotArtifactEvolveScript : UIWindow
             // needLevel.
             if (m_HaveToken < cost)
             {
-                WindowManager.ShowWindow(1114, new Window_TwiceNotarizeScript.Param
+                WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param
                 {
                     OK = delegate
                     {
@@ -521,7 +521,7 @@ public class Window_HotArtifactEvolveScript : UIWindow
                             });
                         }
 
-                        WindowManager.HideWindow(1114);
+                        WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
                     },
                     TitleID = LanguageManager.Instance.GetLanguageText("insufficient_resources_title_001"),
                     InfoID = LanguageManager.Instance.GetLanguageText("insufficient_artifact_resources_desc_001"),

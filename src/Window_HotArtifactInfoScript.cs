@@ -520,7 +520,7 @@ public class Window_HotArtifactInfoScript : UIWindow
 
     private void HideWindow()
     {
-        WindowMemoryManager.HideWindow(3200);
+        WindowMemoryManager.HideWindow(WindowID.WindowID_Window_ArtifactInfo);
     }
 
     /// <summary>

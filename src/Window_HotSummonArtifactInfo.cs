@@ -189,8 +189,8 @@ public class Window_HotSummonArtifactInfo : UIWindow
 
   private void OnCloseUI()
   {
-    WindowManager.HideWindow(2108);
-    WindowManager.ShowWindow(2101, (object) new Window_Summon.Param()
+    WindowManager.HideWindow(WindowID.WindowIDSummon_Artifact);
+    WindowManager.ShowWindow(WindowID.WindowID_Summon, (object) new Window_Summon.Param()
     {
       IsHomeScreenEnter = ScreenManager.CurrentScreen == 3,
       NoRequest = true
@@ -209,12 +209,12 @@ public class Window_HotSummonArtifactInfo : UIWindow
   /// </summary>
   private void onHandleGemBtn()
   {
-    WindowManager.ShowWindow(2301, (object) new Window_ShopScript.Param()
+    WindowManager.ShowWindow(WindowID.WindowID_Shop, (object) new Window_ShopScript.Param()
     {
       OpenShopType = OpenShopType.Gem,
-      CloseCallBack = (System.Action) (() => WindowManager.ShowWindow(2108))
+      CloseCallBack = (System.Action) (() => WindowManager.ShowWindow(WindowID.WindowIDSummon_Artifact))
     });
-    WindowManager.HideWindow(2108);
+    WindowManager.HideWindow(WindowID.WindowIDSummon_Artifact);
   }
 
   private void onHandleGemTips()
@@ -552,7 +552,7 @@ public class Window_HotSummonArtifactInfo : UIWindow
       if (!this.GemIsEnu(this.confSummonGroups.diamondCost))
         return;
       Singleton<SummonModel>.Instance.SummonType = 1;
-      WindowManager.ShowWindow(1118, (object) new Window_TwiceTokenConfirmScript.Param()
+      WindowManager.ShowWindow(WindowID.WindowID_TwiceTokenConfirm, (object) new Window_TwiceTokenConfirmScript.Param()
       {
         Action_Confirm = (System.Action) (() => Singleton<SummonModel>.Instance.SendSummon(this.confSummonGroups.sn, 3, 0)),
         NeedGemNum = this.confSummonGroups.diamondCost
@@ -565,7 +565,7 @@ public class Window_HotSummonArtifactInfo : UIWindow
     if (!this.GemIsEnu(this.confSummonGroups.diamond10Cost))
       return;
     Singleton<SummonModel>.Instance.SummonType = 1;
-    WindowManager.ShowWindow(1118, (object) new Window_TwiceTokenConfirmScript.Param()
+    WindowManager.ShowWindow(WindowID.WindowID_TwiceTokenConfirm, (object) new Window_TwiceTokenConfirmScript.Param()
     {
       Action_Confirm = (System.Action) (() => Singleton<SummonModel>.Instance.SendSummon(this.confSummonGroups.sn, 4, 0)),
       NeedGemNum = this.confSummonGroups.diamond10Cost
@@ -609,7 +609,7 @@ public class Window_HotSummonArtifactInfo : UIWindow
       ConfTroops confTroops = ConfTroops.Get(this.herosn);
       TroopData troopData = new TroopData();
       troopData.InitDataByListID(this.herosn, confTroops.maxLevel);
-      WindowManager.ShowWindow(1112, (object) new Window_TroopInfoScript.Param()
+      WindowManager.ShowWindow(WindowID.WindowID_TroopInfo, (object) new Window_TroopInfoScript.Param()
       {
         TroopData = troopData,
         OpenTroopInfoType = OpenTroopInfoType.Summon
@@ -641,16 +641,16 @@ public class Window_HotSummonArtifactInfo : UIWindow
   {
     if (PlayerModel.Instance.Gem >= costGem)
       return true;
-    WindowManager.ShowWindow(1114, (object) new Window_TwiceNotarizeScript.Param()
+    WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, (object) new Window_TwiceNotarizeScript.Param()
     {
       OK = (System.Action) (() =>
       {
-        WindowManager.ShowWindow(2301, (object) new Window_ShopScript.Param()
+        WindowManager.ShowWindow(WindowID.WindowID_Shop, (object) new Window_ShopScript.Param()
         {
           OpenShopType = OpenShopType.Gem,
-          CloseCallBack = (System.Action) (() => WindowManager.ShowWindow(2108))
+          CloseCallBack = (System.Action) (() => WindowManager.ShowWindow(WindowID.WindowIDSummon_Artifact))
         });
-        WindowManager.HideWindow(2108);
+        WindowManager.HideWindow(WindowID.WindowIDSummon_Artifact);
       }),
       TitleID = LanguageManager.Instance.GetLanguageText("UI_Window_TwiceNotarize_12"),
       InfoID = LanguageManager.Instance.GetLanguageText("UI_Window_TwiceNotarize_13"),

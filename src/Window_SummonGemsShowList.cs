@@ -121,7 +121,7 @@ public class Window_SummonGemsShowList : UIWindow
     {
         base.OnBack();
         HotSingleton<SummonGemsModel>.Instance.SendCSGemSummonInit();
-        WindowManager.HideWindow(21035);
+        WindowManager.HideWindow(HotWindowType.Window_SummonGemsShow);
         OnClose();
         // During the tutorial the guide moves on and the main face UI is shown in place of window
         // 2120, so the follow-up screen is skipped.
@@ -132,7 +132,7 @@ public class Window_SummonGemsShowList : UIWindow
             return;
         }
         //第二次打开展示ui
-        WindowManager.ShowWindow(2120);
+        WindowManager.ShowWindow(HotWindowType.Window_SummonGemsInfo);
     }
 
 

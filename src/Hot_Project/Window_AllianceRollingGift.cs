@@ -440,7 +440,7 @@ namespace Hot_Project
             {
                 Singleton<DataCollectionManager>.Instance.SpecialSellShowCollection(ConfSellList[0].sn, 0, 0, 1);
             }
-            WindowManager.HideWindow(7425);        
+            WindowManager.HideWindow(HotWindowType.Window_AllianceRollingGift);        
         }
     }
 }

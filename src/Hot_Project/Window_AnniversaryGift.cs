@@ -535,7 +535,7 @@ namespace Hot_Project
                     NotEnoughTip = GemNotEnoughTip,
                     BackWindowType = Id,
                 };
-                WindowManager.ShowWindow(2313, param);
+                WindowManager.ShowWindow(WindowID.WindowID_VoucherPay, param);
             }
         }
 
@@ -549,16 +549,16 @@ namespace Hot_Project
                     OpenShopType = OpenShopType.Gem,
                     CloseCallBack = () => {
                         // After the gem shop closes, window 2511 is opened instead of this window.
-                        WindowManager.ShowWindow(2511);
+                        WindowManager.ShowWindow(WindowID.WINDOW_CHRISTMASGIFT);
                     }
                 };
-                WindowManager.ShowWindow(2301, _param);
+                WindowManager.ShowWindow(WindowID.WindowID_Shop, _param);
             };
             param.TitleID = LanguageManager.Instance.GetLanguageText("UI_Window_TwiceNotarize_12");
             param.InfoID = LanguageManager.Instance.GetLanguageText("UI_Window_TwiceNotarize_13");
             param.OpenType = OpenTwiceNotarizeType.NotEnoughGem;
             param.OKID = "insufficient_gems_panel_btn_001";
-            WindowManager.ShowWindow(1114, param);
+            WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, param);
         }
     }
 }

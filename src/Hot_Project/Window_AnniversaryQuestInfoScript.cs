@@ -360,7 +360,7 @@ namespace Hot_Project
 
 		private void OnGemAddClick()
 		{
-			WindowMemoryManager.ShowWindow(10006, Data, 2301, new Window_ShopScript.Param { OpenShopType = OpenShopType.Gem });
+			WindowMemoryManager.ShowWindow(HotWindowType.Window_AnniversaryQuestInfo, Data, WindowID.WindowID_Shop, new Window_ShopScript.Param { OpenShopType = OpenShopType.Gem });
 		}
 
 		private void OnAnniversaryTokenClick()
@@ -495,7 +495,7 @@ namespace Hot_Project
 			// team setup.
 			if (remainTime > 0)
 			{
-				WindowMemoryManager.ShowWindow(Id, m_Param, 1209,
+				WindowMemoryManager.ShowWindow(Id, m_Param, WindowID.WindowID_EditTeam,
 					new EditTeamParamMain
 					{
 						OpenEditTeamType = (int)Window_EditTeam.OpenEditTeamType.FromQuestInfo,

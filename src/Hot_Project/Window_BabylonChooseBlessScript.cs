@@ -203,7 +203,7 @@ namespace Hot_Project
 
         private void closeUI()
         {
-            WindowManager.HideWindow(5005);
+            WindowManager.HideWindow(WindowID.WindowID_BabylonChooseBlessScript);
         }
 
         #endregion

@@ -584,11 +584,11 @@ namespace Hot_Project
         {
             // On confirm, the player is sent to the gems shop tab, and window 2514 opens when
             // that shop closes.
-            WindowManager.ShowWindow(1114, new Window_TwiceNotarizeScript.Param()
+            WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param()
             {
                 OK = delegate
                 {
-                    WindowManager.ShowWindow(2301, new Window_ShopScript.Param()
+                    WindowManager.ShowWindow(WindowID.WindowID_Shop, new Window_ShopScript.Param()
                     {
                         OpenShopType = OpenShopType.Gem,
                         CloseCallBack = delegate
@@ -632,7 +632,7 @@ namespace Hot_Project
             {
                 // Voucher payment is handled by its own window, which returns to this window by
                 // its Id.
-                WindowManager.ShowWindow(2313, new Window_VoucherPayScript.Param()
+                WindowManager.ShowWindow(WindowID.WindowID_VoucherPay, new Window_VoucherPayScript.Param()
                 {
                     ShopGemsItem = m_ShopGemsItem,
                     NotEnoughTip = null,

@@ -733,7 +733,7 @@ namespace Hot_Project
         {
             // The current window id and Data are handed over so that team editing can return to
             // this bag page.
-            WindowMemoryManager.ShowWindow(Id, Data, 1209, new EditTeamParamMain()
+            WindowMemoryManager.ShowWindow(Id, Data, WindowID.WindowID_EditTeam, new EditTeamParamMain()
             {
                 OpenEditTeamType = 2,
                 teamId = Singleton<EditTeamNewModel>.Instance.LastPveAttackTeamId,
@@ -909,7 +909,7 @@ namespace Hot_Project
             // button is hidden on the other pages.
             if (bagPage == BagPage.Advance)
             {
-                WindowManager.ShowWindow(2101, new Window_Summon.Param()
+                WindowManager.ShowWindow(WindowID.WindowID_Summon, new Window_Summon.Param()
                 {
                     CloseAc = showThis,
                     IsHomeScreenEnter = ScreenManager.CurrentScreen == 3
@@ -917,7 +917,7 @@ namespace Hot_Project
             }
             else if (bagPage == BagPage.BattleItems)
             {
-                WindowManager.ShowWindow(2301, new Window_ShopScript.Param()
+                WindowManager.ShowWindow(WindowID.WindowID_Shop, new Window_ShopScript.Param()
                 {
                     OpenShopType = OpenShopType.BattleItems,
                     CloseCallBack = () =>

@@ -429,7 +429,7 @@ namespace Hot_Project
 			// 点击购买礼包
 			if (m_ShopGemsItem != null)
 			{
-				WindowManager.ShowWindow(2313, new Window_VoucherPayScript.Param()
+				WindowManager.ShowWindow(WindowID.WindowID_VoucherPay, new Window_VoucherPayScript.Param()
 				{
 					ShopGemsItem = m_ShopGemsItem,
 					NotEnoughTip = null,

@@ -237,7 +237,7 @@ namespace Hot_Project
 
         void OnCloseUI()
         {
-            WindowManager.HideWindow(5817);
+            WindowManager.HideWindow(WindowID.WindowID_Window_BalanceMatchHistory);
         }
 
         //点Tip弹出界面

@@ -120,12 +120,12 @@ namespace Hot_Project {
                 GameButton_EffectBg.gameObject.SetActive(true);
 
                 if (rewardScript == null) {
-                    WindowManager.HideWindow(5819);
+                    WindowManager.HideWindow(HotWindowType.WINDOW_BALANCEREWARD);
                     return;
                 }
 
                 if (dropInfo == null) {
-                    WindowManager.HideWindow(5819);
+                    WindowManager.HideWindow(HotWindowType.WINDOW_BALANCEREWARD);
                     return;
                 }
 
@@ -133,7 +133,7 @@ namespace Hot_Project {
                 // to BoxRewardScript.
                 StartCoroutine(rewardScript.RefreshAllContent(HotMsg.MsgUtil.ConvertToMain<msg.DDropInfo>(dropInfo)));
             } else {
-                WindowManager.HideWindow(5819);
+                WindowManager.HideWindow(HotWindowType.WINDOW_BALANCEREWARD);
                 return;
             }
 

@@ -139,7 +139,7 @@ namespace Hot_Project
                 // closes before the coroutine starts.
                 if (rewardScript == null || dropInfo == null)
                 {
-                    WindowManager.HideWindow(5821);
+                    WindowManager.HideWindow(HotWindowType.WINDOW_BALANCElITTLEBOXGETREWARD);
                     return;
                 }
 
@@ -148,7 +148,7 @@ namespace Hot_Project
             else
             {
 
-                WindowManager.HideWindow(5821);
+                WindowManager.HideWindow(HotWindowType.WINDOW_BALANCElITTLEBOXGETREWARD);
             }
 
             GameButton_Ok.SetMusicIndex(1);

@@ -783,7 +783,7 @@ namespace Hot_Project
                 BattlePassTwoChallengsItem1.GetByComponent(item.gameObject).SetData(
                     () =>
                     {
-                        WindowManager.ShowWindow(7414);
+                        WindowManager.ShowWindow(HotWindowType.Window_BattlePassTwoGift);
                     });
             }
 
@@ -1234,11 +1234,11 @@ namespace Hot_Project
             }
             else
             {
-                WindowManager.ShowWindow(1114, new Window_TwiceNotarizeScript.Param()
+                WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param()
                 {
                     OK = () =>
                     {
-                        WindowMemoryManager.ShowWindow(7413, new Window_BattlePassTwoScript.Param() { MenuType = MenuType.MT_Rewards, IsMovePanel = false }, 2301, new Window_ShopScript.Param() { OpenShopType = OpenShopType.Gem });
+                        WindowMemoryManager.ShowWindow(HotWindowType.Window_BattlePassTwo, new Window_BattlePassTwoScript.Param() { MenuType = MenuType.MT_Rewards, IsMovePanel = false }, WindowID.WindowID_Shop, new Window_ShopScript.Param() { OpenShopType = OpenShopType.Gem });
                     },
                     TitleID = LanguageManager.Instance.GetLanguageText("UI_Window_TwiceNotarize_12"),
                     InfoID = LanguageManager.Instance.GetLanguageText("UI_Window_TwiceNotarize_13"),
@@ -1254,7 +1254,7 @@ namespace Hot_Project
 
         private void HideWindow()
         {
-            WindowManager.HideWindow(7413);
+            WindowManager.HideWindow(HotWindowType.Window_BattlePassTwo);
         }
 
         /// <summary>
@@ -1321,7 +1321,7 @@ namespace Hot_Project
         {
             if (!IsFinish())
             {
-                WindowManager.ShowWindow(7414);
+                WindowManager.ShowWindow(HotWindowType.Window_BattlePassTwoGift);
             }
         }
 
@@ -1364,11 +1364,11 @@ namespace Hot_Project
                 {
                     // Paid players open the overflow gift window. Unpaid players are sent to the
                     // purchase window instead.
-                    WindowManager.ShowWindow(7416, default(Window_BattlePassTwoOverExpGiftScript.Param));
+                    WindowManager.ShowWindow(HotWindowType.Window_BattlePassTwoOverExpGiftScript, default(Window_BattlePassTwoOverExpGiftScript.Param));
                 }
                 else
                 {
-                    WindowManager.ShowWindow(7414);
+                    WindowManager.ShowWindow(HotWindowType.Window_BattlePassTwoGift);
                 }
             }
             else

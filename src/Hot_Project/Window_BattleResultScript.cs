@@ -1080,7 +1080,7 @@ namespace Hot_Project
 
         private void OnClickFeedBack()
         {
-            WindowManager.ShowWindow(5825);
+            WindowManager.ShowWindow(HotWindowType.Window_BattleFeedBack);
         }
 
         private void onHandleGiveUp()
@@ -1105,7 +1105,7 @@ namespace Hot_Project
                     }
                     else
                     {
-                        WindowManager.HideWindow(1116);
+                        WindowManager.HideWindow(WindowID.WindowID_Battle_Result);
                         int missonId = param.MissonID;
                         int chapterId = Singleton<WorldMapModel>.Instance.GetLevelInfo(missonId).ChapterId;
                         Singleton<JumpManager>.Instance.JumpMapChapter(chapterId);
@@ -1124,7 +1124,7 @@ namespace Hot_Project
                 }
                 else
                 {
-                    WindowManager.HideWindow(1116);
+                    WindowManager.HideWindow(WindowID.WindowID_Battle_Result);
                     int missonId = param.MissonID;
                     int chapterId = Singleton<WorldMapModel>.Instance.GetLevelInfo(missonId).ChapterId;
                     Singleton<JumpManager>.Instance.JumpMapChapter(chapterId);
@@ -1152,7 +1152,7 @@ namespace Hot_Project
                 {
                     if (questInfo.MainType == QuestMainType.AnniversaryQuest)
                     {
-                        WindowManager.HideWindow(1116);
+                        WindowManager.HideWindow(WindowID.WindowID_Battle_Result);
                         Singleton<JumpManager>.Instance.EnterQuestScreen();
                         WindowManager.ShowWindow(HotWindowType.Window_AnniversaryQuestInfo, new Window_AnniversaryQuestInfoScript.Param() { QuestInfo = questInfo, Difficulty = questLevelInfo.Difficult }, null);
                     }
@@ -1186,15 +1186,15 @@ namespace Hot_Project
             }
             else if(m_BattleType == (int)eBattleType.InfinityTower)
             {
-                WindowManager.HideWindow(1116);
+                WindowManager.HideWindow(WindowID.WindowID_Battle_Result);
                 Singleton<JumpManager>.Instance.EnterQuestScreen();
-                WindowManager.ShowWindow(5201);
+                WindowManager.ShowWindow(HotWindowType.Window_InfiniteTowerInfo);
             }
         }
 
         private void gotoSummon()
         {
-            WindowManager.ShowWindow(2101, new Window_Summon.Param(){IsHomeScreenEnter = false});
+            WindowManager.ShowWindow(WindowID.WindowID_Summon, new Window_Summon.Param(){IsHomeScreenEnter = false});
         }
 
         private void GoToHeroList()
@@ -1210,16 +1210,16 @@ namespace Hot_Project
                 // This repeats the insufficient-gems dialog from GemIsEnu. The shop's close
                 // callback reopens this result window with the same param, so the revive can be
                 // tried again.
-                WindowManager.ShowWindow(1114, new Window_TwiceNotarizeScript.Param()
+                WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param()
                 {
                     OK = () =>
                     {
-                        WindowManager.ShowWindow(2301, new Window_ShopScript.Param()
+                        WindowManager.ShowWindow(WindowID.WindowID_Shop, new Window_ShopScript.Param()
                         {
                             OpenShopType = OpenShopType.Gem,                  
-                            CloseCallBack = () => WindowManager.ShowWindow(1116, this.param),
+                            CloseCallBack = () => WindowManager.ShowWindow(WindowID.WindowID_Battle_Result, this.param),
                         });
-                        WindowManager.HideWindow(1116);
+                        WindowManager.HideWindow(WindowID.WindowID_Battle_Result);
                     },
                     TitleID = LanguageManager.Instance.GetLanguageText("UI_Window_TwiceNotarize_12"),
                     InfoID = LanguageManager.Instance.GetLanguageText("UI_Window_TwiceNotarize_13"),
@@ -1229,7 +1229,7 @@ namespace Hot_Project
             }
             else
             {
-                WindowManager.ShowWindow(1118, new Window_TwiceTokenConfirmScript.Param() { Action_Confirm = ReBattleFun, NeedGemNum = int.Parse(Text_NeedGemNum.text) });
+                WindowManager.ShowWindow(WindowID.WindowID_TwiceTokenConfirm, new Window_TwiceTokenConfirmScript.Param() { Action_Confirm = ReBattleFun, NeedGemNum = int.Parse(Text_NeedGemNum.text) });
             }
         }
 
@@ -1260,16 +1260,16 @@ namespace Hot_Project
             }
             else
             {
-                WindowManager.ShowWindow(1114, new Window_TwiceNotarizeScript.Param()
+                WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param()
                 {
                     OK = () =>
                     {                  
-                        WindowManager.ShowWindow(2301, new Window_ShopScript.Param()
+                        WindowManager.ShowWindow(WindowID.WindowID_Shop, new Window_ShopScript.Param()
                         {
                             OpenShopType = OpenShopType.Gem,                         
-                            CloseCallBack = () => WindowManager.ShowWindow(1116, this.param),
+                            CloseCallBack = () => WindowManager.ShowWindow(WindowID.WindowID_Battle_Result, this.param),
                         });
-                        WindowManager.HideWindow(1116);
+                        WindowManager.HideWindow(WindowID.WindowID_Battle_Result);
                     },
                     TitleID = LanguageManager.Instance.GetLanguageText("UI_Window_TwiceNotarize_12"),
                     InfoID = LanguageManager.Instance.GetLanguageText("UI_Window_TwiceNotarize_13"),
@@ -1495,7 +1495,7 @@ namespace Hot_Project
                 teamId = Singleton<EditTeamNewModel>.Instance.LastPveAttackTeamId,
                 isFillItem = true
             };
-            WindowMemoryManager.ShowWindow(Id, param, 1209, openParam);
+            WindowMemoryManager.ShowWindow(Id, param, WindowID.WindowID_EditTeam, openParam);
         }
 
         /// <summary>

@@ -1094,7 +1094,7 @@ namespace Hot_Project
         {
             if (ShopGemsItem != null)
             {
-                WindowManager.ShowWindow(2313, new Window_VoucherPayScript.Param
+                WindowManager.ShowWindow(WindowID.WindowID_VoucherPay, new Window_VoucherPayScript.Param
                 {
                     ShopGemsItem = ShopGemsItem,
                     NotEnoughTip = null,
@@ -1240,7 +1240,7 @@ namespace Hot_Project
                 Singleton<DataCollectionManager>.Instance.SpecialSellShowCollection(m_ConfSell1.sn, 0, 0, 1, 0);
             }
 
-            WindowManager.HideWindow(7419);
+            WindowManager.HideWindow(HotWindowType.Window_BirthdayGift);
         }
 
         /// <summary>

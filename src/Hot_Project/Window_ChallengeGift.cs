@@ -465,7 +465,7 @@ namespace Hot_Project
                 // Passes this window's id and data so the voucher window can reopen this one with
                 // the same gift type.
                 param.WindowData = this.Data;
-                WindowManager.ShowWindow(2313, param);
+                WindowManager.ShowWindow(WindowID.WindowID_VoucherPay, param);
             }
         }
         #endregion

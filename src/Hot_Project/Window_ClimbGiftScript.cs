@@ -1008,7 +1008,7 @@ namespace Hot_Project
                     BackWindowType = this.Id
                 };
 
-                WindowManager.ShowWindow(2313, param);
+                WindowManager.ShowWindow(WindowID.WindowID_VoucherPay, param);
             }
         }
 

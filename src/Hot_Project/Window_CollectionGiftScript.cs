@@ -606,7 +606,7 @@ namespace Hot_Project
             if (ShopGemsItem != null)
             {
                 // The voucher payment window receives this window's id as BackWindowType.
-                WindowManager.ShowWindow(2313, new Window_VoucherPayScript.Param()
+                WindowManager.ShowWindow(WindowID.WindowID_VoucherPay, new Window_VoucherPayScript.Param()
                 {
                     ShopGemsItem = ShopGemsItem,
                     NotEnoughTip = null,

@@ -251,7 +251,7 @@ namespace Hot_Project
 				// this pop-up with the same Param.
 				param.BackWindowType = Id;
 				param.WindowData = Data;
-				WindowManager.ShowWindow(2313, param);
+				WindowManager.ShowWindow(WindowID.WindowID_VoucherPay, param);
 			}
 		}
 		

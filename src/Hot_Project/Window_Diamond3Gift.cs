@@ -241,7 +241,7 @@ namespace Hot_Project
 		{
 			// Hides by a fixed id, where the other variant uses Id. The two stay the same only
 			// while this window is registered as 2504.
-			WindowMemoryManager.HideWindow(2504);
+			WindowMemoryManager.HideWindow(WindowID.Window_Diamond3Gift);
 		}
 
 		void PayEvent()
@@ -278,7 +278,7 @@ namespace Hot_Project
 				// The voucher window gets this window's id and original Data so it can reopen this
 				// pop-up for the same gift.
 				param.WindowData = Data;
-				WindowManager.ShowWindow(2313, param);
+				WindowManager.ShowWindow(WindowID.WindowID_VoucherPay, param);
 			}
 		}
 		

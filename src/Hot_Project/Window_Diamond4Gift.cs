@@ -296,7 +296,7 @@ namespace Hot_Project
 
         private void CloseUI()
         {
-            WindowMemoryManager.HideWindow(2505);
+            WindowMemoryManager.HideWindow(WindowID.Window_Diamond4Gift);
         }
 
         private void PayEvent()
@@ -329,7 +329,7 @@ namespace Hot_Project
             {
                 // The voucher window receives this window's id and data so it can reopen this
                 // pop-up afterward.
-                WindowManager.ShowWindow(2313, new Window_VoucherPayScript.Param
+                WindowManager.ShowWindow(WindowID.WindowID_VoucherPay, new Window_VoucherPayScript.Param
                 {
                     ShopGemsItem = shopGemsItem,
                     NotEnoughTip = null,

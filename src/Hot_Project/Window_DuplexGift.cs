@@ -557,7 +557,7 @@ namespace Hot_Project
             if (ShopGemsItem != null)
             {
                 // Id is passed as BackWindowType so the voucher window can return to this window.
-                WindowManager.ShowWindow(2313, new Window_VoucherPayScript.Param
+                WindowManager.ShowWindow(WindowID.WindowID_VoucherPay, new Window_VoucherPayScript.Param
                 {
                     ShopGemsItem = ShopGemsItem,
                     NotEnoughTip = null,

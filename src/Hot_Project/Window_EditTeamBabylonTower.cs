@@ -448,7 +448,7 @@ namespace Hot_Project
                 TeamID = _babylonTowerParam.teamId,
                 specialAttackSn = _babylonTowerParam.specialAttackSn
             };
-            WindowMemoryManager.ShowWindow(1225, _babylonTowerParam, 1145, param);
+            WindowMemoryManager.ShowWindow(1225, _babylonTowerParam, WindowID.WindowID_ChangeItemForEditTeam, param);
         }
 
         private void OnClickClose()
@@ -461,7 +461,7 @@ namespace Hot_Project
                 param.CancelAc = CloseWindow;
                 param.NotarizeAc = () =>
                 {
-                    WindowManager.HideWindow(1114);
+                    WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
                     Singleton<EditTeamNewModel>.Instance.CSSaveTeam(true);
                     CloseWindow();
                 };
@@ -470,7 +470,7 @@ namespace Hot_Project
                 param.CancelID = "UI_Window_TwiceNotarize_08";
                 param.NotarizeID = "UI_Window_TwiceNotarize_09";
                 param.OpenType = OpenTwiceNotarizeType.Exit;
-                WindowManager.ShowWindow(1114, param);
+                WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, param);
 
             }
             else
@@ -481,7 +481,7 @@ namespace Hot_Project
 
         private void CloseWindow()
         {
-            WindowManager.HideWindow(1114);
+            WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
             WindowMemoryManager.HideWindow(1225);
             Singleton<EditTeamNewModel>.Instance.DeleteEditTeamData();
         }
@@ -509,7 +509,7 @@ namespace Hot_Project
                 {
                     middleBtnText = LanguageManager.Instance.GetLanguageText("energy_out_panel_btn_use");
                 }
-                WindowManager.ShowWindow(4108, new Window_MineOutOfEnergyScript.Param()
+                WindowManager.ShowWindow(WindowID.WindowID_MineOutOfEnergyScript, new Window_MineOutOfEnergyScript.Param()
                 {
                     TitleText = titleText,
                     DescText = descText,
@@ -522,7 +522,7 @@ namespace Hot_Project
                         // the popup opened.
                         if (GetBTEnergyItemNum() > 0)
                         {
-                            WindowManager.ShowWindow(1113, new Window_AddVitScript.Param { itemId = BTEnergyItemId });
+                            WindowManager.ShowWindow(WindowID.WindowID_AddVitScript, new Window_AddVitScript.Param { itemId = BTEnergyItemId });
                         }
                     }
                 });
@@ -531,7 +531,7 @@ namespace Hot_Project
 
             if (currentTeamData.TeamHeroIsEmpty())
             {
-                WindowManager.ShowWindow(1114, new Window_TwiceNotarizeScript.Param()
+                WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param()
                 {
                     TitleID = LanguageManager.Instance.GetLanguageText("team_empty_panel_title_001"),
                     InfoID = LanguageManager.Instance.GetLanguageText("team_empty_panel_desc_001"),
@@ -551,7 +551,7 @@ namespace Hot_Project
                 // The next tier is capped at the tier count, for example 3 bought out of 5 gives
                 // tier 4, and 5 bought gives tier 5.
                 int nextBuyNum = (PlayerModel.Instance.BuyHeroBagAmount + 1 >= ConfHeroBag.array.Count ? ConfHeroBag.array.Count : (PlayerModel.Instance.BuyHeroBagAmount + 1));
-                WindowManager.ShowWindow(1117, new Window_TokTwiceNotarizeScript.Param()
+                WindowManager.ShowWindow(WindowID.WindowID_ScTokTwiceNotarize, new Window_TokTwiceNotarizeScript.Param()
                 {
                     CancelAc = OnFight,
                     TitleID = "hero_full_title_001",
@@ -592,9 +592,9 @@ namespace Hot_Project
             Singleton<EditTeamNewModel>.Instance.FillItem(_babylonTowerParam.teamId, int.MaxValue);
             Singleton<EditTeamNewModel>.Instance.CSSaveTeam(true);
             ScreenManager.HideScreen(2);
-            if (WindowManager.IsActive(1117))
+            if (WindowManager.IsActive(WindowID.WindowID_ScTokTwiceNotarize))
             {
-                WindowManager.HideWindow(1117);
+                WindowManager.HideWindow(WindowID.WindowID_ScTokTwiceNotarize);
             }
 
             // sendFightTime is set only after OnSendFight returns. If the callback throws, the
@@ -610,7 +610,7 @@ namespace Hot_Project
         void OpenShop()
         {
             // When the shop closes, this screen is reopened with the current struct.
-            WindowManager.ShowWindow(2301, new Window_ShopScript.Param() { OpenShopType = OpenShopType.Gem, CloseCallBack = () => {  WindowManager.ShowWindow(1225, _babylonTowerParam);} });
+            WindowManager.ShowWindow(WindowID.WindowID_Shop, new Window_ShopScript.Param() { OpenShopType = OpenShopType.Gem, CloseCallBack = () => {  WindowManager.ShowWindow(1225, _babylonTowerParam);} });
         }
         #region 详情按钮回调
         private void onHandleTeamPower()

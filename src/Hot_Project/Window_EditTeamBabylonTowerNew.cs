@@ -391,7 +391,7 @@ namespace Hot_Project
         {
             // Reopening through the memory manager brings this window (1235) back with the same
             // parameter after the item window (1145) closes.
-            WindowMemoryManager.ShowWindow(HotWindowType.Window_EditTeamBabylonTowerNew, _babylonTowerParam, 1145, new Window_ChangeItemForEditTeam_New.Param()
+            WindowMemoryManager.ShowWindow(HotWindowType.Window_EditTeamBabylonTowerNew, _babylonTowerParam, WindowID.WindowID_ChangeItemForEditTeam, new Window_ChangeItemForEditTeam_New.Param()
             {
                 TeamID = _babylonTowerParam.teamId,
                 specialAttackSn = _babylonTowerParam.specialAttackSn,
@@ -405,7 +405,7 @@ namespace Hot_Project
             if (Singleton<EditTeamNewModel>.Instance.IsEditTeam())
             {
                 //提示是否保存
-                WindowManager.ShowWindow(1114, new Window_TwiceNotarizeScript.Param()
+                WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param()
                 {
                     CancelAc = () =>
                     {
@@ -413,7 +413,7 @@ namespace Hot_Project
                     },
                     NotarizeAc = () =>
                     {
-                        WindowManager.HideWindow(1114);
+                        WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
                         Singleton<EditTeamNewModel>.Instance.CSSaveTeam(true, 0);
                         CloseWindow();
                     },
@@ -432,8 +432,8 @@ namespace Hot_Project
 
         void CloseWindow()
         {
-            WindowManager.HideWindow(1114);
-            WindowMemoryManager.HideWindow(1235);
+            WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
+            WindowMemoryManager.HideWindow(HotWindowType.Window_EditTeamBabylonTowerNew);
             // The edit copy of the team is dropped on every close path, saved or not.
             Singleton<EditTeamNewModel>.Instance.DeleteEditTeamData();
         }
@@ -460,7 +460,7 @@ namespace Hot_Project
                 {
                     buttonText = LanguageManager.Instance.GetLanguageText("energy_out_panel_btn_use");
                 }
-                WindowManager.ShowWindow(4108, new Window_MineOutOfEnergyScript.Param()
+                WindowManager.ShowWindow(WindowID.WindowID_MineOutOfEnergyScript, new Window_MineOutOfEnergyScript.Param()
                 {
                     TitleText = titleText,
                     DescText = desText,
@@ -471,7 +471,7 @@ namespace Hot_Project
                     {
                         if (GetBTEnergyItemNum() > 0)
                         {
-                            WindowManager.ShowWindow(1113, new Window_AddVitScript.Param()
+                            WindowManager.ShowWindow(WindowID.WindowID_AddVitScript, new Window_AddVitScript.Param()
                             {
                                 itemId = BTEnergyItemId,
                             });
@@ -483,7 +483,7 @@ namespace Hot_Project
              
             if (currentTeamData.TeamHeroIsEmpty())
             {
-                WindowManager.ShowWindow(1114, new Window_TwiceNotarizeScript.Param()
+                WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param()
                 {
                     TitleID = LanguageManager.Instance.GetLanguageText("team_empty_panel_title_001"),
                     InfoID = LanguageManager.Instance.GetLanguageText("team_empty_panel_desc_001"),
@@ -500,7 +500,7 @@ namespace Hot_Project
                 // The next tier is clamped to ConfHeroBag.array.Count, so the price shown never
                 // reads past the last tier.
                 var nextIndex = PlayerModel.Instance.BuyHeroBagAmount + 1 >= ConfHeroBag.array.Count ? ConfHeroBag.array.Count : PlayerModel.Instance.BuyHeroBagAmount + 1;
-                WindowManager.ShowWindow(1117, new Window_TokTwiceNotarizeScript.Param()
+                WindowManager.ShowWindow(WindowID.WindowID_ScTokTwiceNotarize, new Window_TokTwiceNotarizeScript.Param()
                 {
                     CancelAc = OnFight,
                     TitleID = "hero_full_title_001",
@@ -547,9 +547,9 @@ namespace Hot_Project
             Singleton<EditTeamNewModel>.Instance.FillItem(_babylonTowerParam.teamId, Int32.MaxValue);
             Singleton<EditTeamNewModel>.Instance.CSSaveTeam(true, 0);
             ScreenManager.HideScreen(2);
-            if (WindowManager.IsActive(1117))
+            if (WindowManager.IsActive(WindowID.WindowID_ScTokTwiceNotarize))
             {
-                WindowManager.HideWindow(1117);
+                WindowManager.HideWindow(WindowID.WindowID_ScTokTwiceNotarize);
             }
             _babylonTowerParam.OnSendFight();       //发送跨服匹配协议
             // Stamped after OnSendFight returns. The double-click guard and OnBack both measure
@@ -564,13 +564,13 @@ namespace Hot_Project
 
         void OpenShop()
         {
-            WindowManager.ShowWindow(2301, new Window_ShopScript.Param()
+            WindowManager.ShowWindow(WindowID.WindowID_Shop, new Window_ShopScript.Param()
             {
                 OpenShopType = OpenShopType.Gem,
                 CloseCallBack = () =>
                 {
                     // Reopens this window with the same parameter after the shop closes.
-                    WindowManager.ShowWindow(1235, _babylonTowerParam);
+                    WindowManager.ShowWindow(HotWindowType.Window_EditTeamBabylonTowerNew, _babylonTowerParam);
                 }
             });
         }

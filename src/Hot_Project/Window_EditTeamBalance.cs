@@ -512,7 +512,7 @@ namespace Hot_Project
         private void OnClickItem()
         {
             WindowMemoryManager.ShowWindow(1225, _tournamentParam,
-                1145,
+                WindowID.WindowID_ChangeItemForEditTeam,
                 new Window_ChangeItemForEditTeam_New.Param()
                 {
                     TeamID = this._tournamentParam.teamId,
@@ -541,11 +541,11 @@ namespace Hot_Project
                             _tournamentParam.teamId == HotSingleton<RaidsBalanceModel>.Instance.BanAtkTeamID)
                         {
                             Singleton<EditTeamNewModel>.Instance.CSSaveTeam(false);
-                            WindowManager.HideWindow(1114);
+                            WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
                         }
                         else
                         {
-                            WindowManager.HideWindow(1114);
+                            WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
                             if (_tournamentParam.teamId == HotSingleton<RaidsBalanceModel>.Instance.BanDefTeamID)
                             {
                                 TeamUnFull();
@@ -589,14 +589,14 @@ namespace Hot_Project
                 desc = LanguageManager.Instance.GetLanguageText("raids_balance_match_cannot_edit_team_not_full_description");
             }
 
-            WindowManager.ShowWindow(1114,
+            WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize,
                 new Window_TwiceNotarizeScript.Param()
                 {
                     TitleID = LanguageManager.Instance.GetLanguageText("raids_balance_match_cannot_edit_team_not_full_title"),
                     InfoID = desc,
                     OpenType = OpenTwiceNotarizeType.ConfirmInfo,
                     OKID = "UI_Window_HeroLevelUpResult_04",
-                    OK = () => { WindowManager.HideWindow(1114); },
+                    OK = () => { WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize); },
                 });
 
         }
@@ -610,7 +610,7 @@ namespace Hot_Project
         {
             if (this._tournamentParam.TournamentEditTeamType == OpenTournamentEditTeamType.FromRaids)
             {
-                WindowManager.ShowWindow(1900);
+                WindowManager.ShowWindow(WindowID.WindowID_Window_Raids);
             }
             else if (this._tournamentParam.TournamentEditTeamType ==
                      OpenTournamentEditTeamType.FromTournamentReadyToBattle)
@@ -676,7 +676,7 @@ namespace Hot_Project
                         "energy_out_panel_btn_use");
                 }
 
-                WindowManager.ShowWindow(4108, new Window_MineOutOfEnergyScript.Param()
+                WindowManager.ShowWindow(WindowID.WindowID_MineOutOfEnergyScript, new Window_MineOutOfEnergyScript.Param()
                 {
                     TitleText = titleID,
                     DescText = descID,
@@ -687,7 +687,7 @@ namespace Hot_Project
                     {
                         if (GetBTEnergyItemNum() > 0)
                         {
-                            WindowManager.ShowWindow(1113,
+                            WindowManager.ShowWindow(WindowID.WindowID_AddVitScript,
                                 new Window_AddVitScript.Param()
                                 {
                                     itemId = this.BTEnergyItemId
@@ -702,7 +702,7 @@ namespace Hot_Project
 
             if (this.currentTeamData.TeamHeroIsEmpty())
             {
-                WindowManager.ShowWindow(1114,
+                WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize,
                     new Window_TwiceNotarizeScript.Param()
                     {
                         TitleID = LanguageManager.Instance.GetLanguageText("team_empty_panel_title_001"),
@@ -724,7 +724,7 @@ namespace Hot_Project
                 int i = PlayerModel.Instance.BuyHeroBagAmount + 1 >= ConfHeroBag.array.Count
                     ? ConfHeroBag.array.Count
                     : PlayerModel.Instance.BuyHeroBagAmount + 1;
-                WindowManager.ShowWindow(1117,
+                WindowManager.ShowWindow(WindowID.WindowID_ScTokTwiceNotarize,
                     new Window_TokTwiceNotarizeScript.Param()
                     {
                         CancelAc = OnFight,
@@ -767,9 +767,9 @@ namespace Hot_Project
             Singleton<EditTeamNewModel>.Instance.CSSaveTeam(true);
             ScreenManager.HideScreen(2);
 
-            if (WindowManager.IsActive(1117))
+            if (WindowManager.IsActive(WindowID.WindowID_ScTokTwiceNotarize))
             {
-                WindowManager.HideWindow(1117);
+                WindowManager.HideWindow(WindowID.WindowID_ScTokTwiceNotarize);
             }
 
             _tournamentParam.OnSendFight();
@@ -787,7 +787,7 @@ namespace Hot_Project
 
         private void OpenShop()
         {
-            WindowManager.ShowWindow(2301, new Window_ShopScript.Param()
+            WindowManager.ShowWindow(WindowID.WindowID_Shop, new Window_ShopScript.Param()
             {
                 OpenShopType = OpenShopType.Gem,
                 CloseCallBack = () =>

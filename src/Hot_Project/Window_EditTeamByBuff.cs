@@ -434,7 +434,7 @@ namespace Hot_Project
         {
             // The item editor is opened through the memory manager and given this window's Param,
             // so closing the editor can return here with the same data.
-            WindowMemoryManager.ShowWindow(7003, _byBuffParam, 1145, new Window_ChangeItemForEditTeam_New.Param()
+            WindowMemoryManager.ShowWindow(7003, _byBuffParam, WindowID.WindowID_ChangeItemForEditTeam, new Window_ChangeItemForEditTeam_New.Param()
             {
                 TeamID = _byBuffParam.teamId,
                 specialAttackSn = _byBuffParam.specialAttackSn,
@@ -524,7 +524,7 @@ namespace Hot_Project
             // confirm saves them before leaving.
             if (Singleton<EditTeamNewModel>.Instance.IsEditTeam())
             {
-                WindowManager.ShowWindow(1114, new Window_TwiceNotarizeScript.Param()
+                WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param()
                 {
                     CancelAc = () =>
                     {
@@ -534,7 +534,7 @@ namespace Hot_Project
                     NotarizeAc = () =>
                     {
                         // 保存编辑
-                        WindowManager.HideWindow(1114);
+                        WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
                         Singleton<EditTeamNewModel>.Instance.CSSaveTeam(true, 0);
                         CloseWindow();
                     },
@@ -625,7 +625,7 @@ namespace Hot_Project
             // space. Each one returns early, so only one prompt is shown per tap.
             if (PlayerModel.Instance.PveEnergy < _byBuffParam.needToken)
             {
-                WindowManager.ShowWindow(1121, new Window_OutOfPveEnergyScript.Param()
+                WindowManager.ShowWindow(WindowID.WindowID_Window_OutOfPveEnergy, new Window_OutOfPveEnergyScript.Param()
                 {
                     energyType = EnergyType.Pve,
                     goBackWindow = Id,
@@ -636,7 +636,7 @@ namespace Hot_Project
             // 英雄为空，显示次级弹窗：阵容布置请至少1名英雄上场
             if (currentTeamData.TeamHeroIsEmpty())
             {
-                WindowManager.ShowWindow(1114, new Window_TwiceNotarizeScript.Param()
+                WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param()
                 {
                     TitleID = LanguageManager.Instance.GetLanguageText("team_empty_panel_title_001"),
                     InfoID = LanguageManager.Instance.GetLanguageText("team_empty_panel_desc_001"),
@@ -657,7 +657,7 @@ namespace Hot_Project
                 // bought, 4+1=5 gives 5. With 5 bought, 6 is clamped to 5, so ConfHeroBag.Get
                 // always receives an index no greater than the count.
                 int nextBuyCount = (PlayerModel.Instance.BuyHeroBagAmount + 1) >= ConfHeroBag.array.Count ? ConfHeroBag.array.Count : (PlayerModel.Instance.BuyHeroBagAmount + 1);
-                WindowManager.ShowWindow(1117, new Window_TokTwiceNotarizeScript.Param()
+                WindowManager.ShowWindow(WindowID.WindowID_ScTokTwiceNotarize, new Window_TokTwiceNotarizeScript.Param()
                 {
                     CancelAc = OnFight,
                     TitleID = "hero_full_title_001",
@@ -681,7 +681,7 @@ namespace Hot_Project
 
         private void OpenShop()
         {
-            WindowManager.ShowWindow(2301, new Window_ShopScript.Param()
+            WindowManager.ShowWindow(WindowID.WindowID_Shop, new Window_ShopScript.Param()
             {
                 OpenShopType = OpenShopType.Gem,
                 CloseCallBack = () =>

@@ -328,7 +328,7 @@ namespace Hot_Project
 
         void OnClickItem()
         {
-            WindowMemoryManager.ShowWindow(WindowID.UI_EditTeamByChampion, _championParam, 1145, new Window_ChangeItemForEditTeam_New.Param
+            WindowMemoryManager.ShowWindow(WindowID.UI_EditTeamByChampion, _championParam, WindowID.WindowID_ChangeItemForEditTeam, new Window_ChangeItemForEditTeam_New.Param
             {
                 TeamID = _championParam.teamId,
                 specialAttackSn = _championParam.specialAttackSn
@@ -341,12 +341,12 @@ namespace Hot_Project
             // closing; cancelling closes without saving.
             if (Singleton<EditTeamNewModel>.Instance.IsEditTeam())
             {
-                WindowManager.ShowWindow(1114, new Window_TwiceNotarizeScript.Param
+                WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param
                 {
                     CancelAc = CloseWindow,
                     NotarizeAc = () =>
                     {
-                        WindowManager.HideWindow(1114);
+                        WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
                         Singleton<EditTeamNewModel>.Instance.CSSaveTeam(true);
                         CloseWindow();
                     },
@@ -369,8 +369,8 @@ namespace Hot_Project
         /// </summary>
         void CloseWindow()
         {
-            WindowManager.HideWindow(1114);
-            WindowMemoryManager.HideWindow(1223);
+            WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
+            WindowMemoryManager.HideWindow(WindowID.UI_EditTeamByChampion);
             Singleton<EditTeamNewModel>.Instance.DeleteEditTeamData();
         }
 
@@ -388,7 +388,7 @@ namespace Hot_Project
             //检查体力
             if (PlayerModel.Instance.PveEnergy < _championParam.needToken) //检查体力
             {
-                WindowManager.ShowWindow(1121, new Window_OutOfPveEnergyScript.Param
+                WindowManager.ShowWindow(WindowID.WindowID_Window_OutOfPveEnergy, new Window_OutOfPveEnergyScript.Param
                 {
                     energyType = EnergyType.PveEnergy,
                     goBackWindow = Id,
@@ -400,7 +400,7 @@ namespace Hot_Project
             //检查空阵容
             if (currentTeamData.TeamHeroIsEmpty())
             {
-                WindowManager.ShowWindow(1114, new Window_TwiceNotarizeScript.Param
+                WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param
                 {
                     TitleID = LanguageManager.Instance.GetLanguageText("team_empty_panel_title_001"),
                     InfoID = LanguageManager.Instance.GetLanguageText("team_empty_panel_desc_001"),
@@ -421,7 +421,7 @@ namespace Hot_Project
                 int useNum = PlayerModel.Instance.BuyHeroBagAmount + 1 >= ConfHeroBag.array.Count ?
                     ConfHeroBag.array.Count : PlayerModel.Instance.BuyHeroBagAmount + 1;
 
-                WindowManager.ShowWindow(1117, new Window_TokTwiceNotarizeScript.Param
+                WindowManager.ShowWindow(WindowID.WindowID_ScTokTwiceNotarize, new Window_TokTwiceNotarizeScript.Param
                 {
                     CancelAc = OnFight,
                     TitleID = "hero_full_title_001",
@@ -469,9 +469,9 @@ namespace Hot_Project
 
             
             ScreenManager.HideScreen(2);
-            if (WindowManager.IsActive(1117))
+            if (WindowManager.IsActive(WindowID.WindowID_ScTokTwiceNotarize))
             {
-                WindowManager.HideWindow(1117);
+                WindowManager.HideWindow(WindowID.WindowID_ScTokTwiceNotarize);
             }
 
             // The caller supplies this action. It is not null-checked, so every opener must
@@ -490,14 +490,14 @@ namespace Hot_Project
 
         private void OpenShop()
         {
-            WindowManager.ShowWindow(2301, new Window_ShopScript.Param
+            WindowManager.ShowWindow(WindowID.WindowID_Shop, new Window_ShopScript.Param
             {
                 OpenShopType = OpenShopType.Gem,
                 CloseCallBack = () =>
                 {
                     // Reopens this window with the struct when the shop closes, since the shop
                     // replaces it.
-                    WindowManager.ShowWindow(1223, _championParam);
+                    WindowManager.ShowWindow(WindowID.UI_EditTeamByChampion, _championParam);
                 }, 
             });
         }

@@ -378,7 +378,7 @@ namespace Hot_Project
 
         private void OnClickItem()
         {
-            WindowMemoryManager.ShowWindow(1220, _conditionParam, 1145, new Window_ChangeItemForEditTeam_New.Param()
+            WindowMemoryManager.ShowWindow(1220, _conditionParam, WindowID.WindowID_ChangeItemForEditTeam, new Window_ChangeItemForEditTeam_New.Param()
             {
                 TeamID = _conditionParam.teamId,
                 specialAttackSn = _conditionParam.specialAttackSn
@@ -390,12 +390,12 @@ namespace Hot_Project
             // Unsaved edits ask first. Confirm saves, cancel discards; both close the window.
             if (Singleton<EditTeamNewModel>.Instance.IsEditTeam())  //编队时点击叉号
             {
-                WindowManager.ShowWindow(1114, new Window_TwiceNotarizeScript.Param()
+                WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param()
                 {
                     CancelAc = CloseWindow,
                     NotarizeAc = delegate ()
                     {
-                        WindowManager.HideWindow(1114);
+                        WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
                         Singleton<EditTeamNewModel>.Instance.CSSaveTeam(true, 0);
 
                         CloseWindow();
@@ -446,7 +446,7 @@ namespace Hot_Project
             if (PlayerModel.Instance.PveEnergy < _conditionParam.needToken)
             {
                 // token不足，请补充
-                WindowManager.ShowWindow(1121, new Window_OutOfPveEnergyScript.Param()
+                WindowManager.ShowWindow(WindowID.WindowID_Window_OutOfPveEnergy, new Window_OutOfPveEnergyScript.Param()
                 {
                     energyType = EnergyType.Token,
                     goBackWindow = Id,
@@ -458,7 +458,7 @@ namespace Hot_Project
             if (currentTeamData.TeamHeroIsEmpty())
             {
                 // 你还没有前锋，去添加一个前锋吧
-                WindowManager.ShowWindow(1114, new Window_TwiceNotarizeScript.Param()
+                WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param()
                 {
                     TitleID = LanguageManager.Instance.GetLanguageText("team_empty_panel_title_001"),//你还没有战斗角色
                     InfoID = LanguageManager.Instance.GetLanguageText("team_empty_panel_desc_001"),//请为队伍添加必要数量的战斗角色
@@ -478,7 +478,7 @@ namespace Hot_Project
                 // Next bag tier to price, capped at the last tier. Example: with 5 tiers and 3
                 // bought, level is 4; with 4 or more bought, level is 5.
                 int level = PlayerModel.Instance.BuyHeroBagAmount + 1 >= ConfHeroBag.array.Count ? ConfHeroBag.array.Count : PlayerModel.Instance.BuyHeroBagAmount + 1;
-                WindowManager.ShowWindow(1117, new Window_TokTwiceNotarizeScript.Param()
+                WindowManager.ShowWindow(WindowID.WindowID_ScTokTwiceNotarize, new Window_TokTwiceNotarizeScript.Param()
                 {
                     CancelAc = OnFight,
                     TitleID = "hero_full_title_001",
@@ -525,8 +525,8 @@ namespace Hot_Project
             Singleton<EditTeamNewModel>.Instance.CSSaveTeam(true, 0);
 
             ScreenManager.HideScreen(2);
-            if (WindowManager.IsActive(1117))
-                WindowManager.HideWindow(1117);
+            if (WindowManager.IsActive(WindowID.WindowID_ScTokTwiceNotarize))
+                WindowManager.HideWindow(WindowID.WindowID_ScTokTwiceNotarize);
 
             // sendFightTime is set after the callback. If OnSendFight throws, the double-click
             // guard is not armed.
@@ -541,7 +541,7 @@ namespace Hot_Project
 
         private void OpenShop()
         {
-            WindowManager.ShowWindow(2301, new Window_ShopScript.Param()
+            WindowManager.ShowWindow(WindowID.WindowID_Shop, new Window_ShopScript.Param()
             {
                 OpenShopType = OpenShopType.Gem,
                 CloseCallBack = () => { WindowManager.ShowWindow(1220, _conditionParam); }

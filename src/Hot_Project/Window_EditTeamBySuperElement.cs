@@ -332,7 +332,7 @@ namespace Hot_Project
             Window_ChangeItemForEditTeam_New.Param param = new Window_ChangeItemForEditTeam_New.Param();
             param.TeamID = m_Param.teamId;
             param.specialAttackSn = m_Param.specialAttackSn;
-            WindowMemoryManager.ShowWindow(1227, m_Param, 1145, param);
+            WindowMemoryManager.ShowWindow(HotWindowType.Window_EditTeamBySuperElement, m_Param, WindowID.WindowID_ChangeItemForEditTeam, param);
         }
 
         #endregion
@@ -348,7 +348,7 @@ namespace Hot_Project
                     CancelAc = new System.Action(this.CloseWindow),
                     NotarizeAc = delegate
                     {
-                        WindowManager.HideWindow(1114);
+                        WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
                         Singleton<EditTeamNewModel>.Instance.CSSaveTeam(true,0);
                         this.CloseWindow();
                     },
@@ -358,7 +358,7 @@ namespace Hot_Project
                     NotarizeID = "UI_Window_TwiceNotarize_09",
                     OpenType = OpenTwiceNotarizeType.See
                 };
-                WindowManager.ShowWindow(1114, param);
+                WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, param);
                 return;
             }
             this.CloseWindow();
@@ -370,8 +370,8 @@ namespace Hot_Project
         /// </summary>
         private void CloseWindow()
         {
-            WindowManager.HideWindow(1114);
-            WindowMemoryManager.HideWindow(1227);
+            WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
+            WindowMemoryManager.HideWindow(HotWindowType.Window_EditTeamBySuperElement);
             Singleton<EditTeamNewModel>.Instance.DeleteEditTeamData();
         }
         /// <summary>
@@ -398,11 +398,11 @@ namespace Hot_Project
                     goBackWindow = this.Id,
                     Data = this.Data
                 };
-                WindowManager.ShowWindow(1121, param);
+                WindowManager.ShowWindow(WindowID.WindowID_Window_OutOfPveEnergy, param);
             }
             else if (currentTeamData.TeamHeroIsEmpty())
             {
-                WindowManager.ShowWindow(1114, new Window_TwiceNotarizeScript.Param
+                WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param
                 {
                     TitleID = LanguageManager.Instance.GetLanguageText("team_empty_panel_title_001"),
                     InfoID = LanguageManager.Instance.GetLanguageText("team_empty_panel_desc_001"),
@@ -417,7 +417,7 @@ namespace Hot_Project
                 // is left to buy, so the dialog offers the hero list instead.
                 bool isGoHeroList = PlayerModel.Instance.BuyHeroBagAmount >= ConfHeroBag.array.Count;
                 int index = (PlayerModel.Instance.BuyHeroBagAmount + 1) >= ConfHeroBag.array.Count ? ConfHeroBag.array.Count : (PlayerModel.Instance.BuyHeroBagAmount + 1);
-                WindowManager.ShowWindow(1117, new Window_TokTwiceNotarizeScript.Param()
+                WindowManager.ShowWindow(WindowID.WindowID_ScTokTwiceNotarize, new Window_TokTwiceNotarizeScript.Param()
                 {
                     CancelAc = OnFight,
                     TitleID = "hero_full_title_001",
@@ -458,9 +458,9 @@ namespace Hot_Project
             Singleton<EditTeamNewModel>.Instance.FillItem(m_Param.teamId, int.MaxValue);
             Singleton<EditTeamNewModel>.Instance.CSSaveTeam(true,0);
             ScreenManager.HideScreen(2);
-            if (WindowManager.IsActive(1117))
+            if (WindowManager.IsActive(WindowID.WindowID_ScTokTwiceNotarize))
             {
-                WindowManager.HideWindow(1117);
+                WindowManager.HideWindow(WindowID.WindowID_ScTokTwiceNotarize);
             }
             m_Param.OnSendFight();
             sendFightTime = Time.realtimeSinceStartup;
@@ -472,12 +472,12 @@ namespace Hot_Project
         }
         private void OpenShop()
         {
-            WindowManager.ShowWindow(2301, new Window_ShopScript.Param
+            WindowManager.ShowWindow(WindowID.WindowID_Shop, new Window_ShopScript.Param
             {
                 OpenShopType = OpenShopType.Gem,
                 CloseCallBack = () =>
                 {
-                    WindowManager.ShowWindow(1227, m_Param);
+                    WindowManager.ShowWindow(HotWindowType.Window_EditTeamBySuperElement, m_Param);
                 },
             });
         }

@@ -357,7 +357,7 @@ namespace Hot_Project
 		{
 			// Opened through WindowMemoryManager so it can come back to this window with the same
 			// parameters.
-			WindowMemoryManager.ShowWindow(WindowID.UI_EditTeamByTalentItem, _talentItemParam, 1145, new Window_ChangeItemForEditTeam_New.Param
+			WindowMemoryManager.ShowWindow(WindowID.UI_EditTeamByTalentItem, _talentItemParam, WindowID.WindowID_ChangeItemForEditTeam, new Window_ChangeItemForEditTeam_New.Param
 			{
 				TeamID = _talentItemParam.teamId,
 				specialAttackSn = _talentItemParam.specialAttackSn
@@ -370,12 +370,12 @@ namespace Hot_Project
 			// cancelling closes without saving.
 			if (Singleton<EditTeamNewModel>.Instance.IsEditTeam())
 			{
-				WindowManager.ShowWindow(1114, new Window_TwiceNotarizeScript.Param
+				WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param
 				{
 					CancelAc = CloseWindow,
 					NotarizeAc = () =>
 					{
-						WindowManager.HideWindow(1114);
+						WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
 						Singleton<EditTeamNewModel>.Instance.CSSaveTeam(true, 0);
 						CloseWindow();
 					},
@@ -394,8 +394,8 @@ namespace Hot_Project
 		
 		private void CloseWindow()
 		{
-			WindowManager.HideWindow(1114);
-			WindowMemoryManager.HideWindow(1224);
+			WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
+			WindowMemoryManager.HideWindow(WindowID.UI_EditTeamByTalentItem);
 			// Drops the working edit copy so the next open starts from saved data.
 			Singleton<EditTeamNewModel>.Instance.DeleteEditTeamData();
 		}
@@ -413,7 +413,7 @@ namespace Hot_Project
 			// check shows its own popup and stops here.
 			if (PlayerModel.Instance.PveEnergy < _talentItemParam.needToken)
 			{
-				WindowManager.ShowWindow(1121, new Window_OutOfPveEnergyScript.Param
+				WindowManager.ShowWindow(WindowID.WindowID_Window_OutOfPveEnergy, new Window_OutOfPveEnergyScript.Param
 				{
 					energyType = EnergyType.PveEnergy,
 					goBackWindow = this.Id,
@@ -425,7 +425,7 @@ namespace Hot_Project
 			// A fight with no heroes is refused and only an OK dialog is shown.
 			if (currentTeamData.TeamHeroIsEmpty())
 			{
-				WindowManager.ShowWindow(1114, new Window_TwiceNotarizeScript.Param
+				WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param
 				{
 					TitleID = LanguageManager.Instance.GetLanguageText("team_empty_panel_title_001"),
 					InfoID = LanguageManager.Instance.GetLanguageText("team_empty_panel_desc_001"),
@@ -448,7 +448,7 @@ namespace Hot_Project
 				ConfHeroBag hbuf = ConfHeroBag.Get(temp);
 				// Cancelling this popup still starts the fight. Only the confirm button buys more
 				// bag space.
-				WindowManager.ShowWindow(1117, new Window_TokTwiceNotarizeScript.Param
+				WindowManager.ShowWindow(WindowID.WindowID_ScTokTwiceNotarize, new Window_TokTwiceNotarizeScript.Param
 				{
 					CancelAc = OnFight,
 					TitleID = "hero_full_title_001",
@@ -496,9 +496,9 @@ namespace Hot_Project
 			Singleton<EditTeamNewModel>.Instance.FillItem(_talentItemParam.teamId, Int32.MaxValue);
 			Singleton<EditTeamNewModel>.Instance.CSSaveTeam(true, 0);
 			ScreenManager.HideScreen(2);
-			if (WindowManager.IsActive(1117))
+			if (WindowManager.IsActive(WindowID.WindowID_ScTokTwiceNotarize))
 			{
-				WindowManager.HideWindow(1117);
+				WindowManager.HideWindow(WindowID.WindowID_ScTokTwiceNotarize);
 			}
 
 			// The team is filled and saved just above, before the caller's fight callback runs.
@@ -514,13 +514,13 @@ namespace Hot_Project
 
 		private void OpenShop()
 		{
-			WindowManager.ShowWindow(2301, new Window_ShopScript.Param
+			WindowManager.ShowWindow(WindowID.WindowID_Shop, new Window_ShopScript.Param
 			{
 				OpenShopType = OpenShopType.Gem,
 				CloseCallBack = () =>
 				{
 					// Reopens this window with the same parameters when the shop closes.
-					WindowManager.ShowWindow(1224, _talentItemParam);
+					WindowManager.ShowWindow(WindowID.UI_EditTeamByTalentItem, _talentItemParam);
 				}
 			});
 		}

@@ -539,7 +539,7 @@ namespace Hot_Project
                         // is open.
                         if (GetInfiniteEnergyItemNum() > 0)
                         {
-                            WindowManager.ShowWindow(7408, new Window_HotAddVitScript.Param { itemId = InfiniteEnergyItemId });
+                            WindowManager.ShowWindow(HotWindowType.Window_HotAddVit, new Window_HotAddVitScript.Param { itemId = InfiniteEnergyItemId });
                         }
                     }
                 });

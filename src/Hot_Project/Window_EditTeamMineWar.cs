@@ -365,7 +365,7 @@ namespace Hot_Project
             // IsEditTeam reports unsaved changes; only then does closing ask whether to save them.
             if (Singleton<EditTeamNewModel>.Instance.IsEditTeam())
             {
-                WindowManager.ShowWindow(1114,
+                WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize,
                     new Window_TwiceNotarizeScript.Param()
                     {
                         CancelAc = () => { CloseWindow(); },
@@ -406,19 +406,19 @@ namespace Hot_Project
 
         private void onHandleClickCallBack()
         {
-            WindowManager.ShowWindow(1114,
+            WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize,
                 new Window_TwiceNotarizeScript.Param()
                 {
                     CancelAc = () =>
                     {
-                        WindowManager.HideWindow(1114);
+                        WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
                     },
                     NotarizeAc = () =>
                     {
                         // Sends the recall for the mine this team holds. The window is refreshed
                         // later by the call-team-success notification, which runs SetWindowInfo.
                         HotNet.Send(new HotMsg.CSCallTeamBack() { mineId = mineTeamInfo.mineId },true);
-                        WindowManager.HideWindow(1114);
+                        WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
                         NotificationManager.Instance.Notify("ApplicationCMD_REFRESH_EDIT_TEAM");
                     },
                     TitleID = LanguageManager.Instance.GetLanguageText("UI_Windows_Minewar_team_back_title"),
@@ -435,7 +435,7 @@ namespace Hot_Project
         /// </summary>
         private void CloseWindow()
         {
-            WindowManager.HideWindow(1114);
+            WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
             WindowMemoryManager.HideWindow(1222);
             Singleton<EditTeamNewModel>.Instance.DeleteEditTeamData();
         }

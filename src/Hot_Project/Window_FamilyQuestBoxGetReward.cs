@@ -117,7 +117,7 @@ namespace Hot_Project
                 // when the window hides itself for lack of reward data.
                 if (rewardScript == null || dropInfo == null)
                 {
-                    WindowManager.HideWindow(10005);
+                    WindowManager.HideWindow(HotWindowType.Window_FamilyQuestBoxGetReward);
                     return;
                 }
                 // The drop list is passed straight to the reward display as the window opens, not

@@ -1341,7 +1341,7 @@ namespace Hot_Project
             {
                 // The current window id and its open data go to the voucher window, so it can
                 // return to this window with the same subtypes.
-                WindowManager.ShowWindow(2313, new Window_VoucherPayScript.Param()
+                WindowManager.ShowWindow(WindowID.WindowID_VoucherPay, new Window_VoucherPayScript.Param()
                 {
                     ShopGemsItem = ShopGemsItem,
                     NotEnoughTip = null,
@@ -1471,7 +1471,7 @@ namespace Hot_Project
                 DataCollectionManager.Instance.SpecialSellShowCollection(m_ConfSell1.sn, 0, 0, 1, 0, 0);
             }
             // The window hides itself through the manager by its own id, not by this instance.
-            WindowManager.HideWindow(2551);
+            WindowManager.HideWindow(HotWindowType.Window_GeneraldutyUniteGift);
         }
 
         /// <summary>

@@ -348,8 +348,8 @@ namespace Hot_Project
         void OnHandleGemRecharge()
         {
             // After the gem shop closes, this window is reopened.
-            WindowManager.ShowWindow(2301, new Window_ShopScript.Param() { OpenShopType = OpenShopType.Gem, CloseCallBack = () => {
-                WindowManager.ShowWindow(2116, null);
+            WindowManager.ShowWindow(WindowID.WindowID_Shop, new Window_ShopScript.Param() { OpenShopType = OpenShopType.Gem, CloseCallBack = () => {
+                WindowManager.ShowWindow(HotWindowType.Window_HeroExchange, null);
             } });
         }
 
@@ -381,7 +381,7 @@ namespace Hot_Project
             {
                 return;
             }
-            WindowManager.ShowWindow(1114, new Window_TwiceNotarizeScript.Param()
+            WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param()
             {
                 TitleID = LanguageManager.Instance.GetLanguageText("hero_exchange_title"),
                 InfoID = LanguageManager.Instance.GetLanguageText("UI_window_exchangeHero_01", LanguageManager.Instance.GetLanguageText(conf.name)),
@@ -392,11 +392,11 @@ namespace Hot_Project
                 {
                     // 请求兑换数据
                     HotSingleton<HeroExchangeModel>.Instance.RequestGetExchangeHero();
-                    WindowManager.HideWindow(1114);
+                    WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
                 },
                 CancelAc = () =>
                 {
-                    WindowManager.HideWindow(1114);
+                    WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
                 }
             });
         }
@@ -407,8 +407,8 @@ namespace Hot_Project
         /// </summary>
         void CloseUI()
         {
-            WindowManager.HideWindow(2116);
-            WindowManager.ShowWindow(2101,new Window_Summon.Param() { IsHomeScreenEnter = ScreenManager.CurrentScreen== 3,NoRequest = true });
+            WindowManager.HideWindow(HotWindowType.Window_HeroExchange);
+            WindowManager.ShowWindow(WindowID.WindowID_Summon,new Window_Summon.Param() { IsHomeScreenEnter = ScreenManager.CurrentScreen== 3,NoRequest = true });
         }
     }
 }

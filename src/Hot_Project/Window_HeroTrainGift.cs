@@ -229,7 +229,7 @@ namespace Hot_Project
 		
 		void CloseUI()
 		{
-			WindowMemoryManager.HideWindow(2509);
+			WindowMemoryManager.HideWindow(WindowID.Window_HeroTrainGift);
 		}
 		
 		void PayEvent()
@@ -265,7 +265,7 @@ namespace Hot_Project
 				param.NotEnoughTip = null;
 				param.BackWindowType = Id;
 				param.WindowData = Data;
-				WindowManager.ShowWindow(2313, param);
+				WindowManager.ShowWindow(WindowID.WindowID_VoucherPay, param);
 			}
 		}
 

@@ -272,7 +272,7 @@ namespace Hot_Project
                 param.ShopGemsItem = shopMem;
                 param.NotEnoughTip = null;
                 param.BackWindowType = Id;
-                WindowManager.ShowWindow(2313, param);
+                WindowManager.ShowWindow(WindowID.WindowID_VoucherPay, param);
             }
         }
 

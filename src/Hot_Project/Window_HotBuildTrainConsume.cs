@@ -279,7 +279,7 @@ namespace Hot_Project
                             LackTokenNum = needCount - haveCount,
                             NeedGemNum = lackTokenToGem,
                         };
-                        WindowManager.ShowWindow(1514, param);
+                        WindowManager.ShowWindow(WindowID.UIWindow_TwiceTokenConfirmForConstru, param);
                         Close();
                     }
                     break;
@@ -305,7 +305,7 @@ namespace Hot_Project
                             OKID = "UI_Window_HeroLevelUpResult_04",
                         };
 
-                        WindowManager.ShowWindow(1114, param);
+                        WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, param);
                         Close();
                         return;
                     }
@@ -350,7 +350,7 @@ namespace Hot_Project
                                 OKID = "insufficient_gems_panel_btn_001",
                             };
 
-                            WindowManager.ShowWindow(1114, param);
+                            WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, param);
                             Close();
                             return;
                         }
@@ -386,7 +386,7 @@ namespace Hot_Project
                             LackTokenNum = need1 - have1,
                             NeedGemNum = lackTokenToGem,
                         };
-                        WindowManager.ShowWindow(1514, param);
+                        WindowManager.ShowWindow(WindowID.UIWindow_TwiceTokenConfirmForConstru, param);
                         Close();
                         return;
                     }

@@ -270,7 +270,7 @@ namespace Hot_Project
 
         private void closeUI()
         {
-            WindowManager.HideWindow(5700);
+            WindowManager.HideWindow(WindowID.WINDOW_ID_Window_HeroEvolutionScript);
             WindowManager.ShowWindow(1202, null);
         }
 
@@ -1600,7 +1600,7 @@ param.HeroData.ConfHeroEvolveNext.mainHeroNum
                 LackTokenNum = param.HeroData.ConfHeroEvolveNext.resourceCost - haveToken,
                 NeedGemNum = needToken
             };
-            WindowManager.ShowWindow(1514,tokenParam);
+            WindowManager.ShowWindow(WindowID.UIWindow_TwiceTokenConfirmForConstru,tokenParam);
         }
 
         private void ShowLackOfDust()
@@ -1619,7 +1619,7 @@ param.HeroData.ConfHeroEvolveNext.mainHeroNum
                 OpenType = OpenTwiceNotarizeType.HERO_EVOLVE_NEEDTOKEN,
                 OKID = "UI_Window_HeroLevelUpResult_04",
             };
-            WindowManager.ShowWindow(1114, tempParam);
+            WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, tempParam);
         }
 
         private void SendEvolution()
@@ -1673,7 +1673,7 @@ param.HeroData.ConfHeroEvolveNext.mainHeroNum
                         param.InfoID = LanguageManager.Instance.GetLanguageText("level_up_high_rarity_desc_001");
                         param.YesID = LanguageManager.Instance.GetLanguageText("block_player_panel_btn_002");
                         param.NoID = LanguageManager.Instance.GetLanguageText("block_player_panel_btn_001");
-                        WindowManager.ShowWindow(1127, param);
+                        WindowManager.ShowWindow(WindowID.WindowID_RedTwiceNotarize, param);
                         return;
                     }
                 }
@@ -1693,7 +1693,7 @@ param.HeroData.ConfHeroEvolveNext.mainHeroNum
                             param.InfoID = LanguageManager.Instance.GetLanguageText("alliance_war_chosen_war_hero_txt");
                             param.YesID = LanguageManager.Instance.GetLanguageText("block_player_panel_btn_002");
                             param.NoID = LanguageManager.Instance.GetLanguageText("block_player_panel_btn_001");
-                            WindowManager.ShowWindow(1127, param);
+                            WindowManager.ShowWindow(WindowID.WindowID_RedTwiceNotarize, param);
                             return;
                         }
                     }
@@ -1714,7 +1714,7 @@ param.HeroData.ConfHeroEvolveNext.mainHeroNum
                             param.InfoID = LanguageManager.Instance.GetLanguageText("UI_Windows_Minewar_hero_in_use");
                             param.YesID = LanguageManager.Instance.GetLanguageText("block_player_panel_btn_002");
                             param.NoID = LanguageManager.Instance.GetLanguageText("block_player_panel_btn_001");
-                            WindowManager.ShowWindow(1127, param);
+                            WindowManager.ShowWindow(WindowID.WindowID_RedTwiceNotarize, param);
                             return;
                         }
                     }
@@ -1739,7 +1739,7 @@ param.HeroData.ConfHeroEvolveNext.mainHeroNum
                         NeedTokenNum = this.param.HeroData.ConfHeroUpLevel.cardFood *
                                        Window_HeroEvolutionScript.ReturnHeroDatas.Count
                     };
-                    WindowManager.ShowWindow(1514,param);
+                    WindowManager.ShowWindow(WindowID.UIWindow_TwiceTokenConfirmForConstru,param);
                     return;
                 }
 

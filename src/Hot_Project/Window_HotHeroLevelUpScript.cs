@@ -989,7 +989,7 @@ namespace Hot_Project
                     this.checkHaveThree = false;
                     if (this.ishavethree)
                     {
-                        WindowManager.ShowWindow(1127, new Window_RedTwiceNotarizeScript.Param
+                        WindowManager.ShowWindow(WindowID.WindowID_RedTwiceNotarize, new Window_RedTwiceNotarizeScript.Param
                         {
                             YesAc = new Action(this.sendHeroUpgrade),
                             TitleID = LanguageManager.Instance.GetLanguageText("barracks_level_up_panel_title_001"),
@@ -1011,7 +1011,7 @@ namespace Hot_Project
                         if (Singleton<EditTeamNewModel>.Instance.IsInAllianceWarDefTeam(
                             Window_HeroLevelUpScript.ReturnHeroDatas[i].ID, false))
                         {
-                            WindowManager.ShowWindow(1127, new Window_RedTwiceNotarizeScript.Param
+                            WindowManager.ShowWindow(WindowID.WindowID_RedTwiceNotarize, new Window_RedTwiceNotarizeScript.Param
                             {
                                 YesAc = new Action(this.sendHeroUpgrade),
                                 TitleID = LanguageManager.Instance.GetLanguageText(
@@ -1034,7 +1034,7 @@ namespace Hot_Project
                         if (Singleton<EditTeamNewModel>.Instance.IsHeroInMineWarTeam(
                             Window_HeroLevelUpScript.ReturnHeroDatas[j].ID))
                         {
-                            WindowManager.ShowWindow(1127, new Window_RedTwiceNotarizeScript.Param
+                            WindowManager.ShowWindow(WindowID.WindowID_RedTwiceNotarize, new Window_RedTwiceNotarizeScript.Param
                             {
                                 YesAc = new Action(this.sendHeroUpgrade),
                                 TitleID = LanguageManager.Instance.GetLanguageText(
@@ -1059,7 +1059,7 @@ namespace Hot_Project
                             this.param.HeroData.ConfHeroUpLevel.cardFood *
                             Window_HeroLevelUpScript.ReturnHeroDatas.Count - this.haveTok,
                             PlayerModel.Instance.TableFood);
-                    WindowManager.ShowWindow(1514, new Window_TwiceTokenConfirmForConstrustScript.Param
+                    WindowManager.ShowWindow(WindowID.UIWindow_TwiceTokenConfirmForConstru, new Window_TwiceTokenConfirmForConstrustScript.Param
                     {
                         Callback = delegate(List<DItemUse> useitems)
                         {

@@ -380,7 +380,7 @@ public class Window_HotHeroListScript : UIWindow
 	}
 	private void showEditTeam()
 	{
-		WindowMemoryManager.ShowWindow(Id, Data, 1209, new EditTeamParamMain
+		WindowMemoryManager.ShowWindow(Id, Data, WindowID.WindowID_EditTeam, new EditTeamParamMain
 		{
 			OpenEditTeamType = 1,
 			teamId = EditTeamNewModel.Instance.LastPveAttackTeamId,

@@ -667,7 +667,7 @@ namespace Hot_Project
 			}
 			else if (Singleton<MineBattleModel>.Instance.mineBattleType == 2)
 			{
-				WindowManager.ShowWindow(4109, new Window_MineWarReadyScript.Param
+				WindowManager.ShowWindow(WindowID.Window_MineWarReminder, new Window_MineWarReadyScript.Param
 				{
 					OpenMineWarReadyType = OpenMineWarReadyType.FromMineBattleLog
 				});
@@ -731,7 +731,7 @@ namespace Hot_Project
 			// notice instead of being sent.
 			if (Singleton<MineBattleModel>.Instance.mineActivity != null && Singleton<MineBattleModel>.Instance.mineActivity.activeId == 201 && Singleton<MineBattleModel>.Instance.mineActivity.status == 2L && Singleton<MineBattleModel>.Instance.mineBattleType == 1)
 			{
-				WindowManager.ShowWindow(1114, new Window_TwiceNotarizeScript.Param
+				WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param
 				{
 					TitleID = LanguageManager.Instance.GetLanguageText("minewar_special_active_open_title_002"),
 					InfoID = LanguageManager.Instance.GetLanguageText("minewar_special_active_open_desc_002"),
@@ -748,7 +748,7 @@ namespace Hot_Project
 				{
 					id = LanguageManager.Instance.GetLanguageText("energy_out_panel_btn_use");
 				}
-				WindowManager.ShowWindow(4108, new Window_MineOutOfEnergyScript.Param
+				WindowManager.ShowWindow(WindowID.WindowID_MineOutOfEnergyScript, new Window_MineOutOfEnergyScript.Param
 				{
 					TitleText = titleID,
 					DescText = desc,
@@ -761,7 +761,7 @@ namespace Hot_Project
 						// changed since the dialog opened.
 						if (GetMineEnergyItemNum() > 0)
 						{
-							WindowManager.ShowWindow(1113, new Window_AddVitScript.Param
+							WindowManager.ShowWindow(WindowID.WindowID_AddVitScript, new Window_AddVitScript.Param
 							{
 								itemId = MineEnergyItemId,
 								mineTeamId = currentSelectTeamId
@@ -772,7 +772,7 @@ namespace Hot_Project
 			}
 			else if (Singleton<EditTeamNewModel>.Instance.GetTeamData(currentSelectTeamId).TeamHeroIsEmpty())
 			{
-				WindowManager.ShowWindow(1114, new Window_TwiceNotarizeScript.Param
+				WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param
 				{
 					TitleID = LanguageManager.Instance.GetLanguageText("team_empty_panel_title_001"),
 					InfoID = LanguageManager.Instance.GetLanguageText("team_empty_panel_desc_001"),
@@ -794,7 +794,7 @@ namespace Hot_Project
 					}
 				}, 15f);
 				ScreenManager.HideScreen(2);
-				if (WindowManager.IsActive(1117))
+				if (WindowManager.IsActive(WindowID.WindowID_ScTokTwiceNotarize))
 				{
 					WindowManager.HideWindow(WindowID.WindowID_ScTokTwiceNotarize);
 				}
@@ -984,7 +984,7 @@ namespace Hot_Project
 			else if (Singleton<MineBattleModel>.Instance.mineBattleType == 2)
 			{
 				param.OpenMineReadyToBattleType = OpenMineReadyToBattleType.FromEditMineBattleTeam;
-				WindowMemoryManager.ShowWindow(base.Id, param, 1209, new Window_EditTeam.WindowEditTeamParam
+				WindowMemoryManager.ShowWindow(base.Id, param, WindowID.WindowID_EditTeam, new Window_EditTeam.WindowEditTeamParam
 				{
 					OpenEditTeamType = Window_EditTeam.OpenEditTeamType.FromRaidsReadyToBattle,
 					teamId = currentSelectTeamId

@@ -297,7 +297,7 @@ namespace Hot_Project
         private void CloseUI()
         {
             // Hides by window id rather than closing directly; OnClose does the cleanup.
-            WindowMemoryManager.HideWindow(5200);
+            WindowMemoryManager.HideWindow(WindowID.Window_MythologyGift);
         }
 
         //购买事件
@@ -340,7 +340,7 @@ namespace Hot_Project
                     BackWindowType = Id, // 记得传回返回界面的ID
                     WindowData = Data, // 兼容原本界面需要的数据结构
                 };
-                WindowManager.ShowWindow(2313, param);
+                WindowManager.ShowWindow(WindowID.WindowID_VoucherPay, param);
             }
         }
         protected override void OnClose()

@@ -427,7 +427,7 @@ namespace Hot_Project
         private void HideWindow()
         {
             // 7410 is this window's own id. Closing it also refreshes the pass red dot elsewhere.
-            WindowManager.HideWindow(7410);
+            WindowManager.HideWindow(HotWindowType.Window_NewBattlePass);
             NotificationManager.Instance.Notify("ApplicationCMD_UPDATE_NEWBATTLEPASS_REDDOT");
         }
 
@@ -448,7 +448,7 @@ namespace Hot_Project
             // All pay, claim and go actions do nothing while the pass switch is off.
             if (HotSingleton<HotApplicationModel>.Instance.NewBattlePassSwitch == true)
             {
-                WindowManager.ShowWindow(7411, new Window_NewBattlePassPayGift.Param
+                WindowManager.ShowWindow(HotWindowType.Window_NewBattlePassPayGift, new Window_NewBattlePassPayGift.Param
                 {
                     CurTaskData = CurNewBattlePassTaskData
                 });
@@ -525,7 +525,7 @@ namespace Hot_Project
                     // button jumps to window 1002.
                     if(Singleton<WatchtowerModel>.Instance.WatchtowerValid==true)
                     {
-                        WindowManager.ShowWindow(1900);
+                        WindowManager.ShowWindow(WindowID.WindowID_Window_Raids);
                     }
                     else
                     {
@@ -559,21 +559,21 @@ namespace Hot_Project
                     {
                         if (Singleton<AllianceModel>.Instance.HasLeague == true && Singleton<AllianceModel>.Instance.MyAllianceInfo.Id != 0)
                         {
-                            WindowManager.ShowWindow(1802, new Window_AllianceScript.Param
+                            WindowManager.ShowWindow(WindowID.WindowID_Alliance, new Window_AllianceScript.Param
                             {
                                 MenuType = Window_AllianceScript.MenuType.Titans
                             });
                         }
                         else
                         {
-                            WindowManager.ShowWindow(1801);
+                            WindowManager.ShowWindow(WindowID.WindowID_AllianceCreated);
                         }
                     }
                     else
                     {
                         string titleText = LanguageManager.Instance.GetLanguageText("player_info_panel_desc_005");
                         string descText = string.Format(LanguageManager.Instance.GetLanguageText("alliance_unlock_panel_desc_001"), needLevel);
-                        WindowManager.ShowWindow(1810, new Window_AllianceTwiceNotarizeScript.Param
+                        WindowManager.ShowWindow(WindowID.Window_AllianceTwiceNotarize, new Window_AllianceTwiceNotarizeScript.Param
                         {
                             TitleID = titleText,
                             InfoID = descText,

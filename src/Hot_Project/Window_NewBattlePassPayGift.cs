@@ -526,7 +526,7 @@ namespace Hot_Project
 			{
 				DataCollectionManager.Instance.SpecialSellShowCollection(m_ConfSell.sn, 0, 0, 1, 0, 0);
 			}
-			WindowManager.HideWindow(7411);
+			WindowManager.HideWindow(HotWindowType.Window_NewBattlePassPayGift);
 		}
 
 		private void OnCloseClick()
@@ -581,7 +581,7 @@ namespace Hot_Project
 		{
 			if (m_ShopGemsItem != null)
 			{
-				WindowManager.ShowWindow(2313, new Window_VoucherPayScript.Param()
+				WindowManager.ShowWindow(WindowID.WindowID_VoucherPay, new Window_VoucherPayScript.Param()
 				{
 					ShopGemsItem = m_ShopGemsItem,
 					NotEnoughTip = null,

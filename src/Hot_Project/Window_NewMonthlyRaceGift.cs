@@ -371,7 +371,7 @@ namespace Hot_Project
             {
                 Singleton<DataCollectionManager>.Instance.SpecialSellShowCollection(this.m_ConfSell.sn, 0, 0, 1, 0, 0);
             }
-            WindowManager.HideWindow(1325);
+            WindowManager.HideWindow(HotWindowType.Window_NewMonthlyRaceGift);
         }
 
         private void OnCloseClick()
@@ -414,7 +414,7 @@ namespace Hot_Project
         {
             if (this.m_ShopGemsItem != null)
             {
-                WindowManager.ShowWindow(2313, new Window_VoucherPayScript.Param() {
+                WindowManager.ShowWindow(WindowID.WindowID_VoucherPay, new Window_VoucherPayScript.Param() {
                     ShopGemsItem = this.m_ShopGemsItem, NotEnoughTip = null, BackWindowType = Id
                 }, null, -1, AlignType.Center);
             }

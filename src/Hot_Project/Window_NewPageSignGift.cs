@@ -1029,11 +1029,11 @@ namespace Hot_Project
 
         private void GemNotEnoughTip()
         {
-            WindowManager.ShowWindow(1114, new Window_TwiceNotarizeScript.Param
+            WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param
             {
                 OK = delegate
                 {
-                    WindowManager.ShowWindow(2301, new Window_ShopScript.Param
+                    WindowManager.ShowWindow(WindowID.WindowID_Shop, new Window_ShopScript.Param
                     {
                         OpenShopType = OpenShopType.Gem,
                         CloseCallBack = delegate

@@ -105,7 +105,7 @@ namespace Hot_Project
 
         private void ShowOverTimeWindow()
         {
-            WindowManager.ShowWindow(1114, new Window_TwiceNotarizeScript.Param()
+            WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param()
             {
                 TitleID = LanguageManager.Instance.GetLanguageText("event_quest_error_title_1"),
                 InfoID = LanguageManager.Instance.GetLanguageText("custom_gift_tips_invalidTime"),

@@ -76,7 +76,7 @@ namespace Hot_Project
 
         private void closeUI()
         {
-            WindowManager.HideWindow(7002);
+            WindowManager.HideWindow(WindowID.Window_NewPveSelectLevel);
         }
 
         /// <summary>

@@ -644,7 +644,7 @@ namespace Hot_Project
                 // The lack is computed from the "Food" token count, while the check above reads
                 // PlayerModel.Food. Both reads must agree for the shown lack to match the check.
                 int tokForString = PlayerModel.Instance.GetLackTokForGem(rerollCost - PlayerModel.Instance.GetTokForString("Food"), PlayerModel.Instance.TableFood);
-                WindowManager.ShowWindow(1514, new Window_TwiceTokenConfirmForConstrustScript.Param
+                WindowManager.ShowWindow(WindowID.UIWindow_TwiceTokenConfirmForConstru, new Window_TwiceTokenConfirmForConstrustScript.Param
                 {
                     Callback = delegate (List<msg.DItemUse> useitems)
                     {
@@ -856,7 +856,7 @@ namespace Hot_Project
             HotSingleton<RaidsModel>.Instance.IsTournamentReadyCheckPlayerInfo = true;
             // The flag is set before the info window opens. The view shows the opponent's defence
             // team 1.
-            WindowManager.ShowWindow(5811, new Window_NewRaidPlayerInfo.Param
+            WindowManager.ShowWindow(WindowID.WindowID_NewRaidPlayerInfo, new Window_NewRaidPlayerInfo.Param
             {
                 targetId = HotSingleton<RaidsModel>.Instance.mSCRaidContestMatchResult.opponentInfo.id,
                 teamId = HotSingleton<RaidsModel>.Instance.NewDefTeamID_1,
@@ -876,7 +876,7 @@ namespace Hot_Project
             // The open type is switched to FromEditTeam before the edit window opens. When this
             // window's data is applied again after editing, no new match is requested.
             param.OpenRaidReadyToBattleType = OpenTournamentReadyToBattleType.FromEditTeam;
-            WindowManager.ShowWindow(5801, new Window_EditTeamTournament.TournamentParam
+            WindowManager.ShowWindow(HotWindowType.Window_EditTeamTournament, new Window_EditTeamTournament.TournamentParam
             {
                 teamId = teamId,
                 specialAttackSn = specialAttackSnRremain,
@@ -908,7 +908,7 @@ namespace Hot_Project
                 InitOtherPlayerInfo();
                 return;
             }
-            WindowManager.ShowWindow(1114, new Window_TwiceNotarizeScript.Param
+            WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param
             {
                 OK = delegate
                 {
@@ -918,11 +918,11 @@ namespace Hot_Project
                     {
                         SendPlayerProtectPvpMatch();
                     }
-                    WindowManager.HideWindow(1114);
+                    WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
                 },
                 CloseAc = delegate
                 {
-                    WindowManager.HideWindow(1114);
+                    WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
                 },
                 TitleID = LanguageManager.Instance.GetLanguageText("raid_no_opponents_title_001"),
                 InfoID = LanguageManager.Instance.GetLanguageText("raid_no_opponents_desc_001"),

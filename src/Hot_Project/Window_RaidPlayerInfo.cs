@@ -659,7 +659,7 @@ namespace Hot_Project
 
         private void closeUI()
         {
-            WindowMemoryManager.HideWindow(1902);
+            WindowMemoryManager.HideWindow(WindowID.WindowID_Window_RaidPlayerInfo);
         }
 
         private void onHandleTeamPower()
@@ -682,14 +682,14 @@ namespace Hot_Project
             {
                 // This window is passed along with its current Data, so it can be shown again with
                 // the same parameters.
-                WindowMemoryManager.ShowWindow(WindowID.WindowID_Window_RaidPlayerInfo, Data, 1803, new Window_AllianceInfoScript.Param
+                WindowMemoryManager.ShowWindow(WindowID.WindowID_Window_RaidPlayerInfo, Data, WindowID.WindowID_AllianceInfoScript, new Window_AllianceInfoScript.Param
                 {
                     AllianceId = Singleton<AllianceModel>.Instance.MyAllianceInfo.Id,
                     AllianceInfoType = AllianceInfoType.None
                 });
                 return;
             }
-            WindowMemoryManager.ShowWindow(1902, Data, 1803, new Window_AllianceInfoScript.Param
+            WindowMemoryManager.ShowWindow(WindowID.WindowID_Window_RaidPlayerInfo, Data, WindowID.WindowID_AllianceInfoScript, new Window_AllianceInfoScript.Param
             {
                 AllianceId = Singleton<OtherPlayerInfoModel>.Instance.leagueId,
                 AllianceInfoType = AllianceInfoType.None
@@ -702,7 +702,7 @@ namespace Hot_Project
             // appears when the button says kick.
             if (Singleton<OtherPlayerInfoModel>.Instance.rank == 4)
             {
-                WindowManager.ShowWindow(1810, new Window_AllianceTwiceNotarizeScript.Param
+                WindowManager.ShowWindow(WindowID.Window_AllianceTwiceNotarize, new Window_AllianceTwiceNotarizeScript.Param
                 {
                     TitleID = LanguageManager.Instance.GetLanguageText("player_info_panel_desc_005"),
                     InfoID = LanguageManager.Instance.GetLanguageText("alliance_kick_panel_desc_001", Singleton<OtherPlayerInfoModel>.Instance.Name),
@@ -715,7 +715,7 @@ namespace Hot_Project
             }
             // A demotion names the rank one below the target's current rank, which is rank plus
             // one.
-            WindowManager.ShowWindow(1810, new Window_AllianceTwiceNotarizeScript.Param
+            WindowManager.ShowWindow(WindowID.Window_AllianceTwiceNotarize, new Window_AllianceTwiceNotarizeScript.Param
             {
                 TitleID = LanguageManager.Instance.GetLanguageText("player_info_panel_desc_005"),
                 InfoID = LanguageManager.Instance.GetLanguageText("alliance_member_demote_desc_001", Singleton<OtherPlayerInfoModel>.Instance.Name, LanguageManager.Instance.GetLanguageText(ConfAllianceRank.Get(Singleton<OtherPlayerInfoModel>.Instance.rank + 1).name)),
@@ -747,7 +747,7 @@ namespace Hot_Project
             if (Singleton<OtherPlayerInfoModel>.Instance.rank == 2 && Singleton<AllianceModel>.Instance.MyAllianceLeaderInfo.Type == AllianceMemberType.AllianceType_Chairman)
             {
                 type = AllianceError.String_ID_25;
-                WindowManager.ShowWindow(1810, new Window_AllianceTwiceNotarizeScript.Param
+                WindowManager.ShowWindow(WindowID.Window_AllianceTwiceNotarize, new Window_AllianceTwiceNotarizeScript.Param
                 {
                     TitleID = LanguageManager.Instance.GetLanguageText("player_info_panel_desc_005"),
                     InfoID = LanguageManager.Instance.GetLanguageText("alliance_member_promote_desc_002", Singleton<OtherPlayerInfoModel>.Instance.Name, LanguageManager.Instance.GetLanguageText(ConfAllianceRank.Get(1).name), LanguageManager.Instance.GetLanguageText(ConfAllianceRank.Get(2).name)),
@@ -768,7 +768,7 @@ namespace Hot_Project
             // This uses the blue-only dialog, so the confirmation fires through BlueAc, not
             // NotarizeAc.
             type = AllianceError.String_ID_20;
-            WindowManager.ShowWindow(1810, new Window_AllianceTwiceNotarizeScript.Param
+            WindowManager.ShowWindow(WindowID.Window_AllianceTwiceNotarize, new Window_AllianceTwiceNotarizeScript.Param
             {
                 TitleID = LanguageManager.Instance.GetLanguageText("player_info_panel_desc_005"),
                 InfoID = LanguageManager.Instance.GetLanguageText("alliance_member_promote_desc_001", Singleton<OtherPlayerInfoModel>.Instance.Name, LanguageManager.Instance.GetLanguageText(ConfAllianceRank.Get(Singleton<OtherPlayerInfoModel>.Instance.rank - 1).name)),
@@ -795,7 +795,7 @@ namespace Hot_Project
             // old. If it is too new, an info-only dialog opens with no action.
             if ((TimeHelper.DateTimeToJavaLongTime(Singleton<PlayerInfoModel>.Instance.NewServerTime) - Singleton<AllianceModel>.Instance.MyAllianceMemberInfo.JoinTime) >= int.Parse(ConfConstants.Get("RECELL_LEADER_NEED_JOIN_TIME").value))
             {
-                WindowManager.ShowWindow(1810, new Window_AllianceTwiceNotarizeScript.Param
+                WindowManager.ShowWindow(WindowID.Window_AllianceTwiceNotarize, new Window_AllianceTwiceNotarizeScript.Param
                 {
                     TitleID = LanguageManager.Instance.GetLanguageText("player_info_panel_desc_005"),
                     InfoID = LanguageManager.Instance.GetLanguageText("alliance_recall_panel_desc_001", Singleton<OtherPlayerInfoModel>.Instance.Name),
@@ -807,7 +807,7 @@ namespace Hot_Project
             }
             else
             {
-                WindowManager.ShowWindow(1810, new Window_AllianceTwiceNotarizeScript.Param
+                WindowManager.ShowWindow(WindowID.Window_AllianceTwiceNotarize, new Window_AllianceTwiceNotarizeScript.Param
                 {
                     TitleID = LanguageManager.Instance.GetLanguageText("player_info_panel_desc_005"),
                     InfoID = LanguageManager.Instance.GetLanguageText("alliance_recall_panel_desc_003"),

@@ -674,7 +674,7 @@ namespace Hot_Project
                 // Each voucher purchase opens the voucher payment window. It passes this window's
                 // Id as the window to return to, and GemNotEnoughTip as the handler for when gems
                 // run out.
-                WindowManager.ShowWindow(2313, param);
+                WindowManager.ShowWindow(WindowID.WindowID_VoucherPay, param);
             }
         }
         private void OnTwoVoucherButtonClick()
@@ -687,7 +687,7 @@ namespace Hot_Project
                     NotEnoughTip = GemNotEnoughTip,
                     BackWindowType = Id,
                 };
-                WindowManager.ShowWindow(2313, param);
+                WindowManager.ShowWindow(WindowID.WindowID_VoucherPay, param);
             }
         }
         private void OnThreeVoucherButtonClick()
@@ -700,7 +700,7 @@ namespace Hot_Project
                     NotEnoughTip = GemNotEnoughTip,
                     BackWindowType = Id,
                 };
-                WindowManager.ShowWindow(2313, param);
+                WindowManager.ShowWindow(WindowID.WindowID_VoucherPay, param);
             }
         }
         private void OnFourVoucherButtonClick()
@@ -713,7 +713,7 @@ namespace Hot_Project
                     NotEnoughTip = GemNotEnoughTip,
                     BackWindowType = Id,
                 };
-                WindowManager.ShowWindow(2313, param);
+                WindowManager.ShowWindow(WindowID.WindowID_VoucherPay, param);
             }
         }
 
@@ -790,12 +790,12 @@ namespace Hot_Project
                 {
                     // After the gem shop closes, its callback opens another window instead of
                     // reopening this one.
-                    WindowManager.ShowWindow(2301, new Window_ShopScript.Param()
+                    WindowManager.ShowWindow(WindowID.WindowID_Shop, new Window_ShopScript.Param()
                     {
                         OpenShopType = OpenShopType.Gem,
                         CloseCallBack = delegate
                         {
-                            WindowManager.ShowWindow(2511);
+                            WindowManager.ShowWindow(WindowID.WINDOW_CHRISTMASGIFT);
                         }
                     });
                 },
@@ -804,7 +804,7 @@ namespace Hot_Project
                 OpenType = OpenTwiceNotarizeType.GotoGemShop,
                 OKID = "insufficient_gems_panel_btn_001"
             };
-            WindowManager.ShowWindow(1114, param);
+            WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, param);
         }
 
         /// <summary>

@@ -206,7 +206,7 @@ namespace Hot_Project
 
         void showEditteam()
         {
-            WindowMemoryManager.ShowWindow(Id, Data, 1209, new EditTeamParamMain()
+            WindowMemoryManager.ShowWindow(Id, Data, WindowID.WindowID_EditTeam, new EditTeamParamMain()
             {
                 OpenEditTeamType = (int)Window_EditTeam.OpenEditTeamType.FromBag,
                 teamId = EditTeamNewModel.Instance.LastPveAttackTeamId,

@@ -440,7 +440,7 @@ namespace Hot_Project
                 _param.NotEnoughTip = null;
                 _param.BackWindowType = this.Id;
                 // Opens the voucher pay window with this window's id as the window to go back to.
-                WindowManager.ShowWindow(2313, _param, null, -1, AlignType.Center);
+                WindowManager.ShowWindow(WindowID.WindowID_VoucherPay, _param, null, -1, AlignType.Center);
             }
         }
         #endregion click

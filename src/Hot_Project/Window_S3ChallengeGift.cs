@@ -383,7 +383,7 @@ namespace Hot_Project
             {
                 // Voucher payment opens its own window and names this one as the window to return
                 // to.
-                WindowManager.ShowWindow(2313, new Window_VoucherPayScript.Param
+                WindowManager.ShowWindow(WindowID.WindowID_VoucherPay, new Window_VoucherPayScript.Param
                 {
                     ShopGemsItem = m_ShopGemsItem,
                     NotEnoughTip = null,

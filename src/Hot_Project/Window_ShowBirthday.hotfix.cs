@@ -113,14 +113,14 @@ namespace Hot_Project
         {
             // The edit popup gets the current date when data was supplied, and null otherwise.
             if(isDataInit)
-            WindowManager.ShowWindow(7420, new Window_ChangeBirthday.Param
+            WindowManager.ShowWindow(HotWindowType.Window_ChangeBirthday, new Window_ChangeBirthday.Param
             {
                 Year = param.Year,
                 Month = param.Month,
                 Day = param.Day
             });
             else
-            WindowManager.ShowWindow(7420, null);
+            WindowManager.ShowWindow(HotWindowType.Window_ChangeBirthday, null);
             // This popup closes after opening the edit popup.
             Hide();
         }

@@ -154,12 +154,12 @@ namespace Hot_Project
 
         private void onHandleSummonTokenBtn()
         {
-            WindowManager.ShowWindow(2301, new Window_ShopScript.Param
+            WindowManager.ShowWindow(WindowID.WindowID_Shop, new Window_ShopScript.Param
             {
                 OpenShopType = OpenShopType.Token,
                 CloseCallBack = () =>
                 {
-                    WindowManager.ShowWindow(2117);
+                    WindowManager.ShowWindow(HotWindowType.Window_SummonAtlanRegressInfo);
                 }
             });
         }
@@ -467,7 +467,7 @@ namespace Hot_Project
             var count = GetSummonCount();
             if (count == 0)
             {
-                WindowManager.ShowWindow(1114, new Window_TwiceNotarizeScript.Param
+                WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param
                 {
                     OK = null,
                     TitleID = LanguageManager.Instance.GetLanguageText("insufficient_resources_title_001"),
@@ -511,7 +511,7 @@ namespace Hot_Project
                 }
                 else
                 {
-                    WindowManager.ShowWindow(1204,
+                    WindowManager.ShowWindow(WindowID.WindowID_HeroInfo,
                         new Window_HeroInfoScript.Param
                         {
                             HeroData = heroData,

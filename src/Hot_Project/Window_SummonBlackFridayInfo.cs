@@ -288,7 +288,7 @@ namespace Hot_Project
         /// </summary>
         void onHandleGemBtn()
         {
-            WindowManager.ShowWindow(2301, new Window_ShopScript.Param()
+            WindowManager.ShowWindow(WindowID.WindowID_Shop, new Window_ShopScript.Param()
             {
                 OpenShopType = OpenShopType.Token,
                 CloseCallBack = () =>
@@ -759,7 +759,7 @@ namespace Hot_Project
             }
 
             Singleton<global::SummonModel>.Instance.SummonType = 1;
-            WindowManager.ShowWindow(1118, new Window_TwiceTokenConfirmScript.Param()
+            WindowManager.ShowWindow(WindowID.WindowID_TwiceTokenConfirm, new Window_TwiceTokenConfirmScript.Param()
             {
                 Action_Confirm = () =>
                 {
@@ -777,7 +777,7 @@ namespace Hot_Project
             }
 
             Singleton<global::SummonModel>.Instance.SummonType = 1;
-            WindowManager.ShowWindow(1118, new Window_TwiceTokenConfirmScript.Param()
+            WindowManager.ShowWindow(WindowID.WindowID_TwiceTokenConfirm, new Window_TwiceTokenConfirmScript.Param()
             {
                 Action_Confirm = () =>
                 {
@@ -827,7 +827,7 @@ namespace Hot_Project
                 {
                     TroopData _troopData = new TroopData();
                     _troopData.InitDataByListID(herosn, _troopConf.maxLevel);
-                    WindowManager.ShowWindow(1112,
+                    WindowManager.ShowWindow(WindowID.WindowID_TroopInfo,
                         new Window_TroopInfoScript.Param()
                         {
                             TroopData = _troopData,
@@ -868,7 +868,7 @@ namespace Hot_Project
                 return true;
             }
 
-            WindowManager.ShowWindow(1114, new Window_TwiceNotarizeScript.Param
+            WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param
             {
                 //打开的类别
                 OpenType = OpenTwiceNotarizeType.TokenMissing,
@@ -885,7 +885,7 @@ namespace Hot_Project
                 OK = () =>
                 {
                     //打开商城界面并且直接打开代币页签
-                    WindowManager.ShowWindow(2301, new Window_ShopScript.Param()
+                    WindowManager.ShowWindow(WindowID.WindowID_Shop, new Window_ShopScript.Param()
                     {
                         OpenShopType = OpenShopType.Token,
                         CloseCallBack = () =>

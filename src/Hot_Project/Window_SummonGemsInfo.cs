@@ -115,8 +115,8 @@ namespace Hot_Project
         /// </summary>
         private void CloseUI()
         {
-            WindowManager.HideWindow(2120);
-            WindowManager.ShowWindow(2101, new Window_Summon.Param()
+            WindowManager.HideWindow(HotWindowType.Window_SummonGemsInfo);
+            WindowManager.ShowWindow(WindowID.WindowID_Summon, new Window_Summon.Param()
             {
                 IsHomeScreenEnter = ScreenManager.CurrentScreen == 3,
                 NoRequest = true
@@ -240,7 +240,7 @@ namespace Hot_Project
         private void OnHandleGemRecharge()
         {
             // Closing the shop reopens this window through the close callback.
-            WindowManager.ShowWindow(2301, new Window_ShopScript.Param() { OpenShopType = OpenShopType.Gem, CloseCallBack = () => { WindowManager.ShowWindow(2120); }});
+            WindowManager.ShowWindow(WindowID.WindowID_Shop, new Window_ShopScript.Param() { OpenShopType = OpenShopType.Gem, CloseCallBack = () => { WindowManager.ShowWindow(HotWindowType.Window_SummonGemsInfo); }});
         }
 
         private void OnHandleClaim()
@@ -249,7 +249,7 @@ namespace Hot_Project
             // instead of claiming.
             if (!HotSingleton<SummonGemsModel>.Instance.IsSummonGemsOpen())
             {
-                WindowManager.ShowWindow(1114, new Window_TwiceNotarizeScript.Param()
+                WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param()
                 {
                     TitleID = LanguageManager.Instance.GetLanguageText("event_quest_error_title_1"),
                     InfoID = LanguageManager.Instance.GetLanguageText("event_quest_error_desc_1"),

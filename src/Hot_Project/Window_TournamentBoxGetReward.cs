@@ -135,7 +135,7 @@ namespace Hot_Project
                 {
                     // Without drop info or the reward component nothing can be shown, so the
                     // window hides itself.
-                    WindowManager.HideWindow(5805);
+                    WindowManager.HideWindow(HotWindowType.WINDOW_TOURNAMENTREWARD);
                     return;
                 }
                 StartCoroutine(rewardScript.RefreshAllContent(MsgUtil.ConvertToMain<msg.DDropInfo>(dropInfo)));
@@ -143,7 +143,7 @@ namespace Hot_Project
             }
             else
             {
-                WindowManager.HideWindow(5805);
+                WindowManager.HideWindow(HotWindowType.WINDOW_TOURNAMENTREWARD);
             }
             GameButton_Ok.SetMusicIndex(1);
             

@@ -132,7 +132,7 @@ namespace Hot_Project
 		private void OnCloseUI()
 		{
 			// Hides this window by its window id, used by both the close button and the OK button.
-			WindowManager.HideWindow(5807);
+			WindowManager.HideWindow(HotWindowType.WINDOW_TOURNAMENTRULE);
 		}
 
 		private string GetGlobalRules()

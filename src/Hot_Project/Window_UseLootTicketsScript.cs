@@ -292,7 +292,7 @@ namespace Hot_Project
                 // purchase window opens.
                 if (!isenoughPveEnergy)
                 {
-                    WindowManager.ShowWindow(1121, new Window_OutOfPveEnergyScript.Param()
+                    WindowManager.ShowWindow(WindowID.WindowID_Window_OutOfPveEnergy, new Window_OutOfPveEnergyScript.Param()
                     {
                         energyType = EnergyType.Tavern,
                         goBackWindow = 1209,
@@ -304,7 +304,7 @@ namespace Hot_Project
                 {
                     //材料不足，で購買
                     Hide();
-                    WindowManager.ShowWindow(1114,new Window_TwiceNotarizeScript.Param() 
+                    WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize,new Window_TwiceNotarizeScript.Param() 
                     {
                         OK = null,
                         TitleID = title,
