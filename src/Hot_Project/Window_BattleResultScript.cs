@@ -1109,7 +1109,7 @@ namespace Hot_Project
                         int missonId = param.MissonID;
                         int chapterId = Singleton<WorldMapModel>.Instance.GetLevelInfo(missonId).ChapterId;
                         Singleton<JumpManager>.Instance.JumpMapChapter(chapterId);
-                        int windowId = 1114;
+                        int windowId = WindowID.WindowID_TwiceNotarize;
                         var notarizeParam = new Window_TwiceNotarizeScript.Param(){ 
                             NotarizeAc = () => GoToHeroList(),
                             TitleID = LanguageManager.Instance.GetLanguageText("defeated_panel_title_001"),
@@ -1128,7 +1128,7 @@ namespace Hot_Project
                     int missonId = param.MissonID;
                     int chapterId = Singleton<WorldMapModel>.Instance.GetLevelInfo(missonId).ChapterId;
                     Singleton<JumpManager>.Instance.JumpMapChapter(chapterId);
-                    int windowId = 1114;
+                    int windowId = WindowID.WindowID_TwiceNotarize;
                     var notarizeParam = new Window_TwiceNotarizeScript.Param(){ 
                         NotarizeAc = () => GoToHeroList(),
                         TitleID = LanguageManager.Instance.GetLanguageText("defeated_panel_title_001"),

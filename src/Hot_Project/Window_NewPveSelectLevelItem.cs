@@ -14,7 +14,7 @@ namespace Hot_Project
         /// Used both to open and to hide the level select window, so it must match that window's
         /// id.
         /// </summary>
-        private const int NewPveSelectLevelWindowId = 7002;
+        private const int NewPveSelectLevelWindowId = WindowID.Window_NewPveSelectLevel;
 
         public TextMeshProUGUI lblTitle;
         public TextMeshProUGUI lblPower;

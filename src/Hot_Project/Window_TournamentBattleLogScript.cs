@@ -17,7 +17,7 @@ namespace Hot_Project
             DFENSE_TYPE
         }
 
-        private const int TournamentBattleLogWindowId = 5803;
+        private const int TournamentBattleLogWindowId = WindowID.WindowID_Window_TournamentHistory;
 
         private GameButton GameButton_Close;
         private GameButton GameButton_OK;

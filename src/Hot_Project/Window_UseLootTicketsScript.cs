@@ -295,7 +295,7 @@ namespace Hot_Project
                     WindowManager.ShowWindow(WindowID.WindowID_Window_OutOfPveEnergy, new Window_OutOfPveEnergyScript.Param()
                     {
                         energyType = EnergyType.Tavern,
-                        goBackWindow = 1209,
+                        goBackWindow = WindowID.WindowID_EditTeam,
                         Data = param.Obj
                     });
                     return;
