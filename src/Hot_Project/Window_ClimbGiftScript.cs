@@ -714,8 +714,8 @@ namespace Hot_Project
                     this.Text_OneStock.gameObject.SetActive(m_Instock1 > 0);
                     // A TextMeshPro colour tag is prefixed only while stock is above zero.
                     // Otherwise the number is shown without a colour tag.
-                    var str1 = m_Instock1 > 0 ? "<#ADFF31>" : "";
-                    this.Text_OneStock.text = LanguageManager.Instance.GetLanguageText("sell_panel_in_stock_txt_001", str1 + m_Instock1);
+                    var stockColorTag = m_Instock1 > 0 ? "<#ADFF31>" : "";
+                    this.Text_OneStock.text = LanguageManager.Instance.GetLanguageText("sell_panel_in_stock_txt_001", stockColorTag + m_Instock1);
                     if (m_Instock1 > 0)
                     {
                         // With stock left but no shop item, the button label keeps its previous
@@ -748,8 +748,8 @@ namespace Hot_Project
                     m_Instock2 = m_ConfSell2.limitNum - m_DGiftInfo2.buyedAmount;
                     this.GameButton_TwoButton.SetButtonEnable(m_Instock2 > 0);
                     this.Text_TwoStock.gameObject.SetActive(m_Instock2 > 0);
-                    var str = m_Instock2 > 0 ? "<#ADFF31>" : "";
-                    this.Text_TwoStock.text = LanguageManager.Instance.GetLanguageText("sell_panel_in_stock_txt_001", str + m_Instock2);
+                    var stockColorTag = m_Instock2 > 0 ? "<#ADFF31>" : "";
+                    this.Text_TwoStock.text = LanguageManager.Instance.GetLanguageText("sell_panel_in_stock_txt_001", stockColorTag + m_Instock2);
                     if (m_Instock2 > 0)
                     {
                         if (m_ShopGemsItem2 != null)
@@ -780,8 +780,8 @@ namespace Hot_Project
                     m_Instock3 = m_ConfSell3.limitNum - m_DGiftInfo3.buyedAmount;
                     this.GameButton_ThreeButton.SetButtonEnable(m_Instock3 > 0);
                     this.Text_ThreeStock.gameObject.SetActive(m_Instock3 > 0);
-                    var str = m_Instock3 > 0 ? "<#ADFF31>" : "";
-                    this.Text_ThreeStock.text = LanguageManager.Instance.GetLanguageText("sell_panel_in_stock_txt_001", str + m_Instock3);
+                    var stockColorTag = m_Instock3 > 0 ? "<#ADFF31>" : "";
+                    this.Text_ThreeStock.text = LanguageManager.Instance.GetLanguageText("sell_panel_in_stock_txt_001", stockColorTag + m_Instock3);
                     if (m_Instock3 > 0)
                     {
                         if (m_ShopGemsItem3 != null)
@@ -812,8 +812,8 @@ namespace Hot_Project
                     m_Instock4 = m_ConfSell4.limitNum - m_DGiftInfo4.buyedAmount;
                     this.GameButton_FourButton.SetButtonEnable(m_Instock4 > 0);
                     this.Text_FourStock.gameObject.SetActive(m_Instock4 > 0);
-                    var str = m_Instock4 > 0 ? "<#ADFF31>" : "";
-                    this.Text_FourStock.text = LanguageManager.Instance.GetLanguageText("sell_panel_in_stock_txt_001", str + m_Instock4);
+                    var stockColorTag = m_Instock4 > 0 ? "<#ADFF31>" : "";
+                    this.Text_FourStock.text = LanguageManager.Instance.GetLanguageText("sell_panel_in_stock_txt_001", stockColorTag + m_Instock4);
                     if (m_Instock4 > 0)
                     {
                         if (m_ShopGemsItem4 != null)
@@ -844,8 +844,8 @@ namespace Hot_Project
                     m_Instock5 = m_ConfSell5.limitNum - m_DGiftInfo5.buyedAmount;
                     this.GameButton_FiveButton.SetButtonEnable(m_Instock5 > 0);
                     this.Text_FiveStock.gameObject.SetActive(m_Instock5 > 0);
-                    var str = m_Instock5 > 0 ? "<#ADFF31>" : "";
-                    this.Text_FiveStock.text = LanguageManager.Instance.GetLanguageText("sell_panel_in_stock_txt_001", str + m_Instock5);
+                    var stockColorTag = m_Instock5 > 0 ? "<#ADFF31>" : "";
+                    this.Text_FiveStock.text = LanguageManager.Instance.GetLanguageText("sell_panel_in_stock_txt_001", stockColorTag + m_Instock5);
                     if (m_Instock5 > 0)
                     {
                         if (m_ShopGemsItem5 != null)
