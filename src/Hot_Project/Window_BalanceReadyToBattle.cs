@@ -520,8 +520,8 @@ namespace Hot_Project
 
             foreach (var data in otherMatchHeroList)
             {
-                HeroData data2 = new HeroData();
-                data2.InitData(MsgUtil.ConvertToMain<msg.DHero>(data.hero),
+                HeroData opponentHero = new HeroData();
+                opponentHero.InitData(MsgUtil.ConvertToMain<msg.DHero>(data.hero),
                     data.troopSn,
                     data.troopLevel,
                     data.troopGrade,
@@ -532,7 +532,7 @@ namespace Hot_Project
                 // Positions are 1-based (1..5) and map onto slots 0..4. A position outside that
                 // range throws. Two heroes with the same position leave only the last one in the
                 // slot.
-                selectedHeroDatalist[data.position - 1] = data2;
+                selectedHeroDatalist[data.position - 1] = opponentHero;
             }
 
             Singleton<EditTeamNewModel>.Instance.GetTeamFamiy(selectedHeroDatalist);
