@@ -436,12 +436,12 @@ public class Window_HotHeroListScript : UIWindow
 			}
 			else
 			{
-				var param2 = new Window_HeroLevelUpScript.Param
+				var levelUpParam = new Window_HeroLevelUpScript.Param
 				{
 					HeroData = heroData,
 					OpenHeroInfoType = OpenHeroInfoType.HeroList
 				};
-				WindowManager.ShowWindow(WindowID.WindowID_HeroLevelUpWindow, param2);
+				WindowManager.ShowWindow(WindowID.WindowID_HeroLevelUpWindow, levelUpParam);
 			}
 		}
 		else if (clickHeroType == OnClickHeroType.OnClickHeroUseItem)
@@ -456,14 +456,14 @@ public class Window_HotHeroListScript : UIWindow
 			}
 			else
 			{
-				var param3 = new Window_HeroLevelUpByItem.Param
+				var levelUpByItemParam = new Window_HeroLevelUpByItem.Param
 				{
 					IsFromHeroList = true,
 					HeroData = heroData,
 					ItemData = param.ItemData,
 					UseItemId = param.ItemData.ConfItem.sn
 				};
-				WindowManager.ShowWindow(7312, param3);
+				WindowManager.ShowWindow(7312, levelUpByItemParam);
 			}
 		}
 		else if (clickHeroType == OnClickHeroType.OnClickAscension)
@@ -494,13 +494,13 @@ public class Window_HotHeroListScript : UIWindow
 				TipManager.Instance.ShowErrorTip("promote_item_des");
 				return;
 			}
-			var param4 = new Window_HeroAscendedByItem.Param
+			var ascendParam = new Window_HeroAscendedByItem.Param
 			{
 				IsFromHeroList = true,
 				HeroData = heroData,
 				ItemData = param.ItemData
 			};
-			WindowManager.ShowWindow(7313, param4);
+			WindowManager.ShowWindow(7313, ascendParam);
 		}
 		else if (clickHeroType == OnClickHeroType.OnlyClickToCheckAttr)
 		{
