@@ -511,14 +511,14 @@ namespace Hot_Project
             {
                 return true;
             }
-            Window_TwiceNotarizeScript.Param param2 = new Window_TwiceNotarizeScript.Param
+            Window_TwiceNotarizeScript.Param notarizeParam = new Window_TwiceNotarizeScript.Param
             {
                 OK = () =>
                 {
-                    Window_ShopScript.Param param1 = new Window_ShopScript.Param();
-                    param1.OpenShopType = OpenShopType.Gem;
-                    param1.CloseCallBack = () => { WindowManager.ShowWindow(HotWindowType.Window_FamilyQuestResult, m_Param); };
-                    WindowManager.ShowWindow(WindowID.WindowID_Shop, param1);
+                    Window_ShopScript.Param shopParam = new Window_ShopScript.Param();
+                    shopParam.OpenShopType = OpenShopType.Gem;
+                    shopParam.CloseCallBack = () => { WindowManager.ShowWindow(HotWindowType.Window_FamilyQuestResult, m_Param); };
+                    WindowManager.ShowWindow(WindowID.WindowID_Shop, shopParam);
                     WindowManager.HideWindow(HotWindowType.Window_FamilyQuestResult);
                 },
                 TitleID = LanguageManager.Instance.GetLanguageText("UI_Window_TwiceNotarize_12"),
@@ -526,7 +526,7 @@ namespace Hot_Project
                 OpenType = OpenTwiceNotarizeType.TypeToken,
                 OKID = "insufficient_gems_panel_btn_001",//"store"
             };
-            WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, param2);
+            WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, notarizeParam);
             return false;
 
         }
