@@ -138,8 +138,8 @@ namespace Hot_Project
             for (int i = 0; i < count; i++)
             {
                 DDailyGrid data = calendarList[i];
-                int count2 = data.gridNum.Count; //这个代表某个礼包被展示的天数
-                for (int j = 0; j < count2; j++)
+                int shownDayCount = data.gridNum.Count; //这个代表某个礼包被展示的天数
+                for (int j = 0; j < shownDayCount; j++)
                 {
                     int day = data.gridNum[j];
                     AnniversaryGiftItem item;
