@@ -244,15 +244,15 @@ namespace Hot_Project
 
             if (!isInit)
             {
-                LoopListViewInitParam param1 = LoopListViewInitParam.CopyDefaultInitParam();
+                LoopListViewInitParam initParam = LoopListViewInitParam.CopyDefaultInitParam();
                 // Snapping is gated on scroll speed falling below this threshold, so a value this
                 // large lets the carousel snap even during fast flings.
-                param1.mSnapVecThreshold = 99999;
+                initParam.mSnapVecThreshold = 99999;
                 mLoopListView.mOnBeginDragAction = OnBeginDrag;
                 mLoopListView.mOnDragingAction = OnDraging;
                 mLoopListView.mOnEndDragAction = OnEndDrag;
                 mLoopListView.mOnSnapNearestChanged = OnSnapNearestChanged;
-                mLoopListView.InitListView(mPageCount, OnGetItemByIndex, param1);
+                mLoopListView.InitListView(mPageCount, OnGetItemByIndex, initParam);
                 isInit = true;
             }
 
