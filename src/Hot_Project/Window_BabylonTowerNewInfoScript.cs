@@ -142,11 +142,11 @@ namespace Hot_Project
                 RectTransform rect = LoopListView_Level.GetComponent<RectTransform>();
                 rect.sizeDelta = new Vector2(rect.sizeDelta.x, referenceRectTrans.rect.height);
 
-                RectTransform rect1 = LoopListView_Rank.GetComponent<RectTransform>();
-                rect1.sizeDelta = new Vector2(rect1.sizeDelta.x, referenceRectTrans.rect.height);
+                RectTransform rankListRect = LoopListView_Rank.GetComponent<RectTransform>();
+                rankListRect.sizeDelta = new Vector2(rankListRect.sizeDelta.x, referenceRectTrans.rect.height);
 
-                RectTransform rect2 = LoopListView_Awards.GetComponent<RectTransform>();
-                rect2.sizeDelta = new Vector2(rect2.sizeDelta.x, referenceRectTrans.rect.height);
+                RectTransform awardListRect = LoopListView_Awards.GetComponent<RectTransform>();
+                awardListRect.sizeDelta = new Vector2(awardListRect.sizeDelta.x, referenceRectTrans.rect.height);
             }
         }
 
