@@ -360,7 +360,7 @@ namespace Hot_Project
 
 		private void OnGemAddClick()
 		{
-			WindowMemoryManager.ShowWindow(10006, Data, 2301, new Window_ShopScript.Param { OpenShopType = OpenShopType.Gem });
+			WindowMemoryManager.ShowWindow(HotWindowType.Window_AnniversaryQuestInfo, Data, WindowID.WindowID_Shop, new Window_ShopScript.Param { OpenShopType = OpenShopType.Gem });
 		}
 
 		private void OnAnniversaryTokenClick()
@@ -427,7 +427,7 @@ namespace Hot_Project
 
 		private void HideWindow()
 		{
-			WindowManager.HideWindow((int)HotWindowType.Window_AnniversaryQuestInfo);
+			WindowManager.HideWindow(HotWindowType.Window_AnniversaryQuestInfo);
 			NotificationManager.Instance.Notify("ApplicationCMD_HIDE_QUEST_INFO");
 		}
 
@@ -495,7 +495,7 @@ namespace Hot_Project
 			// team setup.
 			if (remainTime > 0)
 			{
-				WindowMemoryManager.ShowWindow(Id, m_Param, 1209,
+				WindowMemoryManager.ShowWindow(Id, m_Param, WindowID.WindowID_EditTeam,
 					new EditTeamParamMain
 					{
 						OpenEditTeamType = (int)Window_EditTeam.OpenEditTeamType.FromQuestInfo,
@@ -507,7 +507,7 @@ namespace Hot_Project
 			}
 			else
 			{
-                WindowManager.ShowWindow((int)WindowID.WindowID_TwiceNotarize,
+                WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize,
                     new Window_TwiceNotarizeScript.Param()
                     {
                         TitleID = LanguageManager.Instance.GetLanguageText("event_quest_error_title_1"),
@@ -516,7 +516,7 @@ namespace Hot_Project
                         OKID = "UI_Window_HeroLevelUpResult_04",
                         OK = () =>
                         {
-                            WindowManager.HideWindow((int)WindowID.WindowID_TwiceNotarize);
+                            WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
                             // Confirming the notice closes both the notice and this window.
                             this.Hide();
                         }
