@@ -98,15 +98,15 @@ namespace Hot_Project.BattleLogic
 									b.attackNum = battleBuff.attackNum;
 								}
 							}
-							else if (conf.type == 313 && battleBuff.conf.data1 == 3)
+							else if (conf.type == (int)ImpactType.Impact313_EmptyBuff && battleBuff.conf.data1 == 3)
 							{
 								b.attackedNum = battleBuff.attackedNum;
 							}
-							else if (conf.type == 363)
+							else if (conf.type == (int)ImpactType.Impact363_RecordHurt)
 							{
 								b.attackedNum = battleBuff.attackedNum;
 							}
-							else if (conf.type == 370)
+							else if (conf.type == (int)ImpactType.Impact370_Incubus)
 							{
 								// Replacing a type 370 buff first removes this unit from every
 								// friend of the caster, so the add in case 370 below does not
@@ -120,15 +120,15 @@ namespace Hot_Project.BattleLogic
 									}
 								}
 							}
-							else if (conf.type == 485)
+							else if (conf.type == (int)ImpactType.Impact485_ImprovePowerSpeedLevelAfterKill)
 							{
 								b.attackedNum = battleBuff.attackedNum;
 							}
-							else if (conf.type == 533)
+							else if (conf.type == (int)ImpactType.Impact533_PoisonBoom)
 							{
 								b.leftCountNum = battleBuff.leftCountNum;
 							}
-							else if (conf.type == 543)
+							else if (conf.type == (int)ImpactType.Impact543_TriggerSkillWhenGenerateSpecialGem)
 							{
 								b.leftCountNum = battleBuff.leftCountNum;
 							}
@@ -137,7 +137,7 @@ namespace Hot_Project.BattleLogic
 						// the new buff's own config only decides what happens on arrival; the
 						// later case 8 and case 12 branches deal real hurt of data5 when the old
 						// buff had data6 equal to 1.
-						if (conf.type == 8 || conf.type == 12)
+						if (conf.type == (int)ImpactType.DEF_BUFF || conf.type == (int)ImpactType.POWER_PERCENT)
 						{
 							isExplosion = (battleBuff.conf.data6 == 1);
 							data5 = battleBuff.conf.data5;
@@ -243,7 +243,7 @@ namespace Hot_Project.BattleLogic
 			}
 			switch (b.getType())
 			{
-				case 4:
+				case (int)ImpactType.LAST_RECOVER:
 				{
 					if (b.conf.data1 == 1)
 					{
@@ -259,7 +259,7 @@ namespace Hot_Project.BattleLogic
 					}
 					break;
 				}
-				case 7:
+				case (int)ImpactType.ATK_BUFF:
 				{
 					// A negative rate at the buff level marks it as a reduction, which lets the
 					// shelter resist react; level is 1-based, so level 0 would index out of range.
@@ -273,7 +273,7 @@ namespace Hot_Project.BattleLogic
 					}
 					break;
 				}
-				case 8:
+				case (int)ImpactType.DEF_BUFF:
 				{
 					if (b.conf.rate[b.getLevel() - 1] < 0)
 					{
@@ -297,7 +297,7 @@ namespace Hot_Project.BattleLogic
 					}
 					break;
 				}
-				case 12:
+				case (int)ImpactType.POWER_PERCENT:
 				{
 					if (isExplosion)
 					{
@@ -310,12 +310,12 @@ namespace Hot_Project.BattleLogic
 					HeroBreakThroughManager.ScheherazadeBreakTask(this.model, this, b);
 					break;
 				}
-				case 17:
+				case (int)ImpactType.SILENCE_BUFF:
 				{
 					this.Silence = true;
 					break;
 				}
-				case 70:
+				case (int)ImpactType.TALENTS_Wound_70:
 				{
 					if (this.isMonster())
 					{
@@ -323,7 +323,7 @@ namespace Hot_Project.BattleLogic
 					}
 					break;
 				}
-				case 82:
+				case (int)ImpactType.EXTRA_LASTHURT_2_PLUS:
 				{
 					if (b.conf.data6 == 1)
 					{
@@ -340,7 +340,7 @@ namespace Hot_Project.BattleLogic
 				}
 				// With no max power the unit has no energy bar, so the buff is returned without
 				// being stored or counted.
-				case 127:
+				case (int)ImpactType.MANA_FAST:
 				{
 					// The power speed trigger fires only when the new cap is lower than the
 					// current one.
@@ -363,7 +363,7 @@ namespace Hot_Project.BattleLogic
 					addBuffAnimParam.BattleBuffSnapshot = BattleBuffSnapshot.Allocate(b);
 					return addBuffAnimParam;
 				}
-				case 269:
+				case (int)ImpactType.Impact269_TriggerRandomSkill:
 				{
 					List<object> randomSkillParams = Impact269_TriggerRandomSkill.getInstance().TriggerSpecialSkill(this, b.getConf(), this.model);
 					if (randomSkillParams != null)
@@ -379,13 +379,13 @@ namespace Hot_Project.BattleLogic
 					b.randomSkill = Impact269_TriggerRandomSkill.getInstance().GetRandomSkill(this.model, b.getConf());
 					break;
 				}
-				case 310:
-				case 311:
+				case (int)ImpactType.Impact310_Sleeping:
+				case (int)ImpactType.Impact311_DeepSleeping:
 				{
 					this.Sleep = true;
 					break;
 				}
-				case 316:
+				case (int)ImpactType.Impact316_InfluencePowerSpeed:
 				{
 					if (this.getMaxPower() > 0)
 					{
@@ -404,7 +404,7 @@ namespace Hot_Project.BattleLogic
 					addBuffAnimParam.BattleBuffSnapshot = BattleBuffSnapshot.Allocate(b);
 					return addBuffAnimParam;
 				}
-				case 319:
+				case (int)ImpactType.Impact319_CloneCommonAttack:
 				{
 					this.IsCloneCommonAtk = true;
 					if (this.isMonster())
@@ -417,13 +417,13 @@ namespace Hot_Project.BattleLogic
 					}
 					break;
 				}
-				case 351:
+				case (int)ImpactType.Impact351_DizzinessBuff:
 				{
 					this.Dizziness = true;
 					this.clearPower();
 					break;
 				}
-				case 354:
+				case (int)ImpactType.Impact354_RecordDebuff:
 				{
 					this.IsRecordDebuff = true;
 					if (this.Impact354AnimParam != null)
@@ -432,7 +432,7 @@ namespace Hot_Project.BattleLogic
 					}
 					break;
 				}
-				case 363:
+				case (int)ImpactType.Impact363_RecordHurt:
 				{
 					object recordHurtParam = Impact363_RecordHurt.getInstance().Execute(this, this.model, b);
 					if (recordHurtParam != null)
@@ -441,7 +441,7 @@ namespace Hot_Project.BattleLogic
 					}
 					break;
 				}
-				case 369:
+				case (int)ImpactType.Impact369_Nightmare:
 				{
 					if (b.startHuman != null)
 					{
@@ -449,7 +449,7 @@ namespace Hot_Project.BattleLogic
 					}
 					break;
 				}
-				case 370:
+				case (int)ImpactType.Impact370_Incubus:
 				{
 					if (b.startHuman != null)
 					{
@@ -461,7 +461,7 @@ namespace Hot_Project.BattleLogic
 					}
 					break;
 				}
-				case 445:
+				case (int)ImpactType.Impact445_DaftnessBuff:
 				{
 					this.Draftness = true;
 					object daftnessParam = Impact445_DaftnessBuff.getInstance().ExecuteResetRound(this);
@@ -471,17 +471,17 @@ namespace Hot_Project.BattleLogic
 					}
 					break;
 				}
-				case 458:
+				case (int)ImpactType.Impact458_FreezeDot:
 				{
 					b.leftCountNum = b.conf.data2;
 					break;
 				}
-				case 459:
+				case (int)ImpactType.Impact459_MinionPortalDebuff:
 				{
 					b.leftCountNum = b.conf.data1;
 					break;
 				}
-				case 471:
+				case (int)ImpactType.Impact471_CurseOfDragon:
 				{
 					if (b.startHuman != null)
 					{
@@ -497,7 +497,7 @@ namespace Hot_Project.BattleLogic
 					}
 					break;
 				}
-				case 475:
+				case (int)ImpactType.Impact475_InfluencePowerSpeedLevel:
 				{
 					int maxPower;
 					if (this.getMaxPower() > 0 && this.TryGetImpact475TargetMaxPower(b.getConf(), out maxPower))
@@ -519,7 +519,7 @@ namespace Hot_Project.BattleLogic
 				}
 				// A false result from the lookup means the target cap is not lower, so like the
 				// zero-power case the buff is returned unstored.
-				case 484:
+				case (int)ImpactType.Impact484_ChangePowerSpeedLevel:
 				{
 					int maxPower2;
 					if (this.getMaxPower() > 0 && this.TryGetImpact484TargetMaxPower(b.getConf(), out maxPower2))
@@ -539,12 +539,12 @@ namespace Hot_Project.BattleLogic
 					addBuffAnimParam.BattleBuffSnapshot = BattleBuffSnapshot.Allocate(b);
 					return addBuffAnimParam;
 				}
-				case 490:
+				case (int)ImpactType.Impact490_CriticalDamageTimes:
 				{
 					b.leftCountNum = conf.data1;
 					break;
 				}
-				case 494:
+				case (int)ImpactType.Impact494_LureDebuff:
 				{
 					this.Lure = true;
 					break;
@@ -613,11 +613,11 @@ namespace Hot_Project.BattleLogic
 					addBuffAnimParam.sametimeShow.Add(this.Impact320AnimParam);
 				}
 			}
-			if (b.getType() == 118)
+			if (b.getType() == (int)ImpactType.GHOST_BUFF)
 			{
 				this.setGhostSkill();
 			}
-			else if (b.getType() == 12 || b.getType() == 202 || b.getType() == 330)
+			else if (b.getType() == (int)ImpactType.POWER_PERCENT || b.getType() == (int)ImpactType.POWER_PERCENT_BY_CELL_COUNT_202 || b.getType() == (int)ImpactType.Impact330_DotWithPowerPercent)
 			{
 				if (b.getConf().impactType == 2)
 				{
@@ -651,7 +651,7 @@ namespace Hot_Project.BattleLogic
 			{
 				addBuffAnimParam.sametimeShow.Add(transBuffParam);
 			}
-			if (b.getType() == 533)
+			if (b.getType() == (int)ImpactType.Impact533_PoisonBoom)
 			{
 				// Each arrival counts one stack; once stacks reach data1 the unit takes data2
 				// percent of max hp, capped at data3, and the buff is cleared. Example: max hp
@@ -710,7 +710,7 @@ namespace Hot_Project.BattleLogic
 				BattleBuff buffWithType = this.getBuffWithType(354, 0, false);
 				if (buffWithType != null)
 				{
-					if (conf.type == 354)
+					if (conf.type == (int)ImpactType.Impact354_RecordDebuff)
 					{
 						object obj = Impact354_RecordDebuff.getInstance().Execute(buffWithType.startHuman, this, this.model, buffWithType);
 						if (obj != null)
@@ -870,18 +870,18 @@ namespace Hot_Project.BattleLogic
 						int type = confImpact.type;
 						switch (type)
 						{
-							case 296:
+							case (int)ImpactType.Impact296_SpellBuff:
 								{
 									buffMaxPower = confImpact.data3;
 									break;
 								}
-							case 316:
-							case 127:
+							case (int)ImpactType.Impact316_InfluencePowerSpeed:
+							case (int)ImpactType.MANA_FAST:
 								{
 									buffMaxPower = confImpact.data1;
 									break;
 								}
-							case 475:
+							case (int)ImpactType.Impact475_InfluencePowerSpeedLevel:
 								{
 									int impact475MaxPower;
 									if (this.TryGetImpact475TargetMaxPower(confImpact, out impact475MaxPower))
@@ -890,7 +890,7 @@ namespace Hot_Project.BattleLogic
 									}
 									break;
 								}
-							case 484:
+							case (int)ImpactType.Impact484_ChangePowerSpeedLevel:
 								{
 									int impact484MaxPower;
 									if (this.TryGetImpact484TargetMaxPower(confImpact, out impact484MaxPower))
@@ -901,7 +901,7 @@ namespace Hot_Project.BattleLogic
 								}
 							// 485 yields no cap here; its cap is applied below from
 							// Impact485AttackedNum.
-							case 485:
+							case (int)ImpactType.Impact485_ImprovePowerSpeedLevelAfterKill:
 								{
 									break;
 								}
