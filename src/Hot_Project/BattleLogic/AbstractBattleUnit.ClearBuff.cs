@@ -39,7 +39,7 @@ namespace Hot_Project.BattleLogic
 			BattleSkill battleSkill = null;
 			switch (buff.getType())
 			{
-			case 8:
+			case (int)ImpactType.DEF_BUFF:
 				// Real damage of data5 is dealt only on an early clear, and only when data6 is 1.
 				if (!isExpired && buff.conf.data6 == 1)
 				{
@@ -54,7 +54,7 @@ namespace Hot_Project.BattleLogic
 					}
 				}
 				break;
-			case 12:
+			case (int)ImpactType.POWER_PERCENT:
 				if (!isExpired && buff.conf.data6 == 1)
 				{
 					object obj = ImpactRealHurt.getInstance().Execute(this, buff.getConf(), buff.conf.data5, true, HurtSource.HurtSkill, "");
@@ -68,13 +68,13 @@ namespace Hot_Project.BattleLogic
 					}
 				}
 				break;
-			case 17:
+			case (int)ImpactType.SILENCE_BUFF:
 				Silence = false;
 				break;
-			case 118:
+			case (int)ImpactType.GHOST_BUFF:
 				playGhostToNormalSkill();
 				break;
-			case 127:
+			case (int)ImpactType.MANA_FAST:
 			{
 				object obj = RefreshPowerByImpactType(ImpactType.MANA_FAST);
 				if (obj != null)
@@ -87,11 +87,11 @@ namespace Hot_Project.BattleLogic
 				}
 				break;
 			}
-			case 310:
-			case 311:
+			case (int)ImpactType.Impact310_Sleeping:
+			case (int)ImpactType.Impact311_DeepSleeping:
 				Sleep = false;
 				break;
-			case 316:
+			case (int)ImpactType.Impact316_InfluencePowerSpeed:
 			{
 				object obj = RefreshPowerByImpactType(ImpactType.Impact316_InfluencePowerSpeed);
 				if (obj != null)
@@ -104,7 +104,7 @@ namespace Hot_Project.BattleLogic
 				}
 				break;
 			}
-			case 317:
+			case (int)ImpactType.Impact317_DotWithAdditionalEffect:
 				// A dead unit spawns no dragon-slayer gem; data3 names the impact config to use.
 				if (Hp > 0)
 				{
@@ -123,7 +123,7 @@ namespace Hot_Project.BattleLogic
 					}
 				}
 				break;
-			case 319:
+			case (int)ImpactType.Impact319_CloneCommonAttack:
 				IsCloneCommonAtk = false;
 				// When a monster loses this buff, the clone-attack flag is also reset on all of
 				// its friends.
@@ -136,7 +136,7 @@ namespace Hot_Project.BattleLogic
 					}
 				}
 				break;
-			case 328:
+			case (int)ImpactType.Impact328_EnhanceDragonSlayerBuff:
 			{
 				DragonSlayerGemType gemType = (isMonster() ? DragonSlayerGemType.Enemy : DragonSlayerGemType.Friend);
 				// data2 selects the mode. With 0, only the first matching gem is released. With 1,
@@ -206,7 +206,7 @@ namespace Hot_Project.BattleLogic
 				}
 				break;
 			}
-			case 330:
+			case (int)ImpactType.Impact330_DotWithPowerPercent:
 				if (Hp > 0)
 				{
 					// The skill's caster is the unit that applied the buff, not this unit. Sides
@@ -229,7 +229,7 @@ namespace Hot_Project.BattleLogic
 					clearBuffEffectAnimParam.sameTimeShow.Add(battleSkill.doEffectParam);
 				}
 				break;
-			case 349:
+			case (int)ImpactType.Impact349_ReviveBuff:
 				if (isExpired)
 				{
 					// Fires only on natural expiry, with this unit as caster at skill level 1.
@@ -256,10 +256,10 @@ namespace Hot_Project.BattleLogic
 					}
 				}
 				break;
-			case 351:
+			case (int)ImpactType.Impact351_DizzinessBuff:
 				Dizziness = false;
 				break;
-			case 352:
+			case (int)ImpactType.Impact352_TreatBacklashBuff:
 				if (Hp > 0 && !isExpired)
 				{
 					object obj = Impact352_TreatBacklashBuff.getInstance().Execute(this, model, buff.getConf());
@@ -273,7 +273,7 @@ namespace Hot_Project.BattleLogic
 					}
 				}
 				break;
-			case 354:
+			case (int)ImpactType.Impact354_RecordDebuff:
 				// The record flag is cleared on any removal, but the recorded debuff is settled
 				// only when the buff expires.
 				IsRecordDebuff = false;
@@ -290,7 +290,7 @@ namespace Hot_Project.BattleLogic
 					}
 				}
 				break;
-			case 360:
+			case (int)ImpactType.Impact360_DirectInjuryDot:
 				if (isExpired)
 				{
 					object obj = Impact360_DirectInjuryDot.getInstance().Execute(this, buff);
@@ -304,7 +304,7 @@ namespace Hot_Project.BattleLogic
 					}
 				}
 				break;
-			case 363:
+			case (int)ImpactType.Impact363_RecordHurt:
 				if (isExpired)
 				{
 					object obj = Impact363_RecordHurt.getInstance().Execute(this, model, buff);
@@ -318,7 +318,7 @@ namespace Hot_Project.BattleLogic
 					}
 				}
 				break;
-			case 369:
+			case (int)ImpactType.Impact369_Nightmare:
 				if (buff.startHuman != null)
 				{
 					AbstractBattleUnit startHuman = buff.startHuman;
@@ -352,7 +352,7 @@ namespace Hot_Project.BattleLogic
 					}
 				}
 				break;
-			case 370:
+			case (int)ImpactType.Impact370_Incubus:
 				if (buff.startHuman != null)
 				{
 					AbstractBattleUnit startHuman = buff.startHuman;
@@ -388,7 +388,7 @@ namespace Hot_Project.BattleLogic
 					}
 				}
 				break;
-			case 416:
+			case (int)ImpactType.Impact416:
 				if (buff.startHuman != null && !isExpired)
 				{
 					AbstractBattleUnit startHuman = buff.startHuman;
@@ -403,10 +403,10 @@ namespace Hot_Project.BattleLogic
 					}
 				}
 				break;
-			case 445:
+			case (int)ImpactType.Impact445_DaftnessBuff:
 				Draftness = false;
 				break;
-			case 475:
+			case (int)ImpactType.Impact475_InfluencePowerSpeedLevel:
 			{
 				object obj = RefreshPowerByImpactType(ImpactType.Impact475_InfluencePowerSpeedLevel);
 				if (obj != null)
@@ -419,7 +419,7 @@ namespace Hot_Project.BattleLogic
 				}
 				break;
 			}
-			case 484:
+			case (int)ImpactType.Impact484_ChangePowerSpeedLevel:
 			{
 				object obj = RefreshPowerByImpactType(ImpactType.Impact484_ChangePowerSpeedLevel);
 				if (obj != null)
@@ -432,7 +432,7 @@ namespace Hot_Project.BattleLogic
 				}
 				break;
 			}
-			case 494:
+			case (int)ImpactType.Impact494_LureDebuff:
 				Lure = false;
 				// The punishment applies only when the buff is cleared early with fewer than data1
 				// counts left. The unit takes data2 real damage and then loses all power.
@@ -460,7 +460,7 @@ namespace Hot_Project.BattleLogic
 					clearBuffEffectAnimParam.sameTimeShow.Add(animParam4PowerRefresh);
 				}
 				break;
-			case 501:
+			case (int)ImpactType.Impact501_DamageRecordAndFreeBuff:
 				if (isExpired)
 				{
 					object obj = Impact501_DamageRecordAndFreeBuff.getInstance().ExecuteDamageSettle(this, buff, true);
@@ -495,7 +495,7 @@ namespace Hot_Project.BattleLogic
 		{
 			switch (buff.getType())
 			{
-			case 8:
+			case (int)ImpactType.DEF_BUFF:
 				// The data4 skill is cast only when data6 is 2 and the unit is alive.
 				if (!isTransfer && buff.conf.data6 == 2 && hp > 0 && !isDead())
 				{
@@ -523,7 +523,7 @@ namespace Hot_Project.BattleLogic
 					}
 				}
 				break;
-			case 531:
+			case (int)ImpactType.Impact531_BanRecoverAndHurtByRelation:
 				if (!isExpired)
 				{
 					ConfImpact conf2 = ConfImpact.Get(buff.conf.data3);
@@ -560,7 +560,7 @@ namespace Hot_Project.BattleLogic
 					}
 				}
 				break;
-			case 550:
+			case (int)ImpactType.Impact550_SkillPunishDebuff:
 				if (!isExpired)
 				{
 					object obj = Impact550_SkillPunishDebuff.getInstance().Execute2(this, this, model, buff.conf);
@@ -655,7 +655,7 @@ namespace Hot_Project.BattleLogic
 			{
 				BattleBuff battleBuff = buffs[i];
 				// A type 507 buff on its last count is never cleared by these bulk clears.
-				if (battleBuff.getType() == 507 && battleBuff.leftCountNum == 1)
+				if (battleBuff.getType() == (int)ImpactType.Impact507_MartyrBuff && battleBuff.leftCountNum == 1)
 				{
 					continue;
 				}
@@ -720,7 +720,7 @@ namespace Hot_Project.BattleLogic
 			for (int i = 0; i < buffs.Count; i++)
 			{
 				BattleBuff battleBuff = buffs[i];
-				if (battleBuff.getType() == 507 && battleBuff.leftCountNum == 1)
+				if (battleBuff.getType() == (int)ImpactType.Impact507_MartyrBuff && battleBuff.leftCountNum == 1)
 				{
 					continue;
 				}
@@ -789,7 +789,7 @@ namespace Hot_Project.BattleLogic
 			for (int i = 0; i < buffs.Count; i++)
 			{
 				BattleBuff battleBuff = buffs[i];
-				if (battleBuff.getType() == 507 && battleBuff.leftCountNum == 1)
+				if (battleBuff.getType() == (int)ImpactType.Impact507_MartyrBuff && battleBuff.leftCountNum == 1)
 				{
 					continue;
 				}
@@ -854,7 +854,7 @@ namespace Hot_Project.BattleLogic
 			for (int i = 0; i < buffs.Count; i++)
 			{
 				BattleBuff battleBuff = buffs[i];
-				if (battleBuff.getType() == 507 && battleBuff.leftCountNum == 1)
+				if (battleBuff.getType() == (int)ImpactType.Impact507_MartyrBuff && battleBuff.leftCountNum == 1)
 				{
 					continue;
 				}
@@ -947,7 +947,7 @@ namespace Hot_Project.BattleLogic
 			for (int i = 0; i < buffs.Count; i++)
 			{
 				BattleBuff battleBuff = buffs[i];
-				if (battleBuff.getType() == 507 && battleBuff.leftCountNum == 1)
+				if (battleBuff.getType() == (int)ImpactType.Impact507_MartyrBuff && battleBuff.leftCountNum == 1)
 				{
 					continue;
 				}
@@ -1151,7 +1151,7 @@ namespace Hot_Project.BattleLogic
 				return false;
 			}
 			BattleBuff battleBuff = buffsType1List[index];
-			if (battleBuff.getType() == 507 && battleBuff.leftCountNum == 1)
+			if (battleBuff.getType() == (int)ImpactType.Impact507_MartyrBuff && battleBuff.leftCountNum == 1)
 			{
 				return false;
 			}
