@@ -669,7 +669,7 @@ public class BattleSkill
             for (int i = 0; i < impactFriend.Length; ++i) {
                 var confImpact = ConfImpact.Get(impactFriend[i]);
                 if (confImpact != null) {
-                    if (confImpact.type == 194 || confImpact.type == 241) {
+                    if (confImpact.type == (int)ImpactType.CONDITION_SELECT || confImpact.type == (int)ImpactType.Impact241_ConditionSelectSkillNew) {
                         effectParam.NotShowAnim = true;
                         break;
                     }
@@ -681,7 +681,7 @@ public class BattleSkill
             for (int i = 0; i < impactEnemy.Length; ++i) {
                 var confImpact = ConfImpact.Get(impactEnemy[i]);
                 if (confImpact != null) {
-                    if (confImpact.type == 194 || confImpact.type == 241) {
+                    if (confImpact.type == (int)ImpactType.CONDITION_SELECT || confImpact.type == (int)ImpactType.Impact241_ConditionSelectSkillNew) {
                         effectParam.NotShowAnim = true;
                         break;
                     }
@@ -940,7 +940,7 @@ public class BattleSkill
                     return rootImpact.data1 == 1 ? x >= y : x <= y;
                 }
 
-                if (rootImpact != null && rootImpact.type == 188) {
+                if (rootImpact != null && rootImpact.type == (int)ImpactType.USE_NEW_SKILL) {
                     var percent = Mine.GetCurPerHp() * 100f;
                     if (Compare(percent, rootImpact.data3)) {
                         targetEnemy = confSkill.targetEnemy3;
@@ -1072,10 +1072,10 @@ public class BattleSkill
                 skill.SetTarget(Mine, Model.getEnemies(), Model.getAllHeros(), false);
             }
 
-            if (confImpact.type == 525 && impact525RecordDamage > 0) {
+            if (confImpact.type == (int)ImpactType.Impact525_ChaseAttackByTargetHp && impact525RecordDamage > 0) {
                 skill.SetImpact525RecordDamage(impact525RecordDamage);
             }
-            else if (confImpact.type == 534) {
+            else if (confImpact.type == (int)ImpactType.Impact534_ChaseAttackBySameTarget) {
                 skill.SetImpact534RecordData(selectedTarget4Hurt, confImpact.data1, confImpact.data3);
             }
             skill.DoEffect(target);
@@ -1114,25 +1114,25 @@ public class BattleSkill
 
                     TaskImpactUseCount(confImpact.type);
                     // These grid-side impact types run once per impact and affect no unit.
-                    if (confImpact.type == 172) {
+                    if (confImpact.type == (int)ImpactType.ENHANCE_MATCH_ITEM) {
                         var param = Impact172.getInstance().Execute(Mine, confImpact, Model) as Impact222AnimParam;
                         if (param != null) {
                             runImpactsParam.Impact222AnimParamList.Add(param);
                         }
                     }
-                    else if (confImpact.type == 222) {
+                    else if (confImpact.type == (int)ImpactType.Enhance_Match_Item_New_222) {
                         var param = Impact222_Enhance_Match_Item_New.getInstance().Execute(Mine, confImpact, Model) as Impact222AnimParam;
                         if (param != null) {
                             runImpactsParam.Impact222AnimParamList.Add(param);
                         }
                     }
-                    else if (confImpact.type == 244) {
+                    else if (confImpact.type == (int)ImpactType.Impact244_CellPowerAdd) {
                         var param = Impact244_CellPowerAdd.getInstance().Execute(Mine, confImpact, Model) as Impact222AnimParam;
                         if (param != null) {
                             runImpactsParam.Impact222AnimParamList.Add(param);
                         }
                     }
-                    else if (confImpact.type == 280) {
+                    else if (confImpact.type == (int)ImpactType.Impact280_CellBuffAdd) {
                         var param = Impact280_CellBuffAdd.getInstance().Execute(Mine, confImpact, Model) as Impact222AnimParam;
                         if (param != null) {
                             runImpactsParam.Impact222AnimParamList.Add(param);
@@ -1150,7 +1150,7 @@ public class BattleSkill
                         // Impact types 18, 371 and 549 pick from DeadFriends instead of living
                         // Friends, so they can reach units that SetTarget sorted out as dead or
                         // martyred.
-                        bool useDeadFriend = confImpact.type == 18 || confImpact.type == 371 || confImpact.type == 549;
+                        bool useDeadFriend = confImpact.type == (int)ImpactType.REVIVE || confImpact.type == (int)ImpactType.Impact371_ReviveByProbability || confImpact.type == (int)ImpactType.Impact549_ReviveByDeadFriendNum;
                         List<AbstractBattleUnit> friends = useDeadFriend ? DeadFriends : Friends;
                         // Friends are chosen relative to the minion's god-father when a minion
                         // casts, not relative to the minion itself.
@@ -1203,7 +1203,7 @@ public class BattleSkill
 
                         // Type 18 casts the follow-up skill named by data1 only when at least one
                         // target was really revived in this pass.
-                        if (confImpact.type == 18 && checkExtraSkillSuccess) {
+                        if (confImpact.type == (int)ImpactType.REVIVE && checkExtraSkillSuccess) {
                             ConfSkill extraHurtSkill = ConfSkill.Get(confImpact.data1);
                             if (extraHurtSkill != null) {
                                 // The nested skill uses the caster's own skill level rather than
@@ -1226,7 +1226,7 @@ public class BattleSkill
                         // Type 66 with data6 == 2 casts its extra skill at most once per
                         // BattleSkill, because the flag is shared with the enemy branch. data4 is
                         // used after a kill and data3 otherwise.
-                        if (confImpact.type == 66 && confImpact.data6 == 2 && !isTriggeredExtraSkillByImpact66) {
+                        if (confImpact.type == (int)ImpactType.ADD_ATK_DEAD_FRIEND && confImpact.data6 == 2 && !isTriggeredExtraSkillByImpact66) {
                             isTriggeredExtraSkillByImpact66 = true;
                             var skillId = isKillEnemy ? confImpact.data4 : confImpact.data3;
                             var extraSkillHurt = ConfSkill.Get(skillId);
@@ -1348,25 +1348,25 @@ public class BattleSkill
                 }
                 TaskImpactUseCount(confImpact.type);
 
-                if (confImpact.type == 172) {
+                if (confImpact.type == (int)ImpactType.ENHANCE_MATCH_ITEM) {
                     var param = Impact172.getInstance().Execute(Mine, confImpact, Model) as Impact222AnimParam;
                     if (param != null) {
                         runImpactsParam.Impact222AnimParamList.Add(param);
                     }
                 }
-                else if (confImpact.type == 222) {
+                else if (confImpact.type == (int)ImpactType.Enhance_Match_Item_New_222) {
                     var param = Impact222_Enhance_Match_Item_New.getInstance().Execute(Mine, confImpact, Model) as Impact222AnimParam;
                     if (param != null) {
                         runImpactsParam.Impact222AnimParamList.Add(param);
                     }
                 }
-                else if (confImpact.type == 244) {
+                else if (confImpact.type == (int)ImpactType.Impact244_CellPowerAdd) {
                     var param = Impact244_CellPowerAdd.getInstance().Execute(Mine, confImpact, Model) as Impact222AnimParam;
                     if (param != null) {
                         runImpactsParam.Impact222AnimParamList.Add(param);
                     }
                 }
-                else if (confImpact.type == 280) {
+                else if (confImpact.type == (int)ImpactType.Impact280_CellBuffAdd) {
                     var param = Impact280_CellBuffAdd.getInstance().Execute(Mine, confImpact, Model) as Impact222AnimParam;
                     if (param != null) {
                         runImpactsParam.Impact222AnimParamList.Add(param);
@@ -1551,7 +1551,7 @@ public class BattleSkill
                         if (!skipHitCheck) {
                             // Life steal (type 114) rolls against data1 alone and ignores the
                             // attacker's normal hit rate.
-                            if (confImpact.type == 114) // 吸血效果
+                            if (confImpact.type == (int)ImpactType.COMMONATTACK_MISS) // 吸血效果
                             {
                                 isHit = BattleLogicUtils.isHit(Model, confImpact.data1, Model.rand, BattleRandomType.IS_HIT_SKILL_EFFECT_ENEMY,
                                     Mine.getConfId(), Mine.getPosition(), confSkill.sn, 0, 0, 0, Mine.isMonster(), hit);
@@ -1572,7 +1572,7 @@ public class BattleSkill
 
                                 // Type 149 needs a second roll against data2 after the normal hit
                                 // succeeds. Both rolls must pass.
-                                if (isHit && confImpact.type == 149) // 队伍中有死疫回收角色时命中+x%
+                                if (isHit && confImpact.type == (int)ImpactType.ADD_ATK_DEAD_ENEMY) // 队伍中有死疫回收角色时命中+x%
                                 {
                                     isHit = BattleLogicUtils.isHit(Model, confImpact.data2, Model.rand,
                                         BattleRandomType.IS_HIT_SKILL_EFFECT_ENEMY, Mine.getConfId(),
@@ -1621,8 +1621,8 @@ public class BattleSkill
                         }
 
                         // Types 194, 241 and 480 always hit, whatever the cached roll says.
-                        if (confImpact.type == 194
-                            || confImpact.type == 241
+                        if (confImpact.type == (int)ImpactType.CONDITION_SELECT
+                            || confImpact.type == (int)ImpactType.Impact241_ConditionSelectSkillNew
                             || confImpact.type == (ushort)ImpactType.Impact480_GuaranteedHit) {
                             isHit = true;
                         }
@@ -1676,7 +1676,7 @@ public class BattleSkill
                     // impact, and only for the special skill of a non-minion caster.
                     var checkExtraSkillSuccess = !commonAttack && IsSpecialSkill && !Mine.isMinion()
                                                                && (oldCount - Mine.getCurEmemyCount()) > 0;
-                    if (confImpact.type == 66 && confImpact.data6 == 2 && !isTriggeredExtraSkillByImpact66) {
+                    if (confImpact.type == (int)ImpactType.ADD_ATK_DEAD_FRIEND && confImpact.data6 == 2 && !isTriggeredExtraSkillByImpact66) {
                         isTriggeredExtraSkillByImpact66 = true;
                         var skillId = checkExtraSkillSuccess ? confImpact.data4 : confImpact.data3;
                         var extraSkillHurt = ConfSkill.Get(skillId);
@@ -1933,7 +1933,7 @@ public class BattleSkill
                         object param = Impact49.getInstance().Execute(t, buff.getConf(), buff.getLevel(), t, true, Model);
                         result.sameTimeShow.Add(param as BaseBattleImpactAnimParam);
                     }
-                    else if (conf != null && conf.data1 == 2 && conf.type == 67) {
+                    else if (conf != null && conf.data1 == 2 && conf.type == (int)ImpactType.DODGE_BUFF) {
                         HurtParam hurtParam = new HurtParam {
                             damage = conf.data2,
                             realDamage = 0,
@@ -1949,7 +1949,7 @@ public class BattleSkill
                             BattleUnitHurtAnimParam = Mine.MBattleUnitHurtAnimParam
                         };
                     }
-                    else if (conf != null && conf.data1 == 3 && conf.type == 67) {
+                    else if (conf != null && conf.data1 == 3 && conf.type == (int)ImpactType.DODGE_BUFF) {
                         if (t.getMaxPower() > 0 && conf.data2 > 0) {
                             // A data1 == 3 dodge reaction sets the dodger's power to data2 percent
                             // of its max power. For example, data2 = 30 with max power 200 gives
@@ -1961,7 +1961,7 @@ public class BattleSkill
                             }
                         }
                     }
-                    else if (conf != null && conf.data1 == 4 && conf.type == 67) {
+                    else if (conf != null && conf.data1 == 4 && conf.type == (int)ImpactType.DODGE_BUFF) {
                         var anim = ImpactSkillTrigger.getInstance().Execute(t, null, Model, conf.data2);
                         if (anim != null) {
                             result.sameTimeShow.Add(anim);
@@ -2322,7 +2322,7 @@ public class BattleSkill
         var originImpact = confImpact;
         // Type 276 computes its damage with the impact named in data1. The original config is kept
         // so that the accumulated-hurt multiplier below still applies.
-        if (confImpact.type == 276) {
+        if (confImpact.type == (int)ImpactType.Impact276) {
             confImpact = ConfImpact.Get(confImpact.data1);
         }
         var immediateHurtSkillAnimParam = new ImmediateHurtSkillAnimParam();
@@ -2404,7 +2404,7 @@ public class BattleSkill
                 receiveDamage *= 2;
             }
         }
-        else if (confImpact.type == 58) { // 穿刺生命类伤害
+        else if (confImpact.type == (int)ImpactType.DAMAGE_PERCENT) { // 穿刺生命类伤害
             // Type 58 damage is a rate of the target's current HP and skips the attack and defence
             // formula.
             playAnimDamage = BattleLogicUtils.rateSkillHurt(t.Hp,
@@ -2415,7 +2415,7 @@ public class BattleSkill
             // either replace it or add to it.
             var impactData = confImpact.rate[level - 1];
 
-            if (confImpact.type == 1) // 百分比特殊伤害
+            if (confImpact.type == (int)ImpactType.HURT) // 百分比特殊伤害
             {
                 // 追击和本体是同一个目标
                 if (TryGetImpact534ChaseAttackRate(t, out var impact534ChaseAttackRate, out var impact534SameTarget)) {
@@ -2436,77 +2436,77 @@ public class BattleSkill
                     }
                 }
             }
-            else if (confImpact.type == 63) // 能量剥夺
+            else if (confImpact.type == (int)ImpactType.BEHEAD_KILL) // 能量剥夺
             {
                 impactData = BattleLogicUtils.beheadRate(t, impactData, confImpact);
             }
-            else if (confImpact.type == 66) // 系统攻击
+            else if (confImpact.type == (int)ImpactType.ADD_ATK_DEAD_FRIEND) // 系统攻击
             {
                 impactData = BattleLogicUtils.addAtkWithDeadfriend(DeadFriends.Count, impactData, confImpact);
             }
-            else if (confImpact.type == 88) // 按照strValue4清除buff数
+            else if (confImpact.type == (int)ImpactType.CLEAR_BUFF_HURT) // 按照strValue4清除buff数
             {
                 impactData = BattleLogicUtils.addAtkWithBuffNum(clearBuffNum, impactData, confImpact);
             }
-            else if (confImpact.type == 94) // 抽取能量烙印
+            else if (confImpact.type == (int)ImpactType.BEHEAD_KILL_EXTRA) // 抽取能量烙印
             {
                 impactData = BattleLogicUtils.beheadRate_extra(t, impactData, confImpact);
             }
-            else if (confImpact.type == 149) // 按照死亡敌人数目增加伤害
+            else if (confImpact.type == (int)ImpactType.ADD_ATK_DEAD_ENEMY) // 按照死亡敌人数目增加伤害
             {
                 impactData = BattleLogicUtils.addAtkWithDeadEnemy(Mine.isMonster(), Model, impactData, confImpact);
             }
-            else if (confImpact.type == 168) // 按照buff数量造成追加伤害
+            else if (confImpact.type == (int)ImpactType.CLEAR_DEBUFF_DAMAGE) // 按照buff数量造成追加伤害
             {
                 impactData = BattleLogicUtils.addAtkWithBuffNum(clearBuffNum, impactData, confImpact);
             }
-            else if (confImpact.type == 232) {
+            else if (confImpact.type == (int)ImpactType.Impact232_Gem_AddDamnage) {
                 impactData += Impact232_Gem_AddDamnage.getInstance().Execute(Mine, confImpact, Model);
             }
-            else if (confImpact.type == 237) {
+            else if (confImpact.type == (int)ImpactType.Impact237_MinionAddDamage) {
                 impactData += Impact237_MinionAddDamage.getInstance().Execute(t, confImpact, Model);
             }
-            else if (confImpact.type == 294) { // 清除负面状态，造成伤害
+            else if (confImpact.type == (int)ImpactType.Impact294_AdditionalAttackByEffect) { // 清除负面状态，造成伤害
                 if (clearBuffCount > 0) {
                     impactData = confImpact.data1;
                 }
             }
-            else if (confImpact.type == 306) // 根据与目标关系导致的技能强度增减
+            else if (confImpact.type == (int)ImpactType.Impact306_GetSkillRateByEnemyRelation) // 根据与目标关系导致的技能强度增减
             {
                 impactData = BattleLogicUtils.getSkillRateByEnemyRelation(Mine, impactData, confImpact);
             }
-            else if (confImpact.type == 309) // 对敌人随机造成伤害
+            else if (confImpact.type == (int)ImpactType.Impact309_HitRandomTargetByHpValue) // 对敌人随机造成伤害
             {
                 // Types 309, 482 and 541 raise the rate for each later hit. For example, data2 =
                 // 50 at position 3 adds 150.
                 impactData += confImpact.data2 * position;
             }
-            else if (confImpact.type == 482) // 对敌人随机造成伤害
+            else if (confImpact.type == (int)ImpactType.Impact482_HitRandomTargetByDemonMinion) // 对敌人随机造成伤害
             {
                 impactData += confImpact.data2 * position;
             }
-            else if (confImpact.type == 541) // 对敌人随机造成伤害
+            else if (confImpact.type == (int)ImpactType.Impact541_HitRandomTargetByDebuff) // 对敌人随机造成伤害
             {
                 impactData += confImpact.data2 * position;
             }
-            else if (confImpact.type == 324) // 根据失去的HP伤害倍率
+            else if (confImpact.type == (int)ImpactType.Impact324_DirectDamage) // 根据失去的HP伤害倍率
             {
                 impactData += BattleLogicUtils.addAtkWithLoseHp(Mine, confImpact);
             }
-            else if (confImpact.type == 332) // 追伤，额外伤害，按照友方存活角色数目增伤
+            else if (confImpact.type == (int)ImpactType.Impact332_GetSkillDamageByMinionCount) // 追伤，额外伤害，按照友方存活角色数目增伤
             {
                 impactData += BattleLogicUtils.addAtkWithMinionCount(Mine, confImpact);
             }
-            else if (confImpact.type == 347) {
+            else if (confImpact.type == (int)ImpactType.Impact347_ClearMinionAddDamage) {
                 impactData += BattleLogicUtils.addAtkWithClearMinionCount(confImpact, clearMinionCount);
             }
-            else if (confImpact.type == 379) { // 根据当前对象血量百分比提升伤害倍率
+            else if (confImpact.type == (int)ImpactType.Impact379_IncreaseHurtRateByHpPer) { // 根据当前对象血量百分比提升伤害倍率
                 impactData += BattleLogicUtils.IncreaseHurtRateByHpPercent(t, confImpact);
             }
-            else if (confImpact.type == 391) {
+            else if (confImpact.type == (int)ImpactType.Impact391_AddSkillRateByEnemySpeed) {
                 impactData += BattleLogicUtils.addSkillRateByEnemySpeed(t, confImpact);
             }
-            else if (confImpact.type == 400) {
+            else if (confImpact.type == (int)ImpactType.Impact400_GetSkillRateByEnemyDebuff) {
                 // Adds data1 per debuff on the target, capped at data2. For example, 4 debuffs ×
                 // 30 = 120, capped to 100 when data2 = 100.
                 int addDamage = t.getAllDeBuffCount() * confImpact.data1;
@@ -2515,7 +2515,7 @@ public class BattleSkill
                 }
                 impactData += addDamage;
             }
-            else if (confImpact.type == 407) // 可切换倍率值
+            else if (confImpact.type == (int)ImpactType.Impact407_HurtByHeroCount) // 可切换倍率值
             {
                 // Uses the rate at Model.skillRateIndex when that index is in range. Otherwise the
                 // level rate stays.
@@ -2523,15 +2523,15 @@ public class BattleSkill
                     impactData = confImpact.rate[Model.skillRateIndex];
                 }
             }
-            else if (confImpact.type == 438) // 根据敌方存活魔灵数量增加伤害
+            else if (confImpact.type == (int)ImpactType.Impact438_HurtByMinion) // 根据敌方存活魔灵数量增加伤害
             {
                 impactData += BattleLogicUtils.addSkillRateByMinionCount(t, confImpact);
             }
-            else if (confImpact.type == 545) // 根据己方当前血量值增加伤害
+            else if (confImpact.type == (int)ImpactType.Impact545_IncreaseHurtRateByOwnHpPer) // 根据己方当前血量值增加伤害
             {
                 impactData += BattleLogicUtils.IncreaseHurtRateByHpPercent(Mine, confImpact);
             }
-            else if (confImpact.type == 547) // 自己身上的增益buff数量达到一定值，本排技能伤害值提升倍率
+            else if (confImpact.type == (int)ImpactType.Impact547_IncreaseHurtRateByGoodBuffNum) // 自己身上的增益buff数量达到一定值，本排技能伤害值提升倍率
             {
                 impactData += BattleLogicUtils.IncreaseHurtRateByGoodBuffNum(Mine, confImpact);
             }
@@ -2539,7 +2539,7 @@ public class BattleSkill
             var newClearBuffNum = true;
             // Type 88 reads attack without the clear-buff adjustment, because its bonus already
             // comes from clearBuffNum.
-            if (confImpact.type == 88) {
+            if (confImpact.type == (int)ImpactType.CLEAR_BUFF_HURT) {
                 newClearBuffNum = false;
             }
 
@@ -2625,7 +2625,7 @@ public class BattleSkill
             playAnimDamage = BattleLogicUtils.AddSpecialGemDamageValue(playAnimDamage, t, confImpact, Mine);
             playAnimDamage = Impact408_TitanSpecialResist.getInstance().Execute(TitanSpecialResistType.None, Model, false, playAnimDamage, Mine, 0, TitanSpecialResistList);
 
-            if (confImpact.type == 96) {
+            if (confImpact.type == (int)ImpactType.HIT_RANDOM_ADDBUFF) {
                 // Type 96 ramps up by data2 percent per position. For example, data2 = 20 at
                 // position 2 gives 140 percent of the damage. The factor never goes below 0. Each
                 // hit after the first also counts towards the combo task.
@@ -2636,16 +2636,16 @@ public class BattleSkill
                 }
             }
 
-            if (confImpact.type == 177) {
+            if (confImpact.type == (int)ImpactType.SKILL_HURT_LAYER_ADD) {
                 playAnimDamage =
                     BattleLogicUtils.getDamageDotLike(t, Mine, confImpact, level, extraParam);
             }
 
-            if (originImpact.type == 276) {
+            if (originImpact.type == (int)ImpactType.Impact276) {
                 playAnimDamage = (int)(playAnimDamage * (1 + Impact276_AccumulateHurt.Execute(Mine, originImpact)));
             }
 
-            if (confImpact.type == 339) {
+            if (confImpact.type == (int)ImpactType.Impact339_TrueDamage) {
                 playAnimDamage = confImpact.num[level - 1];
             }
 
@@ -2800,7 +2800,7 @@ public class BattleSkill
         
         // A chase started by 525 deals exactly the damage recorded by its parent skill, once, and
         // then clears the record.
-        if (confImpact.type == 1 && impact525RecordDamage > 0) {
+        if (confImpact.type == (int)ImpactType.HURT && impact525RecordDamage > 0) {
             playAnimDamage = impact525RecordDamage;
             impact525RecordDamage = -1;
         }
@@ -3326,7 +3326,7 @@ public class BattleSkill
                 List<BattleBuff> waitRemoveBuffTypeList = new List<BattleBuff>();
                 for (int i = 0; i < unitBuffs.Count; i++) {
                     BattleBuff debuff = unitBuffs[i];
-                    if (debuff.getType() == 82) {
+                    if (debuff.getType() == (int)ImpactType.EXTRA_LASTHURT_2_PLUS) {
                         var confIm = debuff.getConf();
                         if (confIm.data6 == 2 && debuff.leftCountNum > 0) {
                             debuff.leftCountNum--;
@@ -3768,7 +3768,7 @@ public class BattleSkill
         else if (type == ImpactType.RECOVER || type == ImpactType.Impact424) {
             //恢复生命值效果impact
             if (t.Hp > 0) {
-                if (confImpact.type == 424) {
+                if (confImpact.type == (int)ImpactType.Impact424) {
                     var an = Impact17.getInstance().ExecuteExpend1(t, Model);
                     if (impactAnimParam.sameTimeShow == null)
                         impactAnimParam.sameTimeShow = new AnimParam4SameTimeShow();
@@ -4304,7 +4304,7 @@ public class BattleSkill
                     BattleRandomType.COMMON_SKILL_HURT_FRIEND, Mine.getConfId(),
                     Mine.getPosition(), confSkill.sn, impactFriend, targetFriend, position);
             }
-            else if (confImpact.type == 58) {
+            else if (confImpact.type == (int)ImpactType.DAMAGE_PERCENT) {
                 // 穿刺生命类伤害
                 playAnimDamage = BattleLogicUtils.rateSkillHurt(t.Hp,
                     confImpact.rate[level - 1]);
@@ -4312,57 +4312,57 @@ public class BattleSkill
             else {
                 var impactData = confImpact.rate[level - 1];
 
-                if (confImpact.type == 63) {
+                if (confImpact.type == (int)ImpactType.BEHEAD_KILL) {
                     impactData = BattleLogicUtils.beheadRate(t, impactData, confImpact);
                 }
-                else if (confImpact.type == 66) {
+                else if (confImpact.type == (int)ImpactType.ADD_ATK_DEAD_FRIEND) {
                     impactData = BattleLogicUtils.addAtkWithDeadfriend(DeadFriends.Count, impactData,
                         confImpact);
                 }
-                else if (confImpact.type == 88) {
+                else if (confImpact.type == (int)ImpactType.CLEAR_BUFF_HURT) {
                     impactData = BattleLogicUtils.addAtkWithBuffNum(clearBuffNum, impactData,
                         confImpact);
                 }
-                else if (confImpact.type == 94) {
+                else if (confImpact.type == (int)ImpactType.BEHEAD_KILL_EXTRA) {
                     impactData = BattleLogicUtils.beheadRate_extra(t, impactData, confImpact);
                 }
-                else if (confImpact.type == 149) {
+                else if (confImpact.type == (int)ImpactType.ADD_ATK_DEAD_ENEMY) {
                     impactData = BattleLogicUtils.addAtkWithDeadEnemy(Mine.isMonster(), Model,
                         impactData, confImpact);
                 }
-                else if (confImpact.type == 168) {
+                else if (confImpact.type == (int)ImpactType.CLEAR_DEBUFF_DAMAGE) {
                     impactData = BattleLogicUtils.addAtkWithBuffNum(clearBuffNum, impactData,
                         confImpact);
                 }
-                else if (confImpact.type == 232) {
+                else if (confImpact.type == (int)ImpactType.Impact232_Gem_AddDamnage) {
                     impactData += Impact232_Gem_AddDamnage.getInstance().Execute(Mine, confImpact,
                         Model);
                 }
-                else if (confImpact.type == 237) {
+                else if (confImpact.type == (int)ImpactType.Impact237_MinionAddDamage) {
                     impactData += Impact237_MinionAddDamage.getInstance().Execute(t, confImpact,
                         Model);
                 }
-                else if (confImpact.type == 306) {
+                else if (confImpact.type == (int)ImpactType.Impact306_GetSkillRateByEnemyRelation) {
                     // 根据与目标关系导致的技能强度增减
                     impactData = BattleLogicUtils.getSkillRateByEnemyRelation(Mine, impactData, confImpact);
                 }
-                else if (confImpact.type == 309) // 对敌人随机造成伤害
+                else if (confImpact.type == (int)ImpactType.Impact309_HitRandomTargetByHpValue) // 对敌人随机造成伤害
                 {
                     impactData += confImpact.data2 * position;
                 }
-                else if (confImpact.type == 482) {
+                else if (confImpact.type == (int)ImpactType.Impact482_HitRandomTargetByDemonMinion) {
                     impactData += confImpact.data2 * position;
                 }
-                else if (confImpact.type == 541) {
+                else if (confImpact.type == (int)ImpactType.Impact541_HitRandomTargetByDebuff) {
                     impactData += confImpact.data2 * position;
                 }
-                else if (confImpact.type == 324) {
+                else if (confImpact.type == (int)ImpactType.Impact324_DirectDamage) {
                     impactData += BattleLogicUtils.addAtkWithLoseHp(Mine, confImpact);
                 }
-                else if (confImpact.type == 332) {
+                else if (confImpact.type == (int)ImpactType.Impact332_GetSkillDamageByMinionCount) {
                     impactData += BattleLogicUtils.addAtkWithMinionCount(Mine, confImpact);
                 }
-                else if (confImpact.type == 400) {
+                else if (confImpact.type == (int)ImpactType.Impact400_GetSkillRateByEnemyDebuff) {
                     int addDamage = t.getAllDeBuffCount() * confImpact.data1;
                     if (addDamage > confImpact.data2) {
                         addDamage = confImpact.data2;
@@ -4386,7 +4386,7 @@ public class BattleSkill
                 }
 
                 int baseAtk;
-                if (confImpact.type == 88) {
+                if (confImpact.type == (int)ImpactType.CLEAR_BUFF_HURT) {
                     baseAtk = BattleLogicUtils.getAtk(Mine, true, false, t);
                 }
                 else {
@@ -4412,18 +4412,18 @@ public class BattleSkill
                     Mine.isMonster()
                 );
 
-                if (confImpact.type == 96) {
+                if (confImpact.type == (int)ImpactType.HIT_RANDOM_ADDBUFF) {
                     playAnimDamage *= System.Math.Max((100 + position * confImpact.data2), 0);
                     playAnimDamage /= 100;
                 }
 
-                if (confImpact.type == 177) {
+                if (confImpact.type == (int)ImpactType.SKILL_HURT_LAYER_ADD) {
                     playAnimDamage =
                         BattleLogicUtils.getDamageDotLike(t, Mine, confImpact, level,
                             extraParam);
                 }
 
-                if (confImpact.type == 339) {
+                if (confImpact.type == (int)ImpactType.Impact339_TrueDamage) {
                     playAnimDamage = confImpact.num[level - 1];
                 }
 
@@ -4469,7 +4469,7 @@ public class BattleSkill
                 }
             }
 
-            if (confImpact.type == 66 && confImpact.data6 == 1 && t.Hp <= 0 && !isTriggeredReviveByImapct66
+            if (confImpact.type == (int)ImpactType.ADD_ATK_DEAD_FRIEND && confImpact.data6 == 1 && t.Hp <= 0 && !isTriggeredReviveByImapct66
                 && DeadFriends != null && DeadFriends.Count > 0) {
                 isTriggeredReviveByImapct66 = true;
                 var randomAlliance = Model.rand.nextInt(Model, DeadFriends.Count, BattleRandomType.SELECT_TARGET);
@@ -4528,7 +4528,7 @@ public class BattleSkill
                     }
                 }
 
-                if (confImpact.type == 424) {
+                if (confImpact.type == (int)ImpactType.Impact424) {
                     var an = Impact17.getInstance().ExecuteExpend1(t, Model);
                     if (impactAnimParam.sameTimeShow == null)
                         impactAnimParam.sameTimeShow = new AnimParam4SameTimeShow();
