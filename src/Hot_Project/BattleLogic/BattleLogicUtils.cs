@@ -149,7 +149,7 @@ namespace Hot_Project.BattleLogic
         /// </summary>
         public static bool DodgeSkillHitCountable(AbstractBattleUnit t, ConfImpact confImpact)
         {
-	        if (confImpact.type == 480) return false;
+	        if (confImpact.type == (int)ImpactType.Impact480_GuaranteedHit) return false;
 	        
             // The static animation field is cleared on every call, so callers must read it before
             // the next call.
@@ -190,7 +190,7 @@ namespace Hot_Project.BattleLogic
 				// buffGroup2 is a bit mask. The buff applies unless every one of its bits is set
 				// in talentsPassType. For example, with buffGroup2 6, pass type 2 still applies it
 				// (2 != 6), but pass type 6 or 7 suppresses it. A zero mask always applies.
-				if (battleBuff.getType() == 14 && (battleBuff.getConf().buffGroup2 == 0 || (battleBuff.getConf().buffGroup2 & talentsPassType) != battleBuff.getConf().buffGroup2))
+				if (battleBuff.getType() == (int)ImpactType.HURT_REBOUND && (battleBuff.getConf().buffGroup2 == 0 || (battleBuff.getConf().buffGroup2 & talentsPassType) != battleBuff.getConf().buffGroup2))
 				{
 					ConfImpact conf = battleBuff.getConf();
 					rate += conf.rate[battleBuff.getLevel() - 1];
@@ -663,7 +663,7 @@ namespace Hot_Project.BattleLogic
 			for (int i = 0; i < buffs.Count; i++)
 			{
 				BattleBuff buff = buffs[i];
-				if (buff.getType() == 128)
+				if (buff.getType() == (int)ImpactType.BUFFS_ADD_ATK)
 				{
 					buffCountBuff = buff;
 				}
@@ -679,7 +679,7 @@ namespace Hot_Project.BattleLogic
 				{
 					continue;
 				}
-				if (buff.getType() == 7 || buff.getType() == 65)
+				if (buff.getType() == (int)ImpactType.ATK_BUFF || buff.getType() == (int)ImpactType.DE_ATK_BUFF)
 				{
 					ConfImpact conf = buff.getConf();
 					baseAdd += conf.num[buff.getLevel() - 1] + (buff.getAttackNum() + buff.getAttackedNum()) * buff.getConf().data1;
@@ -693,7 +693,7 @@ namespace Hot_Project.BattleLogic
 						negativeRate += conf.rate[buff.getLevel() - 1] + (buff.getAttackNum() + buff.getAttackedNum()) * buff.getConf().data1;
 					}
 				}
-				else if (buff.getType() == 316)
+				else if (buff.getType() == (int)ImpactType.Impact316_InfluencePowerSpeed)
 				{
 					ConfImpact conf = buff.getConf();
 					baseAdd += conf.num[buff.getLevel() - 1] + (buff.getAttackNum() + buff.getAttackedNum()) * buff.getConf().data2;
@@ -732,7 +732,7 @@ namespace Hot_Project.BattleLogic
 						hpCompareBuff = buff;
 					}
 				}
-				else if (buff.getType() == 138)
+				else if (buff.getType() == (int)ImpactType.ADD_BUFF_LAYER)
 				{
 					ConfImpact conf = buff.getConf();
 					totalRate += conf.rate[buff.getLevel() - 1] * buff.AddNumber;
@@ -745,7 +745,7 @@ namespace Hot_Project.BattleLogic
 						negativeRate += conf.rate[buff.getLevel() - 1] * buff.AddNumber;
 					}
 				}
-				else if (buff.getType() == 173)
+				else if (buff.getType() == (int)ImpactType.BUFF_ADD_ATK)
 				{
 					ConfImpact conf = buff.getConf();
 					// The first stack of type 173 gives only the base rate. Each further stack
@@ -831,7 +831,7 @@ namespace Hot_Project.BattleLogic
 						}
 					}
 				}
-				else if (buff.getType() == 416)
+				else if (buff.getType() == (int)ImpactType.Impact416)
 				{
 					ConfImpact conf = buff.getConf();
 					totalRate += conf.rate[buff.getLevel() - 1];
@@ -1016,10 +1016,10 @@ namespace Hot_Project.BattleLogic
 			for (int i = 0; i < buffs.Count; i++)
 			{
 				BattleBuff battleBuff = buffs[i];
-				if (battleBuff.getType() == 8
-				    || battleBuff.getType() == 73
-				    || battleBuff.getType() == 89
-				    || battleBuff.getType() == 429)
+				if (battleBuff.getType() == (int)ImpactType.DEF_BUFF
+				    || battleBuff.getType() == (int)ImpactType.TALENTS_Protect_73
+				    || battleBuff.getType() == (int)ImpactType.DE_DEFEND_BUFF
+				    || battleBuff.getType() == (int)ImpactType.Impact429)
 				{
 					if (battleBuff.getConf().buffGroup2 == 0 || (battleBuff.getConf().buffGroup2 & talentsPassType) != battleBuff.getConf().buffGroup2)
 					{
@@ -1038,7 +1038,7 @@ namespace Hot_Project.BattleLogic
 
 						// Type 8 buffs with data6 3 add data5 percent for every count they still
 						// have left.
-						if (battleBuff.getType() == 8 &&
+						if (battleBuff.getType() == (int)ImpactType.DEF_BUFF &&
 						    battleBuff.getConf().data6 == 3)
 						{
 							defRate += battleBuff.getConf().data5 * battleBuff.getLeftCountNum();
@@ -1112,7 +1112,7 @@ namespace Hot_Project.BattleLogic
 				// separate p2 factor.
 				if (isSpecialSkill)
 				{
-					if (battleBuff.getType() == 25 || battleBuff.getType() == 433)
+					if (battleBuff.getType() == (int)ImpactType.SPECIAL_DEFEND_BUFF || battleBuff.getType() == (int)ImpactType.Impact433)
 					{
 						if (battleBuff.getConf().buffGroup2 == 0 || (battleBuff.getConf().buffGroup2 & talentsPassType) != battleBuff.getConf().buffGroup2)
 						{
@@ -1123,7 +1123,7 @@ namespace Hot_Project.BattleLogic
 					}
 				}
 
-				if (battleBuff.getType() == 198)
+				if (battleBuff.getType() == (int)ImpactType.ARMOUR_PIERCING_198)
 				{
 					ConfImpact conf = battleBuff.getConf();
 					tempRate += conf.data1;
@@ -1552,7 +1552,7 @@ namespace Hot_Project.BattleLogic
 			for (int i = 0; i < buffs.Count; i++)
 			{
 				BattleBuff battleBuff = buffs[i];
-				if (battleBuff.getType() == 68)
+				if (battleBuff.getType() == (int)ImpactType.HURT_ADD_MANA)
 				{
 					// Power grows by data2 for every reflected hit this round. Only the first type
 					// 68 buff is considered, and power is added only when it is positive and power
@@ -1633,7 +1633,7 @@ namespace Hot_Project.BattleLogic
 			for (int i = 0; i < buffs.Count; i++)
 			{
 				BattleBuff battleBuff = buffs[i];
-				if (battleBuff.getType() == 42)
+				if (battleBuff.getType() == (int)ImpactType.NORMAL_ATTACK_RECEIVE)
 				{
 					if (commonHurt < 0)
 					{
@@ -1674,8 +1674,8 @@ namespace Hot_Project.BattleLogic
 				}
 
 
-				if (battleBuff.getType() == 310 ||
-				    battleBuff.getType() == 311)
+				if (battleBuff.getType() == (int)ImpactType.Impact310_Sleeping ||
+				    battleBuff.getType() == (int)ImpactType.Impact311_DeepSleeping)
 				{
 					rate = 0;
 					break;
@@ -1686,7 +1686,7 @@ namespace Hot_Project.BattleLogic
 					rate = 0;
 					break;
 				}
-				if (battleBuff.getType() == 202)
+				if (battleBuff.getType() == (int)ImpactType.POWER_PERCENT_BY_CELL_COUNT_202)
 				{
 					ConfImpact conf = battleBuff.getConf();
 					// The match bonus is capped at data3 before it is added to the base rate.
@@ -1811,7 +1811,7 @@ namespace Hot_Project.BattleLogic
 			for (int i = 0; i < buffs.Count; i++)
 			{
 				BattleBuff battleBuff = buffs[i];
-				if (battleBuff.getType() == 60)
+				if (battleBuff.getType() == (int)ImpactType.HURT_DAMAGE_CHANGE)
 				{
 					ConfImpact conf = battleBuff.getConf();
 					rate += conf.rate[battleBuff.getLevel() - 1];
@@ -1845,37 +1845,37 @@ namespace Hot_Project.BattleLogic
 				BattleBuff battleBuff = buffs[i];
 				// Buff 174 adds to damage only for damage-over-time hits. All the other
 				// target-side rates below apply to every hit type.
-				if (isDotHurt && battleBuff.getType() == 174)
+				if (isDotHurt && battleBuff.getType() == (int)ImpactType.HIGH_DOT_DAMAGE)
 				{
 					ConfImpact conf = battleBuff.getConf();
 					damageRate += conf.rate[battleBuff.getLevel() - 1];
 				}
-				if (battleBuff.getType() == 120)
+				if (battleBuff.getType() == (int)ImpactType.DAMAGE_MODIFY)
 				{
 					ConfImpact conf = battleBuff.getConf();
 					damageRate += conf.rate[battleBuff.getLevel() - 1] + (battleBuff.attackNum + battleBuff.attackedNum) * conf.data1;
 				}
-				else if (battleBuff.getType() == 274)
+				else if (battleBuff.getType() == (int)ImpactType.Impact274_DAMAGE_MODIFYAndDeadTriggerSkill)
 				{
 					ConfImpact conf = battleBuff.getConf();
 					damageRate += conf.rate[battleBuff.getLevel() - 1];
 				}
-				else if (battleBuff.getType() == 310 || battleBuff.getType() == 311)
+				else if (battleBuff.getType() == (int)ImpactType.Impact310_Sleeping || battleBuff.getType() == (int)ImpactType.Impact311_DeepSleeping)
 				{
 					ConfImpact conf = battleBuff.getConf();
 					damageRate += conf.data2;
 				}
-				else if (battleBuff.getType() == 312)
+				else if (battleBuff.getType() == (int)ImpactType.Impact312_DamageToPower)
 				{
 					ConfImpact conf = battleBuff.getConf();
 					damageRate += conf.data1;
 				}
-				else if (battleBuff.getType() == 381)
+				else if (battleBuff.getType() == (int)ImpactType.Impact381_ReboundSkillHurt)
 				{
 					ConfImpact conf = battleBuff.getConf();
 					damageRate += conf.data1;
 				}
-				else if (battleBuff.getType() == 385)
+				else if (battleBuff.getType() == (int)ImpactType.Impact385_ShieldBlessing)
 				{
 					ConfImpact conf = battleBuff.getConf();
 					damageRate += conf.data1;
@@ -1884,12 +1884,12 @@ namespace Hot_Project.BattleLogic
 				{
 					// Buff 289 on the target counts only while it is in a duel and only against
 					// the unit that applied the buff, matched by config id.
-					if (battleBuff.getType() == 289 && h.IsDuel && startHuman.getConfId() == battleBuff.startHuman.getConfId())
+					if (battleBuff.getType() == (int)ImpactType.Impact289_Duel && h.IsDuel && startHuman.getConfId() == battleBuff.startHuman.getConfId())
 					{
 						ConfImpact conf = battleBuff.getConf();
 						damageRate += conf.data1;
 					}
-					else if (battleBuff.getType() == 340 && startHuman.getRelation() == battleBuff.conf.data1)
+					else if (battleBuff.getType() == (int)ImpactType.Impact340_ColorDamage && startHuman.getRelation() == battleBuff.conf.data1)
 					{
 						ConfImpact conf = battleBuff.getConf();
 						damageRate += conf.rate[battleBuff.getLevel() - 1];
@@ -1920,21 +1920,21 @@ namespace Hot_Project.BattleLogic
 					BattleBuff attackerBuff = attackerBuffs[i];
 					if (isSkillHurt)
 					{
-						if (attackerBuff.getType() == 176 || attackerBuff.getType() == 336)
+						if (attackerBuff.getType() == (int)ImpactType.ADD_SKILL_HURT || attackerBuff.getType() == (int)ImpactType.Impact336_AddSkillHurtByHit)
 						{
 							ConfImpact conf = attackerBuff.getConf();
 							damageRate += conf.rate[attackerBuff.getLevel() - 1] + (attackerBuff.getAttackNum() + attackerBuff.getAttackedNum()) * attackerBuff.getConf().data1;
 						}
-						else if (attackerBuff.getType() == 192)
+						else if (attackerBuff.getType() == (int)ImpactType.TRIGGER_ONE_DOT)
 						{
 							dotTriggerBuff = attackerBuff;
 						}
-						else if (attackerBuff.getType() == 289 && startHuman.IsDuel)
+						else if (attackerBuff.getType() == (int)ImpactType.Impact289_Duel && startHuman.IsDuel)
 						{
 							ConfImpact conf = attackerBuff.getConf();
 							damageRate += conf.rate[attackerBuff.getLevel() - 1];
 						}
-						else if (attackerBuff.getType() == 385)
+						else if (attackerBuff.getType() == (int)ImpactType.Impact385_ShieldBlessing)
 						{
 							ConfImpact conf = attackerBuff.getConf();
 							damageRate += conf.rate[attackerBuff.getLevel() - 1];
@@ -2443,7 +2443,7 @@ namespace Hot_Project.BattleLogic
 			System.Collections.Generic.List<BattleBuff> buffs = h.getBuffs();
 			for (int i = 0; i < buffs.Count; i++)
 			{
-				if (buffs[i].getType() == 61)
+				if (buffs[i].getType() == (int)ImpactType.BUFF_ROUND_ONE)
 				{
 					buff.setRound(1);
 					break;
@@ -2619,7 +2619,7 @@ namespace Hot_Project.BattleLogic
 
 		public static int getHpPercent(AbstractBattleUnit t, ConfImpact impact)
 		{
-			if (impact.type != 130)
+			if (impact.type != (int)ImpactType.HURT_WITH_HP_RATE)
 			{
 				return 0;
 			}
@@ -2665,7 +2665,7 @@ namespace Hot_Project.BattleLogic
 		{
 			// Impact136 can set a ranged type only when none is already set, the target has a
 			// defence buff, and a data1 percent roll succeeds.
-			if (confImpact.type == 136 && talent76_groupType <= 0 && Impact76Epm.getInstance().HasDefBuff(t) && isSuccess(model, confImpact.data1, model.rand, BattleRandomType.RANGER_HIT, mine.getConfId(), mine.getPosition(), mine.isMonster(), confImpact.sn))
+			if (confImpact.type == (int)ImpactType.RANGER_DAMAGE && talent76_groupType <= 0 && Impact76Epm.getInstance().HasDefBuff(t) && isSuccess(model, confImpact.data1, model.rand, BattleRandomType.RANGER_HIT, mine.getConfId(), mine.getPosition(), mine.isMonster(), confImpact.sn))
 			{
 				talent76_groupType = confImpact.data2;
 			}
@@ -2766,7 +2766,7 @@ namespace Hot_Project.BattleLogic
 			for (int i = 0; i < buffs.Count; i++)
 			{
 				BattleBuff battleBuff = buffs[i];
-				if (battleBuff.getType() == 65)
+				if (battleBuff.getType() == (int)ImpactType.DE_ATK_BUFF)
 				{
 					battleBuff.resetRound();
 					break;
@@ -3282,7 +3282,7 @@ namespace Hot_Project.BattleLogic
 
 		public static int AddSpecialGemDamageRate(int currate, AbstractBattleUnit target, ConfImpact confImpact, AbstractBattleUnit mine)
 		{
-			if (mine != null && confImpact != null && confImpact.type == 423)
+			if (mine != null && confImpact != null && confImpact.type == (int)ImpactType.Impact423)
 			{
 				var tempBuff = mine.GetResistBuffWithType(419);
 				if (tempBuff != null)
@@ -3304,7 +3304,7 @@ namespace Hot_Project.BattleLogic
 			if (target.getBuffWithType(420) != null)
 			{
 				var targetBuff = target.getBuffWithType(420, 0);
-				if (confImpact != null && confImpact.type == 423)
+				if (confImpact != null && confImpact.type == (int)ImpactType.Impact423)
 				{
 					if (targetBuff.getConf() != null)
 					{
@@ -4347,7 +4347,7 @@ namespace Hot_Project.BattleLogic
                 }
                 case SelectTargetType.SELECT_RELATION_COUNT_TARGET:
                 {
-                    if (confImpact.type != 407)
+                    if (confImpact.type != (int)ImpactType.Impact407_HurtByHeroCount)
                     {
                         // For impacts other than 407, the shared list from the previous selection
                         // is returned as is.
@@ -5588,7 +5588,7 @@ namespace Hot_Project.BattleLogic
             for (int i = 0; i < buffs.Count; i++)
             {
                 BattleBuff battleBuff = buffs[i];
-                if (battleBuff.getType() == 42)
+                if (battleBuff.getType() == (int)ImpactType.NORMAL_ATTACK_RECEIVE)
                 {
                     if (commonHurt < 0)
                     {
@@ -5620,7 +5620,7 @@ namespace Hot_Project.BattleLogic
                 // The debuff is resisted only when all of its resistGroup bits are set in a type
                 // 87 buff's data1. For example, group 4 against data1 6 is resisted, but against
                 // data1 2 it is not.
-                if (resistBuff.getType() == 87 && confImpact.resistGroup != 0 && (confImpact.resistGroup & resistBuff.getConf().data1) == confImpact.resistGroup)
+                if (resistBuff.getType() == (int)ImpactType.PROTECT_BUFF && confImpact.resistGroup != 0 && (confImpact.resistGroup & resistBuff.getConf().data1) == confImpact.resistGroup)
                 {
                     result = true;
                     break;
@@ -5635,12 +5635,12 @@ namespace Hot_Project.BattleLogic
             for (int i = 0; i < resistBuffs.Count; i++)
             {
                 BattleBuff resistBuff = resistBuffs[i];
-                if (resistBuff.getType() == 87 && confImpact.resistGroup != 0 && (confImpact.resistGroup & resistBuff.getConf().data1) == confImpact.resistGroup)
+                if (resistBuff.getType() == (int)ImpactType.PROTECT_BUFF && confImpact.resistGroup != 0 && (confImpact.resistGroup & resistBuff.getConf().data1) == confImpact.resistGroup)
                 {
                     result = true;
                     break;
                 }
-                if (resistBuff.getType() == 95)
+                if (resistBuff.getType() == (int)ImpactType.RESIST_DEMANA_SKILL)
                 {
                     bool isImmune;
                     Impact99.getInstance().Execute(-1, -1, false, -1, t, confImpact, out isImmune);
@@ -5862,7 +5862,7 @@ namespace Hot_Project.BattleLogic
 					{
 						ConfImpact conf = battleBuff.getConf();
 						rate += conf.rate[battleBuff.getLevel() - 1] + (battleBuff.getAttackNum() + battleBuff.getAttackedNum()) * battleBuff.getConf().data1;
-					}else if (battleBuff.getType() == 170)
+					}else if (battleBuff.getType() == (int)ImpactType.POWER_PERCENT_LAYER)
 					{
 						ConfImpact conf = battleBuff.getConf();
 						// The first stack of type 170 adds nothing. Each extra stack adds the
@@ -5880,8 +5880,8 @@ namespace Hot_Project.BattleLogic
 						rate = 0;
 						break;
 					}
-					else if (battleBuff.getType() == 310 ||
-					         battleBuff.getType() == 311)
+					else if (battleBuff.getType() == (int)ImpactType.Impact310_Sleeping ||
+					         battleBuff.getType() == (int)ImpactType.Impact311_DeepSleeping)
 					{
 						rate = 0;
 						break;
@@ -5891,7 +5891,7 @@ namespace Hot_Project.BattleLogic
 						rate = 0;
 						break;
 					}
-					else if (battleBuff.getType() == 202)
+					else if (battleBuff.getType() == (int)ImpactType.POWER_PERCENT_BY_CELL_COUNT_202)
 					{
 						ConfImpact conf = battleBuff.getConf();
 						rate += conf.rate[battleBuff.getLevel() - 1] + System.Math.Min(battleBuff.matchItemCount * conf.data2, conf.data3);
