@@ -268,7 +268,7 @@ namespace Hot_Project.BattleLogic
                 };
                 param.target.SetResistBuff(this);
                 MInitResistBuffAnimParam.Add(param);
-                if (impact.type == 468)
+                if (impact.type == (int)ImpactType.Impact468_TroppTalentSkill6)
                 {
                     AnimParam4HurtEffect parameter = new AnimParam4HurtEffect()
                     {
@@ -280,39 +280,39 @@ namespace Hot_Project.BattleLogic
 
 
                 // 光系，14级天赋 - 守护元素 ，每次退场 会获得一层双防+15%的增益效果，最多可提升至150%。
-                if (impact.type == 388)
+                if (impact.type == (int)ImpactType.Impact388_GuardianEnergyResist)
                 {
                     GuardianEnergyResist = buff;
                 }
                 // 火系，14级天赋 抗魔防御 - 魔力結界：你或你的召唤物受到任何来自敌方技能的效果时，永久提升你一定数值的抗性，上限50%
-                else if (impact.type == 390)
+                else if (impact.type == (int)ImpactType.Impact390_SpellResist)
                 {
                     SetSpellResist();
                 }
                 // 冰系
-                else if (impact.type == 396)
+                else if (impact.type == (int)ImpactType.Impact396_ManaDemonResist)
                 {
                     ManaDemonResist = buff;
                 }
                 // 暗系
-                else if (impact.type == 402)
+                else if (impact.type == (int)ImpactType.Impact402_ResistWithRevive)
                 {
                     SetReviveResist();
                 }
                 // 风系，17级天赋 - 疾病传播
-                else if (impact.type == 405)
+                else if (impact.type == (int)ImpactType.Impact405_ResistWithAddDot)
                 {
                     AddDotResist = buff;
                 }
 
 
-                if (impact.type == 5 ||
-                    impact.type == 6)
+                if (impact.type == (int)ImpactType.POWER ||
+                    impact.type == (int)ImpactType.LAST_POWER)
                 {
                     isbuffsResistAddPower.Add(skillIdValue);
                 }
-                else if (impact.type == 152 ||
-                    impact.type == 214)
+                else if (impact.type == (int)ImpactType.SUMMON_MINION_RESIST ||
+                    impact.type == (int)ImpactType.Impact_214_Minion_Recover)
                 {
                     // isbuffsResistRoundSkill is overwritten by each impact in turn, so the last
                     // matching impact in impactFriend decides the value.
@@ -364,39 +364,39 @@ namespace Hot_Project.BattleLogic
                 buffsResist.Add(buff);
                 CheckBuff4BuffLayerChgDic(buff);
                 // 光系，14级天赋 - 守护元素 ，每次退场 会获得一层双防+15%的增益效果，最多可提升至150%。
-                if (impact.type == 388)
+                if (impact.type == (int)ImpactType.Impact388_GuardianEnergyResist)
                 {
                     GuardianEnergyResist = buff;
                 }
                 // 火系，14级天赋 抗魔防御 - 魔力結界：你或你的召唤物受到任何来自敌方技能的效果时，永久提升你一定数值的抗性，上限50%
-                else if (impact.type == 390)
+                else if (impact.type == (int)ImpactType.Impact390_SpellResist)
                 {
                     SetSpellResist();
                 }
                 // 冰系
-                else if (impact.type == 396)
+                else if (impact.type == (int)ImpactType.Impact396_ManaDemonResist)
                 {
                     ManaDemonResist = buff;
                 }
                 // 暗系
-                else if (impact.type == 402)
+                else if (impact.type == (int)ImpactType.Impact402_ResistWithRevive)
                 {
                     SetReviveResist();
                 }
                 // 风系，17级天赋 - 疾病传播
-                else if (impact.type == 405)
+                else if (impact.type == (int)ImpactType.Impact405_ResistWithAddDot)
                 {
                     AddDotResist = buff;
                 }
 
 
-                if (impact.type == 5 ||
-                    impact.type == 6)
+                if (impact.type == (int)ImpactType.POWER ||
+                    impact.type == (int)ImpactType.LAST_POWER)
                 {
                     isbuffsResistAddPower.Add(skillIdValue);
                 }
-                else if (impact.type == 152 ||
-                    impact.type == 214)
+                else if (impact.type == (int)ImpactType.SUMMON_MINION_RESIST ||
+                    impact.type == (int)ImpactType.Impact_214_Minion_Recover)
                 {
                     isbuffsResistRoundSkill = skillIdValue;
                     buff.initBuffSkillData(skillIdValue, impact.data1);
@@ -429,7 +429,7 @@ namespace Hot_Project.BattleLogic
         {
             for (int i = 0; i < buffs.Count; i++)
             {
-                if (buffs[i].getType() == 456)
+                if (buffs[i].getType() == (int)ImpactType.Impact456_DisruptionBuff)
                 {
                     return true;
                 }
@@ -444,7 +444,7 @@ namespace Hot_Project.BattleLogic
         {
             for (int i = 0; i < buffs.Count; i++)
             {
-                if (buffs[i].getType() == 93)
+                if (buffs[i].getType() == (int)ImpactType.CONFUSION_BUFF)
                 {
                     return true;
                 }
@@ -472,7 +472,7 @@ namespace Hot_Project.BattleLogic
         {
             for (int i = 0; i < buffs.Count; i++)
             {
-                if (buffs[i].getType() == 392)
+                if (buffs[i].getType() == (int)ImpactType.Impact392_ReversalBuff)
                 {
                     return true;
                 }
@@ -485,7 +485,7 @@ namespace Hot_Project.BattleLogic
             for (int i = 0; i < buffs.Count; i++)
             {
                 BattleBuff buff = buffs[i];
-                if (buff.getType() == 392 && skillSn == buff.conf.data1)
+                if (buff.getType() == (int)ImpactType.Impact392_ReversalBuff && skillSn == buff.conf.data1)
                 {
                     return true;
                 }
@@ -508,12 +508,12 @@ namespace Hot_Project.BattleLogic
             for (int i = 0; i < buffs.Count; i++)
             {
                 BattleBuff buff = buffs[i];
-                if (buff.getType() == 456)
+                if (buff.getType() == (int)ImpactType.Impact456_DisruptionBuff)
                 {
                     skillIdValue = buff.getConf().data1;
                     isDisruption = true;
                 }
-                else if (buff.getType() == 392)
+                else if (buff.getType() == (int)ImpactType.Impact392_ReversalBuff)
                 {
                     if (!isDisruption)
                     {
@@ -529,7 +529,7 @@ namespace Hot_Project.BattleLogic
                         isEnchant = true;
                     }
                 }
-                else if (buff.getType() == 93)
+                else if (buff.getType() == (int)ImpactType.CONFUSION_BUFF)
                 {
                     if (!isDisruption && !isReversal && !isEnchant)
                     {
@@ -625,7 +625,7 @@ namespace Hot_Project.BattleLogic
             bool isHave = false;
             for (int i = 0; i < this.buffs.Count; i++)
             {
-                if (this.buffs[i].getType() == 93)
+                if (this.buffs[i].getType() == (int)ImpactType.CONFUSION_BUFF)
                 {
                     isHave = true;
                     break;
@@ -962,11 +962,11 @@ namespace Hot_Project.BattleLogic
             for (int i = 0; i < buffs.Count; i++)
             {
                 BattleBuff buff = buffs[i];
-                if (buff.getType() == 116)
+                if (buff.getType() == (int)ImpactType.REFLECT_DEBUFF)
                 {
                     return true;
                 }
-                if (buff.getType() == 217)
+                if (buff.getType() == (int)ImpactType.Reflect_Debuff_To_Random_Target_217)
                 {
                     return true;
                 }
@@ -1007,11 +1007,11 @@ namespace Hot_Project.BattleLogic
             for (int i = 0; i < buffs.Count; i++)
             {
                 BattleBuff buff = buffs[i];
-                if (buff.getType() == 124)
+                if (buff.getType() == (int)ImpactType.DEAD_USE_SKILL)
                 {
                     deadSkillBuffs.Add(buff);
                 }
-                if (buff.getType() == 274)
+                if (buff.getType() == (int)ImpactType.Impact274_DAMAGE_MODIFYAndDeadTriggerSkill)
                 {
                     deadSkillBuffs.Add(buff);
                 }
