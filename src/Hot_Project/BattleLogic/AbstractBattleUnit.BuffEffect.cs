@@ -18,7 +18,7 @@ namespace Hot_Project.BattleLogic
 			this.buffEffectParam = new BattleBuffEffectAnimParam();
 			BattleBuffEffectAnimParam param = this.buffEffectParam;
 			param.conf = conf;
-			if (conf.type == 2)
+			if (conf.type == (int)ImpactType.LAST_HURT)
 			{
 				// Sign convention for this branch: num is negated, then the attack-scaled part is
 				// added. Example: num 50, rate 20, start attack 1000 gives -50 + 20*1000/100 =
@@ -64,7 +64,7 @@ namespace Hot_Project.BattleLogic
 				// The snapshot is taken after Hurt so the animation shows the post-damage state.
 				param.t = BattleUnitSnapshot.Allocate(this);
 			}
-			else if (conf.type == 80 || conf.type == 439 || conf.type == 458)
+			else if (conf.type == (int)ImpactType.LAST_HURT_PLUS || conf.type == (int)ImpactType.Impact439_GrowthDot || conf.type == (int)ImpactType.Impact458_FreezeDot)
 			{
 				// Unlike type 2, num is added as is and rate is per mille: num 100, rate 500,
 				// attack 2000 gives 100 + 1000 = 1100.
@@ -74,7 +74,7 @@ namespace Hot_Project.BattleLogic
 					damage2 += (int)((float)conf.rate[b.getLevel() - 1] * (float)b.getStartAtk() / 1000f);
 				}
 				damage2 = BattleLogicUtils.getDamageModifyValue(this, damage2, b.getStartHuman(), true, false, isTriggerDot);
-				if (conf.type == 439)
+				if (conf.type == (int)ImpactType.Impact439_GrowthDot)
 				{
 					// Type 439 grows by data1 each round the buff has run, added after modifiers,
 					// so this part is not scaled by them.
@@ -109,7 +109,7 @@ namespace Hot_Project.BattleLogic
 					}
 					damage2 += extraDamage;
 				}
-				if (conf.type == 80 && conf.data6 == 2)
+				if (conf.type == (int)ImpactType.LAST_HURT_PLUS && conf.data6 == 2)
 				{
 					// Bonus percent is leftCount * data1, capped at data2; 3 left at 10 each with
 					// cap 25 gives 25, so damage * 1.25.
@@ -145,7 +145,7 @@ namespace Hot_Project.BattleLogic
 				param.BattleUnitHurtAnimParam = this.MBattleUnitHurtAnimParam;
 				param.t = BattleUnitSnapshot.Allocate(this);
 			}
-			else if (conf.type == 6)
+			else if (conf.type == (int)ImpactType.LAST_POWER)
 			{
 				// Power gain: num is flat, rate is a percent of this unit's max power. num 10,
 				// rate 20, max 100 gives 30.
@@ -175,7 +175,7 @@ namespace Hot_Project.BattleLogic
 				param.v = (int)power;
 				param.t = BattleUnitSnapshot.Allocate(this);
 			}
-			else if (conf.type == 4)
+			else if (conf.type == (int)ImpactType.LAST_RECOVER)
 			{
 				// Dead units are not healed; param then keeps no heal value or snapshot.
 				if (this.Hp > 0)
@@ -203,7 +203,7 @@ namespace Hot_Project.BattleLogic
 					param.t = BattleUnitSnapshot.Allocate(this);
 				}
 			}
-			else if (conf.type == 46)
+			else if (conf.type == (int)ImpactType.LAST_HURT_ADD)
 			{
 				// Same base as type 2, plus a stack term subtracted from the negated value.
 				int damage = -conf.num[b.getLevel() - 1];
@@ -242,7 +242,7 @@ namespace Hot_Project.BattleLogic
 				param.BattleUnitHurtAnimParam = this.MBattleUnitHurtAnimParam;
 				param.t = BattleUnitSnapshot.Allocate(this);
 			}
-			else if (conf.type == 70)
+			else if (conf.type == (int)ImpactType.TALENTS_Wound_70)
 			{
 				// Damage is the value stored on the buff itself, not read from config.
 				int damage = b.addValue;
@@ -262,7 +262,7 @@ namespace Hot_Project.BattleLogic
 				param.BattleUnitHurtAnimParam = this.MBattleUnitHurtAnimParam;
 				param.t = BattleUnitSnapshot.Allocate(this);
 			}
-			else if (conf.type == 169)
+			else if (conf.type == (int)ImpactType.LAST_HURT_LAYER)
 			{
 				int damage = conf.num[b.getLevel() - 1];
 				// Stacks beyond the first, capped at data2, each add rate per mille of the start
@@ -291,7 +291,7 @@ namespace Hot_Project.BattleLogic
 				param.BattleUnitHurtAnimParam = this.MBattleUnitHurtAnimParam;
 				param.t = BattleUnitSnapshot.Allocate(this);
 			}
-			else if (conf.type == 110)
+			else if (conf.type == (int)ImpactType.LAST_HURT_ADD_RATE)
 			{
 				int damage = conf.num[b.getLevel() - 1];
 				// The per-mille attack rate grows with stacks and is capped at data2; the cap
@@ -470,7 +470,7 @@ namespace Hot_Project.BattleLogic
 				param.t = BattleUnitSnapshot.Allocate(this, true);
 				param.doSkillEffect = skillEffectAnim;
 			}
-			else if (conf.type == 311)
+			else if (conf.type == (int)ImpactType.Impact311_DeepSleeping)
 			{
 				// Power is cut by data4 percent of max power: 40 with max 200 gives 80.
 				if (conf.data3 == 1)
@@ -487,7 +487,7 @@ namespace Hot_Project.BattleLogic
 					}
 				}
 			}
-			else if (conf.type == 317)
+			else if (conf.type == (int)ImpactType.Impact317_DotWithAdditionalEffect)
 			{
 				int damage = conf.num[b.getLevel() - 1];
 				damage = BattleLogicUtils.getDamageModifyValue(this, damage, b.getStartHuman(), true, false, isTriggerDot);
@@ -523,7 +523,7 @@ namespace Hot_Project.BattleLogic
 				param.targetAtk = this.Atk;
 				param.t = BattleUnitSnapshot.Allocate(this);
 			}
-			else if (conf.type == 330)
+			else if (conf.type == (int)ImpactType.Impact330_DotWithPowerPercent)
 			{
 				int damage = conf.num[b.getLevel() - 1];
 				damage = BattleLogicUtils.getDamageModifyValue(this, damage, b.getStartHuman(), true, false, isTriggerDot);
@@ -542,7 +542,7 @@ namespace Hot_Project.BattleLogic
 				param.BattleUnitHurtAnimParam = this.MBattleUnitHurtAnimParam;
 				param.t = BattleUnitSnapshot.Allocate(this);
 			}
-			else if (conf.type == 334)
+			else if (conf.type == (int)ImpactType.Impact334_DotDiffusion)
 			{
 				int damage = conf.num[b.getLevel() - 1];
 				if (conf.rate[b.getLevel() - 1] > 0)
@@ -570,7 +570,7 @@ namespace Hot_Project.BattleLogic
 					param.BaseBattleImpactAnimParam = (animParam4 as BaseBattleImpactAnimParam);
 				}
 			}
-			else if (conf.type == 343)
+			else if (conf.type == (int)ImpactType.Impact343_SpecialDot)
 			{
 				int damag = conf.num[b.getLevel() - 1];
 				if (conf.rate[b.getLevel() - 1] > 0)
@@ -613,7 +613,7 @@ namespace Hot_Project.BattleLogic
 					}
 				}
 			}
-			else if (conf.type == 355)
+			else if (conf.type == (int)ImpactType.Impact355_FireDragonDot)
 			{
 				int damage = conf.num[b.getLevel() - 1];
 				if (conf.rate[b.getLevel() - 1] > 0)
@@ -636,7 +636,7 @@ namespace Hot_Project.BattleLogic
 				param.BattleUnitHurtAnimParam = this.MBattleUnitHurtAnimParam;
 				param.t = BattleUnitSnapshot.Allocate(this);
 			}
-			else if (conf.type == 360)
+			else if (conf.type == (int)ImpactType.Impact360_DirectInjuryDot)
 			{
 				int damage = conf.num[b.getLevel() - 1];
 				if (conf.rate[b.getLevel() - 1] > 0)
@@ -663,7 +663,7 @@ namespace Hot_Project.BattleLogic
 				param.BattleUnitHurtAnimParam = this.MBattleUnitHurtAnimParam;
 				param.t = BattleUnitSnapshot.Allocate(this);
 			}
-			else if (conf.type == 362)
+			else if (conf.type == (int)ImpactType.Impact362_StrongAbsorb)
 			{
 				// Defence is cut only when the caster and target are on opposite monster/hero
 				// sides.
@@ -690,7 +690,7 @@ namespace Hot_Project.BattleLogic
 					}
 				}
 			}
-			else if (conf.type == 365)
+			else if (conf.type == (int)ImpactType.Impact365_DotWithReduceDef)
 			{
 				int damage = conf.num[b.getLevel() - 1];
 				if (conf.rate[b.getLevel() - 1] > 0)
@@ -731,7 +731,7 @@ namespace Hot_Project.BattleLogic
 				param.BattleUnitHurtAnimParam = this.MBattleUnitHurtAnimParam;
 				param.t = BattleUnitSnapshot.Allocate(this);
 			}
-			else if (conf.type == 387)
+			else if (conf.type == (int)ImpactType.Impact387_DevourBuff)
 			{
 				// Fixed damage from data1 that skips all damage modifiers.
 				int damage = conf.data1;
@@ -750,7 +750,7 @@ namespace Hot_Project.BattleLogic
 				param.BattleUnitHurtAnimParam = this.MBattleUnitHurtAnimParam;
 				param.t = BattleUnitSnapshot.Allocate(this);
 			}
-			else if (conf.type == 436)
+			else if (conf.type == (int)ImpactType.Impact436_RedDot)
 			{
 				int damage = conf.num[b.getLevel() - 1];
 				if (conf.rate[b.getLevel() - 1] > 0)
@@ -784,7 +784,7 @@ namespace Hot_Project.BattleLogic
 				param.BattleUnitHurtAnimParam = this.MBattleUnitHurtAnimParam;
 				param.t = BattleUnitSnapshot.Allocate(this);
 			}
-			else if (conf.type == 499)
+			else if (conf.type == (int)ImpactType.Impact499_ChangeMaxHPBuff)
 			{
 				object animParam8 = Impact160.getInstance().Execute(-1, -1, false, this, conf, b.getLevel(), model);
 				if (animParam8 != null)
@@ -797,7 +797,7 @@ namespace Hot_Project.BattleLogic
 				}
 				param.t = BattleUnitSnapshot.Allocate(this);
 			}
-			else if (conf.type == 507)
+			else if (conf.type == (int)ImpactType.Impact507_MartyrBuff)
 			{
 				object animParam9 = Impact507_MartyrBuff.getInstance().ExecuteMartyrState(this, model, b);
 				if (animParam9 != null)
@@ -810,7 +810,7 @@ namespace Hot_Project.BattleLogic
 				}
 				param.t = BattleUnitSnapshot.Allocate(this);
 			}
-			else if (conf.type == 509)
+			else if (conf.type == (int)ImpactType.Impact509_YangSymbolBuff)
 			{
 				object animParam10 = Impact509_YangSymbolBuff.getInstance().Execute(model, b, this, b.getStartHuman(), false);
 				if (animParam10 != null)
@@ -823,7 +823,7 @@ namespace Hot_Project.BattleLogic
 				}
 				param.t = BattleUnitSnapshot.Allocate(this);
 			}
-			else if (conf.type == 510)
+			else if (conf.type == (int)ImpactType.Impact510_YinSymbolBuff)
 			{
 				// Damage is a percent of this unit's own attack, with no modifiers applied.
 				int atk = (int)((float)BattleLogicUtils.getAtk(this, false, true, null) * (float)conf.rate[b.getLevel() - 1] / 100f);
@@ -842,7 +842,7 @@ namespace Hot_Project.BattleLogic
 				param.BattleUnitHurtAnimParam = this.MBattleUnitHurtAnimParam;
 				param.t = BattleUnitSnapshot.Allocate(this);
 			}
-			else if (conf.type == 544)
+			else if (conf.type == (int)ImpactType.Impact544_SuckBloodDebuff)
 			{
 				object animParam11 = Impact544_SuckBloodDebuff.getInstance().Execute(this, model, b, conf);
 				if (animParam11 != null)
@@ -854,7 +854,7 @@ namespace Hot_Project.BattleLogic
 					param.sametimeShow.Add(animParam11);
 				}
 			}
-			else if (conf.type == 296 && b.attackNum == 11)
+			else if (conf.type == (int)ImpactType.Impact296_SpellBuff && b.attackNum == 11)
 			{
 				object animParam12 = Impact296_AdditionalEffects11.getInstance().Execute(b, this, model);
 				if (animParam12 != null)
