@@ -60,7 +60,7 @@ namespace Hot_Project.BattleLogic
             for (int i = 0; i < buffs.Count; i++)
             {
                 BattleBuff buff = buffs[i];
-                if (buff.getConf().type == 507)
+                if (buff.getConf().type == (int)ImpactType.Impact507_MartyrBuff)
                 {
                     clearBuffEffect(buff, false);
                     buffs.RemoveAt(i);
@@ -71,7 +71,7 @@ namespace Hot_Project.BattleLogic
             }
             for (int i = 0; i < buffsScreenCatch.Count; i++)
             {
-                if (buffsScreenCatch[i].getConf().type == 507)
+                if (buffsScreenCatch[i].getConf().type == (int)ImpactType.Impact507_MartyrBuff)
                 {
                     buffsScreenCatch.RemoveAt(i);
                     return;
