@@ -2344,7 +2344,7 @@ namespace Hot_Project.BattleLogic
                         ConfImpact impactConf = ConfImpact.Get(impactId);
                         if (impactConf != null)
                         {
-                            if (impactConf.type == 253)
+                            if (impactConf.type == (int)ImpactType.Impact253_ZhufuSpecial)
                             {
                                 SpecialZhuFuSkillData specialData = new SpecialZhuFuSkillData() { skillId = impactConf.buffPerSkillID, Per = impactConf.buffPerSkill, level = 1 };
                                 int level;
@@ -3915,7 +3915,7 @@ namespace Hot_Project.BattleLogic
             DeadBuffSkillAttackDoEffectParam = null;
             int skillId;
             BattleSkill skill;
-            if (deadTriggerSkill.conf.type == 124)
+            if (deadTriggerSkill.conf.type == (int)ImpactType.DEAD_USE_SKILL)
             {
                 skillId = deadTriggerSkill.conf.data1;
                 skill = new BattleSkill(this, ConfSkill.Get(skillId), humanData, 1, false, 0, 0);
@@ -3931,7 +3931,7 @@ namespace Hot_Project.BattleLogic
                 DeadBuffSkillAttackDoEffectParam = skill.doEffectParam;
                 return;
             }
-            if (deadTriggerSkill.conf.type == 274)
+            if (deadTriggerSkill.conf.type == (int)ImpactType.Impact274_DAMAGE_MODIFYAndDeadTriggerSkill)
             {
                 // A death trigger of type 274 fires only when its source is alive and on the other
                 // side. data1 1 makes the source the caster, and any other value makes the dead
