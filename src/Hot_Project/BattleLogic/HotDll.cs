@@ -193,7 +193,7 @@ namespace Hot_Project.BattleLogic
                 t.clearBuffAction(buff);
                 // Type-328 buffs need their own clear step, and its animation is shown along with
                 // the rest.
-                if (buff.conf.type == 328)
+                if (buff.conf.type == (int)ImpactType.Impact328_EnhanceDragonSlayerBuff)
                 {
                     var impact328Animparamn = Impact328_EnhanceDragonSlayerBuffTransfer.getInstance()
                         .ExecuteClearEnhanceDragonSlayerBuff(t, model, buff);
@@ -224,7 +224,7 @@ namespace Hot_Project.BattleLogic
                     // impact-139 response plays in its place.
                     if (Mine.isCanSkillBuff())
                     {
-                        if (buff.conf.type != 328)
+                        if (buff.conf.type != (int)ImpactType.Impact328_EnhanceDragonSlayerBuff)
                         {
                             Mine.addBuff(buff);
                             animParams.Add(Mine.MBattleUnitAddBuffAnimParam);
@@ -880,7 +880,7 @@ namespace Hot_Project.BattleLogic
                                     // A reset debuff of impact type 8 or 12 with data6 = 1 also
                                     // does data5 real damage to the target. If several match, only
                                     // the last one found is used.
-                                    if (b.conf.type == 8 || b.conf.type == 12)
+                                    if (b.conf.type == (int)ImpactType.DEF_BUFF || b.conf.type == (int)ImpactType.POWER_PERCENT)
                                     {
                                         if (b.conf.data6 == 1)
                                         {
@@ -954,7 +954,7 @@ namespace Hot_Project.BattleLogic
                             isResetSuccess = true;
                             #region 301使用过了
 
-                            if (buffs[index].conf.type == 8 || buffs[index].conf.type == 12)
+                            if (buffs[index].conf.type == (int)ImpactType.DEF_BUFF || buffs[index].conf.type == (int)ImpactType.POWER_PERCENT)
                             {
                                 if (buffs[index].conf.data6 == 1)
                                 {
