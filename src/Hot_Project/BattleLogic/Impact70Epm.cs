@@ -20,7 +20,7 @@ namespace Hot_Project.BattleLogic{
             ConfImpact equipmentImpact = mine.getEquipmentSkillTalentImpact();
             // The equipment talent has to be of impact type 70. A null impact means the unit has
             // no equipment talent.
-            if (equipmentImpact == null || equipmentImpact.type != 70)
+            if (equipmentImpact == null || equipmentImpact.type != (int)ImpactType.TALENTS_Wound_70)
             {
                 return null;
             }

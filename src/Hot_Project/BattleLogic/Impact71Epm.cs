@@ -14,7 +14,7 @@ namespace Hot_Project.BattleLogic
         private bool LogicFun(AbstractBattleUnit t, ConfImpact confImpact, BattleLogicModel model)
         {
             ConfImpact equipmentImpact = t.getEquipmentSkillTalentImpact();
-            if (equipmentImpact == null || equipmentImpact.type != 71)
+            if (equipmentImpact == null || equipmentImpact.type != (int)ImpactType.TALENTS_Manashield_71)
             {
                 return false;
             }
@@ -37,7 +37,7 @@ namespace Hot_Project.BattleLogic
             ConfImpact equipmentImpact = t.getEquipmentSkillTalentImpact();
             // Log 22 (start) is written before the protect gate, so a blocked hit can leave a
             // start entry with no matching log 23.
-            if (equipmentImpact != null && equipmentImpact.type == 71)
+            if (equipmentImpact != null && equipmentImpact.type == (int)ImpactType.TALENTS_Manashield_71)
             {
                 if (model.pushLog)
                 {
@@ -59,7 +59,7 @@ namespace Hot_Project.BattleLogic
             // Only this roll sets IsImmuneSuccess. Every earlier return leaves it false.
             IsImmuneSuccess = LogicFun(t, confImpact, model);
             // Log 23 closes the attempt whether or not the roll succeeded.
-            if (equipmentImpact != null && equipmentImpact.type == 71 && model.pushLog)
+            if (equipmentImpact != null && equipmentImpact.type == (int)ImpactType.TALENTS_Manashield_71 && model.pushLog)
             {
                 model.detailLogs.Add(new BattleServerDetailLog(23, new int[]
                 {

@@ -16,7 +16,7 @@ namespace Hot_Project.BattleLogic
             ConfImpact equipmentImpact = mine.getEquipmentSkillTalentImpact();
             // Log 22 is written before the protect gate whenever the talent is type 72, so it is
             // logged even when the hit is blocked.
-            if (equipmentImpact != null && equipmentImpact.type == 72 && model.pushLog)
+            if (equipmentImpact != null && equipmentImpact.type == (int)ImpactType.TALENTS_Companion_72 && model.pushLog)
             {
                 model.detailLogs.Add(new BattleServerDetailLog(22, new int[]
                 {
@@ -27,7 +27,7 @@ namespace Hot_Project.BattleLogic
             if (!(elementPCount > -1 || isProtect))
             {
                 bool num = false;
-                if (equipmentImpact != null && equipmentImpact.type == 72)
+                if (equipmentImpact != null && equipmentImpact.type == (int)ImpactType.TALENTS_Companion_72)
                 {
                     int skillId = mine.getEquipmentSkillTalentId();
 
@@ -62,7 +62,7 @@ namespace Hot_Project.BattleLogic
             }
             // Log 23 is paired with log 22 on every type-72 path, whether the roll succeeded or
             // failed.
-            if (equipmentImpact != null && equipmentImpact.type == 72 && model.pushLog)
+            if (equipmentImpact != null && equipmentImpact.type == (int)ImpactType.TALENTS_Companion_72 && model.pushLog)
             {
                 model.detailLogs.Add(new BattleServerDetailLog(23, new int[]
                 {

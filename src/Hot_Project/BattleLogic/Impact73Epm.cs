@@ -19,7 +19,7 @@ namespace Hot_Project.BattleLogic
                 return null;
             }
             ConfImpact equipmentImpact = mine.getEquipmentSkillTalentImpact();
-            if (equipmentImpact != null && equipmentImpact.type == 73 && model.pushLog)
+            if (equipmentImpact != null && equipmentImpact.type == (int)ImpactType.TALENTS_Protect_73 && model.pushLog)
             {
                 model.detailLogs.Add(new BattleServerDetailLog(22, new int[]
                 {
@@ -30,7 +30,7 @@ namespace Hot_Project.BattleLogic
             Impact73EpmAnimParam anim = new Impact73EpmAnimParam();
             // The cast needs both an unprotected hit and a type-73 equipment talent. Otherwise the
             // returned animation carries no skill data.
-            if (!(elementPCount > -1 || isProtect) && equipmentImpact != null && equipmentImpact.type == 73)
+            if (!(elementPCount > -1 || isProtect) && equipmentImpact != null && equipmentImpact.type == (int)ImpactType.TALENTS_Protect_73)
             {
                 ConfSkill confSkill = ConfSkill.Get(mine.getEquipmentSkillTalentId());
                 BattleSkill equipmentBattleSkill = new BattleSkill(model, confSkill, mine, 1, false);
@@ -46,7 +46,7 @@ namespace Hot_Project.BattleLogic
                 anim.BattleSkillDoEffectAnimParam = equipmentBattleSkill.doEffectParam;
             }
             // Log 23 is paired with the earlier log 22 under the same type-73 check.
-            if (equipmentImpact != null && equipmentImpact.type == 73 && model.pushLog)
+            if (equipmentImpact != null && equipmentImpact.type == (int)ImpactType.TALENTS_Protect_73 && model.pushLog)
             {
                 model.detailLogs.Add(new BattleServerDetailLog(23, new int[]
                 {

@@ -14,7 +14,7 @@ namespace Hot_Project.BattleLogic
         private bool LogicFun(AbstractBattleUnit t, ConfImpact confImpact, BattleLogicModel model)
         {
             ConfImpact equipmentImpact = t.getEquipmentSkillTalentImpact();
-            if (equipmentImpact == null || equipmentImpact.type != 74)
+            if (equipmentImpact == null || equipmentImpact.type != (int)ImpactType.TALENTS_Resist_74)
             {
                 return false;
             }

@@ -22,7 +22,7 @@ namespace Hot_Project.BattleLogic
                 return null;
             }
             ConfImpact equipmentImpact = mine.getEquipmentSkillTalentImpact();
-            if (equipmentImpact == null || equipmentImpact.type != 75)
+            if (equipmentImpact == null || equipmentImpact.type != (int)ImpactType.TALENTS_Revive_75)
             {
                 return null;
             }

@@ -19,7 +19,7 @@ namespace Hot_Project.BattleLogic
             ConfImpact equipmentImpact = mine.getEquipmentSkillTalentImpact();
             // This path returns false, not null. Callers that test for null will treat the result
             // as a returned value.
-            if (equipmentImpact == null || equipmentImpact.type !=106)
+            if (equipmentImpact == null || equipmentImpact.type !=(int)ImpactType.TALENT_106)
             {
                 return false;
             }

@@ -32,7 +32,7 @@ namespace Hot_Project.BattleLogic
             BattleLogicModel model)
         {
             ConfImpact confImpact2 = mine.getEquipmentSkillTalentImpact();
-            if (confImpact2 == null || confImpact2.type != 76)
+            if (confImpact2 == null || confImpact2.type != (int)ImpactType.TALENTS_Pierce_76)
             {
                 return -1;
             }
@@ -70,7 +70,7 @@ namespace Hot_Project.BattleLogic
             ConfImpact confImpact2 = mine.getEquipmentSkillTalentImpact();
             
             
-            if (confImpact2 != null && confImpact2.type == 76)
+            if (confImpact2 != null && confImpact2.type == (int)ImpactType.TALENTS_Pierce_76)
             {
                 // Logs 22 and 23 bracket the attempt even when the element or protect check skips
                 // the roll, as long as the unit carries the skill.
@@ -92,7 +92,7 @@ namespace Hot_Project.BattleLogic
                 GroupType = LogicFun(t, confImpact, mine, model);
             }
             
-            if (confImpact2 != null && confImpact2.type == 76)
+            if (confImpact2 != null && confImpact2.type == (int)ImpactType.TALENTS_Pierce_76)
             {
                 if (model.pushLog)
                 {

@@ -15,7 +15,7 @@ namespace Hot_Project.BattleLogic
         private bool LogicFun(AbstractBattleUnit t, BattleLogicModel model)
         {
             ConfImpact confImpact = t.getEquipmentSkillTalentImpact();
-            if (confImpact == null || confImpact.type != 77)
+            if (confImpact == null || confImpact.type != (int)ImpactType.TALENTS_Evade_77)
             {
                 return false;
             }
@@ -42,7 +42,7 @@ namespace Hot_Project.BattleLogic
         {
             result = false;
             ConfImpact confImpact = t.getEquipmentSkillTalentImpact();
-            if (confImpact != null && confImpact.type == 77)
+            if (confImpact != null && confImpact.type == (int)ImpactType.TALENTS_Evade_77)
             {
                 if (model.pushLog)
                 {
@@ -63,7 +63,7 @@ namespace Hot_Project.BattleLogic
                 result = LogicFun(t, model);
             }
             
-            if (confImpact != null && confImpact.type == 77)
+            if (confImpact != null && confImpact.type == (int)ImpactType.TALENTS_Evade_77)
             {
                 if (model.pushLog)
                 {

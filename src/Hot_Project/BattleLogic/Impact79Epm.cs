@@ -16,7 +16,7 @@ namespace Hot_Project.BattleLogic
         private object LogicFun(AbstractBattleUnit t, AbstractBattleUnit mine, BattleLogicModel model)
         {
             ConfImpact confImpact = mine.getEquipmentSkillTalentImpact();
-            if (confImpact == null || confImpact.type != 79)
+            if (confImpact == null || confImpact.type != (int)ImpactType.TALENTS_Delay_79)
             {
                 return null;
             }
@@ -50,7 +50,7 @@ namespace Hot_Project.BattleLogic
         {
             Impact79EpmAnimParam retParam = null;
             ConfImpact confImpact2 = mine.getEquipmentSkillTalentImpact();
-            if (confImpact2 != null && confImpact2.type == 79)
+            if (confImpact2 != null && confImpact2.type == (int)ImpactType.TALENTS_Delay_79)
             {
                 if (model.pushLog)
                 {
@@ -79,7 +79,7 @@ namespace Hot_Project.BattleLogic
                 }
             }
 
-            if (confImpact2 != null && confImpact2.type == 79)
+            if (confImpact2 != null && confImpact2.type == (int)ImpactType.TALENTS_Delay_79)
             {
                 if (model.pushLog)
                 {
