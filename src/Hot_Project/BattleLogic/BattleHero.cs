@@ -518,7 +518,7 @@ namespace Hot_Project.BattleLogic
                 BattleBuff curBuff = buffs[i];
                 if (curBuff.getConf().buffType != 3 && curBuff.getConf().buffType != 4)//debuff不清理
                 {
-                    if (curBuff.getType() != 105)
+                    if (curBuff.getType() != (int)ImpactType.STEAL_MANA)
                     {
                         clearBuffEffect(curBuff, false, false);
                         if (needShow && clearBuffEffectAnimParam != null && clearBuffEffectAnimParam.isAddShow)

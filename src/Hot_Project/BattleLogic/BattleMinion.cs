@@ -396,7 +396,7 @@ namespace Hot_Project.BattleLogic
 				for (int i = 0; i < resistBuffs.Count; i++)
 				{
 					BattleBuff battleBuff2 = resistBuffs[i];
-					if (battleBuff2.getConf().type == 187)
+					if (battleBuff2.getConf().type == (int)ImpactType.MINION_CLEAR_DEBUFF)
 					{
 						battleBuff = battleBuff2;
 						break;

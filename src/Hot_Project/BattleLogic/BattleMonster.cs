@@ -612,7 +612,7 @@ public class BattleMonster : AbstractBattleUnit {
             // effect.
             if (buffConf.buffType != 3 && buffConf.buffType != 4)
             {
-                if (buff.getType() != 105)
+                if (buff.getType() != (int)ImpactType.STEAL_MANA)
                 {
                     clearBuffEffect(buff, false, false);
                     if (needAnim && clearBuffEffectAnimParam != null && clearBuffEffectAnimParam.isAddShow)
