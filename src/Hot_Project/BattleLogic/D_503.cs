@@ -17,7 +17,7 @@ namespace Hot_Project.BattleLogic
                 return null;
 
             // Guards against being called with another effect type's config.
-            if (confImpact == null || confImpact.type != 503)
+            if (confImpact == null || confImpact.type != (int)ImpactType.Impact503_ChaseAttackByMinionCount)
                 return null;
 
             if (model == null)

@@ -24,7 +24,7 @@ namespace Hot_Project.BattleLogic
             if (confImpact == null)
                 return null;
 
-            if (confImpact.type != 507)
+            if (confImpact.type != (int)ImpactType.Impact507_MartyrBuff)
                 return null;
 
             // leftCountNum 1 marks an already active state, so a second entry is refused.
@@ -118,7 +118,7 @@ namespace Hot_Project.BattleLogic
             if (confImpact == null)
                 return null;
 
-            if (confImpact.type != 507)
+            if (confImpact.type != (int)ImpactType.Impact507_MartyrBuff)
                 return null;
 
             Impact507AnimParam animParam = new Impact507AnimParam();

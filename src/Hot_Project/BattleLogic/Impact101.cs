@@ -29,7 +29,7 @@ namespace Hot_Project.BattleLogic
             bool isHit = BattleLogicUtils.isSuccess(model, impact.talentRate[0], model.rand, BattleRandomType.EQUIPMENT_HIT, 
                 t.getConfId(), t.getPosition(), t.isMonster(), equSkillId);
             
-            if (impact.type != 101 || !isHit)
+            if (impact.type != (int)ImpactType.RESIST_SKILL3 || !isHit)
             {
                 return false;
             }

@@ -14,7 +14,7 @@ namespace Hot_Project.BattleLogic
         private bool LogicFun(AbstractBattleUnit t, BattleLogicModel model)
         {
             ConfImpact impact  = t.getEquipmentSkillTalentImpact();
-            if (impact == null || impact.type != 102)
+            if (impact == null || impact.type != (int)ImpactType.CLEAR_DEBUFF_HURT)
             {
                 return false;
             }

@@ -15,7 +15,7 @@ namespace Hot_Project.BattleLogic
         private int[] LogicFunNew(AbstractBattleUnit t, AbstractBattleUnit mine, int damage, BattleLogicModel model)
         {
             ConfImpact confImpact = t.getEquipmentSkillTalentImpact();
-            if (confImpact == null || confImpact.type != 103)
+            if (confImpact == null || confImpact.type != (int)ImpactType.TALENT_REFLECT)
             {
                 return null;
             }

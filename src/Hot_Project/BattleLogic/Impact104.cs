@@ -9,7 +9,7 @@ namespace Hot_Project.BattleLogic
         /// </summary>
         private int LogicFun(AbstractBattleUnit t, ConfImpact confImpact)
         {
-            if (confImpact.type != 104)
+            if (confImpact.type != (int)ImpactType.EXTRA_DAMAGE_104)
             {
                 return 0;
             }

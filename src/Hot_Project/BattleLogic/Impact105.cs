@@ -69,7 +69,7 @@ namespace Hot_Project.BattleLogic
         /// </summary>
         public void DeadDelete(BattleBuff buff)
         {
-            if (buff.getType() == 105 &&
+            if (buff.getType() == (int)ImpactType.STEAL_MANA &&
                 (buff.getStartHuman() == null ||
                  (buff.getStartHuman() != null &&
                   buff.getStartHuman().Hp <= 0)))

@@ -24,7 +24,7 @@ namespace Hot_Project.BattleLogic
             BattleBuff resistBuff = null;
             for (int i = 0; i < resistbuffs.Count; i++)
             {
-                if (resistbuffs[i].getType() == 191)
+                if (resistbuffs[i].getType() == (int)ImpactType.ADD_HOLY_RESIST_ON_DEBUFF)
                 {
                     resistBuff = resistbuffs[i];
                     // Only the first matching resist buff is used.

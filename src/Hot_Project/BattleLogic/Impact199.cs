@@ -91,7 +91,7 @@ namespace Hot_Project.BattleLogic
 			for (int i = 0; i < resistBuffs.Count; i++)
 			{
 				BattleBuff battleBuff2 = resistBuffs[i];
-				if (battleBuff2.getType() == 191)
+				if (battleBuff2.getType() == (int)ImpactType.ADD_HOLY_RESIST_ON_DEBUFF)
 				{
 					battleBuff = battleBuff2;
 					break;

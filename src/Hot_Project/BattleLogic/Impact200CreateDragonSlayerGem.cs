@@ -173,7 +173,7 @@ namespace Hot_Project.BattleLogic
             for (int index = 0; index < battleBuffs.Count; index++)
             {
                 var battleBuff = battleBuffs[index];
-                if (battleBuff.getConf().type == (int)ImpactType.CreateDragonSlayerGem_200 || battleBuff.getConf().type == 201)
+                if (battleBuff.getConf().type == (int)ImpactType.CreateDragonSlayerGem_200 || battleBuff.getConf().type == (int)ImpactType.CreateDragonSlayerGem_201)
                 {
                     resistBuff = battleBuff;
                     break;

@@ -33,7 +33,7 @@ namespace Hot_Project.BattleLogic
                 for (int j = 0; j < resistBuffs.Count; j++)
                 {
                     var resistBuff = resistBuffs[j];
-                    if (resistBuff.getType() == 230)
+                    if (resistBuff.getType() == (int)ImpactType.AddBuffTime_230)
                     {
                         confImpact230 = resistBuff.getConf();
                         bool isSuccess = true;

@@ -22,7 +22,7 @@ namespace Hot_Project.BattleLogic
                 for (int j = 0; j < resistBuffs.Count; j++)
                 {
                     BattleBuff resistBuff = resistBuffs[j];
-                    if (resistBuff.getType() == 231)
+                    if (resistBuff.getType() == (int)ImpactType.ReduceDebuffTime_231)
                     {
                         // The out value keeps the last type-231 buff that was tried, even when the
                         // result is false.

@@ -65,7 +65,7 @@ namespace Hot_Project.BattleLogic
                 return null;
             }
 
-            if(confImpact.type != 269)
+            if(confImpact.type != (int)ImpactType.Impact269_TriggerRandomSkill)
             {
                 HotLog.Error("impact:{0}不应该调用Impact274_TriggerRandomSkill特用的方法", confImpact.type);
                 return null;

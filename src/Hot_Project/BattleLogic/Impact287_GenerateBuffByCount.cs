@@ -65,7 +65,7 @@ namespace Hot_Project.BattleLogic
 
             // Only a buff-group impact of type 285, 286 or 80 can be generated; anything else
             // returns null without effect.
-            if (!(confuraikeImpact.buffGroup != 0 && (confuraikeImpact.type == 285 || confuraikeImpact.type == 286 || confuraikeImpact.type == 80)))
+            if (!(confuraikeImpact.buffGroup != 0 && (confuraikeImpact.type == (int)ImpactType.Impact285_ATK_BUFF || confuraikeImpact.type == (int)ImpactType.Impact286_DEF_BUFF || confuraikeImpact.type == (int)ImpactType.LAST_HURT_PLUS)))
             {
                 return null;
             }

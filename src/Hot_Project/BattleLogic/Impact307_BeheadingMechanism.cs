@@ -643,7 +643,7 @@ namespace Hot_Project.BattleLogic {
 					
 					if (confImpact != null)
 					{
-						if (confImpact.type == 293)
+						if (confImpact.type == (int)ImpactType.Impact293_ReplaceMinion)
 						{
 							var tempParam = Impact293_ReplaceMinion.getInstance().Execute(target, confImpact, buff.getLevel(),  casterHuman,model, true);
 							if (tempParam != null) {

@@ -20,7 +20,7 @@ namespace Hot_Project.BattleLogic
             for (int i = 0; i < buffs.Count; i++)
             {
                 BattleBuff item = buffs[i];
-                if (item.getType() == 375 && confImpact.resistGroup == item.getConf().data1)
+                if (item.getType() == (int)ImpactType.Impact375_ImmuneBleeding && confImpact.resistGroup == item.getConf().data1)
                 {
                     flag = true;
                     break;

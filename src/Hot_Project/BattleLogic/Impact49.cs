@@ -84,7 +84,7 @@ namespace Hot_Project.BattleLogic
 
             // Only these data1 and type combinations summon. Anything else returns just a snapshot
             // of t.
-            if (confImpact.data1 == 1 || (isDodge && confImpact.type == 67 && confImpact.data1 == 1) || confImpact.type == 152 || confImpact.data1 == 3 || confImpact.data1 == 4 || confImpact.data1 == 5 || confImpact.type == 495 || confImpact.type == 504)
+            if (confImpact.data1 == 1 || (isDodge && confImpact.type == (int)ImpactType.DODGE_BUFF && confImpact.data1 == 1) || confImpact.type == (int)ImpactType.SUMMON_MINION_RESIST || confImpact.data1 == 3 || confImpact.data1 == 4 || confImpact.data1 == 5 || confImpact.type == (int)ImpactType.Impact495_SummonMinionWhenKillEnemyMinion || confImpact.type == (int)ImpactType.Impact504_KillSummon)
             {
                 int summonMinionCount = 0;
                 // Makes data3 attempts. An animation entry is added even when an attempt fails.
@@ -121,7 +121,7 @@ namespace Hot_Project.BattleLogic
                 }
 
                 // Only type 49 with at least one success records the statistic.
-                if (confImpact.type == 49 && summonMinionCount > 0)
+                if (confImpact.type == (int)ImpactType.SUMMON_MINION && summonMinionCount > 0)
                 {
                     BattleLogicUtils.RecordImpactTotalAmount4Hero(model, mine.getConfId(), confImpact.type, summonMinionCount);
                 }

@@ -32,7 +32,7 @@ namespace Hot_Project.BattleLogic
                 var b = addBuffList[i];
                 // resistGroup 0 never matches, and a partial bit overlap does not count; the first
                 // match stops the search.
-                if (b.getType() == 87 && confImpact.resistGroup != 0 &&
+                if (b.getType() == (int)ImpactType.PROTECT_BUFF && confImpact.resistGroup != 0 &&
                     (confImpact.resistGroup & b.getConf().data1) == confImpact.resistGroup)
                 {
                     if (model.pushLog)

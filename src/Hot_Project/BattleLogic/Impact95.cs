@@ -19,7 +19,7 @@ namespace Hot_Project.BattleLogic
             for (int i = 0; i < buffList.Count; i++)
             {
                 var buff = buffList[i];
-                var buff91 = buff.getType() == 95;
+                var buff91 = buff.getType() == (int)ImpactType.RESIST_DEMANA_SKILL;
                 // The buff's data1 must contain every bit of resistGroup; a resistGroup of 0 never
                 // matches. Example: resistGroup 0b0110 matches data1 0b1110 but not 0b0100.
                 var sameResistGroup = confImpact.resistGroup != 0 && (confImpact.resistGroup & buff.getConf().data1) == confImpact.resistGroup;

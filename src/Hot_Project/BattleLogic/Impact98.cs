@@ -75,7 +75,7 @@ namespace Hot_Project.BattleLogic
                 // After SwapAndRefill the side list is already reordered, so targetOriginIndex now
                 // holds the unit that took the target's old slot. Both that unit and the target
                 // lose their energy.
-                if (confImpact.type == 211 && confImpact.data1 == 1) //针对同阵营目标击退交换+清能量
+                if (confImpact.type == (int)ImpactType.Swap_Position_With_The_Center_Gay_211 && confImpact.data1 == 1) //针对同阵营目标击退交换+清能量
                 {
                     t.clearPower();
                     AbstractBattleUnit targetEnemy = null;
@@ -93,7 +93,7 @@ namespace Hot_Project.BattleLogic
                         AnimParam.exchangeTarget = BattleUnitSnapshot.Allocate(targetEnemy);
                     }
                 }
-                else if (confImpact.type == 211 && confImpact.data1 == 2)
+                else if (confImpact.type == (int)ImpactType.Swap_Position_With_The_Center_Gay_211 && confImpact.data1 == 2)
                 {
                     List<AbstractBattleUnit> backEnemys = t.getNearTarget(false);
                     List<AbstractBattleUnit> frontUnits = model.getAliveFriend(t);

@@ -19,7 +19,7 @@ namespace Hot_Project.BattleLogic
             for (int i = 0; i < buffs.Count; i++)
             {
                 var buff = buffs[i];
-                if (buff.getType() == 99)
+                if (buff.getType() == (int)ImpactType.RESIST_DEMANA_SKILL_2)
                 {
                     if (confImpact != null)
                     {
@@ -66,7 +66,7 @@ namespace Hot_Project.BattleLogic
                     {
                         var impactId = skill.impactFriend[m];
                         var buff = ConfImpact.Get(impactId);
-                        if (buff.type == 99)
+                        if (buff.type == (int)ImpactType.RESIST_DEMANA_SKILL_2)
                         {
                             if (confImpact != null)
                             {

@@ -18,7 +18,7 @@ namespace Hot_Project.BattleLogic
             for (var i = 0; i < buffs.Count; i++)
             {
                 var buff = buffs[i];
-                if (buff.getType() == 41)
+                if (buff.getType() == (int)ImpactType.DEBUFF_AGAINST)
                 {
                     //存在debuff抵抗
                     isExisted = true;
