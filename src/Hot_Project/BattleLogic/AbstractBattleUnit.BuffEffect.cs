@@ -867,7 +867,7 @@ namespace Hot_Project.BattleLogic
 				}
 				param.t = BattleUnitSnapshot.Allocate(this);
 			}
-			this.getBuffWithType(296);
+			this.getBuffWithType((int)ImpactType.Impact296_SpellBuff);
 		}
 
 		/// <summary>

@@ -9,7 +9,7 @@ namespace Hot_Project.BattleLogic
 		/// </summary>
 		public bool isCanBeStolenBuff()
 		{
-			return getBuffWithType(513, 0, false) == null;
+			return getBuffWithType((int)ImpactType.Impact513_ResistTransferBuff, 0, false) == null;
 		}
 
 		/// <summary>

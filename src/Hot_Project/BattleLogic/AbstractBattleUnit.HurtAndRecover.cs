@@ -135,7 +135,7 @@ namespace Hot_Project.BattleLogic
                 // separately from the damage override.
                 if (isHit)
                 {
-                    var buff107Impact = getBuffWithType(107, 0);
+                    var buff107Impact = getBuffWithType((int)ImpactType.UNHURT_HP_1, 0);
                     // When data6 is 1, data5 names the ConfImpact that is cast on one random
                     // living enemy.
                     if (buff107Impact != null && buff107Impact.getConf().data6 == 1) // 减伤命中施加buff
@@ -230,7 +230,7 @@ namespace Hot_Project.BattleLogic
                 param.sameTimeShow.Add(animParam);
             }
 
-            var buff363Impact = getBuffWithType(363, 0);
+            var buff363Impact = getBuffWithType((int)ImpactType.Impact363_RecordHurt, 0);
             if (buff363Impact != null)
             {
                 buff363Impact.attackedNum += hurtParam.realDamage;
@@ -288,7 +288,7 @@ namespace Hot_Project.BattleLogic
             //被动技能被攻击时施加buff
             if (updateBuff)
             {
-                var attackpassivebuff = getBuffWithType(7);
+                var attackpassivebuff = getBuffWithType((int)ImpactType.ATK_BUFF);
                 if (attackpassivebuff != null && attackpassivebuff.Count > 0)
                 {
                     for (int i = 0; i < attackpassivebuff.Count; i++)
@@ -812,14 +812,14 @@ namespace Hot_Project.BattleLogic
             else
             {
                 bool isAbsorbed;
-                var impact362AnimParam = Impact362_StrongAbsorb.getInstance().Execute(this, model, getBuffWithType(362, 0), StrongAbsorbType.AbsorbHp, recoverValue, out isAbsorbed) as Impact362AnimParam;
+                var impact362AnimParam = Impact362_StrongAbsorb.getInstance().Execute(this, model, getBuffWithType((int)ImpactType.Impact362_StrongAbsorb, 0), StrongAbsorbType.AbsorbHp, recoverValue, out isAbsorbed) as Impact362AnimParam;
                 if (impact362AnimParam != null)
                 {
                     param.sameTimeShow.Add(impact362AnimParam);
                 }
                 // Bonus heal of data1 percent of max hp, once per round; it is 0 when the unit
                 // cannot recover hp, but the round is still used.
-                BattleBuff resistBuff469 = GetResistBuffWithType(469);
+                BattleBuff resistBuff469 = GetResistBuffWithType((int)ImpactType.Impact469_TroppTalentSkill7);
                 if (resistBuff469 != null && resistBuff469.canTakeEffectThisRound(model))
                 {
                     resistBuff469.passedRound = model.roundTimes;
@@ -829,13 +829,13 @@ namespace Hot_Project.BattleLogic
                     param.confTroopTalentSkill7 = conf469;
                     param.troopTalnetSkill7RecoverHp = extraRecover;
                 }
-                BattleBuff buff509 = getBuffWithType(509, 0);
+                BattleBuff buff509 = getBuffWithType((int)ImpactType.Impact509_YangSymbolBuff, 0);
                 if (buff509 != null)
                 {
                     var impact509Param = Impact509_YangSymbolBuff.getInstance().Execute(model, buff509, this, buff509.getStartHuman(), true);
                     param.sameTimeShow.Add(impact509Param);
                 }
-                BattleBuff buff531 = getBuffWithType(531, 0);
+                BattleBuff buff531 = getBuffWithType((int)ImpactType.Impact531_BanRecoverAndHurtByRelation, 0);
                 if (buff531 != null)
                 {
                     ConfImpact conf531 = buff531.getConf();

@@ -707,7 +707,7 @@ namespace Hot_Project.BattleLogic
 			this.Impact354AnimParam = null;
 			if (this.IsRecordDebuff)
 			{
-				BattleBuff buffWithType = this.getBuffWithType(354, 0, false);
+				BattleBuff buffWithType = this.getBuffWithType((int)ImpactType.Impact354_RecordDebuff, 0, false);
 				if (buffWithType != null)
 				{
 					if (conf.type == (int)ImpactType.Impact354_RecordDebuff)
@@ -1295,27 +1295,27 @@ namespace Hot_Project.BattleLogic
 		/// </summary>
 		public bool isCanRecoverHp()
 		{
-			return this.getBuffWithType(125, 0, false) == null && this.getBuffWithType(531, 0, false) == null;
+			return this.getBuffWithType((int)ImpactType.RECOVER_NO_EFFECT, 0, false) == null && this.getBuffWithType((int)ImpactType.Impact531_BanRecoverAndHurtByRelation, 0, false) == null;
 		}
 		public bool isCanSkillBuffDebuff()
 		{
-			return this.getBuffWithType(129, 0, false) == null;
+			return this.getBuffWithType((int)ImpactType.BAN_BUFF_DEBUFF, 0, false) == null;
 		}
 		public bool isCanClearBuff()
 		{
-			return this.getBuffWithType(137, 0, false) == null;
+			return this.getBuffWithType((int)ImpactType.UNCLEAR_BUFF_EFFECT, 0, false) == null;
 		}
 		public bool isCanClearDeBuff()
 		{
-			return this.getBuffWithType(389, 0, false) == null;
+			return this.getBuffWithType((int)ImpactType.Impact389_ImmunityClearDeBuff, 0, false) == null;
 		}
 		public bool isCanSkillBuff()
 		{
-			return this.getBuffWithType(139, 0, false) == null;
+			return this.getBuffWithType((int)ImpactType.BAN_ADD_BUFF, 0, false) == null;
 		}
 		public bool isCanSummonMinion()
 		{
-			return this.getBuffWithType(145, 0, false) == null;
+			return this.getBuffWithType((int)ImpactType.BAN_SUMMON_MINION, 0, false) == null;
 		}
 	}
 }

@@ -160,7 +160,7 @@ namespace Hot_Project.BattleLogic
             }
             //检查治疗溢出转吸收效果
             bool allow;
-            Impact362AnimParam anim362 = Impact362_StrongAbsorb.getInstance().Execute(this, model, getBuffWithType(362, 0), StrongAbsorbType.AbsorbHp, realAddHp, out allow) as Impact362AnimParam;
+            Impact362AnimParam anim362 = Impact362_StrongAbsorb.getInstance().Execute(this, model, getBuffWithType((int)ImpactType.Impact362_StrongAbsorb, 0), StrongAbsorbType.AbsorbHp, realAddHp, out allow) as Impact362AnimParam;
             if (anim362 != null)
                 sameShow.Add(anim362);
             // When Impact362 does not absorb, any part of the heal above max Hp becomes shield.
@@ -388,14 +388,14 @@ namespace Hot_Project.BattleLogic
                     if (hitUnit.Hp > 0)
                     {
                         ConfImpact impactConf = null;
-                        BattleBuff nightmareBuff = hitUnit.getBuffWithType(369, 0);
+                        BattleBuff nightmareBuff = hitUnit.getBuffWithType((int)ImpactType.Impact369_Nightmare, 0);
                         if (nightmareBuff != null)
                         {
                             impactConf = nightmareBuff.conf;
                         }
                         else
                         {
-                            var incubusBuff = hitUnit.getBuffWithType(370, 0);
+                            var incubusBuff = hitUnit.getBuffWithType((int)ImpactType.Impact370_Incubus, 0);
                             if (incubusBuff != null)
                             {
                                 impactConf = incubusBuff.conf;
@@ -481,7 +481,7 @@ namespace Hot_Project.BattleLogic
         public void CheckSpreadDebuff()
         {
             ImpactAddBuffAnimParams = null;
-            var spreadBuff = getBuffWithType(290, 0);
+            var spreadBuff = getBuffWithType((int)ImpactType.Impact290_TriggerSkill_Debuff, 0);
             // Spreads only when buffGroup is nonzero and the level-based rate roll succeeds. rate
             // is indexed by level minus 1, so level must be at least 1. This unit is excluded from
             // the targets.
@@ -729,7 +729,7 @@ namespace Hot_Project.BattleLogic
             if (!isFromCopy)
             {
                 //判断复制傀儡,如果召唤的是恶魔傀儡,则不能复制.
-                if (GetResistBuff(209) != null || getBuffWithType(209) != null)
+                if (GetResistBuff(209) != null || getBuffWithType((int)ImpactType.Add_One_Minion_Additional_209) != null)
                 {
                     if (!addMinion.IsDemon)
                     {

@@ -980,7 +980,7 @@ namespace Hot_Project.BattleLogic
         {
             // Only the first stored buff of type 356 is checked, and immunity buffs are not
             // included.
-            return getBuffWithType(356, 0, false) != null;
+            return getBuffWithType((int)ImpactType.Impact356_Rebound, 0, false) != null;
         }
 
 
@@ -1083,7 +1083,7 @@ namespace Hot_Project.BattleLogic
 
         public bool isHaveImpact155()
         {
-            var list = this.getBuffWithType(155);
+            var list = this.getBuffWithType((int)ImpactType.CHANGE_RELATION_FACT);
             if (list != null && list.Count > 0)
             {
                 return true;
@@ -1093,7 +1093,7 @@ namespace Hot_Project.BattleLogic
 
         public bool IsMartyrState()
         {
-            var buff = getBuffWithType(507, 0, false);
+            var buff = getBuffWithType((int)ImpactType.Impact507_MartyrBuff, 0, false);
             // Martyr state needs a type 507 buff with leftCountNum other than zero, so negative
             // values also count.
             if (buff != null && buff.leftCountNum != 0)
@@ -1151,7 +1151,7 @@ namespace Hot_Project.BattleLogic
         {
             // getBuffWithType with an index only reads battleBuffsDic, so immunity buffs stored in
             // buffsResist are not included.
-            var buff1Bit = getBuffWithType(166, 0, false);
+            var buff1Bit = getBuffWithType((int)ImpactType.CHANGE_SKILL_LEVEL, 0, false);
             if (buff1Bit != null)
             {
                 int temp = 0;
@@ -1387,7 +1387,7 @@ namespace Hot_Project.BattleLogic
                 // While a type 239 buff is active, any value below its data1 is clamped to data1
                 // and the method returns early, so the threshold flags are not updated and
                 // RecordDead is never called.
-                BattleBuff buff1 = getBuffWithType(239, 0, false);
+                BattleBuff buff1 = getBuffWithType((int)ImpactType.Impact239_SetMinHp, 0, false);
                 if (buff1 != null)
                 {
                     if (value < buff1.getConf().data1)

@@ -301,7 +301,7 @@ namespace Hot_Project.BattleLogic
 			{
 				// A charm counts only while its caster is alive. Without a live caster the unit is
 				// treated as uncharmed, and Charmer is null.
-				BattleBuff charmBuff = getBuffWithType(272, 0);
+				BattleBuff charmBuff = getBuffWithType((int)ImpactType.Impact272_Charm, 0);
 				if (charmBuff != null && charmBuff.startHuman != null && charmBuff.startHuman.Hp > 0)
 				{
 					return true;
@@ -314,7 +314,7 @@ namespace Hot_Project.BattleLogic
 		{
 			get
 			{
-				BattleBuff charmBuff = getBuffWithType(272, 0);
+				BattleBuff charmBuff = getBuffWithType((int)ImpactType.Impact272_Charm, 0);
 				if (charmBuff != null && charmBuff.startHuman != null && charmBuff.startHuman.Hp > 0)
 				{
 					return charmBuff.startHuman;
@@ -327,7 +327,7 @@ namespace Hot_Project.BattleLogic
 		{
 			get
 			{
-				BattleBuff duelBuff = getBuffWithType(289, 0); ;
+				BattleBuff duelBuff = getBuffWithType((int)ImpactType.Impact289_Duel, 0); ;
 				// A duel additionally requires the caster to be on the opposite side, meaning one
 				// is a monster and the other is not.
 				if (duelBuff != null && duelBuff.startHuman != null && duelBuff.startHuman.Hp > 0 && duelBuff.startHuman.isMonster() != this.isMonster())
@@ -342,7 +342,7 @@ namespace Hot_Project.BattleLogic
 		{
 			get
 			{
-				BattleBuff duelBuff = getBuffWithType(289, 0);
+				BattleBuff duelBuff = getBuffWithType((int)ImpactType.Impact289_Duel, 0);
 				if (duelBuff != null && duelBuff.startHuman != null && duelBuff.startHuman.Hp > 0 && duelBuff.startHuman.isMonster() != this.isMonster())
 				{
 					return duelBuff.startHuman;

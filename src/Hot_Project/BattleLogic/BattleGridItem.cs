@@ -607,14 +607,14 @@ namespace Hot_Project.BattleLogic
             }
 
             AbstractBattleUnit ehanceDragonHuman = miData.getEhanceDragonHuman();
-            BattleBuff battleBuff = ehanceDragonHuman.getBuffWithType(328, 0, false);
+            BattleBuff battleBuff = ehanceDragonHuman.getBuffWithType((int)ImpactType.Impact328_EnhanceDragonSlayerBuff, 0, false);
             if (battleBuff != null)
             {
                 // With data2 of 0 the buff goes at once; with 1 a single counter is zeroed per
                 // call and the buff goes once both are zero.
                 if (battleBuff.conf.data2 == 0)
                 {
-                    ehanceDragonHuman.clearBuffWithType(328, false);
+                    ehanceDragonHuman.clearBuffWithType((int)ImpactType.Impact328_EnhanceDragonSlayerBuff, false);
                 }
                 else if (battleBuff.conf.data2 == 1)
                 {
@@ -628,14 +628,14 @@ namespace Hot_Project.BattleLogic
                     }
                     else
                     {
-                        ehanceDragonHuman.clearBuffWithType(328, false);
+                        ehanceDragonHuman.clearBuffWithType((int)ImpactType.Impact328_EnhanceDragonSlayerBuff, false);
                     }
 
                     // After one counter is zeroed, the buff is also removed if the other was
                     // already zero.
                     if (battleBuff.attackedNum == 0 && battleBuff.attackNum == 0)
                     {
-                        ehanceDragonHuman.clearBuffWithType(328, false);
+                        ehanceDragonHuman.clearBuffWithType((int)ImpactType.Impact328_EnhanceDragonSlayerBuff, false);
                     }
                 }
             }

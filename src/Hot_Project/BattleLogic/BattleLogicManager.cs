@@ -924,7 +924,7 @@ namespace Hot_Project.BattleLogic
                 BattleMonster enemy = enemies[x];
                 if (enemy.Hp > 0)
                 {
-                  List<BattleBuff> buffs = enemy.getBuffWithType(105);
+                  List<BattleBuff> buffs = enemy.getBuffWithType((int)ImpactType.STEAL_MANA);
                   if (buffs != null && buffs.Count > 0)
                   {
                     for (int y = 0; y < buffs.Count; y++)
@@ -1007,13 +1007,13 @@ namespace Hot_Project.BattleLogic
               }
             }
 
-            if (battleHero.getBuffWithType(290, 0, false) != null)
+            if (battleHero.getBuffWithType((int)ImpactType.Impact290_TriggerSkill_Debuff, 0, false) != null)
             {
               spreadDebuffUnits.Add(battleHero);
             }
 
             if (abstractBattleUnit == null && battleHero.Hp > 0 &&
-                battleHero.getBuffWithType(368, 0, false) != null)
+                battleHero.getBuffWithType((int)ImpactType.Impact368_HurtByPosChange, 0, false) != null)
             {
               abstractBattleUnit = battleHero;
             }
@@ -1234,13 +1234,13 @@ namespace Hot_Project.BattleLogic
               }
             }
 
-            if (battleMonster.getBuffWithType(290, 0, false) != null)
+            if (battleMonster.getBuffWithType((int)ImpactType.Impact290_TriggerSkill_Debuff, 0, false) != null)
             {
               spreadDebuffUnits.Add(battleMonster);
             }
 
             if (abstractBattleUnit == null && battleMonster.Hp > 0 &&
-                battleMonster.getBuffWithType(368, 0, false) != null)
+                battleMonster.getBuffWithType((int)ImpactType.Impact368_HurtByPosChange, 0, false) != null)
             {
               abstractBattleUnit = battleMonster;
             }

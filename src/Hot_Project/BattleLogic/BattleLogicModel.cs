@@ -892,7 +892,7 @@ namespace Hot_Project.BattleLogic
                     List<AbstractBattleUnit> friends = be.getFriends();
                     for (int i = 0; i < friends.Count; i++)
                     {
-                        BattleBuff missBuff = friends[i].getBuffWithType(336, 0, false);
+                        BattleBuff missBuff = friends[i].getBuffWithType((int)ImpactType.Impact336_AddSkillHurtByHit, 0, false);
                         if (missBuff != null)
                         {
                             missBuff.addAttackedNum();
@@ -1031,7 +1031,7 @@ namespace Hot_Project.BattleLogic
                     }
                     for (int i = 0; i < heros.Count; i++)
                     {
-                        BattleBuff comboBuff = heros[i].GetResistBuffWithType(517);
+                        BattleBuff comboBuff = heros[i].GetResistBuffWithType((int)ImpactType.Impact517_AddComboDamage);
                         if (comboBuff != null && curComboNum > 1)
                         {
                             // Only the first hero carrying buff 517 counts, and only for combos
@@ -1157,7 +1157,7 @@ namespace Hot_Project.BattleLogic
                             }
                         }
                     }
-                    BattleBuff splashBuff = be.getBuffWithType(473, 0, false);
+                    BattleBuff splashBuff = be.getBuffWithType((int)ImpactType.Impact473_HurtDiffusion, 0, false);
                     if (splashBuff != null)
                     {
                         ConfImpact splashConf = splashBuff.getConf();

@@ -154,7 +154,7 @@ namespace Hot_Project.BattleLogic
             // The static animation field is cleared on every call, so callers must read it before
             // the next call.
             MDodgeSkillHitCountableAnimParam = null;
-            var dodgeSkillHitCountable = t.getBuffWithType(223, 0);
+            var dodgeSkillHitCountable = t.getBuffWithType((int)ImpactType.Dodge_Special_Attack_223, 0);
             if (dodgeSkillHitCountable != null)
             {
                 if (!dodgeSkillHitCountable.isExpired())
@@ -164,7 +164,7 @@ namespace Hot_Project.BattleLogic
                     dodgeSkillHitCountable.dodgeCount++;
                     if (dodgeSkillHitCountable.dodgeCount > confImpact.data1)
                     {
-                        t.clearBuffWithType(223);
+                        t.clearBuffWithType((int)ImpactType.Dodge_Special_Attack_223);
                     }
 
                     MDodgeSkillHitCountableAnimParam = new DodgeSkillHitCountableAnimParam
@@ -1172,7 +1172,7 @@ namespace Hot_Project.BattleLogic
 			// above, and then every such buff is removed here. Calling getDef a second time in the
 			// same hit gives a different result, so compute defence once per hit and reuse the
 			// value.
-			h.clearBuffWithType(198);
+			h.clearBuffWithType((int)ImpactType.ARMOUR_PIERCING_198);
 			int dotRate = FULL_PERCENT;
 			if (attacker != null)
 			{
@@ -1944,7 +1944,7 @@ namespace Hot_Project.BattleLogic
 				if (isSkillHurt)
 				{
 					bool isDoubled = false;
-					BattleBuff doubleBuff = startHuman.getBuffWithType(358, 0, false);
+					BattleBuff doubleBuff = startHuman.getBuffWithType((int)ImpactType.Impact358_CriticalDamage, 0, false);
 					if (doubleBuff != null)
 					{
 						ConfImpact conf = doubleBuff.getConf();
@@ -1982,7 +1982,7 @@ namespace Hot_Project.BattleLogic
 							h.AnimParam4Crit = new AnimParam4Crit { target = BattleUnitPos.Allocate(h) };
 						}
 					}
-					BattleBuff criticalBuff = startHuman.getBuffWithType(490, 0, false);
+					BattleBuff criticalBuff = startHuman.getBuffWithType((int)ImpactType.Impact490_CriticalDamageTimes, 0, false);
 					if (criticalBuff != null && !isDoubled)
 					{
 						ConfImpact conf = criticalBuff.getConf();
@@ -2029,7 +2029,7 @@ namespace Hot_Project.BattleLogic
 					}
 				}
 			}
-			if (h.getBuffWithType(501, 0, false) != null)
+			if (h.getBuffWithType((int)ImpactType.Impact501_DamageRecordAndFreeBuff, 0, false) != null)
 			{
 				// Impact501 may change the damage through the ref parameter before the monster and
 				// dot-trigger modifiers run.
@@ -2042,14 +2042,14 @@ namespace Hot_Project.BattleLogic
 			}
 			if (startHuman != null)
 			{
-				BattleBuff buff517 = startHuman.GetResistBuffWithType(517);
+				BattleBuff buff517 = startHuman.GetResistBuffWithType((int)ImpactType.Impact517_AddComboDamage);
 				// Buff 517 and 518 apply only to non-skill hits from monsters. 518 grows the
 				// monster's combo counters on each such hit.
 				if (buff517 != null && !isSkillHurt && startHuman.isMonster())
 				{
 					damage = (int) (damage * (100 + buff517.getConf().data1) / 100f);
 				}
-				if (startHuman.GetResistBuffWithType(518) != null && !isSkillHurt && startHuman.isMonster())
+				if (startHuman.GetResistBuffWithType((int)ImpactType.Impact518_GrowthMechanism) != null && !isSkillHurt && startHuman.isMonster())
 				{
 					Impact518_GrowthMechanism.getInstance().Execute(startHuman, Impact518_GrowthType.MaxCombo, 1);
 					Impact518_GrowthMechanism.getInstance().Execute(startHuman, Impact518_GrowthType.AddCombo, 1);
@@ -3188,7 +3188,7 @@ namespace Hot_Project.BattleLogic
 		public static int AddDamageByBuff(int currate, AbstractBattleUnit target, ConfImpact confImpact,
 			AbstractBattleUnit mine, bool IsSpecialSkill, int clearDebuffCount)
 		{
-			var buffWithType = target.getBuffWithType(193, 0);
+			var buffWithType = target.getBuffWithType((int)ImpactType.ADD_DAMAGE_BY_BUFF, 0);
 			if (buffWithType != null)
 			{
 				// The count excludes the 193 buff itself. For example, 4 buffs at data1 5 give 15.
@@ -3196,7 +3196,7 @@ namespace Hot_Project.BattleLogic
 				currate += buffWithType.getConf().data1 * count;
 			}
 
-			buffWithType = mine.getBuffWithType(258, 0);
+			buffWithType = mine.getBuffWithType((int)ImpactType.Impact258_ADD_DAMAGE_BY_MineBUFF, 0);
 			if (buffWithType != null)
 			{
 				var count = mine.getBuffs().Count - 1;
@@ -3237,7 +3237,7 @@ namespace Hot_Project.BattleLogic
 			currate += impact257Rate;
 
 
-			buffWithType = target.getBuffWithType(180, 0);
+			buffWithType = target.getBuffWithType((int)ImpactType.EXTRA_DAMAGE_BY_MATCH_ITEM_COUNT, 0);
 			if (buffWithType != null)
 			{
 				var baseRate = buffWithType.getConf().rate[buffWithType.getLevel() - 1];
@@ -3255,7 +3255,7 @@ namespace Hot_Project.BattleLogic
 				currate += impact263Rate;
 			}
 
-			buffWithType = mine.getBuffWithType(398, 0);
+			buffWithType = mine.getBuffWithType((int)ImpactType.Impact398_ChangeSkillRate, 0);
 			if (buffWithType != null)
 			{
 				currate += buffWithType.getConf().rate[buffWithType.getLevel() - 1];
@@ -3284,7 +3284,7 @@ namespace Hot_Project.BattleLogic
 		{
 			if (mine != null && confImpact != null && confImpact.type == (int)ImpactType.Impact423)
 			{
-				var tempBuff = mine.GetResistBuffWithType(419);
+				var tempBuff = mine.GetResistBuffWithType((int)ImpactType.Impact419);
 				if (tempBuff != null)
 				{
 					var tempConf = tempBuff.getConf();
@@ -3301,9 +3301,9 @@ namespace Hot_Project.BattleLogic
 		public static int AddSpecialGemDamageValue(int damage, AbstractBattleUnit target, ConfImpact confImpact, AbstractBattleUnit mine)
 		{
 			var newCurRate = 100;
-			if (target.getBuffWithType(420) != null)
+			if (target.getBuffWithType((int)ImpactType.Impact420) != null)
 			{
-				var targetBuff = target.getBuffWithType(420, 0);
+				var targetBuff = target.getBuffWithType((int)ImpactType.Impact420, 0);
 				if (confImpact != null && confImpact.type == (int)ImpactType.Impact423)
 				{
 					if (targetBuff.getConf() != null)
@@ -3336,7 +3336,7 @@ namespace Hot_Project.BattleLogic
 
 		public static int AddSkillRateByMartyrCount(AbstractBattleUnit mine)
 		{
-			var buff = mine.GetResistBuffWithType(508);
+			var buff = mine.GetResistBuffWithType((int)ImpactType.Impact508_AddSkillRateByMartyrCount);
 			if (buff == null)
 				return 0;
 			var conf = buff.getConf();
@@ -3531,7 +3531,7 @@ namespace Hot_Project.BattleLogic
                 return;
             // Buff 229 grants power at most once per round. passedRound records the round in which
             // it fired.
-            var buff = t.getBuffWithType(229, 0);
+            var buff = t.getBuffWithType((int)ImpactType.Add_Power_When_Dodge_229, 0);
             if (buff != null && buff.canTakeEffectThisRound(logicModel))
             {
                 t.AddPower(buff.getConf().data1);
@@ -5777,7 +5777,7 @@ namespace Hot_Project.BattleLogic
 			recoverRate += h.getReviceAdd();
 			if (confImpact.type == (int)ImpactType.Impact424 && h != null)
 			{
-				BattleBuff tempBuff = h.GetResistBuffWithType(419);
+				BattleBuff tempBuff = h.GetResistBuffWithType((int)ImpactType.Impact419);
 				if (tempBuff != null)
 				{
 					ConfImpact tempConf = tempBuff.getConf();

@@ -417,7 +417,7 @@ namespace Hot_Project.BattleLogic
 						BattleBuff battleBuff3 = godFather.GetResistBuff(210);
 						if (battleBuff3 == null)
 						{
-							battleBuff3 = godFather.getBuffWithType(210, 0, false);
+							battleBuff3 = godFather.getBuffWithType((int)ImpactType.Gain_Enemy_When_His_Minion_Dead_210, 0, false);
 						}
 						if (battleBuff3 != null)
 						{
@@ -440,7 +440,7 @@ namespace Hot_Project.BattleLogic
 							battleBuff4.TriggerSkill(model, godFather);
 							newObj.MinionDeadSkill.Add(battleBuff4.skillEffect);
 						}
-						List<BattleBuff> buffWithType = godFather.getBuffWithType(247);
+						List<BattleBuff> buffWithType = godFather.getBuffWithType((int)ImpactType.Impact247_MinionDeadSkill);
 						if (buffWithType != null)
 						{
 							for (int i = 0; i < buffWithType.Count; i++)
@@ -456,7 +456,7 @@ namespace Hot_Project.BattleLogic
 								}
 							}
 						}
-						BattleBuff battleBuff6 = godFather.getBuffWithType(359, 0, false);
+						BattleBuff battleBuff6 = godFather.getBuffWithType((int)ImpactType.Impact359_MinionDeadReduceEnemyPower, 0, false);
 						if (battleBuff6 != null && battleBuff6.conf.data1 == config.sn)
 						{
 							setDead(dead: true);
@@ -465,7 +465,7 @@ namespace Hot_Project.BattleLogic
 							battleBuff6.TriggerSkill(model, godFather);
 							newObj.MinionDeadSkill359 = battleBuff6.skillEffect;
 						}
-						BattleBuff battleBuff7 = godFather.getBuffWithType(461, 0, false);
+						BattleBuff battleBuff7 = godFather.getBuffWithType((int)ImpactType.Impact461_MinionDeadAdditionalEffect, 0, false);
 						// Minions removed through SetMinionClear do not trigger the Impact461
 						// death skill.
 						if (battleBuff7 != null && !isClearByImpact)
@@ -678,7 +678,7 @@ namespace Hot_Project.BattleLogic
 						impactDemonMinionDeadSameTimeAnimParam.Add(obj);
 					}
 				}
-				List<BattleBuff> buffWithType = godFather.getBuffWithType(296);
+				List<BattleBuff> buffWithType = godFather.getBuffWithType((int)ImpactType.Impact296_SpellBuff);
 				BattleBuff battleBuff = null;
 				if (buffWithType != null)
 				{
@@ -744,7 +744,7 @@ namespace Hot_Project.BattleLogic
 				return;
 			}
 			BattleBuff battleBuff = null;
-			List<BattleBuff> buffWithType = godFather.getBuffWithType(313);
+			List<BattleBuff> buffWithType = godFather.getBuffWithType((int)ImpactType.Impact313_EmptyBuff);
 			if (buffWithType != null)
 			{
 				for (int i = 0; i < buffWithType.Count; i++)
@@ -906,7 +906,7 @@ namespace Hot_Project.BattleLogic
 					result = 1;
 				}
 			}
-			battleBuff = godFather.getBuffWithType(245, 0, false);
+			battleBuff = godFather.getBuffWithType((int)ImpactType.Impact245_MinionSkillN, 0, false);
 			if (battleBuff != null)
 			{
 				result = battleBuff.getConf().data1;

@@ -494,7 +494,7 @@ public class BattleMonster : AbstractBattleUnit {
 
             // A type 262 buff with data1 2 deals data2 damage to each living neighbour when this
             // unit dies.
-            List<BattleBuff> hideDamageBuff = getBuffWithType(262);
+            List<BattleBuff> hideDamageBuff = getBuffWithType((int)ImpactType.Impact262_Dot_Common);
             if (hideDamageBuff != null && hideDamageBuff.Count > 0)
             {
                 BattleBuff hideDamageOwnerMonsterDeadBuff = null;
@@ -583,7 +583,7 @@ public class BattleMonster : AbstractBattleUnit {
                 }
             }
 
-            BattleBuff martyrBuff = getBuffWithType(507, 0, false); //烈士状态, 退出
+            BattleBuff martyrBuff = getBuffWithType((int)ImpactType.Impact507_MartyrBuff, 0, false); //烈士状态, 退出
             if (martyrBuff != null)
             {
                 object impact507Animparam = Impact507_MartyrBuff.getInstance().ExitMartyrState(this, model, martyrBuff);

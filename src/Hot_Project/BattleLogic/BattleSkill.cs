@@ -203,7 +203,7 @@ public class BattleSkill
             // Picks the first type 301 buff with data1 == 1. If there is none, the last one in the
             // list is used.
             BattleBuff badBuff = null;
-            List<BattleBuff> badBuffs = Mine.getBuffWithType(301); // 技能失败
+            List<BattleBuff> badBuffs = Mine.getBuffWithType((int)ImpactType.Impact301_SkillInvalidation); // 技能失败
             if (badBuffs != null) {
                 for (int i = 0; i < badBuffs.Count; i++) {
                     badBuff = badBuffs[i];
@@ -388,21 +388,21 @@ public class BattleSkill
 
             if (isOverwriteTargetGroup) {
                 // 移除大招强制目标
-                Mine.clearBuffWithType(321, false);
+                Mine.clearBuffWithType((int)ImpactType.Impact321_ForceChangeSkillTarget, false);
                 var ans = new AnimParam4Buffs();
                 ans.Allocate(Mine, true, false);
                 effectParam.sameShowParamBeforeImpact.Add(ans);
             }
 
             // 下一回合超时消失
-            if (Mine.getBuffWithType(387, 0, false) != null) {
-                Mine.clearBuffWithType(387, false);
+            if (Mine.getBuffWithType((int)ImpactType.Impact387_DevourBuff, 0, false) != null) {
+                Mine.clearBuffWithType((int)ImpactType.Impact387_DevourBuff, false);
                 var ans = new AnimParam4Buffs();
                 ans.Allocate(Mine, true, false);
                 effectParam.sameShowParamBeforeImpact.Add(ans);
             }
 
-            List<BattleBuff> buffs296 = Mine.getBuffWithType(296);  // 蓄力攻击
+            List<BattleBuff> buffs296 = Mine.getBuffWithType((int)ImpactType.Impact296_SpellBuff);  // 蓄力攻击
             if (buffs296 != null) {
                 for (int i = 0; i < buffs296.Count; ++i) {
                     BattleBuff buff = buffs296[i];
@@ -444,7 +444,7 @@ public class BattleSkill
         #region 效果逻辑收尾
 
         if (IsSpecialSkill) {
-            List<BattleBuff> list = Mine.getBuffWithType(269);
+            List<BattleBuff> list = Mine.getBuffWithType((int)ImpactType.Impact269_TriggerRandomSkill);
             if (list != null) {
                 foreach (var item in list) {
                     var r = Impact269_TriggerRandomSkill.getInstance().Execute(Model, item, Mine, selectedTarget);
@@ -519,7 +519,7 @@ public class BattleSkill
         bool isKillEnemyMinion = !commonAttack && !Mine.isMinion() && (oldMinion4Hurt - Mine.getCurEnemyMinionCount() > 0);
 
         if (IsSpecialSkill) {
-            Mine.clearBuffWithType(263); // 消除所有Buff刷新
+            Mine.clearBuffWithType((int)ImpactType.Impact263_DamageAdd); // 消除所有Buff刷新
             if (effectParam.origin == null) {
                 effectParam.origin = BattleUnitSnapshot.Allocate(Mine, true);
             }
@@ -527,7 +527,7 @@ public class BattleSkill
                 effectParam.origin.UpdateBuffs(Mine);
             }
 
-            var list = Mine.getBuffWithType(296); // 蓄力攻击
+            var list = Mine.getBuffWithType((int)ImpactType.Impact296_SpellBuff); // 蓄力攻击
             if (list != null) {
                 for (int idx = 0; idx < list.Count; idx++) {
                     BattleBuff buff = list[idx];
@@ -552,7 +552,7 @@ public class BattleSkill
             }
         }
 
-        var buff490 = Mine.getBuffWithType(490, 0, false);
+        var buff490 = Mine.getBuffWithType((int)ImpactType.Impact490_CriticalDamageTimes, 0, false);
         // Buff 490 uses up one charge per special skill that set the crit flag, and is removed
         // when its charges run out.
         if (!commonAttack && buff490 != null && buff490.leftCountNum > 0 && Mine.IsTrigger490CriticalDamage) {
@@ -582,7 +582,7 @@ public class BattleSkill
             }
         }
 
-        var resist528 = Mine.GetResistBuffWithType(528);
+        var resist528 = Mine.GetResistBuffWithType((int)ImpactType.Impact528_TriggleBuffSkillWhenDoSkill);
         if (resist528 != null && IsSpecialSkill) {
             var anim = Impact528_TriggleBuffSkillWhenDoSkill.getInstance().Execute(Mine, Model, resist528);
             if (anim != null) {
@@ -690,7 +690,7 @@ public class BattleSkill
         }
 
         if (!commonAttack && IsSpecialSkill) {
-            var b342 = Mine.getBuffWithType(342, 0, false);
+            var b342 = Mine.getBuffWithType((int)ImpactType.Impact342_Debuff, 0, false);
             if (b342 != null) {
                 // Buff 342 with data1 puts that impact back on the caster after its special skill.
                 // It can be resisted.
@@ -1001,7 +1001,7 @@ public class BattleSkill
                 targetFriend = newTargetFriend;
             }
 
-            var buff321 = Mine.getBuffWithType(321, 0, false);
+            var buff321 = Mine.getBuffWithType((int)ImpactType.Impact321_ForceChangeSkillTarget, 0, false);
             if (buff321 != null) {
                 overwriteTarget = buff321.conf.data1;
                 if (overwriteTarget > 0) {
@@ -2425,7 +2425,7 @@ public class BattleSkill
                     impactData = impact534ChaseAttackRate;
                     // 消耗属性
                     if (impact534SameTarget) {
-                        var buff535 = Mine.GetResistBuffWithType(535);
+                        var buff535 = Mine.GetResistBuffWithType((int)ImpactType.Impact535_AddPowerWhenChaseAttackSameTarget);
                         if (buff535 != null) {
                             var power535 = (int)(Mine.getMaxPower() * buff535.conf.data1 / 100f);
                             var anim535 = ImpactSetPower.getInstance().Execute(Mine, power535, Model, buff535.conf);
@@ -2688,7 +2688,7 @@ public class BattleSkill
                 playAnimDamage = 0;
             }
 
-            var buff367 = t.getBuffWithType(367, 0, false);
+            var buff367 = t.getBuffWithType((int)ImpactType.Impact367_Damage, 0, false);
             if (buff367 != null) {
                 var anim367 = Impact367_Damage.getInstance().Execute(Mine, t, baseAtk, buff367.getConf());
                 if (anim367 != null) {
@@ -2894,7 +2894,7 @@ public class BattleSkill
             // When a PVE monster dies from reflect damage, the hero who applied buff 123 and every
             // matching hero get their task marked as done.
             if (Model.getBattleType() == BattleType.STAGE_LEVEL && !commonAttack && Mine.Hp <= 0 && Mine.isMonster()) {
-                var getBuff123 = t.getBuffWithType(123, 0, false);
+                var getBuff123 = t.getBuffWithType((int)ImpactType.REFLECT_BUFF_SKILL_NEW, 0, false);
                 var startHuman123 = getBuff123?.startHuman;
                 if (getBuff123 != null && startHuman123 != null && Model.task_recordImpactSuccess4HeroDic.TryGetValue(startHuman123.heroId, out var casterTaskRecord) && !casterTaskRecord.IsSuccess) {
                     if (casterTaskRecord.heroConfId == startHuman123.getConfId() || casterTaskRecord.heroConfId2 == startHuman123.getConfId()) {
@@ -2993,7 +2993,7 @@ public class BattleSkill
             }
         }
         /////////处理扩散BUFF
-        var impact473 = t.getBuffWithType(473, 0, false);
+        var impact473 = t.getBuffWithType((int)ImpactType.Impact473_HurtDiffusion, 0, false);
         if (impact473 != null) {
             var diffusionDebuf = impact473.getConf();
             if (diffusionDebuf != null) {
@@ -3158,7 +3158,7 @@ public class BattleSkill
             }
 
             if (!commonAttack && !Mine.isMinion()) {
-                var buff510 = t.getBuffWithType(510, 0, false);
+                var buff510 = t.getBuffWithType((int)ImpactType.Impact510_YinSymbolBuff, 0, false);
                 if (buff510 != null) {
                     var anim = Impact510_YinSymbolBuff.getInstance().Execute(Model, buff510, t);
                     if (anim != null) {
@@ -3409,7 +3409,7 @@ public class BattleSkill
         // A special skill that hits t uses up one charge of buff 8 with data6 == 2. The buff is
         // removed when its charges run out.
         if (playAnimDamage > 0 && t.Hp > 0 && !t.isDead() && IsSpecialSkill) {
-            var impact8 = t.getBuffWithType(8, 0, false);
+            var impact8 = t.getBuffWithType((int)ImpactType.DEF_BUFF, 0, false);
             if (impact8 != null) {
                 var conf = impact8.getConf();
                 if (conf.data6 == 2) {
@@ -3556,7 +3556,7 @@ public class BattleSkill
                 var friends = t.getFriends();
                 for (int i = 0; i < friends.Count; i++) {
                     var item = friends[i];
-                    var buff = item.getBuffWithType(336, 0, false);
+                    var buff = item.getBuffWithType((int)ImpactType.Impact336_AddSkillHurtByHit, 0, false);
                     if (buff != null) {
                         buff.addAttackedNum();
                         buff.resetRound();
@@ -3709,7 +3709,7 @@ public class BattleSkill
             }
 
             if (!commonAttack) {
-                var buff458 = t.getBuffWithType(458, 0, false);
+                var buff458 = t.getBuffWithType((int)ImpactType.Impact458_FreezeDot, 0, false);
                 // Buff 458 counts down special hits. At zero it sets -1 so it fires only once, and
                 // t casts the data1 skill straight away.
                 if (buff458 != null && buff458.leftCountNum > 0) {
@@ -3967,7 +3967,7 @@ public class BattleSkill
             }
             case (int)ImpactType.Impact338_ChaseAttackByRandom: {
                 // 连携追击
-                var buffs313 = Mine.getBuffWithType(313);
+                var buffs313 = Mine.getBuffWithType((int)ImpactType.Impact313_EmptyBuff);
                 BattleBuff buff313 = null;
                 if (buffs313 != null) {
                     for (int i = 0; i < buffs313.Count; i++) {
@@ -4591,7 +4591,7 @@ public class BattleSkill
                 }
 
 
-                var martyrBuff = t.getBuffWithType(507, 0, false);
+                var martyrBuff = t.getBuffWithType((int)ImpactType.Impact507_MartyrBuff, 0, false);
                 if (martyrBuff != null) {
                     var anim2 = (Impact507_MartyrBuff.getInstance().ExitMartyrState(t, Model, martyrBuff));
                     if (anim2 != null) {
@@ -4648,7 +4648,7 @@ public class BattleSkill
                         }
 
 
-                        var martyrBuff = confImpactTarget.getBuffWithType(507, 0, false);
+                        var martyrBuff = confImpactTarget.getBuffWithType((int)ImpactType.Impact507_MartyrBuff, 0, false);
                         if (martyrBuff != null) {
                             var anim2 = (Impact507_MartyrBuff.getInstance().ExitMartyrState(confImpactTarget, Model, martyrBuff));
                             if (anim2 != null) {

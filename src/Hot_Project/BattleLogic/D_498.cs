@@ -29,13 +29,13 @@ namespace Hot_Project.BattleLogic
                 if (t == null || t.Hp <= 0 || t.isDead())
                     continue;
 
-                if (t.getBuffWithType(296) != null)
+                if (t.getBuffWithType((int)ImpactType.Impact296_SpellBuff) != null)
                 {
                     spellBuffObjectList.Add(t);
                 }
 
                 //拥有498类型的免疫
-                if (t.GetResistBuffWithType(498) != null)
+                if (t.GetResistBuffWithType((int)ImpactType.Impact498_AddPowerForSpellBuffHolder) != null)
                 {
                     addPowerObjectList.Add(t);
                 }
@@ -55,7 +55,7 @@ namespace Hot_Project.BattleLogic
                 if (t == null || t.Hp <= 0 || t.isDead())
                     continue;
 
-                var buff = t.GetResistBuffWithType(498);
+                var buff = t.GetResistBuffWithType((int)ImpactType.Impact498_AddPowerForSpellBuffHolder);
                 if (buff != null)
                 {
                     ConfImpact confImpact = buff.getConf();

@@ -20,7 +20,7 @@ namespace Hot_Project.BattleLogic
             if (mine == null || mine.isDead() || mine.Hp <= 0)
                 return leftDamage;
 
-            BattleBuff battleBuff = mine.getBuffWithType(501, 0);
+            BattleBuff battleBuff = mine.getBuffWithType((int)ImpactType.Impact501_DamageRecordAndFreeBuff, 0);
             if (battleBuff == null)
                 return leftDamage;
 
@@ -66,7 +66,7 @@ namespace Hot_Project.BattleLogic
             if (battleBuff.attackNum <= confImpact.data2)
             {
                 //小于等于阈值，伤害不足，则释放502号免疫配置的技能
-                BattleBuff r_p = mine.GetResistBuffWithType(502);
+                BattleBuff r_p = mine.GetResistBuffWithType((int)ImpactType.Impact502_TriggerSkillWhenNoSettleDamage);
                 if (r_p != null)
                 {
                     // Monsters prefer hero targets, others target enemies, matching the targeting

@@ -42,7 +42,7 @@ namespace Hot_Project.BattleLogic
                 {
                     AnimParam4Resist else513BuffAnim = new AnimParam4Resist() { target = BattleUnitPos.Allocate(t), };
                     param.SameTimeShow.Add(else513BuffAnim);
-                    List<BattleBuff> impact513BuffList = t.getBuffWithType(513);
+                    List<BattleBuff> impact513BuffList = t.getBuffWithType((int)ImpactType.Impact513_ResistTransferBuff);
                     for (int j = 0; j < impact513BuffList.Count; j++)
                     {
                         BattleBuff b = impact513BuffList[j];
@@ -585,7 +585,7 @@ namespace Hot_Project.BattleLogic
 
             Impact300AnimParam param = new Impact300AnimParam();
             AbstractBattleUnit parent = mine.getGodFather();
-            List<BattleBuff> impact300BuffList = parent.getBuffWithType(300);
+            List<BattleBuff> impact300BuffList = parent.getBuffWithType((int)ImpactType.Impact300_MinionAtkAdditionalEffect);
             if (impact300BuffList != null)
             {
                 for (int i = 0; i < impact300BuffList.Count; i++)
@@ -995,7 +995,7 @@ namespace Hot_Project.BattleLogic
                 for (int index = 0; index < targets.Count; index++)
                 {
                     AbstractBattleUnit target = targets[index];
-                    BattleBuff impact487Buff = target.GetResistBuffWithType(530);
+                    BattleBuff impact487Buff = target.GetResistBuffWithType((int)ImpactType.Impact530_AddPowerWhenDemonMinionResetDebuff);
                     if (impact487Buff != null)
                     {
                         //测试的结论是一次光环技能只能触发一次,而不是造成一次伤害
@@ -1073,7 +1073,7 @@ namespace Hot_Project.BattleLogic
 
                 // With a 542 passive, the impact named by its data1 is added to the living ally
                 // with the lowest HP. Ties are broken at random.
-                BattleBuff impact542Buff = mine.GetResistBuffWithType(542);
+                BattleBuff impact542Buff = mine.GetResistBuffWithType((int)ImpactType.Impact542_AddReviveBuffByResetDebuff);
                 if (impact542Buff != null)
                 {
                     ConfImpact conf310 = ConfImpact.Get(impact542Buff.conf.data1);

@@ -14,7 +14,7 @@ namespace Hot_Project.BattleLogic
         {
             lastHurt = -1;
             isSuccess = false;
-            BattleBuff buffWithType = mine.getBuffWithType(107, 0);
+            BattleBuff buffWithType = mine.getBuffWithType((int)ImpactType.UNHURT_HP_1, 0);
             bool isSu = false;
             if (buffWithType != null)
             {

@@ -73,7 +73,7 @@ namespace Hot_Project.BattleLogic
                 return false;
             }
 
-            var buffs = h.getBuffWithType(108);
+            var buffs = h.getBuffWithType((int)ImpactType.TAUNT_BUFF);
             return buffs != null && buffs.Count > 0 &&
                    !h.getIsGhostSkillLogic();
         }
@@ -81,7 +81,7 @@ namespace Hot_Project.BattleLogic
         // 不看魅惑
         public bool IsHaveTaunt2(AbstractBattleUnit h)
         {
-            var buffs = h?.getBuffWithType(108);
+            var buffs = h?.getBuffWithType((int)ImpactType.TAUNT_BUFF);
             return buffs != null && buffs.Count > 0;
         }
 

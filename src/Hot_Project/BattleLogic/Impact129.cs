@@ -23,7 +23,7 @@ namespace Hot_Project.BattleLogic
                 return false;
             }
 
-            BattleBuff buff = mine.getBuffWithType(129, 0);
+            BattleBuff buff = mine.getBuffWithType((int)ImpactType.BAN_BUFF_DEBUFF, 0);
             if (buff == null)
             {
                 return false;

@@ -49,7 +49,7 @@ namespace Hot_Project.BattleLogic
                 return null;
             }
 
-            List<BattleBuff> ls = battleUnit.getBuffWithType(179);
+            List<BattleBuff> ls = battleUnit.getBuffWithType((int)ImpactType.SECOND_BUFF_KILL);
             if (ls == null || ls.Count == 0)
             {
                 return null;
@@ -125,7 +125,7 @@ namespace Hot_Project.BattleLogic
             }
 
             // Every type-179 buff is cleared after processing, so a death triggers them only once.
-            battleUnit.clearBuffWithType(179);
+            battleUnit.clearBuffWithType((int)ImpactType.SECOND_BUFF_KILL);
             animParam.ClearBuffAnimParam = new AnimParam4Buffs();
             animParam.ClearBuffAnimParam.Allocate(battleUnit, false, false);
 

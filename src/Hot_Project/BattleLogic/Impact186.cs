@@ -29,7 +29,7 @@ namespace Hot_Project.BattleLogic
             {
                 return null;
             }
-            List<BattleBuff> buff = t.getBuffWithType(116);
+            List<BattleBuff> buff = t.getBuffWithType((int)ImpactType.REFLECT_DEBUFF);
             // Any type-116 buff list, even an empty one, blocks the copy, because only null
             // passes.
             if (buff != null)
@@ -78,7 +78,7 @@ namespace Hot_Project.BattleLogic
             for (int i = 0; i < battleUnitList.Count; i++)
             {
                 AbstractBattleUnit minion = battleUnitList[i];
-                resistBuff = minion.GetResistBuffWithType(460);
+                resistBuff = minion.GetResistBuffWithType((int)ImpactType.Impact460_AddPowerWhenMinionTransfer);
                 if (resistBuff != null)
                 {
                     var resistConfImpact = resistBuff.getConf();

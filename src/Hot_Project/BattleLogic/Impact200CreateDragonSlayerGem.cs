@@ -92,7 +92,7 @@ namespace Hot_Project.BattleLogic
                     var oldDragonHuman = chooseStone.getMiData().getEhanceDragonHuman();
                     if (oldDragonHuman != null)
                     {
-                        var buff = oldDragonHuman.getBuffWithType(328, 0);
+                        var buff = oldDragonHuman.getBuffWithType((int)ImpactType.Impact328_EnhanceDragonSlayerBuff, 0);
                         if (buff != null)
                         {
                             // data2 0 clears the buff at once; data2 1 clears one counter per
@@ -101,7 +101,7 @@ namespace Hot_Project.BattleLogic
                             // replacements.
                             if (buff.conf.data2 == 0)
                             {
-                                oldDragonHuman.clearBuffWithType(328);
+                                oldDragonHuman.clearBuffWithType((int)ImpactType.Impact328_EnhanceDragonSlayerBuff);
                                 OldDragonHumanClearAnimParam = new AnimParam4Buffs();
                                 OldDragonHumanClearAnimParam.Allocate(oldDragonHuman);
                             }
@@ -120,7 +120,7 @@ namespace Hot_Project.BattleLogic
                                 //如果为0就去clear，不为0就等其他的触发
                                 if (buff.attackedNum == 0 && buff.attackNum == 0)
                                 {
-                                    oldDragonHuman.clearBuffWithType(328);
+                                    oldDragonHuman.clearBuffWithType((int)ImpactType.Impact328_EnhanceDragonSlayerBuff);
                                     OldDragonHumanClearAnimParam = new AnimParam4Buffs();
                                     OldDragonHumanClearAnimParam.Allocate(oldDragonHuman);
                                 }
@@ -490,7 +490,7 @@ namespace Hot_Project.BattleLogic
             switch (impactType)
             {
                 case (int)ImpactType.CreateDragonSlayerGem_200:
-                case 228:
+                case (int)ImpactType.Generate_N_Gem_228:
                 case (int)ImpactType.Impact308_GreateDragonGemsByRuneRelation:
                 case (int)ImpactType.Impact317_DotWithAdditionalEffect:
                     {

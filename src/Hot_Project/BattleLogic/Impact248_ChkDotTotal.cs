@@ -40,7 +40,7 @@ namespace Hot_Project.BattleLogic
             if (resist == null)
             {
                 // Falls back to mine's own buff even for minions.
-                resist = mine.getBuffWithType(248, 0);
+                resist = mine.getBuffWithType((int)ImpactType.Impact248_ChkDotTotal, 0);
             }
 
             if (resist != null)

@@ -24,7 +24,7 @@ namespace Hot_Project.BattleLogic
             }
             List<BattleBuff> skillBuffList = b.startHuman.getResistBuffs();
 
-            List<BattleBuff> battleBuffs = b.startHuman.getBuffWithType(249);
+            List<BattleBuff> battleBuffs = b.startHuman.getBuffWithType((int)ImpactType.Impact249_AddDebuff4Dot);
             if (skillBuffList != null)
             {
                 if (battleBuffs != null)

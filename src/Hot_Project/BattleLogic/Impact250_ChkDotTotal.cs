@@ -40,7 +40,7 @@ namespace Hot_Project.BattleLogic
             if (resist == null)
             {
                 // Falls back to mine's own attached 250 buff.
-                resist = mine.getBuffWithType(250, 0);
+                resist = mine.getBuffWithType((int)ImpactType.Impact250_ChkDotTotal, 0);
             }
 
             if (resist != null)

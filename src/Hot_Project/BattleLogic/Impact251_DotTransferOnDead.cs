@@ -24,7 +24,7 @@ namespace Hot_Project.BattleLogic
                 BattleBuff res = e.GetResistBuff(251);
                 if (res == null)
                 {
-                    res = e.getBuffWithType(251, 0);
+                    res = e.getBuffWithType((int)ImpactType.Impact251_DotTransferOnDead, 0);
                 }
                 if (res != null)
                 {

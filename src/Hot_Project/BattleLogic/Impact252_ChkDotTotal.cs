@@ -35,7 +35,7 @@ namespace Hot_Project.BattleLogic
             resist = mine.GetResistBuff(252);
             if (resist == null)
             {
-                resist = mine.getBuffWithType(252, 0, false);
+                resist = mine.getBuffWithType((int)ImpactType.Impact252_ChkDotTotal, 0, false);
             }
             if (resist != null)
             {

@@ -36,7 +36,7 @@ namespace Hot_Project.BattleLogic
 					continue;
 				}
 				
-				List<BattleBuff> buffWithType296 = target.getBuffWithType(296);
+				List<BattleBuff> buffWithType296 = target.getBuffWithType((int)ImpactType.Impact296_SpellBuff);
 				if (buffWithType296 == null || buffWithType296.Count <= 0)
 				{
 					continue;

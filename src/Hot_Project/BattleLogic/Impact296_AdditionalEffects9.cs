@@ -56,7 +56,7 @@ namespace Hot_Project.BattleLogic
                 }
 
                 // 找一遍所有带有296类BUFF的
-                BattleBuff spellBuff = item.getBuffWithType(296, 0, false);
+                BattleBuff spellBuff = item.getBuffWithType((int)ImpactType.Impact296_SpellBuff, 0, false);
 
                 // Only the first 296 buff found is checked, and it must be variant 9.
                 if (spellBuff == null || spellBuff.attackNum != 9)

@@ -413,7 +413,7 @@ namespace Hot_Project.BattleLogic
 
             // At most one skill fires per call: the first unexpired data2 = 6 buff that can act
             // this round.
-            List<BattleBuff> buffList = mine.getBuffWithType(296);
+            List<BattleBuff> buffList = mine.getBuffWithType((int)ImpactType.Impact296_SpellBuff);
             if (buffList == null || buffList.Count == 0)
             {
                 return null;
@@ -466,7 +466,7 @@ namespace Hot_Project.BattleLogic
                 return null;
             }
 
-            BattleBuff buff = mine.getBuffWithType(296, 0, false);
+            BattleBuff buff = mine.getBuffWithType((int)ImpactType.Impact296_SpellBuff, 0, false);
             if (buff == null)
             {
                 return null;

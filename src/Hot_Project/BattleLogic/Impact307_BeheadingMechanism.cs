@@ -435,7 +435,7 @@ namespace Hot_Project.BattleLogic {
 		static Impact318_SpecialBuff instance;
 		public object LogicFun(AbstractBattleUnit t , HurtParam hurt, BattleLogicModel model)
         {
-            var skillImpactUniqueIDBuff = t.getBuffWithType(318, 0, false);
+            var skillImpactUniqueIDBuff = t.getBuffWithType((int)ImpactType.Impact318_SpecialBuff, 0, false);
             var friends = t.getFriends();
 
 			var anim = new Impact318AnimParam();
@@ -552,7 +552,7 @@ namespace Hot_Project.BattleLogic {
 				return null;
 			}
 
-			var buffList = target.getBuffWithType(320);
+			var buffList = target.getBuffWithType((int)ImpactType.Impact320_RewardFamilyMacroMechanism);
 			if (buffList == null || buffList.Count == 0)
 			{
 				return null;

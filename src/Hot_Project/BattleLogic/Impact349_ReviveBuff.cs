@@ -22,7 +22,7 @@ namespace Hot_Project.BattleLogic
                 return null;
             }
 
-            BattleBuff battleBuff = mine.getBuffWithType(349, 0);
+            BattleBuff battleBuff = mine.getBuffWithType((int)ImpactType.Impact349_ReviveBuff, 0);
             if (battleBuff == null)
             {
                 return null;

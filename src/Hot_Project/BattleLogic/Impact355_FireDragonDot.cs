@@ -22,7 +22,7 @@ namespace Hot_Project.BattleLogic
             }
             // The damage comes from the buff of type 355 on the target, not from a caster; with no
             // such buff nothing happens.
-            BattleBuff battleBuff = t.getBuffWithType(355, 0);
+            BattleBuff battleBuff = t.getBuffWithType((int)ImpactType.Impact355_FireDragonDot, 0);
             if (battleBuff == null)
             {
                 return null;

@@ -21,7 +21,7 @@ namespace Hot_Project.BattleLogic
             }
 
             AbstractBattleUnit target = caster;
-            BattleBuff battleBuff = t.getBuffWithType(356, 0);
+            BattleBuff battleBuff = t.getBuffWithType((int)ImpactType.Impact356_Rebound, 0);
             if (battleBuff != null)
             {
                 List<AbstractBattleUnit> targetList;

@@ -171,7 +171,7 @@ namespace Hot_Project.BattleLogic
             // reset, the last call's animation would be returned.
             MBattleUnitAddBuffAnimParam = null;
 
-            BattleBuff buff = target.getBuffWithType(362, 0);
+            BattleBuff buff = target.getBuffWithType((int)ImpactType.Impact362_StrongAbsorb, 0);
             if (buff != null)
             {
                 AbstractBattleUnit startBattleUnit = buff.startHuman;
@@ -188,7 +188,7 @@ namespace Hot_Project.BattleLogic
                         for (int i = 0; i < friendCount; i++)
                         {
                             AbstractBattleUnit friend = friends[i];
-                            if (friend.getBuffWithType(362) == null)
+                            if (friend.getBuffWithType((int)ImpactType.Impact362_StrongAbsorb) == null)
                             {
                                 friendCanAddBuffIndex.Add(i);
                             }

@@ -16,7 +16,7 @@ namespace Hot_Project.BattleLogic
                 return null;
             }
 
-            BattleBuff battleBuff = t.getBuffWithType(368, 0);
+            BattleBuff battleBuff = t.getBuffWithType((int)ImpactType.Impact368_HurtByPosChange, 0);
             if (battleBuff == null)
             {
                 return null;

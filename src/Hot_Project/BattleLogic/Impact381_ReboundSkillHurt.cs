@@ -19,7 +19,7 @@ namespace Hot_Project.BattleLogic
 
             // Only the attacked unit t is checked for a type 381 buff. data2 is the trigger chance
             // and data3 the counter skill id.
-            BattleBuff buff = t.getBuffWithType(381, 0, false);
+            BattleBuff buff = t.getBuffWithType((int)ImpactType.Impact381_ReboundSkillHurt, 0, false);
             if (buff == null)
                 return null;
             ConfImpact confImpact = buff.getConf();

@@ -25,7 +25,7 @@ namespace Hot_Project.BattleLogic
             {
                 return null;
             }
-            BattleBuff buff = target.getBuffWithType(385, 0);
+            BattleBuff buff = target.getBuffWithType((int)ImpactType.Impact385_ShieldBlessing, 0);
             if (buff == null)
             {
                 return null;

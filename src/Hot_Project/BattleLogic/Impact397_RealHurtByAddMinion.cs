@@ -17,7 +17,7 @@ namespace Hot_Project.BattleLogic
             {
                 return null;
             }
-            BattleBuff buff = target.getBuffWithType(397, 0);
+            BattleBuff buff = target.getBuffWithType((int)ImpactType.Impact397_RealHurtByAddMinion, 0);
             if (buff == null)
             {
                 return null;

@@ -23,7 +23,7 @@ namespace Hot_Project.BattleLogic
             {
                 return null;
             }
-            BattleBuff buff = mine.getBuffWithType(403, 0);
+            BattleBuff buff = mine.getBuffWithType((int)ImpactType.Impact403_ChaseAttackByBuff, 0);
             if (buff == null)
             {
                 return null;

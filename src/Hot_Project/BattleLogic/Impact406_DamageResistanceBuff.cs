@@ -12,7 +12,7 @@ namespace Hot_Project.BattleLogic
 
         public object Execute(AbstractBattleUnit mine, ref int damage)
         {
-            var buff = mine.getBuffWithType(406, 0, false);
+            var buff = mine.getBuffWithType((int)ImpactType.Impact406_DamageResistanceBuff, 0, false);
             if (buff == null)
             {
                 return null;

@@ -10,7 +10,7 @@ namespace Hot_Project.BattleLogic
         {
             // Without the buff realHurt stays 0, not currentHurt, so callers must check for that.
             realHurt = 0;
-            var buff = mine.getBuffWithType(411, 0, false);
+            var buff = mine.getBuffWithType((int)ImpactType.Impact411_UnhurtHpLimit, 0, false);
             if (buff != null && buff.getConf() != null)
             {
                 // currentHurt 800 with data1 500 gives 500.

@@ -19,7 +19,7 @@ namespace Hot_Project.BattleLogic
             }
 
             Impact412AnimParam anim = null;
-            var buff = mine.getBuffWithType(412, 0, false);
+            var buff = mine.getBuffWithType((int)ImpactType.Impact412_TrigerSkillByColor, 0, false);
             if (buff != null && buff.getConf() != null)
             {
                 var skillSn = 0;
@@ -54,7 +54,7 @@ namespace Hot_Project.BattleLogic
                 }
                 
                 // The buff is cleared only once a valid skill is found, so it fires at most once.
-                mine.clearBuffWithType(412);
+                mine.clearBuffWithType((int)ImpactType.Impact412_TrigerSkillByColor);
                 anim = new Impact412AnimParam();
                 anim.ClearBuffAnimParam = new AnimParam4Buffs();
                 anim.ClearBuffAnimParam.Allocate(mine, false);

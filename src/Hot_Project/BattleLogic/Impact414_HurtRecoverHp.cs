@@ -8,7 +8,7 @@ namespace Hot_Project.BattleLogic
         static Impact414_HurtRecoverHp instance = null;
         public object Execute(AbstractBattleUnit mine, BattleLogicModel model, bool isSpecialSkill, int currentHurt)
         {
-            var buff = mine.getBuffWithType(414, 0, false);
+            var buff = mine.getBuffWithType((int)ImpactType.Impact414_HurtRecoverHp, 0, false);
             Impact414AnimParam anim = null;
             // A dead holder never triggers, even with the buff.
             if (mine.isDead() || mine.Hp <= 0)

@@ -17,7 +17,7 @@ namespace Hot_Project.BattleLogic
             {
                 return null;
             }
-            var buffs = target.getBuffWithType(416);
+            var buffs = target.getBuffWithType((int)ImpactType.Impact416);
             if (buffs == null)
             {
                 return null;

@@ -21,7 +21,7 @@ namespace Hot_Project.BattleLogic
             {
                 return null;
             }
-            var hBuffs = target.GetResistBuffWithType(446);
+            var hBuffs = target.GetResistBuffWithType((int)ImpactType.Impact446_DaftnessKillAddPower);
             if (hBuffs == null)
             {
                 return null;

@@ -44,7 +44,7 @@ namespace Hot_Project.BattleLogic
                 {
                     continue;
                 }
-                var hBuffs = target.GetResistBuffWithType(447);
+                var hBuffs = target.GetResistBuffWithType((int)ImpactType.Impact447_ProphecyTriggerAddPower);
                 if (hBuffs == null)
                 {
                     continue;

@@ -19,7 +19,7 @@ namespace Hot_Project.BattleLogic
             {
                 return null;
             }
-            BattleBuff hBuffs = mine.GetResistBuffWithType(449);
+            BattleBuff hBuffs = mine.GetResistBuffWithType((int)ImpactType.Impact449_UniverseCore);
             if (hBuffs == null)
             {
                 return null;

@@ -18,7 +18,7 @@ namespace Hot_Project.BattleLogic
             {
                 return null;
             }
-            BattleBuff battleBuff = target.getBuffWithType(455, 0, false);
+            BattleBuff battleBuff = target.getBuffWithType((int)ImpactType.Impact455_TriggerSkillWhenGetGemBless, 0, false);
             if (battleBuff == null)
                 return null;
             ConfImpact confImpact = battleBuff.getConf();

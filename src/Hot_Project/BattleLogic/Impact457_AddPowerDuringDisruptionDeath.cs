@@ -21,7 +21,7 @@ namespace Hot_Project.BattleLogic
                 return null;
             }
             //持有者身上是否有扰乱卡
-            List<BattleBuff> listBuff = mine.getBuffWithType(456);
+            List<BattleBuff> listBuff = mine.getBuffWithType((int)ImpactType.Impact456_DisruptionBuff);
             if(listBuff == null || listBuff.Count == 0)
             {
                 return null;
@@ -44,7 +44,7 @@ namespace Hot_Project.BattleLogic
                 {
                     continue;
                 }
-                var hBuffs = target.GetResistBuffWithType(457);
+                var hBuffs = target.GetResistBuffWithType((int)ImpactType.Impact457_AddPowerDuringDisruptionDeath);
                 if (hBuffs == null)
                 {
                     continue;

@@ -26,7 +26,7 @@ namespace Hot_Project.BattleLogic
             {
                 return null;
             }
-            var hBuffs = mine.getBuffWithType(459, 0, false);
+            var hBuffs = mine.getBuffWithType((int)ImpactType.Impact459_MinionPortalDebuff, 0, false);
             if (hBuffs == null)
                 return null;
 			// A count of 0 or less means the effect is used up.
@@ -80,7 +80,7 @@ namespace Hot_Project.BattleLogic
             allTargets.AddRange(model.getAliveOpponent(mine));
             for (int i = 0; i < allTargets.Count; i++)
             {
-                var xbuff = allTargets[i].GetResistBuffWithType(460);
+                var xbuff = allTargets[i].GetResistBuffWithType((int)ImpactType.Impact460_AddPowerWhenMinionTransfer);
                 if (xbuff != null)
                 {
                     var conf460 = xbuff.getConf();

@@ -39,7 +39,7 @@ namespace Hot_Project.BattleLogic
                 if (confImpact.data2 == 1)
                 {
                     // A type 364 buff blocks the max HP cut and shows a resist animation instead.
-                    if (t.getBuffWithType(364) != null)
+                    if (t.getBuffWithType((int)ImpactType.Impact364_ResistReduceMaxHp) != null)
                     {
                         AnimParam4Resist parameters = new AnimParam4Resist
                         {

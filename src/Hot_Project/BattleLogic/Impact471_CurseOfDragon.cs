@@ -20,7 +20,7 @@ namespace Hot_Project.BattleLogic
             {
                 return null;
             }
-            BattleBuff battleBuff = t.getBuffWithType(471, 0);
+            BattleBuff battleBuff = t.getBuffWithType((int)ImpactType.Impact471_CurseOfDragon, 0);
             if (battleBuff == null || battleBuff.leftCountNum <= 0)
             {
                 return null;

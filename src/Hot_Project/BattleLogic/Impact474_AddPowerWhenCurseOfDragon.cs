@@ -16,7 +16,7 @@ namespace Hot_Project.BattleLogic
             {
                 return null;
             }
-            BattleBuff resistBuffWithType = t.GetResistBuffWithType(474);
+            BattleBuff resistBuffWithType = t.GetResistBuffWithType((int)ImpactType.Impact474_AddPowerWhenCurseOfDragon);
             if (resistBuffWithType == null)
             {
                 return null;

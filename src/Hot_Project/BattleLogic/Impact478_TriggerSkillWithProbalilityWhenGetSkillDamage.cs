@@ -14,7 +14,7 @@ namespace Hot_Project.BattleLogic
             {
                 return null;
             }
-            BattleBuff resistBuffWithType = t.GetResistBuffWithType(478);
+            BattleBuff resistBuffWithType = t.GetResistBuffWithType((int)ImpactType.Impact478_TriggerSkillWithProbalilityWhenGetSkillDamage);
             if (resistBuffWithType == null)
             {
                 return null;

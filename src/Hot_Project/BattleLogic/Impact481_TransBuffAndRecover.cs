@@ -41,7 +41,7 @@ namespace Hot_Project.BattleLogic
                 animResist.target = BattleUnitPos.Allocate(target);
                 anim.sameTimeShow.Add(animResist);
 
-                List<BattleBuff> buffs513 = target.getBuffWithType(513);
+                List<BattleBuff> buffs513 = target.getBuffWithType((int)ImpactType.Impact513_ResistTransferBuff);
                 for (int i = 0; i < buffs513.Count; i++)
                 {
                     BattleBuff buff = buffs513[i];
@@ -210,7 +210,7 @@ namespace Hot_Project.BattleLogic
                 animResist.target = BattleUnitPos.Allocate(target);
                 anim.sameTimeShow.Add(animResist);
 
-                List<BattleBuff> buffs513 = target.getBuffWithType(513);
+                List<BattleBuff> buffs513 = target.getBuffWithType((int)ImpactType.Impact513_ResistTransferBuff);
                 for (int i = 0; i < buffs513.Count; i++)
                 {
                     BattleBuff buff = buffs513[i];

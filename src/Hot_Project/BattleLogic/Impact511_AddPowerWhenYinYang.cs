@@ -32,7 +32,7 @@ namespace Hot_Project.BattleLogic
 			}
 			#endregion
 
-			BattleBuff resistBuff = mine.GetResistBuffWithType(511);
+			BattleBuff resistBuff = mine.GetResistBuffWithType((int)ImpactType.Impact511_AddPowerWhenYinYang);
 			if(resistBuff == null)
 			{
 				return null;
@@ -61,8 +61,8 @@ namespace Hot_Project.BattleLogic
 					continue;
 				}
 
-				List<BattleBuff> yingBuffs = enemy.getBuffWithType(509);
-				List<BattleBuff> yangBuffs = enemy.getBuffWithType(510);
+				List<BattleBuff> yingBuffs = enemy.getBuffWithType((int)ImpactType.Impact509_YangSymbolBuff);
+				List<BattleBuff> yangBuffs = enemy.getBuffWithType((int)ImpactType.Impact510_YinSymbolBuff);
 				if(yingBuffs != null && yingBuffs.Count > 0 && yangBuffs != null && yangBuffs.Count > 0)
 				{
 					isSuccess = true;

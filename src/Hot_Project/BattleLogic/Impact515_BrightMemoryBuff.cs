@@ -27,7 +27,7 @@ namespace Hot_Project.BattleLogic
 				return null;
 			}
 
-			BattleBuff buff = mine.getBuffWithType(515, 0, false);
+			BattleBuff buff = mine.getBuffWithType((int)ImpactType.Impact515_BrightMemoryBuff, 0, false);
 			if (buff == null)
 			{
 				return null;

@@ -23,7 +23,7 @@ namespace Hot_Project.BattleLogic
 				return null;
 			}
 
-			BattleBuff buff = mine.GetResistBuffWithType(516);
+			BattleBuff buff = mine.GetResistBuffWithType((int)ImpactType.Impact516_DrangonGemFamily);
 			if (buff == null)
 			{
 				return null;
@@ -209,7 +209,7 @@ namespace Hot_Project.BattleLogic
 			int chiXinNum = 0;			// 我方所有拥有赤心buff的人数
 			for (int i = 0; i < allyUnits.Count; i++)
 			{
-				if (allyUnits[i].GetResistBuffWithType(516) != null)
+				if (allyUnits[i].GetResistBuffWithType((int)ImpactType.Impact516_DrangonGemFamily) != null)
 				{
 					chiXinNum++;
 				}

@@ -21,7 +21,7 @@ namespace Hot_Project.BattleLogic
 				return null;
 			}
 
-			BattleBuff resistBuff = mine.GetResistBuffWithType(518);
+			BattleBuff resistBuff = mine.GetResistBuffWithType((int)ImpactType.Impact518_GrowthMechanism);
 			if (resistBuff == null)
 			{
 				return null;
@@ -101,7 +101,7 @@ namespace Hot_Project.BattleLogic
 				return null;
 			}
 
-			BattleBuff resistBuff = mine.GetResistBuffWithType(518);
+			BattleBuff resistBuff = mine.GetResistBuffWithType((int)ImpactType.Impact518_GrowthMechanism);
 			if (resistBuff == null)
 			{
 				return null;
@@ -147,7 +147,7 @@ namespace Hot_Project.BattleLogic
 				return null;
 			}
 
-			BattleBuff resistBuff = mine.GetResistBuffWithType(518);
+			BattleBuff resistBuff = mine.GetResistBuffWithType((int)ImpactType.Impact518_GrowthMechanism);
 			if (resistBuff == null)
 			{
 				return null;
@@ -221,7 +221,7 @@ namespace Hot_Project.BattleLogic
 				return null;
 			}
 
-			BattleBuff resistBuff = mine.GetResistBuffWithType(518);
+			BattleBuff resistBuff = mine.GetResistBuffWithType((int)ImpactType.Impact518_GrowthMechanism);
 			if (resistBuff == null)
 			{
 				return null;

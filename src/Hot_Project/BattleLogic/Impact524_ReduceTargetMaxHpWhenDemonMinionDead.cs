@@ -94,7 +94,7 @@ namespace Hot_Project.BattleLogic
                     continue;
                 }
 
-                BattleBuff buff = a.GetResistBuffWithType(524);
+                BattleBuff buff = a.GetResistBuffWithType((int)ImpactType.Impact524_ReduceTargetMaxHpWhenDemonMinionDead);
 
                 if (buff == null)
                 {

@@ -46,7 +46,7 @@ namespace Hot_Project.BattleLogic
                     continue;
                 }
 
-                BattleBuff buff = enemy.GetResistBuffWithType(526);
+                BattleBuff buff = enemy.GetResistBuffWithType((int)ImpactType.Impact526_AddPoweWhenEnemyDead);
                 if (buff == null)
                 {
                     continue;

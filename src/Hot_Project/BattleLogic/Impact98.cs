@@ -282,7 +282,7 @@ namespace Hot_Project.BattleLogic
                         // A unit that moved and carries a type 368 buff takes the buff's data1 as
                         // special-skill damage. The numbers for display are read back from the
                         // HurtParam after Hurt fills them in.
-                        var posObject = t.getBuffWithType(368, 0);
+                        var posObject = t.getBuffWithType((int)ImpactType.Impact368_HurtByPosChange, 0);
                         if (posObject != null)
                         {
                             ConfImpact confImpact = posObject.conf;
@@ -321,7 +321,7 @@ namespace Hot_Project.BattleLogic
                         }
                         foreach (var resistUnit in resistBuffUnitList)
                         {
-                            BattleBuff resistBuff = resistUnit.GetResistBuffWithType(410);
+                            BattleBuff resistBuff = resistUnit.GetResistBuffWithType((int)ImpactType.Impact410_PosChangeAddMinion);
                             if (resistBuff != null)
                             {
                                 ConfImpact resistBuffImpact = resistBuff.getConf();
@@ -365,7 +365,7 @@ namespace Hot_Project.BattleLogic
             {
                 if (battleUnit != null)
                 {
-                    if (battleUnit.GetResistBuffWithType(410) != null)
+                    if (battleUnit.GetResistBuffWithType((int)ImpactType.Impact410_PosChangeAddMinion) != null)
                     {
                         returnEnemyList.Add(battleUnit);
                     }
