@@ -1491,21 +1491,21 @@ namespace Hot_Project.BattleLogic
 
         switch (model.getBattleType())
         {
-          case 2:
+          case BattleType.PVP:
             this.updatePvpRoundTimes(model);
             break;
-          case 7:
+          case BattleType.MINE_BATTLE:
             this.updatePvpRoundTimes(model);
             break;
-          case 10:
+          case BattleType.TOURNAMENT_BATTLE:
             this.updatePvpRoundTimes(model);
             break;
-          case 13:
+          case BattleType.BALANCE_BATTLE:
             this.updatePvpRoundTimes(model);
             break;
         }
 
-        if (model.getBattleType() == 4)
+        if (model.getBattleType() == BattleType.QUEST_ACTIVITY_LEVEL)
         {
           if (model.gemLevelSkillData != null && model.gemLevelSkillData.SkillId3 != 0)
           {
@@ -1534,7 +1534,7 @@ namespace Hot_Project.BattleLogic
             }
           }
         }
-        else if (model.getBattleType() == 16 && model.dragonGemLevelSkillData != null && model.dragonGemLevelSkillData.SkillId > 0)
+        else if (model.getBattleType() == BattleType.FAMILY_QUEST && model.dragonGemLevelSkillData != null && model.dragonGemLevelSkillData.SkillId > 0)
         {
           var town = model.dragonGemLevelSkillData.ReduceMana();
           if (town != null)
@@ -1599,7 +1599,7 @@ namespace Hot_Project.BattleLogic
     /// </summary>
     private void updatePvpRoundTimes(BattleLogicModel model)
     {
-      if (model.getBattleType() == 10 && model.TournamentModel == 3)
+      if (model.getBattleType() == BattleType.TOURNAMENT_BATTLE && model.TournamentModel == 3)
       {
         if (model.roundTimes > GameConstants.INIT_3V3_BUFF_ROUND_NUM)
         {
@@ -1621,7 +1621,7 @@ namespace Hot_Project.BattleLogic
     private void updatePvpRoundText(BattleLogicModel model)
     {
       float increaseDmg;
-      if (model.getBattleType() == 10 && model.TournamentModel == 3)
+      if (model.getBattleType() == BattleType.TOURNAMENT_BATTLE && model.TournamentModel == 3)
       {
         increaseDmg = (float)(model.roundTimes - GameConstants.INIT_3V3_BUFF_ROUND_NUM) *
               GameConstants.INIT_PVP_BUFF_VALUE * 100f + 100f;
