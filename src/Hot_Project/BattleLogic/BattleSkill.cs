@@ -718,24 +718,24 @@ public class BattleSkill
         }
 
         if (!commonAttack && IsSpecialSkill) {
-            var anim2 = Impact430_InfiniteSpecialAttack.getInstance().Execute(Mine, Model, InfiniteSubType.EFFECT_TWO);
-            if (anim2 != null) {
-                effectParam.sameShowParam.Add(anim2);
+            var infiniteAttackTwoAnim = Impact430_InfiniteSpecialAttack.getInstance().Execute(Mine, Model, InfiniteSubType.EFFECT_TWO);
+            if (infiniteAttackTwoAnim != null) {
+                effectParam.sameShowParam.Add(infiniteAttackTwoAnim);
             }
 
-            var anim5 = Impact430_InfiniteSpecialAttack.getInstance().Execute(Mine, Model, InfiniteSubType.EFFECT_FIVE);
-            if (anim5 != null) {
-                effectParam.sameShowParam.Add(anim5);
+            var infiniteAttackFiveAnim = Impact430_InfiniteSpecialAttack.getInstance().Execute(Mine, Model, InfiniteSubType.EFFECT_FIVE);
+            if (infiniteAttackFiveAnim != null) {
+                effectParam.sameShowParam.Add(infiniteAttackFiveAnim);
             }
 
-            var anim3 = Impact431_InfiniteSpecialEnergy.getInstance().Execute(Mine, Model, InfiniteSubType.EFFECT_TWO);
-            if (anim3 != null) {
-                effectParam.sameShowParam.Add(anim3);
+            var infiniteEnergyAnim = Impact431_InfiniteSpecialEnergy.getInstance().Execute(Mine, Model, InfiniteSubType.EFFECT_TWO);
+            if (infiniteEnergyAnim != null) {
+                effectParam.sameShowParam.Add(infiniteEnergyAnim);
             }
 
-            var anim4 = Impact432_InfiniteSpecialHp.getInstance().Execute(Mine, Model, InfiniteSubType.EFFECT_TWO);
-            if (anim4 != null) {
-                effectParam.sameShowParam.Add(anim4);
+            var infiniteHpAnim = Impact432_InfiniteSpecialHp.getInstance().Execute(Mine, Model, InfiniteSubType.EFFECT_TWO);
+            if (infiniteHpAnim != null) {
+                effectParam.sameShowParam.Add(infiniteHpAnim);
             }
         }
 
@@ -1172,11 +1172,11 @@ public class BattleSkill
                         // which extra skill type 66 casts.
                         var oldCount = Mine.getCurEmemyCount();
                         for (int i = 0; i < length; i++) {
-                            AbstractBattleUnit t2 = selectTargets[i];
+                            AbstractBattleUnit friendTarget = selectTargets[i];
 
                             bool isLastTarget = i == length - 1;
                             bool alreadyRevive = false;
-                            skillEffectFriend(t2, confSkill, impactant, t, level, i, isLastTarget, out alreadyRevive);
+                            skillEffectFriend(friendTarget, confSkill, impactant, t, level, i, isLastTarget, out alreadyRevive);
 
                             // A later target that does not revive must not clear the flag, so it
                             // is only ever set to true here.
@@ -1503,10 +1503,10 @@ public class BattleSkill
                         // Under taunt every non-taunting unit is removed from the list. The loop
                         // runs backwards so RemoveAt does not shift units it has not checked yet.
                         // Each unit gets a protect or taunt animation only once per run.
-                        for (int sn2 = selectTargets.Count - 1; sn2 >= 0; sn2--) {
-                            var tt = selectTargets[sn2];
+                        for (int targetIndex = selectTargets.Count - 1; targetIndex >= 0; targetIndex--) {
+                            var tt = selectTargets[targetIndex];
                             if (!Impact108.getInstance().IsHaveTaunt(tt)) {
-                                selectTargets.RemoveAt(sn2);
+                                selectTargets.RemoveAt(targetIndex);
                                 if (runImpactsParam.CanAddSkillHurtAndAdd(tt, typeof(AnimParam4Protect))) {
                                     runImpactsParam.sameTimeShowSkillHurt.Add(new AnimParam4Protect() {
                                         target = BattleUnitPos.Allocate(tt)
@@ -1524,10 +1524,10 @@ public class BattleSkill
                     }
 
                     int oldCountEnemy = 0;
-                    int length2 = selectTargets.Count;
+                    int targetCount = selectTargets.Count;
                     int skillNoHit = 0;
                     int oldCount = Mine.getCurEmemyCount();
-                    for (int sn = 0; sn < length2; sn++) {
+                    for (int sn = 0; sn < targetCount; sn++) {
                         var item = selectTargets[sn];
                         var skipHitCheck = false;
                         // For random multi-picks the same unit may sit in several slots. Each slot
@@ -1639,7 +1639,7 @@ public class BattleSkill
                         }
 
                         dodged = dodgeList[item];
-                        var isLastTarget = sn == length2 - 1;
+                        var isLastTarget = sn == targetCount - 1;
                         // skillNoHit counts targets that missed or dodged. The damage-linked hero
                         // tasks below only count the targets that were really reached.
                         if (!isHit || dodged) {
@@ -1698,8 +1698,8 @@ public class BattleSkill
 
                     // 广义上的伤害链接
                     if (GameConstants.IMPACT_HURT_LIST.Contains(confImpact.type)) {
-                        HeroBreakThroughManager.ImmediateHurtCountTask(Model, Mine, confImpact, length2 - skillNoHit); // 通矢:指定的伤害效果的生效次数
-                        HeroBreakThroughManager.ImmediateHurtCountWholeBattleTask(Model, Mine, confImpact, length2 - skillNoHit); // 玉藻前:指定的伤害效果的生效次数
+                        HeroBreakThroughManager.ImmediateHurtCountTask(Model, Mine, confImpact, targetCount - skillNoHit); // 通矢:指定的伤害效果的生效次数
+                        HeroBreakThroughManager.ImmediateHurtCountWholeBattleTask(Model, Mine, confImpact, targetCount - skillNoHit); // 玉藻前:指定的伤害效果的生效次数
                     }
                 }
             }
@@ -1969,9 +1969,9 @@ public class BattleSkill
                     }
                 }
 
-                AnimParam4Dodge param4 = new AnimParam4Dodge();
-                param4.target = BattleUnitPos.Allocate(t);
-                result.sameTimeShow.Add(param4);
+                AnimParam4Dodge dodgeParam = new AnimParam4Dodge();
+                dodgeParam.target = BattleUnitPos.Allocate(t);
+                result.sameTimeShow.Add(dodgeParam);
                 dodgeActionList[t] = true;
             }
 
@@ -1996,9 +1996,9 @@ public class BattleSkill
                     result.sameTimeShow.Add(BattleLogicUtils.MAddPowerWhenDodgeAnimParam);
                 }
 
-                AnimParam4Dodge param5 = new AnimParam4Dodge();
-                param5.target = BattleUnitPos.Allocate(t);
-                result.sameTimeShow.Add(param5);
+                AnimParam4Dodge dodgeParam = new AnimParam4Dodge();
+                dodgeParam.target = BattleUnitPos.Allocate(t);
+                result.sameTimeShow.Add(dodgeParam);
             }
 
             if (isSuccess && BattleLogicUtils.DodgeSkillHitCountable(t, confImpact)) {
@@ -3108,7 +3108,7 @@ public class BattleSkill
 
         // A clone common attack splits the doubled damage into two equal hits, each going through
         // minion shields and modifiers on its own.
-        var param2 = new HurtParam() {
+        var hurtParam = new HurtParam() {
             damage = commonAttack && Mine.IsCloneCommonAtk ? playAnimDamage / 2 : playAnimDamage,
             enableMinionShield = !ignoreMinionShield,
             isSpecialSkill = !commonAttack,    // 特殊攻击
@@ -3116,10 +3116,10 @@ public class BattleSkill
             isHypnotistAttack = isHypnotistAttack && !commonAttack  // 催眠术师特殊攻击
         };
 
-        HurtParam param3 = null;
+        HurtParam cloneHurtParam = null;
 
         if (commonAttack && Mine.IsCloneCommonAtk) {
-            param3 = new HurtParam() {
+            cloneHurtParam = new HurtParam() {
                 damage = playAnimDamage / 2,
                 enableMinionShield = !ignoreMinionShield,
                 isSpecialSkill = !commonAttack,    // 特殊攻击
@@ -3140,18 +3140,18 @@ public class BattleSkill
             immediateHurtSkillAnimParam.BattleUnitRecoverAnimParam.Add(anim);
         }
         else {
-            t.Hurt(param2);
+            t.Hurt(hurtParam);
 
             immediateHurtSkillAnimParam.HurtAnimParamList.Add(t.MBattleUnitHurtAnimParam);
             if (t.MBattleUnitHurtAnimParam != null)
                 immediateHurtSkillAnimParam.IsRecoverMinion = t.MBattleUnitHurtAnimParam.IsRecoverMinion;
-            if (param3 != null) {
-                t.Hurt(param3);
+            if (cloneHurtParam != null) {
+                t.Hurt(cloneHurtParam);
                 immediateHurtSkillAnimParam.HurtAnimParamList.Add(t.MBattleUnitHurtAnimParam);
             }
 
             if (!commonAttack && !Mine.isMinion()) {
-                var anim = Impact318_SpecialBuff.getInstance().LogicFun(t, param2, Model);
+                var anim = Impact318_SpecialBuff.getInstance().LogicFun(t, hurtParam, Model);
                 if (anim != null) {
                     immediateHurtSkillAnimParam.sameTimeShow.Add(anim);
                 }
@@ -3213,12 +3213,12 @@ public class BattleSkill
 
         // From here on, damage means what the hits really dealt after shields and modifiers, with
         // both halves added up for a clone attack.
-        playAnimDamage = param2.playAnimDamage;
-        int realDamage = param2.realDamage;
+        playAnimDamage = hurtParam.playAnimDamage;
+        int realDamage = hurtParam.realDamage;
 
-        if (param3 != null) {
-            playAnimDamage += param3.playAnimDamage;
-            realDamage += param3.realDamage;
+        if (cloneHurtParam != null) {
+            playAnimDamage += cloneHurtParam.playAnimDamage;
+            realDamage += cloneHurtParam.realDamage;
         }
 
         if (playAnimDamage > 0) {
@@ -3230,7 +3230,7 @@ public class BattleSkill
                 immediateHurtSkillAnimParam.sameTimeShow.Add(anim70Epm as Impact70EpmAnimParam);
             }
 
-            var anim2 = Impact103.getInstance().Execute(t, Mine, playAnimDamage, Model);
+            var anim103 = Impact103.getInstance().Execute(t, Mine, playAnimDamage, Model);
             t.setNormalAttacked(true);
 
             var anim102 = Impact102.getInstance().Execute(-1, -1, false, t, null, 1, Model);
@@ -3238,8 +3238,8 @@ public class BattleSkill
                 immediateHurtSkillAnimParam.sameTimeShow.Add(anim102);
             }
 
-            if (anim2 != null) {
-                immediateHurtSkillAnimParam.sameTimeShow.Add(anim2);
+            if (anim103 != null) {
+                immediateHurtSkillAnimParam.sameTimeShow.Add(anim103);
             }
         }
 
@@ -3347,18 +3347,18 @@ public class BattleSkill
                                 }
 
                                 baseHuter *= debuff.getRound();
-                                var anim2 = ImpactRealHurt.getInstance().Execute(t, confIm, baseHuter, true, HurtSource.HurtSkill, "");
-                                if (anim2 != null) {
-                                    immediateHurtSkillAnimParam.sameTimeShow.Add(anim2);
+                                var targetHurtAnim = ImpactRealHurt.getInstance().Execute(t, confIm, baseHuter, true, HurtSource.HurtSkill, "");
+                                if (targetHurtAnim != null) {
+                                    immediateHurtSkillAnimParam.sameTimeShow.Add(targetHurtAnim);
                                 }
 
                                 var aroundUnits = t.getNearTarget(false);
                                 if (aroundUnits != null && aroundUnits.Count > 0) {
                                     for (int j = 0; j < aroundUnits.Count; j++) {
                                         var item = aroundUnits[j];
-                                        var anim3 = ImpactRealHurt.getInstance().Execute(item, confIm, baseHuter / 2, true, HurtSource.HurtSkill, "");
-                                        if (anim3 != null) {
-                                            immediateHurtSkillAnimParam.sameTimeShow.Add(anim3);
+                                        var nearHurtAnim = ImpactRealHurt.getInstance().Execute(item, confIm, baseHuter / 2, true, HurtSource.HurtSkill, "");
+                                        if (nearHurtAnim != null) {
+                                            immediateHurtSkillAnimParam.sameTimeShow.Add(nearHurtAnim);
                                         }
                                     }
                                 }
@@ -3874,31 +3874,31 @@ public class BattleSkill
         if (Model.getBattleType() == BattleType.STAGE_LEVEL && confImpact.type == (ushort)ImpactType.CONFUSION_BUFF && t.isMonster()) {
             List<int> TargetList = Model.task_BossConfusion.Keys.ToList();
             if (Model.task_BossConfusion.ContainsKey(Mine.heroId)) {
-                BossConfusion.Param param2 = Model.task_BossConfusion[Mine.heroId];
+                BossConfusion.Param casterConfusion = Model.task_BossConfusion[Mine.heroId];
                 if (t is BattleMonster boss && boss.getConfMonster().boss != 0) {
-                    param2.ConfusionTargetCount += 1;
+                    casterConfusion.ConfusionTargetCount += 1;
                 }
                 else {
                     //其他角色释放的混乱算完成一次
-                    param2.ConfusionTargetCount = param2.task_ConfusionTargetCount + 1;
+                    casterConfusion.ConfusionTargetCount = casterConfusion.task_ConfusionTargetCount + 1;
                 }
 
-                param2.IsSuccess = false;
-                Model.task_BossConfusion[Mine.heroId] = param2;
+                casterConfusion.IsSuccess = false;
+                Model.task_BossConfusion[Mine.heroId] = casterConfusion;
                 for (int i = 0; i < TargetList.Count; i++) {
-                    BossConfusion.Param param3 = Model.task_BossConfusion[TargetList[i]];
-                    if (param3.IsSuccess == false && TargetList[i] != Mine.heroId) {
-                        param3.ConfusionTargetCount = 0;
-                        Model.task_BossConfusion[TargetList[i]] = param3;
+                    BossConfusion.Param heroConfusion = Model.task_BossConfusion[TargetList[i]];
+                    if (heroConfusion.IsSuccess == false && TargetList[i] != Mine.heroId) {
+                        heroConfusion.ConfusionTargetCount = 0;
+                        Model.task_BossConfusion[TargetList[i]] = heroConfusion;
                     }
                 }
             }
             else {
                 for (int i = 0; i < TargetList.Count; i++) {
-                    BossConfusion.Param param3 = Model.task_BossConfusion[TargetList[i]];
-                    if (param3.IsSuccess == false) {
-                        param3.ConfusionTargetCount = 0;
-                        Model.task_BossConfusion[TargetList[i]] = param3;
+                    BossConfusion.Param heroConfusion = Model.task_BossConfusion[TargetList[i]];
+                    if (heroConfusion.IsSuccess == false) {
+                        heroConfusion.ConfusionTargetCount = 0;
+                        Model.task_BossConfusion[TargetList[i]] = heroConfusion;
                     }
                 }
             }
@@ -3925,11 +3925,11 @@ public class BattleSkill
                                 var heros = Model.getAllHeros();
                                 for (int i = 0; i < heros.Count; i++) {
                                     var item = heros[i];
-                                    if (item != Mine && Model.task_recordImpactSuccess4HeroDic.TryGetValue(item.heroId, out var dic2)) {
-                                        if (dic2.heroConfId == item.getConfId() || dic2.heroConfId2 == item.getConfId()) {
+                                    if (item != Mine && Model.task_recordImpactSuccess4HeroDic.TryGetValue(item.heroId, out var heroTaskRecord)) {
+                                        if (heroTaskRecord.heroConfId == item.getConfId() || heroTaskRecord.heroConfId2 == item.getConfId()) {
                                             if (dic.impactType == confImpact.type) {
-                                                dic2.IsSuccess = false;
-                                                Model.task_recordImpactSuccess4HeroDic[item.heroId] = dic2;
+                                                heroTaskRecord.IsSuccess = false;
+                                                Model.task_recordImpactSuccess4HeroDic[item.heroId] = heroTaskRecord;
                                             }
                                         }
                                     }
@@ -4435,17 +4435,17 @@ public class BattleSkill
             playAnimDamage = Impact450_UniverseCoreExtraSkillTrigger.getInstance().ExecuteCalculateByProgress(Mine, playAnimDamage, out var progressResult);
 
             var ignoreMinionShield = BattleLogicUtils.IgnoreMinionShield(confImpact);
-            var param2 = new HurtParam() {
+            var hurtParam = new HurtParam() {
                 damage = playAnimDamage,
                 enableMinionShield = !ignoreMinionShield,
                 isSpecialSkill = !commonAttack,    // 特殊攻击
                 isMinionAttack = Mine.isMinion(),   // 怪攻击
                 isHypnotistAttack = BattleLogicUtils.IsHypnotist(Mine) && !commonAttack // 催眠术师特殊攻击
             };
-            t.Hurt(param2);
+            t.Hurt(hurtParam);
 
-            playAnimDamage = param2.playAnimDamage;
-            int realDamage = param2.realDamage;
+            playAnimDamage = hurtParam.playAnimDamage;
+            int realDamage = hurtParam.realDamage;
 
             param.t = BattleUnitSnapshot.Allocate(t);
             param.mine = BattleUnitPos.Allocate(Mine);
@@ -4593,13 +4593,13 @@ public class BattleSkill
 
                 var martyrBuff = t.getBuffWithType((int)ImpactType.Impact507_MartyrBuff, 0, false);
                 if (martyrBuff != null) {
-                    var anim2 = (Impact507_MartyrBuff.getInstance().ExitMartyrState(t, Model, martyrBuff));
-                    if (anim2 != null) {
+                    var martyrExitAnim = (Impact507_MartyrBuff.getInstance().ExitMartyrState(t, Model, martyrBuff));
+                    if (martyrExitAnim != null) {
                         if (impactAnimParam.sameTimeShow == null) {
                             impactAnimParam.sameTimeShow = new AnimParam4SameTimeShow();
                         }
 
-                        impactAnimParam.sameTimeShow.Add(anim2);
+                        impactAnimParam.sameTimeShow.Add(martyrExitAnim);
                     }
                 }
 
@@ -4650,13 +4650,13 @@ public class BattleSkill
 
                         var martyrBuff = confImpactTarget.getBuffWithType((int)ImpactType.Impact507_MartyrBuff, 0, false);
                         if (martyrBuff != null) {
-                            var anim2 = (Impact507_MartyrBuff.getInstance().ExitMartyrState(confImpactTarget, Model, martyrBuff));
-                            if (anim2 != null) {
+                            var martyrExitAnim = (Impact507_MartyrBuff.getInstance().ExitMartyrState(confImpactTarget, Model, martyrBuff));
+                            if (martyrExitAnim != null) {
                                 if (impactAnimParam.sameTimeShow == null) {
                                     impactAnimParam.sameTimeShow = new AnimParam4SameTimeShow();
                                 }
 
-                                impactAnimParam.sameTimeShow.Add(anim2);
+                                impactAnimParam.sameTimeShow.Add(martyrExitAnim);
                             }
                         }
 
@@ -4728,9 +4728,9 @@ public class BattleSkill
                 // For example, 4 cleared with data5 = 3 adds 3.
                 var addAttackedNum = Math.Min(confImpact.data5, clearDebuffCount);
                 buff.attackNum += addAttackedNum;
-                var param2 = new AnimParam4Buffs();
-                param2.Allocate(t, true, false);
-                sametime.Add(param2);
+                var buffsParam = new AnimParam4Buffs();
+                buffsParam.Allocate(t, true, false);
+                sametime.Add(buffsParam);
                 paramObject = sametime;
             }
         }
