@@ -18,10 +18,10 @@ namespace Hot_Project.BattleLogic
         /// 清理完所有棋子之后执行
         /// </summary>
         /// <param name="model"></param>
-        /// <param name="list1"></param>
-        /// <param name="list2"></param>
+        /// <param name="firstCrossList"></param>
+        /// <param name="secondCrossList"></param>
         /// <param name="immediate"></param>
-        public void checkCell2(BattleGridsModel model, List<BattleGridItem> list1, List<BattleGridItem> list2,bool immediate)
+        public void checkCell2(BattleGridsModel model, List<BattleGridItem> firstCrossList, List<BattleGridItem> secondCrossList,bool immediate)
         {
             Logger.Log("CalculateManager.checkCell2");
             // In immediate mode the work state is reset here, and the result is resolved at once
@@ -33,13 +33,13 @@ namespace Hot_Project.BattleLogic
                 model.checkSaveArr.Clear();
             }
             // Lists with fewer than three pieces are not a match and are ignored.
-            if (list1 != null && list1.Count >= 3)
+            if (firstCrossList != null && firstCrossList.Count >= 3)
             {
-                checkItem(model,list1);
+                checkItem(model,firstCrossList);
             }
-            if (list2 != null && list2.Count >= 3)
+            if (secondCrossList != null && secondCrossList.Count >= 3)
             {
-                checkItem(model, list2);
+                checkItem(model, secondCrossList);
             }
             if (immediate)
             {
@@ -139,13 +139,13 @@ namespace Hot_Project.BattleLogic
             {
                 for (int i = 0; i < special.Count; i++)
                 {
-                    BattleGridItem element2 = special[i];
-                    if (!model.checkSaveArr.Contains(element2))
+                    BattleGridItem hitItem = special[i];
+                    if (!model.checkSaveArr.Contains(hitItem))
                     {
-                        saveCheck(model, element2);
-                        if (isSpecialItem(model, element2) && !list.Contains(element2))
+                        saveCheck(model, hitItem);
+                        if (isSpecialItem(model, hitItem) && !list.Contains(hitItem))
                         {
-                            list.Add(element2);
+                            list.Add(hitItem);
                         }
                     }
                 }
@@ -831,15 +831,15 @@ namespace Hot_Project.BattleLogic
             List<EPoint> xyArr = this.getListPos(model, x, y);
             for (int k = 0; k < xyArr.Count; k++)
             {
-                EPoint xyArr2 = xyArr[k];
-                BattleGridItem type = model.getItem(xyArr2.x, xyArr2.y);
-                List<BattleGridItem> arr2 = obj.GetAxisY(xyArr2.x, xyArr2.y, obj.type, false);
-                List<BattleGridItem> arr1 = obj.GetAxisX(xyArr2.x, xyArr2.y, obj.type, false);
+                EPoint pos = xyArr[k];
+                BattleGridItem targetItem = model.getItem(pos.x, pos.y);
+                List<BattleGridItem> axisYList = obj.GetAxisY(pos.x, pos.y, obj.type, false);
+                List<BattleGridItem> axisXList = obj.GetAxisX(pos.x, pos.y, obj.type, false);
                 // The piece counts itself plus the matching pieces along both axes at the swap
                 // target; three or more means a valid move.
-                if (arr2.Count + arr1.Count + 1 >= 3)
+                if (axisYList.Count + axisXList.Count + 1 >= 3)
                 {
-                    return type;
+                    return targetItem;
                 }
             }
             return null;
