@@ -673,7 +673,7 @@ public class BattleMonster : AbstractBattleUnit {
                         RecordImpactSuccess4Hero.Param p = model.task_recordImpactSuccess4HeroDic[hero.heroId];
                         if (p.heroConfId == hero.getConfId() || p.heroConfId2 == hero.getConfId())
                         {
-                            if (p.impactType == 43) // 没杀死boss，标记为false
+                            if (p.impactType == (int)ImpactType.LIMIT_POWER) // 没杀死boss，标记为false
                             {
                                 p.IsSuccess = false;
                             }
