@@ -892,7 +892,7 @@ namespace Hot_Project.BattleLogic
                     List<AbstractBattleUnit> friends = be.getFriends();
                     for (int i = 0; i < friends.Count; i++)
                     {
-                        BattleBuff missBuff = friends[i].getBuffWithType(336, 0, false);
+                        BattleBuff missBuff = friends[i].getBuffWithType((int)ImpactType.Impact336_AddSkillHurtByHit, 0, false);
                         if (missBuff != null)
                         {
                             missBuff.addAttackedNum();
@@ -1031,7 +1031,7 @@ namespace Hot_Project.BattleLogic
                     }
                     for (int i = 0; i < heros.Count; i++)
                     {
-                        BattleBuff comboBuff = heros[i].GetResistBuffWithType(517);
+                        BattleBuff comboBuff = heros[i].GetResistBuffWithType((int)ImpactType.Impact517_AddComboDamage);
                         if (comboBuff != null && curComboNum > 1)
                         {
                             // Only the first hero carrying buff 517 counts, and only for combos
@@ -1157,7 +1157,7 @@ namespace Hot_Project.BattleLogic
                             }
                         }
                     }
-                    BattleBuff splashBuff = be.getBuffWithType(473, 0, false);
+                    BattleBuff splashBuff = be.getBuffWithType((int)ImpactType.Impact473_HurtDiffusion, 0, false);
                     if (splashBuff != null)
                     {
                         ConfImpact splashConf = splashBuff.getConf();
@@ -2344,7 +2344,7 @@ namespace Hot_Project.BattleLogic
                         ConfImpact impactConf = ConfImpact.Get(impactId);
                         if (impactConf != null)
                         {
-                            if (impactConf.type == 253)
+                            if (impactConf.type == (int)ImpactType.Impact253_ZhufuSpecial)
                             {
                                 SpecialZhuFuSkillData specialData = new SpecialZhuFuSkillData() { skillId = impactConf.buffPerSkillID, Per = impactConf.buffPerSkill, level = 1 };
                                 int level;
@@ -3915,7 +3915,7 @@ namespace Hot_Project.BattleLogic
             DeadBuffSkillAttackDoEffectParam = null;
             int skillId;
             BattleSkill skill;
-            if (deadTriggerSkill.conf.type == 124)
+            if (deadTriggerSkill.conf.type == (int)ImpactType.DEAD_USE_SKILL)
             {
                 skillId = deadTriggerSkill.conf.data1;
                 skill = new BattleSkill(this, ConfSkill.Get(skillId), humanData, 1, false, 0, 0);
@@ -3931,7 +3931,7 @@ namespace Hot_Project.BattleLogic
                 DeadBuffSkillAttackDoEffectParam = skill.doEffectParam;
                 return;
             }
-            if (deadTriggerSkill.conf.type == 274)
+            if (deadTriggerSkill.conf.type == (int)ImpactType.Impact274_DAMAGE_MODIFYAndDeadTriggerSkill)
             {
                 // A death trigger of type 274 fires only when its source is alive and on the other
                 // side. data1 1 makes the source the caster, and any other value makes the dead

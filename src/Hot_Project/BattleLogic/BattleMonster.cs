@@ -494,7 +494,7 @@ public class BattleMonster : AbstractBattleUnit {
 
             // A type 262 buff with data1 2 deals data2 damage to each living neighbour when this
             // unit dies.
-            List<BattleBuff> hideDamageBuff = getBuffWithType(262);
+            List<BattleBuff> hideDamageBuff = getBuffWithType((int)ImpactType.Impact262_Dot_Common);
             if (hideDamageBuff != null && hideDamageBuff.Count > 0)
             {
                 BattleBuff hideDamageOwnerMonsterDeadBuff = null;
@@ -583,7 +583,7 @@ public class BattleMonster : AbstractBattleUnit {
                 }
             }
 
-            BattleBuff martyrBuff = getBuffWithType(507, 0, false); //烈士状态, 退出
+            BattleBuff martyrBuff = getBuffWithType((int)ImpactType.Impact507_MartyrBuff, 0, false); //烈士状态, 退出
             if (martyrBuff != null)
             {
                 object impact507Animparam = Impact507_MartyrBuff.getInstance().ExitMartyrState(this, model, martyrBuff);
@@ -612,7 +612,7 @@ public class BattleMonster : AbstractBattleUnit {
             // effect.
             if (buffConf.buffType != 3 && buffConf.buffType != 4)
             {
-                if (buff.getType() != 105)
+                if (buff.getType() != (int)ImpactType.STEAL_MANA)
                 {
                     clearBuffEffect(buff, false, false);
                     if (needAnim && clearBuffEffectAnimParam != null && clearBuffEffectAnimParam.isAddShow)
@@ -673,7 +673,7 @@ public class BattleMonster : AbstractBattleUnit {
                         RecordImpactSuccess4Hero.Param p = model.task_recordImpactSuccess4HeroDic[hero.heroId];
                         if (p.heroConfId == hero.getConfId() || p.heroConfId2 == hero.getConfId())
                         {
-                            if (p.impactType == 43) // 没杀死boss，标记为false
+                            if (p.impactType == (int)ImpactType.LIMIT_POWER) // 没杀死boss，标记为false
                             {
                                 p.IsSuccess = false;
                             }

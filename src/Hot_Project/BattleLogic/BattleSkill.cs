@@ -203,7 +203,7 @@ public class BattleSkill
             // Picks the first type 301 buff with data1 == 1. If there is none, the last one in the
             // list is used.
             BattleBuff badBuff = null;
-            List<BattleBuff> badBuffs = Mine.getBuffWithType(301); // 技能失败
+            List<BattleBuff> badBuffs = Mine.getBuffWithType((int)ImpactType.Impact301_SkillInvalidation); // 技能失败
             if (badBuffs != null) {
                 for (int i = 0; i < badBuffs.Count; i++) {
                     badBuff = badBuffs[i];
@@ -388,21 +388,21 @@ public class BattleSkill
 
             if (isOverwriteTargetGroup) {
                 // 移除大招强制目标
-                Mine.clearBuffWithType(321, false);
+                Mine.clearBuffWithType((int)ImpactType.Impact321_ForceChangeSkillTarget, false);
                 var ans = new AnimParam4Buffs();
                 ans.Allocate(Mine, true, false);
                 effectParam.sameShowParamBeforeImpact.Add(ans);
             }
 
             // 下一回合超时消失
-            if (Mine.getBuffWithType(387, 0, false) != null) {
-                Mine.clearBuffWithType(387, false);
+            if (Mine.getBuffWithType((int)ImpactType.Impact387_DevourBuff, 0, false) != null) {
+                Mine.clearBuffWithType((int)ImpactType.Impact387_DevourBuff, false);
                 var ans = new AnimParam4Buffs();
                 ans.Allocate(Mine, true, false);
                 effectParam.sameShowParamBeforeImpact.Add(ans);
             }
 
-            List<BattleBuff> buffs296 = Mine.getBuffWithType(296);  // 蓄力攻击
+            List<BattleBuff> buffs296 = Mine.getBuffWithType((int)ImpactType.Impact296_SpellBuff);  // 蓄力攻击
             if (buffs296 != null) {
                 for (int i = 0; i < buffs296.Count; ++i) {
                     BattleBuff buff = buffs296[i];
@@ -444,7 +444,7 @@ public class BattleSkill
         #region 效果逻辑收尾
 
         if (IsSpecialSkill) {
-            List<BattleBuff> list = Mine.getBuffWithType(269);
+            List<BattleBuff> list = Mine.getBuffWithType((int)ImpactType.Impact269_TriggerRandomSkill);
             if (list != null) {
                 foreach (var item in list) {
                     var r = Impact269_TriggerRandomSkill.getInstance().Execute(Model, item, Mine, selectedTarget);
@@ -519,7 +519,7 @@ public class BattleSkill
         bool isKillEnemyMinion = !commonAttack && !Mine.isMinion() && (oldMinion4Hurt - Mine.getCurEnemyMinionCount() > 0);
 
         if (IsSpecialSkill) {
-            Mine.clearBuffWithType(263); // 消除所有Buff刷新
+            Mine.clearBuffWithType((int)ImpactType.Impact263_DamageAdd); // 消除所有Buff刷新
             if (effectParam.origin == null) {
                 effectParam.origin = BattleUnitSnapshot.Allocate(Mine, true);
             }
@@ -527,7 +527,7 @@ public class BattleSkill
                 effectParam.origin.UpdateBuffs(Mine);
             }
 
-            var list = Mine.getBuffWithType(296); // 蓄力攻击
+            var list = Mine.getBuffWithType((int)ImpactType.Impact296_SpellBuff); // 蓄力攻击
             if (list != null) {
                 for (int idx = 0; idx < list.Count; idx++) {
                     BattleBuff buff = list[idx];
@@ -552,7 +552,7 @@ public class BattleSkill
             }
         }
 
-        var buff490 = Mine.getBuffWithType(490, 0, false);
+        var buff490 = Mine.getBuffWithType((int)ImpactType.Impact490_CriticalDamageTimes, 0, false);
         // Buff 490 uses up one charge per special skill that set the crit flag, and is removed
         // when its charges run out.
         if (!commonAttack && buff490 != null && buff490.leftCountNum > 0 && Mine.IsTrigger490CriticalDamage) {
@@ -582,7 +582,7 @@ public class BattleSkill
             }
         }
 
-        var resist528 = Mine.GetResistBuffWithType(528);
+        var resist528 = Mine.GetResistBuffWithType((int)ImpactType.Impact528_TriggleBuffSkillWhenDoSkill);
         if (resist528 != null && IsSpecialSkill) {
             var anim = Impact528_TriggleBuffSkillWhenDoSkill.getInstance().Execute(Mine, Model, resist528);
             if (anim != null) {
@@ -669,7 +669,7 @@ public class BattleSkill
             for (int i = 0; i < impactFriend.Length; ++i) {
                 var confImpact = ConfImpact.Get(impactFriend[i]);
                 if (confImpact != null) {
-                    if (confImpact.type == 194 || confImpact.type == 241) {
+                    if (confImpact.type == (int)ImpactType.CONDITION_SELECT || confImpact.type == (int)ImpactType.Impact241_ConditionSelectSkillNew) {
                         effectParam.NotShowAnim = true;
                         break;
                     }
@@ -681,7 +681,7 @@ public class BattleSkill
             for (int i = 0; i < impactEnemy.Length; ++i) {
                 var confImpact = ConfImpact.Get(impactEnemy[i]);
                 if (confImpact != null) {
-                    if (confImpact.type == 194 || confImpact.type == 241) {
+                    if (confImpact.type == (int)ImpactType.CONDITION_SELECT || confImpact.type == (int)ImpactType.Impact241_ConditionSelectSkillNew) {
                         effectParam.NotShowAnim = true;
                         break;
                     }
@@ -690,7 +690,7 @@ public class BattleSkill
         }
 
         if (!commonAttack && IsSpecialSkill) {
-            var b342 = Mine.getBuffWithType(342, 0, false);
+            var b342 = Mine.getBuffWithType((int)ImpactType.Impact342_Debuff, 0, false);
             if (b342 != null) {
                 // Buff 342 with data1 puts that impact back on the caster after its special skill.
                 // It can be resisted.
@@ -718,24 +718,24 @@ public class BattleSkill
         }
 
         if (!commonAttack && IsSpecialSkill) {
-            var anim2 = Impact430_InfiniteSpecialAttack.getInstance().Execute(Mine, Model, InfiniteSubType.EFFECT_TWO);
-            if (anim2 != null) {
-                effectParam.sameShowParam.Add(anim2);
+            var infiniteAttackTwoAnim = Impact430_InfiniteSpecialAttack.getInstance().Execute(Mine, Model, InfiniteSubType.EFFECT_TWO);
+            if (infiniteAttackTwoAnim != null) {
+                effectParam.sameShowParam.Add(infiniteAttackTwoAnim);
             }
 
-            var anim5 = Impact430_InfiniteSpecialAttack.getInstance().Execute(Mine, Model, InfiniteSubType.EFFECT_FIVE);
-            if (anim5 != null) {
-                effectParam.sameShowParam.Add(anim5);
+            var infiniteAttackFiveAnim = Impact430_InfiniteSpecialAttack.getInstance().Execute(Mine, Model, InfiniteSubType.EFFECT_FIVE);
+            if (infiniteAttackFiveAnim != null) {
+                effectParam.sameShowParam.Add(infiniteAttackFiveAnim);
             }
 
-            var anim3 = Impact431_InfiniteSpecialEnergy.getInstance().Execute(Mine, Model, InfiniteSubType.EFFECT_TWO);
-            if (anim3 != null) {
-                effectParam.sameShowParam.Add(anim3);
+            var infiniteEnergyAnim = Impact431_InfiniteSpecialEnergy.getInstance().Execute(Mine, Model, InfiniteSubType.EFFECT_TWO);
+            if (infiniteEnergyAnim != null) {
+                effectParam.sameShowParam.Add(infiniteEnergyAnim);
             }
 
-            var anim4 = Impact432_InfiniteSpecialHp.getInstance().Execute(Mine, Model, InfiniteSubType.EFFECT_TWO);
-            if (anim4 != null) {
-                effectParam.sameShowParam.Add(anim4);
+            var infiniteHpAnim = Impact432_InfiniteSpecialHp.getInstance().Execute(Mine, Model, InfiniteSubType.EFFECT_TWO);
+            if (infiniteHpAnim != null) {
+                effectParam.sameShowParam.Add(infiniteHpAnim);
             }
         }
 
@@ -940,7 +940,7 @@ public class BattleSkill
                     return rootImpact.data1 == 1 ? x >= y : x <= y;
                 }
 
-                if (rootImpact != null && rootImpact.type == 188) {
+                if (rootImpact != null && rootImpact.type == (int)ImpactType.USE_NEW_SKILL) {
                     var percent = Mine.GetCurPerHp() * 100f;
                     if (Compare(percent, rootImpact.data3)) {
                         targetEnemy = confSkill.targetEnemy3;
@@ -1001,7 +1001,7 @@ public class BattleSkill
                 targetFriend = newTargetFriend;
             }
 
-            var buff321 = Mine.getBuffWithType(321, 0, false);
+            var buff321 = Mine.getBuffWithType((int)ImpactType.Impact321_ForceChangeSkillTarget, 0, false);
             if (buff321 != null) {
                 overwriteTarget = buff321.conf.data1;
                 if (overwriteTarget > 0) {
@@ -1072,10 +1072,10 @@ public class BattleSkill
                 skill.SetTarget(Mine, Model.getEnemies(), Model.getAllHeros(), false);
             }
 
-            if (confImpact.type == 525 && impact525RecordDamage > 0) {
+            if (confImpact.type == (int)ImpactType.Impact525_ChaseAttackByTargetHp && impact525RecordDamage > 0) {
                 skill.SetImpact525RecordDamage(impact525RecordDamage);
             }
-            else if (confImpact.type == 534) {
+            else if (confImpact.type == (int)ImpactType.Impact534_ChaseAttackBySameTarget) {
                 skill.SetImpact534RecordData(selectedTarget4Hurt, confImpact.data1, confImpact.data3);
             }
             skill.DoEffect(target);
@@ -1114,25 +1114,25 @@ public class BattleSkill
 
                     TaskImpactUseCount(confImpact.type);
                     // These grid-side impact types run once per impact and affect no unit.
-                    if (confImpact.type == 172) {
+                    if (confImpact.type == (int)ImpactType.ENHANCE_MATCH_ITEM) {
                         var param = Impact172.getInstance().Execute(Mine, confImpact, Model) as Impact222AnimParam;
                         if (param != null) {
                             runImpactsParam.Impact222AnimParamList.Add(param);
                         }
                     }
-                    else if (confImpact.type == 222) {
+                    else if (confImpact.type == (int)ImpactType.Enhance_Match_Item_New_222) {
                         var param = Impact222_Enhance_Match_Item_New.getInstance().Execute(Mine, confImpact, Model) as Impact222AnimParam;
                         if (param != null) {
                             runImpactsParam.Impact222AnimParamList.Add(param);
                         }
                     }
-                    else if (confImpact.type == 244) {
+                    else if (confImpact.type == (int)ImpactType.Impact244_CellPowerAdd) {
                         var param = Impact244_CellPowerAdd.getInstance().Execute(Mine, confImpact, Model) as Impact222AnimParam;
                         if (param != null) {
                             runImpactsParam.Impact222AnimParamList.Add(param);
                         }
                     }
-                    else if (confImpact.type == 280) {
+                    else if (confImpact.type == (int)ImpactType.Impact280_CellBuffAdd) {
                         var param = Impact280_CellBuffAdd.getInstance().Execute(Mine, confImpact, Model) as Impact222AnimParam;
                         if (param != null) {
                             runImpactsParam.Impact222AnimParamList.Add(param);
@@ -1150,7 +1150,7 @@ public class BattleSkill
                         // Impact types 18, 371 and 549 pick from DeadFriends instead of living
                         // Friends, so they can reach units that SetTarget sorted out as dead or
                         // martyred.
-                        bool useDeadFriend = confImpact.type == 18 || confImpact.type == 371 || confImpact.type == 549;
+                        bool useDeadFriend = confImpact.type == (int)ImpactType.REVIVE || confImpact.type == (int)ImpactType.Impact371_ReviveByProbability || confImpact.type == (int)ImpactType.Impact549_ReviveByDeadFriendNum;
                         List<AbstractBattleUnit> friends = useDeadFriend ? DeadFriends : Friends;
                         // Friends are chosen relative to the minion's god-father when a minion
                         // casts, not relative to the minion itself.
@@ -1172,11 +1172,11 @@ public class BattleSkill
                         // which extra skill type 66 casts.
                         var oldCount = Mine.getCurEmemyCount();
                         for (int i = 0; i < length; i++) {
-                            AbstractBattleUnit t2 = selectTargets[i];
+                            AbstractBattleUnit friendTarget = selectTargets[i];
 
                             bool isLastTarget = i == length - 1;
                             bool alreadyRevive = false;
-                            skillEffectFriend(t2, confSkill, impactant, t, level, i, isLastTarget, out alreadyRevive);
+                            skillEffectFriend(friendTarget, confSkill, impactant, t, level, i, isLastTarget, out alreadyRevive);
 
                             // A later target that does not revive must not clear the flag, so it
                             // is only ever set to true here.
@@ -1203,7 +1203,7 @@ public class BattleSkill
 
                         // Type 18 casts the follow-up skill named by data1 only when at least one
                         // target was really revived in this pass.
-                        if (confImpact.type == 18 && checkExtraSkillSuccess) {
+                        if (confImpact.type == (int)ImpactType.REVIVE && checkExtraSkillSuccess) {
                             ConfSkill extraHurtSkill = ConfSkill.Get(confImpact.data1);
                             if (extraHurtSkill != null) {
                                 // The nested skill uses the caster's own skill level rather than
@@ -1226,7 +1226,7 @@ public class BattleSkill
                         // Type 66 with data6 == 2 casts its extra skill at most once per
                         // BattleSkill, because the flag is shared with the enemy branch. data4 is
                         // used after a kill and data3 otherwise.
-                        if (confImpact.type == 66 && confImpact.data6 == 2 && !isTriggeredExtraSkillByImpact66) {
+                        if (confImpact.type == (int)ImpactType.ADD_ATK_DEAD_FRIEND && confImpact.data6 == 2 && !isTriggeredExtraSkillByImpact66) {
                             isTriggeredExtraSkillByImpact66 = true;
                             var skillId = isKillEnemy ? confImpact.data4 : confImpact.data3;
                             var extraSkillHurt = ConfSkill.Get(skillId);
@@ -1348,25 +1348,25 @@ public class BattleSkill
                 }
                 TaskImpactUseCount(confImpact.type);
 
-                if (confImpact.type == 172) {
+                if (confImpact.type == (int)ImpactType.ENHANCE_MATCH_ITEM) {
                     var param = Impact172.getInstance().Execute(Mine, confImpact, Model) as Impact222AnimParam;
                     if (param != null) {
                         runImpactsParam.Impact222AnimParamList.Add(param);
                     }
                 }
-                else if (confImpact.type == 222) {
+                else if (confImpact.type == (int)ImpactType.Enhance_Match_Item_New_222) {
                     var param = Impact222_Enhance_Match_Item_New.getInstance().Execute(Mine, confImpact, Model) as Impact222AnimParam;
                     if (param != null) {
                         runImpactsParam.Impact222AnimParamList.Add(param);
                     }
                 }
-                else if (confImpact.type == 244) {
+                else if (confImpact.type == (int)ImpactType.Impact244_CellPowerAdd) {
                     var param = Impact244_CellPowerAdd.getInstance().Execute(Mine, confImpact, Model) as Impact222AnimParam;
                     if (param != null) {
                         runImpactsParam.Impact222AnimParamList.Add(param);
                     }
                 }
-                else if (confImpact.type == 280) {
+                else if (confImpact.type == (int)ImpactType.Impact280_CellBuffAdd) {
                     var param = Impact280_CellBuffAdd.getInstance().Execute(Mine, confImpact, Model) as Impact222AnimParam;
                     if (param != null) {
                         runImpactsParam.Impact222AnimParamList.Add(param);
@@ -1503,10 +1503,10 @@ public class BattleSkill
                         // Under taunt every non-taunting unit is removed from the list. The loop
                         // runs backwards so RemoveAt does not shift units it has not checked yet.
                         // Each unit gets a protect or taunt animation only once per run.
-                        for (int sn2 = selectTargets.Count - 1; sn2 >= 0; sn2--) {
-                            var tt = selectTargets[sn2];
+                        for (int targetIndex = selectTargets.Count - 1; targetIndex >= 0; targetIndex--) {
+                            var tt = selectTargets[targetIndex];
                             if (!Impact108.getInstance().IsHaveTaunt(tt)) {
-                                selectTargets.RemoveAt(sn2);
+                                selectTargets.RemoveAt(targetIndex);
                                 if (runImpactsParam.CanAddSkillHurtAndAdd(tt, typeof(AnimParam4Protect))) {
                                     runImpactsParam.sameTimeShowSkillHurt.Add(new AnimParam4Protect() {
                                         target = BattleUnitPos.Allocate(tt)
@@ -1524,10 +1524,10 @@ public class BattleSkill
                     }
 
                     int oldCountEnemy = 0;
-                    int length2 = selectTargets.Count;
+                    int targetCount = selectTargets.Count;
                     int skillNoHit = 0;
                     int oldCount = Mine.getCurEmemyCount();
-                    for (int sn = 0; sn < length2; sn++) {
+                    for (int sn = 0; sn < targetCount; sn++) {
                         var item = selectTargets[sn];
                         var skipHitCheck = false;
                         // For random multi-picks the same unit may sit in several slots. Each slot
@@ -1551,7 +1551,7 @@ public class BattleSkill
                         if (!skipHitCheck) {
                             // Life steal (type 114) rolls against data1 alone and ignores the
                             // attacker's normal hit rate.
-                            if (confImpact.type == 114) // 吸血效果
+                            if (confImpact.type == (int)ImpactType.COMMONATTACK_MISS) // 吸血效果
                             {
                                 isHit = BattleLogicUtils.isHit(Model, confImpact.data1, Model.rand, BattleRandomType.IS_HIT_SKILL_EFFECT_ENEMY,
                                     Mine.getConfId(), Mine.getPosition(), confSkill.sn, 0, 0, 0, Mine.isMonster(), hit);
@@ -1572,7 +1572,7 @@ public class BattleSkill
 
                                 // Type 149 needs a second roll against data2 after the normal hit
                                 // succeeds. Both rolls must pass.
-                                if (isHit && confImpact.type == 149) // 队伍中有死疫回收角色时命中+x%
+                                if (isHit && confImpact.type == (int)ImpactType.ADD_ATK_DEAD_ENEMY) // 队伍中有死疫回收角色时命中+x%
                                 {
                                     isHit = BattleLogicUtils.isHit(Model, confImpact.data2, Model.rand,
                                         BattleRandomType.IS_HIT_SKILL_EFFECT_ENEMY, Mine.getConfId(),
@@ -1621,8 +1621,8 @@ public class BattleSkill
                         }
 
                         // Types 194, 241 and 480 always hit, whatever the cached roll says.
-                        if (confImpact.type == 194
-                            || confImpact.type == 241
+                        if (confImpact.type == (int)ImpactType.CONDITION_SELECT
+                            || confImpact.type == (int)ImpactType.Impact241_ConditionSelectSkillNew
                             || confImpact.type == (ushort)ImpactType.Impact480_GuaranteedHit) {
                             isHit = true;
                         }
@@ -1639,7 +1639,7 @@ public class BattleSkill
                         }
 
                         dodged = dodgeList[item];
-                        var isLastTarget = sn == length2 - 1;
+                        var isLastTarget = sn == targetCount - 1;
                         // skillNoHit counts targets that missed or dodged. The damage-linked hero
                         // tasks below only count the targets that were really reached.
                         if (!isHit || dodged) {
@@ -1676,7 +1676,7 @@ public class BattleSkill
                     // impact, and only for the special skill of a non-minion caster.
                     var checkExtraSkillSuccess = !commonAttack && IsSpecialSkill && !Mine.isMinion()
                                                                && (oldCount - Mine.getCurEmemyCount()) > 0;
-                    if (confImpact.type == 66 && confImpact.data6 == 2 && !isTriggeredExtraSkillByImpact66) {
+                    if (confImpact.type == (int)ImpactType.ADD_ATK_DEAD_FRIEND && confImpact.data6 == 2 && !isTriggeredExtraSkillByImpact66) {
                         isTriggeredExtraSkillByImpact66 = true;
                         var skillId = checkExtraSkillSuccess ? confImpact.data4 : confImpact.data3;
                         var extraSkillHurt = ConfSkill.Get(skillId);
@@ -1698,8 +1698,8 @@ public class BattleSkill
 
                     // 广义上的伤害链接
                     if (GameConstants.IMPACT_HURT_LIST.Contains(confImpact.type)) {
-                        HeroBreakThroughManager.ImmediateHurtCountTask(Model, Mine, confImpact, length2 - skillNoHit); // 通矢:指定的伤害效果的生效次数
-                        HeroBreakThroughManager.ImmediateHurtCountWholeBattleTask(Model, Mine, confImpact, length2 - skillNoHit); // 玉藻前:指定的伤害效果的生效次数
+                        HeroBreakThroughManager.ImmediateHurtCountTask(Model, Mine, confImpact, targetCount - skillNoHit); // 通矢:指定的伤害效果的生效次数
+                        HeroBreakThroughManager.ImmediateHurtCountWholeBattleTask(Model, Mine, confImpact, targetCount - skillNoHit); // 玉藻前:指定的伤害效果的生效次数
                     }
                 }
             }
@@ -1933,7 +1933,7 @@ public class BattleSkill
                         object param = Impact49.getInstance().Execute(t, buff.getConf(), buff.getLevel(), t, true, Model);
                         result.sameTimeShow.Add(param as BaseBattleImpactAnimParam);
                     }
-                    else if (conf != null && conf.data1 == 2 && conf.type == 67) {
+                    else if (conf != null && conf.data1 == 2 && conf.type == (int)ImpactType.DODGE_BUFF) {
                         HurtParam hurtParam = new HurtParam {
                             damage = conf.data2,
                             realDamage = 0,
@@ -1949,7 +1949,7 @@ public class BattleSkill
                             BattleUnitHurtAnimParam = Mine.MBattleUnitHurtAnimParam
                         };
                     }
-                    else if (conf != null && conf.data1 == 3 && conf.type == 67) {
+                    else if (conf != null && conf.data1 == 3 && conf.type == (int)ImpactType.DODGE_BUFF) {
                         if (t.getMaxPower() > 0 && conf.data2 > 0) {
                             // A data1 == 3 dodge reaction sets the dodger's power to data2 percent
                             // of its max power. For example, data2 = 30 with max power 200 gives
@@ -1961,7 +1961,7 @@ public class BattleSkill
                             }
                         }
                     }
-                    else if (conf != null && conf.data1 == 4 && conf.type == 67) {
+                    else if (conf != null && conf.data1 == 4 && conf.type == (int)ImpactType.DODGE_BUFF) {
                         var anim = ImpactSkillTrigger.getInstance().Execute(t, null, Model, conf.data2);
                         if (anim != null) {
                             result.sameTimeShow.Add(anim);
@@ -1969,9 +1969,9 @@ public class BattleSkill
                     }
                 }
 
-                AnimParam4Dodge param4 = new AnimParam4Dodge();
-                param4.target = BattleUnitPos.Allocate(t);
-                result.sameTimeShow.Add(param4);
+                AnimParam4Dodge dodgeParam = new AnimParam4Dodge();
+                dodgeParam.target = BattleUnitPos.Allocate(t);
+                result.sameTimeShow.Add(dodgeParam);
                 dodgeActionList[t] = true;
             }
 
@@ -1996,9 +1996,9 @@ public class BattleSkill
                     result.sameTimeShow.Add(BattleLogicUtils.MAddPowerWhenDodgeAnimParam);
                 }
 
-                AnimParam4Dodge param5 = new AnimParam4Dodge();
-                param5.target = BattleUnitPos.Allocate(t);
-                result.sameTimeShow.Add(param5);
+                AnimParam4Dodge dodgeParam = new AnimParam4Dodge();
+                dodgeParam.target = BattleUnitPos.Allocate(t);
+                result.sameTimeShow.Add(dodgeParam);
             }
 
             if (isSuccess && BattleLogicUtils.DodgeSkillHitCountable(t, confImpact)) {
@@ -2322,7 +2322,7 @@ public class BattleSkill
         var originImpact = confImpact;
         // Type 276 computes its damage with the impact named in data1. The original config is kept
         // so that the accumulated-hurt multiplier below still applies.
-        if (confImpact.type == 276) {
+        if (confImpact.type == (int)ImpactType.Impact276) {
             confImpact = ConfImpact.Get(confImpact.data1);
         }
         var immediateHurtSkillAnimParam = new ImmediateHurtSkillAnimParam();
@@ -2404,7 +2404,7 @@ public class BattleSkill
                 receiveDamage *= 2;
             }
         }
-        else if (confImpact.type == 58) { // 穿刺生命类伤害
+        else if (confImpact.type == (int)ImpactType.DAMAGE_PERCENT) { // 穿刺生命类伤害
             // Type 58 damage is a rate of the target's current HP and skips the attack and defence
             // formula.
             playAnimDamage = BattleLogicUtils.rateSkillHurt(t.Hp,
@@ -2415,7 +2415,7 @@ public class BattleSkill
             // either replace it or add to it.
             var impactData = confImpact.rate[level - 1];
 
-            if (confImpact.type == 1) // 百分比特殊伤害
+            if (confImpact.type == (int)ImpactType.HURT) // 百分比特殊伤害
             {
                 // 追击和本体是同一个目标
                 if (TryGetImpact534ChaseAttackRate(t, out var impact534ChaseAttackRate, out var impact534SameTarget)) {
@@ -2425,7 +2425,7 @@ public class BattleSkill
                     impactData = impact534ChaseAttackRate;
                     // 消耗属性
                     if (impact534SameTarget) {
-                        var buff535 = Mine.GetResistBuffWithType(535);
+                        var buff535 = Mine.GetResistBuffWithType((int)ImpactType.Impact535_AddPowerWhenChaseAttackSameTarget);
                         if (buff535 != null) {
                             var power535 = (int)(Mine.getMaxPower() * buff535.conf.data1 / 100f);
                             var anim535 = ImpactSetPower.getInstance().Execute(Mine, power535, Model, buff535.conf);
@@ -2436,77 +2436,77 @@ public class BattleSkill
                     }
                 }
             }
-            else if (confImpact.type == 63) // 能量剥夺
+            else if (confImpact.type == (int)ImpactType.BEHEAD_KILL) // 能量剥夺
             {
                 impactData = BattleLogicUtils.beheadRate(t, impactData, confImpact);
             }
-            else if (confImpact.type == 66) // 系统攻击
+            else if (confImpact.type == (int)ImpactType.ADD_ATK_DEAD_FRIEND) // 系统攻击
             {
                 impactData = BattleLogicUtils.addAtkWithDeadfriend(DeadFriends.Count, impactData, confImpact);
             }
-            else if (confImpact.type == 88) // 按照strValue4清除buff数
+            else if (confImpact.type == (int)ImpactType.CLEAR_BUFF_HURT) // 按照strValue4清除buff数
             {
                 impactData = BattleLogicUtils.addAtkWithBuffNum(clearBuffNum, impactData, confImpact);
             }
-            else if (confImpact.type == 94) // 抽取能量烙印
+            else if (confImpact.type == (int)ImpactType.BEHEAD_KILL_EXTRA) // 抽取能量烙印
             {
                 impactData = BattleLogicUtils.beheadRate_extra(t, impactData, confImpact);
             }
-            else if (confImpact.type == 149) // 按照死亡敌人数目增加伤害
+            else if (confImpact.type == (int)ImpactType.ADD_ATK_DEAD_ENEMY) // 按照死亡敌人数目增加伤害
             {
                 impactData = BattleLogicUtils.addAtkWithDeadEnemy(Mine.isMonster(), Model, impactData, confImpact);
             }
-            else if (confImpact.type == 168) // 按照buff数量造成追加伤害
+            else if (confImpact.type == (int)ImpactType.CLEAR_DEBUFF_DAMAGE) // 按照buff数量造成追加伤害
             {
                 impactData = BattleLogicUtils.addAtkWithBuffNum(clearBuffNum, impactData, confImpact);
             }
-            else if (confImpact.type == 232) {
+            else if (confImpact.type == (int)ImpactType.Impact232_Gem_AddDamnage) {
                 impactData += Impact232_Gem_AddDamnage.getInstance().Execute(Mine, confImpact, Model);
             }
-            else if (confImpact.type == 237) {
+            else if (confImpact.type == (int)ImpactType.Impact237_MinionAddDamage) {
                 impactData += Impact237_MinionAddDamage.getInstance().Execute(t, confImpact, Model);
             }
-            else if (confImpact.type == 294) { // 清除负面状态，造成伤害
+            else if (confImpact.type == (int)ImpactType.Impact294_AdditionalAttackByEffect) { // 清除负面状态，造成伤害
                 if (clearBuffCount > 0) {
                     impactData = confImpact.data1;
                 }
             }
-            else if (confImpact.type == 306) // 根据与目标关系导致的技能强度增减
+            else if (confImpact.type == (int)ImpactType.Impact306_GetSkillRateByEnemyRelation) // 根据与目标关系导致的技能强度增减
             {
                 impactData = BattleLogicUtils.getSkillRateByEnemyRelation(Mine, impactData, confImpact);
             }
-            else if (confImpact.type == 309) // 对敌人随机造成伤害
+            else if (confImpact.type == (int)ImpactType.Impact309_HitRandomTargetByHpValue) // 对敌人随机造成伤害
             {
                 // Types 309, 482 and 541 raise the rate for each later hit. For example, data2 =
                 // 50 at position 3 adds 150.
                 impactData += confImpact.data2 * position;
             }
-            else if (confImpact.type == 482) // 对敌人随机造成伤害
+            else if (confImpact.type == (int)ImpactType.Impact482_HitRandomTargetByDemonMinion) // 对敌人随机造成伤害
             {
                 impactData += confImpact.data2 * position;
             }
-            else if (confImpact.type == 541) // 对敌人随机造成伤害
+            else if (confImpact.type == (int)ImpactType.Impact541_HitRandomTargetByDebuff) // 对敌人随机造成伤害
             {
                 impactData += confImpact.data2 * position;
             }
-            else if (confImpact.type == 324) // 根据失去的HP伤害倍率
+            else if (confImpact.type == (int)ImpactType.Impact324_DirectDamage) // 根据失去的HP伤害倍率
             {
                 impactData += BattleLogicUtils.addAtkWithLoseHp(Mine, confImpact);
             }
-            else if (confImpact.type == 332) // 追伤，额外伤害，按照友方存活角色数目增伤
+            else if (confImpact.type == (int)ImpactType.Impact332_GetSkillDamageByMinionCount) // 追伤，额外伤害，按照友方存活角色数目增伤
             {
                 impactData += BattleLogicUtils.addAtkWithMinionCount(Mine, confImpact);
             }
-            else if (confImpact.type == 347) {
+            else if (confImpact.type == (int)ImpactType.Impact347_ClearMinionAddDamage) {
                 impactData += BattleLogicUtils.addAtkWithClearMinionCount(confImpact, clearMinionCount);
             }
-            else if (confImpact.type == 379) { // 根据当前对象血量百分比提升伤害倍率
+            else if (confImpact.type == (int)ImpactType.Impact379_IncreaseHurtRateByHpPer) { // 根据当前对象血量百分比提升伤害倍率
                 impactData += BattleLogicUtils.IncreaseHurtRateByHpPercent(t, confImpact);
             }
-            else if (confImpact.type == 391) {
+            else if (confImpact.type == (int)ImpactType.Impact391_AddSkillRateByEnemySpeed) {
                 impactData += BattleLogicUtils.addSkillRateByEnemySpeed(t, confImpact);
             }
-            else if (confImpact.type == 400) {
+            else if (confImpact.type == (int)ImpactType.Impact400_GetSkillRateByEnemyDebuff) {
                 // Adds data1 per debuff on the target, capped at data2. For example, 4 debuffs ×
                 // 30 = 120, capped to 100 when data2 = 100.
                 int addDamage = t.getAllDeBuffCount() * confImpact.data1;
@@ -2515,7 +2515,7 @@ public class BattleSkill
                 }
                 impactData += addDamage;
             }
-            else if (confImpact.type == 407) // 可切换倍率值
+            else if (confImpact.type == (int)ImpactType.Impact407_HurtByHeroCount) // 可切换倍率值
             {
                 // Uses the rate at Model.skillRateIndex when that index is in range. Otherwise the
                 // level rate stays.
@@ -2523,15 +2523,15 @@ public class BattleSkill
                     impactData = confImpact.rate[Model.skillRateIndex];
                 }
             }
-            else if (confImpact.type == 438) // 根据敌方存活魔灵数量增加伤害
+            else if (confImpact.type == (int)ImpactType.Impact438_HurtByMinion) // 根据敌方存活魔灵数量增加伤害
             {
                 impactData += BattleLogicUtils.addSkillRateByMinionCount(t, confImpact);
             }
-            else if (confImpact.type == 545) // 根据己方当前血量值增加伤害
+            else if (confImpact.type == (int)ImpactType.Impact545_IncreaseHurtRateByOwnHpPer) // 根据己方当前血量值增加伤害
             {
                 impactData += BattleLogicUtils.IncreaseHurtRateByHpPercent(Mine, confImpact);
             }
-            else if (confImpact.type == 547) // 自己身上的增益buff数量达到一定值，本排技能伤害值提升倍率
+            else if (confImpact.type == (int)ImpactType.Impact547_IncreaseHurtRateByGoodBuffNum) // 自己身上的增益buff数量达到一定值，本排技能伤害值提升倍率
             {
                 impactData += BattleLogicUtils.IncreaseHurtRateByGoodBuffNum(Mine, confImpact);
             }
@@ -2539,7 +2539,7 @@ public class BattleSkill
             var newClearBuffNum = true;
             // Type 88 reads attack without the clear-buff adjustment, because its bonus already
             // comes from clearBuffNum.
-            if (confImpact.type == 88) {
+            if (confImpact.type == (int)ImpactType.CLEAR_BUFF_HURT) {
                 newClearBuffNum = false;
             }
 
@@ -2625,7 +2625,7 @@ public class BattleSkill
             playAnimDamage = BattleLogicUtils.AddSpecialGemDamageValue(playAnimDamage, t, confImpact, Mine);
             playAnimDamage = Impact408_TitanSpecialResist.getInstance().Execute(TitanSpecialResistType.None, Model, false, playAnimDamage, Mine, 0, TitanSpecialResistList);
 
-            if (confImpact.type == 96) {
+            if (confImpact.type == (int)ImpactType.HIT_RANDOM_ADDBUFF) {
                 // Type 96 ramps up by data2 percent per position. For example, data2 = 20 at
                 // position 2 gives 140 percent of the damage. The factor never goes below 0. Each
                 // hit after the first also counts towards the combo task.
@@ -2636,16 +2636,16 @@ public class BattleSkill
                 }
             }
 
-            if (confImpact.type == 177) {
+            if (confImpact.type == (int)ImpactType.SKILL_HURT_LAYER_ADD) {
                 playAnimDamage =
                     BattleLogicUtils.getDamageDotLike(t, Mine, confImpact, level, extraParam);
             }
 
-            if (originImpact.type == 276) {
+            if (originImpact.type == (int)ImpactType.Impact276) {
                 playAnimDamage = (int)(playAnimDamage * (1 + Impact276_AccumulateHurt.Execute(Mine, originImpact)));
             }
 
-            if (confImpact.type == 339) {
+            if (confImpact.type == (int)ImpactType.Impact339_TrueDamage) {
                 playAnimDamage = confImpact.num[level - 1];
             }
 
@@ -2688,7 +2688,7 @@ public class BattleSkill
                 playAnimDamage = 0;
             }
 
-            var buff367 = t.getBuffWithType(367, 0, false);
+            var buff367 = t.getBuffWithType((int)ImpactType.Impact367_Damage, 0, false);
             if (buff367 != null) {
                 var anim367 = Impact367_Damage.getInstance().Execute(Mine, t, baseAtk, buff367.getConf());
                 if (anim367 != null) {
@@ -2800,7 +2800,7 @@ public class BattleSkill
         
         // A chase started by 525 deals exactly the damage recorded by its parent skill, once, and
         // then clears the record.
-        if (confImpact.type == 1 && impact525RecordDamage > 0) {
+        if (confImpact.type == (int)ImpactType.HURT && impact525RecordDamage > 0) {
             playAnimDamage = impact525RecordDamage;
             impact525RecordDamage = -1;
         }
@@ -2894,7 +2894,7 @@ public class BattleSkill
             // When a PVE monster dies from reflect damage, the hero who applied buff 123 and every
             // matching hero get their task marked as done.
             if (Model.getBattleType() == BattleType.STAGE_LEVEL && !commonAttack && Mine.Hp <= 0 && Mine.isMonster()) {
-                var getBuff123 = t.getBuffWithType(123, 0, false);
+                var getBuff123 = t.getBuffWithType((int)ImpactType.REFLECT_BUFF_SKILL_NEW, 0, false);
                 var startHuman123 = getBuff123?.startHuman;
                 if (getBuff123 != null && startHuman123 != null && Model.task_recordImpactSuccess4HeroDic.TryGetValue(startHuman123.heroId, out var casterTaskRecord) && !casterTaskRecord.IsSuccess) {
                     if (casterTaskRecord.heroConfId == startHuman123.getConfId() || casterTaskRecord.heroConfId2 == startHuman123.getConfId()) {
@@ -2993,7 +2993,7 @@ public class BattleSkill
             }
         }
         /////////处理扩散BUFF
-        var impact473 = t.getBuffWithType(473, 0, false);
+        var impact473 = t.getBuffWithType((int)ImpactType.Impact473_HurtDiffusion, 0, false);
         if (impact473 != null) {
             var diffusionDebuf = impact473.getConf();
             if (diffusionDebuf != null) {
@@ -3108,7 +3108,7 @@ public class BattleSkill
 
         // A clone common attack splits the doubled damage into two equal hits, each going through
         // minion shields and modifiers on its own.
-        var param2 = new HurtParam() {
+        var hurtParam = new HurtParam() {
             damage = commonAttack && Mine.IsCloneCommonAtk ? playAnimDamage / 2 : playAnimDamage,
             enableMinionShield = !ignoreMinionShield,
             isSpecialSkill = !commonAttack,    // 特殊攻击
@@ -3116,10 +3116,10 @@ public class BattleSkill
             isHypnotistAttack = isHypnotistAttack && !commonAttack  // 催眠术师特殊攻击
         };
 
-        HurtParam param3 = null;
+        HurtParam cloneHurtParam = null;
 
         if (commonAttack && Mine.IsCloneCommonAtk) {
-            param3 = new HurtParam() {
+            cloneHurtParam = new HurtParam() {
                 damage = playAnimDamage / 2,
                 enableMinionShield = !ignoreMinionShield,
                 isSpecialSkill = !commonAttack,    // 特殊攻击
@@ -3140,25 +3140,25 @@ public class BattleSkill
             immediateHurtSkillAnimParam.BattleUnitRecoverAnimParam.Add(anim);
         }
         else {
-            t.Hurt(param2);
+            t.Hurt(hurtParam);
 
             immediateHurtSkillAnimParam.HurtAnimParamList.Add(t.MBattleUnitHurtAnimParam);
             if (t.MBattleUnitHurtAnimParam != null)
                 immediateHurtSkillAnimParam.IsRecoverMinion = t.MBattleUnitHurtAnimParam.IsRecoverMinion;
-            if (param3 != null) {
-                t.Hurt(param3);
+            if (cloneHurtParam != null) {
+                t.Hurt(cloneHurtParam);
                 immediateHurtSkillAnimParam.HurtAnimParamList.Add(t.MBattleUnitHurtAnimParam);
             }
 
             if (!commonAttack && !Mine.isMinion()) {
-                var anim = Impact318_SpecialBuff.getInstance().LogicFun(t, param2, Model);
+                var anim = Impact318_SpecialBuff.getInstance().LogicFun(t, hurtParam, Model);
                 if (anim != null) {
                     immediateHurtSkillAnimParam.sameTimeShow.Add(anim);
                 }
             }
 
             if (!commonAttack && !Mine.isMinion()) {
-                var buff510 = t.getBuffWithType(510, 0, false);
+                var buff510 = t.getBuffWithType((int)ImpactType.Impact510_YinSymbolBuff, 0, false);
                 if (buff510 != null) {
                     var anim = Impact510_YinSymbolBuff.getInstance().Execute(Model, buff510, t);
                     if (anim != null) {
@@ -3213,12 +3213,12 @@ public class BattleSkill
 
         // From here on, damage means what the hits really dealt after shields and modifiers, with
         // both halves added up for a clone attack.
-        playAnimDamage = param2.playAnimDamage;
-        int realDamage = param2.realDamage;
+        playAnimDamage = hurtParam.playAnimDamage;
+        int realDamage = hurtParam.realDamage;
 
-        if (param3 != null) {
-            playAnimDamage += param3.playAnimDamage;
-            realDamage += param3.realDamage;
+        if (cloneHurtParam != null) {
+            playAnimDamage += cloneHurtParam.playAnimDamage;
+            realDamage += cloneHurtParam.realDamage;
         }
 
         if (playAnimDamage > 0) {
@@ -3230,7 +3230,7 @@ public class BattleSkill
                 immediateHurtSkillAnimParam.sameTimeShow.Add(anim70Epm as Impact70EpmAnimParam);
             }
 
-            var anim2 = Impact103.getInstance().Execute(t, Mine, playAnimDamage, Model);
+            var anim103 = Impact103.getInstance().Execute(t, Mine, playAnimDamage, Model);
             t.setNormalAttacked(true);
 
             var anim102 = Impact102.getInstance().Execute(-1, -1, false, t, null, 1, Model);
@@ -3238,8 +3238,8 @@ public class BattleSkill
                 immediateHurtSkillAnimParam.sameTimeShow.Add(anim102);
             }
 
-            if (anim2 != null) {
-                immediateHurtSkillAnimParam.sameTimeShow.Add(anim2);
+            if (anim103 != null) {
+                immediateHurtSkillAnimParam.sameTimeShow.Add(anim103);
             }
         }
 
@@ -3326,7 +3326,7 @@ public class BattleSkill
                 List<BattleBuff> waitRemoveBuffTypeList = new List<BattleBuff>();
                 for (int i = 0; i < unitBuffs.Count; i++) {
                     BattleBuff debuff = unitBuffs[i];
-                    if (debuff.getType() == 82) {
+                    if (debuff.getType() == (int)ImpactType.EXTRA_LASTHURT_2_PLUS) {
                         var confIm = debuff.getConf();
                         if (confIm.data6 == 2 && debuff.leftCountNum > 0) {
                             debuff.leftCountNum--;
@@ -3347,18 +3347,18 @@ public class BattleSkill
                                 }
 
                                 baseHuter *= debuff.getRound();
-                                var anim2 = ImpactRealHurt.getInstance().Execute(t, confIm, baseHuter, true, HurtSource.HurtSkill, "");
-                                if (anim2 != null) {
-                                    immediateHurtSkillAnimParam.sameTimeShow.Add(anim2);
+                                var targetHurtAnim = ImpactRealHurt.getInstance().Execute(t, confIm, baseHuter, true, HurtSource.HurtSkill, "");
+                                if (targetHurtAnim != null) {
+                                    immediateHurtSkillAnimParam.sameTimeShow.Add(targetHurtAnim);
                                 }
 
                                 var aroundUnits = t.getNearTarget(false);
                                 if (aroundUnits != null && aroundUnits.Count > 0) {
                                     for (int j = 0; j < aroundUnits.Count; j++) {
                                         var item = aroundUnits[j];
-                                        var anim3 = ImpactRealHurt.getInstance().Execute(item, confIm, baseHuter / 2, true, HurtSource.HurtSkill, "");
-                                        if (anim3 != null) {
-                                            immediateHurtSkillAnimParam.sameTimeShow.Add(anim3);
+                                        var nearHurtAnim = ImpactRealHurt.getInstance().Execute(item, confIm, baseHuter / 2, true, HurtSource.HurtSkill, "");
+                                        if (nearHurtAnim != null) {
+                                            immediateHurtSkillAnimParam.sameTimeShow.Add(nearHurtAnim);
                                         }
                                     }
                                 }
@@ -3409,7 +3409,7 @@ public class BattleSkill
         // A special skill that hits t uses up one charge of buff 8 with data6 == 2. The buff is
         // removed when its charges run out.
         if (playAnimDamage > 0 && t.Hp > 0 && !t.isDead() && IsSpecialSkill) {
-            var impact8 = t.getBuffWithType(8, 0, false);
+            var impact8 = t.getBuffWithType((int)ImpactType.DEF_BUFF, 0, false);
             if (impact8 != null) {
                 var conf = impact8.getConf();
                 if (conf.data6 == 2) {
@@ -3556,7 +3556,7 @@ public class BattleSkill
                 var friends = t.getFriends();
                 for (int i = 0; i < friends.Count; i++) {
                     var item = friends[i];
-                    var buff = item.getBuffWithType(336, 0, false);
+                    var buff = item.getBuffWithType((int)ImpactType.Impact336_AddSkillHurtByHit, 0, false);
                     if (buff != null) {
                         buff.addAttackedNum();
                         buff.resetRound();
@@ -3709,7 +3709,7 @@ public class BattleSkill
             }
 
             if (!commonAttack) {
-                var buff458 = t.getBuffWithType(458, 0, false);
+                var buff458 = t.getBuffWithType((int)ImpactType.Impact458_FreezeDot, 0, false);
                 // Buff 458 counts down special hits. At zero it sets -1 so it fires only once, and
                 // t casts the data1 skill straight away.
                 if (buff458 != null && buff458.leftCountNum > 0) {
@@ -3768,7 +3768,7 @@ public class BattleSkill
         else if (type == ImpactType.RECOVER || type == ImpactType.Impact424) {
             //恢复生命值效果impact
             if (t.Hp > 0) {
-                if (confImpact.type == 424) {
+                if (confImpact.type == (int)ImpactType.Impact424) {
                     var an = Impact17.getInstance().ExecuteExpend1(t, Model);
                     if (impactAnimParam.sameTimeShow == null)
                         impactAnimParam.sameTimeShow = new AnimParam4SameTimeShow();
@@ -3874,31 +3874,31 @@ public class BattleSkill
         if (Model.getBattleType() == BattleType.STAGE_LEVEL && confImpact.type == (ushort)ImpactType.CONFUSION_BUFF && t.isMonster()) {
             List<int> TargetList = Model.task_BossConfusion.Keys.ToList();
             if (Model.task_BossConfusion.ContainsKey(Mine.heroId)) {
-                BossConfusion.Param param2 = Model.task_BossConfusion[Mine.heroId];
+                BossConfusion.Param casterConfusion = Model.task_BossConfusion[Mine.heroId];
                 if (t is BattleMonster boss && boss.getConfMonster().boss != 0) {
-                    param2.ConfusionTargetCount += 1;
+                    casterConfusion.ConfusionTargetCount += 1;
                 }
                 else {
                     //其他角色释放的混乱算完成一次
-                    param2.ConfusionTargetCount = param2.task_ConfusionTargetCount + 1;
+                    casterConfusion.ConfusionTargetCount = casterConfusion.task_ConfusionTargetCount + 1;
                 }
 
-                param2.IsSuccess = false;
-                Model.task_BossConfusion[Mine.heroId] = param2;
+                casterConfusion.IsSuccess = false;
+                Model.task_BossConfusion[Mine.heroId] = casterConfusion;
                 for (int i = 0; i < TargetList.Count; i++) {
-                    BossConfusion.Param param3 = Model.task_BossConfusion[TargetList[i]];
-                    if (param3.IsSuccess == false && TargetList[i] != Mine.heroId) {
-                        param3.ConfusionTargetCount = 0;
-                        Model.task_BossConfusion[TargetList[i]] = param3;
+                    BossConfusion.Param heroConfusion = Model.task_BossConfusion[TargetList[i]];
+                    if (heroConfusion.IsSuccess == false && TargetList[i] != Mine.heroId) {
+                        heroConfusion.ConfusionTargetCount = 0;
+                        Model.task_BossConfusion[TargetList[i]] = heroConfusion;
                     }
                 }
             }
             else {
                 for (int i = 0; i < TargetList.Count; i++) {
-                    BossConfusion.Param param3 = Model.task_BossConfusion[TargetList[i]];
-                    if (param3.IsSuccess == false) {
-                        param3.ConfusionTargetCount = 0;
-                        Model.task_BossConfusion[TargetList[i]] = param3;
+                    BossConfusion.Param heroConfusion = Model.task_BossConfusion[TargetList[i]];
+                    if (heroConfusion.IsSuccess == false) {
+                        heroConfusion.ConfusionTargetCount = 0;
+                        Model.task_BossConfusion[TargetList[i]] = heroConfusion;
                     }
                 }
             }
@@ -3925,11 +3925,11 @@ public class BattleSkill
                                 var heros = Model.getAllHeros();
                                 for (int i = 0; i < heros.Count; i++) {
                                     var item = heros[i];
-                                    if (item != Mine && Model.task_recordImpactSuccess4HeroDic.TryGetValue(item.heroId, out var dic2)) {
-                                        if (dic2.heroConfId == item.getConfId() || dic2.heroConfId2 == item.getConfId()) {
+                                    if (item != Mine && Model.task_recordImpactSuccess4HeroDic.TryGetValue(item.heroId, out var heroTaskRecord)) {
+                                        if (heroTaskRecord.heroConfId == item.getConfId() || heroTaskRecord.heroConfId2 == item.getConfId()) {
                                             if (dic.impactType == confImpact.type) {
-                                                dic2.IsSuccess = false;
-                                                Model.task_recordImpactSuccess4HeroDic[item.heroId] = dic2;
+                                                heroTaskRecord.IsSuccess = false;
+                                                Model.task_recordImpactSuccess4HeroDic[item.heroId] = heroTaskRecord;
                                             }
                                         }
                                     }
@@ -3967,7 +3967,7 @@ public class BattleSkill
             }
             case (int)ImpactType.Impact338_ChaseAttackByRandom: {
                 // 连携追击
-                var buffs313 = Mine.getBuffWithType(313);
+                var buffs313 = Mine.getBuffWithType((int)ImpactType.Impact313_EmptyBuff);
                 BattleBuff buff313 = null;
                 if (buffs313 != null) {
                     for (int i = 0; i < buffs313.Count; i++) {
@@ -4304,7 +4304,7 @@ public class BattleSkill
                     BattleRandomType.COMMON_SKILL_HURT_FRIEND, Mine.getConfId(),
                     Mine.getPosition(), confSkill.sn, impactFriend, targetFriend, position);
             }
-            else if (confImpact.type == 58) {
+            else if (confImpact.type == (int)ImpactType.DAMAGE_PERCENT) {
                 // 穿刺生命类伤害
                 playAnimDamage = BattleLogicUtils.rateSkillHurt(t.Hp,
                     confImpact.rate[level - 1]);
@@ -4312,57 +4312,57 @@ public class BattleSkill
             else {
                 var impactData = confImpact.rate[level - 1];
 
-                if (confImpact.type == 63) {
+                if (confImpact.type == (int)ImpactType.BEHEAD_KILL) {
                     impactData = BattleLogicUtils.beheadRate(t, impactData, confImpact);
                 }
-                else if (confImpact.type == 66) {
+                else if (confImpact.type == (int)ImpactType.ADD_ATK_DEAD_FRIEND) {
                     impactData = BattleLogicUtils.addAtkWithDeadfriend(DeadFriends.Count, impactData,
                         confImpact);
                 }
-                else if (confImpact.type == 88) {
+                else if (confImpact.type == (int)ImpactType.CLEAR_BUFF_HURT) {
                     impactData = BattleLogicUtils.addAtkWithBuffNum(clearBuffNum, impactData,
                         confImpact);
                 }
-                else if (confImpact.type == 94) {
+                else if (confImpact.type == (int)ImpactType.BEHEAD_KILL_EXTRA) {
                     impactData = BattleLogicUtils.beheadRate_extra(t, impactData, confImpact);
                 }
-                else if (confImpact.type == 149) {
+                else if (confImpact.type == (int)ImpactType.ADD_ATK_DEAD_ENEMY) {
                     impactData = BattleLogicUtils.addAtkWithDeadEnemy(Mine.isMonster(), Model,
                         impactData, confImpact);
                 }
-                else if (confImpact.type == 168) {
+                else if (confImpact.type == (int)ImpactType.CLEAR_DEBUFF_DAMAGE) {
                     impactData = BattleLogicUtils.addAtkWithBuffNum(clearBuffNum, impactData,
                         confImpact);
                 }
-                else if (confImpact.type == 232) {
+                else if (confImpact.type == (int)ImpactType.Impact232_Gem_AddDamnage) {
                     impactData += Impact232_Gem_AddDamnage.getInstance().Execute(Mine, confImpact,
                         Model);
                 }
-                else if (confImpact.type == 237) {
+                else if (confImpact.type == (int)ImpactType.Impact237_MinionAddDamage) {
                     impactData += Impact237_MinionAddDamage.getInstance().Execute(t, confImpact,
                         Model);
                 }
-                else if (confImpact.type == 306) {
+                else if (confImpact.type == (int)ImpactType.Impact306_GetSkillRateByEnemyRelation) {
                     // 根据与目标关系导致的技能强度增减
                     impactData = BattleLogicUtils.getSkillRateByEnemyRelation(Mine, impactData, confImpact);
                 }
-                else if (confImpact.type == 309) // 对敌人随机造成伤害
+                else if (confImpact.type == (int)ImpactType.Impact309_HitRandomTargetByHpValue) // 对敌人随机造成伤害
                 {
                     impactData += confImpact.data2 * position;
                 }
-                else if (confImpact.type == 482) {
+                else if (confImpact.type == (int)ImpactType.Impact482_HitRandomTargetByDemonMinion) {
                     impactData += confImpact.data2 * position;
                 }
-                else if (confImpact.type == 541) {
+                else if (confImpact.type == (int)ImpactType.Impact541_HitRandomTargetByDebuff) {
                     impactData += confImpact.data2 * position;
                 }
-                else if (confImpact.type == 324) {
+                else if (confImpact.type == (int)ImpactType.Impact324_DirectDamage) {
                     impactData += BattleLogicUtils.addAtkWithLoseHp(Mine, confImpact);
                 }
-                else if (confImpact.type == 332) {
+                else if (confImpact.type == (int)ImpactType.Impact332_GetSkillDamageByMinionCount) {
                     impactData += BattleLogicUtils.addAtkWithMinionCount(Mine, confImpact);
                 }
-                else if (confImpact.type == 400) {
+                else if (confImpact.type == (int)ImpactType.Impact400_GetSkillRateByEnemyDebuff) {
                     int addDamage = t.getAllDeBuffCount() * confImpact.data1;
                     if (addDamage > confImpact.data2) {
                         addDamage = confImpact.data2;
@@ -4386,7 +4386,7 @@ public class BattleSkill
                 }
 
                 int baseAtk;
-                if (confImpact.type == 88) {
+                if (confImpact.type == (int)ImpactType.CLEAR_BUFF_HURT) {
                     baseAtk = BattleLogicUtils.getAtk(Mine, true, false, t);
                 }
                 else {
@@ -4412,18 +4412,18 @@ public class BattleSkill
                     Mine.isMonster()
                 );
 
-                if (confImpact.type == 96) {
+                if (confImpact.type == (int)ImpactType.HIT_RANDOM_ADDBUFF) {
                     playAnimDamage *= System.Math.Max((100 + position * confImpact.data2), 0);
                     playAnimDamage /= 100;
                 }
 
-                if (confImpact.type == 177) {
+                if (confImpact.type == (int)ImpactType.SKILL_HURT_LAYER_ADD) {
                     playAnimDamage =
                         BattleLogicUtils.getDamageDotLike(t, Mine, confImpact, level,
                             extraParam);
                 }
 
-                if (confImpact.type == 339) {
+                if (confImpact.type == (int)ImpactType.Impact339_TrueDamage) {
                     playAnimDamage = confImpact.num[level - 1];
                 }
 
@@ -4435,17 +4435,17 @@ public class BattleSkill
             playAnimDamage = Impact450_UniverseCoreExtraSkillTrigger.getInstance().ExecuteCalculateByProgress(Mine, playAnimDamage, out var progressResult);
 
             var ignoreMinionShield = BattleLogicUtils.IgnoreMinionShield(confImpact);
-            var param2 = new HurtParam() {
+            var hurtParam = new HurtParam() {
                 damage = playAnimDamage,
                 enableMinionShield = !ignoreMinionShield,
                 isSpecialSkill = !commonAttack,    // 特殊攻击
                 isMinionAttack = Mine.isMinion(),   // 怪攻击
                 isHypnotistAttack = BattleLogicUtils.IsHypnotist(Mine) && !commonAttack // 催眠术师特殊攻击
             };
-            t.Hurt(param2);
+            t.Hurt(hurtParam);
 
-            playAnimDamage = param2.playAnimDamage;
-            int realDamage = param2.realDamage;
+            playAnimDamage = hurtParam.playAnimDamage;
+            int realDamage = hurtParam.realDamage;
 
             param.t = BattleUnitSnapshot.Allocate(t);
             param.mine = BattleUnitPos.Allocate(Mine);
@@ -4469,7 +4469,7 @@ public class BattleSkill
                 }
             }
 
-            if (confImpact.type == 66 && confImpact.data6 == 1 && t.Hp <= 0 && !isTriggeredReviveByImapct66
+            if (confImpact.type == (int)ImpactType.ADD_ATK_DEAD_FRIEND && confImpact.data6 == 1 && t.Hp <= 0 && !isTriggeredReviveByImapct66
                 && DeadFriends != null && DeadFriends.Count > 0) {
                 isTriggeredReviveByImapct66 = true;
                 var randomAlliance = Model.rand.nextInt(Model, DeadFriends.Count, BattleRandomType.SELECT_TARGET);
@@ -4528,7 +4528,7 @@ public class BattleSkill
                     }
                 }
 
-                if (confImpact.type == 424) {
+                if (confImpact.type == (int)ImpactType.Impact424) {
                     var an = Impact17.getInstance().ExecuteExpend1(t, Model);
                     if (impactAnimParam.sameTimeShow == null)
                         impactAnimParam.sameTimeShow = new AnimParam4SameTimeShow();
@@ -4591,15 +4591,15 @@ public class BattleSkill
                 }
 
 
-                var martyrBuff = t.getBuffWithType(507, 0, false);
+                var martyrBuff = t.getBuffWithType((int)ImpactType.Impact507_MartyrBuff, 0, false);
                 if (martyrBuff != null) {
-                    var anim2 = (Impact507_MartyrBuff.getInstance().ExitMartyrState(t, Model, martyrBuff));
-                    if (anim2 != null) {
+                    var martyrExitAnim = (Impact507_MartyrBuff.getInstance().ExitMartyrState(t, Model, martyrBuff));
+                    if (martyrExitAnim != null) {
                         if (impactAnimParam.sameTimeShow == null) {
                             impactAnimParam.sameTimeShow = new AnimParam4SameTimeShow();
                         }
 
-                        impactAnimParam.sameTimeShow.Add(anim2);
+                        impactAnimParam.sameTimeShow.Add(martyrExitAnim);
                     }
                 }
 
@@ -4648,15 +4648,15 @@ public class BattleSkill
                         }
 
 
-                        var martyrBuff = confImpactTarget.getBuffWithType(507, 0, false);
+                        var martyrBuff = confImpactTarget.getBuffWithType((int)ImpactType.Impact507_MartyrBuff, 0, false);
                         if (martyrBuff != null) {
-                            var anim2 = (Impact507_MartyrBuff.getInstance().ExitMartyrState(confImpactTarget, Model, martyrBuff));
-                            if (anim2 != null) {
+                            var martyrExitAnim = (Impact507_MartyrBuff.getInstance().ExitMartyrState(confImpactTarget, Model, martyrBuff));
+                            if (martyrExitAnim != null) {
                                 if (impactAnimParam.sameTimeShow == null) {
                                     impactAnimParam.sameTimeShow = new AnimParam4SameTimeShow();
                                 }
 
-                                impactAnimParam.sameTimeShow.Add(anim2);
+                                impactAnimParam.sameTimeShow.Add(martyrExitAnim);
                             }
                         }
 
@@ -4728,9 +4728,9 @@ public class BattleSkill
                 // For example, 4 cleared with data5 = 3 adds 3.
                 var addAttackedNum = Math.Min(confImpact.data5, clearDebuffCount);
                 buff.attackNum += addAttackedNum;
-                var param2 = new AnimParam4Buffs();
-                param2.Allocate(t, true, false);
-                sametime.Add(param2);
+                var buffsParam = new AnimParam4Buffs();
+                buffsParam.Allocate(t, true, false);
+                sametime.Add(buffsParam);
                 paramObject = sametime;
             }
         }

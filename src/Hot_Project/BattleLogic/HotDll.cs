@@ -42,7 +42,7 @@ namespace Hot_Project.BattleLogic
                 {
                     AnimParam4Resist else513BuffAnim = new AnimParam4Resist() { target = BattleUnitPos.Allocate(t), };
                     param.SameTimeShow.Add(else513BuffAnim);
-                    List<BattleBuff> impact513BuffList = t.getBuffWithType(513);
+                    List<BattleBuff> impact513BuffList = t.getBuffWithType((int)ImpactType.Impact513_ResistTransferBuff);
                     for (int j = 0; j < impact513BuffList.Count; j++)
                     {
                         BattleBuff b = impact513BuffList[j];
@@ -193,7 +193,7 @@ namespace Hot_Project.BattleLogic
                 t.clearBuffAction(buff);
                 // Type-328 buffs need their own clear step, and its animation is shown along with
                 // the rest.
-                if (buff.conf.type == 328)
+                if (buff.conf.type == (int)ImpactType.Impact328_EnhanceDragonSlayerBuff)
                 {
                     var impact328Animparamn = Impact328_EnhanceDragonSlayerBuffTransfer.getInstance()
                         .ExecuteClearEnhanceDragonSlayerBuff(t, model, buff);
@@ -224,7 +224,7 @@ namespace Hot_Project.BattleLogic
                     // impact-139 response plays in its place.
                     if (Mine.isCanSkillBuff())
                     {
-                        if (buff.conf.type != 328)
+                        if (buff.conf.type != (int)ImpactType.Impact328_EnhanceDragonSlayerBuff)
                         {
                             Mine.addBuff(buff);
                             animParams.Add(Mine.MBattleUnitAddBuffAnimParam);
@@ -585,7 +585,7 @@ namespace Hot_Project.BattleLogic
 
             Impact300AnimParam param = new Impact300AnimParam();
             AbstractBattleUnit parent = mine.getGodFather();
-            List<BattleBuff> impact300BuffList = parent.getBuffWithType(300);
+            List<BattleBuff> impact300BuffList = parent.getBuffWithType((int)ImpactType.Impact300_MinionAtkAdditionalEffect);
             if (impact300BuffList != null)
             {
                 for (int i = 0; i < impact300BuffList.Count; i++)
@@ -880,7 +880,7 @@ namespace Hot_Project.BattleLogic
                                     // A reset debuff of impact type 8 or 12 with data6 = 1 also
                                     // does data5 real damage to the target. If several match, only
                                     // the last one found is used.
-                                    if (b.conf.type == 8 || b.conf.type == 12)
+                                    if (b.conf.type == (int)ImpactType.DEF_BUFF || b.conf.type == (int)ImpactType.POWER_PERCENT)
                                     {
                                         if (b.conf.data6 == 1)
                                         {
@@ -954,7 +954,7 @@ namespace Hot_Project.BattleLogic
                             isResetSuccess = true;
                             #region 301使用过了
 
-                            if (buffs[index].conf.type == 8 || buffs[index].conf.type == 12)
+                            if (buffs[index].conf.type == (int)ImpactType.DEF_BUFF || buffs[index].conf.type == (int)ImpactType.POWER_PERCENT)
                             {
                                 if (buffs[index].conf.data6 == 1)
                                 {
@@ -995,7 +995,7 @@ namespace Hot_Project.BattleLogic
                 for (int index = 0; index < targets.Count; index++)
                 {
                     AbstractBattleUnit target = targets[index];
-                    BattleBuff impact487Buff = target.GetResistBuffWithType(530);
+                    BattleBuff impact487Buff = target.GetResistBuffWithType((int)ImpactType.Impact530_AddPowerWhenDemonMinionResetDebuff);
                     if (impact487Buff != null)
                     {
                         //测试的结论是一次光环技能只能触发一次,而不是造成一次伤害
@@ -1073,7 +1073,7 @@ namespace Hot_Project.BattleLogic
 
                 // With a 542 passive, the impact named by its data1 is added to the living ally
                 // with the lowest HP. Ties are broken at random.
-                BattleBuff impact542Buff = mine.GetResistBuffWithType(542);
+                BattleBuff impact542Buff = mine.GetResistBuffWithType((int)ImpactType.Impact542_AddReviveBuffByResetDebuff);
                 if (impact542Buff != null)
                 {
                     ConfImpact conf310 = ConfImpact.Get(impact542Buff.conf.data1);

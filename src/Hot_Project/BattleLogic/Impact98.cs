@@ -75,7 +75,7 @@ namespace Hot_Project.BattleLogic
                 // After SwapAndRefill the side list is already reordered, so targetOriginIndex now
                 // holds the unit that took the target's old slot. Both that unit and the target
                 // lose their energy.
-                if (confImpact.type == 211 && confImpact.data1 == 1) //针对同阵营目标击退交换+清能量
+                if (confImpact.type == (int)ImpactType.Swap_Position_With_The_Center_Gay_211 && confImpact.data1 == 1) //针对同阵营目标击退交换+清能量
                 {
                     t.clearPower();
                     AbstractBattleUnit targetEnemy = null;
@@ -93,7 +93,7 @@ namespace Hot_Project.BattleLogic
                         AnimParam.exchangeTarget = BattleUnitSnapshot.Allocate(targetEnemy);
                     }
                 }
-                else if (confImpact.type == 211 && confImpact.data1 == 2)
+                else if (confImpact.type == (int)ImpactType.Swap_Position_With_The_Center_Gay_211 && confImpact.data1 == 2)
                 {
                     List<AbstractBattleUnit> backEnemys = t.getNearTarget(false);
                     List<AbstractBattleUnit> frontUnits = model.getAliveFriend(t);
@@ -282,7 +282,7 @@ namespace Hot_Project.BattleLogic
                         // A unit that moved and carries a type 368 buff takes the buff's data1 as
                         // special-skill damage. The numbers for display are read back from the
                         // HurtParam after Hurt fills them in.
-                        var posObject = t.getBuffWithType(368, 0);
+                        var posObject = t.getBuffWithType((int)ImpactType.Impact368_HurtByPosChange, 0);
                         if (posObject != null)
                         {
                             ConfImpact confImpact = posObject.conf;
@@ -321,7 +321,7 @@ namespace Hot_Project.BattleLogic
                         }
                         foreach (var resistUnit in resistBuffUnitList)
                         {
-                            BattleBuff resistBuff = resistUnit.GetResistBuffWithType(410);
+                            BattleBuff resistBuff = resistUnit.GetResistBuffWithType((int)ImpactType.Impact410_PosChangeAddMinion);
                             if (resistBuff != null)
                             {
                                 ConfImpact resistBuffImpact = resistBuff.getConf();
@@ -365,7 +365,7 @@ namespace Hot_Project.BattleLogic
             {
                 if (battleUnit != null)
                 {
-                    if (battleUnit.GetResistBuffWithType(410) != null)
+                    if (battleUnit.GetResistBuffWithType((int)ImpactType.Impact410_PosChangeAddMinion) != null)
                     {
                         returnEnemyList.Add(battleUnit);
                     }
