@@ -148,7 +148,7 @@ public class TroopUIItem : UIItem
         TroopData troopData = new TroopData();
         // The preview is built as a single troop whatever count was won.
         troopData.InitDataByListID(TroopId, 1);
-        WindowManager.ShowWindow((int)WindowID.WindowID_TroopInfo, new Window_TroopInfoScript.Param()
+        WindowManager.ShowWindow(WindowID.WindowID_TroopInfo, new Window_TroopInfoScript.Param()
         {
             TroopData = troopData,
             OpenTroopInfoType = OpenTroopInfoType.TroopPreview
@@ -240,7 +240,7 @@ public class HeroUIItem : UIItem
     {
         HeroData heroData = new HeroData();
         heroData.InitDataBySn(HeroId, 1, 1, 0, 1);
-        WindowManager.ShowWindow((int)WindowID.WindowID_HeroInfo, new Window_HeroInfoScript.Param()
+        WindowManager.ShowWindow(WindowID.WindowID_HeroInfo, new Window_HeroInfoScript.Param()
         {
             HeroData = heroData,
             OpenHeroInfoType = OpenHeroInfoType.HeroPreview
@@ -548,7 +548,7 @@ public class ArtifactUIItem : UIItem
     {
         ArtifactData artifactData = new ArtifactData();
         artifactData.SetArtifactDataBySn(ArtifactId);
-        WindowManager.ShowWindow((int)WindowID.WindowID_Window_ArtifactInfo, new Window_ArtifactInfoScript.Param()
+        WindowManager.ShowWindow(WindowID.WindowID_Window_ArtifactInfo, new Window_ArtifactInfoScript.Param()
         {
             ArtifactInfoType = ArtifactInfoType.ArtifactPreview,
             ArtifactData = artifactData,
@@ -652,7 +652,7 @@ public class RewardUIItem : UIWindow
         {
             HeroData heroData = new HeroData();
             heroData.InitDataBySn(AmountType, 1, 1, 0, 1);
-            WindowManager.ShowWindow((int)WindowID.WindowID_HeroInfo, new Window_HeroInfoScript.Param()
+            WindowManager.ShowWindow(WindowID.WindowID_HeroInfo, new Window_HeroInfoScript.Param()
             {
                 HeroData = heroData,
                 OpenHeroInfoType = OpenHeroInfoType.HeroPreview
@@ -662,7 +662,7 @@ public class RewardUIItem : UIWindow
         {
             TroopData troopData = new TroopData();
             troopData.InitDataByListID(AmountType, 1);
-            WindowManager.ShowWindow((int)WindowID.WindowID_TroopInfo, new Window_TroopInfoScript.Param()
+            WindowManager.ShowWindow(WindowID.WindowID_TroopInfo, new Window_TroopInfoScript.Param()
             {
                 TroopData = troopData,
                 OpenTroopInfoType = OpenTroopInfoType.TroopPreview

@@ -250,7 +250,7 @@ namespace Hot_Inject {
                 ///502 联盟战预备阶段结束错误码
                 if(msg.errorCode == 502)
                 {
-                     WindowManager.ShowWindow((int)WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param
+                     WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param
                             {
                                 TitleID = LanguageManager.Instance.GetLanguageText("tournament_readyPhase_end_title"),
                                 InfoID = LanguageManager.Instance.GetLanguageText("tournament_readyPhase_end_text"),

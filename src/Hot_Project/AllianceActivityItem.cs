@@ -194,25 +194,25 @@ namespace Hot_Project
                 {
                     // Opens on top of whichever parent window passed in its id. Any other parent
                     // id does nothing.
-                    if (mWindowId == (int)WindowID.WindowID_AllianceMenu)
+                    if (mWindowId == WindowID.WindowID_AllianceMenu)
                     {
-                        WindowMemoryManager.ShowWindow((int)WindowID.WindowID_AllianceMenu, mWindowData, (int)WindowID.WindowID_AllianceGveNotOpen);
+                        WindowMemoryManager.ShowWindow(WindowID.WindowID_AllianceMenu, mWindowData, WindowID.WindowID_AllianceGveNotOpen);
 
                     }
-                    else if (mWindowId == (int)WindowID.WindowID_NewAllianceMain)
+                    else if (mWindowId == WindowID.WindowID_NewAllianceMain)
                     {
-                        WindowMemoryManager.ShowWindow((int)WindowID.WindowID_NewAllianceMain, mWindowData, (int)WindowID.WindowID_AllianceGveNotOpen);
+                        WindowMemoryManager.ShowWindow(WindowID.WindowID_NewAllianceMain, mWindowData, WindowID.WindowID_AllianceGveNotOpen);
                     }
                 }
                 else
                 {
-                    if (mWindowId == (int)WindowID.WindowID_AllianceMenu)
+                    if (mWindowId == WindowID.WindowID_AllianceMenu)
                     {
-                        WindowMemoryManager.ShowWindow((int)WindowID.WindowID_AllianceMenu, mWindowData, (int)WindowID.WindowID_AllianceGveMain);
+                        WindowMemoryManager.ShowWindow(WindowID.WindowID_AllianceMenu, mWindowData, WindowID.WindowID_AllianceGveMain);
                     }
-                    else if (mWindowId == (int)WindowID.WindowID_NewAllianceMain)
+                    else if (mWindowId == WindowID.WindowID_NewAllianceMain)
                     {
-                        WindowMemoryManager.ShowWindow((int)WindowID.WindowID_NewAllianceMain, mWindowData, (int)WindowID.WindowID_AllianceGveMain);
+                        WindowMemoryManager.ShowWindow(WindowID.WindowID_NewAllianceMain, mWindowData, WindowID.WindowID_AllianceGveMain);
                     }
                 }
             }

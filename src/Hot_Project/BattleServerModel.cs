@@ -1332,12 +1332,12 @@ namespace Hot_Project
                     {
                         OK = () =>
                         {
-                            WindowManager.HideWindow((int)WindowID.WindowID_TwiceNotarize);
+                            WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
                             NotificationManager.Instance.Notify("ApplicationCMD_PVP_RE_ROLL", null);
                         },
                         CloseAc = () =>
                         {
-                            WindowManager.HideWindow((int)WindowID.WindowID_TwiceNotarize);
+                            WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
                             NotificationManager.Instance.Notify("ApplicationCMD_PVP_RE_ROLL");
                         },
                         TitleID = LanguageManager.Instance.GetLanguageText("raid_pleyer_error_title_001"),
@@ -1345,7 +1345,7 @@ namespace Hot_Project
                         OKID = LanguageManager.Instance.GetLanguageText("UI_Window_HeroLevelUpResult_04"),
                         OpenType = OpenTwiceNotarizeType.OpenTwiceOneButton
                     };
-                    WindowManager.ShowWindow((int)WindowID.WindowID_TwiceNotarize, one, null, -1, AlignType.Center);
+                    WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, one, null, -1, AlignType.Center);
                 }
                 return;
             }
@@ -1367,7 +1367,7 @@ namespace Hot_Project
                     YesID = LanguageManager.Instance.GetLanguageText("block_player_panel_btn_002"),
                     NoID = LanguageManager.Instance.GetLanguageText("block_player_panel_btn_001"),
                 };
-                WindowManager.ShowWindow((int)WindowID.WindowID_RedTwiceNotarize, param, null, -1, AlignType.Center);
+                WindowManager.ShowWindow(WindowID.WindowID_RedTwiceNotarize, param, null, -1, AlignType.Center);
                 return;
             }
 
@@ -1483,12 +1483,12 @@ namespace Hot_Project
                     {
                         OK = () =>
                         {
-                            WindowManager.HideWindow((int)WindowID.WindowID_TwiceNotarize);
+                            WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
                             NotificationManager.Instance.Notify("ApplicationCMD_PVP_RE_ROLL", null);
                         },
                         CloseAc = () =>
                         {
-                            WindowManager.HideWindow((int)WindowID.WindowID_TwiceNotarize);
+                            WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
                             NotificationManager.Instance.Notify("ApplicationCMD_PVP_RE_ROLL");
                         },
                         TitleID = LanguageManager.Instance.GetLanguageText("raid_pleyer_error_title_001"),
@@ -1496,7 +1496,7 @@ namespace Hot_Project
                         OKID = LanguageManager.Instance.GetLanguageText("UI_Window_HeroLevelUpResult_04"),
                         OpenType = OpenTwiceNotarizeType.OpenTwiceOneButton
                     };
-                    WindowManager.ShowWindow((int)WindowID.WindowID_TwiceNotarize, one, null, -1, AlignType.Center);
+                    WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, one, null, -1, AlignType.Center);
                 }
                 return;
             }
@@ -1588,12 +1588,12 @@ namespace Hot_Project
                     {
                         OK = () =>
                         {
-                            WindowManager.HideWindow((int)WindowID.WindowID_TwiceNotarize);
+                            WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
                             NotificationManager.Instance.Notify("ApplicationCMD_PVP_RE_ROLL", null);
                         },
                         CloseAc = () =>
                         {
-                            WindowManager.HideWindow((int)WindowID.WindowID_TwiceNotarize);
+                            WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
                             NotificationManager.Instance.Notify("ApplicationCMD_PVP_RE_ROLL");
                         },
                         TitleID = LanguageManager.Instance.GetLanguageText("raid_pleyer_error_title_001"),
@@ -1601,7 +1601,7 @@ namespace Hot_Project
                         OKID = LanguageManager.Instance.GetLanguageText("UI_Window_HeroLevelUpResult_04"),
                         OpenType = OpenTwiceNotarizeType.OpenTwiceOneButton
                     };
-                    WindowManager.ShowWindow((int)WindowID.WindowID_TwiceNotarize, one, null, -1, AlignType.Center);
+                    WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, one, null, -1, AlignType.Center);
                 }
 
                 return;
@@ -1724,12 +1724,12 @@ namespace Hot_Project
 
                     // If the result window is already open it is refreshed rather than opened a
                     // second time.
-                    if (WindowManager.IsOpen((int)HotWindowType.WINDOW_TOURNAMENTBATTLERESULT))
+                    if (WindowManager.IsOpen(HotWindowType.WINDOW_TOURNAMENTBATTLERESULT))
                     {
                         NotificationManager.Instance.Notify("ApplicationCMD_UPDATE_PVP_RESULT", param);
                         return;
                     }
-                    WindowManager.ShowWindow((int)HotWindowType.WINDOW_TOURNAMENTBATTLERESULT, param, null, -1, AlignType.Center);
+                    WindowManager.ShowWindow(HotWindowType.WINDOW_TOURNAMENTBATTLERESULT, param, null, -1, AlignType.Center);
                 }
             }
             else

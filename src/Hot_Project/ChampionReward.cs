@@ -370,7 +370,7 @@ namespace Hot_Project
                     // The hero info window is shown with a fresh level 1 hero built from the id.
                     // The recruit window is hidden first.
                     heroData.InitDataBySn(m_ItemId, 1);
-                    WindowManager.HideWindow((int)WindowID.WindowID_RecruitHero);
+                    WindowManager.HideWindow(WindowID.WindowID_RecruitHero);
                     WindowManager.ShowWindow((int) WindowID.WindowID_HeroInfo,
                         new Window_HeroInfoScript.Param() {HeroData = heroData, OpenHeroInfoType = OpenHeroInfoType.IdleView});
                     break;

@@ -105,7 +105,7 @@ namespace Hot_Project
            string title, string desc, string OKId = "UI_Window_HeroLevelUpResult_04",
            Action OK = null)
         {
-            WindowManager.ShowWindow((int)WindowID.Window_AllianceTwiceNotarize, new Window_AllianceTwiceNotarizeScript.Param()
+            WindowManager.ShowWindow(WindowID.Window_AllianceTwiceNotarize, new Window_AllianceTwiceNotarizeScript.Param()
             {
                 TitleID = title,
                 InfoID = desc,
@@ -885,7 +885,7 @@ namespace Hot_Project
             if (errorCode == 101 || errorCode == 102)
             {
                 // 挖完了（联盟被删除&矿里没东西）
-                WindowManager.ShowWindow((int)WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param()
+                WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param()
                 {
                     TitleID = LanguageManager.Instance.GetLanguageText("UI_Windows_Minewar_entrance_title"),
                     InfoID = LanguageManager.Instance.GetLanguageText("UI_Windows_Minewar_msghint_mine_deleted"),
@@ -893,15 +893,15 @@ namespace Hot_Project
                     OKID = "UI_Window_HeroLevelUpResult_04",
                     OK = () =>
                     {
-                        WindowManager.HideWindow((int)WindowID.WindowID_TwiceNotarize);
-                        WindowManager.HideWindow((int)WindowID.Window_Minewar_Operate);
+                        WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
+                        WindowManager.HideWindow(WindowID.Window_Minewar_Operate);
                         NotificationManager.Instance.Notify("ApplicationCMD_HIDE_MINE_OPERATE");
                         Singleton<MineBattleModel>.Instance.RequestMineInfo(Singleton<MineBattleModel>.Instance.mineListCurPage, false, true, false);
                     },
                     CloseAc = () =>
                     {
-                        WindowManager.HideWindow((int)WindowID.WindowID_TwiceNotarize);
-                        WindowManager.HideWindow((int)WindowID.Window_Minewar_Operate);
+                        WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
+                        WindowManager.HideWindow(WindowID.Window_Minewar_Operate);
                         NotificationManager.Instance.Notify("ApplicationCMD_HIDE_MINE_OPERATE");
                         Singleton<MineBattleModel>.Instance.RequestMineInfo(Singleton<MineBattleModel>.Instance.mineListCurPage, false, true, false);
                     }
@@ -946,7 +946,7 @@ namespace Hot_Project
                 tip = LanguageManager.Instance.GetLanguageText("UI_Windows_Minewar_msghint_defender_changed");
             }
             // Any other unlisted code falls through to here and shows the dialog with empty text.
-            WindowManager.ShowWindow((int)WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param()
+            WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param()
             {
                 TitleID = LanguageManager.Instance.GetLanguageText("UI_Windows_Minewar_entrance_title"),
                 InfoID = tip,
@@ -954,14 +954,14 @@ namespace Hot_Project
                 OKID = "UI_Window_HeroLevelUpResult_04",
                 OK = () =>
                 {
-                    WindowManager.HideWindow((int)WindowID.WindowID_TwiceNotarize);
-                    WindowManager.HideWindow((int)WindowID.Window_Minewar_Operate);
+                    WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
+                    WindowManager.HideWindow(WindowID.Window_Minewar_Operate);
                     NotificationManager.Instance.Notify("ApplicationCMD_HIDE_MINE_OPERATE");
                 },
                 CloseAc = () =>
                 {
-                    WindowManager.HideWindow((int)WindowID.WindowID_TwiceNotarize);
-                    WindowManager.HideWindow((int)WindowID.Window_Minewar_Operate);
+                    WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
+                    WindowManager.HideWindow(WindowID.Window_Minewar_Operate);
                     NotificationManager.Instance.Notify("ApplicationCMD_HIDE_MINE_OPERATE");
                 }
             }, null);

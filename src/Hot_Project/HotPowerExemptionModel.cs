@@ -263,7 +263,7 @@ namespace Hot_Project
         public void OnSCValhallaPuzzleReward(SCValhallaPuzzleReward data)
         {
             mSCValhallaBoonInfo.info.puzzleReward = data.puzzleReward;
-            WindowManager.ShowWindow((int)WindowID.Window_ChapterBoxGetRewardScript, new Window_ChapterBoxGetRewardScript.Param { FromType = FromType.PUZZLE_BACK, DDropInfo = MsgUtil.ConvertToMain<msg.DDropInfo>(data.dropInfo) });
+            WindowManager.ShowWindow(WindowID.Window_ChapterBoxGetRewardScript, new Window_ChapterBoxGetRewardScript.Param { FromType = FromType.PUZZLE_BACK, DDropInfo = MsgUtil.ConvertToMain<msg.DDropInfo>(data.dropInfo) });
             NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_PUZZLE_DATA_UPDATE);
             NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_PUZZLE_FULL_UPDATE);
 
@@ -326,7 +326,7 @@ namespace Hot_Project
                 PlayerPrefs.SetInt($"Puzzle_Gift_{PlayerModel.Instance.ID}", mSCValhallaBoonInfo.sn);
                 UnityUtil.SetTimeOut(0.5f, () =>
                 {
-                    WindowManager.ShowWindow((int)WindowID.Window_PUZZLE_FIRST);
+                    WindowManager.ShowWindow(WindowID.Window_PUZZLE_FIRST);
                 });
             }
         }

@@ -80,7 +80,7 @@ namespace Hot_Project
                 {
                     giftId=sn,
                 };
-                WindowManager.ShowWindow((int)WindowID.Window_NewbieGift, wparam);
+                WindowManager.ShowWindow(WindowID.Window_NewbieGift, wparam);
                 return;
             }
 
@@ -101,15 +101,15 @@ namespace Hot_Project
                         OKID = "UI_Window_HeroLevelUpResult_04",
                         OK = () =>
                         {
-                            WindowManager.HideWindow((int)WindowID.WindowID_TwiceNotarize);
+                            WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
                             NotificationManager.Instance.Notify("ApplicationCMD_MAIN_UI_GIFT_UPDATE");
                         }
                     };
-                    WindowManager.ShowWindow((int)WindowID.WindowID_TwiceNotarize, param);
+                    WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, param);
                 }
                 else
                 {
-                    WindowManager.ShowWindow((int)WindowID.Window_ThreeSilkBagGiftScript);
+                    WindowManager.ShowWindow(WindowID.Window_ThreeSilkBagGiftScript);
                 }
                 return;
             }
@@ -119,7 +119,7 @@ namespace Hot_Project
                 {
                     giftId = sn,
                 };
-                WindowManager.ShowWindow((int)WindowID.Window_FantasticOpeningScript, fparam);
+                WindowManager.ShowWindow(WindowID.Window_FantasticOpeningScript, fparam);
                 return;
             }
             //钻石
@@ -129,7 +129,7 @@ namespace Hot_Project
                 {
                     giftId=sn,
                 };
-                WindowManager.ShowWindow((int)WindowID.Window_Diamond1Gift, dparam);
+                WindowManager.ShowWindow(WindowID.Window_Diamond1Gift, dparam);
                 return;
             }
             if (giftType == (int)GiftType.DiamondSecond)
@@ -138,7 +138,7 @@ namespace Hot_Project
                 {
                     giftId=sn,
                 };
-                WindowManager.ShowWindow((int)WindowID.Window_Diamond2Gift, dparam);
+                WindowManager.ShowWindow(WindowID.Window_Diamond2Gift, dparam);
                 return;
             }
             if (giftType == (int)GiftType.DiamondThird)
@@ -147,7 +147,7 @@ namespace Hot_Project
                 {
                     giftId = sn,
                 };
-                WindowManager.ShowWindow((int)WindowID.Window_Diamond3Gift, dparam);
+                WindowManager.ShowWindow(WindowID.Window_Diamond3Gift, dparam);
                 return;
             }
             if (giftType == (int)GiftType.DiamondFourth)
@@ -156,14 +156,14 @@ namespace Hot_Project
                 {
                     giftId = sn,
                 };
-                WindowManager.ShowWindow((int)WindowID.Window_Diamond4Gift, dparam);
+                WindowManager.ShowWindow(WindowID.Window_Diamond4Gift, dparam);
                 return;
             }
 
             //主角晋升礼包
             if (giftType == (int)GiftType.BossAscendGift)
             {
-                WindowManager.ShowWindow((int)WindowID.Window_BossAscendGift);
+                WindowManager.ShowWindow(WindowID.Window_BossAscendGift);
                 return;
             }
 
@@ -174,19 +174,19 @@ namespace Hot_Project
                 {
                     giftId = sn,
                 };
-                WindowManager.ShowWindow((int)WindowID.Window_HeroAscendedGift, hparam);
+                WindowManager.ShowWindow(WindowID.Window_HeroAscendedGift, hparam);
                 return;
             }
 
             //突破礼包
             if (giftType == (int)GiftType.BossEvoqueGift)
             {
-                WindowManager.ShowWindow((int)WindowID.Window_BossEvoqueGift);
+                WindowManager.ShowWindow(WindowID.Window_BossEvoqueGift);
                 return;
             }
             if(giftType == (int)GiftType.HeroCatchup)
             {
-                WindowManager.ShowWindow((int)WindowID.Window_HeroCatchUpGiftScript);
+                WindowManager.ShowWindow(WindowID.Window_HeroCatchUpGiftScript);
                 return;
             }
 
@@ -197,7 +197,7 @@ namespace Hot_Project
                 {
                     giftId = sn,
                 };
-                WindowManager.ShowWindow((int)WindowID.Window_HeroTrainGift, param);
+                WindowManager.ShowWindow(WindowID.Window_HeroTrainGift, param);
                 return;
             }
 
@@ -208,14 +208,14 @@ namespace Hot_Project
                 {
                     giftId = sn,
                 };
-                WindowManager.ShowWindow((int)WindowID.Window_HeroGift, param);
+                WindowManager.ShowWindow(WindowID.Window_HeroGift, param);
                 return;
             }
 
             //月卡
             if (giftType == (int)GiftType.Month)
             {
-                WindowManager.ShowWindow((int)WindowID.Window_MonthGiftScript);
+                WindowManager.ShowWindow(WindowID.Window_MonthGiftScript);
                 return;
             }
 
@@ -224,12 +224,12 @@ namespace Hot_Project
             {
                 // Some windows take the GiftType enum value and others take the int giftType. The
                 // argument kind each window expects must be kept when a branch is copied.
-                WindowManager.ShowWindow((int)WindowID.Window_SpecalMonthScript, GiftType.SpecialMonth);
+                WindowManager.ShowWindow(WindowID.Window_SpecalMonthScript, GiftType.SpecialMonth);
                 return;
             }
             if (giftType == (int)GiftType.Certain_Hero_growth_pack)
             {
-                WindowManager.ShowWindow((int)WindowID.Card_NewPiggyBank,GiftType.Certain_Hero_growth_pack);
+                WindowManager.ShowWindow(WindowID.Card_NewPiggyBank,GiftType.Certain_Hero_growth_pack);
                 return;
             }
 
@@ -242,126 +242,126 @@ namespace Hot_Project
             // 等级礼包
             if (giftType == (int)GiftType.LevelGift)
             {
-                WindowManager.ShowWindow((int)WindowID.Window_LevelGiftScript);
+                WindowManager.ShowWindow(WindowID.Window_LevelGiftScript);
                 return;
             }
             if (giftType == (int)GiftType.RecruitGift)
             {
-                WindowManager.ShowWindow((int)WindowID.Window_RecruitGiftScript,giftType);
+                WindowManager.ShowWindow(WindowID.Window_RecruitGiftScript,giftType);
                 return;
             }
             if (giftType == (int)GiftType.HeroUpGiftBag)
             {
-                WindowManager.ShowWindow((int)WindowID.Window_HeroUpGiftBagScript,giftType);
+                WindowManager.ShowWindow(WindowID.Window_HeroUpGiftBagScript,giftType);
                 return;
             }
             if (giftType == (int)GiftType.CardUpGiftBag)
             {
-                WindowManager.ShowWindow((int)WindowID.Window_CardUpGiftBagScript,giftType);
+                WindowManager.ShowWindow(WindowID.Window_CardUpGiftBagScript,giftType);
                 return;
             }
             if (giftType == (int)GiftType.CardSSRUpGiftBag)
             {
-                WindowManager.ShowWindow((int)WindowID.Window_CardSSRUpGiftBagScript,giftType);
+                WindowManager.ShowWindow(WindowID.Window_CardSSRUpGiftBagScript,giftType);
                 return;
             }
             if (giftType == (int)GiftType.HeroChangeGiftBag)
             {
-                WindowManager.ShowWindow((int)WindowID.Window_HeroChangeGiftScript,giftType);
+                WindowManager.ShowWindow(WindowID.Window_HeroChangeGiftScript,giftType);
                 return;
             }
             if (giftType == (int)GiftType.CardEvoque)
             {
-                WindowManager.ShowWindow((int)WindowID.Window_CardEvoqueGiftBagScript,GiftType.CardEvoque);
+                WindowManager.ShowWindow(WindowID.Window_CardEvoqueGiftBagScript,GiftType.CardEvoque);
                 return;
             }
             if (giftType == (int)GiftType.AllianceBannerGift)
             {
-                WindowManager.ShowWindow((int)WindowID.Window_AllianceBannerGiftScript);
+                WindowManager.ShowWindow(WindowID.Window_AllianceBannerGiftScript);
                 return;
             }
             if (giftType == (int)GiftType.TalentGift)
             {
-                WindowManager.ShowWindow((int)WindowID.Window_TalentGift);
+                WindowManager.ShowWindow(WindowID.Window_TalentGift);
                 return;
             }
             if(giftType == (int)GiftType.NewComerProduct)
             {
-                WindowManager.ShowWindow((int)WindowID.Window_NewComerProductScript);
+                WindowManager.ShowWindow(WindowID.Window_NewComerProductScript);
                 return;
             }
             if(giftType == (int)GiftType.NewTrainGift)
             {
-                WindowManager.ShowWindow((int)WindowID.Window_NewTrainGiftScript);
+                WindowManager.ShowWindow(WindowID.Window_NewTrainGiftScript);
                 return;
             }
             if (giftType == (int)GiftType.CardUpGradeGift)
             {
-                WindowManager.ShowWindow((int)WindowID.Window_CardUpGradeGiftScript);
+                WindowManager.ShowWindow(WindowID.Window_CardUpGradeGiftScript);
                 return;
             }
             if (giftType == (int)GiftType.NewDrawCardExtraGift)
             {
-                WindowManager.ShowWindow((int)WindowID.Window_NewDrawCardExtraGift);
+                WindowManager.ShowWindow(WindowID.Window_NewDrawCardExtraGift);
                 return;
             }
             if(giftType == (int)GiftType.NewDrawCardGift)
             {
-                WindowManager.ShowWindow((int)WindowID.NewGradeTarotScript);
+                WindowManager.ShowWindow(WindowID.NewGradeTarotScript);
                 return;
             }
             if (giftType == (int)GiftType.CardAscendGift)
             {
-                WindowManager.ShowWindow((int)WindowID.Window_CardAscendGiftScript);
+                WindowManager.ShowWindow(WindowID.Window_CardAscendGiftScript);
                 return;
             }
             if (giftType == (int)GiftType.CardEvoqueGift)
             {
-                WindowManager.ShowWindow((int)WindowID.Window_CardEvoqueGiftScript);
+                WindowManager.ShowWindow(WindowID.Window_CardEvoqueGiftScript);
                 return;
             }
             if(giftType == (int)GiftType.ArmorGift)
             {
-                WindowManager.ShowWindow((int)WindowID.Window_ArmorBagScript);
+                WindowManager.ShowWindow(WindowID.Window_ArmorBagScript);
                 return;
             }
             if(giftType == (int)GiftType.ArmorMazeGift)
             {
-                WindowManager.ShowWindow((int)WindowID.BlackCardWindow);
+                WindowManager.ShowWindow(WindowID.BlackCardWindow);
                 return;
             }
             if (giftType == (int)GiftType.Card_NewPiggyBank)
             {
-                WindowManager.ShowWindow((int)WindowID.Window_NewPiggyBank, GiftType.Card_NewPiggyBank);
+                WindowManager.ShowWindow(WindowID.Window_NewPiggyBank, GiftType.Card_NewPiggyBank);
                 
                 return;
             }
             if (giftType == (int)GiftType.Cyl10UpGift)
             {
-                WindowManager.ShowWindow((int)WindowID.Window_Cyl10GiftScript,GiftType.Cyl10UpGift);
+                WindowManager.ShowWindow(WindowID.Window_Cyl10GiftScript,GiftType.Cyl10UpGift);
                 return;
             }
             if (giftType == (int)GiftType.ConstellationAstral)
             {
-                WindowManager.ShowWindow((int)WindowID.Window_ConstellationAstralGift);
+                WindowManager.ShowWindow(WindowID.Window_ConstellationAstralGift);
                 return;
             }
 
             if (giftType == (int)GiftType.ConstellationResonance)
             {
-                WindowManager.ShowWindow((int)WindowID.Window_ConstellationResonanceGift);
+                WindowManager.ShowWindow(WindowID.Window_ConstellationResonanceGift);
                 return;
             }
 
             if (giftType == (int)GiftType.ConstellationGift)
             {
-                WindowManager.ShowWindow((int)WindowID.Window_ConstellationGiftGift);
+                WindowManager.ShowWindow(WindowID.Window_ConstellationGiftGift);
                 return;
             }
 
             if (giftType == (int)GiftType.ConstellationGiftS)
             {
-                WindowManager.ShowWindow((int)WindowID.Window_ConstellationGiftSGift);
+                WindowManager.ShowWindow(WindowID.Window_ConstellationGiftSGift);
                 return;
             }
 
@@ -380,7 +380,7 @@ namespace Hot_Project
                     leftTime = HotSingleton<BattlePassTwoModel>.Instance.BattlePassTwoData.EndTime - Singleton<PlayerInfoModel>.Instance.CurrentTimestampMiSecond;
                 }
                 Window_BattlePassTwoScript.MenuType menuType = leftTime > 0 ? Window_BattlePassTwoScript.MenuType.MT_Challengs : Window_BattlePassTwoScript.MenuType.MT_Rewards;
-                WindowManager.ShowWindow((int)HotWindowType.Window_BattlePassTwo, new Window_BattlePassTwoScript.Param { MenuType = menuType, IsMovePanel = true });
+                WindowManager.ShowWindow(HotWindowType.Window_BattlePassTwo, new Window_BattlePassTwoScript.Param { MenuType = menuType, IsMovePanel = true });
                 // Once the pass has ended with no store experience left, the closed notice is
                 // opened after the pass window so it stacks on top of it.
                 if (leftTime <= 0 && noStoreExp)
@@ -394,7 +394,7 @@ namespace Hot_Project
                         OpenType = OpenTwiceNotarizeType.OnlyOk,
                         OKID = "UI_Window_HeroLevelUpResult_04"
                     };
-                    WindowManager.ShowWindow((int)WindowID.WindowID_TwiceNotarize, param);
+                    WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, param);
                 }
                 return;
             }
@@ -411,7 +411,7 @@ namespace Hot_Project
                     leftTime = Singleton<BattlePassModel>.Instance.BattlePassData.EndTime - Singleton<PlayerInfoModel>.Instance.CurrentTimestampMiSecond;
                 }
                 Window_BattlePassScript.MenuType menuType = leftTime > 0 ? Window_BattlePassScript.MenuType.Main : Window_BattlePassScript.MenuType.Store;
-                WindowManager.ShowWindow((int)WindowID.Window_BattlePassScript, new Window_BattlePassScript.Param { MenuType = menuType, IsMovePanel = true });
+                WindowManager.ShowWindow(WindowID.Window_BattlePassScript, new Window_BattlePassScript.Param { MenuType = menuType, IsMovePanel = true });
                 if (leftTime <= 0 && noStoreExp)
                 {
                     string title = LanguageManager.Instance.GetLanguageText("ui_battlepass_closed_title");
@@ -423,91 +423,91 @@ namespace Hot_Project
                         OpenType = OpenTwiceNotarizeType.OnlyOk,
                         OKID = "UI_Window_HeroLevelUpResult_04"
                     };
-                    WindowManager.ShowWindow((int)WindowID.WindowID_TwiceNotarize, param);
+                    WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, param);
                 }
                 return;
             }
 
             if (giftType == (int)GiftType.MilitaryExp)
             {
-                WindowManager.ShowWindow((int)WindowID.Window_MilitaryExpGift,new Window_MilitaryExpGift.Param {giftId = sn});
+                WindowManager.ShowWindow(WindowID.Window_MilitaryExpGift,new Window_MilitaryExpGift.Param {giftId = sn});
                 return;
             }
 
             if (giftType == (int)GiftType.GrowthFund)
             {
-                WindowManager.ShowWindow((int)WindowID.Window_GrowthFund);
+                WindowManager.ShowWindow(WindowID.Window_GrowthFund);
                 return;
             }
             if (giftType == (int)GiftType.BpLite)
             {
-                WindowManager.ShowWindow((int)WindowID.Window_BpLiteGift);
+                WindowManager.ShowWindow(WindowID.Window_BpLiteGift);
                 return;
             }
             if (giftType == (int)GiftType.SpWarBpGift)
             {
-                WindowManager.ShowWindow((int)WindowID.Window_SpWarBpGift);
+                WindowManager.ShowWindow(WindowID.Window_SpWarBpGift);
                 return;
             }
             if (giftType == (int)GiftType.NewMembershipSystem)
             {
                 // This branch reuses the Diamond2 window's Param type for the membership window,
                 // so a change to that Param affects both windows.
-                WindowManager.ShowWindow((int)WindowID.Window_Diamond2Gift,new Window_Diamond2Gift.Param {giftId = sn});
+                WindowManager.ShowWindow(WindowID.Window_Diamond2Gift,new Window_Diamond2Gift.Param {giftId = sn});
                 return;
             }
             if (giftType == (int)GiftType.InviteNewFriendGift)
             {
-                WindowManager.ShowWindow((int)WindowID.Window_InviteNewFriendGiftScript);
+                WindowManager.ShowWindow(WindowID.Window_InviteNewFriendGiftScript);
                 return;
             }
             if (giftType == (int)GiftType.HeroUltimateTrain)
             {
-                WindowManager.ShowWindow((int)WindowID.Window_HeroUltimateTrainGift,new Window_HeroUltimateTrainGift.Param{sn = sn});
+                WindowManager.ShowWindow(WindowID.Window_HeroUltimateTrainGift,new Window_HeroUltimateTrainGift.Param{sn = sn});
                 return;
             }
             if (giftType == (int)GiftType.VipGift)
             {
-                WindowManager.ShowWindow((int)WindowID.Window_VipGift,new Window_VipGift.Param{giftId = sn});
+                WindowManager.ShowWindow(WindowID.Window_VipGift,new Window_VipGift.Param{giftId = sn});
                 return;
             }
             
             if (giftType == (int)GiftType.Card_DJ)
             {
-                WindowManager.ShowWindow((int)WindowID.Window_AlipsPlan);
+                WindowManager.ShowWindow(WindowID.Window_AlipsPlan);
                 return;
             }
             if (giftType == (int)GiftType.Card_HMD)
             {
-                WindowManager.ShowWindow((int)WindowID.Window_HmdGift);
+                WindowManager.ShowWindow(WindowID.Window_HmdGift);
                 return;
             }
 
             if (giftType == (int)GiftType.MythologyGift)
             {
-                WindowManager.ShowWindow((int)WindowID.Window_MythologyGift,new Window_MythologyGift.Param{giftId = sn});
+                WindowManager.ShowWindow(WindowID.Window_MythologyGift,new Window_MythologyGift.Param{giftId = sn});
                 return;
             }
             if(giftType == (int)GiftType.SmallGiftMonth)
             {
-                WindowManager.ShowWindow((int)WindowID.Window_SmallGiftMonthScript);
+                WindowManager.ShowWindow(WindowID.Window_SmallGiftMonthScript);
                 return;
             }
             
             if(giftType == (int)GiftType.GrowthPage)
             {
-                WindowManager.ShowWindow((int)WindowID.GrowthPage_Window);
+                WindowManager.ShowWindow(WindowID.GrowthPage_Window);
                 return;
             }
 
             if(giftType == (int)GiftType.UpPageGift)
             {
-                WindowManager.ShowWindow((int)WindowID.Window_PayUpGiftScript);
+                WindowManager.ShowWindow(WindowID.Window_PayUpGiftScript);
                 return;
             }
             if (giftType == (int)GiftType.FundGift)
             {
-                WindowManager.ShowWindow((int)WindowID.Window_FundGift1, GiftType.FundGift);
+                WindowManager.ShowWindow(WindowID.Window_FundGift1, GiftType.FundGift);
                 return;
             }
 
@@ -517,47 +517,47 @@ namespace Hot_Project
                 // any other subtype selects the first.
                 if(ConfSell.Get(sn).subtype == 2)
                 {
-                    WindowManager.ShowWindow((int)WindowID.Window_ProGiftBagScript2);
+                    WindowManager.ShowWindow(WindowID.Window_ProGiftBagScript2);
                 }
                 else
                 {
-                    WindowManager.ShowWindow((int)WindowID.Window_ProGiftBagScript1);
+                    WindowManager.ShowWindow(WindowID.Window_ProGiftBagScript1);
                 }
                 return;
             }
             if (giftType == (int)GiftType.ActivityGiftPack1)
             {
-                WindowManager.ShowWindow((int)WindowID.ActivityGiftPack1Window);
+                WindowManager.ShowWindow(WindowID.ActivityGiftPack1Window);
                 return;
             }
 
             if (giftType == (int)GiftType.OneStepNewGift)
             {
-                WindowManager.ShowWindow((int)HotWindowType.Window_OneStepNewGift, new Window_OneStepNewGift.Param{giftSn = sn});
+                WindowManager.ShowWindow(HotWindowType.Window_OneStepNewGift, new Window_OneStepNewGift.Param{giftSn = sn});
                 return;
             }
 
             if ((giftType == (int)GiftType.PatchGift))
             {
-                WindowManager.ShowWindow((int)WindowID.Window_PatchGift);
+                WindowManager.ShowWindow(WindowID.Window_PatchGift);
                 return;
             }
 
             if ((giftType == (int)GiftType.PageSignGift))
             {
-                WindowManager.ShowWindow((int)HotWindowType.Window_PageSignGift,new Window_PageSignGift.Param() { giftSn = sn, giftSubType = giftSubType,giftSubType2 = giftSubType2});
+                WindowManager.ShowWindow(HotWindowType.Window_PageSignGift,new Window_PageSignGift.Param() { giftSn = sn, giftSubType = giftSubType,giftSubType2 = giftSubType2});
                 return;
             }
 
             if ((giftType == (int)GiftType.SevenGearDownGift))
             {
-                WindowManager.ShowWindow((int)HotWindowType.Window_SevenGearGift, new Window_SevenGearGift.Param() { giftSn = sn, giftSubType = giftSubType, giftSubType2 = giftSubType2 });
+                WindowManager.ShowWindow(HotWindowType.Window_SevenGearGift, new Window_SevenGearGift.Param() { giftSn = sn, giftSubType = giftSubType, giftSubType2 = giftSubType2 });
                 return;
             }
             
             if (giftType == (int)GiftType.BpTwoExpGift)
             {
-                WindowManager.ShowWindow((int)HotWindowType.Window_BattlePassTwoOverExpGiftScript, new Window_BattlePassTwoOverExpGiftScript.Param() { giftSn = sn, giftSubType = giftSubType, giftSubType2 = giftSubType2 });
+                WindowManager.ShowWindow(HotWindowType.Window_BattlePassTwoOverExpGiftScript, new Window_BattlePassTwoOverExpGiftScript.Param() { giftSn = sn, giftSubType = giftSubType, giftSubType2 = giftSubType2 });
                 return;
             }
 
@@ -566,7 +566,7 @@ namespace Hot_Project
                 // When the flag is off, the tap does nothing beyond the logged show event.
                 if (HotSingleton<HotApplicationModel>.Instance.AllianceCalendarGift)
                 {
-                    WindowManager.ShowWindow((int)HotWindowType.Window_AllianceCalendarGift);
+                    WindowManager.ShowWindow(HotWindowType.Window_AllianceCalendarGift);
                 }
                 
                 return;
@@ -574,29 +574,29 @@ namespace Hot_Project
 
             if ((giftType == (int)GiftType.CaravanGift))
             {
-                WindowManager.ShowWindow((int)HotWindowType.Window_GeneraldutyUniteGift, new Window_GeneraldutyUniteGift.Param() { giftSn = sn, giftSubType = giftSubType, giftSubType2 = giftSubType2 });
+                WindowManager.ShowWindow(HotWindowType.Window_GeneraldutyUniteGift, new Window_GeneraldutyUniteGift.Param() { giftSn = sn, giftSubType = giftSubType, giftSubType2 = giftSubType2 });
                 return;
             }
             if ((giftType == (int)GiftType.RollingGift))
             {
-                WindowManager.ShowWindow((int)HotWindowType.Window_RollingGift,new Window_RollingGift.Param() { giftSn = sn, giftSubType = giftSubType, giftSubType2 = giftSubType2 });
+                WindowManager.ShowWindow(HotWindowType.Window_RollingGift,new Window_RollingGift.Param() { giftSn = sn, giftSubType = giftSubType, giftSubType2 = giftSubType2 });
                 return;
             }
 
             if ((giftType == (int)GiftType.RollingTileGift))
             {
-                WindowManager.ShowWindow((int)HotWindowType.Window_RollingTileGift, new Window_RollingTileGift.Param() { giftSn = sn, giftSubType = giftSubType, giftSubType2 = giftSubType2 });
+                WindowManager.ShowWindow(HotWindowType.Window_RollingTileGift, new Window_RollingTileGift.Param() { giftSn = sn, giftSubType = giftSubType, giftSubType2 = giftSubType2 });
                 return;
             }
             if ((giftType == (int)GiftType.UnlockMonopolyMapGift))
             {
-                WindowManager.ShowWindow((int)WindowID.Window_UnlockMonopolyGift);
+                WindowManager.ShowWindow(WindowID.Window_UnlockMonopolyGift);
                 return;
             }
 
             if ((giftType == (int)GiftType.NewPageSignGift))
             {
-                WindowManager.ShowWindow((int)HotWindowType.Window_NewPageSignGift, new Window_NewPageSignGift.Param() { giftSn = sn, giftSubType = giftSubType, giftSubType2 = giftSubType2 });
+                WindowManager.ShowWindow(HotWindowType.Window_NewPageSignGift, new Window_NewPageSignGift.Param() { giftSn = sn, giftSubType = giftSubType, giftSubType2 = giftSubType2 });
                 return;
             }
 
@@ -606,7 +606,7 @@ namespace Hot_Project
                 // is shown, and it refreshes the gift buttons on OK.
                 if (!HotSingleton<HotApplicationModel>.Instance.RegressionGift)
                 {
-                    WindowManager.ShowWindow((int)HotWindowType.Window_RegressionGift, new Window_RegressionGift.Param() { giftSubType = giftSubType, giftSubType2 = giftSubType2 });
+                    WindowManager.ShowWindow(HotWindowType.Window_RegressionGift, new Window_RegressionGift.Param() { giftSubType = giftSubType, giftSubType2 = giftSubType2 });
                 }
                 else
                 {
@@ -620,18 +620,18 @@ namespace Hot_Project
                         OKID = "UI_Window_HeroLevelUpResult_04",
                         OK = () =>
                         {
-                            WindowManager.HideWindow((int)WindowID.WindowID_TwiceNotarize);
+                            WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
                             NotificationManager.Instance.Notify("ApplicationCMD_MAIN_UI_GIFT_UPDATE");
                         }
                     };
-                    WindowManager.ShowWindow((int)WindowID.WindowID_TwiceNotarize, param);
+                    WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, param);
                 }
                 return;
             }
 
             if ((giftType == (int)GiftType.WarPassRollGift))
             {
-                WindowManager.ShowWindow((int)HotWindowType.Window_AllianceRollingGift, new Window_AllianceRollingGift.Param() { giftSn = sn, giftSubType = giftSubType, giftSubType2 = giftSubType2 });
+                WindowManager.ShowWindow(HotWindowType.Window_AllianceRollingGift, new Window_AllianceRollingGift.Param() { giftSn = sn, giftSubType = giftSubType, giftSubType2 = giftSubType2 });
                 return;
             }
         }
@@ -673,7 +673,7 @@ namespace Hot_Project
                     TitleText = titleText,
                     DescText = descText
                 };
-                WindowManager.ShowWindow((int)HotWindowType.Window_BattlePassTwoOpen, openParam);
+                WindowManager.ShowWindow(HotWindowType.Window_BattlePassTwoOpen, openParam);
             }
             else if (giftType == (int)GiftType.BpHelp)
             {

@@ -60,8 +60,8 @@ namespace Hot_Project
                 }
                 // The red dot is refreshed only while the activity window is shown or the home
                 // screen is current; elsewhere the event is not sent.
-                if (WindowManager.IsActive((int)WindowID.ACTIVITY_WIN) ||
-                    WindowManager.IsOpen((int)WindowID.ACTIVITY_WIN) ||
+                if (WindowManager.IsActive(WindowID.ACTIVITY_WIN) ||
+                    WindowManager.IsOpen(WindowID.ACTIVITY_WIN) ||
                     ScreenManager.CurrentScreen == (int)ScreenID.Home) 
                 {
                     NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_UPDATE_NEWBATTLEPASS_REDDOT, null); // 红点状况就依赖于主界面消息提示系统
@@ -76,7 +76,7 @@ namespace Hot_Project
                 mNewBattlePassSubTaskList = mSCNewBattlepassInfos.newBattlepassInfo;
                 // Both IsActive and IsOpen must hold before the list refresh is sent; a window
                 // that is open but inactive gets no update.
-                if (WindowManager.IsActive((int)HotWindowType.Window_NewBattlePass) && WindowManager.IsOpen((int)HotWindowType.Window_NewBattlePass))
+                if (WindowManager.IsActive(HotWindowType.Window_NewBattlePass) && WindowManager.IsOpen(HotWindowType.Window_NewBattlePass))
                 {
                     NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_UpdateNewBattlePassInfo, null); // 更新刷新列表信息
                 }
@@ -85,8 +85,8 @@ namespace Hot_Project
             {
                 LogUtil.LogError("mSCNewBattlepassInfos is null");
             }
-            if (WindowManager.IsActive((int)WindowID.ACTIVITY_WIN) ||
-                WindowManager.IsOpen((int)WindowID.ACTIVITY_WIN) ||
+            if (WindowManager.IsActive(WindowID.ACTIVITY_WIN) ||
+                WindowManager.IsOpen(WindowID.ACTIVITY_WIN) ||
                 ScreenManager.CurrentScreen == (int)ScreenID.Home) {
                 NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_UPDATE_NEWBATTLEPASS_REDDOT, null); // 红点状况就依赖于主界面消息提示系统
             }
@@ -114,7 +114,7 @@ namespace Hot_Project
                             mNewBattlePassSubTaskList[i].payStatus = data.payStatus;
                         }
                     }
-                    if (WindowManager.IsActive((int)HotWindowType.Window_NewBattlePass) && WindowManager.IsOpen((int)HotWindowType.Window_NewBattlePass))
+                    if (WindowManager.IsActive(HotWindowType.Window_NewBattlePass) && WindowManager.IsOpen(HotWindowType.Window_NewBattlePass))
                     {
                         NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_UpdateNewBattlePassInfo, null); // 更新刷新列表信息
                     }
@@ -142,9 +142,9 @@ namespace Hot_Project
                     }
                     // When the reward window is already showing, this reward is queued instead of
                     // opening a second window.
-                    if (!WindowManager.IsActive((int)WindowID.Window_ChapterBoxGetRewardScript) && !WindowManager.IsOpen((int)WindowID.Window_ChapterBoxGetRewardScript))
+                    if (!WindowManager.IsActive(WindowID.Window_ChapterBoxGetRewardScript) && !WindowManager.IsOpen(WindowID.Window_ChapterBoxGetRewardScript))
                     {
-                        WindowManager.ShowWindow((int)WindowID.Window_ChapterBoxGetRewardScript, new Window_ChapterBoxGetRewardScript.Param { FromType = FromType.NEW_BATTLEPASS, DDropInfo = MsgUtil.ConvertToMain<msg.DDropInfo>(data.dDropInfo) });
+                        WindowManager.ShowWindow(WindowID.Window_ChapterBoxGetRewardScript, new Window_ChapterBoxGetRewardScript.Param { FromType = FromType.NEW_BATTLEPASS, DDropInfo = MsgUtil.ConvertToMain<msg.DDropInfo>(data.dDropInfo) });
                     }
                     else
                     {
@@ -161,7 +161,7 @@ namespace Hot_Project
                             break;
                         }
                     }
-                    if (WindowManager.IsActive((int)HotWindowType.Window_NewBattlePass) && WindowManager.IsOpen((int)HotWindowType.Window_NewBattlePass))
+                    if (WindowManager.IsActive(HotWindowType.Window_NewBattlePass) && WindowManager.IsOpen(HotWindowType.Window_NewBattlePass))
                     {
                         NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_UpdateNewBattlePassInfo, null); // 更新刷新列表信息
                     }
@@ -195,7 +195,7 @@ namespace Hot_Project
                             mNewBattlePassSubTaskList.RemoveAt(removeIndex);
                         }
                     }
-                    if (WindowManager.IsActive((int)HotWindowType.Window_NewBattlePass) && WindowManager.IsOpen((int)HotWindowType.Window_NewBattlePass))
+                    if (WindowManager.IsActive(HotWindowType.Window_NewBattlePass) && WindowManager.IsOpen(HotWindowType.Window_NewBattlePass))
                     {
                         // This refresh passes true instead of null, which lets listeners tell a
                         // closure apart from an ordinary update.
@@ -206,16 +206,16 @@ namespace Hot_Project
                 // otherwise they are queued to show later.
                 if (data.dDropInfo != null && data.dDropInfo.bonus.Count > 0)
                 {
-                    if (WindowManager.IsActive((int)HotWindowType.Window_NewBattlePass) && WindowManager.IsOpen((int)HotWindowType.Window_NewBattlePass))
+                    if (WindowManager.IsActive(HotWindowType.Window_NewBattlePass) && WindowManager.IsOpen(HotWindowType.Window_NewBattlePass))
                     {
-                        WindowManager.ShowWindow((int)WindowID.Window_ChapterBoxGetRewardScript, new Window_ChapterBoxGetRewardScript.Param { FromType = FromType.NEW_BATTLEPASS_CLOSE, DDropInfo = MsgUtil.ConvertToMain<msg.DDropInfo>(data.dDropInfo) });
+                        WindowManager.ShowWindow(WindowID.Window_ChapterBoxGetRewardScript, new Window_ChapterBoxGetRewardScript.Param { FromType = FromType.NEW_BATTLEPASS_CLOSE, DDropInfo = MsgUtil.ConvertToMain<msg.DDropInfo>(data.dDropInfo) });
                     }
                     else
                     {
                         Singleton<MessageQueueManager>.Instance.AddMessage((int)MessageQueueType.NEW_BATTLE_PASS_CLOSE, false, data);
                     }
                 }
-                if (WindowManager.IsOpen((int)WindowID.ACTIVITY_WIN) || WindowManager.IsActive((int)WindowID.ACTIVITY_WIN) ||
+                if (WindowManager.IsOpen(WindowID.ACTIVITY_WIN) || WindowManager.IsActive(WindowID.ACTIVITY_WIN) ||
                     ScreenManager.CurrentScreen == (int)ScreenID.Home)
                 {
                     NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_UPDATE_NEWBATTLEPASS_REDDOT, null); // 红点状况就依赖于主界面消息提示系统

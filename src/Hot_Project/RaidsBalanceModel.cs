@@ -352,7 +352,7 @@ namespace Hot_Project
                 mSCRaceBalanceGainRankReward = data;
                 // If the raids window is up, the reward dialog is shown at once. Otherwise the
                 // reward is queued as a client message to be shown later.
-                if (WindowManager.IsOpen((int)WindowID.WindowID_Window_Raids) || WindowManager.IsActive((int)WindowID.WindowID_Window_Raids))
+                if (WindowManager.IsOpen(WindowID.WindowID_Window_Raids) || WindowManager.IsActive(WindowID.WindowID_Window_Raids))
                 {
                     WindowManager.ShowWindow(HotWindowType.WINDOW_BALANCEREWARD, new Window_BalanceBoxGetReward.Param()
                     {
