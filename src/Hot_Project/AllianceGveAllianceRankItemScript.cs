@@ -140,7 +140,7 @@ namespace Hot_Project
 			// alliance last set and not the one shown at bind time.
 			mViewBtn.onEnableClick.AddListener(delegate
 			{
-				WindowManager.ShowWindow(1803, new Window_AllianceInfoScript.Param
+				WindowManager.ShowWindow(WindowID.WindowID_AllianceInfoScript, new Window_AllianceInfoScript.Param
 				{
 					AllianceId = m_DGveGlobalRankInfo.leagueId,
 					AllianceInfoType = AllianceInfoType.None

@@ -73,7 +73,7 @@ namespace Hot_Project
 			{
 				TroopData troopData = new TroopData();
 				troopData.InitDataByListID(TroopId, 1);
-				WindowManager.ShowWindow(1112, new Window_TroopInfoScript.Param
+				WindowManager.ShowWindow(WindowID.WindowID_TroopInfo, new Window_TroopInfoScript.Param
 				{
 					TroopData = troopData,
 					OpenTroopInfoType = OpenTroopInfoType.Male
@@ -142,7 +142,7 @@ namespace Hot_Project
 			{
 				HeroData heroData = new HeroData();
 				heroData.InitDataBySn(HeroId, 1, 1, 0, 1);
-				WindowManager.ShowWindow(1204, new Window_HeroInfoScript.Param
+				WindowManager.ShowWindow(WindowID.WindowID_HeroInfo, new Window_HeroInfoScript.Param
 				{
 					HeroData = heroData,
 					OpenHeroInfoType = OpenHeroInfoType.AllianceRaids

@@ -103,7 +103,7 @@ namespace Hot_Project
                 ArtifactData = artifactData,
                 IsShowLock = false
             };
-            WindowManager.ShowWindow(3200, param, null);
+            WindowManager.ShowWindow(WindowID.WindowID_Window_ArtifactInfo, param, null);
         }
     }
 }

@@ -178,7 +178,7 @@ namespace Hot_Project
                 // The info window gets a fresh HeroData built from the config sn, not one of the
                 // player's own heroes.
                 heroData.InitDataBySn(confHero.sn, 1, 1, 0, 1);
-                WindowManager.ShowWindow(1204, new Window_HeroInfoScript.Param() { HeroData = heroData, OpenHeroInfoType = OpenHeroInfoType.SummonGems});
+                WindowManager.ShowWindow(WindowID.WindowID_HeroInfo, new Window_HeroInfoScript.Param() { HeroData = heroData, OpenHeroInfoType = OpenHeroInfoType.SummonGems});
             });
             SetMaterial();
         }

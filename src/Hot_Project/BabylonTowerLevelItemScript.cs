@@ -446,7 +446,7 @@ namespace Hot_Project
 			// instead.
 			if (m_QuestLevelState == QuestLevelState.Pass)
 			{
-				WindowManager.ShowWindow(5005,new Window_BabylonChooseBlessScript.Param()
+				WindowManager.ShowWindow(WindowID.WindowID_BabylonChooseBlessScript,new Window_BabylonChooseBlessScript.Param()
 				{
 					BlessList = m_QuestLevelInfo.ConfActiveInfo.choseBuff,
 					activitySN= m_QuestInfo.Id,

@@ -380,7 +380,7 @@ namespace Hot_Project
                 param.BlessList = this.m_QuestLevelInfo.ConfActiveInfo.choseBuff;
                 param.activitySN = m_QuestInfo.Id;
                 param.floorId = m_QuestLevelInfo.Id;
-                WindowManager.ShowWindow(5005, param);
+                WindowManager.ShowWindow(WindowID.WindowID_BabylonChooseBlessScript, param);
             }
             else
             {

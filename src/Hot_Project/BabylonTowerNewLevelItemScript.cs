@@ -381,7 +381,7 @@ namespace Hot_Project
             // blessing.
             if (m_QuestLevelState == QuestLevelState.Pass)
             {
-                WindowManager.ShowWindow(5105, new Window_BabylonNewChooseBlessScript.Param()
+                WindowManager.ShowWindow(HotWindowType.Window_BabylonNewChooseBless, new Window_BabylonNewChooseBlessScript.Param()
                 {
                     BlessList = m_QuestLevelInfo.ConfActiveInfo.choseBuff,
                     activitySN = m_QuestInfo.Id,

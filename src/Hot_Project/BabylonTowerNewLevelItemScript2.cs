@@ -465,7 +465,7 @@ namespace Hot_Project {
             // Only a passed floor opens the blessing picker, window 5105, with its buff list and
             // ids. Any other state shows a hint tip instead.
             if (m_QuestLevelState == QuestLevelState.Pass) {
-                WindowManager.ShowWindow(5105, new Window_BabylonNewChooseBlessScript.Param() {
+                WindowManager.ShowWindow(HotWindowType.Window_BabylonNewChooseBless, new Window_BabylonNewChooseBlessScript.Param() {
                     BlessList = m_QuestLevelInfo.ConfActiveInfo.choseBuff,
                     activitySN = m_QuestInfo.Id,
                     floorId = m_QuestLevelInfo.Id

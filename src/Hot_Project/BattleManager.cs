@@ -661,7 +661,7 @@ namespace Hot_Project
 
 		private void WindowTokTwiceNotarize(int tokenNum, Action callback)
 		{
-			WindowManager.ShowWindow(1117, new Window_TokTwiceNotarizeScript.Param
+			WindowManager.ShowWindow(WindowID.WindowID_ScTokTwiceNotarize, new Window_TokTwiceNotarizeScript.Param
 			{
 				TitleID = "event_quest_defeated_title",
 				InfoID = LanguageManager.Instance.GetLanguageText("event_quest_defeated_desc"),
@@ -671,18 +671,18 @@ namespace Hot_Project
 				TokenNum = tokenNum,
 				CloseAc = delegate
 				{
-					WindowManager.HideWindow(1117);
+					WindowManager.HideWindow(WindowID.WindowID_ScTokTwiceNotarize);
 					callback();
 				},
 				CancelAc = delegate
 				{
-					WindowManager.HideWindow(1117);
+					WindowManager.HideWindow(WindowID.WindowID_ScTokTwiceNotarize);
 					callback();
 				},
 				IsGoHeroList = false,
 				NotarizeAc = delegate
 				{
-					WindowManager.ShowWindow(1118, new Window_TwiceTokenConfirmScript.Param
+					WindowManager.ShowWindow(WindowID.WindowID_TwiceTokenConfirm, new Window_TwiceTokenConfirmScript.Param
 					{
 						Action_Close = delegate
 						{
@@ -692,7 +692,7 @@ namespace Hot_Project
 						},
 						Action_Confirm = delegate
 						{
-							WindowManager.HideWindow(1117);
+							WindowManager.HideWindow(WindowID.WindowID_ScTokTwiceNotarize);
 							// Confirming sends the resurrect request and hides the prompt without
 							// invoking the callback, so the battle end flow does not go on after a
 							// paid revive.
@@ -703,7 +703,7 @@ namespace Hot_Project
 				},
 				ShopAc = delegate
 				{
-					WindowManager.ShowWindow(2301, new Window_ShopScript.Param
+					WindowManager.ShowWindow(WindowID.WindowID_Shop, new Window_ShopScript.Param
 					{
 						OpenShopType = OpenShopType.Gem,
 						CloseCallBack = delegate
@@ -1003,7 +1003,7 @@ namespace Hot_Project
 			if (currentBattleType == 2)
 			{
 				ScreenManager.HideScreen(2);
-				WindowManager.ShowWindow(1904, new Window_PvpBattleResultScript.Param
+				WindowManager.ShowWindow(WindowID.WindowID_Pvp_BattleResult, new Window_PvpBattleResultScript.Param
 				{
 					isLoading = true
 				});
@@ -1091,7 +1091,7 @@ namespace Hot_Project
 					if (questLevelInfo != null)
 					{
 						Singleton<JumpManager>.Instance.EnterQuestScreen(false, 0);
-						WindowManager.ShowWindow(10006, new Window_AnniversaryQuestInfoScript.Param
+						WindowManager.ShowWindow(HotWindowType.Window_AnniversaryQuestInfo, new Window_AnniversaryQuestInfoScript.Param
 						{
 							QuestInfo = questInfo,
 							Difficulty = questLevelInfo.Difficult
@@ -1114,7 +1114,7 @@ namespace Hot_Project
 				if (questInfo2 != null && questInfo2.MainType == QuestMainType.MonthRace)
 				{
 					Singleton<JumpManager>.Instance.EnterQuestScreen(false, 0);
-					WindowManager.ShowWindow(1322, questInfo2);
+					WindowManager.ShowWindow(WindowID.WindowID_MonthRaceInfo, questInfo2);
 					Singleton<MessageQueueManager>.Instance.CheckMessageQueue(MessageQueueType.MonthRaceRank);
 					Singleton<MessageQueueManager>.Instance.CheckMessageQueue(MessageQueueType.MonthRaceReward);
 				}
@@ -1130,7 +1130,7 @@ namespace Hot_Project
 				if (questInfo3 != null && questInfo3.MainType == QuestMainType.FamilyQuest)
 				{
 					Singleton<JumpManager>.Instance.EnterQuestScreen(false, 0);
-					WindowManager.ShowWindow(10001, questInfo3);
+					WindowManager.ShowWindow(HotWindowType.Window_FamilyQuestInfo, questInfo3);
 					Singleton<MessageQueueManager>.Instance.CheckMessageQueue(901);
 				}
 				else

@@ -43,23 +43,23 @@ namespace Hot_Project
                     {
                         // Window 7421 shows the greeting only when both parts parse as integers;
                         // the values are not range-checked.
-                        WindowManager.ShowWindow(7421,
+                        WindowManager.ShowWindow(HotWindowType.Window_ShowBirthday,
                             new Window_ShowBirthday.Param {Year = ScGetBirthday.year, Month = mouth, Day = day});
                     }
                     else
                     {
-                        WindowManager.ShowWindow(7420);
+                        WindowManager.ShowWindow(HotWindowType.Window_ChangeBirthday);
                     }
                 }
                 else
                 {
-                    WindowManager.ShowWindow(7420);
+                    WindowManager.ShowWindow(HotWindowType.Window_ChangeBirthday);
                 }
             }
             else
             {
                 //提示玩家自行设置生日
-                WindowManager.ShowWindow(7420);
+                WindowManager.ShowWindow(HotWindowType.Window_ChangeBirthday);
             }
         }
 

@@ -110,7 +110,7 @@ namespace Hot_Project
 
         private void OnClick()
         {
-            WindowManager.ShowWindow(2120);
+            WindowManager.ShowWindow(HotWindowType.Window_SummonGemsInfo);
         }
 
         private void OnUpdate()

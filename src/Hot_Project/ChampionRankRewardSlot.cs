@@ -469,7 +469,7 @@ namespace Hot_Project
 					heroData.InitDataBySn(m_ItemId, 1, 1, 0, 1);
                     // Closes window 3104 before opening hero info 1204, docked on the right.
                     WindowManager.HideWindow(3104, true);
-					WindowManager.ShowWindow(1204, new Window_HeroInfoScript.Param{HeroData = heroData, OpenHeroInfoType = OpenHeroInfoType.ROLESTORE}, null, -1, AlignType.Right);
+					WindowManager.ShowWindow(WindowID.WindowID_HeroInfo, new Window_HeroInfoScript.Param{HeroData = heroData, OpenHeroInfoType = OpenHeroInfoType.ROLESTORE}, null, -1, AlignType.Right);
 					break;
 				case (int)RootType.AVATAR:						
 					TipManager.Instance.HeadItemTips(m_ItemId, new Vector2(transform.position.x, transform.position.y), 0);
@@ -477,7 +477,7 @@ namespace Hot_Project
 				case (int)RootType.EQUIPMENT:
 					ArtifactData artifactData = new ArtifactData();
 					artifactData.SetArtifactDataBySn(m_ItemId, 0);
-					WindowManager.ShowWindow(3200, new Window_ArtifactInfoScript.Param
+					WindowManager.ShowWindow(WindowID.WindowID_Window_ArtifactInfo, new Window_ArtifactInfoScript.Param
 					{
 						ArtifactInfoType = ArtifactInfoType.MERGE,
 						ArtifactData = artifactData,

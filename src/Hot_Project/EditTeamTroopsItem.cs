@@ -281,7 +281,7 @@ namespace Hot_Project
 
             // Info mode opens the read-only view. Every other mode opens the change view.
             OpenTroopInfoType openInfoType = openTroopItemType == OpenTroopItemType.OpenType_Info ? OpenTroopInfoType.OpenInfoType_LookInfo : OpenTroopInfoType.OpenInfoType_Change;
-            WindowManager.ShowWindow(1112, new Window_TroopInfoScript.Param { TroopData = troopData, OpenTroopInfoType = openInfoType, CurteamID = CurteamID });
+            WindowManager.ShowWindow(WindowID.WindowID_TroopInfo, new Window_TroopInfoScript.Param { TroopData = troopData, OpenTroopInfoType = openInfoType, CurteamID = CurteamID });
         }
 
         public void SetItemBright(bool isShow)

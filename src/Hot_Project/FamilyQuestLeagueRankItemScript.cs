@@ -190,7 +190,7 @@ namespace Hot_Project
 			mViewBtn.onEnableClick.AddListener(()=>{
 				// The lambda captures itemData, so the button always opens the alliance this row
 				// was last bound to.
-				WindowManager.ShowWindow(1803, new Window_AllianceInfoScript.Param()
+				WindowManager.ShowWindow(WindowID.WindowID_AllianceInfoScript, new Window_AllianceInfoScript.Param()
 				{
 					AllianceId =  itemData.id,
 					AllianceInfoType = AllianceInfoType.None

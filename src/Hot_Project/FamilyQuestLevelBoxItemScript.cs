@@ -173,7 +173,7 @@ namespace Hot_Project
 					var dropInfo = HotGiftModel.GetDropInfoFromLocal(rewardList[0].DropId);
 					var titleText = LanguageManager.Instance.GetLanguageText("event_quest_tier_completed_txt");
 					var subTitleText = LanguageManager.Instance.GetLanguageText("event_quest_tier_completed_txt");
-					WindowManager.ShowWindow(10005, new Window_FamilyQuestBoxGetReward.Param()
+					WindowManager.ShowWindow(HotWindowType.Window_FamilyQuestBoxGetReward, new Window_FamilyQuestBoxGetReward.Param()
 					{
 						TitleText = titleText,
 						SubTitleText = subTitleText,

@@ -813,7 +813,7 @@ namespace Hot_Project
         {
             if (reamainType == ShowHeroAndSoldierType.BothWithAssist)
             {
-                WindowManager.ShowWindow(5203, new Window_InfiniteTowerAssistInfoScript.Param
+                WindowManager.ShowWindow(HotWindowType.Window_InfiniteTowerAssistInfo, new Window_InfiniteTowerAssistInfoScript.Param
                 {
                     type = InfiniteTowerAssistInfoType.SingleHero,
                     position = position,

@@ -102,7 +102,7 @@ namespace Hot_Project
 			if (success)
 			{
 				int heroSn = msg.heroSn;
-				WindowManager.ShowWindow(21042, heroSn);
+				WindowManager.ShowWindow(HotWindowType.Window_HeroExchangeShowList, heroSn);
 				NotificationManager.Instance.Notify("ApplicationCMD_UPDATE_HERO_EXCHANGE_DATA");
 				// The selection is cleared only when the server reports success, so a failed claim
 				// keeps the player's choice.

@@ -93,7 +93,7 @@ namespace Hot_Project
                 // The details show a template hero built from the config sn, not one the player
                 // owns.
                 heroData.InitDataBySn(confHero.sn, 1, 1, 0, 1);
-                WindowManager.ShowWindow(1204,
+                WindowManager.ShowWindow(WindowID.WindowID_HeroInfo,
                     new Window_HeroInfoScript.Param()
                     {
                         HeroData = heroData,

@@ -121,7 +121,7 @@ namespace Hot_Project
                 OpenHeroInfoType = OpenHeroInfoType.TemporaryHeroType,
 
             };
-            WindowManager.ShowWindow(1204, param, null);
+            WindowManager.ShowWindow(WindowID.WindowID_HeroInfo, param, null);
         }
     }
 }

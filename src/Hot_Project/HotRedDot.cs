@@ -102,7 +102,7 @@ namespace Hot_Project
 				else if (pointType == 804)
 				{
 					// Badge visibility is left unchanged while that window is open.
-					if (!WindowManager.IsOpen(1320))
+					if (!WindowManager.IsOpen(WindowID.Window_QuestInfo))
 					{
 						gameObject.SetActive(num > 0);
 					}

@@ -81,7 +81,7 @@ namespace Hot_Project
         /// </summary>
         private void OnAssistBtnClick()
         {
-            WindowManager.ShowWindow(5203, new Window_InfiniteTowerAssistInfoScript.Param()
+            WindowManager.ShowWindow(HotWindowType.Window_InfiniteTowerAssistInfo, new Window_InfiniteTowerAssistInfoScript.Param()
             {
                 type = InfiniteTowerAssistInfoType.SingleHero,
                 position = this.position,

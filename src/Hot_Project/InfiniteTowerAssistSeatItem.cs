@@ -119,7 +119,7 @@ namespace Hot_Project
         /// </summary>
         private void OnFrameBtnClick()
         {
-            WindowManager.ShowWindow(5204, new Window_ChangeAssistHeroScript.Param()
+            WindowManager.ShowWindow(HotWindowType.Window_ChangeAssistHero, new Window_ChangeAssistHeroScript.Param()
             {
                 seatItemData = m_Data,
                 confAssistAttribute = this.m_ConfAssistAttribute,
@@ -137,7 +137,7 @@ namespace Hot_Project
         /// </summary>
         private void OnCancelBtnClick()
         {
-            WindowManager.ShowWindow(1114, new Window_TwiceNotarizeScript.Param()
+            WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param()
             {
                 TitleID = LanguageManager.Instance.GetLanguageText("assist_down_title"),
                 InfoID = LanguageManager.Instance.GetLanguageText("assist_down_text_tips"),
@@ -147,10 +147,10 @@ namespace Hot_Project
                 NotarizeAc = () => {
                     // The window is closed after the request is sent, without waiting for a reply.
                     HotSingleton<InfiniteTowerModel>.Instance.RequestDownAssist(m_Data);
-                    WindowManager.HideWindow(1114);
+                    WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
                 },
                 CancelAc = () => {
-                    WindowManager.HideWindow(1114);
+                    WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
                 },
             });
         }

@@ -228,7 +228,7 @@ namespace Hot_Project
 
             // The reward list is refreshed only when the dialog is confirmed; the claim flags
             // themselves come from a later update packet.
-            WindowManager.ShowWindow(2105, new Window_ChapterBoxGetRewardScript.Param()
+            WindowManager.ShowWindow(WindowID.Window_ChapterBoxGetRewardScript, new Window_ChapterBoxGetRewardScript.Param()
             {
                 FromType = FromType.InfiniteTowerRewards,
                 TitleText = titleText,
@@ -334,7 +334,7 @@ namespace Hot_Project
                     }
                     else if (data.errorCode == 1 || data.errorCode == 4)
                     {
-                        WindowManager.ShowWindow(1114, new Window_TwiceNotarizeScript.Param()
+                        WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param()
                         {
                             TitleID = LanguageManager.Instance.GetLanguageText("event_quest_error_title_1"),
                             InfoID = LanguageManager.Instance.GetLanguageText("event_quest_error_desc_1"),

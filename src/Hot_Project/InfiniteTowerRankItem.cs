@@ -122,7 +122,7 @@ namespace Hot_Project
             {
                 // Opens the player info window for this row's player id, marking the source as the
                 // tower leaderboard.
-                WindowManager.ShowWindow(1902, new Window_RaidPlayerInfo.Param()
+                WindowManager.ShowWindow(WindowID.WindowID_Window_RaidPlayerInfo, new Window_RaidPlayerInfo.Param()
                 {
                     targetId = itemData.id,
                     isRobot = false,

@@ -361,11 +361,11 @@ namespace Hot_Project
 				// the shared one.
 				if (itemData.ConfItem.sn == 4010 || itemData.ConfItem.sn == 4011) 
 				{
-					WindowManager.ShowWindow(7408,new  Window_HotAddVitScript.Param(){itemId = itemData.ConfItem.sn});
+					WindowManager.ShowWindow(HotWindowType.Window_HotAddVit,new  Window_HotAddVitScript.Param(){itemId = itemData.ConfItem.sn});
 				}
 				else
 				{
-					WindowManager.ShowWindow(1113,new  Window_AddVitScript.Param(){itemId = itemData.ConfItem.sn});
+					WindowManager.ShowWindow(WindowID.WindowID_AddVitScript,new  Window_AddVitScript.Param(){itemId = itemData.ConfItem.sn});
 				}
 			}
 		}

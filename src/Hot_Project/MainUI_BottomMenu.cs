@@ -286,20 +286,20 @@ namespace Hot_Project {
 		}
 
 		private void onHandleClickInbox() {	//邮件
-			WindowManager.ShowWindow(1134, new Window_EmailScript.Param{type = 1});
+			WindowManager.ShowWindow(WindowID.InviteEmailUI, new Window_EmailScript.Param{type = 1});
 			if (Singleton<GuideManager>.Instance.IsGuide) {
 				Singleton<GuideManager>.Instance.Next();
 			}
 		}
 
 		private void onHandleClickRank() {
-			WindowManager.ShowWindow(2201, new Window_RankScript.Param {
+			WindowManager.ShowWindow(WindowID.WindowID_Window_Rank, new Window_RankScript.Param {
 				rankType = RankType.GLOBALRANK,
 			});
 		}
 
 		private void onHandleClickShop() {	//商店
-			WindowManager.ShowWindow(2301, new Window_ShopScript.Param {
+			WindowManager.ShowWindow(WindowID.WindowID_Shop, new Window_ShopScript.Param {
 				OpenShopType = OpenShopType.Normal,
 			});
 		}

@@ -248,7 +248,7 @@ namespace Hot_Project
                 Singleton<GuideManager>.Instance.Next();
             }
 
-            WindowManager.ShowWindow(1900);
+            WindowManager.ShowWindow(WindowID.WindowID_Window_Raids);
         }
 
         private void onUnableRaids()

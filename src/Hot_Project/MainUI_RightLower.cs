@@ -317,7 +317,7 @@ namespace Hot_Project
 			{
 				mChatObject.SetActive(false);
 				PlayerPrefs.SetInt(PrefChatContent, 0);
-				WindowManager.ShowWindow(1114, new Window_TwiceNotarizeScript.Param
+				WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param
 				{
 					TitleID = LanguageManager.Instance.GetLanguageText("Function_close_title"),
 					InfoID = LanguageManager.Instance.GetLanguageText("Function_close_text_tips"),

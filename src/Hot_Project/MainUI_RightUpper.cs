@@ -310,7 +310,7 @@ namespace Hot_Project
                 case ChampionState.Rank:
                     //结算时间
                     HotSingleton<ChampionshipModel>.Instance.SendChampionInfo();
-                    WindowManager.ShowWindow(7302);
+                    WindowManager.ShowWindow(WindowID.Window_ChampionRank);
                     break;
             }
         }
@@ -320,7 +320,7 @@ namespace Hot_Project
         {
             if (HotSingleton<HotApplicationModel>.Instance.NewBattlePassSwitch )
             {
-                WindowManager.ShowWindow(7410);
+                WindowManager.ShowWindow(HotWindowType.Window_NewBattlePass);
             }
             else
             {
@@ -1037,7 +1037,7 @@ namespace Hot_Project
         private void onHandleSummon()
         {
             // When a guide is running, clicking summon also advances it to the next step.
-            WindowManager.ShowWindow(2101, new Window_Summon.Param {IsHomeScreenEnter = true});
+            WindowManager.ShowWindow(WindowID.WindowID_Summon, new Window_Summon.Param {IsHomeScreenEnter = true});
             if (Singleton<GuideManager>.Instance.IsGuide)
             {
                 Singleton<GuideManager>.Instance.Next();
@@ -1055,7 +1055,7 @@ namespace Hot_Project
 
         private void onHandleClickShop()
         {
-            WindowManager.ShowWindow(2301, new Window_ShopScript.Param
+            WindowManager.ShowWindow(WindowID.WindowID_Shop, new Window_ShopScript.Param
             {
                 OpenShopType = OpenShopType.Gem
             });

@@ -408,14 +408,14 @@ namespace Hot_Project
                 // Asks for confirmation before downloading. The OK callback closes window 1114 and
                 // then starts the download, and returning here means no switch happens until the
                 // player taps the button again after the download.
-                WindowManager.ShowWindow(1114, new Window_TwiceNotarizeScript.Param()
+                WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param()
                 {
                     TitleID = LanguageManager.Instance.GetLanguageText("season2_txt"),
                     InfoID = LanguageManager.Instance.GetLanguageText("season2_download_panel_desc_001"),
                     OKID = "season2_download_panel_btn_001",
                     OK = () =>
                         {
-                            WindowManager.HideWindow(1114);
+                            WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
                             DownloadS2Resource();
                         },
                     OpenType = OpenTwiceNotarizeType.ButtonList
@@ -450,14 +450,14 @@ namespace Hot_Project
             }
             if (Singleton<JumpManager>.Instance.S3ResourceNeedDownLoad())
             {
-                WindowManager.ShowWindow(1114, new Window_TwiceNotarizeScript.Param()
+                WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param()
                 {
                     TitleID = LanguageManager.Instance.GetLanguageText("season3_txt"),
                     InfoID = LanguageManager.Instance.GetLanguageText("season3_download_panel_desc_001"),
                     OKID = "season2_download_panel_btn_001",
                     OK = () =>
                         {
-                            WindowManager.HideWindow(1114);
+                            WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
                             DownloadS3Resource();
                         },
                     OpenType = OpenTwiceNotarizeType.ButtonList
@@ -492,14 +492,14 @@ namespace Hot_Project
             }
             if (Singleton<JumpManager>.Instance.S4ResourceNeedDownLoad())
             {
-                WindowManager.ShowWindow(1114, new Window_TwiceNotarizeScript.Param()
+                WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param()
                 {
                     TitleID = LanguageManager.Instance.GetLanguageText("season4_txt"),
                     InfoID = LanguageManager.Instance.GetLanguageText("season4_download_panel_desc_001"),
                     OKID = "season2_download_panel_btn_001",
                     OK = () =>
                         {
-                            WindowManager.HideWindow(1114);
+                            WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
                             DownloadS4Resource();
                         },
                     OpenType = OpenTwiceNotarizeType.ButtonList
@@ -534,14 +534,14 @@ namespace Hot_Project
             }
             if (Singleton<JumpManager>.Instance.S5ResourceNeedDownLoad())
             {
-                WindowManager.ShowWindow(1114, new Window_TwiceNotarizeScript.Param()
+                WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param()
                 {
                     TitleID = LanguageManager.Instance.GetLanguageText("season5_txt"),
                     InfoID = LanguageManager.Instance.GetLanguageText("season5_download_panel_desc_001"),
                     OKID = "season2_download_panel_btn_001",
                     OK = () =>
                         {
-                            WindowManager.HideWindow(1114);
+                            WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
                             DownloadS5Resource();
                         },
                     OpenType = OpenTwiceNotarizeType.ButtonList

@@ -570,9 +570,9 @@ namespace Hot_Project
                 // close and on expiry.
                 Singleton<DataCollectionManager>.Instance.SpecialSellShowCollection(m_ConfSell.sn, 0, 0, 1, 0, 0);
             }
-            // Hides the window by its numeric id, which has to match the id this window is
+            // Hides the window by its id, which has to match the id this window is
             // registered under.
-            WindowManager.HideWindow(2545);
+            WindowManager.HideWindow(HotWindowType.Window_OneStepNewGift);
         }
         
         private void OnCloseClick()

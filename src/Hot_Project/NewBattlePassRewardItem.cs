@@ -241,7 +241,7 @@ namespace Hot_Project
                             //点击神器
                         ArtifactData artifactData = new ArtifactData();
                         artifactData.SetArtifactDataBySn(m_ItemId);
-                        WindowManager.ShowWindow(3200, new Window_ArtifactInfoScript.Param
+                        WindowManager.ShowWindow(WindowID.WindowID_Window_ArtifactInfo, new Window_ArtifactInfoScript.Param
                         {
                             ArtifactInfoType = ArtifactInfoType.Star,
                             ArtifactData = artifactData,

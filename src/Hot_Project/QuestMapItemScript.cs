@@ -155,10 +155,10 @@ public Image Image_Bg;
             {
                 if (castleReachLevel)
                 {
-                    WindowManager.ShowWindow(1114, new Window_TwiceNotarizeScript.Param()
+                    WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param()
                     {
                         CancelAc = () => {
-                            WindowManager.HideWindow(1114);
+                            WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
                         },
                         NotarizeAc = () => {
                             Singleton<HomeModel>.Instance.SkipToConvertFoge();

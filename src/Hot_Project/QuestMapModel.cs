@@ -565,7 +565,7 @@ namespace Hot_Project
                                 NotificationManager.Instance.Notify("ApplicationCMD_JumpQuestInfoToQuestMap", null);
                             },
                         };
-                        WindowManager.ShowWindow(1114, param);
+                        WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, param);
                         return;
                     }
                     LogUtil.LogFormat("SCStageLevelActivityBattle errorCode : {0}", stageLevelActivityBattle.errorCode);
@@ -612,7 +612,7 @@ namespace Hot_Project
                                 NotificationManager.Instance.Notify("ApplicationCMD_JumpQuestInfoToQuestMap", null);
                             },
                         };
-                        WindowManager.ShowWindow(1114, param);
+                        WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, param);
                         return;
                     }
                     LogUtil.LogFormat("SCMonthBattle errorCode : {0}", monthBattle.errorCode);
@@ -660,7 +660,7 @@ namespace Hot_Project
                                 NotificationManager.Instance.Notify("ApplicationCMD_JumpQuestInfoToQuestMap", null);
                             },
                         };
-                        WindowManager.ShowWindow(1114, param);
+                        WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, param);
                         return;
                     }
                     LogUtil.LogFormat("SCNewPveBattleStart errorCode : {0}", newPveBattle.errorCode);
@@ -814,7 +814,7 @@ namespace Hot_Project
                 }
 
                 string tips = LanguageManager.Instance.GetLanguageText("event_quest_tier_completed_txt");
-                WindowManager.ShowWindow(2105, new Window_ChapterBoxGetRewardScript.Param
+                WindowManager.ShowWindow(WindowID.Window_ChapterBoxGetRewardScript, new Window_ChapterBoxGetRewardScript.Param
                 {
                     FromType = FromType.FamilyQuest,
                     TitleText = tips,

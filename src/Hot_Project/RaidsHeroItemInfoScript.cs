@@ -512,7 +512,7 @@ namespace Hot_Project
         {
             if (this.HeroData != null)
             {
-                WindowManager.ShowWindow(1204, new Window_HeroInfoScript.Param() { HeroData = this.HeroData, OpenHeroInfoType = OpenHeroInfoType.FromView });
+                WindowManager.ShowWindow(WindowID.WindowID_HeroInfo, new Window_HeroInfoScript.Param() { HeroData = this.HeroData, OpenHeroInfoType = OpenHeroInfoType.FromView });
             }
         }
         //仅供查看英雄词缀的浮动窗口使用
@@ -520,7 +520,7 @@ namespace Hot_Project
         {
             if (this.HeroData != null)
             {
-                WindowManager.ShowWindow(1204, new Window_HeroInfoScript.Param() { HeroData = this.HeroData, OpenHeroInfoType = OpenHeroInfoType.FromPreview , CurteamID = this.CurteamID});
+                WindowManager.ShowWindow(WindowID.WindowID_HeroInfo, new Window_HeroInfoScript.Param() { HeroData = this.HeroData, OpenHeroInfoType = OpenHeroInfoType.FromPreview , CurteamID = this.CurteamID});
             }
         }
 
@@ -549,40 +549,40 @@ namespace Hot_Project
                 // callback instead, and unlisted types do nothing.
                 if (openHeroInfoType == OpenHeroInfoType.FromPreview)
                 {
-                    WindowManager.ShowWindow(1204, new Window_HeroInfoScript.Param() { HeroData = this.HeroData, OpenHeroInfoType = OpenHeroInfoType.FromPreview, CurteamID = CurteamID });
+                    WindowManager.ShowWindow(WindowID.WindowID_HeroInfo, new Window_HeroInfoScript.Param() { HeroData = this.HeroData, OpenHeroInfoType = OpenHeroInfoType.FromPreview, CurteamID = CurteamID });
                 }
                 else if (openHeroInfoType == OpenHeroInfoType.RankInfo)
                 {
                     //等级界面
-                    WindowManager.ShowWindow(1204, new Window_HeroInfoScript.Param() { HeroData = this.HeroData, OpenHeroInfoType = OpenHeroInfoType.RankInfo, CurteamID = CurteamID });
+                    WindowManager.ShowWindow(WindowID.WindowID_HeroInfo, new Window_HeroInfoScript.Param() { HeroData = this.HeroData, OpenHeroInfoType = OpenHeroInfoType.RankInfo, CurteamID = CurteamID });
                 }
                 else if (openHeroInfoType == OpenHeroInfoType.EquipmentInfo)
                 {
-                    WindowManager.ShowWindow(1204, new Window_HeroInfoScript.Param() { HeroData = this.HeroData, OpenHeroInfoType = OpenHeroInfoType.EquipmentInfo, CurteamID = CurteamID });
+                    WindowManager.ShowWindow(WindowID.WindowID_HeroInfo, new Window_HeroInfoScript.Param() { HeroData = this.HeroData, OpenHeroInfoType = OpenHeroInfoType.EquipmentInfo, CurteamID = CurteamID });
                 }
                 else if (openHeroInfoType == OpenHeroInfoType.SkyLaddderPlayerTeam || openHeroInfoType == OpenHeroInfoType.ResurgenceBalance)
                 {
-                    WindowManager.ShowWindow(1204, new Window_HeroInfoScript.Param() { HeroData = this.HeroData, OpenHeroInfoType = OpenHeroInfoType.SkyLaddderPlayerTeam });
+                    WindowManager.ShowWindow(WindowID.WindowID_HeroInfo, new Window_HeroInfoScript.Param() { HeroData = this.HeroData, OpenHeroInfoType = OpenHeroInfoType.SkyLaddderPlayerTeam });
                 }
                 else if (openHeroInfoType == OpenHeroInfoType.SelfBalanceLoadTeam || openHeroInfoType == OpenHeroInfoType.FriendHelpTeam)
                 {
-                    WindowManager.ShowWindow(1204, new Window_HeroInfoScript.Param() { HeroData = this.HeroData, OpenHeroInfoType = OpenHeroInfoType.FromPreview, CurteamID = CurteamID });
+                    WindowManager.ShowWindow(WindowID.WindowID_HeroInfo, new Window_HeroInfoScript.Param() { HeroData = this.HeroData, OpenHeroInfoType = OpenHeroInfoType.FromPreview, CurteamID = CurteamID });
                 }
                 else if (openHeroInfoType == OpenHeroInfoType.FamilyMain)
                 {
-                    WindowManager.ShowWindow(1204, new Window_HeroInfoScript.Param() { HeroData = this.HeroData, OpenHeroInfoType = OpenHeroInfoType.FromPreview, CurteamID = CurteamID });
+                    WindowManager.ShowWindow(WindowID.WindowID_HeroInfo, new Window_HeroInfoScript.Param() { HeroData = this.HeroData, OpenHeroInfoType = OpenHeroInfoType.FromPreview, CurteamID = CurteamID });
                 }
                 else if (openHeroInfoType == OpenHeroInfoType.InfiniteTowerTeam)
                 {
-                    WindowManager.ShowWindow(1204, new Window_HeroInfoScript.Param() { HeroData = this.HeroData, OpenHeroInfoType = OpenHeroInfoType.FromPreview, CurteamID = CurteamID });
+                    WindowManager.ShowWindow(WindowID.WindowID_HeroInfo, new Window_HeroInfoScript.Param() { HeroData = this.HeroData, OpenHeroInfoType = OpenHeroInfoType.FromPreview, CurteamID = CurteamID });
                 }
                 else if (openHeroInfoType == OpenHeroInfoType.TowerFloorEnemy)
                 {
-                    WindowManager.ShowWindow(1204, new Window_HeroInfoScript.Param() { HeroData = this.HeroData, OpenHeroInfoType = OpenHeroInfoType.FromPreview, CurteamID = CurteamID });
+                    WindowManager.ShowWindow(WindowID.WindowID_HeroInfo, new Window_HeroInfoScript.Param() { HeroData = this.HeroData, OpenHeroInfoType = OpenHeroInfoType.FromPreview, CurteamID = CurteamID });
                 }
                 else if (openHeroInfoType == OpenHeroInfoType.TowerWin)
                 {
-                    WindowManager.ShowWindow(1204, new Window_HeroInfoScript.Param() { HeroData = this.HeroData, OpenHeroInfoType = OpenHeroInfoType.FromPreview, CurteamID = CurteamID });
+                    WindowManager.ShowWindow(WindowID.WindowID_HeroInfo, new Window_HeroInfoScript.Param() { HeroData = this.HeroData, OpenHeroInfoType = OpenHeroInfoType.FromPreview, CurteamID = CurteamID });
                 }
                 else if (openHeroInfoType == OpenHeroInfoType.FetterInfo)
                 {
@@ -590,7 +590,7 @@ namespace Hot_Project
                 }
                 else if (openHeroInfoType == OpenHeroInfoType.ActiveTourneyRaids)
                 {
-                    WindowManager.ShowWindow(1204, new Window_HeroInfoScript.Param() { HeroData = this.HeroData, OpenHeroInfoType = OpenHeroInfoType.FromPreview, CurteamID = CurteamID });
+                    WindowManager.ShowWindow(WindowID.WindowID_HeroInfo, new Window_HeroInfoScript.Param() { HeroData = this.HeroData, OpenHeroInfoType = OpenHeroInfoType.FromPreview, CurteamID = CurteamID });
                 }
             }
         }
@@ -611,7 +611,7 @@ namespace Hot_Project
                 return;
             }
 
-            WindowManager.ShowWindow(5203, new Window_InfiniteTowerAssistInfoScript.Param()
+            WindowManager.ShowWindow(HotWindowType.Window_InfiniteTowerAssistInfo, new Window_InfiniteTowerAssistInfoScript.Param()
             {
                 type = InfiniteTowerAssistInfoType.OtherPlayerHero,
                 heroAssistData = null,

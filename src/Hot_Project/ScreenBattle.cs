@@ -624,7 +624,7 @@ namespace Hot_Project
         
         private void onSpecialGemTipClick()
         {
-            WindowManager.ShowWindow(7423);
+            WindowManager.ShowWindow(HotWindowType.Window_SpecialGemInfo);
         }
 
         void onDragonGemSkillSliderClick(GameObject obj)
@@ -705,8 +705,8 @@ namespace Hot_Project
                         windowEditTeamWorldBossObj.SetActive(false);
                     }
                     
-                    WindowManager.HideWindow(6001);
-                    WindowManager.HideWindow(6002);
+                    WindowManager.HideWindow(WindowID.WindowID_WorldBoss);
+                    WindowManager.HideWindow(WindowID.WindowID_EditTeamWorldBoss);
                 }
                 
                 OnWorldBossFree();
@@ -777,8 +777,8 @@ namespace Hot_Project
                     windowEditTeamWorldBossObj.SetActive(false);
                 }
                 
-                WindowManager.HideWindow(6001);
-                WindowManager.HideWindow(6002);
+                WindowManager.HideWindow(WindowID.WindowID_WorldBoss);
+                WindowManager.HideWindow(WindowID.WindowID_EditTeamWorldBoss);
             }
             battleItemTip.gameObject.SetActive(false);
             // The auto toggle flips a static flag, so it carries over between battles unless
@@ -2646,14 +2646,14 @@ namespace Hot_Project
                         windowWorldBossObj.activeInHierarchy)
                     {
                         windowWorldBossObj.SetActive(false);
-                        WindowManager.HideWindow(6001);
+                        WindowManager.HideWindow(WindowID.WindowID_WorldBoss);
                     }
                     windowEditTeamWorldBossObj = GameObject.Find("Canvas/UIRoot/WindowLayer/Window_EditTeamWorldBoss(Clone)");
                     if (windowEditTeamWorldBossObj != null &&
                         windowEditTeamWorldBossObj.activeInHierarchy)
                     {
                         windowEditTeamWorldBossObj.SetActive(false);
-                        WindowManager.HideWindow(6002);
+                        WindowManager.HideWindow(WindowID.WindowID_EditTeamWorldBoss);
                     }
                     break;
                 case BattleType.QUEST_BABYLONTOWER:

@@ -139,7 +139,7 @@ namespace Hot_Project
             }
 
             bonusList.Add(summonResult);
-            WindowManager.ShowWindow(21035);
+            WindowManager.ShowWindow(HotWindowType.Window_SummonGemsShow);
         }
 
         public void SendCSGemSummon()

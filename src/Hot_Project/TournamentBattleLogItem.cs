@@ -142,7 +142,7 @@ namespace Hot_Project
             if (HotSingleton<RaidsModel>.Instance.mSCRaidContestInit.model == 3)
             {
                 HotSingleton<RaidsModel>.Instance.IsTournamentLogCheckPlayerInfo = true;
-                WindowManager.ShowWindow(5811, new Window_NewRaidPlayerInfo.Param()
+                WindowManager.ShowWindow(WindowID.WindowID_NewRaidPlayerInfo, new Window_NewRaidPlayerInfo.Param()
                 {
                     targetId = targetId,
                     teamId = HotSingleton<RaidsModel>.Instance.NewDefTeamID_1,
@@ -152,7 +152,7 @@ namespace Hot_Project
             }
             else
             {
-                WindowManager.ShowWindow(1902, new Window_RaidPlayerInfo.Param()
+                WindowManager.ShowWindow(WindowID.WindowID_Window_RaidPlayerInfo, new Window_RaidPlayerInfo.Param()
                 {
                     targetId = targetId,
                     teamId = HotSingleton<RaidsModel>.Instance.DefTeamID,

@@ -95,7 +95,7 @@ namespace Hot_Project
                 OpenTroopInfoType = OpenTroopInfoType.ViewTroop,
             };
 
-            WindowManager.ShowWindow(1112, param, null);
+            WindowManager.ShowWindow(WindowID.WindowID_TroopInfo, param, null);
         }
     }
 }

@@ -112,7 +112,7 @@ namespace Hot_Project
             {
                 LogUtil.LogInfo("==========VmsDataManager.CheckExcelDataUpdate excelDataVersion need update ===========");
                 // Window 1114 is the confirm dialog; both buttons close it by the same id.
-                WindowManager.ShowWindow(1114, new Window_TwiceNotarizeScript.Param
+                WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param
                 {
                     TitleID = LanguageManager.Instance.GetLanguageText("use_item_desc_error_title"),
                     InfoID = LanguageManager.Instance.GetLanguageText("system_download_filee_panel_desc_002"),
@@ -125,11 +125,11 @@ namespace Hot_Project
                         // resume stale battle state.
                         HotSingleton<BattleReloginModel>.Instance.ClearData();
                         Singleton<NetConnectManager>.Instance.KickPlayer();
-                        WindowManager.HideWindow(1114);
+                        WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
                     },
                     CancelAc = () =>
                     {
-                        WindowManager.HideWindow(1114);
+                        WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
                     },
                 });
             }

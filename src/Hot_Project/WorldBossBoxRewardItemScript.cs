@@ -369,7 +369,7 @@ namespace Hot_Project {
 			void OnClickButtonBg(object obj){
 				TroopData data = new TroopData();
 				data.InitDataByListID(TroopId, 1);
-				WindowManager.ShowWindow(1112, new Window_TroopInfoScript.Param()
+				WindowManager.ShowWindow(WindowID.WindowID_TroopInfo, new Window_TroopInfoScript.Param()
 				{
 					TroopData = data,
 					OpenTroopInfoType = OpenTroopInfoType.Preview,
@@ -417,7 +417,7 @@ namespace Hot_Project {
 				HeroData heroData = new HeroData();
 				// A level 1 preview copy is built for the info window.
 				heroData.InitDataBySn(HeroId, 1, 1, 0, 1);
-				WindowManager.ShowWindow(1204, new Window_HeroInfoScript.Param()
+				WindowManager.ShowWindow(WindowID.WindowID_HeroInfo, new Window_HeroInfoScript.Param()
 				{
 					HeroData = heroData,
 					OpenHeroInfoType = OpenHeroInfoType.Preview,

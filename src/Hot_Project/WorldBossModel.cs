@@ -134,13 +134,13 @@ namespace Hot_Project
         {
             mSCWorldBossRankInfo = data;
 
-            if (WindowManager.IsOpen(6001))
+            if (WindowManager.IsOpen(WindowID.WindowID_WorldBoss))
             {
                 NotificationManager.Instance.Notify("ApplicationCMD_WORLD_BOSS_REFRESH_UI", null);
             }
             else
             {
-                WindowManager.ShowWindow(6001);
+                WindowManager.ShowWindow(WindowID.WindowID_WorldBoss);
             }
         }
 
@@ -153,7 +153,7 @@ namespace Hot_Project
         {
             // Shows the reward right away only in these window states; otherwise it is kept and
             // queued for the main message queue.
-            if (WindowManager.IsOpen(6006) ||
+            if (WindowManager.IsOpen(WindowID.WindowID_WorldBossReward) ||
                 WindowManager.IsActive(1111))
             {
                 ShowReewardUI(data);
@@ -167,7 +167,7 @@ namespace Hot_Project
 
         private void ShowReewardUI(SCSendWorldBossCountReward data)
         {
-            WindowManager.ShowWindow(6006,
+            WindowManager.ShowWindow(WindowID.WindowID_WorldBossReward,
                 new Window_WorldBossGetReward.Param {mWorldBossCountReward = data});
         }
 
@@ -186,7 +186,7 @@ namespace Hot_Project
                 mSCWorldBossMainInfo.energy = data.currEnergy;
                 WorldBossEnergy = data.currEnergy;
 
-                if (WindowManager.IsOpen(6002))
+                if (WindowManager.IsOpen(WindowID.WindowID_EditTeamWorldBoss))
                 {
                     NotificationManager.Instance.Notify("ApplicationCMD_WORLD_BOSS_REFRESH_ENERGY", null);
                 }
@@ -204,8 +204,8 @@ namespace Hot_Project
                 mSCWorldBossLeagueRankInfo = data;
 
                 // The damage list refresh is sent only when window 7409 is both active and open.
-                if (WindowManager.IsActive(7409) &&
-                    WindowManager.IsOpen(7409))
+                if (WindowManager.IsActive(HotWindowType.Window_WorldBossDamageList) &&
+                    WindowManager.IsOpen(HotWindowType.Window_WorldBossDamageList))
                 {
                     NotificationManager.Instance.Notify("ApplicationCMD_UpdateDataWorldBossDamageList", null);
                 }
