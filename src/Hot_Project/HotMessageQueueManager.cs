@@ -719,7 +719,7 @@ namespace Hot_Project
                         {
                             payload = data[0];
                         }
-                        WindowManager.ShowWindow(10003, payload);
+                        WindowManager.ShowWindow(HotWindowType.Window_FamilyQuestResults, payload);
                     }
                     break;
                 case 820:
@@ -922,7 +922,7 @@ namespace Hot_Project
                     }
                     break;
                 case 799:     //新巴别塔结算通知
-                    WindowManager.ShowWindow(5104, HotSingleton<BabylonTowerNewModel>.Instance.settlementInfo);
+                    WindowManager.ShowWindow(HotWindowType.Window_BabylonTowerNewResults, HotSingleton<BabylonTowerNewModel>.Instance.settlementInfo);
                     break;
                 case 797:    //新巴别塔通知
                     {
@@ -931,7 +931,7 @@ namespace Hot_Project
                         {
                             if (string.IsNullOrEmpty(questInfo.VersionOpen) || !VersionCompatibilityModel.Instance.VersionCompare(questInfo.VersionOpen))
                             {
-                                WindowManager.ShowWindow(5106, questInfo);
+                                WindowManager.ShowWindow(HotWindowType.Window_BabylonTowerNewOpen, questInfo);
                             }
                         }
                     }
@@ -955,7 +955,7 @@ namespace Hot_Project
                         {
                             if (string.IsNullOrEmpty(questInfo.VersionOpen) || !VersionCompatibilityModel.Instance.VersionCompare(questInfo.VersionOpen))
                             {
-                                WindowManager.ShowWindow(10004, questInfo);
+                                WindowManager.ShowWindow(HotWindowType.Window_FamilyQuestOpen, questInfo);
                             }
                         }
                     }
@@ -967,7 +967,7 @@ namespace Hot_Project
                         {
                             if (string.IsNullOrEmpty(questInfo.VersionOpen) || !VersionCompatibilityModel.Instance.VersionCompare(questInfo.VersionOpen))
                             {
-                                WindowManager.ShowWindow(10007, questInfo);
+                                WindowManager.ShowWindow(HotWindowType.Window_AnniversaryQuestOpen, questInfo);
                             }
                         }
                     }
@@ -989,13 +989,13 @@ namespace Hot_Project
                         // The rank reward is read from model state, not from the message payload,
                         // so the model must already be filled when this message is handled.
                         SCRaidContestGainRankReward sCRaidContestGainRankReward = HotSingleton<RaidsModel>.Instance.mSCRaidContestGainRankReward;
-                        WindowManager.ShowWindow(5805, new Window_TournamentBoxGetReward.Param() { Score = sCRaidContestGainRankReward.score, RankRatio = sCRaidContestGainRankReward.rankRatio, DDropInfo = sCRaidContestGainRankReward.dropInfo });
+                        WindowManager.ShowWindow(HotWindowType.WINDOW_TOURNAMENTREWARD, new Window_TournamentBoxGetReward.Param() { Score = sCRaidContestGainRankReward.score, RankRatio = sCRaidContestGainRankReward.rankRatio, DDropInfo = sCRaidContestGainRankReward.dropInfo });
                     }
                     break;
                 case 1101:    //天梯结算通知
                     {
                         SCRaceBalanceGainRankReward tm = HotSingleton<RaidsBalanceModel>.Instance.mSCRaceBalanceGainRankReward;
-                        WindowManager.ShowWindow(5819, new Window_BalanceBoxGetReward.Param() { Score = tm.score, RankRatio = tm.rankRatio, DDropInfo = tm.dropInfo });
+                        WindowManager.ShowWindow(HotWindowType.WINDOW_BALANCEREWARD, new Window_BalanceBoxGetReward.Param() { Score = tm.score, RankRatio = tm.rankRatio, DDropInfo = tm.dropInfo });
                     }
                     break;
                 case 1091:
@@ -1026,7 +1026,7 @@ namespace Hot_Project
                 case 1093:
                     {
                         HotMsg.SCChampionshipRankReward sCChampionshipRankRewardGlobal = HotSingleton<ChampionshipModel>.Instance.sCChampionshipRankRewardData;
-                        WindowManager.ShowWindow(5823, new Window_ChampionShipBoxGetRewardScript.Param()
+                        WindowManager.ShowWindow(HotWindowType.Window_ChampionShipBoxGetReward, new Window_ChampionShipBoxGetRewardScript.Param()
                         {
                             FromRewardType = FromRewardType.FromGlobalReward,
                             DDropInfo = HotMsg.MsgUtil.ConvertToMain<msg.DDropInfo>(sCChampionshipRankRewardGlobal.dropInfoGlobal),
@@ -1038,12 +1038,12 @@ namespace Hot_Project
                     NotificationManager.Instance.Notify("ApplicationCMD_ChampSliderEffect");
                     break;
                 case 2:
-                    WindowManager.ShowWindow(7405, null);
+                    WindowManager.ShowWindow(HotWindowType.Window_GveNotify, null);
                     break;
                 case 1103:
                     {
                         SCLeagueRankReward sCLeagueRankReward = HotSingleton<AllianceGveModel>.Instance.mSCLeagueRankReward;
-                        WindowManager.ShowWindow(7404, new Window_AllianceGveBoxGetReward.Param()
+                        WindowManager.ShowWindow(HotWindowType.Window_AllianceGveBoxGetReward, new Window_AllianceGveBoxGetReward.Param()
                         {
                             FromAllianceGveType = FromAllianceGveType.AllianceRankReward,
                             DDropInfo = HotMsg.MsgUtil.ConvertToMain<msg.DDropInfo>(sCLeagueRankReward.dropInfo)
@@ -1051,7 +1051,7 @@ namespace Hot_Project
                     }
                     break;
                 case 3:
-                    WindowManager.ShowWindow(2903, new Window_FriendNew.Param() { type = 2 });
+                    WindowManager.ShowWindow(HotWindowType.Window_FriendNew, new Window_FriendNew.Param() { type = 2 });
                     // Stores the current week number, so a later check can tell whether the weekly
                     // invite popup has already been shown this week.
                     PlayerPrefs.SetInt("SHOW_INVITE_EVERYWEEK", HotCommonUtil.GetWeekOfYear());
@@ -1063,7 +1063,7 @@ namespace Hot_Project
                     WindowManager.ShowWindow(WindowID.Window_ChapterBoxGetRewardScript, new Window_ChapterBoxGetRewardScript.Param() { FromType = FromType.FromNewBattlepassEnd, DDropInfo = HotMsg.MsgUtil.ConvertToMain<msg.DDropInfo>(HotSingleton<NewBattlePassModel>.Instance.mSCNewBattlepassEndReward.dDropInfo)});
                     break;
                 case 1106:
-                    WindowManager.ShowWindow(7412, null);
+                    WindowManager.ShowWindow(HotWindowType.Window_NewBattlePassOpen, null);
                     break;
                 case MessageSubType.MESSAGE_10100:
                 case HotMessageQueueType.AllianceRollingGift:
@@ -1117,7 +1117,7 @@ namespace Hot_Project
                         BattlePassTwoData battlePassTwoData = HotSingleton<BattlePassTwoModel>.Instance.BattlePassTwoData;
                         if (battlePassTwoData != null && battlePassTwoData.EndTime > PlayerInfoModel.Instance.CurrentTimestamp && PlayerPrefs.GetInt(string.Format("Window_BattlePassTwoOpen_{0}", PlayerModel.Instance.ID), 0) == battlePassTwoData.Id)
                         {
-                            WindowManager.ShowWindow(7415, new Window_BattlePassTwoOpenScript.Param()
+                            WindowManager.ShowWindow(HotWindowType.Window_BattlePassTwoOpen, new Window_BattlePassTwoOpenScript.Param()
                             {
                                 TitleText = LanguageManager.Instance.GetLanguageText("battlepasstwo_des_13"),
                                 DescText = LanguageManager.Instance.GetLanguageText("battlepasstwo_des_14")
@@ -1184,7 +1184,7 @@ namespace Hot_Project
                         // value of 0 hides the popup.
                         if (isOpen && PlayerPrefs.GetInt(string.Format("Window_InfiniteTowerOpen_{0}", PlayerModel.Instance.ID), 0) != 0)
                         {
-                            WindowManager.ShowWindow(5205, null);
+                            WindowManager.ShowWindow(HotWindowType.Window_InfiniteTowerOpen, null);
                         }
                         break;
                     }
