@@ -29,7 +29,7 @@ namespace Hot_Project
                 {
                     return null;
                 }
-                if (confImpact.data1 == 1 || (isDodge && confImpact.type == 67 && confImpact.data1 == 1))//不用做特殊判断，这样设计是为了方便
+                if (confImpact.data1 == 1 || (isDodge && confImpact.type == (int)BattleLogic.ImpactType.DODGE_BUFF && confImpact.data1 == 1))//不用做特殊判断，这样设计是为了方便
                 {
                     for (int i = 0; i < confImpact.data2; i++)
                     {

@@ -60,7 +60,7 @@ namespace Hot_Project
 
 
                 BattleLogicUtils.RecordImpactTotalAmount4Hero(model, mine.getConfId(), confImpact.type, totalRecover);
-                if (confImpact.type == 52)
+                if (confImpact.type == (int)BattleLogic.ImpactType.DAMAGE_RECEIVE)
                 {
                     for (int i = 0; i < reboundHurtRateList.Count; i++)
                     {
@@ -83,7 +83,7 @@ namespace Hot_Project
                         }
                     }
                 }
-                else if (confImpact.type == 150)
+                else if (confImpact.type == (int)BattleLogic.ImpactType.DAMAGE_RECEIVE_NEW)
                 {
                     // For type 150, rebound damage applies only when the caster heals itself.
                     if (t == mine)

@@ -190,7 +190,7 @@ public class AddBuffImpactAnimParam : BaseBattleImpactAnimParam
                 EventHelper.Instance.Do(extraShowFn);
                 // Type 108 is the taunt buff, and adding it also plays the taunt animation. The
                 // delayed path does not check IsCanSkillBuff.
-                if (confImpact.type == 108)
+                if (confImpact.type == (int)ImpactType.TAUNT_BUFF)
                 {
                     t?.ShowTauntAnim();
                 }
@@ -230,7 +230,7 @@ public class AddBuffImpactAnimParam : BaseBattleImpactAnimParam
             }
             ShowWhiteColor(confImpact, t);
             EventHelper.Instance.Do(extraShowFn);
-            if (t != null && confImpact.type == 108 && t.IsCanSkillBuff())
+            if (t != null && confImpact.type == (int)ImpactType.TAUNT_BUFF && t.IsCanSkillBuff())
             {
                 t.ShowTauntAnim();
             }

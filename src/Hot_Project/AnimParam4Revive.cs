@@ -34,7 +34,7 @@ namespace Hot_Project
                         {
                             // Only impact type 549 shows the healed number; all impacts play the
                             // effect.
-                            if (reviveDataAnimParam.confImpact.type == 549)
+                            if (reviveDataAnimParam.confImpact.type == (int)ImpactType.Impact549_ReviveByDeadFriendNum)
                             {
                                 reviveTarget.GetUI().skillRecover(num, reviveDataAnimParam.confImpact.delayTime, null, reviveDataAnimParam.confImpact.buffIcon, 0, "huixue_fnt", false);
                             }

@@ -2047,12 +2047,12 @@ namespace Hot_Project
             for (int i = 0; i < skill.impactFriend.Length; i++)
             {
                 ConfImpact confImpact = ConfImpact.Get(skill.impactFriend[i]);
-                if (confImpact.type == 5 || confImpact.type == 6)
+                if (confImpact.type == (int)BattleLogic.ImpactType.POWER || confImpact.type == (int)BattleLogic.ImpactType.LAST_POWER)
                 {
                     //boom抵抗主动回复满BUFF(110,61,54,128)
                     IsbuffsResistAddPower = skillId;
                 }
-                else if (confImpact.type == 152 || confImpact.type == 214)
+                else if (confImpact.type == (int)BattleLogic.ImpactType.SUMMON_MINION_RESIST || confImpact.type == (int)BattleLogic.ImpactType.Impact_214_Minion_Recover)
                 {
                     // 抵抗回合技能
                     IsbuffsResistRoundSkill = skillId;
@@ -2928,22 +2928,22 @@ namespace Hot_Project
         public void AddBuffEffect(int buffType, List<AnimParam4ShowSkillEffect> animParam4ShowSkillEffects)
         {
             #region 被动特殊前端表现的
-            if (buffType == 43)
+            if (buffType == (int)BattleLogic.ImpactType.LIMIT_POWER)
             {
                 AddSiliceBuffUINum();
                 ShowSilenceUI(true);
             }
-            else if (buffType == 17)
+            else if (buffType == (int)BattleLogic.ImpactType.SILENCE_BUFF)
             {
                 AddSiliceBuffUINum();
                 ShowSilenceUI(silence);
             }
-            else if (buffType == 310 || buffType == 311)
+            else if (buffType == (int)BattleLogic.ImpactType.Impact310_Sleeping || buffType == (int)BattleLogic.ImpactType.Impact311_DeepSleeping)
             {
                 AddSiliceBuffUINum();
                 ShowSilenceUI(sleep);
             }
-            else if (buffType == 351)
+            else if (buffType == (int)BattleLogic.ImpactType.Impact351_DizzinessBuff)
             {
                 AddSiliceBuffUINum();
                 ShowSilenceUI(dizziness);
@@ -2961,7 +2961,7 @@ namespace Hot_Project
                     }
                 }
             }
-            else if (buffType == 44)
+            else if (buffType == (int)BattleLogic.ImpactType.DAMAGE_POWER_FULL)
             {
                 if (isFullPower())
                 {
@@ -2969,12 +2969,12 @@ namespace Hot_Project
                     ShowSilenceUI(true);
                 }
             }
-            else if (buffType == 445)
+            else if (buffType == (int)BattleLogic.ImpactType.Impact445_DaftnessBuff)
             {
                 AddSiliceBuffUINum();
                 ShowSilenceUI(true);
             }
-            else if (buffType == 494)
+            else if (buffType == (int)BattleLogic.ImpactType.Impact494_LureDebuff)
             {
                 AddSiliceBuffUINum();
                 ShowSilenceUI(lure);
@@ -3083,7 +3083,7 @@ namespace Hot_Project
         public IEnumerator BuffEffectAnim(Hot_Project.BattleLogic.BattleBuffEffectAnimParam param)
         {
             ConfImpact conf = param.conf;
-            if (conf.type == 2)
+            if (conf.type == (int)BattleLogic.ImpactType.LAST_HURT)
             {
                 // Every damage branch below ends up calling buffHurt with param.playDamage first
                 // and param.v second. Some branches swap the local names, and others swap the
@@ -3119,7 +3119,7 @@ namespace Hot_Project
                 }
                 GetUI().buffHurt(damage, playDamage, null, conf.buffIcon, delayeshow);
             }
-            else if (conf.type == 6)
+            else if (conf.type == (int)BattleLogic.ImpactType.LAST_POWER)
             {
                 int v = param.v;
                 Hot_Project.BattleLogic.BattleUnitSnapshot battleUnitSnapshot = param.t;
@@ -3144,7 +3144,7 @@ namespace Hot_Project
                     HotSingleton<BattleManager>.Instance.battleInfo.battleScene.StartCoroutine(param.BattleUnitRecoverAnimParam.ExecuteAnim());
                 }
             }
-            else if (conf.type == 4)
+            else if (conf.type == (int)BattleLogic.ImpactType.LAST_RECOVER)
             {
                 if (param.t != null)
                 {
@@ -3163,7 +3163,7 @@ namespace Hot_Project
                     }
                 }
             }
-            else if (conf.type == 46)
+            else if (conf.type == (int)BattleLogic.ImpactType.LAST_HURT_ADD)
             {
                 int damage = param.v;
                 int playDamage = param.playDamage;
@@ -3177,7 +3177,7 @@ namespace Hot_Project
                 }
                 GetUI().buffHurt(playDamage, damage, null, conf.buffIcon, delayeshow);
             }
-            else if (conf.type == 70)
+            else if (conf.type == (int)BattleLogic.ImpactType.TALENTS_Wound_70)
             {
                 int playDamage = param.v;
                 int damage = param.playDamage;
@@ -3191,7 +3191,7 @@ namespace Hot_Project
                 }
                 GetUI().buffHurt(damage, playDamage, null, conf.buffIcon, delayeshow);
             }
-            else if (conf.type == 110)
+            else if (conf.type == (int)BattleLogic.ImpactType.LAST_HURT_ADD_RATE)
             {
                 int damage = param.v;
                 int playDamage = param.playDamage;

@@ -282,15 +282,15 @@ namespace Hot_Project
                     {
                         continue;
                     }
-                    if (impact.type == 18)
+                    if (impact.type == (int)ImpactType.REVIVE)
                     {
                         noSearchAlive = true;
                     }
-                    else if (impact.type == 3 || impact.type == 4)
+                    else if (impact.type == (int)ImpactType.RECOVER || impact.type == (int)ImpactType.LAST_RECOVER)
                     {
                         battleType = 1;
                     }
-                    else if (impact.type == 5 || impact.type == 6)
+                    else if (impact.type == (int)ImpactType.POWER || impact.type == (int)ImpactType.LAST_POWER)
                     {
                         battleType = 2;
                     }

@@ -1285,7 +1285,7 @@ namespace Hot_Project
 			{
 				var triAniParam = skillAttackAnimParam.triggerSkillAnimParam;
 				var conf = triAniParam.conf;
-				if (conf != null && conf.type == 290 && triAniParam.t != null)
+				if (conf != null && conf.type == (int)ImpactType.Impact290_TriggerSkill_Debuff && triAniParam.t != null)
 				{
 					var target = GetBattleHuman(triAniParam.t);
 					int hitBackDmg = triAniParam.damage;

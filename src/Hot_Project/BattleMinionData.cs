@@ -643,12 +643,12 @@ namespace Hot_Project
                         for (int j = 0; j < ss.impactFriend.Length; j++)
                         {
                             var impact = ConfImpact.Get(ss.impactFriend[j]);
-                            if (impact.type == 134)
+                            if (impact.type == (int)ImpactType.ADD_MINION_ATK)
                             {
                                 rate += impact.rate[0];
                             }
 
-                            if (impact.type == 189)
+                            if (impact.type == (int)ImpactType.ADD_MINION_ATK_RATE)
                             {
                                 rate += impact.data1;
                             }

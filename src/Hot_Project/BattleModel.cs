@@ -1397,19 +1397,19 @@ namespace Hot_Project
                 ConfImpact confImpact = ConfImpact.Get(attackSkill.impactFriend[i]);
                 if (confImpact != null)
                 {
-                    if (confImpact.type == 18)
+                    if (confImpact.type == (int)ImpactType.REVIVE)
                     {
                         onlyDead = true;
                     }
-                    else if (confImpact.type == 3 || confImpact.type == 4)
+                    else if (confImpact.type == (int)ImpactType.RECOVER || confImpact.type == (int)ImpactType.LAST_RECOVER)
                     {
                         checkIndex = 1;
                     }
-                    else if (confImpact.type == 5 || confImpact.type == 6)
+                    else if (confImpact.type == (int)ImpactType.POWER || confImpact.type == (int)ImpactType.LAST_POWER)
                     {
                         checkIndex = 2;
                     }
-                    else if (confImpact.type == 15)
+                    else if (confImpact.type == (int)ImpactType.CLEAR_DEBUFF)
                     {
                         checkIndex = 0;
                     }
@@ -2426,7 +2426,7 @@ namespace Hot_Project
                 {
                     var impact = param.triggerSkillAnimParam.conf;
                     // Impact type 290 plays rolling damage on its target.
-                    if (impact != null && impact.type == 290)
+                    if (impact != null && impact.type == (int)ImpactType.Impact290_TriggerSkill_Debuff)
                     {
                         var target = param.triggerSkillAnimParam.t;
                         if (target != null)
@@ -3247,8 +3247,8 @@ namespace Hot_Project
                 {
                     var impact = ConfImpact.Get(skill.impactFriend[i]);
                     // Impact types 51 and 119 lock matching until the item animation finishes.
-                    if (impact.type == 51 ||
-                        impact.type == 119 )
+                    if (impact.type == (int)ImpactType.RESET_MATCH ||
+                        impact.type == (int)ImpactType.RANDOM_MATCHITEM_COLOR )
                     {
                         needLockMatch = true;
                         break;
@@ -3260,8 +3260,8 @@ namespace Hot_Project
                     for (int i = 0; i < skill.impactEnemy.Length; i++)
                     {
                         var impact = ConfImpact.Get(skill.impactEnemy[i]);
-                        if (impact.type == 51 ||
-                            impact.type == 119 )
+                        if (impact.type == (int)ImpactType.RESET_MATCH ||
+                            impact.type == (int)ImpactType.RANDOM_MATCHITEM_COLOR )
                         {
                             needLockMatch = true;
                             break;

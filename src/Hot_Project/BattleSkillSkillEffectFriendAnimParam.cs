@@ -78,7 +78,7 @@ namespace Hot_Project
                         HotSingleton<BattleManager>.Instance.battleInfo.battleScene.StartCoroutine(
                            this.sameTimeShow.ExecuteAnim());
                 }
-                else if (confImpact.type == 3 || confImpact.type == 424)
+                else if (confImpact.type == (int)BattleLogic.ImpactType.RECOVER || confImpact.type == (int)BattleLogic.ImpactType.Impact424)
                 {
 
                     if (this.impactAnimParam.BattleUnitRecoverAnimParam != null)
@@ -135,7 +135,7 @@ namespace Hot_Project
                             battleHuman.GetUI().ShowWhiteColor(firstCutTime);
                         });
                 }
-                else if (confImpact.type == 18)
+                else if (confImpact.type == (int)BattleLogic.ImpactType.REVIVE)
                 {
                     // Revive sets the HP before syncing, then plays the movie with the same HP
                     // value.
@@ -155,7 +155,7 @@ namespace Hot_Project
                     }
                 }
                
-                else if (confImpact.type == 371)
+                else if (confImpact.type == (int)BattleLogic.ImpactType.Impact371_ReviveByProbability)
                 {
                     if (this.impactAnimParam.animParam4Revive != null)
                     {
@@ -170,7 +170,7 @@ namespace Hot_Project
                         }
                     }
                 }
-                else if (confImpact.type == 549)
+                else if (confImpact.type == (int)BattleLogic.ImpactType.Impact549_ReviveByDeadFriendNum)
                 {
                     if (this.impactAnimParam.sameTimeShow != null)
                     {
@@ -178,7 +178,7 @@ namespace Hot_Project
                             this.impactAnimParam.sameTimeShow.ExecuteAnim());
                     }
                 }
-                else if (confImpact.type == 51)
+                else if (confImpact.type == (int)BattleLogic.ImpactType.RESET_MATCH)
                 {
                     MatchEffectManager.showSKillEffect(battleHuman, confImpact.hitEffect[0],
                         confImpact.delayEffect2, null, null);
@@ -188,7 +188,7 @@ namespace Hot_Project
                 }
                 else
                 {
-                    if (confImpact.type == 15 || confImpact.type == 74)
+                    if (confImpact.type == (int)BattleLogic.ImpactType.CLEAR_DEBUFF || confImpact.type == (int)BattleLogic.ImpactType.TALENTS_Resist_74)
                     {
                         if (this.impactAnimParam.mine != null)
                         {

@@ -56,7 +56,7 @@ namespace Hot_Project
 				if (confImpact != null)
 				{
 					// Only type 290 triggers are shown here; other types are skipped.
-					if (confImpact.type == 290)
+					if (confImpact.type == (int)ImpactType.Impact290_TriggerSkill_Debuff)
 					{
 						if (triAniParam.t != null)
 						{

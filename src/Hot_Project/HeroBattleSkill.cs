@@ -711,7 +711,7 @@ namespace Hot_Project {
 
                         yield return param.sameTimeShowAfterHurt.ExecuteAnim();
                         
-                    } else if ((impact.type == 3) || (impact.type == 424)) {
+                    } else if ((impact.type == (int)ImpactType.RECOVER) || (impact.type == (int)ImpactType.Impact424)) {
                         if (param.impactAnimParam.BattleUnitRecoverAnimParam != null) {
                             HotSingleton<BattleManager>.Instance.battleInfo.battleScene.StartCoroutine(
                                 param.impactAnimParam.BattleUnitRecoverAnimParam.ExecuteAnim());
@@ -735,7 +735,7 @@ namespace Hot_Project {
                             }
                            
                         }
-                    } else if (impact.type == 18) {
+                    } else if (impact.type == (int)ImpactType.REVIVE) {
                         if (t != null) {
                             // Level is 1-based and indexes the per-level config arrays, so it must
                             // be between 1 and the array length. For example, with num 100, rate
@@ -747,7 +747,7 @@ namespace Hot_Project {
                             MatchEffectManager.showSKillEffect(t, impact.hitEffect[0], impact.delayEffect2, null);
                         }
                     } else {
-                        if (impact.type == 436) {
+                        if (impact.type == (int)ImpactType.Impact436_RedDot) {
                             if (param.impactAnimParam.sameTimeShow != null) {
                                 yield return param.impactAnimParam.sameTimeShow.ExecuteAnim();
                             }

@@ -550,7 +550,7 @@ namespace Hot_Project
                         HotSingleton<BattleManager>.Instance.battleInfo.battleScene.StartCoroutine(param.Impact102AnimParam.ExecuteAnim());
                     }
                 }
-                else if (confImpact.type == 3)
+                else if (confImpact.type == (int)ImpactType.RECOVER)
                 {
                     t?.SyncWithLogic(impactAnimParam.t);
 
@@ -583,7 +583,7 @@ namespace Hot_Project
                         whiteCallback
                     );
                 }
-                else if (confImpact.type == 5)
+                else if (confImpact.type == (int)ImpactType.POWER)
                 {
                     t?.SyncWithLogic(impactAnimParam.t);
                     // Any gain plays addPowerMovie(0) regardless of amount. A loss plays
@@ -619,7 +619,7 @@ namespace Hot_Project
                         whiteCallback
                     );
                 }
-                else if (confImpact.type == 16)
+                else if (confImpact.type == (int)ImpactType.CLEAR_BUFF)
                 { //清除buff
                     // Buff clearing and its effect happen only when the target view exists.
                     if (t != null)
@@ -636,7 +636,7 @@ namespace Hot_Project
                         );
                     }
                 }
-                else if (confImpact.type == 15)
+                else if (confImpact.type == (int)ImpactType.CLEAR_DEBUFF)
                 { //清除减益buff
                     if (t != null)
                     {
@@ -652,7 +652,7 @@ namespace Hot_Project
                         );
                     }
                 }
-                else if (confImpact.type == 18)
+                else if (confImpact.type == (int)ImpactType.REVIVE)
                 { //复活 没有受过治疗的才可以复活
                     t?.SyncWithLogic(impactAnimParam.t);
                     // Revive only when the snapshot allows it. Only the movie is played here; hp
@@ -674,7 +674,7 @@ namespace Hot_Project
                     // even if its buffGroup counts as a buff. It is awaited before calling back.
                     yield return param.sameTimeShow.ExecuteAnim();
                 }
-                else if (confImpact.type == 50) //重置匹配
+                else if (confImpact.type == (int)ImpactType.ADD_ATTACK_ROUND) //重置匹配
                 {
                     t?.SyncWithLogic(impactAnimParam.t);
                     var enemy = t as BattleEnemy;
@@ -691,7 +691,7 @@ namespace Hot_Project
                         null
                     );
                 }
-                else if (confImpact.type == 51)
+                else if (confImpact.type == (int)ImpactType.RESET_MATCH)
                 { //重置三连排列
                     // The board is reset immediately with no animation parameter, unlike the ally
                     // branch, which awaits ResetMatch3Anim.
@@ -778,11 +778,11 @@ namespace Hot_Project
 
             if (param.success)
             {
-                if (confImpact.type == 1)
+                if (confImpact.type == (int)ImpactType.HURT)
                 {
                     ImpactAnimParam impactAnimParam = param.impactAnimParam;
                 }
-                else if (confImpact.type == 3)
+                else if (confImpact.type == (int)ImpactType.RECOVER)
                 {
                     ImpactAnimParam impactAnimParam = param.impactAnimParam;
                     t?.SyncWithLogic(impactAnimParam.t);
@@ -823,7 +823,7 @@ namespace Hot_Project
                         }
                     );
                 }
-                else if (confImpact.type == 5)
+                else if (confImpact.type == (int)ImpactType.POWER)
                 {
                     ImpactAnimParam impactAnimParam = param.impactAnimParam;
                     t?.SyncWithLogic(impactAnimParam.t);
@@ -864,7 +864,7 @@ namespace Hot_Project
                         }
                     );
                 }
-                else if (confImpact.type == 16)
+                else if (confImpact.type == (int)ImpactType.CLEAR_BUFF)
                 { //清除buff
                     ImpactAnimParam impactAnimParam = param.impactAnimParam;
                     if (t != null)
@@ -890,7 +890,7 @@ namespace Hot_Project
                         );
                     }
                 }
-                else if (confImpact.type == 15)
+                else if (confImpact.type == (int)ImpactType.CLEAR_DEBUFF)
                 { //清除减益buff
                     ImpactAnimParam impactAnimParam = param.impactAnimParam;
                     if (t != null)
@@ -916,7 +916,7 @@ namespace Hot_Project
                         );
                     }
                 }
-                else if (confImpact.type == 18)
+                else if (confImpact.type == (int)ImpactType.REVIVE)
                 { //复活 没有受过治疗的才可以复活
                     ImpactAnimParam impactAnimParam = param.impactAnimParam;
                     if(impactAnimParam.canCanRevive)
@@ -943,7 +943,7 @@ namespace Hot_Project
                     // their buffGroup counts as a buff.
                     yield return param.sameTimeShow.ExecuteAnim();
                 }
-                else if (confImpact.type == 51)
+                else if (confImpact.type == (int)ImpactType.RESET_MATCH)
                 { //重置三连排列
                     MatchEffectManager.showSKillEffect(
                         t,
@@ -959,7 +959,7 @@ namespace Hot_Project
                             HotSingleton<Calculate4>.Instance.ResetMatch3Anim(param.resetMatch3AnimParam);
                     
                 }
-                else if (confImpact.type == 119)
+                else if (confImpact.type == (int)ImpactType.RANDOM_MATCHITEM_COLOR)
                 {
                     MatchEffectManager.showSKillEffect(
                         t,

@@ -187,25 +187,25 @@ public class TipSkillInfoList3
             else
             {
                 int num = 0;
-                if (confImpact.type == 2 || confImpact.type == 46)
+                if (confImpact.type == (int)BattleLogic.ImpactType.LAST_HURT || confImpact.type == (int)BattleLogic.ImpactType.LAST_HURT_ADD)
                 {
                     // Percent rate: rate 120 with atk 500 gives 600. Integer division truncates,
                     // so multiply before dividing.
                     num = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 100;
                     num *= impactWave;
                 }
-                else if (confImpact.type == 80 || BattleLogic.BattleLogicUtils.IMPACT_EXTRA_LASTHURT_PLUS.Contains(confImpact.type))
+                else if (confImpact.type == (int)BattleLogic.ImpactType.LAST_HURT_PLUS || BattleLogic.BattleLogicUtils.IMPACT_EXTRA_LASTHURT_PLUS.Contains(confImpact.type))
                 {
                     // Per-mille rate: rate 1500 with atk 400 gives 600.
                     num = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
                     num *= impactWave;
                 }
-                else if (confImpact.type == 110 || confImpact.type == 169)
+                else if (confImpact.type == (int)BattleLogic.ImpactType.LAST_HURT_ADD_RATE || confImpact.type == (int)BattleLogic.ImpactType.LAST_HURT_LAYER)
                 {
                     num = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
                     num *= impactWave;
                 }
-                else if (confImpact.type == 365)
+                else if (confImpact.type == (int)BattleLogic.ImpactType.Impact365_DotWithReduceDef)
                 {
                     num = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
                     num *= impactWave;
@@ -223,7 +223,7 @@ public class TipSkillInfoList3
                
                 // These types take two extra per-mille values from data1 and data2, each
                 // multiplied by the wave count.
-                if (confImpact.type == 110 || confImpact.type == 169)
+                if (confImpact.type == (int)BattleLogic.ImpactType.LAST_HURT_ADD_RATE || confImpact.type == (int)BattleLogic.ImpactType.LAST_HURT_LAYER)
                 {
                     data1Amount = confImpact.data1 * data.getAtk() / 1000 * impactWave;
                     int data2Amount = confImpact.data2 * data.getAtk() / 1000 * impactWave;
