@@ -19,7 +19,7 @@ namespace Hot_Project
 
 		public override System.Collections.IEnumerator ExecuteAnim()
 		{
-            if (HotSingleton<BattleManager>.Instance.currentBattleType != 11)
+            if (HotSingleton<BattleManager>.Instance.currentBattleType != BattleType.WORLDBOSS_BATTLE)
             {
 				yield break;
             }

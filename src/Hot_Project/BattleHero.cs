@@ -178,7 +178,7 @@ namespace Hot_Project
         /// setup are deferred: the position snapshot after 3 s, the HP bar reparent after 2 frames,
         /// and the HP label reparent after 15 frames.
         /// </summary>
-        public void init(int position, BattleHeroData hero, int battleType = 1)
+        public void init(int position, BattleHeroData hero, int battleType = BattleLogic.BattleType.STAGE_LEVEL)
         {
 
             this.BeforeInit();
@@ -198,7 +198,7 @@ namespace Hot_Project
             this.position = position;
             this.hero = hero;
             this.RectBuffInfo.SetActive(false);
-            if (battleType == 11)
+            if (battleType == BattleLogic.BattleType.WORLDBOSS_BATTLE)
             {
                 this.ShowWorldBossBuffInfo();
             }

@@ -556,19 +556,19 @@ namespace Hot_Project
 				int battleType = _battleScene.GetBattleType;
 				switch (battleType)
 				{
-				case 2:
-				case 4:
+				case BattleType.PVP:
+				case BattleType.QUEST_ACTIVITY_LEVEL:
 					break;
-				case 3:
+				case BattleType.ALLIANCE_TITAN:
 					HotSingleton<BattleServerModel>.Instance.SetBossHp(battleEndOutputEvent.TitanCurrentHp);
 					break;
-				case 11:
+				case BattleType.WORLDBOSS_BATTLE:
 					HotSingleton<BattleServerModel>.Instance.SetWorldBossDamage(battleEndOutputEvent.Damage);
 					break;
-				case 5:
+				case BattleType.QUEST_MONTH_RACE:
 					HotSingleton<BattleServerModel>.Instance.SetHeroesHp(battleEndOutputEvent.BattleUnitIds, battleEndOutputEvent.BattleUnitHp);
 					break;
-				case 1:
+				case BattleType.STAGE_LEVEL:
 					HotSingleton<BattleServerModel>.Instance.ClearBreakTaskAnimParam();
 					if (battleEndOutputEvent.BreakTaskAnimParam != null)
 					{
@@ -579,7 +579,7 @@ namespace Hot_Project
 			}
 			// Types 3 and 11 always play the titan animation, whatever the result, and skip the
 			// end-of-battle analytics.
-			bool playTitanAnim = _battleScene.GetBattleType == 3 || _battleScene.GetBattleType == 11;
+			bool playTitanAnim = _battleScene.GetBattleType == BattleType.ALLIANCE_TITAN || _battleScene.GetBattleType == BattleType.WORLDBOSS_BATTLE;
 			// A fled battle skips the end animations and IsBattleEnd and goes straight to sending
 			// the result.
 			if (HotSingleton<BattleManager>.Instance.isFledBattle)
@@ -637,7 +637,7 @@ namespace Hot_Project
 			// callback at once and returns false.
 			if (!HotSingleton<BattleManager>.Instance.isFledBattle)
 			{
-				if (_battleScene.GetBattleType == 5)
+				if (_battleScene.GetBattleType == BattleType.QUEST_MONTH_RACE)
 				{
 					if (costList.Count <= 0)
 					{
@@ -723,9 +723,9 @@ namespace Hot_Project
 			{
 				// Types 4, 5 and 16 skip the level-based analytics. Type 9 is sent there too, but
 				// only types 4 and 9 get quest analytics, so 5 and 16 record nothing here.
-				if (_battleScene.GetBattleType != 4 && _battleScene.GetBattleType != 5 && _battleScene.GetBattleType != 16)
+				if (_battleScene.GetBattleType != BattleType.QUEST_ACTIVITY_LEVEL && _battleScene.GetBattleType != BattleType.QUEST_MONTH_RACE && _battleScene.GetBattleType != BattleType.FAMILY_QUEST)
 				{
-					if (_battleScene.GetBattleType != 9)
+					if (_battleScene.GetBattleType != BattleType.NEWBIE_BATTLE)
 					{
 						LevelInfo levelInfo = Singleton<WorldMapModel>.Instance.GetLevelInfo(_battleScene.GetLevelId);
 						if (levelInfo != null)
@@ -748,7 +748,7 @@ namespace Hot_Project
 				ConfActiveInfo confActiveInfo = ConfActiveInfo.Get(_battleScene.GetLevelId);
 				if (confActiveInfo != null)
 				{
-					if (_battleScene.GetBattleType == 4 || _battleScene.GetBattleType == 9)
+					if (_battleScene.GetBattleType == BattleType.QUEST_ACTIVITY_LEVEL || _battleScene.GetBattleType == BattleType.NEWBIE_BATTLE)
 					{
 						if (booll)
 						{
@@ -794,7 +794,7 @@ namespace Hot_Project
 				if (!battleFinish)
 				{
 					battleInfo.refreshEnemy();
-					if (currentBattleType == 11)
+					if (currentBattleType == BattleType.WORLDBOSS_BATTLE)
 					{
 						BMBattleWorldBossInitLogicAnimParam bMWorldBossInitLogicAnimParam = Match3Manager.InitEvent.beginRoundAnimParam.refreshEnemyAnimParam.BMWorldBossInitLogicAnimParam;
 						if (bMWorldBossInitLogicAnimParam != null)
@@ -927,7 +927,7 @@ namespace Hot_Project
 		{
 			// Types 4, 5, 9 and 12 use active-level config. Type 16 falls into the level branch
 			// here, so its quest branch below is never reached.
-			if (currentBattleType != 4 && currentBattleType != 5 && currentBattleType != 9 && currentBattleType != 12)
+			if (currentBattleType != BattleType.QUEST_ACTIVITY_LEVEL && currentBattleType != BattleType.QUEST_MONTH_RACE && currentBattleType != BattleType.NEWBIE_BATTLE && currentBattleType != BattleType.NEW_PVE_BATTLE)
 			{
 				LevelInfo levelInfo = Singleton<WorldMapModel>.Instance.GetLevelInfo(levelId);
 				if (levelInfo != null)
@@ -955,27 +955,27 @@ namespace Hot_Project
 			{
 				activeFirstEnterData = confActiveInfo.firstEnterBattleData;
 				activeEnterData = confActiveInfo.enterBattleData;
-				if (currentBattleType == 4)
+				if (currentBattleType == BattleType.QUEST_ACTIVITY_LEVEL)
 				{
 					Singleton<DataCollectionManager>.Instance.QuestFirstEnterBattleCollection(activeFirstEnterData, levelId);
 					Singleton<DataCollectionManager>.Instance.QuestEnterBattleCollection(activeEnterData, levelId);
 				}
-				else if (currentBattleType == 5)
+				else if (currentBattleType == BattleType.QUEST_MONTH_RACE)
 				{
 					Singleton<DataCollectionManager>.Instance.EQuestFirstEnterBattleCollection(activeFirstEnterData, levelId);
 					Singleton<DataCollectionManager>.Instance.EQuestEnterBattleCollection(activeEnterData, levelId);
 				}
-				else if (currentBattleType == 16)
+				else if (currentBattleType == BattleType.FAMILY_QUEST)
 				{
 					Singleton<DataCollectionManager>.Instance.EQuestFirstEnterBattleCollection(activeFirstEnterData, levelId);
 					Singleton<DataCollectionManager>.Instance.EQuestEnterBattleCollection(activeEnterData, levelId);
 				}
-				else if (currentBattleType == 9)
+				else if (currentBattleType == BattleType.NEWBIE_BATTLE)
 				{
 					Singleton<DataCollectionManager>.Instance.EQuestFirstEnterBattleCollection(activeFirstEnterData, levelId);
 					Singleton<DataCollectionManager>.Instance.EQuestEnterBattleCollection(activeEnterData, levelId);
 				}
-				else if (currentBattleType == 12)
+				else if (currentBattleType == BattleType.NEW_PVE_BATTLE)
 				{
 					Singleton<DataCollectionManager>.Instance.EQuestFirstEnterBattleCollection(activeFirstEnterData, levelId);
 					Singleton<DataCollectionManager>.Instance.EQuestEnterBattleCollection(activeEnterData, levelId);
@@ -991,7 +991,7 @@ namespace Hot_Project
 		public void FreeBattle(int levelId)
 		{
 			int questId = HotSingleton<QuestMapModel>.Instance.CurQuestId;
-			if (currentBattleType == 1)
+			if (currentBattleType == BattleType.STAGE_LEVEL)
 			{
 				if (HotSingleton<BattleManager>.Instance.isFledBattle)
 				{
@@ -1000,7 +1000,7 @@ namespace Hot_Project
 				}
 				return;
 			}
-			if (currentBattleType == 2)
+			if (currentBattleType == BattleType.PVP)
 			{
 				ScreenManager.HideScreen(2);
 				WindowManager.ShowWindow(WindowID.WindowID_Pvp_BattleResult, new Window_PvpBattleResultScript.Param
@@ -1009,7 +1009,7 @@ namespace Hot_Project
 				});
 				return;
 			}
-			if (currentBattleType == 7)
+			if (currentBattleType == BattleType.MINE_BATTLE)
 			{
 				Singleton<MineBattleModel>.Instance.RequestMineInfo(Singleton<MineBattleModel>.Instance.mineListCurPage, false, true, true);
 				if (Singleton<MineBattleModel>.Instance.IsMineWarSwitch)
@@ -1029,7 +1029,7 @@ namespace Hot_Project
 				}
 				return;
 			}
-			if (currentBattleType == 3)
+			if (currentBattleType == BattleType.ALLIANCE_TITAN)
 			{
 				if (Singleton<AllianceModel>.Instance.TitanBackScreenId == 3)
 				{
@@ -1045,12 +1045,12 @@ namespace Hot_Project
 				}
 				return;
 			}
-			if (currentBattleType == 11)
+			if (currentBattleType == BattleType.WORLDBOSS_BATTLE)
 			{
 				Singleton<JumpManager>.Instance.EnterHomeScreen(true, false);
 				return;
 			}
-			if (currentBattleType == 6)
+			if (currentBattleType == BattleType.ALLIANCE_BATTLE)
 			{
 				if (Singleton<AllianceModel>.Instance.HasLeague)
 				{
@@ -1066,9 +1066,9 @@ namespace Hot_Project
 				}
 				return;
 			}
-			if (currentBattleType == 4 || currentBattleType == 9)
+			if (currentBattleType == BattleType.QUEST_ACTIVITY_LEVEL || currentBattleType == BattleType.NEWBIE_BATTLE)
 			{
-				if (currentBattleType == 9)
+				if (currentBattleType == BattleType.NEWBIE_BATTLE)
 				{
 					questId = HotSingleton<QuestMapModel>.Instance.NewbieQuestId;
 				}
@@ -1108,7 +1108,7 @@ namespace Hot_Project
 				}
 				return;
 			}
-			if (currentBattleType == 5)
+			if (currentBattleType == BattleType.QUEST_MONTH_RACE)
 			{
 				QuestInfo questInfo2 = HotSingleton<QuestMapModel>.Instance.GetQuestInfo(questId);
 				if (questInfo2 != null && questInfo2.MainType == QuestMainType.MonthRace)
@@ -1124,7 +1124,7 @@ namespace Hot_Project
 				}
 				return;
 			}
-			if (currentBattleType == 16)
+			if (currentBattleType == BattleType.FAMILY_QUEST)
 			{
 				QuestInfo questInfo3 = HotSingleton<QuestMapModel>.Instance.GetQuestInfo(questId);
 				if (questInfo3 != null && questInfo3.MainType == QuestMainType.FamilyQuest)
@@ -1139,7 +1139,7 @@ namespace Hot_Project
 				}
 				return;
 			}
-			if (currentBattleType == 12)
+			if (currentBattleType == BattleType.NEW_PVE_BATTLE)
 			{
 				QuestInfo questInfo4 = HotSingleton<QuestMapModel>.Instance.GetQuestInfo(questId);
 				if (questInfo4 != null && questInfo4.MainType == QuestMainType.NewPVE)
@@ -1610,14 +1610,14 @@ namespace Hot_Project
 			int levelID = battleInitInfo.levelID;
 			switch (battleModel.battleType)
 			{
-			case 4:
-			case 5:
-			case 8:
-			case 9:
-			case 12:
-			case 14:
-			case 15:
-			case 16:
+			case BattleType.QUEST_ACTIVITY_LEVEL:
+			case BattleType.QUEST_MONTH_RACE:
+			case BattleType.QUEST_BABYLONTOWER:
+			case BattleType.NEWBIE_BATTLE:
+			case BattleType.NEW_PVE_BATTLE:
+			case BattleType.QUEST_BABYLONTOWER_NEW:
+			case BattleType.QUEST_INFINITE_TOWER:
+			case BattleType.FAMILY_QUEST:
 				// Analytics are not recorded for replays.
 				if (!ScreenBattle.IsReplay)
 				{
@@ -1626,7 +1626,7 @@ namespace Hot_Project
 				commonLevelInfo.Init(ConfActiveInfo.Get(levelID));
 				battleModel.init(levelID, teamId, enemyStage, battleScene, heroGroup, commonLevelInfo);
 				break;
-			case 1:
+			case BattleType.STAGE_LEVEL:
 				if (!ScreenBattle.IsReplay)
 				{
 					EnterBattleCollection(levelID);
@@ -1634,29 +1634,29 @@ namespace Hot_Project
 				commonLevelInfo.Init(ConfLevelInfo.Get(levelID));
 				battleModel.init(levelID, teamId, enemyStage, battleScene, heroGroup, commonLevelInfo);
 				break;
-			case 2:
+			case BattleType.PVP:
 				if (HotSingleton<RaidsModel>.Instance.pvpBattleType == PvpBattleType.PvpStage && !ScreenBattle.IsReplay)
 				{
 					EnterBattleCollection(levelID);
 				}
 				battleModel.initPvp(teamId, enemyStage, battleScene, heroGroup, 0);
 				break;
-			case 10:
+			case BattleType.TOURNAMENT_BATTLE:
 				battleModel.initPvp(teamId, enemyStage, battleScene, heroGroup, battleInitInfo.allianceSkillId);
 				break;
-			case 13:
+			case BattleType.BALANCE_BATTLE:
 				battleModel.initPvp(teamId, enemyStage, battleScene, heroGroup, battleInitInfo.allianceSkillId);
 				break;
-			case 7:
+			case BattleType.MINE_BATTLE:
 				battleModel.initPvp(teamId, enemyStage, battleScene, heroGroup, 0);
 				break;
-			case 6:
+			case BattleType.ALLIANCE_BATTLE:
 				battleModel.initPvp(teamId, enemyStage, battleScene, heroGroup, battleInitInfo.allianceSkillId);
 				break;
-			case 3:
+			case BattleType.ALLIANCE_TITAN:
 				battleModel.initPvp(teamId, enemyStage, battleScene, heroGroup, 0);
 				break;
-			case 11:
+			case BattleType.WORLDBOSS_BATTLE:
 				battleModel.initPvp(teamId, enemyStage, battleScene, heroGroup, 0);
 				// World boss damage is reset at the start of each type 11 battle.
 				HotSingleton<WorldBossModel>.Instance.totalWorldBossDamage = 0;

@@ -1101,7 +1101,7 @@ namespace Hot_Project
         /// </summary>
         public void ResetBossWeak()
         {
-            if(battleType != 3 && battleType != 11)
+            if(battleType != BattleType.ALLIANCE_TITAN && battleType != BattleType.WORLDBOSS_BATTLE)
             {
                 return;
             }
@@ -1237,11 +1237,11 @@ namespace Hot_Project
                 return;
             }
             //剧情关卡采集击杀波次信息
-            if (battleType != 4 &&
-                battleType != 5 &&
-                battleType != 9 &&
-                battleType != 12 &&
-                battleType != 16)
+            if (battleType != BattleType.QUEST_ACTIVITY_LEVEL &&
+                battleType != BattleType.QUEST_MONTH_RACE &&
+                battleType != BattleType.NEWBIE_BATTLE &&
+                battleType != BattleType.NEW_PVE_BATTLE &&
+                battleType != BattleType.FAMILY_QUEST)
             {
                 LevelInfo levelInfo = Singleton<WorldMapModel>.Instance.GetLevelInfo(levelId);
                 if (levelInfo != null)
@@ -1264,27 +1264,27 @@ namespace Hot_Project
                     firstKillWave = ConfLevelInfo.firstKillWaveData;
                     killWaveData = ConfLevelInfo.killWaveData;
 
-                    if (battleType == 4)
+                    if (battleType == BattleType.QUEST_ACTIVITY_LEVEL)
                     {
                         Singleton<DataCollectionManager>.Instance.FirstQuestFirstKillWave(firstKillWave, wave, levelId);
                         Singleton<DataCollectionManager>.Instance.QuestKillWaveCollection(killWaveData, wave, levelId);
                     }
-                    else if (battleType == 5)
+                    else if (battleType == BattleType.QUEST_MONTH_RACE)
                     {
                         Singleton<DataCollectionManager>.Instance.EQuestFirstKillWaveCollection(firstKillWave, levelId, wave);
                         Singleton<DataCollectionManager>.Instance.EQuestKillWaveCollection(killWaveData, levelId, wave);
                     }
-                    else if (battleType == 16)
+                    else if (battleType == BattleType.FAMILY_QUEST)
                     {
                         Singleton<DataCollectionManager>.Instance.EQuestFirstKillWaveCollection(firstKillWave, levelId, wave);
                         Singleton<DataCollectionManager>.Instance.EQuestKillWaveCollection(killWaveData, levelId, wave);
                     }
-                    else if (battleType == 9)
+                    else if (battleType == BattleType.NEWBIE_BATTLE)
                     {
                         Singleton<DataCollectionManager>.Instance.EQuestFirstKillWaveCollection(firstKillWave, levelId, wave);
                         Singleton<DataCollectionManager>.Instance.EQuestKillWaveCollection(killWaveData, levelId, wave);
                     }
-                    else if (battleType == 12)
+                    else if (battleType == BattleType.NEW_PVE_BATTLE)
                     {
                         Singleton<DataCollectionManager>.Instance.EQuestFirstKillWaveCollection(firstKillWave, levelId, wave);
                         Singleton<DataCollectionManager>.Instance.EQuestKillWaveCollection(killWaveData, levelId, wave);
@@ -1859,7 +1859,7 @@ namespace Hot_Project
         {
             // Observers exist only in battle type 11 and are read from the first enemy, so the
             // enemy list must not be empty.
-            if (battleType != 11)
+            if (battleType != BattleType.WORLDBOSS_BATTLE)
                 return null;
             var _alllMinionDataList = enemies[0].ObserverDataList;
             for (int i = 0; i < _alllMinionDataList.Count; i++)
@@ -2856,19 +2856,19 @@ namespace Hot_Project
                 }
                 HotSingleton<BattleManager>.Instance.battleInfo.roundTimes++;
                 //回合数刷新 这里再刷新次数 就差不多了
-                if (battleType == 2)
+                if (battleType == BattleType.PVP)
                 {
                     NotificationManager.Instance.Notify("ApplicationCMD_PVP_BATTLE_ROUND_TIME");
                 }
-                if (battleType == 7)
+                if (battleType == BattleType.MINE_BATTLE)
                 {
                     NotificationManager.Instance.Notify("ApplicationCMD_PVP_BATTLE_ROUND_TIME");
                 }
-                if (battleType == 10)
+                if (battleType == BattleType.TOURNAMENT_BATTLE)
                 {
                     NotificationManager.Instance.Notify("ApplicationCMD_PVP_BATTLE_ROUND_TIME");
                 }
-                if (battleType == 13)
+                if (battleType == BattleType.BALANCE_BATTLE)
                 {
                     NotificationManager.Instance.Notify("ApplicationCMD_PVP_BATTLE_ROUND_TIME");
                 }

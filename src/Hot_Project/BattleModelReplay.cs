@@ -19,33 +19,33 @@ namespace Hot_Project
             switch (_initInfo.battleType)
             {
                 //pve 
-                case 1:
+                case BattleType.STAGE_LEVEL:
                     RefreshPve();
                     break;
-                case 2:
+                case BattleType.PVP:
                     RefreshPVP();
                     break;
                 //世界锦标赛
-                case 10:
+                case BattleType.TOURNAMENT_BATTLE:
                     RefreshTouramentt();
                     break;
                 //海克斯镜界
-                case 13:
+                case BattleType.BALANCE_BATTLE:
                     RefreshTouramentt();
                     break;
                 //联盟战 泰坦
-                case 3:
+                case BattleType.ALLIANCE_TITAN:
                     RefreshAllianceTitan();
                     break;
                 //联盟战 个人战
-                case 6:
+                case BattleType.ALLIANCE_BATTLE:
                     RefreshAllianceBattle();
                     break;
                 //矿战
-                case 7:
+                case BattleType.MINE_BATTLE:
                     RefreshMineWar();
                     break;
-                case 11:
+                case BattleType.WORLDBOSS_BATTLE:
                     RefreshWorldBoss();
                     break;
                 default:

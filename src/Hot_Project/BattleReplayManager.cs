@@ -607,10 +607,10 @@ namespace Hot_Project
 
             switch (_battleInitInfo.battleType)
             {
-                case 1:
+                case BattleType.STAGE_LEVEL:
                     BattlePreLoadRes.preLoadReplayRes(_battleInitInfo, null, null, handleOnLoadAssetFinished,false);
                     break;
-                case 2:
+                case BattleType.PVP:
                     BattlePreLoadRes.preLoadReplayRes(_battleInitInfo, null, null, handleOnLoadAssetFinished, false);
                     break;
                 default:

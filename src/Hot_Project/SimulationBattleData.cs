@@ -469,7 +469,7 @@ namespace Hot_Project
             {
                 seed = UnityEngine.Random.Range(100000, 999999),
                 levelID = 0,
-                battleType = 2,
+                battleType = BattleType.PVP,
                 enemyStartInfo = new BattleEnemyInitInfo
                 {
                     pveRounds = null,
@@ -577,7 +577,7 @@ namespace Hot_Project
             {
                 seed = UnityEngine.Random.Range(100000, 999999),
                 levelID = 0,
-                battleType = 2,
+                battleType = BattleType.PVP,
                 enemyStartInfo = new BattleEnemyInitInfo
                 {
                     pveRounds = null,
