@@ -25,37 +25,37 @@ namespace Hot_Project
             BattleInitInfo battleInitInfo = null;
             if (islocaleBattle)
                 battleInitInfo = CreateNewGuideStageInfo(guideLevelId, seed, stageLevelBattle, teamId);
-            else if (battleType == (int)BattleType.STAGE_LEVEL)
+            else if (battleType == BattleType.STAGE_LEVEL)
                 battleInitInfo = CreatePVEStageInitInfo(seed, stageLevelBattle, teamId);
-            else if (battleType == (int)BattleType.PVP)
+            else if (battleType == BattleType.PVP)
                 battleInitInfo = CreatePVPInitInfo(seed, teamId);
-            else if (battleType == (int)BattleType.ALLIANCE_TITAN)
+            else if (battleType == BattleType.ALLIANCE_TITAN)
                 battleInitInfo = CreateAllianceBossInitInfo(seed, teamId);
-            else if (battleType == (int)BattleType.QUEST_ACTIVITY_LEVEL)
+            else if (battleType == BattleType.QUEST_ACTIVITY_LEVEL)
                 battleInitInfo = CreateActivityLevelInitInfo(seed, teamId);
-            else if (battleType == (int)BattleType.QUEST_MONTH_RACE)
+            else if (battleType == BattleType.QUEST_MONTH_RACE)
                 battleInitInfo = CreateMonthRaceInitInfo(seed, teamId);
-            else if (battleType == (int)BattleType.ALLIANCE_BATTLE)
+            else if (battleType == BattleType.ALLIANCE_BATTLE)
                 battleInitInfo = CreateAllianceBattleInitInfo(seed, teamId);
-            else if (battleType == (int)BattleType.NEWBIE_BATTLE)
+            else if (battleType == BattleType.NEWBIE_BATTLE)
                 battleInitInfo = CreateNewbieBattleInitInfo(seed, teamId);
-            else if (battleType == (int)BattleType.TOURNAMENT_BATTLE)
+            else if (battleType == BattleType.TOURNAMENT_BATTLE)
                 battleInitInfo = CreateTournamentInitInfo(seed, teamId);
-            else if (battleType == (int)BattleType.BALANCE_BATTLE)
+            else if (battleType == BattleType.BALANCE_BATTLE)
                 battleInitInfo = CreateBalanceInitInfo(seed, teamId);
-            else if (battleType == (int)BattleType.QUEST_BABYLONTOWER)
+            else if (battleType == BattleType.QUEST_BABYLONTOWER)
                 battleInitInfo = CreateBabelTowerInitInfo(seed, teamId);
-            else if (battleType == (int)BattleType.QUEST_BABYLONTOWER_NEW)
+            else if (battleType == BattleType.QUEST_BABYLONTOWER_NEW)
                 battleInitInfo = CreateBabelTowerNewInitInfo(seed, teamId);
-            else if (battleType == (int)BattleType.QUEST_INFINITE_TOWER)
+            else if (battleType == BattleType.QUEST_INFINITE_TOWER)
                 battleInitInfo = CreateInfiniteTowerInitInfo(seed, teamId);
-            else if (battleType == (int)BattleType.WORLDBOSS_BATTLE)
+            else if (battleType == BattleType.WORLDBOSS_BATTLE)
                 battleInitInfo = CreateWorldBossInitInfo(seed, teamId);
-            else if (battleType == (int)BattleType.NEW_PVE_BATTLE)
+            else if (battleType == BattleType.NEW_PVE_BATTLE)
                 battleInitInfo = CreateNewPveInitInfo(seed, teamId);
-            else if (battleType == (int)BattleType.MINE_BATTLE)
+            else if (battleType == BattleType.MINE_BATTLE)
                 battleInitInfo = CreateMineInitInfo(seed, teamId);
-            else if (battleType == (int)BattleType.FAMILY_QUEST)
+            else if (battleType == BattleType.FAMILY_QUEST)
                 battleInitInfo = CreateFamilyQuestInitInfo(seed, teamId);
             // These two fields are applied after every builder, so they override whatever the
             // builder set. HasFamily is therefore written twice for most modes, and the World Boss
@@ -82,7 +82,7 @@ namespace Hot_Project
             initConf.guideLevelId = guiLevelId;
             initConf.isLocalGuideBattle = true;
             initConf.HasFamily = BattleServerModel.Instance.HasFamily;
-            initConf.battleType = (int)BattleType.STAGE_LEVEL;
+            initConf.battleType = BattleType.STAGE_LEVEL;
             initConf.levelID = guiLevelId;
             initConf.SetRoundLimitByLevelId(guiLevelId, initConf.battleType);
             initConf.seed = seed;
@@ -191,7 +191,7 @@ namespace Hot_Project
         {
             LogUtil.LogInfo("[BattleLogic] CreatePVEStageInitInfo ");
             var initConf = new BattleInitInfo();
-            initConf.battleType = (int)BattleType.STAGE_LEVEL;
+            initConf.battleType = BattleType.STAGE_LEVEL;
             initConf.seed = seed;
             initConf.levelID = stageLevelBattle.levelId;
             initConf.SetRoundLimitByLevelId(initConf.levelID, initConf.battleType);
@@ -255,7 +255,7 @@ namespace Hot_Project
         {
             LogUtil.LogInfo("[BattleLogic] CreatePVPStageInitInfo ");
             var initconf = new BattleInitInfo();
-            initconf.battleType = (int)BattleType.PVP;
+            initconf.battleType = BattleType.PVP;
             initconf.seed = seed;
             initconf.HasFamily = BattleServerModel.Instance.HasFamily;
 
@@ -312,7 +312,7 @@ namespace Hot_Project
             LogUtil.LogInfo("[BattleLogic] CreateAllianceBossInitInfo ");
 
             var initconf = new BattleInitInfo();
-            initconf.battleType = (int)BattleType.ALLIANCE_TITAN;
+            initconf.battleType = BattleType.ALLIANCE_TITAN;
             initconf.seed = seed;
             initconf.HasFamily = BattleServerModel.Instance.HasFamily;
 
@@ -369,7 +369,7 @@ namespace Hot_Project
             LogUtil.LogInfo("[BattleLogic] CreateActivityLevelInitInfo ");
             var stageLevelBattle = BattleServerModel.Instance.dStageLevelActivityBattle;
             var initconf = new BattleInitInfo();
-            initconf.battleType = (int)BattleType.QUEST_ACTIVITY_LEVEL;
+            initconf.battleType = BattleType.QUEST_ACTIVITY_LEVEL;
             initconf.seed = seed;
             initconf.levelID = stageLevelBattle.levelId;
             initconf.SetRoundLimitByLevelId(initconf.levelID, initconf.battleType);
@@ -434,7 +434,7 @@ namespace Hot_Project
             LogUtil.LogInfo("[BattleLogic] CreateAllianceBattleInitInfo ");
 
             var initconf = new BattleInitInfo();
-            initconf.battleType = (int)BattleType.ALLIANCE_BATTLE;
+            initconf.battleType = BattleType.ALLIANCE_BATTLE;
             initconf.seed = seed;
             initconf.allianceSkillId = AllianceModel.Instance.WarSkillId;
             initconf.HasFamily = BattleServerModel.Instance.HasFamily;
@@ -497,7 +497,7 @@ namespace Hot_Project
             LogUtil.LogInfo("[BattleLogic] CreateMonthRaceInitInfo ");
 
             var initConf = new BattleInitInfo();
-            initConf.battleType = (int)BattleType.QUEST_MONTH_RACE;
+            initConf.battleType = BattleType.QUEST_MONTH_RACE;
             initConf.seed = seed;
             initConf.levelID = BattleServerModel.Instance.LevelId;
             initConf.SetRoundLimitByLevelId(initConf.levelID, initConf.battleType);
@@ -564,7 +564,7 @@ namespace Hot_Project
             LogUtil.LogInfo("[BattleLogic] CreateFamilyQuestInitInfo ");
 
             var initConf = new BattleInitInfo();
-            initConf.battleType = (int)BattleType.FAMILY_QUEST;
+            initConf.battleType = BattleType.FAMILY_QUEST;
             initConf.seed = seed;
             initConf.levelID = BattleServerModel.Instance.LevelId;
             initConf.SetRoundLimitByLevelId(initConf.levelID, initConf.battleType);
@@ -629,7 +629,7 @@ namespace Hot_Project
             LogUtil.LogInfo("[BattleLogic] CreateBabelTowerInitInfo ");
 
             var initConf = new BattleInitInfo();
-            initConf.battleType = (int)BattleType.QUEST_BABYLONTOWER;
+            initConf.battleType = BattleType.QUEST_BABYLONTOWER;
             initConf.seed = seed;
 
             initConf.levelID = BattleServerModel.Instance.GetBattleResult().levelId;
@@ -698,7 +698,7 @@ namespace Hot_Project
             LogUtil.LogInfo("[BattleLogic] CreateBabelTowerInitInfo ");
 
             var initConf = new BattleInitInfo();
-            initConf.battleType = (int)BattleType.QUEST_BABYLONTOWER_NEW;
+            initConf.battleType = BattleType.QUEST_BABYLONTOWER_NEW;
             initConf.seed = seed;
 
             initConf.levelID = BattleServerModel.Instance.GetBattleResult().levelId;
@@ -767,7 +767,7 @@ namespace Hot_Project
             LogUtil.LogInfo("[BattleLogic] CreateInfiniteTowerInitInfo ");
 
             var initConf = new BattleInitInfo();
-            initConf.battleType = (int)BattleType.QUEST_INFINITE_TOWER;
+            initConf.battleType = BattleType.QUEST_INFINITE_TOWER;
             initConf.seed = seed;
 
             initConf.levelID = BattleServerModel.Instance.GetBattleResult().levelId;
@@ -834,7 +834,7 @@ namespace Hot_Project
 
             var battleResult = BattleServerModel.Instance.GetBattleResult();
             var initconf = new BattleInitInfo();
-            initconf.battleType = (int)BattleType.NEWBIE_BATTLE;
+            initconf.battleType = BattleType.NEWBIE_BATTLE;
             initconf.seed = seed;
 
             initconf.levelID = battleResult.levelId;
@@ -901,7 +901,7 @@ namespace Hot_Project
         {
             LogUtil.LogInfo("[BattleLogic] CreatePVPStageInitInfo ");
             var initconf = new BattleInitInfo();
-            initconf.battleType = (int)BattleType.TOURNAMENT_BATTLE;
+            initconf.battleType = BattleType.TOURNAMENT_BATTLE;
             initconf.seed = seed;
             initconf.s2SkillId = BattleServerModel.Instance.TournamentBattleSkillId;
             initconf.allianceSkillId = BattleServerModel.Instance.TournamentBattleSkillId;
@@ -959,7 +959,7 @@ namespace Hot_Project
         {
             LogUtil.LogInfo("[BattleLogic] CreatePVPStageInitInfo ");
             var initconf = new BattleInitInfo();
-            initconf.battleType = (int)BattleType.BALANCE_BATTLE;
+            initconf.battleType = BattleType.BALANCE_BATTLE;
             initconf.seed = seed;
             initconf.s2SkillId = BattleServerModel.Instance.BalanceBattleSkillId;
             initconf.allianceSkillId = BattleServerModel.Instance.BalanceBattleSkillId;
@@ -1018,7 +1018,7 @@ namespace Hot_Project
             LogUtil.LogInfo("[BattleLogic] CreateWorldBossInitInfo ");
 
             var initconf = new BattleInitInfo();
-            initconf.battleType = (int)BattleType.WORLDBOSS_BATTLE;
+            initconf.battleType = BattleType.WORLDBOSS_BATTLE;
             initconf.seed = seed;
 
             initconf.levelID = BattleServerModel.Instance.LevelId;
@@ -1092,7 +1092,7 @@ namespace Hot_Project
             LogUtil.LogInfo("[BattleLogic] CreateNewPveInitInfo ");
 
             var initConf = new BattleInitInfo();
-            initConf.battleType = (int)BattleType.NEW_PVE_BATTLE;
+            initConf.battleType = BattleType.NEW_PVE_BATTLE;
             initConf.seed = seed;
 
             initConf.levelID = BattleServerModel.Instance.GetBattleResult().levelId;
@@ -1173,7 +1173,7 @@ namespace Hot_Project
         {
             LogUtil.LogInfo("[BattleLogic] CreateMineInitInfo ");
             var initconf = new BattleInitInfo();
-            initconf.battleType = (int)BattleType.MINE_BATTLE;
+            initconf.battleType = BattleType.MINE_BATTLE;
             initconf.HasFamily = BattleServerModel.Instance.HasFamily;
             initconf.seed = seed;
             initconf.MineBattleSkillId = BattleServerModel.Instance.MineBattleSkillId;

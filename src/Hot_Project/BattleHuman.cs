@@ -273,7 +273,7 @@ namespace Hot_Project
             //累加世界等级Boss混战模式的造成的伤害
             if (IsEnemy && IsObserver == false)
             {
-                if (HotSingleton<BattleManager>.Instance.battleInfo.battleType == (int)BattleLogic.BattleType.WORLDBOSS_BATTLE)
+                if (HotSingleton<BattleManager>.Instance.battleInfo.battleType == BattleLogic.BattleType.WORLDBOSS_BATTLE)
                 {
                     HotSingleton<WorldBossModel>.Instance.totalWorldBossDamage += damage;
                 }

@@ -349,7 +349,7 @@ namespace Hot_Project
 
                 dBattleResult = new DBattleResult();
                 dBattleResult.enemySkillRate = HotSingleton<BattleManager>.Instance.EnemySkillRate;
-                dBattleResult.battleType = (int)BattleType.STAGE_LEVEL;
+                dBattleResult.battleType = BattleType.STAGE_LEVEL;
                 dBattleResult.token = obj.battleToken;
                 dBattleResult.levelId = obj.info.levelId;
                 dBattleResult.itemAmount = obj.info.itemAmount;
@@ -461,7 +461,7 @@ namespace Hot_Project
 
                 dBattleResult = new DBattleResult();
                 dBattleResult.enemySkillRate = HotSingleton<BattleManager>.Instance.EnemySkillRate;
-                dBattleResult.battleType = (int)BattleType.QUEST_ACTIVITY_LEVEL;
+                dBattleResult.battleType = BattleType.QUEST_ACTIVITY_LEVEL;
                 dBattleResult.token = stageLevelActivityBattle.battleToken;
                 dBattleResult.levelId = stageLevelActivityBattle.info.levelId;
                 dBattleResult.itemAmount = stageLevelActivityBattle.info.itemAmount;
@@ -563,7 +563,7 @@ namespace Hot_Project
 
                 dBattleResult = new DBattleResult();
 
-                dBattleResult.battleType = (int)BattleType.NEWBIE_BATTLE;
+                dBattleResult.battleType = BattleType.NEWBIE_BATTLE;
                 dBattleResult.token = stageLevelActivityBattle.battleToken;
                 dBattleResult.levelId = stageLevelActivityBattle.info.levelId;
                 dBattleResult.itemAmount = stageLevelActivityBattle.info.itemAmount;
@@ -661,7 +661,7 @@ namespace Hot_Project
 
                 dBattleResult = new DBattleResult();
                 dBattleResult.enemySkillRate = HotSingleton<BattleManager>.Instance.EnemySkillRate;
-                dBattleResult.battleType = (int)BattleType.QUEST_MONTH_RACE;
+                dBattleResult.battleType = BattleType.QUEST_MONTH_RACE;
                 dBattleResult.token = obj.battleToken;
                 dBattleResult.levelId = obj.info.levelId;
                 dBattleResult.itemAmount = obj.info.itemAmount;
@@ -760,7 +760,7 @@ namespace Hot_Project
 
                 dBattleResult = new DBattleResult();
                 dBattleResult.enemySkillRate = HotSingleton<BattleManager>.Instance.EnemySkillRate;
-                dBattleResult.battleType = (int)BattleType.FAMILY_QUEST;
+                dBattleResult.battleType = BattleType.FAMILY_QUEST;
                 dBattleResult.token = obj.battleToken;
                 dBattleResult.levelId = obj.info.levelId;
                 dBattleResult.itemAmount = obj.info.itemAmount;
@@ -859,7 +859,7 @@ namespace Hot_Project
                 DropFoodAndIron = 0;
 
                 dBattleResult = new DBattleResult();
-                dBattleResult.battleType = (int)BattleType.NEW_PVE_BATTLE;
+                dBattleResult.battleType = BattleType.NEW_PVE_BATTLE;
                 dBattleResult.token = obj.battleToken;
                 dBattleResult.levelId = obj.info.levelId;
                 dBattleResult.itemAmount = obj.info.itemAmount;
@@ -957,7 +957,7 @@ namespace Hot_Project
                 DropFoodAndIron = 0;
 
                 dBattleResult = new DBattleResult();
-                dBattleResult.battleType = (int)BattleType.QUEST_BABYLONTOWER;
+                dBattleResult.battleType = BattleType.QUEST_BABYLONTOWER;
                 dBattleResult.enemySkillRate = HotSingleton<BattleManager>.Instance.EnemySkillRate;
                 dBattleResult.token = obj.battleToken;
                 dBattleResult.levelId = obj.info.levelId;
@@ -1058,7 +1058,7 @@ namespace Hot_Project
                 DropFoodAndIron = 0;
 
                 dBattleResult = new DBattleResult();
-                dBattleResult.battleType = (int)BattleType.QUEST_BABYLONTOWER_NEW;
+                dBattleResult.battleType = BattleType.QUEST_BABYLONTOWER_NEW;
                 dBattleResult.enemySkillRate = HotSingleton<BattleManager>.Instance.EnemySkillRate;
                 dBattleResult.token = obj.battleToken;
                 dBattleResult.levelId = obj.info.levelId;
@@ -1159,7 +1159,7 @@ namespace Hot_Project
                 DropFoodAndIron = 0;
 
                 dBattleResult = new DBattleResult();
-                dBattleResult.battleType = (int)BattleType.QUEST_INFINITE_TOWER;
+                dBattleResult.battleType = BattleType.QUEST_INFINITE_TOWER;
                 dBattleResult.enemySkillRate = HotSingleton<BattleManager>.Instance.EnemySkillRate;
                 dBattleResult.token = obj.battleToken;
                 dBattleResult.levelId = obj.info.levelId;
@@ -1284,7 +1284,7 @@ namespace Hot_Project
                 // No rate is assigned in this method, so this records whatever rate is still on
                 // BattleManager.
                 dBattleResult.enemySkillRate = HotSingleton<BattleManager>.Instance.EnemySkillRate;
-                dBattleResult.battleType = (int)BattleType.MINE_BATTLE;
+                dBattleResult.battleType = BattleType.MINE_BATTLE;
                 dBattleResult.token = obj.battleToken;
                 dBattleResult.seed = obj.seed;
                 if (obj.battleLogPushSpecified)
@@ -1423,7 +1423,7 @@ namespace Hot_Project
 
             dBattleResult = new DBattleResult();
             dBattleResult.enemySkillRate = HotSingleton<BattleManager>.Instance.EnemySkillRate;
-            dBattleResult.battleType = (int)BattleType.PVP;
+            dBattleResult.battleType = BattleType.PVP;
             dBattleResult.token = obj.battleToken;
             dBattleResult.seed = obj.seed;
             if (obj.battleLogPushSpecified)
@@ -1530,7 +1530,7 @@ namespace Hot_Project
                 TournamentBattleTimes = data.battleCount;
                 TournamentBattleWinCount = data.winCount;
 
-                dBattleResult.battleType = (int)BattleType.TOURNAMENT_BATTLE;
+                dBattleResult.battleType = BattleType.TOURNAMENT_BATTLE;
                 dBattleResult.token = data.battleToken;
                 dBattleResult.seed = data.seed;
                 if (data.battleLogPushSpecified)
@@ -1638,7 +1638,7 @@ namespace Hot_Project
 
                 dBattleResult = new DBattleResult();
 
-                dBattleResult.battleType = (int)BattleType.BALANCE_BATTLE;
+                dBattleResult.battleType = BattleType.BALANCE_BATTLE;
 
                 dBattleResult.token = data.battleToken;
                 dBattleResult.seed = data.seed;
@@ -1713,7 +1713,7 @@ namespace Hot_Project
                     {
                         isWin = data.win,
                         targetId = (int)(HotSingleton<RaidsModel>.Instance.mSCRaidContestMatchResult.opponentInfo.id),
-                        battleType = (int)BattleType.TOURNAMENT_BATTLE,
+                        battleType = BattleType.TOURNAMENT_BATTLE,
                         IsShowEffect = true,
                         ScoreNum = data.heroScore,
                         DifficultyScoreNum = data.difficultyScore,
@@ -1766,7 +1766,7 @@ namespace Hot_Project
 
                 dBattleResult = new DBattleResult();
                 dBattleResult.enemySkillRate = HotSingleton<BattleManager>.Instance.EnemySkillRate;
-                dBattleResult.battleType = (int)BattleType.ALLIANCE_BATTLE;
+                dBattleResult.battleType = BattleType.ALLIANCE_BATTLE;
                 dBattleResult.token = obj.battleToken;
                 dBattleResult.seed = obj.seed;
                 if (obj.battleLogPushSpecified)
@@ -1894,7 +1894,7 @@ namespace Hot_Project
 
                 dBattleResult = new DBattleResult();
                 dBattleResult.enemySkillRate = HotSingleton<BattleManager>.Instance.EnemySkillRate;
-                dBattleResult.battleType = (int)BattleType.ALLIANCE_TITAN;
+                dBattleResult.battleType = BattleType.ALLIANCE_TITAN;
                 dBattleResult.token = obj.battleToken;
                 dBattleResult.seed = obj.seed;
                 dBattleResult.bossTime = obj.bossTime;
@@ -2021,7 +2021,7 @@ namespace Hot_Project
                 #endregion
 
                 dBattleResult = new DBattleResult();
-                dBattleResult.battleType = (int)BattleType.WORLDBOSS_BATTLE;
+                dBattleResult.battleType = BattleType.WORLDBOSS_BATTLE;
                 dBattleResult.token = obj.battleToken;
                 dBattleResult.seed = obj.seed;
 
@@ -2399,11 +2399,11 @@ namespace Hot_Project
             if (null != dBattleResult)
             {
                 // Only these modes send a total time. For other battle types the call is ignored.
-                if (dBattleResult.battleType == (int)BattleType.QUEST_MONTH_RACE
-                    || dBattleResult.battleType == (int)BattleType.QUEST_BABYLONTOWER
-                    || dBattleResult.battleType == (int)BattleType.QUEST_INFINITE_TOWER
-                    || dBattleResult.battleType == (int)BattleType.QUEST_BABYLONTOWER_NEW
-                    || dBattleResult.battleType == (int)BattleType.FAMILY_QUEST
+                if (dBattleResult.battleType == BattleType.QUEST_MONTH_RACE
+                    || dBattleResult.battleType == BattleType.QUEST_BABYLONTOWER
+                    || dBattleResult.battleType == BattleType.QUEST_INFINITE_TOWER
+                    || dBattleResult.battleType == BattleType.QUEST_BABYLONTOWER_NEW
+                    || dBattleResult.battleType == BattleType.FAMILY_QUEST
                     )
                 {
                     dBattleResult.totalUseTime = totalUseTime;
@@ -2415,7 +2415,7 @@ namespace Hot_Project
         {
             if (null != dBattleResult)
             {
-                if (dBattleResult.battleType == (int)BattleType.ALLIANCE_TITAN)
+                if (dBattleResult.battleType == BattleType.ALLIANCE_TITAN)
                 {
                     dBattleResult.bossEndHp = curHp;
                     // Damage is start minus end, cast to int. For example, 1000 - 350 = 650.
@@ -2428,7 +2428,7 @@ namespace Hot_Project
         {
             if (null != dBattleResult)
             {
-                if (dBattleResult.battleType == (int)BattleType.WORLDBOSS_BATTLE)
+                if (dBattleResult.battleType == BattleType.WORLDBOSS_BATTLE)
                 {
                     dBattleResult.difficulty = HotSingleton<WorldBossModel>.Instance.mDifficultGrade;
                     dBattleResult.bossEndHp = curHp;
@@ -2442,9 +2442,9 @@ namespace Hot_Project
         {
             // Hero hp is copied only for month quests. League war only saves, and other types
             // return without changes.
-            if (null != dBattleResult && dBattleResult.battleType != (int)BattleType.QUEST_MONTH_RACE)
+            if (null != dBattleResult && dBattleResult.battleType != BattleType.QUEST_MONTH_RACE)
             {
-                if (dBattleResult.battleType == (int)BattleType.ALLIANCE_BATTLE)
+                if (dBattleResult.battleType == BattleType.ALLIANCE_BATTLE)
                 {
                     BattleDataSwapString();
                 }
@@ -2487,7 +2487,7 @@ namespace Hot_Project
         {
             if (null != dBattleResult)
             {
-                if (dBattleResult.battleType == (int)BattleType.WORLDBOSS_BATTLE)
+                if (dBattleResult.battleType == BattleType.WORLDBOSS_BATTLE)
                 {
                     dBattleResult.difficulty = HotSingleton<WorldBossModel>.Instance.mDifficultGrade;
                     dBattleResult.bossEndHp = dBattleResult.bossStartHp - damage;

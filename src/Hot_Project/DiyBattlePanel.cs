@@ -100,43 +100,43 @@ namespace Hot_Project
                         switch (fileName)
                         {
                             case "Example_pve.data":
-                                _defaultBattleInitInfoDic[(int) BattleLogic.BattleType.STAGE_LEVEL] = param;
+                                _defaultBattleInitInfoDic[BattleLogic.BattleType.STAGE_LEVEL] = param;
                                 break;
                             case "Example_pvp.data":
-                                _defaultBattleInitInfoDic[(int) BattleLogic.BattleType.PVP] = param;
+                                _defaultBattleInitInfoDic[BattleLogic.BattleType.PVP] = param;
                                 break;
                             case "Example_titan.data":
-                                _defaultBattleInitInfoDic[(int) BattleLogic.BattleType.ALLIANCE_TITAN] = param;
+                                _defaultBattleInitInfoDic[BattleLogic.BattleType.ALLIANCE_TITAN] = param;
                                 break;
                             case "Example_activitystage.data":
-                                _defaultBattleInitInfoDic[(int) BattleLogic.BattleType.QUEST_ACTIVITY_LEVEL] = param;
+                                _defaultBattleInitInfoDic[BattleLogic.BattleType.QUEST_ACTIVITY_LEVEL] = param;
                                 break;
                             case "Example_month.data":
-                                _defaultBattleInitInfoDic[(int) BattleLogic.BattleType.QUEST_MONTH_RACE] = param;
+                                _defaultBattleInitInfoDic[BattleLogic.BattleType.QUEST_MONTH_RACE] = param;
                                 break;
                             case "Example_alliancewar.data":
-                                _defaultBattleInitInfoDic[(int) BattleLogic.BattleType.ALLIANCE_BATTLE] = param;
+                                _defaultBattleInitInfoDic[BattleLogic.BattleType.ALLIANCE_BATTLE] = param;
                                 break;
                             case "Example_minewar.data":
-                                _defaultBattleInitInfoDic[(int) BattleLogic.BattleType.MINE_BATTLE] = param;
+                                _defaultBattleInitInfoDic[BattleLogic.BattleType.MINE_BATTLE] = param;
                                 break;
                             case "Example_babeltower.data":
-                                _defaultBattleInitInfoDic[(int) BattleLogic.BattleType.QUEST_BABYLONTOWER] = param;
+                                _defaultBattleInitInfoDic[BattleLogic.BattleType.QUEST_BABYLONTOWER] = param;
                                 break;
                             case "Example_beginnerquest.data":
-                                _defaultBattleInitInfoDic[(int) BattleLogic.BattleType.NEWBIE_BATTLE] = param;
+                                _defaultBattleInitInfoDic[BattleLogic.BattleType.NEWBIE_BATTLE] = param;
                                 break;
                             case "Example_worldboss.data":
-                                _defaultBattleInitInfoDic[(int) BattleLogic.BattleType.WORLDBOSS_BATTLE] = param;
+                                _defaultBattleInitInfoDic[BattleLogic.BattleType.WORLDBOSS_BATTLE] = param;
                                 break;
                             case "Example_newpve.data":
-                                _defaultBattleInitInfoDic[(int) BattleLogic.BattleType.NEW_PVE_BATTLE] = param;
+                                _defaultBattleInitInfoDic[BattleLogic.BattleType.NEW_PVE_BATTLE] = param;
                                 break;
                             case "Example_tournament.data":
-                                _defaultBattleInitInfoDic[(int) BattleLogic.BattleType.TOURNAMENT_BATTLE] = param;
+                                _defaultBattleInitInfoDic[BattleLogic.BattleType.TOURNAMENT_BATTLE] = param;
                                 break;
                             case "Example_balance.data":
-                                _defaultBattleInitInfoDic[(int) BattleLogic.BattleType.BALANCE_BATTLE] = param;
+                                _defaultBattleInitInfoDic[BattleLogic.BattleType.BALANCE_BATTLE] = param;
                                 break;
                         }
                     }
@@ -149,7 +149,7 @@ namespace Hot_Project
 
             // Selecting the arena type sets the initial view, but if the option is already at that
             // index the change callback may not fire, leaving _battleType at 0.
-            _battleTypeDropdown.value = _battleTypeList.IndexOf((int) BattleLogic.BattleType.PVP);
+            _battleTypeDropdown.value = _battleTypeList.IndexOf(BattleLogic.BattleType.PVP);
         }
 
 
@@ -164,29 +164,29 @@ namespace Hot_Project
             _diyBossInfoPanel._gameObject.SetActive(false);
             switch (_battleType)
             {
-                case (int) BattleLogic.BattleType.STAGE_LEVEL:
+                case BattleLogic.BattleType.STAGE_LEVEL:
                     _diyEnemyStartInfoPanel._gameObject.SetActive(true);
                     _diyEnemyStartInfoPanel.Init();
                     break;
-                case (int) BattleLogic.BattleType.PVP:
+                case BattleLogic.BattleType.PVP:
                     _enemyDiyHeroDataBattlePanel._gameObject.SetActive(true);
                     break;
-                case (int) BattleLogic.BattleType.ALLIANCE_TITAN:
+                case BattleLogic.BattleType.ALLIANCE_TITAN:
                     _diyBossInfoPanel._gameObject.SetActive(true);
                     break;
-                case (int) BattleLogic.BattleType.QUEST_ACTIVITY_LEVEL:
+                case BattleLogic.BattleType.QUEST_ACTIVITY_LEVEL:
                     _diyEnemyStartInfoPanel._gameObject.SetActive(true);
                     _diyEnemyStartInfoPanel.Init();
                     break;
-                case (int) BattleLogic.BattleType.QUEST_MONTH_RACE:
+                case BattleLogic.BattleType.QUEST_MONTH_RACE:
                     _diyEnemyStartInfoPanel._gameObject.SetActive(true);
                     _diyEnemyStartInfoPanel.Init();
                     break;
-                case (int) BattleLogic.BattleType.QUEST_BABYLONTOWER:
+                case BattleLogic.BattleType.QUEST_BABYLONTOWER:
                     _diyEnemyStartInfoPanel._gameObject.SetActive(true);
                     _diyEnemyStartInfoPanel.Init();
                     break;
-                case (int) BattleLogic.BattleType.WORLDBOSS_BATTLE:
+                case BattleLogic.BattleType.WORLDBOSS_BATTLE:
                     _diyEnemyStartInfoPanel._gameObject.SetActive(true);
                     _diyEnemyStartInfoPanel.Init();
                     break;
@@ -194,17 +194,17 @@ namespace Hot_Project
                     _diyEnemyStartInfoPanel._gameObject.SetActive(true);
                     _diyEnemyStartInfoPanel.Init();
                     break;
-                case (int) BattleLogic.BattleType.ALLIANCE_BATTLE:
+                case BattleLogic.BattleType.ALLIANCE_BATTLE:
                     break;
-                case (int) BattleLogic.BattleType.MINE_BATTLE:
+                case BattleLogic.BattleType.MINE_BATTLE:
                     break;
-                case (int) BattleLogic.BattleType.NEWBIE_BATTLE:
+                case BattleLogic.BattleType.NEWBIE_BATTLE:
                     break;
-                case (int) BattleLogic.BattleType.TOURNAMENT_BATTLE:
+                case BattleLogic.BattleType.TOURNAMENT_BATTLE:
                     break;
-                case (int) BattleLogic.BattleType.NEW_PVE_BATTLE:
+                case BattleLogic.BattleType.NEW_PVE_BATTLE:
                     break;
-                case (int) BattleLogic.BattleType.BALANCE_BATTLE:
+                case BattleLogic.BattleType.BALANCE_BATTLE:
                     break;
                 default:
                     LogUtil.LogWarning($"<color=red>暂时不支持的战斗类型:{_battleType}</color>");
@@ -217,38 +217,38 @@ namespace Hot_Project
             {
                 switch (_battleType)
                 {
-                    case (int) BattleLogic.BattleType.STAGE_LEVEL:
+                    case BattleLogic.BattleType.STAGE_LEVEL:
                         _diyEnemyStartInfoPanel.SetBattleBaseInfo(battleInitInfo.enemyStartInfo);
                         break;
-                    case (int) BattleLogic.BattleType.PVP:
+                    case BattleLogic.BattleType.PVP:
                         _enemyDiyHeroDataBattlePanel.SetBattleEnemyInitInfo(battleInitInfo.enemyStartInfo);
                         break;
-                    case (int) BattleLogic.BattleType.ALLIANCE_TITAN:
+                    case BattleLogic.BattleType.ALLIANCE_TITAN:
                         _diyBossInfoPanel.SetBattleInitMonsterInfo(battleInitInfo.enemyStartInfo
                             .alliacneBossInfo);
                         break;
-                    case (int) BattleLogic.BattleType.QUEST_ACTIVITY_LEVEL:
+                    case BattleLogic.BattleType.QUEST_ACTIVITY_LEVEL:
                         _diyEnemyStartInfoPanel.SetBattleBaseInfo(battleInitInfo.enemyStartInfo);
                         break;
-                    case (int) BattleLogic.BattleType.QUEST_MONTH_RACE:
+                    case BattleLogic.BattleType.QUEST_MONTH_RACE:
                         _diyEnemyStartInfoPanel.SetBattleBaseInfo(battleInitInfo.enemyStartInfo);
                         break;
-                    case (int) BattleLogic.BattleType.QUEST_BABYLONTOWER:
+                    case BattleLogic.BattleType.QUEST_BABYLONTOWER:
                         _diyEnemyStartInfoPanel.SetBattleBaseInfo(battleInitInfo.enemyStartInfo);
                         break;
-                    case (int) BattleLogic.BattleType.WORLDBOSS_BATTLE:
+                    case BattleLogic.BattleType.WORLDBOSS_BATTLE:
                         _diyEnemyStartInfoPanel.SetBattleBaseInfo(battleInitInfo.enemyStartInfo);
                         break;
                     case BT_SKY_TOURNAMENT:
                         _diyEnemyStartInfoPanel.SetBattleBaseInfo(battleInitInfo.enemyStartInfo);
                         break;
-                    case (int) BattleLogic.BattleType.ALLIANCE_BATTLE:
+                    case BattleLogic.BattleType.ALLIANCE_BATTLE:
                         break;
-                    case (int) BattleLogic.BattleType.MINE_BATTLE:
+                    case BattleLogic.BattleType.MINE_BATTLE:
                         break;
-                    case (int) BattleLogic.BattleType.NEWBIE_BATTLE:
+                    case BattleLogic.BattleType.NEWBIE_BATTLE:
                         break;
-                    case (int) BattleLogic.BattleType.TOURNAMENT_BATTLE:
+                    case BattleLogic.BattleType.TOURNAMENT_BATTLE:
                         break;
                 }
 
@@ -286,13 +286,13 @@ namespace Hot_Project
             BattleLogic.BattleInitInfo battleInitInfo;
             switch (_battleType)
             {
-                case (int) BattleLogic.BattleType.STAGE_LEVEL:
-                case (int) BattleLogic.BattleType.PVP:
-                case (int) BattleLogic.BattleType.ALLIANCE_TITAN:
-                case (int) BattleLogic.BattleType.QUEST_ACTIVITY_LEVEL:
-                case (int) BattleLogic.BattleType.QUEST_MONTH_RACE:
-                case (int) BattleLogic.BattleType.QUEST_BABYLONTOWER:
-                case (int) BattleLogic.BattleType.WORLDBOSS_BATTLE:
+                case BattleLogic.BattleType.STAGE_LEVEL:
+                case BattleLogic.BattleType.PVP:
+                case BattleLogic.BattleType.ALLIANCE_TITAN:
+                case BattleLogic.BattleType.QUEST_ACTIVITY_LEVEL:
+                case BattleLogic.BattleType.QUEST_MONTH_RACE:
+                case BattleLogic.BattleType.QUEST_BABYLONTOWER:
+                case BattleLogic.BattleType.WORLDBOSS_BATTLE:
                 case HOT_TEST_SPECIAL_ELEMENTS:
                 case HOT_TEST_SPECIAL_ELEMENTS_PVE:
                 case BT_SKY_TOURNAMENT:
@@ -323,40 +323,40 @@ namespace Hot_Project
             battleInitInfo.battleHeros = _myselfDiyHeroDataBattlePanel.GetBattleHeroInitInfo();
             switch (_battleType)
             {
-                case (int) BattleLogic.BattleType.STAGE_LEVEL:
+                case BattleLogic.BattleType.STAGE_LEVEL:
                     battleInitInfo.enemyStartInfo = _diyEnemyStartInfoPanel.GetBattleBaseInfo();
                     break;
-                case (int) BattleLogic.BattleType.PVP:
+                case BattleLogic.BattleType.PVP:
                     battleInitInfo.enemyStartInfo = _enemyDiyHeroDataBattlePanel.GetBattleEnemyInitInfo();
                     break;
-                case (int) BattleLogic.BattleType.ALLIANCE_TITAN:
+                case BattleLogic.BattleType.ALLIANCE_TITAN:
                     battleInitInfo.enemyStartInfo = new BattleLogic.BattleEnemyInitInfo
                     {
                         alliacneBossInfo = _diyBossInfoPanel.GetBattleInitMonsterInfo()
                     };
                     break;
-                case (int) BattleLogic.BattleType.QUEST_ACTIVITY_LEVEL:
+                case BattleLogic.BattleType.QUEST_ACTIVITY_LEVEL:
                     battleInitInfo.enemyStartInfo = _diyEnemyStartInfoPanel.GetBattleBaseInfo();
                     break;
-                case (int) BattleLogic.BattleType.QUEST_MONTH_RACE:
+                case BattleLogic.BattleType.QUEST_MONTH_RACE:
                     battleInitInfo.enemyStartInfo = _diyEnemyStartInfoPanel.GetBattleBaseInfo();
                     break;
-                case (int) BattleLogic.BattleType.QUEST_BABYLONTOWER:
+                case BattleLogic.BattleType.QUEST_BABYLONTOWER:
                     battleInitInfo.enemyStartInfo = _diyEnemyStartInfoPanel.GetBattleBaseInfo();
                     break;
-                case (int) BattleLogic.BattleType.WORLDBOSS_BATTLE:
+                case BattleLogic.BattleType.WORLDBOSS_BATTLE:
                     battleInitInfo.enemyStartInfo = _diyEnemyStartInfoPanel.GetBattleBaseInfo();
                     break;
                 case BT_SKY_TOURNAMENT:
                     battleInitInfo.enemyStartInfo = _diyEnemyStartInfoPanel.GetBattleBaseInfo();
                     break;
-                case (int) BattleLogic.BattleType.ALLIANCE_BATTLE:
+                case BattleLogic.BattleType.ALLIANCE_BATTLE:
                     break;
-                case (int) BattleLogic.BattleType.MINE_BATTLE:
+                case BattleLogic.BattleType.MINE_BATTLE:
                     break;
-                case (int) BattleLogic.BattleType.NEWBIE_BATTLE:
+                case BattleLogic.BattleType.NEWBIE_BATTLE:
                     break;
-                case (int) BattleLogic.BattleType.TOURNAMENT_BATTLE:
+                case BattleLogic.BattleType.TOURNAMENT_BATTLE:
                     break;
             }
 

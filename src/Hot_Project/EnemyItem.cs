@@ -316,7 +316,7 @@ namespace Hot_Project
         private void InitBody()
         {
             if (EnemyObj == null) {
-                if (battleScene.GetBattleType == (int)BattleLogic.BattleType.WORLDBOSS_BATTLE) {
+                if (battleScene.GetBattleType == BattleLogic.BattleType.WORLDBOSS_BATTLE) {
                     GameObject spinePrefab = AssetItemManager_Spine.Instance.GetAssetItem(enemyData.npcImage);
                     EnemyObj = GameObject.Instantiate(spinePrefab, npcGroup, false);
                     EnemyObj.TouchComponent<SpineObject>().setParticleSystemSortingLayerByActor(4);
@@ -1273,14 +1273,14 @@ namespace Hot_Project
                 }
 
                 // 世界BOSS 总伤害计算
-                if (HotSingleton<BattleManager>.Instance.currentBattleType == (int) BattleLogic.BattleType.WORLDBOSS_BATTLE && enemyData.IsEnemy && !enemyData.IsObserver)
+                if (HotSingleton<BattleManager>.Instance.currentBattleType == BattleLogic.BattleType.WORLDBOSS_BATTLE && enemyData.IsEnemy && !enemyData.IsObserver)
                 {
                     HotSingleton<BattleManager>.Instance.WorldBossTotalDamage += realDamage;
                     NotificationManager.Instance.Notify("ApplicationCMD_WORLD_BOSS_TOTAL_DAMAGE");
                 }
                 
                 // 联盟巨兽 总伤害计算
-                if (HotSingleton<BattleManager>.Instance.currentBattleType == (int) BattleLogic.BattleType.ALLIANCE_TITAN && enemyData.IsEnemy && !enemyData.IsObserver)
+                if (HotSingleton<BattleManager>.Instance.currentBattleType == BattleLogic.BattleType.ALLIANCE_TITAN && enemyData.IsEnemy && !enemyData.IsObserver)
                 {
                     HotSingleton<BattleManager>.Instance.AllianceTitanTotalDamage += realDamage;
                     NotificationManager.Instance.Notify("ApplicationCMD_ALLIANCE_TITAN_TOTAL_DAMAGE");
@@ -1296,14 +1296,14 @@ namespace Hot_Project
             hurtEffect(hurtTime);
             
             // 世界BOSS 总伤害计算
-            if (HotSingleton<BattleManager>.Instance.currentBattleType == (int) BattleLogic.BattleType.WORLDBOSS_BATTLE && enemyData.IsEnemy && !enemyData.IsObserver)
+            if (HotSingleton<BattleManager>.Instance.currentBattleType == BattleLogic.BattleType.WORLDBOSS_BATTLE && enemyData.IsEnemy && !enemyData.IsObserver)
             {
                 HotSingleton<BattleManager>.Instance.WorldBossTotalDamage += realDamage;
                 NotificationManager.Instance.Notify("ApplicationCMD_WORLD_BOSS_TOTAL_DAMAGE");
             }
                         
             // 联盟巨兽 总伤害计算
-            if (HotSingleton<BattleManager>.Instance.currentBattleType == (int) BattleLogic.BattleType.ALLIANCE_TITAN && enemyData.IsEnemy && !enemyData.IsObserver)
+            if (HotSingleton<BattleManager>.Instance.currentBattleType == BattleLogic.BattleType.ALLIANCE_TITAN && enemyData.IsEnemy && !enemyData.IsObserver)
             {
                 HotSingleton<BattleManager>.Instance.AllianceTitanTotalDamage += realDamage;
                 NotificationManager.Instance.Notify("ApplicationCMD_ALLIANCE_TITAN_TOTAL_DAMAGE");

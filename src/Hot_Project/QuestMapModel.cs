@@ -858,7 +858,7 @@ namespace Hot_Project
                         ScreenManager.ShowScreen((int)ScreenID.Battle, new System.Collections.Hashtable()
                         {
                             {"Data",levelSN},
-                            {"battleType",(int)BattleLogic.BattleType.QUEST_MONTH_RACE},
+                            {"battleType",BattleLogic.BattleType.QUEST_MONTH_RACE},
                         });
                     }
                 });
@@ -896,7 +896,7 @@ namespace Hot_Project
                         ScreenManager.ShowScreen((int)ScreenID.Battle, new System.Collections.Hashtable()
                         {
                             {"Data",levelSN},
-                            {"battleType",(int)BattleLogic.BattleType.FAMILY_QUEST},
+                            {"battleType",BattleLogic.BattleType.FAMILY_QUEST},
                         });
                     }
                 });
@@ -944,7 +944,7 @@ namespace Hot_Project
                         ScreenManager.ShowScreen((int)ScreenID.Battle, new System.Collections.Hashtable()
                         {
                             {"Data",levelSN},
-                            {"battleType",(int)BattleLogic.BattleType.QUEST_BABYLONTOWER},
+                            {"battleType",BattleLogic.BattleType.QUEST_BABYLONTOWER},
                         }
                           );
                     }
@@ -988,7 +988,7 @@ namespace Hot_Project
                         ScreenManager.ShowScreen((int)ScreenID.Battle, new System.Collections.Hashtable()
                         {
                             {"Data",levelSN},
-                            {"battleType",(int)BattleLogic.BattleType.QUEST_BABYLONTOWER_NEW},
+                            {"battleType",BattleLogic.BattleType.QUEST_BABYLONTOWER_NEW},
                         }
                           );
                     }
@@ -1031,7 +1031,7 @@ namespace Hot_Project
                         ScreenManager.ShowScreen((int)ScreenID.Battle, new System.Collections.Hashtable()
                         {
                             {"Data",levelSN},
-                            {"battleType",(int)BattleLogic.BattleType.QUEST_INFINITE_TOWER},
+                            {"battleType",BattleLogic.BattleType.QUEST_INFINITE_TOWER},
                         }
                           );
                     }
@@ -1086,7 +1086,7 @@ namespace Hot_Project
                         ScreenManager.ShowScreen((int)ScreenID.Battle, new System.Collections.Hashtable()
                         {
                             {"Data",levelSN},
-                            {"battleType",(int)BattleLogic.BattleType.NEW_PVE_BATTLE},
+                            {"battleType",BattleLogic.BattleType.NEW_PVE_BATTLE},
                         }
                           );
                     }

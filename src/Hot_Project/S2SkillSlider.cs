@@ -218,10 +218,10 @@ namespace Hot_Project
         /// returns an empty string and shows its row as a side effect, so the text is only the
         /// header. ZhufuskillLevelList must be at least as long as ZhufuskillIdList.
         /// </summary>
-        private string GetTotalTipsZhufu(int battleType = (int)BattleType.STAGE_LEVEL)
+        private string GetTotalTipsZhufu(int battleType = BattleType.STAGE_LEVEL)
         {
             string tips = string.Empty;
-            if (battleType == (int)BattleType.QUEST_BABYLONTOWER_NEW)
+            if (battleType == BattleType.QUEST_BABYLONTOWER_NEW)
                 tips = LanguageManager.Instance.GetLanguageText("new_battle_blessings_tips_desc") + "\n";
             else 
                 tips = LanguageManager.Instance.GetLanguageText("battle_blessings_tips_desc") + "\n";
@@ -446,9 +446,9 @@ namespace Hot_Project
         /// </summary>
         public void InitStartSkillZhufu(int battleType)
         {
-            if(battleType == (int)BattleType.QUEST_BABYLONTOWER)
+            if(battleType == BattleType.QUEST_BABYLONTOWER)
                 HotSingleton<BabylonTowerModel>.Instance.GetZhufuSkill(out ZhufuskillIdList, out ZhufuskillLevelList);
-            else if(battleType == (int)BattleType.QUEST_BABYLONTOWER_NEW)
+            else if(battleType == BattleType.QUEST_BABYLONTOWER_NEW)
                 HotSingleton<BabylonTowerNewModel>.Instance.GetZhufuSkill(out ZhufuskillIdList, out ZhufuskillLevelList);
             else
             {
@@ -482,7 +482,7 @@ namespace Hot_Project
         /// </summary>
         public void InitStartSkillAssist(int battleType)
         {
-            if(battleType != (int)BattleType.QUEST_INFINITE_TOWER || !HotSingleton<InfiniteTowerModel>.Instance.HasAssistHero())
+            if(battleType != BattleType.QUEST_INFINITE_TOWER || !HotSingleton<InfiniteTowerModel>.Instance.HasAssistHero())
             {
                 S2_Special_Zhufu.SetActive(false);
                 return;

@@ -194,7 +194,7 @@ namespace Hot_Project
             public void SetRoundLimitByLevelId(int levelId, int battleType)
             {
                 // A missing level config leaves the previous roundLimit in place.
-                if (battleType == (int)BattleType.STAGE_LEVEL)
+                if (battleType == BattleType.STAGE_LEVEL)
                 {
                     //本地关卡配置
                     ConfLevelInfo level_info = ConfLevelInfo.Get(levelId);
@@ -504,7 +504,7 @@ namespace Hot_Project
 
         public void Onclick()
         {
-            if (battleType == (int)BattleType.TOURNAMENT_BATTLE)
+            if (battleType == BattleType.TOURNAMENT_BATTLE)
             {
                 if (HotSingleton<RaidsModel>.Instance.mSCRaidContestMatchResult != null)
                 {
@@ -521,7 +521,7 @@ namespace Hot_Project
                     }
                 }
             }
-            else if (battleType ==(int)BattleType.BALANCE_BATTLE)
+            else if (battleType ==BattleType.BALANCE_BATTLE)
             {
                 if (HotSingleton<RaidsBalanceModel>.Instance.mSCRaceBalanceMatchResult != null)
                 {
@@ -538,7 +538,7 @@ namespace Hot_Project
                     }
                 }
             }
-            else if (battleType == (int)BattleType.ALLIANCE_BATTLE)
+            else if (battleType == BattleType.ALLIANCE_BATTLE)
             {
                 ConfAllianceWarSkill _AllianceWarSkill = ConfAllianceWarSkill.Get(battleInitInfo.allianceSkillId);
                 if (_AllianceWarSkill != null)
@@ -562,7 +562,7 @@ namespace Hot_Project
                     LogUtil.LogError("表AllianceWarSkill中没有对应的技能id:"+battleInitInfo.allianceSkillId.ToString());
                 }
             }
-            else if(battleType==(int)BattleType.MINE_BATTLE)
+            else if(battleType==BattleType.MINE_BATTLE)
             {
                 if (Singleton<MineBattleModel>.Instance.mineActivity != null)
                 {
@@ -682,7 +682,7 @@ namespace Hot_Project
                 return;
             }
 
-            if (battleType == (int)BattleType.ALLIANCE_TITAN)
+            if (battleType == BattleType.ALLIANCE_TITAN)
             {
                 OnTitanFree();
                 return;
@@ -690,10 +690,10 @@ namespace Hot_Project
 
             // World boss windows 6001 and 6002 are closed before the flee dialog so they do not
             // cover it.
-            if (battleType == (int) BattleType.WORLDBOSS_BATTLE)
+            if (battleType == BattleType.WORLDBOSS_BATTLE)
             {
                 //关掉世界boss信息界面
-                if (battleType == (int)BattleType.WORLDBOSS_BATTLE )
+                if (battleType == BattleType.WORLDBOSS_BATTLE )
                 {
                     if (windowWorldBossObj != null && windowWorldBossObj.activeInHierarchy)
                     {
@@ -712,7 +712,7 @@ namespace Hot_Project
                 OnWorldBossFree();
                 return;
             }
-            if (battleType == (int) BattleType.ALLIANCE_BATTLE)
+            if (battleType == BattleType.ALLIANCE_BATTLE)
             {
                 WindowManager.ShowWindow(1210,
                     new Window_TwiceNotarizeScript.Param()
@@ -763,7 +763,7 @@ namespace Hot_Project
 
         private void OnClickAutoBtn()
         {
-            if (battleType == (int) BattleType.WORLDBOSS_BATTLE)
+            if (battleType == BattleType.WORLDBOSS_BATTLE)
             {
                 //关掉世界boss信息界面
                 
@@ -818,11 +818,11 @@ namespace Hot_Project
         public void UpdateRound(string textContent, bool boss,System.Action callBack)
         {
             // PvP-style battles show no wave round banner.
-            if (battleType == (int)BattleType.PVP
-                || battleType == (int)BattleType.ALLIANCE_BATTLE
-                || battleType == (int)BattleType.MINE_BATTLE
-                || battleType==(int)BattleType.TOURNAMENT_BATTLE
-                || battleType == (int)BattleType.BALANCE_BATTLE)
+            if (battleType == BattleType.PVP
+                || battleType == BattleType.ALLIANCE_BATTLE
+                || battleType == BattleType.MINE_BATTLE
+                || battleType==BattleType.TOURNAMENT_BATTLE
+                || battleType == BattleType.BALANCE_BATTLE)
             {
                 return;
             }
@@ -956,7 +956,7 @@ namespace Hot_Project
 
             s2SkillSlider.S2_Special_Zhufu.SetActive(false);
             
-            if (battleType != (int) BattleType.WORLDBOSS_BATTLE)
+            if (battleType != BattleType.WORLDBOSS_BATTLE)
             {
                 Rect_WorldBoss.SetActive(false);
             }
@@ -1001,7 +1001,7 @@ namespace Hot_Project
         {
             JumpEndSpine.SetActive(true);
             TitansVictoryAnim.gameObject.SetActive(false);
-            if (battleType == (int)BattleType.ALLIANCE_TITAN)
+            if (battleType == BattleType.ALLIANCE_TITAN)
             {
                 // value 2 hides every end text and the skip spine. For titan and world boss, any
                 // other value shows the titan victory text.
@@ -1021,7 +1021,7 @@ namespace Hot_Project
                 return;
             }
             
-            if (battleType == (int)BattleType.WORLDBOSS_BATTLE)
+            if (battleType == BattleType.WORLDBOSS_BATTLE)
             {
                 if ((int) value == 2)
                 {
@@ -1171,7 +1171,7 @@ namespace Hot_Project
 
         void onShowAllianceSkillName(object SkillName)
         {
-            if(HotSingleton<BattleManager>.Instance.currentBattleType!=(int)BattleType.ALLIANCE_BATTLE)
+            if(HotSingleton<BattleManager>.Instance.currentBattleType!=BattleType.ALLIANCE_BATTLE)
             {
                 return;
             }
@@ -1408,16 +1408,16 @@ namespace Hot_Project
             {
                 return;
             }
-            if (battleType != (int)BattleType.PVP && 
-                battleType != (int)BattleType.MINE_BATTLE &&
-                battleType != (int)BattleType.TOURNAMENT_BATTLE &&
-                battleType != (int)BattleType.BALANCE_BATTLE)
+            if (battleType != BattleType.PVP && 
+                battleType != BattleType.MINE_BATTLE &&
+                battleType != BattleType.TOURNAMENT_BATTLE &&
+                battleType != BattleType.BALANCE_BATTLE)
             {
                 return;
             }
             // In tournament mode 3 the countdown text shows for the whole battle. Every other
             // PvP-style battle waits until the remaining time drops to pvpBattleShowCDTime.
-            if (battleType == (int)BattleType.TOURNAMENT_BATTLE && HotSingleton<BattleServerModel>.Instance.TournamentModel == 3)
+            if (battleType == BattleType.TOURNAMENT_BATTLE && HotSingleton<BattleServerModel>.Instance.TournamentModel == 3)
             {
                 int time = pvpEndTime - Singleton<PlayerInfoModel>.Instance.CurrentTimestamp;
                 if (time > 0)
@@ -1500,10 +1500,10 @@ namespace Hot_Project
             Match3Manager.isAutoBattle = false;
             AutoTxt.gameObject.SetActive(false);
             autoBtnAnim.GetComponent<Image>().material.SetFloat("_TimeScale", 0f);
-            if (battleType != (int)BattleType.PVP 
-                && battleType != (int)BattleType.MINE_BATTLE
-                && battleType != (int)BattleType.TOURNAMENT_BATTLE
-                && battleType != (int)BattleType.BALANCE_BATTLE)
+            if (battleType != BattleType.PVP 
+                && battleType != BattleType.MINE_BATTLE
+                && battleType != BattleType.TOURNAMENT_BATTLE
+                && battleType != BattleType.BALANCE_BATTLE)
             {
                 return;
             }
@@ -1609,12 +1609,12 @@ namespace Hot_Project
 
         private void OnMonthRaceUpdate()
         {
-            if (battleType != (int)BattleType.QUEST_BABYLONTOWER &&
-                battleType != (int)BattleType.QUEST_INFINITE_TOWER &&
-                battleType != (int)BattleType.QUEST_MONTH_RACE &&
-                battleType != (int)BattleType.QUEST_BABYLONTOWER_NEW &&
-                battleType != (int)BattleType.FAMILY_QUEST &&
-                battleType != (int)BattleType.NEW_PVE_BATTLE)
+            if (battleType != BattleType.QUEST_BABYLONTOWER &&
+                battleType != BattleType.QUEST_INFINITE_TOWER &&
+                battleType != BattleType.QUEST_MONTH_RACE &&
+                battleType != BattleType.QUEST_BABYLONTOWER_NEW &&
+                battleType != BattleType.FAMILY_QUEST &&
+                battleType != BattleType.NEW_PVE_BATTLE)
             {
                 return;
             }
@@ -1818,7 +1818,7 @@ namespace Hot_Project
             {
                 return;
             }
-            if (battleType != (int)BattleType.ALLIANCE_TITAN && battleType != (int)BattleType.WORLDBOSS_BATTLE)
+            if (battleType != BattleType.ALLIANCE_TITAN && battleType != BattleType.WORLDBOSS_BATTLE)
             {
                 return;
             }
@@ -1933,7 +1933,7 @@ namespace Hot_Project
         {
             // Only alliance titan battles are stopped here. World boss battles rely on their own
             // timeout flag being set in TitanFinishBattle or OnWorldBossFree.
-            if (battleType != (int) BattleType.ALLIANCE_TITAN)
+            if (battleType != BattleType.ALLIANCE_TITAN)
             {
                 return;
             }
@@ -1963,7 +1963,7 @@ namespace Hot_Project
                 return;
             }
 
-            if (battleType != (int) BattleType.ALLIANCE_BATTLE)
+            if (battleType != BattleType.ALLIANCE_BATTLE)
             {
                 return;
             }
@@ -2673,7 +2673,7 @@ namespace Hot_Project
                                         activePveInfo.activeMainType == (int) CfgActiveType.PvpChallenge;
                         xBattleMap = ConfBattleMap.Get(activePveInfo.battlefield);
                         OnMonthRaceOpenData();
-                        if (battleType == (int)BattleType.QUEST_BABYLONTOWER || battleType == (int)BattleType.QUEST_BABYLONTOWER_NEW)
+                        if (battleType == BattleType.QUEST_BABYLONTOWER || battleType == BattleType.QUEST_BABYLONTOWER_NEW)
                         {
                             s2SkillSlider.InitStartSkillZhufu(battleType);
                             s2SkillSlider.InitStartSkill(activePveInfo.battleSkill, false);
@@ -2681,21 +2681,21 @@ namespace Hot_Project
                             s2SkillSlider.InitStartSkill3(activePveInfo.battleSkill4);
                             s2SkillSlider.Init(activePveInfo.battleSkill2, activePveInfo.manaMax, haveRoundLimitData);
                         }
-                        else if (battleType == (int)BattleType.QUEST_INFINITE_TOWER)
+                        else if (battleType == BattleType.QUEST_INFINITE_TOWER)
                         {
                             s2SkillSlider.InitStartSkillAssist(battleType);
                             s2SkillSlider.InitStartSkill(activePveInfo.battleSkill, false);
                             s2SkillSlider.InitStartSkill2(activePveInfo.battleSkill3, false);
                             s2SkillSlider.Init(activePveInfo.battleSkill2, activePveInfo.manaMax, haveRoundLimitData);
                         }
-                        else if (battleType == (int)BattleType.FAMILY_QUEST)
+                        else if (battleType == BattleType.FAMILY_QUEST)
                         {
                             s2SkillSlider.InitStartSkill(activePveInfo.battleSkill, false);
                             s2SkillSlider.InitStartSkill2(activePveInfo.battleSkill3, false);
                             s2SkillSlider.InitStartSkill3(activePveInfo.battleSkill4);
                             s2SkillSlider.Init(activePveInfo.battleSkill2, activePveInfo.manaMax, haveRoundLimitData);
                         }
-                        else if (battleType == (int) BattleType.NEW_PVE_BATTLE)
+                        else if (battleType == BattleType.NEW_PVE_BATTLE)
                         {
                             if (activePveInfo.activeMainType == (int) CfgActiveType.Adventure)
                             {
@@ -2713,7 +2713,7 @@ namespace Hot_Project
                                 }
                             }
                         }
-                        else if (battleType == (int) BattleType.QUEST_MONTH_RACE)
+                        else if (battleType == BattleType.QUEST_MONTH_RACE)
                         {
                             s2SkillSlider.HideSkillZhufu();
                             if (activePveInfo.choseBuff != null)
@@ -2729,7 +2729,7 @@ namespace Hot_Project
                                 }
                             }
                         }
-                        else if (battleType == (int) BattleType.QUEST_ACTIVITY_LEVEL)
+                        else if (battleType == BattleType.QUEST_ACTIVITY_LEVEL)
                         {
                             if (activePveInfo.activeMainType == (int) CfgActiveType.LevelCfgActive)
                             {
@@ -2928,11 +2928,11 @@ namespace Hot_Project
                 heroHeadListLayout.enabled = false;
                 MatchTopPosY = matchBg.transform.position.y + 1.6f;
             });
-            if (battleType == (int)BattleType.STAGE_LEVEL || battleType == (int) BattleType.QUEST_BABYLONTOWER ||
-                battleType == (int) BattleType.QUEST_ACTIVITY_LEVEL || battleType == (int) BattleType.QUEST_INFINITE_TOWER ||
-                battleType == (int) BattleType.QUEST_MONTH_RACE ||
-                battleType == (int) BattleType.QUEST_BABYLONTOWER_NEW || battleType == (int) BattleType.FAMILY_QUEST ||
-                battleType == (int) BattleType.NEW_PVE_BATTLE)
+            if (battleType == BattleType.STAGE_LEVEL || battleType == BattleType.QUEST_BABYLONTOWER ||
+                battleType == BattleType.QUEST_ACTIVITY_LEVEL || battleType == BattleType.QUEST_INFINITE_TOWER ||
+                battleType == BattleType.QUEST_MONTH_RACE ||
+                battleType == BattleType.QUEST_BABYLONTOWER_NEW || battleType == BattleType.FAMILY_QUEST ||
+                battleType == BattleType.NEW_PVE_BATTLE)
             {
                 Text_WaveAmount.transform.parent.gameObject.SetActive(true);
                 Text_WaveAmount.text = string.Format("{0}/{1}",
@@ -2982,11 +2982,11 @@ namespace Hot_Project
             NotificationManager.Instance.Remove("ApplicationCMD_BattleClearTap", BattleClearTap);
             // The damage listeners were added only for their own battle type, so they are removed
             // only for that type.
-            if (battleType == (int)BattleType.WORLDBOSS_BATTLE)
+            if (battleType == BattleType.WORLDBOSS_BATTLE)
             {
                 NotificationManager.Instance.Remove("ApplicationCMD_WORLD_BOSS_TOTAL_DAMAGE", OnWorldBossDamage);
             }
-            if ((int)BattleType.ALLIANCE_TITAN == battleType)
+            if (BattleType.ALLIANCE_TITAN == battleType)
             {
                 NotificationManager.Instance.Remove("ApplicationCMD_ALLIANCE_TITAN_TOTAL_DAMAGE", OnAllianceTitanDamage);
             }

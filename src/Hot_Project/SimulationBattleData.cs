@@ -274,11 +274,11 @@ namespace Hot_Project
             int allianceSkillId = 0;
             // The skill id comes from a different field depending on battle type. The simulated
             // battles use type 2 and so take s2SkillId, which is 0.
-            if (dBattleResult.battleType == (int)BattleType.ALLIANCE_BATTLE)
+            if (dBattleResult.battleType == BattleType.ALLIANCE_BATTLE)
             {
                 allianceSkillId = ScreenBattle.battleInitInfo.allianceSkillId;
             }
-            else if (dBattleResult.battleType == (int)BattleLogic.BattleType.MINE_BATTLE)
+            else if (dBattleResult.battleType == BattleLogic.BattleType.MINE_BATTLE)
             {
                 allianceSkillId = ScreenBattle.battleInitInfo.MineBattleSkillId;
             }
