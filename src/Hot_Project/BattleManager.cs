@@ -1002,7 +1002,7 @@ namespace Hot_Project
 			}
 			if (currentBattleType == BattleType.PVP)
 			{
-				ScreenManager.HideScreen(2);
+				ScreenManager.HideScreen(ScreenID.Battle);
 				WindowManager.ShowWindow(WindowID.WindowID_Pvp_BattleResult, new Window_PvpBattleResultScript.Param
 				{
 					isLoading = true
@@ -1031,11 +1031,11 @@ namespace Hot_Project
 			}
 			if (currentBattleType == BattleType.ALLIANCE_TITAN)
 			{
-				if (Singleton<AllianceModel>.Instance.TitanBackScreenId == 3)
+				if (Singleton<AllianceModel>.Instance.TitanBackScreenId == ScreenID.Home)
 				{
 					Singleton<JumpManager>.Instance.EnterHomeScreen(false, false);
 				}
-				else if (Singleton<AllianceModel>.Instance.TitanBackScreenId == 4)
+				else if (Singleton<AllianceModel>.Instance.TitanBackScreenId == ScreenID.WorldMap)
 				{
 					Singleton<JumpManager>.Instance.EnterMapS1Screen(false, 0, false, false);
 				}

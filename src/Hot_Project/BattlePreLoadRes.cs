@@ -1489,7 +1489,7 @@ namespace Hot_Project
                 _forAudio.Clear();
             }
 
-            ScreenManager.DisposeWindow(2);
+            ScreenManager.DisposeWindow(ScreenID.Battle);
             _lastRoutine = null;
         }
 

@@ -134,7 +134,7 @@ namespace Hot_Project
             RaidsBalanceRedDot.gameObject.SetActive(false);
 
             // The titan button fades in only when screen 4 is active at the time Show runs.
-            SetGameButtonTitan(ScreenManager.IsActive(4));
+            SetGameButtonTitan(ScreenManager.IsActive(ScreenID.WorldMap));
 
             SetCheckMapEffect();
             // The GameObject and the flag are reset together, so the next CheckMapEffectActive
@@ -473,7 +473,7 @@ namespace Hot_Project
             // current screen 3, and the enter-effect switch on. If the config entry is missing the
             // limit stays 0, so the highlight stays off for any non-negative level id. This flag
             // is only recomputed here, from the delayed call in the constructor and from Show.
-            checkMapEffect = Singleton<WorldMapModel>.Instance.CurLevelId < NEW_PLAYER_MAP_NEED_LEVEL && ScreenManager.CurrentScreen == 3 && Singleton<ApplicationModel>.Instance.WorldEnterEffectSwitch;
+            checkMapEffect = Singleton<WorldMapModel>.Instance.CurLevelId < NEW_PLAYER_MAP_NEED_LEVEL && ScreenManager.CurrentScreen == ScreenID.Home && Singleton<ApplicationModel>.Instance.WorldEnterEffectSwitch;
         }
 
         private void CheckMapEffectActive()

@@ -157,7 +157,7 @@ namespace Hot_Project
             anchor.Reset();
             // The group shifts left only when more than 3 buttons are showing and screen 3 is
             // open. The notification is sent with false otherwise, so the group can move back.
-            NotificationManager.Instance.Notify("ApplicationCMD_MAIN_UI_BUTTON_GROUP_MOVE_LEFT", showCount > 3 && ScreenManager.IsOpen(3));
+            NotificationManager.Instance.Notify("ApplicationCMD_MAIN_UI_BUTTON_GROUP_MOVE_LEFT", showCount > 3 && ScreenManager.IsOpen(ScreenID.Home));
         }
         
 

@@ -47,7 +47,7 @@ namespace Hot_Project
             }
 
             // Reports only when the current screen id is 2. Errors on other screens are ignored.
-            if (ScreenManager.CurrentScreen != 2)
+            if (ScreenManager.CurrentScreen != ScreenID.Battle)
             {
                 return;
             }

@@ -670,7 +670,7 @@ namespace Hot_Project
                         {
                             WindowManager.HideWindow(1210);
                             HotSingleton<BattleManager>.Instance.finishBattle(false);
-                            ScreenManager.HideScreen(2);
+                            ScreenManager.HideScreen(ScreenID.Battle);
                             Singleton<JumpManager>.Instance.EnterHomeScreen();
                         },
                         TitleID = LanguageManager.Instance.GetLanguageText("battle_exit_title"),

@@ -126,7 +126,7 @@ namespace Hot_Project
             TipManager.HideAllTips();
             // Tips and screen 2 are cleared before the settlement window so it is not shown behind
             // them.
-            ScreenManager.HideScreen(2);
+            ScreenManager.HideScreen(ScreenID.Battle);
             WindowManager.ShowWindow(6005);
         }
 
