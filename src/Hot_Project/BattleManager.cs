@@ -1110,11 +1110,11 @@ namespace Hot_Project
 			}
 			if (currentBattleType == BattleType.QUEST_MONTH_RACE)
 			{
-				QuestInfo questInfo2 = HotSingleton<QuestMapModel>.Instance.GetQuestInfo(questId);
-				if (questInfo2 != null && questInfo2.MainType == QuestMainType.MonthRace)
+				QuestInfo monthRaceQuestInfo = HotSingleton<QuestMapModel>.Instance.GetQuestInfo(questId);
+				if (monthRaceQuestInfo != null && monthRaceQuestInfo.MainType == QuestMainType.MonthRace)
 				{
 					Singleton<JumpManager>.Instance.EnterQuestScreen(false, 0);
-					WindowManager.ShowWindow(WindowID.WindowID_MonthRaceInfo, questInfo2);
+					WindowManager.ShowWindow(WindowID.WindowID_MonthRaceInfo, monthRaceQuestInfo);
 					Singleton<MessageQueueManager>.Instance.CheckMessageQueue(MessageQueueType.MonthRaceRank);
 					Singleton<MessageQueueManager>.Instance.CheckMessageQueue(MessageQueueType.MonthRaceReward);
 				}
@@ -1126,11 +1126,11 @@ namespace Hot_Project
 			}
 			if (currentBattleType == BattleType.FAMILY_QUEST)
 			{
-				QuestInfo questInfo3 = HotSingleton<QuestMapModel>.Instance.GetQuestInfo(questId);
-				if (questInfo3 != null && questInfo3.MainType == QuestMainType.FamilyQuest)
+				QuestInfo familyQuestInfo = HotSingleton<QuestMapModel>.Instance.GetQuestInfo(questId);
+				if (familyQuestInfo != null && familyQuestInfo.MainType == QuestMainType.FamilyQuest)
 				{
 					Singleton<JumpManager>.Instance.EnterQuestScreen(false, 0);
-					WindowManager.ShowWindow(HotWindowType.Window_FamilyQuestInfo, questInfo3);
+					WindowManager.ShowWindow(HotWindowType.Window_FamilyQuestInfo, familyQuestInfo);
 					Singleton<MessageQueueManager>.Instance.CheckMessageQueue(901);
 				}
 				else
@@ -1141,16 +1141,16 @@ namespace Hot_Project
 			}
 			if (currentBattleType == BattleType.NEW_PVE_BATTLE)
 			{
-				QuestInfo questInfo4 = HotSingleton<QuestMapModel>.Instance.GetQuestInfo(questId);
-				if (questInfo4 != null && questInfo4.MainType == QuestMainType.NewPVE)
+				QuestInfo newPveQuestInfo = HotSingleton<QuestMapModel>.Instance.GetQuestInfo(questId);
+				if (newPveQuestInfo != null && newPveQuestInfo.MainType == QuestMainType.NewPVE)
 				{
 					Singleton<JumpManager>.Instance.EnterQuestScreen(false, 0);
 					ConfActiveInfo confActiveInfo = ConfActiveInfo.Get(levelId);
 					if (confActiveInfo != null)
 					{
-						questInfo4.tempIndex = confActiveInfo.stageSE;
+						newPveQuestInfo.tempIndex = confActiveInfo.stageSE;
 					}
-					WindowManager.ShowWindow(7001, questInfo4);
+					WindowManager.ShowWindow(7001, newPveQuestInfo);
 				}
 				else
 				{
