@@ -506,9 +506,9 @@ namespace Hot_Project
             for (int index = 1; index <= 5; index++)
             {
                 int stageNum = 0;
-                for (int index1 = 0; index1 < ConfAllianceActivitiesStage.array.Count; index1++)
+                for (int stageIndex = 0; stageIndex < ConfAllianceActivitiesStage.array.Count; stageIndex++)
                 {
-                    if (ConfAllianceActivitiesStage.array[index1].divisionLimit >= index)
+                    if (ConfAllianceActivitiesStage.array[stageIndex].divisionLimit >= index)
                     {
                         stageNum++;
                     }
@@ -517,13 +517,13 @@ namespace Hot_Project
                     _GveStageRewardNumDic.Add(index, stageNum);
             }
 
-            for (int index1 = 0; index1 < ConfAllianceActivitiesStage.array.Count; index1++)
+            for (int stageIndex = 0; stageIndex < ConfAllianceActivitiesStage.array.Count; stageIndex++)
             {
                 // Only stages that the alliance's GveLevel qualifies for, that is divisionLimit >=
                 // GveLevel, go into the active list.
-                if (ConfAllianceActivitiesStage.array[index1].divisionLimit >= this._allianceGveInfo.GveLevel)
+                if (ConfAllianceActivitiesStage.array[stageIndex].divisionLimit >= this._allianceGveInfo.GveLevel)
                 {
-                    _GveStageRewards.Add(ConfAllianceActivitiesStage.array[index1]);
+                    _GveStageRewards.Add(ConfAllianceActivitiesStage.array[stageIndex]);
                 }
             }
             // The list is ordered by sn. The achieved count and the next-score lookup walk it in
