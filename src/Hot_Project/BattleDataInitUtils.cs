@@ -152,7 +152,7 @@ namespace Hot_Project
                     // the player's roster.
                     for (int i = 0; i < confLevel.heroTeam.Length; i++)
                     {
-                        var conf2 = ConfHero.Get(confLevel.heroTeam[i]);
+                        var confHero = ConfHero.Get(confLevel.heroTeam[i]);
                         initHeros.Add(new BattleHeroInitInfo()
                         {
                             heroId = confLevel.heroTeam[i],
@@ -160,7 +160,7 @@ namespace Hot_Project
                             rank = 1,
                             level = 1,
                             positionId = i + 1,
-                            troopSn = conf2.relation,
+                            troopSn = confHero.relation,
                             troopLevel = 1,
                             troopGrade = 0,
                             skillLevel = 1,
