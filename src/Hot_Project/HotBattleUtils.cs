@@ -793,18 +793,18 @@ namespace Hot_Project
                 // The first live unit with attack above 0 wins the tie. If none qualify, the first
                 // unit is returned even if it is dead.
                 int maxAtk = 0;
-                BattleHuman result1 = allTargets[0];
+                BattleHuman maxAtkFriend = allTargets[0];
                 for (int i = 0; i < allTargets.Count; i++)
                 {
                     BattleHuman h = allTargets[i];
                     if (h.getAtk() > maxAtk && !h.isDead())
                     {
                         maxAtk = h.getAtk();
-                        result1 = h;
+                        maxAtkFriend = h;
                     }
                 }
 
-                result.Add(result1);
+                result.Add(maxAtkFriend);
             }
         }
 
