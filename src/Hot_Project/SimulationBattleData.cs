@@ -197,8 +197,8 @@ namespace Hot_Project
                         {
                             // The server reply must hold a Base64 string under "info". A missing
                             // key or a non-Base64 value throws out of the coroutine.
-                            string info2 = jd["info"].ToString();
-                            var byts = Convert.FromBase64String(info2);
+                            string replyInfo = jd["info"].ToString();
+                            var byts = Convert.FromBase64String(replyInfo);
                             // The response is decoded as CS_BATTLE_VALIDATE_RESULT. A parse of a
                             // different type yields null through the "as" cast and is logged.
                             var msg = MsgParser.Parse(MsgDef.SCBattleValidateResult, new CodedInputStream(byts)) as SCBattleValidateResult;
@@ -212,7 +212,7 @@ namespace Hot_Project
                                     // This record is built by concatenation and is not escaped
                                     // either. Server failReason text containing quotes would make
                                     // it invalid JSON.
-                                    string playBackRes = "{ \"playBackInfo\": \"" + info + "\", \"errorCode\": \"" + msg.errorCode + "\", \"msgValidateResult\": \"" + info2 + "\", \"failReason\": \"" + msg.failReason + "\" }";
+                                    string playBackRes = "{ \"playBackInfo\": \"" + info + "\", \"errorCode\": \"" + msg.errorCode + "\", \"msgValidateResult\": \"" + replyInfo + "\", \"failReason\": \"" + msg.failReason + "\" }";
 
                                     // On rejection, the client logs are saved first, then client
                                     // events, then the summary, then the server log, all keyed by
