@@ -1031,12 +1031,12 @@ namespace Hot_Project
             // order. Both roundInfo[0] and monsters[0] below must exist, or indexing throws.
             for (int i = 0; i < WorldBossModel.Instance.mSCWorldBossMainInfo.heroUseCount.Count; i++)
             {
-                var i1 = WorldBossModel.Instance.mSCWorldBossMainInfo.heroUseCount[i];
-                HotLog.Info($"#WorldBoss# 英雄{i1.heroId}打了{i1.count}次世界boss");
+                var serverHeroUseCount = WorldBossModel.Instance.mSCWorldBossMainInfo.heroUseCount[i];
+                HotLog.Info($"#WorldBoss# 英雄{serverHeroUseCount.heroId}打了{serverHeroUseCount.count}次世界boss");
                 initconf.heroUseCount.Add(new HeroUseCount
                 {
-                    heroId = i1.heroId,
-                    count = i1.count
+                    heroId = serverHeroUseCount.heroId,
+                    count = serverHeroUseCount.count
                 });
             }
             initconf.HasFamily = BattleServerModel.Instance.HasFamily;
