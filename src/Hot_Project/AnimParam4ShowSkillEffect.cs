@@ -23,11 +23,11 @@ namespace Hot_Project
         {
             var battleHuman = HotSingleton<BattleManager>.Instance.GetBattleHuman(target);
             battleHuman?.SyncWithLogic(target);
-            var battleHuman2 = HotSingleton<BattleManager>.Instance.GetBattleHuman(start);
-            battleHuman2?.SyncWithLogic(start);
-            if (battleHuman != null && battleHuman2 != null)
+            var startHuman = HotSingleton<BattleManager>.Instance.GetBattleHuman(start);
+            startHuman?.SyncWithLogic(start);
+            if (battleHuman != null && startHuman != null)
             {
-                MatchEffectManager.showSKillEffect(battleHuman, effectId, delayTime, battleHuman2, timeCallBack);
+                MatchEffectManager.showSKillEffect(battleHuman, effectId, delayTime, startHuman, timeCallBack);
             }
             yield return null;
         }
