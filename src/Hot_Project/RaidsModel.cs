@@ -291,10 +291,10 @@ namespace Hot_Project
 
                 
                 TeamData mTeamData = EditTeamNewModel.Instance.GetDefTeamData(DefTeamID);
-                int type2 = (mTeamData != null && mTeamData.TeamHeroIsFull())
+                int redNoteType = (mTeamData != null && mTeamData.TeamHeroIsFull())
                     ? (int) RaidsRedNoteType.Normal
                     : (int) RaidsRedNoteType.TeamNull;
-                SetRedNode(type2);
+                SetRedNode(redNoteType);
             }
             //第三部分,领奖界面
             else if (mSCRaidContestInit.raidContest.signUp &&
