@@ -201,13 +201,13 @@ namespace Hot_Project
 
                 if (Mine != null)
                 {
-                    var mineUI3 = Mine.GetUI();
+                    var mineUI = Mine.GetUI();
                     if (Mine.IsMinion)
                     {
-                        mineUI3 = Mine.GetGodFather().GetUI();
+                        mineUI = Mine.GetGodFather().GetUI();
                     }
 
-                    mineUI3.showDamageUI(realReboundHurt, reboundHurt, null, "icon_buff_counterAtk");
+                    mineUI.showDamageUI(realReboundHurt, reboundHurt, null, "icon_buff_counterAtk");
                 }
 
                 if (isManaBuffAdd && target != null)
