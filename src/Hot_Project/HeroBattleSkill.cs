@@ -568,8 +568,7 @@ namespace Hot_Project {
                             // the end of this method.
                             counter++;
                             friend.callBack += () => {
-                                int a2 = counter;
-                                counter = a2 - 1;
+                                counter = counter - 1;
                             };
                             battleModel.battleScene.StartCoroutine(friend.ExecuteAnim());
                             // Yielding one frame after each start spreads the starts over frames,
@@ -650,8 +649,7 @@ namespace Hot_Project {
                         if (friend != null) {
                             counter++;
                             friend.callBack += () => {
-                                int a2 = counter;
-                                counter = a2 - 1;
+                                counter = counter - 1;
                             };
                             battleModel.battleScene.StartCoroutine(friend.ExecuteAnim());
                             yield return null;
