@@ -85,7 +85,7 @@ namespace Hot_Project
                 return;
             }
             _isBattle = false;
-            ScreenManager.HideScreen((int)ScreenID.Battle);
+            ScreenManager.HideScreen(ScreenID.Battle);
             var jumpManager = Singleton<JumpManager>.Instance;
             jumpManager.EnterHomeScreen(false);
 

@@ -638,7 +638,7 @@ namespace Hot_Project
                 UIFaceManager.Hide();
                 HotSingleton<BattleReplayManager>.Instance.Start(_resultWaves);
                 ScreenBattle.SetBattleInitInfo(_battleInitInfo);
-                ScreenManager.ShowScreen((int)ScreenID.Battle,
+                ScreenManager.ShowScreen(ScreenID.Battle,
                     ToolFuncs.HashMap(new object[]
                     {
 

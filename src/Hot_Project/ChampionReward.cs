@@ -371,7 +371,7 @@ namespace Hot_Project
                     // The recruit window is hidden first.
                     heroData.InitDataBySn(m_ItemId, 1);
                     WindowManager.HideWindow(WindowID.WindowID_RecruitHero);
-                    WindowManager.ShowWindow((int) WindowID.WindowID_HeroInfo,
+                    WindowManager.ShowWindow(WindowID.WindowID_HeroInfo,
                         new Window_HeroInfoScript.Param() {HeroData = heroData, OpenHeroInfoType = OpenHeroInfoType.IdleView});
                     break;
                 case RootType.AVATAR:
@@ -380,7 +380,7 @@ namespace Hot_Project
                 case RootType.EQUIPMENT:
                     ArtifactData artifactData = new ArtifactData();
                     artifactData.SetArtifactDataBySn(m_ItemId, 0);
-                    WindowManager.ShowWindow((int) WindowID.WindowID_Window_ArtifactInfo,
+                    WindowManager.ShowWindow(WindowID.WindowID_Window_ArtifactInfo,
                         new Window_ArtifactInfoScript.Param()
                         {
                             ArtifactInfoType = ArtifactInfoType.Normal, ArtifactData = artifactData, IsShowLock = false

@@ -21,8 +21,8 @@ namespace Hot_Project
             HotLogUtil.Log("HotScreenController InitController");
             // Register both screens here before they are shown; an unregistered id cannot be
             // opened.
-            RegistScreen<ScreenBattle>((int)ScreenID.Battle, "Battle/Screen_Battle");
-            RegistScreen<Screen_QuestMapScript>((int)ScreenID.QuestMap, "QuestMap/Screen_QuestMap");
+            RegistScreen<ScreenBattle>(ScreenID.Battle, "Battle/Screen_Battle");
+            RegistScreen<Screen_QuestMapScript>(ScreenID.QuestMap, "QuestMap/Screen_QuestMap");
         }
     }
 }

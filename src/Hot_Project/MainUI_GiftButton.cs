@@ -703,7 +703,7 @@ namespace Hot_Project
                     TitleText = titleText,
                     DescText = descText
                 };
-                WindowManager.ShowWindow((int) WindowID.Window_BattlePassOpenScript, openParam);
+                WindowManager.ShowWindow(WindowID.Window_BattlePassOpenScript, openParam);
             }
         }
 

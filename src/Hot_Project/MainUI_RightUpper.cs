@@ -915,7 +915,7 @@ namespace Hot_Project
             uTweenPositionGiftBag.ResetPosition(isFrom);
             // The season panel is also reset to its from position while the Quest screen is
             // current.
-            uTweenPositionSeason.ResetPosition(isFrom || (int) ScreenID.QuestMap == ScreenManager.CurrentScreen);
+            uTweenPositionSeason.ResetPosition(isFrom || ScreenID.QuestMap == ScreenManager.CurrentScreen);
         }
         
         public void GoMap()
@@ -995,7 +995,7 @@ namespace Hot_Project
             // is in mine battle. Otherwise it is cleared here, and the resource buttons reappear.
             if (isEnterMineList)
             {
-                isEnterMineList = ScreenManager.IsOpen((int) ScreenID.QuestMap) &&
+                isEnterMineList = ScreenManager.IsOpen(ScreenID.QuestMap) &&
                                   HotSingleton<QuestMapModel>.Instance.CurQuestMapState == QuestMapState.QuestMineBattle;
             }
 

@@ -62,7 +62,7 @@ namespace Hot_Project
                 // screen is current; elsewhere the event is not sent.
                 if (WindowManager.IsActive(WindowID.ACTIVITY_WIN) ||
                     WindowManager.IsOpen(WindowID.ACTIVITY_WIN) ||
-                    ScreenManager.CurrentScreen == (int)ScreenID.Home) 
+                    ScreenManager.CurrentScreen == ScreenID.Home) 
                 {
                     NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_UPDATE_NEWBATTLEPASS_REDDOT, null); // 红点状况就依赖于主界面消息提示系统
                 }
@@ -87,7 +87,7 @@ namespace Hot_Project
             }
             if (WindowManager.IsActive(WindowID.ACTIVITY_WIN) ||
                 WindowManager.IsOpen(WindowID.ACTIVITY_WIN) ||
-                ScreenManager.CurrentScreen == (int)ScreenID.Home) {
+                ScreenManager.CurrentScreen == ScreenID.Home) {
                 NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_UPDATE_NEWBATTLEPASS_REDDOT, null); // 红点状况就依赖于主界面消息提示系统
             }
         }
@@ -216,7 +216,7 @@ namespace Hot_Project
                     }
                 }
                 if (WindowManager.IsOpen(WindowID.ACTIVITY_WIN) || WindowManager.IsActive(WindowID.ACTIVITY_WIN) ||
-                    ScreenManager.CurrentScreen == (int)ScreenID.Home)
+                    ScreenManager.CurrentScreen == ScreenID.Home)
                 {
                     NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_UPDATE_NEWBATTLEPASS_REDDOT, null); // 红点状况就依赖于主界面消息提示系统
                 }

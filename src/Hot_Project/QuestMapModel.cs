@@ -855,7 +855,7 @@ namespace Hot_Project
                     },
                     OnBeforeBattle = () =>
                     {
-                        ScreenManager.ShowScreen((int)ScreenID.Battle, new System.Collections.Hashtable()
+                        ScreenManager.ShowScreen(ScreenID.Battle, new System.Collections.Hashtable()
                         {
                             {"Data",levelSN},
                             {"battleType",BattleLogic.BattleType.QUEST_MONTH_RACE},
@@ -893,7 +893,7 @@ namespace Hot_Project
                     },
                     OnBeforeBattle = () =>
                     {
-                        ScreenManager.ShowScreen((int)ScreenID.Battle, new System.Collections.Hashtable()
+                        ScreenManager.ShowScreen(ScreenID.Battle, new System.Collections.Hashtable()
                         {
                             {"Data",levelSN},
                             {"battleType",BattleLogic.BattleType.FAMILY_QUEST},
@@ -941,7 +941,7 @@ namespace Hot_Project
                     },
                     OnBeforeBattle = () =>
                     {
-                        ScreenManager.ShowScreen((int)ScreenID.Battle, new System.Collections.Hashtable()
+                        ScreenManager.ShowScreen(ScreenID.Battle, new System.Collections.Hashtable()
                         {
                             {"Data",levelSN},
                             {"battleType",BattleLogic.BattleType.QUEST_BABYLONTOWER},
@@ -985,7 +985,7 @@ namespace Hot_Project
                     },
                     OnBeforeBattle = () =>
                     {
-                        ScreenManager.ShowScreen((int)ScreenID.Battle, new System.Collections.Hashtable()
+                        ScreenManager.ShowScreen(ScreenID.Battle, new System.Collections.Hashtable()
                         {
                             {"Data",levelSN},
                             {"battleType",BattleLogic.BattleType.QUEST_BABYLONTOWER_NEW},
@@ -1028,7 +1028,7 @@ namespace Hot_Project
                     },
                     OnBeforeBattle = () =>
                     {
-                        ScreenManager.ShowScreen((int)ScreenID.Battle, new System.Collections.Hashtable()
+                        ScreenManager.ShowScreen(ScreenID.Battle, new System.Collections.Hashtable()
                         {
                             {"Data",levelSN},
                             {"battleType",BattleLogic.BattleType.QUEST_INFINITE_TOWER},
@@ -1083,7 +1083,7 @@ namespace Hot_Project
                     },
                     OnBeforeBattle = () =>
                     {
-                        ScreenManager.ShowScreen((int)ScreenID.Battle, new System.Collections.Hashtable()
+                        ScreenManager.ShowScreen(ScreenID.Battle, new System.Collections.Hashtable()
                         {
                             {"Data",levelSN},
                             {"battleType",BattleLogic.BattleType.NEW_PVE_BATTLE},

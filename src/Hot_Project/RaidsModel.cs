@@ -700,8 +700,8 @@ namespace Hot_Project
                 mSCRaidContestGainRankReward = data;
                 // Shows the reward window straight away when the tournament window is open or
                 // active; otherwise the reward is queued as a message to show later.
-                if (WindowManager.IsOpen((int) WindowID.WindowID_Window_Raids) ||
-                    WindowManager.IsActive((int) WindowID.WindowID_Window_Raids))
+                if (WindowManager.IsOpen(WindowID.WindowID_Window_Raids) ||
+                    WindowManager.IsActive(WindowID.WindowID_Window_Raids))
                 {
                     WindowManager.ShowWindow(HotWindowType.WINDOW_TOURNAMENTREWARD,
                         new Window_TournamentBoxGetReward.Param()
