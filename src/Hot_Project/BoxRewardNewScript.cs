@@ -212,7 +212,7 @@ namespace Hot_Project
                 m_copperCoin.Init(Rect_RewardsContent, TokenItem);
                 m_copperCoin.FillData((int)ResourceType.DIAMOND, dropInfo.diamond);
                 m_copperCoin.StartAnimation();
-                SoundManager.Instance.PlaySound((int)ConstSound.POP_COMMON);
+                SoundManager.Instance.PlaySound(ConstSound.POP_COMMON);
 
                 index++;
             }
@@ -223,7 +223,7 @@ namespace Hot_Project
                 m_food.Init(Rect_RewardsContent, TokenItem);
                 m_food.FillData((int)ResourceType.FOOD, dropInfo.food);
                 m_food.StartAnimation();
-                SoundManager.Instance.PlaySound((int)ConstSound.POP_COMMON);
+                SoundManager.Instance.PlaySound(ConstSound.POP_COMMON);
 
                 index++;
             }
@@ -235,7 +235,7 @@ namespace Hot_Project
                 m_wood.Init(Rect_RewardsContent, TokenItem);
                 m_wood.FillData((int)ResourceType.IRON, dropInfo.iron);
                 m_wood.StartAnimation();
-                SoundManager.Instance.PlaySound((int)ConstSound.POP_COMMON);
+                SoundManager.Instance.PlaySound(ConstSound.POP_COMMON);
 
                 index++;
             }
@@ -247,7 +247,7 @@ namespace Hot_Project
                 m_people.Init(Rect_RewardsContent, TokenItem);
                 m_people.FillData((int)ResourceType.RECRUIT, dropInfo.farmer);
                 m_people.StartAnimation();
-                SoundManager.Instance.PlaySound((int)ConstSound.POP_COMMON);
+                SoundManager.Instance.PlaySound(ConstSound.POP_COMMON);
 
                 index++;
             }
@@ -259,7 +259,7 @@ namespace Hot_Project
                 m_resources.Init(Rect_RewardsContent, TokenItem);
                 m_resources.FillData((int)ResourceType.ORE, dropInfo.mine);
                 m_resources.StartAnimation();
-                SoundManager.Instance.PlaySound((int)ConstSound.POP_COMMON);
+                SoundManager.Instance.PlaySound(ConstSound.POP_COMMON);
 
                 index++;
             }
@@ -271,7 +271,7 @@ namespace Hot_Project
                 m_exp.Init(Rect_RewardsContent, TokenItem);
                 m_exp.FillData((int)ResourceType.EXP, dropInfo.exp);
                 m_exp.StartAnimation();
-                SoundManager.Instance.PlaySound((int)ConstSound.POP_COMMON);
+                SoundManager.Instance.PlaySound(ConstSound.POP_COMMON);
 
                 index++;
             }
@@ -301,28 +301,28 @@ namespace Hot_Project
                     HeroUIItem h = new HeroUIItem();
                     h.Init(Rect_RewardsContent, HeroItem);
                     h.FillData((int)dropInfo.bonus[i].amountType, dropInfo.bonus[i].amount);
-                    SoundManager.Instance.PlaySound((int)ConstSound.POP_COMMON);
+                    SoundManager.Instance.PlaySound(ConstSound.POP_COMMON);
                 }
                 else if (dropInfo.bonus[i].type == (int)ItemType.ItemTypeSoldier)//兵种
                 {
                     TroopUIItem t = new TroopUIItem();
                     t.Init(Rect_RewardsContent, TroopItem);
                     t.FillData((int)dropInfo.bonus[i].amountType, dropInfo.bonus[i].amount);
-                    SoundManager.Instance.PlaySound((int)ConstSound.POP_COMMON);
+                    SoundManager.Instance.PlaySound(ConstSound.POP_COMMON);
                 }
                 else if (dropInfo.bonus[i].type == (int)ItemType.ItemTypeAvatar && AvatarItem != null)//头像
                 {
                     AvatarUIItem a = new AvatarUIItem();
                     a.Init(Rect_RewardsContent, AvatarItem);
                     a.FillData((int)dropInfo.bonus[i].amountType, dropInfo.bonus[i].amount);
-                    SoundManager.Instance.PlaySound((int)ConstSound.POP_COMMON);
+                    SoundManager.Instance.PlaySound(ConstSound.POP_COMMON);
                 }
                 else if(dropInfo.bonus[i].type == (int)ItemType.ItemTypeArtifact && ArtifactItem != null)//神器
                 {
                     ArtifactUIItem artifact = new ArtifactUIItem();
                     artifact.Init(Rect_RewardsContent,ArtifactItem);
                     artifact.FillData((int)dropInfo.bonus[i].amountType,dropInfo.bonus[i].amount);
-                    SoundManager.Instance.PlaySound((int)ConstSound.POP_COMMON);
+                    SoundManager.Instance.PlaySound(ConstSound.POP_COMMON);
                 }
                 
                 index++;
