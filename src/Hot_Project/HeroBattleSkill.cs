@@ -568,7 +568,7 @@ namespace Hot_Project {
                             // the end of this method.
                             counter++;
                             friend.callBack += () => {
-                                counter = counter - 1;
+                                counter--;
                             };
                             battleModel.battleScene.StartCoroutine(friend.ExecuteAnim());
                             // Yielding one frame after each start spreads the starts over frames,
@@ -649,7 +649,7 @@ namespace Hot_Project {
                         if (friend != null) {
                             counter++;
                             friend.callBack += () => {
-                                counter = counter - 1;
+                                counter--;
                             };
                             battleModel.battleScene.StartCoroutine(friend.ExecuteAnim());
                             yield return null;
