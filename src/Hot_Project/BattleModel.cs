@@ -1101,7 +1101,7 @@ namespace Hot_Project
         /// </summary>
         public void ResetBossWeak()
         {
-            if(battleType != 3 && battleType != 11)
+            if(battleType != BattleType.ALLIANCE_TITAN && battleType != BattleType.WORLDBOSS_BATTLE)
             {
                 return;
             }
@@ -1237,11 +1237,11 @@ namespace Hot_Project
                 return;
             }
             //剧情关卡采集击杀波次信息
-            if (battleType != 4 &&
-                battleType != 5 &&
-                battleType != 9 &&
-                battleType != 12 &&
-                battleType != 16)
+            if (battleType != BattleType.QUEST_ACTIVITY_LEVEL &&
+                battleType != BattleType.QUEST_MONTH_RACE &&
+                battleType != BattleType.NEWBIE_BATTLE &&
+                battleType != BattleType.NEW_PVE_BATTLE &&
+                battleType != BattleType.FAMILY_QUEST)
             {
                 LevelInfo levelInfo = Singleton<WorldMapModel>.Instance.GetLevelInfo(levelId);
                 if (levelInfo != null)
@@ -1264,27 +1264,27 @@ namespace Hot_Project
                     firstKillWave = ConfLevelInfo.firstKillWaveData;
                     killWaveData = ConfLevelInfo.killWaveData;
 
-                    if (battleType == 4)
+                    if (battleType == BattleType.QUEST_ACTIVITY_LEVEL)
                     {
                         Singleton<DataCollectionManager>.Instance.FirstQuestFirstKillWave(firstKillWave, wave, levelId);
                         Singleton<DataCollectionManager>.Instance.QuestKillWaveCollection(killWaveData, wave, levelId);
                     }
-                    else if (battleType == 5)
+                    else if (battleType == BattleType.QUEST_MONTH_RACE)
                     {
                         Singleton<DataCollectionManager>.Instance.EQuestFirstKillWaveCollection(firstKillWave, levelId, wave);
                         Singleton<DataCollectionManager>.Instance.EQuestKillWaveCollection(killWaveData, levelId, wave);
                     }
-                    else if (battleType == 16)
+                    else if (battleType == BattleType.FAMILY_QUEST)
                     {
                         Singleton<DataCollectionManager>.Instance.EQuestFirstKillWaveCollection(firstKillWave, levelId, wave);
                         Singleton<DataCollectionManager>.Instance.EQuestKillWaveCollection(killWaveData, levelId, wave);
                     }
-                    else if (battleType == 9)
+                    else if (battleType == BattleType.NEWBIE_BATTLE)
                     {
                         Singleton<DataCollectionManager>.Instance.EQuestFirstKillWaveCollection(firstKillWave, levelId, wave);
                         Singleton<DataCollectionManager>.Instance.EQuestKillWaveCollection(killWaveData, levelId, wave);
                     }
-                    else if (battleType == 12)
+                    else if (battleType == BattleType.NEW_PVE_BATTLE)
                     {
                         Singleton<DataCollectionManager>.Instance.EQuestFirstKillWaveCollection(firstKillWave, levelId, wave);
                         Singleton<DataCollectionManager>.Instance.EQuestKillWaveCollection(killWaveData, levelId, wave);
@@ -1397,19 +1397,19 @@ namespace Hot_Project
                 ConfImpact confImpact = ConfImpact.Get(attackSkill.impactFriend[i]);
                 if (confImpact != null)
                 {
-                    if (confImpact.type == 18)
+                    if (confImpact.type == (int)ImpactType.REVIVE)
                     {
                         onlyDead = true;
                     }
-                    else if (confImpact.type == 3 || confImpact.type == 4)
+                    else if (confImpact.type == (int)ImpactType.RECOVER || confImpact.type == (int)ImpactType.LAST_RECOVER)
                     {
                         checkIndex = 1;
                     }
-                    else if (confImpact.type == 5 || confImpact.type == 6)
+                    else if (confImpact.type == (int)ImpactType.POWER || confImpact.type == (int)ImpactType.LAST_POWER)
                     {
                         checkIndex = 2;
                     }
-                    else if (confImpact.type == 15)
+                    else if (confImpact.type == (int)ImpactType.CLEAR_DEBUFF)
                     {
                         checkIndex = 0;
                     }
@@ -1859,7 +1859,7 @@ namespace Hot_Project
         {
             // Observers exist only in battle type 11 and are read from the first enemy, so the
             // enemy list must not be empty.
-            if (battleType != 11)
+            if (battleType != BattleType.WORLDBOSS_BATTLE)
                 return null;
             var _alllMinionDataList = enemies[0].ObserverDataList;
             for (int i = 0; i < _alllMinionDataList.Count; i++)
@@ -2426,7 +2426,7 @@ namespace Hot_Project
                 {
                     var impact = param.triggerSkillAnimParam.conf;
                     // Impact type 290 plays rolling damage on its target.
-                    if (impact != null && impact.type == 290)
+                    if (impact != null && impact.type == (int)ImpactType.Impact290_TriggerSkill_Debuff)
                     {
                         var target = param.triggerSkillAnimParam.t;
                         if (target != null)
@@ -2856,19 +2856,19 @@ namespace Hot_Project
                 }
                 HotSingleton<BattleManager>.Instance.battleInfo.roundTimes++;
                 //回合数刷新 这里再刷新次数 就差不多了
-                if (battleType == 2)
+                if (battleType == BattleType.PVP)
                 {
                     NotificationManager.Instance.Notify("ApplicationCMD_PVP_BATTLE_ROUND_TIME");
                 }
-                if (battleType == 7)
+                if (battleType == BattleType.MINE_BATTLE)
                 {
                     NotificationManager.Instance.Notify("ApplicationCMD_PVP_BATTLE_ROUND_TIME");
                 }
-                if (battleType == 10)
+                if (battleType == BattleType.TOURNAMENT_BATTLE)
                 {
                     NotificationManager.Instance.Notify("ApplicationCMD_PVP_BATTLE_ROUND_TIME");
                 }
-                if (battleType == 13)
+                if (battleType == BattleType.BALANCE_BATTLE)
                 {
                     NotificationManager.Instance.Notify("ApplicationCMD_PVP_BATTLE_ROUND_TIME");
                 }
@@ -3247,8 +3247,8 @@ namespace Hot_Project
                 {
                     var impact = ConfImpact.Get(skill.impactFriend[i]);
                     // Impact types 51 and 119 lock matching until the item animation finishes.
-                    if (impact.type == 51 ||
-                        impact.type == 119 )
+                    if (impact.type == (int)ImpactType.RESET_MATCH ||
+                        impact.type == (int)ImpactType.RANDOM_MATCHITEM_COLOR )
                     {
                         needLockMatch = true;
                         break;
@@ -3260,8 +3260,8 @@ namespace Hot_Project
                     for (int i = 0; i < skill.impactEnemy.Length; i++)
                     {
                         var impact = ConfImpact.Get(skill.impactEnemy[i]);
-                        if (impact.type == 51 ||
-                            impact.type == 119 )
+                        if (impact.type == (int)ImpactType.RESET_MATCH ||
+                            impact.type == (int)ImpactType.RANDOM_MATCHITEM_COLOR )
                         {
                             needLockMatch = true;
                             break;

@@ -607,10 +607,10 @@ namespace Hot_Project
 
             switch (_battleInitInfo.battleType)
             {
-                case 1:
+                case BattleType.STAGE_LEVEL:
                     BattlePreLoadRes.preLoadReplayRes(_battleInitInfo, null, null, handleOnLoadAssetFinished,false);
                     break;
-                case 2:
+                case BattleType.PVP:
                     BattlePreLoadRes.preLoadReplayRes(_battleInitInfo, null, null, handleOnLoadAssetFinished, false);
                     break;
                 default:
@@ -638,7 +638,7 @@ namespace Hot_Project
                 UIFaceManager.Hide();
                 HotSingleton<BattleReplayManager>.Instance.Start(_resultWaves);
                 ScreenBattle.SetBattleInitInfo(_battleInitInfo);
-                ScreenManager.ShowScreen((int)ScreenID.Battle,
+                ScreenManager.ShowScreen(ScreenID.Battle,
                     ToolFuncs.HashMap(new object[]
                     {
 

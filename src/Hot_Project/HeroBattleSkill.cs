@@ -568,8 +568,7 @@ namespace Hot_Project {
                             // the end of this method.
                             counter++;
                             friend.callBack += () => {
-                                int a2 = counter;
-                                counter = a2 - 1;
+                                counter--;
                             };
                             battleModel.battleScene.StartCoroutine(friend.ExecuteAnim());
                             // Yielding one frame after each start spreads the starts over frames,
@@ -650,8 +649,7 @@ namespace Hot_Project {
                         if (friend != null) {
                             counter++;
                             friend.callBack += () => {
-                                int a2 = counter;
-                                counter = a2 - 1;
+                                counter--;
                             };
                             battleModel.battleScene.StartCoroutine(friend.ExecuteAnim());
                             yield return null;
@@ -711,7 +709,7 @@ namespace Hot_Project {
 
                         yield return param.sameTimeShowAfterHurt.ExecuteAnim();
                         
-                    } else if ((impact.type == 3) || (impact.type == 424)) {
+                    } else if ((impact.type == (int)ImpactType.RECOVER) || (impact.type == (int)ImpactType.Impact424)) {
                         if (param.impactAnimParam.BattleUnitRecoverAnimParam != null) {
                             HotSingleton<BattleManager>.Instance.battleInfo.battleScene.StartCoroutine(
                                 param.impactAnimParam.BattleUnitRecoverAnimParam.ExecuteAnim());
@@ -735,7 +733,7 @@ namespace Hot_Project {
                             }
                            
                         }
-                    } else if (impact.type == 18) {
+                    } else if (impact.type == (int)ImpactType.REVIVE) {
                         if (t != null) {
                             // Level is 1-based and indexes the per-level config arrays, so it must
                             // be between 1 and the array length. For example, with num 100, rate
@@ -747,7 +745,7 @@ namespace Hot_Project {
                             MatchEffectManager.showSKillEffect(t, impact.hitEffect[0], impact.delayEffect2, null);
                         }
                     } else {
-                        if (impact.type == 436) {
+                        if (impact.type == (int)ImpactType.Impact436_RedDot) {
                             if (param.impactAnimParam.sameTimeShow != null) {
                                 yield return param.impactAnimParam.sameTimeShow.ExecuteAnim();
                             }

@@ -565,7 +565,7 @@ namespace Hot_Project
                                 NotificationManager.Instance.Notify("ApplicationCMD_JumpQuestInfoToQuestMap", null);
                             },
                         };
-                        WindowManager.ShowWindow(1114, param);
+                        WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, param);
                         return;
                     }
                     LogUtil.LogFormat("SCStageLevelActivityBattle errorCode : {0}", stageLevelActivityBattle.errorCode);
@@ -612,7 +612,7 @@ namespace Hot_Project
                                 NotificationManager.Instance.Notify("ApplicationCMD_JumpQuestInfoToQuestMap", null);
                             },
                         };
-                        WindowManager.ShowWindow(1114, param);
+                        WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, param);
                         return;
                     }
                     LogUtil.LogFormat("SCMonthBattle errorCode : {0}", monthBattle.errorCode);
@@ -660,7 +660,7 @@ namespace Hot_Project
                                 NotificationManager.Instance.Notify("ApplicationCMD_JumpQuestInfoToQuestMap", null);
                             },
                         };
-                        WindowManager.ShowWindow(1114, param);
+                        WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, param);
                         return;
                     }
                     LogUtil.LogFormat("SCNewPveBattleStart errorCode : {0}", newPveBattle.errorCode);
@@ -814,7 +814,7 @@ namespace Hot_Project
                 }
 
                 string tips = LanguageManager.Instance.GetLanguageText("event_quest_tier_completed_txt");
-                WindowManager.ShowWindow(2105, new Window_ChapterBoxGetRewardScript.Param
+                WindowManager.ShowWindow(WindowID.Window_ChapterBoxGetRewardScript, new Window_ChapterBoxGetRewardScript.Param
                 {
                     FromType = FromType.FamilyQuest,
                     TitleText = tips,
@@ -855,10 +855,10 @@ namespace Hot_Project
                     },
                     OnBeforeBattle = () =>
                     {
-                        ScreenManager.ShowScreen((int)ScreenID.Battle, new System.Collections.Hashtable()
+                        ScreenManager.ShowScreen(ScreenID.Battle, new System.Collections.Hashtable()
                         {
                             {"Data",levelSN},
-                            {"battleType",(int)BattleLogic.BattleType.QUEST_MONTH_RACE},
+                            {"battleType",BattleLogic.BattleType.QUEST_MONTH_RACE},
                         });
                     }
                 });
@@ -893,10 +893,10 @@ namespace Hot_Project
                     },
                     OnBeforeBattle = () =>
                     {
-                        ScreenManager.ShowScreen((int)ScreenID.Battle, new System.Collections.Hashtable()
+                        ScreenManager.ShowScreen(ScreenID.Battle, new System.Collections.Hashtable()
                         {
                             {"Data",levelSN},
-                            {"battleType",(int)BattleLogic.BattleType.FAMILY_QUEST},
+                            {"battleType",BattleLogic.BattleType.FAMILY_QUEST},
                         });
                     }
                 });
@@ -941,10 +941,10 @@ namespace Hot_Project
                     },
                     OnBeforeBattle = () =>
                     {
-                        ScreenManager.ShowScreen((int)ScreenID.Battle, new System.Collections.Hashtable()
+                        ScreenManager.ShowScreen(ScreenID.Battle, new System.Collections.Hashtable()
                         {
                             {"Data",levelSN},
-                            {"battleType",(int)BattleLogic.BattleType.QUEST_BABYLONTOWER},
+                            {"battleType",BattleLogic.BattleType.QUEST_BABYLONTOWER},
                         }
                           );
                     }
@@ -985,10 +985,10 @@ namespace Hot_Project
                     },
                     OnBeforeBattle = () =>
                     {
-                        ScreenManager.ShowScreen((int)ScreenID.Battle, new System.Collections.Hashtable()
+                        ScreenManager.ShowScreen(ScreenID.Battle, new System.Collections.Hashtable()
                         {
                             {"Data",levelSN},
-                            {"battleType",(int)BattleLogic.BattleType.QUEST_BABYLONTOWER_NEW},
+                            {"battleType",BattleLogic.BattleType.QUEST_BABYLONTOWER_NEW},
                         }
                           );
                     }
@@ -1028,10 +1028,10 @@ namespace Hot_Project
                     },
                     OnBeforeBattle = () =>
                     {
-                        ScreenManager.ShowScreen((int)ScreenID.Battle, new System.Collections.Hashtable()
+                        ScreenManager.ShowScreen(ScreenID.Battle, new System.Collections.Hashtable()
                         {
                             {"Data",levelSN},
-                            {"battleType",(int)BattleLogic.BattleType.QUEST_INFINITE_TOWER},
+                            {"battleType",BattleLogic.BattleType.QUEST_INFINITE_TOWER},
                         }
                           );
                     }
@@ -1083,10 +1083,10 @@ namespace Hot_Project
                     },
                     OnBeforeBattle = () =>
                     {
-                        ScreenManager.ShowScreen((int)ScreenID.Battle, new System.Collections.Hashtable()
+                        ScreenManager.ShowScreen(ScreenID.Battle, new System.Collections.Hashtable()
                         {
                             {"Data",levelSN},
-                            {"battleType",(int)BattleLogic.BattleType.NEW_PVE_BATTLE},
+                            {"battleType",BattleLogic.BattleType.NEW_PVE_BATTLE},
                         }
                           );
                     }

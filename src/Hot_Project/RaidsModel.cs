@@ -291,10 +291,10 @@ namespace Hot_Project
 
                 
                 TeamData mTeamData = EditTeamNewModel.Instance.GetDefTeamData(DefTeamID);
-                int type2 = (mTeamData != null && mTeamData.TeamHeroIsFull())
+                int redNoteType = (mTeamData != null && mTeamData.TeamHeroIsFull())
                     ? (int) RaidsRedNoteType.Normal
                     : (int) RaidsRedNoteType.TeamNull;
-                SetRedNode(type2);
+                SetRedNode(redNoteType);
             }
             //第三部分,领奖界面
             else if (mSCRaidContestInit.raidContest.signUp &&
@@ -700,8 +700,8 @@ namespace Hot_Project
                 mSCRaidContestGainRankReward = data;
                 // Shows the reward window straight away when the tournament window is open or
                 // active; otherwise the reward is queued as a message to show later.
-                if (WindowManager.IsOpen((int) WindowID.WindowID_Window_Raids) ||
-                    WindowManager.IsActive((int) WindowID.WindowID_Window_Raids))
+                if (WindowManager.IsOpen(WindowID.WindowID_Window_Raids) ||
+                    WindowManager.IsActive(WindowID.WindowID_Window_Raids))
                 {
                     WindowManager.ShowWindow(HotWindowType.WINDOW_TOURNAMENTREWARD,
                         new Window_TournamentBoxGetReward.Param()
