@@ -214,7 +214,7 @@ namespace HotMsg
                 EventHelper.Instance.Do(HotSingleton<BattleServerModel>.Instance.SendBattleDetailLogReport);
             }
             //pvp派对赛逃跑，无需展示战斗面板,直接弹结算面板看奖励
-            if (msg.battleType == (int)BattleType.PVP && HotSingleton<BattleManager>.Instance.isFledBattle)
+            if (msg.battleType == BattleType.PVP && HotSingleton<BattleManager>.Instance.isFledBattle)
             {
                 Window_PvpBattleResultScript.Param param = new Window_PvpBattleResultScript.Param();
                 param.dDropInfo = msg.dropInfo;
@@ -229,20 +229,20 @@ namespace HotMsg
                 // When the PvP result window is already open, it receives the new param through a
                 // notification instead of being opened again. The same rule is used in the PvP,
                 // tournament and balance branches.
-                if (WindowManager.IsOpen((int)WindowID.WindowID_Pvp_BattleResult))
+                if (WindowManager.IsOpen(WindowID.WindowID_Pvp_BattleResult))
                 {
                     NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_UPDATE_PVP_RESULT, param);
                 }
                 else
                 {
-                    WindowManager.ShowWindow((int)WindowID.WindowID_Pvp_BattleResult, param);
+                    WindowManager.ShowWindow(WindowID.WindowID_Pvp_BattleResult, param);
                 }
             }
 
             // Every branch below hides the battle screen, switches screens or opens result
             // windows. Once the player has left the battle screen, only the progress recorded
             // above and the fled PvP window remain.
-            if (ScreenManager.CurrentScreen != (int)ScreenID.Battle)
+            if (ScreenManager.CurrentScreen != ScreenID.Battle)
                 return;
 
             if (msg.result)
@@ -255,7 +255,7 @@ namespace HotMsg
                     HotSingleton<BattleServerModel>.Instance.SCBattleResult(msg);
                 }
                 //这里才是战斗面板
-                else if (msg.battleType == (int)BattleType.STAGE_LEVEL)
+                else if (msg.battleType == BattleType.STAGE_LEVEL)
                 {
                     //如果是战斗中切回来的则不显示
                     if (HotSingleton<BattleManager>.Instance.isFledBattle)
@@ -292,7 +292,7 @@ namespace HotMsg
                         param.BattleType = msg.battleType;
                         param.IsShowEffect = true;
                         param.watchVideoReward = watchVideoReward;
-                        WindowManager.ShowWindow((int)WindowID.WindowID_Battle_Result, param);
+                        WindowManager.ShowWindow(WindowID.WindowID_Battle_Result, param);
                     }
 
                     // The battle view root is hidden after the result window opens.
@@ -305,7 +305,7 @@ namespace HotMsg
                     if (Singleton<GuideManager>.Instance.IsGuide)
                         Singleton<GuideManager>.Instance.Next();
                 }
-                else if (msg.battleType == (int)BattleType.PVP)
+                else if (msg.battleType == BattleType.PVP)
                 {
                     if (msg.win && msg.pvpBattleType == (int)PvpBattleType.PvpStage)
                     {
@@ -314,7 +314,7 @@ namespace HotMsg
 
                     // The PvP branch hides the battle screen through ScreenManager with a false
                     // flag. The other branches only deactivate the view root.
-                    ScreenManager.HideScreen((int)ScreenID.Battle, false);
+                    ScreenManager.HideScreen(ScreenID.Battle, false);
 
                     Window_PvpBattleResultScript.Param param = new Window_PvpBattleResultScript.Param();
                     param.dDropInfo = msg.dropInfo;
@@ -326,23 +326,23 @@ namespace HotMsg
                     param.pvpBattleParam = msg.pvpBattleParam;
                     param.IsShowEffect = true;
 
-                    if (WindowManager.IsOpen((int)WindowID.WindowID_Pvp_BattleResult))
+                    if (WindowManager.IsOpen(WindowID.WindowID_Pvp_BattleResult))
                     {
                         NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_UPDATE_PVP_RESULT, param);
                     }
                     else
                     {
-                        WindowManager.ShowWindow((int)WindowID.WindowID_Pvp_BattleResult, param);
+                        WindowManager.ShowWindow(WindowID.WindowID_Pvp_BattleResult, param);
                     }
 
                 }
-                else if (msg.battleType == (int)BattleType.MINE_BATTLE)
+                else if (msg.battleType == BattleType.MINE_BATTLE)
                 {
                     // The mine battle type travels in the shared pvpBattleType field and is stored
                     // on MineBattleModel before the window opens.
                     Singleton<MineBattleModel>.Instance.mineBattleType = (int)msg.pvpBattleType;
 
-                    ScreenManager.HideScreen((int)ScreenID.Battle);
+                    ScreenManager.HideScreen(ScreenID.Battle);
 
                     Window_MineBattleResultScript.Param param = new Window_MineBattleResultScript.Param();
                     param.dDropInfo = msg.dropInfo;
@@ -358,9 +358,9 @@ namespace HotMsg
                     param.canWatchVideo = msg.canWatchVideo;
 
 
-                    WindowManager.ShowWindow((int)WindowID.WindowID_Mine_BattleResult, param);
+                    WindowManager.ShowWindow(WindowID.WindowID_Mine_BattleResult, param);
                 }
-                else if (msg.battleType == (int)BattleType.ALLIANCE_TITAN)
+                else if (msg.battleType == BattleType.ALLIANCE_TITAN)
                 {
                     // The titan hunt result is stored and announced only when the player did not
                     // flee and still belongs to a league. The screen to return to is chosen either
@@ -373,11 +373,11 @@ namespace HotMsg
 
                     // The screen to return to comes from TitanBackScreenId. Any value other than
                     // the world map leads to the home screen.
-                    if (Singleton<AllianceModel>.Instance.TitanBackScreenId == (int)ScreenID.Home)
+                    if (Singleton<AllianceModel>.Instance.TitanBackScreenId == ScreenID.Home)
                     {
                         Singleton<JumpManager>.Instance.EnterHomeScreen(false, false);
                     }
-                    else if (Singleton<AllianceModel>.Instance.TitanBackScreenId == (int)ScreenID.WorldMap)
+                    else if (Singleton<AllianceModel>.Instance.TitanBackScreenId == ScreenID.WorldMap)
                     {
                         Singleton<JumpManager>.Instance.EnterMapS1Screen(false);
                     }
@@ -386,7 +386,7 @@ namespace HotMsg
                         Singleton<JumpManager>.Instance.EnterHomeScreen(false, false);
                     }
                 }
-                else if (msg.battleType == (int)BattleType.ALLIANCE_BATTLE)
+                else if (msg.battleType == BattleType.ALLIANCE_BATTLE)
                 {
                     // The alliance war map is reopened only while the player still has a league.
                     // Otherwise the player is sent to the home screen.
@@ -397,14 +397,14 @@ namespace HotMsg
                         // return to.
                         screenParam.ScreenId = Singleton<AllianceModel>.Instance.WarBackScreenId;
                         screenParam.IsBattle = true;
-                        ScreenManager.ShowScreen((int)ScreenID.AllianceWarMap, screenParam);
+                        ScreenManager.ShowScreen(ScreenID.AllianceWarMap, screenParam);
                     }
                     else
                     {
                         Singleton<JumpManager>.Instance.EnterHomeScreen(false, true);
                     }
                 }
-                else if (msg.battleType == (int)BattleType.QUEST_ACTIVITY_LEVEL)
+                else if (msg.battleType == BattleType.QUEST_ACTIVITY_LEVEL)
                 {
                     int ActivitySn = msg.activitySn;
                     int missonId = (int)msg.targetId;
@@ -426,14 +426,14 @@ namespace HotMsg
                                 {
                                     // Any open battle result window is closed before the quest
                                     // screen and the info window open on top.
-                                    WindowManager.HideWindow((int)WindowID.WindowID_Battle_Result);
+                                    WindowManager.HideWindow(WindowID.WindowID_Battle_Result);
 
                                     Singleton<JumpManager>.Instance.EnterQuestScreen();
 
                                     Window_AnniversaryQuestInfoScript.Param param = new Window_AnniversaryQuestInfoScript.Param();
                                     param.QuestInfo = info;
                                     param.Difficulty = levelInfo.Difficult;
-                                    WindowManager.ShowWindow((int)HotWindowType.Window_AnniversaryQuestInfo, param);
+                                    WindowManager.ShowWindow(HotWindowType.Window_AnniversaryQuestInfo, param);
                                     return;
                                 }
                                 else
@@ -456,7 +456,7 @@ namespace HotMsg
                             param.MissonID = missonId;
                             param.BattleType = msg.battleType;
                             param.IsShowEffect = true;
-                            WindowManager.ShowWindow((int)WindowID.WindowID_Battle_Result, param);
+                            WindowManager.ShowWindow(WindowID.WindowID_Battle_Result, param);
 
                             ScreenManager.GetScreen((int)ScreenManager.CurrentScreen).ViewRoot.gameObject.SetActive(false);
                         }
@@ -466,7 +466,7 @@ namespace HotMsg
                         Singleton<JumpManager>.Instance.EnterHomeScreen(false, true);
                     }
                 }
-                else if (msg.battleType == (int)BattleType.NEWBIE_BATTLE)
+                else if (msg.battleType == BattleType.NEWBIE_BATTLE)
                 {
                     // Newbie battles take the quest id from QuestMapModel.NewbieQuestId, not from
                     // the message. targetId is the newbie battle level.
@@ -492,7 +492,7 @@ namespace HotMsg
                             param.MissonID = newbieBattleLevelId;
                             param.BattleType = msg.battleType;
                             param.IsShowEffect = true;
-                            WindowManager.ShowWindow((int)WindowID.WindowID_Battle_Result, param);
+                            WindowManager.ShowWindow(WindowID.WindowID_Battle_Result, param);
 
                             ScreenManager.GetScreen((int)ScreenManager.CurrentScreen).ViewRoot.gameObject.SetActive(false);
                         }
@@ -502,7 +502,7 @@ namespace HotMsg
                         Singleton<JumpManager>.Instance.EnterHomeScreen(false, true);
                     }
                 }
-                else if (msg.battleType == (int)BattleType.QUEST_MONTH_RACE)
+                else if (msg.battleType == BattleType.QUEST_MONTH_RACE)
                 {
                     int ActivitySn = msg.activitySn;
 
@@ -511,7 +511,7 @@ namespace HotMsg
                     {
                         // The IsFree flag is set from isFledBattle, so a fled battle still shows
                         // this window instead of jumping away.
-                        WindowManager.ShowWindow((int)HotWindowType.Window_FamilyQuestResult, new Window_FamilyQuestResultScript.Param
+                        WindowManager.ShowWindow(HotWindowType.Window_FamilyQuestResult, new Window_FamilyQuestResultScript.Param
                         {
                             QuestInfo = info,
                             LevelId = (int)msg.targetId,
@@ -532,7 +532,7 @@ namespace HotMsg
                         Singleton<JumpManager>.Instance.EnterHomeScreen(false, true);
                     }
                 }
-                else if (msg.battleType == (int)BattleType.FAMILY_QUEST)
+                else if (msg.battleType == BattleType.FAMILY_QUEST)
                 {
                     int ActivitySn = msg.activitySn;
 
@@ -542,7 +542,7 @@ namespace HotMsg
                         // The family dungeon result reuses the family quest result param type, but
                         // opens a different window id. OnSCResurrectBattle closes this window when
                         // a revive succeeds.
-                        WindowManager.ShowWindow((int)HotWindowType.Window_FamilyQuestResult, new Window_FamilyQuestResultScript.Param
+                        WindowManager.ShowWindow(HotWindowType.Window_FamilyQuestResult, new Window_FamilyQuestResultScript.Param
                         {
                             QuestInfo = info,
                             LevelId = (int)msg.targetId,
@@ -563,7 +563,7 @@ namespace HotMsg
                         Singleton<JumpManager>.Instance.EnterHomeScreen(false, true);
                     }
                 }
-                else if (msg.battleType == (int)BattleType.NEW_PVE_BATTLE)
+                else if (msg.battleType == BattleType.NEW_PVE_BATTLE)
                 {
                     int ActivitySn = msg.activitySn;
                     int missonId = (int)msg.targetId;
@@ -583,7 +583,7 @@ namespace HotMsg
                             {
                                 info.tempIndex = confActiveInfo.stageSE;
                             }
-                            WindowManager.ShowWindow((int)WindowID.WindowID_NewRuins, info);
+                            WindowManager.ShowWindow(WindowID.WindowID_NewRuins, info);
                             return;
                         }
                         else
@@ -595,7 +595,7 @@ namespace HotMsg
                             param.BattleType = msg.battleType;
                             param.IsShowEffect = true;
                             param.watchVideoReward = false;
-                            WindowManager.ShowWindow((int)WindowID.WindowID_Battle_Result, param);
+                            WindowManager.ShowWindow(WindowID.WindowID_Battle_Result, param);
 
                             ScreenManager.GetScreen((int)ScreenManager.CurrentScreen).ViewRoot.gameObject.SetActive(false);
                         }
@@ -605,7 +605,7 @@ namespace HotMsg
                         Singleton<JumpManager>.Instance.EnterHomeScreen(false, true);
                     }
                 }
-                else if (msg.battleType == (int)BattleType.QUEST_BABYLONTOWER)
+                else if (msg.battleType == BattleType.QUEST_BABYLONTOWER)
                 {
                     int ActivitySn = msg.activitySn;
 
@@ -616,7 +616,7 @@ namespace HotMsg
                     {
                         if (info.MainType == QuestMainType.BabylonTower || info.MainType == QuestMainType.BabylonTowerNew)
                         {
-                            WindowManager.ShowWindow((int)WindowID.WindowID_BabylonTowerResultScript, new Window_BabylonTowerResultScript.Param
+                            WindowManager.ShowWindow(WindowID.WindowID_BabylonTowerResultScript, new Window_BabylonTowerResultScript.Param
                             {
                                 QuestInfo = info,
                                 LevelId = (int)msg.targetId,
@@ -639,7 +639,7 @@ namespace HotMsg
                         Singleton<JumpManager>.Instance.EnterHomeScreen(false, true);
                     }
                 }
-                else if (msg.battleType == (int)BattleType.QUEST_BABYLONTOWER_NEW)
+                else if (msg.battleType == BattleType.QUEST_BABYLONTOWER_NEW)
                 {
                     int ActivitySn = msg.activitySn;
 
@@ -648,7 +648,7 @@ namespace HotMsg
                     {
                         if (info.MainType == QuestMainType.BabylonTower || info.MainType == QuestMainType.BabylonTowerNew)
                         {
-                            WindowManager.ShowWindow((int)HotWindowType.Window_BabylonTowerNewResult, new Window_BabylonTowerNewResultScript.Param
+                            WindowManager.ShowWindow(HotWindowType.Window_BabylonTowerNewResult, new Window_BabylonTowerNewResultScript.Param
                             {
                                 QuestInfo = info,
                                 LevelId = (int)msg.targetId,
@@ -671,7 +671,7 @@ namespace HotMsg
                         Singleton<JumpManager>.Instance.EnterHomeScreen(false, true);
                     }
                 }
-                else if (msg.battleType == (int)BattleType.QUEST_INFINITE_TOWER)
+                else if (msg.battleType == BattleType.QUEST_INFINITE_TOWER)
                 {
                     int missonId = (int)msg.targetId;
 
@@ -687,7 +687,7 @@ namespace HotMsg
                         param.BattleType = msg.battleType;
                         param.IsShowEffect = true;
                         param.watchVideoReward = false;
-                        WindowManager.ShowWindow((int)WindowID.WindowID_Battle_Result, param);
+                        WindowManager.ShowWindow(WindowID.WindowID_Battle_Result, param);
 
                         ScreenManager.GetScreen((int)ScreenManager.CurrentScreen).ViewRoot.gameObject.SetActive(false);
                     }
@@ -696,7 +696,7 @@ namespace HotMsg
                         Singleton<JumpManager>.Instance.EnterHomeScreen(false, true);
                     }
                 }
-                else if (msg.battleType == (int)BattleType.TOURNAMENT_BATTLE)
+                else if (msg.battleType == BattleType.TOURNAMENT_BATTLE)
                 {
                     Window_TournamentBattleResult.Param param = new Window_TournamentBattleResult.Param();
                     param.dDropInfo = msg.dropInfo;
@@ -719,7 +719,7 @@ namespace HotMsg
                     // When the server reports another tournament round, the transition window
                     // opens instead of the result window. Round 1 leads to team 2 and round 2
                     // leads to team 3.
-                    if (msg.battleType == (int)BattleType.TOURNAMENT_BATTLE && msg.nextBattle)
+                    if (msg.battleType == BattleType.TOURNAMENT_BATTLE && msg.nextBattle)
                     {
                         int nextTeamId = 0;
                         switch (msg.battleCount)
@@ -742,22 +742,22 @@ namespace HotMsg
                                 FromBattleResultType = FromBattleResultType.Normal
                             };
 
-                            WindowManager.ShowWindow((int)HotWindowType.WINDOW_NEWTOURNAMENTBATTLETRANSITION, windowParam);
+                            WindowManager.ShowWindow(HotWindowType.WINDOW_NEWTOURNAMENTBATTLETRANSITION, windowParam);
                         }
                     }
                     else
                     {
-                        if (WindowManager.IsOpen((int)HotWindowType.WINDOW_TOURNAMENTBATTLERESULT))
+                        if (WindowManager.IsOpen(HotWindowType.WINDOW_TOURNAMENTBATTLERESULT))
                         {
                             NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_UPDATE_PVP_RESULT, param);
                         }
                         else
                         {
-                            WindowManager.ShowWindow((int)HotWindowType.WINDOW_TOURNAMENTBATTLERESULT, param);
+                            WindowManager.ShowWindow(HotWindowType.WINDOW_TOURNAMENTBATTLERESULT, param);
                         }
                     }
                 }
-                else if (msg.battleType == (int)BattleType.BALANCE_BATTLE)
+                else if (msg.battleType == BattleType.BALANCE_BATTLE)
                 {
                     Window_BalanceBattleResult.Param param = new Window_BalanceBattleResult.Param();
                     param.dDropInfo = msg.dropInfo;
@@ -776,13 +776,13 @@ namespace HotMsg
                     param.EnemyScore = msg.battleCount - msg.winCount;
                     param.SelfScore = msg.winCount;
 
-                    if (WindowManager.IsOpen((int)HotWindowType.WINDOW_BALANCEBATTLERESULT))
+                    if (WindowManager.IsOpen(HotWindowType.WINDOW_BALANCEBATTLERESULT))
                     {
                         NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_UPDATE_PVP_RESULT, param);
                     }
                     else
                     {
-                        WindowManager.ShowWindow((int)HotWindowType.WINDOW_BALANCEBATTLERESULT, param);
+                        WindowManager.ShowWindow(HotWindowType.WINDOW_BALANCEBATTLERESULT, param);
                     }
                 }
 
@@ -806,13 +806,13 @@ namespace HotMsg
                     // A failed battle in contest model 3 stays in the tournament flow. The
                     // transition window is shown in its error state, and the contest battle info
                     // is requested again.
-                    if (msg.battleType == (int)BattleType.TOURNAMENT_BATTLE &&
+                    if (msg.battleType == BattleType.TOURNAMENT_BATTLE &&
                         HotSingleton<RaidsModel>.Instance.mSCRaidContestInit != null &&
                         HotSingleton<RaidsModel>.Instance.mSCRaidContestInit.model == 3)
                     {
                         // If the transition window is already open and active, it is updated in
                         // place instead of being reopened.
-                        if (WindowManager.IsOpen((int)HotWindowType.WINDOW_NEWTOURNAMENTBATTLETRANSITION) && WindowManager.IsActive((int)HotWindowType.WINDOW_NEWTOURNAMENTBATTLETRANSITION))
+                        if (WindowManager.IsOpen(HotWindowType.WINDOW_NEWTOURNAMENTBATTLETRANSITION) && WindowManager.IsActive(HotWindowType.WINDOW_NEWTOURNAMENTBATTLETRANSITION))
                         {
                             NotificationManager.Instance.Notify(ApplicationCMD.ApplicationCMD_UpdateViewNewTournamentBattleTransition, FromBattleResultType.EndBattleError);
                         }
@@ -824,7 +824,7 @@ namespace HotMsg
                                 TeamID = 0,
                                 FromBattleResultType = FromBattleResultType.EndBattleError
                             };
-                            WindowManager.ShowWindow((int)HotWindowType.WINDOW_NEWTOURNAMENTBATTLETRANSITION, windowParam);
+                            WindowManager.ShowWindow(HotWindowType.WINDOW_NEWTOURNAMENTBATTLETRANSITION, windowParam);
                         }
                         HotSingleton<RaidsModel>.Instance.CSRaidContestBattleInfo();
                     }
@@ -847,7 +847,7 @@ namespace HotMsg
             if (battleResult != null && battleResult.result)
             {
                 int battleType = battleResult.battleType;
-                if (battleType == (int)BattleType.STAGE_LEVEL)
+                if (battleType == BattleType.STAGE_LEVEL)
                 {
                     if (battleResult.win)
                     {
@@ -876,7 +876,7 @@ namespace HotMsg
                         Singleton<WorldMapModel>.Instance.SetPassLevel(levelId);
                     }
                 }
-                else if (battleType == (int)BattleType.PVP)
+                else if (battleType == BattleType.PVP)
                 {
                     // For arena PvP, pvpBattleParam carries the level id, which is recorded as
                     // passed just like a stage level.
@@ -891,7 +891,7 @@ namespace HotMsg
                         Singleton<WorldMapModel>.Instance.SetPassLevel(levelId);
                     }
                 }
-                else if (battleType == (int)BattleType.QUEST_ACTIVITY_LEVEL)
+                else if (battleType == BattleType.QUEST_ACTIVITY_LEVEL)
                 {
                     if (battleResult.win)
                     {
@@ -907,7 +907,7 @@ namespace HotMsg
                         HotSingleton<QuestMapModel>.Instance.SetQuestInfo(ActivitySn, missonId);
                     }
                 }
-                else if (battleType == (int)BattleType.QUEST_MONTH_RACE)
+                else if (battleType == BattleType.QUEST_MONTH_RACE)
                 {
                     int ActivitySn = battleResult.activitySn;
                     int missonId = (int)battleResult.targetId;
@@ -944,7 +944,7 @@ namespace HotMsg
                         HotSingleton<QuestMapModel>.Instance.SetQuestInfo(ActivitySn, missonId);
                     }
                 }
-                else if (battleType == (int)BattleType.FAMILY_QUEST)
+                else if (battleType == BattleType.FAMILY_QUEST)
                 {
                     int ActivitySn = battleResult.activitySn;
                     int missonId = (int)battleResult.targetId;
@@ -975,7 +975,7 @@ namespace HotMsg
                         HotSingleton<QuestMapModel>.Instance.SetQuestInfo(ActivitySn, missonId);
                     }
                 }
-                else if (battleType == (int)BattleType.NEW_PVE_BATTLE)
+                else if (battleType == BattleType.NEW_PVE_BATTLE)
                 {
                     int ActivitySn = battleResult.activitySn;
                     int missonId = (int)battleResult.targetId;
@@ -1005,7 +1005,7 @@ namespace HotMsg
                         HotSingleton<QuestMapModel>.Instance.SetQuestInfo(ActivitySn, missonId);
                     }
                 }
-                else if (battleType == (int)BattleType.QUEST_BABYLONTOWER)
+                else if (battleType == BattleType.QUEST_BABYLONTOWER)
                 {
                     int ActivitySn = battleResult.activitySn;
                     int missonId = (int)battleResult.targetId;
@@ -1038,7 +1038,7 @@ namespace HotMsg
                         HotSingleton<QuestMapModel>.Instance.SetQuestInfo(ActivitySn, missonId);
                     }
                 }
-                else if (battleType == (int)BattleType.QUEST_BABYLONTOWER_NEW)
+                else if (battleType == BattleType.QUEST_BABYLONTOWER_NEW)
                 {
                     int ActivitySn = battleResult.activitySn;
                     int missonId = (int)battleResult.targetId;
@@ -1067,7 +1067,7 @@ namespace HotMsg
                         HotSingleton<QuestMapModel>.Instance.SetQuestInfo(ActivitySn, missonId);
                     }
                 }
-                else if (battleType == (int)BattleType.QUEST_INFINITE_TOWER)
+                else if (battleType == BattleType.QUEST_INFINITE_TOWER)
                 {
                     int ActivitySn = battleResult.activitySn;
                     int missonId = (int)battleResult.targetId;
@@ -1091,7 +1091,7 @@ namespace HotMsg
                         HotSingleton<QuestMapModel>.Instance.SetQuestInfo(ActivitySn, missonId);
                     }
                 }
-                else if (battleType == (int)BattleType.NEWBIE_BATTLE)
+                else if (battleType == BattleType.NEWBIE_BATTLE)
                 {
                     if (battleResult.win)
                     {
@@ -1113,19 +1113,19 @@ namespace HotMsg
                 Singleton<HeroBreakThroughModel>.Instance.ClearHeroBreakTaskData();
                 Singleton<EditTeamNewModel>.Instance.TempDefendTeamId = -1;
 
-                WindowManager.HideWindow((int)WindowID.WindowID_Battle_Option);
+                WindowManager.HideWindow(WindowID.WindowID_Battle_Option);
 
                 Window_BattleResultScript.Param param = new Window_BattleResultScript.Param();
                 param.Id = 0;
                 param.DDropInfo = MsgUtil.ConvertToMain<msg.DDropInfo>(msg.dropInfo);
                 param.IsWin = msg.result;
-                param.BattleType = (int)BattleType.STAGE_LEVEL;
+                param.BattleType = BattleType.STAGE_LEVEL;
                 // A sweep is shown as a stage win with IsSweepStageLevel set, using the level id
                 // from the message.
                 param.MissonID = msg.levelId;
                 param.IsShowEffect = true;
                 param.IsSweepStageLevel = true;
-                WindowManager.ShowWindow((int)WindowID.WindowID_Battle_Result, param);
+                WindowManager.ShowWindow(WindowID.WindowID_Battle_Result, param);
             }
         }
         private void OnSCBattleLogInit(object obj)
@@ -1155,11 +1155,11 @@ namespace HotMsg
             // result windows are closed before the heroes are revived.
             HotSingleton<BattleServerModel>.Instance.OnSCResurrectBattle(msg.battleToken);
             ScreenManager.GetScreen(ScreenManager.CurrentScreen).ViewRoot.gameObject.SetActive(true);
-            WindowManager.HideWindow((int)WindowID.WindowID_Battle_Result);
+            WindowManager.HideWindow(WindowID.WindowID_Battle_Result);
 
-            if (WindowManager.IsOpen((int)HotWindowType.Window_FamilyQuestResult))
+            if (WindowManager.IsOpen(HotWindowType.Window_FamilyQuestResult))
             {
-                WindowManager.HideWindow((int)HotWindowType.Window_FamilyQuestResult);
+                WindowManager.HideWindow(HotWindowType.Window_FamilyQuestResult);
             }
             HotSingleton<BattleManager>.Instance.ReviveAllHero();
         }
@@ -1206,7 +1206,7 @@ namespace HotMsg
                 Window_ChapterBoxGetRewardScript.Param param = new Window_ChapterBoxGetRewardScript.Param();
                 param.FromType = FromType.PvpBox;
                 param.DDropInfo = MsgUtil.ConvertToMain<msg.DDropInfo>(msg.dropInfo);
-                WindowManager.ShowWindow((int)WindowID.Window_ChapterBoxGetRewardScript, param);
+                WindowManager.ShowWindow(WindowID.Window_ChapterBoxGetRewardScript, param);
             }
         }
 
@@ -1273,34 +1273,34 @@ namespace HotMsg
                     Singleton<HeroBreakThroughModel>.Instance.ClearHeroBreakTaskData();
                     Singleton<EditTeamNewModel>.Instance.TempDefendTeamId = -1;
 
-                    WindowManager.HideWindow((int)WindowID.WindowID_Battle_Option);
+                    WindowManager.HideWindow(WindowID.WindowID_Battle_Option);
 
                     Window_BattleResultScript.Param param = new Window_BattleResultScript.Param();
                     param.Id = msg.activitySN;
                     param.DDropInfo = MsgUtil.ConvertToMain<msg.DDropInfo>(msg.dropInfo);
                     param.IsWin = msg.result;
-                    param.BattleType = (int)BattleType.QUEST_ACTIVITY_LEVEL;
+                    param.BattleType = BattleType.QUEST_ACTIVITY_LEVEL;
                     param.MissonID = msg.levelSN;
                     param.IsShowEffect = true;
                     param.IsSweepStageLevel = true;
-                    WindowManager.ShowWindow((int)WindowID.WindowID_Battle_Result, param);
+                    WindowManager.ShowWindow(WindowID.WindowID_Battle_Result, param);
                 }
                 else
                 {
                     Singleton<HeroBreakThroughModel>.Instance.ClearHeroBreakTaskData();
                     Singleton<EditTeamNewModel>.Instance.TempDefendTeamId = -1;
 
-                    WindowManager.HideWindow((int)WindowID.WindowID_Battle_Option);
+                    WindowManager.HideWindow(WindowID.WindowID_Battle_Option);
 
                     Window_BattleResultScript.Param param = new Window_BattleResultScript.Param();
                     param.Id = msg.activitySN;
                     param.DDropInfo = MsgUtil.ConvertToMain<msg.DDropInfo>(msg.dropInfo);
                     param.IsWin = msg.result;
-                    param.BattleType = (int)BattleType.QUEST_ACTIVITY_LEVEL;
+                    param.BattleType = BattleType.QUEST_ACTIVITY_LEVEL;
                     param.MissonID = msg.levelSN;
                     param.IsShowEffect = true;
                     param.IsSweepStageLevel = true;
-                    WindowManager.ShowWindow((int)WindowID.WindowID_Battle_Result, param);
+                    WindowManager.ShowWindow(WindowID.WindowID_Battle_Result, param);
                 }
             }
             else

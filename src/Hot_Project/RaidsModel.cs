@@ -637,7 +637,7 @@ namespace Hot_Project
                 isReSendRaidContestBattle = true;
                 // The transition window, which hears this notice, is told about the start failure
                 // only when it is both open and active.
-                if (WindowManager.IsOpen((int) HotWindowType.WINDOW_NEWTOURNAMENTBATTLETRANSITION) && WindowManager.IsActive((int) HotWindowType.WINDOW_NEWTOURNAMENTBATTLETRANSITION))
+                if (WindowManager.IsOpen(HotWindowType.WINDOW_NEWTOURNAMENTBATTLETRANSITION) && WindowManager.IsActive(HotWindowType.WINDOW_NEWTOURNAMENTBATTLETRANSITION))
                 {
                     NotificationManager.Instance.Notify("ApplicationCMD_UpdateViewNewTournamentBattleTransition",FromBattleResultType.StartBattleError);    
                 }

@@ -1955,7 +1955,7 @@ namespace Hot_Project
                 // the alliance Titans tab, summon, or the world map. Any other type does nothing.
                 if(confAllianceActivitiesTask.taskType == 1 || confAllianceActivitiesTask.taskType == 2|| confAllianceActivitiesTask.taskType == 3|| confAllianceActivitiesTask.taskType == 5|| confAllianceActivitiesTask.taskType == 7|| confAllianceActivitiesTask.taskType == 10|| confAllianceActivitiesTask.taskType == 11|| confAllianceActivitiesTask.taskType == 12)
                 {
-                    if(ScreenManager.CurrentScreen == (int)ScreenID.Home)
+                    if(ScreenManager.CurrentScreen == ScreenID.Home)
                     {
                         WindowManager.HideAllWindow();
                     }
@@ -1973,7 +1973,7 @@ namespace Hot_Project
                     });
                 }else if(confAllianceActivitiesTask.taskType == 6)
                 {
-                    if(ScreenManager.CurrentScreen == (int)ScreenID.Home)
+                    if(ScreenManager.CurrentScreen == ScreenID.Home)
                     {
                         WindowManager.HideAllWindow();
                     }

@@ -1351,7 +1351,7 @@ namespace Hot_Project
                 int chapterId = currLevelInfo.ChapterId;
                 ChapterInfo chapterInfo = Singleton<WorldMapModel>.Instance.GetChapterInfo(chapterId);
                 // If the map screen is already open, only this window is closed.
-                if (ScreenManager.IsOpen((int)ScreenID.WorldMap))
+                if (ScreenManager.IsOpen(ScreenID.WorldMap))
                 {
                     WindowManager.HideWindow(WindowID.WindowID_Battle_Result);
                 }

@@ -752,7 +752,7 @@ namespace Hot_Project
 
         private void HideWindow()
         {
-            WindowManager.HideWindow((int) WindowID.Window_ChampionRank);
+            WindowManager.HideWindow(WindowID.Window_ChampionRank);
         }
 
         private bool isShow;

@@ -804,7 +804,7 @@ namespace Hot_Project
         {
             if (Singleton<EditTeamNewModel>.Instance.IsEditTeam() || tempDefTeamId != Singleton<EditTeamNewModel>.Instance.DefendTeamId)
             {
-                WindowManager.ShowWindow((int) WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param()
+                WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param()
                 {
                     CancelAc = () =>
                     {
@@ -901,7 +901,7 @@ namespace Hot_Project
                         ? ConfHeroBag.array.Count
                         : (PlayerModel.Instance.BuyHeroBagAmount + 1);
                 
-                WindowManager.ShowWindow((int) WindowID.WindowID_ScTokTwiceNotarize,
+                WindowManager.ShowWindow(WindowID.WindowID_ScTokTwiceNotarize,
                     new Window_TokTwiceNotarizeScript.Param()
                     {
                         CancelAc = WindowUseLootTickets,
@@ -998,7 +998,7 @@ namespace Hot_Project
             // needToken comes from SetWindowInfo and already includes any exemption discount.
             if (this._windowEditTeamParam.OpenEditTeamType != OpenEditTeamType.FromAllianceTitan && PlayerModel.Instance.PveEnergy < needToken)
             {
-                WindowManager.ShowWindow((int) WindowID.WindowID_Window_OutOfPveEnergy,
+                WindowManager.ShowWindow(WindowID.WindowID_Window_OutOfPveEnergy,
                     new Window_OutOfPveEnergyScript.Param()
                     {
                         energyType = EnergyType.PVE,
@@ -1012,7 +1012,7 @@ namespace Hot_Project
             // defence team check in OnFight.
             if (currentTeamData.TeamHeroIsEmpty())
             {
-                WindowManager.ShowWindow((int) WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param()
+                WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param()
                 {
                     TitleID = LanguageManager.Instance.GetLanguageText("team_empty_panel_title_001"),
                     InfoID = LanguageManager.Instance.GetLanguageText("team_empty_panel_desc_001"),
@@ -1031,7 +1031,7 @@ namespace Hot_Project
                         ? ConfHeroBag.array.Count
                         : (PlayerModel.Instance.BuyHeroBagAmount + 1);
                 // Here "cancel" on the full-bag dialog still starts the fight.
-                WindowManager.ShowWindow((int) WindowID.WindowID_ScTokTwiceNotarize,
+                WindowManager.ShowWindow(WindowID.WindowID_ScTokTwiceNotarize,
                     new Window_TokTwiceNotarizeScript.Param()
                     {
                         CancelAc = OnFight,
@@ -1110,7 +1110,7 @@ namespace Hot_Project
             Singleton<EditTeamNewModel>.Instance.FillItem(currentTeamId, int.MaxValue);
             Singleton<EditTeamNewModel>.Instance.CSSaveTeam(true, tempDefTeamId);
             // Any battle screen that is still open is hidden before the new battle request.
-            ScreenManager.HideScreen((int)ScreenID.Battle);
+            ScreenManager.HideScreen(ScreenID.Battle);
             if (WindowManager.IsActive(WindowID.WindowID_ScTokTwiceNotarize))
             {
                 WindowManager.HideWindow(WindowID.WindowID_ScTokTwiceNotarize);
@@ -1200,8 +1200,8 @@ namespace Hot_Project
             {
                 // Any open confirm dialog is hidden first, so this warning replaces it instead of
                 // stacking on top of it.
-                WindowManager.HideWindow((int) WindowID.WindowID_TwiceNotarize);
-                WindowManager.ShowWindow((int) WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param()
+                WindowManager.HideWindow(WindowID.WindowID_TwiceNotarize);
+                WindowManager.ShowWindow(WindowID.WindowID_TwiceNotarize, new Window_TwiceNotarizeScript.Param()
                 {
                     OK = null,
                     TitleID = LanguageManager.Instance.GetLanguageText("team_empty_panel_title_001"),
@@ -1355,7 +1355,7 @@ namespace Hot_Project
             UnityUtil.SetFrameOut(2, () =>
             {
                 UIFaceManager.Hide();
-                ScreenManager.ShowScreen((int)ScreenID.Battle,
+                ScreenManager.ShowScreen(ScreenID.Battle,
                     ToolFuncs.HashMap("Data", HotSingleton<BattleServerModel>.Instance.dStageLevelBattle.levelId, "battleType", (int)BattleLogic.BattleType.STAGE_LEVEL));
                 if (Singleton<GuideManager>.Instance.IsGuide)
                 {                    
@@ -1386,7 +1386,7 @@ namespace Hot_Project
             UnityUtil.SetFrameOut(2, () =>
             {
                 UIFaceManager.Hide();
-                ScreenManager.ShowScreen((int)ScreenID.Battle, ToolFuncs.HashMap("Data", HotSingleton<BattleServerModel>.Instance.TitanLevelId,
+                ScreenManager.ShowScreen(ScreenID.Battle, ToolFuncs.HashMap("Data", HotSingleton<BattleServerModel>.Instance.TitanLevelId,
                     "battleType", (int) BattleLogic.BattleType.ALLIANCE_TITAN));
             });
         }
@@ -1437,7 +1437,7 @@ namespace Hot_Project
                 UIFaceManager.Hide();
                 // Beginner and normal quests use different battle types but share the cached level
                 // id.
-                ScreenManager.ShowScreen((int)ScreenID.Battle,
+                ScreenManager.ShowScreen(ScreenID.Battle,
                     ToolFuncs.HashMap("Data", m_QuestBattleLevelId, 
                         "battleType", (int)BattleLogic.BattleType.NEWBIE_BATTLE));
             });
@@ -1455,7 +1455,7 @@ namespace Hot_Project
             UnityUtil.SetFrameOut(2, () =>
             {
                 UIFaceManager.Hide();
-                ScreenManager.ShowScreen((int)ScreenID.Battle,
+                ScreenManager.ShowScreen(ScreenID.Battle,
                     ToolFuncs.HashMap("Data", m_QuestBattleLevelId, 
                         "battleType", (int)BattleLogic.BattleType.QUEST_ACTIVITY_LEVEL));
             });

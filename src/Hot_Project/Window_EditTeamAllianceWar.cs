@@ -524,7 +524,7 @@ namespace Hot_Project
 
         void OnFight()
         {
-            ScreenManager.HideScreen((int)ScreenID.Battle);
+            ScreenManager.HideScreen(ScreenID.Battle);
             if (WindowManager.IsActive(WindowID.WindowID_WorldMap))
             {
                 WindowManager.HideWindow(WindowID.WindowID_WorldMap);

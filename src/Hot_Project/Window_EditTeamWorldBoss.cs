@@ -912,7 +912,7 @@ namespace Hot_Project
             UnityUtil.SetFrameOut(2, () =>
             {
                 UIFaceManager.Hide();
-                ScreenManager.ShowScreen((int)ScreenID.Battle,
+                ScreenManager.ShowScreen(ScreenID.Battle,
                     ToolFuncs.HashMap("Data", HotSingleton<BattleServerModel>.Instance.dStageLevelBattle.levelId, "battleType", (int)BattleLogic.BattleType.STAGE_LEVEL));
                 if (Singleton<GuideManager>.Instance.IsGuide)
                 {
@@ -958,7 +958,7 @@ namespace Hot_Project
                 // The world boss path also hides its related windows and deletes the edit data
                 // before the battle screen is shown.
                 FightHideWindow();
-                ScreenManager.ShowScreen((int)ScreenID.Battle,
+                ScreenManager.ShowScreen(ScreenID.Battle,
                                          ToolFuncs.HashMap("Data", HotSingleton<BattleServerModel>.Instance.WorldBossTitanLevelId,
                                                            "battleType", (int)BattleLogic.BattleType.WORLDBOSS_BATTLE));
             });
@@ -1010,7 +1010,7 @@ namespace Hot_Project
             {
                 UIFaceManager.Hide();
                 
-                ScreenManager.ShowScreen((int)ScreenID.Battle,
+                ScreenManager.ShowScreen(ScreenID.Battle,
                     ToolFuncs.HashMap("Data", m_QuestBattleLevelId, 
                                       "battleType", (int)BattleLogic.BattleType.NEWBIE_BATTLE));
             });
@@ -1028,7 +1028,7 @@ namespace Hot_Project
             UnityUtil.SetFrameOut(2, () =>
             {
                 UIFaceManager.Hide();
-                ScreenManager.ShowScreen((int)ScreenID.Battle,
+                ScreenManager.ShowScreen(ScreenID.Battle,
                     ToolFuncs.HashMap("Data", m_QuestBattleLevelId,
                         "battleType", (int)BattleLogic.BattleType.QUEST_ACTIVITY_LEVEL));
             });

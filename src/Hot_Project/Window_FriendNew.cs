@@ -95,7 +95,7 @@ namespace Hot_Project
             base.OnClose();
             // Closing always opens the invite mail window with type 3, and this window is then
             // disposed.
-            WindowManager.ShowWindow((int) WindowID.InviteEmailUI,new Window_EmailScript.Param(){type = 3});
+            WindowManager.ShowWindow(WindowID.InviteEmailUI,new Window_EmailScript.Param(){type = 3});
             Dispose();
         }
 

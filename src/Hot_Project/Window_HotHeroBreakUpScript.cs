@@ -227,7 +227,7 @@ namespace Hot_Project
                         var heroId = SelectHeroDatas[x];
                         if (EditTeamNewModel.Instance.IsInAllianceWarDefTeam(heroId, false))
                         {
-                            var windowId = (int) WindowID.WindowID_RedTwiceNotarize;
+                            var windowId = WindowID.WindowID_RedTwiceNotarize;
                             var param = new Window_RedTwiceNotarizeScript.Param()
                             {
                                 YesAc = SendDisenchant,
@@ -262,7 +262,7 @@ namespace Hot_Project
                         var isInMineWarTeam = EditTeamNewModel.Instance.IsHeroInMineWarTeam(heroId);
                         if (isInMineWarTeam)
                         {
-                            var windowId = (int) WindowID.WindowID_RedTwiceNotarize;
+                            var windowId = WindowID.WindowID_RedTwiceNotarize;
                             var param = new Window_RedTwiceNotarizeScript.Param()
                             {
                                 YesAc = SendDisenchant,
@@ -302,7 +302,7 @@ namespace Hot_Project
                 if (check)
                 {
                     WindowManager.ShowWindow(
-                        (int) WindowID.WindowID_RedTwiceNotarize, new Window_RedTwiceNotarizeScript.Param()
+                        WindowID.WindowID_RedTwiceNotarize, new Window_RedTwiceNotarizeScript.Param()
                         {
                             YesAc = SendResolveHeroMsg,
                             TitleID =
@@ -329,7 +329,7 @@ namespace Hot_Project
                     int needgemnumfs =
                         PlayerModel.Instance.GetLackTokForGem(costFood - PlayerModel.Instance.Food, PlayerModel.Instance.TableFood);
                     WindowManager.ShowWindow(
-                        (int) WindowID.UIWindow_TwiceTokenConfirmForConstru, new Window_TwiceTokenConfirmForConstrustScript.Param
+                        WindowID.UIWindow_TwiceTokenConfirmForConstru, new Window_TwiceTokenConfirmForConstrustScript.Param
                         {
                             Callback = CSExchangeFuncBuyFood,
                             ac2 = CloseShopCallback,
@@ -346,7 +346,7 @@ namespace Hot_Project
                         PlayerModel.Instance.GetLackTokForGem(costFood - PlayerModel.Instance.Food, PlayerModel.Instance.TableFood);
 
                     WindowManager.ShowWindow(
-                        (int) WindowID.UIWindow_TwiceTokenConfirmForConstru, new Window_TwiceTokenConfirmForConstrustScript.Param
+                        WindowID.UIWindow_TwiceTokenConfirmForConstru, new Window_TwiceTokenConfirmForConstrustScript.Param
                         {
                             Callback = CSExchangeFunc,
                             ac2 = CloseShopCallback,
@@ -363,7 +363,7 @@ namespace Hot_Project
                         PlayerModel.Instance.GetLackTokForGem(costIron - PlayerModel.Instance.Mineral, PlayerModel.Instance.TableIron);
 
                     WindowManager.ShowWindow(
-                        (int) WindowID.UIWindow_TwiceTokenConfirmForConstru, new Window_TwiceTokenConfirmForConstrustScript.Param
+                        WindowID.UIWindow_TwiceTokenConfirmForConstru, new Window_TwiceTokenConfirmForConstrustScript.Param
                         {
                             Callback = CSExchangeFunc,
                             ac2 = CloseShopCallback,
@@ -397,7 +397,7 @@ namespace Hot_Project
                     PlayerModel.Instance.GetLackTokForGem(costFood - PlayerModel.Instance.Food, PlayerModel.Instance.TableFood);
 
                 WindowManager.ShowWindow(
-                    (int) WindowID.UIWindow_TwiceTokenConfirmForConstru, new Window_TwiceTokenConfirmForConstrustScript.Param
+                    WindowID.UIWindow_TwiceTokenConfirmForConstru, new Window_TwiceTokenConfirmForConstrustScript.Param
                     {
                         Callback = CSExchangeFuncBuyFood,
                         ac2 = CloseShopCallback,
@@ -416,7 +416,7 @@ namespace Hot_Project
                     PlayerModel.Instance.GetLackTokForGem(costFood - PlayerModel.Instance.Food, PlayerModel.Instance.TableFood);
 
                 WindowManager.ShowWindow(
-                    (int) WindowID.UIWindow_TwiceTokenConfirmForConstru, new Window_TwiceTokenConfirmForConstrustScript.Param
+                    WindowID.UIWindow_TwiceTokenConfirmForConstru, new Window_TwiceTokenConfirmForConstrustScript.Param
                     {
                         Callback = CSExchangeFunc,
                         ac2 = CloseShopCallback,
@@ -436,7 +436,7 @@ namespace Hot_Project
 
 
                 WindowManager.ShowWindow(
-                    (int) WindowID.UIWindow_TwiceTokenConfirmForConstru, new Window_TwiceTokenConfirmForConstrustScript.Param
+                    WindowID.UIWindow_TwiceTokenConfirmForConstru, new Window_TwiceTokenConfirmForConstrustScript.Param
                     {
                         Callback = CSExchangeFunc,
                         ac2 = CloseShopCallback,
@@ -488,7 +488,7 @@ namespace Hot_Project
 
         private void closeUI()
         {
-            WindowManager.HideWindow((int) WindowID.UIWindow_HotHeroBreakUp);
+            WindowManager.HideWindow(WindowID.UIWindow_HotHeroBreakUp);
         }
 
         private void SetItemInfo()

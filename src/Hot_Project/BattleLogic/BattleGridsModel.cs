@@ -86,7 +86,7 @@ public class BattleGridsModel
     public void init(BattleLogicModel logicModel)
     {
         this.logicModel = logicModel;
-        if (logicModel.getBattleType() == (int)BattleType.QUEST_INFINITE_TOWER)
+        if (logicModel.getBattleType() == BattleType.QUEST_INFINITE_TOWER)
         {//爬塔初始化的色子概率与其它玩法不一样
             // One counter per colour; hero.relation is 1-based, so relation 1 goes to slot 0.
             int[] colorCount = new int[(int)ElementType.Max];
@@ -101,7 +101,7 @@ public class BattleGridsModel
             setElementPro(colorCount, getRandom().getProbabilityList());
         }
         else if (logicModel.getBattleType() ==
-                 (int)BattleType.ALLIANCE_BATTLE)
+                 BattleType.ALLIANCE_BATTLE)
         {//控安盟战色子概率与其它玩法不一样
             int[] colorCount = new int[(int)ElementType.Max];
             List<BattleHero> list = logicModel.getAllHeros();

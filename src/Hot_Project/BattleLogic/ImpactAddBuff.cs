@@ -310,8 +310,8 @@ public class ImpactAddBuff : ImpactFuncInterface
                     }
                 }
             }
-            else if (model.getBattleType() == (int)BattleType.QUEST_ACTIVITY_LEVEL ||
-                     model.getBattleType() == (int)BattleType.STAGE_LEVEL)
+            else if (model.getBattleType() == BattleType.QUEST_ACTIVITY_LEVEL ||
+                     model.getBattleType() == BattleType.STAGE_LEVEL)
             {
                 return (newBuff, result);
             }
@@ -582,8 +582,8 @@ public class ImpactAddBuff : ImpactFuncInterface
                         }
                     }
                 }
-                else if (model.getBattleType() == (int) BattleType.QUEST_ACTIVITY_LEVEL ||
-                         model.getBattleType() == (int) BattleType.STAGE_LEVEL)
+                else if (model.getBattleType() == BattleType.QUEST_ACTIVITY_LEVEL ||
+                         model.getBattleType() == BattleType.STAGE_LEVEL)
                 {
                     if (param != null)
                     {
