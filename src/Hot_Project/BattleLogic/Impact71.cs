@@ -88,14 +88,14 @@ namespace Hot_Project.BattleLogic
             {
                 yield return new WaitForSeconds(MyConfImpact.delayEffect2 / 1000f);
                 MatchEffectManager.showSKillEffectNew(target, MyConfImpact.hitEffect[0], MyConfImpact.delayEffect2, null, null);
-                int num = target.TalentsSkillId - 1000;
-                MatchEffectManager.showSKillEffectNew2(target, $"effect_talentAnimation{num}");
+                int talentAnimIndex = target.TalentsSkillId - 1000;
+                MatchEffectManager.showSKillEffectNew2(target, $"effect_talentAnimation{talentAnimIndex}");
             }
             else
             {
                 MatchEffectManager.showSKillEffectNew(target, MyConfImpact.hitEffect[0], MyConfImpact.delayEffect2, null, null);
-                int num = target.TalentsSkillId - 1000;
-                MatchEffectManager.showSKillEffectNew2(target, $"effect_talentAnimation{num}");
+                int talentAnimIndex = target.TalentsSkillId - 1000;
+                MatchEffectManager.showSKillEffectNew2(target, $"effect_talentAnimation{talentAnimIndex}");
             }
         }
     }

@@ -86,14 +86,14 @@ namespace Hot_Project.BattleLogic
                 {
                     yield return new WaitForSeconds(MyConfImpact.delayEffect2 / 1000f);
                     MatchEffectManager.showSKillEffectNew(mine, MyConfImpact.hitEffect[0], MyConfImpact.delayEffect2, null, null);
-                    int num = mine.TalentsSkillId - 1000;
-                    MatchEffectManager.showSKillEffectNew2(mine, string.Format("effect_talentAnimation{0}", num));
+                    int talentAnimIndex = mine.TalentsSkillId - 1000;
+                    MatchEffectManager.showSKillEffectNew2(mine, string.Format("effect_talentAnimation{0}", talentAnimIndex));
                 }
                 else
                 {
                     MatchEffectManager.showSKillEffectNew(mine, MyConfImpact.hitEffect[0], MyConfImpact.delayEffect2, null, null);
-                    int num = mine.TalentsSkillId - 1000;
-                    MatchEffectManager.showSKillEffectNew2(mine, string.Format("effect_talentAnimation{0}", num));
+                    int talentAnimIndex = mine.TalentsSkillId - 1000;
+                    MatchEffectManager.showSKillEffectNew2(mine, string.Format("effect_talentAnimation{0}", talentAnimIndex));
                 }
             }
         }
