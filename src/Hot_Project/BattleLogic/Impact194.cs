@@ -91,7 +91,7 @@ namespace Hot_Project.BattleLogic
 				{
 					return null;
 				}
-				int num = 0;
+				int skillId = 0;
 				HotLog.Info("#条件# 条件判别类型:{0},判别关系:{1},判别给定值:{2}", new object[]
 				{
 					this.castCondition.getType(),
@@ -100,25 +100,25 @@ namespace Hot_Project.BattleLogic
 				});
 				if (this.match(confImpact.data2, confImpact.data3, model))
 				{
-					num = confImpact.rate[0];
+					skillId = confImpact.rate[0];
 					HotLog.Info("#条件# 判别通过,释放技能{0}", new object[]
 					{
-						num
+						skillId
 					});
 				}
 				else
 				{
-					num = confImpact.num[0];
+					skillId = confImpact.num[0];
 					HotLog.Info("#条件# 判别未通过,释放技能{0}", new object[]
 					{
-						num
+						skillId
 					});
 					if (confImpact.data5 == 1)
 					{
 						return null;
 					}
 				}
-				ConfSkill confSkill = ConfSkill.Get(num);
+				ConfSkill confSkill = ConfSkill.Get(skillId);
 				int skillLevel = _caster.getSkillLevel();
 				// The inner skill uses the caster's skill level. Targets are set from the caster's
 				// side, so a monster caster treats heroes as its enemies.
@@ -136,7 +136,7 @@ namespace Hot_Project.BattleLogic
 				{
 					Loggers.battleLogger.debug("战斗验证 impact194, 条件选择型impact , 选定的技能id 为 {0}", new object[]
 					{
-						num
+						skillId
 					});
 				}
 				return new Impact194AnimParam

@@ -141,25 +141,25 @@ namespace Hot_Project.BattleLogic
             Impact218CastSkillAnimParam impact218CastSkillAnimParam = new Impact218CastSkillAnimParam();
             ConfImpact confImpact = matchItem.getPumpkinData().getConfImpact();
             AbstractBattleUnit father = matchItem.getPumpkinData().getFather();
-            int num = 0;
+            int skillId = 0;
             if (triggerType == 1)
             {
                 if (father.isMonster())
                 {
-                    num = confImpact.data4;
+                    skillId = confImpact.data4;
                 }
                 else
                 {
-                    num = confImpact.data3;
+                    skillId = confImpact.data3;
                 }
             }
             else if (father.isMonster())
             {
-                num = confImpact.data3;
+                skillId = confImpact.data3;
             }
             else
             {
-                num = confImpact.data4;
+                skillId = confImpact.data4;
             }
 
             // With no living enemy no skill is cast and null is returned. Callers must accept a
@@ -170,7 +170,7 @@ namespace Hot_Project.BattleLogic
             }
 
             BattleSkill battleSkill =
-                new BattleSkill(model, ConfSkill.Get(num), father, father.getSkillLevel(), false);
+                new BattleSkill(model, ConfSkill.Get(skillId), father, father.getSkillLevel(), false);
             // Targets follow the owner's side: a monster aims at the heroes, a hero aims at the
             // enemies.
             if (father.isMonster())
@@ -187,7 +187,7 @@ namespace Hot_Project.BattleLogic
             battleSkill.DoEffect(null);
             impact218CastSkillAnimParam.doEffectAnimParam = battleSkill.doEffectParam;
             impact218CastSkillAnimParam.fater = BattleUnitPos.Allocate(father);
-            impact218CastSkillAnimParam.skillID = num;
+            impact218CastSkillAnimParam.skillID = skillId;
             impact218CastSkillAnimParam.skillLevel = father.getSkillLevel();
             return impact218CastSkillAnimParam;
         }

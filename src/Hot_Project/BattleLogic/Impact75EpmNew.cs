@@ -23,7 +23,7 @@ namespace Hot_Project.BattleLogic
             {
                 return false;
             }
-            int num = mine.getEquipmentSkillTalentId();
+            int talentId = mine.getEquipmentSkillTalentId();
             // A roll is allowed only while the ghost count is below data1 and the round flag is
             // unset. For example, with data1 = 2 the unit can revive at most twice.
             if (mine.getGhost() < equipmentImpact.data1 && !mine.getTalent75RoundUse() && equipmentImpact.talentRate.Length != 0)
@@ -32,7 +32,7 @@ namespace Hot_Project.BattleLogic
                 int Position = mine.getPosition();
                 bool isMonster = mine.isMonster();
                 isSuccess = BattleLogicUtils.isSuccess(model, equipmentImpact.talentRate[0], model.rand
-                    , BattleRandomType.EQUIPMENT_HIT, confId, Position, isMonster, num);
+                    , BattleRandomType.EQUIPMENT_HIT, confId, Position, isMonster, talentId);
                 // The round flag is set whether the roll succeeds or fails, so a failed roll still
                 // uses up this round's attempt.
                 mine.setTalent75RoundUse(true);
@@ -40,7 +40,7 @@ namespace Hot_Project.BattleLogic
                 {
                     model.detailLogs.Add(new BattleServerDetailLog(23, new int[]
                     {
-                        confId, Position, isMonster ? 1 : 2, num
+                        confId, Position, isMonster ? 1 : 2, talentId
                     }));
                 }
             }
