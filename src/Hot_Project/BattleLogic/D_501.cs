@@ -101,10 +101,10 @@ namespace Hot_Project.BattleLogic
             //走充足的伤害执行
             Impact501DamageSettleAnimParam animParam = new Impact501DamageSettleAnimParam();
             
-            int num = battleBuff.attackNum;
+            int hurtDamage = battleBuff.attackNum;
             HurtParam hurtParam = new HurtParam
             {
-                damage = num,
+                damage = hurtDamage,
                 realDamage = 0,
                 playAnimDamage = 0,
                 isSpecialSkill = isSpecialSkill,
@@ -115,11 +115,11 @@ namespace Hot_Project.BattleLogic
             mine.Hurt(hurtParam);
 
             int realDamage = hurtParam.realDamage;
-            num = hurtParam.playAnimDamage;
+            hurtDamage = hurtParam.playAnimDamage;
 
             animParam.HurtDataAnimParam = new HurtDataAnimParam
             {
-                damage = num,
+                damage = hurtDamage,
                 playDamage = realDamage,
                 BattleUnitHurtAnimParam = mine.MBattleUnitHurtAnimParam,
                 hurtTarget = BattleUnitSnapshot.Allocate(mine),

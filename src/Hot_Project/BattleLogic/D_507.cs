@@ -144,8 +144,8 @@ namespace Hot_Project.BattleLogic
             }
 
             //受到固定伤害
-            int num = confImpact.data2;
-            object ret = ImpactRealHurt.getInstance().Execute(target, confImpact, num, true, HurtSource.HurtSkill, confImpact.buffIcon3);
+            int fixedDamage = confImpact.data2;
+            object ret = ImpactRealHurt.getInstance().Execute(target, confImpact, fixedDamage, true, HurtSource.HurtSkill, confImpact.buffIcon3);
 
             if (ret != null)
                 animParam.SameTimeShow.Add(ret);

@@ -46,10 +46,10 @@ namespace Hot_Project.BattleLogic
             // rate[0] is a percent of the damage taken, capped by the unit's current Hp: damage
             // 800, Hp 500, rate 30 gives floor(500 * 0.3) = 150.
             var rate = confImpact.rate[0] / 100f;
-            var num = (int)Math.Floor(Math.Min(damage, t.Hp) * rate);
+            var reboundDamage = (int)Math.Floor(Math.Min(damage, t.Hp) * rate);
             var data = new HurtParam()
             {
-                damage = num,
+                damage = reboundDamage,
                 realDamage = 0,
                 playAnimDamage = 0,
                 isSpecialSkill = true
@@ -58,9 +58,9 @@ namespace Hot_Project.BattleLogic
             // back after the call.
             mine.Hurt(data);
             int realDamage = data.realDamage;
-            num = data.playAnimDamage;
+            reboundDamage = data.playAnimDamage;
                                                                                
-            return new int[2]{realDamage,num};
+            return new int[2]{realDamage,reboundDamage};
         }
         
         public object Execute(AbstractBattleUnit t, AbstractBattleUnit mine, int damage, 

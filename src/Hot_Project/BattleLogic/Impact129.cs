@@ -44,18 +44,18 @@ namespace Hot_Project.BattleLogic
                 if (addBuffConfImpact.buffType == 1 ||
                     addBuffConfImpact.buffType2 == 1) // data:1 伤害
                 {
-                    int num = confImpact.data1;
+                    int hurtDamage = confImpact.data1;
                     HurtParam data = new HurtParam
                     {
-                        damage = num, realDamage = 0, playAnimDamage = 0,
+                        damage = hurtDamage, realDamage = 0, playAnimDamage = 0,
                         isSpecialSkill = true
                     };
                     target.Hurt(data);
                     int realDamage = data.realDamage;
-                    num = data.playAnimDamage;
+                    hurtDamage = data.playAnimDamage;
                     param.hurtDataAnimParam = new HurtDataAnimParam
                     {
-                        damage = num, playDamage = realDamage,
+                        damage = hurtDamage, playDamage = realDamage,
                         BattleUnitHurtAnimParam = target.MBattleUnitHurtAnimParam,
                         hurtTarget = BattleUnitSnapshot.Allocate(target),
                         confImpact = confImpact
