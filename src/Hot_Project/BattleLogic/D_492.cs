@@ -60,8 +60,8 @@ namespace Hot_Project.BattleLogic
                 {
                     // Refund is a percent of the caster's max power, e.g. max 1000 with data1 30
                     // gives 300, truncated to int.
-                    int num = (int)((mine.getMaxPower() * resistBuff.getConf().data1) / 100f);
-                    var animParam1 = ImpactSetPower.getInstance().Execute(mine, num, model, confImpact);
+                    int refundPower = (int)((mine.getMaxPower() * resistBuff.getConf().data1) / 100f);
+                    var animParam1 = ImpactSetPower.getInstance().Execute(mine, refundPower, model, confImpact);
                     if (animParam1 != null)
                         animParam.SameTimeShow.Add(animParam1);
                 }

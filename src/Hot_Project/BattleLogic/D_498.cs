@@ -68,9 +68,9 @@ namespace Hot_Project.BattleLogic
                                 continue;
 
                             //计算充能值 : 对敌或者己方全体单位充能xx%怒气上限（data1）
-                            int num = (int)((spellBuffObject.getMaxPower() * confImpact.data1) / 100f);
+                            int powerAdd = (int)((spellBuffObject.getMaxPower() * confImpact.data1) / 100f);
 
-                            object ret = ImpactSetPower.getInstance().Execute(spellBuffObject, num, model, confImpact);
+                            object ret = ImpactSetPower.getInstance().Execute(spellBuffObject, powerAdd, model, confImpact);
                             if (ret != null)
                                 animParam.sameTimeShow.Add(ret);
                         }

@@ -59,15 +59,15 @@ namespace Hot_Project.BattleLogic
 
             // level indexes num and rate from 1, so level must be at least 1; e.g. num 50, max
             // 1000, rate 10 gives 150.
-            float num = confImpact.num[level - 1] + target.getMaxPower() * confImpact.rate[level - 1] / 100f;
+            float powerChange = confImpact.num[level - 1] + target.getMaxPower() * confImpact.rate[level - 1] / 100f;
 
             if (isRecoverTrigger)
             {
-				num = target.getMaxPower() * -1;
+				powerChange = target.getMaxPower() * -1;
             }
 
 			// The float is truncated when passed as int.
-			object ret = ImpactPower.getInstance().LogicFun(-1, -1, false, model, target, mine, confImpact, (int)num);
+			object ret = ImpactPower.getInstance().LogicFun(-1, -1, false, model, target, mine, confImpact, (int)powerChange);
             if (ret != null)
             {
                 animParam1.SameTimeShow.Add(ret);

@@ -100,21 +100,21 @@ namespace Hot_Project.BattleLogic
 
                     // Flat amount plus a percentage of the attacker's max power, e.g. num 10, rate
                     // 20 and max power 100 give 30.
-                    float num = data3.num[level - 1] + attacker.getMaxPower() * data3.rate[level - 1] / 100f;
+                    float powerChange = data3.num[level - 1] + attacker.getMaxPower() * data3.rate[level - 1] / 100f;
                     // The raw value is stored before adjustment, so the animation uses its sign
                     // only.
-                    animParam.PowerChangeList.Add(num);
-                    if (num > 0)
+                    animParam.PowerChangeList.Add(powerChange);
+                    if (powerChange > 0)
                     {
                         // Only gains go through getAddPower; losses are applied unadjusted,
                         // truncated toward zero.
-                        num = BattleLogicUtils.getAddPower(attacker, num, model);
-                        attacker.AddPower((int)num);
+                        powerChange = BattleLogicUtils.getAddPower(attacker, powerChange, model);
+                        attacker.AddPower((int)powerChange);
                         animParam.BattleUnitAddPowerAnimParamList.Add(attacker.MBattleUnitAddPowerAnimParam);
                     }
                     else
                     {
-                        attacker.reducePower(-(int)num);
+                        attacker.reducePower(-(int)powerChange);
                     }
                 }
 

@@ -46,8 +46,8 @@ namespace Hot_Project.BattleLogic
             }
             for (int i = 0; i < PowerChangeList.Count; i++)
             {
-                float num = PowerChangeList[i];
-                if (num > 0)
+                float powerChange = PowerChangeList[i];
+                if (powerChange > 0)
                 {
                     // Gains are shown by the add-power animations started above, so zero is passed
                     // here.
@@ -56,7 +56,7 @@ namespace Hot_Project.BattleLogic
                 else
                 {
                     // Casting before Abs truncates toward zero, e.g. -2.7 shows 2.
-                    attacker.reducePowerMovie(Mathf.Abs((int)num));
+                    attacker.reducePowerMovie(Mathf.Abs((int)powerChange));
                 }
             }
 

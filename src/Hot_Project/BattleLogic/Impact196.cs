@@ -25,14 +25,14 @@ namespace Hot_Project.BattleLogic
 				yield break;
 			}
 			cast.SyncWithLogic(this.castBattleUnitSnapshot);
-			int num = this.MBattleUnitRecoverAnimParam.RealRecover;
+			int realRecover = this.MBattleUnitRecoverAnimParam.RealRecover;
 			// The recover animation runs on the battle scene, alongside this one rather than
 			// awaited.
 			HotSingleton<BattleManager>.Instance.battleInfo.battleScene.StartCoroutine(this.MBattleUnitRecoverAnimParam.ExecuteAnim());
 			// The heal effects play only when the target's shown HP has reached 0.
 			if (target.getHp() <= 0L)
 			{
-				cast.PlayRecoverMovie(this.ConfImpact, num, delegate()
+				cast.PlayRecoverMovie(this.ConfImpact, realRecover, delegate()
 				{
 					this.ShowWhiteColor(this.ConfImpact, cast);
 				});
