@@ -17,9 +17,9 @@ namespace Hot_Project.BattleLogic
                 return false;
 
             // Uses the model's seeded random with its own category so results stay reproducible.
-            int num = model.rand.nextInt(model, debuffListCount, BattleRandomType.RANDOM_CLEAR_BUFF);
+            int pickIndex = model.rand.nextInt(model, debuffListCount, BattleRandomType.RANDOM_CLEAR_BUFF);
 
-            BattleBuff right = debuffList[num];
+            BattleBuff right = debuffList[pickIndex];
             if (right == null)
                 return false;
 

@@ -157,8 +157,8 @@ namespace Hot_Project.BattleLogic
         {
             if (model.totalKillNum.ContainsKey(mine))
             {
-                int num = (int)model.totalKillNum[mine];
-                model.totalKillNum[mine] = num + killNum;
+                int killsSoFar = (int)model.totalKillNum[mine];
+                model.totalKillNum[mine] = killsSoFar + killNum;
             }
             else
             {

@@ -31,7 +31,7 @@ namespace Hot_Project.BattleLogic
             }
 
             BattleBuff battleBuff = null;
-            int num = 0;
+            int maxDotDamage = 0;
             List<BattleBuff> buffs = target.getBuffs();
             for (int i = 0; i < buffs.Count; i++)
             {
@@ -46,9 +46,9 @@ namespace Hot_Project.BattleLogic
                     battleBuff2.getStartHuman(), battleBuff2.getConf(), battleBuff2.getLevel(), BattleLogicUtils.getImpact177DamageLevel(battleBuff2));
                 // Strictly greater: on a tie the earlier buff in the list is kept, and a buff
                 // worth 0 or less is never chosen.
-                if (damageDotLike > num)
+                if (damageDotLike > maxDotDamage)
                 {
-                    num = damageDotLike;
+                    maxDotDamage = damageDotLike;
                     battleBuff = battleBuff2;
                 }
             }
@@ -66,7 +66,7 @@ namespace Hot_Project.BattleLogic
                 BattleBuff battleBuff2 = new BattleBuff(ConfImpact.Get(confImpact.data1),
                     battleBuff.getLevel(), battleBuff.getStartHuman(), battleBuff.getTargetHuman());
                 battleBuff2.setRound(battleBuff.getRound());
-                battleBuff2.convertedData = new BattleBuff.ConvertData(num);
+                battleBuff2.convertedData = new BattleBuff.ConvertData(maxDotDamage);
                 // Every debuff is cleared, not only the converted one. The healing buff is added
                 // after the clear so the clear does not remove it.
                 target.clearDebuff();

@@ -22,7 +22,7 @@ namespace Hot_Project.BattleLogic
 
             Impact348AnimParam result = new Impact348AnimParam();
             int hurt = 0;
-            int num = 0;
+            int healEach = 0;
             // A non-zero data3 is a fixed drain amount. Otherwise the drain is data2 percent of
             // t's max Hp. For example, 4000 max Hp at 5 gives 200.
             if (confImpact.data3 != 0)
@@ -51,7 +51,7 @@ namespace Hot_Project.BattleLogic
                     if (mine.getGodFather() != null)
                     {
                         list.Add(mine.getGodFather());
-                        num = hurt;
+                        healEach = hurt;
                     }
                 }
             }
@@ -60,7 +60,7 @@ namespace Hot_Project.BattleLogic
                 if (confImpact.data1 == 1)
                 {
                     list.Add(mine);
-                    num = hurt;
+                    healEach = hurt;
                 }
                 else if (confImpact.data1 == 2)
                 {
@@ -69,7 +69,7 @@ namespace Hot_Project.BattleLogic
                     {
                         // Even split that drops the remainder. For example, 200 over 3 friends
                         // gives 66 each.
-                        num = hurt / list.Count;
+                        healEach = hurt / list.Count;
                     }
                 }
             }
@@ -85,7 +85,7 @@ namespace Hot_Project.BattleLogic
             {
                 AbstractBattleUnit abstractBattleUnit = list[i];
                 object item =
-                    ImpactRecover.getInstance().Execute(abstractBattleUnit, num, confImpact, false, false);
+                    ImpactRecover.getInstance().Execute(abstractBattleUnit, healEach, confImpact, false, false);
                 if (item != null)
                 {
                     result.sameTimeShow.Add(item);

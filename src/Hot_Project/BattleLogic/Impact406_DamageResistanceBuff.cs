@@ -19,9 +19,9 @@ namespace Hot_Project.BattleLogic
             }
 
             var conf = buff.getConf();
-            var num = conf.data1;
+            var hitLimit = conf.data1;
             // Hits stop changing damage once attackedNum passes data1.
-            if (buff.attackedNum > num)
+            if (buff.attackedNum > hitLimit)
             {
                 return null;
             }
@@ -31,7 +31,7 @@ namespace Hot_Project.BattleLogic
             damage = conf.data2;
             // On the hit that reaches exactly data1 the buff is removed and the buff icons are
             // refreshed.
-            if (buff.attackedNum == num)
+            if (buff.attackedNum == hitLimit)
             {
                 mine.clearBuffWithImpactSn(conf.sn);
                 var buffAnim = new AnimParam4Buffs();

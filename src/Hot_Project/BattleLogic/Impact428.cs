@@ -30,12 +30,12 @@ namespace Hot_Project.BattleLogic
 			if (buff != null)
 			{
 				ConfImpact conf = buff.getConf();
-				int num = Math.Min(clearBuffCount, conf.data2);
-				if (num > 0)
+				int countedClears = Math.Min(clearBuffCount, conf.data2);
+				if (countedClears > 0)
 				{
 					foreach (AbstractBattleUnit u in mine.getFriends())
 					{
-						object animParam = ImpactRecover.getInstance().Execute(u, conf.data1 * num, conf, false, false);
+						object animParam = ImpactRecover.getInstance().Execute(u, conf.data1 * countedClears, conf, false, false);
 						if (animParam != null)
 						{
 							impact428AnimParam.impactRecoverAnimParams.Add(animParam as ImpactRecoverAnimParam);

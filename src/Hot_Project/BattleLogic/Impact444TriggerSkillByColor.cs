@@ -19,22 +19,22 @@ namespace Hot_Project.BattleLogic
 			}
 			
 			List<BattleGridItem> battleGridItemList=model.getGridsModel().cellArr;
-			int num=0;
+			int colorGridCount=0;
 			for(int i=0;i<battleGridItemList.Count;i++)
 			{
 				if(battleGridItemList[i].type==confImpact.data1)
 				{
-					num++;
+					colorGridCount++;
 				}
 			}
 			int skillId=confImpact.data4;
 			// With data2=3 and data3=6: 2 tiles pick data4, 4 pick data5, 7 pick data6. If data2
 			// exceeds data3, the middle tier can never be reached.
-			if(num>=confImpact.data2&&num<confImpact.data3)
+			if(colorGridCount>=confImpact.data2&&colorGridCount<confImpact.data3)
 			{
 				skillId=confImpact.data5;
 			}
-			else if(num>=confImpact.data3)
+			else if(colorGridCount>=confImpact.data3)
 			{
 				skillId=confImpact.data6;
 			}

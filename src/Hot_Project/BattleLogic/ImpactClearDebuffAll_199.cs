@@ -22,14 +22,14 @@ namespace Hot_Project.BattleLogic
             }
             else
             {
-                int num = t.clearAllDebuff(); 
+                int clearedCount = t.clearAllDebuff(); 
                 if (t.clearBuffEffectAnimParam != null)
                 {
                     param.sameTimeShow.Add(t.clearBuffEffectAnimParam);
                     t.clearBuffEffectAnimParam = null;
                 }
 
-                if (num > 0)
+                if (clearedCount > 0)
                 {
                     // The quest condition only fails when at least one debuff was actually removed
                     // by an ally hero other than the tracked one.
