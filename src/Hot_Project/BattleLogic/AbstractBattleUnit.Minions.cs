@@ -753,8 +753,8 @@ namespace Hot_Project.BattleLogic
                 var debuff = mine.GetResistBuff(297);
                 if (debuff != null && mine.GetMinionWithId(debuff.conf.data1) != null)
                 {
-                    int num = debuff.conf.data2 == 0 ? 1 : debuff.conf.data2;
-                    for (int i = 0; i < num; i++)
+                    int copyCount = debuff.conf.data2 == 0 ? 1 : debuff.conf.data2;
+                    for (int i = 0; i < copyCount; i++)
                     {
                         BattleMinion minion = new BattleMinion(addMinion.config, addMinion.getFather(), addMinion.getGodFather(), model)
                         {

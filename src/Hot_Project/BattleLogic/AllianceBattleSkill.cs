@@ -33,9 +33,9 @@ namespace Hot_Project.BattleLogic
         {
             this.Mine = mine;
 
-            var num = targets == null ? 0 :targets.Count;
-            Targets = new List<AbstractBattleUnit>(num);
-            for (int i = 0; i < num; i++)
+            var targetCount = targets == null ? 0 :targets.Count;
+            Targets = new List<AbstractBattleUnit>(targetCount);
+            for (int i = 0; i < targetCount; i++)
             {
                 var targetItem = targets[i];
                 if (targetItem != null && targetItem.Hp > 0 && !targetItem.getIsGhostSkillLogic())

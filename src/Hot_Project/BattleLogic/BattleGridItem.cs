@@ -350,7 +350,7 @@ namespace Hot_Project.BattleLogic
         /// </summary>
         private void listProcess(List<BattleGridItem> list)
         {
-            int num = 0;
+            int longestPathCount = 0;
             BattleGridItem battleGridItem = null;
             var i = 0;
             var count = list.Count;
@@ -362,15 +362,15 @@ namespace Hot_Project.BattleLogic
                     List<BattleGridItem> crossPathList = battleGridItem2.GetCrossPathList();
                     // Takes the first unchecked cell, then any later one with a strictly longer
                     // cross path, so ties keep the earliest.
-                    if ((num == 0) || (crossPathList.Count > num))
+                    if ((longestPathCount == 0) || (crossPathList.Count > longestPathCount))
                     {
-                        num = crossPathList.Count;
+                        longestPathCount = crossPathList.Count;
                         battleGridItem = battleGridItem2;
                     }
                 }
-                else if ((num == 0) || (list.Count > num))
+                else if ((longestPathCount == 0) || (list.Count > longestPathCount))
                 {
-                    num = list.Count;
+                    longestPathCount = list.Count;
                     battleGridItem = battleGridItem2;
                 }
 
