@@ -762,18 +762,18 @@ namespace Hot_Project.BattleLogic
 			}
 			// The 313 buff on godFather is removed only when no living, enhanced demon minion
 			// remains.
-			bool flag = true;
+			bool noEnhancedDemonLeft = true;
 			List<BattleMinion> minionList = godFather.getMinionList();
 			for (int i = 0; i < minionList.Count; i++)
 			{
 				BattleMinion battleMinion = minionList[i];
 				if (battleMinion.IsDemon && battleMinion.Hp > 0 && battleMinion.DemonMinionEnhanceData != null)
 				{
-					flag = false;
+					noEnhancedDemonLeft = false;
 					break;
 				}
 			}
-			if (flag)
+			if (noEnhancedDemonLeft)
 			{
 				godFather.clearBuffWithImpactSn(battleBuff.conf.sn);
 				ClearBuffAnimParam = new AnimParam4Buffs();

@@ -185,30 +185,30 @@ namespace Hot_Project.BattleLogic
         /// </summary>
         protected bool Match(MatchRuleType ruleType, int left, int right)
 		{
-			bool flag=false;
+			bool matched=false;
 			switch (ruleType)
 			{
 				case MatchRuleType.Less:
-					flag = left < right;
+					matched = left < right;
 					break;
 				case MatchRuleType.Greater:
-					flag = left > right;
+					matched = left > right;
 					break;
 				case MatchRuleType.LessOrEqual:
-					flag = left <= right;
+					matched = left <= right;
 					break;
 				case MatchRuleType.GreaterOrEqual:
-					flag = left >= right;
+					matched = left >= right;
 					break;
 				case MatchRuleType.Equal:
-					flag = left == right;
+					matched = left == right;
 					break;
 				case MatchRuleType.Unequel:
-					flag = left != right;
+					matched = left != right;
 					break;
 			}
 			
-			return flag;
+			return matched;
 		}
         public ConfBreakThroughCondition getConf()
 		{

@@ -17,13 +17,13 @@ namespace Hot_Project.BattleLogic
         {
             // The animation param is returned on every path; IsCanSummonMinion false makes it show
             // a protect text.
-            var num = t.isCanSummonMinion();
+            var canSummon = t.isCanSummonMinion();
             var animParam = new Impact113AnimParam
             {
-                IsCanSummonMinion = num, ConfImpact = confImpact, t = BattleUnitSnapshot.Allocate(t),
+                IsCanSummonMinion = canSummon, ConfImpact = confImpact, t = BattleUnitSnapshot.Allocate(t),
                 Mine = BattleUnitSnapshot.Allocate(mine)
             };
-            if (!num)
+            if (!canSummon)
             {
                 return animParam;
             }

@@ -27,14 +27,14 @@ namespace Hot_Project.BattleLogic
                         // The out value keeps the last type-231 buff that was tried, even when the
                         // result is false.
                         confImpact231 = resistBuff.getConf();
-                        bool flag = true;
+                        bool succeeded = true;
                         if (confImpact231.successRate < 100)
                         {
-                            flag = BattleLogicUtils.isSuccess(model, confImpact231.successRate, model.rand,
+                            succeeded = BattleLogicUtils.isSuccess(model, confImpact231.successRate, model.rand,
                                 BattleRandomType.ImpactRandomSuccess, confImpact231.sn);
                         }
 
-                        if (flag)
+                        if (succeeded)
                         {
                             showSkillEffect = new AnimParam4ShowSkillEffect
                             {

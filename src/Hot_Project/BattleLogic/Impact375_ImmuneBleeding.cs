@@ -15,19 +15,19 @@ namespace Hot_Project.BattleLogic
         /// </summary>
         private bool LogicFunNew(AbstractBattleUnit t, ConfImpact confImpact)
         {
-            bool flag = false;
+            bool immune = false;
             List<BattleBuff> buffs = t.getBuffs();
             for (int i = 0; i < buffs.Count; i++)
             {
                 BattleBuff item = buffs[i];
                 if (item.getType() == (int)ImpactType.Impact375_ImmuneBleeding && confImpact.resistGroup == item.getConf().data1)
                 {
-                    flag = true;
+                    immune = true;
                     break;
                 }
             }
 
-            return flag;
+            return immune;
         }
         
         /// <summary>

@@ -92,12 +92,12 @@ namespace Hot_Project.BattleLogic
                 {
                     BattleMinion minionItem =
                         new BattleMinion(hotConfMinion, battleMinion.getFather(), battleUnit, model);
-                    bool flag = battleUnit.AddMinion(minionItem);
+                    bool added = battleUnit.AddMinion(minionItem);
                     AnimParam4AddMinion animParam4AddMinion = new AnimParam4AddMinion();
                     animParam4AddMinion.MinionAnimParamList.Add(battleUnit.AddMinionAnimParam);
                     // When AddMinion refuses, the add anim is still queued with no snapshot, so
                     // the view can show the failed add.
-                    if (!flag)
+                    if (!added)
                     {
                         impactDemonMinionFissionAnimParam.sameTimeShow.Add(animParam4AddMinion);
                         continue;
