@@ -79,7 +79,7 @@ namespace Hot_Project.BattleLogic
             }
 
             // isEnemy is true when caster and target are on different sides.
-            var isEnemy = mine.isMonster() == target.isMonster() ? false : true;
+            var isEnemy = mine.isMonster() != target.isMonster();
             var TargetSkillSuccess = BattleLogicUtils.CheckTargetSkillSuccess(model, skill, mine, confuraikeImpact, target,
                 confuraikeImpact.sn, target.getConfId(), position, isDodged, isEnemy);
             var animParam = new AnimParam4SameTimeShow();

@@ -122,7 +122,7 @@ public class ImpactAddBuff : ImpactFuncInterface
                 }
             }
         }
-        ret.success = hitJudeg ? true : false;
+        ret.success = hitJudeg;
         if (hitJudeg)
         {
             //禁止buff
@@ -199,7 +199,7 @@ public class ImpactAddBuff : ImpactFuncInterface
                     else
                     {
                         //执行结果
-                        var temp = LogicFun(t, confImpact, level, mine, model, skillId, buffFunType,initAddNum,remainRound,initPassRound,select,oldSelelctOld);
+                        var addResult = LogicFun(t, confImpact, level, mine, model, skillId, buffFunType,initAddNum,remainRound,initPassRound,select,oldSelelctOld);
                         //增加了共鸣类机制  主动技能使用宝石 可以召唤出怪
                         if (GameConstants.GEM_BLESS.Contains(confImpact.sn))
                         {
@@ -220,8 +220,8 @@ public class ImpactAddBuff : ImpactFuncInterface
 
                         // flag6 marks that no buff was created because of immunity, death or
                         // another early return. flag7 marks that isCanAddBuff refused the buff.
-                        ret.flag6 = temp.Item1 == null;
-                        ret.flag7 = temp.Item2 == 1 ? true : false;
+                        ret.flag6 = addResult.Item1 == null;
+                        ret.flag7 = addResult.Item2 == 1;
                         if (!ret.flag6)
                         {
                             if (t.IncBuffCountEffect != null)
