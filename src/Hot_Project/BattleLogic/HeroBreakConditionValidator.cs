@@ -197,8 +197,8 @@ namespace Hot_Project.BattleLogic
                 {
                     // The first stack is already covered by rate, so only extra stacks add data1.
                     // Note that addPers/subPers use rate*AddNumber instead.
-                    int num = Math.Max(b.AddNumber - 1, 0);
-                    persent += ci.rate[b.getLevel() - 1] + num * b.getConf().data1;
+                    int extraStacks = Math.Max(b.AddNumber - 1, 0);
+                    persent += ci.rate[b.getLevel() - 1] + extraStacks * b.getConf().data1;
 
                     if (ci.rate[b.getLevel() - 1] * b.AddNumber >= 0)
                     {
@@ -310,27 +310,27 @@ namespace Hot_Project.BattleLogic
             if (attackDisAddBuff != null)
             {
                 ConfImpact ci = attackDisAddBuff.getConf();
-                int tmp = persent;
+                int percentBefore = persent;
                 persent += ci.rate[attackDisAddBuff.getLevel() - 1];
                 if (persent > ci.data1 + 100)
                 {
                     persent = ci.data1 + 100;
                 }
 
-                addPers += (persent - tmp);
+                addPers += (persent - percentBefore);
             }
 
             if (attackCloserDisAddBuff != null)
             {
                 ConfImpact ci = attackCloserDisAddBuff.getConf();
-                int tmp = persent;
+                int percentBefore = persent;
                 persent += ci.rate[attackCloserDisAddBuff.getLevel() - 1];
                 if (persent > ci.data1 + 100)
                 {
                     persent = ci.data1 + 100;
                 }
 
-                addPers += (persent - tmp);
+                addPers += (persent - percentBefore);
             }
             // Integer division truncates. Example: Atk 1000 at 125% plus flat 50 gives 1300.
             int result = flatNum + h.Atk * persent / 100;
