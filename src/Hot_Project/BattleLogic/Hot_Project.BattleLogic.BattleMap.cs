@@ -27,10 +27,10 @@ namespace Hot_Project.BattleLogic
 		{
 			for (int i = 0; i < this.grids.Length; i++)
 			{
-				BattleGrid[] array = this.grids[i];
-				for (int j = 0; j < array.Length; j++)
+				BattleGrid[] columnGrids = this.grids[i];
+				for (int j = 0; j < columnGrids.Length; j++)
 				{
-					array[j].clearAll();
+					columnGrids[j].clearAll();
 				}
 			}
 		}
@@ -50,10 +50,10 @@ namespace Hot_Project.BattleLogic
 		public void addEnemy(BattleMonster e)
 		{
 			int row = e.getPositionY() - 1;
-			int[] array = e.getPositionX();
-			for (int i = 0; i < array.Length; i++)
+			int[] positionXs = e.getPositionX();
+			for (int i = 0; i < positionXs.Length; i++)
 			{
-				int column = array[i] - 1;
+				int column = positionXs[i] - 1;
 				this.grids[column][row].addEnemy(e);
 			}
 		}
@@ -64,10 +64,10 @@ namespace Hot_Project.BattleLogic
 		/// </summary>
 		public List<BattleMonster> getEnemys(int gridX)
 		{
-			BattleGrid[] array = this.grids[gridX];
+			BattleGrid[] columnGrids = this.grids[gridX];
 			for (int i = 2; i >= 0; i--)
 			{
-				List<BattleMonster> enemys = array[i].getEnemys();
+				List<BattleMonster> enemys = columnGrids[i].getEnemys();
 				if (enemys != null && enemys.Count > 0)
 				{
 					return enemys;
@@ -82,10 +82,10 @@ namespace Hot_Project.BattleLogic
 		/// </summary>
 		public List<BattleMonster> getAliveEnemys(int gridX)
 		{
-			BattleGrid[] array = this.grids[gridX];
+			BattleGrid[] columnGrids = this.grids[gridX];
 			for (int i = 2; i >= 0; i--)
 			{
-				List<BattleMonster> aliveEnemys = array[i].getAliveEnemys();
+				List<BattleMonster> aliveEnemys = columnGrids[i].getAliveEnemys();
 				if (aliveEnemys != null && aliveEnemys.Count > 0)
 				{
 					return aliveEnemys;
