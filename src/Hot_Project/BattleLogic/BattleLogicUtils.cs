@@ -4246,31 +4246,31 @@ namespace Hot_Project.BattleLogic
                 }
                 case SelectTargetType.SELECT_FRIEND_RANDOM_TWO:
                 {
-                    var temp = new System.Collections.Generic.List<AbstractBattleUnit>();
+                    var otherFriends = new System.Collections.Generic.List<AbstractBattleUnit>();
                     if (allTargets != null)
                     {
                         for (int i = 0; i < allTargets.Count; i++)
                         {
                             if (allTargets[i] != mine)
                             {
-                                temp.Add(allTargets[i]);
+                                otherFriends.Add(allTargets[i]);
                             }
                         }
                     }
 
-                    if (temp.Count > 2)
+                    if (otherFriends.Count > 2)
                     {
                         while (result.Count < 2)
                         {
                             var selected =
-                                temp[rand.nextInt(model, temp.Count, BattleRandomType.SELECT_TARGET,targetType4SelectTargetParam,temp.Count,target==null)];
+                                otherFriends[rand.nextInt(model, otherFriends.Count, BattleRandomType.SELECT_TARGET,targetType4SelectTargetParam,otherFriends.Count,target==null)];
                             result.Add(selected);
-                            temp.Remove(selected);
+                            otherFriends.Remove(selected);
                         }
                     }
                     else
                     {
-                        result.AddRange(temp);
+                        result.AddRange(otherFriends);
                     }
                     break;
                 }
@@ -5263,31 +5263,31 @@ namespace Hot_Project.BattleLogic
                 }
                 case SelectTargetType.SELECT_FRIEND_RANDOM_TWO:
                 {
-	                var temp = new System.Collections.Generic.List<AbstractBattleUnit>();
+	                var otherFriends = new System.Collections.Generic.List<AbstractBattleUnit>();
 	                if (allTargets != null)
 	                {
 		                for (int i = 0; i < allTargets.Count; i++)
 		                {
 			                if (allTargets[i] != mine)
 			                {
-				                temp.Add(allTargets[i]);
+				                otherFriends.Add(allTargets[i]);
 			                }
 		                }
 	                }
 
-	                if (temp.Count > 2)
+	                if (otherFriends.Count > 2)
 	                {
 		                while (result.Count < 2)
 		                {
 			                var selected =
-				                temp[rand.nextInt(model, temp.Count, BattleRandomType.SELECT_TARGET,targetType,temp.Count,target==null)];
+				                otherFriends[rand.nextInt(model, otherFriends.Count, BattleRandomType.SELECT_TARGET,targetType,otherFriends.Count,target==null)];
 			                result.Add(selected);
-			                temp.Remove(selected);
+			                otherFriends.Remove(selected);
 		                }
 	                }
 	                else
 	                {
-		                result.AddRange(temp);
+		                result.AddRange(otherFriends);
 	                }
 
 	                break;
