@@ -1154,16 +1154,16 @@ namespace Hot_Project.BattleLogic
             var buff1Bit = getBuffWithType((int)ImpactType.CHANGE_SKILL_LEVEL, 0, false);
             if (buff1Bit != null)
             {
-                int temp = 0;
+                int flooredLevel = 0;
                 // The type 166 buff's num is indexed by level - 1, so the buff level must be at
                 // least 1. The result is floored at zero: base level 2 plus a bonus of -5 gives 0,
                 // not -3.
                 var tempLevel = buff1Bit.getConf().num[buff1Bit.getLevel() - 1] + skillLevel;
-                if (temp < tempLevel)
+                if (flooredLevel < tempLevel)
                 {
-                    temp = tempLevel;
+                    flooredLevel = tempLevel;
                 }
-                return temp;
+                return flooredLevel;
             }
             return skillLevel;
         }
@@ -1222,13 +1222,13 @@ namespace Hot_Project.BattleLogic
             // Dead observers are logged and recorded without a duplicate check, unlike minions.
             for (int i = observerDataList.Count - 1; i >= 0; i--)
             {
-                BattleObserver temp = observerDataList[i];
-                temp.Hp = 0;
-                temp.BattleUnitDead();
-                deadObserverRecordList.Add(temp.id);
+                BattleObserver observer = observerDataList[i];
+                observer.Hp = 0;
+                observer.BattleUnitDead();
+                deadObserverRecordList.Add(observer.id);
                 if (model.pushLog)
                 {
-                    model.detailLogs.Add(new BattleServerDetailLog(26, new int[] { temp.Config.sn, temp.Hp, temp.GridX, temp.getGodFather().getConfId() }));
+                    model.detailLogs.Add(new BattleServerDetailLog(26, new int[] { observer.Config.sn, observer.Hp, observer.GridX, observer.getGodFather().getConfId() }));
                 }
             }
             observerDataList.Clear();
