@@ -824,8 +824,7 @@ namespace Hot_Project.BattleLogic
 
         public int[] get(int i)
         {
-            int[] array = new int[getArray(i).posNum];
-            return array;
+            return new int[getArray(i).posNum];
         }
         public int[] this[int key]
         {

@@ -5016,7 +5016,7 @@ public class BattleSkill
             }
             case (ushort)ImpactType.GIVE_ENEMY_DEBUFF:
             {
-                o = Impact167.getInstance().Execute(elementReflectBuff, elementPCount, isProtect, t, confImpact, position == totalHurtCount - 1, Model, out var temp);
+                o = Impact167.getInstance().Execute(elementReflectBuff, elementPCount, isProtect, t, confImpact, position == totalHurtCount - 1, Model, out _);
                 break;
             }
             case (ushort)ImpactType.Impact_235_ChangePowerMax: // 击杀目标改变能量上限
