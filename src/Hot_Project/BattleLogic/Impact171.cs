@@ -23,12 +23,12 @@ namespace Hot_Project.BattleLogic
             List<AbstractBattleUnit> aliveBattleHeroList = new List<AbstractBattleUnit>();
             for (int i = 0; i < allTarget.Count; i++)
             {
-                AbstractBattleUnit temp = (AbstractBattleUnit)allTarget[i];
-                if (temp.Hp > 0)
+                AbstractBattleUnit unit = (AbstractBattleUnit)allTarget[i];
+                if (unit.Hp > 0)
                 {
-                    aliveBattleHeroList.Add(temp);
+                    aliveBattleHeroList.Add(unit);
                     newNum++;
-                    newNum += temp.getFriendMinionList().Count;
+                    newNum += unit.getFriendMinionList().Count;
                 }
             }
 
@@ -157,7 +157,7 @@ namespace Hot_Project.BattleLogic
         {
             if (model.totalKillNum.ContainsKey(mine))
             {
-                int killsSoFar = (int)model.totalKillNum[mine];
+                int killsSoFar = model.totalKillNum[mine];
                 model.totalKillNum[mine] = killsSoFar + killNum;
             }
             else
