@@ -351,8 +351,8 @@ namespace Hot_Project.BattleLogic
                 {
                     for (int i = 0; i < deadBuffList.Count; i++)
                     {
-                        BattleBuff temp = deadBuffList[i];
-                        model.DeadBuffSkillAttack(this, temp);
+                        BattleBuff deadBuff = deadBuffList[i];
+                        model.DeadBuffSkillAttack(this, deadBuff);
                         if (needShow)
                         {
                             animParam.DeadSkillDoEffectParam = model.DeadBuffSkillAttackDoEffectParam;
@@ -369,16 +369,16 @@ namespace Hot_Project.BattleLogic
                     {
                         for (int i = 0; i < deadTransfers.Count; i++)
                         {
-                            BattleBuff temp = deadTransfers[i];
+                            BattleBuff transferBuff = deadTransfers[i];
                             // Each transferred buff picks its own random living friend, so one
                             // friend can receive several buffs. The random type and buff sn are
                             // passed along with the draw.
-                            int index = model.rand.nextInt(model, friends.Count, BattleRandomType.RANDOM_BUFF_TRANSFER_FRIEND, temp.getConf().sn);
+                            int index = model.rand.nextInt(model, friends.Count, BattleRandomType.RANDOM_BUFF_TRANSFER_FRIEND, transferBuff.getConf().sn);
 
                             AbstractBattleUnit nUnit = friends[index];
                             // A resisted buff is skipped rather than retried on another friend, so
                             // it is lost from the transfer.
-                            if (nUnit.IsResistDebuff(temp.conf.resistGroup) || Impact452_ResistDebuffWithPossibility.getInstance().Execute(nUnit, model, temp.conf))
+                            if (nUnit.IsResistDebuff(transferBuff.conf.resistGroup) || Impact452_ResistDebuffWithPossibility.getInstance().Execute(nUnit, model, transferBuff.conf))
                             {
                                 if (needShow)
                                 {
@@ -386,8 +386,8 @@ namespace Hot_Project.BattleLogic
                                 }
                                 continue;
                             }
-                            temp.setTargetHuman(nUnit);
-                            nUnit.addBuff(temp);
+                            transferBuff.setTargetHuman(nUnit);
+                            nUnit.addBuff(transferBuff);
                             if (needShow)
                             {
                                 animParam.sameTimeShow.Add(nUnit.MBattleUnitAddBuffAnimParam);
@@ -646,19 +646,19 @@ namespace Hot_Project.BattleLogic
             var targets = new List<AbstractBattleUnit>();
             for (int i = 0; i < nearTargets.Count; i++)
             {
-                BattleHero temp = nearTargets[i];
-                if (temp.Hp == 0)
+                BattleHero nearHero = nearTargets[i];
+                if (nearHero.Hp == 0)
                 {
                     if (onlyDead)
                     {
-                        targets.Add(temp);
+                        targets.Add(nearHero);
                     }
                 }
                 else
                 {
                     if (!onlyDead)
                     {
-                        targets.Add(temp);
+                        targets.Add(nearHero);
                     }
                 }
             }
