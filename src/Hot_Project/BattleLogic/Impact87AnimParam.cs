@@ -17,8 +17,8 @@ namespace Hot_Project.BattleLogic
                 yield break;
 
             target.SyncWithLogic(t);
-            string text = LanguageManager.Instance.GetLanguageText("skill_name_resist");
-            target.GetUI().showHurtText(text, DamageUI.missSkin, false);
+            string resistText = LanguageManager.Instance.GetLanguageText("skill_name_resist");
+            target.GetUI().showHurtText(resistText, DamageUI.missSkin, false);
         }
     }
 }
