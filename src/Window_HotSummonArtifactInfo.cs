@@ -416,8 +416,8 @@ public class Window_HotSummonArtifactInfo : UIWindow
         if (PlayerModel.Instance.IsVip)
         {
           // VIP players see the configured daily count plus one in the free label.
-          int num = int.Parse(ConfConstants.Get("VIP_DAILY_SUMMON_NUMBER").value) + 1;
-          this.FreeText.text = LanguageManager.Instance.GetLanguageText("summon_free_txt_002", (object) num);
+          int freeSummonCount = int.Parse(ConfConstants.Get("VIP_DAILY_SUMMON_NUMBER").value) + 1;
+          this.FreeText.text = LanguageManager.Instance.GetLanguageText("summon_free_txt_002", (object) freeSummonCount);
         }
         else
           this.FreeText.text = LanguageManager.Instance.GetLanguageText("building_button_free_txt_001");

@@ -333,9 +333,9 @@ namespace Hot_Project
                 // diamond amount filling the placeholder.
                 Text_Diamond.text = string.Format(LanguageManager.Instance.GetLanguageText(m_ConfSell.itemDesc[0]),
                     dDropInfo.diamond);
-                int num = dDropInfo.bonus.Count;
-                AwardItem1.gameObject.SetActive(num >= 1);
-                AwardItem2.gameObject.SetActive(num >= 2);
+                int bonusCount = dDropInfo.bonus.Count;
+                AwardItem1.gameObject.SetActive(bonusCount >= 1);
+                AwardItem2.gameObject.SetActive(bonusCount >= 2);
 
                 // Layout depends on the number of visible rewards, counting diamonds as one: 1
                 // centres a larger icon, 3 shrinks icons and spacing to 130, and 2 uses the
@@ -345,7 +345,7 @@ namespace Hot_Project
                 float scale2 = 1.25f;
                 float spacing = 220;
                 float posX = 70;
-                int count = (dDropInfo.diamond > 0 ? 1 : 0) + num;
+                int count = (dDropInfo.diamond > 0 ? 1 : 0) + bonusCount;
                 if (count == 1)
                 {
                     scale = 1.65f;
@@ -370,7 +370,7 @@ namespace Hot_Project
                 m_LayoutGroup.SetLayoutHorizontal();
 
                 // Only the first two bonuses have slots. Any further bonuses are not shown.
-                for (int i = 0; i < num; i++)
+                for (int i = 0; i < bonusCount; i++)
                 {
                     DBonus bonus = dDropInfo.bonus[i];
                     if (i == 0)

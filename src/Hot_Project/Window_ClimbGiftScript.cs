@@ -879,10 +879,10 @@ namespace Hot_Project
         {
             if (m_CurDGiftInfo != null)
             {
-                int num = (int)(m_CurDGiftInfo.dispearTime / 1000) - Singleton<PlayerInfoModel>.Instance.CurrentTimestamp;
-                if (num >= 0)
+                int leftSeconds = (int)(m_CurDGiftInfo.dispearTime / 1000) - Singleton<PlayerInfoModel>.Instance.CurrentTimestamp;
+                if (leftSeconds >= 0)
                 {
-                    this.Text_Time.text = TimeHelper.ToTimeText4(num);
+                    this.Text_Time.text = TimeHelper.ToTimeText4(leftSeconds);
                 }
                 else
                 {

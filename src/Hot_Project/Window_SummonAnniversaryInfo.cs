@@ -1012,8 +1012,8 @@ namespace Hot_Project
             ConfFamily confFamily = ConfFamily.Get(confHero.family);
             if (confFamily != null)
             {
-                string text = string.Empty;
-                text = LanguageManager.Instance.GetLanguageText("family_tip_description", new object[0]) + "\r\n\n" + LanguageManager.Instance.GetLanguageText(confFamily.bonusDes2, new object[0]) + "\r\n";
+                string tipText = string.Empty;
+                tipText = LanguageManager.Instance.GetLanguageText("family_tip_description", new object[0]) + "\r\n\n" + LanguageManager.Instance.GetLanguageText(confFamily.bonusDes2, new object[0]) + "\r\n";
                 // Family 10 fills its first bonus from a rate table chosen by ManaSpeed. ManaSpeed
                 // must return 0 to 3 to index the four keys. The chosen list needs at least five
                 // entries, since indices 1 to 4 are used.
@@ -1034,8 +1034,8 @@ namespace Hot_Project
                     int index = Mathf.Clamp(confHero.star - 3, 0, stringArr.Count - 1);
                     if (!string.IsNullOrEmpty(confFamily.bonus1))
                     {
-                        text += "\r\n· ";
-                        text += string.Format(LanguageManager.Instance.GetLanguageText(confFamily.bonus1, new object[0]), new object[]
+                        tipText += "\r\n· ";
+                        tipText += string.Format(LanguageManager.Instance.GetLanguageText(confFamily.bonus1, new object[0]), new object[]
                         {
                             integerArr[1],
                             integerArr[2],
@@ -1046,24 +1046,24 @@ namespace Hot_Project
                     }
                     if (!string.IsNullOrEmpty(confFamily.bonus2))
                     {
-                        text += "\r\n· ";
-                        text += LanguageManager.Instance.GetLanguageText(confFamily.bonus2, new object[0]);
+                        tipText += "\r\n· ";
+                        tipText += LanguageManager.Instance.GetLanguageText(confFamily.bonus2, new object[0]);
                     }
                 }
                 else
                 {
                     if (!string.IsNullOrEmpty(confFamily.bonus1))
                     {
-                        text += "\r\n· ";
-                        text += LanguageManager.Instance.GetLanguageText(confFamily.bonus1, new object[0]);
+                        tipText += "\r\n· ";
+                        tipText += LanguageManager.Instance.GetLanguageText(confFamily.bonus1, new object[0]);
                     }
                     if (!string.IsNullOrEmpty(confFamily.bonus2))
                     {
-                        text += "\r\n· ";
-                        text += LanguageManager.Instance.GetLanguageText(confFamily.bonus2, new object[0]);
+                        tipText += "\r\n· ";
+                        tipText += LanguageManager.Instance.GetLanguageText(confFamily.bonus2, new object[0]);
                     }
                 }
-                TipManager.Instance.ShowFamilyTip(LanguageManager.Instance.GetLanguageText(confFamily.name, new object[0]), text, new Vector2(254f, -271f));
+                TipManager.Instance.ShowFamilyTip(LanguageManager.Instance.GetLanguageText(confFamily.name, new object[0]), tipText, new Vector2(254f, -271f));
             }
         }
 
