@@ -297,12 +297,12 @@ namespace Hot_Project
             // Shows one decoration per configured image, up to six; extra entries are ignored. X
             // and Y arrays must be at least as long as the image array, while the scale array may
             // be shorter and falls back to 1.
-            int num = sell.dalyDecorateImage.Length;
+            int decorateCount = sell.dalyDecorateImage.Length;
             for(int i = 0; i < 6; i++)
             {
                 Image img = decorateList[i];
-                img.gameObject.SetActive(num > i);
-                if (num > i)
+                img.gameObject.SetActive(decorateCount > i);
+                if (decorateCount > i)
                 {
                     Transform t = img.transform;
                     img.sprite = AssetItemManager_IconObjectDictionary.Instance.GetIconSprite(IconType.Ui_Sell_frame, sell.dalyDecorateImage[i]);

@@ -362,10 +362,10 @@ namespace Hot_Project
 				// dispearTime is in milliseconds and the current timestamp in seconds; for example
 				// 1700000060000 ms against 1700000000 s leaves 60 seconds. A negative value means
 				// the offer expired and the window closes itself.
-				int num = (int)(m_DGiftInfo.dispearTime / 1000L) - PlayerInfoModel.Instance.CurrentTimestamp;
-				if (num >= 0)
+				int leftSeconds = (int)(m_DGiftInfo.dispearTime / 1000L) - PlayerInfoModel.Instance.CurrentTimestamp;
+				if (leftSeconds >= 0)
 				{
-					Text_Time.text = TimeHelper.ToTimeText4(num);
+					Text_Time.text = TimeHelper.ToTimeText4(leftSeconds);
 				}
 				else
 				{

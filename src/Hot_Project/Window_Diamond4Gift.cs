@@ -91,7 +91,7 @@ namespace Hot_Project
         protected override void OnOpen()
         {
             base.OnOpen();
-            int num = 0;
+            int bonusCount = 0;
             giftInfo = Singleton<GiftModel>.Instance.GetGift(mParam.giftId);
             if (giftInfo != null)
             {
@@ -119,8 +119,8 @@ namespace Hot_Project
                     };
                     rewardList.Add(item);
                 }
-                num = giftDrop.bonus.Count;
-                for (int i = 0; i < num; i++)
+                bonusCount = giftDrop.bonus.Count;
+                for (int i = 0; i < bonusCount; i++)
                 {
                     DBonus dBonus = giftDrop.bonus[i];
                     item = new RewardData
@@ -220,12 +220,12 @@ namespace Hot_Project
                 // The disappear time is scaled by 0.001 to compare it with CurrentTimestamp; for
                 // example, 1,700,000,360,000 becomes 1,700,000,360 and is 360 seconds ahead of a
                 // timestamp of 1,700,000,000. The difference is truncated to whole seconds.
-                int num = (int)((double)giftInfo.dispearTime * 0.001 - (double)Singleton<PlayerInfoModel>.Instance.CurrentTimestamp);
+                int leftSeconds = (int)((double)giftInfo.dispearTime * 0.001 - (double)Singleton<PlayerInfoModel>.Instance.CurrentTimestamp);
                 // Zero still shows a countdown; the window closes only once the difference turns
                 // negative.
-                if (num >= 0)
+                if (leftSeconds >= 0)
                 {
-                    mCd.text = TimeHelper.ToTimeText4(num);
+                    mCd.text = TimeHelper.ToTimeText4(leftSeconds);
                 }
                 else
                 {

@@ -266,17 +266,17 @@ namespace Hot_Project
 
         private void SetAward()
         {
-            var temp = Singleton<GiftModel>.Instance.GetGiftDrop(mParam.giftId);
-            if (temp != null && confSell != null)
+            var giftDrop = Singleton<GiftModel>.Instance.GetGiftDrop(mParam.giftId);
+            if (giftDrop != null && confSell != null)
             {
                 //更新钻石数量
                 mDiamondText.text = string.Format(LanguageManager.Instance.GetLanguageText(confSell.itemDesc[0]),
-                    temp.diamond);
-                var num = temp.bonus.Count;
+                    giftDrop.diamond);
+                var bonusCount = giftDrop.bonus.Count;
                 // Rewards beyond the number of slots are skipped.
-                for (int i = 0; i < num; i++)
+                for (int i = 0; i < bonusCount; i++)
                 {
-                    DBonus award = temp.bonus[i];
+                    DBonus award = giftDrop.bonus[i];
                     if (awardItemList.Count > i)
                     {
                         // Each award is passed with its type, amount type and amount.

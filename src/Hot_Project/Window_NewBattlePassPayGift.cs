@@ -469,7 +469,7 @@ namespace Hot_Project
 		/// </summary>
 		private void SetAwardItems(int ShowType, RewardDorpData dropInfo)
 		{
-			float num = 1.2f;
+			float scale = 1.2f;
 			switch (ShowType)
 			{
 				case 1:
@@ -482,7 +482,7 @@ namespace Hot_Project
 					UnityUtil.ClearChildren(Rect_CurRewardContent.transform, null);
 					foreach (KeyValuePair<int, int> rewardNumPair in dropInfo.m_RewardNumToItemIdDic)
 					{
-						CreateAwardItem(dropInfo.m_RewardNumToTypeDic[rewardNumPair.Key], rewardNumPair.Key, rewardNumPair.Value, num, ShowType);
+						CreateAwardItem(dropInfo.m_RewardNumToTypeDic[rewardNumPair.Key], rewardNumPair.Key, rewardNumPair.Value, scale, ShowType);
 					}
 					Rect_CurRewardContent.SetActive(true);
 					break;
@@ -492,7 +492,7 @@ namespace Hot_Project
 					UnityUtil.ClearChildren(Rect_UnLockRewardContent.transform, null);
 					foreach (KeyValuePair<int, int> rewardNumPair in dropInfo.m_RewardNumToItemIdDic)
 					{
-						CreateAwardItem(dropInfo.m_RewardNumToTypeDic[rewardNumPair.Key], rewardNumPair.Key, rewardNumPair.Value, num, ShowType);
+						CreateAwardItem(dropInfo.m_RewardNumToTypeDic[rewardNumPair.Key], rewardNumPair.Key, rewardNumPair.Value, scale, ShowType);
 					}
 					Rect_UnLockRewardContent.SetActive(true);
 					break;
