@@ -174,17 +174,17 @@ namespace Hot_Project
 			}
 
 			currentTeamData = Singleton<EditTeamNewModel>.Instance.GetShowTeamData(_talentItemParam.teamId);
-			ConfSpecialAttack temp = ConfSpecialAttack.Get(_talentItemParam.specialAttackSn);
-			if (temp != null)
+			ConfSpecialAttack specialAttack = ConfSpecialAttack.Get(_talentItemParam.specialAttackSn);
+			if (specialAttack != null)
 			{
-				Text_TeamTitle.text = LanguageManager.Instance.GetLanguageText(temp.specialTeamTitle);
-				Text_TeamName.text = LanguageManager.Instance.GetLanguageText(temp.specialTeamName);
-				int[] array = temp.par1;
+				Text_TeamTitle.text = LanguageManager.Instance.GetLanguageText(specialAttack.specialTeamTitle);
+				Text_TeamName.text = LanguageManager.Instance.GetLanguageText(specialAttack.specialTeamName);
+				int[] classIds = specialAttack.par1;
 				// par1 lists one or two condition ids. Any other length hides both rows. An id
 				// with no config hides only its own row.
-				if (array.Length == 2)
+				if (classIds.Length == 2)
 				{
-					ConfClass conf1 = ConfClass.Get(array[0]);
+					ConfClass conf1 = ConfClass.Get(classIds[0]);
 					if (conf1 != null)
 					{
 						GameObject_Item1.SetActive(true);
@@ -195,7 +195,7 @@ namespace Hot_Project
 					{
 						GameObject_Item1.SetActive(false);
 					}
-					ConfClass conf2 = ConfClass.Get(array[1]);
+					ConfClass conf2 = ConfClass.Get(classIds[1]);
 					if (conf2 != null)
 					{
 						GameObject_Item2.SetActive(true);
@@ -207,9 +207,9 @@ namespace Hot_Project
 						GameObject_Item2.SetActive(false);
 					}
 				}
-				else if (array.Length == 1)
+				else if (classIds.Length == 1)
 				{
-					ConfClass conf = ConfClass.Get(array[0]);
+					ConfClass conf = ConfClass.Get(classIds[0]);
 					if (conf != null)
 					{
 						GameObject_Item1.SetActive(true);

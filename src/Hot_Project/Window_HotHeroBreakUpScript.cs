@@ -466,24 +466,24 @@ namespace Hot_Project
         private void CSExchangeFuncBuyFood(List<DItemUse> list)
         {
             // The exchange request takes hero IDs as long, so the int IDs are widened one by one.
-            var array = new List<long>();
+            var heroIds = new List<long>();
             for (int x = 0; x < SelectHeroDatas.Count; x++)
             {
-                array.Add(SelectHeroDatas[x]);
+                heroIds.Add(SelectHeroDatas[x]);
             }
 
-            HomeModel.Instance.CSExchangeFunc((int) DExchangeItem.OverExchangeType.ResolveheroBuyFood, array, list);
+            HomeModel.Instance.CSExchangeFunc((int) DExchangeItem.OverExchangeType.ResolveheroBuyFood, heroIds, list);
         }
 
         private void CSExchangeFunc(List<DItemUse> list)
         {
-            var array = new List<long>();
+            var heroIds = new List<long>();
             for (int x = 0; x < SelectHeroDatas.Count; x++)
             {
-                array.Add(SelectHeroDatas[x]);
+                heroIds.Add(SelectHeroDatas[x]);
             }
 
-            HomeModel.Instance.CSExchangeFunc((int) DExchangeItem.OverExchangeType.Resolvehero, array, list);
+            HomeModel.Instance.CSExchangeFunc((int) DExchangeItem.OverExchangeType.Resolvehero, heroIds, list);
         }
 
         private void closeUI()

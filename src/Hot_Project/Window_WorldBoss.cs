@@ -804,8 +804,8 @@ namespace Hot_Project
                 {
                     // The daily grant amount is re-read from config here rather than taken from
                     // recoveryWorldBossEnergyNum. Both read the same constant.
-                    int num = int.Parse(ConfConstants.Get("INIT_TOKEN_MYTHIC_TITAN").value);
-                    HotSingleton<WorldBossModel>.Instance.mSCWorldBossMainInfo.energy += num;
+                    int dailyEnergy = int.Parse(ConfConstants.Get("INIT_TOKEN_MYTHIC_TITAN").value);
+                    HotSingleton<WorldBossModel>.Instance.mSCWorldBossMainInfo.energy += dailyEnergy;
                     InitTokenUI();
                     stampDay = CheckServerTime();
                 }
