@@ -486,26 +486,26 @@ namespace Hot_Project
             var scale = 1.0f;
 
 
-            var num = listAllianceGiftsUp.Count;
+            var giftCount = listAllianceGiftsUp.Count;
             // Any count from 1 to 5 uses the five-slot container, so the three-slot container is
             // never picked for the upper group. A count above 16 matches no branch and falls back
             // to the three-slot container at scale 1.0.
-            if (num > 0 && num <= 5)
+            if (giftCount > 0 && giftCount <= 5)
             {
                 scale = 0.9f;
                 parentBg = Rect_FiveContentUp;
             }
-            else if (num > 5 && num <= 8)
+            else if (giftCount > 5 && giftCount <= 8)
             {
                 scale = 0.5f;
                 parentBg = Rect_EightContentUp;
             }
-            else if (num > 8 && num <= 12)
+            else if (giftCount > 8 && giftCount <= 12)
             {
                 scale = 0.5f;
                 parentBg = Rect_TwelveContentUp;
             }
-            else if (num > 12 && num <= 16)
+            else if (giftCount > 12 && giftCount <= 16)
             {
                 scale = 0.4f;
                 parentBg = Rect_SixteenContentUp;
@@ -517,7 +517,7 @@ namespace Hot_Project
             // Index 0 is left out of the grid on purpose because it is already shown in the top
             // slot (Text_TopAmount and img_TopIcon), so the grid holds only the rest of the
             // rewards.
-            for (int i = 1; i < num; i++)
+            for (int i = 1; i < giftCount; i++)
             {
                 AllianceGift awardInfo = listAllianceGiftsUp[i];
                 CreateAwardItem(awardInfo.accountType, awardInfo.id, awardInfo.account, scale, parentBg);
@@ -538,32 +538,32 @@ namespace Hot_Project
             var scale = 1.0f;
 
 
-            var num = listAllianceGifts.Count;
+            var giftCount = listAllianceGifts.Count;
             // Bigger counts go into denser containers with smaller item scale. For example, 4
             // rewards use the five-slot container at 0.6 and 10 rewards use the twelve-slot
             // container at 0.5. A count above 16 falls back to the three-slot container at scale
             // 1.0.
-            if (num > 0 && num <= 3)
+            if (giftCount > 0 && giftCount <= 3)
             {
                 scale = 0.9f;
                 parentBg = Rect_ThreeContent;
             }
-            else if (num > 3 && num <= 5)
+            else if (giftCount > 3 && giftCount <= 5)
             {
                 scale = 0.6f;
                 parentBg = Rect_FiveContent;
             }
-            else if (num > 5 && num <= 8)
+            else if (giftCount > 5 && giftCount <= 8)
             {
                 scale = 0.5f;
                 parentBg = Rect_EightContent;
             }
-            else if (num > 8 && num <= 12)
+            else if (giftCount > 8 && giftCount <= 12)
             {
                 scale = 0.5f;
                 parentBg = Rect_TwelveContent;
             }
-            else if (num > 12 && num <= 16)
+            else if (giftCount > 12 && giftCount <= 16)
             {
                 scale = 0.4f;
                 parentBg = Rect_SixteenContent;
@@ -573,7 +573,7 @@ namespace Hot_Project
             // The old children are cleared first so that a refresh rebuilds the grid instead of
             // stacking duplicates.
             UnityUtil.DestoryAllChild(parentBg.transform);
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < giftCount; i++)
             {
                 AllianceGift awardInfo = listAllianceGifts[i];
                 CreateAwardItem(awardInfo.accountType, awardInfo.id, awardInfo.account, scale, parentBg);

@@ -168,7 +168,7 @@ namespace Hot_Project
             todayGiftInfo = Singleton<ActivityModel>.Instance.todayCalendarGiftDic[ActivityType.CalendarGift];
             List<DDailyGrid> tids = Singleton<ActivityModel>.Instance.calendarGiftDic[ActivityType.CalendarGift];
             int count = tids.Count;         
-            int num = 1;
+            int pos = 1;
             for (int i = 0; i < count; i++)
             {
                 DDailyGrid info = tids[i];
@@ -179,10 +179,10 @@ namespace Hot_Project
                     CalendarGiftItem item;
                     // With the map just cleared this check always misses, so GetItem is called
                     // once per grid number on every refresh.
-                    if (!pos_itemDict.TryGetValue(num, out item))
+                    if (!pos_itemDict.TryGetValue(pos, out item))
                     {
                         item = CalendarGiftItem.GetItem(calendarGrid.gameObject);
-                        pos_itemDict[num] = item;
+                        pos_itemDict[pos] = item;
                     }
                     bool isDoubleGrid = false;
                     ShopGemsItem shopGemsItem = Singleton<ShopModel>.Instance.GetShopGemsItem(info.sn);
@@ -192,11 +192,11 @@ namespace Hot_Project
                         isDoubleGrid = shopGemsItem.sellType == (int)SellType.ClaimFreeGift;
                         theLastOneGiftSn = shopGemsItem.sn;
                     }
-                    // num keeps counting across days, e.g. days with 3 and 2 grid numbers fill
+                    // pos keeps counting across days, e.g. days with 3 and 2 grid numbers fill
                     // positions 1-5.
-                    item.SetData(id, num, info.sn, info.status, isDoubleGrid);
+                    item.SetData(id, pos, info.sn, info.status, isDoubleGrid);
 
-                    num++;
+                    pos++;
                 }
             }
             // Forces the grid to lay out now so cell positions are correct on the same frame.

@@ -146,10 +146,10 @@ namespace Hot_Project
                 // dispearTime is in milliseconds and CurrentTimestamp in seconds. For example,
                 // 1700000060000 / 1000 = 1700000060, minus 1700000000 gives 60 seconds left. The
                 // cast to int happens after dividing.
-                int num = ((int) (this.m_DGiftInfo.dispearTime / 0x3e8L)) - Singleton<PlayerInfoModel>.Instance.CurrentTimestamp;
-                if (num >= 0)
+                int leftSeconds = ((int) (this.m_DGiftInfo.dispearTime / 0x3e8L)) - Singleton<PlayerInfoModel>.Instance.CurrentTimestamp;
+                if (leftSeconds >= 0)
                 {
-                    this.Text_Time.text = TimeHelper.ToTimeText4(num);
+                    this.Text_Time.text = TimeHelper.ToTimeText4(leftSeconds);
                 }
                 else
                 {
