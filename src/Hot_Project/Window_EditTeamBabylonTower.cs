@@ -207,13 +207,13 @@ namespace Hot_Project
             var config = ConfSpecialAttack.Get(_babylonTowerParam.specialAttackSn);
             if (config != null)
             {
-                var num = config.par1;
+                var classIds = config.par1;
                 // par1 holds up to two class ids. With two ids, each row shows only if its config
                 // exists. With one id, only the first row can show. With any other length, both
                 // rows are hidden.
-                if (num.Length == 2)
+                if (classIds.Length == 2)
                 {
-                    var confClass = ConfClass.Get(num[0]);
+                    var confClass = ConfClass.Get(classIds[0]);
                     if (confClass != null)
                     {
                         GameObject_Item1.SetActive(true);
@@ -224,21 +224,21 @@ namespace Hot_Project
                     {
                         GameObject_Item1.SetActive(false);
                     }
-                    var temp = ConfClass.Get(num[1]);
-                    if (temp != null)
+                    var secondClass = ConfClass.Get(classIds[1]);
+                    if (secondClass != null)
                     {
                         GameObject_Item2.SetActive(true);
-                        Text_ItemText2.text = LanguageManager.Instance.GetLanguageText(temp .description);
-                        Image_Item2.sprite = ReplaceAssetManager.LoadSprite(IconType.special_attack, temp.icon);
+                        Text_ItemText2.text = LanguageManager.Instance.GetLanguageText(secondClass .description);
+                        Image_Item2.sprite = ReplaceAssetManager.LoadSprite(IconType.special_attack, secondClass.icon);
                     }
                     else
                     {
                         GameObject_Item2.SetActive(false);
                     }
                 }
-                else if (num.Length == 1)
+                else if (classIds.Length == 1)
                 {
-                    var confClass = ConfClass.Get(num[0]);
+                    var confClass = ConfClass.Get(classIds[0]);
                     if (confClass != null)
                     {
                         GameObject_Item1.SetActive(true);

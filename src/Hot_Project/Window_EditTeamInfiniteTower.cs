@@ -391,7 +391,7 @@ namespace Hot_Project
                 {
                     itemNum = data.Num;
                 }
-                FillTokObj.SetActive(itemNum > 0 ? true : false);
+                FillTokObj.SetActive(itemNum > 0);
             }
         }
 

@@ -134,18 +134,18 @@ namespace Hot_Project
             // type fails the cast.
             if (Data is EditTeamParamTournament)
             {
-                var tmp = (EditTeamParamTournament)Data;
+                var editTeamParam = (EditTeamParamTournament)Data;
                 _tournamentParam = new TournamentParam
                 {
-                    CombatLevelsID = tmp.CombatLevelsID,
-                    teamId = tmp.teamId,
-                    specialAttackSn = tmp.specialAttackSn,
-                    OnSendFight = tmp.OnSendFight,
-                    OnBeforeBattle = tmp.OnBeforeBattle,
-                    TournamentEditTeamType = (OpenTournamentEditTeamType) tmp.TournamentEditTeamType,
-                    needToken = tmp.needToken,
-                    isFillItem = tmp.isFillItem,
-                    EnemyPowerNum = tmp.EnemyPowerNum
+                    CombatLevelsID = editTeamParam.CombatLevelsID,
+                    teamId = editTeamParam.teamId,
+                    specialAttackSn = editTeamParam.specialAttackSn,
+                    OnSendFight = editTeamParam.OnSendFight,
+                    OnBeforeBattle = editTeamParam.OnBeforeBattle,
+                    TournamentEditTeamType = (OpenTournamentEditTeamType) editTeamParam.TournamentEditTeamType,
+                    needToken = editTeamParam.needToken,
+                    isFillItem = editTeamParam.isFillItem,
+                    EnemyPowerNum = editTeamParam.EnemyPowerNum
                 };
             }
             else

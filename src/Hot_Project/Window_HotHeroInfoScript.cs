@@ -2007,12 +2007,12 @@ namespace Hot_Project
 
         private void UpdateButtonPosition()
         {
-            int num = 0;
-            num = GameButton_Talent.gameObject.activeSelf ? num + 1 : num;
-            num = GameButton_LevelUp.gameObject.activeSelf ? num + 1 : num;
-            num = GameButton_Ascend.gameObject.activeSelf ? num + 1 : num;
-            num = GameButton_Evolution.gameObject.activeSelf ? num + 1 : num;
-            num = GameButton_BreakThrough.gameObject.activeSelf ? num + 1 : num;
+            int activeButtonCount = 0;
+            activeButtonCount = GameButton_Talent.gameObject.activeSelf ? activeButtonCount + 1 : activeButtonCount;
+            activeButtonCount = GameButton_LevelUp.gameObject.activeSelf ? activeButtonCount + 1 : activeButtonCount;
+            activeButtonCount = GameButton_Ascend.gameObject.activeSelf ? activeButtonCount + 1 : activeButtonCount;
+            activeButtonCount = GameButton_Evolution.gameObject.activeSelf ? activeButtonCount + 1 : activeButtonCount;
+            activeButtonCount = GameButton_BreakThrough.gameObject.activeSelf ? activeButtonCount + 1 : activeButtonCount;
 
             Vector3 position_talent = GameButton_Talent.transform.localPosition;
             Vector3 position_LevelUp = GameButton_LevelUp.transform.localPosition;
@@ -2022,7 +2022,7 @@ namespace Hot_Project
             // Layouts exist only for 2, 3 or 4 visible buttons. With 1 or 5, positions and sizes
             // are left as they were last set. Hidden buttons may still get coordinates, which has
             // no visible effect.
-            switch (num)
+            switch (activeButtonCount)
             {
                 case 2:
                     // In the 2-button case, Ascend and BreakThrough share the right slot.

@@ -854,9 +854,9 @@ namespace Hot_Project
             }
             else
             {
-                string str = string.Format("{0}{1}", 0, targetLevel);
+                string paddedLevel = string.Format("{0}{1}", 0, targetLevel);
                 targetLevelKey = string.Format("{0}{1}{2}{3}", this.param.HeroData.ConfHero.star,
-                    this.param.HeroData.Dhero.rank, 0, str);
+                    this.param.HeroData.Dhero.rank, 0, paddedLevel);
             }
 
             this.confHeroUpLevel = ConfHeroUpLevel.Get(int.Parse(targetLevelKey));

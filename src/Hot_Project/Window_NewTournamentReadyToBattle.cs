@@ -867,8 +867,8 @@ namespace Hot_Project
 
         private void onCupTipClick()
         {
-            string text = LanguageManager.Instance.GetLanguageText("raids_tournament_available_bounty") + "\n";
-            TipManager.Instance.ShowCommonTip(text, LanguageManager.Instance.GetLanguageText("resources_description_pvpeventbounty"), new Vector2(GameButton_CupTip.transform.position.x + 0.4f, GameButton_CupTip.transform.position.y + 0.8f));
+            string tipTitle = LanguageManager.Instance.GetLanguageText("raids_tournament_available_bounty") + "\n";
+            TipManager.Instance.ShowCommonTip(tipTitle, LanguageManager.Instance.GetLanguageText("resources_description_pvpeventbounty"), new Vector2(GameButton_CupTip.transform.position.x + 0.4f, GameButton_CupTip.transform.position.y + 0.8f));
         }
 
         public void ShowEditTeam(int teamId = 0)
