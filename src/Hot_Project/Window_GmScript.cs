@@ -94,11 +94,11 @@ namespace Hot_Project
             // Copies the current timestamp to the system clipboard; the click also sends the fixed
             // command batch below.
             GUIUtility.systemCopyBuffer = string.Format("{0}", Singleton<PlayerInfoModel>.Instance.CurrentTimestamp);
-            string str
+            string commands
             = "7,12410;6,101,999999999;6,1,9999999;27,5118,80,4,8,4;27,5121,80,4,8,4;27,5122,80,4,8,4;27,5123,80,4,8,4;6,617,999;6,4007,999;6,998,999";
 
             // Each ';'-separated entry goes out as its own server command, in order.
-            ExecuteCmd(str);
+            ExecuteCmd(commands);
         }
 
         /// <summary>
@@ -106,9 +106,9 @@ namespace Hot_Project
         /// entries are skipped. A non-numeric type makes int.Parse throw, which stops the rest of
         /// the list, but commands already sent stay sent.
         /// </summary>
-        private void ExecuteCmd(string text)
+        private void ExecuteCmd(string commands)
         {
-            foreach (var msg in text.Trim().Split(';'))
+            foreach (var msg in commands.Trim().Split(';'))
             {
                 var msgStr = msg.Trim();
                 if (string.IsNullOrEmpty(msgStr))

@@ -195,15 +195,15 @@ namespace Hot_Project
             var icon = FindChildComponent<Image>("Icon", newItem);
             icon.sprite = AssetItemManager_IconObjectDictionary.Instance.GetIconSprite(IconType.Item, confItem.icon);
             m_needUnload.AddUnloadSprite(IconType.Item);
-            var text = FindChildComponent<TextMeshProUGUI>("Num", newItem);
+            var numText = FindChildComponent<TextMeshProUGUI>("Num", newItem);
             int itemNum = 0;
             if (ItemModel.Instance.GetDataByKey(id) != null)
             {
                 itemNum = ItemModel.Instance.GetDataByKey(id).Num;
             }
             // Shows owned over needed, such as 3/5; the text colour turns red because 3 < 5.
-            text.text = string.Format("{0}<color=#f0f0f0>/{1}</color>", itemNum, num);
-            text.color = itemNum >= num ? this.green : this.red;
+            numText.text = string.Format("{0}<color=#f0f0f0>/{1}</color>", itemNum, num);
+            numText.color = itemNum >= num ? this.green : this.red;
             newItem.SetActive(true);
             //添加资源点击tip
             newItem.GetComponent<GameButton>().onEnableClick.AddListener(() =>
@@ -222,10 +222,10 @@ namespace Hot_Project
             var icon = FindChildComponent<Image>("Icon", newItem);
             icon.sprite = AssetItemManager_IconObjectDictionary.Instance.GetIconSprite(IconType.IconResources, confGameResource.resIcon);
             m_needUnload.AddUnloadSprite(IconType.IconResources);
-            var text = FindChildComponent<TextMeshProUGUI>("Num", newItem);
-            text.text = string.Format("{0}", num);
+            var numText = FindChildComponent<TextMeshProUGUI>("Num", newItem);
+            numText.text = string.Format("{0}", num);
             int haveCount = PlayerModel.Instance.GetTokForString(confGameResource.resType);
-            text.color = haveCount >= num ? this.green : this.red;
+            numText.color = haveCount >= num ? this.green : this.red;
             newItem.SetActive(true);
 
             if (!m_CostItemDic.ContainsKey(type))
