@@ -457,9 +457,9 @@ namespace Hot_Project
             ValidateInput_Desc.SetLimitLength(m_InputDescMaxLength);
 
             string cost = LanguageManager.Instance.GetLanguageText("alliance_recommend_panel_pag_002");
-            int num = AllianceModel.Instance.GetAllianceCreateCost();
+            int gemCost = AllianceModel.Instance.GetAllianceCreateCost();
             // The cost is shown in red when the player's gems fall short of it.
-            string desc = (PlayerModel.Instance.Gem >= num) ? string.Format("{0}", num) : string.Format("<color=#f65356>{0}</color>", num);
+            string desc = (PlayerModel.Instance.Gem >= gemCost) ? string.Format("{0}", gemCost) : string.Format("<color=#f65356>{0}</color>", gemCost);
             Text_NeedGemNum.text = desc;
             AdaptiveCostButton1_Create.Init();
         }
@@ -775,9 +775,9 @@ namespace Hot_Project
             SetAllianceType(m_AllianceType);
         }
 
-        private void SetRequiredTrophies(int num)
+        private void SetRequiredTrophies(int requiredTrophies)
         {
-            m_RequiredTrophies = num;
+            m_RequiredTrophies = requiredTrophies;
             Text_RequiredTrophies.text = string.Format("{0}", m_RequiredTrophies);
         }
 

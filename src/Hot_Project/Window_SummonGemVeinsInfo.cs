@@ -778,8 +778,8 @@ namespace Hot_Project
 			ConfFamily confFamily = ConfFamily.Get(confHero.family);
 			if (confFamily != null)
 			{
-				string text = string.Empty;
-				text = LanguageManager.Instance.GetLanguageText("family_tip_description") + "\r\n\n" + LanguageManager.Instance.GetLanguageText(confFamily.bonusDes2) + "\r\n";
+				string tipText = string.Empty;
+				tipText = LanguageManager.Instance.GetLanguageText("family_tip_description") + "\r\n\n" + LanguageManager.Instance.GetLanguageText(confFamily.bonusDes2) + "\r\n";
 				// Family 10 fills its first bonus text from constants. ManaSpeed selects one of
 				// the four rate keys, so it must return 0..3. The rate list needs at least five
 				// values, because entries 1 through 4 are used. The text key is chosen by star -
@@ -799,8 +799,8 @@ namespace Hot_Project
 					int index = Mathf.Clamp(confHero.star - 3, 0, stringArr.Count - 1);
 					if (!string.IsNullOrEmpty(confFamily.bonus1))
 					{
-						text += "\r\n· ";
-						text += string.Format(LanguageManager.Instance.GetLanguageText(confFamily.bonus1), new object[]
+						tipText += "\r\n· ";
+						tipText += string.Format(LanguageManager.Instance.GetLanguageText(confFamily.bonus1), new object[]
 						{
 							integerArr[1],
 							integerArr[2],
@@ -811,24 +811,24 @@ namespace Hot_Project
 					}
 					if (!string.IsNullOrEmpty(confFamily.bonus2))
 					{
-						text += "\r\n· ";
-						text += LanguageManager.Instance.GetLanguageText(confFamily.bonus2);
+						tipText += "\r\n· ";
+						tipText += LanguageManager.Instance.GetLanguageText(confFamily.bonus2);
 					}
 				}
 				else
 				{
 					if (!string.IsNullOrEmpty(confFamily.bonus1))
 					{
-						text += "\r\n· ";
-						text += LanguageManager.Instance.GetLanguageText(confFamily.bonus1);
+						tipText += "\r\n· ";
+						tipText += LanguageManager.Instance.GetLanguageText(confFamily.bonus1);
 					}
 					if (!string.IsNullOrEmpty(confFamily.bonus2))
 					{
-						text += "\r\n· ";
-						text += LanguageManager.Instance.GetLanguageText(confFamily.bonus2);
+						tipText += "\r\n· ";
+						tipText += LanguageManager.Instance.GetLanguageText(confFamily.bonus2);
 					}
 				}
-				TipManager.Instance.ShowFamilyTip(LanguageManager.Instance.GetLanguageText(confFamily.name), text, new Vector2(254f, -271f));
+				TipManager.Instance.ShowFamilyTip(LanguageManager.Instance.GetLanguageText(confFamily.name), tipText, new Vector2(254f, -271f));
 			}
 		}
 
