@@ -245,10 +245,10 @@ public class Window_HotArtifactEvolveScript : UIWindow
     {
         // All four skill slots are hidden first, so that only slots for skills this item actually
         // has are shown again.
-        ArtifactEvolveSkillItem2Script[] array = ArtifactEvolveSkillItem2s;
-        for (int i = 0; i < array.Length; i++)
+        ArtifactEvolveSkillItem2Script[] skillItems = ArtifactEvolveSkillItem2s;
+        for (int i = 0; i < skillItems.Length; i++)
         {
-            array[i].gameObject.SetActive(false);
+            skillItems[i].gameObject.SetActive(false);
         }
 
         if (m_CurArtifactData == null)
@@ -320,8 +320,8 @@ public class Window_HotArtifactEvolveScript : UIWindow
         ScrollViewLoop_List.ChildSize = new Vector2(218, 268);
         // At most 35 child cells are created up front. Cells that already exist are kept and are
         // not recreated.
-        int num = 35 > m_AllArtifactDatas.Count ? m_AllArtifactDatas.Count : 35;
-        for (int i = 0; i < num; i++)
+        int cellCount = 35 > m_AllArtifactDatas.Count ? m_AllArtifactDatas.Count : 35;
+        for (int i = 0; i < cellCount; i++)
         {
             if (i >= ScrollViewLoop_List.content.childCount)
             {

@@ -1049,11 +1049,11 @@ public class Window_SummonShowHarvest : UIWindow
     /// </summary>
     private void ShowExtraOneResult()
     {
-        int temp = curExtraCount;
+        int prevExtraCount = curExtraCount;
         curExtraCount = GetExtraSummonCount();
         // The difference from the previous total is the bonus just earned for this card, e.g.
         // total 2 before and 5 now shows "+ 3".
-        PlayExtraCountFadeInDoTweenSequence(curExtraCount - temp);
+        PlayExtraCountFadeInDoTweenSequence(curExtraCount - prevExtraCount);
         if (curExtraCount > 0)
         {
             PlayTotalExtraBgFadeInDoTweenSequence();
