@@ -1499,8 +1499,8 @@ namespace Hot_Project
             {
                 for (int i = 0; i < MinionList.Count; i++)
                 {
-                    var temp = MinionList[i];
-                    if (temp != null && temp.id == removeId)
+                    var minion = MinionList[i];
+                    if (minion != null && minion.id == removeId)
                     {
                         RemoveMinion(i);
 
@@ -1631,10 +1631,10 @@ namespace Hot_Project
 
                 for (int i = 0; i < exceptMinions.Count; i++)
                 {
-                    var temp = exceptMinions[i];
-                    if (temp != null && MinionList.Contains(temp))
+                    var minion = exceptMinions[i];
+                    if (minion != null && MinionList.Contains(minion))
                     {
-                        MinionList.Remove(temp);
+                        MinionList.Remove(minion);
                     }
                 }
             }
@@ -2238,10 +2238,10 @@ namespace Hot_Project
         {
             for (int i = 0; i < buffs.Count; i++)
             {
-                var temp = buffs[i];
-                if (temp.getConf().type == type)
+                var buff = buffs[i];
+                if (buff.getConf().type == type)
                 {
-                    return temp;
+                    return buff;
                 };
             }
             return null;
@@ -2258,10 +2258,10 @@ namespace Hot_Project
         {
             for (int i = 0; i < buffs.Count; i++)
             {
-                var temp = buffs[i];
-                if (temp.getConf().type == (int)BattleLogic.ImpactType.Impact328_EnhanceDragonSlayerBuff)
+                var buff = buffs[i];
+                if (buff.getConf().type == (int)BattleLogic.ImpactType.Impact328_EnhanceDragonSlayerBuff)
                 {
-                    return temp.getConf().buffIcon2;
+                    return buff.getConf().buffIcon2;
                 };
             }
             // With no type-328 buff, the empty name is returned.
