@@ -1527,8 +1527,8 @@ namespace Hot_Project
             List<DamageUI> items2 = new List<DamageUI>();
             DamageUIDic_Total.Add(DamageUI.commonSkin, items2);
             DamageUI dmg = null;
-            int num = 8;
-            for (int i = 0; i < num; i++)
+            int poolSize = 8;
+            for (int i = 0; i < poolSize; i++)
             {
                 dmg = DamageUI.GetByComponent(UnityEngine.Object.Instantiate(_oriDamageUI, PoolManager.SingleTon().transform, false));
                 items.Add(dmg);
@@ -1627,8 +1627,8 @@ namespace Hot_Project
                 }
             }
             DropItem item;
-            int num = 10;
-            for (int i = 0; i < num; i++)
+            int poolSize = 10;
+            for (int i = 0; i < poolSize; i++)
             {
                 item = DropItem.GetByComponent(UnityEngine.Object.Instantiate(_oriDropItem, PoolManager.instance.transform, false));
                 DropItemList.Add(item);
