@@ -251,9 +251,9 @@ namespace Hot_Project
         {
             // Only the first child and its direct children are scaled. An effect with no children
             // throws here.
-            var num = trans.GetChild(0).childCount;
+            var childCount = trans.GetChild(0).childCount;
             trans.GetChild(0).localScale = Vector3.one * scale;
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < childCount; i++)
             {
                 trans.GetChild(0).GetChild(i).localScale = Vector3.one * scale;
             }
@@ -557,9 +557,9 @@ namespace Hot_Project
                 // are checked in table order, so an earlier replacement can hide a later match.
                 if (newContent.Contains(item.word) && !string.IsNullOrEmpty(item.word))
                 {
-                    int num = item.word.ToCharArray().Length;
+                    int wordLength = item.word.ToCharArray().Length;
                     string replace = "";
-                    for (int i = 0; i < num; i++)
+                    for (int i = 0; i < wordLength; i++)
                     {
                         replace += "*";
                     }
@@ -798,11 +798,11 @@ namespace Hot_Project
         /// <returns></returns>
         public static string GetLanguageFromSDK()
         {
-            string str = SDKManager.Instance.GetLanguage();
+            string sdkLanguage = SDKManager.Instance.GetLanguage();
             string sLanguage = "en";
-            if (!string.IsNullOrEmpty(str) && ConfLanguageMapping.Get(str) != null)
+            if (!string.IsNullOrEmpty(sdkLanguage) && ConfLanguageMapping.Get(sdkLanguage) != null)
             {
-                sLanguage = ConfLanguageMapping.Get(str).serverId;
+                sLanguage = ConfLanguageMapping.Get(sdkLanguage).serverId;
             }
 
             return sLanguage;
@@ -1117,16 +1117,16 @@ namespace Hot_Project
             {
                 return content;
             }
-            string str = content;
+            string filtered = content;
             if (filterBr)
             {
-                str = Regex.Replace(str, @"<br>", @" ");
+                filtered = Regex.Replace(filtered, @"<br>", @" ");
             }
             // The greedy patterns strip the opening size and style tags and keep the text after
             // them. A closing tag can stay inside the captured group.
-            str = Regex.Replace(str, @"<size=(.?)+\d+(.?)+>(.+)(</size>)?", "$3");
-            str = Regex.Replace(str, @"<style=([\e\W\w]?)+>(.+)(</style>)?", "$2");
-            return str.Trim();
+            filtered = Regex.Replace(filtered, @"<size=(.?)+\d+(.?)+>(.+)(</size>)?", "$3");
+            filtered = Regex.Replace(filtered, @"<style=([\e\W\w]?)+>(.+)(</style>)?", "$2");
+            return filtered.Trim();
         }
 
         public static List<T> ArrayToNewList<T>(T[] arr)
