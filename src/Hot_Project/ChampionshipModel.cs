@@ -801,7 +801,7 @@ namespace Hot_Project
         /// </summary>
         public int GetChampionShipCurSlider(int PlayerScore)
         {
-            int num = listChampionshipReward.Count;
+            int rewardCount = listChampionshipReward.Count;
 
             for (int i = 0; i < listChampionshipReward.Count; i++)
             {
@@ -810,30 +810,30 @@ namespace Hot_Project
                     return listChampionshipReward[i].point;
                 }
             }
-            if (num - 1 < 0)
+            if (rewardCount - 1 < 0)
             {
                 return 0;
             }
             else
             {
-                return listChampionshipReward[num - 1].point;
+                return listChampionshipReward[rewardCount - 1].point;
             }
 
         }
 
         public int GetChampionShipCanGetBoxNum(int PlayerScore)
         {
-            int num = 0;
+            int boxCount = 0;
 
             for (int i = 0; i < listChampionshipReward.Count; i++)
             {
                 if (PlayerScore >= listChampionshipReward[i].point && !_ChampionShipTakeBoxs.Contains(listChampionshipReward[i].sn))
                 {
-                    num++;
+                    boxCount++;
                 }
             }
 
-            return num;
+            return boxCount;
         }
 
         //当前玩家历史积分
@@ -859,8 +859,8 @@ namespace Hot_Project
         {
             int levelId;
             // A constant that cannot be parsed counts as locked.
-            bool flag = Int32.TryParse(ConfConstants.Get("CHAMPIONSHIP_OPEN_ID").value, out levelId);
-            if (!flag)
+            bool parsed = Int32.TryParse(ConfConstants.Get("CHAMPIONSHIP_OPEN_ID").value, out levelId);
+            if (!parsed)
                 return false;
             return Singleton<WorldMapModel>.Instance.IsPassLevel(levelId);
         }
