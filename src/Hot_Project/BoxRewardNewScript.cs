@@ -157,39 +157,39 @@ namespace Hot_Project
             }
             // Counts one cell per nonzero resource plus every bonus entry to choose the cell
             // width: up to 4 gives 180 wide, 5 or more gives 160.
-            int num = 0;
+            int cellCount = 0;
             if (dropInfo.diamond > 0)//钻石
             {
-                num++;
+                cellCount++;
             }
 
             if (dropInfo.food > 0)//粮食
             {
-                num++;
+                cellCount++;
             }
 
             if (dropInfo.iron > 0)//钢铁
             {
-                num++;
+                cellCount++;
             }
 
             if (dropInfo.farmer > 0)//人口
             {
-                num++;
+                cellCount++;
             }
 
             if (dropInfo.mine > 0)//资源山
             {
-                num++;
+                cellCount++;
             }
 
             if (dropInfo.exp > 0)//经验
             {
-                num++;
+                cellCount++;
             }
             
-            num += dropInfo.bonus.Count;
-            if(num <= 4){
+            cellCount += dropInfo.bonus.Count;
+            if(cellCount <= 4){
                 ContentGrid.cellSize = new Vector2(180, 278);
             }else{
                 ContentGrid.cellSize = new Vector2(160, 278);
@@ -394,39 +394,39 @@ namespace Hot_Project
             // Skip path: this clears the child rect while the animated path clears the GameObject,
             // and it assumes dropInfo is not null.
             UnityUtil.ClearChildrenImmediate(Rect_RewardsContentRect);
-            int num = 0;
+            int cellCount = 0;
             if (dropInfo.diamond > 0)//钻石
             {
-                num++;
+                cellCount++;
             }
 
             if (dropInfo.food > 0)//粮食
             {
-                num++;
+                cellCount++;
             }
 
             if (dropInfo.iron > 0)//钢铁
             {
-                num++;
+                cellCount++;
             }
 
             if (dropInfo.farmer > 0)//人口
             {
-                num++;
+                cellCount++;
             }
 
             if (dropInfo.mine > 0)//资源山
             {
-                num++;
+                cellCount++;
             }
 
             if (dropInfo.exp > 0)//经验
             {
-                num++;
+                cellCount++;
             }
 
-            num += dropInfo.bonus.Count;
-            if(num <= 4){
+            cellCount += dropInfo.bonus.Count;
+            if(cellCount <= 4){
                 ContentGrid.cellSize = new Vector2(180, 278);
             }else{
                 ContentGrid.cellSize = new Vector2(160, 278);
@@ -519,7 +519,7 @@ namespace Hot_Project
             }
             // The layout is rebuilt first so childCount and positions are current; e.g. 7 cells
             // gives -520 - 190*2 = -900, so the last cells are in view.
-            if(num > 4){           
+            if(cellCount > 4){           
                 LayoutRebuilder.ForceRebuildLayoutImmediate(Rect_RewardsContentRect);
                 Rect_RewardsContentRect.anchoredPosition = new Vector2(-520 + -190 * (Rect_RewardsContentRect.childCount - 5),  Rect_RewardsContentRect.anchoredPosition.y);
             }
