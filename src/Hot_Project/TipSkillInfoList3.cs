@@ -186,38 +186,38 @@ public class TipSkillInfoList3
             }
             else
             {
-                int num = 0;
+                int rateAmount = 0;
                 if (confImpact.type == (int)BattleLogic.ImpactType.LAST_HURT || confImpact.type == (int)BattleLogic.ImpactType.LAST_HURT_ADD)
                 {
                     // Percent rate: rate 120 with atk 500 gives 600. Integer division truncates,
                     // so multiply before dividing.
-                    num = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 100;
-                    num *= impactWave;
+                    rateAmount = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 100;
+                    rateAmount *= impactWave;
                 }
                 else if (confImpact.type == (int)BattleLogic.ImpactType.LAST_HURT_PLUS || BattleLogic.BattleLogicUtils.IMPACT_EXTRA_LASTHURT_PLUS.Contains(confImpact.type))
                 {
                     // Per-mille rate: rate 1500 with atk 400 gives 600.
-                    num = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
-                    num *= impactWave;
+                    rateAmount = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
+                    rateAmount *= impactWave;
                 }
                 else if (confImpact.type == (int)BattleLogic.ImpactType.LAST_HURT_ADD_RATE || confImpact.type == (int)BattleLogic.ImpactType.LAST_HURT_LAYER)
                 {
-                    num = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
-                    num *= impactWave;
+                    rateAmount = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
+                    rateAmount *= impactWave;
                 }
                 else if (confImpact.type == (int)BattleLogic.ImpactType.Impact365_DotWithReduceDef)
                 {
-                    num = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
-                    num *= impactWave;
+                    rateAmount = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
+                    rateAmount *= impactWave;
                 }
                 else if (BattleLogic.BattleLogicUtils.THOUSAND_LASTHURT_LIST.Contains(confImpact.type))
                 {
-                    num = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
-                    num *= impactWave;
+                    rateAmount = confImpact.rate[data.getSkillLevel() - 1] * data.getAtk() / 1000;
+                    rateAmount *= impactWave;
                 }
                 else
                 {
-                    num = confImpact.rate[data.getSkillLevel() - 1] * impactWave;
+                    rateAmount = confImpact.rate[data.getSkillLevel() - 1] * impactWave;
                 }
                 int data1Amount=0;
                
@@ -228,12 +228,12 @@ public class TipSkillInfoList3
                     data1Amount = confImpact.data1 * data.getAtk() / 1000 * impactWave;
                     int data2Amount = confImpact.data2 * data.getAtk() / 1000 * impactWave;
                     info.SkillDes.text = LanguageManager.Instance.GetLanguageText(confImpact.impactDes,
-                        Mathf.Abs(num), data1Amount, data2Amount);
+                        Mathf.Abs(rateAmount), data1Amount, data2Amount);
                 }
                 else
                 {
                     info.SkillDes.text = LanguageManager.Instance.GetLanguageText(confImpact.impactDes,
-                        Mathf.Abs(num));
+                        Mathf.Abs(rateAmount));
                 }
             }
 
