@@ -263,14 +263,14 @@ namespace Hot_Project
 		private void SetWorldBossState()
 		{
 			m_QuestInfo = HotSingleton<QuestMapModel>.Instance.CurWorldBossInfo;
-			int num = 10;
+			int needLevel = 10;
 			// Falls back to level 10 when no "quests" config entry exists.
 			if (ConfGameFunction.Get("quests") != null)
 			{
-				num = ConfGameFunction.Get("quests").needLevel;
+				needLevel = ConfGameFunction.Get("quests").needLevel;
 			}
-			bool flag = PlayerModel.Instance.Level >= num;
-			if (m_QuestInfo != null && flag && m_QuestInfo.CurWorldBossState == WorldBossState.Open)
+			bool levelReached = PlayerModel.Instance.Level >= needLevel;
+			if (m_QuestInfo != null && levelReached && m_QuestInfo.CurWorldBossState == WorldBossState.Open)
 			{
 				// Only the WorldBoss main type switches the look. The announcement below is queued
 				// for any open quest returned here.
