@@ -213,24 +213,24 @@ namespace Hot_Project
 				if (m_IsShowTeam && list != null && list.Count > 0)
 				{
 					Rect_Team.SetActive(true);
-					string str = string.Empty;
+					string teamText = string.Empty;
 					Text_Team.fontSize = 26;
 					// At most two team numbers are shown, followed by " .." when there are more;
 					// for example [1,2,3,4] becomes "1 2 ..". RemoveRange changes the list the
 					// model returned.
 					if (list.Count > 2)
 					{
-						int num = 2;
+						int shownCount = 2;
 						// After this, list.Count is 2, which is still greater than 0, so the
 						// in-team checks below give the same result.
-						list.RemoveRange(num, list.Count - num);
-						str = string.Join(" ", list.ToArray()) + " ..";
+						list.RemoveRange(shownCount, list.Count - shownCount);
+						teamText = string.Join(" ", list.ToArray()) + " ..";
 					}
 					else
 					{
-						str = string.Join(" ", list.ToArray());
+						teamText = string.Join(" ", list.ToArray());
 					}
-					Text_Team.text = LanguageManager.Instance.GetLanguageText("UI_Window_HeroListScript_02", str);
+					Text_Team.text = LanguageManager.Instance.GetLanguageText("UI_Window_HeroListScript_02", teamText);
 				}
 
 				switch (m_ArtifactState)
