@@ -119,8 +119,8 @@ namespace Hot_Project
 		/// </summary>
 		public void RefreshPoint()
         {
-			int num = Singleton<RedDotManager>.Instance.GetPoint(pointType);
-			RefreshPoint(num);
+			int pointCount = Singleton<RedDotManager>.Instance.GetPoint(pointType);
+			RefreshPoint(pointCount);
 		}
 	}
 }

@@ -65,7 +65,7 @@ namespace Hot_Project
 
         public int GetPoint(int type)
         {
-            int num = 0;
+            int pointCount = 0;
             List<int> groupList;
             if (groupDic.TryGetValue(type, out groupList))
             {
@@ -73,16 +73,16 @@ namespace Hot_Project
                 {
                     // Members are resolved recursively, so groups can nest. A group that contains
                     // itself never terminates.
-                    num += GetPoint(groupList[i]);
+                    pointCount += GetPoint(groupList[i]);
                 }
             }
             else if (pointNumDict.ContainsKey(type))
             {
-                num = pointNumDict[type];
+                pointCount = pointNumDict[type];
             }
             // Capped at 99, so a badge fed from here never receives 100 or more. For example, 60 +
             // 50 returns 99.
-            return Mathf.Min(num, 99);
+            return Mathf.Min(pointCount, 99);
         }
 
         public void AddPoint(int type, HotRedDot redDot)
@@ -130,7 +130,7 @@ namespace Hot_Project
                 {
                     if (pointObjDict.TryGetValue(key, out redDotList))
                     {
-                        int num = GetPoint(key);
+                        int pointCount = GetPoint(key);
                         for (int i = 0, count = redDotList.Count; i < count; i++)
                         {
                             // Tests for a real null reference. A badge whose skin has been
@@ -138,7 +138,7 @@ namespace Hot_Project
                             // fields.
                             if ((object)redDotList[i] != null)
                             {
-                                redDotList[i].RefreshPoint(num);
+                                redDotList[i].RefreshPoint(pointCount);
                             }
                         }
                     }
