@@ -24,19 +24,19 @@ namespace Hot_Project
                     var reviveTarget = HotSingleton<BattleManager>.Instance.GetBattleHuman(reviveDataAnimParam.target);
                     if (reviveTarget != null)
                     {
-                        int num = reviveDataAnimParam.reviveHp;
+                        int reviveHp = reviveDataAnimParam.reviveHp;
                         // Revived before the sync so the unit is alive when the snapshot is
                         // applied.
-                        reviveTarget.revive(num);
+                        reviveTarget.revive(reviveHp);
                         reviveTarget.SyncWithLogic(reviveDataAnimParam.target);
-                        reviveTarget.reviveMovie(num);
+                        reviveTarget.reviveMovie(reviveHp);
                         if (reviveDataAnimParam.confImpact != null)
                         {
                             // Only impact type 549 shows the healed number; all impacts play the
                             // effect.
                             if (reviveDataAnimParam.confImpact.type == (int)ImpactType.Impact549_ReviveByDeadFriendNum)
                             {
-                                reviveTarget.GetUI().skillRecover(num, reviveDataAnimParam.confImpact.delayTime, null, reviveDataAnimParam.confImpact.buffIcon, 0, "huixue_fnt", false);
+                                reviveTarget.GetUI().skillRecover(reviveHp, reviveDataAnimParam.confImpact.delayTime, null, reviveDataAnimParam.confImpact.buffIcon, 0, "huixue_fnt", false);
                             }
                             MatchEffectManager.showSKillEffect(reviveTarget, reviveDataAnimParam.confImpact.hitEffect[0], reviveDataAnimParam.confImpact.delayEffect2);
                         }

@@ -852,7 +852,7 @@ namespace Hot_Project
         {
             object[] values = value as object[];
             eHarvestType type = (eHarvestType) values[0];
-            int num = (int) values[1];
+            int harvestAmount = (int) values[1];
             bool isEnd = (bool) values[2];
             if (isEnd)
             {
@@ -863,25 +863,25 @@ namespace Hot_Project
                 // Types not listed here are ignored.
                 if (type == eHarvestType.FOOD)
                 {
-                    foodCount += num;
+                    foodCount += harvestAmount;
                     Text_FoodNums.text = NumHelper.ToNumberString((int) foodCount);
                     Slider_SliderFood.value = foodCount / (float) PlayerModel.Instance.Max_Food;
                 }
                 else if (type == eHarvestType.MINERAL)
                 {
-                    ironCount += num;
+                    ironCount += harvestAmount;
                     Slider_SliderMineral.value = ironCount / (float) PlayerModel.Instance.Max_Mineral;
                     Text_MineralNums.text = NumHelper.ToNumberString((int) ironCount);
                 }
                 else if (type == eHarvestType.LABOUR)
                 {
-                    peopleCount += num;
+                    peopleCount += harvestAmount;
                     Text_RecruitNums.text = peopleCount.ToString();
                     Slider_SliderRecruit.value = peopleCount / (float) PlayerModel.Instance.Max_PeopleNum;
                 }
                 else if (type == eHarvestType.GEM)
                 {
-                    gemCount += num;
+                    gemCount += harvestAmount;
                     this.Text_GemNum.text = gemCount.ToString();
                 }
             }

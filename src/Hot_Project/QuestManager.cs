@@ -179,17 +179,17 @@ namespace Hot_Project
 
         public int GetMonthLevelTopScore(QuestInfo questInfo)
         {
-            int temp = 0;
+            int topScore = 0;
             // Adds Point only for passed levels, with the gate applied. For example, scores 100,
             // 200 and 300 with only the first two passed give 300.
             for (int i = 0; i < questLevelInfoList.Count; i++)
             {
                 if (questLevelInfoList[i].GetLevelState(questInfo, false) == QuestLevelState.Pass)
                 {
-                    temp += questLevelInfoList[i].Point;
+                    topScore += questLevelInfoList[i].Point;
                 }
             }
-            return temp;
+            return topScore;
         }
 
         /// <summary>
@@ -198,12 +198,12 @@ namespace Hot_Project
         /// </summary>
         public int GetMonthLevelTotalScore(QuestInfo questInfo)
         {
-            int temp = 0;
+            int totalScore = 0;
             foreach (var item in questLevelInfoList)
             {
-                temp += item.Point;
+                totalScore += item.Point;
             }
-            return temp;
+            return totalScore;
         }
 
         /// <summary>
