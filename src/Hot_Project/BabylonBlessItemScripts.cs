@@ -127,8 +127,8 @@ namespace Hot_Project
         public BabylonChooseBlessItemScript() { }
         public BabylonChooseBlessItemScript(GameObject go)
         {
-            var temp = go.GetComponent<MonoSkin>();
-            if (temp != null) SetMonoSkin(temp);
+            var skin = go.GetComponent<MonoSkin>();
+            if (skin != null) SetMonoSkin(skin);
         }
         public BabylonChooseBlessItemScript(MonoSkin monoSkin)
         {

@@ -266,8 +266,8 @@ namespace Hot_Project
                 return null;
             }
 
-            var str = File.ReadAllText(filePath);
-            return JsonMapper.ToObject<BattleLogic.BattleInitInfo>(str);
+            var json = File.ReadAllText(filePath);
+            return JsonMapper.ToObject<BattleLogic.BattleInitInfo>(json);
         }
 
         private void Close()

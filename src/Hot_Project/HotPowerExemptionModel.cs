@@ -60,23 +60,23 @@ namespace Hot_Project
         {
             get
             {
-                int num = 0;
+                int pieceCount = 0;
                 // The piece count depends on the stored map even if the switch is off; any other
                 // map gives 0.
                 switch (designateMap)
                 {
                     case Constants.PowerExemptionMaps.seaMap:
-                        num = 24;
+                        pieceCount = 24;
                         break;
                     case Constants.PowerExemptionMaps.snowMap:
-                        num = 30;
+                        pieceCount = 30;
                         break;
                     case Constants.PowerExemptionMaps.flameMap:
-                        num = 42;
+                        pieceCount = 42;
                         break;
 
                 }
-                return num;
+                return pieceCount;
             }
 
         }

@@ -97,8 +97,8 @@ namespace Hot_Project
 			}
 
 			// The badge is capped at two digits, so NewAmount 150 shows "+99".
-			int num = data.NewAmount>99?99:data.NewAmount;
-			Text_Count.text = string.Format("+{0}", num);
+			int shownNewAmount = data.NewAmount>99?99:data.NewAmount;
+			Text_Count.text = string.Format("+{0}", shownNewAmount);
 			ID = data.ID;
 			itemData = data;
 			GameButton_Use.gameObject.SetActive(false);

@@ -357,8 +357,8 @@ namespace Hot_Project
 			{
 				return;
 			}
-			float num = npcOriginalY + EnemyItem.BACK_LENGTH;
-			bodyParent.DOAnchorPos(new Vector2(bodyParent.anchoredPosition.x, num), 0.03f);
+			float backY = npcOriginalY + EnemyItem.BACK_LENGTH;
+			bodyParent.DOAnchorPos(new Vector2(bodyParent.anchoredPosition.x, backY), 0.03f);
 		}
 
 		/// <summary>

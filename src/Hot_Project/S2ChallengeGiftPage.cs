@@ -71,8 +71,8 @@ namespace Hot_Project
             {
                 // openTime is in milliseconds, converted to seconds left. It can be negative if
                 // the time has already passed.
-                int num = ((int) (openTime / 0x3e8L)) - Singleton<PlayerInfoModel>.Instance.CurrentTimestamp;
-                this.text.text = TimeHelper.ToTimeText10(num);
+                int secondsLeft = ((int) (openTime / 0x3e8L)) - Singleton<PlayerInfoModel>.Instance.CurrentTimestamp;
+                this.text.text = TimeHelper.ToTimeText10(secondsLeft);
             }
             else
             {

@@ -79,10 +79,10 @@ namespace Hot_Project
                 // Each entry must contain a '.' and, after it, a '|'; otherwise indexing or
                 // Substring throws and the whole step list stays partial.
                 var varArray = var.Split('.');
-                string str = varArray[1];
+                string stepPart = varArray[1];
                 int lastIndex = varArray[1].LastIndexOf("|");
                 // Takes the text before the last '|'. With "1|a,b|x" that gives "1|a,b".
-                var r = str.Substring(0, lastIndex);
+                var r = stepPart.Substring(0, lastIndex);
                 LogUtil.LogError(r);
                 var tempStep = new BattleStep();
                 // Init needs at least one '|' in what is kept, or strs[1] throws.

@@ -166,13 +166,13 @@ namespace Hot_Project
             // Every index shows the same attack team, which only holds while there is one item.
             item.name = HotSingleton<RaidsModel>.Instance.ATTTeamID.ToString();
             var teamData = Singleton<EditTeamNewModel>.Instance.GetTeamData(HotSingleton<RaidsModel>.Instance.ATTTeamID);
-            int num;
+            int heroPos;
             for (int i = 0; i < 5; i++)
             {
-                num = i + 1;
+                heroPos = i + 1;
                 var go = item.transform.GetChild(i).gameObject;
                 go.SetActive(true);
-                go.GetComponent<global::RaidsHeroItemInfoScript>().IniUI(teamData.GetHeroData(num), OpenHeroInfoType.Battle, OpenHeroInfoFrom.Tavern,
+                go.GetComponent<global::RaidsHeroItemInfoScript>().IniUI(teamData.GetHeroData(heroPos), OpenHeroInfoType.Battle, OpenHeroInfoFrom.Tavern,
                     () => { window.ShowEditTeam(); });
             }
             return item;
