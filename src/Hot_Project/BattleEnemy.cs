@@ -869,13 +869,13 @@ namespace Hot_Project
             else
             {
                 bool hasLock = false;
-                int num = 0;
+                int slotCount = 0;
                 for (int i = 0; i < this.buffs.Count; i++)
                 {
                     BattleBuff bb = this.buffs[i];
                     ConfImpact confImpact = bb.getConf();
                     string icon = bb.getIcon();
-                    // Hidden impacts, buffType 4 and buffs without an icon get no slot. num counts
+                    // Hidden impacts, buffType 4 and buffs without an icon get no slot. slotCount counts
                     // the slots used so far.
                     if (confImpact != null && !string.IsNullOrEmpty(icon) && confImpact.hide != 1 && confImpact.buffType != 4 && MatchEffectManager.screenBattle.BuffImage)
                     {
@@ -891,14 +891,14 @@ namespace Hot_Project
                         BuffImage ui;
                         // Existing child slots are reused first, and new ones are created only
                         // when the list is longer than the pool.
-                        if (num >= buffNode.transform.childCount)
+                        if (slotCount >= buffNode.transform.childCount)
                         {
                             buffNodeGo = UnityEngine.GameObject.Instantiate(MatchEffectManager.screenBattle.BuffImage.gameObject, buffNode.transform, false);
                             ui = BuffImage.GetByComponent(buffNodeGo);
                         }
                         else
                         {
-                            buffNodeGo = buffNode.transform.GetChild(num).gameObject;
+                            buffNodeGo = buffNode.transform.GetChild(slotCount).gameObject;
                             ui = BuffImage.GetByComponent(buffNodeGo);
                             if (ui == null)
                             {
@@ -907,7 +907,7 @@ namespace Hot_Project
                         }
                         if (buffNodeGo != null)
                         {
-                            num++;
+                            slotCount++;
                             // If a reused child has no BuffImage, the error is logged but ui is
                             // still used here.
                             ui.LoadSprite(icon);
@@ -971,14 +971,14 @@ namespace Hot_Project
                         {
                             GameObject buffNodeGo;
                             BuffImage ui;
-                            if (num >= buffNode.transform.childCount)
+                            if (slotCount >= buffNode.transform.childCount)
                             {
                                 buffNodeGo = UnityEngine.GameObject.Instantiate(MatchEffectManager.screenBattle.BuffImage.gameObject, buffNode.transform, false);
                                 ui = BuffImage.GetByComponent(buffNodeGo);
                             }
                             else
                             {
-                                buffNodeGo = buffNode.transform.GetChild(num).gameObject;
+                                buffNodeGo = buffNode.transform.GetChild(slotCount).gameObject;
                                 ui = BuffImage.GetByComponent(buffNodeGo);
                                 if (ui == null)
                                 {
@@ -987,7 +987,7 @@ namespace Hot_Project
                             }
                             if (buffNodeGo != null)
                             {
-                                num++;
+                                slotCount++;
                                 ui.LoadSprite(icon);
                                 ui.SetNumText(bb);
                                 var img = ui.Image_BuffImage;
@@ -1000,9 +1000,9 @@ namespace Hot_Project
                     }
                 }
                 //移除成
-                if (num < buffNode.transform.childCount)
+                if (slotCount < buffNode.transform.childCount)
                 {
-                    for (int i = num; i < buffNode.transform.childCount; i++)
+                    for (int i = slotCount; i < buffNode.transform.childCount; i++)
                     {
                         BuffImage ui = BuffImage.GetByComponent(buffNode.transform.GetChild(i).gameObject);
                         if (ui != null)
@@ -1328,8 +1328,8 @@ namespace Hot_Project
                 if(maxAddNum == 0) { return; }
                 int iconNum = (int)(100f * familyBuff.GetAttackedNum() / maxAddNum);
                 if (iconNum > 100) { iconNum = 100; }
-                string text = String.Format("{0}%", iconNum);
-                enemyItem.SetFamilyIconText(text);
+                string percentText = String.Format("{0}%", iconNum);
+                enemyItem.SetFamilyIconText(percentText);
                 //=============战士类型
             }
         }
@@ -1516,13 +1516,13 @@ namespace Hot_Project
         /// </summary>
         public void ShowObserverBornEffect()
         {
-            int num = GameUtility.ParseInt("MYTH_TITAN_APPEAR");
+            int hitTime = GameUtility.ParseInt("MYTH_TITAN_APPEAR");
             // A setting of 0, or one that fails to parse, falls back to 500 for the white flash.
-            if (num == 0)
+            if (hitTime == 0)
             {
-                num = 500;
+                hitTime = 500;
             }
-            enemyItem.ShowWhiteColor(num);
+            enemyItem.ShowWhiteColor(hitTime);
             MatchEffectManager.ShowObserverBornEffect("effect_impact_mythic_titan", enemyItem.transform.position);
         }
 
