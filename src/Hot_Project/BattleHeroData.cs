@@ -552,9 +552,9 @@ namespace Hot_Project
 				return;
 			}
 
-			bool flag = false;
+			bool hasLock = false;
 			GameObject buffGroup = this.battleHero.buffGroup;
-			int num = 0;
+			int slotCount = 0;
 			for (int i = 0; i < buffs.Count; i++)
 			{
 				BattleBuff battleBuff = buffs[i];
@@ -574,15 +574,15 @@ namespace Hot_Project
 					// cancelled after the loop.
 					if (confImpact.buffType == 108)
 					{
-						flag = true;
+						hasLock = true;
 					}
 
 					GameObject buffImgObj;
 					BuffImage buffImage;
 					// The image list is a pool: slots are reused by index and a new one is cloned
-					// only when the list runs short. num counts the slots used so far across both
+					// only when the list runs short. slotCount counts the slots used so far across both
 					// loops.
-					if (num >= this._buffImageList.Count)
+					if (slotCount >= this._buffImageList.Count)
 					{
 						buffImgObj = UnityEngine.Object.Instantiate<GameObject>(
 							MatchEffectManager.screenBattle.BuffImage.gameObject,
@@ -592,13 +592,13 @@ namespace Hot_Project
 					}
 					else
 					{
-						buffImage = this._buffImageList[num];
+						buffImage = this._buffImageList[slotCount];
 						buffImgObj = buffImage.gameObject;
 					}
 
 					if (buffImgObj != null)
 					{
-						num++;
+						slotCount++;
 						buffImage.LoadSprite(icon);
 						buffImage.SetNumText(battleBuff);
 						var buffImg = buffImage.Image_BuffImage;
@@ -669,7 +669,7 @@ namespace Hot_Project
 					{
 						GameObject buffImgObj;
 						BuffImage buffImage;
-						if (num >= this._buffImageList.Count)
+						if (slotCount >= this._buffImageList.Count)
 						{
 							buffImgObj = UnityEngine.Object.Instantiate<GameObject>(
 								MatchEffectManager.screenBattle.BuffImage.gameObject,
@@ -679,13 +679,13 @@ namespace Hot_Project
 						}
 						else
 						{
-							buffImage = this._buffImageList[num];
+							buffImage = this._buffImageList[slotCount];
 							buffImgObj = buffImage.gameObject;
 						}
 
 						if (buffImgObj != null)
 						{
-							num++;
+							slotCount++;
 							buffImage.LoadSprite(icon);
 							buffImage.SetNumText(battleBuff);
 
@@ -700,9 +700,9 @@ namespace Hot_Project
 
 			// Leftover pooled slots are reset, not destroyed, so they can be reused on the next
 			// refresh.
-			if (num < this._buffImageList.Count)
+			if (slotCount < this._buffImageList.Count)
 			{
-				for (int j = num; j < this._buffImageList.Count; j++)
+				for (int j = slotCount; j < this._buffImageList.Count; j++)
 				{
 					BuffImage buffImage = this._buffImageList[j];
 					if (buffImage.gameObject != null)
@@ -712,7 +712,7 @@ namespace Hot_Project
 				}
 			}
 
-			if (!flag)
+			if (!hasLock)
 			{
 				this.CancelTauntAnim();
 			}
