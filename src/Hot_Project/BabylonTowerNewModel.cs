@@ -629,13 +629,13 @@ namespace Hot_Project
                 return "";
             }
 
-            string str = "";
+            string impactDesc = "";
             for (int d = 0; d < skillCfg.impactFriend.Length; d++)
             {
                 var impactCfg = ConfImpact.Get(skillCfg.impactFriend[d]);
                 if (impactCfg != null)
                 {
-                    str = GetImpactDesc(impactCfg);
+                    impactDesc = GetImpactDesc(impactCfg);
                 }
             }
 
@@ -647,12 +647,12 @@ namespace Hot_Project
                     var impactCfg = ConfImpact.Get(skillCfg.impactEnemy[d]);
                     if (impactCfg != null)
                     {
-                        str = GetImpactDesc(impactCfg);
+                        impactDesc = GetImpactDesc(impactCfg);
                     }
                 }
             }
 
-            return str;
+            return impactDesc;
         }
 
         /// <summary>
@@ -665,7 +665,7 @@ namespace Hot_Project
             {
                 return string.Empty;
             }
-            string str = string.Empty;
+            string desc = string.Empty;
             int tipValue = 0;
             int flat = impact.num[0];
             int rate = impact.rate[0];
@@ -684,23 +684,23 @@ namespace Hot_Project
 
             if (impact.impactDes.Length > 0)
             {
-                // str is always empty at this point, so a newline is never added here.
-                if (str.Length > 0)
+                // desc is always empty at this point, so a newline is never added here.
+                if (desc.Length > 0)
                 {
-                    str += "\n";
+                    desc += "\n";
                 }
 
                 if (tipValue == 0)
                 {
-                    str += LanguageManager.Instance.GetLanguageText(impact.impactDes);
+                    desc += LanguageManager.Instance.GetLanguageText(impact.impactDes);
                 }
                 else
                 {
-                    str += LanguageManager.Instance.GetLanguageText(impact.impactDes, tipValue);
+                    desc += LanguageManager.Instance.GetLanguageText(impact.impactDes, tipValue);
                 }
             }
 
-            return str;
+            return desc;
         }
 
         /// <summary>
