@@ -420,11 +420,11 @@ namespace Hot_Project
 				RefreshDropsInfo(out itemNum);
 				// Sizes the panel for a grid five cells wide. For example, 7 cells give 2 rows, so
 				// the height is 223 + 80 = 303. One row or none stays at 223.
-				int num = (int)Math.Ceiling((float)itemNum / 5f);
+				int rowCount = (int)Math.Ceiling((float)itemNum / 5f);
 				float y = 223f;
-				if (num > 1)
+				if (rowCount > 1)
 				{
-					y += (float)((num - 1) * 80);
+					y += (float)((rowCount - 1) * 80);
 				}
 				Transform_Item.sizeDelta = new Vector2(Transform_Item.sizeDelta.x, y);
 				Text_Score.text = itemData.personalPoint.ToString();

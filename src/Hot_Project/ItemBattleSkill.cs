@@ -177,14 +177,14 @@ namespace Hot_Project
             BattleItemSkillDoEffectAnimParam param
         )
         {
-            int num =
+            int targetCount =
                 param.battleItemSkillEffectEnemys == null
                     ? 0
                     : param.battleItemSkillEffectEnemys.Count;
             // This is shared by all completion callbacks. Each started coroutine must call back
             // exactly once, or the wait below never ends.
             int counter = 0;
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < targetCount; i++)
             {
                 BattleItemSkillEffectEnemyAnimParam eparam =
                     param.battleItemSkillEffectEnemys[i];
@@ -206,11 +206,11 @@ namespace Hot_Project
                 }
             }
 
-            num =
+            targetCount =
                 param.battleItemSkillEffectFriends == null
                     ? 0
                     : param.battleItemSkillEffectFriends.Count;
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < targetCount; i++)
             {
                 BattleItemSkillEffectFriendAnimParam eparam =
                     param.battleItemSkillEffectFriends[i];

@@ -45,8 +45,8 @@ namespace Hot_Project
             // a team's 1-based position.
             for (int i = 1; i <= 3; i++)
             {
-                GameObject temp = GameObjectUtil.FindChild(window.ViewRoot, string.Format("Rect_Player/MineWarPointGroup/Image{0}", i));
-                mineWarPointDict[i] = temp;
+                GameObject dot = GameObjectUtil.FindChild(window.ViewRoot, string.Format("Rect_Player/MineWarPointGroup/Image{0}", i));
+                mineWarPointDict[i] = dot;
             }
             pointGroup = GameObjectUtil.FindChild(window.ViewRoot, "Rect_Player/PointGroup");
             Image_Now = GameObjectUtil.FindChild(window.ViewRoot, "Rect_Player/PointGroup/Image_Now");

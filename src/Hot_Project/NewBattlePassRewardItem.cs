@@ -145,11 +145,11 @@ namespace Hot_Project
             DDropInfo dropInfo = HotGiftModel.GetDropInfoFromLocal(dropId);
             if (dropInfo != null)
             {
-                var num = 0;
+                var dropCount = 0;
                 var max = Int32.MaxValue;
                 if (dropInfo.diamond > 0)
                 {
-                    if (++num <= max)
+                    if (++dropCount <= max)
                     {
                         // The first argument is the tip kind used in OnReceiveClick. Kind 1 with
                         // ids 1 to 4 looks up a resource tip, and id 101 is the kind that case 101
@@ -160,7 +160,7 @@ namespace Hot_Project
                 }
                 if (dropInfo.food > 0)
                 {
-                    if (++num <= max)
+                    if (++dropCount <= max)
                     {
                         SetItemData(1, 2, dropInfo.food);
                         return;
@@ -168,7 +168,7 @@ namespace Hot_Project
                 }
                 if (dropInfo.iron > 0)
                 {
-                    if (++num <= max)
+                    if (++dropCount <= max)
                     {
                         SetItemData(1, 3, dropInfo.iron);
                         return;
@@ -176,7 +176,7 @@ namespace Hot_Project
                 }
                 if (dropInfo.farmer > 0)
                 {
-                    if (++num <= max)
+                    if (++dropCount <= max)
                     {
                         SetItemData(1, 4, dropInfo.farmer);
                         return;
@@ -184,7 +184,7 @@ namespace Hot_Project
                 }
                 if (dropInfo.exp > 0)
                 {
-                    if (++num <= max)
+                    if (++dropCount <= max)
                     {
                         SetItemData(101, 101, dropInfo.exp);
                         return;
