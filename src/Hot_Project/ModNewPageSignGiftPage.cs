@@ -50,8 +50,8 @@ namespace Hot_Project
             {
                 // openTime is in milliseconds and the current timestamp in seconds. Example:
                 // 1700000360000 against 1700000000 gives 360 seconds until opening.
-                int num = (int) (openTime / 1000) - Singleton<PlayerInfoModel>.Instance.CurrentTimestamp;
-                this.text.text = TimeHelper.ToTimeText10(num);
+                int secondsLeft = (int) (openTime / 1000) - Singleton<PlayerInfoModel>.Instance.CurrentTimestamp;
+                this.text.text = TimeHelper.ToTimeText10(secondsLeft);
                 return;
             }
             // A zero or negative openTime clears the label instead of showing a countdown.

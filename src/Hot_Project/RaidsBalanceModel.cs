@@ -556,15 +556,15 @@ namespace Hot_Project
         /// </summary>
         public int GetBalanceCanGetBoxNum(int PlayerScore)
         {
-            int num = 0;
+            int boxCount = 0;
             for (int i = 0; i < ConfBalanceBonus.array.Count; i++)
             {
                 if (PlayerScore >= ConfBalanceBonus.array[i].value && !_BalanceTakeBoxs.Contains(ConfBalanceBonus.array[i].sn))
                 {
-                    num++;
+                    boxCount++;
                 }
             }
-            return num;
+            return boxCount;
         }
 
         /// <summary>

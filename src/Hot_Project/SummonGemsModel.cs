@@ -256,14 +256,14 @@ namespace Hot_Project
 
             // Float division means a zero threshold yields infinity or NaN rather than throwing,
             // and that cast result is not a defined count.
-            int num = (int) ((float)currentPointProgress / (float)pointProgressUpperLimit);
+            int summonCount = (int) ((float)currentPointProgress / (float)pointProgressUpperLimit);
 
-            if (num > selectableAwardsList.Count)
+            if (summonCount > selectableAwardsList.Count)
             {
-                num = selectableAwardsList.Count;
+                summonCount = selectableAwardsList.Count;
             }
 
-            return num;
+            return summonCount;
         }
 
         public bool HasAnySelectableAwardItem()
