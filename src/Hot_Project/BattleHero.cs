@@ -594,17 +594,17 @@ namespace Hot_Project
         /// </summary>
         public void showDamageUI(int realDamage, int damage, Action callBack = null, string buffImage = "", bool isBuff = false, string textFont = "")
         {
-            int num = 0;
+            int shieldAbsorbed = 0;
             if (realDamage >= hpUI.getShieldHp())
             {
-                num = (int)hpUI.getShieldHp();
+                shieldAbsorbed = (int)hpUI.getShieldHp();
             }
             else
             {
-                num = realDamage;
+                shieldAbsorbed = realDamage;
             }
-            realDamage -= num;
-            this.reduceHp(realDamage, num);
+            realDamage -= shieldAbsorbed;
+            this.reduceHp(realDamage, shieldAbsorbed);
             EventHelper.Instance.Do(callBack);
             if (damage > 0)
             {
@@ -691,18 +691,18 @@ namespace Hot_Project
             freeDamageUIItem.rectTransform.localScale = new Vector3(1f, 1f, 1f);
             freeDamageUIItem.show(damageText, damageSkin, delegate
             {
-                int num = -1;
+                int textIndex = -1;
                 for (int j = 0; j < this.hurtTextContent.Count; j++)
                 {
                     if (this.hurtTextContent[j] == damageText)
                     {
-                        num = j;
+                        textIndex = j;
                         break;
                     }
                 }
-                if (num != -1)
+                if (textIndex != -1)
                 {
-                    this.hurtTextContent.RemoveAt(num);
+                    this.hurtTextContent.RemoveAt(textIndex);
                 }
             }, "");
             freeDamageUIItem.rectTransform.SetAsFirstSibling();
@@ -733,14 +733,14 @@ namespace Hot_Project
                 {
                     hitTime = (float)confImpact.cutTime[i];
                 }
-                int num = hurtInterval[i];
-                if (num == 0)
+                int hurtDelay = hurtInterval[i];
+                if (hurtDelay == 0)
                 {
                     this.hurtEffect(hitTime);
                 }
                 else
                 {
-                    TimeUtil.SetTimeOut((float)num / 1000f, delegate
+                    TimeUtil.SetTimeOut((float)hurtDelay / 1000f, delegate
                     {
                         this.hurtEffect(hitTime);
                     }, 0);
@@ -1012,7 +1012,7 @@ namespace Hot_Project
                     tweenerCore2.Play<Tweener>();
                     // The target height is read before DOKill(true) completes any running move, so
                     // it is relative to where the card is now.
-                    float num = this.rectTransform.anchoredPosition.y + 40f;
+                    float jumpY = this.rectTransform.anchoredPosition.y + 40f;
                     this.rectTransform.DOKill(true);
                     // Bullet types 2 and 7 do not raise the card's layer for the jump.
                     if (this.bullet == null || (this.bullet.type != 2 && this.bullet.type != 7))
@@ -1022,7 +1022,7 @@ namespace Hot_Project
                             this.ChangeLayer(true);
                         }, null);
                     }
-                    this.tw = this.rectTransform.DOAnchorPos(new Vector2(this.rectTransform.anchoredPosition.x, num), 0.1f, false);
+                    this.tw = this.rectTransform.DOAnchorPos(new Vector2(this.rectTransform.anchoredPosition.x, jumpY), 0.1f, false);
                     this.tw.SetEase(Ease.Linear);
                     this.tw.Play<Tweener>();
                     // While isJumping is set, fullPower defers placing the burst until the card
