@@ -119,17 +119,17 @@ namespace Hot_Project
             }
             foreach(var item in FamilyTeamHeroDic)
             {
-                var num = _memberHeroCount[item.Key];
+                var familyCount = _memberHeroCount[item.Key];
                 for (int i = 0; i < item.Value.Count; i++)
                 {
                     var hero = item.Value[i];
                     // Every grouped hero gets its family icon refreshed. The buff needs a count
                     // above 1; for example, two ordinary members give a count of 2 and a skill
                     // level of 1.
-                    if(num > 0)
+                    if(familyCount > 0)
                     {
                         (hero as BattleHeroData).RefreshFamilyIcon();//刷新武将图标显示
-                        if(num > 1)//只有家族人数大于1时才加buff
+                        if(familyCount > 1)//只有家族人数大于1时才加buff
                             UseFamilySkill(item.Key, hero, _memberHeroCount[item.Key]);
                     }
                 }
@@ -226,17 +226,17 @@ namespace Hot_Project
         /// </summary>
         public int CheckHeroFamilyNum(int type)
         {
-            int num = 0;
+            int heroCount = 0;
             if(FamilyTeamHeroDic.TryGetValue(type, out var famlyHero))
             {
-                num = famlyHero.Count;
+                heroCount = famlyHero.Count;
             }
             else
             {
-                num = 0;//没有检查到的需求直接返回0数量
+                heroCount = 0;//没有检查到的需求直接返回0数量
             }
 
-            return num;
+            return heroCount;
         }
         /// <summary>
         /// skillLv is the weighted family count, and the skill level passed on is one less, e.g. a
@@ -633,7 +633,7 @@ namespace Hot_Project
                     count = hero.count,
                     breakCount = hero.breakCount,
                     breakHeroLevel = hero.breakHeroLevel,
-                    breakTask = hero.breakTaskIndex == -1 ? false : true,
+                    breakTask = hero.breakTaskIndex != -1,
                     comBreakTasks = hero.comBreakTasks,
                     assistSkills = hero.assistSkills,
                     assistAtk = hero.assistAtk,
@@ -955,15 +955,15 @@ namespace Hot_Project
 
         public int GetAliveEnemyNum()
         {
-            int num = 0;
+            int aliveCount = 0;
             for (int i = 0; i < enemies.Count; i++)
             {
                 if (enemies[i].getHp() > 0)
                 {
-                    num++;
+                    aliveCount++;
                 }
             }
-            return num;
+            return aliveCount;
         }
 
         public List<BattleEnemy> getAliveEnemies()
@@ -2083,13 +2083,13 @@ namespace Hot_Project
                 if (arrDic[g.gridPos.x].Equals(g.gridPos.y))
                 {
                     arrDic.Remove(g.gridPos.x);
-                    int num = 1;
+                    int addHeight = 1;
                     MoveTeam moveTeam;
                     if (removePreDic.TryGetValue(g.gridPos.x, out moveTeam))
                     {
-                        num = moveTeam.maxY - g.gridPos.y;
+                        addHeight = moveTeam.maxY - g.gridPos.y;
                     }
-                    MatchEffectManager.showNewTuowei(m, g.type, num, targetY);
+                    MatchEffectManager.showNewTuowei(m, g.type, addHeight, targetY);
                 }
             }
         }
