@@ -30,16 +30,16 @@ namespace Hot_Project
             {
                 // The birthday is expected as "month-day", e.g. "3-14" gives month 3 and day 14;
                 // the year arrives separately.
-                string[] array = ScGetBirthday.birthday.Split('-');
+                string[] monthAndDay = ScGetBirthday.birthday.Split('-');
 
                 // Any other shape, such as "1990-3-14" splitting into three parts, falls back to
                 // the set-birthday window 7420.
-                if (array.Length == 2)
+                if (monthAndDay.Length == 2)
                 {
                     //设置了生日之后 弹出祝福面板
                     int mouth;
                     int day;
-                    if (int.TryParse(array[0], out mouth) && int.TryParse(array[1], out day))
+                    if (int.TryParse(monthAndDay[0], out mouth) && int.TryParse(monthAndDay[1], out day))
                     {
                         // Window 7421 shows the greeting only when both parts parse as integers;
                         // the values are not range-checked.
@@ -85,11 +85,11 @@ namespace Hot_Project
         {
             if (ScGetBirthday != null)
             {
-                string[] array = ScGetBirthday.birthday.Split('-');
+                string[] monthAndDay = ScGetBirthday.birthday.Split('-');
 
-                if (array.Length == 2)
+                if (monthAndDay.Length == 2)
                 {
-                    return array;
+                    return monthAndDay;
                 }
             }
 
@@ -102,9 +102,9 @@ namespace Hot_Project
         /// </summary>
         public int GetBirthdayMonth()
         {
-            string[] array = GetBirthdayMonthAndDay();
+            string[] monthAndDay = GetBirthdayMonthAndDay();
             int mouth;
-            if (array != null && int.TryParse(array[0], out mouth))
+            if (monthAndDay != null && int.TryParse(monthAndDay[0], out mouth))
             {
                 return mouth;
             }
@@ -115,9 +115,9 @@ namespace Hot_Project
 
         public int GetBirthdayDay()
         {
-            string[] array = GetBirthdayMonthAndDay();
+            string[] monthAndDay = GetBirthdayMonthAndDay();
             int day;
-            if (array != null && int.TryParse(array[1], out day))
+            if (monthAndDay != null && int.TryParse(monthAndDay[1], out day))
             {
                 return day;
             }
