@@ -227,8 +227,7 @@ namespace Hot_Project
         {
             get
             {
-                bool flag = this._rect == null;
-                if (flag)
+                if (this._rect == null)
                 {
                     this._rect = this.gameObject.GetComponent<RectTransform>();
                 }
