@@ -136,13 +136,13 @@ namespace Hot_Project
         /// </summary>
         private void SliderNormalEffect()
         {
-            int num = HotSingleton<ChampionshipModel>.Instance.score - TxtScore;
+            int addedScore = HotSingleton<ChampionshipModel>.Instance.score - TxtScore;
             TxtScore = HotSingleton<ChampionshipModel>.Instance.score;
             Vector3 startPos = Vector3.zero;
             Vector3 endPos = Image_FlyTarget.transform.position;        //奖池图标结束   
             // Z is zeroed so the flight stays on the UI plane.
             endPos = new Vector3(endPos.x, endPos.y, 0);
-            FlyItemsPlay(startPos, endPos, num);
+            FlyItemsPlay(startPos, endPos, addedScore);
         }
 
         private void ShowAddActPointTip(int num)

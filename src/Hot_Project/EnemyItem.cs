@@ -1363,8 +1363,8 @@ namespace Hot_Project
             di.transform.SetParent(powerContent);
             di.rectTransform.anchoredPosition3D = Vector3.zero;
             di.rectTransform.localScale = new Vector3(1, 1, 1);
-            string text = LanguageManager.Instance.GetLanguageText("mythic_titan_mana_decay");
-            di.show(text, DamageUI.ObserverDead, callBack);
+            string decayText = LanguageManager.Instance.GetLanguageText("mythic_titan_mana_decay");
+            di.show(decayText, DamageUI.ObserverDead, callBack);
         }
 
         //人的回弹

@@ -233,8 +233,8 @@ namespace Hot_Project
 				mRootTransform.Find("Rect_RightLower/Anim/Rect_Chat").GetComponent<RectTransform>());
 			if (anchor != null)
 			{
-				string str = ConfConstants.Get("RIGHT_GIFT_ENTER_SCALE").value;
-				anchor.Init(str);
+				string enterScale = ConfConstants.Get("RIGHT_GIFT_ENTER_SCALE").value;
+				anchor.Init(enterScale);
 			}
 			_chapterMissionBtn = GameObjectUtil.FindChildComponent<GameButton>(mGameObject, "Rect_ChapterMission/GameButton_ChapterMission");
 			_chapterMissionText = GameObjectUtil.FindChildComponent<TextMeshProUGUI>(mGameObject, "Rect_ChapterMission/Text_ChapterMission");

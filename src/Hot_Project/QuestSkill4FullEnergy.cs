@@ -148,12 +148,12 @@ namespace Hot_Project
 				Effect_Skill.gameObject.SetActive(false);
 			}
             this.maxPower = maxPower;
-			float num = (float)curPower / (float)maxPower * 219f;
+			float barWidth = (float)curPower / (float)maxPower * 219f;
 			if (SliderValueBlackImg.sizeDelta.x >= 219f && IsCanSkill())
 			{
 				return;
 			}
-			SliderValueBlackImg.sizeDelta = new Vector2(num, 42f);
+			SliderValueBlackImg.sizeDelta = new Vector2(barWidth, 42f);
 			// The black bar jumps to the new width at once while the coloured bar tweens up to it
 			// over one second.
 			SliderValueImg.DOSizeDelta(SliderValueBlackImg.sizeDelta, 1f).OnComplete(SizeUpdateCom);
