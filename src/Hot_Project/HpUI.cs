@@ -556,11 +556,11 @@ namespace Hot_Project
                     powerEmpty();
                 }
                 Power = newPower;
-                float temp = Mathf.Approximately(maxPower, 0f) ? 0 : Power / maxPower;
+                float powerRatio = Mathf.Approximately(maxPower, 0f) ? 0 : Power / maxPower;
                 // A nearly full bar is capped at 95 percent so it is visibly short of full until
                 // energy really reaches the maximum.
-                if (temp < 1 && temp > 0.95) temp = 0.95f;
-                newPowerWidth = (float)(temp) * initPowerWidth;
+                if (powerRatio < 1 && powerRatio > 0.95) powerRatio = 0.95f;
+                newPowerWidth = (float)(powerRatio) * initPowerWidth;
                 if (currentState == "enemy")
                 {
                     enemyPowerImage.rectTransform.sizeDelta = new Vector2(newPowerWidth, enemyPowerHeight);
@@ -573,9 +573,9 @@ namespace Hot_Project
             else
             {
                 Power = newPower;
-                float temp = Mathf.Approximately(maxPower, 0f) ? 0 : Power / maxPower;
-                if (temp < 1 && temp > 0.95) temp = 0.95f;
-                newPowerWidth = (float)(temp) * initPowerWidth;
+                float powerRatio = Mathf.Approximately(maxPower, 0f) ? 0 : Power / maxPower;
+                if (powerRatio < 1 && powerRatio > 0.95) powerRatio = 0.95f;
+                newPowerWidth = (float)(powerRatio) * initPowerWidth;
                 if (currentState == "enemy")
                 {
                     enemyPowerImageAlpha50.rectTransform.sizeDelta = new Vector2(newPowerWidth, enemyPowerHeight);
@@ -606,9 +606,9 @@ namespace Hot_Project
                     powerEmpty();
                 }
                 power2 = newPower;
-                float temp = Mathf.Approximately(maxPower, 0f) ? 0 : power2 / maxPower;
-                if (temp < 1 && temp > 0.95) temp = 0.95f;
-                newPowerWidth2 = (float)(temp) * initPowerWidth;
+                float powerRatio = Mathf.Approximately(maxPower, 0f) ? 0 : power2 / maxPower;
+                if (powerRatio < 1 && powerRatio > 0.95) powerRatio = 0.95f;
+                newPowerWidth2 = (float)(powerRatio) * initPowerWidth;
                 if (currentState == "enemy")
                 {
                     enemyPowerImage2.rectTransform.sizeDelta = new Vector2(newPowerWidth2, enemyPowerHeight);
@@ -621,9 +621,9 @@ namespace Hot_Project
             else
             {
                 power2 = newPower;
-                float temp = Mathf.Approximately(maxPower, 0f) ? 0 : power2 / maxPower;
-                if (temp < 1 && temp > 0.95) temp = 0.95f;
-                newPowerWidth2 = (float)(temp) * initPowerWidth;
+                float powerRatio = Mathf.Approximately(maxPower, 0f) ? 0 : power2 / maxPower;
+                if (powerRatio < 1 && powerRatio > 0.95) powerRatio = 0.95f;
+                newPowerWidth2 = (float)(powerRatio) * initPowerWidth;
                 if (currentState == "enemy")
                 {
                     enemyPowerImageAlpha50.rectTransform.sizeDelta = new Vector2(newPowerWidth2, enemyPowerHeight);
@@ -648,9 +648,9 @@ namespace Hot_Project
                     powerEmpty();
                 }
                 power3 = newPower;
-                float temp = Mathf.Approximately(maxPower, 0f) ? 0 : power3 / maxPower;
-                if (temp < 1 && temp > 0.95) temp = 0.95f;
-                newPowerWidth3 = (float)(temp) * initPowerWidth;
+                float powerRatio = Mathf.Approximately(maxPower, 0f) ? 0 : power3 / maxPower;
+                if (powerRatio < 1 && powerRatio > 0.95) powerRatio = 0.95f;
+                newPowerWidth3 = (float)(powerRatio) * initPowerWidth;
                 if (currentState == "enemy")
                 {
                     enemyPowerImage3.rectTransform.sizeDelta = new Vector2(newPowerWidth3, enemyPowerHeight);
@@ -663,9 +663,9 @@ namespace Hot_Project
             else
             {
                 power3 = newPower;
-                float temp = Mathf.Approximately(maxPower, 0f) ? 0 : power3 / maxPower;
-                if (temp < 1 && temp > 0.95) temp = 0.95f;
-                newPowerWidth3 = (float)(temp) * initPowerWidth;
+                float powerRatio = Mathf.Approximately(maxPower, 0f) ? 0 : power3 / maxPower;
+                if (powerRatio < 1 && powerRatio > 0.95) powerRatio = 0.95f;
+                newPowerWidth3 = (float)(powerRatio) * initPowerWidth;
                 if (currentState == "enemy")
                 {
                     enemyPowerImageAlpha50.rectTransform.sizeDelta = new Vector2(newPowerWidth3, enemyPowerHeight);
