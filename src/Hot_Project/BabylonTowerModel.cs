@@ -642,7 +642,7 @@ namespace Hot_Project
                 return "";
             }
 
-            string str = "";
+            string impactDesc = "";
             for (int d = 0; d < skillCfg.impactFriend.Length; d++)
             {
                 var impactCfg = ConfImpact.Get(skillCfg.impactFriend[d]);
@@ -666,18 +666,18 @@ namespace Hot_Project
 
                     if (impactCfg.impactDes.Length > 0)
                     {
-                        if (str.Length > 0)
+                        if (impactDesc.Length > 0)
                         {
-                            str += "\n";
+                            impactDesc += "\n";
                         }
 
                         if (tipValue == 0)
                         {
-                            str += LanguageManager.Instance.GetLanguageText(impactCfg.impactDes);
+                            impactDesc += LanguageManager.Instance.GetLanguageText(impactCfg.impactDes);
                         }
                         else
                         {
-                            str += LanguageManager.Instance.GetLanguageText(impactCfg.impactDes, tipValue);
+                            impactDesc += LanguageManager.Instance.GetLanguageText(impactCfg.impactDes, tipValue);
                         }
                     }
                 }
@@ -709,25 +709,25 @@ namespace Hot_Project
 
                         if (impactCfg.impactDes.Length > 0)
                         {
-                            if (str.Length > 0)
+                            if (impactDesc.Length > 0)
                             {
-                                str += "\n";
+                                impactDesc += "\n";
                             }
 
                             if (tipValue == 0)
                             {
-                                str += LanguageManager.Instance.GetLanguageText(impactCfg.impactDes);
+                                impactDesc += LanguageManager.Instance.GetLanguageText(impactCfg.impactDes);
                             }
                             else
                             {
-                                str += LanguageManager.Instance.GetLanguageText(impactCfg.impactDes, tipValue);
+                                impactDesc += LanguageManager.Instance.GetLanguageText(impactCfg.impactDes, tipValue);
                             }
                         }
                     }
                 }
             }
 
-            return str;
+            return impactDesc;
         }
 
         /// <summary>
