@@ -92,7 +92,7 @@ namespace Hot_Project
             }
             if (m_BTRewardInfo != null)
             {
-                string text = "";
+                string rankText = "";
                 Sprite title = null;
                 GameButton_Help.gameObject.SetActive(false);
                 // rankBegin 0 marks an open-ended band: "rankEnd and beyond". Otherwise rankEnd is
@@ -100,15 +100,15 @@ namespace Hot_Project
                 // "rankEnd-rankBegin", for example 4-10.
                 if (m_BTRewardInfo.rankBegin == 0)
                 {
-                    text = string.Format("{0}\n{1} {2}", LanguageManager.Instance.GetLanguageText("event_quest_rank_002"), m_BTRewardInfo.rankEnd, LanguageManager.Instance.GetLanguageText("event_quest_ranks_002"));
+                    rankText = string.Format("{0}\n{1} {2}", LanguageManager.Instance.GetLanguageText("event_quest_rank_002"), m_BTRewardInfo.rankEnd, LanguageManager.Instance.GetLanguageText("event_quest_ranks_002"));
                 }
                 else if (m_BTRewardInfo.rankBegin == m_BTRewardInfo.rankEnd)
                 {
-                    text = string.Format("{0}\n{1}", LanguageManager.Instance.GetLanguageText("event_quest_rank_002"), m_BTRewardInfo.rankEnd);
+                    rankText = string.Format("{0}\n{1}", LanguageManager.Instance.GetLanguageText("event_quest_rank_002"), m_BTRewardInfo.rankEnd);
                 }
                 else
                 {
-                    text = string.Format("{0}\n{1}-{2}", LanguageManager.Instance.GetLanguageText("event_quest_ranks_001"), m_BTRewardInfo.rankEnd, m_BTRewardInfo.rankBegin);
+                    rankText = string.Format("{0}\n{1}-{2}", LanguageManager.Instance.GetLanguageText("event_quest_ranks_001"), m_BTRewardInfo.rankEnd, m_BTRewardInfo.rankBegin);
                 }
 
                 // && binds tighter than ||, so the player is in the band if rank >= rankEnd and
@@ -124,7 +124,7 @@ namespace Hot_Project
                     title = ReplaceAssetManager.LoadSprite(IconType.Ui_Monthly_contest, "Ui_Monthly-contest_frame_006");
                 }
 
-                Text_Title.text = text;
+                Text_Title.text = rankText;
                 Image_Bg.sprite = title;
 
                

@@ -238,8 +238,8 @@ namespace Hot_Project
             // the client copy.
             var data = new BattleDetailLog(false, 2, battleSeed, logs);
             var jsonData = LitJson.JsonMapper.ToJson(data);
-            var text = Regex.Unescape(jsonData);
-            File.WriteAllText(localeReplayLogicPath, text);
+            var logText = Regex.Unescape(jsonData);
+            File.WriteAllText(localeReplayLogicPath, logText);
         }
 
         public void SaveBattleClientDetailLog(List<DBattleResultLog> battleLogs, int battleSeed)
@@ -286,8 +286,8 @@ namespace Hot_Project
 
             var data = new BattleDetailLog(true, 2, battleSeed, logs);
             var jsonData = LitJson.JsonMapper.ToJson(data);
-            var text = Regex.Unescape(jsonData);
-            File.WriteAllText(localeReplayLogicPath, text);
+            var logText = Regex.Unescape(jsonData);
+            File.WriteAllText(localeReplayLogicPath, logText);
         }
 
         public void SaveClientEvent(DBattleResult dBattleResult, bool isAutoBattle = true) {

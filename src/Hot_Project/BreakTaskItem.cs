@@ -103,10 +103,10 @@ namespace Hot_Project
                                 formatParams[i] = HotBattleUtils.GetTaskAnimData(countConfig, result);
                             }
                         }
-                        var str = LanguageManager.Instance.GetLanguageText(task.explain, formatParams);
+                        var taskText = LanguageManager.Instance.GetLanguageText(task.explain, formatParams);
                         TipManager.Instance.ShowSummonTip(
                             LanguageManager.Instance.GetLanguageText("hero_break_task_title"),
-                            str,
+                            taskText,
                             "",
                             "",
                             "",
