@@ -104,14 +104,14 @@ namespace HotMsg
                     // decode.
                     case 24:
                         {
-                            reader.ReadRepeatedUnPacked(24, (listr) => { var temp = listr.ReadInt32(); this.scoreRewards.Add(temp); });
+                            reader.ReadRepeatedUnPacked(24, (listr) => { var scoreReward = listr.ReadInt32(); this.scoreRewards.Add(scoreReward); });
                             break;
                         }
                     case 26:
                         {
                             // Tag 26 is the packed form, a length prefix followed by consecutive
                             // varints. This is the form that Encode produces.
-                            reader.ReadRepeated((listr) => { var temp = listr.ReadInt32(); this.scoreRewards.Add(temp); });
+                            reader.ReadRepeated((listr) => { var scoreReward = listr.ReadInt32(); this.scoreRewards.Add(scoreReward); });
                             break;
                         }
                     case 32:

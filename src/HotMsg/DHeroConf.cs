@@ -486,8 +486,8 @@ case 200:
 {
 		reader.ReadRepeatedUnPacked(200, listr =>
 		{
-                    var num = listr.ReadInt32();
-                    titleLv.Add(num);
+                    var titleLevel = listr.ReadInt32();
+                    titleLv.Add(titleLevel);
 }
         );
 break;
@@ -497,8 +497,8 @@ case 202:
 {
 		reader.ReadRepeated(listr =>
 		{
-                    var num = listr.ReadInt32();
-                    titleLv.Add(num);
+                    var titleLevel = listr.ReadInt32();
+                    titleLv.Add(titleLevel);
 }
         );
 break;
@@ -670,8 +670,8 @@ case 424:
 {
 		reader.ReadRepeatedUnPacked(424, listr =>
 		{
-                    var num = listr.ReadInt32();
-                    heroTaskid.Add(num);
+                    var taskId = listr.ReadInt32();
+                    heroTaskid.Add(taskId);
 }
         );
 break;
@@ -681,8 +681,8 @@ case 426:
 {
 		reader.ReadRepeated(listr =>
 		{
-                    var num = listr.ReadInt32();
-                    heroTaskid.Add(num);
+                    var taskId = listr.ReadInt32();
+                    heroTaskid.Add(taskId);
 }
         );
 break;
