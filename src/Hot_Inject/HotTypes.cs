@@ -39,14 +39,14 @@ namespace Hot_Inject {
         public static void SCStageLevelBattle(BattleServerModel instance, msg.SCStageLevelBattle msg) {
             // The incoming message is converted to the hot type, then handled by the hot
             // singleton. The original instance is ignored.
-            var temp = HotMsg.MsgUtil.ConvertToHot<HotMsg.SCStageLevelBattle>(msg);
-            Hot_Project.HotSingleton<Hot_Project.BattleServerModel>.Instance.SCStageLevelBattle(temp);
+            var hotMsg = HotMsg.MsgUtil.ConvertToHot<HotMsg.SCStageLevelBattle>(msg);
+            Hot_Project.HotSingleton<Hot_Project.BattleServerModel>.Instance.SCStageLevelBattle(hotMsg);
         }
 
         [ReplaceFunction]
         public static void SCLeagueWarBattle(BattleServerModel instance, msg.SCLeagueWarBattle msg) {
-            var temp = HotMsg.MsgUtil.ConvertToHot<HotMsg.SCLeagueWarBattle>(msg);
-            Hot_Project.HotSingleton<Hot_Project.BattleServerModel>.Instance.SCLeagueWarBattle(temp);
+            var hotMsg = HotMsg.MsgUtil.ConvertToHot<HotMsg.SCLeagueWarBattle>(msg);
+            Hot_Project.HotSingleton<Hot_Project.BattleServerModel>.Instance.SCLeagueWarBattle(hotMsg);
         }
 
         [ReplaceFunction]
@@ -124,13 +124,11 @@ namespace Hot_Inject {
         static msg.DMatchInfo get_dMatchInfo(RaidsModel instance) {
             // Hot-side messages are converted back to main types, so callers in the main project
             // receive msg.* objects.
-            var temp = HotMsg.MsgUtil.ConvertToMain<msg.DMatchInfo>(Hot_Project.HotSingleton<Hot_Project.RaidsModel>.Instance.dMatchInfo);
-            return temp;
+            return HotMsg.MsgUtil.ConvertToMain<msg.DMatchInfo>(Hot_Project.HotSingleton<Hot_Project.RaidsModel>.Instance.dMatchInfo);
         }
         [ReplaceFunction]
         static msg.SCRaidContestInit get_mSCRaidContestInit(RaidsModel instance) {
-            var temp = HotMsg.MsgUtil.ConvertToMain<msg.SCRaidContestInit>(Hot_Project.HotSingleton<Hot_Project.RaidsModel>.Instance.mSCRaidContestInit);
-            return temp;
+            return HotMsg.MsgUtil.ConvertToMain<msg.SCRaidContestInit>(Hot_Project.HotSingleton<Hot_Project.RaidsModel>.Instance.mSCRaidContestInit);
         }
     }
 
@@ -138,8 +136,7 @@ namespace Hot_Inject {
     class HotRaidsBalanceModel {
         [ReplaceFunction]
         static msg.SCRaceBalanceInit get_mSCRaceBalanceInit(RaidsBalanceModel instance) {
-            var temp = HotMsg.MsgUtil.ConvertToMain<msg.SCRaceBalanceInit>(Hot_Project.HotSingleton<Hot_Project.RaidsBalanceModel>.Instance.mSCRaceBalanceInit);
-            return temp;
+            return HotMsg.MsgUtil.ConvertToMain<msg.SCRaceBalanceInit>(Hot_Project.HotSingleton<Hot_Project.RaidsBalanceModel>.Instance.mSCRaceBalanceInit);
         }
         [ReplaceFunction]
         static int get_BanDefTeamID(RaidsBalanceModel instance) {
