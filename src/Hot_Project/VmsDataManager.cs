@@ -72,7 +72,7 @@ namespace Hot_Project
         {
             LogUtil.LogInfo("VmsDataManager:" + error);
         }
-        private static void ParseGameVersionJson(string text, GameUpdateManager.HttpMethodEnum methodEnum)
+        private static void ParseGameVersionJson(string json, GameUpdateManager.HttpMethodEnum methodEnum)
         {
             LogUtil.LogInfo("==========VmsDataManager.ParseGameVersionJson===========");
 
@@ -83,7 +83,7 @@ namespace Hot_Project
             // below.
             try
             {
-                CompareVmsData = JsonMapper.ToObject<GameUpdateManager.VMSData>(text);
+                CompareVmsData = JsonMapper.ToObject<GameUpdateManager.VMSData>(json);
             }
             catch (Exception)
             {
@@ -97,7 +97,7 @@ namespace Hot_Project
                
             if (!isValid)
             {
-                LogUtil.LogError("==========VmsDataManager.Check vms data is not valid !===========str:" + text);
+                LogUtil.LogError("==========VmsDataManager.Check vms data is not valid !===========str:" + json);
                 return;
             }
             CheckExcelDataUpdate();
