@@ -275,6 +275,7 @@ namespace HotMsg
         {
             this.chapterId = 0;
             this.isAward = false;
+            this.reward = null;
             // The list is cleared in place rather than replaced, so references held elsewhere see
             // the new contents.
             this.chapterTaskInfos.Clear();
@@ -1142,6 +1143,7 @@ namespace HotMsg
         public override void Decode(CodedInputStream reader)
         {
             this.puzzleReward = 0;
+            this.dropInfo = null;
             uint tag;
             while ((tag = reader.ReadTag()) != 0)
             {
