@@ -68,9 +68,13 @@ public class MsgTests {
         var m = new SCGainChatMessage { ret = 7, chatRoom = new DChatRoomInfo { roomId = "r", roomType = 3, roomSubType = 200 } };
         m.chatMessage.Add(null);
         var b = new DBroadcastMessage { broadcastType = 2, content = new byte[] { 1, 0, 255 } };
+        var c = new CSGainChatMessage { roomType = 5 };
+        var z = new DZChatRoomInfo { roomId = "z", roomType = 4, roomSubType = 300 };
 
         var d = Decode<SCGainChatMessage>(Bytes(m));
         var db = Decode<DBroadcastMessage>(Bytes(b));
+        var dc = Decode<CSGainChatMessage>(Bytes(c));
+        var dz = Decode<DZChatRoomInfo>(Bytes(z));
 
         Assert.Equal(7u, d.ret);
         Assert.Equal(3u, d.chatRoom.roomType);
@@ -78,6 +82,22 @@ public class MsgTests {
         Assert.NotNull(Assert.Single(d.chatMessage));
         Assert.Equal(2u, db.broadcastType);
         Assert.Equal(new byte[] { 1, 0, 255 }, db.content);
+        Assert.Equal(5u, dc.roomType);
+        Assert.Equal(("z", 4u, 300u), (dz.roomId, dz.roomType, dz.roomSubType));
+    }
+
+    [Fact]
+    public void ADropIsClearedWhenTheNextReplyHasNone() {
+        var chapter = Decode<SCSyncChapterInfo>(Bytes(new SCSyncChapterInfo { chapterId = 1, reward = new DDropInfo() }));
+        var puzzle = Decode<SCValhallaPuzzleReward>(Bytes(new SCValhallaPuzzleReward { puzzleReward = 1, dropInfo = new DDropInfo() }));
+        Assert.NotNull(chapter.reward);
+        Assert.NotNull(puzzle.dropInfo);
+
+        chapter.Decode(new CodedInputStream(Bytes(new SCSyncChapterInfo { chapterId = 2 })));
+        puzzle.Decode(new CodedInputStream(Bytes(new SCValhallaPuzzleReward { puzzleReward = 2 })));
+
+        Assert.Null(chapter.reward);
+        Assert.Null(puzzle.dropInfo);
     }
 
     [Fact]
