@@ -447,4 +447,43 @@ public class GiftWindowTests {
             ShopModel.Instance.gemsItems.Remove(9601);
         }
     }
+
+    // Puts a new page sign gift on sale: a top offer (layout 1209) with its shop item and a bottom
+    // offer (layout 1205), the bottom one with the given shop item and drop.
+    static void NewPageSignGiftOnSale(int top, int bottom, ShopGemsItem bottomItem, msg.DDropInfo bottomDrop) {
+        ConfSell.Add(new ConfSell { sn = top, type = 4601, layout = 1209, limitNum = 2, priority = 1 });
+        ConfSell.Add(new ConfSell { sn = bottom, type = 4601, layout = 1205, limitNum = 2, priority = 2 });
+        foreach (int sn in new[] { top, bottom })
+            GiftModel.Instance.giftDict[sn] = new msg.DGiftInfo { sn = sn, dispearTime = (PlayerInfoModel.Instance.CurrentTimestamp + 90) * 1000L };
+        ShopModel.Instance.gemsItems[top] = new ShopGemsItem { sn = top, sellType = 1, uiPrice = "$" + top };
+        if (bottomItem != null) ShopModel.Instance.gemsItems[bottom] = bottomItem;
+        if (bottomDrop != null) GiftModel.Instance.giftDropDict[bottom] = bottomDrop;
+    }
+
+    static void NewPageSignGiftOffSale(int top, int bottom) {
+        WindowManager.HideWindow(7422);
+        PlayerPrefs.SetInt($"Page_{PlayerModel.Instance.ID}_0", 0);
+        OffSale(top, bottom);
+        GiftModel.Instance.giftDropDict.Remove(bottom);
+    }
+
+    // The new page sign gift shows each resource of its bottom offer's drop as that resource with
+    // its own amount.
+    [Fact]
+    public void NewPageSignGiftShowsTheBottomOffersResourcesByTheirKind() {
+        NewPageSignGiftOnSale(9851, 9852, new ShopGemsItem { sn = 9852, sellType = 1, uiPrice = "$9852" },
+            new msg.DDropInfo { food = 500, iron = 300, farmer = 20, exp = 40 });
+        try {
+            WindowManager.ShowWindow(7422);
+            var items = Root(7422).transform.Find("Rect_Bg_Bottom/Rect_Reward_Buttom/Items");
+            var shown = new List<(int, int)>();
+            for (int i = 0; i < items.childCount; i++) {
+                var item = items.GetChild(i).GetComponent<AwardItemScript1>();
+                shown.Add((item.ItemId, item.Count));
+            }
+            Assert.Equal(new List<(int, int)> { (2, 500), (3, 300), (4, 20), (101, 40) }, shown);
+        } finally {
+            NewPageSignGiftOffSale(9851, 9852);
+        }
+    }
 }

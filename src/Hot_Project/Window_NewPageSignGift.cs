@@ -918,20 +918,20 @@ namespace Hot_Project
                 }
                 if (dropInfo.food > 0)
                 {
-                    CreateAwardItem((int)ItemType.ItemType_CURRENCY, (int)ResourceType.DIAMOND, dropInfo.diamond, rewardScale, prefab, parent);
+                    CreateAwardItem((int)ItemType.ItemType_CURRENCY, (int)ResourceType.FOOD, dropInfo.food, rewardScale, prefab, parent);
                 }
 
                 if (dropInfo.iron > 0)
                 {
-                    CreateAwardItem((int)ItemType.ItemType_CURRENCY, (int)ResourceType.DIAMOND, dropInfo.diamond, rewardScale, prefab, parent);
+                    CreateAwardItem((int)ItemType.ItemType_CURRENCY, (int)ResourceType.IRON, dropInfo.iron, rewardScale, prefab, parent);
                 }
                 if (dropInfo.farmer > 0)
                 {
-                    CreateAwardItem((int)ItemType.ItemType_CURRENCY, (int)ResourceType.DIAMOND, dropInfo.diamond, rewardScale, prefab, parent);
+                    CreateAwardItem((int)ItemType.ItemType_CURRENCY, (int)ResourceType.RECRUIT, dropInfo.farmer, rewardScale, prefab, parent);
                 }
                 if (dropInfo.exp > 0)
                 {
-                    CreateAwardItem((int)ItemType.ItemType_CURRENCY, (int)ResourceType.DIAMOND, dropInfo.diamond, rewardScale, prefab, parent);
+                    CreateAwardItem((int)ItemType.ItemType_CURRENCY, (int)ResourceType.EXP, dropInfo.exp, rewardScale, prefab, parent);
                 }
 
                 foreach (msg.DBonus bonus in dropInfo.bonus)
