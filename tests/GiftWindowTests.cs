@@ -486,4 +486,21 @@ public class GiftWindowTests {
             NewPageSignGiftOffSale(9851, 9852);
         }
     }
+
+    // With vouchers on, the new page sign gift opens when its bottom offer has no shop item: its
+    // countdown runs and no bottom voucher button shows.
+    [Fact]
+    public void NewPageSignGiftOpensWhenItsBottomOfferHasNoShopItem() {
+        NewPageSignGiftOnSale(9853, 9854, null, null);
+        ApplicationModel.Instance.ShopVoucherSwitch = true;
+        try {
+            WindowManager.ShowWindow(7422);
+            Assert.True(WindowManager.IsOpen(7422));
+            Assert.Equal(TimeHelper.ToTimeText4(90), Text(7422, "TextTimeMiddle/Item/Text"));
+            Assert.False(Root(7422).transform.Find("Rect_Bg_Bottom/VoucherPayItem/GameButton_VoucherBuy").gameObject.activeSelf);
+        } finally {
+            ApplicationModel.Instance.ShopVoucherSwitch = false;
+            NewPageSignGiftOffSale(9853, 9854);
+        }
+    }
 }

@@ -568,6 +568,11 @@ namespace Hot_Project
                 GameButton_VoucherBuy.gameObject.SetActive(false);
             }
 
+            if (m_ShopGemsItemBottom == null)
+            {
+                GameButton_VoucherBuy_Bottom.gameObject.SetActive(false);
+                return;
+            }
             if (m_ShopGemsItemBottom.sellType == (int)SellType.Normal)
             {
                 // For a CollectionGift, the voucher button replaces the real-money buy button.
