@@ -503,4 +503,27 @@ public class GiftWindowTests {
             NewPageSignGiftOffSale(9853, 9854);
         }
     }
+
+    // The seven gear gift whose first tier has no shop item yet fills all seven tiers, that tier
+    // on its pay button, with vouchers off and on.
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void SevenGearGiftFillsItsTiersWhenOneHasNoShopItem(bool vouchers) {
+        var sns = new[] { 9861, 9862, 9863, 9864, 9865, 9866, 9867 };
+        OnSale(2301, true, sns);
+        ShopModel.Instance.gemsItems.Remove(9861);
+        ApplicationModel.Instance.ShopVoucherSwitch = vouchers;
+        try {
+            WindowManager.ShowWindow(2548);
+            Assert.True(WindowManager.IsOpen(2548));
+            Assert.True(Root(2548).transform.Find("Rect_Content_1/GameButton_Pay").gameObject.activeSelf);
+            Assert.False(Root(2548).transform.Find("Rect_Content_1/GameButton_Free").gameObject.activeSelf);
+            Assert.Equal("$9867", Text(2548, "Rect_Content_7/GameButton_Pay/Text"));
+        } finally {
+            ApplicationModel.Instance.ShopVoucherSwitch = false;
+            WindowManager.HideWindow(2548);
+            OffSale(sns);
+        }
+    }
 }

@@ -339,9 +339,9 @@ namespace Hot_Project
 
         private void UpdateVoucherView()
         {
-            // With the voucher switch off, only the voucher button is hidden. The pay and free
-            // buttons keep the state SetItemButtons gave them.
-            if (!Singleton<ApplicationModel>.Instance.ShopVoucherSwitch)
+            // With the voucher switch off, or no shop item yet, only the voucher button is hidden.
+            // The pay and free buttons keep the state SetItemButtons gave them.
+            if (!Singleton<ApplicationModel>.Instance.ShopVoucherSwitch || this.m_ShopGemsItem == null)
             {
                 this.GameButton_VoucherBuy.gameObject.SetActive(false);
                 return;
@@ -409,7 +409,7 @@ namespace Hot_Project
 
         public void SetItemButtons()
         {
-            if (this.m_ShopGemsItem.sellType == (int)SellType.Normal)
+            if (this.m_ShopGemsItem == null || this.m_ShopGemsItem.sellType == (int)SellType.Normal)
             {
                 this.GameButton_Pay.gameObject.SetActive(true);
                 this.GameButton_Free.gameObject.SetActive(false);
