@@ -106,6 +106,34 @@ public class ActivityWindowTests {
         }
     }
 
+    // At the last level, whose reward info the init's progress carries before the level confs, the
+    // experience button tells that the pass is at its top level.
+    [Fact]
+    public void BattlePassTwoExperienceAtTheLastLevelShowsTheMaxLevelTip() {
+        HotHost.Call("InitMessageManager");
+        var sdk = new UnityEngine.GameObject("SDKManager");
+        sdk.AddComponent<AdManager>();
+        var texts = LanguageManager.Instance.Texts;
+        texts["ui_battlepass_tip_level_desc_maxlevel"] = "Top level";
+        try {
+            var conf = new DActivityBattlepassConf { tempConf = new DActivityBattlepassTemplateConf { name = "pass" } };
+            conf.levelConfs.Add(new DActivityBattlepassLevelConf { level = 2, reqExp = 100 });
+            conf.levelConfs.Add(new DActivityBattlepassLevelConf { level = 3, reqExp = 200 });
+            var progress = new DActivityBattlepass { level = 3, exp = 200 };
+            progress.rewardInfo.Add(new DActivityBattlepassRewardInfo { level = 2, flag = 1 });
+            progress.rewardInfo.Add(new DActivityBattlepassRewardInfo { level = 3 });
+            MsgHandler.Dispatch(6201, new SCBattlepassTwoInit { sn = 1, battlepass = progress, battlepassConf = conf, giftSpillExp = { 100 } });
+            WindowManager.ShowWindow(7413, new Window_BattlePassTwoScript.Param { MenuType = Window_BattlePassTwoScript.MenuType.MT_Rewards });
+            Click(7413, "Rect_Top/Rect_Level/GameButton_Exp");
+            Assert.Equal("Top level", TipManager.Instance.LastContent);
+        } finally {
+            WindowManager.HideWindow(7413);
+            texts.Remove("ui_battlepass_tip_level_desc_maxlevel");
+            UnityEngine.Object.Destroy(sdk);
+            HotHost.Call("ReleaseAll");
+        }
+    }
+
     // Four main quests take two rows of three under the pay prompt; scrolled to the end, the list
     // shows the second row.
     [Fact]

@@ -38,8 +38,8 @@ namespace Hot_Project
         }
         public List<int> OverExpGiftUnlockList = new List<int>(); //溢出礼包参数
         /// <summary>
-        /// Set only when a level conf adds a new dictionary entry, so it is the last new level in
-        /// message order. Updating an existing level does not move it, and Reset does not clear it.
+        /// Set by every level conf, whether it adds the entry or fills one that progress made first,
+        /// so it is the last level conf in message order. Reset does not clear it.
         /// </summary>
         BattlepassLevelInfo m_LastBattlepassTwoLevelInfo;//最后注册进来的等级    
         public BattlepassLevelInfo LastBattlepassTwoLevelInfo => m_LastBattlepassTwoLevelInfo;
@@ -346,6 +346,7 @@ namespace Hot_Project
                 if (m_BattlepassTwoLevelInfoDict.ContainsKey(activityBattlepassLevelConf.level))
                 {
                     m_BattlepassTwoLevelInfoDict[activityBattlepassLevelConf.level].SetBattlepassLevelInfo(activityBattlepassLevelConf);
+                    m_LastBattlepassTwoLevelInfo = m_BattlepassTwoLevelInfoDict[activityBattlepassLevelConf.level];
                 }
                 else
                 {
