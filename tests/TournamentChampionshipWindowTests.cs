@@ -49,6 +49,27 @@ public class TournamentChampionshipWindowTests {
         }
     }
 
+    // The tournament tab of the rules window labels each rarity's level limit with its own star count.
+    [Fact]
+    public void BalanceRuleTournamentTabLabelsEachRarityWithItsStars() {
+        var texts = LanguageManager.Instance.Texts;
+        texts["raids_tournament_rules_modifiers_all"] = "{1}";
+        texts["raids_tournament_limitation_rarity8"] = "up to 80";
+        texts["raids_tournament_limitation_rarity7"] = "up to 70";
+        texts["raids_tournament_limitation_rarity6"] = "up to 60";
+        try {
+            WindowManager.ShowWindow(5813);
+            var root = Root(5813);
+            Find<Toggle>(root, "Image_Bg/Toggle_Group/Viewport/Content/Toggle_Tournament").isOn = true;
+            var content = Find<ScrollRect>(root, "Image_Bg/LoopListView").content.GetComponent<MonoSkin>();
+            Assert.Equal("8★：up to 80\n7★：up to 70\n6★：up to 60", content.GetComponentInMonoSkin<TextMeshProUGUI>("Text_ContentText").text);
+        } finally {
+            WindowManager.HideWindow(5813);
+            foreach (var key in new[] { "rules_modifiers_all", "limitation_rarity8", "limitation_rarity7", "limitation_rarity6" })
+                texts.Remove("raids_tournament_" + key);
+        }
+    }
+
     // The championship point rewards list the reward points of the season the activity reply
     // names, by rising point, and mark the boxes the info reply says were taken.
     [Fact]

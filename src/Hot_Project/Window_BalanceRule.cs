@@ -149,12 +149,12 @@ namespace Hot_Project
             // template used at the end of this method.
             StringBuilder isTournamentNoBan = new StringBuilder(LanguageManager.Instance.GetLanguageText("raids_tournament_limitation_special_rules"));
             StringBuilder starMaxLv = new StringBuilder();
-            // The rarity lines go in order 8, then 7★, then 6, each separated by a newline. This
-            // text is appended to a builder that starts empty.
+            // The rarity lines go in order 8★, then 7★, then 6★, each labelled with its stars and
+            // separated by a newline. This text is appended to a builder that starts empty.
             starMaxLv
-            .Append(LanguageManager.Instance.GetLanguageText("raids_tournament_limitation_rarity8")).Append("\n")
-            .Append("8★：").Append(LanguageManager.Instance.GetLanguageText("raids_tournament_limitation_rarity7")).Append("\n")
-            .AppendFormat("7★：").Append(LanguageManager.Instance.GetLanguageText("raids_tournament_limitation_rarity6"));
+            .Append("8★：").Append(LanguageManager.Instance.GetLanguageText("raids_tournament_limitation_rarity8")).Append("\n")
+            .Append("7★：").Append(LanguageManager.Instance.GetLanguageText("raids_tournament_limitation_rarity7")).Append("\n")
+            .AppendFormat("6★：").Append(LanguageManager.Instance.GetLanguageText("raids_tournament_limitation_rarity6"));
             // Each element requirement line, including the last one, ends with a newline.
             StringBuilder elementLimit = new StringBuilder(LanguageManager.Instance.GetLanguageText("team_element_requirements.all_elements_1")).Append("\n");
             elementLimit
