@@ -44,7 +44,8 @@ public class HeroGveAndRankWindowTests {
     }
 
     // The infinite tower leaderboard lists the rank reply once the loading wait ends, 0.4 s of the
-    // host's frames later; a three-digit rank and a long name get the smaller fonts.
+    // host's frames later; a three-digit rank and a long name get the smaller fonts. Its close
+    // button closes it.
     [Fact]
     public void InfiniteTowerRankListShowsTheRankReplyAfterLoading() {
         HotHost.Call("InitMessageManager");
@@ -73,6 +74,8 @@ public class HeroGveAndRankWindowTests {
             Assert.Equal("120", rank.text);
             Assert.Equal(60, rank.fontSize);
             Assert.Equal("4", skin.GetComponentInMonoSkin<TextMeshProUGUI>("mMedalText").text);
+            Click(5202, "GameButton_Close");
+            Assert.False(WindowManager.IsOpen(5202));
         } finally {
             WindowManager.HideWindow(5202);
             HotHost.Call("ReleaseAll");
