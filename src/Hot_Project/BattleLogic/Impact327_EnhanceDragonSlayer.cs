@@ -136,7 +136,6 @@ namespace Hot_Project.BattleLogic
                 // another id, it is overwritten and the loop keeps going.
                 if (battleGridItem.getMiData().getGemType() == dragonSlayerGemType && battleGridItem.getMiData().getEhanceDragonHuman() == null)
                 {
-                    battleGridItem.setEnhanceDragonHuman(mine);
                     if (dragonBuff.attackedNum != mine.getConfId())
                     {
                         dragonBuff.attackedNum = mine.getConfId();
@@ -149,6 +148,7 @@ namespace Hot_Project.BattleLogic
                         }
                         dragonBuff.attackNum = mine.getConfId();
                     }
+                    battleGridItem.setEnhanceDragonHuman(mine);
                     impact327AnimParam.matchItemUnidList.Add(battleGridItem.unitId);
                     impact327AnimParam.enhanceDragonHuman = BattleUnitPos.Allocate(mine);
                 }
