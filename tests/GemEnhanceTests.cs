@@ -4,7 +4,7 @@ using Xunit;
 
 // The enhancing of a side's dragon gems: a battle of type 12 with one hero against one monster
 // started as in BattleTests, three of the hero's gems made on the board by the gem impact, then
-// the two-gem enhance cast by the hero.
+// the two-gem enhance cast by the hero or handed to it with a stolen buff.
 [Collection("Start")]
 public class GemEnhanceTests {
     const int HeroConf = 9111, MonsterSn = 9211, ArraySn = 101;
@@ -53,5 +53,16 @@ public class GemEnhanceTests {
         var shown = Assert.IsType<Impact327TwoAnimParam>(Impact327_EnhanceDragonSlayer.getInstance().Execute(hero, hero, cast, model));
         Assert.Equal(2, shown.matchItemUnidList.Count);
         Assert.Equal(shown.matchItemUnidList, EnhancedBy(model, hero));
+    }
+
+    [Fact]
+    public void AStolenTwoGemBuffMarksTwoGemsAndClearsThemAll() {
+        var model = Start();
+        var hero = model.getAllHeros()[0];
+        var transfer = Impact328_EnhanceDragonSlayerBuffTransfer.getInstance();
+        Assert.IsType<Impact328TransferAnimParam>(transfer.ExecuteAddEnhanceDragonSlayerBuff(hero, model.enemies[0], model, new BattleBuff(TwoGemBuff(), 1)));
+        Assert.Equal(2, EnhancedBy(model, hero).Count);
+        transfer.ExecuteClearEnhanceDragonSlayerBuff(hero, model, hero.getBuffWithType((int)ImpactType.Impact328_EnhanceDragonSlayerBuff, 0));
+        Assert.Empty(EnhancedBy(model, hero));
     }
 }

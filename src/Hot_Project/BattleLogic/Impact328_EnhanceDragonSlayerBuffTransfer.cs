@@ -229,7 +229,6 @@ namespace Hot_Project.BattleLogic
                 BattleGridItem battleGridItem = model.getGridsModel().cellArr[i];
                 if (battleGridItem.getMiData().getGemType() == dragonSlayerGemType && battleGridItem.getMiData().getEhanceDragonHuman() == null)
                 {
-                    battleGridItem.setEnhanceDragonHuman(mine);
                     if (buff.attackedNum != mine.getConfId())
                     {
                         buff.attackedNum = mine.getConfId();
@@ -242,6 +241,7 @@ namespace Hot_Project.BattleLogic
                         }
                         buff.attackNum = mine.getConfId();
                     }
+                    battleGridItem.setEnhanceDragonHuman(mine);
                     impact327AnimParam.matchItemUnidList.Add(battleGridItem.unitId);
                     impact327AnimParam.enhanceDragonHuman = BattleUnitPos.Allocate(mine);
                 }
