@@ -48,17 +48,17 @@ namespace Hot_Project.BattleLogic
 				}
 			}
 
+			if (t == null)
+			{
+				return null;
+			}
+
 			// The percent of max power is applied first and the Impact419 bonus scales the sum
 			// afterwards. For example, num 10, rate 20, max power 200 and cofi 150 give
 			// (10+40)*1.5 = 75.
 			float v;
 			v = confImpact.num[level - 1] + t.getMaxPower() * rate / 100f;
 			v = (int)(v * cofi / 100f);
-
-			if (t == null)
-			{
-				return null;
-			}
 
 			// A positive value goes through getAddPower before it is added, so the animated V can
 			// differ from the amount actually added.
