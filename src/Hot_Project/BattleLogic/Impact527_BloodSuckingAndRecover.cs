@@ -61,12 +61,10 @@ namespace Hot_Project.BattleLogic
             targetAnimParam.isReduceMaxHp = true;
             animParam.SameTimeShow.Add(targetAnimParam);
         
-            // The caster's max rises only when the sum would go above its real max. A sum at or
-            // below the real max leaves the caster's max unchanged, but the same amount is still
-            // shown and healed.
+            // The caster's current max rises by the amount drained, also above its real max, and
+            // the same amount is shown and healed.
             int currMaxHp = mine.getCurMaxHp() + maxHpModifyValue;
-            if (currMaxHp > mine.getRealMaxHp())
-                mine.setCurMaxHp(currMaxHp);
+            mine.setCurMaxHp(currMaxHp);
         
             Impact527ModifyMaxHpAnimParam mineAnimParam = new Impact527ModifyMaxHpAnimParam();             // 自身的最大生命值改变表现
             mineAnimParam.t = BattleUnitSnapshot.Allocate(mine);
