@@ -3,7 +3,8 @@ using Hot_Project.BattleLogic;
 using Xunit;
 
 // Skill impacts run on the units of a battle started through its own classes, as in BattleTests:
-// one hero against one pve monster on the shipped board.
+// one hero against one pve monster on the shipped board. The dragon gem enhance is cast by the
+// hero, or handed to it with a stolen buff, after three of its gems are made on the board.
 // In the Start collection: the config folder, the Conf* rows and the hot models are shared state.
 [Collection("Start")]
 public class ImpactTests {
@@ -52,5 +53,43 @@ public class ImpactTests {
         Assert.NotNull(Impact527_BloodSuckingAndRecover.getInstance().Execute(hero, monster, model, impact, 1));
         Assert.Equal(realMaxHp - 300, hero.getCurMaxHp());
         Assert.Equal(800, monster.getCurMaxHp());
+    }
+
+    // Three of the hero's gems, made by the gem impact, none of them enhanced yet.
+    static BattleLogicModel StartWithThreeGems() {
+        var model = Start();
+        var gem = ConfImpact.Add(new ConfImpact { sn = 9320, type = 200, rate = new[] { 0 }, num = new[] { 0 } });
+        var hero = model.getAllHeros()[0];
+        for (int i = 0; i < 3; i++)
+            Assert.NotNull(new Impact200CreateDragonSlayerGem().LogicFun(0, false, hero, gem, 1, hero, model));
+        return model;
+    }
+
+    static ConfImpact TwoGemBuff() =>
+        ConfImpact.Add(new ConfImpact { sn = 9328, type = (int)ImpactType.Impact328_EnhanceDragonSlayerBuff, data2 = 1, rate = new[] { 0 }, num = new[] { 0 }, successRate = 100, talentRate = new int[0], bulletID = new int[0] });
+
+    static List<int> EnhancedBy(BattleLogicModel model, AbstractBattleUnit unit) =>
+        model.getGridsModel().cellArr.FindAll(c => c.getMiData().getEhanceDragonHuman() == unit).ConvertAll(c => c.unitId);
+
+    [Fact]
+    public void TheTwoGemEnhanceMarksOnlyTheTwoGemsItShows() {
+        var model = StartWithThreeGems();
+        var hero = model.getAllHeros()[0];
+        hero.addBuff(new BattleBuff(TwoGemBuff(), 1));
+        var cast = new ConfImpact { sn = 9327, type = (int)ImpactType.Impact327_EnhanceDragonSlayer, data2 = 1 };
+        var shown = Assert.IsType<Impact327TwoAnimParam>(Impact327_EnhanceDragonSlayer.getInstance().Execute(hero, hero, cast, model));
+        Assert.Equal(2, shown.matchItemUnidList.Count);
+        Assert.Equal(shown.matchItemUnidList, EnhancedBy(model, hero));
+    }
+
+    [Fact]
+    public void AStolenTwoGemBuffMarksTwoGemsAndClearsThemAll() {
+        var model = StartWithThreeGems();
+        var hero = model.getAllHeros()[0];
+        var transfer = Impact328_EnhanceDragonSlayerBuffTransfer.getInstance();
+        Assert.IsType<Impact328TransferAnimParam>(transfer.ExecuteAddEnhanceDragonSlayerBuff(hero, model.enemies[0], model, new BattleBuff(TwoGemBuff(), 1)));
+        Assert.Equal(2, EnhancedBy(model, hero).Count);
+        transfer.ExecuteClearEnhanceDragonSlayerBuff(hero, model, hero.getBuffWithType((int)ImpactType.Impact328_EnhanceDragonSlayerBuff, 0));
+        Assert.Empty(EnhancedBy(model, hero));
     }
 }
