@@ -156,6 +156,21 @@ public class BattleTests : System.IDisposable {
         Assert.Equal(1, model.roundTimesInput);
     }
 
+    // A watcher on the monster drains the monster's power once when it dies, however often it
+    // is hit after.
+    [Fact]
+    public void AWatcherDrainsItsHostsPowerOnlyOnce() {
+        PutRows(heroHp: 100000, heroAtk: 1, monsterAtk: 1);
+        var model = Start(Info(1000000));
+        var monster = model.enemies[0];
+        monster.setPower(100);
+        var watcher = monster.AddObserver(new Hot_Project.HotConfTitanDifficulties(1, 1, 0, 0, 0, "", 5, 0, new int[0], 0, 1, "", "", 1f, 30, 0, 0, 0), 0);
+        watcher.CommonHurt(10, out _, out _);
+        Assert.Equal(70, monster.getPower());
+        watcher.CommonHurt(10, out _, out _);
+        Assert.Equal(70, monster.getPower());
+    }
+
     [Fact]
     public void HeroStatsGrowWithLevelRankAndTitles() {
         var conf = new ConfHero { hp = 1000, hpUpLv = 20, hpUpgrade = 100, atk = 300, atkUpLv = 5, atkUpgrade = 30, defence = 50, defUpLv = 2, defUpgrade = 10, titleLv = new[] { 1, 2 } };

@@ -96,13 +96,13 @@ namespace Hot_Project.BattleLogic
                     enemy, Hp, maxHp, GridX, _father.getConfId());
             }
 
-			// Records each observer's death on the host only once.
+			// Records each observer's death on the host and drains its power only once.
 			if (!isDead()) {
 				_father.deadObserverRecordList.Add (id);
+				ReducePowerRemain = GetReducePower();
+				_father.reducePower(ReducePowerRemain);
 			}
 
-            ReducePowerRemain = GetReducePower();
-            _father.reducePower(ReducePowerRemain);
             setDead(true);
         }
 
