@@ -171,6 +171,27 @@ public class BattleTests : System.IDisposable {
         Assert.Equal(70, monster.getPower());
     }
 
+    // An alliance skill's hit on a monster whose talent resists it is reported as failed, and the
+    // monster takes no damage.
+    [Fact]
+    public void AnAllianceSkillHitResistedByATalentDealsNoDamage() {
+        PutRows(heroHp: 100000, heroAtk: 1, monsterAtk: 1);
+        var model = Start(Info(1000));
+        var monster = model.enemies[0];
+        // Talent 1002 always resists impacts of buff group 1.
+        ConfSkill.Add(new ConfSkill { sn = 1002, impactFriend = new[] { 9502 }, impactEnemy = new int[0], targetEnemy = new int[0], targetFriend = new int[0] });
+        ConfImpact.Add(new ConfImpact { sn = 9502, data1 = 1, talentRate = new[] { 100 }, rate = new[] { 0 }, num = new[] { 0 } });
+        monster.setTalentsSkillId(1002);
+        monster.setTalentsSkillLv(1);
+        ConfSkill.Add(new ConfSkill { sn = 9501, impactEnemy = new[] { 9503 }, targetEnemy = new[] { 1 }, impactFriend = new int[0], targetFriend = new int[0] });
+        ConfImpact.Add(new ConfImpact { sn = 9503, type = 1, buffGroup2 = 1, rate = new[] { 0 }, num = new[] { 50 }, successRate = 100, bulletID = new int[0] });
+        var skill = new AllianceBattleSkill(model, ConfSkill.Get(9501), null, 1);
+        skill.setTarget(null, model.enemies, model.getAllHeros(), false);
+        skill.doEffect(null);
+        Assert.False(Assert.Single(skill.doEffectParam.battleAllianceSkillEffectEnemys).success);
+        Assert.Equal(1000, monster.Hp);
+    }
+
     [Fact]
     public void HeroStatsGrowWithLevelRankAndTitles() {
         var conf = new ConfHero { hp = 1000, hpUpLv = 20, hpUpgrade = 100, atk = 300, atkUpLv = 5, atkUpgrade = 30, defence = 50, defUpLv = 2, defUpgrade = 10, titleLv = new[] { 1, 2 } };

@@ -260,6 +260,11 @@ namespace Hot_Project.BattleLogic
             }
 
             skillEffectEnemyParam.success = isSurvive;
+            // An immune or ghost target takes none of the impact.
+            if (!isSurvive)
+            {
+                return;
+            }
 
             var impactType = (ImpactType)confImpact.type;
             if (GameConstants.IMPACT_HURT_LIST.Contains(confImpact.type))
