@@ -192,6 +192,48 @@ public class BattleTests : System.IDisposable {
         Assert.Equal(1000, monster.Hp);
     }
 
+    // A mine war battle shown on the battle screen against one matched hero: the enemy side's
+    // skill point is taken from the enemy stage after it is moved to its place.
+    [Fact]
+    public void MineWarEnemySkillPointFollowsTheMovedStage() {
+        ConfigUtil.Folder = System.IO.Path.Combine(System.AppContext.BaseDirectory, "Config");
+        HotHost.Call("Init");
+        HotHost.Call("InitMessageManager");
+        ConfHero.Add(new ConfHero { sn = HeroConf, hp = 100000, atk = 1, defence = 100, relation = 1, manaPool = 100, manaStack = 1, star = 1, size = 100, atkSkill = 9401, specialSkill = 9401, model = "hero", titleLv = new int[0], heroTaskid = new int[0] });
+        ConfSkill.Add(new ConfSkill { sn = 9401, name = "skill", impactEnemy = new[] { 9402 }, targetEnemy = new[] { 1 }, impactFriend = new int[0], targetFriend = new int[0] });
+        ConfImpact.Add(new ConfImpact { sn = 9402, type = 1, rate = new[] { 100 }, num = new[] { 0 }, successRate = 100, bulletID = new int[0], hitEffect = new[] { 0 }, cutTime = new int[0] });
+        ConfTroops.Add(new ConfTroops { sn = 9301, relation = 1 });
+        ConfBattleMap.Add(new ConfBattleMap { sn = 1, squareColor = "#FFFFFF", skyColor = "#FFFFFF" });
+        for (int gem = 1; gem <= 5; gem++)
+            ConfRelation.Add(new ConfRelation { sn = gem, relationData = new float[5] });
+        foreach (var (sn, value) in new[] { ("REALM_LOW_HEALTH_TRIGGER", "30"), ("IMPACT_HURT_LIST", "1,26,27,28,29,30"), ("Match_Tip_Showup_Time", "3000"),
+            ("MINEWAR_BATTLE_TIME", "180"), ("MINEWAR_BUFF_ROUND_NUM", "10"), ("MINEWAR_BATTLE_COUNT_DOWN", "10"), ("MINEWAR_BUFF_VALUE", "0.1"), ("MINEWAR_BATTLE_MAP", "1") })
+            ConfConstants.Add(new ConfConstants { sn = sn, value = value });
+        // The rival the mine match found, as the main client's mine model holds it.
+        MineBattleModel.Instance.mMineMatchInfo = new msg.DMineMatchInfo { name = "rival" };
+        try {
+            var team = new HotMsg.DBattleTeam();
+            team.battleHero.Add(new HotMsg.DBattleHero { id = 1, sn = HeroConf, level = 1, rank = 1, skillLevel = 1, position = 1, soldierSn = 9301, soldierLevel = 1 });
+            var battle = new HotMsg.SCMineBattle { result = true, ident = Hot_Project.HotSingleton<Hot_Project.BattleServerModel>.Instance.GetGuid(), seed = 7, battleToken = "mine", teamId = 1, battleTeam = team };
+            battle.enermyHeros.Add(new HotMsg.DMatchHero { hero = new HotMsg.DHero { id = 501, confId = HeroConf, level = 1, rank = 1, skillLevel = 1 }, position = 1, troopSn = 9301, troopLevel = 1 });
+            Utils.MsgHandler.Dispatch(6010, battle);
+            ScreenManager.ShowScreen((int)ScreenID.Battle, ToolFuncs.HashMap("Data", 0, "battleType", 7));
+            var info = Hot_Project.HotSingleton<Hot_Project.BattleManager>.Instance.battleInfo;
+            // The host's frames until the enemy side is built.
+            for (int f = 0; f < 100 && info.getAllEnemies().Count == 0; f++) {
+                UnityEngine.HostLoop.RunFrame(0.05f);
+                RunTimer.Instance.Update();
+                RunTimer.Instance.LateUpdate();
+            }
+            var stage = info.enemyStage.transform.position;
+            Assert.Equal(new UnityEngine.Vector3(stage.x, stage.y - 0.3f, 10), info.enemySkillPoint);
+        } finally {
+            ScreenManager.HideScreen((int)ScreenID.Battle, true);
+            MineBattleModel.Instance.mMineMatchInfo = null;
+            HotHost.Call("ReleaseAll");
+        }
+    }
+
     [Fact]
     public void HeroStatsGrowWithLevelRankAndTitles() {
         var conf = new ConfHero { hp = 1000, hpUpLv = 20, hpUpgrade = 100, atk = 300, atkUpLv = 5, atkUpgrade = 30, defence = 50, defUpLv = 2, defUpgrade = 10, titleLv = new[] { 1, 2 } };

@@ -666,10 +666,8 @@ namespace Hot_Project
 
             var matchBg = battleScene.matchBg.rectTransform;
             var posY = matchBg.anchoredPosition.y + matchBg.sizeDelta.y / 2 + array.posAdjust;
-            // The world position is read before the stage is moved, so enemySkillPoint comes from
-            // the stage's old place, unlike the other modes.
-            var p = enemyStage.transform.position;
             enemyStage.anchoredPosition3D = new Vector3(enemyStage.anchoredPosition.x, posY, 0);
+            var p = enemyStage.transform.position;
             enemySkillPoint = new Vector3(p.x, p.y - 0.3f, 10);
             for (int i = 0; i < enemyHeroList.Count; i++)
             {
