@@ -447,4 +447,83 @@ public class GiftWindowTests {
             ShopModel.Instance.gemsItems.Remove(9601);
         }
     }
+
+    // Puts a new page sign gift on sale: a top offer (layout 1209) with its shop item and a bottom
+    // offer (layout 1205), the bottom one with the given shop item and drop.
+    static void NewPageSignGiftOnSale(int top, int bottom, ShopGemsItem bottomItem, msg.DDropInfo bottomDrop) {
+        ConfSell.Add(new ConfSell { sn = top, type = 4601, layout = 1209, limitNum = 2, priority = 1 });
+        ConfSell.Add(new ConfSell { sn = bottom, type = 4601, layout = 1205, limitNum = 2, priority = 2 });
+        foreach (int sn in new[] { top, bottom })
+            GiftModel.Instance.giftDict[sn] = new msg.DGiftInfo { sn = sn, dispearTime = (PlayerInfoModel.Instance.CurrentTimestamp + 90) * 1000L };
+        ShopModel.Instance.gemsItems[top] = new ShopGemsItem { sn = top, sellType = 1, uiPrice = "$" + top };
+        if (bottomItem != null) ShopModel.Instance.gemsItems[bottom] = bottomItem;
+        if (bottomDrop != null) GiftModel.Instance.giftDropDict[bottom] = bottomDrop;
+    }
+
+    static void NewPageSignGiftOffSale(int top, int bottom) {
+        WindowManager.HideWindow(7422);
+        PlayerPrefs.SetInt($"Page_{PlayerModel.Instance.ID}_0", 0);
+        OffSale(top, bottom);
+        GiftModel.Instance.giftDropDict.Remove(bottom);
+    }
+
+    // The new page sign gift shows each resource of its bottom offer's drop as that resource with
+    // its own amount.
+    [Fact]
+    public void NewPageSignGiftShowsTheBottomOffersResourcesByTheirKind() {
+        NewPageSignGiftOnSale(9851, 9852, new ShopGemsItem { sn = 9852, sellType = 1, uiPrice = "$9852" },
+            new msg.DDropInfo { food = 500, iron = 300, farmer = 20, exp = 40 });
+        try {
+            WindowManager.ShowWindow(7422);
+            var items = Root(7422).transform.Find("Rect_Bg_Bottom/Rect_Reward_Buttom/Items");
+            var shown = new List<(int, int)>();
+            for (int i = 0; i < items.childCount; i++) {
+                var item = items.GetChild(i).GetComponent<AwardItemScript1>();
+                shown.Add((item.ItemId, item.Count));
+            }
+            Assert.Equal(new List<(int, int)> { (2, 500), (3, 300), (4, 20), (101, 40) }, shown);
+        } finally {
+            NewPageSignGiftOffSale(9851, 9852);
+        }
+    }
+
+    // With vouchers on, the new page sign gift opens when its bottom offer has no shop item: its
+    // countdown runs and no bottom voucher button shows.
+    [Fact]
+    public void NewPageSignGiftOpensWhenItsBottomOfferHasNoShopItem() {
+        NewPageSignGiftOnSale(9853, 9854, null, null);
+        ApplicationModel.Instance.ShopVoucherSwitch = true;
+        try {
+            WindowManager.ShowWindow(7422);
+            Assert.True(WindowManager.IsOpen(7422));
+            Assert.Equal(TimeHelper.ToTimeText4(90), Text(7422, "TextTimeMiddle/Item/Text"));
+            Assert.False(Root(7422).transform.Find("Rect_Bg_Bottom/VoucherPayItem/GameButton_VoucherBuy").gameObject.activeSelf);
+        } finally {
+            ApplicationModel.Instance.ShopVoucherSwitch = false;
+            NewPageSignGiftOffSale(9853, 9854);
+        }
+    }
+
+    // The seven gear gift whose first tier has no shop item yet fills all seven tiers, that tier
+    // on its pay button, with vouchers off and on.
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void SevenGearGiftFillsItsTiersWhenOneHasNoShopItem(bool vouchers) {
+        var sns = new[] { 9861, 9862, 9863, 9864, 9865, 9866, 9867 };
+        OnSale(2301, true, sns);
+        ShopModel.Instance.gemsItems.Remove(9861);
+        ApplicationModel.Instance.ShopVoucherSwitch = vouchers;
+        try {
+            WindowManager.ShowWindow(2548);
+            Assert.True(WindowManager.IsOpen(2548));
+            Assert.True(Root(2548).transform.Find("Rect_Content_1/GameButton_Pay").gameObject.activeSelf);
+            Assert.False(Root(2548).transform.Find("Rect_Content_1/GameButton_Free").gameObject.activeSelf);
+            Assert.Equal("$9867", Text(2548, "Rect_Content_7/GameButton_Pay/Text"));
+        } finally {
+            ApplicationModel.Instance.ShopVoucherSwitch = false;
+            WindowManager.HideWindow(2548);
+            OffSale(sns);
+        }
+    }
 }
