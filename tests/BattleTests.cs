@@ -11,9 +11,9 @@ public class BattleTests : System.IDisposable {
 
     readonly List<BattleOutputEvent> events = new List<BattleOutputEvent>();
 
-    static void PutRows(int heroHp, int heroAtk, int monsterAtk) {
+    static void PutRows(int heroHp, int heroAtk, int monsterAtk, int monsterHp = 100) {
         ConfHero.Add(new ConfHero { sn = HeroConf, hp = heroHp, atk = heroAtk, defence = 100, relation = 1, manaPool = 100, manaStack = 1, star = 1, titleLv = new int[0], heroTaskid = new int[0] });
-        ConfMonster.Add(new ConfMonster { sn = MonsterSn, hp = 100, atk = monsterAtk, defence = 100, relation = 2, manaPool = 100, skillLv = 1, star = 1, atkSkill = 9401 });
+        ConfMonster.Add(new ConfMonster { sn = MonsterSn, hp = monsterHp, atk = monsterAtk, defence = 100, relation = 2, manaPool = 100, skillLv = 1, star = 1, atkSkill = 9401 });
         // The monster's common attack: one hurt impact on one enemy.
         ConfSkill.Add(new ConfSkill { sn = 9401, impactEnemy = new[] { 9402 }, targetEnemy = new[] { 1 }, impactFriend = new int[0], targetFriend = new int[0] });
         ConfImpact.Add(new ConfImpact { sn = 9402, type = 1, rate = new[] { 100 }, num = new[] { 0 }, successRate = 100, bulletID = new int[0] });
@@ -232,6 +232,68 @@ public class BattleTests : System.IDisposable {
             MineBattleModel.Instance.mMineMatchInfo = null;
             HotHost.Call("ReleaseAll");
         }
+    }
+
+    // Skill impacts run on the battle's units. The dragon gem enhance is cast by the hero, or
+    // handed to it with a stolen buff, after three of its gems are made on the board.
+    [Fact]
+    public void APowerImpactWithoutATargetChangesNothing() {
+        var impact = new ConfImpact { sn = 9511, type = 425, rate = new[] { 20 }, num = new[] { 10 }, hitEffect = new[] { 0 } };
+        Assert.Null(Impact425.getInstance().LogicFun(-1, -1, false, null, impact, 1));
+    }
+
+    [Fact]
+    public void BloodSuckingGivesACasterWithACutMaxHpTheDrainedAmount() {
+        PutRows(heroHp: 1000, heroAtk: 1, monsterAtk: 1, monsterHp: 1000);
+        var model = Start(Info(1000));
+        var hero = model.getAllHeros()[0];
+        var monster = model.enemies[0];
+        int realMaxHp = hero.getRealMaxHp();
+        // The caster's max is cut 500 below its real max, and it drains 200 off the monster's 1000.
+        hero.setCurMaxHp(realMaxHp - 500);
+        var impact = ConfImpact.Add(new ConfImpact { sn = 9512, type = 527, num = new[] { 200 }, data1 = 10, hitEffect = new[] { 0 } });
+        Assert.NotNull(Impact527_BloodSuckingAndRecover.getInstance().Execute(hero, monster, model, impact, 1));
+        Assert.Equal(realMaxHp - 300, hero.getCurMaxHp());
+        Assert.Equal(800, monster.getCurMaxHp());
+    }
+
+    // Three of the hero's gems, made by the gem impact, none of them enhanced yet.
+    BattleLogicModel StartWithThreeGems() {
+        PutRows(heroHp: 1000, heroAtk: 1, monsterAtk: 1);
+        var model = Start(Info(1000));
+        var gem = ConfImpact.Add(new ConfImpact { sn = 9320, type = 200, rate = new[] { 0 }, num = new[] { 0 } });
+        var hero = model.getAllHeros()[0];
+        for (int i = 0; i < 3; i++)
+            Assert.NotNull(new Impact200CreateDragonSlayerGem().LogicFun(0, false, hero, gem, 1, hero, model));
+        return model;
+    }
+
+    static ConfImpact TwoGemBuff() =>
+        ConfImpact.Add(new ConfImpact { sn = 9328, type = (int)ImpactType.Impact328_EnhanceDragonSlayerBuff, data2 = 1, rate = new[] { 0 }, num = new[] { 0 }, successRate = 100, talentRate = new int[0], bulletID = new int[0] });
+
+    static List<int> EnhancedBy(BattleLogicModel model, AbstractBattleUnit unit) =>
+        model.getGridsModel().cellArr.FindAll(c => c.getMiData().getEhanceDragonHuman() == unit).ConvertAll(c => c.unitId);
+
+    [Fact]
+    public void TheTwoGemEnhanceMarksOnlyTheTwoGemsItShows() {
+        var model = StartWithThreeGems();
+        var hero = model.getAllHeros()[0];
+        hero.addBuff(new BattleBuff(TwoGemBuff(), 1));
+        var cast = new ConfImpact { sn = 9327, type = (int)ImpactType.Impact327_EnhanceDragonSlayer, data2 = 1 };
+        var shown = Assert.IsType<Impact327TwoAnimParam>(Impact327_EnhanceDragonSlayer.getInstance().Execute(hero, hero, cast, model));
+        Assert.Equal(2, shown.matchItemUnidList.Count);
+        Assert.Equal(shown.matchItemUnidList, EnhancedBy(model, hero));
+    }
+
+    [Fact]
+    public void AStolenTwoGemBuffMarksTwoGemsAndClearsThemAll() {
+        var model = StartWithThreeGems();
+        var hero = model.getAllHeros()[0];
+        var transfer = Impact328_EnhanceDragonSlayerBuffTransfer.getInstance();
+        Assert.IsType<Impact328TransferAnimParam>(transfer.ExecuteAddEnhanceDragonSlayerBuff(hero, model.enemies[0], model, new BattleBuff(TwoGemBuff(), 1)));
+        Assert.Equal(2, EnhancedBy(model, hero).Count);
+        transfer.ExecuteClearEnhanceDragonSlayerBuff(hero, model, hero.getBuffWithType((int)ImpactType.Impact328_EnhanceDragonSlayerBuff, 0));
+        Assert.Empty(EnhancedBy(model, hero));
     }
 
     [Fact]
