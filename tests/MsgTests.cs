@@ -70,11 +70,15 @@ public class MsgTests {
         var b = new DBroadcastMessage { broadcastType = 2, content = new byte[] { 1, 0, 255 } };
         var c = new CSGainChatMessage { roomType = 5 };
         var z = new DZChatRoomInfo { roomId = "z", roomType = 4, roomSubType = 300 };
+        var zc = new CSZChatGainMessage { roomType = 6 };
+        var zs = new SCZChatGainMessage { ret = 8 };
 
         var d = Decode<SCGainChatMessage>(Bytes(m));
         var db = Decode<DBroadcastMessage>(Bytes(b));
         var dc = Decode<CSGainChatMessage>(Bytes(c));
         var dz = Decode<DZChatRoomInfo>(Bytes(z));
+        var dzc = Decode<CSZChatGainMessage>(Bytes(zc));
+        var dzs = Decode<SCZChatGainMessage>(Bytes(zs));
 
         Assert.Equal(7u, d.ret);
         Assert.Equal(3u, d.chatRoom.roomType);
@@ -84,6 +88,7 @@ public class MsgTests {
         Assert.Equal(new byte[] { 1, 0, 255 }, db.content);
         Assert.Equal(5u, dc.roomType);
         Assert.Equal(("z", 4u, 300u), (dz.roomId, dz.roomType, dz.roomSubType));
+        Assert.Equal((6u, 8u), (dzc.roomType, dzs.ret));
     }
 
     [Fact]
