@@ -352,6 +352,16 @@ public class BattleTests : System.IDisposable {
     }
 
     [Fact]
+    public void AManaFastCapBelowStoredPowerClampsPowerToTheCap() {
+        PutRows(heroHp: 100000, heroAtk: 1, monsterAtk: 1);
+        var model = Start(Info(1000000));
+        var hero = model.getAllHeros()[0];
+        hero.Power = 80;
+        hero.addBuff(new BattleBuff(ConfImpact.Add(new ConfImpact { sn = 9306, type = (int)ImpactType.MANA_FAST, data1 = 50, rate = new[] { 0 }, num = new[] { 0 } }), 1));
+        Assert.Equal(50, hero.Power);
+    }
+
+    [Fact]
     public void AMinionClearSpellWithNoLivingOpponentEndsWithoutPicks() {
         PutRows(heroHp: 100000, heroAtk: 1, monsterAtk: 1);
         var model = Start(Info(1000000));

@@ -354,9 +354,8 @@ namespace Hot_Project.BattleLogic
 								addBuffAnimParam.sametimeShow.Add(powerSpeedTriggerParam);
 							}
 						}
-						// This sets the cap without re-splitting stored power, unlike case 316
-						// which redistributes through RefreshPowerByMax.
-						this.maxPower = b.getConf().data1;
+						// As in case 316, the new cap re-splits stored power through RefreshPowerByMax.
+						this.RefreshPowerByMax(b.getConf().data1);
 						break;
 					}
 					addBuffAnimParam.Target = BattleUnitSnapshot.Allocate(this);
