@@ -504,6 +504,19 @@ public class GiftWindowTests {
         }
     }
 
+    // The new page sign gift with only a top offer on sale, so no full page, still opens.
+    [Fact]
+    public void NewPageSignGiftWithOnlyATopOfferOpens() {
+        NewPageSignGiftOnSale(9855, 9856, null, null);
+        GiftModel.Instance.giftDict.Remove(9856);
+        try {
+            WindowManager.ShowWindow(7422);
+            Assert.True(WindowManager.IsOpen(7422));
+        } finally {
+            NewPageSignGiftOffSale(9855, 9856);
+        }
+    }
+
     // The seven gear gift whose first tier has no shop item yet fills all seven tiers, that tier
     // on its pay button, with vouchers off and on.
     [Theory]

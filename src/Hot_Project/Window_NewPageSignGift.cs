@@ -220,7 +220,7 @@ namespace Hot_Project
                 }
             }
 
-            if (m_DGiftInfos != null && m_DGiftInfos.Count > 0)
+            if (GiftCount > 0)
             {
                 // A saved page is reused only when it exists in both lists. Otherwise the code
                 // searches for a page to open.
