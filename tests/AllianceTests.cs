@@ -79,4 +79,18 @@ public class AllianceTests {
             HotHost.Call("ReleaseAll");
         }
     }
+
+    // The one-button alliance confirm window is given the OK callback, which its OK button runs.
+    [Fact]
+    public void AllianceConfirmWithOneOkRunsTheOkCallback() {
+        HostWindows.Regist<Window_AllianceTwiceNotarizeScript>(WindowID.Window_AllianceTwiceNotarize);
+        try {
+            bool ok = false;
+            Hot_Project.HotCommonUtil.ShowAllianceTwiceNotarizeOneOK("title", "desc", OK: () => ok = true);
+            HostWindows.Param<Window_AllianceTwiceNotarizeScript.Param>(WindowID.Window_AllianceTwiceNotarize).NotarizeAc?.Invoke();
+            Assert.True(ok);
+        } finally {
+            HostWindows.Drop(WindowID.Window_AllianceTwiceNotarize);
+        }
+    }
 }

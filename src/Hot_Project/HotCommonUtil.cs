@@ -99,7 +99,7 @@ namespace Hot_Project
         }
 
         /// <summary>
-        /// The OK callback is accepted but never passed to the window.
+        /// Shows the alliance confirm window with one OK button, which runs the OK callback.
         /// </summary>
         public static void ShowAllianceTwiceNotarizeOneOK(
            string title, string desc, string OKId = "UI_Window_HeroLevelUpResult_04",
@@ -110,6 +110,7 @@ namespace Hot_Project
                 TitleID = title,
                 InfoID = desc,
                 OKID = OKId,
+                NotarizeAc = OK,
                 OpenType = OpenAllianceTwiceNotarizeType.OneOKButton,
             }, null);
         }
